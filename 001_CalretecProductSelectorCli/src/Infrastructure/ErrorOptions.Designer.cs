@@ -1,0 +1,9 @@
+namespace Calretec.ProductSelector.Cli.Infrastructure
+{
+    public enum ErrorOptions
+    {
+        Exit,
+        CopyErrorToClipboard,
+        OpenLogFile
+    }
+}

@@ -1,0 +1,9 @@
+using Calretec.ProductSelector.UI.ViewModels;
+
+namespace Calretec.ProductSelector.UI.Engine.ComponentDownloaders
+{
+    public interface ILicenceAgreementProcessor
+    {
+        bool ProcessLicenceAgreement(byte[] zipBytes);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calretec.ProductSelector.UI.Engine.ComponentDownloaders
+{
+    public interface ITemporaryFilePathManager
+    {
+        string GenerateTemporaryInstallationPath(string productName, string componentName, string componentVersion);
+        void MakeTemporaryInstallationPath(IProgressReporter progressReporter, string temporaryInstallPath);
+        void CleanTemporaryInstallationPath(IProgressReporter progressReporter, string temporaryInstallationPath);
+    }
+}

@@ -1,0 +1,11 @@
+using Calretec.ProductSelector.InstallerContracts;
+
+namespace Calretec.ProductSelector.UI.Engine
+{
+    public interface IInstallActionProcessor
+    {
+        void ExecuteInstall(InstallActionContext context);
+
+        void ExecuteUninstall(InstallActionContext context);
+    }
+}

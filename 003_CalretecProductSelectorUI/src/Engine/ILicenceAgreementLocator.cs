@@ -1,0 +1,7 @@
+namespace Calretec.ProductSelector.UI.Engine
+{
+    public interface ILicenceAgreementLocator
+    {
+        byte[] GetLicenceAgreement(byte[] zipBytes);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calretec.ProductSelector.UI.Engine.Models
+{
+    public enum ProcessState
+    {
+        Success,
+
+        Error
+    }
+}

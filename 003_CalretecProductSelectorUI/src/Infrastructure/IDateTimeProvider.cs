@@ -1,0 +1,9 @@
+using System;
+
+namespace Calretec.ProductSelector.UI.Infrastructure
+{
+    public interface IDateTimeProvider
+    {
+        DateTime Now { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calretec.ProductSelector.UI.Messages
+{
+    /// <summary>
+    /// Marker message with no payload; only its type is meaningful.
+    /// </summary>
+    public class OfflineInstallationRequest
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Calretec.ExpertEstimation.Backup
+{
+    public enum StatusCode
+    {
+        Success = 0,
+        InvalidArgument = 1,
+        TestConnectionFailed = 2,
+        TestFileAccessFailed = 3
+    }
+}

@@ -1,0 +1,190 @@
+using System.IO;
+using Calretec.ExpertEstimation.Client.Features.CopyPaste;
+using Calretec.ExpertEstimation.Client.Features.CopyPaste.CarbonFactors;
+using Calretec.ExpertEstimation.Client.Features.CopyPaste.CarbonProfiles;
+using Calretec.ExpertEstimation.Client.Features.CopyPaste.CostEstimate;
+using Calretec.ExpertEstimation.Client.Features.CopyPaste.CostSchedule;
+using Calretec.ExpertEstimation.Client.Features.CopyPaste.GlobalDefine;
+using Calretec.ExpertEstimation.Client.Features.CopyPaste.MatrixItem;
+using Calretec.ExpertEstimation.Client.Features.CopyPaste.Metrics;
+using Calretec.ExpertEstimation.Client.Features.CopyPaste.Metrics.CalculationSheet;
+using Calretec.ExpertEstimation.Client.Features.CopyPaste.Resource;
+using Calretec.ExpertEstimation.Client.Features.CopyPaste.TakeOffSets;
+using Calretec.ExpertEstimation.Client.Features.DataRelay;
+using Calretec.ExpertEstimation.Client.Features.DataRelay.PropertyRanking;
+using Calretec.ExpertEstimation.Client.Features.DataRelay.PropertyScoring;
+using Calretec.ExpertEstimation.Client.Features.ExcelExport;
+using Calretec.ExpertEstimation.Client.Features.Licencing;
+using Calretec.ExpertEstimation.Client.Features.Locking;
+using Calretec.ExpertEstimation.Client.Features.Multiuser;
+using Calretec.ExpertEstimation.Client.Features.Prorata;
+using Calretec.ExpertEstimation.Client.Infrastructure.Clipboard;
+using Calretec.ExpertEstimation.Client.Providers;
+using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create.Import;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create.Import.CatsValidationRules;
+using Calretec.ExpertEstimation.ClientInfrastructure.Database;
+using Calretec.ExpertEstimation.ClientInfrastructure.Repositories;
+using Autofac;
+using Calretec.ExpertEstimation.Constants;
+using Calretec.ExpertEstimation.Utils;
+using Storage;
+using Storage.Contexts;
+using Storage.Interfaces;
+
+namespace Calretec.ExpertEstimation.Client.Modules
+{
+    /// <summary>
+    /// Autofac module that registers the client's feature services. Types registered with
+    /// AsImplementedInterfaces are resolvable only through their interfaces, never by their
+    /// concrete class.
+    /// </summary>
+    public class FeaturesModule : Module
+    {
+        /// <summary>
+        /// If two registrations expose the same interface, Autofac resolves the one registered
+        /// last. Reordering these calls can therefore change which implementation consumers get.
+        /// </summary>
+        protected override void Load(ContainerBuilder builder)
+        {
+            LoadImportFeatures(builder);
+
+            // The next three are single instances, so every consumer shares one object and any
+            // state it holds lasts as long as the container.
+            builder.RegisterType<LockManager>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<ConnectedClientManager>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<RecentProjectProvider>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<ProrataProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<ProductEditionService>().AsImplementedInterfaces().InstancePerDependency();
+            // Open generics are closed per request. Asking for the interface over a given T builds
+            // a new instance of that closed type on every resolve.
+            builder.RegisterGeneric(typeof(PathExtractor<>)).AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterGeneric(typeof(Finder<>)).AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterGeneric(typeof(BlockDetector<>)).AsImplementedInterfaces().InstancePerDependency();
+
+            LoadCopyPasteFeatures(builder);
+            LoadAutosaveFeatures(builder);
+            LoadDataRelayFeatures(builder);
+            LoadSaveConfigurationFeatures(builder);
+        }
+
+        private void LoadCopyPasteFeatures(ContainerBuilder builder)
+        {
+            builder.RegisterType<ResourceTemplateConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<ResourceConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<TakeOffSetConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<GlobalDefineConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<ProjectCurrencyConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            // The only single instance in this group, so all paste processors, which are created
+            // fresh per resolve, share one clipboard manager.
+            builder.RegisterType<ClipboardManager>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<CodeConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<MetricCalculationSheetConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<MetricCalculationSheetConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<MetricCalculationSheetResultAggregator>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<MetricConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<AllMetricConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<MetricResultAggregator>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<AllResourceConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<AllTakeOffSetConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<TakeOffSetConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<TakeOffSetResultAggregator>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<ResourceConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<ResourceResultAggregator>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<CostEstimateConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<CostScheduleCostEstimateConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<AllGroupResourceConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<AllMatrixTemplateConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<CostEstimateConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<CostScheduleConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<CostScheduleResultAggregator>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<AllCostScheduleConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<CostEstimateResultAggregator>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<AllGlobalDefineConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<GlobalDefineConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<GlobalDefinePasteResultsAggregator>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<PasteDataCheck>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<MatrixItemResultAggregator>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<MatrixDetailConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<MatrixItemConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<AllCarbonFactorsConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<AllCarbonFactorsConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<CarbonFactorPasteDataProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<AllCarbonProfilesConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<AllCarbonProfilesConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<CarbonProfilePasteDataProcessor>().AsImplementedInterfaces().InstancePerDependency();
+        }
+
+        private void LoadImportFeatures(ContainerBuilder builder)
+        {
+            builder.RegisterType<VOProjectImporter>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<DotNetProjectImporter>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<ImportExeInvoker>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<ExcelWriter>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<MatrixWriteCommands>().AsImplementedInterfaces().InstancePerDependency();
+            // Every class in this assembly that implements IValidateCatsXml is picked up. A new
+            // validator takes effect just by being added, and consumers of
+            // IEnumerable<IValidateCatsXml> receive all of them.
+            builder.RegisterAssemblyTypes(typeof(FeaturesModule).Assembly)
+                .Where(t => t.IsAssignableTo<IValidateCatsXml>())
+                .AsImplementedInterfaces()
+                .InstancePerDependency();
+            builder.RegisterType<CatsXmlProjectImporter>().AsImplementedInterfaces().InstancePerDependency();
+        }
+
+        private void LoadAutosaveFeatures(ContainerBuilder builder)
+        {
+            // Registered AsSelf only, so it must be requested by its concrete type. Its interfaces
+            // are not exposed.
+            builder.RegisterType<CostEstimateAutosaver>().AsSelf().InstancePerDependency();
+            builder.RegisterType<CostEstimateAutosaveRepository>().As<ICostEstimateAutosaveRepository>()
+                .InstancePerDependency();
+            // This runs while the module loads, before the container is built. The file lives
+            // under BaseUserDataPath in a CostEstimateAutosave folder.
+            Storage.Constants.CreateConnectionString(Path.Combine(CommonConstants.BaseUserDataPath, "CostEstimateAutosave", "Autosave.db"), LiteDbConnectionMode.Exclusive);
+
+            // SingleInstance on an open generic yields one instance per closed type. For example,
+            // DataContext<A> and DataContext<B> are separate objects, each kept for the
+            // container's lifetime.
+            builder.RegisterGeneric(typeof(DataContext<>)).As(typeof(IDataContext<>)).SingleInstance();
+        }
+
+        private void LoadDataRelayFeatures(ContainerBuilder builder)
+        {
+            builder.RegisterType<DataRelayItemScoringService>().AsImplementedInterfaces().InstancePerDependency();
+            // Only the assembly that defines DataRelayPropertyScorerBase is scanned. Scorers
+            // placed in another assembly are not registered. They are exposed through their
+            // interfaces, not the base class, so resolving the base class directly fails.
+            builder.RegisterAssemblyTypes(typeof(DataRelayPropertyScorerBase).Assembly)
+                .Where(t => t is { IsAbstract: false } && t.IsAssignableTo<DataRelayPropertyScorerBase>())
+                .AsImplementedInterfaces()
+                .InstancePerDependency();
+
+            builder.RegisterType<DataRelayPropertyRankingService>().AsImplementedInterfaces().InstancePerDependency();
+            // Same scan rule as the scorers above: only the assembly holding
+            // DataRelayPropertyRankerBase is searched, and registrations go under interfaces only.
+            builder.RegisterAssemblyTypes(typeof(DataRelayPropertyRankerBase).Assembly)
+                .Where(t => t is { IsAbstract: false } && t.IsAssignableTo<DataRelayPropertyRankerBase>())
+                .AsImplementedInterfaces()
+                .InstancePerDependency();
+
+            builder.RegisterType<DataRelaySourceItemViewModelBuilder>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<DataRelayConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<DataRelayCostScheduleConflictResultAggregator>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<DataRelayConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+        }
+
+        private void LoadSaveConfigurationFeatures(ContainerBuilder builder)
+        {
+            builder.RegisterGeneric(typeof(SavedConfigurationRepository<>)).As(typeof(ISavedConfigurationRepository<>)).InstancePerDependency();
+            // Unlike the autosave database, this file sits under UserDataPath, not
+            // BaseUserDataPath. The string is computed once, at registration.
+            var connectionString = Storage.Constants.GetConnectionString(Path.Combine(CommonConstants.UserDataPath, "LocalConfig.db"), LiteDbConnectionMode.Exclusive);
+            // The parameter is matched by name. If the constructor's parameter is no longer called
+            // connectionString, Autofac tries to resolve a string from the container and
+            // resolution fails. As a single instance, the same repository and connection string
+            // serve every consumer.
+            builder.RegisterType<LiteDbRepository>().As<ILiteDbRepository>().WithParameter("connectionString", connectionString).SingleInstance();
+        }
+    }
+}

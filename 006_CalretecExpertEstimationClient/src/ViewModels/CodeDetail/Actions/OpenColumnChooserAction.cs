@@ -1,0 +1,22 @@
+using DevExpress.Xpf.Grid;
+using Calretec.ExpertEstimation.Client.ViewModels.BaseActions;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
+using Calretec.ExpertEstimation.Security;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.CodeDetail.Actions;
+
+/// <summary>
+/// Puts the column chooser second in the outline-view extension group of the code-set detail view,
+/// between filter (0) and search (2). Behaviour comes from the tree-list base.
+/// </summary>
+[RibbonGroup(RibbonGroup.OutlineViewExtension, 1)]
+[RibbonOwnerViewId("84C5443B-FB5D-42EC-971D-519D8829D539")]
+public class OpenColumnChooserAction(
+	IClientEventBroker clientEventBroker,
+	ISecurityProvider securityProvider,
+	IProductEditionProvider productEditionProvider)
+	: OpenColumnChooserActionTreeListViewAction(
+		clientEventBroker, securityProvider, productEditionProvider);

@@ -1,0 +1,33 @@
+using System.Windows.Input;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Shortcuts;
+using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.WebServices.Contracts;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Resource
+{
+  /// <summary>
+  /// Ribbon action for the cost estimate view that sets the parent resource to Checked and is bound
+  /// to F11. Commit, save and lock-scope handling all come from the legacy base class.
+  /// </summary>
+  [RibbonOwnerViewId("FFD1E012-1700-44B9-9525-F70447C1EDD8")]
+  [Shortcut(ModifierKeys.None, Key.F11, true)]
+  public class LegacyCheckParentResourceAction : LegacyParentResourceStateActionBase
+  {
+    public LegacyCheckParentResourceAction(IClientEventBroker clientEventBroker,
+                                           IResourceCommandService resourceCommandService,
+                                           ISecurityProvider securityProvider,
+                                           IProductEditionProvider productEditionProvider)
+      : base(clientEventBroker, resourceCommandService, securityProvider, productEditionProvider)
+    { }
+
+    /// <summary>
+    /// Checked is the state sent with the save request, and also the state that makes execution
+    /// only close the lock scope.
+    /// </summary>
+    protected override ResourceState StateToChangeTo => ResourceState.Checked;
+  }
+}

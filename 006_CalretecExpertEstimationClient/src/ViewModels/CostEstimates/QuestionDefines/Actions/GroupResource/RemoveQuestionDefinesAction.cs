@@ -1,0 +1,24 @@
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
+using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefines.Actions.GroupResource
+{
+    /// <summary>
+    /// Placed at position 1 in the group resource operations group, after Add (0) and before the
+    /// move buttons. Removal behaviour comes from the base class.
+    /// </summary>
+    [RibbonOwnerViewId("3E73F27D-A9C0-4BA6-8559-5A2410031934")]
+    [RibbonGroup(RibbonGroup.Quest_Def_By_Grp_Res_Operations, 1)]
+    public class RemoveQuestionDefinesAction : RemoveQuestionDefinesActionBase
+    {
+        public RemoveQuestionDefinesAction(IClientEventBroker clientEventBroker,
+            ISecurityProvider securityProvider,
+            IProductEditionProvider productEditionProvider) : base(clientEventBroker, securityProvider,
+            productEditionProvider)
+        {
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
+using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefines.Actions.ScheduleItem
+{
+    /// <summary>
+    /// Placed at position 1 in the schedule item operations group, before move-up (2) and move-down
+    /// (3). Removal behaviour comes from the base class.
+    /// </summary>
+    [RibbonOwnerViewId("ED5F1483-16C2-4FE5-9AE3-5FAF62349E73")]
+    [RibbonGroup(RibbonGroup.Schedule_Item_Operations, 1)]
+    public class RemoveQuestionDefinesAction : RemoveQuestionDefinesActionBase
+    {
+        public RemoveQuestionDefinesAction(IClientEventBroker clientEventBroker,
+            ISecurityProvider securityProvider,
+            IProductEditionProvider productEditionProvider) : base(clientEventBroker, securityProvider,
+            productEditionProvider)
+        {
+        }
+    }
+}

@@ -1,0 +1,37 @@
+#region using...
+
+using Calretec.ExpertEstimation.Client.HelperServices.CostEstimates;
+using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.Security.Constants;
+using Calretec.ExpertEstimation.Client.Infrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
+
+#endregion
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.DirectCosts {
+    /// <summary>
+    ///     ViewModel that represents the Cancel action.
+    /// </summary>
+    [RibbonOwnerViewId("63A8C052-C286-4E20-96E2-CA28D2EFC9F5")]
+    [RibbonGroup(RibbonGroup.ManagedDefinesDirectCostsHomeGroup, 1)]
+    public class CancelAction : ManagedDefinesCancelActionBase {
+        #region Constructors...
+
+        /// <summary>
+        ///     Initializes a new instance of the <see cref="CancelAction" /> class.
+        /// </summary>
+        /// <param name="clientEventBroker"></param>
+        /// <param name="securityProvider"></param>
+        /// <param name="productEditionProvider"></param>
+        /// <param name="costEstimateClientHelperService"></param>
+        public CancelAction(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
+            IProductEditionProvider productEditionProvider, ICostEstimateClientHelperService costEstimateClientHelperService) : base(
+                clientEventBroker, securityProvider, productEditionProvider, costEstimateClientHelperService) {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,38 @@
+#region using...
+
+using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.Security.Constants;
+using Calretec.ExpertEstimation.Cell;
+using Calretec.ExpertEstimation.Client.Infrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
+
+#endregion
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.GroupResource {
+    /// <summary>
+    ///     ViewModel that represents the Edit action.
+    /// </summary>
+    [RibbonOwnerViewId("92E361BA-6800-45FD-803F-CD7565CE56A4")]
+    [RibbonGroup(RibbonGroup.ManagedDefinesGroupResourceRatesGroupHome, 0)]
+    public class EditAction : ManagedDefinesEditActionBase {
+        #region Constructors...
+
+        /// <summary>
+        ///     Initializes a new instance of the <see cref="EditAction" /> class.
+        /// </summary>
+        /// <param name="clientEventBroker"></param>
+        /// <param name="securityProvider"></param>
+        /// <param name="userSettingsProvider"></param>
+        /// <param name="productEditionProvider"></param>
+        public EditAction(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
+            IUserSettingsProvider userSettingsProvider, IProductEditionProvider productEditionProvider)
+            : base(
+                clientEventBroker, securityProvider, userSettingsProvider, productEditionProvider) {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,35 @@
+#region using...
+
+using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.Security.Constants;
+using Calretec.ExpertEstimation.Client.ViewModels.BaseActions;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
+
+#endregion
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.GroupResource {
+    /// <summary>
+    ///     ViewModel that represents the Open Grid Search action.
+    /// </summary>
+    [RibbonOwnerViewId("92E361BA-6800-45FD-803F-CD7565CE56A4")]
+    [RibbonGroup(RibbonGroup.ManagedDefinesGroupResourceRatesGroupView, 2)]
+    public class OpenGridSearchAction : OpenGridSearchActionTableViewBase {
+        #region Constructors...
+
+        /// <summary>
+        ///     Initializes a new instance of the <see cref="OpenGridSearchAction" /> class.
+        /// </summary>
+        /// <param name="clientEventBroker"></param>
+        /// <param name="securityProvider"></param>
+        /// <param name="productEditionProvider"></param>
+        public OpenGridSearchAction(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
+        IProductEditionProvider productEditionProvider)
+            : base(clientEventBroker, securityProvider, productEditionProvider) {
+        }
+
+        #endregion
+    }
+}

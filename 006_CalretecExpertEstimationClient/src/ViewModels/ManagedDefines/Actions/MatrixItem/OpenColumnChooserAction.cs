@@ -1,0 +1,39 @@
+#region using...
+
+using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.Security.Constants;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Constants;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
+using Calretec.ExpertEstimation.Client.Infrastructure;
+using Calretec.ExpertEstimation.Client.ViewModels.BaseActions;
+using Calretec.ExpertEstimation.Core.Interfaces;
+using Calretec.ExpertEstimation.ClientInfrastructure.Content;
+
+#endregion
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.MatrixItem {
+    /// <summary>
+    ///     ViewModel that represents the Open Column Chooser  action.
+    /// </summary>
+    [RibbonOwnerViewId("B1DAC2C4-D275-4360-B4E6-DD9993296D9D")]
+    [RibbonGroup(RibbonGroup.ManagedDefinesMatrixItemViewGroup, 1)]
+    public class OpenColumnChooserAction : OpenColumnChooserActionTableViewBase {
+        #region Constructors...
+
+        /// <summary>
+        ///     Initializes a new instance of the <see cref="OpenColumnChooserAction" /> class.
+        /// </summary>
+        /// <param name="clientEventBroker"></param>
+        /// <param name="securityProvider"></param>
+        /// <param name="productEditionProvider"></param>
+        public OpenColumnChooserAction(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
+           IProductEditionProvider productEditionProvider)
+          : base(clientEventBroker, securityProvider, productEditionProvider) {
+        }
+
+        #endregion
+    }
+}

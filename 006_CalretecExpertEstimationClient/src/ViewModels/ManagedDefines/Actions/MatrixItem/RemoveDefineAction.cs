@@ -1,0 +1,35 @@
+#region using...
+
+using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.Security.Constants;
+using Calretec.ExpertEstimation.Client.Infrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
+
+#endregion
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.MatrixItem {
+    /// <summary>
+    ///     ViewModel that represents the Remove Define Action.
+    /// </summary>
+    [RibbonOwnerViewId("B1DAC2C4-D275-4360-B4E6-DD9993296D9D")]
+    [RibbonGroup(RibbonGroup.ManagedDefinesMatrixItemDefinesGroup, 1)]
+    public class RemoveDefineAction : RemoveDefineActionBase {
+        #region Constructors...
+
+        /// <summary>
+        ///     Initializes a new instance of the <see cref="RemoveDefineAction" /> class.
+        /// </summary>
+        /// <param name="clientEventBroker"></param>
+        /// <param name="securityProvider"></param>
+        /// <param name="productEditionProvider"></param>
+        public RemoveDefineAction(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
+            IProductEditionProvider productEditionProvider)
+            : base(clientEventBroker, securityProvider, productEditionProvider) {
+        }
+
+        #endregion
+    }
+}

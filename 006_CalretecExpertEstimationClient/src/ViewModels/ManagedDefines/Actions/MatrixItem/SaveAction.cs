@@ -1,0 +1,37 @@
+#region using...
+
+using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.Security.Constants;
+using Calretec.ExpertEstimation.Cell;
+using Calretec.ExpertEstimation.Client.Infrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Constants;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
+
+#endregion
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.MatrixItem {
+    /// <summary>
+    ///     ViewModel that represents the Save action.
+    /// </summary>
+    [RibbonOwnerViewId("B1DAC2C4-D275-4360-B4E6-DD9993296D9D")]
+    [RibbonGroup(RibbonGroup.ManagedDefinesMatrixItemHomeGroup, 2)]
+    public class SaveAction : ManagedDefinesSaveActionBase {
+        #region Constructors...
+
+        /// <summary>
+        ///     Initializes a new instance of the <see cref="SaveAction" /> class.
+        /// </summary>
+        /// <param name="clientEventBroker"></param>
+        /// <param name="securityProvider"></param>
+        /// <param name="productEditionProvider"></param>
+        public SaveAction(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
+            IProductEditionProvider productEditionProvider)
+            : base(clientEventBroker, securityProvider, productEditionProvider) {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using FluentValidation.Results;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.GlobalDefines;
+using Calretec.ExpertEstimation.ClientInfrastructure.Validation.ErrorHandling;
+using Calretec.ExpertEstimation.ProjectMessageTypes;
+using Calretec.ExpertEstimation.Shell.Contracts.ProjectMessages.ClientServerError;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffs
+{
+    /// <summary>
+    /// Call SetTakeOffId before Calculate so results and messages are tied to the right take-off.
+    /// onCompletion may be null.
+    /// </summary>
+    public interface ITakeOffClientSideCalculator
+    {
+        ProjectMessageSource ProjectMessageSource { get; set; }
+
+        void SetTakeOffId(Guid takeOffId);
+
+        void Calculate(TakeOffViewModel takeOffViewModel, IEnumerable<IGlobalDefineDataModel> globalDefines, Action onCompletion = null);
+    }
+}

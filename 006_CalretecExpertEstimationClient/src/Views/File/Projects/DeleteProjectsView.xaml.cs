@@ -1,0 +1,9 @@
+namespace Calretec.ExpertEstimation.Client.Views.File.Projects
+{
+    public partial class DeleteProjectsView
+    {
+        public DeleteProjectsView()
+        {
+        }
+    }
+}

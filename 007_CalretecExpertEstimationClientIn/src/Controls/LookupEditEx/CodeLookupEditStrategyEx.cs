@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using System.Linq;
+using DevExpress.Data.Filtering;
+using DevExpress.Xpf.Grid.LookUp;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx
+{
+    public class CodeLookupEditStrategyEx : LookupEditStrategyEx
+    {
+        public CodeLookupEditStrategyEx(LookUpEdit editor) : base(editor) { }
+
+        protected override CriteriaOperator CreateDisplayFilterCriteria(string text)
+        {
+            // Empty text gives an empty criteria, which clears the display filter.
+            if (string.IsNullOrEmpty(text))
+            {
+                return CriteriaOperator.Parse(string.Empty);
+            }
+
+            // Matches the text anywhere in any of the four fields. Quotes must already be doubled
+            // by the caller, as UpdateDisplayFilter does.
+            var criteria = new List<string>
+            {
+                $"Contains([Name], '{text}')",
+                $"Contains([Description], '{text}')",
+                $"Contains([Path], '{text}')",
+                $"Contains([Unit], '{text}')"
+            };
+            return CriteriaOperator.Parse(string.Join(" OR ", criteria));
+        }
+
+        public override bool ProcessNewValue(string editText)
+        {
+            // Typed text is never added as a new item; the base then clears the value.
+            return base.ProcessNewValue(string.Empty);
+        }
+    }
+}

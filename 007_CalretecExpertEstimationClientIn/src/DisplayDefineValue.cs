@@ -1,0 +1,53 @@
+using Calretec.ExpertEstimation.Dtos;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Extensions;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure
+{
+    public static class DisplayDefineValue
+    {
+        public static string ConvertDefine(string formula, Dictionary<string, ReferencedDefineDto> referencedDefines, int roundPlaces)
+        {
+            if (string.IsNullOrWhiteSpace(formula))
+                return string.Empty;
+
+            if (referencedDefines.NullOrNone())
+                return formula;
+
+            var result = formula;
+
+            // "%REMOVE%" sits between the kept "#" and the name, so later keys no longer match
+            // "#name"; it is stripped at the end. E.g. "#Rate" becomes "<value>[#Rate]".
+            var template = "{0}[#%REMOVE%{1}]";
+
+            // Longest keys first, so a key that is a prefix of a longer one cannot split it.
+            foreach (var item in referencedDefines.OrderByDescending(x => x.Key.Length))
+            {
+                if (item.Value.Scope == DefinedValueType.Alias)
+                    continue;
+
+                int start = result.IndexOf(item.Key, StringComparison.InvariantCultureIgnoreCase);
+                // Only the first occurrence decides, and it must be preceded by "#", so a match at
+                // position 0 is skipped.
+                if (start <= 0)
+                    continue;
+                var preChar = result.Substring(start - 1, 1);
+                if (preChar != "#")
+                    continue;
+
+                var itemName = result.Substring(start, item.Key.Length);
+
+                var displayValue = (item.Value.Value / 1M).RoundAndToString(roundPlaces);
+                var replaceValue = string.Format(template, displayValue, itemName);
+                // Uses the casing found in the text, since Replace is case-sensitive.
+                result = result.Replace($"#{itemName}", replaceValue);
+            }
+
+            result = result.Replace("%REMOVE%", "");
+            return result;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using Caliburn.Micro;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ItemStyling;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.DataRelay;
+using System;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.ItemNotes;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedule
+{
+    /// <summary>
+    /// Lists the schedule items whose highlight from the project changed, so open views can restyle
+    /// those rows only.
+    /// </summary>
+    public class CostScheduleItemHighlightedFromProjectChangedClientMessage : ClientMessageBase
+    {
+        /// <summary>
+        /// Stored as passed, with no copy or null check.
+        /// </summary>
+        public Guid[] UpdatedIds { get; }
+
+        public CostScheduleItemHighlightedFromProjectChangedClientMessage(Guid[] updatedIds)
+        {
+            UpdatedIds = updatedIds;
+        }
+    }
+}

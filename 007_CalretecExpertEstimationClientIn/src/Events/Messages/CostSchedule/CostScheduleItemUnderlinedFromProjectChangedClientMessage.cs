@@ -1,0 +1,25 @@
+using Caliburn.Micro;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ItemStyling;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.DataRelay;
+using System;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.ItemNotes;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedule
+{
+    /// <summary>
+    /// Lists the schedule items whose underline styling from the project changed, so views can
+    /// restyle those rows only.
+    /// </summary>
+    public class CostScheduleItemUnderlinedFromProjectChangedClientMessage : ClientMessageBase
+    {
+        /// <summary>
+        /// Stored as passed, with no copy or null check.
+        /// </summary>
+        public Guid[] UpdatedIds { get; }
+
+        public CostScheduleItemUnderlinedFromProjectChangedClientMessage(Guid[] updatedIds)
+        {
+            UpdatedIds = updatedIds;
+        }
+    }
+}

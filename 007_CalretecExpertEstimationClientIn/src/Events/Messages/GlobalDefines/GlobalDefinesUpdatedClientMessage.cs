@@ -1,0 +1,17 @@
+using Caliburn.Micro;
+using Calretec.ExpertEstimation.ClientInfrastructure.Dictionaries;
+using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.GlobalDefines;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.GlobalDefines;
+using Calretec.InterApp.Common.Enums;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.GlobalDefines
+{
+    /// <summary>
+    /// Gives no ids of the changed defines, so listeners must reload all global defines.
+    /// </summary>
+    public class GlobalDefinesUpdatedClientMessage : ClientMessageBase
+    {
+        public GlobalDefinesUpdatedClientMessage() { }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ProjectSavePoints
+{
+    /// <summary>
+    /// A HashSet holds each changed save point id only once.
+    /// </summary>
+    public class ProjectSavePointNamesChangedClientMessage : ClientMessageBase
+    {
+        public ProjectSavePointNamesChangedClientMessage(HashSet<Guid> changedSavePointIds)
+        {
+            ChangedSavePointIds = changedSavePointIds;
+        }
+
+        public HashSet<Guid> ChangedSavePointIds { get; }
+    }
+}

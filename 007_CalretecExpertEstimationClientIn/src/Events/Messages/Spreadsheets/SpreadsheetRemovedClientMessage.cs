@@ -1,0 +1,12 @@
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Spreadsheets
+{
+    /// <summary>
+    /// Carries no data; receivers reload the spreadsheet list themselves.
+    /// </summary>
+    public class SpreadsheetRemovedClientMessage : ClientMessageBase
+    {
+        public SpreadsheetRemovedClientMessage()
+        {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
+using System;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.ProjectProperties
+{
+    /// <summary>
+    /// Schedule-side user column; shares all stored fields with the base and differs only in the
+    /// reported column type.
+    /// </summary>
+    public class ProjectPropertiesScheduleUserColumnClientDataModel : ProjectPropertiesUserColumnClientDataModel
+    {
+        public ProjectPropertiesScheduleUserColumnClientDataModel(Guid id, string name, string description, string reference) : base(id, name, description, reference)
+        {
+        }
+
+        /// <summary>
+        /// Fixed for this type, so the column kind cannot be changed after construction.
+        /// </summary>
+        public override UserColumnType UserColumnType => UserColumnType.Schedule;
+    }
+}

@@ -1,0 +1,16 @@
+using PropertyChanged;
+using System;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.ViewLayoutModels
+{
+    /// <summary>
+    /// A null GridFontSize means no size has been chosen for the allocation grid.
+    /// </summary>
+    public class GroupResourceCostEstimateCodeAllocationViewLayoutModel : IViewLayoutModel, IHaveGridViewLayoutModel
+    {
+        public Guid ViewId { get; set; }
+        public String VersionNumber { get; set; }
+        public String GridLayout { get; set; }
+        public double? GridFontSize { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using PropertyChanged;
+using System;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.ViewLayoutModels
+{
+    /// <summary>
+    /// Stores only the keys; this screen keeps no layout values.
+    /// </summary>
+    public class NewProjectViewLayoutModel : IViewLayoutModel
+    {
+        public Guid ViewId { get; set; }
+        public String VersionNumber { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+using PropertyChanged;
+using System;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.ViewLayoutModels
+{
+    /// <summary>
+    /// Carries only its keys, with no settings of its own.
+    /// </summary>
+    public class PieChartContentSpecificIdViewLayoutModel : IViewLayoutModel, IAmASpecificIdViewLayoutModel
+    {
+        public Guid ViewId { get; set; }
+        public String VersionNumber { get; set; }
+        public Guid Id { get; set; }
+    }
+
+    public class PieChartContentViewLayoutModel : IViewLayoutModel, IHaveIdSpecificViewLayoutModels
+    {
+        public PieChartContentViewLayoutModel()
+        {
+            // Created here so the store is never null on a new model.
+            this.IdSpecificViewLayoutModels = new LayoutStore();
+        }
+
+        public Guid ViewId { get; set; }
+        public String VersionNumber { get; set; }
+        public LayoutStore IdSpecificViewLayoutModels { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.ViewLayoutModels
+{
+    /// <summary>
+    /// Grid layout for the resource code allocation view.
+    /// </summary>
+    public class ResourceCodeAllocationViewLayoutModel : IViewLayoutModel, IHaveGridViewLayoutModel
+    {
+        public Guid ViewId { get; set; }
+
+        public string VersionNumber { get; set; }
+
+        public string GridLayout { get; set; }
+
+        /// <summary>
+        /// Null means no saved font size, and the grid uses its default.
+        /// </summary>
+        public double? GridFontSize { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.ViewLayoutModels
+{
+    /// <summary>
+    /// Has no settings beyond the view id and the version.
+    /// </summary>
+    public class SummarisedResourceFlowGraphContentViewLayoutModel : IViewLayoutModel
+    {
+        public Guid ViewId { get; set; }
+
+        public string VersionNumber { get; set; }
+    }
+}

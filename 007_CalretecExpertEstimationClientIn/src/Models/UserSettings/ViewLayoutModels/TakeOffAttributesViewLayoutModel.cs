@@ -1,0 +1,21 @@
+using System;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.ViewLayoutModels
+{
+    /// <summary>
+    /// Grid layout for take-off attributes.
+    /// </summary>
+    public class TakeOffAttributesViewLayoutModel : IViewLayoutModel, IHaveGridViewLayoutModel
+    {
+        public Guid ViewId { get; set; }
+
+        public string VersionNumber { get; set; }
+
+        public string GridLayout { get; set; }
+
+        /// <summary>
+        /// Null means no saved font size.
+        /// </summary>
+        public double? GridFontSize { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces
+{
+    public interface ICostScheduleFunctionMetadataProvider : IFunctionMetadataProvider
+    {
+        void LoadMetadata();
+    }
+}

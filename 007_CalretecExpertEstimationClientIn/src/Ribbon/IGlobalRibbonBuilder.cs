@@ -1,0 +1,16 @@
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
+
+using System.Collections.Generic;
+using DevExpress.Xpf.Ribbon;
+
+/// <summary>
+/// Supplies the sorted backstage items that appear in every context.
+/// </summary>
+public interface IGlobalRibbonBuilder
+{
+    /// <summary>
+    /// Builds the global menu items.
+    /// </summary>
+    /// <returns></returns>
+    IEnumerable<BackstageItem> BuildGlobalMenuItems();
+}

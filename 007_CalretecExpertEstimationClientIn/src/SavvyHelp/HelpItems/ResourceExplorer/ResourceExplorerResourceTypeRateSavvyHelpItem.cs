@@ -1,0 +1,33 @@
+using Calretec.ExpertEstimation.ClientInfrastructure.Binding;
+using Calretec.ExpertEstimation.ClientInfrastructure.Enums.SavvyHelp;
+using Calretec.ExpertEstimation.Extensions;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.SavvyHelp.HelpItems.ResourceExplorer
+{
+    /// <summary>
+    /// Help entry for the Resource Type Rate column. This target is absent from the base list, so
+    /// no entry links here and this entry links to every listed target.
+    /// </summary>
+    public class ResourceExplorerResourceTypeRateSavvyHelpItem : ResourceExplorerSavvyHelpItemBase
+    {
+        public override string Content
+        {
+            get { return ResourceExplorerSavvyDescriptions.ResourceTypeRate; }
+        }
+
+        public override SavvyHelpTarget Target
+        {
+            get { return SavvyHelpTarget.ResourceExplorerResourceTypeRate; }
+        }
+
+        public override SavvyHelpElementType ElementType
+        {
+            get { return SavvyHelpElementType.GridColumn; }
+        }
+
+        public override string Title
+        {
+            get { return "{0} {1}:".FormatWith(Target.GetDescription(), ElementType.GetDescription()); }
+        }
+    }
+}

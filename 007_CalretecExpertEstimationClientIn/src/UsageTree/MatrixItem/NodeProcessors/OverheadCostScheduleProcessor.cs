@@ -1,0 +1,34 @@
+using System;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.CostSchedule;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.Matrices.MatrixItemUsages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Properties;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.MatrixItem.NodeProcessors
+{
+    /// <summary>
+    /// Overhead-cost schedule branch of the rate item tree.
+    /// </summary>
+    public sealed class OverheadCostScheduleProcessor : CostScheduleProcessor
+    {
+        public OverheadCostScheduleProcessor(ICostScheduleItemProcessor costScheduleItemProcessor) : base(
+            costScheduleItemProcessor)
+        {
+        }
+
+        protected override string ScheduleTypeName => Resources.OverheadCostSchedule;
+        protected override UsageTreeNodeType NodeType => UsageTreeNodeType.OverheadCostScheduleItem;
+
+        protected override ICostScheduleItemDataModel[] GetAllItems(IMatrixItemUsageTreeContext context)
+        {
+            return context.OverheadCostScheduleItems;
+        }
+
+        protected override IAmAMatrixItemUsageTreeNode CreateParentScheduleNode(IMatrixItemUsageTreeContext context,
+            Guid parentNodeId)
+        {
+            // The schedule node carries the context's rate so its quantity total can be shown
+            // against it.
+            return new OverheadCostScheduleNodeModel(parentNodeId, context.MatrixItemRate);
+        }
+    }
+}

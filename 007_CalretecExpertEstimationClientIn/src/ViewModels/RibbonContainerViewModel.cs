@@ -1,0 +1,56 @@
+using System;
+using System.Linq;
+using Caliburn.Micro;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.RibbonModels;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+
+/// <summary>
+/// Wraps a screen with its ribbon, forwarding lock scope changes to both the screen and its ribbon
+/// manager.
+/// </summary>
+public class RibbonContainerViewModel : Conductor<ViewModel>, IHaveLockScope
+{
+    private readonly ViewModel _childViewModel;
+    private readonly IRibbonActionManager _ribbonActionManager;
+
+    public ViewModel ChildViewModel => _childViewModel;
+
+    public RibbonContainerViewModel(ViewModel childViewModel, RibbonActionManager.Factory ribbonActionManagerFactory)
+    {
+        _childViewModel = childViewModel;
+        _ribbonActionManager = ribbonActionManagerFactory(_childViewModel);
+        // Categories are built immediately, so the properties below are valid once the container
+        // exists.
+        _ribbonActionManager.ConstructCategories();
+    }
+
+    public BindableCollectionEx<RibbonItem> ContextMenuItems => _ribbonActionManager.ContextMenuItems;
+
+    public BindableCollectionEx<Category> Categories => _ribbonActionManager.Categories;
+
+    /// <summary>
+    /// Reads the manager's current collection each time, since building replaces it.
+    /// </summary>
+    public bool HasCategories => Categories.Any();
+
+    public bool ShowStatusBar => _childViewModel is IHaveAStatusBar;
+
+    protected override void OnInitialize()
+    {
+        base.OnInitialize();
+        ActivateItem(_childViewModel);
+    }
+
+    public Guid LockScope => ChildViewModel.LockScope;
+
+    /// <summary>
+    /// The child is updated before the manager, whose re-evaluation then runs with the new scope.
+    /// </summary>
+    public void SetLockScope(Guid lockScope)
+    {
+        ChildViewModel.SetLockScope(lockScope);
+        _ribbonActionManager.SetLockScope(lockScope);
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+
+namespace Calretec.ExpertEstimation.Attributes
+{
+	/// <summary>
+	/// Only one per class; the id string must parse as a Guid or reading the attribute throws.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+	public class PrivilegeMetaDataAttribute : Attribute
+	{
+		private readonly string _displayName;
+		private readonly Guid _id;
+
+		/// <summary>
+		/// The id must be a string Guid.Parse accepts, else FormatException when the attribute is
+		/// read.
+		/// </summary>
+		public PrivilegeMetaDataAttribute(string id, string displayName)
+		{
+			_displayName = displayName;
+			_id = Guid.Parse(id);
+		}
+
+		public Guid Id => _id;
+
+		public string DisplayName => _displayName;
+	}
+}

@@ -1,0 +1,15 @@
+using JetBrains.Annotations;
+using Calretec.ExpertEstimation.Calculations.Calculators.AdvancedDeferredIncome;
+using Calretec.ExpertEstimation.Calculations.Contexts;
+
+namespace Calretec.ExpertEstimation.Calculations.Calculators
+{
+	public interface IAdvancedDeferredIncomeItemPercentageOfContractCalculator
+	{
+		/// <summary>
+		/// Both arguments must be non-null; the model is updated from a percentage of the contract
+		/// value.
+		/// </summary>
+		void Calculate([NotNull] IAdvancedDeferredIncomeCalculationContext context, [NotNull] IAdvancedDeferredIncomeCalculationModel model);
+	}
+}

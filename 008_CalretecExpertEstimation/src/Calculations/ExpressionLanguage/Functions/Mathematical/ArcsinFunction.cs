@@ -1,0 +1,45 @@
+using System;
+using System.ComponentModel;
+using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Attributes;
+
+namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Mathematical
+{
+    /// <summary>
+    /// Returns the angle whose sine is the specified number
+    /// </summary>
+    [FunctionAlias(Alias)]
+    public static class ArcsinFunction
+    {
+        private const string Alias = "Asin";
+
+        /// <summary>
+        /// Returns the angle whose sine is the specified number.
+        /// </summary>
+        /// <param name="value">The value to sin</param>
+        /// <param name="outputType">The desired output. ("Degrees" or "Radians")</param>
+        /// <returns>The trigonometric function applied to the value</returns>
+        [Description("Returns the arc sine of a specified value")]
+        [FunctionAvailableInDirectCostSchedule]
+        [FunctionAvailableInCostEstimate]
+        [FunctionAvailableInMetricsCalculationSheet]
+        [FunctionAvailableInResourceCalculationSheet]
+        [FunctionAvailableInOverheadCostSchedule]
+        [FunctionAvailableInTakeOff]
+        public static decimal? Function([Description("The value to find the arc sin of")] decimal? value, [Description("The desired output. (\"Degrees\" or \"Radians\")")] StringConstantReference outputType)
+        {
+            // The decimal input is validated first, then converted to double for Math.Asin; the
+            // result is returned in the unit named by outputType.
+            return TrigonometricFunctions.ExecuteFunction(value, ValidateInput, (double x) => Math.Asin(x), outputType);
+        }
+
+        private static void ValidateInput(decimal inputValue)
+        {
+            // Arc sine is only defined on [-1, 1]; Math.Asin would return NaN outside it, which a
+            // decimal cannot represent.
+            if (inputValue < -1 || inputValue > 1)
+            {
+                throw new ArgumentOutOfRangeException("Input value must be between -1 and 1");
+            }
+        }
+    }
+}

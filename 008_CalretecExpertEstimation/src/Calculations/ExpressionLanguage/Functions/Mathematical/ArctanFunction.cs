@@ -1,0 +1,44 @@
+using System;
+using System.ComponentModel;
+using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Attributes;
+
+namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Mathematical
+{
+    /// <summary>
+    /// Returns the angle whose tan is the specified number
+    /// </summary>
+    [FunctionAlias(Alias)]
+    public static class ArctanFunction
+    {
+        private const string Alias = "Atan";
+
+        /// <summary>
+        /// Returns the angle whose tan is the specified number.
+        /// </summary>
+        /// <param name="angle">The angle to tan</param>
+        /// <param name="outputType">The desired output. ("Degrees" or "Radians")</param>
+        /// <returns>The trigonometric function applied to the value</returns>
+        [Description("Returns the arc tangent of a specified value")]
+        [FunctionAvailableInDirectCostSchedule]
+        [FunctionAvailableInOverheadCostSchedule]
+        [FunctionAvailableInCostEstimate]
+        [FunctionAvailableInMetricsCalculationSheet]
+        [FunctionAvailableInResourceCalculationSheet]
+        [FunctionAvailableInTakeOff]
+        public static decimal? Function([Description("The angle to find the arc tan of")] decimal? angle, [Description("The desired output. (\"Degrees\" or \"Radians\")")] StringConstantReference outputType)
+        {
+            // Math.Atan accepts any finite input, so only the check below can reject a value.
+            return TrigonometricFunctions.ExecuteFunction(angle, ValidateInput, (double x) => Math.Atan(x), outputType);
+        }
+
+        private static void ValidateInput(decimal angle)
+        {
+            // Rejects inputs where |x| mod 180 equals 90, e.g. 90, 270 or -450; every other value
+            // is passed to Math.Atan.
+            if (Math.Abs(angle) % 180 == 90)
+            {
+                throw new ArgumentException("Angle would result in an infinite result", nameof(angle));
+            }
+        }
+    }
+}

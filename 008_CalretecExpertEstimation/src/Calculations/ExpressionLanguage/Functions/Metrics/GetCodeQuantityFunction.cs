@@ -1,0 +1,41 @@
+namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Metrics
+{
+    using System.ComponentModel;
+    using System.Linq;
+
+    using Calretec.ExpertEstimation.Calculations.Contexts;
+    using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Attributes;
+    using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Shared;
+    using Calretec.ExpertEstimation.Dtos.Codes;
+
+    /// <summary>
+    /// Sums code quantities for the matched top-level codes. Zero and negative quantities are left
+    /// out.
+    /// </summary>
+    public static class GetCodeQuantityFunction
+    {
+        [Description("Returns the sum of quantities for matching codes in the specified Code Set.")]
+        [FunctionAvailableInMetricsCalculationSheet]
+        public static decimal Function(
+            MetricCalculationSheetLineCalculationContext calculationContext,
+            [Description("The Code Set Reference (or Name if Reference not assigned)")] StringConstantReference codeSetReference,
+            [Description("The Code LookupValue (or Full Path Name if LookupValue not assigned) (with or without a wild card of *), in double inverted commas")] StringConstantReference codeReference)
+        {
+            var codes = GetCodeHelper.GetTopLevelMatches(calculationContext, codeSetReference, codeReference);
+
+            // No matching codes gives zero instead of an error.
+            if (codes.Count == 0)
+            {
+                return decimal.Zero;
+            }
+
+            // Example: quantities 5, -2 and 0 sum to 5. When every quantity is zero or below,
+            // DefaultIfEmpty keeps the result at zero.
+            return codes
+                .Select(c => c.Quantity)
+                .Where(q => q > decimal.Zero)
+                .DefaultIfEmpty(decimal.Zero)
+                .Sum();
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using ProtoBuf;
+using System;
+using System.Runtime.Serialization;
+
+namespace Calretec.ExpertEstimation.ClipboardModel
+{
+    /// <summary>
+    /// Uses protobuf subtype tag 10001 on the base class.
+    /// </summary>
+    [Serializable]
+    [ProtoContract]
+    [DataContract]
+    public class DirectCostScheduleClipboardModel : CostScheduleClipboardModel<DirectCostScheduleItemClipboardModel>
+    {
+       
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using Calretec.ExpertEstimation.Enums;
+using ProtoBuf;
+
+namespace Calretec.ExpertEstimation.ClipboardModel
+{
+    /// <summary>
+    /// Marker type with no fields; its type alone says what was copied.
+    /// </summary>
+    [Serializable]
+    [ProtoContract]
+    public class MatrixDefinesClipboardModel : IAmAClipboardModel
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using System.Runtime.Serialization;
+using Calretec.ExpertEstimation.Properties;
+using ProtoBuf;
+
+namespace Calretec.ExpertEstimation.Dtos.Analysis.ProjectAnalysis
+{
+    /// <summary>
+    /// Summary row for margin; the name is taken from the localized resource when the object is
+    /// constructed.
+    /// </summary>
+    [ProtoContract]
+    [DataContract]
+    public class MarginSummaryItemDto : SummaryItemDto
+    {
+        public MarginSummaryItemDto()
+            : base(Resources.ProjectAnalysisMarginLabel)
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Calretec.ExpertEstimation.Interfaces;
+using ProtoBuf;
+using System.Runtime.Serialization;
+
+namespace Calretec.ExpertEstimation.Dtos.CostSchedules.Query
+{
+	/// <summary>
+	/// Carries no fields, so the request type alone selects the spread-groups view.
+	/// </summary>
+	[ProtoContract]
+	[DataContract]
+	public class GetDirectCostScheduleWithSpreadGroupsRequest : IRequest, IRequestResponse
+	{
+	}
+}

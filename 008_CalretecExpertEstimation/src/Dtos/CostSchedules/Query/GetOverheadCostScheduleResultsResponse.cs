@@ -1,0 +1,33 @@
+using Calretec.ExpertEstimation.WebServices.Shared;
+using ProtoBuf;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace Calretec.ExpertEstimation.Dtos.CostSchedules.Query
+{
+	/// <summary>
+	/// Reply carrying the overhead results aggregate.
+	/// </summary>
+	[ProtoContract]
+	[DataContract]
+	public class GetOverheadCostScheduleResultsResponse : ResponseBase
+	{
+		[ProtoMember(1)]
+		[DataMember]
+		public OverheadCostScheduleResultsAggregateDto OverheadCostScheduleResults { get; set; }
+
+		/// <summary>
+		/// Tag 1000; initialised so it is non-null after protobuf decoding.
+		/// </summary>
+		[ProtoMember(1000)]
+		[DataMember]
+		public override List<ResponseMessage> ErrorMessages { get; set; } = new List<ResponseMessage>();
+
+		/// <summary>
+		/// Tag 1001; initialised so it is non-null after protobuf decoding.
+		/// </summary>
+		[ProtoMember(1001)]
+		[DataMember]
+		public override List<ResponseMessage> InfoMessages { get; set; } = new List<ResponseMessage>();
+	}
+}

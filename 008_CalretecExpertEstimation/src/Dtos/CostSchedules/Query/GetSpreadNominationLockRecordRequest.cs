@@ -1,0 +1,15 @@
+using Calretec.ExpertEstimation.Interfaces;
+using ProtoBuf;
+using System.Runtime.Serialization;
+
+namespace Calretec.ExpertEstimation.Dtos.CostSchedules.Query
+{
+	/// <summary>
+	/// Carries no fields, so the request type alone selects the lock-record lookup.
+	/// </summary>
+	[ProtoContract]
+	[DataContract]
+	public class GetSpreadNominationLockRecordRequest : IRequest, IRequestResponse
+	{
+	}
+}

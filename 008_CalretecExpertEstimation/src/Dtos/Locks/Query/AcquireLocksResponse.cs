@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using ProtoBuf;
+
+namespace Calretec.ExpertEstimation.Dtos.Locks.Query
+{
+    /// <summary>
+    /// Response for the AcquireLocks query.
+    /// </summary>
+    [ProtoContract]
+    [DataContract]
+    public class AcquireLocksResponse : ResponseBase
+    {
+        /// <summary>
+        /// Result of attempting to acquire a list of locks
+        /// </summary>
+        [ProtoMember(1)]
+        [DataMember]
+        public AcquireLockResultDto LockResult { get; set; }
+
+        /// <summary>
+        /// List of error messages that occurred during the request. These are messages that
+        /// is presented to the user as to why the request failed.
+        /// 
+        /// May be null if the query returned without errors.
+        /// </summary>
+        [ProtoMember(1000)]
+        [DataMember]
+        public override List<ResponseMessage> ErrorMessages { get; set; } = new List<ResponseMessage>();
+
+        /// <summary>
+        /// List of info messages that were produced by the request.
+        /// 
+        /// May be null if no info messages were produced.
+        /// </summary>
+        [ProtoMember(1001)]
+        [DataMember]
+        public override List<ResponseMessage> InfoMessages { get; set; } = new List<ResponseMessage>();
+    }
+}

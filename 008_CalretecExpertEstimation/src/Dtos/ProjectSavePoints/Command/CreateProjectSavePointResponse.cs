@@ -1,0 +1,20 @@
+using ProtoBuf;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace Calretec.ExpertEstimation.Dtos.ProjectSavePoints.Command
+{
+	[ProtoContract, DataContract]
+	public class CreateProjectSavePointResponse : ResponseBase
+	{
+		/// <summary>
+		/// Carries only messages; success is shown by an empty ErrorMessages list.
+		/// </summary>
+		[ProtoMember(1000), DataMember]
+		public override List<ResponseMessage> ErrorMessages { get; set; } = new List<ResponseMessage>();
+
+		[ProtoMember(1001), DataMember]
+		public override List<ResponseMessage> InfoMessages { get ; set; } = new List<ResponseMessage>();
+	}
+}

@@ -1,0 +1,17 @@
+using Newtonsoft.Json;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using ProtoBuf;
+using System.Runtime.Serialization;
+
+namespace Calretec.ExpertEstimation.Dtos.Reports.Query
+{
+    /// <summary>
+    /// Spread allocation report request with direct focus. It is serialized through ProtoInclude
+    /// tag 20001 on its base.
+    /// </summary>
+    [DataContract]
+    [ProtoContract]
+    public class GetDirectFocusSpreadAllocationsReportRequest : GetSpreadAllocationReportRequest
+    {
+    }
+}

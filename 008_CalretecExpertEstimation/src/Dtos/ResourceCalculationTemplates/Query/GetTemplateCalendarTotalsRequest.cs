@@ -1,0 +1,19 @@
+using System;
+using System.Runtime.Serialization;
+using Calretec.ExpertEstimation.Interfaces;
+using ProtoBuf;
+
+namespace Calretec.ExpertEstimation.Dtos.ResourceCalculationTemplates.Query
+{
+    /// <summary>
+    /// Request for one template's calendar totals, keyed by TemplateId.
+    /// </summary>
+    [DataContract]
+    [ProtoContract]
+    public class GetTemplateCalendarTotalsRequest : IRequest, IRequestResponse
+    {
+        [DataMember]
+        [ProtoMember(1)]
+        public Guid TemplateId { get; set; }
+    }
+}

@@ -1,0 +1,33 @@
+using ProtoBuf;
+using System;
+using System.Runtime.Serialization;
+
+namespace Calretec.ExpertEstimation.Dtos.Resources
+{
+	/// <summary>
+	/// The only constructor needs arguments and none is parameterless, which matters to any
+	/// deserializer that must create instances.
+	/// </summary>
+	[ProtoContract]
+	[DataContract]
+	public class InsertAndUpdateResourceRequest
+	{
+		public InsertAndUpdateResourceRequest(int lineNumber, Guid id)
+		{
+			LineNumber = lineNumber;
+			// Only Id is set on the nested update request; every other field keeps its default.
+			UpdateRequest = new UpdateResourceRequest
+			{
+				Id = id
+			};
+		}
+
+		[ProtoMember(1)]
+		[DataMember]
+		public int LineNumber { get; set; }
+
+		[ProtoMember(2)]
+		[DataMember]
+		public UpdateResourceRequest UpdateRequest { get; set; }
+	}
+}

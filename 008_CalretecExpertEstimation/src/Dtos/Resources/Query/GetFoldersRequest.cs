@@ -1,0 +1,14 @@
+using ProtoBuf;
+using Calretec.ExpertEstimation.Interfaces;
+using System.Runtime.Serialization;
+
+namespace Calretec.ExpertEstimation.Dtos.Resources.Query
+{
+    /// <summary>
+    /// Has no fields, so every instance serializes to an empty message.
+    /// </summary>
+    [ProtoContract, DataContract]
+    public class GetFoldersRequest : IRequest, IRequestResponse
+    {
+    }
+}

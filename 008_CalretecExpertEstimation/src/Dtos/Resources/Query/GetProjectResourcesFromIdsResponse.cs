@@ -1,0 +1,27 @@
+using ProtoBuf;
+using Calretec.ExpertEstimation.WebServices.Resource;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace Calretec.ExpertEstimation.Dtos.Resources.Query
+{
+    /// <summary>
+    /// Reply to GetProjectResourcesFromIdsRequest.
+    /// </summary>
+    [ProtoContract, DataContract]
+    public class GetProjectResourcesFromIdsResponse : ResponseBase
+    {
+        /// <summary>
+        /// Initialised to empty so that callers need no null check.
+        /// </summary>
+        [ProtoMember(1), DataMember]
+        public List<ResourceDto> Resources { get; set; } = new List<ResourceDto>();
+
+        [ProtoMember(1000), DataMember]
+        public override List<ResponseMessage> ErrorMessages { get; set; } = new List<ResponseMessage>();
+
+        [ProtoMember(1001), DataMember]
+        public override List<ResponseMessage> InfoMessages { get; set; } = new List<ResponseMessage>();
+    }
+}

@@ -1,0 +1,14 @@
+namespace Calretec.ExpertEstimation.Enums
+{
+    /// <summary>
+    /// Length of one accrual period.
+    /// </summary>
+    public enum AccrualPeriod
+    {
+        Week,
+
+        Month,
+
+        Year
+    }
+}

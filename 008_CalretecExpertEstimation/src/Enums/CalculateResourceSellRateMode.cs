@@ -1,0 +1,27 @@
+using System;
+using System.ComponentModel;
+using Calretec.ExpertEstimation.Attributes;
+
+namespace Calretec.ExpertEstimation.Enums
+{
+    /// <summary>
+    /// Bits start at 1, so there is no zero member; default(CalculateResourceSellRateMode) matches
+    /// no named value.
+    /// </summary>
+    [Flags]
+    public enum CalculateResourceSellRateMode
+    {
+        [Description("Sell rates on resources are not used in margin calculations")]
+        IgnoreSellRates = 1 << 0,
+
+        [Description("Sell rates on resources contribute to the generation of margin within the project")]
+        SellRatesOnResources = 1 << 1,
+
+        /// <summary>
+        /// Carries IgnoreMember in addition to its Description, unlike the other two modes.
+        /// </summary>
+        [Description("Sell rates on resources represent the complete markup applied to the project")]
+        [IgnoreMember]
+        ExclusivelySellRatesOnResources = 1 << 2
+    };
+}

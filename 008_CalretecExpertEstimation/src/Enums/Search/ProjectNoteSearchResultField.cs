@@ -1,0 +1,10 @@
+namespace Calretec.ExpertEstimation.Enums.Search
+{
+	/// <summary>
+	/// The single searchable field of a project note.
+	/// </summary>
+	public enum ProjectNoteSearchResultField
+	{
+		Note
+	}
+}

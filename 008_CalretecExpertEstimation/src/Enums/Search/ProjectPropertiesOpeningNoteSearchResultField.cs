@@ -1,0 +1,10 @@
+namespace Calretec.ExpertEstimation.Enums.Search
+{
+	/// <summary>
+	/// The single searchable field of the project opening note.
+	/// </summary>
+	public enum ProjectPropertiesOpeningNoteSearchResultField
+	{
+		Note
+	}
+}

@@ -1,0 +1,29 @@
+using System;
+using System.ComponentModel;
+
+namespace Calretec.ExpertEstimation.FeatureToggling
+{
+    /// <summary>
+    /// Flags enum, so a licence can hold several editions at once. Each named edition takes its own
+    /// bit, and None (shown as "Unregistered") is the empty set.
+    /// </summary>
+    [Flags]
+    public enum Editions
+    {
+        [Description("Unregistered")]
+        None = 0,
+        ReadOnly = 1 << 0,
+        Management = 1 << 1,
+        Excelerate = 1 << 2,
+        Express = 1 << 3,
+        Genesis = 1 << 4,
+        Evolution = 1 << 5,
+        [Description("In Development")]
+        InDevelopment = 1 << 6,
+        /// <summary>
+        /// All is 65535, which sets the low 16 bits. That covers bits 0 to 6 used above and leaves
+        /// room for nine more editions before All needs to widen.
+        /// </summary>
+        All = 65535
+    }
+}

@@ -1,0 +1,19 @@
+using System.Runtime.Serialization;
+
+namespace Calretec.ExpertEstimation.ImportExport.Model
+{
+	/// <summary>
+	/// The contract name differs from the class name, so renaming this class leaves exported files
+	/// readable, but changing the nameof target breaks them.
+	/// </summary>
+	[DataContract(Name = nameof(SpreadGroup), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	public class SpreadGroupExportModel
+	{
+		[DataMember]
+		public string Name { get; set; }
+		[DataMember]
+		public string Description { get; set; }
+		[DataMember]
+		public string Unit { get; set; }
+	}
+}

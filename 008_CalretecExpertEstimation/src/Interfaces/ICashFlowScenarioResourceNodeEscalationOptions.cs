@@ -1,0 +1,16 @@
+using System;
+using Calretec.ExpertEstimation.Dtos.Requests;
+
+namespace Calretec.ExpertEstimation.Interfaces
+{
+    /// <summary>
+    /// Escalation settings for a resource node. When IsInheritingOptions is set, the node takes its
+    /// values from elsewhere rather than from EscalationValues.
+    /// </summary>
+    public interface ICashFlowScenarioResourceNodeEscalationOptions
+    {
+        Guid ResourceNodeId { get; }
+        bool IsInheritingOptions { get; }
+        ICashFlowScenarioResourceTypeEscalationOption[] EscalationValues { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Calretec.ExpertEstimation.Interfaces
+{
+    /// <summary>
+    /// A line number.
+    /// </summary>
+    public interface IHaveALineNumber
+    {
+        int LineNumber { get; }
+    }
+}

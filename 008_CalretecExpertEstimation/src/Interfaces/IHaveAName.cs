@@ -1,0 +1,10 @@
+namespace Calretec.ExpertEstimation.Interfaces
+{
+    /// <summary>
+    /// A name.
+    /// </summary>
+    public interface IHaveAName
+    {
+        string Name { get; }
+    }
+}

@@ -1,0 +1,89 @@
+using Newtonsoft.Json;
+using Calretec.ExpertEstimation.Attributes;
+using Calretec.ExpertEstimation.Enums;
+using System;
+using System.Collections.Generic;
+
+namespace Calretec.ExpertEstimation.ProjectMessageTypes.ManagedDefines
+{
+    /// <summary>
+    /// Base class for a linked define whose stored value no longer matches its named spreadsheet
+    /// cell; each subclass fixes the area.
+    /// </summary>
+    [ProjectMessageHeader(ProjectMessageHeading.ManagedDefines)]
+    public abstract class ManagedDefineValueOutOfSyncProjectMessage : ProjectMessage
+    {
+        /// <summary>
+        /// The fields are readonly, so only a constructor can set them. A message that has been
+        /// raised cannot change its define data afterwards.
+        /// </summary>
+        public readonly string DefineName;
+        public readonly decimal DefineValue;
+        public readonly string NamedCellDisplayName;
+        /// <summary>
+        /// Nullable, so a cell with no numeric value can still be reported next to the stored
+        /// define value.
+        /// </summary>
+        public readonly decimal? SpreadsheetValue;
+        /// <summary>
+        /// Records which kind of estimate or sheet the define belongs to; subclasses pass a fixed
+        /// value.
+        /// </summary>
+        public readonly ManagedDefinesArea Area;
+
+        protected ManagedDefineValueOutOfSyncProjectMessage()
+        { }
+
+        /// <summary>
+        /// Newtonsoft.Json binds JSON properties to these parameters by name, so renaming a
+        /// parameter breaks the reading of saved messages.
+        /// </summary>
+        [JsonConstructor]
+        protected ManagedDefineValueOutOfSyncProjectMessage(
+                                                ProjectMessageLevel level,
+                                                ProjectMessageSource source,
+                                                ProjectMessageViewAction viewAction,
+                                                string errorMessage,
+                                                string errorDetails,
+                                                Guid entityId,
+                                                Guid? childEntityId,
+                                                string defineName,
+                                                decimal defineValue,
+                                                string namedCellDisplayName,
+                                                decimal? spreadsheetValue,
+                                                List<ScheduledCalculationType> calculationsPrevented,
+                                                string entityName,
+                                                string childEntityName,
+                                                int? costEstimateLineNumber,
+                                                ProjectMessageSource? viewTarget,
+                                                ManagedDefinesArea area,
+                                                bool consolidateSimilarMessages)
+            : base(
+                  level: level,
+                  source: source,
+                  viewAction: viewAction,
+                  errorMessage: errorMessage,
+                  errorDetails: errorDetails,
+                  entityId: entityId,
+                  calculationsPrevented: calculationsPrevented,
+                  childEntityId: childEntityId,
+                  entityName: entityName,
+                  childEntityName: childEntityName,
+                  costEstimateLineNumber: costEstimateLineNumber,
+                  viewTarget: viewTarget,
+                  consolidateSimilarMessages: consolidateSimilarMessages)
+        {
+            DefineName = defineName;
+            DefineValue = defineValue;
+            NamedCellDisplayName = namedCellDisplayName;
+            SpreadsheetValue = spreadsheetValue;
+            Area = area;
+        }
+
+        /// <summary>
+        /// A static copy of the default, so the severity can be read without an instance.
+        /// </summary>
+        public static ProjectMessageLevel DefaultMessageLevel => ProjectMessageLevel.Warning;
+        public override ProjectMessageLevel DefaultLevel => DefaultMessageLevel;
+    }
+}

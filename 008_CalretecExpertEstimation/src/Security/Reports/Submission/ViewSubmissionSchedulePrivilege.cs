@@ -1,0 +1,20 @@
+using Calretec.ExpertEstimation.Attributes;
+using Calretec.ExpertEstimation.Security.Security.Base;
+using Calretec.ExpertEstimation.Security.Security.Projects.Data;
+
+namespace Calretec.ExpertEstimation.Security.Reports.Submission
+{
+	/// <summary>
+	/// Grants viewing of the submission schedule report in a project.
+	/// </summary>
+	[PrivilegeMetaData(_Id ,_Name )]
+	public class ViewSubmissionSchedulePrivilege : ProjectPrivilege
+	{
+		public ViewSubmissionSchedulePrivilege()
+		{
+		}
+
+		internal const string _Id = "{62877234-7759-4E5E-B502-29A83BB93422}";
+		internal const string _Name = "View Submission Schedule";
+	}
+}

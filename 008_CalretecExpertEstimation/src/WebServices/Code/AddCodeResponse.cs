@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+
+using Calretec.ExpertEstimation.Dtos.Codes;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using ProtoBuf;
+
+using System.Runtime.Serialization;
+namespace Calretec.ExpertEstimation.WebServices.Code
+{
+    /// <summary>
+    /// Represents the response to a request to add a code to a code set.
+    /// </summary>
+    [ProtoContract]
+    [DataContract]
+    public class AddCodeResponse : ResponseBase
+    {
+        /// <summary>
+        /// Gets or sets the new code added to the code set.
+        /// </summary>
+        [ProtoMember(1)]
+        [DataMember]
+        public CodeDto NewCode { get; set; }
+
+        /// <inheritdoc cref="ResponseBase.ErrorMessages"/>
+        [ProtoMember(1000)]
+        [DataMember]
+        public override List<Calretec.ExpertEstimation.Dtos.ResponseMessage> ErrorMessages { get; set; } = new List<Calretec.ExpertEstimation.Dtos.ResponseMessage>();
+
+        /// <inheritdoc cref="ResponseBase.InfoMessages"/>
+        [ProtoMember(1001)]
+        [DataMember]
+        public override List<Calretec.ExpertEstimation.Dtos.ResponseMessage> InfoMessages { get; set; } = new List<Calretec.ExpertEstimation.Dtos.ResponseMessage>();
+    }
+}

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using Calretec.ExpertEstimation.Dtos;
+using Calretec.ExpertEstimation.Dtos.Codes;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using ProtoBuf;
+using System.Runtime.Serialization;
+
+namespace Calretec.ExpertEstimation.WebServices.Code
+{
+	/// <summary>
+	/// The response class for the ReInsertOverheadCostScheduleItemAllocations call
+	/// </summary>
+	[ProtoContract]
+	[DataContract]
+	public class ReInsertOverheadCostScheduleItemAllocationsResponse : ResponseBase
+	{
+		/// <summary>
+		/// A container for the removed schedule item allocation.
+		/// </summary>
+		[ProtoMember(1)]
+		[DataMember]
+		public List<RemoveOverheadCostScheduleAllocationsDto> AllocationRemoval { get; set; } = new List<RemoveOverheadCostScheduleAllocationsDto>();
+
+		/// <summary>
+		/// The error messages.
+		/// </summary>
+		[ProtoMember(1000)]
+		[DataMember]
+		public override List<ResponseMessage> ErrorMessages { get; set; } = new List<ResponseMessage>();
+
+		/// <summary>
+		/// The info messages.
+		/// </summary>
+		[ProtoMember(1001)]
+		[DataMember]
+		public override List<ResponseMessage> InfoMessages { get; set; } = new List<ResponseMessage>();
+	}
+}

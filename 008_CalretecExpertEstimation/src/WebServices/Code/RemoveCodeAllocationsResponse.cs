@@ -1,0 +1,38 @@
+using Calretec.ExpertEstimation.Dtos;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using ProtoBuf;
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace Calretec.ExpertEstimation.WebServices.Code
+{
+	/// <summary>
+	/// The response class for the RemoveCodeAllocations web service call
+	/// </summary>
+	[ProtoContract]
+	[DataContract]
+	public class RemoveCodeAllocationsResponse : ResponseBase
+	{
+		/// <summary>
+		/// Gets or sets the Guid assigned to the undoable operation
+		/// </summary>
+		[ProtoMember(1)]
+		[DataMember]
+		public Guid UndoableOperationId { get; set; }
+
+		/// <summary>
+		/// The error messages.
+		/// </summary>
+		[ProtoMember(1000)]
+		[DataMember]
+		public override List<ResponseMessage> ErrorMessages { get; set; } = new List<ResponseMessage>();
+
+		/// <summary>
+		/// The info messages.
+		/// </summary>
+		[ProtoMember(1001)]
+		[DataMember]
+		public override List<ResponseMessage> InfoMessages { get; set; } = new List<ResponseMessage>();
+	}
+}

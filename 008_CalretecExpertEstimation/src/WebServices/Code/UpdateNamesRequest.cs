@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+using Calretec.ExpertEstimation.Dtos.Codes;
+using Calretec.ExpertEstimation.Interfaces;
+
+using ProtoBuf;
+
+using System.Runtime.Serialization;
+namespace Calretec.ExpertEstimation.WebServices.Code
+{
+    /// <summary>
+    /// Represents a request to update a code name.
+    /// </summary>
+    [ProtoContract]
+    [DataContract]
+    public class UpdateNamesRequest : IRequest
+    {
+        /// <summary>
+        /// Gets or sets the request containing a list of codes to update with their new names.
+        /// </summary>
+        [ProtoMember(1)]
+        [DataMember]
+        public List<UpdateCodeNameRequestDto> Requests { get; set; } = new List<UpdateCodeNameRequestDto>();    
+    }
+}

@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Calretec.ExpertEstimation.Dtos;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using ProtoBuf;
+
+namespace Calretec.ExpertEstimation.WebServices.CodeSet
+{
+	/// <summary>
+	/// The response returned by the update reference web service method
+	/// </summary>
+	[ProtoContract]
+	[DataContract]
+	public class UpdateReferenceResponse : ResponseBase
+	{
+		/// <summary>
+		/// The error messages.
+		/// </summary>
+		[ProtoMember(1000)]
+		[DataMember]
+		public override List<ResponseMessage> ErrorMessages { get; set; } = new List<ResponseMessage>();
+
+		/// <summary>
+		/// The info messages.
+		/// </summary>
+		[ProtoMember(1001)]
+		[DataMember]
+		public override List<ResponseMessage> InfoMessages { get; set; } = new List<ResponseMessage>();
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using Calretec.ExpertEstimation.Dtos.Calc;
+
+namespace Calretec.ExpertEstimation.WebServices.CostSchedule
+{
+    /// <summary>
+    /// Generic over the per-item re-insert model; formulas travel alongside in their own list.
+    /// </summary>
+    public interface IReinsertCostScheduleItemsRequest<TReinsertModel>
+    {
+        List<TReinsertModel> ReinsertRequests { get; set; }
+        Guid? UndoableOperationId { get; set; }
+        List<FormulaReinsertModel> FormulaReinsertModels { get; set; }
+    }
+}

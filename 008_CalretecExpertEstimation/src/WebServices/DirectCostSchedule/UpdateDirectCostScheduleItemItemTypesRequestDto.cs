@@ -1,0 +1,21 @@
+using ProtoBuf;
+using Calretec.ExpertEstimation.Enums;
+using System;
+using System.Runtime.Serialization;
+
+namespace Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
+
+[ProtoContract]
+[DataContract]
+public class UpdateDirectCostScheduleItemItemTypesRequestDto
+{
+	/// <summary>
+	/// One item and the type to set on it.
+	/// </summary>
+	[ProtoMember(1)]
+	[DataMember]
+	public Guid                  Id       { get; set; }
+	[ProtoMember(2)]
+	[DataMember]
+	public CostScheduleItemType ItemType { get; set; }
+}

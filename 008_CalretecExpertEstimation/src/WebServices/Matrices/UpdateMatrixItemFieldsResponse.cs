@@ -1,0 +1,21 @@
+using ProtoBuf;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Calretec.ExpertEstimation.Dtos;
+using Calretec.ExpertEstimation.WebServices.Shared;
+
+namespace Calretec.ExpertEstimation.WebServices.Matrices
+{
+    [ProtoContract]
+    [DataContract]
+    public class UpdateMatrixItemFieldsResponse : ResponseBase
+    {
+        [ProtoMember(1000)]
+        [DataMember]
+        public override List<ResponseMessage> ErrorMessages { get; set; }
+
+        [ProtoMember(1001)]
+        [DataMember]
+        public override List<ResponseMessage> InfoMessages { get; set; }
+    }
+}

@@ -1,0 +1,40 @@
+using Calretec.ExpertEstimation.Dtos.Codes;
+using ProtoBuf;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+
+namespace Calretec.ExpertEstimation.WebServices.Messages.Codes
+{
+    /// <summary>
+    /// Carries changed overhead cost schedule item allocations, grouped per code, for one code set.
+    /// </summary>
+    [DataContract]
+    [ProtoContract]
+    public sealed class OverheadCostScheduleItemCodeAllocationsChangedMessage : ProjectScopedMessage
+    {
+        /// <summary>
+        /// OverwriteList replaces the initialized list on deserialization.
+        /// </summary>
+        [DataMember]
+        [ProtoMember(1, OverwriteList = true)]
+        public List<OverheadCostScheduleItemAllocationsForCodeDto> ItemAllocationsPerCode { get; set; } = new List<OverheadCostScheduleItemAllocationsForCodeDto>();
+
+        /// <summary>
+        /// Used by the deserializer, with Guid.Empty as the project id.
+        /// </summary>
+        public OverheadCostScheduleItemCodeAllocationsChangedMessage() : base(Guid.Empty) { }
+
+        public OverheadCostScheduleItemCodeAllocationsChangedMessage(Guid projectId, Guid codeSetId, OverheadCostScheduleItemAllocationsForCodeDto[] itemAllocationsPerCode) : base(projectId)
+        {
+            CodeSetId = codeSetId;
+            // A null array throws ArgumentNullException. An empty array produces an empty list.
+            ItemAllocationsPerCode = itemAllocationsPerCode.ToList();
+        }
+
+        [DataMember]
+        [ProtoMember(2)]
+        public Guid CodeSetId { get; set; }
+    }
+}

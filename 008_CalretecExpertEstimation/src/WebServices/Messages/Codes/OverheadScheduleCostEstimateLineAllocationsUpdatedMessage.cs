@@ -1,0 +1,44 @@
+using Calretec.ExpertEstimation.Dtos.Codes;
+using ProtoBuf;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+
+namespace Calretec.ExpertEstimation.WebServices.Messages.Codes
+{
+    /// <summary>
+    /// Carries updated overhead schedule cost estimate line allocations, grouped per code, for one
+    /// code set.
+    /// </summary>
+    [DataContract]
+    [ProtoContract]
+    public sealed class OverheadScheduleCostEstimateLineAllocationsUpdatedMessage : ProjectScopedMessage
+    {
+        /// <summary>
+        /// OverwriteList replaces rather than appends to the initialized list.
+        /// </summary>
+        [DataMember]
+        [ProtoMember(1, OverwriteList = true)]
+        public List<ScheduleCostEstimateLineAllocationsForCodeDto> LineAllocationsPerCode { get; set; } = new List<ScheduleCostEstimateLineAllocationsForCodeDto>();
+
+        /// <summary>
+        /// Used by the deserializer, with Guid.Empty as the project id.
+        /// </summary>
+        public OverheadScheduleCostEstimateLineAllocationsUpdatedMessage() : base(Guid.Empty) { }
+
+        public OverheadScheduleCostEstimateLineAllocationsUpdatedMessage(
+            Guid projectId,
+            Guid codeSetId,
+            ScheduleCostEstimateLineAllocationsForCodeDto[] lineAllocationsPerCode) : base(projectId)
+        {
+            CodeSetId = codeSetId;
+            // A null array throws ArgumentNullException. An empty array produces an empty list.
+            LineAllocationsPerCode = lineAllocationsPerCode.ToList();
+        }
+
+        [DataMember]
+        [ProtoMember(2)]
+        public Guid CodeSetId { get; set; }
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Calretec.ExpertEstimation.Interfaces;
+using ProtoBuf;
+
+namespace Calretec.ExpertEstimation.WebServices.OverheadCostSchedule
+{
+    /// <summary>
+    /// Represents a request to restore old formula values to overhead items. This request is used to restore formula changes after undo/redo.
+    /// </summary>
+    [ProtoContract]
+    [DataContract]
+    public class OverheadCostScheduleItemFormulaRestoreRequest : IRequest
+    {
+        #region Properties
+
+        /// <summary>
+        /// Gets or sets a collection of restore formula requests.
+        /// </summary>
+        [DataMember]
+        [ProtoMember(1)]
+        public List<OverheadCostScheduleItemFormulaRestoreDto> RestoreFormulaRequests { get; set; } = 
+            new List<OverheadCostScheduleItemFormulaRestoreDto>();
+
+        /// <summary>
+        /// Gets or sets the undoable operation id associated with this request.
+        /// </summary>
+        [DataMember]
+        [ProtoMember(2)]
+        public Guid UndoableOperationId { get; set; }
+        #endregion // Properties
+    }
+}

@@ -1,0 +1,25 @@
+namespace Calretec.ExpertEstimation.WebServices.OverheadCostSchedule
+{
+    using System;
+    using System.Runtime.Serialization;
+
+    using Enums;
+
+    using ProtoBuf;
+
+    /// <summary>
+    /// Sets one item's state. Renumbering enum values changes what the integers on the wire mean.
+    /// </summary>
+    [DataContract]
+    [ProtoContract]
+    public class UpdateOverheadCostScheduleItemItemStatesRequestDto
+    {
+        [DataMember]
+        [ProtoMember(1)]
+        public Guid Id { get; set; }
+
+        [DataMember]
+        [ProtoMember(2)]
+        public CostScheduleItemState ItemState { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Runtime.Serialization;
+using Calretec.ExpertEstimation.Interfaces;
+
+using ProtoBuf;
+
+namespace Calretec.ExpertEstimation.WebServices.ProjectManagement
+{
+	/// <summary>
+	/// Request for the Coins export options of one project.
+	/// </summary>
+	[DataContract]
+	[ProtoContract]
+	public class GetCoinsExportOptionsRequest : IRequest, IRequestResponse
+	{
+		[DataMember]
+		[ProtoMember(1)]
+		public Guid Id { get; set; }
+	}
+}

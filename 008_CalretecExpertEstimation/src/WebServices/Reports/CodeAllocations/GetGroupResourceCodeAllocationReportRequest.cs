@@ -1,0 +1,17 @@
+using System;
+using System.Runtime.Serialization;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.Dtos.Reports.Query;
+using ProtoBuf;
+
+namespace Calretec.ExpertEstimation.WebServices.Reports.CodeAllocations
+{
+	[DataContract]
+	[ProtoContract]
+	public class GetGroupResourceCodeAllocationReportRequest : ReportRequestBase
+	{
+		[DataMember]
+		[ProtoMember(1)]
+		public Guid? CodeSetId { get; set; }
+	}
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.Dtos;
+using Calretec.ExpertEstimation.Dtos.Reports.CodeAllocations;
+using ProtoBuf;
+
+namespace Calretec.ExpertEstimation.WebServices.Reports.CodeAllocations
+{
+	[DataContract]
+	[ProtoContract]
+	public sealed class GetOverheadCodeAllocationsReportResponse : ResponseBase
+	{
+		/// <summary>
+		/// Public here, unlike the private constructors on the direct and resource report
+		/// responses.
+		/// </summary>
+		public GetOverheadCodeAllocationsReportResponse() { }
+
+		public GetOverheadCodeAllocationsReportResponse(CostScheduleCodeAllocationsReportDto report) => Report = report;
+
+		[DataMember]
+		[ProtoMember(1)]
+		public CostScheduleCodeAllocationsReportDto Report { get; set; }
+
+		[DataMember]
+		[ProtoMember(1000)]
+		public override List<ResponseMessage> ErrorMessages { get; set; } = new();
+
+		[DataMember]
+		[ProtoMember(1001)]
+		public override List<ResponseMessage> InfoMessages { get; set; } = new();
+	}
+}

@@ -1,0 +1,24 @@
+using Calretec.ExpertEstimation.Dtos;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using ProtoBuf;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace Calretec.ExpertEstimation.WebServices.SubcontractorComparison
+{
+    [DataContract]
+    [ProtoContract]
+    public class UpdateComparisonNamesResponse : ResponseBase
+    {
+        /// <summary>
+        /// There is no payload here. Success or failure is read only from these message lists,
+        /// which start empty.
+        /// </summary>
+        [ProtoMember(1000)]
+        [DataMember()]
+        public override List<ResponseMessage> ErrorMessages { get; set; } = new List<ResponseMessage>();
+        [ProtoMember(1001)]
+        [DataMember()]
+        public override List<ResponseMessage> InfoMessages { get; set; } = new List<ResponseMessage>();
+    }
+}

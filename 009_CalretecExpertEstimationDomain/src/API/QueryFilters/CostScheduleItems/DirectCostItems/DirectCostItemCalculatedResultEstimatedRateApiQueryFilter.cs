@@ -1,0 +1,25 @@
+using Calretec.ExpertEstimation.APIv2Models.RequestModels;
+using Calretec.ExpertEstimation.Dtos.CostSchedules;
+using System.Linq;
+
+namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.CostScheduleItems.DirectCostItems
+{
+    /// <summary>
+    /// Binds this filter to EstimatedRate and keeps only lines whose rate equals the requested
+    /// value exactly.
+    /// </summary>
+    [ApiQueryFilterField("EstimatedRate")]
+    public class DirectCostItemCalculatedResultEstimatedRateApiQueryFilter : ApiQueryFilter<DirectCostScheduleItemDto, DirectCostsRequestModel>
+    {
+        protected override IQueryable<object> DoFilter(IQueryable<DirectCostScheduleItemDto> toFilter, DirectCostsRequestModel requestModel)
+        {
+            // With no value, the list comes back unchanged rather than matching nothing.
+            if (!requestModel.EstimatedRate.HasValue)
+            {
+                return toFilter;
+            }
+
+            return toFilter.Where(p => p.EstimatedRate == requestModel.EstimatedRate);
+        }
+    }
+}

@@ -1,0 +1,56 @@
+namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.Projects
+{
+    using System.Linq;
+    using Calretec.ExpertEstimation.API.QueryFilters;
+    using Calretec.ExpertEstimation.Dtos.Projects;
+    using Calretec.ExpertEstimation.APIv2Models.RequestModels;
+
+    /// <summary>
+    /// <para>
+    /// An <see cref="ApiQueryFilter{TDtoModel,TRequestModel}"/> that filters projects by the 
+    /// property, <see cref="ProjectsRequestModel.CreatedDateAfter"/>, and passes those 
+    /// projects through where their <see cref="ProjectMetadataDto.Created"/> is greater than.
+    /// </para>
+    /// <para>
+    /// <strong>This filter will only be applied</strong> when the equivalent property,
+    /// <see cref="ProjectsRequestModel.CreatedDateAfter"/>, HasValue.  This filter does not come into
+    /// play (at all) when no value was given for the associated property.
+    /// </para>
+    /// </summary>
+    [ApiQueryFilterField(nameof(ProjectsRequestModel.CreatedDateAfter))]
+    public class ProjectsCreatedDateAfterApiQueryFilter : ApiQueryFilter<ProjectMetadataDto, ProjectsRequestModel>
+    {
+        /// <summary>
+        /// Does the actual query filtering - it filters projects by the request model's
+        /// <see cref="ProjectsRequestModel.CreatedDateAfter"/> by passing
+        /// those through where the projects' Created is greater than the given 
+        /// <see cref="ProjectsRequestModel.CreatedDateAfter"/>.
+        /// </summary>
+        /// <param name="toFilter">
+        /// A queryable of projects to filter.
+        /// </param>
+        /// <param name="requestModel">
+        /// The request which holds the properties to use for creating the filter.
+        /// </param>
+        /// <returns>
+        /// An <see cref="IQueryable"/> of the filtered projects.
+        /// </returns>
+        protected override IQueryable<object> DoFilter(IQueryable<ProjectMetadataDto> toFilter, ProjectsRequestModel requestModel)
+        {
+            // An absent CreatedDateAfter leaves the queryable untouched, so this filter adds no
+            // Where clause at all. Reading .Value below without this guard would throw for a
+            // request that omits the field.
+            if (!requestModel.CreatedDateAfter.HasValue)
+            {
+                return toFilter;
+            }
+
+            // Projects with no Created value never pass, because the HasValue test runs before
+            // .Value is read. The comparison is strict, so a project created exactly at the given
+            // instant is excluded. Only the DateTime part of the offset value is compared, which
+            // drops the offset.
+            return toFilter.Where(p => p.Created.HasValue &&
+                                       p.Created.Value.DateTime > requestModel.CreatedDateAfter.Value);
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System.Linq;
+using Calretec.ExpertEstimation.APIv2Models.RequestModels;
+using Calretec.ExpertEstimation.WebServices.Resource;
+
+namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.Resources {
+
+    /// <summary>
+    /// Calvetro tax match; the filter applies only when the request carries a value.
+    /// </summary>
+    [ApiQueryFilterField(nameof(ResourcesRequestModel.TaxImpost))]
+    public class ResourcesTaxImpostApiQueryFilter : ApiQueryFilter<ResourceDto, ResourcesRequestModel> {
+
+        /// <summary>
+        /// An absent TaxImpost returns the list unchanged, so a missing value never matches against
+        /// null.
+        /// </summary>
+        protected override IQueryable<object> DoFilter(IQueryable<ResourceDto> toFilter, ResourcesRequestModel requestModel)
+            => requestModel.TaxImpost.HasValue == false
+                ? toFilter
+                : toFilter.Where(p => p.TaxImpost == requestModel.TaxImpost);
+    }
+}

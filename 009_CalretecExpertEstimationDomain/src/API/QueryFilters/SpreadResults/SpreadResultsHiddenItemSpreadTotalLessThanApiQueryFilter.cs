@@ -1,0 +1,39 @@
+using Autofac.Features.AttributeFilters;
+using Calretec.ExpertEstimation.Core.Helpers;
+using Calretec.ExpertEstimation.Core.Models;
+using Calretec.ExpertEstimation.Domain.Contracts.API;
+using Calretec.ExpertEstimation.Domain.Contracts.DataManagers;
+using Calretec.ExpertEstimation.Dtos;
+using Calretec.ExpertEstimation.Dtos.SpreadAnalysis;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Resources.Enums.Parsers;
+using System.Linq;
+using Microsoft.IO;
+using Calretec.ExpertEstimation.Resources.API.SpreadAnalysis;
+using Calretec.ExpertEstimation.ConstantsLibrary.General;
+using Calretec.ExpertEstimation.APIv2Models.ResponseModels.SpreadAnalysis;
+using Calretec.ExpertEstimation.APIv2Models.RequestModels;
+
+namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
+{
+	/// <summary>
+	/// Keeps items whose summed hidden spread across all resource types is strictly below the
+	/// requested bound.
+	/// </summary>
+	[ApiQueryFilterField("HiddenItemSpreadTotalLessThan")]
+	public class SpreadResultsHiddenItemSpreadTotalLessThanApiQueryFilter : ApiQueryFilter<SpreadCalculationItemResultDto, SpreadResultsRequestModel>
+	{
+		protected override IQueryable<object> DoFilter(IQueryable<SpreadCalculationItemResultDto> toFilter, SpreadResultsRequestModel requestModel)
+		{
+			if (!requestModel.HiddenItemSpreadTotalLessThan.HasValue)
+			{
+				return toFilter;
+			}
+
+			// A null map is excluded, but an empty one sums to zero and passes any positive bound.
+			// Shares of 2 and 5 give 7, which passes a bound of 8.
+			return toFilter.Where(p => p.HiddenItemSpread != null &&
+										p.HiddenItemSpread.Values.Sum() < requestModel.HiddenItemSpreadTotalLessThan.Value);
+		}
+	}
+}

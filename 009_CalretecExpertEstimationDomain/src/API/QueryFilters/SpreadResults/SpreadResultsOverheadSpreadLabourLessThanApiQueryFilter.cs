@@ -1,0 +1,24 @@
+using Calretec.ExpertEstimation.APIv2Models.RequestModels;
+using Calretec.ExpertEstimation.Dtos.SpreadAnalysis;
+using Calretec.ExpertEstimation.Enums;
+using System.Linq;
+
+namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
+{
+  [ApiQueryFilterField("OverheadSpreadLabourLessThan")]
+  public class SpreadResultsOverheadSpreadLabourLessThanApiQueryFilter : ApiQueryFilter<SpreadCalculationItemResultDto, SpreadResultsRequestModel>
+  {
+    protected override IQueryable<object> DoFilter(IQueryable<SpreadCalculationItemResultDto> toFilter, SpreadResultsRequestModel requestModel)
+    {
+      // An unset limit keeps every item, even those with no Labour spread.
+      if (!requestModel.OverheadSpreadLabourLessThan.HasValue)
+      {
+        return toFilter;
+      }
+
+      // Items with no spread map or no Labour entry are excluded, not treated as zero; a limit of
+      // 5 drops a Labour spread of 5.
+      return toFilter.Where(p => p.OverheadSpread != null && p.OverheadSpread.ContainsKey(ResourceType.Labour) && p.OverheadSpread[ResourceType.Labour] < requestModel.OverheadSpreadLabourLessThan.Value);
+    }
+  }
+}

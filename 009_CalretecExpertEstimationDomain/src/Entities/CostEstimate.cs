@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Media;
+using Newtonsoft.Json;
+using Calretec.ExpertEstimation.Domain.Facts.CostEstimate;
+using Calretec.ExpertEstimation.Dtos.Matrices;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Exceptions;
+using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Validation;
+
+namespace Calretec.ExpertEstimation.Domain.Entities
+{
+    /// <summary>
+    /// Holds the numbered lines of an estimate; every add or remove raises a domain fact carrying
+    /// the project id passed in.
+    /// </summary>
+    public class CostEstimate : ValueObject, IUpdatableCostEstimate, ICostEstimate
+    {
+        private List<ICostEstimateLine> _lines;
+        
+        public CostEstimate(CostEstimateCalculationMode mode, EstimateRepresents estimateRepresents = EstimateRepresents.Estimate)
+        {
+            // Assigning through the setter creates the backing list, so the JSON constructor can
+            // append to it right after chaining here.
+            Lines = Enumerable.Empty<ICostEstimateLine>();
+            Mode = mode;
+            EstimateRepresents = estimateRepresents;
+            QuestionDefines = new QuestionDefines();
+        }
+
+        [JsonConstructor]
+        public CostEstimate(IEnumerable<ICostEstimateLine> lines, 
+                            CostEstimateCalculationMode mode, 
+                            IQuestionDefines questionDefines, 
+                            EstimateRepresents estimateRepresents = EstimateRepresents.Estimate)
+            : this(mode, estimateRepresents)
+        {
+            // A null line set leaves the estimate empty rather than failing.
+            if (lines != null) _lines.AddRange(lines);
+            // Replaces the empty defines created by the chained constructor; a null argument
+            // leaves this null.
+            QuestionDefines = questionDefines;
+        }
+
+        public IEnumerable<ICostEstimateLine> Lines
+        { 
+            get
+            {
+                // Returns the live list, so a caller that casts it can bypass the add and remove
+                // facts.
+                return _lines;
+            } 
+            
+            private set
+            {
+                _lines = new List<ICostEstimateLine>(value);    
+            }
+        }
+
+        public CostEstimateCalculationMode Mode { get; set; }
+
+        [JsonProperty("ER")]
+        public EstimateRepresents EstimateRepresents { get; set; }
+
+        [JsonProperty("QD")]
+        public IQuestionDefines QuestionDefines { get; set; }
+
+        public ICostEstimateLine AddLine(Guid projectId)
+        {
+            // Numbers follow the current highest, not the count: with lines 1, 2 and 5 the new
+            // line is 6. An empty estimate starts at 1.
+            var lineNumber = _lines.Count == 0 ? 1 : Lines.Max(l => l.LineNumber) + 1;
+            var line = new CostEstimateLine(lineNumber);
+            _lines.Add(line);
+            DomainFacts.Raise(new CostEstimateLinesAdded(projectId, new ICostEstimateLine[] { line }));
+            return line;
+        }
+
+        public void InsertLine(Guid projectId, ICostEstimateLine line)
+        {
+            // Duplicate line numbers are not rejected here; only numbers below 1 are.
+            if (line.LineNumber < 1) throw new ArgumentException("lineNumber must be larger than 0", "lineNumber");
+            _lines.Add(line);            
+            DomainFacts.Raise(new CostEstimateLinesAdded(projectId, new ICostEstimateLine[] { line }));
+        }
+
+        public void RemoveLine(Guid projectId, int lineNumber)
+        {
+            if(lineNumber < 1) throw new ArgumentException("lineNumber must be larger than 0", "lineNumber");
+            // The fact carries a snapshot of every line taken before removal, not only the lines
+            // that matched the number.
+            var removed = _lines.ToArray();
+            // Removes every line with that number, so duplicates all go at once; a missing number
+            // removes nothing but still raises the fact.
+            _lines.RemoveAll(l=>l.LineNumber == lineNumber);
+            DomainFacts.Raise(new CostEstimateLinesRemoved(projectId, removed));
+        }
+
+        
+
+        public ICostEstimateLine InsertLine(Guid projectId, Guid lineId, 
+                                            int lineNumber, string name,
+                                            decimal? enteredQuantity, 
+                                            decimal? enteredProduction, 
+                                            decimal? enteredNumber,
+                                            string resourceName, 
+                                            MatrixItemIdentifier matrixItemIdentifier, 
+                                            string formula,
+                                            bool isExcluded, Color? highlight, 
+                                            bool isBold, bool isUnderline, 
+                                            bool isItalics, string tags)
+        {
+            if(lineNumber < 1) throw new ArgumentException("lineNumber must be larger than 0", "lineNumber");
+            var line = new CostEstimateLine(lineId, lineNumber, name, enteredQuantity, 
+                enteredProduction, enteredNumber, resourceName, matrixItemIdentifier,
+                formula, isExcluded, highlight, isBold, isUnderline, isItalics, tags);
+            _lines.Add(line);
+            DomainFacts.Raise(new CostEstimateLinesAdded(projectId, new ICostEstimateLine[] { line }));
+            return line;
+        }
+
+        public void RemoveAllLines(Guid projectId)
+        {
+            // Snapshot before clearing so the fact still lists the removed lines.
+            var removed = _lines.ToArray();
+            _lines.Clear();
+            DomainFacts.Raise(new CostEstimateLinesRemoved(projectId, removed));
+        }
+
+        public void SetMode(CostEstimateCalculationMode mode)
+        {
+            if (Mode == mode) return;
+            Mode = mode;
+        }
+    }
+}

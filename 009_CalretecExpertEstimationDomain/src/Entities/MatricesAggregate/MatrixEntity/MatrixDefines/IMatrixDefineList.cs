@@ -1,0 +1,15 @@
+using Calretec.ExpertEstimation.Interfaces;
+using System;
+using System.Collections.Generic;
+
+namespace Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.MatrixDefines
+{
+    public interface IMatrixDefineList : IGetPersisted
+    {
+        /// <summary>
+        /// The lock id guards concurrent edits to this list.
+        /// </summary>
+        Guid LockId { get; }
+        IEnumerable<MatrixDefine> Items { get; }
+    }
+}

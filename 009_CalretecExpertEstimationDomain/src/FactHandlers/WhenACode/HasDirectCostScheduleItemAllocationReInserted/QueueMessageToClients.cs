@@ -1,0 +1,31 @@
+using Calretec.ExpertEstimation.Domain.Facts.CodeAllocation;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Domain.Services.Dtos;
+using Calretec.ExpertEstimation.WebServices.Messages.Codes;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACode.HasDirectCostScheduleItemAllocationReInserted
+{
+    public class QueueMessageToClients : EventHandlerBase,
+        IHandle<DirectCostScheduleItemCodeAllocationsReInserted>,
+        IHandleFacts
+    {
+        private readonly ICodeAllocationDtoDomainService _codeAllocationDtoDomainService;
+
+        public QueueMessageToClients(IUnitOfWork unitOfWork,
+            ICodeAllocationDtoDomainService codeAllocationDtoDomainService) : base(unitOfWork)
+        {
+            _codeAllocationDtoDomainService = codeAllocationDtoDomainService;
+        }
+
+        /// <summary>
+        /// After a re-insert, the clients get the current direct cost schedule item allocations for
+        /// the fact's codes, sent in the same changed message used for add and remove.
+        /// </summary>
+        public void Handle(DirectCostScheduleItemCodeAllocationsReInserted fact)
+        {
+            UnitOfWork.QueueMessage(
+                new DirectCostScheduleItemCodeAllocationsChangedMessage(fact.ProjectId, fact.CodeSetId,
+                    _codeAllocationDtoDomainService.GetDirectCostScheduleItemAllocations(fact.Codes)));
+        }
+    }
+}

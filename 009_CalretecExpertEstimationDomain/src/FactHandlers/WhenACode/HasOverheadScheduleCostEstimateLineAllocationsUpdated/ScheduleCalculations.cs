@@ -1,0 +1,36 @@
+using Calretec.ExpertEstimation.Domain.Checks.Escalation;
+using Calretec.ExpertEstimation.Domain.Facts.CodeAllocation;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Enums;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACode.HasOverheadScheduleCostEstimateLineAllocationsUpdated;
+
+/// <summary>
+/// Schedules recalculation after overhead schedule line allocations change, following the same rule
+/// as the resource allocation handler.
+/// </summary>
+public class ScheduleCalculations : EventHandlerBase, IHandle<OverheadScheduleCostEstimateLineAllocationsUpdated>
+{
+    public ScheduleCalculations(IUnitOfWork unitOfWork) : base(unitOfWork)
+    {
+    }
+
+    public void Handle(OverheadScheduleCostEstimateLineAllocationsUpdated fact)
+    {
+        var check = new CanEscalationBeCalculated(fact.ProjectId);
+        DomainChecks.Check(check);
+
+        // Escalated estimates and project results are scheduled only if escalation is enabled and
+        // the active cash flow scenario uses this code set. Otherwise those results do not depend
+        // on this change.
+        if (check.EscalationIsEnabled && check.HasActiveCashFlowScenario && check.ActiveCashFlowScenarioCodeSetId == fact.CodeSetId)
+        {
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.EscalatedCostEstimatesResult, [fact.CodeSetId]);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProjectResults);
+        }
+
+        // The cost schedule result for this code set is scheduled every time, whatever the
+        // escalation check returns.
+        UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CostScheduleCalculationResult, [fact.CodeSetId]);
+    }
+}

@@ -1,0 +1,22 @@
+using Calretec.ExpertEstimation.Core;
+using Calretec.ExpertEstimation.Domain.Facts.CostEstimate;
+using Calretec.ExpertEstimation.WebServices.Messages.CostEstimate;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACostEstimateLine.ChangesResource
+{
+    /// <summary>
+    /// Sends clients the line id and the resource name carried in the fact.
+    /// </summary>
+    public class QueueMessageToClients : EventHandlerBase, IHandle<CostEstimateLineResourceChanged>
+    {
+        public QueueMessageToClients(IUnitOfWork unitOfWork) : base(unitOfWork)
+        {
+        }
+
+        public void Handle(CostEstimateLineResourceChanged fact)
+        {
+            // Only the resource name is sent, not the resource object.
+            UnitOfWork.QueueMessage(new CostEstimateLineResourceChangedMessage(fact.ProjectId, fact.CostEstimateLineId, fact.ResourceName));
+        }
+    }
+}

@@ -1,0 +1,42 @@
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleItem.ChangesUserColumnValue
+{
+    using Calretec.ExpertEstimation.WebServices.Messages.CostSchedule.NestedCollectionDtos;
+    using System;
+    using System.Collections.Generic;
+    using Calretec.ExpertEstimation.Domain.Facts.CostSchedule.Direct;
+    using Calretec.ExpertEstimation.Domain.Interfaces;
+    using Calretec.ExpertEstimation.WebServices.Messages.CostSchedule.Direct;
+
+
+    /// <summary>
+    /// Batches user column changes into one client message per instance, keyed by item id.
+    /// </summary>
+    public class QueueMessageToClients : EventHandlerBase,
+                                         IHandle<DirectCostScheduleItemUserColumnValueChanged>
+    {
+        private readonly Dictionary<Guid, UserDefinedColumnValueDto> _columnValuesByItemId = new Dictionary<Guid, UserDefinedColumnValueDto>();
+        private bool _messageQueued;
+
+        public QueueMessageToClients(IUnitOfWork unitOfWork)
+            : base(unitOfWork)
+        {
+        }
+
+        /// <summary>
+        /// The message is queued on the first fact and holds this dictionary by reference, so
+        /// values added by later facts still reach it. For a repeated item only the last value is
+        /// kept.
+        /// </summary>
+        public void Handle(DirectCostScheduleItemUserColumnValueChanged fact)
+        {
+            if (!_messageQueued)
+            {
+                UnitOfWork.QueueMessage(new DirectCostScheduleItemUserColumnValuesChangedMessage(fact.ProjectId) { ColumnValuesByItemId = _columnValuesByItemId });
+                _messageQueued = true;
+            }
+
+            // The item must already hold a value for this column id, or the indexer throws.
+            _columnValuesByItemId[fact.Item.Id] = new UserDefinedColumnValueDto(fact.ColumnId, fact.Item.UserColumnValues[fact.ColumnId]);
+        }
+    }
+}

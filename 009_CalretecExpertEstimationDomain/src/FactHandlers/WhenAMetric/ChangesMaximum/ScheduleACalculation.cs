@@ -1,0 +1,21 @@
+using Calretec.ExpertEstimation.Domain.Facts.Metrics;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Enums;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMetric.ChangesMaximum
+{
+    /// <summary>
+    /// A maximum change triggers a recalculation limited to the changed metric.
+    /// </summary>
+    public class ScheduleACalculation : EventHandlerBase, IHandle<MetricMaximumChanged>
+    {
+        public ScheduleACalculation(IUnitOfWork unitOfWork) : base(unitOfWork)
+        { }
+
+        public void Handle(MetricMaximumChanged fact)
+        {
+            // Passing the metric id narrows the recalculation to this one metric.
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProjectMetrics, new[] { fact.Metric.Id });
+        }
+    }
+}

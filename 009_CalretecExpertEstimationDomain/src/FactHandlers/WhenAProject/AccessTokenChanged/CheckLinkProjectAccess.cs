@@ -1,0 +1,44 @@
+using Calretec.ExpertEstimation.Domain.Facts.Project;
+using Calretec.ExpertEstimation.Domain.Repositories;
+using Calretec.ExpertEstimation.Domain.Services.Check.LinkedProjectAccess;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.AccessTokenChanged
+{
+    /// <summary>
+    /// Handles ProjectAccessTokenChanged by rechecking access for every project that links to the
+    /// changed project.
+    /// </summary>
+    public class CheckLinkProjectAccess : EventHandlerBase, IHandle<ProjectAccessTokenChanged>
+    {
+        private readonly IProjectRepository _projectRepository;
+        private readonly ILinkProjectAccessCheckerDomainService _checkerDomainService;
+
+        /// <summary>
+        /// The repository finds the linking projects and the domain service rechecks the access of
+        /// each one.
+        /// </summary>
+        public CheckLinkProjectAccess(IUnitOfWork unitOfWork, IProjectRepository projectRepository, ILinkProjectAccessCheckerDomainService checkerDomainService) : base(unitOfWork)
+        {
+            _projectRepository = projectRepository;
+            _checkerDomainService = checkerDomainService;
+        }
+
+        /// <summary>
+        /// Does nothing when no project links to this one; each linking project is checked
+        /// separately, in the order the repository returns them.
+        /// </summary>
+        public void Handle(ProjectAccessTokenChanged fact)
+        {
+            // find all projects that link to this one
+            // for each project check the access
+
+            foreach (var projectThatHasALinkToThisOne in _projectRepository.GetProjectsThatLinkToMe(fact.ProjectId))
+            {
+                // Each item from GetProjectsThatLinkToMe goes straight to the checker, so both
+                // must agree on what that item is.
+                _checkerDomainService.CheckAccessToLinkedProjectFor(projectThatHasALinkToThisOne);
+            }
+
+        }
+    }
+}

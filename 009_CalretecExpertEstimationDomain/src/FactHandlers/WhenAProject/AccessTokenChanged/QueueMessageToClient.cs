@@ -1,0 +1,41 @@
+using Calretec.ExpertEstimation.Domain.Facts.Project;
+using Calretec.ExpertEstimation.Domain.Repositories;
+using Calretec.ExpertEstimation.WebServices.Messages;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.AccessTokenChanged
+{
+    /// <summary>
+    /// Handles ProjectAccessTokenChanged by telling clients of every linking project that the
+    /// protection of the project it links to has changed.
+    /// </summary>
+    public class QueueMessageToClient : EventHandlerBase, IHandle<ProjectAccessTokenChanged>
+    {
+        private readonly IProjectRepository _projectRepository;
+
+        /// <summary>
+        /// Reads the linking projects through the same repository call that CheckLinkProjectAccess
+        /// uses.
+        /// </summary>
+        public QueueMessageToClient(IUnitOfWork unitOfWork, IProjectRepository projectRepository) : base(unitOfWork)
+        {
+            _projectRepository = projectRepository;
+        }
+
+        /// <summary>
+        /// Queues one message per linking project and none when nothing links here. The message
+        /// carries the changed project's name, so fact.Project must be set.
+        /// </summary>
+        public void Handle(ProjectAccessTokenChanged fact)
+        {
+            // find all projects that link to this one
+            var linkingProjectIds = _projectRepository.GetProjectsThatLinkToMe(fact.ProjectId);
+
+            // Each item from GetProjectsThatLinkToMe is passed as the message's project id.
+            foreach (var linkingProjectId in linkingProjectIds)
+            {
+                // queue a message to clients that the protection of the linked project has changed
+                UnitOfWork.QueueMessage(new LinkedProjectProtectionUpdatedMessage(linkingProjectId, fact.Project.Name));
+            }
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using Calretec.ExpertEstimation.Domain.Attributes;
+using Calretec.ExpertEstimation.Domain.Entities.CodeSetAggregate;
+using Calretec.ExpertEstimation.Domain.Entities.ItemNotesAggregate;
+using Calretec.ExpertEstimation.Domain.Facts.Project;
+using Calretec.ExpertEstimation.Domain.Repositories;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.GetsCreated
+{
+    /// <summary>
+    /// The attribute names CodeSets, but Create builds and adds ItemNotes, so the two do not match.
+    /// </summary>
+    [AggregateCreator(typeof(CodeSets))]
+    public class CreateTheItemNotes : EventHandlerBase, ICreateAnAggregate, IHandle<ProjectCreated>
+    {
+        private readonly IItemNotesRepository _itemNotesRepository;
+
+        public CreateTheItemNotes(IUnitOfWork unitOfWork, IItemNotesRepository itemNotesRepository) : base(unitOfWork)
+        {
+            _itemNotesRepository = itemNotesRepository;
+        }
+
+        public void Handle(ProjectCreated fact)
+        {
+            Create(fact.Project.Id);
+        }
+
+        /// <summary>
+        /// Adds one ItemNotes for the project through the unit of work.
+        /// </summary>
+        public void Create(Guid projectId)
+        {
+            _itemNotesRepository.Add(new ItemNotes(projectId), UnitOfWork);
+        }
+    }
+}

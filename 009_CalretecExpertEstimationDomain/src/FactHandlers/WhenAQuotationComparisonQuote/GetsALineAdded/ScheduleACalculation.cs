@@ -1,0 +1,21 @@
+using Calretec.ExpertEstimation.Core;
+using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisonQuotes;
+using Calretec.ExpertEstimation.Enums;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparisonQuote.GetsALineAdded
+{
+    /// <summary>
+    /// Adding a line to a quote schedules the quotation comparison calculation.
+    /// </summary>
+    public class ScheduleACalculation : EventHandlerBase, IHandle<QuotationComparisonQuoteLineAdded>
+    {
+        public ScheduleACalculation(IUnitOfWork unitOfWork) : base(unitOfWork)
+        {
+        }
+
+        public void Handle(QuotationComparisonQuoteLineAdded fact)
+        {
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisonCalculation, false);
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using Calretec.ExpertEstimation.Core;
+using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisonQuotes;
+using Calretec.ExpertEstimation.Domain.Repositories;
+using Calretec.ExpertEstimation.Dtos.Quotations;
+using Calretec.ExpertEstimation.WebServices.Messages.QuotationComparions;
+using System.Linq;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparsion.ChangesValue
+{
+    /// <summary>
+    /// After quote results are calculated, sends every comparison in the project to clients, one
+    /// message each.
+    /// </summary>
+    public class QueueMessageToClient : EventHandlerBase, IHandle<QuotationComparisonQuoteResultsCalculated>
+    {
+        private readonly IQuotationComparisonRepository _quotationComparisonRepository;
+        private readonly IQuotationComparisonCalculationResultsRepository _quotationComparisonCalculationResultsRepository;
+
+        public QueueMessageToClient(
+            IUnitOfWork unitOfWork, 
+            IQuotationComparisonRepository quotationComparisonRepository,
+            IQuotationComparisonCalculationResultsRepository quotationComparisonCalculationResultsRepository) : base(unitOfWork)
+        {
+            _quotationComparisonRepository = quotationComparisonRepository;
+            _quotationComparisonCalculationResultsRepository = quotationComparisonCalculationResultsRepository;
+        }
+
+        public void Handle(QuotationComparisonQuoteResultsCalculated fact)
+        {
+            var quotationComparisons = _quotationComparisonRepository.GetForRead(fact.ProjectId);
+            var calculationResults = _quotationComparisonCalculationResultsRepository.GetForRead(fact.ProjectId);
+            // An empty Comparisons collection queues no messages.
+            foreach (var comparison in quotationComparisons.Comparisons)
+            {
+                // The result is null when the comparison has no calculated entry. SingleOrDefault
+                // throws on duplicate ids.
+                var comparisonCalculationResult = calculationResults.Results.SingleOrDefault(r => r.Id == comparison.Id);
+                var value = new QuotationComparisonDto(comparison, quotationComparisons.Resources, comparisonCalculationResult);
+                UnitOfWork.QueueMessage(new QuotationComparisonValueChangedMessage(fact.ProjectId, value));                
+            }
+        }
+    }
+}

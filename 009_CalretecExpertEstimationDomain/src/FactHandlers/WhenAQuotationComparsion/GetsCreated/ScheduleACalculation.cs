@@ -1,0 +1,22 @@
+using Calretec.ExpertEstimation.Core;
+using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisons;
+using Calretec.ExpertEstimation.Enums;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparsion.GetsCreated
+{
+    /// <summary>
+    /// Creating a comparison schedules the same project-wide quotation comparison calculation that
+    /// import and delete use.
+    /// </summary>
+    public class ScheduleACalculation : EventHandlerBase, IHandle<QuotationComparisonCreated>
+    {
+        public ScheduleACalculation(IUnitOfWork unitOfWork) : base(unitOfWork)
+        {
+        }
+
+        public void Handle(QuotationComparisonCreated fact)
+        {
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisonCalculation, false);            
+        }
+    }
+}

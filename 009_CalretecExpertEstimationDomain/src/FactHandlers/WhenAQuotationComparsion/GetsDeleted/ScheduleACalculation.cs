@@ -1,0 +1,21 @@
+using Calretec.ExpertEstimation.Core;
+using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisons;
+using Calretec.ExpertEstimation.Enums;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparsion.GetsDeleted
+{
+    /// <summary>
+    /// Deleting comparisons schedules the project's quotation comparison calculation.
+    /// </summary>
+    public class ScheduleACalculation : EventHandlerBase, IHandle<QuotationComparisonsDeleted>
+    {
+        public ScheduleACalculation(IUnitOfWork unitOfWork) : base(unitOfWork)
+        {
+        }
+
+        public void Handle(QuotationComparisonsDeleted fact)
+        {
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisonCalculation, false);
+        }
+    }
+}

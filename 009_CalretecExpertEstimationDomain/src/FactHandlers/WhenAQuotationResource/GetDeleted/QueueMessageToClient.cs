@@ -1,0 +1,32 @@
+using System.Linq;
+using Calretec.ExpertEstimation.Domain.Facts.QuotationResources;
+using Calretec.ExpertEstimation.Dtos.Quotations;
+using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.WebServices.Messages.QuotationResources;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationResource.GetDeleted
+{
+    /// <summary>
+    /// Tells clients which resources were removed from a quotation comparison.
+    /// </summary>
+    public class QueueMessageToClient : EventHandlerBase, IHandle<QuotationResourcesDeleted>
+    {
+        public QueueMessageToClient(IUnitOfWork unitOfWork) : base(unitOfWork)
+        {
+        }
+
+        public void Handle(QuotationResourcesDeleted fact)
+        {
+            // If the fact carries no resources, no message is queued, so clients never get an
+            // empty deletion.
+            if (fact.QuotationResources.None()) return;
+
+            var messageContent = new QuotationComparisonResourcesDeletedMessage(
+                fact.ProjectId,
+                fact.QuotationId,
+                fact.QuotationResources.Select(i => new QuotationComparisonResourceDto(i)).ToArray());
+
+            UnitOfWork.QueueMessage(messageContent);
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using Calretec.ExpertEstimation.Domain.Facts.Resources;
+using System.Collections.Generic;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Domain.Services.Dtos;
+using Calretec.ExpertEstimation.WebServices.Messages.Resource;
+using Calretec.ExpertEstimation.WebServices.Messages.Resource.NestedCollectionDtos;
+using Calretec.ExpertEstimation.WebServices.Resource;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.ChangesResourceUnitPerUnit;
+
+/// <summary>
+/// Collects unit-per-unit changes by resource id and sends them in one message.
+/// </summary>
+public class QueueMessageToClients : EventHandlerBase,
+                                     IHandle<ResourceUnitPerUnitChanged>
+{
+	private readonly IResourceUnitPerUnitDtoDomainService _unitPerUnitDtoDomainService;
+	private bool _messageQueued;
+	private readonly Dictionary<Guid, UnitsPerUnitsDto> _unitPerUnitByResourceId = new();
+
+	public QueueMessageToClients(IUnitOfWork unitOfWork, IResourceUnitPerUnitDtoDomainService unitPerUnitDtoDomainService) : base(unitOfWork)
+	{
+		_unitPerUnitDtoDomainService = unitPerUnitDtoDomainService;
+	}
+
+	public void Handle(ResourceUnitPerUnitChanged fact)
+	{
+		// Each changed unit-per-unit is converted to a DTO before the queue check, so that this
+		// happens for every fact.
+		var unitPerUnitDto = _unitPerUnitDtoDomainService.ToDto(fact.ResourceUnitPerUnit);
+
+		if (! _messageQueued)
+		{
+			// Queued once, with the dictionary attached through the initializer. Later facts fill
+			// the same dictionary.
+			UnitOfWork.QueueMessage(new ResourceUnitPerUnitChangedMessage(fact.ProjectId) { UnitPerUnitByResourceId = _unitPerUnitByResourceId });
+			_messageQueued = true;
+		}
+
+		// Each resource is wrapped as a collection holding only this one DTO, so a second change
+		// to the same resource replaces the first.
+		_unitPerUnitByResourceId[ fact.Resource.Id ] = new UnitsPerUnitsDto(new[] { unitPerUnitDto });
+	}
+}

@@ -1,0 +1,33 @@
+using Calretec.ExpertEstimation.Core;
+using Calretec.ExpertEstimation.Domain.Entities;
+using Calretec.ExpertEstimation.Domain.Facts.Resources;
+using Calretec.ExpertEstimation.Domain.Services.Update;
+using Calretec.ExpertEstimation.Exceptions;
+using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Interfaces;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.GetsRenamed
+{
+    /// <summary>
+    /// Hands the rename to the direct cost schedule item update service, scoped to the project of
+    /// the fact.
+    /// </summary>
+    public class UpdateDirectCostScheduleItems : EventHandlerBase, IHandle<ResourceRenamed>, IHandleFacts
+    {
+        private readonly Domain.Services.Update.IDirectCostScheduleItemUpdateDomainService _updateService;
+
+        public UpdateDirectCostScheduleItems(IUnitOfWork unitOfWork,
+            Domain.Services.Update.IDirectCostScheduleItemUpdateDomainService updateService)
+            : base(unitOfWork)
+        {
+            _updateService = updateService;
+        }
+
+
+        public void Handle(ResourceRenamed fact)
+        {
+            // Arguments are in the order old name, then new name.
+            _updateService.UpdateResourceName(fact.ProjectId, fact.FromName, fact.Resource.Name);
+        }
+    }
+}

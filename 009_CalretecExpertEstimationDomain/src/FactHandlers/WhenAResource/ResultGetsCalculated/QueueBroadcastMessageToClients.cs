@@ -1,0 +1,22 @@
+using Calretec.ExpertEstimation.Core;
+using Calretec.ExpertEstimation.Domain.Facts.Resources;
+using Calretec.ExpertEstimation.WebServices.Messages.Resource;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.ResultGetsCalculated
+{
+    /// <summary>
+    /// Sends a project-wide notice that resource results were calculated.
+    /// </summary>
+    public class QueueBroadcastMessageToClients : EventHandlerBase, IHandle<ResourceResultsCalculated>, IHandleFacts
+    {
+        public QueueBroadcastMessageToClients(IUnitOfWork unitOfWork) : base(unitOfWork)
+        {
+        }
+
+        public void Handle(ResourceResultsCalculated fact)
+        {
+            // This handler sends the message rather than queueing it.
+            UnitOfWork.SendMessage(new ResourceResultsCalculatedBroadcastMessage(fact.ProjectId));
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using Calretec.ExpertEstimation.Domain.Facts.EstimatedCosts;
+using Calretec.ExpertEstimation.Enums;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenEstimatedCosts.GetCalculated
+{
+    /// <summary>
+    /// Once estimated cost results are recalculated, the project margin that depends on them is
+    /// scheduled for recalculation.
+    /// </summary>
+    public class ScheduleProjectMarginCalculations : EventHandlerBase, IHandle<EstimatedCostsResultsCalculated>
+    {
+        public ScheduleProjectMarginCalculations(IUnitOfWork unitOfWork) : base(unitOfWork)
+        {
+        }
+
+        public void Handle(EstimatedCostsResultsCalculated fact)
+        {
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProjectMargin);
+        }
+    }
+}

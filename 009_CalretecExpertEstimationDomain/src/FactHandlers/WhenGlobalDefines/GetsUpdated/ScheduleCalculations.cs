@@ -1,0 +1,33 @@
+using Calretec.ExpertEstimation.Domain.Facts.GlobalDefineFacts;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Enums;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenGlobalDefines.GetsUpdated
+{
+    /// <summary>
+    /// Any change to the shared defines can touch every downstream result, so this queues the whole
+    /// chain of recalculations for the project.
+    /// </summary>
+    public class ScheduleCalculations
+        : EventHandlerBase, IHandle<GlobalDefinesUpdated>
+    {
+        public ScheduleCalculations(IUnitOfWork unitOfWork)
+            : base(unitOfWork)
+        {
+        }
+
+        public void Handle(GlobalDefinesUpdated fact)
+        {
+            // Each call queues one calculation type with false as the last argument; the order
+            // below follows the dependency chain from productivity through to metrics.
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProductivityModificationsResults, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ScopeItemGroupsScopesResults, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.TaskCalculationsResults, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.AssignmentResults, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CreateResourceScheduleResults, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CreateTaskScheduleResults, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.EscalationActivityResults, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MetricDomainModelCalculations, false);
+        }
+    }
+}

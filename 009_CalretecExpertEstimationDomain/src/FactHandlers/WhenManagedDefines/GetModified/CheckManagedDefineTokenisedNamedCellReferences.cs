@@ -1,0 +1,75 @@
+using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
+using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
+using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
+using Calretec.ExpertEstimation.Domain.Facts.ManagedDefines;
+using Calretec.ExpertEstimation.Domain.FactHandlers.Base;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Domain.Repositories;
+using Calretec.ExpertEstimation.Domain.Services;
+using Calretec.ExpertEstimation.Domain.Services.Update;
+using Calretec.ExpertEstimation.Dtos.DirectCostScheduleItems.Models;
+using Calretec.ExpertEstimation.Dtos.OverheadCostScheduleItems.Models;
+using Calretec.ExpertEstimation.Dtos.ProjectDetails.Models;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Interfaces;
+using Base_CheckManagedDefineTokenisedNameCellReferencesBase = Calretec.ExpertEstimation.Domain.FactHandlers.Base.CheckManagedDefineTokenisedNameCellReferencesBase;
+using IUnitOfWork = Calretec.ExpertEstimation.Domain.Interfaces.IUnitOfWork;
+using ITokenisedNameCellResolutionService = Calretec.ExpertEstimation.Services.ITokenisedNameCellResolutionService;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenManagedDefines.GetModified
+{
+    /// <summary>
+    /// This fact handler checks for any changes to the managed defines that might affect the named cell resolution, and
+    /// forces a check on all the costs/budgeting items that may be affected.
+    /// </summary>
+    public class CheckManagedDefineTokenisedNamedCellReferences: Base_CheckManagedDefineTokenisedNameCellReferencesBase,
+        IHandle<ManagedDefinesUpdated>,
+        IHandleFacts
+    {
+        /// <summary>
+        /// Ensures the full reference check runs at most once per instance, however many updates
+        /// arrive.
+        /// </summary>
+        private bool _isQueued = false;
+        
+        public CheckManagedDefineTokenisedNamedCellReferences(
+            IUnitOfWork unitOfWork,
+            IDirectCostScheduleRepository directCostScheduleRepository,
+            IDirectCostEstimateAggregateRepository directCostEstimateAggregateRepository,
+            IDirectCostScheduleItemUpdateDomainService directCostScheduleItemUpdateDomainService,
+            IOverheadCostScheduleRepository overheadCostScheduleRepository,
+            IOverheadCostEstimateAggregateRepository overheadCostEstimateAggregateRepository,
+            IOverheadCostScheduleItemUpdateDomainService overheadCostScheduleItemUpdateDomainService,
+            IProjectPropertiesDomainService projectPropertiesDomainService,
+            ITokenisedNameCellResolutionService namedCellResolutionService,
+            IProjectAttachmentRepository projectAttachmentRepository
+        ) : base(unitOfWork, directCostScheduleRepository, directCostEstimateAggregateRepository, directCostScheduleItemUpdateDomainService, overheadCostScheduleRepository, overheadCostEstimateAggregateRepository, overheadCostScheduleItemUpdateDomainService, projectPropertiesDomainService, namedCellResolutionService, projectAttachmentRepository)
+        { }
+
+        public void Handle(ManagedDefinesUpdated fact)
+        {
+            // Later updates are ignored even when they concern the other schedule type, so the
+            // first qualifying fact alone decides which schedules are checked.
+            if (_isQueued) return;
+            // Only direct or overhead cost schedule updates can affect named cell references.
+            // Other calculation types leave the flag unset, so a later qualifying fact still
+            // triggers the check.
+            if (fact.CalculationType != ScheduledCalculationType.DirectCostScheduleAggregate &&
+                fact.CalculationType != ScheduledCalculationType.OverheadCostScheduleAggregate)
+                return;
+
+
+            // The flag is set before the check runs. If the check throws, this instance does not
+            // retry it.
+            _isQueued = true;
+            
+            // Exactly one of these is true, because the calculation type has already been limited
+            // to the two accepted values.
+            var updateDirectCost = fact.CalculationType == ScheduledCalculationType.DirectCostScheduleAggregate;
+            var updateOverheadCost = fact.CalculationType == ScheduledCalculationType.OverheadCostScheduleAggregate;
+            
+            CheckAllTokenisedNamedCellReferences(fact.ProjectId, updateDirectCost, updateOverheadCost);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Linq;
+using Calretec.ExpertEstimation.Domain.Facts.Resources;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Enums;
+
+namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetRemoved
+{
+    /// <summary>
+    /// Schedules additional-duration calculations limited to the removed resources' ids.
+    /// </summary>
+    public class ScheduleServerPoliciesCalculations : EventHandlerBase, IHandle<ResourcesRemoved>
+    {
+        public ScheduleServerPoliciesCalculations(IUnitOfWork unitOfWork) : base(unitOfWork)
+        {
+        }
+
+        public void Handle(ResourcesRemoved fact)
+        {
+            var impactedResourceIds = fact.Resources.Select(r => r.Id).ToArray();
+
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.AdditionalDurationCalculations, impactedResourceIds);
+        }
+    }
+}

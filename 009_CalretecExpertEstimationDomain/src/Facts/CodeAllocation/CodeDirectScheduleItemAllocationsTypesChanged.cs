@@ -1,0 +1,15 @@
+using System;
+using Calretec.ExpertEstimation.Interfaces.CodeSets;
+
+namespace Calretec.ExpertEstimation.Domain.Facts.CodeAllocation
+{
+    /// <summary>
+    /// Marks a change to direct schedule item allocation types; data as in CodeAllocationsUpdated.
+    /// </summary>
+    public class CodeDirectScheduleItemAllocationsTypesChanged : CodeAllocationsUpdated
+    {
+        public CodeDirectScheduleItemAllocationsTypesChanged(Guid projectId, ICode[] codes, Guid codeSetId) : base(projectId, codes, codeSetId)
+        {
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using Autofac;
+using Autofac.Core;
+using Calretec.ExpertEstimation.Domain.Entities.GlobalDefinesAggregate;
+using Calretec.ExpertEstimation.Extensions;
+using SmartAssembly.Attributes;
+
+namespace Calretec.ExpertEstimation.Domain.Facts.GlobalDefines
+{
+    /// <summary>
+    /// Raised when the descriptor of one global define in a project changes; the fact carries the
+    /// changed define.
+    /// </summary>
+    public class GlobalDefineDescriptorChanged : ProjectRelatedFact
+    {
+        public GlobalDefineDescriptorChanged(Guid projectId, Entities.GlobalDefinesAggregate.GlobalDefines.GlobalDefine globalDefine) : base(projectId)
+        {
+            GlobalDefine = globalDefine;
+        }
+        public Entities.GlobalDefinesAggregate.GlobalDefines.GlobalDefine GlobalDefine { get; set; }
+    }
+}

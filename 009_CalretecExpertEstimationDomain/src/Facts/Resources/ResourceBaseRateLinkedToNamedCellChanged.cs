@@ -1,0 +1,19 @@
+using System;
+using Calretec.ExpertEstimation.Interfaces;
+
+namespace Calretec.ExpertEstimation.Domain.Facts.Resources
+{
+    /// <summary>
+    /// Raised when the link between a resource's base rate and a named cell changes; only the
+    /// resource is carried.
+    /// </summary>
+    public class ResourceBaseRateLinkedToNamedCellChanged : ProjectRelatedFact
+    {
+        public IBaseResource Resource { get; set; }
+
+        public ResourceBaseRateLinkedToNamedCellChanged(Guid projectId, IBaseResource resource) : base(projectId)
+        {
+            Resource = resource;
+        }
+    }
+}

@@ -1,0 +1,34 @@
+namespace Calretec.ExpertEstimation.Domain.Facts.TakeOffs;
+
+using System;
+using Interfaces;
+
+/// <summary>
+///     This fact is raised when new take-offs (TakeOffs) have been re-added to a take-off set (TakeOffSet).
+/// </summary>
+public class TakeOffsReInserted : ProjectRelatedFact
+{
+    /// <summary>
+    ///     Constructor for creating a new <see cref="TakeOffsReInserted" /> fact.
+    /// </summary>
+    /// <param name="projectId">Id of the project that will this fact will be raised in.</param>
+    /// <param name="takeOffsLine">The take-off that has been added. You can access its unique id via the <see cref="ITakeOffLine.Id" /> property.</param>
+    /// <param name="takeOffSetId">The id of the take-off set this take-off was added to.</param>
+    public TakeOffsReInserted(Guid projectId, ITakeOffLine[] takeOffsLine, Guid takeOffSetId) : base(projectId)
+    {
+        // The array is stored as given, so changes the caller makes to it later will show up in
+        // this fact.
+        TakeOffLine = takeOffsLine;
+        TakeOffSetId = takeOffSetId;
+    }
+
+    /// <summary>
+    ///     The take-off that has been added.
+    /// </summary>
+    public ITakeOffLine[] TakeOffLine { get; private set; }
+
+    /// <summary>
+    ///     The id of the take-off set this take-off was added to.
+    /// </summary>
+    public Guid TakeOffSetId { get; private set; }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Linq;
+using Calretec.ExpertEstimation.Domain.Models.QuotationComparisonTenderColumnModel;
+using Calretec.ExpertEstimation.Domain.Models.QuotationComparisons;
+using Calretec.ExpertEstimation.Entities;
+using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Utils;
+using Calretec.ExpertEstimation.Utils.QuotationComparion;
+
+namespace Calretec.ExpertEstimation.Domain.Helpers.QuotationComparisons
+{
+    public static class QuotationComparisonHelpers
+    {
+        private const string DefaultQuotationComparisonName = "Quotation Comparison";
+
+        /// <summary>
+        /// Gives the new comparison the default name, made unique against existing names ignoring
+        /// case with a " ({0})" suffix pattern.
+        /// </summary>
+        public static IQuotationComparisonDomainModel CreateNewComparison(IQuotationComparisonDomainModel[] existingComparisons)
+        {
+            var comparisonNames = existingComparisons.Select(i => i.Name).ToArray();
+            return QuotationComparisonDomainModel.CreateNewComparison(
+                DefaultQuotationComparisonName.ToUniqueString(comparisonNames, StringComparison.CurrentCultureIgnoreCase,
+                    " ({0})"));
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Calretec.ExpertEstimation.Domain.Interfaces
+{
+    public interface IDoCalculations
+    {
+        /// <summary>
+        /// Runs calculations for a scheduled calculation context.
+        /// </summary>
+        void Calculate(ProjectScheduledCalculationContext scheduledCalculationContext);
+    }
+}

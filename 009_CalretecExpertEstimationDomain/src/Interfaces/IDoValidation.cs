@@ -1,0 +1,10 @@
+namespace Calretec.ExpertEstimation.Domain.Interfaces
+{
+    public interface IDoValidation
+    {
+        /// <summary>
+        /// Validates a scheduled calculation context.
+        /// </summary>
+        void Validate(ProjectScheduledCalculationContext scheduledCalculationContext);
+    }
+}

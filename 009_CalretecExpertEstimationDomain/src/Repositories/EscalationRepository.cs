@@ -1,0 +1,25 @@
+using System;
+using Calretec.ExpertEstimation.Common;
+using Calretec.ExpertEstimation.Domain.Entities;
+using Calretec.ExpertEstimation.Domain.Entities.EscalationAggregate;
+using Calretec.ExpertEstimation.Domain.Facts.FactHandlers;
+using SmartAssembly.Attributes;
+
+namespace Calretec.ExpertEstimation.Domain.Repositories
+{
+    /// <summary>
+    /// Repository for the escalation results aggregate, with write access serialised by the base
+    /// class.
+    /// </summary>
+    public class EscalationRepository : SerialWriteAccessRepository<EscalationResults>, IEscalationRepository
+    {
+        /// <summary>
+        /// Kept unrenamed so the constructor can still be found by name when the repository is
+        /// resolved.
+        /// </summary>
+        [DoNotObfuscate]
+        public EscalationRepository(IAggregateController aggregateController, Func<ISession> sessionFactory) : base(aggregateController, sessionFactory)
+        {
+        }
+    }
+}

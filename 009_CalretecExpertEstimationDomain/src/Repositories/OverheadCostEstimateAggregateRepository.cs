@@ -1,0 +1,17 @@
+using System;
+using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+
+namespace Calretec.ExpertEstimation.Domain.Repositories
+{
+    /// <summary>
+    /// Overhead cost estimates of a project; all loading and serialized writing comes from the
+    /// shared base repository.
+    /// </summary>
+    public class OverheadCostEstimateAggregateRepository : SerialWriteAccessRepository<OverheadCostEstimateAggregate>, IOverheadCostEstimateAggregateRepository
+    {
+        public OverheadCostEstimateAggregateRepository(IAggregateController aggregateController, Func<ISession> sessionFactory) : base(aggregateController, sessionFactory)
+        {
+        }
+    }
+}

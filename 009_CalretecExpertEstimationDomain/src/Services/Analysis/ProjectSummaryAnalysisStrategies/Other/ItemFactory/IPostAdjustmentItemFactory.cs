@@ -1,0 +1,16 @@
+using Calretec.ExpertEstimation.Dtos.Analysis.ProjectAnalysis;
+using System.Collections.Generic;
+
+namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnalysisStrategies.Other.ItemFactory
+{
+    /// <summary>
+    /// Builds the post-adjustment row and the rows beneath it.
+    /// </summary>
+    public interface IPostAdjustmentItemFactory : IItemFactory
+    {
+        /// <summary>
+        /// Child rows are built under parentId, the id of the row made by Create.
+        /// </summary>
+        IEnumerable<SummaryItemDto> GenerateChildren(AnalysisContext context, int parentId);
+    }
+}

@@ -1,0 +1,15 @@
+namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
+{
+    using Calretec.ExpertEstimation.Enums;
+    using Calretec.ExpertEstimation.Interfaces;
+
+    public class GroupResourceCostEstimateLineAllocation : CodeAllocation
+    {
+        /// <summary>
+        /// Group-resource estimate lines are always Cost with the full share.
+        /// </summary>
+        public GroupResourceCostEstimateLineAllocation(ICode code) : base(code, CodeAllocationType.Cost, 1.0M)
+        {
+        }
+    }
+}

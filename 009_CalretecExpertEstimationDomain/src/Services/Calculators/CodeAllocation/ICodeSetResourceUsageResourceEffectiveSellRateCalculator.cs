@@ -1,0 +1,20 @@
+namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
+{
+    using System;
+    using System.Collections.Generic;
+
+    using Calretec.ExpertEstimation.Domain.Entities;
+    using Calretec.ExpertEstimation.Domain.Entities.SpreadResultsAggregate;
+
+    public interface ICodeSetResourceUsageResourceEffectiveSellRateCalculator
+    {
+        /// <summary>
+        /// Works out effective sell rates for a single item from its calculation result and its
+        /// spread result, keyed by resource id.
+        /// </summary>
+        IDictionary<Guid, decimal> CalculateResourceEffectiveSellRatesForItem(
+            CodeSetResourceUsageResourceEffectiveSellRateCalculatorContext context,
+            ICostScheduleItemCalculationResult costScheduleItemResult,
+            IDirectCostScheduleItemSpreadResult spreadResult);
+    }
+}

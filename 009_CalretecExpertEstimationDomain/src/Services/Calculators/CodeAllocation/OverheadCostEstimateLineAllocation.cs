@@ -1,0 +1,16 @@
+namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
+{
+    using Calretec.ExpertEstimation.Enums;
+    using Calretec.ExpertEstimation.Interfaces;
+
+    public class OverheadCostEstimateLineAllocation : CodeAllocation
+    {
+        /// <summary>
+        /// Overhead estimate lines are always Cost with the full share.
+        /// </summary>
+        public OverheadCostEstimateLineAllocation(ICode code)
+            : base(code, CodeAllocationType.Cost, 1.0M)
+        {
+        }
+    }
+}

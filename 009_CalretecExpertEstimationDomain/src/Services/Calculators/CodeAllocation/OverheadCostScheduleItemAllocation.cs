@@ -1,0 +1,16 @@
+namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
+{
+    using Calretec.ExpertEstimation.Enums;
+    using Calretec.ExpertEstimation.Interfaces;
+
+    public class OverheadCostScheduleItemAllocation : CodeAllocation
+    {
+        /// <summary>
+        /// Overhead schedule items are always Cost; only the share can vary.
+        /// </summary>
+        public OverheadCostScheduleItemAllocation(ICode code, decimal percent)
+            : base(code, CodeAllocationType.Cost, percent)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Interfaces.CodeSets;
+using Calretec.ExpertEstimation.Interfaces.Matrices;
+
+namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Models.Allocation
+{
+    /// <summary>
+    /// Always allocates to both cost and income, at the full percent of one.
+    /// </summary>
+    public class MatrixTemplateCodeAllocation : CodeAllocation
+    {
+        public MatrixTemplateCodeAllocation(ICode code)
+            : base(code, CodeAllocationType.Both)
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.Context;
+using Calretec.ExpertEstimation.Interfaces;
+
+namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.ContextBuilders
+{
+    /// <summary>
+    /// Builds the run context from the scheduled project calculation context.
+    /// </summary>
+    public interface IQuotationComparisonCalculationContextBuilder : IAmAQuotationComparisonCalculatorDependency
+    {
+        IQuotationComparisonCalculationContext Build(ProjectScheduledCalculationContext scheduledCalculationContext);
+    }
+}

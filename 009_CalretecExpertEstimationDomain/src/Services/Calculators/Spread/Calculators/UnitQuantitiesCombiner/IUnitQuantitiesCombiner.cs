@@ -1,0 +1,12 @@
+using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SpreadItemCalculators;
+
+namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.UnitQuantitiesCombiner
+{
+    /// <summary>
+    /// Adds the unit quantities received through the spread into the item's own quantities.
+    /// </summary>
+    public interface IUnitQuantitiesCombiner
+    {
+        void CombineItemUnitQuantitiesFromSpread(ISpreadItemCalculatorContext itemContext);
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+
+using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Interfaces;
+
+namespace Calretec.ExpertEstimation.Domain.Services.Creation
+{
+    /// <summary>
+    /// Creates overhead cost estimates. CreateCostEstimate is obsolete.
+    /// </summary>
+    public interface IOverheadCostEstimateCreationDomainService
+    {
+        [Obsolete]
+        IUpdatableCostEstimate CreateCostEstimate(
+            Guid projectId,
+            CostEstimateCalculationMode costEstimateMode,
+            EstimateRepresents costEstimateRepresents
+        );
+
+        /// <summary>
+        /// The bool reports whether the estimate was added.
+        /// </summary>
+        bool AddCostEstimate(Guid projectId, CostEstimate costEstimate);
+    }
+}

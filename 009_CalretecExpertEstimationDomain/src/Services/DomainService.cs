@@ -1,0 +1,12 @@
+using Calretec.ExpertEstimation.Domain.Entities.LocksAggregate;
+
+namespace Calretec.ExpertEstimation.Domain.Services
+{
+    /// <summary>
+    /// Functionality is offered via the domain of the application(many domains may exist)
+    /// </summary>
+    public abstract class DomainService
+    {
+
+    }
+}

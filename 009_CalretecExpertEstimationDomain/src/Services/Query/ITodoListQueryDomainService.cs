@@ -1,0 +1,13 @@
+namespace Calretec.ExpertEstimation.Domain.Services.Query
+{
+    using Dtos.TodoList.Query;
+    using System;
+
+    /// <summary>
+    /// Query service that returns the to-do list of one project.
+    /// </summary>
+    public interface ITodoListQueryDomainService
+    {
+        GetToDoListResponse GetTodoList(Guid projectId);
+    }
+}

@@ -1,0 +1,14 @@
+namespace Calretec.ExpertEstimation.Domain.Services.Report.CodeAllocations
+{
+    using Dtos.Formatting;
+    using Dtos.Reports.CodeAllocations;
+    using System;
+
+    /// <summary>
+    /// Builds the overhead cost schedule code allocation report; the code set id is optional.
+    /// </summary>
+    public interface IOverheadCostScheduleCodeAllocationsReportFactoryService
+    {
+        CostScheduleCodeAllocationsReportDto Execute(Guid projectId, Guid? codeSetId, bool showCostEstimateLines,FormattingDto formattingSettings);
+    }
+}

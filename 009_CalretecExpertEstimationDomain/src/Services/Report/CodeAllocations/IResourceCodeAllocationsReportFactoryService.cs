@@ -1,0 +1,14 @@
+namespace Calretec.ExpertEstimation.Domain.Services.Report.CodeAllocations
+{
+    using System;
+    using Dtos.Formatting;
+    using Dtos.Reports.CodeAllocations;
+
+    /// <summary>
+    /// Builds the resource code allocation report; the code set id is optional.
+    /// </summary>
+    public interface IResourceCodeAllocationsReportFactoryService
+    {
+        ResourceCodeAllocationsReportDto Execute(Guid projectId, Guid? codeSetId, FormattingDto formattingSettings);
+    }
+}

@@ -1,0 +1,15 @@
+namespace Calretec.ExpertEstimation.Domain.Services.Report
+{
+    using Dtos;
+    using Dtos.Reports.Query;
+
+    /// <summary>
+    /// Builds the metric summary and metric details reports.
+    /// </summary>
+    public interface IMetricReportsDomainService
+    {
+        GetMetricSummaryReportResponse GetMetricSummaryReport(RequestBase<GetMetricSummaryReportRequest> request);
+
+        GetMetricDetailsReportResponse GetMetricDetailsReport(RequestBase<GetMetricDetailsReportRequest> request);
+    }
+}

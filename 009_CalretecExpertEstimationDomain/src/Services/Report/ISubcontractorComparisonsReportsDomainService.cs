@@ -1,0 +1,13 @@
+namespace Calretec.ExpertEstimation.Domain.Services.Report
+{
+    using Dtos.Reports.Query;
+    using System;
+
+    /// <summary>
+    /// Builds the subcontractor comparisons report for the given project.
+    /// </summary>
+    public interface ISubcontractorComparisonsReportsDomainService
+    {
+        GetSubcontractorComparisonsReportResponse GetSubcontractorComparisonsReport(Guid projectId, GetSubcontractorComparisonsReportRequest request);
+    }
+}

@@ -1,0 +1,13 @@
+namespace Calretec.ExpertEstimation.Domain.Services.Report
+{
+    using Dtos;
+    using Dtos.Reports.Query;
+
+    /// <summary>
+    /// Builds the take-off calculations report data for take-off sets.
+    /// </summary>
+    public interface ITakeOffReportDomainService
+    {
+        GetTakeOffSetsReportResponse GetTakeOffCalculationsReportData(RequestBase<GetTakeOffSetsReportRequest> request);
+    }
+}

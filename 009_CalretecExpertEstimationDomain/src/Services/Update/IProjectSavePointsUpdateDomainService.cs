@@ -1,0 +1,18 @@
+using Calretec.ExpertEstimation.Dtos.ProjectSavePoints.Command;
+using Calretec.ExpertEstimation.Dtos;
+
+namespace Calretec.ExpertEstimation.Domain.Services.Update
+{
+    /// <summary>
+    /// Domain service responsible for updating project save points
+    /// </summary>
+    public interface IProjectSavePointsUpdateDomainService
+    {
+        /// <summary>
+        /// Save point changes use the shared request envelope, which carries the identifying
+        /// details.
+        /// </summary>
+        UpdateSavePointNameResponse UpdateSavePointName(Dtos.RequestBase<UpdateSavePointNameRequest> request);
+        UpdateSavePointDescriptionResponse UpdateSavePointDescription(Dtos.RequestBase<UpdateSavePointDescriptionRequest> request);
+    }
+}

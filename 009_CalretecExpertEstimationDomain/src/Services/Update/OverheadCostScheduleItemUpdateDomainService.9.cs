@@ -1,0 +1,64 @@
+using Autofac;
+using Newtonsoft.Json;
+using Calretec.ExpertEstimation.Core.Expertlogic;
+using Calretec.ExpertEstimation.Dto.OverheadCostSchedule;
+using Calretec.ExpertEstimation.Domain.Exceptions;
+using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
+using Calretec.ExpertEstimation.Domain.Entities.ProjectSettings;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Domain.Repositories;
+using Calretec.ExpertEstimation.Domain.UndoSteps.Items;
+using Calretec.ExpertEstimation.Domain.UndoSteps.OverheadAllocations;
+using Calretec.ExpertEstimation.Domain.UndoSteps.ProjectSettings;
+using Calretec.ExpertEstimation.Dtos.Settings.ErrorMessages;
+using Calretec.ExpertEstimation.Exceptions;
+using System;
+using System.Linq;
+using Calretec.ExpertEstimation.WebServices.OverheadCostSchedule;
+using Calretec.ExpertEstimation.Domain.Extensions;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.WebServices.ProjectSettings.CancelAttachmentLinkUpdate;
+using Calretec.ExpertEstimation.Dtos.ProjectAttachments;
+using Calretec.ExpertEstimation.Dtos.OverheadCostSchedule.DeleteMany;
+using Calretec.ExpertEstimation.Dtos;
+using Calretec.ExpertEstimation.Domain.DAL.OverheadCostSchedule.UpdateItemsInMemory;
+using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate.Notes;
+using Calretec.ExpertEstimation.Dtos.Save;
+using Calretec.ExpertEstimation.Dtos.ProjectSavePoints.Command;
+
+namespace Calretec.ExpertEstimation.Domain.Services.Update
+{
+    public partial class OverheadCostScheduleItemUpdateDomainService : DomainServiceThatWritesAggregates, IOverheadCostScheduleItemUpdateDomainService
+    {
+        /// <summary>
+        /// Removes the allocations of the given schedule items and records one undo step holding
+        /// the percentages they had before removal.
+        /// </summary>
+        private void DeleteAllocations(
+         Guid projectId,
+         Guid[] costScheduleItemIds,
+         WebServices.OverheadCostSchedule.IUpdateSpecificOverheadCostScheduleItemPercentageAllocatedRequestDto[] correspondingAllocationsRequests)
+        {
+            DeleteAllocations(projectId, costScheduleItemIds);
+            // Zip pairs ids and requests by position and stops at the shorter array, so each
+            // request must sit at the same index as its item id; extra entries on either side are
+            // silently left out of the undo step.
+            var deletedAllocations = costScheduleItemIds.Zip(correspondingAllocationsRequests, (id, dto) =>
+                new WebServices.OverheadCostSchedule.UpdateSpecificOverheadCostScheduleItemPercentageAllocatedRequestDto()
+                {
+                    CostScheduleItemId = id,
+                    PercentageAllocated = dto.PercentageAllocated,
+                }).ToList();
+
+            // The undo step is recorded only after the allocations are removed, and it keeps each
+            // item's percentage so that undoing can put the same allocation back.
+            _undoService.ApplyNewUndoStep(projectId, (UndoOverheadAllocationRemoveStep step) =>
+            {
+                step.ProjectId = projectId;
+                // A fresh array is taken from the list here, so the undo step does not share the
+                // list built above.
+                step.Allocations = deletedAllocations.ToArray();
+            });
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using Calretec.ExpertEstimation.Import.Model;
+using Calretec.ExpertEstimation.ImportExport.Model;
+
+namespace Calretec.ExpertEstimation.Import.Mappers
+{
+    public interface IProjectCurrencyMapper
+    {
+        ProjectCurrencyExportModel[] Map(IProjectCurrencyConversions projectCurrency);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calretec.ExpertEstimation.Import.Model
+{
+    public interface IAdjustments
+    {
+        string PreAdj { get; }
+
+        string PostAdj { get; }
+    }
+}

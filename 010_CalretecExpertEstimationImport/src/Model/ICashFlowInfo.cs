@@ -1,0 +1,15 @@
+using System;
+
+namespace Calretec.ExpertEstimation.Import.Model
+{
+    public interface ICashFlowInfo
+    {
+        DateTime PrgStart { get; }
+
+        DateTime PrgFin { get; }
+
+        string PrgPeriod { get; }
+
+        string PrgType { get; }
+    }
+}

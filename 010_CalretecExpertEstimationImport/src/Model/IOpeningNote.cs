@@ -1,0 +1,7 @@
+namespace Calretec.ExpertEstimation.Import.Model
+{
+    public interface IOpeningNote
+    {
+        string OpenMsg { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Calretec.ExpertEstimation.Import.Model
+{
+    public interface IProjectCurrency
+    {
+        string Currency { get; }
+    }
+}

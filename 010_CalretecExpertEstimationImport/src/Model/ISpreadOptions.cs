@@ -1,0 +1,9 @@
+namespace Calretec.ExpertEstimation.Import.Model
+{
+    public interface ISpreadOptions
+    {
+        string SprdInfo { get; }
+
+        string ResSell { get; }
+    }
+}

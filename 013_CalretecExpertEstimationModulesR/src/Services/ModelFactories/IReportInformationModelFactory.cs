@@ -1,0 +1,17 @@
+using Calretec.ExpertEstimation.Context;
+using Calretec.ExpertEstimation.Modules.Reports.Models;
+using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels;
+using Calretec.ExpertEstimation.Modules.Reports.ViewModels;
+using Calretec.ExpertEstimation.WebServices.Interface.ReportInformation.Services;
+
+namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
+{
+    public interface IReportInformationModelFactory
+    {
+        /// <summary>
+        /// titleFormat is filled with {0} first, then the extra parameters; with the default it
+        /// leaves the first value unchanged.
+        /// </summary>
+        ReportInfoModel BuildModel(bool hasProjectWarnings, bool hasProjectErrors, string projectTenderNumber, ReportDisplayOptionsModel reportOptionsModel, string titleFormat = "{0}", string[] additionalTitleFormatParameters = null);
+    }
+}

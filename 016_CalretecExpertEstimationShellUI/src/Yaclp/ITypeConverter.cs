@@ -1,0 +1,9 @@
+using System;
+
+namespace Yaclp
+{
+    public interface ITypeConverter
+    {
+        object Convert(string value, Type toType);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Calretec.InterApp.Licensing
+{
+    /// <summary>
+    /// Turns an encoded licence string into a Licence object.
+    /// </summary>
+    public interface ILicenceDecoder
+    {
+        Licence Decode(string encoded);
+    }
+}
