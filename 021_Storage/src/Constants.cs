@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 
 namespace Storage
@@ -12,7 +13,10 @@ namespace Storage
         public static string ConnectionString;
         private const string FileName           = "Filename=";
         private const string Password           = "Password=";
-        private const string DbEncryptionKey    = "<DB_ENCRYPTION_KEY>";
+        /// <summary>
+        /// The database password comes from the host program's appSettings key "DbEncryptionKey".
+        /// </summary>
+        private static string DbEncryptionKey  => ConfigurationManager.AppSettings["DbEncryptionKey"];
         private const string Connection         = "Connection=";
         private const string Separator          = ";";
         private const string DirectConnectionMode = "direct";
