@@ -199,7 +199,7 @@ namespace Calretec.ExpertEstimation.InstallActions
                 {
                     throw new InvalidOperationException("Failed to parse server config, using command line args. " + configFile);
                 }
-                // Setting SecurityCertificate to None skips both the certificate and the netsh
+                // Setting SecurityCertificate to Disabled skips both the certificate and the netsh
                 // binding.
                 if (!SecurityCertificateEnabled(serverConfigFile))
                 {
@@ -333,7 +333,7 @@ namespace Calretec.ExpertEstimation.InstallActions
 
         /// <summary>
         /// A missing key or an unparseable value both count as enabled. Only a value that parses,
-        /// case-insensitively, to None disables the certificate.
+        /// case-insensitively, to Disabled disables the certificate.
         /// </summary>
         private static bool SecurityCertificateEnabled(Configuration serverConfigFile)
         {
@@ -345,7 +345,7 @@ namespace Calretec.ExpertEstimation.InstallActions
 
             if (Enum.TryParse<SecurityCertificateConfiguration>(securityCertificateEnabled.Value, true, out var value))
             {
-                return value != SecurityCertificateConfiguration.None;
+                return value != SecurityCertificateConfiguration.Disabled;
             }
 
             return true;

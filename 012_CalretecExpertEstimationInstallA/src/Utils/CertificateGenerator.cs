@@ -12,6 +12,7 @@ using Org.BouncyCastle.Utilities;
 using Org.BouncyCastle.X509;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
@@ -198,8 +199,9 @@ namespace Calretec.ExpertEstimation.InstallActions.Utils
 
         private static X509Certificate2 ConvertCertificate(X509Certificate certificate, AsymmetricCipherKeyPair subjectKeyPair, SecureRandom random)
         {
-            const string password = "PFX_PASSWORD_PLACEHOLDER";
-            var store = new Pkcs12Store();
+            // Protects only the in-memory PFX between BouncyCastle and the store import; set in app.config.
+            var password = ConfigurationManager.AppSettings["PfxPassword"] ?? string.Empty;
+            var store = new Pkcs12StoreBuilder().Build();
 
             var friendlyName = certificate.SubjectDN.ToString();
             var certificateEntry = new X509CertificateEntry(certificate);
