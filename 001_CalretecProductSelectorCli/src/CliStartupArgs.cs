@@ -39,7 +39,7 @@ namespace Calretec.ProductSelector.Cli
 
         /// <summary>
         /// Uninstall is checked first, so it wins over Install. A blank or whitespace-only install
-        /// path counts as no action and yields Unknown.
+        /// path counts as no action and yields None.
         /// </summary>
         public InstallActionType GetInstallActionType()
         {
@@ -53,7 +53,7 @@ namespace Calretec.ProductSelector.Cli
                 return InstallActionType.Install;
             }
             
-            return InstallActionType.Unknown;
+            return InstallActionType.None;
         }
     }
 }

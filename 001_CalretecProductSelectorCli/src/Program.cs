@@ -78,7 +78,7 @@ namespace Calretec.ProductSelector.Cli
 
             // --show-eula is honoured only when neither install nor uninstall was requested. If
             // nothing actionable is given, only the header prints and the exit code stays 0.
-            if (installActionType == InstallActionType.Unknown && !string.IsNullOrWhiteSpace(parsedArgs.ShowEula))
+            if (installActionType == InstallActionType.None && !string.IsNullOrWhiteSpace(parsedArgs.ShowEula))
             {
                 exitCode = ShowEula(parsedArgs);
             }
@@ -305,7 +305,8 @@ namespace Calretec.ProductSelector.Cli
                     h.Copyright = string.Empty;
                     return h;
                 },
-                System.Console.WindowWidth - 1);
+                // A console without a window (redirected output, Mono) reports width 0; 80 columns are used then.
+                (System.Console.WindowWidth > 0 ? System.Console.WindowWidth : 80) - 1);
             
             DisplayCalretecHeader(false);
             AnsiConsole.WriteLine(helpText);
@@ -383,8 +384,17 @@ namespace Calretec.ProductSelector.Cli
         private static bool ShouldPressAnyKeyToContinue()
         {
             var processList = new uint[1];
-            var processCount = NativeMethods.GetConsoleProcessList(processList, 1);
-            return processCount == 1;
+            try
+            {
+                var processCount = NativeMethods.GetConsoleProcessList(processList, 1);
+                return processCount == 1;
+            }
+            catch (Exception ex) when (ex is DllNotFoundException or EntryPointNotFoundException)
+            {
+                // Without kernel32 (Mono on Linux) the program always runs from a shell that keeps
+                // its window, so no pause is needed.
+                return false;
+            }
         }
     }
 

@@ -99,7 +99,7 @@ namespace Calretec.ProductSelector.Cli.Infrastructure
             {
                 try
                 {
-                    var bytes = _componentInstallerLocator.DownloadAsync(new ComponentDescription() { Name = "Not Yet Loaded" }, installFilePath).GetAwaiter().GetResult();
+                    var bytes = _componentInstallerLocator.DownloadAsync(new ComponentDescription() { Name = "Not Yet Loaded" }, installFilePath, null).GetAwaiter().GetResult();
                     var userDownloadFolder = Path.Combine(Path.GetTempPath(), Path.GetFileName(installFilePath)); ;
                     Log.Information("Zip file downloaded, new temp location {tempFilePath}", userDownloadFolder);
                     File.WriteAllBytes(userDownloadFolder, bytes);
@@ -145,14 +145,14 @@ namespace Calretec.ProductSelector.Cli.Infrastructure
 
             switch (componentType)
             {
-                case StartupArgsComponentType.ModelServer:
+                case StartupArgsComponentType.Server:
                     return UninstallComponent("Server");
 
-                case StartupArgsComponentType.ExampleClient:
+                case StartupArgsComponentType.Shell:
                     return UninstallComponent("Shell");
 
-                case StartupArgsComponentType.Both:
-                    // Ensure full installation (Both) is uninstalled in proper order (client first and then server)
+                case StartupArgsComponentType.All:
+                    // Ensure full installation (All) is uninstalled in proper order (client first and then server)
                     var result = UninstallComponent("Shell");
                     if (!result.IsSuccess)
                     {

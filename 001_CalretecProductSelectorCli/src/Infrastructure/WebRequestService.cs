@@ -81,13 +81,13 @@ namespace Calretec.ProductSelector.Cli.Infrastructure
             }
 
             // Kick off download task
-            var client = _httpClientFactory.Build(baseAddress: location, timeout: new TimeSpan(0, 10, 0), progress);
+            var client = _httpClientFactory.Build(baseUri: location, timeout: new TimeSpan(0, 10, 0), progress);
             return await client.GetByteArrayAsync(location).ConfigureAwait(false);
         }
 
         private async Task<HttpResponseMessage> TryRequestAsync(Uri location, Func<HttpClient, Task<HttpResponseMessage>> action)
         {
-            var client = _httpClientFactory.Build(baseAddress: location);
+            var client = _httpClientFactory.Build(baseUri: location);
             var response = await action(client).ConfigureAwait(false);
             if (response.IsSuccessStatusCode)
             {

@@ -15,6 +15,6 @@ public interface IOfflineInstallEngine
         string installFilePath,
         bool showLicenceAgreement);
 
-    (bool shouldInstall, string reason, string installPath, bool reuseExistingPath) CheckForInstallOrUpgrade(
+    (bool CanProceed, string ErrorMessage, string ProceedMessage, bool IsUpgrade) CheckForInstallOrUpgrade(
         Manifest manifest);
 }

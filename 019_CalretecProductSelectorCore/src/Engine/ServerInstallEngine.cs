@@ -3,6 +3,7 @@ using System.IO.Abstractions;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Calretec.ProductSelector.Contracts;
 using Calretec.ProductSelector.Core.Engine.Models;
 using Calretec.ProductSelector.Core.Enums;
 using Calretec.ProductSelector.Core.Extensions;

@@ -21,7 +21,10 @@ public class ShortcutFactory : IShortcutFactory
     /// used, and is then shared by every instance. If the ProgID cannot be resolved, the type
     /// initializer fails.
     /// </summary>
-    private static readonly Type _type = Type.GetTypeFromProgID("WScript.Shell");
+    private static readonly Type _type = Environment.OSVersion.Platform == PlatformID.Win32NT
+        ? Type.GetTypeFromProgID("WScript.Shell")
+        // No COM on other hosts (Mono on Linux): the WScript.Shell stand-in of stubs/WScriptShell.
+        : Type.GetType("WScriptShell.WshShell, WScriptShell", true);
     private static readonly object _windowsShell = Activator.CreateInstance(_type);
     private readonly IComponentLocator _componentLocator;
 
@@ -32,7 +35,7 @@ public class ShortcutFactory : IShortcutFactory
     [ComImport]
     [TypeLibType((short)4160)]
     [Guid("F935DC23-1CF0-11D0-ADB9-00C04FD58A0B")]
-    private interface IWshShortcut
+    internal interface IWshShortcut
     {
         [DispId(0)] string FullName { [DispId(0)] [return: MarshalAs(UnmanagedType.BStr)] get; }
 

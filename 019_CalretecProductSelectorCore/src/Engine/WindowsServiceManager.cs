@@ -396,8 +396,16 @@ public sealed class WindowsServiceManager : IWindowsServiceManager
     {
         // Enumerates every service and matches names without regard to case, since service names
         // are not case sensitive; returns null when there is no match.
-        return ServiceController.GetServices().FirstOrDefault(svc =>
-            string.Equals(svc.ServiceName, serviceName, StringComparison.OrdinalIgnoreCase));
+        try
+        {
+            return ServiceController.GetServices().FirstOrDefault(svc =>
+                string.Equals(svc.ServiceName, serviceName, StringComparison.OrdinalIgnoreCase));
+        }
+        catch (NotImplementedException)
+        {
+            // A host without a service control manager (Mono on Linux) has no services.
+            return null;
+        }
     }
 
     private static string? RemoveQuotes(string? value) => value?.Replace("\"", string.Empty);

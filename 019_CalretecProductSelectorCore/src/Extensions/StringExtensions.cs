@@ -6,7 +6,8 @@ namespace Calretec.ProductSelector.Core.Extensions;
 
 public static class StringExtensions
 {
-  private static readonly string Salt = "<ENTROPY_PLACEHOLDER>";
+  // The DPAPI entropy is a setting of the host program (appSettings "DpapiEntropy"), not code.
+  private static readonly string Salt = System.Configuration.ConfigurationManager.AppSettings["DpapiEntropy"] ?? string.Empty;
 
   /// <summary>
   /// Encrypts with Windows DPAPI under the current user, so only that user on this machine can

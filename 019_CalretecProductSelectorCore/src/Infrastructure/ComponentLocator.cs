@@ -14,7 +14,11 @@ namespace Calretec.ProductSelector.Core.Infrastructure
     /// </summary>
     public sealed class ComponentLocator: IComponentLocator
     {
-        public static readonly string BasePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Constants.Calretec);
+        /// <summary>
+        /// %ProgramData% (the common application data folder on Windows) when set, so hosts without
+        /// it (Mono on Linux) can point the installs and logs at a folder of their choice.
+        /// </summary>
+        public static readonly string BasePath = Path.Combine(Environment.GetEnvironmentVariable("ProgramData") ?? Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Constants.Calretec);
 
         private readonly IFileSystem _fileSystem;
 

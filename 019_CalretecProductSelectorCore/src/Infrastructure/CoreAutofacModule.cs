@@ -13,7 +13,7 @@ namespace Calretec.ProductSelector.Core.Infrastructure;
 /// Registers the core services; types marked SingleInstance share one instance per container, all
 /// others get a new instance per resolve.
 /// </summary>
-public class CoreAutofacModule : Module
+public class CoreAutofacModule : Autofac.Module
 {
   protected override void Load(
     ContainerBuilder builder

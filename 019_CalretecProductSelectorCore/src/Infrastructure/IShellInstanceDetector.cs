@@ -12,5 +12,5 @@ public interface IShellInstanceDetector
     /// A tuple containing a boolean indicating whether the shell might be installing or updating products,
     /// and a string describing the type of running instance detected.
     /// </returns>
-    (bool isRunning, string instanceType) DetectShellInstances();
+    (bool Detect, string Message) DetectShellInstances();
 }

@@ -10,6 +10,7 @@ namespace Calretec.ProductSelector.Core.Models
         /// </summary>
         Information = 1,
         Warning = 2,
-        Error = 3
+        Error = 3,
+        Busy = 4
     }
 }
