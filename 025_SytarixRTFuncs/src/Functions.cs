@@ -585,7 +585,7 @@ namespace SytarixRTFuncs
         /// </summary>
         internal static __Usual fl(double xd, uint nSize, uint nDec)
         {
-            __Usual cRet1 = null;
+            __Usual cRet1 = default(__Usual);
             string cRet = "";
             if (cd == null)
             {
@@ -1231,7 +1231,7 @@ namespace SytarixRTFuncs
         /// </summary>
         public static Sytarix.__Usual EmptyUsual(uint type)
         {
-            __Usual empty = null;
+            __Usual empty = default(__Usual);
             switch (type)
             {
                 case 5: // Array

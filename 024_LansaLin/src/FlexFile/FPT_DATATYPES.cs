@@ -126,6 +126,24 @@ namespace LansaLin.FlexFile
 		/// Block contains data with an illegal datatype
 		/// </summary>		
 		FPT_ILLEGAL=-1,		
+		/// <summary>
+		/// Names the FoxPro memo driver (DBFCDX) uses: a FoxPro text block (type 1) is FPT_CHAR,
+		/// an object block (type 2) FPT_OLEOBJECT, no data FPT_NODATA; the rest have their own codes.
+		/// </summary>
+		FPT_TEXT=FPT_CHAR,
+		FPT_GEN=FPT_OLEOBJECT,
+		FPT_NONE=FPT_NODATA,
+		FPT_PICTURE=2000,
+		FPT_MEMO=2001,
+		FPT_TEXT_92=2002,
+		FPT_TEXT_OVL=2003,
+		FPT_BLOB_OVL=2004,
+		FPT_UDT=2005,
+		FPT_BLOB=2006,
+		FPT_GEN_OVL=2007,
+		FPT_VERSNUM=2008,
+		FPT_TOTBLOB=2009,
+		FPT_OLE_OVL=2010,
 				
 	}//END ENUM FPT_DATATYPES
 }

@@ -218,7 +218,28 @@ namespace LansaLin.FlexFile
 		E_WRITENEWHEADERS,
 		E_XPPGETMEMODATA,
 		E_XPPPUTMEMODATA,
-		E_ZAP
+		E_ZAP,
+
+		/// <summary>
+		/// Subcodes of the FoxPro memo driver (DBFCDX), 3000 plus the number in the name.
+		/// </summary>
+		FLFERR_IO_BASE = 3000,
+		FLFERR_PARAM_INVALID_003 = 3003,
+		FLFERR_UNSUPPORTED_013 = 3013,
+		FLFERR_OPEN_015 = 3015,
+		FLFERR_CREATE_FILE_017 = 3017,
+		FLFERR_OUT_OF_MEMORY_020 = 3020,
+		FLFERR_READ_FILE_023 = 3023,
+		FLFERR_WRITE_FILE_026 = 3026,
+		FLFERR_CREATE_038 = 3038,
+		FLFERR_OPEN_039 = 3039,
+		FLFERR_OPEN_040 = 3040,
+		FLFERR_EXPORT_041 = 3041,
+		FLFERR_CREATE_043 = 3043,
+		FLFERR_WRITE_048 = 3048,
+		FLFERR_OS_052 = 3052,
+		FLFERR_UNSUPPORTED = 3100,
+		FLFERR_OUT_OF_MEMORY = 3101
 	}
 
 	/// <summary>
@@ -242,6 +263,14 @@ namespace LansaLin.FlexFile
 		ERR_STROVERFLOW = 3,	//String overflow
 		ERR_NUMOVERFLOW = 4,	//Numeric overflow
 		ERR_UNSUPPORTED = 30,	//Not supported
+
+		// Codes of the FoxPro memo driver (DBFCDX), given as the general codes they report.
+		FLS_ERR_FOXOPEN = ERR_OPEN,
+		FLS_ERR_DBTREAD = ERR_READ,
+		FLS_ERR_MEMOREAD = ERR_READ,
+		FLS_ERR_DBTWRITE = ERR_WRITE,
+		FLS_ERR_FIELDSPEC = 1,	//Argument error
+		FLS_ERR_INTERNAL = ERR_CORRUPT,
 
 		/// <summary>
 		/// These two values sit apart from the error codes.
