@@ -33,7 +33,7 @@ namespace Calretec.ExpertEstimation.Shell.UI
                         retainedFileCountLimit: null,
                         fileSizeLimitBytes: 20480000,
                         shared: true), 
-                    blockWhenQueueFull: false,
+                    blockWhenFull: false,
                     bufferSize: 10000)
                 .WriteTo.Async(a => a.File(
                         errorLogFilePath,
@@ -45,7 +45,7 @@ namespace Calretec.ExpertEstimation.Shell.UI
                         retainedFileCountLimit: null,
                         fileSizeLimitBytes: 20480000,
                         shared: true), 
-                    blockWhenQueueFull: false,
+                    blockWhenFull: false,
                     bufferSize: 10000)
                 .Enrich.WithThreadId()
                 .Enrich.WithProcessId()

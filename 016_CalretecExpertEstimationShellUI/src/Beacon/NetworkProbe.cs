@@ -92,7 +92,17 @@ namespace Calretec.ExpertEstimation.Shell.UI.Beacon
         private void ResponseReceived(IAsyncResult ar)
         {
             var endpoint = new IPEndPoint(IPAddress.Any, 0);
-            var bytes = _udpClient.EndReceive(ar, ref endpoint);
+            byte[] bytes;
+            try
+            {
+                bytes = _udpClient.EndReceive(ar, ref endpoint);
+            }
+            catch (ObjectDisposedException)
+            {
+                // Dispose closed the socket under the pending receive: the probe stops listening.
+                return;
+            }
+
             if (bytes != null
                 && bytes.Length != 0)
             {
