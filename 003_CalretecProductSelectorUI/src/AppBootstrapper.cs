@@ -110,8 +110,8 @@ namespace Calretec.ProductSelector.UI
                 .GetAwaiter()
                 .GetResult();
 
-            // An expired but otherwise valid key still counts as valid for launching.
-            if (result is LicenceValidationResult.Valid or LicenceValidationResult.ValidButExpired)
+            // Only a key the extranet accepts counts as valid for launching.
+            if (result is LicenceValidationResult.Valid)
             {
                 return true;
             }

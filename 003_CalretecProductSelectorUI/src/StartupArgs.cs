@@ -57,10 +57,10 @@ namespace Calretec.ProductSelector.UI
             // product launcher.
             if (string.IsNullOrWhiteSpace(ProductName) == false)
             {
-                // If GUI selected
-                if (ComponentName == StartupArgsComponentType.Gui)
+                // If the Shell (the GUI) is selected
+                if (ComponentName == StartupArgsComponentType.Shell)
                 {
-                    // A direct launch needs both a non-blank product name and the Gui component;
+                    // A direct launch needs both a non-blank product name and the Shell component;
                     // any other combination opens the shell.
                     return true;
                 }

@@ -1,6 +1,7 @@
 using Autofac;
 using Caliburn.Micro;
 using System;
+using Calretec.ProductSelector.UI.Infrastructure;
 
 namespace Calretec.ProductSelector.UI
 {

@@ -18,6 +18,8 @@ namespace Calretec.ProductSelector.UI.Enums
 		[Display(Name = "Remind me next month", Description = "We'll remind you in 30 days.", Order = 4)]
 		RemindMeNextMonth,
 		[Display(Name = "Remind me for the next version", Description = "Skip reminders for this version, we'll remind you when the next version is released.", Order = 5)]
-		RemindMeForTheNextVersion
+		RemindMeForTheNextVersion,
+		/// <summary>No reminder chosen yet: the upgrade prompt is shown at every launch.</summary>
+		None
 	}
 }

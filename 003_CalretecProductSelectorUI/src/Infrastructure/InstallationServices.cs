@@ -55,13 +55,13 @@ public sealed class InstallationServices(
 
             // The progress tab is shown before the request is published, so progress output has a
             // visible target.
-            await eventAggregator.PublishOnUIThreadAsync(new ChangeTabRequest(ShellViewTabType.InstallProgress));
+            await eventAggregator.PublishOnUIThreadAsync(new ChangeTabRequest(ShellViewTabType.Progress));
 
             await eventAggregator.PublishOnUIThreadAsync(new DoInstallationRequest(
                 selectedProduct,
                 [component],
                 InstallActionType.Upgrade,
-                InstallationType.Normal));
+                InstallationType.Online));
 
             return true;
         }
@@ -136,19 +136,19 @@ public sealed class InstallationServices(
 
         logger.Information(displayMessage);
 
-        await eventAggregator.PublishOnUIThreadAsync(new ChangeTabRequest(ShellViewTabType.InstallProgress));
+        await eventAggregator.PublishOnUIThreadAsync(new ChangeTabRequest(ShellViewTabType.Progress));
 
         // The third argument is passed as true; its meaning is defined by the offline engine.
         var installationInformation = offlineInstallEngine.GetInstallationInformation(manifest, zipFilePath, true);
 
         var installActionType = isUpgrade ? InstallActionType.Upgrade : InstallActionType.Install;
 
-        // Offline runs always use RepairExistingInstall, whether this is an install or an upgrade.
+        // Offline runs always use the Offline type, whether this is an install or an upgrade.
         await eventAggregator.PublishOnUIThreadAsync(new DoInstallationRequest(
             installationInformation.Product,
             [installationInformation.Component],
             installActionType,
-            InstallationType.RepairExistingInstall));
+            InstallationType.Offline));
 
         return true;
     }
@@ -169,13 +169,13 @@ public sealed class InstallationServices(
                 return false;
             }
 
-            await eventAggregator.PublishOnUIThreadAsync(new ChangeTabRequest(ShellViewTabType.InstallProgress));
+            await eventAggregator.PublishOnUIThreadAsync(new ChangeTabRequest(ShellViewTabType.Progress));
 
             await eventAggregator.PublishOnUIThreadAsync(new DoInstallationRequest(
                 selectedProduct,
                 [component],
                 InstallActionType.Uninstall,
-                InstallationType.Normal));
+                InstallationType.Online));
 
             return true;
         }
@@ -198,13 +198,13 @@ public sealed class InstallationServices(
 
         if (userAccessControl.IsUserAdministrator())
         {
-            await eventAggregator.PublishOnUIThreadAsync(new ChangeTabRequest(ShellViewTabType.InstallProgress));
+            await eventAggregator.PublishOnUIThreadAsync(new ChangeTabRequest(ShellViewTabType.Progress));
 
             await eventAggregator.PublishOnUIThreadAsync(new DoInstallationRequest(
                 selectedProduct,
                 [component],
                 InstallActionType.Install,
-                InstallationType.Normal));
+                InstallationType.Online));
 
             return true;
         }
@@ -226,20 +226,20 @@ public sealed class InstallationServices(
     {
         if (userAccessControl.IsUserAdministrator())
         {
-            await eventAggregator.PublishOnUIThreadAsync(new ChangeTabRequest(ShellViewTabType.InstallProgress));
+            await eventAggregator.PublishOnUIThreadAsync(new ChangeTabRequest(ShellViewTabType.Progress));
 
             await eventAggregator.PublishOnUIThreadAsync(new DoInstallationRequest(
                 selectedProduct,
                 selectedProduct.Components.ToArray(),
                 InstallActionType.Install,
-                InstallationType.Normal));
+                InstallationType.Online));
 
             return true;
         }
 
         userAccessControl.RestartProcessAndElevate(
             selectedProduct.Name,
-            StartupArgsComponentType.Product.ToString(),
+            StartupArgsComponentType.All.ToString(),
             null,
             InstallActionType.Install);
 

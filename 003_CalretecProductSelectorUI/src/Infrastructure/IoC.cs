@@ -4,7 +4,7 @@ using Calretec.ProductSelector.Core;
 using Calretec.ProductSelector.Core.Engine;
 using Calretec.ProductSelector.Core.Infrastructure;
 using Calretec.ProductSelector.UI.Builders;
-using Calretec.ProductSelector.UI.Services;
+using Calretec.ProductSelector.Cli.Infrastructure;
 using Serilog;
 using System.Reflection;
 

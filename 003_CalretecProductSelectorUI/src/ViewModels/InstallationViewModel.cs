@@ -286,7 +286,7 @@ namespace Calretec.ProductSelector.UI.ViewModels
         /// <summary>The ok.</summary>
         public async Task OK()
         {
-            await _eventAggregator.PublishOnUIThreadAsync(new ChangeTabRequest(ShellViewTabType.SelectProduct));
+            await _eventAggregator.PublishOnUIThreadAsync(new ChangeTabRequest(ShellViewTabType.Main));
         }
 
         /// <summary>
@@ -383,7 +383,7 @@ namespace Calretec.ProductSelector.UI.ViewModels
             if (result == ProcessResult.Success)
             {
                 await _eventAggregator.PublishOnCurrentThreadAsync(
-                    new ChangeTabRequest(ShellViewTabType.SelectProduct),
+                    new ChangeTabRequest(ShellViewTabType.Main),
                     cancellationToken);
             }
             else

@@ -160,7 +160,7 @@ namespace Calretec.ProductSelector.UI.ViewModels
 
                     if (validationResult.Result != LicenceValidationResult.Valid || seInstalledVersion == null || seShellInstalledVersion == null)
                     {
-                        await EventAggregator.PublishOnUIThreadAsync(new ChangeTabRequest(Core.Enums.ShellViewTabType.Settings));
+                        await EventAggregator.PublishOnUIThreadAsync(new ChangeTabRequest(Core.Enums.ShellViewTabType.LicenceKey));
                     }
                 }
             }

@@ -364,7 +364,7 @@ namespace Calretec.ProductSelector.UI.ViewModels
 			// Selected first because Install, Upgrade and Uninstall act on SelectedProduct.
 			SelectedProduct = productSelected;
 			//special self upgrade
-			if(componentType == StartupArgsComponentType.Self)
+			if(componentType == StartupArgsComponentType.All)
 			{
 				await Install();
 				return;

@@ -104,9 +104,9 @@ namespace Calretec.ProductSelector.UI.ViewModels
         {
             ViewModelBase viewModel = newTab switch
             {
-                ShellViewTabType.ProductSelector => ProductSelectorViewModel,
-                ShellViewTabType.Licence => LicenceKeyViewModel,
-                ShellViewTabType.Installation => InstallationViewModel,
+                ShellViewTabType.Main => ProductSelectorViewModel,
+                ShellViewTabType.LicenceKey => LicenceKeyViewModel,
+                ShellViewTabType.Progress => InstallationViewModel,
                 ShellViewTabType.Advanced => AdvancedViewModel,
                 _ => throw new ArgumentOutOfRangeException(nameof(newTab), newTab, null)
             };

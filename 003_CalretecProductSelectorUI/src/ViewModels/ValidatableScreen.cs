@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using Caliburn.Micro;
-using Calretec.ProductSelector.UI.Extensions;
+using Calretec.ExpertEstimation.Shell.Contracts.Extensions;
 
 namespace Calretec.ProductSelector.UI.ViewModels
 {

@@ -14,10 +14,10 @@ public interface ILicenceKeyValidator
     /// </summary>
     /// <param name="licenceKey">The licence key to validate.</param>
     /// <returns>(<see cref="LicenceValidationResult"/> result, string message)</returns>
-    Task<(LicenceValidationResult success, string message)> ValidateAsync(string licenceKey);
+    Task<(LicenceValidationResult Result, string ErrorMessage)> ValidateAsync(string licenceKey);
 
     /// <summary>
     /// Performs a light validation of the licence key to check it's actually well formed.
     /// </summary>
-    (bool isWellFormed, string messages) ValidateKeyFormat(string licenceKey);
+    (bool IsValid, string ErrorMessage) ValidateKeyFormat(string licenceKey);
 }
