@@ -12,13 +12,13 @@ namespace Calretec.ExpertEstimation.Attributes
 		private readonly Guid _id;
 
 		/// <summary>
-		/// The id must be a string Guid.Parse accepts, else FormatException when the attribute is
+		/// The guidString must be a string Guid.Parse accepts, else FormatException when the attribute is
 		/// read.
 		/// </summary>
-		public PrivilegeMetaDataAttribute(string id, string displayName)
+		public PrivilegeMetaDataAttribute(string guidString, string name)
 		{
-			_displayName = displayName;
-			_id = Guid.Parse(id);
+			_displayName = name;
+			_id = Guid.Parse(guidString);
 		}
 
 		public Guid Id => _id;

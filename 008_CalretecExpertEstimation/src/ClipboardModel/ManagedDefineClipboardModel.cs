@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.ValueObjects.ManagedDefines;
 using ProtoBuf;
 
 namespace Calretec.ExpertEstimation.ClipboardModel

@@ -9,6 +9,7 @@ namespace Calretec.ExpertEstimation.Enums
     {
         [Description("Unfinished")] Unfinished = 0,
         [Description("Finished")] Finished =1,
-        [Description("Checked")]Check = 2
+        [Description("Checked")]Check = 2,
+        [Description("Provisional")] Provisional = 3
     }
 }

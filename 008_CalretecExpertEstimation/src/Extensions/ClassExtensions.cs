@@ -5,9 +5,9 @@ namespace Calretec.ExpertEstimation.Extensions
     public static class ClassExtensions
     {
         /// <summary>
-        /// Returns ifNull for a null target without calling the delegate.
+        /// Returns ifNull (default: the default of TResult) for a null target without calling the delegate.
         /// </summary>
-        public static TResult Coalesce<T, TResult>(this T target, Func<T, TResult> ifNotNull, TResult ifNull) where T : class
+        public static TResult Coalesce<T, TResult>(this T target, Func<T, TResult> ifNotNull, TResult ifNull = default) where T : class
         {
             return target != null ? ifNotNull(target) : ifNull;
         }

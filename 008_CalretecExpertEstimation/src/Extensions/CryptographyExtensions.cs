@@ -60,7 +60,7 @@ public static class CryptographyExtensions
 
     public static void WriteEncryptionHeaderBytes(Stream stream, ProjectExportEncryptionType encryptionType)
     {
-        var bytes = encryptionType == ProjectExportEncryptionType.EncryptedConfigurable
+        var bytes = encryptionType == ProjectExportEncryptionType.Version1Encryption
             ? Constants.CommonConstants.Version1EncryptionBytes
             : Constants.CommonConstants.Version2EncryptionBytes;
         stream.Write(bytes, 0, bytes.Length);

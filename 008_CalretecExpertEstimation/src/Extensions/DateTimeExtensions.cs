@@ -244,7 +244,7 @@ public static class DateTimeExtensions
         return 2;
     }
 
-    public static IEnumerable<DateTime> DateIterator(DateTime startDate, DateTime endDate)
+    public static IEnumerable<DateTime> DateIterator(this DateTime startDate, DateTime endDate)
     {
         for (; startDate.Date <= endDate.Date; startDate = startDate.AddDays(1))
         {

@@ -151,6 +151,25 @@ public static class DecimalExtensions
         return value.HasValue ? value.Value.Trunc(decimalPlaces) : 0;
     }
 
+    /// <summary>
+    /// Truncates the value to as many decimal places as fit in <see cref="Constants.ApiConstants.DecimalLengthLimit"/>
+    /// digits together with its integer digits.
+    /// </summary>
+    public static decimal Trunc(this decimal value)
+    {
+        var integerDigits = Math.Truncate(Math.Abs(value)).ToString(System.Globalization.CultureInfo.InvariantCulture).Length;
+        var decimalPlaces = Math.Max(0, Math.Min(28, Constants.ApiConstants.DecimalLengthLimit - integerDigits));
+        return value.Trunc(decimalPlaces);
+    }
+
+    /// <summary>
+    /// Truncates the value as <see cref="Trunc(decimal)"/> does; null stays null.
+    /// </summary>
+    public static decimal? Trunc(this decimal? value)
+    {
+        return value?.Trunc();
+    }
+
 
     /// <summary>
     /// Totals the values contained in the decimal collection, handling null values

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using Calretec.ExpertEstimation.Validation;
+using Validator = System.ComponentModel.DataAnnotations.Validator;
 
 namespace Calretec.ExpertEstimation.Extensions
 {

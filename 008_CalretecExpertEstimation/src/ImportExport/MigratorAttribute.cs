@@ -10,9 +10,9 @@ namespace Calretec.ExpertEstimation.ImportExport
     {
         private readonly int _toVersion;
 
-        public MigratorAttribute(int toVersion)
+        public MigratorAttribute(int migratorNumber)
         {
-            _toVersion = toVersion;
+            _toVersion = migratorNumber;
         }
 
         public int ToVersion => _toVersion;

@@ -1,5 +1,4 @@
 using System;
-using Calretec.ExpertEstimation.Dtos.Requests;
 
 namespace Calretec.ExpertEstimation.Interfaces
 {

@@ -1,6 +1,5 @@
 namespace Calretec.ExpertEstimation.Interfaces
 {
-    using Calretec.ExpertEstimation.Dtos.SubcontractorsAndQuotations.SubcontractorComparison;
     using System.Collections.Generic;
     using System;
 

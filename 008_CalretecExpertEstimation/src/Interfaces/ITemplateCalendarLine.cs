@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Calretec.ExpertEstimation.Calculations.TemplateCalendar.Context;
 
 namespace Calretec.ExpertEstimation.Interfaces
 {

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Calculations.TemplateCalendar.Context;
 using System;
 using System.Collections.Generic;
 

@@ -7,7 +7,6 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Serialization;
 using Calretec.ExpertEstimation.Serialization.Surrogates;
-using Calretec.ExpertEstimation.ValueObjects;
 using Calretec.ExpertEstimation.Extensions;
 
 namespace Calretec.ExpertEstimation.ProjectMessageTypes
@@ -90,6 +89,15 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes
         /// <param name="childEntityId">The id of the child entity the message is associated with.</param>
         /// <param name="viewTarget">The <see cref="ProjectMessageSource"/> that the UI should move to when the user attempts to view this message.</param>
         /// <param name="consolidateSimilarMessages">Whether to consolidate messages with similar body messages.</param>
+        protected ProjectMessage(ProjectMessageSource source, ProjectMessageViewAction viewAction,
+            string errorMessage, Guid entityId, string entityName = null)
+            : this(source, viewAction, errorMessage, null, entityId, entityName)
+        {
+        }
+
+        /// <summary>
+        /// A new message about an entity, with its details, names, line and view target.
+        /// </summary>
         protected ProjectMessage(ProjectMessageSource source, ProjectMessageViewAction viewAction, 
             string errorMessage, string errorDetails, Guid entityId, string entityName = null, string childEntityName = null,
             int? costEstimateLineNumber = null, Guid? childEntityId = null, ProjectMessageSource? viewTarget = null,

@@ -28,6 +28,15 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes
         /// Used when raising a new message; the base picks the level, and the line number is stored
         /// after the base has run.
         /// </summary>
+        protected ProjectMessageWithLineNumber(ProjectMessageSource source, ProjectMessageViewAction viewAction, string errorMessage, Guid entityId, int? lineNumber = null, string subject = null)
+            : base(source, viewAction, errorMessage, null, entityId, subject)
+        {
+            LineNumber = lineNumber;
+        }
+
+        /// <summary>
+        /// A new message with its details and the names, line and view target it refers to.
+        /// </summary>
         protected ProjectMessageWithLineNumber(ProjectMessageSource source, ProjectMessageViewAction viewAction, string errorMessage, string errorDetails, Guid entityId, int? lineNumber = null, string entityName = null, string childEntityName = null, int? costEstimateLineNumber = null, Guid? childEntityId = null, ProjectMessageSource? viewTarget = null, bool consolidateSimilarMessages = false) : base(source, viewAction, errorMessage, errorDetails, entityId, entityName, childEntityName, costEstimateLineNumber, childEntityId, viewTarget, consolidateSimilarMessages)
         {
             LineNumber = lineNumber;

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Dtos.QuotationComparison;
 using Calretec.ExpertEstimation.Enums;
 using System;
 using System.Runtime.Serialization;

@@ -2,8 +2,6 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Serialization;
 using Calretec.ExpertEstimation.Serialization.Surrogates;
-using Calretec.ExpertEstimation.ServiceModel.DataContracts;
-using Calretec.ExpertEstimation.ValueObjects;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;

@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.ServiceModel.DataContracts;
 using ProtoBuf;
 
 namespace Calretec.ExpertEstimation.ReInsert

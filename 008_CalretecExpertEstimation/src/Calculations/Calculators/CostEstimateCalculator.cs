@@ -42,7 +42,7 @@ public class CostEstimateCalculator : ICostEstimateCalculator
             var item = _costEstimateLineResultFactory.Invoke();
             item.Id = line.Id;
             item.LineNumber   = line.LineNumber;
-            item.CompiledFormula = _formulaFactory.Create(line.Formula, allowsZeroHandling: false);
+            item.CompiledFormula = _formulaFactory.Create(line.Formula, false);
             lineResultsByLineId.TryAdd(line.Id, item);
         });
 

@@ -210,7 +210,7 @@ namespace Calretec.ExpertEstimation.Calculations.Calculators
             }
 
             // Numerator is the amount as summary lines 
-            lineResult.ContributionRate = estimateRepresents == EstimateRepresents.Detail
+            lineResult.ContributionRate = estimateRepresents == EstimateRepresents.Rate
                 ? lineResult.Total
                 : lineResult.Total / parentQuantity;
         }

@@ -2,14 +2,11 @@ using Autofac;
 
 using JetBrains.Annotations;
 
-using Calretec.ExpertEstimation.Calculations.CompilationContexts;
 using Calretec.ExpertEstimation.Calculations.Contexts;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage;
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.IoC;
 
 
 // ReSharper disable ArrangeStaticMemberQualifier

@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.WebServices.Shared;
 using Calretec.ExpertEstimation.Calculations.Contexts;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage;
 using Calretec.ExpertEstimation.Dtos;

@@ -4,6 +4,7 @@ namespace Calretec.ExpertEstimation.Calculations.Contexts
 
     using Calculators;
     using Dtos;
+    using WebServices.Shared;
     using ExpressionLanguage.Functions;
     using Enums;
     using System;

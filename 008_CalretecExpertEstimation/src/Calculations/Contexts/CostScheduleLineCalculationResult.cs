@@ -5,6 +5,7 @@ namespace Calretec.ExpertEstimation.Calculations.Contexts
 
     using Calculators;
     using Dtos;
+    using WebServices.Shared;
     using ExpressionLanguage;
 
     /// <summary>

@@ -8,7 +8,9 @@ namespace Calretec.ExpertEstimation.Calculations.Contexts
     /// </summary>
     public interface ITakeOffLineCalculationContext : 
             ICalculationContext,
-            IProvideContextForTakeOffFunctions
+            IProvideContextForTakeOffFunctions,
+            ISupportVariablesContext,
+            ISupportLineReferencingContext
     {
         ITakeOffCalculationContext ParentContext { get; }
         decimal? Total { get; set; }

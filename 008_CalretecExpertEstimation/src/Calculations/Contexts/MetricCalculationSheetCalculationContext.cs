@@ -7,7 +7,6 @@ namespace Calretec.ExpertEstimation.Calculations.Contexts
     using Calretec.ExpertEstimation.Calculations.Calculators.Metrics;
     using Calretec.ExpertEstimation.Calculations.Contexts.Modules;
     using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions;
-    using Calretec.ExpertEstimation.Calculations.Mappers;
     using Calretec.ExpertEstimation.Dtos.CodeSets;
     using Calretec.ExpertEstimation.Enums;
     using Calretec.ExpertEstimation.Interfaces;

@@ -4,7 +4,6 @@ namespace Calretec.ExpertEstimation.Calculations.Contexts
     using System.Collections.Generic;
     using Calretec.ExpertEstimation.Calculations.Calculators;
     using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions;
-    using Calretec.ExpertEstimation.Calculations.Mappers;
     using Calretec.ExpertEstimation.Interfaces;
     using Calretec.ExpertEstimation.ProjectMessageTypes;
 

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using ExpertEstimation.Core.Dtos.ResponseCodes;
 using Calretec.ExpertEstimation.WebServices.Shared;
-using Calretec.ExpertEstimation.Resources.ResponseCodes;
 using ProtoBuf;
 
 namespace Calretec.ExpertEstimation.Dtos.CashFlowScenarios

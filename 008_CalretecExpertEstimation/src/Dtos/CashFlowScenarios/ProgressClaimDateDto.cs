@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using ExpertEstimation.Core.Dtos.UserProjectSettings;
 using Calretec.ExpertEstimation.Interfaces;
 using ProtoBuf;
 

@@ -1,7 +1,6 @@
 using ProtoBuf;
 using System;
 using System.Runtime.Serialization;
-using Calretec.ExpertEstimation.Tools.Extensions;
 using Calretec.ExpertEstimation.Dtos.CostSchedules;
 
 

@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.WebServices.Shared;
 using Calretec.ExpertEstimation.Dtos.Formatting;
 using Calretec.ExpertEstimation.Dtos.Matrices;
 using Calretec.ExpertEstimation.Dtos.Reports.Resources;

@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.WebServices.Shared;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

@@ -1,5 +1,3 @@
-using Calretec.ExpertEstimation.Dtos.FileAssets;
-using Calretec.ExpertEstimation.Dtos.ListViewColumns;
 using Calretec.ExpertEstimation.Dtos.ProjectAttachments;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Enums;

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Dtos.BillOfQuantitiesRateLines;
 using Calretec.ExpertEstimation.Dtos.CostSchedules;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Enums;

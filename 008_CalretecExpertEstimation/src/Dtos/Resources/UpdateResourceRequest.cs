@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.CarbonProfiles.Dtos;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.WebServices.Resource;
 using ProtoBuf;

@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using ProtoBuf;
-using Calretec.ExpertEstimation.Dtos.Estimating;
-using Calretec.ExpertEstimation.Dtos.ResourceTemplates;
-using Calretec.ExpertEstimation.Dtos.Spreadsheets.SubDtos;
 using Calretec.ExpertEstimation.Enums;
-using Calretec.ExpertEstimation.Dtos.Proposals;
 using Calretec.ExpertEstimation.Dtos.Spread.NestedCollectionDtos;
 
 namespace Calretec.ExpertEstimation.Dtos.Spread

@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using ProtoBuf;
-using Calretec.ExpertEstimation.Dtos.Estimating;
 using Calretec.ExpertEstimation.Interfaces;
 
 namespace Calretec.ExpertEstimation.Dtos.Spreadsheets

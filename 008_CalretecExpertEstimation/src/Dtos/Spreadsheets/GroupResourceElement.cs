@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using ProtoBuf;
-using Calretec.ExpertEstimation.Dtos.Estimating;
 using Calretec.ExpertEstimation.Interfaces;
 
 namespace Calretec.ExpertEstimation.Dtos.Spreadsheets

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using ProtoBuf;
-using Calretec.ExpertEstimation.Dtos.Estimating;
 using Calretec.ExpertEstimation.WebServices.Shared;
 
 namespace Calretec.ExpertEstimation.Dtos.Spreadsheets

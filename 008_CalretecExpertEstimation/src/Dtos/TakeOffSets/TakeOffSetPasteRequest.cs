@@ -1,6 +1,5 @@
 using ProtoBuf;
 using Calretec.ExpertEstimation.ClipboardModel;
-using Calretec.ExpertEstimation.Dtos.Helpers.CustomValidator;
 using System.Runtime.Serialization;
 
 namespace Calretec.ExpertEstimation.Dtos.TakeOffSets

@@ -1,5 +1,4 @@
 using ProtoBuf;
-using Calretec.ExpertEstimation.DAL.Entities;
 using Calretec.ExpertEstimation.Dtos.TakeOffs;
 using Calretec.ExpertEstimation.ReInsert;
 using System;

@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.Exceptions.Matrices
         /// Matrix id fills {0} and template id fills {1} of the resource format.
         /// </summary>
         public MatrixCostEstimateTemplateNotFoundException(Guid matrixId, Guid matrixCostEstimateTemplateId)
-            : base(Resources.MatrixCostEstimateTemplateNotFoundExceptionFormattedMessage.FormatWith(matrixId, matrixCostEstimateTemplateId))
+            : base(Properties.Resources.MatrixCostEstimateTemplateNotFoundExceptionFormattedMessage.FormatWith(matrixId, matrixCostEstimateTemplateId))
         {
         }
     }

@@ -14,7 +14,7 @@ namespace Calretec.ExpertEstimation.Exceptions.Matrices
         /// parameter.
         /// </summary>
         public MatrixNotFoundException(Guid projectId, Guid matrixId)
-            : base(Resources.MatrixNotFoundExceptionFormattedMessage.FormatWith(matrixId, projectId))
+            : base(Properties.Resources.MatrixNotFoundExceptionFormattedMessage.FormatWith(matrixId, projectId))
         {
         }
     }

@@ -33,11 +33,11 @@ namespace Calretec.ExpertEstimation.Helpers.CostEstimates
                 if (result.IsContributingLine && result.CompiledFormula != null)
                     continue;
 
-                // Batch lines are divided by the schedule item quantity and other representations
-                // multiplied, e.g. 100 over a quantity of 4 gives 25 for Batch and 400 otherwise.
+                // Lines of an estimate representing the total (a batch) are divided by the schedule item quantity and other representations
+                // multiplied, e.g. 100 over a quantity of 4 gives 25 for Total and 400 otherwise.
                 // A null quantity makes the result null; a zero quantity throws
-                // DivideByZeroException for Batch.
-                line.EnteredQuantity = estimateRepresents == EstimateRepresents.Batch
+                // DivideByZeroException for Total.
+                line.EnteredQuantity = estimateRepresents == EstimateRepresents.Total
                     ? line.EnteredQuantity / scheduleItemQuantity
                     : line.EnteredQuantity * scheduleItemQuantity;
             }

@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using System.ServiceModel;
-using Calretec.ExpertEstimation.Entities;
 using Calretec.ExpertEstimation.Enums;
 
 namespace Calretec.ExpertEstimation.ImportExport.ExpertProject

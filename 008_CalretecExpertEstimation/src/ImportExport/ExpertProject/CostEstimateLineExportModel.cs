@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using System.ServiceModel;
-using Calretec.ExpertEstimation.Entities;
 using Calretec.ExpertEstimation.Enums;
 
 namespace Calretec.ExpertEstimation.ImportExport.ExpertProject

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Calretec.ExpertEstimation.Entities;
 using Calretec.ExpertEstimation.Enums;
 
 namespace Calretec.ExpertEstimation.ImportExport.ExpertProject

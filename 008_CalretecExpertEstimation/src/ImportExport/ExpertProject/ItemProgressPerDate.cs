@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Entities;
 using Calretec.ExpertEstimation.Enums;
 using System.Runtime.Serialization;
 using System.ServiceModel;

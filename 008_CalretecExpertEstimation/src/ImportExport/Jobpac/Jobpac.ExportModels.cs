@@ -1,8 +1,6 @@
 using Microsoft.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
-using Calretec.ExpertEstimation.Entities;
-using Calretec.ExpertEstimation.ImportExport.Core;
 
 namespace Calretec.ExpertEstimation.ImportExport.Jobpac
 {

@@ -10,10 +10,10 @@ namespace Calretec.ExpertEstimation.ImportExport.Migrations
 	{
 		private const string SchemaNamespace = "http://vendor.example/ExpertEstimation";
 
-		public static XmlElement CreateElementWithValue(XmlDocument source, string nodeName, string nodeValue, string prefix = null, string alternativeNameSpace = null)
+		public static XmlElement CreateElementWithValue(XmlDocument source, string name, string value = null, string prefix = null, string alternativeNameSpace = null)
 		{
-			var elem = CreateElement(source, nodeName, prefix, alternativeNameSpace);
-			elem.InnerText = nodeValue;
+			var elem = CreateElement(source, name, prefix, alternativeNameSpace);
+			elem.InnerText = value;
 			return elem;
 		}
 
@@ -33,7 +33,7 @@ namespace Calretec.ExpertEstimation.ImportExport.Migrations
 			return source.CreateAttribute(prefix, localName, SchemaNamespace);
 		}
 
-		public static XmlNode GetFirstNodeOrNull(XmlNodeList xmlNodes)
+		public static XmlNode GetFirstNodeOrNull(this XmlNodeList xmlNodes)
 		{
 			if (xmlNodes.Count > 0)
 				return xmlNodes[0];
@@ -88,7 +88,7 @@ namespace Calretec.ExpertEstimation.ImportExport.Migrations
 		/// Children are assumed sorted by name with ordinal-like comparison; the new node goes
 		/// before the first larger name, or last if none.
 		/// </summary>
-		public static void InsertChildNodeInOrder(XmlNode parentNode, XmlNode newChildNode)
+		public static void InsertChildNodeInOrder(this XmlNode parentNode, XmlNode newChildNode)
 		{
 			foreach (XmlNode childNode in parentNode.ChildNodes)
 			{

@@ -50,17 +50,17 @@ namespace Calretec.ExpertEstimation.ImportExport.Model
         /// Id, Name and Order come from the constant; the percentage, calculation type and enabled
         /// flag come from the caller.
         /// </summary>
-        public static ProjectMarginExportModel Create(MarginConstant constant, decimal percentage,
-            MarginCalculationType calculationType, bool enabled)
+        public static ProjectMarginExportModel Create(MarginConstant margin, decimal value,
+            MarginCalculationType type, bool isApplied)
         {
             return new ProjectMarginExportModel
             {
-                Id = constant.Id,
-                Name = constant.Name,
-                Percentage = percentage,
-                CalculationType = calculationType,
-                Enabled = enabled,
-                Order = constant.Order
+                Id = margin.Id,
+                Name = margin.Name,
+                Percentage = value,
+                CalculationType = type,
+                Enabled = isApplied,
+                Order = margin.Order
             };
         }
       }

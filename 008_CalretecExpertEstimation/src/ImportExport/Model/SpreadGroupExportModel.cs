@@ -4,9 +4,9 @@ namespace Calretec.ExpertEstimation.ImportExport.Model
 {
 	/// <summary>
 	/// The contract name differs from the class name, so renaming this class leaves exported files
-	/// readable, but changing the nameof target breaks them.
+	/// readable, but changing the contract name breaks them.
 	/// </summary>
-	[DataContract(Name = nameof(SpreadGroup), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	[DataContract(Name = "SpreadGroup", Namespace = ImportExportConsts.DataContractExportNamespace)]
 	public class SpreadGroupExportModel
 	{
 		[DataMember]

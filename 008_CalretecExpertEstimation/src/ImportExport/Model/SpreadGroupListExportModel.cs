@@ -7,7 +7,7 @@ namespace Calretec.ExpertEstimation.ImportExport.Model
     /// <summary>
     /// Readers match on this contract name and namespace, not on the CLR type name.
     /// </summary>
-    [DataContract(Name = nameof(SpreadGroups), Namespace = ImportExportConsts.DataContractExportNamespace)]
+    [DataContract(Name = "SpreadGroups", Namespace = ImportExportConsts.DataContractExportNamespace)]
     public class SpreadGroupListExportModel
     {
         public SpreadGroupListExportModel()

@@ -4,7 +4,7 @@ using Calretec.ExpertEstimation.Enums;
 
 namespace Calretec.ExpertEstimation.ImportExport.Model
 {
-	[DataContract(Name = nameof(SpreadOptions), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	[DataContract(Name = "SpreadOptions", Namespace = ImportExportConsts.DataContractExportNamespace)]
 	public class SpreadOptionsExportModel
 	{
 		/// <summary>

@@ -6,7 +6,7 @@ namespace Calretec.ExpertEstimation.ImportExport.Model
 	/// One rounding rule: values up to ValueUpTo round to RoundToDecimalPlaces, kept apart for
 	/// rate-only items by IsRateOnly.
 	/// </summary>
-	[DataContract(Name = nameof(SpreadRoundingBracket), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	[DataContract(Name = "SpreadRoundingBracket", Namespace = ImportExportConsts.DataContractExportNamespace)]
 	public class SpreadRoundingBracketExportModel
 	{
 		[DataMember]

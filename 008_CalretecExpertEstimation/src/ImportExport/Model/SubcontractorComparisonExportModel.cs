@@ -7,7 +7,7 @@ namespace Calretec.ExpertEstimation.ImportExport.Model
 	/// A comparison links schedule items, the competing subcontractors and the resources quoted,
 	/// tying them together by line number and Guid.
 	/// </summary>
-	[DataContract(Name = nameof(SubcontractorComparison), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	[DataContract(Name = "SubcontractorComparison", Namespace = ImportExportConsts.DataContractExportNamespace)]
 	public class SubcontractorComparisonExportModel
 	{
 		[DataMember]

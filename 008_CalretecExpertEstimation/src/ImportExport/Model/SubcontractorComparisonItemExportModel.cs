@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 
 namespace Calretec.ExpertEstimation.ImportExport.Model
 {
-	[DataContract(Name = nameof(SubcontractorComparisonItem), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	[DataContract(Name = "SubcontractorComparisonItem", Namespace = ImportExportConsts.DataContractExportNamespace)]
 	public class SubcontractorComparisonItemExportModel
 	{
 		/// <summary>

@@ -7,7 +7,7 @@ namespace Calretec.ExpertEstimation.ImportExport.Model
 	/// Items and CostEstimate nest inside each subcontractor; Id is what items point at through
 	/// RateSourceSubcontractorId.
 	/// </summary>
-	[DataContract(Name = nameof(Subcontractor), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	[DataContract(Name = "Subcontractor", Namespace = ImportExportConsts.DataContractExportNamespace)]
 	public class SubcontractorExportModel
 	{
 		[DataMember]

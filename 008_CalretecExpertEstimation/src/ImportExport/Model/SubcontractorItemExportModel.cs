@@ -7,7 +7,7 @@ namespace Calretec.ExpertEstimation.ImportExport.Model
 	/// <summary>
 	/// One subcontractor's entry for a schedule line, matched by CostScheduleLineNumber.
 	/// </summary>
-	[DataContract(Name = nameof(SubcontractorItem), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	[DataContract(Name = "SubcontractorItem", Namespace = ImportExportConsts.DataContractExportNamespace)]
 	public class SubcontractorItemExportModel
 	{
 		[DataMember]

@@ -5,14 +5,14 @@ using Calretec.ExpertEstimation.Enums;
 
 namespace Calretec.ExpertEstimation.ImportExport.Model
 {
-	[DataContract(Name = nameof(TakeOff), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	[DataContract(Name = "TakeOff", Namespace = ImportExportConsts.DataContractExportNamespace)]
 	public class TakeOffExportModel
 	{
 		[DataMember]
 		public TakeOffLineExportModel[] Lines { get; set; }
 	}
 
-	[DataContract(Name = nameof(TakeOffLine), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	[DataContract(Name = "TakeOffLine", Namespace = ImportExportConsts.DataContractExportNamespace)]
 	public class TakeOffLineExportModel
 	{
 		/// <summary>
@@ -77,7 +77,7 @@ namespace Calretec.ExpertEstimation.ImportExport.Model
 		public decimal Total { get; set; }
 	}
 
-	[DataContract(Name = nameof(TakeOffLineAttribute), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	[DataContract(Name = "TakeOffLineAttribute", Namespace = ImportExportConsts.DataContractExportNamespace)]
 	public class TakeOffLineAttributeExportModel
 	{
 		[DataMember]

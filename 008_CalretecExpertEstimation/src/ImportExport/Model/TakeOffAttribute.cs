@@ -2,7 +2,7 @@ using System.Runtime.Serialization;
 
 namespace Calretec.ExpertEstimation.ImportExport.Model
 {
-	[DataContract(Name = nameof(TakeOffAttributes), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	[DataContract(Name = "TakeOffAttributes", Namespace = ImportExportConsts.DataContractExportNamespace)]
 	public class TakeOffAttributeListExportModel
 	{
 		public TakeOffAttributeListExportModel()

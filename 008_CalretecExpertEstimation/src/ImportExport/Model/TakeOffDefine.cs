@@ -5,7 +5,7 @@ namespace Calretec.ExpertEstimation.ImportExport.Model
 	/// <summary>
 	/// Defines is left null when nothing sets it, unlike the attribute list, which starts empty.
 	/// </summary>
-	[DataContract(Name = nameof(TakeOffDefine), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	[DataContract(Name = "TakeOffDefine", Namespace = ImportExportConsts.DataContractExportNamespace)]
 	public class TakeOffDefineListExportModel
 	{
 		[DataMember]

@@ -6,7 +6,7 @@ namespace Calretec.ExpertEstimation.ImportExport.Model
 	/// Bundles the take-off lines with the defines and attributes their formulas refer to by name,
 	/// so all three should travel together.
 	/// </summary>
-	[DataContract(Name = nameof(TakeOffSet), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	[DataContract(Name = "TakeOffSet", Namespace = ImportExportConsts.DataContractExportNamespace)]
 	public class TakeOffSetExportModel
 	{
 		[DataMember]

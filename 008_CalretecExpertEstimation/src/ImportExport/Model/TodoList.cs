@@ -5,7 +5,7 @@ using Calretec.ExpertEstimation.Interfaces;
 
 namespace Calretec.ExpertEstimation.ImportExport.Model
 {
-	[DataContract(Name = nameof(TodoList), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	[DataContract(Name = "TodoList", Namespace = ImportExportConsts.DataContractExportNamespace)]
 	public class TodoListExportModel
 	{
 		/// <summary>
@@ -27,7 +27,7 @@ namespace Calretec.ExpertEstimation.ImportExport.Model
 		public TodoListItemExportModel[] Items { get; set; }
 	}
 
-	[DataContract(Name = nameof(TodoListItem), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	[DataContract(Name = "TodoListItem", Namespace = ImportExportConsts.DataContractExportNamespace)]
 	public class TodoListItemExportModel
 	{
 		public TodoListItemExportModel()

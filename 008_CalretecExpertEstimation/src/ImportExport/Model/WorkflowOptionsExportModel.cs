@@ -2,7 +2,7 @@ using System.Runtime.Serialization;
 
 namespace Calretec.ExpertEstimation.ImportExport.Model
 {
-	[DataContract(Name = nameof(WorkflowOptions), Namespace = ImportExportConsts.DataContractExportNamespace)]
+	[DataContract(Name = "WorkflowOptions", Namespace = ImportExportConsts.DataContractExportNamespace)]
 	public class WorkflowOptionsExportModel
 	{
 		/// <summary>

@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Extensions;
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
@@ -22,6 +23,39 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.ManagedDefines
 
         protected ManagedDefineLinkedToSpreadsheetDoesntContainNamedCellProjectMessage()
         {
+        }
+
+        /// <summary>
+        /// A new message for a define of the given area; the text is the area's message resource
+        /// filled in with the define, its value and the cell.
+        /// </summary>
+        protected ManagedDefineLinkedToSpreadsheetDoesntContainNamedCellProjectMessage(string defineName, decimal defineValue,
+            string namedCellDisplayName, Guid entityId, Guid childEntityId, ManagedDefinesArea area)
+            : base(ProjectMessageSource.ManagedDefinesMetadata, ProjectMessageViewAction.Highlight,
+                ProjectMessageTypeResources.ResourceManager.GetString(AreaPrefix(area) + "ManagedDefineLinkedToSpreadsheetDoesntContainNamedCell", ProjectMessageTypeResources.Culture)
+                    .FormatWith(defineName, defineValue, namedCellDisplayName),
+                null, entityId, defineName, childEntityId: childEntityId)
+        {
+            DefineName = defineName;
+            DefineValue = defineValue;
+            NamedCellDisplayName = namedCellDisplayName;
+            Area = area;
+        }
+
+        private static string AreaPrefix(ManagedDefinesArea area)
+        {
+            switch (area)
+            {
+                case ManagedDefinesArea.DirectCostItemCostEstimate: return "DirectCost";
+                case ManagedDefinesArea.OverheadCostItemCostEstimate: return "OverheadCost";
+                case ManagedDefinesArea.GroupResourceCostEstimate: return "GroupResource";
+                case ManagedDefinesArea.MatrixItemCostEstimate: return "MatrixItem";
+                case ManagedDefinesArea.QuotationComparisonCostEstimate: return "QuotationComparison";
+                case ManagedDefinesArea.ResourceCalcSheetTemplate: return "ResourceCalculationSheet";
+                case ManagedDefinesArea.SubcontractorIndependentCostEstimate: return "SubcontractorIndependent";
+                case ManagedDefinesArea.SubcontractorItemCostEstimate: return "SubcontractorItem";
+                default: return area.ToString();
+            }
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Extensions;
 using Newtonsoft.Json;
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Enums;
@@ -33,6 +34,40 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.ManagedDefines
 
         protected ManagedDefineValueOutOfSyncProjectMessage()
         { }
+
+        /// <summary>
+        /// A new message for a define of the given area; the text is the area's message resource
+        /// filled in with the define, its value, the cell and the cell's value.
+        /// </summary>
+        protected ManagedDefineValueOutOfSyncProjectMessage(string defineName, decimal defineValue, string namedCellDisplayName,
+            decimal? spreadsheetValue, Guid entityId, Guid childEntityId, ManagedDefinesArea area)
+            : base(ProjectMessageSource.ManagedDefinesMetadata, ProjectMessageViewAction.Highlight,
+                ProjectMessageTypeResources.ResourceManager.GetString(AreaPrefix(area) + "ManagedDefineValueOutOfSync", ProjectMessageTypeResources.Culture)
+                    .FormatWith(defineName, defineValue, namedCellDisplayName, spreadsheetValue),
+                null, entityId, defineName, childEntityId: childEntityId)
+        {
+            DefineName = defineName;
+            DefineValue = defineValue;
+            NamedCellDisplayName = namedCellDisplayName;
+            SpreadsheetValue = spreadsheetValue;
+            Area = area;
+        }
+
+        private static string AreaPrefix(ManagedDefinesArea area)
+        {
+            switch (area)
+            {
+                case ManagedDefinesArea.DirectCostItemCostEstimate: return "DirectCost";
+                case ManagedDefinesArea.OverheadCostItemCostEstimate: return "OverheadCost";
+                case ManagedDefinesArea.GroupResourceCostEstimate: return "GroupResource";
+                case ManagedDefinesArea.MatrixItemCostEstimate: return "MatrixItem";
+                case ManagedDefinesArea.QuotationComparisonCostEstimate: return "QuotationComparison";
+                case ManagedDefinesArea.ResourceCalcSheetTemplate: return "ResourceCalculationSheet";
+                case ManagedDefinesArea.SubcontractorIndependentCostEstimate: return "SubcontractorIndependent";
+                case ManagedDefinesArea.SubcontractorItemCostEstimate: return "SubcontractorItem";
+                default: return area.ToString();
+            }
+        }
 
         /// <summary>
         /// Newtonsoft.Json binds JSON properties to these parameters by name, so renaming a

@@ -8,6 +8,7 @@ using Calretec.ExpertEstimation.Dtos.CashFlowScenarios;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.WebServices.Shared;
+using UpdateQuantityRequestDto = Calretec.ExpertEstimation.Dtos.Activities.UpdateQuantityRequestDto;
 
 namespace Calretec.ExpertEstimation.WebServices.Cashflow
 {

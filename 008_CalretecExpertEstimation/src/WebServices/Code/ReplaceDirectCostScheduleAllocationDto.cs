@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using ProtoBuf;
 using Calretec.ExpertEstimation.Enums;
-using Calretec.ExpertEstimation.Virtualization;
 
 namespace Calretec.ExpertEstimation.WebServices.Code
 {

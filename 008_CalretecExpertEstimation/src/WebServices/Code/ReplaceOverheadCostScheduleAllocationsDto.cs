@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using ProtoBuf;
-using Calretec.ExpertEstimation.Virtualization;
 
 namespace Calretec.ExpertEstimation.WebServices.Code
 {

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Dtos.DirectCostSchedule;
 using ProtoBuf;
 using System;
 using System.Runtime.Serialization;

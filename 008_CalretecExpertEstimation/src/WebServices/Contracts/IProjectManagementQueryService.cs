@@ -2,6 +2,8 @@ using System.ServiceModel;
 using ProtoBuf;
 using ProtoBuf.ServiceModel;
 using Calretec.ExpertEstimation.Dtos.Projects;
+using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Requests;
+using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Responses;
 
 namespace Calretec.ExpertEstimation.WebServices.Contracts
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Calretec.ExpertEstimation.Dtos.Calc;
 
 namespace Calretec.ExpertEstimation.WebServices.CostSchedule
 {

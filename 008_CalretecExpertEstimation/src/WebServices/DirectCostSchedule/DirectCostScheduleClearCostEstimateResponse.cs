@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.WebServices.DirectCostSchedule
     /// <summary>
     /// Response for clearing cost estimates, returning each item's previous estimate for restore.
     /// </summary>
-    [ProtoBuf.ProtoContract(CompatibilityLevel = ProtoBuf.CompatibilityLevel.Level200)]
+    [ProtoBuf.ProtoContract]
     [DataContract(IsReference = true)]
     public class DirectCostScheduleClearCostEstimateResponse:ResponseBase
     {

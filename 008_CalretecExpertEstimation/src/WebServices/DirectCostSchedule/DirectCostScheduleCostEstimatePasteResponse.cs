@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.WebServices.DirectCostSchedule
     /// Response for pasting cost estimates into schedule items, holding each item's old estimate
     /// and the added lines so the paste can be undone.
     /// </summary>
-    [ProtoBuf.ProtoContract(CompatibilityLevel = ProtoBuf.CompatibilityLevel.Level200)]
+    [ProtoBuf.ProtoContract]
     [DataContract(IsReference = true)]
     public class DirectCostScheduleCostEstimatePasteResponse :ResponseBase, ICostScheduleCostEstimatePasteResponse
     {

@@ -8,7 +8,7 @@ namespace Calretec.ExpertEstimation.WebServices.DirectCostSchedule
     /// <summary>
     /// Response for reverting a cleared cost estimate; it returns only messages.
     /// </summary>
-    [ProtoBuf.ProtoContract(CompatibilityLevel = ProtoBuf.CompatibilityLevel.Level200)]
+    [ProtoBuf.ProtoContract]
     [DataContract(IsReference = true)]
     public class DirectCostScheduleItemRevertClearCostEstimateLinesResponse : ResponseBase
     {

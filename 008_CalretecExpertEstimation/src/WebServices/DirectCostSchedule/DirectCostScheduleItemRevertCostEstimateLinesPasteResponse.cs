@@ -8,7 +8,7 @@ namespace Calretec.ExpertEstimation.WebServices.DirectCostSchedule
     /// <summary>
     /// Response for reverting a cost estimate line paste; it returns only messages.
     /// </summary>
-    [ProtoBuf.ProtoContract(CompatibilityLevel = ProtoBuf.CompatibilityLevel.Level200)]
+    [ProtoBuf.ProtoContract]
     [DataContract(IsReference = true)]
     public class DirectCostScheduleItemRevertCostEstimateLinesPasteResponse : ResponseBase
     {

@@ -9,7 +9,7 @@ namespace Calretec.ExpertEstimation.WebServices.DirectCostSchedule
     /// Response for restoring quantities; it returns only messages, with errors at 1000 and info at
     /// 1001.
     /// </summary>
-    [ProtoBuf.ProtoContract(CompatibilityLevel = ProtoBuf.CompatibilityLevel.Level200)]
+    [ProtoBuf.ProtoContract]
     [DataContract(IsReference = true)]
     public class DirectCostScheduleRestoreQuantityResponse:ResponseBase
     {

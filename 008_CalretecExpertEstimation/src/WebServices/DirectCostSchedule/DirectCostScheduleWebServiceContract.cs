@@ -1,7 +1,6 @@
 using Calretec.ExpertEstimation.Dtos.CodeSets;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.CostSchedules;
-using Calretec.ExpertEstimation.Dtos.GridViews;
 using ProtoBuf;
 using System;
 using System.Collections.Generic;

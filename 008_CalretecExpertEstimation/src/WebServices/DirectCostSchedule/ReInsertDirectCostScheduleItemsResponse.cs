@@ -11,7 +11,7 @@ namespace Calretec.ExpertEstimation.WebServices.DirectCostSchedule
     /// Response for re-inserting deleted items; it carries the new ids, any rejection reasons and
     /// the undo id, and uses the message lists instead of a failure map.
     /// </summary>
-    [ProtoBuf.ProtoContract(CompatibilityLevel = ProtoBuf.CompatibilityLevel.Level200)]
+    [ProtoBuf.ProtoContract]
     [DataContract(IsReference = true)]
     public class ReInsertDirectCostScheduleItemsResponse:ResponseBase, IReinsertCostScheduleItemResponse
     {

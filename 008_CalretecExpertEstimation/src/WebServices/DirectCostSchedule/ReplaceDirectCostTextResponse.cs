@@ -8,7 +8,7 @@ namespace Calretec.ExpertEstimation.WebServices.DirectCostSchedule
     /// <summary>
     /// Response for text replacement in direct cost items; it reports per-item failures.
     /// </summary>
-    [ProtoBuf.ProtoContract(CompatibilityLevel = ProtoBuf.CompatibilityLevel.Level200)]
+    [ProtoBuf.ProtoContract]
     [DataContract(IsReference = true)]
     public class ReplaceDirectCostTextResponse :
         SaveWithIdsThatFailedResponseBase

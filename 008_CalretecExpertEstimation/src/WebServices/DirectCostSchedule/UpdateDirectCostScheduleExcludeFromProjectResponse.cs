@@ -9,7 +9,7 @@ namespace Calretec.ExpertEstimation.WebServices.DirectCostSchedule
     /// Response for excluding schedule items from the project; only the failure map is carried,
     /// keyed by the item ids that could not be updated.
     /// </summary>
-    [ProtoBuf.ProtoContract(CompatibilityLevel = ProtoBuf.CompatibilityLevel.Level200)]
+    [ProtoBuf.ProtoContract]
     [DataContract(IsReference = true)]
     public class UpdateDirectCostScheduleExcludeFromProjectResponse :
         SaveWithIdsThatFailedResponseBase

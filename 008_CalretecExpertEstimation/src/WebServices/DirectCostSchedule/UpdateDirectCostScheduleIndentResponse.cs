@@ -9,7 +9,7 @@ namespace Calretec.ExpertEstimation.WebServices.DirectCostSchedule
     /// Response for indenting items, with the ids that moved, the warnings and the prior hidden
     /// flags for undo.
     /// </summary>
-    [ProtoBuf.ProtoContract(CompatibilityLevel = ProtoBuf.CompatibilityLevel.Level200)]
+    [ProtoBuf.ProtoContract]
     [DataContract(IsReference = true)]
     public class UpdateDirectCostScheduleIndentResponse :
         SaveWithIdsThatFailedResponseBase

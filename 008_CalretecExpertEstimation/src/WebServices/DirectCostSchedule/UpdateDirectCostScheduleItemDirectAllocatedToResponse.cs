@@ -9,7 +9,7 @@ namespace Calretec.ExpertEstimation.WebServices.DirectCostSchedule
     /// Response for changing which item a direct cost is allocated to; it reports per-item failures
     /// only.
     /// </summary>
-    [ProtoBuf.ProtoContract(CompatibilityLevel = ProtoBuf.CompatibilityLevel.Level200)]
+    [ProtoBuf.ProtoContract]
     [DataContract(IsReference = true)]
     public class UpdateDirectCostScheduleItemDirectAllocatedToResponse :
         SaveWithIdsThatFailedResponseBase

@@ -9,7 +9,7 @@ namespace Calretec.ExpertEstimation.WebServices.DirectCostSchedule
     /// Response for formula prorata; it returns the items' earlier states so the change can be
     /// undone.
     /// </summary>
-    [ProtoBuf.ProtoContract(CompatibilityLevel = ProtoBuf.CompatibilityLevel.Level200)]
+    [ProtoBuf.ProtoContract]
     [DataContract(IsReference = true)]
     public class UpdateDirectCostScheduleItemFormulaProrataResponse :
         SaveWithIdsThatFailedResponseBase

@@ -8,7 +8,7 @@ namespace Calretec.ExpertEstimation.WebServices.DirectCostSchedule
     /// <summary>
     /// Response for item state updates; it reports per-item failures only and holds no undo data.
     /// </summary>
-    [ProtoBuf.ProtoContract(CompatibilityLevel = ProtoBuf.CompatibilityLevel.Level200)]
+    [ProtoBuf.ProtoContract]
     [DataContract(IsReference = true)]
     public class UpdateDirectCostScheduleItemStatesResponse :
         SaveWithIdsThatFailedResponseBase

@@ -8,7 +8,7 @@ namespace Calretec.ExpertEstimation.WebServices.DirectCostSchedule
     /// <summary>
     /// Response for outdenting items; it lists the moved ids and the undo operation.
     /// </summary>
-    [ProtoBuf.ProtoContract(CompatibilityLevel = ProtoBuf.CompatibilityLevel.Level200)]
+    [ProtoBuf.ProtoContract]
     [DataContract(IsReference = true)]
     public class UpdateDirectCostScheduleOutdentResponse :
         SaveWithIdsThatFailedResponseBase

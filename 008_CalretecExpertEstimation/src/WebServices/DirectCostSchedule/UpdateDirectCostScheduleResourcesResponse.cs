@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.WebServices.DirectCostSchedule
     /// Response for resource updates on schedule items; besides failures it reports resource id
     /// changes and whether progress updating had to stop.
     /// </summary>
-    [ProtoBuf.ProtoContract(CompatibilityLevel = ProtoBuf.CompatibilityLevel.Level200)]
+    [ProtoBuf.ProtoContract]
     [DataContract(IsReference = true)]
     public class UpdateDirectCostScheduleResourcesResponse :
         SaveWithIdsThatFailedResponseBase

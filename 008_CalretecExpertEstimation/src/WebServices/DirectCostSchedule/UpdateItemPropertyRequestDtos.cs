@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Calretec.ExpertEstimation.Dtos.DirectCostSchedule;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using ProtoBuf;

@@ -1,16 +1,12 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using ProtoBuf;
-using Calretec.ExpertEstimation.DomainRules;
-using Calretec.ExpertEstimation.DomainRules.Error;
 using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Dtos.Quotations;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ReInsert;
-using Calretec.ExpertEstimation.WebServices.Quotation.Comparison.Service.Helpers;
 using Calretec.ExpertEstimation.WebServices.Shared;
-using Calretec.ExpertEstimation.WebServices.Shared.AttributeBasedAccessGuard;
 
 namespace Calretec.ExpertEstimation.WebServices.QuotationComparison
 {

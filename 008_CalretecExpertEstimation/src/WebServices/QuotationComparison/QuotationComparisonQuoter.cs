@@ -6,9 +6,7 @@ using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Dtos.Quotations;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ReInsert;
-using Calretec.ExpertEstimation.WebServices.Quotation.Comparison.Service.Helpers;
 using Calretec.ExpertEstimation.WebServices.Shared;
-using Calretec.ExpertEstimation.WebServices.Shared.AttributeBasedAccessGuard;
 
 namespace Calretec.ExpertEstimation.WebServices.QuotationComparison
 {

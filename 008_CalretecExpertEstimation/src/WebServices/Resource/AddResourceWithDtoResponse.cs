@@ -1,7 +1,6 @@
 using ProtoBuf;
 using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Proto;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Calretec.ExpertEstimation.WebServices.Shared;

@@ -7,7 +7,6 @@ using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.TakeOffSets;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Proto;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

@@ -5,11 +5,9 @@ using System.Runtime.Serialization;
 using System.ServiceModel;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.GlobalDefines;
-using Calretec.ExpertEstimation.Dtos.MasterDataitems;
 using Calretec.ExpertEstimation.Dtos.ProjectAttachments;
 using Calretec.ExpertEstimation.Dtos.ProjectManagement;
 using Calretec.ExpertEstimation.Dtos.Resources;
-using Calretec.ExpertEstimation.Dtos.UserDefineManagement;
 using Calretec.ExpertEstimation.Enums;
 using ProtoBuf;
 

@@ -2,7 +2,6 @@ using ProtoBuf;
 using Calretec.ExpertEstimation.Dtos.Resources;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ReInsert;
-using Calretec.ExpertEstimation.Proto;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

@@ -1,6 +1,5 @@
 using ProtoBuf;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Proto;
 using System;
 using System.Runtime.Serialization;
 

@@ -1,7 +1,6 @@
 using ProtoBuf;
 using Calretec.ExpertEstimation.Dtos.Resources;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Proto;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

@@ -2,7 +2,6 @@ using ProtoBuf;
 using System.Runtime.Serialization;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.GlobalDefines;
-using Calretec.ExpertEstimation.Dtos.ManagedDefines;
 using Calretec.ExpertEstimation.Dtos.ResourceCalculationTemplates;
 using Calretec.ExpertEstimation.Interfaces;
 

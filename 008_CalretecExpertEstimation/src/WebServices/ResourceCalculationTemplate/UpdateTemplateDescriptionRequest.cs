@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using ProtoBuf;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.ResourceCalculationTemplates;
 
 namespace Calretec.ExpertEstimation.WebServices.ResourceCalculationTemplate
 {

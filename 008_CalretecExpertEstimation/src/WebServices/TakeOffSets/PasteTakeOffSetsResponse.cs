@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Dtos;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

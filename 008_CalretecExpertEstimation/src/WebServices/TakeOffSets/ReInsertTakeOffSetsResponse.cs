@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.WebServices.Shared;
 using ProtoBuf;
 using System;

@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Ast
     /// </summary>
     public class LineReferenceNode : Node
     {
-        public LineReferenceNode(int start, int? end)
+        public LineReferenceNode(int start, int? end = null)
         {
             Start = start;
             End = end;

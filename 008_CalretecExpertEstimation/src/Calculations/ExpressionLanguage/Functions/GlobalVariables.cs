@@ -2,7 +2,6 @@ using Calretec.ExpertEstimation.Exceptions.CostEstimates;
 
 namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions
 {
-	using Base;
 	using System.Collections.Generic;
 	using System.Linq;
 

@@ -2,15 +2,7 @@ using System.Collections.Generic;
 using Calretec.ExpertEstimation.Calculations.Calculators.Margin;
 using Calretec.ExpertEstimation.Calculations.Calculators.ProjectSummary;
 using Calretec.ExpertEstimation.Calculations.Contexts;
-using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.DirectCost;
-using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Margin;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Metrics;
-using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.OverheadCost;
-using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Progress;
-using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.ProjectSummary;
-using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.ResourceCalculationSheet;
-using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.TakeOff;
-using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Utility;
 
 namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions
 {

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Calretec.ExpertEstimation.Dtos.Estimate;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using ProtoBuf;

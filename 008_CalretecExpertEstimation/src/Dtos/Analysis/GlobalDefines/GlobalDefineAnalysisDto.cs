@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Calretec.ExpertEstimation.Dtos.Estimate;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using ProtoBuf;
 

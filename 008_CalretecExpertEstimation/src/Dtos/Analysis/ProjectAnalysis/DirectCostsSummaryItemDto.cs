@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.Dtos.Analysis.ProjectAnalysis
     public class DirectCostsSummaryItemDto : SummaryItemDto
     {
         public DirectCostsSummaryItemDto()
-            : base(Resources.ProjectAnalysisDirectCostsLabel)
+            : base(Properties.Resources.ProjectAnalysisDirectCostsLabel)
         {
         }
     }

@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.Dtos.Analysis.ProjectAnalysis
         /// The name is read from a resource label when constructed, so it follows the culture in
         /// effect at that moment.
         /// </summary>
-        public EstimatedCostsSummaryItemDto() : base(Resources.ProjectAnalysisEstimatedCostsLabel)
+        public EstimatedCostsSummaryItemDto() : base(Properties.Resources.ProjectAnalysisEstimatedCostsLabel)
         {
         }
     }

@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.Dtos.Analysis.ProjectAnalysis
     public class MarginSummaryItemDto : SummaryItemDto
     {
         public MarginSummaryItemDto()
-            : base(Resources.ProjectAnalysisMarginLabel)
+            : base(Properties.Resources.ProjectAnalysisMarginLabel)
         {
         }
     }

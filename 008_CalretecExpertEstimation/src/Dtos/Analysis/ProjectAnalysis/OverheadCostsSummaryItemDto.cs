@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.Dtos.Analysis.ProjectAnalysis
     public class OverheadCostsSummaryItemDto : SummaryItemDto
     {
         public OverheadCostsSummaryItemDto()
-            : base(Resources.ProjectAnalysisOverheadCostsLabel)
+            : base(Properties.Resources.ProjectAnalysisOverheadCostsLabel)
         {
         }
     }

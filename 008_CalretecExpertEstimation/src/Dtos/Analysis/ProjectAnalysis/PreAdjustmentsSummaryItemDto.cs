@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.Dtos.Analysis.ProjectAnalysis
     public class PreAdjustmentsSummaryItemDto : SummaryItemDto
     {
         public PreAdjustmentsSummaryItemDto()
-            : base(Resources.ProjectAnalysisPreadjustmentsLabel)
+            : base(Properties.Resources.ProjectAnalysisPreadjustmentsLabel)
         {
         }
     }

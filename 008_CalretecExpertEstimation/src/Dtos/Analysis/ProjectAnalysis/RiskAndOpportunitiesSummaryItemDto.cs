@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.Dtos.Analysis.ProjectAnalysis
     public class RiskAndOpportunitiesSummaryItemDto : SummaryItemDto
     {
         public RiskAndOpportunitiesSummaryItemDto()
-            : base(Resources.ProjectAnalysisRiskAndOpportunitiesCostsLabel)
+            : base(Properties.Resources.ProjectAnalysisRiskAndOpportunitiesCostsLabel)
         {
         }
     }

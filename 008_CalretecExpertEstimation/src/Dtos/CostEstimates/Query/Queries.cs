@@ -6,7 +6,6 @@ namespace Calretec.ExpertEstimation.Dtos.CostEstimates.Query
 	using Calretec.ExpertEstimation.Dtos.Resources;
 	using Calretec.ExpertEstimation.Interfaces;
 	using Calretec.ExpertEstimation.Attributes;
-	using Calretec.ExpertEstimation.Queries;
 
 	
 

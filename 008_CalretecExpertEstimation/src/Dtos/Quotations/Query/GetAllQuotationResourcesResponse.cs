@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Calretec.ExpertEstimation.WebServices.Shared;
-using Calretec.ExpertEstimation.WebServices.Shared.ReponseResults;
-using Calretec.ExpertEstimation.WebServices.Shared.ReponseResults.Quotations;
 using ProtoBuf;
 
 namespace Calretec.ExpertEstimation.Dtos.Quotations.Query

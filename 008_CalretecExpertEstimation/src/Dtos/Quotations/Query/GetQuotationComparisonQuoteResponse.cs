@@ -1,7 +1,6 @@
 using ProtoBuf;
 using System.Collections.Generic;
 using Calretec.ExpertEstimation.WebServices.Shared;
-using Calretec.ExpertEstimation.WebServices.Shared.ReponseResults;
 
 namespace Calretec.ExpertEstimation.Dtos.Quotations.Query
 {

@@ -1,6 +1,4 @@
 using Calretec.ExpertEstimation.WebServices.Shared;
-using Calretec.ExpertEstimation.WebServices.Shared.ReponseResults;
-using Calretec.ExpertEstimation.WebServices.Shared.ReponseResults.Quotations;
 using ProtoBuf;
 using System.Collections.Generic;
 

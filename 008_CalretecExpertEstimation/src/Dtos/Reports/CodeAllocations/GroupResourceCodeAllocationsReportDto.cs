@@ -1,5 +1,4 @@
 using ProtoBuf;
-using Calretec.ExpertEstimation.Dtos.Identification;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Reports.CodeAllocations;
 using Calretec.ExpertEstimation.Dtos.Reports.Resources;

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Calretec.ExpertEstimation.Dtos.Reports.CodeSetReports;
 using Calretec.ExpertEstimation.WebServices.Shared;
 using ProtoBuf;
 using System.Collections.Generic;

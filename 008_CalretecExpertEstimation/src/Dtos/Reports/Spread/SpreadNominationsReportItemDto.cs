@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using Calretec.ExpertEstimation.Dtos.Formatting;
-using Calretec.ExpertEstimation.Dtos.ResourceComparisons;
 using Calretec.ExpertEstimation.Enums;
 using ProtoBuf;
 

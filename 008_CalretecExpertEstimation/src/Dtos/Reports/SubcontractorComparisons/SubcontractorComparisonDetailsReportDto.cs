@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Calretec.ExpertEstimation.Dtos.Projects;
-using Calretec.ExpertEstimation.Dtos.Reports.CostSchedules;
-using Calretec.ExpertEstimation.Dtos.SubcontractorComparisons;
 using ProtoBuf;
 
 namespace Calretec.ExpertEstimation.Dtos.Reports.SubcontractorComparisons

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Reports.Resources;
-using Calretec.ExpertEstimation.Dtos.ResourceComparisons;
 using ProtoBuf;
 
 namespace Calretec.ExpertEstimation.Dtos.Reports.SubcontractorComparisons

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Calretec.ExpertEstimation.Dtos.ResourceComparisons;
 using ProtoBuf;
 
 namespace Calretec.ExpertEstimation.Dtos.Reports.SubcontractorComparisons

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Dtos.Search.Query.Results;
 using Calretec.ExpertEstimation.WebServices.Shared;
 using ProtoBuf;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Enums.Metrics;
 
 namespace Calretec.ExpertEstimation.Models.Calculation.Metrics

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Calculations.Abstraction;
 using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Interfaces.QuotationComparison;
@@ -10,7 +9,7 @@ namespace Calretec.ExpertEstimation.Models.Calculation.QuotationComparison
     /// One quoter's price for one comparison resource. Inputs are fixed by the constructor, while
     /// results are written only through UpdateResults.
     /// </summary>
-    public class QuotationComparisonQuoteLineCalculationModel : IHaveQuoteLineCalculationFields
+    public class QuotationComparisonQuoteLineCalculationModel : IHaveQuoteLineCalculationFields, IHaveRateSourceFields
     {
         /// <summary>
         /// Handy because order remains the same (IDs do not) & as a

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Calculations.Abstraction;
 using Calretec.ExpertEstimation.Enums;
 using System;
 

@@ -1,6 +1,4 @@
 using Calretec.ExpertEstimation.Attributes;
-using Calretec.ExpertEstimation.Security.Security.Base;
-using Calretec.ExpertEstimation.Security.Security.Projects.Data;
 
 namespace Calretec.ExpertEstimation.Security.Reports.CodeAllocation
 {

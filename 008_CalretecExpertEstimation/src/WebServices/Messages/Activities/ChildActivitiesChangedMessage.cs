@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.WebServices.Messages.Activities.NestedCollectionDtos;
-using Calretec.ExpertEstimation.WebServices.Messages.Base;
 using ProtoBuf;
 using System;
 using System.Collections.Generic;

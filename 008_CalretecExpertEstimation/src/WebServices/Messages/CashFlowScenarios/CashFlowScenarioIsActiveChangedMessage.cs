@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.WebServices.Messages.Base;
 using ProtoBuf;
 using System;
 using System.Runtime.Serialization;

@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.Dtos.CashFlowScenarios;
-using Calretec.ExpertEstimation.WebServices.Messages.Base;
 using ProtoBuf;
 using System;
 using System.Runtime.Serialization;

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Messaging.ProjectManagement;
 
 using ProtoBuf;
 

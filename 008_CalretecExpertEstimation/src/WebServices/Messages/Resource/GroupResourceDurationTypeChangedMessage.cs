@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Dtos.Catalogs.Resources;
 using Calretec.ExpertEstimation.Enums;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
-using Calretec.ExpertEstimation.Messaging.ProjectManagement;
 
 using ProtoBuf;
 

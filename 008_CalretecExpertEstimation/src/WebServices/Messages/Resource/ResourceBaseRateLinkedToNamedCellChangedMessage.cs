@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.Dtos.ProjectAttachments;
-using Calretec.ExpertEstimation.Messaging.ProjectManagement;
 
 using ProtoBuf;
 

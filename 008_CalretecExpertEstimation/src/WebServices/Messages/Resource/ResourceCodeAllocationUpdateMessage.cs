@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.Dtos.Codes;
-using Calretec.ExpertEstimation.Messaging.ProjectManagement;
 
 using ProtoBuf;
 

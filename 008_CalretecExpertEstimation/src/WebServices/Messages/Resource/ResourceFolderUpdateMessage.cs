@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.Dtos.Resources;
-using Calretec.ExpertEstimation.Messaging.ProjectManagement;
 
 using ProtoBuf;
 

@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.Enums;
-using Calretec.ExpertEstimation.Messaging.ProjectManagement;
 
 using ProtoBuf;
 

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Dtos.Catalogs.Resources;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.WebServices.Messages.Resource.NestedCollectionDtos;
 using System;

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Messaging.ProjectManagement;
 using Calretec.ExpertEstimation.WebServices.Resource;
 
 using ProtoBuf;

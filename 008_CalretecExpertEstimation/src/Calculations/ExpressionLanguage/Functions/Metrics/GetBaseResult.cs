@@ -31,9 +31,8 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Me
 
     private static decimal Usage(KeyValuePair<Guid, decimal> resourceQuantity, IDictionary<Guid, IResourceCalculationResultSummary> resources, Func<decimal, IResourceCalculationResultSummary, decimal> valueResolver)
     {
-      // Resources missing from the results, and Text resources, add zero and are never passed to
-      // valueResolver.
-      if (!resources.TryGetValue(resourceQuantity.Key, out var resource) || resource.ResourceType == Enums.ResourceType.Text)
+      // Resources missing from the results add zero and are never passed to valueResolver.
+      if (!resources.TryGetValue(resourceQuantity.Key, out var resource))
       {
         return decimal.Zero;
       }

@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Calculations.Contexts;
 using System.Collections.Generic;
 

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Attributes;
 using Calretec.ExpertEstimation.Calculations.Contexts;
-using Calretec.ExpertEstimation.ComponentModel;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Shared;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Exceptions;

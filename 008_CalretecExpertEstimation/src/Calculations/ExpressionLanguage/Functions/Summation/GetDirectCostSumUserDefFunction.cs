@@ -5,7 +5,6 @@ using System.Linq;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Attributes;
 using Calretec.ExpertEstimation.Calculations.Contexts;
 using Calretec.ExpertEstimation.Calculations.Helpers;
-using Calretec.ExpertEstimation.ComponentModel;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.OverheadCostEstimate;

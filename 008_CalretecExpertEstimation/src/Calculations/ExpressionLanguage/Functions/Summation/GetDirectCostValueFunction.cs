@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Attributes;
 using Calretec.ExpertEstimation.Calculations.Contexts;
-using Calretec.ExpertEstimation.ComponentModel;
 using Calretec.ExpertEstimation.Exceptions;
 
 namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Summation

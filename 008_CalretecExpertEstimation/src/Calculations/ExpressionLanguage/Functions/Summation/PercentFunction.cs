@@ -6,7 +6,6 @@ using System.Linq;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Attributes;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Calculations.Contexts;
-using Calretec.ExpertEstimation.ComponentModel;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;

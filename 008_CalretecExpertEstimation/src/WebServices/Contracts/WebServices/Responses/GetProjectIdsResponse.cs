@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Dtos.ProjectManagement;
 using Calretec.ExpertEstimation.WebServices.Shared;
 using ProtoBuf;

@@ -1,4 +1,6 @@
+using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Dtos.ProjectManagement;
+using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.WebServices.Shared;
 using ProtoBuf;
 using System.Collections.Generic;

@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Calretec.ExpertEstimation.Dtos;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.Enums.Conversation;
+using ProtoBuf;
+
+namespace Calretec.ExpertEstimation.Dtos.ConnectedClients
+{
+    /// <summary>
+    /// Response to recording a conversation view, carrying only messages.
+    /// </summary>
+    [DataContract]
+    [ProtoContract]
+    public class SetConversationLastViewedToNowResponse : ResponseBase
+    {
+        [DataMember]
+        [ProtoMember(1000)]
+        public override List<ResponseMessage> ErrorMessages { get; set; } = new List<ResponseMessage>();
+
+        [DataMember]
+        [ProtoMember(1001)]
+        public override List<ResponseMessage> InfoMessages { get; set; } = new List<ResponseMessage>();
+    }
+}

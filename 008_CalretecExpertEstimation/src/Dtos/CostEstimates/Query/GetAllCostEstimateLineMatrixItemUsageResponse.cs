@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Calretec.ExpertEstimation.Dtos;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.Dtos.CostEstimates;
+using Calretec.ExpertEstimation.Dtos.CostSchedules;
+using Calretec.ExpertEstimation.Dtos.Matrices;
+using Calretec.ExpertEstimation.Enums;
+using ProtoBuf;
+
+namespace Calretec.ExpertEstimation.Dtos.CostEstimates.Query
+{
+    /// <summary>
+    /// The quantity used of each matrix item, by cost estimate line id; lines that use no matrix item
+    /// are left out.
+    /// </summary>
+    [DataContract]
+    [ProtoContract]
+    public class GetAllCostEstimateLineMatrixItemUsageResponse : ResponseBase
+    {
+        [DataMember]
+        [ProtoMember(1)]
+        public Dictionary<Guid, Dictionary<MatrixItemIdentifier, decimal>> MatrixItemUsageByCostEstimateLineId { get; set; } = new Dictionary<Guid, Dictionary<MatrixItemIdentifier, decimal>>();
+
+        [DataMember]
+        [ProtoMember(1000)]
+        public override List<ResponseMessage> ErrorMessages { get; set; } = new List<ResponseMessage>();
+
+        [DataMember]
+        [ProtoMember(1001)]
+        public override List<ResponseMessage> InfoMessages { get; set; } = new List<ResponseMessage>();
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using ProtoBuf;
+
+namespace Calretec.ExpertEstimation.Dtos.ProjectAttachments.ManagedDefinesLinkedToSpreadsheetDtos
+{
+    /// <summary>
+    /// A managed define of a matrix cost estimate template that takes its value from a spreadsheet's
+    /// named cell.
+    /// </summary>
+    [DataContract]
+    [ProtoContract]
+    public class MatrixItemManagedDefineDto
+    {
+        [DataMember]
+        [ProtoMember(1)]
+        public Guid MatrixId { get; set; }
+
+        [DataMember]
+        [ProtoMember(2)]
+        public string MatrixName { get; set; }
+
+        [DataMember]
+        [ProtoMember(3)]
+        public Guid CostEstimateTemplateId { get; set; }
+
+        [DataMember]
+        [ProtoMember(4)]
+        public string CostEstimateTemplateName { get; set; }
+
+        [DataMember]
+        [ProtoMember(5)]
+        public string ManagedDefineName { get; set; }
+
+        [DataMember]
+        [ProtoMember(6)]
+        public string NamedCell { get; set; }
+
+        [DataMember]
+        [ProtoMember(7)]
+        public Guid SpreadsheetId { get; set; }
+
+        [DataMember]
+        [ProtoMember(8)]
+        public decimal ManagedDefineValue { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calretec.ExpertEstimation.Interfaces
+{
+    /// <summary>
+    /// An entity: identified by its Id.
+    /// </summary>
+    public interface IEntity : IIdentifiable
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calretec.ExpertEstimation.Interfaces
+{
+    /// <summary>
+    /// Has an Id and a Name.
+    /// </summary>
+    public interface IHaveIdAndName : IIdentifiable, IHaveAName
+    {
+    }
+}

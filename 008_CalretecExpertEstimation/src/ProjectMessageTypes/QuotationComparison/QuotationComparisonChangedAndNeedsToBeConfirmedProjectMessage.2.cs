@@ -1,0 +1,19 @@
+using System;
+using Calretec.ExpertEstimation.Extensions;
+
+namespace Calretec.ExpertEstimation.ProjectMessageTypes.QuotationComparison
+{
+    public partial class QuotationComparisonChangedAndNeedsToBeConfirmedProjectMessage
+    {
+        /// <summary>
+        /// A new message; its text is the message resource filled in with the given values, which
+        /// are kept so that a copy can rebuild it.
+        /// </summary>
+        public QuotationComparisonChangedAndNeedsToBeConfirmedProjectMessage(string quoterName, string quoteComparisonName, Guid entityId, Guid? childEntityId = null)
+            : base(ProjectMessageSource.QuotationComparison, ProjectMessageViewAction.Highlight, ProjectMessageTypeResources.QuotationComparisonChangedAndNeedsToBeConfirmed.FormatWith(quoterName, quoteComparisonName), null, entityId, entityName: quoteComparisonName, childEntityName: quoterName, childEntityId: childEntityId)
+        {
+            QuoterName = quoterName;
+            QuoteComparisonName = quoteComparisonName;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using Calretec.ExpertEstimation.Extensions;
+
+namespace Calretec.ExpertEstimation.ProjectMessageTypes.QuotationComparison
+{
+    public partial class QuotationComparisonInvalidResourceInIndependentCostEstimateProjectMessage
+    {
+        /// <summary>
+        /// A new message; its text is the message resource filled in with the given values, which
+        /// are kept so that a copy can rebuild it.
+        /// </summary>
+        public QuotationComparisonInvalidResourceInIndependentCostEstimateProjectMessage(string resourceName, string quoterName, string quoteComparisonName, Guid entityId, Guid? childEntityId = null)
+            : base(ProjectMessageSource.QuotationComparison, ProjectMessageViewAction.Highlight, ProjectMessageTypeResources.QuotationComparisonInvalidResourceInIndependentCostEstimate.FormatWith(resourceName, quoterName, quoteComparisonName), null, entityId, entityName: quoteComparisonName, childEntityName: quoterName, childEntityId: childEntityId)
+        {
+            ResourceName = resourceName;
+            QuoterName = quoterName;
+            QuoteComparisonName = quoteComparisonName;
+        }
+    }
+}

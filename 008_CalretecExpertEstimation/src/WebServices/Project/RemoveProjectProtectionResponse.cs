@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using ProtoBuf;
+
+namespace Calretec.ExpertEstimation.WebServices.Project
+{
+    /// <summary>
+    /// Response to removing the project protection. The removal was rejected (and nothing changed) when it holds any reason.
+    /// </summary>
+    [DataContract]
+    [ProtoContract]
+    public class RemoveProjectProtectionResponse : ISaveResponse
+    {
+        [ProtoIgnore]
+        public bool Success => ReasonsWhySaveWasRejected.IsNullOrEmpty();
+
+        [DataMember]
+        [ProtoMember(100)]
+        public List<string> ReasonsWhySaveWasRejected { get; set; } = new List<string>();
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Calretec.ExpertEstimation.Dtos.Formatting;
+using Calretec.ExpertEstimation.Dtos.TakeOffs;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using ProtoBuf;
+
+namespace Calretec.ExpertEstimation.WebServices.TakeOff
+{
+    /// <summary>
+    /// The full new set of lines of a take-off: lines left out are deleted, new ids are added.
+    /// </summary>
+    [DataContract]
+    [ProtoContract]
+    public class UpdateTakeOffDto
+    {
+        [DataMember]
+        [ProtoMember(1)]
+        public TakeOffLineDto[] Lines { get; set; } = Array.Empty<TakeOffLineDto>();
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Dtos.TakeOffSets;
+using ProtoBuf;
+
+namespace Calretec.ExpertEstimation.WebServices.TakeOffSets
+{
+    /// <summary>
+    /// Changes the reference names of take-off sets, one request per set.
+    /// </summary>
+    [DataContract]
+    [ProtoContract]
+    public class UpdateReferenceNameRequest : IRequest
+    {
+        [DataMember]
+        [ProtoMember(1)]
+        public List<UpdateTakeOffSetReferenceNameRequest> UpdateDescriptionRequests { get; set; } = new List<UpdateTakeOffSetReferenceNameRequest>();
+    }
+}
