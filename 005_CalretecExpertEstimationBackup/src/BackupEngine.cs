@@ -6,6 +6,7 @@ using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Requests;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
 using Serilog;
 

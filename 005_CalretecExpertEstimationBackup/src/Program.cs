@@ -4,7 +4,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Autofac;
-using NDesk.Options;
+using Mono.Options;
 using Serilog;
 
 namespace Calretec.ExpertEstimation.Backup

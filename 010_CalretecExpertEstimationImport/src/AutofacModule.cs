@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using Autofac;
 using Autofac.Features.Metadata;
-using Autofac.Integration.Mef;
 using Calretec.ExpertEstimation.Import.IO;
 using Calretec.ExpertEstimation.Import.Mappers;
 
@@ -29,10 +28,8 @@ namespace Calretec.ExpertEstimation.Import
 
         protected override void Load(ContainerBuilder builder)
         {
-            // Lets consumers take Meta<T> dependencies, which the resource template mappers below
-            // rely on to be chosen by resource type.
-            builder.RegisterMetadataRegistrationSources();
-
+            // Meta<T, TMetadata> dependencies are served by Autofac itself: the resource template
+            // mappers below are chosen by resource type through ResourceTemplateMapperMetadata.
             builder.RegisterInstance(new FileNameResolver(_eeFile))
                 .AsImplementedInterfaces()
                 .SingleInstance();

@@ -14,6 +14,7 @@ namespace Calretec.ExpertEstimation.Import
             Project = new ProjectExportModel();
             // Stub resources are looked up by name, and legacy code ids map to new Guids.
             StubResourceIdByName = new Dictionary<string, System.Guid>();
+            CodeSetIdsByVoCodeSetId = new Dictionary<int, System.Guid>();
             CodeIdsByVoCodeId = new Dictionary<int, System.Guid>();
         }
 

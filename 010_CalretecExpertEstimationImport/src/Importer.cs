@@ -10,8 +10,8 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Import.FeatureValidations;
 using Calretec.ExpertEstimation.Import.Handlers;
 using Calretec.ExpertEstimation.Import.IO;
+using Calretec.ExpertEstimation.Import.Mappers;
 using Calretec.ExpertEstimation.Import.Model;
-using Calretec.ExpertEstimation.Import.Validation;
 using Calretec.ExpertEstimation.ImportExport;
 using Calretec.ExpertEstimation.ImportExport.Model;
 using Calretec.ExpertEstimation.WebServices.Contracts;
@@ -57,9 +57,9 @@ namespace Calretec.ExpertEstimation.Import
         public static extern int MessageBox(IntPtr h, string m, string c, uint type);
 
         /// <summary>
-        /// Returns Exception when files or fields are missing, when reading fails or when the
-        /// service rejects the import; Aborted on blocking warnings; ApplicationError or
-        /// InternalError for errors thrown later. Messages go to the output, not out as exceptions.
+        /// Returns DataError when files or fields are missing, when reading fails or when the
+        /// service rejects the import; FeatureWarnings on blocking warnings; FriendlyError or
+        /// UnknownError for errors thrown later. Messages go to the output, not out as exceptions.
         /// </summary>
         public ReturnCode Import(string eeFileName, Guid folderId, bool ignoreWarnings)
         {
@@ -73,14 +73,14 @@ namespace Calretec.ExpertEstimation.Import
                 if (missingFiles.Length != 0)
                 {
                     missingFiles.ForEach(_output.WriteError);
-                    return ReturnCode.Exception;
+                    return ReturnCode.DataError;
                 }
 
                 var missingFields = _validFileChecker.Check().ToArray();
                 if (missingFields.Length != 0)
                 {
                     missingFields.ForEach(_output.WriteError);
-                    return ReturnCode.Exception;
+                    return ReturnCode.DataError;
                 }
 
                 VOProject project;
@@ -92,18 +92,18 @@ namespace Calretec.ExpertEstimation.Import
                 catch (global::Sytarix.Internal.SytarixWrappedException exception)
                 {
                     _output.WriteError(exception.InnerException.Message);
-                    return ReturnCode.Exception;
+                    return ReturnCode.DataError;
                 }
                 catch (Exception exception)
                 {
                     _output.WriteError(exception.Format(true));
-                    return ReturnCode.Exception;
+                    return ReturnCode.DataError;
                 }
                 
                 // Warnings
                 if (!ignoreWarnings && ProjectRequireSomeUnimplementedFeatures(project))
                 {
-                    return ReturnCode.Aborted;
+                    return ReturnCode.FeatureWarnings;
                 }
 
                 var result = Import(project);
@@ -133,7 +133,7 @@ namespace Calretec.ExpertEstimation.Import
                 {
                     Log.Error(@"ProjectImportService.ImportVOProject returned !Success");
                     _output.WriteError(importResponse.Error);
-                    return ReturnCode.Exception;
+                    return ReturnCode.DataError;
                 }
 
                 // The new project id is written first, then the conversion warnings, so a caller
@@ -145,12 +145,12 @@ namespace Calretec.ExpertEstimation.Import
             catch (ExpertEstimationException exception)
             {
                 _output.WriteError(exception.Format(false));
-                return ReturnCode.ApplicationError;
+                return ReturnCode.FriendlyError;
             }
             catch (Exception exception)
             {
                 _output.WriteError(exception.Format(true));
-                return ReturnCode.InternalError;
+                return ReturnCode.UnknownError;
             }
 
             return ReturnCode.Success;

@@ -35,6 +35,8 @@ namespace Calretec.ExpertEstimation.Import
 
             try
             {
+                ImportLogBootstrapper.Bootstrap();
+
                 var container = BuildContainer(args[0], args[2]);
 
                 var folderId = Guid.Empty;

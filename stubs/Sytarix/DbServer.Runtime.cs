@@ -185,6 +185,9 @@ namespace Sytarix.VO
                 return true;
             }, false);
             lOpen = false;
+            // A closed server owns no work area: its finalizer (026) would otherwise close the
+            // area that a table opened later has been given.
+            wWorkArea = 0;
             return r;
         }
 

@@ -2,7 +2,6 @@ using System;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Models.Resources;
 
 namespace Calretec.ExpertEstimation.APIv2Models.ResponseModels
 {

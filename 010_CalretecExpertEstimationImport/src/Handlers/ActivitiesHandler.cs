@@ -406,7 +406,7 @@ namespace Calretec.ExpertEstimation.Import.Handlers
             {
                 NextUniqueActivityId = nextUniqueId,
                 Name = CashFlowScenarioName,
-                ActivitySource = ActivitySource.Imported,
+                ActivitySource = ActivitySource.CodeSet,
                 CodeSetName = codeSetName,
                 IsActive = true,
                 Activities = activities.ToArray(),
@@ -424,7 +424,7 @@ namespace Calretec.ExpertEstimation.Import.Handlers
                 UniqueId = uniqueId++,
                 ActivityNumber = activity.LineNo,
                 Name = activity.ActName,
-                ActivityType = ActivityType.Imported,
+                ActivityType = ActivityType.Activity,
                 StartDate = activity.ActStDat,
                 FinishDate = GetActivityFinishDate(activity, calendar),
                 CodeId = codeId,
@@ -468,13 +468,13 @@ namespace Calretec.ExpertEstimation.Import.Handlers
             switch (code)
             {
                 case 1:
-                    return CodeAllocationType.TimeAndQuantities;
+                    return CodeAllocationType.CostAndIncome;
 
                 case 2:
-                    return CodeAllocationType.Lump;
+                    return CodeAllocationType.Cost;
 
                 case 3:
-                    return CodeAllocationType.TimelessQuantities;
+                    return CodeAllocationType.Income;
 
                 default:
                     // An unknown type code aborts the whole import instead of being skipped.

@@ -1,7 +1,6 @@
 using System;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Import.Communication.BaseClasses;
 using Calretec.ExpertEstimation.Import.Mappers;
 using Calretec.ExpertEstimation.Import.Model;
 using Calretec.ExpertEstimation.Import.Properties;

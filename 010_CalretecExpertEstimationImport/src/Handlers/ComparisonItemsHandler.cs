@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Import.Communication.BaseClasses;
 using Calretec.ExpertEstimation.Import.Mappers;
 using Calretec.ExpertEstimation.Import.Model;
 using System.Linq;

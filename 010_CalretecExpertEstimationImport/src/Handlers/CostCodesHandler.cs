@@ -2,7 +2,6 @@ using System;
 using Calretec.ExpertEstimation.ImportExport.Model;
 using Calretec.ExpertEstimation.Import.Mappers;
 using System.Linq;
-using Calretec.ExpertEstimation.Import.Communication.BaseClasses;
 using Calretec.ExpertEstimation.Import.Model;
 
 namespace Calretec.ExpertEstimation.Import.Handlers

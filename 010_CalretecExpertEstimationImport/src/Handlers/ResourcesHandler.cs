@@ -1,7 +1,6 @@
 using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Import.Communication.BaseClasses;
 using Calretec.ExpertEstimation.Import.Mappers;
 using Calretec.ExpertEstimation.Import.Model;
 using Calretec.ExpertEstimation.ImportExport.Model;
@@ -148,8 +147,8 @@ namespace Calretec.ExpertEstimation.Import.Handlers
             resourceSchedule.ResourceFolders.Add(CreateFolder(ResourceType.Material.ToString(), Guid.Empty, GetOverallPercentage(resourceTypeMargins.DcMatMar), GetOverallPercentage(resourceTypeMargins.OhMatMar)));
             resourceSchedule.ResourceFolders.Add(CreateFolder(ResourceType.Plant.ToString(), Guid.Empty, GetOverallPercentage(resourceTypeMargins.DcPltMar), GetOverallPercentage(resourceTypeMargins.OhPltMar)));
             resourceSchedule.ResourceFolders.Add(CreateFolder(ResourceType.Subcontract.ToString(), Guid.Empty, GetOverallPercentage(resourceTypeMargins.DcSubMar), GetOverallPercentage(resourceTypeMargins.OhSubMar)));
-            // The Overheads folder gets no direct or overhead margin; both stay null.
-            resourceSchedule.ResourceFolders.Add(CreateFolder(ResourceType.Overheads.ToString(), Guid.Empty));
+            // The Other folder gets no direct or overhead margin; both stay null.
+            resourceSchedule.ResourceFolders.Add(CreateFolder(ResourceType.Other.ToString(), Guid.Empty));
         }
 
         private static decimal GetOverallPercentage(string array)

@@ -51,11 +51,11 @@ namespace Calretec.ExpertEstimation.Import.Mappers
             {
                 new CostPaymentLagItemExportModel
                 {
-                    // The order is Human, Plant, Material, Subcontractor and must match the order
+                    // The order is Labour, Plant, Material, Subcontract and must match the order
                     // in the delays array. A missing folder name throws KeyNotFoundException.
                     CostDelay = (int) delays[0],
                     IsInheriting = false,
-                    Id = resourceIdsByName[ResourceType.Human.ToString()]
+                    Id = resourceIdsByName[ResourceType.Labour.ToString()]
                 },
                 new CostPaymentLagItemExportModel
                 {
@@ -73,7 +73,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                 {
                     CostDelay = (int) delays[3],
                     IsInheriting = false,
-                    Id = resourceIdsByName[ResourceType.Subcontractor.ToString()]
+                    Id = resourceIdsByName[ResourceType.Subcontract.ToString()]
                 }
             };
 
@@ -107,7 +107,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
             {
                 NextUniqueActivityId = 1,
                 Name = CashFlowScenarioName,
-                ActivitySource = ActivitySource.Estimation,
+                ActivitySource = ActivitySource.CostSchedule,
                 CalculationMethod = CashFlowCalculationMethod.QuantitiesOverTime,
                 StartDate = cashFlowInfo.PrgStart,
                 FinishDate = cashFlowInfo.PrgFin,
@@ -134,8 +134,8 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                 CodeSetEscalationOptions = CreateCodeExportModels(result, project)
             };
 
-            // One parsed array per resource type, in the same order as the delays: Human, Plant,
-            // Material, Subcontractor.
+            // One parsed array per resource type, in the same order as the delays: Labour, Plant,
+            // Material, Subcontract.
             var escResourceTypeDefaults = project.ResourceTypeEscalationDefaults.Select(esc => _arrayParser(esc).Parse()).ToArray();
 
             var resourceNodeModels = new List<CashFlowScenarioEscalationOptionsResourceNodeExportModel>();
@@ -173,7 +173,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                     new CashFlowScenarioCodeSetEscalationOptionExportModel
                     {
                         CodeSetId = importCodeSet.Id,
-                        EscalationAllocationType = CodeSetEscalationAllocationType.Code,
+                        EscalationAllocationType = CodeSetEscalationAllocationType.AssignEscalationToSpecificCode,
                         AllocatedToCodeId = mappedCodeId.IsEmpty() ? null : (Guid?)mappedCodeId
                     }
                 };
@@ -187,7 +187,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                     new CashFlowScenarioCodeSetEscalationOptionExportModel
                     {
                         CodeSetId = importCodeSet.Id,
-                        EscalationAllocationType = CodeSetEscalationAllocationType.Wbs
+                        EscalationAllocationType = CodeSetEscalationAllocationType.UseCodeAllocation
                     }
                 };
             }
@@ -233,7 +233,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
             {
                 new CashFlowScenarioEscalationOptionsResourceNodeExportModel
                 {
-                    ResourceNodeId = resourceFolderIdsByName[ResourceType.Human.ToDescription()],
+                    ResourceNodeId = resourceFolderIdsByName[ResourceType.Labour.ToDescription()],
                     EscalationValues = escResourceTypeDefaults[0].Cast<object[]>().Select(MapOption).ToArray(),
                     IsInheritingOptions = !escResourceTypeDefaults[0].Cast<object[]>().Any()
                 },
@@ -251,7 +251,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                 },
                 new CashFlowScenarioEscalationOptionsResourceNodeExportModel
                 {
-                    ResourceNodeId = resourceFolderIdsByName[ResourceType.Subcontractor.ToDescription()],
+                    ResourceNodeId = resourceFolderIdsByName[ResourceType.Subcontract.ToDescription()],
                     EscalationValues = escResourceTypeDefaults[3].Cast<object[]>().Select(MapOption).ToArray(),
                     IsInheritingOptions = !escResourceTypeDefaults[3].Cast<object[]>().Any()
                 }
@@ -299,15 +299,15 @@ namespace Calretec.ExpertEstimation.Import.Mappers
             switch (periodLength)
             {
                 case "W":
-                    return CashFlowPeriodLength.Weekly;
+                    return CashFlowPeriodLength.Week;
                 case "Q":
-                    return CashFlowPeriodLength.Quarterly;
+                    return CashFlowPeriodLength.Quarter;
                 case "Y":
-                    return CashFlowPeriodLength.Yearly;
+                    return CashFlowPeriodLength.Year;
                 // An unknown or null code falls back to Monthly.
                 case "M":
                 default:
-                    return CashFlowPeriodLength.Monthly;
+                    return CashFlowPeriodLength.Month;
             }
         }
     }

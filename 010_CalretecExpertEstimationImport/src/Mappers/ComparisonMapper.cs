@@ -163,8 +163,8 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                 SelectedQuote = q.Key == _selectedQuoter,
                 CostEstimate = new CostEstimateExportModel
                 {
-                    EstimateRepresents = EstimateRepresents.OneEntireProject,
-                    Mode = CostEstimateCalculationMode.Detailed,
+                    EstimateRepresents = EstimateRepresents.Total,
+                    Mode = CostEstimateCalculationMode.Quantity,
                     Lines = costEstimateLineExportModelsByQuoterName.TryGetValue(q.Key, out var lines) ? lines : new List<CostEstimateLineExportModel>()
                 }
             }).ToList();

@@ -100,7 +100,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                             Id = Guid.NewGuid(),
                             ScheduleItemLineNumber = int.Parse(item.LineNo.Replace("OH", "").Trim()),
                             AllocatedPercentage = ccv[1].AsDecimal() / 100,
-                            AllocationType = CodeAllocationType.Include
+                            AllocationType = CodeAllocationType.CostAndIncome
                         });
                     }
                 }
@@ -182,7 +182,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                         {
                             ScheduleItemLineNumber = lineNumber,
                             CostEstimateLineNumber = ceLineNumber,
-                            AllocationType = CodeAllocationType.Include
+                            AllocationType = CodeAllocationType.CostAndIncome
                         })
                         .ToArray();
 

@@ -31,21 +31,22 @@ namespace Calretec.ExpertEstimation.Import.Mappers
         {
             try
             {
-                var mode = CostEstimateCalculationMode.Unit;
-                var represents = EstimateRepresents.SingleEstimate;
+                var mode = CostEstimateCalculationMode.Quantity;
+                var represents = EstimateRepresents.Rate;
 
-                // Modes 2 and 3 select a formula calculation mode, and mode 4 only changes what
-                // the estimate represents. Any other value keeps Unit mode and a single estimate.
+                // Modes 2 and 3 select the Production and Time calculation modes, and mode 4 only
+                // changes what the estimate represents (the Total). Any other value keeps Quantity
+                // mode and an estimate of the Rate.
                 switch (estimateMode)
                 {
                     case 2:
-                        mode = CostEstimateCalculationMode.Formulas;
+                        mode = CostEstimateCalculationMode.Production;
                         break;
                     case 3:
-                        mode = CostEstimateCalculationMode.FormulasProductionSpecific;
+                        mode = CostEstimateCalculationMode.Time;
                         break;
                     case 4:
-                        represents = EstimateRepresents.Obscuro;
+                        represents = EstimateRepresents.Total;
                         break;
                 }
                 var array1 = _arrayParser(djc).Parse();
@@ -80,7 +81,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                             Name = a.o.o.parseResult.Description,
                             ResourceId = !resourceIdsByName.ContainsKey(a.resourceName.Trim()) ? null : (Guid?)resourceIdsByName[a.resourceName.Trim()],
                             Quantity = a.o.o.row[4].AsDecimalOrNullIfZero(),
-                            Number = mode == CostEstimateCalculationMode.Unit ? null : (decimal?)a.o.o.row[7].AsDecimal(),
+                            Number = mode == CostEstimateCalculationMode.Quantity ? null : (decimal?)a.o.o.row[7].AsDecimal(),
                             Production = GetProduction(mode, a.o.o.row[8]),
                             IsExcluded = a.o.o.row[9].AsInt() != 0,
                             Highlight = (SerializableColor)(a.o.o.row.Length <= 20 || a.o.o.row[20].AsIntOrDefault() != 1 ?
@@ -127,16 +128,16 @@ namespace Calretec.ExpertEstimation.Import.Mappers
         }
 
         /// <summary>
-        /// Unit mode has no production. Production-specific mode always uses 1, and Formulas mode
+        /// Quantity mode has no production. Time mode always uses 1, and Production mode
         /// reads the value from the row.
         /// </summary>
         private decimal? GetProduction(CostEstimateCalculationMode mode, object productionValue)
         {
-            if (mode == CostEstimateCalculationMode.Unit)
+            if (mode == CostEstimateCalculationMode.Quantity)
                 return null;
-            if(mode == CostEstimateCalculationMode.FormulasProductionSpecific)
+            if(mode == CostEstimateCalculationMode.Time)
                 return decimal.One;
-            if (mode == CostEstimateCalculationMode.Formulas)
+            if (mode == CostEstimateCalculationMode.Production)
                 return productionValue.AsDecimal();
             return null;
         }

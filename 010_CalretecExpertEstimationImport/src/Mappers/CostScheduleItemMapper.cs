@@ -53,7 +53,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
             var clcLkVal = voitem.ClcLkVal;
 
             item.TotalPercentageAllocated = clcLkVal ? decimal.Zero : (decimal?)null;
-            item.ItemWeighting = clcLkVal ? CostScheduleItemWeighting.ByPercentage : CostScheduleItemWeighting.BySpec;
+            item.ItemWeighting = clcLkVal ? CostScheduleItemWeighting.EnteredPercentage : CostScheduleItemWeighting.ItemValue;
 
             var decodedCosts = _arrayParser(voitem.ItemLink).Parse();
 
@@ -90,8 +90,8 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                 // hidden unless RollUp is 2.
                 exportModel.ExcludedFromProject = voitem.ItemType == 3;
                 exportModel.ItemType = voitem.ItemType == 1
-                    ? CostScheduleItemType.PlainText
-                    : CostScheduleItemType.Cost;
+                    ? CostScheduleItemType.RateOnly
+                    : CostScheduleItemType.Contributing;
                 exportModel.IsHidden = voitem.ItemType == 2 &&
                                        voitem.RollUp != 2;
 
@@ -143,7 +143,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
         {
             // Both direct and overhead items share this mapping. Each item's own embedded estimate
             // is mapped here as well.
-            var parseResult = DescriptionParser.ParseDescription(voitem.Descript.Trim().FixNewLines(), parseFormula: true);
+            var parseResult = DescriptionParser.ParseDescription(voitem.Descript.Trim().FixNewLines(), translate: true);
 
             var costEstimateExportModel = MapScheduleCostEstimate(voitem, result.StubResourceIdByName);
             DurationPeriodLength durationType;
@@ -173,7 +173,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                 DurationType = durationType,
                 Duration = !voitem.Duration.IsZero() || hasDurationType ? voitem.Duration : (decimal?) null,
                 AnticipatedValue = voitem.AnticipatedRate.AsDecimalOrNullIfZero(),
-                AnticipatedValueType = AnticipatedValueType.Rate
+                AnticipatedValueType = AnticipatedValueType.AnticipatedRate
             };
 
             // Runs after the model is built, because the nominate mapper writes into exportModel.
@@ -198,19 +198,19 @@ namespace Calretec.ExpertEstimation.Import.Mappers
             switch (voDurationType)
             {
                 case "H":
-                    durationType = DurationPeriodLength.Hours;
+                    durationType = DurationPeriodLength.Hour;
                     return true;
                 case "W":
-                    durationType = DurationPeriodLength.Weeks;
+                    durationType = DurationPeriodLength.Week;
                     return true;
                 case "M":
-                    durationType = DurationPeriodLength.Months;
+                    durationType = DurationPeriodLength.Month;
                     return true;
                 case "D":
-                    durationType = DurationPeriodLength.Days;
+                    durationType = DurationPeriodLength.Day;
                     return true;
                 default:
-                    durationType = DurationPeriodLength.Days;
+                    durationType = DurationPeriodLength.Day;
                     return false;
             }
         }
@@ -247,9 +247,9 @@ namespace Calretec.ExpertEstimation.Import.Mappers
         {
             switch (itemStat)
             {
-                case 0 : return CostScheduleItemState.Normal;
-                case 1 : return CostScheduleItemState.LockedCost;
-                case 2 : return CostScheduleItemState.LockedSell;
+                case 0 : return CostScheduleItemState.Unfinished;
+                case 1 : return CostScheduleItemState.Finished;
+                case 2 : return CostScheduleItemState.Check;
                 // Any state other than 0, 1 or 2 aborts the item's mapping, and the error is then
                 // wrapped as an ImportException.
                 default : throw new ArgumentException($"Unknown item state '{itemStat}'");

@@ -79,11 +79,11 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                 switch (itemStat)
                 {
                     case 0:
-                        return ResourceState.GroupNone;
+                        return ResourceState.Unfinished;
                     case 1:
-                        return ResourceState.GroupCommitted;
+                        return ResourceState.Finished;
                     case 2:
-                        return ResourceState.GroupSupplied;
+                        return ResourceState.Check;
                     default:
                         throw new System.ArgumentException(string.Format("Unknown item state '{0}'", itemStat));
                 }
@@ -94,9 +94,9 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                 case 0:
                     return ResourceState.None;
                 case 1:
-                    return ResourceState.Committed;
+                    return ResourceState.Confirmed;
                 case 2:
-                    return ResourceState.Supplied;
+                    return ResourceState.Plugged;
                 default:
                     throw new System.ArgumentException(string.Format("Unknown item state '{0}'", itemStat));
             }

@@ -61,28 +61,28 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                 }
                 else if (parsed[0].AsDecimal() != decimal.Zero)
                 {
-                    item.NominationType = NominationType.AsPercentage;
+                    item.NominationType = NominationType.Percentage;
                     // Field 0 is a whole-number percentage stored as a fraction, so 15 becomes
                     // 0.15.
                     item.NominationValue = parsed[0].AsDecimal() / 100;
                 }
                 else if (parsed[1].AsDecimal() != decimal.Zero)
                 {
-                    item.NominationType = NominationType.AsLoadedRate;
+                    item.NominationType = NominationType.Rate;
                     item.NominationValue = parsed[1].AsDecimal();
                 }
                 else if (parsed[2].AsDecimal() != decimal.Zero)
                 {
-                    item.NominationType = NominationType.AsPrice;
+                    item.NominationType = NominationType.Total;
                     item.NominationValue = parsed[2].AsDecimal();
                 }
                 else if (markUpMode == 3) //provisional
                 {
-                    item.NominationType = NominationType.AsProvisionalPercentage;
+                    item.NominationType = NominationType.EstimatedCost;
                 }
                 else if (markUpMode == 4) //included
                 {
-                    item.NominationType = NominationType.AsIncludedPercentage;
+                    item.NominationType = NominationType.ZeroSell;
                     item.NominationValue = 0;
                 }
                 else if (parsed.Length > 3 && !string.IsNullOrEmpty((string) parsed[3]))

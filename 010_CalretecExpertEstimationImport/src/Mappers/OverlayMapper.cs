@@ -25,7 +25,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
             return _arrayParser(voProjectSummaryBase.PayVar).Parse().Cast<object[]>()
                 .Select((row) => new AdvancedDeferredIncomeExportModel
                 {
-                    CalculationMethod = AdvancedDeferredIncomeCalculationMethodEnum.NotExecuted,
+                    CalculationMethod = AdvancedDeferredIncomeCalculationMethodEnum.Value,
                     Date = (DateTime) row[1],
                     Description = row[2].ToString(),
                     Value = decimal.Parse(row[3].ToString()),

@@ -16,9 +16,9 @@ namespace Calretec.ExpertEstimation.Import.Mappers
     public class ResourceMapper : IResourceMapper
     {
         private readonly ICostEstimateMapper _costEstimateToResourceMapper;
-        private readonly IEnumerable<Meta<IResourceTemplateMapper, IResourceTemplateMapperMetadata>> _resourceTemplateMappers;
+        private readonly IEnumerable<Meta<IResourceTemplateMapper, ResourceTemplateMapperMetadata>> _resourceTemplateMappers;
 
-        public ResourceMapper(ICostEstimateMapper costEstimateMapper, IEnumerable<Meta<IResourceTemplateMapper, IResourceTemplateMapperMetadata>> resourceTemplateMappers)
+        public ResourceMapper(ICostEstimateMapper costEstimateMapper, IEnumerable<Meta<IResourceTemplateMapper, ResourceTemplateMapperMetadata>> resourceTemplateMappers)
         {
             _costEstimateToResourceMapper = costEstimateMapper;
             _resourceTemplateMappers = resourceTemplateMappers;

@@ -63,15 +63,15 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                         ValueUpTo = int.MaxValue
                     }
                 },
-                SpreadCalculationType = ((string)parts[10] == "R") ? SpreadCalculationType.Retail : SpreadCalculationType.Superimposition,
+                SpreadCalculationType = ((string)parts[10] == "R") ? SpreadCalculationType.ResourceTypeContent : SpreadCalculationType.ItemValue,
                 CalculateResourceSellRateType = spreadOptions.ResSell switch
                 {
-                    "N" => CalculateResourceSellRateMode.Fixed,
-                    "P" => CalculateResourceSellRateMode.Variable,
+                    "N" => CalculateResourceSellRateMode.IgnoreSellRates,
+                    "P" => CalculateResourceSellRateMode.SellRatesOnResources,
                     // "Even if there is an Allowance or a Margin, do not convert these expert Variable Bases into Fixed Bases. " is "P" and "Ignore any spreads as a Variable Base." is "E", so convert this icon into Variable.
                     // Allowance or a Margin in CALRETEC side as Fixed.
-                    "E" => CalculateResourceSellRateMode.Variable,
-                    _ => CalculateResourceSellRateMode.Fixed
+                    "E" => CalculateResourceSellRateMode.SellRatesOnResources,
+                    _ => CalculateResourceSellRateMode.IgnoreSellRates
                 }
             };
         }

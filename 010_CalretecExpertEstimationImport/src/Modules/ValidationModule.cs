@@ -1,11 +1,10 @@
 using Autofac;
-using Calretec.ExpertEstimation.Core.Modules;
 
 using System.Reflection;
 
 namespace Calretec.ExpertEstimation.Import.Modules
 {
-    public class ValidationModule : Module
+    public class ValidationModule : Autofac.Module
     {
         protected override void Load(ContainerBuilder builder)
         {

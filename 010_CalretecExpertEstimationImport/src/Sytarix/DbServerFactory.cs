@@ -26,7 +26,7 @@ namespace Calretec.ExpertEstimation.Import.Sytarix
         /// </summary>
         static DbServerFactory()
         {
-            Functions.SetRddCodePage(Iso8859_1Codepage);
+            SytarixRTFuncs.Functions.SetRddCodePage(Iso8859_1Codepage);
         }
 
         public DbServerFactory(IFileNameResolver fileNameResolver)

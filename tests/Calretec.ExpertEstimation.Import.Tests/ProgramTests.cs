@@ -1,0 +1,106 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Calretec.ExpertEstimation.Enums.Import;
+using Xunit;
+
+namespace Calretec.ExpertEstimation.Import.Tests
+{
+    /// <summary>
+    /// Runs the import program on a legacy project written as dBase tables with FoxPro memo files.
+    /// </summary>
+    public class ProgramTests : IDisposable
+    {
+        private static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "ee-import-" + Guid.NewGuid().ToString("N"));
+        private readonly StringWriter _errors = new StringWriter();
+        private readonly TextWriter _originalErrors = Console.Error;
+
+        public ProgramTests()
+        {
+            Directory.CreateDirectory(_dir);
+            Console.SetError(_errors);
+        }
+
+        public void Dispose()
+        {
+            Console.SetError(_originalErrors);
+            Directory.Delete(_dir, true);
+        }
+
+        [Fact]
+        public void ThreeArgumentsAreRefused()
+        {
+            var code = Program.Main(new[] { "Job.EE3", Guid.NewGuid().ToString(), "net.tcp://localhost:5001/" });
+
+            Assert.Equal(1, code);
+            Assert.Contains("Four arguments must be provided", _errors.ToString());
+        }
+
+        [Fact]
+        public void FeatureWarningAbortsWhenWarningsAreNotIgnored()
+        {
+            var eeFile = WriteLegacyProject("Job");
+
+            var code = Program.Main(new[] { eeFile, Guid.NewGuid().ToString(), "net.tcp://localhost:5001/", "False" });
+
+            Assert.Equal((int)ReturnCode.FeatureWarnings, code);
+            Assert.Contains("Carbon analysis", _errors.ToString());
+        }
+
+        /// <summary>
+        /// The six tables beside Job.EE3: twelve settings rows, one labour resource with a carbon
+        /// value (the carbon analysis feature), one schedule item and one cost code.
+        /// </summary>
+        private string WriteLegacyProject(string name)
+        {
+            var root = Path.Combine(_dir, name);
+            WriteTable(root + ".EE3", new[] { ("TEN_TITLE", 'C', 20, 0), ("OPEN_MSG", 'M', 10, 0) },
+                Enumerable.Repeat(new[] { "Bridge", "" }, 12).ToArray());
+            WriteTable(root + "RS3.RES", new[] { ("RES_TYPE", 'C', 1, 0), ("RES_NAME", 'C', 20, 0), ("CARBON_CR", 'N', 10, 2), ("RES_CALC", 'M', 10, 0) },
+                new[] { "L", "Carpenter", "1.50", "" },
+                new[] { "M", "Timber", "0.00", "" });
+            WriteTable(root + "SC3.SCH", new[] { ("LINE_NO", 'C', 10, 0), ("DESCRIPT", 'M', 10, 0) }, new[] { "1", "" });
+            WriteTable(root + "CF3.ACT", new[] { ("ACT_NAME", 'C', 20, 0), ("ACTIVITY", 'M', 10, 0) });
+            WriteTable(root + "CC3.CDE", new[] { ("C_CODE", 'C', 10, 0), ("C_DESC", 'M', 10, 0) }, new[] { "100", "" });
+            WriteTable(root + "CM3.CMP", new[] { ("CMP_TYPE", 'N', 2, 0), ("CMP_DATA", 'M', 10, 0) });
+            return root + ".EE3";
+        }
+
+        // FoxPro table (32-byte header, 32-byte field descriptors, 0x0D, records, 0x1A) with an
+        // empty memo file (512-byte header) beside it. Memo fields stay blank.
+        private static void WriteTable(string path, (string name, char type, int len, int dec)[] fields, params string[][] records)
+        {
+            int headerLen = 32 + 32 * fields.Length + 1, recLen = 1 + fields.Sum(f => f.len);
+            var b = new byte[headerLen + recLen * records.Length + 1];
+            b[0] = 0xF5; b[1] = 120; b[2] = 1; b[3] = 1;
+            BitConverter.GetBytes(records.Length).CopyTo(b, 4);
+            BitConverter.GetBytes((ushort)headerLen).CopyTo(b, 8);
+            BitConverter.GetBytes((ushort)recLen).CopyTo(b, 10);
+            for (int i = 0; i < fields.Length; i++)
+            {
+                int o = 32 + 32 * i;
+                Encoding.ASCII.GetBytes(fields[i].name).CopyTo(b, o);
+                b[o + 11] = (byte)fields[i].type;
+                b[o + 16] = (byte)fields[i].len;
+                b[o + 17] = (byte)fields[i].dec;
+            }
+            b[headerLen - 1] = 0x0D;
+            for (int r = 0; r < records.Length; r++)
+            {
+                var record = " " + string.Concat(fields.Select((f, i) => f.type == 'N'
+                    ? records[r][i].PadLeft(f.len)
+                    : records[r][i].PadRight(f.len)));
+                Latin1.GetBytes(record).CopyTo(b, headerLen + r * recLen);
+            }
+            b[b.Length - 1] = 0x1A;
+            File.WriteAllBytes(path, b);
+
+            var memo = new byte[512];
+            memo[3] = 8; // next free block: 512 / 64
+            memo[7] = 64; // block size
+            File.WriteAllBytes(Path.ChangeExtension(path, ".FPT"), memo);
+        }
+    }
+}
