@@ -270,12 +270,12 @@ namespace Calretec.ExpertEstimation.Infrastructure
         }
 
         /// <summary>
-        /// Only one explicit transaction per session; a second call before CommitTransaction
-        /// throws.
+        /// Only one explicit transaction per session; a second call while the first is still open
+        /// (neither committed nor disposed) throws.
         /// </summary>
         public IDisposable BeginTransaction()
         {
-            if (_transaction != null)
+            if (_transaction != null && _transaction.IsInTransaction)
                 throw new InvalidOperationException("A transaction has already been started.");
 
             _transaction = new Transaction(_session);

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Calretec.ExpertEstimation.WebServices.Messages;
 
 namespace Calretec.ExpertEstimation.Infrastructure

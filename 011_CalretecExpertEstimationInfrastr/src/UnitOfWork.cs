@@ -6,7 +6,6 @@ using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Threading;
 using Autofac;
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Domain;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
@@ -26,6 +25,7 @@ using Calretec.ExpertEstimation.Utils;
 using Calretec.ExpertEstimation.WebServices.Messages;
 using Serilog;
 using Serilog.Events;
+using ICurrentContext = Calretec.ExpertEstimation.Interfaces.ICurrentContext;
 
 namespace Calretec.ExpertEstimation.Infrastructure
 {
@@ -36,7 +36,7 @@ namespace Calretec.ExpertEstimation.Infrastructure
     /// <remarks>
     /// For AOP to do its magic we need to make this public so that IUnitOfWork can be public
     /// </remarks>
-    public class UnitOfWork : IUnitOfWork, IHandle<ShardChanged>
+    public class UnitOfWork : IUnitOfWork, ICommittable, IHandle<ShardChanged>
     {
         private bool _isDisposed;
         private const string CurrentComponentContextKey = "CurrentComponentContext";

@@ -1,3 +1,4 @@
+using System;
 using Calretec.ExpertEstimation.Infrastructure.Exceptions;
 
 namespace Calretec.ExpertEstimation.Infrastructure.BaseClassLibraryExtensions

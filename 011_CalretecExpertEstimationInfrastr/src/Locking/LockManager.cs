@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Calretec.ExpertEstimation.Domain;
 using Calretec.ExpertEstimation.Domain.Locking;
 using Calretec.ExpertEstimation.Dtos.Locks;
@@ -134,6 +137,31 @@ namespace Calretec.ExpertEstimation.Infrastructure.Locking
             {
                 // Messages go out after the lock is released, so the remaining locks are read
                 // afresh.
+                SendReleaseMessages(releasedLocks);
+            }
+        }
+
+        /// <summary>
+        /// Releases every lock held by the given client, in all projects.
+        /// </summary>
+        public void ReleaseAllOwned(int clientId)
+        {
+            LockDto[] releasedLocks;
+
+            lock (_locks)
+            {
+                releasedLocks = _locks
+                    .Where(l => l.ClientId == clientId)
+                    .ToArray();
+
+                if (releasedLocks.Length != 0)
+                {
+                    _locks.RemoveRange(releasedLocks);
+                }
+            }
+
+            if (releasedLocks.Length != 0)
+            {
                 SendReleaseMessages(releasedLocks);
             }
         }

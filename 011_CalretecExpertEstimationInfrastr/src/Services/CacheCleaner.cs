@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Serilog;
 using Calretec.ExpertEstimation.Domain.Services;
 
@@ -32,7 +34,7 @@ namespace Calretec.ExpertEstimation.Infrastructure.Services
 
                 // Takes a snapshot of ids, so aggregates cached during the loop wait for the next
                 // run.
-                Guid[] cachedAggregateIds = _serverManagementDomainService.GetCachedAggregateIds();
+                Guid[] cachedAggregateIds = _serverManagementDomainService.GetCachedAggregateIds().ToArray();
                 foreach (Guid aggregateId in cachedAggregateIds)
                 {
                     // A project that never had a subscriber counts as having no interest and is

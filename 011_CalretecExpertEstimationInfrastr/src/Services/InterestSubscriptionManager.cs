@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Serilog;
 using Calretec.ExpertEstimation.Domain;
 using Calretec.ExpertEstimation.Domain.Enumerations;

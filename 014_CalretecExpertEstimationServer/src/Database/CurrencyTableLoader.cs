@@ -14,7 +14,7 @@ using Calretec.ExpertEstimation.Server.Extensions;
 
 namespace Calretec.ExpertEstimation.Server.Database
 {
-    public class CurrencyTableLoader
+    public class CurrencyTableLoader : Domain.Interfaces.IStartWhenAppStarts
     {
         private readonly IServerLookupsRepository _serverLookupsRepository;
 

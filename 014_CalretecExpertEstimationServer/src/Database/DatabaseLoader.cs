@@ -5,7 +5,7 @@ using Serilog;
 
 namespace Calretec.ExpertEstimation.Server.Database
 {
-    public class DatabaseLoader
+    public class DatabaseLoader : Domain.Interfaces.IStartWhenAppStarts
     {
         /// <summary>
         /// Runs before the database scan so the stores exist before the later loaders read them.
@@ -26,13 +26,13 @@ namespace Calretec.ExpertEstimation.Server.Database
             {
                 using var scope = IoC.Container.BeginLifetimeScope();
                 // Resolving each named store opens it; the variables are not used afterwards.
-                var profilesSubscriber_Init = scope.ResolveNamed<Infrastructure.EsentStore>("projectStore");
+                var profilesSubscriber_Init = scope.ResolveNamed<Calretec.ExpertEstimation.Infrastructure.EsentStore>("projectStore");
                 Log.Information("Projects database ready.");
 
-                var attachmentsSubscriber_Init = scope.ResolveNamed<Infrastructure.EsentStore>("attachmentStore");
+                var attachmentsSubscriber_Init = scope.ResolveNamed<Calretec.ExpertEstimation.Infrastructure.EsentStore>("attachmentStore");
                 Log.Information("Attachments database ready.");
 
-                var archiveSubscriber_Init = scope.ResolveNamed<Infrastructure.EsentStore>("archiveProjectStore");
+                var archiveSubscriber_Init = scope.ResolveNamed<Calretec.ExpertEstimation.Infrastructure.EsentStore>("archiveProjectStore");
                 Log.Information("Archive database ready.");
             }
         }

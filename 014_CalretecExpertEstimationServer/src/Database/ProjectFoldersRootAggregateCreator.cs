@@ -7,7 +7,7 @@ using Calretec.ExpertEstimation.Server.WindowsService;
 
 namespace Calretec.ExpertEstimation.Server.Database
 {
-    public class ProjectFoldersRootAggregateCreator
+    public class ProjectFoldersRootAggregateCreator : Domain.Interfaces.IStartWhenAppStarts
     {
         /// <summary>
         /// Runs once repositories exist, ahead of loaders that read the folders.

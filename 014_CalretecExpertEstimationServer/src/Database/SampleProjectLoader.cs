@@ -14,7 +14,7 @@ using Calretec.ExpertEstimation.Server.WindowsService;
 
 namespace Calretec.ExpertEstimation.Server.Database
 {
-    public class SampleProjectLoader
+    public class SampleProjectLoader : Domain.Interfaces.IStartWhenAppStarts
     {
         /// <summary>
         /// Only resources whose short name is listed here are loaded, even if other sample files

@@ -14,7 +14,7 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
     /// Purges expired entries from one cache container per concrete calculation context, on a fixed
     /// minute timer.
     /// </summary>
-    public abstract class CacheCleanupAgentBase : IStopWhenAppStops
+    public abstract class CacheCleanupAgentBase : Domain.Interfaces.IStartWhenAppStarts, IStopWhenAppStops
     {
         private IPurgeCacheItems[] _cacheContainers;
         private readonly ManualResetEvent _lock = new ManualResetEvent(true);

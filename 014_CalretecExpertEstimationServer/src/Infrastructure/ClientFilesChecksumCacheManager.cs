@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
     /// Computes MD5 hashes of the client zip and its top-level entries in the background, then
     /// publishes them to ClientFileChecksumCache.
     /// </summary>
-    public sealed class ClientFilesChecksumCacheManager
+    public sealed class ClientFilesChecksumCacheManager : Domain.Interfaces.IStartWhenAppStarts
     {
         public Domain.StartOrder Order => Domain.StartOrder.ClientFilesChecksumCache;
 

@@ -2,7 +2,7 @@ using Calretec.ExpertEstimation.Domain.Enumerations;
 
 namespace Calretec.ExpertEstimation.Server.Infrastructure
 {
-    public sealed class DisabledPerformanceCounterManager
+    public sealed class DisabledPerformanceCounterManager : Domain.Interfaces.IPerformanceCounterManager
     {
         public void UpdateCounter(ExpertEstimationPerformanceCounterType type, long newValue)
         {

@@ -10,7 +10,7 @@ using StartOrder = Calretec.ExpertEstimation.Domain.StartOrder;
 
 namespace Calretec.ExpertEstimation.Server.Infrastructure
 {
-    public sealed class PerformanceCounterManager : IDisposable
+    public sealed class PerformanceCounterManager : Domain.Interfaces.IPerformanceCounterManager, IDisposable
     {
         public const string CategoryName = "Expert Estimation Server";
         public const string CategoryHelp = "Performance Counters for Expert Estimation Server";

@@ -39,8 +39,9 @@ namespace Calretec.ExpertEstimation.Server.Modules
             else
             {
                 // Must run before the generic DataContext registration is resolved; the connection
-                // string is set as a side effect keyed to the database file path.
-                Storage.Constants.CreateConnectionString(_dbLocation);
+                // string is set as a side effect keyed to the database file path. Only this server
+                // process opens the chat database, one operation at a time, so direct mode.
+                Storage.Constants.CreateConnectionString(_dbLocation, Storage.LiteDbConnectionMode.Direct);
                 builder.RegisterGeneric(typeof(DataContext<>)).As(typeof(IDataContext<>)).SingleInstance();
             }
         }

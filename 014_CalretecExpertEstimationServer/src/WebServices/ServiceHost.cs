@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.Server.WebServices
     /// <summary>
     /// Opens one WCF host per service implementation found in this assembly.
     /// </summary>
-    public class ServiceHost
+    public class ServiceHost : Domain.Interfaces.IStartWhenAppStarts
     {
         public StartOrder Order => StartOrder.Last;
 

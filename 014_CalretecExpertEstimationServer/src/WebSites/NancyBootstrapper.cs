@@ -31,7 +31,7 @@ namespace Calretec.ExpertEstimation.Server.WebSites
 
             // Lifts Nancy's default JSON length cap so large API payloads serialize instead of
             // failing.
-            Nancy.Json.JsonSettings.MaxJsonLength = Int32.MaxValue;
+            global::Nancy.Json.JsonSettings.MaxJsonLength = Int32.MaxValue;
 
             StaticConfiguration.DisableErrorTraces = false;
 

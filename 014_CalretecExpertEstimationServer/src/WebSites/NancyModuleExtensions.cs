@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.Server.WebSites
                     stream.Write(responseBytes, 0, responseBytes.Length);
                 },
                 ContentType = "application/json; charset=utf-8",
-                StatusCode = model.StatusCode
+                StatusCode = (HttpStatusCode)model.StatusCode
             };
         }
 
@@ -64,7 +64,7 @@ namespace Calretec.ExpertEstimation.Server.WebSites
                     }
                 },
                 ContentType = "application/xml",
-                StatusCode = model.StatusCode
+                StatusCode = (HttpStatusCode)model.StatusCode
             };
         }
     }

@@ -9,7 +9,7 @@ namespace Calretec.ExpertEstimation.Server.WebSites
     /// Wraps either a Windows identity or a claims principal; the other pair of properties stays
     /// null.
     /// </summary>
-    public class NancyUser : Nancy.Security.IUserIdentity
+    public class NancyUser : global::Nancy.Security.IUserIdentity
     {
         public NancyUser(WindowsIdentity windowsIdentity)
         {

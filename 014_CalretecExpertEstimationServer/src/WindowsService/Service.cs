@@ -79,7 +79,7 @@ namespace Calretec.ExpertEstimation.Server.WindowsService
             try
             {
                 bool test = false;
-                var p = new NDesk.Options.OptionSet {
+                var p = new Mono.Options.OptionSet {
                     { "test", _ => test = true },
                     { "export", _ => export = true },
                     { "import", _ => import = true },
@@ -252,7 +252,7 @@ namespace Calretec.ExpertEstimation.Server.WindowsService
         private static int PerformImport(Service service)
         {
             // Exit codes: 0 on success, 3 on ErrorContinue, 1 otherwise.
-            var importResult = ImportExportService.ImportAsync(FolderPaths.Exports, null).GetAwaiter().GetResult();
+            var importResult = ImportExportService.ImportAsync(FolderPaths.Exports, null, null, System.Threading.CancellationToken.None).GetAwaiter().GetResult();
             // Must run before OnStop, because OnStop disposes the container this resolves from.
             ResetLoggingToWarning();
             service.OnStop();
@@ -271,7 +271,7 @@ namespace Calretec.ExpertEstimation.Server.WindowsService
 
         private static int PerformExport(Service service)
         {
-            var exportResult = ImportExportService.ExportAsync(FolderPaths.Exports, null).GetAwaiter().GetResult();
+            var exportResult = ImportExportService.ExportAsync(FolderPaths.Exports, null, null, System.Threading.CancellationToken.None).GetAwaiter().GetResult();
             service.OnStop();
 
             return exportResult ? 0 : 1;
@@ -463,7 +463,8 @@ namespace Calretec.ExpertEstimation.Server.WindowsService
             LogSystemDetails();
 
             // Stoppers run before the web host and the container are disposed, while their
-            // dependencies still resolve.
+            // dependencies still resolve. Test mode never builds the container.
+            if (IoC.Container != null)
             using (var scope = IoC.Container.BeginLifetimeScope())
             {
                 var startables = scope.Resolve<IStopWhenAppStops[]>();
@@ -477,7 +478,7 @@ namespace Calretec.ExpertEstimation.Server.WindowsService
 
             // Disposes the shared container, so nothing may resolve from IoC.Container after
             // OnStop.
-            IoC.Container.Dispose();
+            IoC.Container?.Dispose();
 
             Log.Information("Server stopped.");
         }

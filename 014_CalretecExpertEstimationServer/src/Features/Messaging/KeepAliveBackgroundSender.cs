@@ -9,7 +9,7 @@ using SLog = Serilog.Log;
 
 namespace Calretec.ExpertEstimation.Server.Features.Messaging
 {
-    public class KeepAliveBackgroundSender : IStopWhenAppStops
+    public class KeepAliveBackgroundSender : Domain.Interfaces.IStartWhenAppStarts, IStopWhenAppStops
     {
         public StartOrder Order => StartOrder.KeepAliveBackgroundSender;
 

@@ -50,7 +50,7 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation
         private readonly string _apiPort;
         private readonly bool _securityEnabled;
 
-        public HeartbeatService(IApplicationSettingsProvider appSettingProvider, IServerSecurityConfigurationRepository serverSecurityConfigurationRepository)
+        public HeartbeatService(Infrastructure.ImportExportActions.IApplicationSettingsProvider appSettingProvider, IServerSecurityConfigurationRepository serverSecurityConfigurationRepository)
         {
             var baseWebUrl = ApplicationConfigurationHelper.GetValueOrDefault("BaseWebUrl", "http://+:1234");
             _clientDownloadUrl = baseWebUrl + "/download/client";

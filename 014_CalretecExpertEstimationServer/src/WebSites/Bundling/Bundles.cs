@@ -5,7 +5,6 @@ using Nancy;
 using Nancy.Bootstrapper;
 using Calretec.ExpertEstimation.Dtos.ProjectManagement;
 using Calretec.ExpertEstimation.Enums;
-using Calretec.ExpertEstimation.Infrastructure.Nancy;
 using Calretec.ExpertEstimation.Server.WebSites.Bundling;
 using SquishIt.Framework;
 using SquishIt.Framework.CSS;

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Domain.Security;
 using Nancy;
 
 namespace Calretec.ExpertEstimation.Server.WebSites.Services
@@ -8,5 +12,9 @@ namespace Calretec.ExpertEstimation.Server.WebSites.Services
         /// unauthorizedResponse is an out parameter, so every return path must assign it.
         /// </summary>
         AuthContext Authenticate(NancyContext ctx, out Response unauthorizedResponse);
+
+        ApiPrivileges ApiPrivileges { get; }
+
+        IDictionary<Guid, IProjectAccessMetadata> GetAccessibleProjects(Guid groupId, Guid endPointPrivilegeId);
     }
 }

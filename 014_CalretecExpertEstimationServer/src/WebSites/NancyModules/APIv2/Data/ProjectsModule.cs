@@ -12,7 +12,7 @@ using Calretec.ExpertEstimation.APIv2Models.Extensions;
 
 namespace Calretec.ExpertEstimation.Server.WebSites.NancyModules.APIv2.Data
 {
-    public class ProjectsModule : APIv2Module
+    public partial class ProjectsModule : APIv2Module
     {
         public ProjectsModule(IApiAuthenticationService apiAuthenticationService, IApiQueryDomainService apiQueryDomainService)
             : base(apiAuthenticationService, apiQueryDomainService) { }
