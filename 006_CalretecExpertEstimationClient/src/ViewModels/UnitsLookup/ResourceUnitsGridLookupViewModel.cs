@@ -31,7 +31,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.UnitsLookup
             }
 
             // Labor resources get labor units. Every other resource type gets resource units.
-            var unitsSection = message.FocusedItem.ResourceType == ResourceType.Labor ? UnitsSection.Labor : UnitsSection.Resource;
+            var unitsSection = message.FocusedItem.ResourceType == ResourceType.Labour ? UnitsSection.Labor : UnitsSection.Resource;
 
             SetUnitSection(unitsSection);
         }

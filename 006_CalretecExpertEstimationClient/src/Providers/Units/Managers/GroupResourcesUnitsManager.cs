@@ -39,7 +39,7 @@ public class GroupResourcesUnitsManager : UnitsManagerBase, IResourceUnitsManage
         // Only group resources count here. Other resource types are ignored even when they carry a
         // unit.
         var newUnits = resources.Where(r => r.Unit.IsNotNullOrWhiteSpace() 
-                                            && r.ResourceType == ResourceType.GroupResource)
+                                            && r.ResourceType == ResourceType.Group)
                                 .Select(r => r.Unit)
                                 .ToHashSet();
         

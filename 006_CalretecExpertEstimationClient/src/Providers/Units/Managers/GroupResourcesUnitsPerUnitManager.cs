@@ -38,7 +38,7 @@ public class GroupResourcesUnitsPerUnitManager : UnitsManagerBase, IResourceUnit
         // Entries from every group resource are flattened into one set, and blank ones are
         // dropped. Example: entries "m2", "m2" and "" spread over two resources give {"m2"}.
         var newUnits = resources.Where(r => r.UnitsPerUnit.Any() 
-                                            && r.ResourceType == ResourceType.GroupResource)
+                                            && r.ResourceType == ResourceType.Group)
                                 .SelectMany(r => r.UnitsPerUnit
                                                   .Where(u => u.Unit.IsNotNullOrWhiteSpace())
                                                   .Select(u => u.Unit))

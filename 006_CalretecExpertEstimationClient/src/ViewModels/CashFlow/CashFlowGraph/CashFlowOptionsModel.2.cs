@@ -25,11 +25,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
         /// </summary>
         private Dictionary<ResourceType, string> graphSeriesLabels = new()
         {
-            { ResourceType.Labor, Labels.CashFlowGraphSeriesLabor },
-            { ResourceType.Equipment, Labels.CashFlowGraphSeriesEquipment },
+            { ResourceType.Labour, Labels.CashFlowGraphSeriesLabor },
+            { ResourceType.Plant, Labels.CashFlowGraphSeriesEquipment },
             { ResourceType.Material, Labels.CashFlowGraphSeriesMaterial },
             { ResourceType.Other, Labels.CashFlowGraphSeriesOther },
-            { ResourceType.SubContract, Labels.CashFlowGraphSeriesSubContract }
+            { ResourceType.Subcontract, Labels.CashFlowGraphSeriesSubContract }
         };
 
         private void InitializeDisplayItems()
@@ -85,18 +85,18 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
             // dictionary plots as 0. An empty dictionary sums to 0.
             CumulativeDisplayItems = new List<GraphDisplayItem<CalculatedCashFlowDailyResultDto>>
             {
-                new("Incurred Costs", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Labor), null, labelDataVisability: DataVisability.None),
-                new("Incurred Costs", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Equipment), null, labelDataVisability: DataVisability.None),
+                new("Incurred Costs", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Labour), null, labelDataVisability: DataVisability.None),
+                new("Incurred Costs", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Plant), null, labelDataVisability: DataVisability.None),
                 new("Incurred Costs", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Material), null, labelDataVisability: DataVisability.None),
                 new("Incurred Costs", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Other), null, labelDataVisability: DataVisability.None),
-                new("Incurred Costs", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.SubContract), null, labelDataVisability: DataVisability.None),
+                new("Incurred Costs", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Subcontract), null, labelDataVisability: DataVisability.None),
                 new("Incurred Costs", r => r.IncurredResourceTypeTotals.Sum(rt => rt.Value), null),
 
-                new("Escalations", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Labor), null, labelDataVisability: DataVisability.None),
-                new("Escalations", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Equipment), null, labelDataVisability: DataVisability.None),
+                new("Escalations", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Labour), null, labelDataVisability: DataVisability.None),
+                new("Escalations", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Plant), null, labelDataVisability: DataVisability.None),
                 new("Escalations", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Material), null, labelDataVisability: DataVisability.None),
                 new("Escalations", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Other), null, labelDataVisability: DataVisability.None),
-                new("Escalations", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.SubContract), null, labelDataVisability: DataVisability.None),
+                new("Escalations", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Subcontract), null, labelDataVisability: DataVisability.None),
                 new("Escalations", r => r.IncurredResourceTypeTotals.Sum(rt => rt.Value), null),
 
                 new("Adv. Deferred Cost", r => r.AdvancedDeferredCost, null)
@@ -110,14 +110,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
             LabelDataDescription = showMultipleAxis ? labelContent.Replace(Labels.Lambda, Labels.cost) : labelContent.Replace(Labels.Lambda, Labels.dollars);
             DisplayItems = new List<GraphDisplayItem<CalculatedCashFlowDailyResultDto>>
             {
-                new (progress => progress.ResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Labor), null, graphSeriesLabels[Enums.ResourceType.Labor]) {
+                new (progress => progress.ResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Labour), null, graphSeriesLabels[Enums.ResourceType.Labour]) {
                     // Per-type lines are dotted so the solid Total stands out. Total cost adds
                     // AdvancedDeferredCost to the sum. For example, labor 100, material 50 and
                     // adv. deferred 20 give a Total of 150 and a Total cost of 170.
                     ColorCategory = GraphColorCategory.Labor,
                     LineDashType = LineDashType.Dot
                 },
-                new (progress => progress.ResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Equipment), null, graphSeriesLabels[Enums.ResourceType.Equipment]) {
+                new (progress => progress.ResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Plant), null, graphSeriesLabels[Enums.ResourceType.Plant]) {
                     ColorCategory = GraphColorCategory.Equipment,
                     LineDashType = LineDashType.Dot
                 },
@@ -129,7 +129,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
                     ColorCategory = GraphColorCategory.Other,
                     LineDashType = LineDashType.Dot
                 },
-                new (progress => progress.ResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.SubContract), null, graphSeriesLabels[Enums.ResourceType.SubContract]) {
+                new (progress => progress.ResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Subcontract), null, graphSeriesLabels[Enums.ResourceType.Subcontract]) {
                     ColorCategory = GraphColorCategory.SubContract,
                     LineDashType = LineDashType.Dot
                 },
@@ -323,12 +323,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
             // at 110. The last series adds AdvancedDeferredCost on top of cost plus escalation.
             DisplayItems = new List<GraphDisplayItem<CalculatedCashFlowDailyResultDto>>
             {
-                new (item => item.EscalationResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Labor))
+                new (item => item.EscalationResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Labour))
                 {
                     ColorCategory = GraphColorCategory.Escalation,
                     LineDashType = LineDashType.Dot
                 },
-                new (item => item.EscalationResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Equipment))
+                new (item => item.EscalationResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Plant))
                 {
                     ColorCategory = GraphColorCategory.Escalation,
                     LineDashType = LineDashType.Dot
@@ -343,7 +343,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
                     ColorCategory = GraphColorCategory.Escalation,
                     LineDashType = LineDashType.Dot
                 },
-                new (item => item.EscalationResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.SubContract))
+                new (item => item.EscalationResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Subcontract))
                 {
                     ColorCategory = GraphColorCategory.Escalation,
                     LineDashType = LineDashType.Dot
@@ -354,12 +354,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
                     ColorCategory = GraphColorCategory.Escalation
                 },
 
-                new (item => item.ResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Labor) + item.EscalationResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Labor))
+                new (item => item.ResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Labour) + item.EscalationResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Labour))
                 {
                     ColorCategory = GraphColorCategory.Labor,
                     LineDashType = LineDashType.Dot
                 },
-                new (item => item.ResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Equipment) + item.EscalationResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Equipment))
+                new (item => item.ResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Plant) + item.EscalationResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Plant))
                 {
                     ColorCategory = GraphColorCategory.Equipment,
                     LineDashType = LineDashType.Dot
@@ -374,7 +374,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
                     ColorCategory = GraphColorCategory.Other,
                     LineDashType = LineDashType.Dot
                 },
-                new (item => item.ResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.SubContract) + item.EscalationResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.SubContract))
+                new (item => item.ResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Subcontract) + item.EscalationResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Subcontract))
                 {
                     ColorCategory = GraphColorCategory.SubContract,
                     LineDashType = LineDashType.Dot

@@ -50,7 +50,7 @@ public class RefreshCodesAction(
 		// Recalculates only the parent code set, as a single-id parameterless calculation.
 		_projectCommandService.InvokeCalculation(new InvokeCalculationRequest
 		{
-			CalculationType = ScheduledCalculationType.Parameterless,
+			CalculationType = ScheduledCalculationType.CodeAllocation,
 			IdsToCalculate = [getParentIdClientRequest.Id]
 		});
 	}

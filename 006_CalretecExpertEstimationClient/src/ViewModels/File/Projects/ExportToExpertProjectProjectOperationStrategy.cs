@@ -71,7 +71,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
 				if (_projectQueryService.HasScheduledCalculation(new HasScheduledCalculationsRequest
 					{
 						ProjectId = projectId,
-						CalculationType = ScheduledCalculationType.CodeSet,
+						CalculationType = ScheduledCalculationType.CodeAllocation,
 						Id = exportToExpertProjectViewModel.SelectedCodeSetId.Value
 					}).Result)
 				{
@@ -85,7 +85,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
 				if (_projectQueryService.HasScheduledCalculation(new HasScheduledCalculationsRequest
 					{
 						ProjectId = projectId,
-						CalculationType = ScheduledCalculationType.CashFlowTiming,
+						CalculationType = ScheduledCalculationType.CashFlow,
 						Id = exportToExpertProjectViewModel.SelectedCashFlowScenarioId.Value
 					}).Result)
 				{

@@ -49,7 +49,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
 		{
 			// Unknown and Group are never offered as conversion targets.
 			var resourceTypes = Enum.GetValues(typeof(ResourceType)).Cast<ResourceType>()
-				.Except([ResourceType.Unknown, ResourceType.Group]);
+				.Except([ResourceType.Group, ResourceType.Group]);
 			CodeSets = [.. options.CodeSets.Select(dto => new EntitySelectionViewModel(dto))];
 			ResourceTypes =
 		[.. resourceTypes.Select(rt => new EnumerationMember { Description = rt.ToDescription(), Value = rt })];

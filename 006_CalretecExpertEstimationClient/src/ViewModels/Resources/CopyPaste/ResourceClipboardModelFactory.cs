@@ -104,7 +104,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.CopyPaste
                     {
                         Mode = costEstimateCalculationMode
                     },
-                    ResourceType = ResourceType.Resource,
+                    ResourceType = ResourceType.Other,
                     ProjectSource = new ProjectSourceClipboardModel(projectSource.ProjectId, projectSource.ProjectName),
                     CurrencyCode = projectBaseCurrency,
                 };

@@ -374,7 +374,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.CopyPasteStrateg
         /// </summary>
         private object ValidateDataAsBaseQuantity(ResourceItemViewModel target, string data)
         {
-            return target.ResourceType != ResourceType.Unassigned
+            return target.ResourceType != ResourceType.Group
                 ? null
                 : ValidateDataAsNumber(data);
         }
@@ -394,8 +394,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.CopyPasteStrateg
 
             // Group resources may only move into folders whose resolved type is Unassigned. Other
             // resources may only move into folders with a concrete type.
-            if (target.IsGroupResource && folderMatchResourceType != ResourceType.Unassigned ||
-                !target.IsGroupResource && folderMatchResourceType == ResourceType.Unassigned)
+            if (target.IsGroupResource && folderMatchResourceType != ResourceType.Group ||
+                !target.IsGroupResource && folderMatchResourceType == ResourceType.Group)
             {
                 return null;
             }

@@ -94,7 +94,7 @@ public class DropValidationForResourceScheduleToQuotationComparisonResources : D
                 .Where(r => data.FirstLevelResourceNamesById.ContainsKey(r.Id))
                 .ToDictionary(r => r.Name, r => r);
 
-            if (resources.Values.Any(r => r.ResourceType == Enums.ResourceType.GroupResource))
+            if (resources.Values.Any(r => r.ResourceType == Enums.ResourceType.Group))
             {
                 context.FailReason = NotJustBaseResourcesFailReason;
                 return false;
