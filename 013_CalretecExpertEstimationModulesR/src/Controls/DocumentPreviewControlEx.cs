@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using DevExpress.Xpf.Printing.PreviewControl;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.Export.Web;
 using Calretec.ExpertEstimation.Modules.Reports.Interfaces;
 using Calretec.ExpertEstimation.Modules.Reports.Misc;
 using Calretec.ExpertEstimation.ClientInfrastructure.Annotations;

@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Extensions
             return value switch
             {
                 CostEstimateLineVisibility.All => CostEstimatesToShow.All,
-                CostEstimateLineVisibility.AllExceptExcluded => CostEstimatesToShow.ExcludeIfUserExcluded,
+                CostEstimateLineVisibility.AllExceptExcluded => CostEstimatesToShow.AllExceptExcluded,
                 CostEstimateLineVisibility.NoCostEstimates => CostEstimatesToShow.None,
                 CostEstimateLineVisibility.Summary => CostEstimatesToShow.Summary,
                 _ => throw new InvalidOperationException("Line visibility not mapped"),

@@ -32,7 +32,7 @@ public static class XRTableExtensions
     /// With the default 1, the new column goes before the last one, so the last column stays last.
     /// With 5 cells, it lands at index 4 and the old last cell moves to 5.
     /// </summary>
-    public static XRTableCell InsertTableCellToPenultimatePosition(this XRTable table, DevExpress.XtraPrinting.TextAlignment alignment, int positionFromRight = 1, int? columnWidth = null)
+    public static XRTableCell InsertTableCellToPenultimatePosition(this XRTable table, DevExpress.XtraPrinting.TextAlignment alignment = MiddleRight, int positionFromRight = 1, int? columnWidth = null)
     {
         var lastCell = table.GetTableCellFromEnd(positionFromRight);
 

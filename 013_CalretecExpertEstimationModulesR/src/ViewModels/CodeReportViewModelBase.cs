@@ -50,7 +50,7 @@ public abstract class CodeReportViewModelBase<TDto, TOptions>(
     protected sealed override TDto LoadData()
     {
         // if calculation is currently scheduled
-        if (_projectQueryService.GetScheduledCalculationTypes(new()).ScheduledCalculationTypes.IsCalculationOrPrereqScheduled(ScheduledCalculationType.CodeAllocationResults))
+        if (_projectQueryService.GetScheduledCalculationTypes(new()).ScheduledCalculationTypes.IsCalculationOrPrereqScheduled(ScheduledCalculationType.CodeAllocation))
         {
             // refresh results on calculation response
             _refreshRequested = true;
@@ -58,7 +58,7 @@ public abstract class CodeReportViewModelBase<TDto, TOptions>(
             // invoke calculation
             _projectCommandService.InvokeCalculation(new()
             {
-                CalculationType = ScheduledCalculationType.CodeAllocationResults
+                CalculationType = ScheduledCalculationType.CodeAllocation
             });
 
             // Null tells the base report that no data is available yet; the rows come later, once
@@ -86,7 +86,7 @@ public abstract class CodeReportViewModelBase<TDto, TOptions>(
     public virtual void Handle(CalculationDeferredClientMessage message)
     {
         // if calculation is the relevant type
-        if (message.CalculationType == ScheduledCalculationType.CodeAllocationResults)
+        if (message.CalculationType == ScheduledCalculationType.CodeAllocation)
             RemoveCalculationRequired();
     }
 

@@ -97,7 +97,7 @@ public class CostScheduleItemSelectionViewModel : PropertyChangedBaseEx, ISuppor
     }
     
     private IEnumerable<CostScheduleItemSelectionModel> TextOnlyItems => Items.Where(item => item.Mode == CostScheduleItemMode.TextOnly);
-    private IEnumerable<CostScheduleItemSelectionModel> ProvisionalSumItems => Items.Where(item => item.Mode == CostScheduleItemMode.ProvisionalSum);
+    private IEnumerable<CostScheduleItemSelectionModel> ProvisionalSumItems => Items.Where(item => item.Mode == CostScheduleItemMode.Provisional);
     
     public void SetData(CostScheduleItemSelectionModel[] models)
     {

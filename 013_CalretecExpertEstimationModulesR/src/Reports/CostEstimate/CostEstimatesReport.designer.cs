@@ -15,7 +15,6 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Reports.CostEstimate
     using Calretec.ExpertEstimation.Modules.Reports.Reports.Base;
     using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.CostEstimate;
     using Calretec.ExpertEstimation.Modules.Reports.Models;
-    using DevExpress.XtraPrinting.Native;
     using PaddingSide = DevExpress.XtraPrinting.PaddingSide;
     using TextAlignment = DevExpress.XtraPrinting.TextAlignment;
 

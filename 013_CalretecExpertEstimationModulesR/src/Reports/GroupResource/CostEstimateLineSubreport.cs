@@ -27,6 +27,16 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Reports.GroupResource
         private readonly IReadOnlyCollection<string> _reportModelSelectedUnits;
         private readonly IReadOnlyCollection<ItemSelectionModel> _displayedCarbonFactors;
 
+        /// <summary>
+        /// Takes the user-defined, unit and carbon factor columns from the group resources report
+        /// model whose lines it prints.
+        /// </summary>
+        public CostEstimateLineSubreport(GroupResourcesReportModel reportModel, bool showCodeAllocations)
+            : this(reportModel.ReportInformation, reportModel.UserDefinedColumnValues, reportModel.SelectedUnits,
+                showCodeAllocations, reportModel.DisplayedCarbonFactors)
+        {
+        }
+
         public CostEstimateLineSubreport(ReportInfoModel reportInfoModel,
             IReadOnlyCollection<string> userDefinedColumnValues,
             IReadOnlyCollection<string> selectedUnits,

@@ -262,7 +262,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Reports.QuotationComparisonI
             // not a CostEstimateLineReportModel gives null and the band is cancelled.
             var estimateLine = IndependentCostEstimateItemsDetail.GetCurrentRow() as CostEstimateLineReportModel;
             if (estimateLine?.GroupResource?.CostEstimateLines == null ||
-                _reportModel.CostEstimateLineVisibility != CostEstimateLineVisibility.AllCostEstimates)
+                _reportModel.CostEstimateLineVisibility != CostEstimateLineVisibility.All)
             {
                 e.Cancel = true;
                 return;
@@ -309,7 +309,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Reports.QuotationComparisonI
 
             var hasIndependentCostEstimateItems = currentDataItem?.IndependentCostEstimateItems?.Any() ?? false;
             var hasResourceList = currentDataItem?.ResourceList?.Any() ?? false;
-            var notAllCostEstimatesVisible = _reportModel.CostEstimateLineVisibility != CostEstimateLineVisibility.AllCostEstimates;
+            var notAllCostEstimatesVisible = _reportModel.CostEstimateLineVisibility != CostEstimateLineVisibility.All;
             
             // Lines print only under AllCostEstimates. Even then they are cancelled when the
             // quoter has neither estimate items nor a resource list. Either one alone is enough to

@@ -112,7 +112,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Reports.Resource
 
         private void AdjustPageWidth(int? customWidth = null)
         {
-            int valueToAdd = customWidth ?? xrTable1.GetTableCellFromEnd(ColumnAlignment.Right).Width;
+            int valueToAdd = customWidth ?? xrTable1.GetTableCellFromEnd(0).Width;
             PageWidth += valueToAdd;
         }
 

@@ -1,6 +1,5 @@
 using System.Drawing;
 using DevExpress.Export.Xl;
-using DevExpress.Office.Utils;
 using DevExpress.Utils;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;

@@ -140,7 +140,7 @@ public class CodeSetItemSummaryReportModelFactory(
 		return reportModels.ToArray();
 	}
 
-	private IEnumerable<EstimateLineForCodeSetItemSummaryReportModel> CreateEstimateLineModels(IEnumerable<EstimateLineForCodeSetItemSummaryReportDto> estimateLines, int currentResourceDepth, Enums.CostEstimateCalculationMode estimateMode, bool parentIsExcluded)
+	private IEnumerable<EstimateLineForCodeSetItemSummaryReportModel> CreateEstimateLineModels(IEnumerable<EstimateLineForCodeSetItemSummaryReportDto> estimateLines, int currentResourceDepth, global::Calretec.ExpertEstimation.Enums.CostEstimateCalculationMode estimateMode, bool parentIsExcluded)
 	{
 		// Null input returns null. Callers check for null before calling ToList on the result.
 		if (estimateLines is not null)

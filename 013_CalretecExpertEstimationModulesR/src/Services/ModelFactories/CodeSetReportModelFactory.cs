@@ -100,7 +100,7 @@ public class CodeSetReportModelFactory : ICodeSetReportModelFactory
     /// can leave that cell blank rather than print zero.
     /// </summary>
     private decimal? GetTypeTotal(Dtos.Reports.Resources.ResourceUsagesForReportsDto resourceUsage,
-        Enums.ResourceType resourceType)
+        global::Calretec.ExpertEstimation.Enums.ResourceType resourceType)
     {
         var result = resourceUsage.ResourceTypeTotals.TryGetValue(resourceType, out var typeTotal);
 

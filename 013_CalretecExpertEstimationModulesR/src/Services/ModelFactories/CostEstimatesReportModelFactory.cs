@@ -128,7 +128,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
                 Description = itemDto.Description,
                 Unit = itemDto.Unit,
                 Quantity = itemDto.Quantity,
-                IsRateOnly = itemDto.ItemType == CostScheduleItemType.Rate,
+                IsRateOnly = itemDto.ItemType == CostScheduleItemType.RateOnly,
                 Mode = itemDto.Mode.ToDescription(),
                 IsExcluded = itemDto.IsExcluded,
                 HasPreceedingPageBreak = _reportDisplayOptionsModel.UseUserDefinedPageBreaks && itemDto.HasPreceedingPageBreak,
@@ -185,8 +185,8 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
             // Unit summaries and resource lists are only built for unscheduled items, or for
             // scheduled items with a quantity. GetUnitSummaries and GetResourceList dereference
             // ResourceUsage without a null check.
-            if (itemDto.Mode == CostScheduleItemMode.Scheduled && itemDto.Quantity is not null
-                || itemDto.Mode == CostScheduleItemMode.Unscheduled)
+            if (itemDto.Mode == CostScheduleItemMode.Standard && itemDto.Quantity is not null
+                || itemDto.Mode == CostScheduleItemMode.TextOnly)
             {
                 report.UnitSummaries = GetUnitSummaries(itemDto);
                 report.ResourceList = GetResourceList(itemDto);

@@ -109,7 +109,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
                 // Summation lines and non-cost-item rows (such as resources) are skipped so their
                 // quantities are not counted twice alongside the lines they summarise or belong
                 // to.
-                if (!item.IsSummationLine && item.ItemType == CostScheduleItemType.CostScheduleItem)
+                if (!item.IsSummationLine && item.ItemType == CostScheduleItemType.Contributing)
                 {
                     // A null ResourceUsage passes null here, so an item without resource usage
                     // adds nothing to the unit totals.
@@ -151,8 +151,8 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
         {
             // Only cost schedule items carry unit quantities and carbon usage on their report row;
             // other item types get an empty unit dictionary and null carbon usage.
-            var unitTotals = reportDto.ItemType == CostScheduleItemType.CostScheduleItem ? reportDto.ResourceUsage?.UnitQuantities : null;
-            var carbonFactorUsage = reportDto.ItemType == CostScheduleItemType.CostScheduleItem ? reportDto.CarbonFactorUsage : null;
+            var unitTotals = reportDto.ItemType == CostScheduleItemType.Contributing ? reportDto.ResourceUsage?.UnitQuantities : null;
+            var carbonFactorUsage = reportDto.ItemType == CostScheduleItemType.Contributing ? reportDto.CarbonFactorUsage : null;
 
             // With ShowDefineValue on, define names in the formula are shown as values rounded to
             // the report quantity precision; otherwise the raw formula is kept.
@@ -237,18 +237,18 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
         {
             var abbreviation = string.Empty;
 
-            if (reportDto.Mode == CostScheduleItemMode.ItemGroup)
+            if (reportDto.Mode == CostScheduleItemMode.Formula)
             {
                 abbreviation = reportDto.IsNonContributingFormula ? "F" : "C";
             }
-            else if (reportDto.Mode != CostScheduleItemMode.Summary)
+            else if (reportDto.Mode != CostScheduleItemMode.TextOnly)
             {
                 switch (reportDto.ItemType)
                 {
-                    case CostScheduleItemType.CostScheduleItem:
+                    case CostScheduleItemType.Contributing:
                         abbreviation = "C";
                         break;
-                    case CostScheduleItemType.Resource:
+                    case CostScheduleItemType.RateOnly:
                         abbreviation = "R";
                         break;
                 }

@@ -9,6 +9,8 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Modules.Reports.Enums;
 using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.CostEstimate;
 using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResource;
+using CostEstimateLineReportModel = Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResource.CostEstimateLineReportModel;
+using GroupResourceReportModel = Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResource.GroupResourceReportModel;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.GroupResource;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.GroupResourceCodeAllocations;

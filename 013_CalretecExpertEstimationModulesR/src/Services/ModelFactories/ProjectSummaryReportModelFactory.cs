@@ -215,17 +215,17 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
                 LabourTotal = resourceTypes.All(r => r.ResourceType != ResourceType.Labour) ? decimal.Zero : property.Invoke(resourceTypes.First(r => r.ResourceType == ResourceType.Labour)).GetValueOrDefault(),
                 MaterialTotal = resourceTypes.All(r => r.ResourceType != ResourceType.Material) ? decimal.Zero : property.Invoke(resourceTypes.First(r => r.ResourceType == ResourceType.Material)).GetValueOrDefault(),
                 PlantTotal = resourceTypes.All(r => r.ResourceType != ResourceType.Plant) ? decimal.Zero : property.Invoke(resourceTypes.First(r => r.ResourceType == ResourceType.Plant)).GetValueOrDefault(),
-                SubcontractTotal = resourceTypes.All(r => r.ResourceType != ResourceType.Subcontractor) ? decimal.Zero : property.Invoke(resourceTypes.First(r => r.ResourceType == ResourceType.Subcontractor)).GetValueOrDefault(),
+                SubcontractTotal = resourceTypes.All(r => r.ResourceType != ResourceType.Subcontract) ? decimal.Zero : property.Invoke(resourceTypes.First(r => r.ResourceType == ResourceType.Subcontract)).GetValueOrDefault(),
                 OtherTotal = resourceTypes.All(r => r.ResourceType != ResourceType.Other) ? decimal.Zero : property.Invoke(resourceTypes.First(r => r.ResourceType == ResourceType.Other)).GetValueOrDefault(),
                 AveragedDirectLabour = resourceTypes.Any(r => r.ResourceType == ResourceType.Labour) && resourceTypes.First(r => r.ResourceType == ResourceType.Labour).DirectCostMarginPercentageAveraged,
                 AveragedDirectMaterial = resourceTypes.Any(r => r.ResourceType == ResourceType.Material) && resourceTypes.First(r => r.ResourceType == ResourceType.Material).DirectCostMarginPercentageAveraged,
                 AveragedDirectPlant = resourceTypes.Any(r => r.ResourceType == ResourceType.Plant) && resourceTypes.First(r => r.ResourceType == ResourceType.Plant).DirectCostMarginPercentageAveraged,
-                AveragedDirectSubcontract = resourceTypes.Any(r => r.ResourceType == ResourceType.Subcontractor) && resourceTypes.First(r => r.ResourceType == ResourceType.Subcontractor).DirectCostMarginPercentageAveraged,
+                AveragedDirectSubcontract = resourceTypes.Any(r => r.ResourceType == ResourceType.Subcontract) && resourceTypes.First(r => r.ResourceType == ResourceType.Subcontract).DirectCostMarginPercentageAveraged,
                 AveragedDirectOther = resourceTypes.Any(r => r.ResourceType == ResourceType.Other) && resourceTypes.First(r => r.ResourceType == ResourceType.Other).DirectCostMarginPercentageAveraged,
                 AveragedOverheadLabour = resourceTypes.Any(r => r.ResourceType == ResourceType.Labour) && resourceTypes.First(r => r.ResourceType == ResourceType.Labour).OverheadCostMarginPercentageAveraged,
                 AveragedOverheadMaterial = resourceTypes.Any(r => r.ResourceType == ResourceType.Material) && resourceTypes.First(r => r.ResourceType == ResourceType.Material).OverheadCostMarginPercentageAveraged,
                 AveragedOverheadPlant = resourceTypes.Any(r => r.ResourceType == ResourceType.Plant) && resourceTypes.First(r => r.ResourceType == ResourceType.Plant).OverheadCostMarginPercentageAveraged,
-                AveragedOverheadSubcontract = resourceTypes.Any(r => r.ResourceType == ResourceType.Subcontractor) && resourceTypes.First(r => r.ResourceType == ResourceType.Subcontractor).OverheadCostMarginPercentageAveraged,
+                AveragedOverheadSubcontract = resourceTypes.Any(r => r.ResourceType == ResourceType.Subcontract) && resourceTypes.First(r => r.ResourceType == ResourceType.Subcontract).OverheadCostMarginPercentageAveraged,
                 AveragedOverheadOther = resourceTypes.Any(r => r.ResourceType == ResourceType.Other) && resourceTypes.First(r => r.ResourceType == ResourceType.Other).OverheadCostMarginPercentageAveraged
             };
         }
@@ -344,7 +344,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
                 LabourTotal = getValue(itemDto.ResourceTypeTotals, ResourceType.Labour),
                 MaterialTotal = getValue(itemDto.ResourceTypeTotals, ResourceType.Material),
                 PlantTotal = getValue(itemDto.ResourceTypeTotals, ResourceType.Plant),
-                SubcontractTotal = getValue(itemDto.ResourceTypeTotals, ResourceType.Subcontractor),
+                SubcontractTotal = getValue(itemDto.ResourceTypeTotals, ResourceType.Subcontract),
                 OtherTotal = getValue(itemDto.ResourceTypeTotals, ResourceType.Other)
             };
 

@@ -135,7 +135,7 @@ public class SubmissionScheduleReportModelFactory(
     {
         // Zero sell items, and items with no sell rate, show no rate at all. This is separate from
         // ShowZeroSellText, which decides whether substitute text is shown.
-        if (itemDto == null || itemDto.Mode == CostScheduleItemMode.ZeroSell || itemDto.SellRate == null)
+        if (itemDto == null || itemDto.Mode == CostScheduleItemMode.TextOnly || itemDto.SellRate == null)
         {
             return null;
         }
@@ -145,7 +145,7 @@ public class SubmissionScheduleReportModelFactory(
 
     private decimal? EvaluateDisplayedSellTotal(SubmissionScheduleItemReportDto? itemDto, bool showSellTotalsExcludingTax)
     {
-        if (itemDto == null || itemDto.Mode == CostScheduleItemMode.ZeroSell || itemDto.SellTotal == null)
+        if (itemDto == null || itemDto.Mode == CostScheduleItemMode.TextOnly || itemDto.SellTotal == null)
         {
             return null;
         }
@@ -192,7 +192,7 @@ public class SubmissionScheduleReportModelFactory(
 
         // Text-only and rate items return early, so their resource type totals stay unset (null)
         // in the model.
-        if (itemDto.IsTextOnly || itemDto.ItemType == CostScheduleItemType.Rate)
+        if (itemDto.IsTextOnly || itemDto.ItemType == CostScheduleItemType.RateOnly)
         {
             return itemModel;
         }
@@ -209,7 +209,7 @@ public class SubmissionScheduleReportModelFactory(
     private bool IsRateOnly(SubmissionScheduleItemReportDto itemDto)
     {
         // A rate item counts as rate-only unless it is zero sell.
-        return itemDto.Mode != CostScheduleItemMode.ZeroSell && itemDto.ItemType == CostScheduleItemType.Rate;
+        return itemDto.Mode != CostScheduleItemMode.TextOnly && itemDto.ItemType == CostScheduleItemType.RateOnly;
     }
 
     private bool ShowZeroSellText(SubmissionScheduleItemReportDto itemDto)
@@ -232,7 +232,7 @@ public class SubmissionScheduleReportModelFactory(
     {
         // Rate and text-only items get an empty map so they contribute no unit or carbon values to
         // their row.
-        if (itemDto.ItemType == CostScheduleItemType.Rate || itemDto.IsTextOnly)
+        if (itemDto.ItemType == CostScheduleItemType.RateOnly || itemDto.IsTextOnly)
         {
             return new Dictionary<string, decimal>();
         }
@@ -242,7 +242,7 @@ public class SubmissionScheduleReportModelFactory(
 
     private IReadOnlyDictionary<Guid, decimal> GenerateCarbonFactorTotals(SubmissionScheduleReportOptionsViewModel reportOptionsVm, SubmissionScheduleItemReportDto itemDto)
     {
-        if (itemDto.ItemType == CostScheduleItemType.Rate || itemDto.IsTextOnly)
+        if (itemDto.ItemType == CostScheduleItemType.RateOnly || itemDto.IsTextOnly)
         {
             return new Dictionary<Guid, decimal>();
         }

@@ -12,7 +12,7 @@ using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels;
 using Calretec.ExpertEstimation.Modules.Reports.Properties;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models;
-using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.FormattingViewModel;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate
 {

@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostSummary
     using Models.OptionModels.CostSummary;
     using Models.ReportModels.CostSummary;
 
-    using Reports.Extensions;
+    using Extensions;
 
     using ExpertEstimation.Attributes;
     using ExpertEstimation.Extensions;

@@ -9,7 +9,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;
-using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.FormattingViewModel;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Dtos.CarbonProfiles;
 using Calretec.ExpertEstimation.Dtos.Reports.Resources;
 using Calretec.ExpertEstimation.Enums;

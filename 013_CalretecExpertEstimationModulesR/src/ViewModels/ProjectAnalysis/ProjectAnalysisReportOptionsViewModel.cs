@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models;
@@ -186,13 +187,13 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.ProjectAnalysis
             get
             {
                 yield return GetScheduleCostSummary(
-                    CostScheduleType.Project,
+                    CostScheduleType.DirectCostSchedule,
                     ProjectAnalysisGroupingCustomisation.Items,
                     0
                 );
 
                 yield return GetScheduleCostSummary(
-                    CostScheduleType.Carbon,
+                    CostScheduleType.OverheadCostSchedule,
                     ProjectAnalysisGroupingCustomisation.Items,
                     1000
                 );
@@ -317,7 +318,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.ProjectAnalysis
         ) =>
             items.Any(
                 i =>
-                    i.CustomisedGrouping == CustomisedGroupingEnum.ResourceTypes
+                    i.CustomisedGrouping == CustomisedGroupingEnum.ResourceType
             );
 
         private static string GetScheduleCostSummary(

@@ -2,7 +2,6 @@ using System;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.Modules.Reports.Properties;
-using DevExpress.DataAccess.ConnectionParameters;
 using Calretec.ExpertEstimation.WebServices.Messages.QuotationComparisons.Quoter;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Quotation;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.QuotationComparisons;

@@ -6,7 +6,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;
-using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.FormattingViewModel;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CodeAllocations;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.Resource;

@@ -7,7 +7,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Codes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Utils;
-using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.FormattingViewModel;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Modules.Reports.Attributes;
 using Calretec.ExpertEstimation.Modules.Reports.Extensions;

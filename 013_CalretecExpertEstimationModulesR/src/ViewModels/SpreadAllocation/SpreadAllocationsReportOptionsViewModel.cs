@@ -73,7 +73,7 @@ public class SpreadAllocationsReportOptionsViewModel : ReportOptionsViewModel<Sp
   }
 
   [DependsOn(nameof(SelectedGrouping))]
-  public bool AllocatedItemFocus => ReportOptionsModel.SelectedGrouping == SpreadAllocationsReportGrouping.ByAllocatedItem;
+  public bool AllocatedItemFocus => ReportOptionsModel.SelectedGrouping == SpreadAllocationsReportGrouping.OverheadAndHiddenItems;
 
  #endregion
 
@@ -110,7 +110,7 @@ public class SpreadAllocationsReportOptionsViewModel : ReportOptionsViewModel<Sp
   {
     // This writes the model directly, so no change notification is raised. Under any other
     // grouping the DTO's flag stays.
-    if (ReportOptionsModel.SelectedGrouping == SpreadAllocationsReportGrouping.ByAllocatedItem)
+    if (ReportOptionsModel.SelectedGrouping == SpreadAllocationsReportGrouping.OverheadAndHiddenItems)
     {
       ReportOptionsModel.OnlyShowItemsWithAllocations = displayOptionsModel.OnlyShowItemsWithAllocations;
     }

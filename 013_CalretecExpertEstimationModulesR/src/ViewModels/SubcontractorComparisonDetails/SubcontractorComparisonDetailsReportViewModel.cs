@@ -6,7 +6,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.SubcontractorComparisons;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
-using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.FormattingViewModel;
 using Calretec.ExpertEstimation.Dtos.Reports.Query;
 using Calretec.ExpertEstimation.Dtos.Reports.SubcontractorComparisons;
 using Calretec.ExpertEstimation.Modules.Reports.Attributes;

@@ -1,5 +1,4 @@
 using Caliburn.Micro;
-using DevExpress.XtraPrinting.Native;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Helpers.Filtering;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;

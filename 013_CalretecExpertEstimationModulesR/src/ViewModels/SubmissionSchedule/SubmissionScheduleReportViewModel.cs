@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Caliburn.Micro;
 using DevExpress.XtraReports;
 using DevExpress.XtraReports.UI;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
@@ -11,10 +12,10 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ProjectProp
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ProjectSummary;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
-using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.FormattingViewModel;
 using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Dtos.Reports.Query;
 using Calretec.ExpertEstimation.Modules.Reports.Attributes;
+using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.SubmissionSchedule;
 using Calretec.ExpertEstimation.Modules.Reports.Extensions;
 using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.SubmissionSchedule;
 using Calretec.ExpertEstimation.Modules.Reports.Properties;

@@ -12,6 +12,7 @@ using Calretec.ExpertEstimation.Dtos.Reports.Query;
 using Calretec.ExpertEstimation.Dtos.Reports.UserColumns;
 using Calretec.ExpertEstimation.Modules.Reports.Attributes;
 using Calretec.ExpertEstimation.Modules.Reports.Extensions;
+using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.UserColumns;
 using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.UserColumns;
 using Calretec.ExpertEstimation.Modules.Reports.Properties;
 using Calretec.ExpertEstimation.Modules.Reports.Reports.UserColumns;

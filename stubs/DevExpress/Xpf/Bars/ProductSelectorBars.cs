@@ -21,7 +21,7 @@ namespace DevExpress.Xpf.Bars
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
 
-    public class BarButtonItem : Button
+    public partial class BarButtonItem : BarItem
     {
         public event ItemClickEventHandler ItemClick;
 

@@ -5,11 +5,11 @@ using DevExpress.Xpf.Grid.EditForm;
 
 namespace DevExpress.Xpf.Grid
 {
-    public abstract class DataViewBase : Control
+    public abstract partial class DataViewBase : Control
     {
     }
 
-    public class TableView : DataViewBase
+    public partial class TableView : DataViewBase
     {
         public TableView()
         {

@@ -26,6 +26,6 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CashFlow
                 this.NotifyOfPropertyChange(nameof(this.DisplayPeriod));
             }
         }
-        private Calretec.ExpertEstimation.Enums.CashFlowDisplayPeriod displayPeriod = Calretec.ExpertEstimation.Enums.CashFlowDisplayPeriod.Monthly;
+        private Calretec.ExpertEstimation.Enums.CashFlowDisplayPeriod displayPeriod = Calretec.ExpertEstimation.Enums.CashFlowDisplayPeriod.Months;
     }
 }

@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.CodeAllo
             decimal? valueInProject,
             string allocatedCode,
             ResourceType resourceType)
-            : base(description, string.Empty, 0, null, name, unit)
+            : base(description, string.Empty, 0, null, name, unit, false, false, false, false, null)
         {
             TypeCategory = typeCategory;
             BaseRate = baseRate;

@@ -1,5 +1,6 @@
 namespace Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.ProjectSummary;
 
+using System;
 using Calretec.ExpertEstimation.Calculations.Calculators;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;

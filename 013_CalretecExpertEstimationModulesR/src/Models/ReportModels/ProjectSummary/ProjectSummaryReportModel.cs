@@ -1,5 +1,7 @@
 namespace Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.ProjectSummary;
 
+using System;
+using System.Collections.Generic;
 using System.Globalization;
 using Calretec.ExpertEstimation.Calculations.Calculators;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models;

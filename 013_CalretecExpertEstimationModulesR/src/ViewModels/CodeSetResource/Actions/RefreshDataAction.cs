@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CodeSetResource.A
     /// </summary>
     [RibbonOwnerViewId("66519509-324B-4916-9F1E-77B4FDAA5AE0")]
     [RibbonGroup(RibbonGroup.SettingsActions, 0)]
-    public class RefreshDataAction : Reports.ViewModels.Actions.RefreshDataAction
+    public class RefreshDataAction : ViewModels.Actions.RefreshDataAction
     {
         /// <summary>
         /// Only forwards dependencies; the refresh behaviour comes from the base action.

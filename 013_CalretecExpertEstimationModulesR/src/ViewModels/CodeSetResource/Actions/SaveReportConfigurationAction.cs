@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CodeSetResource.A
     /// </summary>
     [RibbonOwnerViewId("66519509-324B-4916-9F1E-77B4FDAA5AE0")]
     [RibbonGroup(RibbonGroup.SettingsActions,1)]
-    public class SaveReportConfigurationAction : Reports.ViewModels.Actions.SaveReportConfigurationAction
+    public class SaveReportConfigurationAction : ViewModels.Actions.SaveReportConfigurationAction
     {
         /// <summary>
         /// Adds nothing; saving the layout comes from the base action.

@@ -5,7 +5,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;
-using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.FormattingViewModel;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CostSummary;

@@ -10,7 +10,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedul
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Projects;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
-using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.FormattingViewModel;
 using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Modules.Reports.Attributes;

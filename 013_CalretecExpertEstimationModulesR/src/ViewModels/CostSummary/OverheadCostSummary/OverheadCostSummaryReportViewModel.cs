@@ -30,8 +30,8 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostSummary.Overh
 
     using Properties;
 
-    using Reports.Extensions;
-    using Reports.Reports.CostSummary;
+    using Extensions;
+    using Reports.CostSummary;
 
     using Security;
 

@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.TakeOffCalculatio
     /// </summary>
     [RibbonOwnerViewId("BDB4C4A5-05F6-4A82-A8B5-0F150DA56ED0")]
     [RibbonGroup(RibbonGroup.M3Calculation, 0)]
-    public class RefreshDataAction : Reports.ViewModels.Actions.RefreshDataAction
+    public class RefreshDataAction : ViewModels.Actions.RefreshDataAction
     {
         /// <summary>
         /// Behaviour lives in the base; this subclass only adds ribbon placement.

@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.TakeOffCalculatio
     /// </summary>
     [RibbonOwnerViewId("BDB4C4A5-05F6-4A82-A8B5-0F150DA56ED0")]
     [RibbonGroup(RibbonGroup.M3Calculation, 1)]
-    public class SaveReportConfigurationAction : Reports.ViewModels.Actions.SaveReportConfigurationAction
+    public class SaveReportConfigurationAction : ViewModels.Actions.SaveReportConfigurationAction
     {
         /// <summary>
         /// Dependencies pass to the base unchanged; saving logic stays there.

@@ -1,0 +1,125 @@
+// Stands in for DevExpress.Xpf.Bars items as the client infrastructure (007) builds its ribbon
+// from them: plain WPF buttons carrying their caption, glyphs, hint and command; sub items hold
+// their links; check items their checked state.
+using System.Collections;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+
+namespace DevExpress.Xpf.Bars
+{
+    public enum GlyphSize
+    {
+        Default,
+        Small,
+        Large
+    }
+
+    public enum RibbonItemStyles
+    {
+        Default,
+        Large,
+        SmallWithText,
+        SmallWithoutText,
+        All
+    }
+
+    public enum PopupMenuItemsDisplayMode
+    {
+        Default,
+        List,
+        Gallery,
+        Multiple
+    }
+
+    /// <summary>
+    /// An item of a bar, menu or ribbon group.
+    /// </summary>
+    public class BarItem : Button
+    {
+        public static readonly DependencyProperty IsVisibleProperty = DependencyProperty.Register(
+            nameof(IsVisible), typeof(bool), typeof(BarItem), new PropertyMetadata(true,
+                (d, e) => ((BarItem)d).Visibility = (bool)e.NewValue ? Visibility.Visible : Visibility.Collapsed));
+
+        public new bool IsVisible
+        {
+            get => (bool)GetValue(IsVisibleProperty);
+            set => SetValue(IsVisibleProperty, value);
+        }
+
+        public GlyphSize GlyphSize { get; set; }
+
+        public ImageSource Glyph { get; set; }
+
+        public ImageSource LargeGlyph { get; set; }
+
+        public object Hint { get; set; }
+
+        public RibbonItemStyles RibbonStyle { get; set; }
+
+        public string KeyTip { get; set; }
+    }
+
+    public class BarCheckItem : BarItem
+    {
+        public static readonly DependencyProperty IsCheckedProperty = DependencyProperty.Register(
+            nameof(IsChecked), typeof(bool?), typeof(BarCheckItem), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        public bool? IsChecked
+        {
+            get => (bool?)GetValue(IsCheckedProperty);
+            set => SetValue(IsCheckedProperty, value);
+        }
+
+        protected override void OnClick()
+        {
+            IsChecked = !(IsChecked ?? false);
+            base.OnClick();
+        }
+    }
+
+    public class BarSplitCheckItem : BarCheckItem
+    {
+        public object PopupControl { get; set; }
+    }
+
+    public class BarSubItem : BarItem
+    {
+        public static readonly DependencyProperty ItemLinksSourceProperty = DependencyProperty.Register(
+            nameof(ItemLinksSource), typeof(IEnumerable), typeof(BarSubItem));
+
+        public IEnumerable ItemLinksSource
+        {
+            get => (IEnumerable)GetValue(ItemLinksSourceProperty);
+            set => SetValue(ItemLinksSourceProperty, value);
+        }
+
+        public DataTemplate ItemTemplate { get; set; }
+
+        public DataTemplateSelector ItemTemplateSelector { get; set; }
+
+        public PopupMenuItemsDisplayMode PopupMenuItemsDisplayMode { get; set; }
+    }
+
+    public class BarEditItem : BarItem
+    {
+        public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(
+            nameof(EditValue), typeof(object), typeof(BarEditItem),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
+                (d, e) => ((BarEditItem)d).OnEditValueChanged(e.OldValue, e.NewValue)));
+
+        protected virtual void OnEditValueChanged(object oldValue, object newValue)
+        {
+        }
+
+        public object EditValue
+        {
+            get => GetValue(EditValueProperty);
+            set => SetValue(EditValueProperty, value);
+        }
+
+        public DevExpress.Xpf.Editors.Settings.BaseEditSettings EditSettings { get; set; }
+
+        public double EditWidth { get; set; }
+    }
+}

@@ -1,0 +1,266 @@
+// Stands in for DevExpress.Xpf.Grid (GridControl, GridColumn, TreeListView) as the client
+// infrastructure (007) uses it: a plain WPF control holding its item source, its columns and its
+// view; a column names the field of the row it shows.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+
+namespace DevExpress.Xpf.Grid
+{
+    public class GridColumnBase : FrameworkContentElement
+    {
+        public string FieldName { get; set; }
+
+        public object Header { get; set; }
+
+        public bool AllowEditing { get; set; } = true;
+
+        public bool Visible { get; set; } = true;
+
+        public int VisibleIndex { get; set; }
+
+        public double Width { get; set; } = double.NaN;
+    }
+
+    public class GridColumn : GridColumnBase
+    {
+    }
+
+    public class GridColumnCollection : ObservableCollection<GridColumn>
+    {
+    }
+
+    /// <summary>
+    /// What a data control was created for (passed by the code that builds it).
+    /// </summary>
+    public interface IDataControlOriginationElement
+    {
+    }
+
+    /// <summary>
+    /// Finds rows of a data control by their value.
+    /// </summary>
+    public class DataController
+    {
+        private readonly DataControlBase _owner;
+
+        internal DataController(DataControlBase owner)
+        {
+            _owner = owner;
+        }
+
+        /// <summary>
+        /// The handle (list index) of the row holding the value, or -1.
+        /// </summary>
+        public int FindRowByRowValue(object value, int startRowHandle)
+        {
+            var rows = _owner.Rows;
+            for (var i = Math.Max(0, startRowHandle); i < rows.Count; i++)
+            {
+                if (Equals(rows[i], value)) return i;
+            }
+
+            return -1;
+        }
+    }
+
+    /// <summary>
+    /// Base of the data controls: the rows taken from ItemsSource (row handle = list index), the
+    /// current and selected rows, the view and the filter text.
+    /// </summary>
+    public abstract class DataControlBase : Control, INotifyPropertyChanged
+    {
+        public static readonly DependencyProperty ItemsSourceProperty =
+            DependencyProperty.Register(nameof(ItemsSource), typeof(IEnumerable), typeof(DataControlBase));
+
+        public static readonly DependencyProperty FilterStringProperty =
+            DependencyProperty.Register(nameof(FilterString), typeof(string), typeof(DataControlBase));
+
+        public static readonly DependencyProperty CurrentItemProperty =
+            DependencyProperty.Register(nameof(CurrentItem), typeof(object), typeof(DataControlBase),
+                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        protected DataControlBase()
+        {
+            DataController = new DataController(this);
+            Loaded += OnLoaded;
+        }
+
+        protected virtual void OnLoaded(object sender, RoutedEventArgs e)
+        {
+        }
+
+        protected DataControlBase(IDataControlOriginationElement dataControlOriginationElement) : this()
+        {
+            DataControlOriginationElement = dataControlOriginationElement;
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public event RoutedEventHandler EndSorting;
+
+        public event FilterGroupSortChangingEventHandler FilterGroupSortChanging;
+
+        public IDataControlOriginationElement DataControlOriginationElement { get; }
+
+        public DataController DataController { get; }
+
+        public IEnumerable ItemsSource
+        {
+            get => (IEnumerable)GetValue(ItemsSourceProperty);
+            set => SetValue(ItemsSourceProperty, value);
+        }
+
+        public string FilterString
+        {
+            get => (string)GetValue(FilterStringProperty);
+            set => SetValue(FilterStringProperty, value);
+        }
+
+        public object CurrentItem
+        {
+            get => GetValue(CurrentItemProperty);
+            set => SetValue(CurrentItemProperty, value);
+        }
+
+        public object SelectedItem { get; set; }
+
+        public IList SelectedItems { get; set; } = new ObservableCollection<object>();
+
+        public DataViewBase View { get; set; }
+
+        internal IList Rows => ItemsSource == null ? new List<object>() : ItemsSource.Cast<object>().ToList();
+
+        public int VisibleRowCount => Rows.Count;
+
+        public int TopRowIndex { get; set; }
+
+        public object GetRow(int rowHandle) => IsValidRowHandle(rowHandle) ? Rows[rowHandle] : null;
+
+        public bool IsValidRowHandle(int rowHandle) => rowHandle >= 0 && rowHandle < Rows.Count;
+
+        public int GetRowHandleByVisibleIndex(int visibleIndex) => visibleIndex;
+
+        public int GetRowVisibleIndexByHandle(int rowHandle) => rowHandle;
+
+        protected void RaisePropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        protected void RaiseEndSorting() => EndSorting?.Invoke(this, new RoutedEventArgs());
+
+        protected void RaiseFilterGroupSortChanging(FilterGroupSortChangingEventArgs e) => FilterGroupSortChanging?.Invoke(this, e);
+    }
+
+    public class FilterGroupSortChangingEventArgs : RoutedEventArgs
+    {
+        public bool Cancel { get; set; }
+    }
+
+    public delegate void FilterGroupSortChangingEventHandler(object sender, FilterGroupSortChangingEventArgs e);
+
+    public enum ColumnSortOrder
+    {
+        None,
+        Ascending,
+        Descending
+    }
+
+    /// <summary>
+    /// A column the grid is sorted by.
+    /// </summary>
+    public class GridSortInfo
+    {
+        public GridSortInfo()
+        {
+        }
+
+        public GridSortInfo(string fieldName, ColumnSortOrder sortOrder)
+        {
+            FieldName = fieldName;
+            SortOrder = sortOrder;
+        }
+
+        public string FieldName { get; set; }
+
+        public ColumnSortOrder SortOrder { get; set; }
+    }
+
+    public class GridSummaryItem : DependencyObject
+    {
+        public string FieldName { get; set; }
+
+        public string DisplayFormat { get; set; }
+    }
+
+    public class GridSummaryItemCollection : ObservableCollection<GridSummaryItem>
+    {
+    }
+
+    /// <summary>
+    /// Asks for the value of an unbound column's cell (IsGetData) or gives the edited one.
+    /// </summary>
+    public class GridColumnDataEventArgs : EventArgs
+    {
+        public GridColumnDataEventArgs(GridColumn column, int listSourceRowIndex, bool isGetData, object value)
+        {
+            Column = column;
+            ListSourceRowIndex = listSourceRowIndex;
+            IsGetData = isGetData;
+            Value = value;
+        }
+
+        public GridColumn Column { get; }
+
+        public int ListSourceRowIndex { get; }
+
+        public bool IsGetData { get; }
+
+        public bool IsSetData => !IsGetData;
+
+        public object Value { get; set; }
+    }
+
+    [ContentProperty("Columns")]
+    public class GridControl : DataControlBase
+    {
+        public GridControl()
+        {
+        }
+
+        public GridControl(IDataControlOriginationElement dataControlOriginationElement) : base(dataControlOriginationElement)
+        {
+        }
+
+        public GridColumnCollection Columns { get; } = new GridColumnCollection();
+
+        public GridSummaryItemCollection TotalSummary { get; } = new GridSummaryItemCollection();
+
+        public GridSortInfoCollection SortInfo { get; } = new GridSortInfoCollection();
+    }
+
+    public class GridSortInfoCollection : ObservableCollection<GridSortInfo>
+    {
+    }
+
+    /// <summary>
+    /// A grid view that shows rows as a tree (children found through a child-list property).
+    /// </summary>
+    public class TreeListView : DataViewBase
+    {
+        public string ChildNodesPath { get; set; }
+
+        public string KeyFieldName { get; set; }
+
+        public string ParentFieldName { get; set; }
+
+        public bool AutoExpandAllNodes { get; set; }
+    }
+}
