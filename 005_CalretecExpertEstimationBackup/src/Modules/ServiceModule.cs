@@ -1,4 +1,5 @@
 using System.ServiceModel;
+using System.ServiceModel.Channels;
 using Autofac;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Backup.Infrastructure;
@@ -19,6 +20,10 @@ namespace Calretec.ExpertEstimation.Backup.Modules
         protected override void Load(ContainerBuilder builder)
         {
             builder.RegisterGeneric(typeof(ChannelFactory<>)).SingleInstance();
+            // With a Binding to take, the channel factories are built through their Binding
+            // constructor, which sets up the endpoint on every runtime (Mono's parameterless
+            // constructor leaves ChannelFactory.Endpoint null).
+            builder.Register(c => BindingFactory.Create()).As<Binding>();
             builder.RegisterGeneric(typeof(BackupChannelFactory<>)).SingleInstance();
 
             RegisterService<IProjectQueryService>(builder, _serverUri);
