@@ -213,7 +213,7 @@ namespace Calretec.ExpertEstimation.Domain.CalculationContexts
                         Value = globalVariable.Value,
                         Description = globalAsGlobalVariable?.Description,
                         Reference = globalAsGlobalVariable?.Reference,
-                        Scope = globalAsGlobalVariable?.VariableType ?? Enums.DefinedValueType.Undefined,
+                        Scope = globalAsGlobalVariable?.VariableType ?? Enums.DefinedValueType.None,
                     });
                 }
                 return globalVariable.Value;

@@ -4,7 +4,6 @@ using Calretec.ExpertEstimation.Calculations;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions;
 using Calretec.ExpertEstimation.Domain.Entities.SpreadResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread;
-using Calretec.ExpertEstimation.Hierarchy;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 
 namespace Calretec.ExpertEstimation.Domain.CalculationContexts

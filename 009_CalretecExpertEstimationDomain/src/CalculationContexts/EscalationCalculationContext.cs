@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Calculations.Contexts;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions;
-using Calretec.ExpertEstimation.Domain.DomainExtensions;
 using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.EscalationAggregate;
@@ -207,7 +206,7 @@ namespace Calretec.ExpertEstimation.Domain.CalculationContexts
             LastEscalationDateChecked = currentDate;
         }
 
-        public ProjectMessageSource ProjectMessageSource => ProjectMessageSource.ExpertEstimationCore;
+        public ProjectMessageSource ProjectMessageSource => ProjectMessageSource.Project;
 
         public void AddProjectMessage(ProjectMessage message)
         {

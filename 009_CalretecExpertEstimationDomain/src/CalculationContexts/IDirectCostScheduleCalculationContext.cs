@@ -7,6 +7,7 @@ using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Interfaces;
 using System;
 using System.Collections.Generic;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.CalculationContexts
 {

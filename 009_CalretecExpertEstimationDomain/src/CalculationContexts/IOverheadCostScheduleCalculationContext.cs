@@ -9,6 +9,7 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
 using System;
 using System.Collections.Generic;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.CalculationContexts
 {

@@ -10,13 +10,13 @@ using Calretec.ExpertEstimation.Calculations.Results;
 using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
-using Calretec.ExpertEstimation.Domain.Enums.Project;
 using Calretec.ExpertEstimation.Domain.Extensions;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.CalculationContexts;
 /// <summary>

@@ -81,7 +81,7 @@ public class OverheadCostScheduleItemCalculationContext : ICalculationContext, I
             {
                 CurrentLine.ReferencedDefines.Add(variableName, new ReferencedDefine
                 {
-                    Name = variable.Name, Value = variable.Value, Description = globalVariable?.Description, Reference = globalVariable?.Reference, Scope = globalVariable?.VariableType ?? DefinedValueType.Project
+                    Name = variable.Name, Value = variable.Value, Description = globalVariable?.Description, Reference = globalVariable?.Reference, Scope = globalVariable?.VariableType ?? DefinedValueType.GlobalDefine
                 });
             }
 

@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
     public class AnticipatedValueCalculator : IAnticipatedValueCalculator
     {
         public void Calculate(ICostScheduleItem item, CostScheduleItemCalculationResult itemResult) {
-            bool isCategory = item.ItemType == CostScheduleItemType.Category;
+            bool isCategory = item.ItemType == CostScheduleItemType.Contributing;
 
             // A missing or zero quantity or value clears both results and also avoids division by
             // zero.
@@ -24,14 +24,14 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
                 return;
             }
 
-            if (item.AnticipatedValueType == AnticipatedValueType.Total)
+            if (item.AnticipatedValueType == AnticipatedValueType.AnticipatedTotal)
             {
                 itemResult.AnticipatedRate = item.AnticipatedValue / item.Quantity;
                 // Categories keep a rate but never a total. Total 1000 over quantity 4 gives rate
                 // 250.
                 itemResult.AnticipatedTotal = isCategory ? null : item.AnticipatedValue;
             }
-            else if (item.AnticipatedValueType == AnticipatedValueType.Rate)
+            else if (item.AnticipatedValueType == AnticipatedValueType.AnticipatedRate)
             {
                 itemResult.AnticipatedRate = item.AnticipatedValue;
                 itemResult.AnticipatedTotal = isCategory ? null : item.AnticipatedValue * item.Quantity;

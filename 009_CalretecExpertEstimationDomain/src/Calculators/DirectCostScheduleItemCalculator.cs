@@ -68,7 +68,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
             var itemEstimatedTotal = 0.0m;
             // Quote lines get no calculated total or rate; they return straight after the result
             // is created, before any parent, estimate or usage checks run.
-            if (item.Mode == CostScheduleItemMode.Quote)
+            if (item.Mode == CostScheduleItemMode.TextOnly)
             {
                 itemResult.EstimatedTotal = null;
                 itemResult.EstimatedRate = null;
@@ -90,7 +90,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
             var isIncludedInCalculations = item.IsIncludedInCalculations(parentContext.CalculateUnfinishedItems);
 
             ICostEstimateCalculationResult costEstimateCalculationResult = null;
-            if (costEstimate != null && item.Mode != CostScheduleItemMode.TimeAndMaterialsCalculation)
+            if (costEstimate != null && item.Mode != CostScheduleItemMode.Formula)
             {
                 // CalculateCostEstimate can itself return null on cancellation, so the token must
                 // be checked before the result's Id is read below.
@@ -112,7 +112,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
                 // quantity; otherwise they are taken once. Example: estimate total 50, quantity 4,
                 // TotalCost gives 200; any other representation gives 50. A missing quantity
                 // scales to zero.
-                var calculationMultiplier = costEstimate.EstimateRepresents == EstimateRepresents.TotalCost ? item.Quantity ?? decimal.Zero : decimal.One;
+                var calculationMultiplier = costEstimate.EstimateRepresents == EstimateRepresents.Rate ? item.Quantity ?? decimal.Zero : decimal.One;
                 itemEstimatedTotal = costEstimateCalculationResult.Total * calculationMultiplier;
                 if (isIncludedInCalculations)
                 {
@@ -131,7 +131,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
             
             // A formula is only run for quantity-mode lines; a formula that already failed to
             // compile keeps its stored error instead of being executed.
-            if (item.Mode == CostScheduleItemMode.Quantity && formula != null)
+            if (item.Mode == CostScheduleItemMode.Standard && formula != null)
             {
                 if (formula.CalculationError == null)
                 {
@@ -151,7 +151,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
             
             // Everything below needs a quantity; lines without one keep only the estimate total
             // and never get an EstimatedTotal set on the result.
-            if (item.Quantity.HasValue && item.Mode != CostScheduleItemMode.TimeAndMaterialsCalculation)
+            if (item.Quantity.HasValue && item.Mode != CostScheduleItemMode.Formula)
             {
                 var quantity = item.GetQuantityForCalculations();
                 if (item.MatrixItemIdentifier != null)
@@ -237,14 +237,14 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
                 // Only Item lines get a total; other types keep EstimatedTotal unset even when the
                 // amount was worked out.
                 if (((parentContext.CalculateUnfinishedItems && !item.ExcludedFromProject) ||
-                    isIncludedInCalculations) && item.ItemType == CostScheduleItemType.Item)
+                    isIncludedInCalculations) && item.ItemType == CostScheduleItemType.Contributing)
                 {
                     itemResult.EstimatedTotal = itemEstimatedTotal;
                 }
 
                 // Per-day estimates need a duration on the line; its absence is reported but the
                 // calculation goes on.
-                if (item.Duration == null && costEstimate?.Mode == CostEstimateCalculationMode.CostPerDay) 
+                if (item.Duration == null && costEstimate?.Mode == CostEstimateCalculationMode.Time) 
                 {
                     projectMessages.Add(new DirectCostScheduleMissingDurationProjectMessage(item.LineNumber, item.Id));
                 }
@@ -284,7 +284,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
                 itemResult.Quantity.HasValue ? itemResult.Quantity : item.Quantity,
                 item.EstimatedQuantity, item.Duration, costEstimate.Lines.ToDictionary(l => l.LineNumber), 
                 costEstimateCalculationResult.LineResults, 
-                ProjectMessageSource.CostEstimate, 
+                ProjectMessageSource.DirectCostEstimate, 
                 new CostEstimateLineFormulaExecutor(), 
                 costEstimate.Mode, costEstimate.EstimateRepresents, 
                 projectMessages, parentContext.MatrixItemResultsByMatrixName);

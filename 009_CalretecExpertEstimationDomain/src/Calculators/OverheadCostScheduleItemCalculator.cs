@@ -68,7 +68,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
             var total = 0.0M;
             // Free text rows carry no figures. Rate and total are set to null rather than zero so
             // they read as blank, not as a zero cost.
-            if (item.Mode == CostScheduleItemMode.FreeText)
+            if (item.Mode == CostScheduleItemMode.TextOnly)
             {
                 result.EstimatedTotal = result.EstimatedRate = null;
                 return result;
@@ -116,7 +116,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
                 // A batch estimate is scaled by the row quantity, with a null quantity giving 0.
                 // Any other estimate counts once. For example, a batch total of 120 with a
                 // quantity of 3 gives 360.
-                var quantity = costEstimate.EstimateRepresents == EstimateRepresents.Batch
+                var quantity = costEstimate.EstimateRepresents == EstimateRepresents.Rate
                     ? item.Quantity.GetValueOrDefault()
                     : Decimal.One;
                 total = costEstimateCalcResult.Total * quantity;
@@ -136,7 +136,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
                 return null;
             }
             // Calculate Direct copy estimates
-            if (item.Mode == CostScheduleItemMode.DirectCopy && formula != null)
+            if (item.Mode == CostScheduleItemMode.Formula && formula != null)
             {
                 if (formula.CalculationError == null)
                 {
@@ -198,7 +198,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
                     result.EstimatedRate = item.Quantity == Decimal.Zero ? Decimal.Zero : total / item.Quantity;
                     // The total is only set for monthly rows. Other types are left to the
                     // anticipated value step.
-                    if (item.ItemType == CostScheduleItemType.Monthly)
+                    if (item.ItemType == CostScheduleItemType.Contributing)
                     {
                         result.EstimatedTotal = total;
                     }
@@ -214,7 +214,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
             // not change CarbonFactorUsage.
             result.CombinedCarbonFactorUsage = result.CarbonFactorUsage.ToDictionaryWithCapacity(x => x.Key, x => x.Value);
 
-            if (item.Duration == null && costEstimate != null && costEstimate.Mode == CostEstimateCalculationMode.MeasuresBatches)
+            if (item.Duration == null && costEstimate != null && costEstimate.Mode == CostEstimateCalculationMode.Time)
             {
                 projectMessages.Add(new OverheadCostScheduleMissingDurationProjectMessage(item.LineNumber, item.Id));
             }

@@ -11,31 +11,37 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Validation;
 
-namespace Calretec.ExpertEstimation.Domain.Entities
+namespace Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate
 {
     /// <summary>
     /// Holds the numbered lines of an estimate; every add or remove raises a domain fact carrying
     /// the project id passed in.
     /// </summary>
-    public class CostEstimate : ValueObject, IUpdatableCostEstimate, ICostEstimate
+    public class CostEstimate : Entity, IUpdatableCostEstimate, ICostEstimate
     {
         private List<ICostEstimateLine> _lines;
         
-        public CostEstimate(CostEstimateCalculationMode mode, EstimateRepresents estimateRepresents = EstimateRepresents.Estimate)
+        public CostEstimate(CostEstimateCalculationMode mode, EstimateRepresents estimateRepresents = EstimateRepresents.Total)
         {
             // Assigning through the setter creates the backing list, so the JSON constructor can
             // append to it right after chaining here.
-            Lines = Enumerable.Empty<ICostEstimateLine>();
+            Lines = Array.Empty<ICostEstimateLine>();
             Mode = mode;
             EstimateRepresents = estimateRepresents;
-            QuestionDefines = new QuestionDefines();
+            QuestionDefines = new QuestionDefines.QuestionDefines();
+            ManagedDefines = new ManagedDefines.ManagedDefines();
+        }
+
+        public CostEstimate()
+            : this(default(CostEstimateCalculationMode), default(EstimateRepresents))
+        {
         }
 
         [JsonConstructor]
         public CostEstimate(IEnumerable<ICostEstimateLine> lines, 
                             CostEstimateCalculationMode mode, 
                             IQuestionDefines questionDefines, 
-                            EstimateRepresents estimateRepresents = EstimateRepresents.Estimate)
+                            EstimateRepresents estimateRepresents = EstimateRepresents.Total)
             : this(mode, estimateRepresents)
         {
             // A null line set leaves the estimate empty rather than failing.
@@ -45,7 +51,28 @@ namespace Calretec.ExpertEstimation.Domain.Entities
             QuestionDefines = questionDefines;
         }
 
-        public IEnumerable<ICostEstimateLine> Lines
+        public CostEstimate(IEnumerable<ICostEstimateLine> lines,
+                            CostEstimateCalculationMode mode,
+                            IQuestionDefines questionDefines,
+                            IManagedDefines managedDefines,
+                            EstimateRepresents estimateRepresents)
+            : this(lines, mode, questionDefines, estimateRepresents)
+        {
+            ManagedDefines = managedDefines;
+        }
+
+        public CostEstimate(Guid id,
+                            IEnumerable<ICostEstimateLine> lines,
+                            CostEstimateCalculationMode mode,
+                            IQuestionDefines questionDefines,
+                            IManagedDefines managedDefines,
+                            EstimateRepresents estimateRepresents)
+            : this(lines, mode, questionDefines, managedDefines, estimateRepresents)
+        {
+            Id = id;
+        }
+
+        public IReadOnlyCollection<ICostEstimateLine> Lines
         { 
             get
             {
@@ -67,6 +94,13 @@ namespace Calretec.ExpertEstimation.Domain.Entities
 
         [JsonProperty("QD")]
         public IQuestionDefines QuestionDefines { get; set; }
+
+        [JsonProperty("MD")]
+        public IManagedDefines ManagedDefines { get; set; }
+
+        public ICostEstimateLine GetLineById(Guid id) => _lines.FirstOrDefault(l => l.Id == id);
+
+        public ICostEstimateLine GetLineByNumber(int lineNumber) => _lines.FirstOrDefault(l => l.LineNumber == lineNumber);
 
         public ICostEstimateLine AddLine(Guid projectId)
         {
@@ -106,7 +140,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities
                                             decimal? enteredQuantity, 
                                             decimal? enteredProduction, 
                                             decimal? enteredNumber,
-                                            string resourceName, 
+                                            Guid? resourceId, 
                                             MatrixItemIdentifier matrixItemIdentifier, 
                                             string formula,
                                             bool isExcluded, Color? highlight, 
@@ -115,7 +149,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities
         {
             if(lineNumber < 1) throw new ArgumentException("lineNumber must be larger than 0", "lineNumber");
             var line = new CostEstimateLine(lineId, lineNumber, name, enteredQuantity, 
-                enteredProduction, enteredNumber, resourceName, matrixItemIdentifier,
+                enteredProduction, enteredNumber, resourceId, matrixItemIdentifier,
                 formula, isExcluded, highlight, isBold, isUnderline, isItalics, tags);
             _lines.Add(line);
             DomainFacts.Raise(new CostEstimateLinesAdded(projectId, new ICostEstimateLine[] { line }));

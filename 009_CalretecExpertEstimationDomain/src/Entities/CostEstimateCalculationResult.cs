@@ -2,14 +2,15 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
+using Calretec.ExpertEstimation.Interfaces;
 
-namespace Calretec.ExpertEstimation.Domain.Entities
+namespace Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate
 {
     /// <summary>
     /// Totals and per-line results for one calculation of an estimate.
     /// </summary>
     [DataContract]
-    public class CostEstimateCalculationResult : ValueObject, ICostEstimateCalculationResult
+    public class CostEstimateCalculationResult : Entity, ICostEstimateCalculationResult
     {
         /// <summary>
         /// Readonly and exposed as is, so callers add line results to this same list.
@@ -51,11 +52,29 @@ namespace Calretec.ExpertEstimation.Domain.Entities
             get { return _lineResults; }
         }
 
+        IList<ICostEstimateLineCalculationResult> ICostEstimateCalculationResult.LineResults => _lineResults;
+
         [JsonProperty("RU")]
         public ResourceUsage ResourceUsage { get; private set; }
 
         [JsonProperty("MIU")]
         public MatrixItemUsage MatrixItemUsage { get; private set; }
+
+        /// <summary>
+        /// Takes the figures of a newer calculation in place, keeping this instance and its id.
+        /// </summary>
+        public void UpdateResult(ICostEstimateCalculationResult newResultData)
+        {
+            Total = newResultData.Total;
+            TotalExcludingResourcesWithSellRates = newResultData.TotalExcludingResourcesWithSellRates;
+            ResourceUsage = newResultData.ResourceUsage;
+            MatrixItemUsage = newResultData.MatrixItemUsage;
+            _lineResults.Clear();
+            if (newResultData.LineResults != null)
+            {
+                _lineResults.AddRange(newResultData.LineResults);
+            }
+        }
 
         public override int GetHashCode()
         {

@@ -9,7 +9,7 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Validation;
 
-namespace Calretec.ExpertEstimation.Domain.Entities
+namespace Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate
 {
     /// <summary>
     /// One estimate line. Quantity, production and number can only be set once a resource or matrix
@@ -27,9 +27,9 @@ namespace Calretec.ExpertEstimation.Domain.Entities
         public CostEstimateLine(ICostEstimateLine line)
             : this(line.LineNumber, line.Description, 
                    line.EnteredQuantity, line.EnteredProduction, line.EnteredNumber,
-                   line.ResourceName, line.MatrixItemIdentifier, 
+                   line.ResourceId, line.MatrixItemIdentifier, 
                    line.Formula, line.IsExcluded, line.Highlight, line.IsBold,
-                   line.IsUnderline, line.IsItalics, line.Tags)
+                   line.IsUnderlined, line.IsItalics, line.Tags)
         {
                     
         }
@@ -38,7 +38,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities
                                 decimal? enteredQuantity, 
                                 decimal? enteredProduction,
                                 decimal? enteredNumber,
-                                string resourceName,
+                                Guid? resourceId,
                                 MatrixItemIdentifier matrixItemIdentifier, 
                                 string formula, bool isExcluded,
                                 Color? highlight, bool isBold, bool isUnderline,
@@ -49,13 +49,13 @@ namespace Calretec.ExpertEstimation.Domain.Entities
             EnteredQuantity = enteredQuantity;
             EnteredProduction = enteredProduction;
             EnteredNumber = enteredNumber;
-            ResourceName = resourceName;
+            ResourceId = resourceId;
             Formula = formula;
             IsExcluded = isExcluded;
             MatrixItemIdentifier = matrixItemIdentifier;
             Highlight = highlight;
             IsBold = isBold;
-            IsUnderline = isUnderline;
+            IsUnderlined = isUnderline;
             IsItalics = isItalics;
             Tags = tags;
         }
@@ -65,14 +65,14 @@ namespace Calretec.ExpertEstimation.Domain.Entities
                                 decimal? enteredQuantity, 
                                 decimal? enteredProduction,
                                 decimal? enteredNumber,
-                                string resourceName,
+                                Guid? resourceId,
                                 MatrixItemIdentifier matrixItemIdentifier,
                                 string formula, bool isExcluded,
                                 Color? highlight, bool isBold, bool isUnderline,
                                 bool isItalics, string tags)
             :this(lineNumber, description, enteredQuantity, 
             enteredProduction, enteredNumber, 
-            resourceName, matrixItemIdentifier, formula, isExcluded, 
+            resourceId, matrixItemIdentifier, formula, isExcluded, 
             highlight, isBold, isUnderline, isItalics, tags)
         {
             Id = id;
@@ -85,7 +85,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities
         [JsonProperty("B")]
         public bool IsBold { get; set; }
         [JsonProperty("UL")]
-        public bool IsUnderline { get; set; } 
+        public bool IsUnderlined { get; set; } 
         [JsonProperty("I")]
         public bool IsItalics { get; set; }
         [JsonProperty("TG")]
@@ -105,8 +105,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities
         public decimal? EnteredProduction { get; set; }
         [JsonProperty("EN")]
         public decimal? EnteredNumber { get; set; }
-        [JsonProperty("RN")]
-        public string ResourceName { get; protected set; }
+        [JsonProperty("RI")]
+        public Guid? ResourceId { get; protected set; }
         [JsonProperty("F")]
         public string Formula { get; protected set; }
         [JsonProperty("IE")]
@@ -171,9 +171,9 @@ namespace Calretec.ExpertEstimation.Domain.Entities
                 Formula = formulaInfo.Text;
                 // A formula replaces the typed quantity, so the two never both hold a value.
                 EnteredQuantity = null;
-                // Formulas marked exclusive with a resource also clear the resource name.
+                // Formulas marked exclusive with a resource also clear the resource.
                 if(formulaInfo.MutuallyExclusiveWithResource)
-                    ResourceName = null;
+                    ResourceId = null;
             }
             return true;
         }
@@ -185,7 +185,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities
             if (Equals(EnteredQuantity, quantity)) return false;
             // While a formula is set the quantity comes from it and typed values are ignored.
             if (Formula != null) return false;
-            if (string.IsNullOrWhiteSpace(ResourceName) && MatrixItemIdentifier == null) return false;
+            if (ResourceId == null && MatrixItemIdentifier == null) return false;
             // Values the validator rejects throw instead of returning false, so the caller sees
             // the line number in the message.
             if (quantity!=null && !Validator.IsValidNumber(quantity.Value, false))
@@ -199,7 +199,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities
         public bool SetProduction(decimal? production)
         {
             if (Equals(EnteredProduction, production)) return false;
-            if (string.IsNullOrWhiteSpace(ResourceName) &&
+            if (ResourceId == null &&
                 MatrixItemIdentifier == null) return false;
             if(production != null && !Validator.IsValidNumber(production.Value, false))
                 throw new ExpertEstimationException(
@@ -213,7 +213,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities
         public bool SetNumber(decimal? number)
         {
             if (Equals(EnteredNumber, number)) return false;
-            if (string.IsNullOrWhiteSpace(ResourceName) &&
+            if (ResourceId == null &&
                 MatrixItemIdentifier == null) return false;
             if(number != null && !Validator.IsValidNumber(number.Value, false))
                 throw new ExpertEstimationException(
@@ -224,14 +224,14 @@ namespace Calretec.ExpertEstimation.Domain.Entities
             return true;
         }
 
-        public bool SetResource(string resourceName, IFormulaInfo formulaInfo)
+        public bool SetResource(Guid? resourceId, IFormulaInfo formulaInfo = null)
         {
-            if (ResourceName == resourceName) return false;
+            if (ResourceId == resourceId) return false;
             // Refused only when a formula exists and that formula is exclusive with resources.
             if (Formula != null && 
                 formulaInfo != null && 
                 formulaInfo.MutuallyExclusiveWithResource) return false;
-            ResourceName = resourceName;
+            ResourceId = resourceId;
             return true;
         }
 

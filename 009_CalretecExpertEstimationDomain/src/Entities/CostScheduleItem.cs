@@ -32,8 +32,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
 		/// </summary>
 		protected CostScheduleItem(int lineNumber, CostEstimateCalculationMode estimateMode, EstimateRepresents estimateRepresents) {
 			LineNumber = lineNumber;
-			ItemType = CostScheduleItemType.Standard;
-			ItemState = CostScheduleItemState.Excluded;
+			ItemType = CostScheduleItemType.Contributing;
+			ItemState = CostScheduleItemState.Unfinished;
 			DurationType = DurationPeriodLength.Day;
 			CostEstimate = new CostEstimate(estimateMode, estimateRepresents);
 			DirectCostScheduleAllocations = new Dictionary<Guid, Decimal?>();
@@ -96,8 +96,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
 		public bool IsQuantityReadOnly {
             get
             {
-                return (Mode == CostScheduleItemMode.SummarisedLine || Mode == CostScheduleItemMode.SummarisedFormula) ? true :
-                       (Mode == CostScheduleItemMode.Standard && (ItemState == CostScheduleItemState.Budgeted || ItemState == CostScheduleItemState.Procured))
+                return (Mode == CostScheduleItemMode.TextOnly || Mode == CostScheduleItemMode.Formula) ? true :
+                       (Mode == CostScheduleItemMode.Standard && (ItemState == CostScheduleItemState.Finished || ItemState == CostScheduleItemState.Provisional))
                            ? true
                            : false;
             }
@@ -110,8 +110,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
 		[JsonIgnore]
 		public bool IsEstimatedQuantityReadOnly {
 			get {
-			    return (Quantity.HasValue && !IsNonContributingFormula && Mode != CostScheduleItemMode.SummarisedLine) ?
-                    (IsContributingItem && (ItemState == CostScheduleItemState.Budgeted || ItemState == CostScheduleItemState.Procured))
+			    return (Quantity.HasValue && !IsNonContributingFormula && Mode != CostScheduleItemMode.TextOnly) ?
+                    (IsContributingItem && (ItemState == CostScheduleItemState.Finished || ItemState == CostScheduleItemState.Provisional))
                     ? true : false : true;
 			}
 		}
@@ -124,8 +124,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
         {
             get
             {
-                return (Quantity.HasValue && !IsNonContributingFormula && Mode != CostScheduleItemMode.SummarisedLine) ?
-                    (IsContributingItem && (ItemState == CostScheduleItemState.Budgeted || ItemState == CostScheduleItemState.Procured))
+                return (Quantity.HasValue && !IsNonContributingFormula && Mode != CostScheduleItemMode.TextOnly) ?
+                    (IsContributingItem && (ItemState == CostScheduleItemState.Finished || ItemState == CostScheduleItemState.Provisional))
                     ? true : false : true;
             }
         }
@@ -138,7 +138,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
 		[JsonIgnore]
 		public bool IsEligibleForProrata {
 			get {
-				return CostEstimate.EstimateRepresents == EstimateRepresents.Quantity &&
+				return CostEstimate.EstimateRepresents == EstimateRepresents.Total &&
 #pragma warning disable 612
 					   CostEstimate.Lines.AtLeastOne(l => l.IsEligibleForProrata) &&
 #pragma warning restore 612
@@ -162,7 +162,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
         [JsonIgnore]
 		public bool IsContributingItem {
 			get {
-                return ItemType == CostScheduleItemType.Standard && (
+                return ItemType == CostScheduleItemType.Contributing && (
                     Mode == CostScheduleItemMode.Standard ||
                     IsContributingFormula
                 );
@@ -178,7 +178,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
         {
 		    get
 		    {
-		        return Mode == CostScheduleItemMode.SummarisedFormula && !Quantity.HasValue;
+		        return Mode == CostScheduleItemMode.Formula && !Quantity.HasValue;
 		    }
         }
 
@@ -187,7 +187,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
 	    {
 	        get
 	        {
-	            return Mode == CostScheduleItemMode.SummarisedFormula && Quantity.HasValue;
+	            return Mode == CostScheduleItemMode.Formula && Quantity.HasValue;
 	        }
 	    }
 
@@ -199,8 +199,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
 		public bool AreEstimateFieldsReadOnly {
 			get {
                 return
-                    (!IsNonContributingFormula && (Mode == CostScheduleItemMode.Standard || IsContributingFormula) && ItemState != CostScheduleItemState.Budgeted) &&
-                    ItemState != CostScheduleItemState.Procured
+                    (!IsNonContributingFormula && (Mode == CostScheduleItemMode.Standard || IsContributingFormula) && ItemState != CostScheduleItemState.Finished) &&
+                    ItemState != CostScheduleItemState.Provisional
                     ? false : true;
 			}
 		}
@@ -215,10 +215,10 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
         {
             get
             {
-                return (Mode == CostScheduleItemMode.SummarisedLine || (Mode == CostScheduleItemMode.Standard &&
-                    (ItemState == CostScheduleItemState.Budgeted || ItemState == CostScheduleItemState.Procured)) ||
-                    (Mode == CostScheduleItemMode.SummarisedFormula && 
-                     (ItemState == CostScheduleItemState.Budgeted || ItemState == CostScheduleItemState.Procured) && Quantity.IsNotNullOrZero())
+                return (Mode == CostScheduleItemMode.TextOnly || (Mode == CostScheduleItemMode.Standard &&
+                    (ItemState == CostScheduleItemState.Finished || ItemState == CostScheduleItemState.Provisional)) ||
+                    (Mode == CostScheduleItemMode.Formula && 
+                     (ItemState == CostScheduleItemState.Finished || ItemState == CostScheduleItemState.Provisional) && Quantity.IsNotNullOrZero())
                     ) ? true : false;
             }
         }
@@ -369,13 +369,13 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
 		/// never included.
 		/// </summary>
 		public virtual bool IsIncludedInCalulations(bool ignoreItemState) {
-			return (ignoreItemState || ItemState != CostScheduleItemState.Excluded) && !ExcludedFromProject;
+			return (ignoreItemState || ItemState != CostScheduleItemState.Unfinished) && !ExcludedFromProject;
 		}
 
         [JsonIgnore]
         public virtual bool IsIncluded
         {
-			get { return ItemState != CostScheduleItemState.Excluded && !ExcludedFromProject; }
+			get { return ItemState != CostScheduleItemState.Unfinished && !ExcludedFromProject; }
 		}
 
 		/// <summary>
@@ -383,7 +383,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
 		/// supplied map.
 		/// </summary>
 		public bool IsHeaderItem(IDictionary<Guid, ICostScheduleItem[]> itemsByParentId) {
-			return Mode == CostScheduleItemMode.SectionHeader && itemsByParentId.ContainsKey(Id);
+			return Mode == CostScheduleItemMode.TextOnly && itemsByParentId.ContainsKey(Id);
 		}
 
 		#region Mutators
@@ -598,7 +598,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
 	        {
 	            Quantity = null;
 	            SetResourceInternal ( projectId, null );
-	            SetItemState ( projectId, CostScheduleItemState.Excluded );
+	            SetItemState ( projectId, CostScheduleItemState.Unfinished );
 	            SetEstimatedQuantityInternal ( projectId, null );
 	            SetDurationType ( projectId, DurationPeriodLength.Day );
 	            SetDuration ( projectId, null );
@@ -674,7 +674,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
 
 		/// <summary>
 		/// The fact is raised even when the parent is unchanged. A non-root item has its margin
-		/// reset to 0, ApplyMarginToItemType.None and Percentage, so only root items carry margins.
+		/// reset to 0, ApplyMarginToItemType.Project and Percentage, so only root items carry margins.
 		/// </summary>
 		public void SetEffectiveParentId(Guid projectId, Guid effectiveParentId) {
 			var previousParentId = EffectiveParentId;
@@ -684,8 +684,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
 			if ( !IsRoot )
 			{
 				SetMarginValue ( projectId, 0 );
-				SetApplyMarginToItemType ( projectId, ApplyMarginToItemType.None );
-				SetMarginType ( projectId, MarginType.Percentage );
+				SetApplyMarginToItemType ( projectId, ApplyMarginToItemType.Project );
+				SetMarginType ( projectId, MarginType.ExtraMargin );
 			}
 		}
 
@@ -886,7 +886,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
 		private void ProportionallyAllocatePercentage(Guid projectId, CostScheduleItemWeighting newItemWeighting) {
 			var existingDirectItems = DirectCostScheduleAllocations.Keys.ToArray();
 			switch(newItemWeighting) {
-				case CostScheduleItemWeighting.Direct:
+				case CostScheduleItemWeighting.ItemValue:
 					if(DirectCostScheduleAllocations.Count != 0) {
 						var newPercentageAllocated = TotalPercentageAllocated / (decimal)DirectCostScheduleAllocations.Count;
 
@@ -895,7 +895,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
 						}
 					}
 					break;
-				case CostScheduleItemWeighting.Indirect:
+				case CostScheduleItemWeighting.EnteredPercentage:
 					foreach(var directId in existingDirectItems) {
 						SetDirectAllocatedTo(projectId, directId, allocated: true);
 					}

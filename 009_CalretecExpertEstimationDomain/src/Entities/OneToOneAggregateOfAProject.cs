@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Core.Data;
 using System;
 
 namespace Calretec.ExpertEstimation.Domain.Entities

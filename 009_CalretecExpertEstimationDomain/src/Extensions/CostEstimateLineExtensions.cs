@@ -49,7 +49,7 @@ namespace Calretec.ExpertEstimation.Domain.Extensions
         public static string GetUpdatedFormula(this ICostEstimateLine @this,                                               
                                                IFormulaTransformer<CostEstimateLineCalculationContext> formulaTransformer,
                                                CostEstimateLineClipboardModel model,
-                                               IEnumerable<GlobalDefinePasteRequest> newGlobalDefines,
+                                               IEnumerable<GlobalDefinePasteRequestDto> newGlobalDefines,
                                                IEnumerable<TakeOffSetPasteRequest> newTakeOffSets)
         {
 

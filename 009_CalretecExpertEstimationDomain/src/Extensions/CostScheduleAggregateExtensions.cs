@@ -1,6 +1,7 @@
 using Calretec.ExpertEstimation.Domain.Entities;
 using System.Collections.Generic;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Extensions
 {

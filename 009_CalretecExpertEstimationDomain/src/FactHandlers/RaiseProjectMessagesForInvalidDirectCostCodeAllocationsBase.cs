@@ -6,6 +6,7 @@ using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CodeSets;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers
 {
@@ -39,7 +40,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers
         protected void RaiseProjectMessages(bool isContributing, Guid itemId, Guid projectId)
         {
             var projectMessages = _projectMessagesQueryDomainService
-                .GetProjectMessagesForSource(projectId, ProjectMessageSource.Codes);
+                .GetProjectMessagesForSource(projectId, ProjectMessageSource.CodeSetAllocations);
 
             if (!isContributing)
             {
@@ -73,7 +74,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers
 
                 _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(
                     projectId,
-                    ProjectMessageSource.Codes,
+                    ProjectMessageSource.CodeSetAllocations,
                     projectMessages.ToArray());
             }
             else
@@ -95,7 +96,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers
 
                 _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(
                     projectId,
-                    ProjectMessageSource.Codes,
+                    ProjectMessageSource.CodeSetAllocations,
                     newMessages);
             }
         }

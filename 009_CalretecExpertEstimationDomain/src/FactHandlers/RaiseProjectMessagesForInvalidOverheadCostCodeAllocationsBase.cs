@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Autofac.Core;
-using Calretec.ExpertEstimation.Core.Domain;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Creation;
 using Calretec.ExpertEstimation.Domain.Services.Query;
@@ -9,6 +8,7 @@ using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CodeSets;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autofac.Core;
-using Calretec.ExpertEstimation.Core.Domain;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Creation;
@@ -10,6 +9,7 @@ using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CodeSets;
 using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers
@@ -57,7 +57,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers
             List<ProjectMessage> filteredMessages =
                 projectMessages.Where(
                     pm =>
-                    pm.Source == ProjectMessageSource.CodeSetsAllocationsMismatchesToReviewShowAnalysis &&
+                    pm.Source == ProjectMessageSource.CodeSetAllocations &&
                     typeof(CodeSetNonContributingDirectScheduleItemAllocationProjectMessage) != pm.GetType()).ToList();
 
 
@@ -108,7 +108,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers
             // filteredMessages lacks it, the replace removes it.
             if (projectMessages.Any(
                 pm =>
-                pm.Source == ProjectMessageSource.CodeSetsAllocationsMismatchesToReviewShowAnalysis &&
+                pm.Source == ProjectMessageSource.CodeSetAllocations &&
                 typeof(CodeSetNonContributingDirectScheduleItemAllocationProjectMessage) == pm.GetType())) return;
 
             // One message covers every such allocation in the project, so it uses Guid.Empty

@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Interfaces;
 namespace Calretec.ExpertEstimation.Domain.Facts;
 
 using System;

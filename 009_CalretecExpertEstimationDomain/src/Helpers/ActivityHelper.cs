@@ -2,14 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Calretec.ExpertEstimation.Domain.Entities.DivisionAggregate;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.Interfaces.Entities;
 using Calretec.ExpertEstimation.Domain.Models.Common;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Resources;
 using Calretec.ExpertEstimation.Utils;
 
 namespace Calretec.ExpertEstimation.Domain.Helpers
@@ -211,7 +208,7 @@ namespace Calretec.ExpertEstimation.Domain.Helpers
             {
                 // Assemblies that fit in the "left over from Empower Cost" (LOEC) scenario cannot easily be 
                 // transformed into activities.
-                if (item.Mode == CostScheduleItemMode.Assembly)
+                if (item.Mode == CostScheduleItemMode.Formula)
                 {
                     // As an exception to this, we keep jimmyjacks. They may have quantities set on the managed defines, but
                     // *most* people edit quantities on the work page.

@@ -1,5 +1,4 @@
 using System;
-using Calretec.ExpertEstimation.Entities;
 
 namespace Calretec.ExpertEstimation.Domain.Helpers
 {

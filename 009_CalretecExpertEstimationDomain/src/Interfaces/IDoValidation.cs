@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 namespace Calretec.ExpertEstimation.Domain.Interfaces
 {
     public interface IDoValidation

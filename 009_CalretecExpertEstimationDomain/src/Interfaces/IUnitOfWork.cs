@@ -1,11 +1,10 @@
 using System;
 using Calretec.ExpertEstimation.Calculations.Contexts;
 using Calretec.ExpertEstimation.Domain.Entities;
-using Calretec.ExpertEstimation.Domain.Massaging.Broadcasting;
-using Calretec.ExpertEstimation.Domain.Utiliites;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.WebServices.Messages;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Interfaces
 {

@@ -8,6 +8,7 @@ namespace Calretec.ExpertEstimation.Domain.Repositories
     using System.Collections.Generic;
     using System.Linq;
     using Utils;
+    using Calretec.ExpertEstimation.Interfaces;
 
     public static class AggregateCloner
     {

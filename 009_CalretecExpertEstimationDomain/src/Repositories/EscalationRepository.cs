@@ -1,9 +1,8 @@
 using System;
-using Calretec.ExpertEstimation.Common;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Entities.EscalationAggregate;
-using Calretec.ExpertEstimation.Domain.Facts.FactHandlers;
 using SmartAssembly.Attributes;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Repositories
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Utilities.Extensions;
 
 namespace Calretec.ExpertEstimation.Domain.Repositories
 {

@@ -2,6 +2,7 @@ using Calretec.ExpertEstimation.Common;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectFoldersAggregate;
 using SmartAssembly.Attributes;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Repositories
 {

@@ -43,9 +43,9 @@ namespace Calretec.ExpertEstimation.Domain.Services
             InvokeCalculations(projectId,
                 new[]
                 {
-                    new CalculationDto(ScheduledCalculationType.UpdateCostEstimateDurations),
-                    new CalculationDto(ScheduledCalculationType.UpdateCostEstimateResourceNeeds),
-                    new CalculationDto(ScheduledCalculationType.UpdateCostEstimateRatePrice)
+                    new CalculationDto(ScheduledCalculationType.DirectCostSchedule),
+                    new CalculationDto(ScheduledCalculationType.Resources),
+                    new CalculationDto(ScheduledCalculationType.OverheadCostSchedule)
                 });
 
             return new CalculateExternalProjectResourcesResponse();

@@ -73,7 +73,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
 
                             if (reportOptions.ShowSubcontractResources)
                                 {
-                                resourceTypes.Add(ResourceType.Subcontractor);
+                                resourceTypes.Add(ResourceType.Subcontract);
                                 }
 
                             if (reportOptions.ShowOtherResources)
@@ -118,7 +118,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
                     LabourTotal = r.ResourceTypeTotals.GetValueOrDefault(ResourceType.Labour),
                     MaterialTotal = r.ResourceTypeTotals.GetValueOrDefault(ResourceType.Material),
                     PlantTotal = r.ResourceTypeTotals.GetValueOrDefault(ResourceType.Plant),
-                    SubcontractTotal = r.ResourceTypeTotals.GetValueOrDefault(ResourceType.Subcontractor),
+                    SubcontractTotal = r.ResourceTypeTotals.GetValueOrDefault(ResourceType.Subcontract),
                     OtherTotal = r.ResourceTypeTotals.GetValueOrDefault(ResourceType.Other)
                     });
 

@@ -17,7 +17,7 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.UnitOfWork;
+using Calretec.ExpertEstimation.WebServices.Shared;
 
 namespace Calretec.ExpertEstimation.Domain.Services
 {
@@ -763,13 +763,13 @@ namespace Calretec.ExpertEstimation.Domain.Services
         CostEstimateResource = ce.ResourceName,
         CostEstimateUnit = unit,
         CostEstimateQuantity = ce.Quantity * scheduleToCostEstimateQuantityRatio,
-        CostEstimateProduction = costEstimateCalculationMode == CostEstimateCalculationMode.UseQuantities ? ce.Production : null,
-        CostEstimateNumber = (costEstimateCalculationMode == CostEstimateCalculationMode.UseQuantities || costEstimateCalculationMode == CostEstimateCalculationMode.UseNumberAndRate) ? ce.Number : null,
+        CostEstimateProduction = costEstimateCalculationMode == CostEstimateCalculationMode.Production ? ce.Production : null,
+        CostEstimateNumber = (costEstimateCalculationMode == CostEstimateCalculationMode.Production || costEstimateCalculationMode == CostEstimateCalculationMode.Time) ? ce.Number : null,
         CostEstimateRate = ce.ResourceRate,
         CostEstimateLabour = GetTypeTotal(ce, ResourceType.Labour) * scheduleToCostEstimateQuantityRatio,
         CostEstimateMaterial = GetTypeTotal(ce, ResourceType.Material) * scheduleToCostEstimateQuantityRatio,
         CostEstimatePlant = GetTypeTotal(ce, ResourceType.Plant) * scheduleToCostEstimateQuantityRatio,
-        CostEstimateSubcontract = GetTypeTotal(ce, ResourceType.Subcontractor) * scheduleToCostEstimateQuantityRatio,
+        CostEstimateSubcontract = GetTypeTotal(ce, ResourceType.Subcontract) * scheduleToCostEstimateQuantityRatio,
         CostEstimateOther = GetTypeTotal(ce, ResourceType.Other) * scheduleToCostEstimateQuantityRatio,
         CostEstimateTotal = ce.Total * scheduleToCostEstimateQuantityRatio,
         Tags = ce.Tags,
@@ -856,13 +856,13 @@ namespace Calretec.ExpertEstimation.Domain.Services
           GroupResourceCostEstimateResource = ce.ResourceName,
           GroupResourceCostEstimateUnit = unit,
           GroupResourceCostEstimateQuantity = ce.Quantity * scheduleToCostEstimateQuantityRatio,
-          GroupResourceCostEstimateProduction = costEstimateCalculationMode == CostEstimateCalculationMode.UseQuantities ? ce.Production : null,
-          GroupResourceCostEstimateNumber = (costEstimateCalculationMode == CostEstimateCalculationMode.UseQuantities || costEstimateCalculationMode == CostEstimateCalculationMode.UseNumberAndRate) ? ce.Number : null,
+          GroupResourceCostEstimateProduction = costEstimateCalculationMode == CostEstimateCalculationMode.Production ? ce.Production : null,
+          GroupResourceCostEstimateNumber = (costEstimateCalculationMode == CostEstimateCalculationMode.Production || costEstimateCalculationMode == CostEstimateCalculationMode.Time) ? ce.Number : null,
           GroupResourceCostEstimateRate = ce.ResourceRate,
           GroupResourceCostEstimateLabour = GetTypeTotal(ce, ResourceType.Labour) * scheduleToCostEstimateQuantityRatio,
           GroupResourceCostEstimateMaterial = GetTypeTotal(ce, ResourceType.Material) * scheduleToCostEstimateQuantityRatio,
           GroupResourceCostEstimatePlant = GetTypeTotal(ce, ResourceType.Plant) * scheduleToCostEstimateQuantityRatio,
-          GroupResourceCostEstimateSubcontract = GetTypeTotal(ce, ResourceType.Subcontractor) * scheduleToCostEstimateQuantityRatio,
+          GroupResourceCostEstimateSubcontract = GetTypeTotal(ce, ResourceType.Subcontract) * scheduleToCostEstimateQuantityRatio,
           GroupResourceCostEstimateOther = GetTypeTotal(ce, ResourceType.Other) * scheduleToCostEstimateQuantityRatio,
           GroupResourceCostEstimateTotal = ce.Total * scheduleToCostEstimateQuantityRatio,
           GroupResourceTags = ce.Tags,
@@ -898,13 +898,13 @@ namespace Calretec.ExpertEstimation.Domain.Services
           CostEstimateResource = ce.ResourceName,
           CostEstimateUnit = unit,
           CostEstimateQuantity = ce.Quantity * scheduleToCostEstimateQuantityRatio,
-          CostEstimateProduction = costEstimateCalculationMode == CostEstimateCalculationMode.UseQuantities ? ce.Production : null,
-          CostEstimateNumber = (costEstimateCalculationMode == CostEstimateCalculationMode.UseQuantities || costEstimateCalculationMode == CostEstimateCalculationMode.UseNumberAndRate) ? ce.Number : null,
+          CostEstimateProduction = costEstimateCalculationMode == CostEstimateCalculationMode.Production ? ce.Production : null,
+          CostEstimateNumber = (costEstimateCalculationMode == CostEstimateCalculationMode.Production || costEstimateCalculationMode == CostEstimateCalculationMode.Time) ? ce.Number : null,
           CostEstimateRate = ce.ResourceRate,
           CostEstimateLabour = GetTypeTotal(ce, ResourceType.Labour) * scheduleToCostEstimateQuantityRatio,
           CostEstimateMaterial = GetTypeTotal(ce, ResourceType.Material) * scheduleToCostEstimateQuantityRatio,
           CostEstimatePlant = GetTypeTotal(ce, ResourceType.Plant) * scheduleToCostEstimateQuantityRatio,
-          CostEstimateSubcontract = GetTypeTotal(ce, ResourceType.Subcontractor) * scheduleToCostEstimateQuantityRatio,
+          CostEstimateSubcontract = GetTypeTotal(ce, ResourceType.Subcontract) * scheduleToCostEstimateQuantityRatio,
           CostEstimateOther = GetTypeTotal(ce, ResourceType.Other) * scheduleToCostEstimateQuantityRatio,
           CostEstimateTotal = ce.Total* scheduleToCostEstimateQuantityRatio,
           Tags = ce.Tags,

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Domain.Entities.LocksAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services
 {

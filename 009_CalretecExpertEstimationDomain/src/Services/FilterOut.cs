@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
         public decimal? HeadingTotals(ICostScheduleItem item, ICostScheduleItemCalculationResult result)
         {
             //if we return an item we have something to calculate...
-            if (result == null || item.Mode == CostScheduleItemMode.Text)
+            if (result == null || item.Mode == CostScheduleItemMode.TextOnly)
             {
                 return null;
             }

@@ -20,6 +20,6 @@ namespace Calretec.ExpertEstimation.Domain.Services
         /// Reports whether calculations requested in the request are still scheduled for the
         /// project.
         /// </summary>
-        Dtos.Projects.Query.HasScheduledCalculationResponse HasScheduledCalculation(Guid projectId, Dtos.Projects.Query.HasScheduledCalculationsRequest request);
+        Calretec.ExpertEstimation.Dtos.Projects.Query.HasScheduledCalculationResponse HasScheduledCalculation(Guid projectId, Calretec.ExpertEstimation.Dtos.Projects.Query.HasScheduledCalculationsRequest request);
     }
 }

@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Dtos.ProjectPolicies;
-using Calretec.ExpertEstimation.Dtos.Projects.Properties;
 
 namespace Calretec.ExpertEstimation.Domain.Services
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using Calretec.ExpertEstimation.WebServices.Reference;
 
 namespace Calretec.ExpertEstimation.Domain.Services
 {

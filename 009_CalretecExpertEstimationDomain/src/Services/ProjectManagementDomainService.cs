@@ -15,8 +15,8 @@ namespace Calretec.ExpertEstimation.Domain.Services
     using Domain.Services.Query;
     using Domain.Services.Security;
     using Dtos;
-    using Dtos.CashFlowScenarios;
-    using Dtos.SecurityConfiguration.Query;
+    using Calretec.ExpertEstimation.Dtos.CashFlowScenarios;
+    using Calretec.ExpertEstimation.Dtos.SecurityConfiguration.Query;
     using Enums;
     using Exceptions;
     using Extensions;
@@ -27,6 +27,8 @@ namespace Calretec.ExpertEstimation.Domain.Services
     using WebServices.Project;
     using Serilog;
     using Domain.Repositories;
+    using Calretec.ExpertEstimation.Dtos;
+    using Calretec.ExpertEstimation.Extensions;
 
     public class ProjectManagementDomainService(IUnitOfWork unitOfWork,
         IProjectRepository projectRepository,
@@ -356,7 +358,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
             BackupConfiguration backupConfiguration = _serverConfigurationDomainService.GetServerConfiguration().BackupConfiguration;
             // The backup runs only when the server's backup triggers include OnProjectDelete; a
             // failing export throws and stops the delete.
-            if (backupConfiguration.Triggers.HasFlag(BackupTriggers.OnProjectDelete))
+            if (backupConfiguration.Triggers.HasFlag(BackupTriggers.OnDelete))
             {
                 ExportBeforeDelete(projectId, backupConfiguration.BackupPath);
             }
@@ -423,9 +425,9 @@ namespace Calretec.ExpertEstimation.Domain.Services
             var calculationItems = (ScheduledCalculationType[])Enum.GetValues(typeof(ScheduledCalculationType));
             foreach (ScheduledCalculationType calcType in calculationItems)
             {
-                if (calcType == ScheduledCalculationType.RebuildAllOutputs ||
-                    calcType == ScheduledCalculationType.RebuildAllInputs ||
-                    calcType == ScheduledCalculationType.RebuildAllCalculations)
+                if (calcType == ScheduledCalculationType.Escalation ||
+                    calcType == ScheduledCalculationType.PreEscalationCodeAllocation ||
+                    calcType == ScheduledCalculationType.PreEscalationCashFlowResourceUsage)
                 {
                     // A null active scenario, or one without escalation, compares as not true
                     // here, so the three rebuild calculations are skipped.
@@ -437,7 +439,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
 
                 // With escalation on, the rebuild calculations stand in for CalculateProject, so
                 // it is left out.
-                if (calcType == ScheduledCalculationType.CalculateProject
+                if (calcType == ScheduledCalculationType.None
                     && activeScenario?.ScenarioOptions.EscalationOptions.IsEscalationEnabled == true)
                 {
                     continue;
@@ -455,8 +457,8 @@ namespace Calretec.ExpertEstimation.Domain.Services
         public void CalculateProjectResources(Guid projectId)
         {
             UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.Resources);
-            UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.ResourcesTraffic);
-            UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.ResourcesSubContractors);
+            UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.ResourceTemplates);
+            UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.SubcontractorComparisons);
         }
 
         public CalculateLinkedProjectsResponse CalculateLinkedProjects(Guid projectId)
@@ -494,14 +496,14 @@ namespace Calretec.ExpertEstimation.Domain.Services
                 // Same selection rule as CalculateProject: rebuilds only with escalation,
                 // CalculateProject only without; every other type is always scheduled.
                 bool isRebuildProjectRelatedCalculation =
-                    calcType == ScheduledCalculationType.RebuildAllOutputs ||
-                    calcType == ScheduledCalculationType.RebuildAllInputs ||
-                    calcType == ScheduledCalculationType.RebuildAllCalculations;
+                    calcType == ScheduledCalculationType.Escalation ||
+                    calcType == ScheduledCalculationType.PreEscalationCodeAllocation ||
+                    calcType == ScheduledCalculationType.PreEscalationCashFlowResourceUsage;
 
                 if (!isRebuildProjectRelatedCalculation
                     || activeScenario?.ScenarioOptions.EscalationOptions.IsEscalationEnabled == true)
                 {
-                    if (calcType == ScheduledCalculationType.CalculateProject
+                    if (calcType == ScheduledCalculationType.None
                         && activeScenario?.ScenarioOptions.EscalationOptions.IsEscalationEnabled == true)
                     {
                         continue;

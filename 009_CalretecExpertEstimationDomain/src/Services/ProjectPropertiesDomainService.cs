@@ -27,20 +27,15 @@ using Calretec.ExpertEstimation.EqualityComparers;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Interfaces.Repositories;
 using Calretec.ExpertEstimation.Models;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.WebServices.Project;
 using Calretec.ExpertEstimation.WebServices.Shared.Responses;
-using Calretec.InMemoryPilferCollections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static Calretec.Logging.StructuredLoggerPlaceHolder;
 using DomainProjectPoliciesFacts = Calretec.ExpertEstimation.Domain.Facts.ProjectPolicies;
-using ProjectParts = Calretec.ExpertEstimation.Domain.Checks.Project.ProjectParts;
-using ProtectProjectCheck = Calretec.ExpertEstimation.Domain.Checks.Project.ProtectProjectCheck;
-using WorkflowOptions = Calretec.ExpertEstimation.Domain.Checks.Project.WorkflowOptions;
+using WorkflowOptions = Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate.WorkflowOptions;
 
 namespace Calretec.ExpertEstimation.Domain.Services
 {

@@ -75,7 +75,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
                 var hasUnfinishedDirectCosts = directCostSchedule.ItemsById.Values.Any(i =>
                     i.Quantity.HasValue &&
                     !i.ProvisionalSum.HasValue &&
-                    i.ItemState == Enums.CostScheduleItemState.InProgress);
+                    i.ItemState == Enums.CostScheduleItemState.Unfinished);
 
                 // Get the overhead cost schedule items.
                 OverheadCostSchedule overheadCostSchedule = _overheadCostScheduleRepository.GetForRead(dummy, false);
@@ -83,7 +83,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
                 // quantity counts as unfinished.
                 var hasUnfinishedOverheadCosts = overheadCostSchedule.ItemsById.Values.Any(i =>
                     i.Quantity.HasValue &&
-                    i.ItemState == Enums.CostScheduleItemState.InProgress);
+                    i.ItemState == Enums.CostScheduleItemState.Unfinished);
 
                 // Get the resources.
                 ResourceSchedule resources = _resourceScheduleRepository.GetForRead(dummy, false);

@@ -5,7 +5,6 @@ namespace Calretec.ExpertEstimation.Domain.Services
     using System.Linq;
     using Calculations.CalculatedEntities;
     using Calculations.Calculators;
-    using Core.DIContainers;
     using Domain.Entities.CarbonProfileAggregate;
     using Domain.Entities.EstimatedCostsAggregate;
     using Domain.Entities.ItemNotesAggregate;

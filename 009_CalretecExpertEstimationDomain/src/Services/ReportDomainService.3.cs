@@ -65,14 +65,14 @@ public partial class ReportDomainService : DomainService, IReportDomainService
         // Only priced unit-mode items count; headings, text-only lines and items in other modes
         // are left out so their quantities are not summed into the totals.
         var unitTotals = items
-            .Where(i => i.ItemType == CostScheduleItemType.Item && !i.IsTextOnly && i.Mode == CostScheduleItemMode.Units)
+            .Where(i => i.ItemType == CostScheduleItemType.Contributing && !i.IsTextOnly && i.Mode == CostScheduleItemMode.Standard)
             .Select(i => i.UnitQuantities)
             .MergeDecimalLookups();
 
         // Uses the same filter as the unit totals, so carbon totals cover exactly the items that
         // unit quantities do.
         var carbonFactorTotals = items
-            .Where(i => i.ItemType == CostScheduleItemType.Item && !i.IsTextOnly && i.Mode == CostScheduleItemMode.Units)
+            .Where(i => i.ItemType == CostScheduleItemType.Contributing && !i.IsTextOnly && i.Mode == CostScheduleItemMode.Standard)
             .Select(i => i.CarbonFactorTotals)
             .MergeDecimalLookups();
 

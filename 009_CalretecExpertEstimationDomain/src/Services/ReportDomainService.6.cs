@@ -3,23 +3,15 @@ using System.IO;
 using System.Linq;
 using CsvHelper;
 using System.Collections.Generic;
-using Calretec.ExpertEstimation.Excel;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Constants;
-using Calretec.ExpertEstimation.Dtos.Assets;
 using Calretec.ExpertEstimation.Dtos.Reports;
-using Calretec.ExpertEstimation.Dtos.Project;
 using Calretec.ExpertEstimation.Dtos.Analysis;
 using Calretec.ExpertEstimation.Dtos.Analysis.ProjectAnalysis;
 using Calretec.ExpertEstimation.Dtos.CarbonProfiles;
 using Calretec.ExpertEstimation.Domain.Repositories;
-using Calretec.ExpertEstimation.Domain.Entities.Asset;
-using Calretec.ExpertEstimation.Domain.Entities.EstimateTypes;
-using Calretec.ExpertEstimation.Domain.Entities.Adjustment;
-using Calretec.ExpertEstimation.Domain.Entities.CodeWnWhere;
-using Calretec.ExpertEstimation.Domain.Entities.ActivityScheduleCalculations;
 using Calretec.ExpertEstimation.Domain.Entities.CarbonProfileAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services

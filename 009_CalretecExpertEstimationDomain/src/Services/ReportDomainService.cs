@@ -13,7 +13,6 @@ using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleCalculationRes
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
-using Calretec.ExpertEstimation.Domain.Enums.Report;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Analysis;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator;
@@ -21,22 +20,16 @@ using Calretec.ExpertEstimation.Domain.Services.Dtos;
 using Calretec.ExpertEstimation.Domain.Services.Dtos.Reports;
 using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Dtos;
-using Calretec.ExpertEstimation.Dtos.Escalation;
 using Calretec.ExpertEstimation.Dtos.ItemNotes;
 using Calretec.ExpertEstimation.Dtos.ItemNotes.Query;
 using Calretec.ExpertEstimation.Dtos.Matrices;
 using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Dtos.Reports.Query;
-using Calretec.ExpertEstimation.Dtos.Reports.SubmissionSchedule;
 using Calretec.ExpertEstimation.Dtos.Resources;
-using Calretec.ExpertEstimation.Dtos.Resources.Calcs;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Factories.Calculations;
-using Calretec.ExpertEstimation.Factories.Escalation;
 using Calretec.ExpertEstimation.Helpers;
-using Calretec.ExpertEstimation.Serialisation;
 
 namespace Calretec.ExpertEstimation.Domain.Services
 {

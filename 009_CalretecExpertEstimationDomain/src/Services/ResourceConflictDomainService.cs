@@ -13,6 +13,7 @@ using System.Text;
 using Calretec.ExpertEstimation.Domain.Helpers;
 using Calretec.ExpertEstimation.Domain.Entities.CarbonProfileAggregate;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Domain.Sync.Comparers;
 
 namespace Calretec.ExpertEstimation.Domain.Services
 {
@@ -62,7 +63,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
             // before any Item. OrderBy is stable, so the clipboard order is kept within each
             // group. The dictionary of results analysed so far is passed into each comparison, so
             // this order decides which earlier results a comparison can use.
-            var orderedByParent = newResources.OrderBy(r => r.ResourceType == ResourceType.Item);
+            var orderedByParent = newResources.OrderBy(r => r.ResourceType == ResourceType.Group);
 
             //output list to return
             var analysedResources = new Dictionary<Guid, ResourceConflictDto>();

@@ -5,7 +5,6 @@ using Calretec.ExpertEstimation.Calculations.Calculators;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
 using Calretec.ExpertEstimation.Domain.Entities.EstimatedCostsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleCalculationResultsAggregate;
-using Calretec.ExpertEstimation.Domain.Services.Extensions;
 using Calretec.ExpertEstimation.Domain.Services.JobpacExport;
 using Calretec.ExpertEstimation.Domain.Extensions;
 using Calretec.ExpertEstimation.Domain.Repositories;

@@ -4,7 +4,6 @@ using Calretec.ExpertEstimation.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Calretec.ExpertEstimation.Dtos.TemplateResources;
 using Calretec.ExpertEstimation.Dtos.Resources;
 using Calretec.ExpertEstimation.Extensions;
 using System.Linq;

@@ -4,6 +4,7 @@ using System.Linq;
 using ProtoBuf;
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 using Calretec.ExpertEstimation.Serialization.Surrogates;
+using Calretec.ExpertEstimation.Domain.Entities;
 
 namespace Calretec.ExpertEstimation.Domain.Surrogates
 {

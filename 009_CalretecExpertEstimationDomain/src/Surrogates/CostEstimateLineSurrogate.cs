@@ -1,8 +1,8 @@
 using ProtoBuf;
 using System;
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.MatrixAggregate;
 using Calretec.ExpertEstimation.Serialization.Surrogates;
+using Calretec.ExpertEstimation.Domain.Entities;
 
 namespace Calretec.ExpertEstimation.Domain.Surrogates
 {

@@ -6,6 +6,7 @@ using Calretec.ExpertEstimation.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Entities;
 
 namespace Calretec.ExpertEstimation.Domain.Surrogates
 {

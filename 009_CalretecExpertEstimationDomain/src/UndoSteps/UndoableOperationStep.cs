@@ -1,25 +1,5 @@
-using Calretec.ExpertEstimation.Domain.Entities.AccessRoleNameAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ChangeLogAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ContributionUnitNameAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ExchangeRateAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.GroupResourceAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ImportTypeAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.LabourResourceAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.LocationNameAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.LockAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.MasterFileAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.MasterFileSettingAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.MasterFileVersionAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.MasterUnitNameAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.MaterialResourceAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.PermissionAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ResourceRateAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ResourceTypeAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.RoleAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ServiceResourceAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.UserAggregate;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.UndoSteps;

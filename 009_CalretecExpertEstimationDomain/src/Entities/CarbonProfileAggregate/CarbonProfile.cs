@@ -163,7 +163,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CarbonProfileAggregate
                     _factorValues.Add(factor.CarbonFactorId, factor);
 
             DomainFacts.Raise<ShardChanged>(new ShardChanged(this));
-            DomainFacts.Raise<CarbonProfileFieldChanged>(new CarbonProfileFieldChanged(projectId, this, CarbonProfileField.FactorValue, factors));
+            DomainFacts.Raise<CarbonProfileFieldChanged>(new CarbonProfileFieldChanged(projectId, this, CarbonProfileField.Factors, factors));
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CashFlowScenarioAggregate
     {
         public Activity() { Predecessors = Array.Empty<string>(); }
 
-        public Activity(ICashFlowScenario scenario, int activityNumber, string name, DateTime startDate, DateTime finishDate, IEnumerable<Activity> activities = null, IDictionary<Guid, decimal> directCostAllocations = null, IDictionary<Guid, decimal> overheadCostAllocations = null, string[] predecessors = null, ActivityType activityType = ActivityType.GanttTask, Guid? codeId = null, IDictionary<DateTime, decimal?> quantities = null)
+        public Activity(ICashFlowScenario scenario, int activityNumber, string name, DateTime startDate, DateTime finishDate, IEnumerable<Activity> activities = null, IDictionary<Guid, decimal> directCostAllocations = null, IDictionary<Guid, decimal> overheadCostAllocations = null, string[] predecessors = null, ActivityType activityType = ActivityType.Activity, Guid? codeId = null, IDictionary<DateTime, decimal?> quantities = null)
             : this(scenario.GetUniqueActivityId(), activityNumber, name, startDate, finishDate, activities, directCostAllocations, overheadCostAllocations, predecessors, activityType, codeId, quantities)
         { }
 
@@ -27,7 +27,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CashFlowScenarioAggregate
         /// The finish date is capped at start plus DaysInOneHundredYears, so a start of 1 Jan 2000
         /// limits finish to 1 Jan 2100; both dates are then snapped by their setters.
         /// </summary>
-        public Activity(int uniqueId, int activityNumber, string name, DateTime startDate, DateTime finishDate, IEnumerable<Activity> activities = null, IDictionary<Guid, decimal> directCostAllocations = null, IDictionary<Guid, decimal> overheadCostAllocations = null, string[] predecessors = null, ActivityType activityType = ActivityType.GanttTask, Guid? codeId = null, IDictionary<DateTime, decimal?> quantities = null)
+        public Activity(int uniqueId, int activityNumber, string name, DateTime startDate, DateTime finishDate, IEnumerable<Activity> activities = null, IDictionary<Guid, decimal> directCostAllocations = null, IDictionary<Guid, decimal> overheadCostAllocations = null, string[] predecessors = null, ActivityType activityType = ActivityType.Activity, Guid? codeId = null, IDictionary<DateTime, decimal?> quantities = null)
         {
             // Uses the raw start date, before snapping, so the cap can differ from the snapped
             // start by the time of day.

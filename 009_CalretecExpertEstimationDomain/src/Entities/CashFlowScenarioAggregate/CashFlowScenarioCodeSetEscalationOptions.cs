@@ -30,8 +30,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CashFlowScenarioAggregate
             // A CostCode allocation with no target code cannot be honoured, so it falls back to
             // NoAllocation; AllocatedCodeId is still stored as given. IsNullOrEmpty covers both
             // null and Guid.Empty.
-            EscalationAllocationType = escalationAllocationType == CodeSetEscalationAllocationType.CostCode && allocatedToCodeId.IsNullOrEmpty()
-                ? CodeSetEscalationAllocationType.NoAllocation
+            EscalationAllocationType = escalationAllocationType == CodeSetEscalationAllocationType.AssignEscalationToSpecificCode && allocatedToCodeId.IsNullOrEmpty()
+                ? CodeSetEscalationAllocationType.NotIncluded
                 : escalationAllocationType;
         }
 

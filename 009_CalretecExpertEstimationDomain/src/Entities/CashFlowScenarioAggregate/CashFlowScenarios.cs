@@ -66,7 +66,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CashFlowScenarioAggregate
             // automatically.
             bool firstScenario = scenarioNames.Length == 0; // If this will be the first scenario, set it as the active one.
 
-            ActivitySource activitySource = codeSetId.HasValue ? ActivitySource.CodeSet : ActivitySource.CostPlan;
+            ActivitySource activitySource = codeSetId.HasValue ? ActivitySource.CodeSet : ActivitySource.CostSchedule;
 
             if (options == null)
             {

@@ -23,7 +23,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CashFlowScenarioAggregate
             Id = id;
             // A new item defaults to daily accrual and does not inherit; Days, Reference, Period
             // and StartDate keep their defaults.
-            AccrualType = AccrualType.Daily;
+            AccrualType = AccrualType.Regular;
             IsInheriting = false;
         }
         

@@ -8,7 +8,6 @@ using Calretec.ExpertEstimation.Domain.Surrogates;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Interfaces.Codeflow;
 using Calretec.ExpertEstimation.Serialization;
 using ProtoBuf;
 using System;

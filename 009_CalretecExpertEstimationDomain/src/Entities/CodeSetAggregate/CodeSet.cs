@@ -8,10 +8,11 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CodeSetAggregate
     using Exceptions;
     using Extensions;
     using Facts.CodeSets;
-    using Interfaces.CodeSets;
+    using Calretec.ExpertEstimation.Interfaces.CodeSets;
     using ProtoBuf;
     using Properties;
     using Surrogates;
+    using Calretec.ExpertEstimation.Extensions;
 
     [ProtoContract(Surrogate = typeof(CodeSetSurrogate))]
     public class CodeSet : Entity, ICodeSet
@@ -27,7 +28,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CodeSetAggregate
             _items = new List<ICode>();
 
             ValuesCalculatedBasedOnSpreadResults = true;
-            InheritAllocationsMode = CodeSetInheritAllocationsMode.Distributed;
+            InheritAllocationsMode = CodeSetInheritAllocationsMode.ParentToChild;
         }
 
 #pragma warning disable 8618

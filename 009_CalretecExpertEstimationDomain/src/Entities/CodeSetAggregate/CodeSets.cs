@@ -60,7 +60,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CodeSetAggregate
                 string.Empty,
                 string.Empty,
                 true,
-                CodeSetInheritAllocationsMode.NoInheritance
+                CodeSetInheritAllocationsMode.Independent
             );
             _items.Add(newCodeSet);
             // The added fact is raised before the Misallocation code is created, so handlers see

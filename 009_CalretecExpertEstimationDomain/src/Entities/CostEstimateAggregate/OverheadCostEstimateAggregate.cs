@@ -34,7 +34,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate
 
         protected override void RaiseCostEstimateRemovedFact(Guid estimateId)
         {
-            DomainFacts.Raise(new DirectCostEstimateRemoved(Id, estimateId));
+            DomainFacts.Raise(new OverheadCostEstimateRemoved(Id, estimateId));
         }
     }
 }

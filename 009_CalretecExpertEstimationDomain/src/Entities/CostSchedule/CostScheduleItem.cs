@@ -5,10 +5,8 @@ using System.Linq;
 using System.Windows.Media;
 using Newtonsoft.Json;
 using Calretec.ExpertEstimation.Calculations;
-using Calretec.ExpertEstimation.Domain.Extensions.ExtensionObjects;
 using Calretec.ExpertEstimation.Domain.Facts;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.ValueObjects;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
@@ -124,8 +122,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostSchedule
         protected CostScheduleItem(int lineNumber)
         {
             LineNumber = lineNumber;
-            ItemType = CostScheduleItemType.Standard;
-            ItemState = CostScheduleItemState.Budget;
+            ItemType = CostScheduleItemType.Contributing;
+            ItemState = CostScheduleItemState.Unfinished;
             DurationType = DurationPeriodLength.Hour;
             DirectCostScheduleAllocations = new Dictionary<Guid, decimal?>();
             UserColumnValues = new Dictionary<Guid, string>();
@@ -255,8 +253,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostSchedule
         /// </summary>
         [JsonIgnore]
         public bool IsQuantityReadOnly =>
-            Mode == CostScheduleItemMode.FormulaLinkedToCostEstimate || Mode == CostScheduleItemMode.SummaryFormula || 
-            (Mode == CostScheduleItemMode.Quantity && (ItemState == CostScheduleItemState.Contracted || ItemState == CostScheduleItemState.Provisional));
+            Mode == CostScheduleItemMode.Formula || Mode == CostScheduleItemMode.Formula || 
+            (Mode == CostScheduleItemMode.Standard && (ItemState == CostScheduleItemState.Finished || ItemState == CostScheduleItemState.Provisional));
 
         /// <summary>
         /// Also read-only while the quantity is empty, which includes zero because of the setter's
@@ -264,13 +262,13 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostSchedule
         /// </summary>
         [JsonIgnore]
         public bool IsEstimatedQuantityReadOnly => 
-            !Quantity.HasValue || IsNonContributingFormula || Mode == CostScheduleItemMode.SummaryFormula ||
-            (IsContributingItem && (ItemState == CostScheduleItemState.Contracted || ItemState == CostScheduleItemState.Provisional));
+            !Quantity.HasValue || IsNonContributingFormula || Mode == CostScheduleItemMode.Formula ||
+            (IsContributingItem && (ItemState == CostScheduleItemState.Finished || ItemState == CostScheduleItemState.Provisional));
 
         [JsonIgnore]
         public bool IsDurationReadOnly =>
-            !Quantity.HasValue || IsNonContributingFormula || Mode == CostScheduleItemMode.SummaryFormula ||
-            (IsContributingItem && (ItemState == CostScheduleItemState.Contracted || ItemState == CostScheduleItemState.Provisional));
+            !Quantity.HasValue || IsNonContributingFormula || Mode == CostScheduleItemMode.Formula ||
+            (IsContributingItem && (ItemState == CostScheduleItemState.Finished || ItemState == CostScheduleItemState.Provisional));
 
         /// <summary>
         /// An empty effective parent marks a top-level item.
@@ -280,18 +278,18 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostSchedule
 
         [JsonIgnore]
         public bool IsContributingItem =>
-            ItemType == CostScheduleItemType.Standard &&
-              (Mode == CostScheduleItemMode.Quantity ||
+            ItemType == CostScheduleItemType.Contributing &&
+              (Mode == CostScheduleItemMode.Standard ||
                   IsContributingFormula
               );
 
         [JsonIgnore]
         public bool IsNonContributingFormula =>
-            Mode == CostScheduleItemMode.FormulaLinkedToCostEstimate && !Quantity.HasValue;
+            Mode == CostScheduleItemMode.Formula && !Quantity.HasValue;
 
         [JsonIgnore]
         public bool IsContributingFormula =>
-            Mode == CostScheduleItemMode.FormulaLinkedToCostEstimate && Quantity.HasValue;
+            Mode == CostScheduleItemMode.Formula && Quantity.HasValue;
 
         /// <summary>
         /// Only quantity items and formulas with a quantity carry estimate fields, and only while
@@ -300,8 +298,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostSchedule
         [JsonIgnore]
         public bool AreEstimateFieldsReadOnly =>
             IsNonContributingFormula ||
-            !(Mode == CostScheduleItemMode.Quantity || IsContributingFormula) ||
-              ItemState == CostScheduleItemState.Contracted || ItemState == CostScheduleItemState.Provisional;
+            !(Mode == CostScheduleItemMode.Standard || IsContributingFormula) ||
+              ItemState == CostScheduleItemState.Finished || ItemState == CostScheduleItemState.Provisional;
 
         /// <summary>
         /// A linked formula locks only when it is Contracted or Provisional and also has a non-zero
@@ -309,9 +307,9 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostSchedule
         /// </summary>
         [JsonIgnore]
         public bool IsFormulaReadOnly =>
-            Mode == CostScheduleItemMode.SummaryFormula ||
-            (Mode == CostScheduleItemMode.Quantity && (ItemState == CostScheduleItemState.Contracted || ItemState == CostScheduleItemState.Provisional)) ||
-            (Mode == CostScheduleItemMode.FormulaLinkedToCostEstimate && (ItemState == CostScheduleItemState.Contracted || ItemState == CostScheduleItemState.Provisional) && Quantity.IsNotNullOrZero());
+            Mode == CostScheduleItemMode.Formula ||
+            (Mode == CostScheduleItemMode.Standard && (ItemState == CostScheduleItemState.Finished || ItemState == CostScheduleItemState.Provisional)) ||
+            (Mode == CostScheduleItemMode.Formula && (ItemState == CostScheduleItemState.Finished || ItemState == CostScheduleItemState.Provisional) && Quantity.IsNotNullOrZero());
 
         #endregion
 
@@ -498,27 +496,27 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostSchedule
         public virtual bool IsIncludedInCalculations(bool ignoreItemState)
         {
             // Budget items are excluded unless ignoreItemState is set. Header items never count.
-            return (ignoreItemState || ItemState != CostScheduleItemState.Budget) &&
+            return (ignoreItemState || ItemState != CostScheduleItemState.Unfinished) &&
                    ExcludedFromProject == false &&
-                   Mode != CostScheduleItemMode.Header;
+                   Mode != CostScheduleItemMode.TextOnly;
         }
 
         [JsonIgnore]
         public virtual bool IsIncluded => 
-            (ItemState != CostScheduleItemState.Budget) && !ExcludedFromProject;
+            (ItemState != CostScheduleItemState.Unfinished) && !ExcludedFromProject;
 
         [JsonIgnore]
         public virtual bool IsValidToAllocate =>
             IsNonContributingFormula == false &&
-            Mode != CostScheduleItemMode.Header &&
-            Mode != CostScheduleItemMode.SummaryFormula;
+            Mode != CostScheduleItemMode.TextOnly &&
+            Mode != CostScheduleItemMode.Formula;
 
         public bool IsHeaderItem<TCostScheduleItemType>(IDictionary<Guid, TCostScheduleItemType[]> itemsByParentId)
             where TCostScheduleItemType : ICostScheduleItem
         {
             // Header mode alone is not enough; the item must have children in the map, keyed by
             // this item's Id.
-            return Mode == CostScheduleItemMode.Header && itemsByParentId.ContainsKey(Id);
+            return Mode == CostScheduleItemMode.TextOnly && itemsByParentId.ContainsKey(Id);
         }
 
         public void SetItemNumber(Guid projectId, string itemNumber)
@@ -840,7 +838,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostSchedule
                 // SetItemState ignores the request unless the item is in Quantity mode or is a
                 // contributing formula. Quantity is still set at this point, so a formula item
                 // keeps its state unless it already counted as contributing.
-                SetItemState(projectId, CostScheduleItemState.Budget);
+                SetItemState(projectId, CostScheduleItemState.Unfinished);
                 SetEstimatedQuantityInternal(projectId, null);
                 SetDurationType(projectId, DurationPeriodLength.Hour);
                 SetDuration(projectId, null);
@@ -905,7 +903,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostSchedule
 
             // The state is only changeable for quantity items or contributing formulas. For other
             // items the call is silently ignored.
-            if (Mode != CostScheduleItemMode.Quantity && IsContributingFormula == false)
+            if (Mode != CostScheduleItemMode.Standard && IsContributingFormula == false)
                 return;
 
             var prevItemState = ItemState;
@@ -956,8 +954,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostSchedule
             if (IsRoot == false)
             {
                 SetMarginValue(projectId, 0);
-                SetApplyMarginToItemType(projectId, ApplyMarginToItemType.None);
-                SetMarginType(projectId, MarginType.PercentageOnly);
+                SetApplyMarginToItemType(projectId, ApplyMarginToItemType.Project);
+                SetMarginType(projectId, MarginType.ExtraMargin);
             }
         }
 
@@ -1233,7 +1231,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostSchedule
         {
             var keys = DirectCostScheduleAllocations.Keys.ToArray();
 
-            if (newItemWeighting == CostScheduleItemWeighting.Direct)
+            if (newItemWeighting == CostScheduleItemWeighting.ItemValue)
             {
                 foreach (var id in keys)
                 {
@@ -1244,7 +1242,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostSchedule
                 return;
             }
 
-            if (newItemWeighting != CostScheduleItemWeighting.DirectProportional)
+            if (newItemWeighting != CostScheduleItemWeighting.ItemValue)
                 return;
 
             if (DirectCostScheduleAllocations.Count == 0)

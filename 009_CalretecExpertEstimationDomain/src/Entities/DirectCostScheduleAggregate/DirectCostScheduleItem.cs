@@ -8,13 +8,12 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate
     using Exceptions;
     using Extensions;
     using Interfaces;
-    using Interfaces.ItemNotes;
+    using Calretec.ExpertEstimation.Interfaces.ItemNotes;
     using Newtonsoft.Json;
     using Calretec.ExpertEstimation.Domain.Surrogates;
     using Calretec.ExpertEstimation.WebServices.CostSchedule;
     using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
     using ProtoBuf;
-    using PubSub;
     using Validation;
     using CostSchedule;
     using Domain.Facts;
@@ -25,6 +24,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate
     using Calretec.ExpertEstimation.Dtos.Matrices;
     using Calretec.ExpertEstimation.WebServices.Shared;
     using Validator = Validation.Validator;
+    using Calretec.ExpertEstimation.Extensions;
 
     /// <summary>
     /// Protobuf serialises this type through DirectCostScheduleItemSurrogate, so a new persisted
@@ -69,7 +69,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate
             CostScheduleItemWeighting itemWeighting,
             decimal? totalPercentageAllocated,
             IDictionary<Guid, decimal?> directCostScheduleAllocations, decimal? estimatedQuantity, Dictionary<Guid, string> userColumnValues, DurationPeriodLength durationType,
-            decimal? duration, Guid[] linkedItemNoteIds, decimal? anticipatedValue, AnticipatedValueType anticipatedValueType, Color? highlight = null, bool underline = false, bool italics = false, bool bold = false, string zeroSellText = null, bool isHidden = false, bool receivesOverheadSpread = true, bool receivesMarginSpread = true, bool receivesPreAdjustmentSpread = true, bool receivesPostAdjustmentSpread = true, bool receivesRiskAndOpportunitiesSpread = true, bool receivesHiddenItemSpread = true, ApplyMarginToItemType applyToItemType = ApplyMarginToItemType.AllItems, MarginType marginType = MarginType.NotSet, decimal marginValue = 0, bool isQuoted = false, bool hasPrecedingPageBreak = false)
+            decimal? duration, Guid[] linkedItemNoteIds, decimal? anticipatedValue, AnticipatedValueType anticipatedValueType, Color? highlight = null, bool underline = false, bool italics = false, bool bold = false, string zeroSellText = null, bool isHidden = false, bool receivesOverheadSpread = true, bool receivesMarginSpread = true, bool receivesPreAdjustmentSpread = true, bool receivesPostAdjustmentSpread = true, bool receivesRiskAndOpportunitiesSpread = true, bool receivesHiddenItemSpread = true, ApplyMarginToItemType applyToItemType = ApplyMarginToItemType.Project, MarginType marginType = MarginType.ExtraMargin, decimal marginValue = 0, bool isQuoted = false, bool hasPrecedingPageBreak = false)
             : base(itemNumber, description, formula, quantity, resourceId, unit, excludedFromProject, itemType,
                 itemState, lockedSellRate, costEstimateId, itemWeighting, totalPercentageAllocated, directCostScheduleAllocations, parentId, effectiveParentId, estimatedQuantity, userColumnValues, anticipatedValue,
                 anticipatedValueType, highlight, underline, italics, bold, applyToItemType, marginType, marginValue, isQuoted, durationType, linkedItemNoteIds, duration, hasPrecedingPageBreak)
@@ -104,7 +104,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate
             decimal? totalPercentageAllocated,
             IDictionary<Guid, decimal?> directCostScheduleAllocations, decimal? estimatedQuantity, Dictionary<Guid, string> userColumnValues, DurationPeriodLength durationType,
             decimal? duration, Guid[] linkedItemNoteIds, decimal? anticipatedValue, AnticipatedValueType anticipatedValueType, Color? highlight = null, bool underline = false, bool italics = false, bool bold = false, bool isHidden = false,
-            string zeroSellText = null, bool receivesOverheadSpread = true, bool receivesMarginSpread = true, bool receivesPreAdjustmentSpread = true, bool receivesPostAdjustmentSpread = true, bool receivesRiskAndOpportunitiesSpread = true, bool receivesHiddenItemSpread = true, ApplyMarginToItemType applyToItemType = ApplyMarginToItemType.AllItems, MarginType marginType = MarginType.NotSet, decimal marginValue = 0, bool isQuoted = false, bool hasPrecedingPageBreak = false)
+            string zeroSellText = null, bool receivesOverheadSpread = true, bool receivesMarginSpread = true, bool receivesPreAdjustmentSpread = true, bool receivesPostAdjustmentSpread = true, bool receivesRiskAndOpportunitiesSpread = true, bool receivesHiddenItemSpread = true, ApplyMarginToItemType applyToItemType = ApplyMarginToItemType.Project, MarginType marginType = MarginType.ExtraMargin, decimal marginValue = 0, bool isQuoted = false, bool hasPrecedingPageBreak = false)
             : base(lineNumber, itemNumber, description, formula, quantity, resourceId, unit, excludedFromProject, itemType,
                 itemState, lockedSellRate, costEstimateId, itemWeighting, totalPercentageAllocated, directCostScheduleAllocations, parentId, effectiveParentId, estimatedQuantity, userColumnValues, anticipatedValue,
                 anticipatedValueType, highlight, underline, italics, bold, applyToItemType, marginType, marginValue, isQuoted, durationType, linkedItemNoteIds, duration, hasPrecedingPageBreak)
@@ -335,7 +335,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate
         public override CostScheduleItemMode Mode {
             get {
                 if (Formula.IsNotNullOrWhiteSpace()) {
-                    return CostScheduleItemMode.Summation;
+                    return CostScheduleItemMode.Formula;
                 }
 
                 if (ProvisionalSum.HasValue) {
@@ -358,9 +358,9 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate
         [JsonIgnore]
         public bool IsProvisionalSumReadOnly => 
             ExcludedFromProject 
-            || Mode == CostScheduleItemMode.Summation 
-            || ItemType == CostScheduleItemType.ProvisionalItem
-            || (Mode == CostScheduleItemMode.Standard && (ItemState == CostScheduleItemState.Completed || ItemState == CostScheduleItemState.Closed));
+            || Mode == CostScheduleItemMode.Formula 
+            || ItemType == CostScheduleItemType.Contributing
+            || (Mode == CostScheduleItemMode.Standard && (ItemState == CostScheduleItemState.Finished || ItemState == CostScheduleItemState.Finished));
 
         /// <summary>
         /// Gives the line a fixed sum, or clears it when null or 0 is passed. Setting a sum also
@@ -457,31 +457,31 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate
             // stays the same, a new value is assigned without these checks.
             if (this.NominationType != nominationType) {
                 switch (nominationType) {
-                    case NominationType.Cost:
+                    case NominationType.Rate:
                         if (!Validator.IsValidNumber(nominatedValue, false)) {
                             throw new ArgumentException(Resources.DirectCostScheduleItemNominationInvalidNumberMessage, nameof(nominatedValue));
                         }
                         break;
-                    case NominationType.Sell:
+                    case NominationType.Total:
                         if (!Validator.IsValidNumber(nominatedValue, false)) {
                             throw new ArgumentException(Resources.DirectCostScheduleItemNominationInvalidNumberMessage, nameof(nominatedValue));
                         }
                         break;
 
-                    case NominationType.Margin:                        
+                    case NominationType.Percentage:                        
                         if (!Validator.IsValidPercentage(nominatedValue, false)) {
                             throw new ArgumentException(Resources.DirectCostScheduleItemNominationInvalidPercentageMessage, nameof(nominatedValue));
                         }
                         break;
 
                     // The two override types demand a nominated value of exactly zero.
-                    case NominationType.SellOverrideCostZero:
+                    case NominationType.ZeroSell:
                         if (!nominatedValue.IsZero()) {
                             throw new ArgumentException(Resources.DirectCostScheduleItemNominationNotZeroCostMessage, nameof(nominatedValue));
                         }
                         break;
 
-                    case NominationType.CostOverrideSellZero:
+                    case NominationType.EstimatedCost:
                         if (!nominatedValue.IsZero()) {
                             throw new ArgumentException(Resources.DirectCostScheduleItemNominationNotZeroSellMessage, nameof(nominatedValue));
                         }
@@ -558,7 +558,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate
                 return;
             }
 
-            if (ItemType != CostScheduleItemType.ContributingItem && isHidden) {
+            if (ItemType != CostScheduleItemType.Contributing && isHidden) {
                 throw new ExpertEstimationException("Only items that are contributing and not provisional can be made hidden items.");
             }
 
@@ -578,7 +578,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate
         void ICostScheduleItem.SetItemType(Guid projectId, CostScheduleItemType itemType) {
             SetItemType(projectId, itemType);
 
-            if (itemType == CostScheduleItemType.ProvisionalItem) {
+            if (itemType == CostScheduleItemType.Contributing) {
                 SetIsHidden(projectId, false);
             }
         }
@@ -602,7 +602,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate
 
             // Hidden state is only put back where SetIsHidden would accept it. Otherwise it would
             // throw while restoring.
-            if (ItemType == CostScheduleItemType.ContributingItem && Mode != CostScheduleItemMode.Provisional && Mode != CostScheduleItemMode.TextOnly) {
+            if (ItemType == CostScheduleItemType.Contributing && Mode != CostScheduleItemMode.Provisional && Mode != CostScheduleItemMode.TextOnly) {
                 SetIsHidden(projectId, previousState.IsHidden);
             }
 

@@ -30,6 +30,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate
         bool ReceivesHiddenItemSpread { get; }
         string ZeroSellText { get; }
         bool IsProvisionalSumReadOnly { get; }
+        MatrixItemIdentifier MatrixItemIdentifier { get; }
 
         /// <summary>
         /// The out parameter holds the prior state, and RestoreProvisionalSumFromPreservedState

@@ -3,7 +3,6 @@ using System.Linq;
 using Newtonsoft.Json;
 using ProtoBuf;
 using Calretec.ExpertEstimation.Calculations.Calculators;
-using Calretec.ExpertEstimation.Calculations.Calculators.Interfaces;
 using Calretec.ExpertEstimation.Calculations.Calculators.ProjectSummary;
 using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Domain.Surrogates;

@@ -9,7 +9,7 @@ using ProtoBuf;
 namespace Calretec.ExpertEstimation.Domain.Entities.MatricesCalculationResultsAggregate;
 
 [ProtoContract(Surrogate = typeof(MatrixCalculationResultSurrogate))]
-public class MatrixCalculationResult : Entity, IMatrixCalculationResult
+public class MatrixCalculationResult : Entity, IMatrixCalculationResult, IShard
 {
     public MatrixCalculationResult()
     {

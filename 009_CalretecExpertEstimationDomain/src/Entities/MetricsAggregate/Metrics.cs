@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using ProtoBuf;
-using Calretec.ExpertEstimation.Domain.Exceptions;
 using Calretec.ExpertEstimation.Domain.Surrogates;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Messages;
 using Serilog;
 
 namespace Calretec.ExpertEstimation.Domain.Entities.MetricsAggregate

@@ -36,7 +36,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregat
         /// different order than they are declared here.
         /// </summary>
         [JsonConstructor]
-        public OverheadCostScheduleItem(string itemNumber, string description, string formula, decimal? quantity, Guid? resourceId, string unit, bool excludedFromProject, CostScheduleItemType itemType, CostScheduleItemState itemState, decimal? lockedSellRate, Guid costEstimateId, CostScheduleItemWeighting itemWeighting, decimal? totalPercentageAllocated, IDictionary<Guid, decimal?> directCostScheduleAllocations, Guid parentId, Guid effectiveParentId, decimal? estimatedQuantity, Dictionary<Guid, string> userColumnValues, DurationPeriodLength durationType, decimal? duration, Guid[] linkedItemNoteIds, decimal? anticipatedValue, AnticipatedValueType anticipatedValueType, System.Windows.Media.Color? highlight = null, bool underline = false, bool italics = false, bool bold = false, ApplyMarginToItemType applyToItemType = ApplyMarginToItemType.NotTaken, MarginType marginType = MarginType.Percentage, decimal marginValue = 0, bool isQuoted = false, bool hasPrecedingPageBreak = false)
+        public OverheadCostScheduleItem(string itemNumber, string description, string formula, decimal? quantity, Guid? resourceId, string unit, bool excludedFromProject, CostScheduleItemType itemType, CostScheduleItemState itemState, decimal? lockedSellRate, Guid costEstimateId, CostScheduleItemWeighting itemWeighting, decimal? totalPercentageAllocated, IDictionary<Guid, decimal?> directCostScheduleAllocations, Guid parentId, Guid effectiveParentId, decimal? estimatedQuantity, Dictionary<Guid, string> userColumnValues, DurationPeriodLength durationType, decimal? duration, Guid[] linkedItemNoteIds, decimal? anticipatedValue, AnticipatedValueType anticipatedValueType, System.Windows.Media.Color? highlight = null, bool underline = false, bool italics = false, bool bold = false, ApplyMarginToItemType applyToItemType = ApplyMarginToItemType.Project, MarginType marginType = MarginType.ExtraMargin, decimal marginValue = 0, bool isQuoted = false, bool hasPrecedingPageBreak = false)
          : base(itemNumber, description, formula, quantity, resourceId, unit, excludedFromProject, itemType, itemState, lockedSellRate, costEstimateId, itemWeighting, totalPercentageAllocated, directCostScheduleAllocations, parentId, effectiveParentId, estimatedQuantity, userColumnValues, anticipatedValue, anticipatedValueType, highlight, underline, italics, bold, applyToItemType, marginType, marginValue, isQuoted, durationType, linkedItemNoteIds, duration, hasPrecedingPageBreak)
         { }
 
@@ -44,7 +44,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregat
         /// Restores an item with a known identity. Id is set after the base constructor has run, so
         /// nothing in the base constructor can see it.
         /// </summary>
-        protected internal OverheadCostScheduleItem(Guid id, int lineNumber, string itemNumber, string description, string formula, decimal? quantity, Guid? resourceId, string unit, bool excludedFromProject, CostScheduleItemType itemType, CostScheduleItemState itemState, decimal? lockedSellRate, Guid costEstimateId, CostScheduleItemWeighting itemWeighting, decimal? totalPercentageAllocated, IDictionary<Guid, decimal?> directCostScheduleAllocations, Guid parentId, Guid effectiveParentId, DurationPeriodLength durationType, decimal? duration, decimal? estimatedQuantity, Dictionary<Guid, string> userColumnValues, Guid[] linkedItemNoteIds, decimal? anticipatedValue, AnticipatedValueType anticipatedValueType, System.Windows.Media.Color? highlight = null, bool underline = false, bool italics = false, bool bold = false, ApplyMarginToItemType applyToItemType = ApplyMarginToItemType.NotTaken, MarginType marginType = MarginType.Percentage, decimal marginValue = 0, bool isQuoted = false, bool hasPrecedingPageBreak = false)
+        protected internal OverheadCostScheduleItem(Guid id, int lineNumber, string itemNumber, string description, string formula, decimal? quantity, Guid? resourceId, string unit, bool excludedFromProject, CostScheduleItemType itemType, CostScheduleItemState itemState, decimal? lockedSellRate, Guid costEstimateId, CostScheduleItemWeighting itemWeighting, decimal? totalPercentageAllocated, IDictionary<Guid, decimal?> directCostScheduleAllocations, Guid parentId, Guid effectiveParentId, DurationPeriodLength durationType, decimal? duration, decimal? estimatedQuantity, Dictionary<Guid, string> userColumnValues, Guid[] linkedItemNoteIds, decimal? anticipatedValue, AnticipatedValueType anticipatedValueType, System.Windows.Media.Color? highlight = null, bool underline = false, bool italics = false, bool bold = false, ApplyMarginToItemType applyToItemType = ApplyMarginToItemType.Project, MarginType marginType = MarginType.ExtraMargin, decimal marginValue = 0, bool isQuoted = false, bool hasPrecedingPageBreak = false)
          : base(lineNumber, itemNumber, description, formula, quantity, resourceId, unit, excludedFromProject, itemType, itemState, lockedSellRate, costEstimateId, itemWeighting, totalPercentageAllocated, directCostScheduleAllocations, parentId, effectiveParentId, estimatedQuantity, userColumnValues, anticipatedValue, anticipatedValueType, highlight, underline, italics, bold, applyToItemType, marginType, marginValue, isQuoted, durationType, linkedItemNoteIds, duration, hasPrecedingPageBreak)
         {
             Id = id;
@@ -63,18 +63,18 @@ namespace Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregat
 
                 // The order of these checks decides the mode. Any non-blank formula wins even when
                 // a quantity is set: formula "A+B" with quantity 5 gives Summation.
-                if (Formula.IsNotNullOrWhiteSpace()) { return CostScheduleItemMode.Summation; }
+                if (Formula.IsNotNullOrWhiteSpace()) { return CostScheduleItemMode.Formula; }
                 // Without a formula, a null or zero quantity gives Hierarchical. A quantity of 3
                 // gives Quantitative.
-                if (Quantity == null || Quantity == 0) { return CostScheduleItemMode.Hierarchical; }
-                return CostScheduleItemMode.Quantitative;
+                if (Quantity == null || Quantity == 0) { return CostScheduleItemMode.TextOnly; }
+                return CostScheduleItemMode.Standard;
             }
         }
         /// <summary>
         /// Makes scheduled recalculation for this item run as an overhead cost schedule
         /// calculation.
         /// </summary>
-        protected override ScheduledCalculationType ScheduleType => ScheduledCalculationType.OverheadCostScheduleCalculation;
+        protected override ScheduledCalculationType ScheduleType => ScheduledCalculationType.OverheadCostSchedule;
         #endregion
 
         #region Fact Raising

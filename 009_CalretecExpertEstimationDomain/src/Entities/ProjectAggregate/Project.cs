@@ -66,7 +66,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate
 			TenderNumber = tenderNumber.SafeTrim();
         
 			// Create some basic defaults so we do not get null exceptions etc
-			ProjectType = ProjectType.Estimate;
+			ProjectType = ProjectType.Standard;
 			ProjectStatus = ProjectStatus.New;
 			Created = created;
 			CreatedBy = currentUser;

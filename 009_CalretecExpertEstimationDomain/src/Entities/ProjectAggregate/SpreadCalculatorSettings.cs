@@ -25,8 +25,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate
 
 			// Starts empty, so no rounding bands apply until brackets are added.
 			RoundingBrackets = new List<SpreadCalculatorSettingBracket>();
-			SpreadCalculationType = SpreadCalculationType.Summed;
-			CalculateResourceSellRateType = CalculateResourceSellRateMode.FixedRates;
+			SpreadCalculationType = SpreadCalculationType.ItemValue;
+			CalculateResourceSellRateType = CalculateResourceSellRateMode.IgnoreSellRates;
 			RateOnlyItemsUseSameRoundingRulesAsContributingItems = true;
 			LockedSellRatesNominatedValuesAreSubjectToRounding = true;
 		}

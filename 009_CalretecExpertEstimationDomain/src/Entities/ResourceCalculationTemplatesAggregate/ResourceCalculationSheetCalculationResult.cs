@@ -11,7 +11,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplates
     /// The calculated total for one template, with one result per sheet line.
     /// </summary>
     [ProtoContract(Surrogate = typeof(ResourceCalculationSheetCalculationResultSurrogate))]
-    public class ResourceCalculationSheetCalculationResult : IResourceCalculationSheetCalculationResult
+    public class ResourceCalculationSheetCalculationResult : Entity, IResourceCalculationSheetCalculationResult
     {
         /// <summary>
         /// Always non-null; constructors only append to it.

@@ -11,7 +11,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplates
     /// Stored totals of one template calendar calculation, with a result per line.
     /// </summary>
     [ProtoContract(Surrogate = typeof(TemplateCalendarCalculationResultSurrogate))]
-    public class TemplateCalendarCalculationResult : ITemplateCalendarCalculationResult
+    public class TemplateCalendarCalculationResult : Entity, ITemplateCalendarCalculationResult
     {
         private readonly List<ITemplateCalendarLineCalculationResult> _lineResults = new List<ITemplateCalendarLineCalculationResult>();
 

@@ -6,7 +6,6 @@ using Calretec.ExpertEstimation.Dtos.ProjectAttachments;
 using Calretec.ExpertEstimation.Dtos.ProjectManagement;
 using Calretec.ExpertEstimation.Domain.Checks.ResourceTemplates;
 using Calretec.ExpertEstimation.Domain.Facts;
-using Calretec.ExpertEstimation.Domain.Facts.General;
 using Calretec.ExpertEstimation.Domain.Facts.Resources;
 using Calretec.ExpertEstimation.Domain.Surrogates;
 using Calretec.ExpertEstimation.Enums;
@@ -46,7 +45,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
             : base(name, resourceType, folderId, projectSource, userColumnValues)
         {
             AppliedFactor = 1.0m;
-            State = ResourceState.Include;
+            State = ResourceState.Confirmed;
             UnitsPerDay = 1.0m;
             CurrencyCode = currencyCode;
             _unitsPerUnit = new List<IResourceUnitPerUnit>();
@@ -58,7 +57,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
         /// guards run.
         /// </summary>
         public BaseResource(string name, ResourceType resourceType, Guid folderId, string description, string unit, decimal baseRate, string currencyCode, ProjectSource projectSource, Dictionary<Guid, string> userColumnValues,
-            decimal unitsPerDay = 1.0m, ResourceState state = ResourceState.Exclude, string supplier = null, decimal rateAdjustment = 0m, decimal taxImpost = 0m, decimal appliedFactor = 1m, bool isQuotedRate = false,
+            decimal unitsPerDay = 1.0m, ResourceState state = ResourceState.Unplugged, string supplier = null, decimal rateAdjustment = 0m, decimal taxImpost = 0m, decimal appliedFactor = 1m, bool isQuotedRate = false,
             ExcelCellIdentifier baseRateExcelCellIdentifier = null, ExcelCellIdentifier sellRateExcelCellIdentifier = null)
             : this(name, resourceType, folderId, currencyCode, projectSource, userColumnValues)
         {
@@ -359,7 +358,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
 
             // Only Include, Exclude and Draft are accepted. Any other state is ignored and returns
             // false without an error.
-            if (state != ResourceState.Include && state != ResourceState.Exclude && state != ResourceState.Draft)
+            if (state != ResourceState.Confirmed && state != ResourceState.Unplugged && state != ResourceState.Plugged)
                 return false;
 
             var changed = SetStateInternal(projectId, state);

@@ -42,9 +42,9 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
             : base(name, resourceType, folderId, projectSource, userColumnValues)
         {
             BaseQuantity = 1.0M;
-            State = ResourceState.Active;
-            CostEstimate = new CostEstimate(estimateMode, EstimateRepresents.SingleUnit);
-            DurationType = DurationPeriodLength.Weekly;
+            State = ResourceState.Unfinished;
+            CostEstimate = new CostEstimate(estimateMode, EstimateRepresents.Rate);
+            DurationType = DurationPeriodLength.Week;
         }
 
         public GroupResource(string name,
@@ -58,7 +58,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
             decimal? duration,
             ProjectSource projectSource,
             Dictionary<Guid, string> userColumnValues,
-            ResourceState state = ResourceState.Active
+            ResourceState state = ResourceState.Unfinished
         ) : this(name, resourceType, folderId, estimateMode, projectSource, userColumnValues)
         {
             Description = description;
@@ -225,7 +225,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
 
             // Only Active, Rejected and Pending are accepted for a group resource; any other state
             // is ignored and returns false without raising events.
-            if (state != ResourceState.Active && state != ResourceState.Rejected && state != ResourceState.Pending)
+            if (state != ResourceState.Unfinished && state != ResourceState.Finished && state != ResourceState.Check)
                 return false;
 
             var oldState = State;

@@ -1,5 +1,3 @@
-using Calretec.ExpertEstimation.Domain.Entities.SubscriptionPlanAggregate;
-using Calretec.ExpertEstimation.Domain.Exceptions;
 using Calretec.ExpertEstimation.Domain.Facts;
 using Calretec.ExpertEstimation.Domain.Facts.Resources;
 using Calretec.ExpertEstimation.Domain.Surrogates;
@@ -10,7 +8,6 @@ using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Linq.Expressions;
-using Calretec.ExpertEstimation.Domain.Facts.ResourceSchedule;
 using Calretec.ExpertEstimation.Dtos.ProjectAttachments;
 using Calretec.ExpertEstimation.Dtos.ProjectManagement;
 using Calretec.ExpertEstimation.Enums;
@@ -18,9 +15,7 @@ using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Exceptions.Resources;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Resources.Parameters;
 using Calretec.ExpertEstimation.Serialization;
-using Calretec.ExpertEstimation.Values.LicensingAndData;
 
 namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
 {
@@ -126,7 +121,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
         {
             // This overload adds no cost estimate lines, so it has no circular reference check.
             // Likewise, the folder id is stored as given and does not fall back to a base folder.
-            return DoAdd(name, () => new GroupResource(name: name, resourceType: ResourceType.Unknown, folderId: folderId,
+            return DoAdd(name, () => new GroupResource(name: name, resourceType: ResourceType.Group, folderId: folderId,
                 description: description, unit: unit, baseQuantity: baseQuantity ?? 1.0m,
                 estimateMode: estimateMode, durationType, duration, projectSource, userColumnValues: userColumnValues, state: state));
         }
@@ -135,7 +130,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
             ProjectSource projectSource, Dictionary<Guid, string> userColumnValues)
         {
             return DoAdd(name,
-                () => new GroupResource(name, ResourceType.Unknown, folderId,
+                () => new GroupResource(name, ResourceType.Group, folderId,
                     estimateMode, projectSource, userColumnValues));
         }
 
@@ -145,7 +140,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
             decimal? duration, // null indicates unspecified / inherit values
             ProjectSource projectSource, Dictionary<Guid, string> userColumnValues)
         {
-            GroupResource resource = new(name: name, code: code, resourceType: ResourceType.Unknown, folderId: folderId,
+            GroupResource resource = new(name: name, code: code, resourceType: ResourceType.Group, folderId: folderId,
                 description: description, unit: unit, state: state, baseQuantity: baseQuantity ?? 1.0m,
                 costEstimate: costEstimate, automaticFormula: automaticFormula, durationType, duration,
                 projectSource, userColumnValues: userColumnValues);
@@ -171,9 +166,9 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
             CheckGroupResourceForCircularReferences(groupResourceId: id, groupResourceName: name, costEstimate);
             // The check above runs against the caller's id before the folder is resolved. The
             // folder has no bearing on circular references.
-            folderId = AssignToCategoryFolder(ResourceType.Unknown, folderId);
+            folderId = AssignToCategoryFolder(ResourceType.Group, folderId);
             return DoAdd(name, () => new GroupResource(id: id, name: name, code: code,
-                resourceType: ResourceType.Unknown, folderId: folderId,
+                resourceType: ResourceType.Group, folderId: folderId,
                 description: description, unit: unit, state: state, baseQuantity: baseQuantity ?? 1.0m,
                 costEstimate: costEstimate, automaticFormula: automaticFormula, durationType, duration,
                 projectSource, userColumnValues: userColumnValues));
@@ -211,7 +206,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
             string unit,
             decimal baseRate, string currencyCode, ProjectSource projectSource, Dictionary<Guid, string> userColumnValues,
             decimal unitsPerDay = 1.0m,
-            ResourceState state = ResourceState.IsMissingInformation,
+            ResourceState state = ResourceState.Unplugged,
             string supplier = null,
             decimal rateAdjustment = 0.0m,
             decimal taxImpost = 0.0m,
@@ -432,7 +427,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
         /// </summary>
         /// <returns>True if project contains any unfinished resource, otherwise false</returns>
         public bool DoesProjectHaveAnyUnfinishedResources() =>
-            ItemsById.Values.Any(r => r.State == ResourceState.Unparsed);
+            ItemsById.Values.Any(r => r.State == ResourceState.Unplugged);
 
         /// <summary>
         /// Renames a resource in the project

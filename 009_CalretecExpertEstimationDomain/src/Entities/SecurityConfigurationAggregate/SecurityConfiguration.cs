@@ -5,9 +5,7 @@ using System.Linq.Expressions;
 using Newtonsoft.Json;
 using Calretec.ExpertEstimation.Domain.Facts.SecurityConfiguration;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Facts;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Security.Privilege;
 
 namespace Calretec.ExpertEstimation.Domain.Entities.SecurityConfigurationAggregate
 {

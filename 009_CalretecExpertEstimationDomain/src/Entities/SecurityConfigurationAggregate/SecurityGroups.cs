@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using Calretec.ExpertEstimation.Domain.Facts.SecurityConfiguration;
 using Calretec.ExpertEstimation.Domain.Surrogates;
 using Calretec.ExpertEstimation.Exceptions;
-using Calretec.ExpertEstimation.Facts;
 using Calretec.ExpertEstimation.Interfaces;
 using ProtoBuf;
 

@@ -7,7 +7,6 @@ using Calretec.ExpertEstimation.Domain.Facts.SecurityConfiguration;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Surrogates;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Facts;
 using Calretec.ExpertEstimation.Interfaces;
 using ProtoBuf;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Calculations.Spreading;
 
 namespace Calretec.ExpertEstimation.Domain.Entities.SpreadResultsAggregate
 {

@@ -11,7 +11,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.TakeOffSetAggregate
 	/// The calculation result of a takeOff.
 	/// </summary>
 	[ProtoContract(Surrogate = typeof(TakeOffCalculationResultSurrogate))]
-	public class TakeOffCalculationResult : ITakeOffCalculationResult
+	public class TakeOffCalculationResult : Entity, ITakeOffCalculationResult
 	{
 		/// <summary>
 		/// Initializes a new instance of the <see cref="TakeOffCalculationResult"/> class.

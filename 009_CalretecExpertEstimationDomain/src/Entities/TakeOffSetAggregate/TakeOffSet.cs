@@ -16,6 +16,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities.TakeOffSetAggregate
     using TakeOffAttributes;
     using TakeOffDefines;
     using WebServices.TakeOff;
+    using Calretec.ExpertEstimation.Interfaces;
+    using Calretec.ExpertEstimation.Extensions;
 
     [ProtoContract(Surrogate = typeof(TakeOffSetSurrogate))]
     public class TakeOffSet : Entity, ITakeOffSet

@@ -130,7 +130,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.Base
                 .ToDictionaryWithCapacity(k => k.Id, v => v.Reference);
 
             // Any type other than Direct reads the overhead estimates.
-            var costEstimatesById = scheduleType != CostScheduleType.Direct
+            var costEstimatesById = scheduleType != CostScheduleType.DirectCostSchedule
                 ? _overheadCostEstimatesById ??= OverheadCostEstimateAggregateRepository.GetForWrite(projectId, UnitOfWork).ItemsById
                 : _directCostEstimatesById ??= DirectCostEstimateAggregateRepository.GetForWrite(projectId, UnitOfWork).ItemsById;
 
@@ -164,12 +164,12 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.Base
             // Only Direct and Overhead can be saved; any other schedule type throws.
             switch (context.CostScheduleType)
             {
-                case CostScheduleType.Direct:
+                case CostScheduleType.DirectCostSchedule:
                     _directCostScheduleItemUpdateDomainService.SaveManagedDefines(context.ProjectId,
                         new ManagedDefineListDto { ManagedDefines = context.ManagedDefines.ToList() },
                         context.CostScheduleItemId);
                     break;
-                case CostScheduleType.Overhead:
+                case CostScheduleType.OverheadCostSchedule:
                     _overheadCostScheduleItemUpdateDomainService.SaveManagedDefines(context.ProjectId,
                         new ManagedDefineListDto { ManagedDefines = context.ManagedDefines.ToList() },
                         context.CostScheduleItemId);
@@ -205,7 +205,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.Base
                     var context = CreateContextInternal(
                         projectId,
                         directCostScheduleItem,
-                        CostScheduleType.Direct,
+                        CostScheduleType.DirectCostSchedule,
                         charge,
                         userReferencesById
                     );
@@ -224,7 +224,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.Base
                 var context = CreateContextInternal(
                     projectId,
                     overheadCostScheduleItem,
-                    CostScheduleType.Overhead, 
+                    CostScheduleType.OverheadCostSchedule, 
                     charge,
                     userReferencesById
                 );

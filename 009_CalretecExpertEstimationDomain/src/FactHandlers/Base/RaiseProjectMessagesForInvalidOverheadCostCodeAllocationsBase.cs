@@ -52,7 +52,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.Base
                 List<ProjectMessage> projectMessages =
                     _projectMessagesQueryDomainService.GetProjectMessagesForSource(
                         projectId,
-                        ProjectMessageSource.CodeSet);
+                        ProjectMessageSource.CodeSetAllocations);
 
                 // check if the changes result in a item being removed and the removed item is now referenced in invalid allocations
                 if (isContributing) 
@@ -78,7 +78,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.Base
                     // list is passed.
                     _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(
                         projectId,
-                        ProjectMessageSource.CodeSet,
+                        ProjectMessageSource.CodeSetAllocations,
                         remainingMessages);
                 }
                 else
@@ -126,7 +126,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.Base
                     projectMessages.AddRange(newInvalidCodeOverheadScheduleItemAllocationMessages);
                     _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(
                         projectId,
-                        ProjectMessageSource.CodeSet,
+                        ProjectMessageSource.CodeSetAllocations,
                         projectMessages.ToArray());
                 }
             });

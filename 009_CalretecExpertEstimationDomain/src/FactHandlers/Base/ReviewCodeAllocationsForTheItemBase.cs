@@ -75,7 +75,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.Base
                 // warnings are not excluded by this filter, so earlier ones stay in the list
                 // alongside the newly added ones.
                 var filteredMessages = _projectMessagesQueryDomainService.GetProjectMessages(projectId).Where(
-                    pm => pm.Source == ProjectMessageSource.CodeSetItem &&
+                    pm => pm.Source == ProjectMessageSource.CodeSetAllocations &&
                           pm.GetType() != typeof(CodeSetNonContributingDirectScheduleItemAllocationProjectMessage)
                 ).ToList();
 
@@ -87,7 +87,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.Base
                 // Replaces every CodeSetItem-sourced message for the project with the list built
                 // here, so anything left out of filteredMessages is removed.
                 _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(
-                    projectId, ProjectMessageSource.CodeSetItem, filteredMessages.ToArray());
+                    projectId, ProjectMessageSource.CodeSetAllocations, filteredMessages.ToArray());
             });
         }
 

@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMarginChanges
         public void Handle(MarginChanged fact)
         {
             // The final false is passed through unchanged to ScheduleCalculation.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.EstimateMargin, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProjectMargins, false);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
 		public void Handle(OverheadCostScheduleItemDirectPercentageAllocatedChanged fact)
 		{
 			//Direct allocations as percentages are multiplied by the expected revenue, so require a revenue calclation to take place
-			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.RevenueCalculation,
+			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule,
 				false);
 		}
 	}

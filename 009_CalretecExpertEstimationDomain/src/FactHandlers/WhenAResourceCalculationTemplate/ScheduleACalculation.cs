@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResourceCalculation
 
         public void Handle(ResourceCalculationTemplateCalculationSheetUpdated fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ResourceCalculationAndPrice,
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ResourceTemplates,
                 fact.Template.Id);
         }
     }

@@ -1,9 +1,9 @@
 using System;
 using Autofac;
 using Autofac.Core.Lifetime;
-using Calretec.ExpertEstimation.Entities;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Interfaces.CodeSets;
 
 namespace Calretec.ExpertEstimation.Domain.Facts.Codes
 {

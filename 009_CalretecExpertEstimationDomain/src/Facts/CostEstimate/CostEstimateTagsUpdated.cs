@@ -1,7 +1,6 @@
 using System;
 using Calretec.ExpertEstimation.Domain.Entities.CodeSetAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
-using Calretec.ExpertEstimation.Entities;
 using Calretec.ExpertEstimation.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Facts.CostEstimate

@@ -1,5 +1,4 @@
 using System;
-using Calretec.ExpertEstimation.Entities;
 using Calretec.ExpertEstimation.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Facts.CostEstimate

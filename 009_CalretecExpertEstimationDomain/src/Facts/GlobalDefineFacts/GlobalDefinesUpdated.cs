@@ -9,12 +9,12 @@ namespace Calretec.ExpertEstimation.Domain.Facts.GlobalDefineFacts
     /// </summary>
     public class GlobalDefinesUpdated : ProjectRelatedFact
     {
-        public GlobalDefinesUpdated(Guid projectId, GlobalDefines defines) : base(projectId)
+        public GlobalDefinesUpdated(Guid projectId, Entities.GlobalDefinesAggregate.GlobalDefines defines) : base(projectId)
         {
             Defines = defines;
         }
 
-        public GlobalDefines Defines { get; }
+        public Entities.GlobalDefinesAggregate.GlobalDefines Defines { get; }
         public Guid[] AddedDefineIds { get; set; }
 
         public Guid[] UpdatedDefineIds { get; set; }

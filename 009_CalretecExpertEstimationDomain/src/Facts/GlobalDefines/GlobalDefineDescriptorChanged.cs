@@ -13,10 +13,10 @@ namespace Calretec.ExpertEstimation.Domain.Facts.GlobalDefines
     /// </summary>
     public class GlobalDefineDescriptorChanged : ProjectRelatedFact
     {
-        public GlobalDefineDescriptorChanged(Guid projectId, Entities.GlobalDefinesAggregate.GlobalDefines.GlobalDefine globalDefine) : base(projectId)
+        public GlobalDefineDescriptorChanged(Guid projectId, Entities.GlobalDefinesAggregate.GlobalDefine globalDefine) : base(projectId)
         {
             GlobalDefine = globalDefine;
         }
-        public Entities.GlobalDefinesAggregate.GlobalDefines.GlobalDefine GlobalDefine { get; set; }
+        public Entities.GlobalDefinesAggregate.GlobalDefine GlobalDefine { get; set; }
     }
 }

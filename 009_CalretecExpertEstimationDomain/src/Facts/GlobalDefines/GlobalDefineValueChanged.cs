@@ -13,12 +13,12 @@ namespace Calretec.ExpertEstimation.Domain.Facts.GlobalDefines
     /// </summary>
     public class GlobalDefineValueChanged : ProjectRelatedFact
     {
-        public GlobalDefineValueChanged(Guid projectId, Entities.GlobalDefinesAggregate.GlobalDefines.GlobalDefine globalDefine) 
+        public GlobalDefineValueChanged(Guid projectId, Entities.GlobalDefinesAggregate.GlobalDefine globalDefine) 
             : base(projectId)
         {
             GlobalDefine = globalDefine;
         }
 
-        public Entities.GlobalDefinesAggregate.GlobalDefines.GlobalDefine GlobalDefine { get; set; }
+        public Entities.GlobalDefinesAggregate.GlobalDefine GlobalDefine { get; set; }
     }
 }

@@ -1,9 +1,9 @@
 using System;
 using Autofac;
 using Autofac.Core;
-using Calretec.ExpertEstimation.Domain.Entities.GlobalDefinesAggregate.GlobalDefines;
 using Calretec.ExpertEstimation.Extensions;
 using SmartAssembly.Attributes;
+using Calretec.ExpertEstimation.Domain.Entities.GlobalDefinesAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Facts.GlobalDefines
 {
@@ -14,7 +14,7 @@ namespace Calretec.ExpertEstimation.Domain.Facts.GlobalDefines
     public class GlobalDefinesAdded : ProjectRelatedFact
     {
         public GlobalDefinesAdded(Guid projectId, Entities.GlobalDefinesAggregate.GlobalDefines globalDefineList,
-                                  Entities.GlobalDefinesAggregate.GlobalDefines.GlobalDefine[] newGlobalDefines) : base(projectId)
+                                  Entities.GlobalDefinesAggregate.GlobalDefine[] newGlobalDefines) : base(projectId)
         {
             GlobalDefineList = globalDefineList;
             NewGlobalDefines = newGlobalDefines;

@@ -1,7 +1,6 @@
 using System;
 using Autofac;
 using Autofac.Core;
-using Calretec.ExpertEstimation.Domain.Entities.GlobalDefinesAggregate.GlobalDefines;
 using Calretec.ExpertEstimation.Extensions;
 using SmartAssembly.Attributes;
 

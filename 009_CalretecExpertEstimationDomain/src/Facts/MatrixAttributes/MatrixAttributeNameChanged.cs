@@ -1,6 +1,5 @@
 using System;
 using Autofac;
-using Calretec.ExpertEstimation.Entities;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 

@@ -1,6 +1,5 @@
 using System;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.MatrixAttributes;
-using Calretec.ExpertEstimation.Entities;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 

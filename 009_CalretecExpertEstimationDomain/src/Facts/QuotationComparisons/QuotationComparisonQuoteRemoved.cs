@@ -1,6 +1,6 @@
 using System;
 using Autofac;
-using Calretec.ExpertEstimation.Domain.Entities.QuotationComparionAggregate.QuoteDetails;
+using Calretec.ExpertEstimation.Domain.Entities.QuotationComparisonAggregate.QuoteDetails;
 using Calretec.ExpertEstimation.Extensions;
 
 namespace Calretec.ExpertEstimation.Domain.Facts.QuotationComparisons

@@ -1,3 +1,5 @@
+using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Interfaces.CodeSets;
 namespace Calretec.ExpertEstimation.Domain.Helpers.CodeAllocation;
 
 using System;
@@ -5,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Extensions;
 using Interfaces;
-using Interfaces.CodeSets;
 
 /// <summary>
 /// Each public method follows the same pattern: it works out which estimate lines can still hold

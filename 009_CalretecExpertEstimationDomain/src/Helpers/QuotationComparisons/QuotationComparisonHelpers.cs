@@ -1,11 +1,8 @@
 using System;
 using System.Linq;
-using Calretec.ExpertEstimation.Domain.Models.QuotationComparisonTenderColumnModel;
 using Calretec.ExpertEstimation.Domain.Models.QuotationComparisons;
-using Calretec.ExpertEstimation.Entities;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Utils;
-using Calretec.ExpertEstimation.Utils.QuotationComparion;
 
 namespace Calretec.ExpertEstimation.Domain.Helpers.QuotationComparisons
 {

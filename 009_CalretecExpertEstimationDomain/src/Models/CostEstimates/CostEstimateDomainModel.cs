@@ -10,12 +10,12 @@ using Calretec.ExpertEstimation.Interfaces.CostEstimates;
 
 namespace Calretec.ExpertEstimation.Domain.Models.CostEstimates
 {
-    public class CostEstimateDomainModel : Interfaces.CostEstimates.ICostEstimateDomainModel
+    public class CostEstimateDomainModel : Calretec.ExpertEstimation.Interfaces.CostEstimates.ICostEstimateDomainModel
     {
-        private readonly List<Interfaces.CostEstimates.ICostEstimateLineDomainModel> _lines;
+        private readonly List<Calretec.ExpertEstimation.Interfaces.CostEstimates.ICostEstimateLineDomainModel> _lines;
 
         public CostEstimateDomainModel(CostEstimateCalculationMode mode,
-            EstimateRepresents estimateRepresents = EstimateRepresents.NotApplicable)
+            EstimateRepresents estimateRepresents = EstimateRepresents.Total)
         {
             // This constructor leaves Id at its default and starts with no lines and new define
             // models.
@@ -26,7 +26,7 @@ namespace Calretec.ExpertEstimation.Domain.Models.CostEstimates
             ManagedDefines = new ManagedDefinesDomainModel();
         }
 
-        public CostEstimateDomainModel(Guid id, IEnumerable<Interfaces.CostEstimates.ICostEstimateLineDomainModel> lines,
+        public CostEstimateDomainModel(Guid id, IEnumerable<Calretec.ExpertEstimation.Interfaces.CostEstimates.ICostEstimateLineDomainModel> lines,
             CostEstimateCalculationMode mode, EstimateRepresents estimateRepresents,
             IQuestionDefinesDomainModel questionDefines, IManagedDefinesDomainModel managedDefines)
         {
@@ -42,7 +42,7 @@ namespace Calretec.ExpertEstimation.Domain.Models.CostEstimates
 
         public Guid Id { get; }
 
-        public IEnumerable<Interfaces.CostEstimates.ICostEstimateLineDomainModel> Lines => _lines;
+        public IEnumerable<Calretec.ExpertEstimation.Interfaces.CostEstimates.ICostEstimateLineDomainModel> Lines => _lines;
 
         public CostEstimateCalculationMode Mode { get; set; }
 
@@ -71,7 +71,7 @@ namespace Calretec.ExpertEstimation.Domain.Models.CostEstimates
             Mode = mode;
         }
 
-        public void InsertLine(Interfaces.CostEstimates.ICostEstimateLineDomainModel line)
+        public void InsertLine(Calretec.ExpertEstimation.Interfaces.CostEstimates.ICostEstimateLineDomainModel line)
         {
             // Only the lower bound is enforced here. Repeated ids or line numbers are not
             // rejected, unlike in the metric sheet.

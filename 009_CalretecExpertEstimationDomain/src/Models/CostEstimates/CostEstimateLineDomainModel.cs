@@ -7,7 +7,7 @@ using Calretec.ExpertEstimation.Interfaces.CostEstimate;
 
 namespace Calretec.ExpertEstimation.Domain.Models.CostEstimates
 {
-    public class CostEstimateLineDomainModel : Interfaces.CostEstimates.ICostEstimateLineDomainModel
+    public class CostEstimateLineDomainModel : Calretec.ExpertEstimation.Interfaces.CostEstimates.ICostEstimateLineDomainModel
     {
         public CostEstimateLineDomainModel(Guid id, int lineNumber, string description, string formula,
             decimal? enteredQuantity, decimal? enteredProduction, decimal? enteredNumber, Guid? resourceId,

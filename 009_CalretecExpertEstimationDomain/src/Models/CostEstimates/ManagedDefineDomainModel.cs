@@ -2,7 +2,7 @@ using System;
 
 namespace Calretec.ExpertEstimation.Domain.Models.CostEstimates
 {
-    public class ManagedDefineDomainModel : Interfaces.CostEstimate.IManagedDefineDomainModel
+    public class ManagedDefineDomainModel : Calretec.ExpertEstimation.Interfaces.CostEstimate.IManagedDefineDomainModel
     {
         public ManagedDefineDomainModel(int orderNumber, string name, string description, decimal value,
             Guid spreadsheetId, string spreadsheetNamedReference, string tokenisedSpreadsheetNamedReference,

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Calretec.ExpertEstimation.Dtos.QuotationComparisons;
 
 namespace Calretec.ExpertEstimation.Domain.Models.QuotationComparisons
 {

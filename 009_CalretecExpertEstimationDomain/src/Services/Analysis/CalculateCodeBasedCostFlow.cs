@@ -4,7 +4,6 @@ using System.Linq;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Domain.Entities.CashFlowScenarioAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.CodeSetAllocationAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ProjectResultsEntities;
 using Calretec.ExpertEstimation.Dtos.Analysis;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;

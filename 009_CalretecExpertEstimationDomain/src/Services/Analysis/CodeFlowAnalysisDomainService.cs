@@ -28,7 +28,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis {
                 return null;
             }
 
-            CodeFlowResults codeFlowResults = _codeFlowResultsRepository.GetForRead(projectId, readOnlyAccess: false);
+            CodeFlowResults codeFlowResults = _codeFlowResultsRepository.GetForRead(projectId, false);
             // A missing results record, an unknown code set id and a stored null entry all give
             // null, so callers see one "not found" case.
             if(codeFlowResults == null || !codeFlowResults.ItemsById.TryGetValue(configuration.CodeSetId.Value, out ICodeFlowCodeSetResult codeFlowAnalysisForCodeSet) || codeFlowAnalysisForCodeSet == null) {

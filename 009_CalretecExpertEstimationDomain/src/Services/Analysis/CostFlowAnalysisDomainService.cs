@@ -55,7 +55,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis {
         public CostFlowResponse GetCostFlow(RequestBase<CostFlowRequest> request) {
             System.Guid projectId = request.CurrentContext.ProjectId;
 
-            CashFlowScenarios cashFlowScenarios = _cashFlowScenariosRepository.GetForRead(projectId, readOnlyAccess: false);
+            CashFlowScenarios cashFlowScenarios = _cashFlowScenariosRepository.GetForRead(projectId, false);
             // If several scenarios are flagged active, the first in list order is used.
             CashFlowScenario activeScenario = cashFlowScenarios.Scenarios.FirstOrDefault(s => s.IsActive);
 
@@ -73,19 +73,19 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis {
                 return response;
             }
 
-            Project project = _projectRepository.GetForRead(projectId, readOnlyAccess: false);
-            ResourceScheduleCalculationResults resourceScheduleCalculationResults = _resourceScheduleCalculationResultsRepository.GetForRead(projectId, readOnlyAccess: false);
+            Project project = _projectRepository.GetForRead(projectId, false);
+            ResourceScheduleCalculationResults resourceScheduleCalculationResults = _resourceScheduleCalculationResultsRepository.GetForRead(projectId, false);
             // Single throws if the scenario's calendar id matches no calendar, or matches more
             // than one, in the project's cash-flow settings.
             Interfaces.ICalendar calendar = project.CashFlowSettings.Calendars.Single(c => c.Id == activeScenario.ScenarioOptions.CalendarId);
             // Only time-slice activities from the flattened scenario tree are costed; with none,
             // the empty result is returned without error.
-            var timeSliceActivities = activeScenario.Flatten().Where(a => a.ActivityType == ActivityType.TimeSlice).ToArray();
+            var timeSliceActivities = activeScenario.Flatten().Where(a => a.ActivityType == ActivityType.Activity).ToArray();
             if(timeSliceActivities.None()) {
                 return response;
             }
 
-            CashFlowResults cashFlowResults = _cashFlowResultsRepository.GetForRead(projectId, readOnlyAccess: false);
+            CashFlowResults cashFlowResults = _cashFlowResultsRepository.GetForRead(projectId, false);
             // Missing or empty stored daily results also give an empty result without error.
             if(cashFlowResults.ItemsById.IsNullOrEmpty()) {
                 return response;
@@ -112,7 +112,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis {
             return response;
         }
 
-        private IEnumerable<CostFlowDailyResultCalculationModel> CalculateCodeSetResults(CashFlowScenario activeScenario, Interfaces.IActivity[] activities, Interfaces.ICalendar calendar, IDictionary<System.Guid, Interfaces.IResourceCalculationResult> resourceResultsById, ICollection<ICashFlowScenarioDailyResult> dailyResults) {
+        private IEnumerable<CostFlowDailyResultCalculationModel> CalculateCodeSetResults(CashFlowScenario activeScenario, Calretec.ExpertEstimation.Interfaces.IActivity[] activities, Calretec.ExpertEstimation.Interfaces.ICalendar calendar, IDictionary<System.Guid, Calretec.ExpertEstimation.Interfaces.IResourceCalculationResult> resourceResultsById, ICollection<ICashFlowScenarioDailyResult> dailyResults) {
             // The calculator fills the context's Results, so that list is read only after
             // Calculate returns.
             var context = new CostFlowCalculatorContext(activeScenario, activities, calendar, resourceResultsById, dailyResults);

@@ -9,7 +9,6 @@ using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleCalculationRes
 using Calretec.ExpertEstimation.Domain.Entities.EstimatedCostsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.CalretecListAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Repositories;
@@ -62,7 +61,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis
 
         #region Methods
 
-        public GetCurrencyAnalysisResponse GetCurrencyAnalysis(Dtos.RequestBase<GetCurrencyAnalysisRequest> request)
+        public GetCurrencyAnalysisResponse GetCurrencyAnalysis(Calretec.ExpertEstimation.Dtos.RequestBase<GetCurrencyAnalysisRequest> request)
         {
             var projectId = request.Request.ProjectId;
             var directCostScheduleCalculationResults = _directCostScheduleCalculationResultsRepository.GetForRead(projectId);
@@ -138,7 +137,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis
             // Only resources that appear in this usage, have a resource type other than NA and
             // implement IBaseResource are counted. They are grouped by their own currency code, so
             // each group is later priced with one currency's settings.
-            var resources = resourcesById.Values.Where(r => resourceUsage.Resources.Contains(r.Id) && r.ResourceType != ResourceType.NA && r is IBaseResource)
+            var resources = resourcesById.Values.Where(r => resourceUsage.Resources.Contains(r.Id) && r.ResourceType != ResourceType.Group && r is IBaseResource)
                 .Cast<IBaseResource>()
                 .GroupBy(r => r.CurrencyCode)
                 .ToDictionaryWithCapacity(k => k.Key, v => v.ToArray());

@@ -1,5 +1,4 @@
 using Autofac;
-using Calretec.ExpertEstimation.Domain.Entities.CalretecListAggregate;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Analysis.GlobalDefineUsageStrategies;
 using Calretec.ExpertEstimation.Dtos.Analysis.GlobalDefines;
@@ -22,7 +21,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis
             _usageStrategies = usageStrategies;
         }
 
-        public GlobalDefineAnalysisResponse GetGlobalDefineAnalysisResults(Dtos.RequestBase<Dtos.Analysis.GlobalDefines.GetGlobalDefinesAnalysisRequest> request)
+        public GlobalDefineAnalysisResponse GetGlobalDefineAnalysisResults(Calretec.ExpertEstimation.Dtos.RequestBase<Calretec.ExpertEstimation.Dtos.Analysis.GlobalDefines.GetGlobalDefinesAnalysisRequest> request)
         {
             var projectId = request.CurrentContext.ProjectId;
             var globalDefineName = request.Request.GlobalDefineName;

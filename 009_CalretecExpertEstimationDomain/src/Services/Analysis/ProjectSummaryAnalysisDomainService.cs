@@ -142,11 +142,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis
             {
                 throw new ExpertEstimationException("Some or part of the Project Analysis options have been not been received.");
             }
-            else if(analysisOptions.ScheduleGroupingOptions.Direct.Values.Any(i => i.Customisation == Calretec.ExpertEstimation.Enums.CustomisedGroupingEnum.CustomOnly))
+            else if(analysisOptions.ScheduleGroupingOptions.Direct.Values.Any(i => i.Customisation == Calretec.ExpertEstimation.Enums.CustomisedGroupingEnum.None))
             {
                 throw new ExpertEstimationException("Cannot set direct cost customisation of NONE.");
             }
-            else if(analysisOptions.ScheduleGroupingOptions.Overhead.Values.Any(i => i.Customisation == Calretec.ExpertEstimation.Enums.CustomisedGroupingEnum.CustomOnly))
+            else if(analysisOptions.ScheduleGroupingOptions.Overhead.Values.Any(i => i.Customisation == Calretec.ExpertEstimation.Enums.CustomisedGroupingEnum.None))
             {
                 throw new ExpertEstimationException("Cannot set overhead cost customisation of NONE.");
             }

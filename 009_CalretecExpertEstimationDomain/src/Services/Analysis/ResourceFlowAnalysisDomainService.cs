@@ -5,7 +5,6 @@ using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Domain.Entities.CashFlowResourceUsageAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.CashFlowScenarioAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate.ResourceScheduleEntities;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Dtos.Analysis.ResourceFlow;

@@ -260,9 +260,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis
 
             // An item contributes only if it is a plain cost schedule item, is Valid, Copied or in
             // Empty mode, is not excluded from the project, and is not a non-contributing formula.
-            var contributingItemStates = new[] { CostScheduleItemState.Valid, CostScheduleItemState.Copied };
-            Func<ICostScheduleItem, bool> contributingItem = csi => csi.ItemType == CostScheduleItemType.CostScheduleItem
-                                                                    && (contributingItemStates.Contains(csi.ItemState) || csi.Mode == CostScheduleItemMode.Empty)
+            var contributingItemStates = new[] { CostScheduleItemState.Finished, CostScheduleItemState.Check };
+            Func<ICostScheduleItem, bool> contributingItem = csi => csi.ItemType == CostScheduleItemType.Contributing
+                                                                    && (contributingItemStates.Contains(csi.ItemState) || csi.Mode == CostScheduleItemMode.Standard)
                                                                     && !csi.ExcludedFromProject
                                                                     && !csi.IsNonContributingFormula;
             bool result = contributingItem(item);

@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Domain.CalculationContexts;
 using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
-using Calretec.ExpertEstimation.Domain.Enums;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
@@ -94,7 +93,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators
                 })
                 .Where(i => i.Children.Any())
                 .Where(i=>i.ParentId != System.Guid.Empty && itemLookup.ContainsKey(i.ParentId))
-                .Where(i=>itemLookup[i.ParentId].Mode == CostScheduleItemMode.Heading)
+                .Where(i=>itemLookup[i.ParentId].Mode == CostScheduleItemMode.TextOnly)
                 .ToDictionary(i => itemLookup[i.ParentId], i => i.Children);
         }
 
@@ -153,7 +152,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators
             foreach (var item in items)
             {
                 results.Add(item);
-                if (item.Mode == CostScheduleItemMode.Heading && itemsByParentId.ContainsKey(item.Id))
+                if (item.Mode == CostScheduleItemMode.TextOnly && itemsByParentId.ContainsKey(item.Id))
                 {
                     GetEffectiveChildren(itemsByParentId[item.Id], itemsByParentId, results);
                 }

@@ -9,7 +9,6 @@ using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Query;
-using Calretec.ExpertEstimation.Domain.Services.Query.CodeSetAllocationsQuery;
 using Calretec.ExpertEstimation.Dtos.CodeSets.Query;
 using Calretec.ExpertEstimation.Dtos.Matrices;
 using Calretec.ExpertEstimation.Dtos.Matrices.Query;
@@ -23,8 +22,6 @@ using Calretec.ExpertEstimation.Domain.Entities.TakeOffSetAggregate;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Services.Clipboard.Shared;
 using Calretec.ExpertEstimation.Dtos;
-using Calretec.ExpertEstimation.Enums.DefineValueTypes;
-using Calretec.ExpertEstimation.Enums.MatrixTypes;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Interfaces.ItemNotes;
 
@@ -154,7 +151,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Clipboard
                         MatrixItemName = item.MatrixItemIdentifier.MatrixItemName
                     },
                 Unit = item.Unit,
-                CostEstimate = (item.Mode == CostScheduleItemMode.Header ||
+                CostEstimate = (item.Mode == CostScheduleItemMode.TextOnly ||
                                 item.IsContributingFormula)
                     ? clipboardCostEstimate
                     : null,
@@ -231,7 +228,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Clipboard
                 LockedSellRate = costScheduleItem.LockedSellRate,
                 ResourceId = costScheduleItem.ResourceId,
                 Unit = costScheduleItem.Unit,
-                CostEstimate = (costScheduleItem.Mode == CostScheduleItemMode.Header ||
+                CostEstimate = (costScheduleItem.Mode == CostScheduleItemMode.TextOnly ||
                                 costScheduleItem.IsContributingFormula)
                     ? clipboardCostEstimate
                     : null,
@@ -633,7 +630,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Clipboard
                 // Only the part before the first dot names the take-off set. For example,
                 // "Site.Area" gives "Site", and a name without a dot is kept whole.
                 takeOffReferences.AddRange(itemResult.ReferencedDefines
-                    .Values.Where(r => r.Scope == DefinedValueType.TakeOff).Select(r => r.Name.Split('.')[0]));
+                    .Values.Where(r => r.Scope == DefinedValueType.TakeOffDefine).Select(r => r.Name.Split('.')[0]));
                 if (item is IHaveAMatrixIdentifier haveMatrixType && haveMatrixType.MatrixItemIdentifier != null)
                 {
                     matrixItemsUsed.Add(haveMatrixType.MatrixItemIdentifier);
@@ -645,7 +642,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Clipboard
                         out var costEstimateResult)) return;
                 takeOffReferences.AddRange(costEstimateResult.LineResults
                     .SelectMany(r => r.ReferencedDefines.Values)
-                    .Where(r => r.Scope == DefinedValueType.TakeOff).Select(r => r.Name.Split('.')[0]));
+                    .Where(r => r.Scope == DefinedValueType.TakeOffDefine).Select(r => r.Name.Split('.')[0]));
             });
 
             takeOffReferences.AddRange(

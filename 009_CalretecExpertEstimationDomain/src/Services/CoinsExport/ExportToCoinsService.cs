@@ -146,10 +146,10 @@ public sealed class ExportToCoinsService : DomainService, IExportToCoinsService
     var exportModel = new CoinsExportModel();
 
     foreach (var costScheduleItem in DirectCostScheduleItems)
-      exportModel.Rows.AddRange(ExportScheduleItem(costScheduleItem, CostScheduleType.Direct));
+      exportModel.Rows.AddRange(ExportScheduleItem(costScheduleItem, CostScheduleType.DirectCostSchedule));
 
     foreach (var costScheduleItem in OverheadCostScheduleItems)
-      exportModel.Rows.AddRange(ExportScheduleItem(costScheduleItem, CostScheduleType.Overhead));
+      exportModel.Rows.AddRange(ExportScheduleItem(costScheduleItem, CostScheduleType.OverheadCostSchedule));
 
     return exportModel;
   }

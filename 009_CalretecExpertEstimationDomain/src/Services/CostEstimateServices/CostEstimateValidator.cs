@@ -42,7 +42,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.CostEstimateServices
         /// </summary>
         public static bool IsEligibleForProrataChange(this ICostEstimate estimate, decimal? quantity)
         {
-            if (estimate != null && estimate.EstimateRepresents == Enums.EstimateRepresents.EstimateIsMake)
+            if (estimate != null && estimate.EstimateRepresents == Enums.EstimateRepresents.Total)
             {
                 if (estimate.Lines.Any(l => l.IsEligibleForProrata) && quantity.HasValue)
                 {

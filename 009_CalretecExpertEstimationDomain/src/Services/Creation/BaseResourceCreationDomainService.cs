@@ -157,7 +157,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 
             // Any type other than AccumulatingUsage is cast to IUpdatableBaseResource; a source
             // that does not implement it throws InvalidCastException.
-            if (sourceResource.ResourceType != ResourceType.AccumulatingUsage)
+            if (sourceResource.ResourceType != ResourceType.Group)
             {
                 var sourceBaseResource = (IUpdatableBaseResource)sourceResource;
 

@@ -9,6 +9,7 @@ using Calretec.ExpertEstimation.WebServices.CarbonProfiles;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 using ICarbonFactor = Calretec.ExpertEstimation.Interfaces.ICarbonFactor;
 using ICarbonProfile = Calretec.ExpertEstimation.Interfaces.ICarbonProfile;
 using ICarbonProfileAllocation = Calretec.ExpertEstimation.Interfaces.ICarbonProfileAllocation;

@@ -60,7 +60,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
         public CreateScenarioResponse CreateScenario(Guid projectId, CreateScenarioRequest request)
         {
             var isInvalidRequest = request.ActivitySource == ActivitySource.CodeSet &&
-                                   request.CalculationMethod == CashFlowCalculationMethod.QuantityOverTime;
+                                   request.CalculationMethod == CashFlowCalculationMethod.QuantitiesOverTime;
 
             if (isInvalidRequest)
             {
@@ -293,7 +293,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                 var newActivityNumber = GetActivityNumberFromScheduleItem(projectId, costScheduleItem);
                 ActivityHelper.OffsetActivityNumbers(scenario, projectId, newActivityNumber, 1);
 
-                if (scenario.CalculationMethod == CashFlowCalculationMethod.QuantityOverTime)
+                if (scenario.CalculationMethod == CashFlowCalculationMethod.QuantitiesOverTime)
                 {
                     activity = new Activity(
                         scenario,
@@ -452,7 +452,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
             });
 
             var codeSetName = "Imported Code Set".ToUniqueString(existingCodeSetNames, StringComparison.CurrentCultureIgnoreCase);
-            var codeSet = new CodeSet(Guid.NewGuid(), codeSetName, string.Empty, string.Empty, true, CodeSetInheritAllocationsMode.DoNotInherit, codes);
+            var codeSet = new CodeSet(Guid.NewGuid(), codeSetName, string.Empty, string.Empty, true, CodeSetInheritAllocationsMode.Independent, codes);
 
             codeSets.AddCodeSet(projectId, codeSet);
 
@@ -469,7 +469,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
             var cashFlowScenarioName = "Imported Scenario".ToUniqueString(existingCashFlowNames, StringComparison.CurrentCultureIgnoreCase);
 
             var scenario = cashFlowScenarios.CreateScenario(cashFlowScenarioName, string.Empty, request.CalendarId, null,
-                CashFlowCalculationMethod.DefaultSchedule, null, null, null, codeSet.Id);
+                CashFlowCalculationMethod.ScheduledActivities, null, null, null, codeSet.Id);
 
             CreateActivitiesFromCodeSet(projectId, scenario, codeSet, requestsByCodeId);
 
@@ -487,7 +487,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
             var overheadCostItems = GetOverheadCostScheduleItems(projectId);
 
             var uniqueId = 1;
-            var activities = calculationMethod == CashFlowCalculationMethod.QuantityOverTime
+            var activities = calculationMethod == CashFlowCalculationMethod.QuantitiesOverTime
                 ? CreateQuantityOverTimeActivities(directCostItems, overheadCostItems, startDate, finishDate, periodLength, ref uniqueId)
                 : CreateDefaultScheduleActivities(directCostItems, overheadCostItems, ref uniqueId);
 

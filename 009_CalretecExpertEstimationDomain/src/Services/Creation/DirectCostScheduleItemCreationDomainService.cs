@@ -30,7 +30,6 @@ using Calretec.ExpertEstimation.Dtos.CodeSets.Command;
 using Calretec.ExpertEstimation.Dtos.CostSchedules;
 using Calretec.ExpertEstimation.Dtos.GlobalDefines;
 using Calretec.ExpertEstimation.Dtos.Matrices;
-using Calretec.ExpertEstimation.Dtos.ResourceSchedule;
 using Calretec.ExpertEstimation.Dtos.TakeOffSets;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
@@ -41,6 +40,7 @@ using Calretec.ExpertEstimation.Interfaces.ItemNotes;
 using Calretec.ExpertEstimation.ReInsert;
 using Calretec.ExpertEstimation.WebServices.CostSchedule;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
+using Calretec.ExpertEstimation.Domain.Services.Update;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Creation
 {
@@ -524,7 +524,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 			                                            .Select(c => c.Id)
 			                                            .ToHashSet();
 			IUpdatableCostEstimate costEstimate = _costEstimateCreationDomainService.CreateCostEstimate(
-				projectId, defaultEstimateMode, EstimateRepresents.GrandTotal);
+				projectId, defaultEstimateMode, EstimateRepresents.Total);
 
 			IDirectCostScheduleItem newItem = schedule.AddItem(costEstimate.Id);
 
@@ -588,12 +588,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 
 			if (request.AnticipatedTotal.HasValue)
 			{
-				item.SetAnticipatedValue(projectId, request.AnticipatedTotal, AnticipatedValueType.Total);
+				item.SetAnticipatedValue(projectId, request.AnticipatedTotal, AnticipatedValueType.AnticipatedTotal);
 			}
 
 			if (request.AnticipatedRate.HasValue)
 			{
-				item.SetAnticipatedValue(projectId, request.AnticipatedRate, AnticipatedValueType.Rate);
+				item.SetAnticipatedValue(projectId, request.AnticipatedRate, AnticipatedValueType.AnticipatedRate);
 			}
 
 			item.SetHighlight(projectId, request.Highlight.GetColor());
@@ -724,11 +724,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 				if (request.Fields.HasFlag(DirectCostScheduleItemFields.AnticipatedRate) &&
 				    request.AnticipatedRate.IsNotNull())
 				{
-					item.SetAnticipatedValue(projectId, request.AnticipatedRate, AnticipatedValueType.Rate);
+					item.SetAnticipatedValue(projectId, request.AnticipatedRate, AnticipatedValueType.AnticipatedRate);
 				}
 				else
 				{
-					item.SetAnticipatedValue(projectId, request.AnticipatedTotal, AnticipatedValueType.Total);
+					item.SetAnticipatedValue(projectId, request.AnticipatedTotal, AnticipatedValueType.AnticipatedTotal);
 				}
 			}
 
@@ -768,7 +768,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 				}
 			}
 
-			if (request.Fields.HasFlag(DirectCostScheduleItemFields.Type))
+			if (request.Fields.HasFlag(DirectCostScheduleItemFields.ItemType))
 			{
 				item.SetItemType(projectId, request.ItemType);
 			}
@@ -783,7 +783,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 				item.SetItemState(projectId, request.ItemState);
 			}
 
-			if (request.Fields.HasFlag(DirectCostScheduleItemFields.UserColumns))
+			if (request.Fields.HasFlag(DirectCostScheduleItemFields.UserColumnValue))
 			{
                 request.UserColumnValues
 	                .ForEach(changeRequest => item.SetUserColumnValue(projectId, changeRequest.Key, changeRequest.Value));
@@ -835,7 +835,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 				// in the gap.
 				int currentLineNumber = targetLineNumber + itemNumber;
 				IUpdatableCostEstimate costEstimate = _costEstimateCreationDomainService.CreateCostEstimate(
-					projectId, defaultEstimateMode, EstimateRepresents.GrandTotal);
+					projectId, defaultEstimateMode, EstimateRepresents.Total);
 
 				// Insert at the current line number because we've already incremented subsequent line numbers.
 				IDirectCostScheduleItem insertedItem = schedule.AddItem(currentLineNumber, costEstimate.Id);

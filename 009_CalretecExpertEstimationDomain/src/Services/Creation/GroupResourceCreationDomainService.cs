@@ -144,7 +144,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 
             // The copy gets a new cost estimate that keeps the source's calculation mode and is
             // always set to represent lines.
-            var clonedCostEstimate = new Entities.CostEstimateAggregate.CostEstimate(sourceCostEstimate.Mode, EstimateRepresents.Lines);
+            var clonedCostEstimate = new Entities.CostEstimateAggregate.CostEstimate(sourceCostEstimate.Mode, EstimateRepresents.Rate);
 
             // The folder is resolved before any lines are copied, so an unknown resource type
             // category throws before any work is done on the copy.

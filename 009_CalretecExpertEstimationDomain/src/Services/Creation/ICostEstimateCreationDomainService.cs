@@ -5,9 +5,9 @@ using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate;
 using Calretec.ExpertEstimation.Dtos.GlobalDefines;
 using Calretec.ExpertEstimation.Dtos.TakeOffSets;
-using Calretec.ExpertEstimation.Entities;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Creation
 {
@@ -29,7 +29,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
             IEnumerable<IResource> currentProjectResources,
             Matrices matrices,
             IDictionary<string, string> renamedResourcesDuringPaste,
-            IEnumerable<GlobalDefinePasteRequest> newGlobalDefines,
+            IEnumerable<GlobalDefinePasteRequestDto> newGlobalDefines,
             IEnumerable<TakeOffSetPasteRequest> takeOffSetResolutions,
             bool costEstimateLineCountMustMatchExistingData = false,
             bool mapOverExistingCostEstimateLines = true,

@@ -3,6 +3,7 @@ using System;
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Entities;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Creation
 {

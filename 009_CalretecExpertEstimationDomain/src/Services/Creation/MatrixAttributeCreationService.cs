@@ -7,6 +7,7 @@ using Calretec.ExpertEstimation.ReInsert;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Creation
 {

@@ -274,7 +274,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
         private static bool IsPasteAdd(MatrixItemPasteRequest request)
         {
             return request.Conflict == MatrixItemConflictType.AddNew ||
-                   request.Conflict == MatrixItemConflictType.NoConflict;
+                   request.Conflict == MatrixItemConflictType.None;
         }
 
         private static bool IsPasteUpdate(MatrixItemPasteRequest request)

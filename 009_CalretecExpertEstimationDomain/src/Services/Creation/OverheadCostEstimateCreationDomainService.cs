@@ -4,6 +4,7 @@ using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Entities;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Creation
 {

@@ -1,49 +1,31 @@
 using Autofac;
-using Calretec.ExpertEstimation.APIv2Models.Jobs;
-using Calretec.ExpertEstimation.Async;
-using Calretec.ExpertEstimation.BatchCommands;
 using Calretec.ExpertEstimation.Calculations;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage;
 using Calretec.ExpertEstimation.ClipboardModel;
-using Calretec.ExpertEstimation.CodeSets;
 using Calretec.ExpertEstimation.Domain.CalculationContexts;
 using Calretec.ExpertEstimation.Domain.Checks.CostScheduleItems;
-using Calretec.ExpertEstimation.Domain.Constants;
 using Calretec.ExpertEstimation.Domain.Entities.CodeAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.Jobs;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate;
-using Calretec.ExpertEstimation.Domain.Enums;
-using Calretec.ExpertEstimation.Domain.Events.Bus;
-using Calretec.ExpertEstimation.Domain.Events.CostSchedules;
-using Calretec.ExpertEstimation.Domain.Events.CostSchedules.Overhead;
-using Calretec.ExpertEstimation.Domain.Exceptions.CodeSets;
-using Calretec.ExpertEstimation.Domain.Exceptions.CostSchedules;
 using Calretec.ExpertEstimation.Domain.Extensions;
 using Calretec.ExpertEstimation.Domain.Facts.OverheadCostSchedule;
 using Calretec.ExpertEstimation.Domain.Helpers;
 using Calretec.ExpertEstimation.Domain.Helpers.CostEstimate;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Models;
-using Calretec.ExpertEstimation.Domain.Notifications;
-using Calretec.ExpertEstimation.Domain.Policies.CodeSets;
 using Calretec.ExpertEstimation.Domain.Properties;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CostSchedule;
-using Calretec.ExpertEstimation.Domain.Services.ClipboardFactories;
-using Calretec.ExpertEstimation.Domain.Services.CodeSets;
 using Calretec.ExpertEstimation.Domain.Services.Paste;
 using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Domain.Services.ReInsert;
-using Calretec.ExpertEstimation.Domain.UndoableActions;
 using Calretec.ExpertEstimation.Domain.UndoSteps.CostSchedules;
 using Calretec.ExpertEstimation.Domain.UndoSteps.CostSchedules.Overhead;
 using Calretec.ExpertEstimation.Dtos.CodeSets;
 using Calretec.ExpertEstimation.Dtos.CodeSets.Command;
 using Calretec.ExpertEstimation.Dtos.CostSchedules;
-using Calretec.ExpertEstimation.Dtos.CostSchedules.ApiCostScheduleItemCreationModels;
 using Calretec.ExpertEstimation.Dtos.GlobalDefines;
 using Calretec.ExpertEstimation.Dtos.TakeOffSets;
 using Calretec.ExpertEstimation.Enums;
@@ -52,9 +34,7 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Interfaces.CostEstimates;
 using Calretec.ExpertEstimation.Interfaces.ItemNotes;
-using Calretec.ExpertEstimation.Interfaces.Services;
 using Calretec.ExpertEstimation.ReInsert;
-using Calretec.ExpertEstimation.SystemWrappers.Interfaces;
 using Calretec.ExpertEstimation.WebServices.CostSchedule;
 using Calretec.ExpertEstimation.WebServices.OverheadCostSchedule;
 using Serilog;
@@ -63,6 +43,7 @@ using SerilogMetrics;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Services.Update;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Creation
 {
@@ -286,7 +267,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
             foreach (var csi in request.CostScheduleItems.OrderBy(csi => csi.LineNumber))
             {
                 var itemCostEstimate = _costEstimateCreationDomainService.CreateCostEstimate(projectId,
-                    csi.CostEstimate?.Mode ?? CostEstimateCalculationMode.QuantityRate, csi.CostEstimate?.EstimateRepresents ?? 0);
+                    csi.CostEstimate?.Mode ?? CostEstimateCalculationMode.Quantity, csi.CostEstimate?.EstimateRepresents ?? 0);
 
                 var item = schedule.AddItem(updatedInsertLineNumber, itemCostEstimate.Id);
 
@@ -617,12 +598,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 
             if (request.AnticipatedTotal.HasValue)
             {
-                item.SetAnticipatedValue(projectId, request.AnticipatedTotal, AnticipatedValueType.Total);
+                item.SetAnticipatedValue(projectId, request.AnticipatedTotal, AnticipatedValueType.AnticipatedTotal);
             }
 
             if (request.AnticipatedRate.HasValue)
             {
-                item.SetAnticipatedValue(projectId, request.AnticipatedRate, AnticipatedValueType.Rate);
+                item.SetAnticipatedValue(projectId, request.AnticipatedRate, AnticipatedValueType.AnticipatedRate);
             }
 
             item.SetItemState(projectId, request.ItemState);
@@ -745,11 +726,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                 // the total is applied, even when only the rate flag was set.
                 if (request.Fields.HasFlag(OverheadCostScheduleItemFields.AnticipatedRate) && request.AnticipatedRate.IsNotNull())
                 {
-                    item.SetAnticipatedValue(projectId, request.AnticipatedRate, AnticipatedValueType.Rate);
+                    item.SetAnticipatedValue(projectId, request.AnticipatedRate, AnticipatedValueType.AnticipatedRate);
                 }
                 else
                 {
-                    item.SetAnticipatedValue(projectId, request.AnticipatedTotal, AnticipatedValueType.Total);
+                    item.SetAnticipatedValue(projectId, request.AnticipatedTotal, AnticipatedValueType.AnticipatedTotal);
                 }
             }
 
@@ -794,7 +775,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                 item.SetItemState(projectId, request.ItemState);
             }
 
-            if (request.Fields.HasFlag(OverheadCostScheduleItemFields.UserColumnValues))
+            if (request.Fields.HasFlag(OverheadCostScheduleItemFields.UserColumnValue))
             {
                 request.UserColumnValues.ForEach(changeRequest => item.SetUserColumnValue(projectId, changeRequest.Key, changeRequest.Value));
             }

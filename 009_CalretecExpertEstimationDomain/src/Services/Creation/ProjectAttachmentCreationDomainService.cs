@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using Calretec.ExpertEstimation.Domain.Entities.AttachmentAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAttachmentsAggregate;
-using Calretec.ExpertEstimation.Domain.Factories;
 using Calretec.ExpertEstimation.Domain.Facts.Spreadsheets;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;

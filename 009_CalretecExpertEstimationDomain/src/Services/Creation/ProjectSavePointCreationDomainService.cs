@@ -16,7 +16,6 @@ using Calretec.ExpertEstimation.Dtos.ProjectSavePoints.Command;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Wrappers;
 using ExpertEstimationExceptions = Calretec.ExpertEstimation.Exceptions;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Creation
@@ -61,7 +60,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
         /// Loads the save points for write before exporting, so the new save point joins the same
         /// aggregate that the size check reads.
         /// </summary>
-        public ISavePoint Create(Dtos.RequestBase<CreateProjectSavePointRequest> request)
+        public ISavePoint Create(Calretec.ExpertEstimation.Dtos.RequestBase<CreateProjectSavePointRequest> request)
         {
             var savePoints = _projectSavePointsRepository.GetForWrite(request.CurrentContext.ProjectId, UnitOfWork);
 

@@ -2,7 +2,6 @@ using System.Linq;
 using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Services.Controller.QuotationComparisons;
-using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
 using Calretec.ExpertEstimation.Exceptions.QuotationComparison;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;

@@ -10,7 +10,6 @@ using Calretec.ExpertEstimation.Domain.Models.CostEstimates;
 using Calretec.ExpertEstimation.Domain.Models.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Controller.QuotationComparisons;
-using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
 using Calretec.ExpertEstimation.Dtos.Quotations;
 using Calretec.ExpertEstimation.Exceptions.QuotationComparison;
 using Calretec.ExpertEstimation.Extensions;

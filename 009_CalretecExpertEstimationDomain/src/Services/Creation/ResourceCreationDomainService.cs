@@ -6,7 +6,6 @@ using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplatesAggregate;
 using Calretec.ExpertEstimation.Dtos.CodeSets;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate;
-using Calretec.ExpertEstimation.Domain.Exceptions.Factors;
 using Calretec.ExpertEstimation.Domain.Facts.Resources;
 using Calretec.ExpertEstimation.Domain.Helpers.CostEstimate;
 using Calretec.ExpertEstimation.Domain.Helpers.Resource;
@@ -188,9 +187,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 			//Dictionary of Resource and Date time of value
 			var rateLockedResourcesTimestamp = resourcePasteModels.ToDictionaryWithCapacity(k => k.entity, v => v.resource.RateLastChanged ?? DateTime.Now);
 
-			// Only ResourceType.Resource entities are group resources with estimates, so the cast
+			// Only ResourceType.Other entities are group resources with estimates, so the cast
 			// below depends on this filter.
-			var formulaActiveResources = resourcePasteModels.Where(m => m.entity.ResourceType == ResourceType.Resource);
+			var formulaActiveResources = resourcePasteModels.Where(m => m.entity.ResourceType == ResourceType.Other);
 			var changedDefineLookup = CostEstimateLineHelper.GetChangedDefines(newGlobalDefines, newTakeOffs);
 
 			foreach (var resourcePasteModel in formulaActiveResources)
@@ -330,8 +329,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 
 					// Group and base resources cannot be converted into each other. Changes
 					// between base types are allowed.
-					if ((request.Resource.ResourceType == ResourceType.Resource && resource.ResourceType != ResourceType.Resource) ||
-						(request.Resource.ResourceType != ResourceType.Resource && resource.ResourceType == ResourceType.Resource))
+					if ((request.Resource.ResourceType == ResourceType.Other && resource.ResourceType != ResourceType.Other) ||
+						(request.Resource.ResourceType != ResourceType.Other && resource.ResourceType == ResourceType.Other))
 					{
 						throw new InvalidOperationException($"Cannot convert a {resource.ResourceType.ToDescription()} resource to a " +
 							$"{request.Resource.ResourceType.ToDescription()} resource.");
@@ -395,7 +394,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 			resource.SetProjectSource(projectId, projectSource);
 			resource.UpdateUserColumnValues(projectId, request.Resource.UserColumnValues);
 
-			if (resource.ResourceType == ResourceType.Resource)
+			if (resource.ResourceType == ResourceType.Other)
 			{
 				var groupResource = (IUpdatableGroupResource)resource;
 				groupResource.SetBaseQuantity(projectId, request.Resource.BaseQuantity.GetValueOrDefault());

@@ -8,6 +8,7 @@ using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.ReInsert;
 using Calretec.ExpertEstimation.Exceptions.Matrices;
 using Calretec.ExpertEstimation.ReInsert;
+using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Deletion
 {

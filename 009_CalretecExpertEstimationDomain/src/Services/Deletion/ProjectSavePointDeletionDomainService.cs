@@ -4,7 +4,6 @@ using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.ReInsert;
 using Calretec.ExpertEstimation.Dtos;
-using Calretec.ExpertEstimation.Dtos.Extensions;
 using Calretec.ExpertEstimation.Dtos.ProjectSavePoints.Command;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;

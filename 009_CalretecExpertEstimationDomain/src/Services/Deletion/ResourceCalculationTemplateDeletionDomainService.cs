@@ -7,6 +7,7 @@ using Calretec.ExpertEstimation.ReInsert;
 using Calretec.ExpertEstimation.WebServices.ResourceCalculationTemplate;
 using System;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Deletion
 {

@@ -4,6 +4,7 @@ using Calretec.ExpertEstimation.WebServices.SpreadGroup;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Deletion
 {

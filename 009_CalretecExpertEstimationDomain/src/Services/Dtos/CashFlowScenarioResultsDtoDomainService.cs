@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Calculations.CalculatedCashFlowScenarios;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
-using Calretec.ExpertEstimation.Calculations.Constants;
-using Calretec.ExpertEstimation.Calculations.CreateCashFlowScenario;
-using Calretec.ExpertEstimation.Calculations.Extensions;
 using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Domain.Entities.CashFlowResourceUsageAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.CashFlowResultsAggregate;

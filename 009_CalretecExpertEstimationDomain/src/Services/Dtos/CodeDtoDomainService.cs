@@ -36,7 +36,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
             // is looked at. So an unsaved misallocation code is reported as New, not as
             // Misallocation.
             var codeType = code.Id == Guid.Empty
-                ? CodeType.New : code.IsMisallocationCode
+                ? CodeType.Standard : code.IsMisallocationCode
                 ? CodeType.Misallocation
                 : CodeType.Standard;
 

@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Calculations.Calculators;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
-using Calretec.ExpertEstimation.Calculations.Interfaces;
 using Calretec.ExpertEstimation.Domain.Entities.CodeSetAllocationAggregate;
 using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Extensions;

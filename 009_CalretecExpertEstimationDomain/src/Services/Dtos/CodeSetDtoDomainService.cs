@@ -12,7 +12,6 @@ using Calretec.ExpertEstimation.Interfaces.CodeSets;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Unit = Calretec.ExpertEstimation.Calculations.CalculatedEntities.Unit;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Dtos
 {

@@ -6,6 +6,7 @@ using Calretec.ExpertEstimation.Dtos.Formatting;
 using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.WebServices.Shared;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Dtos
 {

@@ -20,6 +20,7 @@ using System.Linq;
 using Calretec.ExpertEstimation.Enums;
 using Range = Calretec.ExpertEstimation.Utils.Range<int>;
 using Calretec.ExpertEstimation.Utils;
+using Calretec.ExpertEstimation.WebServices.Shared;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Dtos
 {

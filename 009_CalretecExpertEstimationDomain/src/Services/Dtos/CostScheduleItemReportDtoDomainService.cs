@@ -15,7 +15,6 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Utils;
-using Calretec.ExpertEstimation.Utils.Writers;
 // ReSharper disable CheckNamespace
 
 namespace Calretec.ExpertEstimation.Domain.Services.Dtos

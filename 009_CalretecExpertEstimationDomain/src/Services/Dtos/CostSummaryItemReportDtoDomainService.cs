@@ -16,6 +16,8 @@ using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Utils;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.Enums;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Dtos
 {

@@ -103,14 +103,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
 
                     // Header rows stop after the sell and spread figures, so they never carry
                     // resource or carbon quantities.
-                    if (item.ItemType == CostScheduleItemType.Header)
+                    if (item.ItemType == CostScheduleItemType.RateOnly)
                         return dto;
 
                     // For normal, non-contributing lines, hidden lines named in the formula's
                     // referenced ranges are subtracted once per reference from the line's own
                     // usage. Overhead-mode or contributing lines, or any line when result is null,
                     // skip this netting.
-                    if (result != null && item.Mode == CostScheduleItemMode.Normal && item.IsContributingFormula == false)
+                    if (result != null && item.Mode == CostScheduleItemMode.Standard && item.IsContributingFormula == false)
                     {
                         var lineReferenceCounts = GetLineReferenceCounts(result.ReferencedLines);
 
@@ -243,7 +243,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
             CostScheduleItemMode mode,
             IDirectCostScheduleItemCalculationResult result)
         {
-            return result != null && mode != CostScheduleItemMode.Overhead
+            return result != null && mode != CostScheduleItemMode.TextOnly
                 ? result.EstimatedTotal
                 : null;
         }

@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Dtos.CodeSets;
 using Calretec.ExpertEstimation.Dtos.Codes;
-using Calretec.ExpertEstimation.Dtos.TaxRates;
 using Calretec.ExpertEstimation.Interfaces.CodeSets;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Dtos;

@@ -3,7 +3,6 @@ using Calretec.ExpertEstimation.Dtos.Formatting;
 using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Interfaces.CodeSets;
-using Calretec.ExpertEstimation.Interfaces.GlobalDefines;
 using System;
 using System.Collections.Generic;
 

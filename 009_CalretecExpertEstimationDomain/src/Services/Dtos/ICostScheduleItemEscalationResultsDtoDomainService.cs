@@ -5,7 +5,6 @@ using Calretec.ExpertEstimation.Domain.Entities.EscalationAggregate;
 using Calretec.ExpertEstimation.Dtos.Analysis.EscalationAnalysis;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Interfaces.CodeSets;
-using Calretec.ExpertEstimation.Interfaces.GlobalDefines;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Dtos;
 

@@ -5,7 +5,6 @@ using Calretec.ExpertEstimation.Dtos.ItemNotes;
 using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Interfaces.CodeSets;
-using Calretec.ExpertEstimation.Interfaces.GlobalDefines;
 using System;
 using System.Collections.Generic;
 using Calretec.ExpertEstimation.Domain.Interfaces;

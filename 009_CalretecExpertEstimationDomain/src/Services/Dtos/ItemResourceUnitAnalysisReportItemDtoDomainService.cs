@@ -29,7 +29,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
                     Description = item.Description,
                     Quantity = item.Quantity,
                     Unit = item.Unit,
-                    UnitTotals = item.ItemType == CostScheduleItemType.Item && usageByItemId.ContainsKey(item.Id)
+                    UnitTotals = item.ItemType == CostScheduleItemType.Contributing && usageByItemId.ContainsKey(item.Id)
                         ? (Dictionary<string, decimal>)usageByItemId[item.Id].UnitQuantities
                         : new Dictionary<string, decimal>()
                 }

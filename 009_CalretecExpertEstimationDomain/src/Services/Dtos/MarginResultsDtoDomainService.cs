@@ -1,6 +1,7 @@
 using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
+using Calretec.ExpertEstimation.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Dtos
 {

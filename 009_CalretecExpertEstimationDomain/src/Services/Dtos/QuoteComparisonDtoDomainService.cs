@@ -1,6 +1,5 @@
 using System;
 using Calretec.ExpertEstimation.Dtos.Quotations;
-using Calretec.ExpertEstimation.Expertise.Domain.Services;
 using Calretec.ExpertEstimation.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Dtos

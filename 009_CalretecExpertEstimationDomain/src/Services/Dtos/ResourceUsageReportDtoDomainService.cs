@@ -11,7 +11,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
         /// Totals are read from already estimated costs; the selector picks which total per
         /// resource type, and a null result is kept as null in the dictionary.
         /// </summary>
-        public ResourceUsagesForReportsDto Map(ResourceUsage resourceUsage, ProjectEstimatedCosts projectEstimatedCosts, System.Func<Interfaces.IResourceTypeEstimatedCosts, decimal?> totalSelector)
+        public ResourceUsagesForReportsDto Map(ResourceUsage resourceUsage, ProjectEstimatedCosts projectEstimatedCosts, System.Func<Calretec.ExpertEstimation.Interfaces.IResourceTypeEstimatedCosts, decimal?> totalSelector)
         {
              var resourceUsagesForReports = new ResourceUsagesForReportsDto
                  {

@@ -170,7 +170,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
                             Id = a.item.Id,
                             SpreadAllocationValueByOverheadItemId = CreateDictionary(a.spreadResult?.OverheadSpread?.SpecificAllocationValueBySourceId),
                             SpreadAllocationValueByHiddenItemId = CreateDictionary(a.spreadResult?.HiddenItemSpread?.SpecificAllocationValueBySourceId),
-                            NominationType = a.item?.NominationType ?? NominationType.NoNomination,
+                            NominationType = a.item?.NominationType ?? NominationType.None,
                             NominationValue = a.item?.NominationValue,
                             SpreadGroup = spreadGroupRepoItems.FirstOrDefault(i => i.AssignedDirectCostScheduleIds.Contains(a.item.Id))?.Id,
                             LockedSellRate = a.item?.LockedSellRate,

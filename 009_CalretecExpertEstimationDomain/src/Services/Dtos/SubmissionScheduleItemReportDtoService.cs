@@ -5,8 +5,6 @@ using System.Windows.Media;
 using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.DomainServiceInterfaces.Dtos;
-using Calretec.ExpertEstimation.DomainServices;
 using Calretec.ExpertEstimation.Dtos.Formatting;
 using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Dtos.SpreadAnalysis;
@@ -58,7 +56,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
                 ItemNumber = directCostScheduleItem.ItemNumber,
                 ItemType = directCostScheduleItem.ItemType,
                 Mode = GetMode(directCostScheduleItem),
-                Quantity = directCostScheduleItem.ItemType == CostScheduleItemType.Calculation ? null : directCostScheduleItem.Quantity,
+                Quantity = directCostScheduleItem.ItemType == CostScheduleItemType.RateOnly ? null : directCostScheduleItem.Quantity,
                 Unit = directCostScheduleItem.Unit,
                 SellRate = spreadResult?.SellRate,
                 SellTotal = spreadResult?.SellTotal,
@@ -170,7 +168,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
             }
             // Only Normal items collect their own totals plus the hidden, overhead, risk, margin
             // and adjustment spreads; other item types keep all zeros.
-            if (calculationResult.ItemType == CostScheduleItemType.Normal)
+            if (calculationResult.ItemType == CostScheduleItemType.Contributing)
             {
                 // Null totals count as zero so every resource type can be summed.
                 AppendSpreadAmountToResourceTypeValues(result, calculationResult.ResourceTypeTotals.ToDictionary(k => k.Key, v => v.Value ?? decimal.Zero));
@@ -196,7 +194,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
             }
             foreach (KeyValuePair<ResourceType, decimal> kvp in resourceTypeSpreadAmounts)
             {
-                if (kvp.Key == ResourceType.Unknown) continue;
+                if (kvp.Key == ResourceType.Group) continue;
                 if (!resTypeResults.ContainsKey(kvp.Key))
                 {
                     resTypeResults.Add(kvp.Key, decimal.Zero);
@@ -211,7 +209,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
             // them.
             if (scheduleItem.IsContributingFormula)
             {
-                return CostScheduleItemMode.Normal;
+                return CostScheduleItemMode.Standard;
             }
             return scheduleItem.Mode;
         }

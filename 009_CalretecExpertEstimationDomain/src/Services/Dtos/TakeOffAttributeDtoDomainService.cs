@@ -1,6 +1,4 @@
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.DomainServiceInterfaces.Dtos;
-using Calretec.ExpertEstimation.DomainServices;
 using Calretec.ExpertEstimation.Dtos.TakeOffs;
 using Calretec.ExpertEstimation.Interfaces;
 

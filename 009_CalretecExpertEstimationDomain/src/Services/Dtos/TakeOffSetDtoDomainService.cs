@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.DomainServiceInterfaces.Dtos;
-using Calretec.ExpertEstimation.DomainServices;
 using Calretec.ExpertEstimation.Dtos.Formatting;
 using Calretec.ExpertEstimation.Dtos.TakeOffSets;
 using Calretec.ExpertEstimation.Dtos.TakeOffs;

@@ -1,7 +1,5 @@
 using System;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.DomainServiceInterfaces.Dtos;
-using Calretec.ExpertEstimation.DomainServices;
 using Calretec.ExpertEstimation.Dtos.FunctionMetadata;
 using Calretec.ExpertEstimation.Enums;
 
@@ -37,7 +35,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
             switch (attributeType)
             {
                 case MatrixAttributeType.Matrix:
-                    return DefineType.MatrixAttribute;
+                    return DefineType.MatrixInputAttribute;
             }
             return DefineType.TakeOff;
         }

@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.Domain.Entities.EstimatedCostsAggregate;
-using Calretec.ExpertEstimation.Domain.Services.Matrices;
 using Calretec.ExpertEstimation.Dtos.Matrices;
 using Calretec.ExpertEstimation.Dtos.Resources;
 using Calretec.ExpertEstimation.Enums;

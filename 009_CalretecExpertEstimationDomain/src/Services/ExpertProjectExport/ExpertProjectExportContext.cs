@@ -23,6 +23,7 @@ using Calretec.ExpertEstimation.Interfaces.CodeSets;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using MarginSettings = Calretec.ExpertEstimation.Domain.Entities.MarginSettingsAggregate.MarginSettings;
 
 namespace Calretec.ExpertEstimation.Domain.Services.ExpertProjectExport
 {

@@ -8,12 +8,10 @@ using Calretec.ExpertEstimation.Domain.Entities.MarginResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ReportSettingsAggregate;
 using Calretec.ExpertEstimation.Domain.Enumerations;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator;
-using Calretec.ExpertEstimation.Domain.Services.CashFlowCosts.Models;
 using Calretec.ExpertEstimation.Domain.Services.ExpertProjectExport.Mappers;
 using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Dtos;
@@ -38,11 +36,8 @@ using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.SpreadResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Models.Accumulators;
-using Calretec.ExpertEstimation.Domain.Services.ExpertProjectExport.Mappers.CostEstimate;
-using Calretec.ExpertEstimation.Domain.Services.ExpertProjectExport.Mappers.DirectCostSchedule;
-using Calretec.ExpertEstimation.Domain.Services.ExpertProjectExport.Mappers.OverheadCostSchedule;
-using Calretec.ExpertEstimation.Domain.Services.Query.CalculationResults;
 using Calretec.ExpertEstimation.Interfaces.CodeSets;
+using MarginSettings = Calretec.ExpertEstimation.Domain.Entities.MarginSettingsAggregate.MarginSettings;
 
 namespace Calretec.ExpertEstimation.Domain.Services.ExpertProjectExport
 {

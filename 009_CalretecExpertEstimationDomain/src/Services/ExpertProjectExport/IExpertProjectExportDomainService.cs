@@ -1,9 +1,7 @@
 using System;
-using Calretec.ExpertEstimation.Dtos.ImportExport.ExpertProject;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.ImportExport.ExpertProject;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
-using Calretec.ExpertEstimation.WebServices.Responses;
 
 
 namespace Calretec.ExpertEstimation.Domain.Services.ExpertProjectExport

@@ -124,7 +124,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
             {
                 LineNumber = scheduleItem.LineNumber,
                 ItemNumber = scheduleItem.ItemNumber,
-                ItemState = CostScheduleItemState.Enabled,
+                ItemState = CostScheduleItemState.Unfinished,
                 Description = parserResult.Description,
                 Formula = parserResult.Formula,
                 Unit = scheduleItem.Unit,
@@ -139,7 +139,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
                 // RO marks subtotals, T clears the quantity, and E excludes the item from the
                 // project. Any other code keeps the parsed defaults.
                 case "RO":
-                    result.ItemType = CostScheduleItemType.Subtotal;
+                    result.ItemType = CostScheduleItemType.Contributing;
                     break;
                 case "T":
                     result.Quantity = null;
@@ -300,7 +300,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
                         IsGroupResource = true,
 
                         // Set the default state for group resources
-                        State = ResourceState.Active,
+                        State = ResourceState.Unfinished,
 
                         // Use folder assignment that was created in previous step
                         FolderId = subCategory?.Id ?? category.Id,
@@ -332,10 +332,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
             return new CostEstimateExportModel
             {
                 // Estimates represent direct cost
-                EstimateRepresents = EstimateRepresents.DirectCost,
+                EstimateRepresents = EstimateRepresents.Total,
 
                 // Always use formula to calculate estimates, CATS exports only formula
-                Mode = CostEstimateCalculationMode.Formula,
+                Mode = CostEstimateCalculationMode.Quantity,
 
                 // Use Select method to map import model estimate line to export model
                 Lines = estimateLines.Select(line =>
@@ -430,19 +430,19 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
 
         private readonly IDictionary<string, ResourceType> _resourceTypeLookup = new Dictionary<string, ResourceType>
         {
-            { "L", ResourceType.Labor },
+            { "L", ResourceType.Labour },
             { "M", ResourceType.Material },
             { "P", ResourceType.Plant },
-            { "S", ResourceType.SubContractor },
-            { "O", ResourceType.Overhead },
+            { "S", ResourceType.Subcontract },
+            { "O", ResourceType.Other },
             { "G", ResourceType.Group },
         };
 
         private readonly IDictionary<string, ResourceState> _resourceStateLookup = new Dictionary<string, ResourceState>
         {
-            { "Y", ResourceState.Published },
-            { "N", ResourceState.Draft },
-            { "C", ResourceState.Completed },
+            { "Y", ResourceState.Confirmed },
+            { "N", ResourceState.Plugged },
+            { "C", ResourceState.Finished },
         };
 
         #endregion

@@ -54,7 +54,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
             // representing production, so callers never receive null.
             if (exportModel == null)
             {
-                return new CostEstimate(CostEstimateCalculationMode.Simplified,EstimateRepresents.Production);
+                return new CostEstimate(CostEstimateCalculationMode.Quantity,EstimateRepresents.Total);
             }
             // Lines are translated against the context's defined variables, so the context must be
             // filled before this runs; the new define names the line import gathers are dropped

@@ -243,7 +243,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
             // Do not allow saving schedule items set to be both a Provisional Sum and Rate Only. Provisional Sum setting takes precedence.
             if (itemModel.ProvisionalSum.HasValue && itemModel.ItemType == CostScheduleItemType.RateOnly)
             {
-                itemModel.ItemType = CostScheduleItemType.Main;
+                itemModel.ItemType = CostScheduleItemType.Contributing;
                 importWarningMessages.Add(
                     $"Direct Cost Schedule Line Number {itemModel.LineNumber} is configured as both a Provisional Sum and Rate Only Item. \nIt has been imported as a Provisional Sum.");
             }

@@ -4,7 +4,6 @@ using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate;
 using System;
-using Calretec.ExpertEstimation.WebServices.Interfaces;
 using Calretec.ExpertEstimation.Domain.Services.ImportExport.Context;
 
 namespace Calretec.ExpertEstimation.Domain.Services.ImportExport

@@ -6,14 +6,12 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using Microsoft.IO;
-using Calretec.ExpertEstimation.Domain.Entities.ArchiveProjectsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Extensions;
 using Calretec.ExpertEstimation.Domain.Facts.Project;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.ProjectSavePoints;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.ImportExport.Context;
 using Calretec.ExpertEstimation.Domain.Services.Query;
@@ -24,8 +22,6 @@ using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ImportExport.Model;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.MarkingFor.Interfaces;
-using Calretec.ExpertEstimation.Wrappers;
 using Serilog;
 using Serilog.Events;
 
@@ -148,7 +144,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
             // archive; the zip is built fully in memory first and only then encrypted, so the
             // header always precedes ciphertext.
             var encryptedStream = MemoryStreamManager.GetRecyclableMemoryStreamInstance();
-            encryptedStream.WriteEncryptionHeaderBytes(ProjectExportEncryptionType.AES_256);
+            encryptedStream.WriteEncryptionHeaderBytes(ProjectExportEncryptionType.Version2Encryption);
             var dataContractSerializer = new DataContractSerializer(typeof(ProjectExportModel));
             using var algorithm = CryptographyExtensions.GetConfiguredAesManaged(null);
             using var encryptionStream = new CryptoStream(encryptedStream, algorithm.CreateEncryptor(), CryptoStreamMode.Write);

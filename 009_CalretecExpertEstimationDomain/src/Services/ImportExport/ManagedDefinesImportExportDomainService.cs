@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities.ManagedDefines;
-using Calretec.ExpertEstimation.Domain.Model;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ImportExport.Model;

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Domain.Entities.MaterialAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectResultsAggregate;
 using Calretec.ExpertEstimation.Enums;
@@ -206,16 +205,16 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
                     AllocationsBeforeMarginSpread = importContext.ExportModel.SpreadOptions.AllocationsBeforeMarginSpread,
                     AllocationsBeforePostMarginSpread = importContext.ExportModel.SpreadOptions.AllocationsBeforePostMarginSpread,
                     CalculateResourceSellRateType =
-                        (importContext.ExportModel.SpreadOptions.CalculateResourceSellRateType == CalculateResourceSellRateMode.Total) || 
-                        (importContext.ExportModel.SpreadOptions.CalculateResourceSellRateType == CalculateResourceSellRateMode.None) ? 
-                            CalculateResourceSellRateMode.WeightedUnitRatesOrCosts :
+                        (importContext.ExportModel.SpreadOptions.CalculateResourceSellRateType == CalculateResourceSellRateMode.IgnoreSellRates) || 
+                        (importContext.ExportModel.SpreadOptions.CalculateResourceSellRateType == CalculateResourceSellRateMode.IgnoreSellRates) ? 
+                            CalculateResourceSellRateMode.IgnoreSellRates :
                             importContext.ExportModel.SpreadOptions.CalculateResourceSellRateType,
                     MiscloseThreshold = importContext.ExportModel.SpreadOptions.MiscloseThreshold,
                     EffectiveMarkupLowerThreshold = importContext.ExportModel.SpreadOptions.EffectiveMarkupLowerThreshold,
                     EffectiveMarkupUpperThreshold = importContext.ExportModel.SpreadOptions.EffectiveMarkupUpperThreshold,
                     SellTotalRoundToDecimalPlaces = importContext.ExportModel.SpreadOptions.SellTotalRoundToDecimalPlaces,
                     SpreadCalculationType = (importContext.ExportModel.SpreadOptions.SpreadCalculationType == SpreadCalculationType.None) ? 
-                        SpreadCalculationType.Full : 
+                        SpreadCalculationType.ItemValue : 
                         importContext.ExportModel.SpreadOptions.SpreadCalculationType,
                     SpreadAllocationToZeroValueType = importContext.ExportModel.SpreadOptions.SpreadAllocationToZeroValueType,
                     RateOnlyItemsUseSameRoundingRulesAsContributingItems = importContext.ExportModel.SpreadOptions.RateOnlyItemsUseSameRoundingRulesAsContributingItems,

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Domain.Entities.ResourceAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Interfaces;
@@ -11,7 +10,6 @@ using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Controller.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Services.ImportExport.Context;
 using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
-using Calretec.ExpertEstimation.Domain.Translation.QuotationComparison;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Exceptions.QuotationComparison;
 using Calretec.ExpertEstimation.Exceptions.Resources;

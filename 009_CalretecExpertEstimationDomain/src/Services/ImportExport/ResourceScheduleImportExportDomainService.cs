@@ -12,6 +12,7 @@ using Calretec.ExpertEstimation.ImportExport.Model;
 using Calretec.ExpertEstimation.Interfaces;
 using Serilog;
 using Serilog.Events;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 using CostEstimate = Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate.CostEstimate;
 
 // ReSharper disable PossibleInvalidOperationException

@@ -3,7 +3,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
     using System;
     using Calculators;
     using Entities.CostSchedule;
-    using Extensions;
+    using Calretec.ExpertEstimation.Domain.Extensions;
     using Calretec.ExpertEstimation.Interfaces;
     using Calretec.ExpertEstimation.Domain.Entities.SpreadResultsAggregate;
     using Calretec.ExpertEstimation.Interfaces.CodeSets;
@@ -11,7 +11,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
     using System.Linq;
     using Entities.DirectCostScheduleAggregate;
     using Entities.OverheadCostScheduleAggregate;
-    using ImportExport.Jobpac;
+    using Calretec.ExpertEstimation.ImportExport.Jobpac;
     using Calretec.ExpertEstimation.ImportExport;
 
     /// <summary>

@@ -1,6 +1,6 @@
 namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
 {
-    using ImportExport.Jobpac;
+    using Calretec.ExpertEstimation.ImportExport.Jobpac;
     using Calretec.ExpertEstimation.Interfaces;
     using System;
     using System.Collections.Generic;

@@ -3,16 +3,12 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities.CodeAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ColumnTypeAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.JobTypeAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ResourceAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.SpreadResultsAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.WorkingHoursAggregate;
 using Calretec.ExpertEstimation.Domain.Extensions;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Models.Allocation;
@@ -20,6 +16,7 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ImportExport.Jobpac;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 
 namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
 {
@@ -61,7 +58,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
 
         // Summation rows are never exported. Effectively excluded items are dropped unless they
         // are TEXT items, which are kept as headings.
-        if (costScheduleResult != null && (costScheduleResult.IsSummation || (costScheduleItem.ItemType != CostScheduleItemType.TEXT && costScheduleResult.IsEffectivelyExcluded)))
+        if (costScheduleResult != null && (costScheduleResult.IsSummation || (costScheduleItem.ItemType != CostScheduleItemType.RateOnly && costScheduleResult.IsEffectivelyExcluded)))
         {
           continue;
         }
@@ -116,12 +113,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
 
         var total = 0m;
         // A provisional sum exports its fixed amount as both the total and the rate.
-        if (itemContext.CostScheduleItem.Mode == CostScheduleItemMode.ProvisionalSum)
+        if (itemContext.CostScheduleItem.Mode == CostScheduleItemMode.Provisional)
         {
           total = directCostScheduleItem.ProvisionalSum.GetValueOrDefault();
           sellrate = total;
         }
-        else if (itemContext.CostScheduleItem.ItemType == CostScheduleItemType.TEXT)
+        else if (itemContext.CostScheduleItem.ItemType == CostScheduleItemType.RateOnly)
         {
           var qty = itemContext.CalculationResult.Quantity.GetValueOrDefault();
           margin = sellrate * qty - qty * itemContext.CalculationResult.EstimatedRate.GetValueOrDefault();
@@ -172,12 +169,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
           Description = description,
           MarginPercentNotUsed = "00000",
           ResourceNotUsed = "",
-          Quantity = itemContext.CostScheduleItem.ItemType == CostScheduleItemType.AMOUNT ? Round(itemContext.CostScheduleItem.Quantity) : decimal.Zero,
-          Unit = itemContext.CostScheduleItem.Mode == CostScheduleItemMode.ProvisionalSum ? "PS" : itemContext.CostScheduleItem.Unit,
+          Quantity = itemContext.CostScheduleItem.ItemType == CostScheduleItemType.Contributing ? Round(itemContext.CostScheduleItem.Quantity) : decimal.Zero,
+          Unit = itemContext.CostScheduleItem.Mode == CostScheduleItemMode.Provisional ? "PS" : itemContext.CostScheduleItem.Unit,
           SellRateOrResourceRate = Round(sellrate),
-          Total = itemContext.CostScheduleItem.ItemType == CostScheduleItemType.AMOUNT ? Round(total) : decimal.Zero,
-          OverheadSpread = itemContext.CostScheduleItem.ItemType == CostScheduleItemType.AMOUNT ? parentSpreadPortion : decimal.Zero,
-          MarginSpread = itemContext.CostScheduleItem.ItemType == CostScheduleItemType.AMOUNT ? Round(margin) : decimal.Zero,
+          Total = itemContext.CostScheduleItem.ItemType == CostScheduleItemType.Contributing ? Round(total) : decimal.Zero,
+          OverheadSpread = itemContext.CostScheduleItem.ItemType == CostScheduleItemType.Contributing ? parentSpreadPortion : decimal.Zero,
+          MarginSpread = itemContext.CostScheduleItem.ItemType == CostScheduleItemType.Contributing ? Round(margin) : decimal.Zero,
           CostCode = string.Empty,
           ResourceType = string.Empty,
           ResourceName = string.Empty,
@@ -197,7 +194,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
 
       // A provisional sum gets a second row acting as its numbered resource line, and no estimate
       // or resource rows are added after it.
-      if (itemContext.CostScheduleItem.Mode == CostScheduleItemMode.ProvisionalSum)
+      if (itemContext.CostScheduleItem.Mode == CostScheduleItemMode.Provisional)
       {
         // The resource allocation level pushed above is not popped on this early return.
         var resource1 = rowCreator(++context.SequenceNumber);
@@ -427,7 +424,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
 
       // Group resource rows carry no total or cost code; their cost is exported on the nested
       // rows, so only the rate is shown in the description.
-      if (resource != null && resource.ResourceType == ResourceType.GroupResource)
+      if (resource != null && resource.ResourceType == ResourceType.Group)
       {
         jobpacExportRowModel.Description += $" GR {resource.Name} (BR {Round(resourceCalculationResult.CalculatedRate)} / {resource.Unit})";
         jobpacExportRowModel.ResourceName = string.Empty;
@@ -478,7 +475,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
         if (!string.IsNullOrWhiteSpace(referencedRow.InternalResourceName))
         {
           var referencedResourceResult = context.ResourceResultsById.Values.FirstOrDefault(r => string.Equals(r.Name, referencedRow.InternalResourceName, StringComparison.CurrentCulture));
-          if (referencedResourceResult.ResourceType == ResourceType.GroupResource)
+          if (referencedResourceResult.ResourceType == ResourceType.Group)
           {
             // A group resource row keeps no own total, so its mark-up only raises the quantity and
             // then spreads the same referenced usage over the rows nested under it, recursing for
@@ -599,7 +596,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
         if (!string.IsNullOrWhiteSpace(row.InternalResourceName))
         {
           var resource = resourceResultsByName[row.InternalResourceName];
-          if (resource.ResourceType == ResourceType.GroupResource)
+          if (resource.ResourceType == ResourceType.Group)
           {
             ProcessGroupResourceMarkUp(context, row, referencedLineResourceUsage, resourceResultsByName, resourceIdsByName, parentQuantity);
           }
@@ -645,18 +642,18 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
     {
       // Group resources have no type category. Every other folder must be present in the mapping,
       // or the indexer throws.
-      return resourceType == ResourceType.GroupResource
+      return resourceType == ResourceType.Group
         ? string.Empty
         : context.TypeCategoryMapping[folderId];
     }
 
     private static string MapForecastingMethod(ICostScheduleItem costScheduleItem)
     {
-      if (costScheduleItem.ItemType == CostScheduleItemType.TEXT)
+      if (costScheduleItem.ItemType == CostScheduleItemType.RateOnly)
         return "RO";
-      if (costScheduleItem.Mode == CostScheduleItemMode.FreeTextOnly)
+      if (costScheduleItem.Mode == CostScheduleItemMode.TextOnly)
         return "CM";
-      if (costScheduleItem.Mode == CostScheduleItemMode.ProvisionalSum)
+      if (costScheduleItem.Mode == CostScheduleItemMode.Provisional)
         return string.Empty;
       // Only items with a non-zero quantity are marked "LS".
       return costScheduleItem.Quantity.GetValueOrDefault() != decimal.Zero ? "LS" : string.Empty;
@@ -664,7 +661,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
 
     private static string MapHeading(JobpacExportCostScheduleItemContext itemContext, JobpacExportContext context)
     {
-      if (itemContext.CostScheduleItem.Mode == CostScheduleItemMode.FreeTextOnly)
+      if (itemContext.CostScheduleItem.Mode == CostScheduleItemMode.TextOnly)
       {
         return "TEXT";
       }
@@ -687,10 +684,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
 
     private static string MapItemType(ICostScheduleItem costScheduleItem)
     {
-      if (costScheduleItem.Mode == CostScheduleItemMode.ProvisionalSum)
+      if (costScheduleItem.Mode == CostScheduleItemMode.Provisional)
         return "PS";
 
-      if (costScheduleItem.ItemType == CostScheduleItemType.TEXT)
+      if (costScheduleItem.ItemType == CostScheduleItemType.RateOnly)
         return "RO";
 
       return string.Empty;

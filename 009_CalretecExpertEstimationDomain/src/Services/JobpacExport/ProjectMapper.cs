@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation;
 using Calretec.ExpertEstimation.Domain.Entities.CodeSetAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.CostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
@@ -20,6 +18,9 @@ using Calretec.ExpertEstimation.Domain.Services.Calculators;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.ImportExport.Jobpac;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Interfaces.CodeSets;
 
 namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
 {
@@ -134,7 +135,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
                 // Summation results are skipped, and so are non-activity items whose results are
                 // effectively excluded. Activities stay in the export even when they are
                 // effectively excluded.
-                if (result != null && (result.IsSummation || costScheduleItem.ItemType != CostScheduleItemType.Activity && result.IsEffectivelyExcluded))
+                if (result != null && (result.IsSummation || costScheduleItem.ItemType != CostScheduleItemType.Contributing && result.IsEffectivelyExcluded))
                 {
                     continue;
                 }
@@ -203,12 +204,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
                     marginSpread = spreadResult.MarginSpread.TotalValue;
                 }
 
-                if (costScheduleItem.Mode == CostScheduleItemMode.ProvisionalSum)
+                if (costScheduleItem.Mode == CostScheduleItemMode.Provisional)
                 {
                     estimatedTotal = directCostScheduleItem.ProvisionalSum.GetValueOrDefault();
                     sellRate = estimatedTotal;
                 }
-                else if (costScheduleItem.ItemType == CostScheduleItemType.Activity)
+                else if (costScheduleItem.ItemType == CostScheduleItemType.Contributing)
                 {
                     var quantity = result.Quantity.GetValueOrDefault();
                     estimatedTotal = quantity * result.EstimatedRate.GetValueOrDefault();
@@ -263,7 +264,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
                     MarginPercentNotUsed = "00000",
                     ResourceNotUsed = "",
                     Quantity = Round(costScheduleItem.Quantity),
-                    Unit = costScheduleItem.Mode == CostScheduleItemMode.ProvisionalSum ? "PS" : costScheduleItem.Unit,
+                    Unit = costScheduleItem.Mode == CostScheduleItemMode.Provisional ? "PS" : costScheduleItem.Unit,
                     SellRateOrResourceRate = Round(sellRate),
                     Total = Round(estimatedTotal),
                     OverheadSpread = overheadSpread,
@@ -287,7 +288,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
             rows.Add(row);
             sequenceNumbersByItemId.Add(costScheduleItem.Id, sequenceNumber);
 
-            if (costScheduleItem.Mode == CostScheduleItemMode.ProvisionalSum)
+            if (costScheduleItem.Mode == CostScheduleItemMode.Provisional)
             {
                 // A provisional sum becomes two rows: the item row, and a resource row named "Prov
                 // Sum n". The value of n counts provisional sums across both the direct and
@@ -539,7 +540,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
 
             // A group resource row is written as a text heading that carries no total and no cost
             // code. Its cost is carried by the rows of its own cost estimate that follow it.
-            if (resource != null && resource.ResourceType == ResourceType.GroupResource)
+            if (resource != null && resource.ResourceType == ResourceType.Group)
             {
                 // corner case when description is contained in 2nd level -> group resource -> cost estimate 
                 row.Description += $" GR {resource.Name} (BR {Round(resourceResult.CalculatedRate)} / {resource.Unit})";
@@ -577,7 +578,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
                     continue;
                 }
                 var referencedRowResourceResult = resourceResultsByName[referencedRow.InternalResourceName];
-                if (referencedRowResourceResult.ResourceType == ResourceType.GroupResource)
+                if (referencedRowResourceResult.ResourceType == ResourceType.Group)
                 {
                     ProcessGroupResourceMarkUp(rows, referencedRow, referenced.Value, resourceResultsByName, idsByName);
                 }
@@ -624,7 +625,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
                     continue;
                 }
                 var groupResourceChildRowResourceResult = resourceResultsByName[groupResourceChildRow.InternalResourceName];
-                if (groupResourceChildRowResourceResult.ResourceType == ResourceType.GroupResource)
+                if (groupResourceChildRowResourceResult.ResourceType == ResourceType.Group)
                 {
                     ProcessGroupResourceMarkUp(rows, groupResourceChildRow, referencedLineResourceUsage, resourceResultsByName, resourceIdsByName);
                 }
@@ -674,7 +675,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
 
         private static string MapResourceType(ResourceType resourceType, ResourceType convertOtherResourceTypeTo)
         {
-            if (resourceType == ResourceType.GroupResource)
+            if (resourceType == ResourceType.Group)
             {
                 return string.Empty;
             }
@@ -692,17 +693,17 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
 
         private static string MapForecastingMethod(ICostScheduleItem costScheduleItem)
         {
-            if (costScheduleItem.ItemType == CostScheduleItemType.Activity)
+            if (costScheduleItem.ItemType == CostScheduleItemType.Contributing)
             {
                 return "RO";
             }
-            if (costScheduleItem.Mode == CostScheduleItemMode.TitleText)
+            if (costScheduleItem.Mode == CostScheduleItemMode.TextOnly)
             {
                 return "CM";
             }
             // Items with a zero quantity get no forecasting method, because that method would
             // divide by the quantity.
-            if (costScheduleItem.Mode != CostScheduleItemMode.ProvisionalSum && costScheduleItem.Quantity.GetValueOrDefault() != 0) // division by zero errors.
+            if (costScheduleItem.Mode != CostScheduleItemMode.Provisional && costScheduleItem.Quantity.GetValueOrDefault() != 0) // division by zero errors.
             {
                 return "LS";
             }
@@ -711,7 +712,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
 
         private static string MapHeading(ICostScheduleItem costScheduleItem, IDictionary<Guid, ICostScheduleItem[]> itemsByParentId)
         {
-            if (costScheduleItem.Mode == CostScheduleItemMode.TitleText)
+            if (costScheduleItem.Mode == CostScheduleItemMode.TextOnly)
             {
                 return "TEXT";
             }
@@ -724,11 +725,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
 
         private static string MapItemType(ICostScheduleItem costScheduleItem)
         {
-            if (costScheduleItem.Mode == CostScheduleItemMode.ProvisionalSum)
+            if (costScheduleItem.Mode == CostScheduleItemMode.Provisional)
             {
                 return "PS";
             }
-            if (costScheduleItem.ItemType == CostScheduleItemType.Activity)
+            if (costScheduleItem.ItemType == CostScheduleItemType.Contributing)
             {
                 return "RO";
             }

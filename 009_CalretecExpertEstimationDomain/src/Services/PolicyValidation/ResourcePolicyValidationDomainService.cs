@@ -63,7 +63,7 @@ public class ResourcePolicyValidationDomainService : DomainServiceThatWritesAggr
         {
             // Replacement is scoped to the ResourcePolicy source, leaving messages from other
             // sources untouched; an empty array clears this source.
-            _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.ResourcePolicy, projectMessages.ToArray());
+            _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.Policies, projectMessages.ToArray());
         });
 
         //Final fact raising at the end of method

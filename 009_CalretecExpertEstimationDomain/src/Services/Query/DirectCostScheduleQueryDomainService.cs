@@ -16,6 +16,7 @@ using Calretec.ExpertEstimation.Dtos.CostSchedules;
 using Calretec.ExpertEstimation.Exceptions.CostSchedules;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.WebServices.Shared;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Query
 {

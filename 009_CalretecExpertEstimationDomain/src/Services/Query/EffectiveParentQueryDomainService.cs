@@ -46,7 +46,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             // Sub items are never returned as a parent; the walk keeps climbing through their
             // parents until an item of another mode is found. A cycle of sub items would recurse
             // without end.
-            if (item.Mode == CostScheduleItemMode.Sub)
+            if (item.Mode == CostScheduleItemMode.TextOnly)
             {
                 return this.GetId(item.ParentId, itemLookup);
             }

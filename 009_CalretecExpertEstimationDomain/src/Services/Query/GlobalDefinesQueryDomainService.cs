@@ -213,7 +213,7 @@ public class GlobalDefinesQueryDomainService : DomainService, IGlobalDefinesQuer
         // Only references scoped as global variables count. A line that references only take-off
         // defines is never reported, even if a name matches.
         return calculationResult.ReferencedDefines.Values.Any(referencedDefine =>
-            referencedDefine.Scope == DefinedValueType.GlobalVariable
+            referencedDefine.Scope == DefinedValueType.GlobalDefine
             && modifiedDefines.Any(modifiedDefine => modifiedDefine.Name == referencedDefine.Name));
     }
 
@@ -222,7 +222,7 @@ public class GlobalDefinesQueryDomainService : DomainService, IGlobalDefinesQuer
         // All three must hold: the estimate represents equipment, at least one estimate line is
         // pro-rata eligible, and the current quantity is non-zero. A null quantity counts as 0 and
         // makes the line ineligible.
-        return costEstimate.EstimateRepresents == EstimateRepresents.Equipment
+        return costEstimate.EstimateRepresents == EstimateRepresents.Total
                && costEstimate.Lines.Any(line => line.IsEligibleForProrata)
                && scheduleItem.Quantity.GetValueOrDefault() != 0;
     }

@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Dtos.Currencies;
 using Calretec.ExpertEstimation.Dtos.Currencies.Query;
-using Calretec.ExpertEstimation.Dtos.CurrencyManager;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
 using System;

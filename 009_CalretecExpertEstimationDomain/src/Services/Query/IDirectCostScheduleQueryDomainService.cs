@@ -6,7 +6,6 @@ using Calretec.ExpertEstimation.Dtos.CostEstimates.Query;
 using Calretec.ExpertEstimation.Dtos.CostSchedules;
 using Calretec.ExpertEstimation.Dtos.GlobalDefines;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.ClipboardModel.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Query
 {

@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.Dtos;
-using Calretec.ExpertEstimation.Dtos.Margins;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
 

@@ -1,6 +1,8 @@
 using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Dtos.ProjectAttachments.Query;
 using Calretec.ExpertEstimation.Dtos.Projects;
+using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Requests;
+using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Responses;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Query
 {

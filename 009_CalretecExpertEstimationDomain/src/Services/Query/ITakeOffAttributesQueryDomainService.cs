@@ -1,6 +1,6 @@
 namespace Calretec.ExpertEstimation.Domain.Services.Query
 {
-    using Dtos.TakeOffSets.Query;
+    using Calretec.ExpertEstimation.Dtos.TakeOffSets.Query;
     using System;
 
     /// <summary>

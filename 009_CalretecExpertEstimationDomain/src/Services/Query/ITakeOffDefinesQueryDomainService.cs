@@ -2,12 +2,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 {
     using Calculations.ExpressionLanguage.Functions;
     using Dtos;
-    using Dtos.FunctionMetadata;
-    using Dtos.Projects;
-    using Dtos.TakeOffSets.Query;
+    using Calretec.ExpertEstimation.Dtos.FunctionMetadata;
+    using Calretec.ExpertEstimation.Dtos.Projects;
+    using Calretec.ExpertEstimation.Dtos.TakeOffSets.Query;
     using WebServices.TakeOff;
 
     using System;
+    using Calretec.ExpertEstimation.Dtos;
     
     public interface ITakeOffDefinesQueryDomainService
     {

@@ -2,9 +2,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 {
     using ClipboardModel;
     using Dtos;
-    using Dtos.TakeOffs.Query;
-    using Dtos.TakeOffSets;
+    using Calretec.ExpertEstimation.Dtos.TakeOffs.Query;
+    using Calretec.ExpertEstimation.Dtos.TakeOffSets;
     using System;
+    using Calretec.ExpertEstimation.Dtos;
 
     /// <summary>
     /// Read side of take-off sets, including the data used to copy sets to the clipboard and check

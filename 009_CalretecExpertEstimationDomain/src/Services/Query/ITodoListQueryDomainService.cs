@@ -1,6 +1,6 @@
 namespace Calretec.ExpertEstimation.Domain.Services.Query
 {
-    using Dtos.TodoList.Query;
+    using Calretec.ExpertEstimation.Dtos.TodoList.Query;
     using System;
 
     /// <summary>

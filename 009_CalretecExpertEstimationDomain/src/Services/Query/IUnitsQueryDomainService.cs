@@ -1,6 +1,6 @@
 namespace Calretec.ExpertEstimation.Domain.Services.Query
 {
-    using Dtos.Units.Query;
+    using Calretec.ExpertEstimation.Dtos.Units.Query;
     using System;
 
     /// <summary>

@@ -1,7 +1,7 @@
 namespace Calretec.ExpertEstimation.Domain.Services.Query
 {
     using ClipboardModel;
-    using Dtos.UserDefinedColumns;
+    using Calretec.ExpertEstimation.Dtos.UserDefinedColumns;
     using System;
     using System.Collections.Generic;
 

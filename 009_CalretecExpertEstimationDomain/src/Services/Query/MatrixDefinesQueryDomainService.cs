@@ -79,7 +79,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                 Name = "#" + md.Name,
                 Description = md.Description,
                 Value = md.Value,
-                DefineType = DefineType.MatrixDefine
+                DefineType = DefineType.Matrix
             };
         }
     }

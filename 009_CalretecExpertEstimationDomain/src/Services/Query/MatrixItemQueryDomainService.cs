@@ -111,7 +111,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             // elsewhere keeps the Location flag even when the contents match.
             if (comparer.IsEqual && conflictType == MatrixItemConflictType.Location)
             {
-                conflictType = MatrixItemConflictType.Equal;
+                conflictType = MatrixItemConflictType.Equivalent;
             }
 
             // The "Existing" fields describe the item already at that location. NameConflict is

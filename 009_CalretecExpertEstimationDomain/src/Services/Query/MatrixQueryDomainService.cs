@@ -58,9 +58,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
         public MatrixWithItemsDto[] GetAllForProject(Guid projectId)
         {
-            var matrices = _matricesRepository.GetForRead(projectId, lockIsExpected: false);
-            var calculationResults = _matricesCalculationResultsRepository.GetForRead(projectId, lockIsExpected: false);
-            var spreadResults = _spreadResultsRepository.GetForRead(projectId, lockIsExpected: false);
+            var matrices = _matricesRepository.GetForRead(projectId, false);
+            var calculationResults = _matricesCalculationResultsRepository.GetForRead(projectId, false);
+            var spreadResults = _spreadResultsRepository.GetForRead(projectId, false);
 
             // Calculation results are paired with matrices by matrix name, not by id. A renamed
             // matrix will therefore not find its results here.
@@ -76,10 +76,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
         public MatrixResultsDto GetAllResultsForProject(Guid projectId)
         {
-            var calculationResults = _matricesCalculationResultsRepository.GetForRead(projectId, lockIsExpected: false);
+            var calculationResults = _matricesCalculationResultsRepository.GetForRead(projectId, false);
             var matrixCalculationResultsByName = calculationResults.ItemsById.Values.ToDictionaryWithCapacity(
                 r => r.MatrixName, r => (IMatrixCalculationResult)r);
-            var matrices = _matricesRepository.GetForRead(projectId, lockIsExpected: false);
+            var matrices = _matricesRepository.GetForRead(projectId, false);
             var matrixResultsDto = _matrixResultsDtoDomainService.ToMatrixResultsDto(
                 matrices,
                 matrixCalculationResultsByName);
@@ -90,7 +90,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             (Guid projectId, List<MatrixItemIdentifier> matrixItemIdentifiers)
         {
             var resourceIds = new HashSet<Guid>();
-            var matricesLookup = _matricesRepository.GetForRead(projectId, lockIsExpected: false)
+            var matricesLookup = _matricesRepository.GetForRead(projectId, false)
                 .ItemsById.Values.ToDictionaryWithCapacity(i => i.Name);
 
             // Identifiers are grouped by matrix so that each matrix's item and template lookups
@@ -115,7 +115,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
             // The names come back in hash set order, not in the order of the input identifiers.
             // Duplicate resource ids were already merged.
-            var resourceNames = _resourceScheduleRepository.GetForRead(projectId, lockIsExpected: false).ItemsById.TryGetMany(resourceIds)
+            var resourceNames = _resourceScheduleRepository.GetForRead(projectId, false).ItemsById.TryGetMany(resourceIds)
                 .Select(r => r.Name).ToArray();
             return resourceNames;
         }
@@ -123,7 +123,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         public MatrixCostEstimateTemplateUsagesDto GetMatrixCostEstimateTemplateUsages
             (Guid projectId, Guid matrixId, Guid matrixTemplateId)
         {
-            var matrices = _matricesRepository.GetForRead(projectId, lockIsExpected: false);
+            var matrices = _matricesRepository.GetForRead(projectId, false);
             // An unknown matrix gives an empty usages DTO, not an error.
             if (!matrices.ItemsById.TryGetValue(matrixId, out var matrix))
             {
@@ -133,7 +133,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             // These are the items of this matrix that use the given template. Items that use other
             // templates are left out of the usages.
             var relevantMatrixItemIds = matrix.MatrixItemList.Items.Where(mi => mi.MatrixCostEstimateTemplateId == matrixTemplateId).Select(mi => mi.Id).ToHashSet();
-            var matrixCalculationResults = _matricesCalculationResultsRepository.GetForRead(projectId, lockIsExpected: false);
+            var matrixCalculationResults = _matricesCalculationResultsRepository.GetForRead(projectId, false);
             // Here the calculation results are keyed by matrix id, while the other methods match
             // them by name. A matrix that has no calculated results gives an empty DTO.
             if (!matrixCalculationResults.ItemsById.TryGetValue(matrixId, out var matrixCalculationResult))
@@ -145,7 +145,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             var matrixItemCalculationResultDtos =
                 _matrixResultsDtoDomainService.ToMatrixItemCalculationResultDtos(matrix, relevantMatrixItemResults);
 
-            var estimatedCosts = _estimatedCostsRepository.GetForRead(projectId, lockIsExpected: false);
+            var estimatedCosts = _estimatedCostsRepository.GetForRead(projectId, false);
             var matrixItemUsages = matrixItemCalculationResultDtos.Values
                 .Select(dto =>
             {
@@ -181,11 +181,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             var takeOffReferenceNames = new HashSet<string>();
 
             var matrixCalculationResultsLookup =
-                _matricesCalculationResultsRepository.GetForRead(projectId, lockIsExpected: false)
+                _matricesCalculationResultsRepository.GetForRead(projectId, false)
                     .ItemsById
                     .Values.ToDictionaryWithCapacity(r => r.MatrixName);
 
-            var matrixLookup = _matricesRepository.GetForRead(projectId, lockIsExpected: false).ItemsById
+            var matrixLookup = _matricesRepository.GetForRead(projectId, false).ItemsById
                 .Values
                 .ToDictionaryWithCapacity(i => i.Name);
 
@@ -261,7 +261,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             // Only defines with TakeOff scope count. The name is cut at the first dot, so
             // "Wall.Area" becomes "Wall", and names without a dot are kept whole.
             var referenceNames = result.LineResults.SelectMany(r => r.ReferencedDefines.Values)
-                .Where(d => d.Scope == DefinedValueType.TakeOff)
+                .Where(d => d.Scope == DefinedValueType.TakeOffDefine)
                 .Select(d => d.Name.Split('.')[0]);
             return referenceNames;
         }

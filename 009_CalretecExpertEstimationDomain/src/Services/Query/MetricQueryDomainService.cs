@@ -2,7 +2,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 {
     using Constants;
     using ClipboardModel;
-    using Dtos.Metrics;
+    using Calretec.ExpertEstimation.Dtos.Metrics;
     using Extensions;
     using Interfaces;
     using Repositories;
@@ -17,6 +17,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
     using System.Collections.Generic;
     using System.Globalization;
     using System.Linq;
+    using Calretec.ExpertEstimation.Interfaces;
+    using Calretec.ExpertEstimation.Extensions;
 
     public class MetricQueryDomainService : DomainService, IMetricQueryDomainService
     {

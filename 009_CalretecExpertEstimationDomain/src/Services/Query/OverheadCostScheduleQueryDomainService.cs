@@ -1,15 +1,12 @@
 using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 using Calretec.ExpertEstimation.Domain.Entities.EscalationAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ManagedDefineAggregates;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
-using Calretec.ExpertEstimation.Domain.Services.Mapping;
 using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.CostEstimates.Query;
@@ -22,8 +19,8 @@ using SerilogMetrics;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Exceptions.ManagedDefines;
 using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
+using Calretec.ExpertEstimation.WebServices.Shared;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Query
 {

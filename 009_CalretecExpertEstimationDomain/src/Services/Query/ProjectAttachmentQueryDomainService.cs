@@ -7,6 +7,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Requests;
+using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Responses;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Query
 {

@@ -17,7 +17,6 @@ using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate;
 using Calretec.ExpertEstimation.Dtos.ProjectPolicies;
-using Calretec.ExpertEstimation.Domain.Interfaces.ProjectFormatExtensions;
 using Calretec.ExpertEstimation.Domain.Entities.CarbonProfileAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAttachmentsAggregate;
 

@@ -73,7 +73,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                 {
                     ErrorCount = forRead.Messages.Count((ProjectMessage i) => i.Level == ProjectMessageLevel.Error),
                     WarningCount = forRead.Messages.Count((ProjectMessage i) => i.Level == ProjectMessageLevel.Warning),
-                    InformationCount = forRead.Messages.Count((ProjectMessage i) => i.Level == ProjectMessageLevel.Information)
+                    InformationCount = forRead.Messages.Count((ProjectMessage i) => i.Level == ProjectMessageLevel.Info)
                 }
             };
         }

@@ -2,10 +2,6 @@ using Calretec.ExpertEstimation.Domain.Entities.ProjectScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Extensions;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
-using Calretec.ExpertEstimation.Dtos.ProjectSchedule.Models;
-using Calretec.ExpertEstimation.Dtos.ProjectSchedule.Query;
-using Calretec.ExpertEstimation.Dtos.RequestsAndResponses;
-using Calretec.ExpertEstimation.Dtos.RequestsAndResponses.Exceptions;
 using Calretec.ExpertEstimation.Interfaces;
 using System;
 using System.Collections.Generic;
@@ -60,8 +56,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             // Missing projects are skipped rather than raising a not-found error, so the result
             // can hold fewer items than the schedule has ids.
             return _projectRepository.GetManyForRead(
-                allProjectIds,
-                throw404IfRepositoryItemMissing: false);
+                allProjectIds, false).Where(p => p != null).ToArray();
         }
 
         /// <summary>
@@ -70,8 +65,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         public Entities.ProjectAggregate.Project[] GetProjects(Guid[] ids)
         {
             return _projectRepository.GetManyForRead(
-                ids,
-                throw404IfRepositoryItemMissing: false);
+                ids, false).Where(p => p != null).ToArray();
         }
 
         public IProjectMetadata GetProjectWithName(string projectName)

@@ -25,8 +25,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         public ProjectSource GetProjectSource(Guid projectId)
         {
             var projectAggregate = _projectRepository.GetForRead(
-                projectId,
-                throw404IfRepositoryItemMissing: false);
+                projectId, false);
 
             return GetProjectSource(projectAggregate);
         }

@@ -1,20 +1,14 @@
-using Calretec.ExpertEstimation.Core.Extensions;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.QuotationComparisonAggregate;
 using Calretec.ExpertEstimation.Domain.Extensions;
-using Calretec.ExpertEstimation.Domain.Models.ProjectManagement;
 using Calretec.ExpertEstimation.Domain.Models.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Controller.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
-using Calretec.ExpertEstimation.Domain.Translation.ProjectManagement;
-using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
-using Calretec.ExpertEstimation.Domain.Translation.Utility;
 using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.CostEstimates.Query;
 using Calretec.ExpertEstimation.Dtos.Quotations;
-using Calretec.ExpertEstimation.Dtos.RequestsAndResponses.Exceptions;
 using System;
 using System.Linq;
 

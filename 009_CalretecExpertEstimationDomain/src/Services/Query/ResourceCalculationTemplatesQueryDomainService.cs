@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.Domain.Repositories;
-using Calretec.ExpertEstimation.Domain.Services.ResourceCalculationSheets;
 using Calretec.ExpertEstimation.Interfaces;
 using System;
 using System.Linq;
@@ -25,8 +24,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         public IResourceCalculationTemplate[] GetAllForProject(Guid projectId)
         {
             var resourceCalculationTemplatesAggregate = _resourceCalculationTemplatesRepository.GetForRead(
-                projectId,
-                throw404IfRepositoryItemMissing: false);
+                projectId, false);
 
             // Not-found errors are turned off, so a project with no template aggregate yields an
             // empty array instead of an error.
@@ -47,8 +45,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         public IResourceCalculationTemplate GetTemplate(Guid projectId, Guid templateId)
         {
             var resourceCalculationTemplatesAggregate = _resourceCalculationTemplatesRepository.GetForRead(
-                projectId,
-                throw404IfRepositoryItemMissing: false);
+                projectId, false);
 
             var template = resourceCalculationTemplatesAggregate.Items.FirstOrDefault(i => i.Id == templateId);
 
@@ -62,8 +59,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         public IResourceCalculationTemplate GetTemplateCalendar(Guid projectId, Guid templateId)
         {
             var resourceCalculationTemplatesAggregate = _resourceCalculationTemplatesRepository.GetForRead(
-                projectId,
-                throw404IfRepositoryItemMissing: false);
+                projectId, false);
 
             var template = resourceCalculationTemplatesAggregate.Items.FirstOrDefault(i => i.Id == templateId);
 
@@ -77,8 +73,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         public ITemplateCalendarCalculatedTotals GetTemplateCalendarTotals(Guid projectId, Guid templateId)
         {
             var templateCalendarCalculationResultsRepository = _templateCalendarCalculationResultsRepository.GetForRead(
-                projectId,
-                throw404IfRepositoryItemMissing: false);
+                projectId, false);
 
             var result = templateCalendarCalculationResultsRepository.Items.FirstOrDefault(r =>
                 r.TemplateId == templateId);

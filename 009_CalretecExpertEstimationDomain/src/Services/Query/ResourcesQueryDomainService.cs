@@ -20,7 +20,6 @@ using Calretec.ExpertEstimation.Domain.Services.Analysis.ResourceAssignmentLocat
 using Calretec.ExpertEstimation.Domain.Services.Check.LinkedProjectAccess;
 using Calretec.ExpertEstimation.Domain.Services.Clipboard;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
-using Calretec.ExpertEstimation.Domain.Services.Shared.Utils;
 using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
 using Calretec.ExpertEstimation.Domain.Entities.TakeOffSetAggregate;
 using Calretec.ExpertEstimation.Domain.Services.Clipboard.Shared;
@@ -34,6 +33,7 @@ using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Domain.Entities.CarbonProfileAggregate;
 using Calretec.ExpertEstimation.Utils;
 using Calretec.ExpertEstimation.WebServices.Resource;
+using Calretec.ExpertEstimation.WebServices.Shared;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Query
 {
@@ -111,7 +111,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         public GetGroupResourceCostEstimateResponse GetGroupResourceCostEstimate(RequestBase<GetGroupResourceCostEstimateRequest> request)
         {
             if (!_resourceScheduleRepository
-                    .GetForRead(request.CurrentContext.ProjectId, preserveContext: false)
+                    .GetForRead(request.CurrentContext.ProjectId, false)
                     .ItemsById.TryGetValue(request.Request.GroupResourceId, out var resource))
             {
                 throw new ResourceNotFoundException(request.Request.GroupResourceId);
@@ -144,7 +144,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             RequestBase<GetGroupResourceEstimateLineResultsRequest> request)
         {
             var resourceScheduleCalculationResults = _resourceScheduleCalculationResultsRepository
-                .GetForRead(request.CurrentContext.ProjectId, preserveContext: false);
+                .GetForRead(request.CurrentContext.ProjectId, false);
 
             var groupResourceCalculationResult =
                 resourceScheduleCalculationResults.ItemsById
@@ -191,7 +191,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
         public ResourceDto[] GetAll(Guid projectId)
         {
-            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, preserveContext: false);
+            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, false);
 
             return _resourceDtoDomainService.ToDtosWithResults(
                 resourceSchedule.ItemsById.Values,
@@ -201,7 +201,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
         public ResourceDto[] GetProjectResourcesFromIds(Guid projectId, List<Guid> ids)
         {
-            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, preserveContext: false);
+            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, false);
 
             var resources = resourceSchedule.ItemsById.Values
                 .Where(i => ids.Contains(i.Id)).ToArray();
@@ -214,7 +214,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
         public ResourceDto[] GetAllAsLookups(Guid projectId)
         {
-            var project = _projectRepository.GetForRead(projectId, preserveContext: false);
+            var project = _projectRepository.GetForRead(projectId, false);
             return ResourceLookupDtosForProject(project);
         }
 
@@ -224,14 +224,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         /// </summary>
         public ResourceDto[] GetAllLinkedResourcesAsLookups(Guid projectId)
         {
-            var project = _projectRepository.GetForRead(projectId, preserveContext: false);
+            var project = _projectRepository.GetForRead(projectId, false);
 
             if (project.LinkedProjects.Any())
             {
                 return project.LinkedProjects.Keys
                     .SelectMany(linkedProjectId =>
                     {
-                        var linkedProject = _projectRepository.GetForRead(linkedProjectId, preserveContext: false);
+                        var linkedProject = _projectRepository.GetForRead(linkedProjectId, false);
                         return ResourceLookupDtosForProject(linkedProject);
                     })
                     .ToArray();
@@ -245,7 +245,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
         private ResourceDto[] ResourceLookupDtosForProject(Project project)
         {
-            var resourceSchedule = _resourceScheduleRepository.GetForRead(project.Id, preserveContext: false);
+            var resourceSchedule = _resourceScheduleRepository.GetForRead(project.Id, false);
 
             var resourceDtos = _resourceDtoDomainService.ToDtosWithResults(resourceSchedule.ItemsById.Values, project.Id, false);
 
@@ -264,7 +264,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             Guid projectId,
             List<string> names)
         {
-            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, preserveContext: false);
+            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, false);
 
             var resourceIdsByName = resourceSchedule.GetResourceIdsByName();
 
@@ -274,7 +274,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                 .Where(r => names.Contains(r.Name)).ToArray();
 
             var resourceResults = _resourceScheduleCalculationResultsRepository.
-                GetForRead(projectId, preserveContext: false)
+                GetForRead(projectId, false)
                 .ItemsById.Values;
 
             var resourceLookupContext = new ResourceLookupContext(resources, resourceResults);
@@ -309,14 +309,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                 throw new ExpertEstimationException("Error accessing project. Invalid password provided for the linked project.");
             }
 
-            var linkedResourceSchedule = _resourceScheduleRepository.GetForRead(linkedProjectId, preserveContext: false);
+            var linkedResourceSchedule = _resourceScheduleRepository.GetForRead(linkedProjectId, false);
 
             var linkedResources = linkedResourceSchedule.ItemsById.Values.ToArray();
 
             var linkedResourcesToClip = linkedResources
                 .Where(r => resourceIds.Contains(r.Id)).ToArray();
 
-            var linkedResourceResults = _resourceScheduleCalculationResultsRepository.GetForRead(linkedProjectId, preserveContext: false).ItemsById.Values;
+            var linkedResourceResults = _resourceScheduleCalculationResultsRepository.GetForRead(linkedProjectId, false).ItemsById.Values;
 
             var resourceLookupContext = new ResourceLookupContext(linkedResources, linkedResourceResults);
 
@@ -332,8 +332,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             Guid externalProjectId,
             string password)
         {
-            var hostProject = _projectRepository.GetForRead(projectId, preserveContext: false);
-            var externalProject = _projectRepository.GetForRead(externalProjectId, preserveContext: false);
+            var hostProject = _projectRepository.GetForRead(projectId, false);
+            var externalProject = _projectRepository.GetForRead(externalProjectId, false);
             if (!_linkProjectAccessCheckerDomainService.CheckLinkedProjectAccess(hostProject, externalProject, password))
             {
                 throw new ExpertEstimationException("Error accessing project. Invalid password provided for the project.");
@@ -341,13 +341,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
             var externalResourceResultsForSchedule =
                 _resourceScheduleCalculationResultsRepository
-                    .GetForRead(externalProjectId, preserveContext: false);
+                    .GetForRead(externalProjectId, false);
 
             var externalResources = _resourceScheduleRepository.GetForRead(
-                                        externalProjectId, preserveContext: false).ItemsById.Values.ToArray();
+                                        externalProjectId, false).ItemsById.Values.ToArray();
 
             var hostNames = _resourceScheduleRepository
-                .GetForRead(projectId, preserveContext: false)
+                .GetForRead(projectId, false)
                 .ItemsById.Values.Select(r => r.Name)
                 .ToHashSet();
 
@@ -388,7 +388,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
         public ResourceWithReferenceDto[] FindDependentGroupResources(Guid projectId, List<Guid> resourceIds)
         {
-            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, preserveContext: false);
+            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, false);
             var groupResources = resourceSchedule.GetResourcesOfType<IGroupResource>().ToHashSet();
             var dependencyMap = BuildDependencyMap(groupResources);
 
@@ -464,7 +464,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         {
             var results = new List<GroupResourceEstimateModeDto>();
 
-            var groupResources = _resourceScheduleRepository.GetForRead(projectId, preserveContext: false)
+            var groupResources = _resourceScheduleRepository.GetForRead(projectId, false)
                 .GetResourcesOfType<IGroupResource>()
                 .ToDictionaryWithCapacity(k => k.Name);
 
@@ -484,7 +484,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
         public FolderDto[] GetAllCategoryFolders(Guid projectId)
         {
-            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, preserveContext: false);
+            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, false);
 
             return _resourceDtoDomainService.ToDtos(projectId, resourceSchedule.CategoryFolders);
         }
@@ -495,14 +495,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         /// </summary>
         public FolderDto[] GetAllLinkedCategoryFoldersAsLookups(Guid projectId)
         {
-            var project = _projectRepository.GetForRead(projectId, preserveContext: true);
+            var project = _projectRepository.GetForRead(projectId, true);
 
             if (project.LinkedProjects.Any())
             {
                 return project.LinkedProjects.Keys
                     .SelectMany(linkedProjectId =>
                     {
-                        var linkedResourceSchedule = _resourceScheduleRepository.GetForRead(linkedProjectId, preserveContext: true);
+                        var linkedResourceSchedule = _resourceScheduleRepository.GetForRead(linkedProjectId, true);
                         return _resourceDtoDomainService.ToDtos(linkedProjectId, linkedResourceSchedule.CategoryFolders);
                     })
                     .ToArray();
@@ -523,8 +523,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             IResourceLookupContext resourceLookupContext,
             IUpdatableResource[] firstLevelResources)
         {
-            var project = _projectRepository.GetForRead(projectId, preserveContext: false);
-            var carbonProfile = _carbonProfileRepository.GetForRead(projectId, preserveContext: false);
+            var project = _projectRepository.GetForRead(projectId, false);
+            var carbonProfile = _carbonProfileRepository.GetForRead(projectId, false);
 
             var resourceDictionary = new Dictionary<Guid, IResource>();
 
@@ -542,7 +542,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             // The DIRECT resources are passed to the code set request as GroupResourceIds, while
             // IsDirect is false.
             var directResources = resourceDictionary
-                .Where(r => r.Value.ResourceType == ResourceType.DIRECT)
+                .Where(r => r.Value.ResourceType == ResourceType.Group)
                 .Select(r => r.Key).ToArray();
             // This dictionary is filled as a side effect while the take-off sets are built. It is
             // then put on the clipboard as ResourceTakeOffReferenceDependencies.
@@ -599,11 +599,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             HashSet<Guid> resourceIds,
             Dictionary<string, HashSet<string>> takeOffSetReferenceResourceDependencies = null)
         {
-            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, preserveContext: false);
+            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, false);
             var resources = resourceSchedule.ItemsById.Values;
 
             var resourceResults = _resourceScheduleCalculationResultsRepository
-                .GetForRead(projectId, preserveContext: false)
+                .GetForRead(projectId, false)
                 .ItemsById.Values;
 
             var resourceLookupContext = new ResourceLookupContext(resources, resourceResults);
@@ -627,7 +627,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                 return new();
             }
 
-            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, preserveContext: false);
+            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, false);
             var groupResourceLookups = resourceSchedule.GetResourcesOfTypeById<IGroupResource>();
             var idsRemaining = resourceIds.ToHashSet();
             var resultsLookup = new Dictionary<Guid, IResource>();
@@ -646,11 +646,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         public ResourceUsagesDto GetResourceUsageByResourceId(Guid projectId, List<Guid> resourceIds)
         {
             var resourceScheduleCalculationResults = _resourceScheduleCalculationResultsRepository
-                .GetForRead(projectId, preserveContext: false);
+                .GetForRead(projectId, false);
 
             var results = resourceScheduleCalculationResults.ItemsById.TryGetMany(resourceIds).ToArray();
 
-            var estimatedCosts = _estimatedCostsRepository.GetForRead(projectId, preserveContext: false);
+            var estimatedCosts = _estimatedCostsRepository.GetForRead(projectId, false);
 
             var resourceResultsById = resourceScheduleCalculationResults.ItemsById;
 
@@ -672,13 +672,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         }
         public ProjectOtherResourceTypeLabelDto[] GetOtherTitleForLinkedProjects(Guid projectId)
         {
-            var project = _projectRepository.GetForRead(projectId, preserveContext: false);
+            var project = _projectRepository.GetForRead(projectId, false);
             if (project.LinkedProjects.Any())
             {
                 return project.LinkedProjects.Keys
                     .Select(pId =>
                     {
-                        var linkedProject = _projectRepository.GetForRead(pId, preserveContext: true);
+                        var linkedProject = _projectRepository.GetForRead(pId, true);
                         return new ProjectOtherResourceTypeLabelDto
                         {
                             Projectid = pId,
@@ -750,7 +750,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                 takeOffSetReferenceResourceDependencies);
 
             var takeOffLookup = takeOffSetRepository
-                .GetForRead(projectId, preserveContext: false).Items.ToDictionaryWithCapacity(i => i.ReferenceName);
+                .GetForRead(projectId, false).Items.ToDictionaryWithCapacity(i => i.ReferenceName);
 
             takeOffSetReferenceNames.ForEach(name =>
             {
@@ -781,7 +781,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                         .CostEstimateCalculationResult
                         .LineResults
                         .Any(result =>
-                            result.ReferencedDefines.Values.Any(d => d.Scope is DefinedValueType.TAKEOFF_REF)))
+                            result.ReferencedDefines.Values.Any(d => d.Scope is DefinedValueType.TakeOffDefine)))
                 .ForEach(groupResource =>
                 {
                     resourceLookupContext
@@ -789,7 +789,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                         .As<IGroupResourceCalculationResult>()
                         .CostEstimateCalculationResult
                         .LineResults
-                        .SelectMany(lr => lr.ReferencedDefines.Values.Where(d => d.Scope is DefinedValueType.TAKEOFF_REF))
+                        .SelectMany(lr => lr.ReferencedDefines.Values.Where(d => d.Scope is DefinedValueType.TakeOffDefine))
                         .ForEach(d =>
                         {
                             // A take-off reference define name is cut at its first dot, and only
@@ -820,10 +820,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         /// </summary>
         public List<ResourceTemplateClipboardModel> GetTemplates(Guid projectId, List<Guid> templatesReferenced)
         {
-            var templates = _templatesRepository.GetForRead(projectId, preserveContext: false).Items
+            var templates = _templatesRepository.GetForRead(projectId, false).Items
                 .ToDictionaryWithCapacity(i => i.Id);
 
-            var results = _calculationSheetResultsRepository.GetForRead(projectId, preserveContext: false).Items
+            var results = _calculationSheetResultsRepository.GetForRead(projectId, false).Items
                 .ToDictionaryWithCapacity(i => i.TemplateId);
 
             return templatesReferenced
@@ -841,7 +841,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         {
             var groupResource =
                 _resourceScheduleRepository
-                    .GetForRead(request.CurrentContext.ProjectId, preserveContext: false)
+                    .GetForRead(request.CurrentContext.ProjectId, false)
                     .ItemsById
                     .Values
                     .FirstOrDefault(r => r.Name == request.Request.GroupResourceName) as IUpdatableGroupResource;

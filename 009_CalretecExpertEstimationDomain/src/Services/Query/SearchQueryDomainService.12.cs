@@ -93,7 +93,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 							MatrixId = matrix.Id,
 							CostEstimateTemplateName = template.Name,
 							CostEstimateTemplateId = template.Id,
-							Field = MatrixItemCostEstimateManagedDefinesSearchResultField.SpreadsheetNamedReference
+							Field = MatrixItemCostEstimateManagedDefinesSearchResultField.NamedCell
 						});
 				}
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Dtos.Search;
 using Calretec.ExpertEstimation.Enums.Search;
@@ -115,7 +114,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                             Content = managedDefine.SpreadsheetNamedReference,
                             ManagedDefineName = managedDefine.Name,
                             ResourceTemplateId = calcSheetTemplate.Id,
-                            Field = CalculationTemplateManagedDefinesSearchResultsField.SpreadsheetNamedReference
+                            Field = CalculationTemplateManagedDefinesSearchResultsField.NamedCell
                         });
                     }
                 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.ServiceDependencies.Implementations;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Dtos.Search;
 using Calretec.ExpertEstimation.Extensions;

@@ -78,7 +78,7 @@ public partial class SearchQueryDomainService : DomainService, ISearchQueryDomai
           new OverheadCostCostEstimatesSearchResultDto
           {
             CostEstimateLineId = a.line.Id,
-            Field = OverheadCostCostEstimateSearchResultField.MatrixItemIdentifier,
+            Field = OverheadCostCostEstimateSearchResultField.MatrixItem,
             Content = a.line.MatrixItemIdentifier.ToString(),
             CostEstimateLineNumber = a.line.LineNumber,
             CostScheduleItemId = a.item.Id,

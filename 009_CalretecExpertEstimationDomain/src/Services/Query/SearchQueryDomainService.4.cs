@@ -75,7 +75,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
               CostScheduleLineNumber = i.LineNumber,
               CostEstimateId = i.CostEstimateId,
               ManagedDefineName = define.Name,
-              Field = OverheadCostEstimateManagedDefinesSearchResultField.SpreadsheetNamedReference
+              Field = OverheadCostEstimateManagedDefinesSearchResultField.NamedCell
             });
         }
       }));

@@ -87,7 +87,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                             CostEstimateId = r.CostEstimate.Id,
                             ManagedDefineName = managedDefine.Name,
                             Field =
-                                GroupResourceCostEstimateManagedDefinesSearchResultField.SpreadSheetNamedRange
+                                GroupResourceCostEstimateManagedDefinesSearchResultField.NamedCell
                         });
                     }
                 }
@@ -224,7 +224,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             results.AddRange(where3.Select(i => new TodoListSearchResultDto()
             {
                 Content = i.Responsibility,
-                Field = ToDoListSearchResultField.ResponsiblePerson,
+                Field = ToDoListSearchResultField.Responsibility,
                 TodoListItemId = i.Id
             }));
             results.AddRange(where4.Select(i => new TodoListSearchResultDto()

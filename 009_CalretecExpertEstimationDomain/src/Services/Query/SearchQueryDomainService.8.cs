@@ -176,7 +176,7 @@ public partial class SearchQueryDomainService : DomainService, ISearchQueryDomai
                         {
                             Content = define.SpreadsheetNamedReference,
                             CostEstimateId = quote.IndependentCostEstimate.Id,
-                            Field = QuotationComparisonQuoteManagedDefinesSearchResultsField.SpreadsheetNamedReference,
+                            Field = QuotationComparisonQuoteManagedDefinesSearchResultsField.NamedCell,
                             ManagedDefineName = define.Name,
                             QuotationComparisonId = i.Id,
                             QuotationComparisonName = i.Name,

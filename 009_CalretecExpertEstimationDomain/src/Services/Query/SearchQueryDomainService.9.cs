@@ -171,7 +171,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                             {
                                 Content = managedDefine.SpreadsheetNamedReference,
                                 CostEstimateId = subcontractor.CostEstimate.Id,
-                                Field = SubcontractorIndependentCostEstimateManagedDefinesSearchResultsField.SpreadsheetNamedReference,
+                                Field = SubcontractorIndependentCostEstimateManagedDefinesSearchResultsField.NamedCell,
                                 ManagedDefineName = managedDefine.Name,
                                 SubcontractorComparisonId = comp.Id,
                                 SubcontractorComparisonName = comp.Name,

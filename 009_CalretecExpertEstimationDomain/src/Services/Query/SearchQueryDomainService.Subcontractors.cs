@@ -38,7 +38,7 @@ public partial class SearchQueryDomainService
                 select new SubcontractorComparisonItemCostEstimateSearchResultDto
                 {
                     Content = line.Description,
-                    Field = SubcontractorComparisonItemCostEstimateSearchResultField.LineDescription,
+                    Field = SubcontractorComparisonItemCostEstimateSearchResultField.Description,
                     ItemCostEstimateLineId = line.Id,
                     LineNumber = line.LineNumber,
                     ItemId = item.Id,

@@ -1,31 +1,15 @@
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Controller.QuotationComparisons;
-using Calretec.ExpertEstimation.Domain.Services.Query.QuotationComparisons;
-using Calretec.ExpertEstimation.Domain.Services.Query.ResourceCalculation;
-using Calretec.ExpertEstimation.Domain.Services.Query.SpreadGrids;
-using Calretec.ExpertEstimation.Domain.Services.Query.Subcontractor;
-using Calretec.ExpertEstimation.Domain.Services.Query.ToDoList;
-using Calretec.ExpertEstimation.Domain.Services.Query.Trace;
 using Calretec.ExpertEstimation.Dtos.Search;
-using Calretec.ExpertEstimation.Dtos.SpreadGrids;
-using Calretec.ExpertEstimation.Dtos.Subcontractor;
 using Calretec.ExpertEstimation.Enums.Search;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Dtos.QuotationComparisons;
-using Calretec.ExpertEstimation.Dtos.Trace;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Domain.Services.Query.GeneralConditions.DirectCosts;
-using Calretec.ExpertEstimation.Domain.Services.Query.GeneralConditions.OverheadCosts;
-using Calretec.ExpertEstimation.Dtos.GeneralConditions;
-using Calretec.ExpertEstimation.Dtos.ResourceCalculation;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Domain.Entities.TakeOffSetAggregate;
-using Calretec.ExpertEstimation.Dtos.Todos;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
-using Calretec.ExpertEstimation.Enums.OverheadCostEstimates;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Query
 {
@@ -145,7 +129,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                     CostEstimateLineNumber = line.LineNumber,
                     CostScheduleItemId = item.Id,
                     CostScheduleLineNumber = item.LineNumber,
-                    Field = DirectCostCostEstimateSearchResultField.Resource
+                    Field = DirectCostCostEstimateSearchResultField.ResourceName
                 };
 
             // The matrix query does not use SearchCostEstimateField because a line matches on
@@ -165,7 +149,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                     CostEstimateLineNumber = a.line.LineNumber,
                     CostScheduleItemId = a.item.Id,
                     CostScheduleLineNumber = a.item.LineNumber,
-                    Field = DirectCostCostEstimateSearchResultField.Matrix
+                    Field = DirectCostCostEstimateSearchResultField.MatrixItem
                 });
 
             // Tags are searched and returned as the single Tags string of the line, not per tag.
@@ -180,7 +164,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                     CostEstimateLineNumber = line.LineNumber,
                     CostScheduleItemId = item.Id,
                     CostScheduleLineNumber = item.LineNumber,
-                    Field = DirectCostCostEstimateSearchResultField.Tag
+                    Field = DirectCostCostEstimateSearchResultField.Tags
                 };
 
             // Results are grouped by field in a fixed order: description, formula, resource,

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Diagnostics;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Query
 {

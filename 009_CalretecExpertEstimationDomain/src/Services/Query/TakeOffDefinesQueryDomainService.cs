@@ -5,8 +5,6 @@ using Calretec.ExpertEstimation.Calculations.Calculators;
 using Calretec.ExpertEstimation.Calculations.Contexts;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions;
-using Calretec.ExpertEstimation.Calculations.FunctionsMetadata.Context;
-using Calretec.ExpertEstimation.CalculationsApi;
 using Calretec.ExpertEstimation.Domain.CalculationContexts;
 using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
@@ -21,7 +19,6 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Exceptions.CostSchedules;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleCalculationResultsAggregate;
-using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Abstractions;
 using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.WebServices.TakeOff;
@@ -145,7 +142,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             // Only items whose stored calculation results reference a changed take-off set define
             // are evaluated; items that reference only unchanged defines are skipped.
             foreach (var itemCalcResult in calculationResults.ItemsById.Values
-                .Where(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.TakeOffSetDefine && defineNamesToCheck.Contains(d.Name))))
+                .Where(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name))))
             {
                 // The calculation results and the schedule must hold the same item ids; a result
                 // without a matching schedule item stops the whole query with an exception.
@@ -186,7 +183,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
             // Same filter as the direct schedule, applied to the overhead calculation results.
             foreach (var itemCalcResult in calculationResults.ItemsById.Values
-                .Where(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.TakeOffSetDefine && defineNamesToCheck.Contains(d.Name))))
+                .Where(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name))))
             {
                 if (!costSchedule.ItemsById.TryGetValue(itemCalcResult.Id, out IOverheadCostScheduleItem item))
                 {
@@ -347,7 +344,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                 Name = $@"#{td.Name}",
                 Description = td.Description,
                 Value = td.Value,
-                DefineType = DefineType.Takeoff
+                DefineType = DefineType.TakeOff
             };
         }
     }

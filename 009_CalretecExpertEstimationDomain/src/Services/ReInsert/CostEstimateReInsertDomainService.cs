@@ -4,8 +4,9 @@ using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Facts.CostEstimate;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Interfaces.ReInsert;
 using Calretec.ExpertEstimation.ReInsert;
+using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
+using Calretec.ExpertEstimation.Domain.Entities.QuestionDefines;
 
 namespace Calretec.ExpertEstimation.Domain.Services.ReInsert
 {

@@ -10,6 +10,7 @@ using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
 using Calretec.ExpertEstimation.ReInsert;
+using Calretec.ExpertEstimation.Domain.Services.Update;
 
 namespace Calretec.ExpertEstimation.Domain.Services.ReInsert
 {

@@ -1,6 +1,6 @@
 namespace Calretec.ExpertEstimation.Domain.Services.ReInsert
 {
-    using Dtos.Codes;
+    using Calretec.ExpertEstimation.Dtos.Codes;
     using ExpertEstimation.Interfaces.CodeSets;
     using System;
     using System.Collections.Generic;

@@ -1,6 +1,6 @@
 namespace Calretec.ExpertEstimation.Domain.Services.ReInsert
 {
-    using Dtos.CodeSets;
+    using Calretec.ExpertEstimation.Dtos.CodeSets;
     using ExpertEstimation.Interfaces.CodeSets;
     using System;
     using WebServices.CodeSet;

@@ -4,7 +4,6 @@ using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ReInsert;
-using Calretec.ExpertEstimation.Serialization.DataModel.Costs;
 
 namespace Calretec.ExpertEstimation.Domain.Services.ReInsert
 {

@@ -1,6 +1,6 @@
 namespace Calretec.ExpertEstimation.Domain.Services.ReInsert
 {
-    using Dtos.TakeOffs;
+    using Calretec.ExpertEstimation.Dtos.TakeOffs;
     using Entities.TakeOffSetAggregate.TakeOffAttributes;
     using Entities.TakeOffSetAggregate.TakeOffDefines;
     using ExpertEstimation.Interfaces;

@@ -1,6 +1,6 @@
 namespace Calretec.ExpertEstimation.Domain.Services.ReInsert
 {
-    using Dtos.TakeOffSets;
+    using Calretec.ExpertEstimation.Dtos.TakeOffSets;
     using ExpertEstimation.Interfaces;
     using WebServices.TakeOffSets;
     using System;

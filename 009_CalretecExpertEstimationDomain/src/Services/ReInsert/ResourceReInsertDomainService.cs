@@ -8,7 +8,6 @@ using Calretec.ExpertEstimation.Domain.Checks.ResourceTemplates;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate.Workflows;
 
 namespace Calretec.ExpertEstimation.Domain.Services.ReInsert
 {

@@ -1,8 +1,9 @@
 namespace Calretec.ExpertEstimation.Domain.Services.Report
 {
     using Dtos;
-    using Dtos.Reports.Query;
+    using Calretec.ExpertEstimation.Dtos.Reports.Query;
     using System;
+    using Calretec.ExpertEstimation.Dtos;
 
     /// <summary>
     /// Quotation comparison reports at overview, details and single-quote level.

@@ -1,7 +1,8 @@
 namespace Calretec.ExpertEstimation.Domain.Services.Report
 {
-    using Dtos.Reports.Query;
+    using Calretec.ExpertEstimation.Dtos.Reports.Query;
     using Dtos;
+    using Calretec.ExpertEstimation.Dtos;
 
     /// <summary>
     /// Builds the spread allocations report.

@@ -1,7 +1,7 @@
 namespace Calretec.ExpertEstimation.Domain.Services.Report
 {
-    using Dtos.Formatting;
-    using Dtos.Reports.Query;
+    using Calretec.ExpertEstimation.Dtos.Formatting;
+    using Calretec.ExpertEstimation.Dtos.Reports.Query;
     using System;
 
     /// <summary>

@@ -1,6 +1,6 @@
 namespace Calretec.ExpertEstimation.Domain.Services.Report
 {
-    using Dtos.Reports.Query;
+    using Calretec.ExpertEstimation.Dtos.Reports.Query;
     using System;
 
     /// <summary>

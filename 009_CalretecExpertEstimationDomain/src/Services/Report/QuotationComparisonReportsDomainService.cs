@@ -11,7 +11,6 @@ using Calretec.ExpertEstimation.Domain.Services.Controller.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
 using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
-using Calretec.ExpertEstimation.Domain.Translation.CostEstimateCalculationResults;
 using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Dtos.Formatting;
 using Calretec.ExpertEstimation.Dtos.Quotations;

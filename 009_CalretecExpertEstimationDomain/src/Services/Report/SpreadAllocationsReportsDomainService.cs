@@ -35,8 +35,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Report
                 && !itemWithResult.Item.IsHidden
                 && !itemWithResult.Item.ProvisionalSum.HasValue
                 && itemWithResult.Item.ReceivesOverheadSpread
-                && itemWithResult.Item.NominationType == NominationType.NotNominated
-                && itemWithResult.Item.ItemType != CostScheduleItemType.Markup
+                && itemWithResult.Item.NominationType == NominationType.None
+                && itemWithResult.Item.ItemType != CostScheduleItemType.RateOnly
                 && itemWithResult.CalculationResult != null
                 && itemWithResult.SpreadResult != null
                 ? itemWithResult.Item.LockedSellRate != null

@@ -95,7 +95,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Report
                 takeOffSetName: takeOffSet.Name,
                 variables: new Variables(new GlobalVariables(), null, null, null, null, null),
                 lineResults: result.LineResults,
-                messageSource: ProjectMessageTypes.ProjectMessageSource.Compliance,
+                messageSource: ProjectMessageTypes.ProjectMessageSource.TakeOff,
                 takeOffLineFormulaExecutor: this._takeOffLineFormulaExecutor,
                 validationMessages: new List<ProjectMessage>());
 

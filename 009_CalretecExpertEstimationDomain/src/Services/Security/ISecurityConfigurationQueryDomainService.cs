@@ -2,8 +2,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Security
 {
     using Domain.Entities.SecurityConfigurationAggregate;
     using Domain.Interfaces;
-    using Dtos.SecurityConfiguration;
-    using Dtos.SecurityConfiguration.Query;
+    using Calretec.ExpertEstimation.Dtos.SecurityConfiguration;
+    using Calretec.ExpertEstimation.Dtos.SecurityConfiguration.Query;
 
     using System;
     using System.Collections.Generic;

@@ -1,7 +1,7 @@
 namespace Calretec.ExpertEstimation.Domain.Services.Security
 {
-    using Dtos.SecurityConfiguration;
-    using Dtos.SecurityConfiguration.Query;
+    using Calretec.ExpertEstimation.Dtos.SecurityConfiguration;
+    using Calretec.ExpertEstimation.Dtos.SecurityConfiguration.Query;
 
     using System;
 

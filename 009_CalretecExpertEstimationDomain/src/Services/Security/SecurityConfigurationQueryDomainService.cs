@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Core.Exceptions;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectFoldersAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.SecurityConfigurationAggregate;
 using Calretec.ExpertEstimation.Domain.Interfaces;
@@ -160,7 +159,7 @@ public class SecurityConfigurationQueryDomainService : DomainService, ISecurityC
         var login = config.LoginsManager.Logins.FirstOrDefault(l => l.AuthType == authenticationType && l.AuthenticationId == authenticationId);
         if (login == null)
         {
-            loginResponse.Result = LoginResult.UnknownUser;
+            loginResponse.Result = LoginResult.UserNotFound;
             return loginResponse;
         }
 
@@ -175,7 +174,7 @@ public class SecurityConfigurationQueryDomainService : DomainService, ISecurityC
         }
         else
         {
-            loginResponse.Result = LoginResult.NoAssociatedGroup;
+            loginResponse.Result = LoginResult.NoPrivileges;
         }
         return loginResponse;
     }

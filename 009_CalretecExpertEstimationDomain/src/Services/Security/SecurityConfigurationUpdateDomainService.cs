@@ -9,7 +9,6 @@ using Calretec.ExpertEstimation.Domain.Facts;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Query;
-using Calretec.ExpertEstimation.DomainEvents;
 using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Dtos.SecurityConfiguration;
 using Calretec.ExpertEstimation.Dtos.SecurityConfiguration.Query;
@@ -19,6 +18,7 @@ using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Messages.Security;
 using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.Domain.Facts.SecurityConfiguration;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Security
 {
@@ -269,6 +269,26 @@ namespace Calretec.ExpertEstimation.Domain.Services.Security
                 throw new ExpertEstimationException($"Node with Id {nodeId} not found.");
             }
             node.SetIsInherited(isInherited);
+            DomainFacts.Raise(new ShardChanged(node));
+        }
+
+        public void RemoveGroupsFromNode(Guid nodeId, Guid[] groupIds)
+        {
+            var node = this._nodeSecurityConfigurationRepository.GetForWrite(this.UnitOfWork).SecurityConfigurations
+                           .SingleOrDefault(i => i.Id == nodeId);
+            if (node == null)
+            {
+                throw new ExpertEstimationException($"Node with Id {nodeId} not found.");
+            }
+            foreach (var groupId in groupIds)
+            {
+                // A group that is not on the node is skipped; a removed group no longer holds any
+                // privilege there.
+                if (node.GroupPrivileges.Remove(groupId))
+                {
+                    DomainFacts.Raise(new GroupPrivilegesChanged(groupId, Array.Empty<Guid>()));
+                }
+            }
             DomainFacts.Raise(new ShardChanged(node));
         }
 

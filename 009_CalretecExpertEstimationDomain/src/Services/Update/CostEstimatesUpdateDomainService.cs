@@ -7,7 +7,6 @@ using Calretec.ExpertEstimation.Calculations;
 using Calretec.ExpertEstimation.Calculations.Contexts;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage;
 using Calretec.ExpertEstimation.ClipboardModel;
-using Calretec.ExpertEstimation.Core.Enums;
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity;
@@ -26,6 +25,7 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Entities;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Update
 {
@@ -173,7 +173,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             DomainFacts.Raise(new ManagedDefinesUpdated(
                 projectId,
                 true,
-                ScheduledCalculationType.CostEstimates
+                ScheduledCalculationType.DirectCostSchedule
             ));
 
             return toUpdate.ManagedDefines;
@@ -429,8 +429,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     quantity = celcm.ResourceQuantity.IsNotNullOrZero() ? celcm.ResourceQuantity * quantityFactor : null;
                     // Production and number are set to 1 only in Detailed mode. In other modes
                     // both are cleared.
-                    production = costEstimateMode == CostEstimateCalculationMode.Detailed ? decimal.One : null;
-                    number = costEstimateMode == CostEstimateCalculationMode.Detailed ? decimal.One : null;
+                    production = costEstimateMode == CostEstimateCalculationMode.Production ? decimal.One : null;
+                    number = costEstimateMode == CostEstimateCalculationMode.Production ? decimal.One : null;
                 }
             }
 

@@ -4,18 +4,13 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using Calretec.ExpertEstimation.Calculations;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage;
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Domain.CalculationContexts;
-using Calretec.ExpertEstimation.Domain.CalculationContexts.CopyCostEstimate;
-using Calretec.ExpertEstimation.Domain.DataSets.CalculationVariableDataSets;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Extensions;
 using Calretec.ExpertEstimation.Domain.Facts;
 using Calretec.ExpertEstimation.Domain.Facts.DirectCostSchedule;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.ReadModels.CalculationVariableReadModels;
 using Calretec.ExpertEstimation.Domain.Repositories;
-using Calretec.ExpertEstimation.Domain.ReInsert;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CostSchedule;
 using Calretec.ExpertEstimation.Domain.Services.ReInsert;
 using Calretec.ExpertEstimation.Dtos.CostSchedules;
@@ -24,7 +19,6 @@ using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.WebServices.CostSchedule;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
 using Calretec.ExpertEstimation.WebServices.Messages.CostSchedule.Direct;
-using Calretec.ExpertEstimation.WebServices.Messages.CostSchedules;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Update;
 

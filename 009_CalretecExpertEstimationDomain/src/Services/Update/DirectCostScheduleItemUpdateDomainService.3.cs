@@ -33,7 +33,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             var isProvision = allItems.Any(i => i.ParentId == item.Id);
             // For a contribution-mode item, the item counts as a contribution only if at least one
             // of its children is a contributing item.
-            var isContribution = item.Mode == CostScheduleItemMode.Contribution
+            var isContribution = item.Mode == CostScheduleItemMode.Standard
                                  && allItems.Any(
                                      i => i.ParentId == item.Id
                                           && (i.IsContributingItem));
@@ -345,7 +345,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 // Contribution-mode items change state only when they are a contributing formula.
                 // Quoted items are never changed. Skipped items get no failure entry, so the
                 // client sees them as accepted.
-                if (updatedItem.Mode != CostScheduleItemMode.Contribution || updatedItem.IsContributingFormula)
+                if (updatedItem.Mode != CostScheduleItemMode.Standard || updatedItem.IsContributingFormula)
                 {
                     if (!updatedItem.IsQuoted)
                     {

@@ -10,13 +10,10 @@ using Calretec.ExpertEstimation.Domain.Facts.CostSchedule.Direct;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.CostEstimateServices;
-using Calretec.ExpertEstimation.Domain.Services.IndirectCostSchedule;
-using Calretec.ExpertEstimation.Domain.Services.Offers;
 using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Dtos.CostSchedules;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.UnitOfWork;
 using Calretec.ExpertEstimation.WebServices.CostSchedule;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
 using Calretec.ExpertEstimation.WebServices.Messages;
@@ -147,7 +144,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
             if (directCostSchedule.ItemsById.TryGetValue(hiddenItemId, out var hiddenItem))
             {
-                if (hiddenItem.ItemWeighting == CostScheduleItemWeighting.Percentage)
+                if (hiddenItem.ItemWeighting == CostScheduleItemWeighting.EnteredPercentage)
                 {
                     // With percentage weighting, the total is recomputed from every allocation
                     // after this one is set, so it stays equal to the sum of the item's direct
@@ -166,6 +163,40 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 // total percentage allocated after this change.
                 UnitOfWork.QueueMessage(new OverheadAllocationsUpdatedMessage(projectId, directCostSchedule.ItemsById.Values.Any(i => i.TotalPercentageAllocated.IsNotNullOrZero())));
             }
+        }
+
+        /// <summary>
+        /// Drops the allocations that hidden items still hold on the removed direct items.
+        /// </summary>
+        public void RemoveHiddenAllocationsForDeletedScheduleItems(Guid projectId, IEnumerable<IDirectCostScheduleItem> removedItems)
+        {
+            var deletedIds = removedItems.Select(i => i.Id).ToHashSet();
+            if (deletedIds.Count == 0)
+                return;
+
+            var directCostSchedule = _directCostScheduleRepository.GetForWrite(projectId, UnitOfWork);
+            var hiddenItems = directCostSchedule.ItemsById.Values
+                .Where(i => !deletedIds.Contains(i.Id) && i.DirectCostScheduleAllocations.Keys.Any(deletedIds.Contains))
+                .ToArray();
+            if (hiddenItems.Length == 0)
+                return;
+
+            foreach (var hiddenItem in hiddenItems)
+            {
+                foreach (var directId in hiddenItem.DirectCostScheduleAllocations.Keys.Where(deletedIds.Contains).ToArray())
+                {
+                    hiddenItem.RemoveDirectAllocatedTo(projectId, directId);
+                }
+
+                // As in ReallocateDirectScheduleItem, a percentage weighted item keeps its total
+                // equal to the sum of the allocations that are left.
+                if (hiddenItem.ItemWeighting == CostScheduleItemWeighting.EnteredPercentage)
+                {
+                    hiddenItem.SetTotalPercentageAllocated(projectId, hiddenItem.DirectCostScheduleAllocations.Values.SumWithNullCheck());
+                }
+            }
+
+            UnitOfWork.QueueMessage(new OverheadAllocationsUpdatedMessage(projectId, directCostSchedule.ItemsById.Values.Any(i => i.TotalPercentageAllocated.IsNotNullOrZero())));
         }
 
         public UpdateDirectCostScheduleItemHighlightResponse UpdateHighlight(Guid projectId, int clientId, IEnumerable<UpdateDirectCostScheduleItemHighlightRequestDto> requests)

@@ -206,8 +206,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     // settings are reset to none and zero.
                     if (newParent.IsContributingItem)
                     {
-                        thisItem.SetApplyMarginToItemType(projectId, ApplyMarginToItemType.None);
-                        thisItem.SetMarginType(projectId, MarginType.None);
+                        thisItem.SetApplyMarginToItemType(projectId, ApplyMarginToItemType.Project);
+                        thisItem.SetMarginType(projectId, MarginType.ExtraMargin);
                         thisItem.SetMarginValue(projectId, decimal.Zero);
                     }
 
@@ -237,7 +237,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         /// GMD variance and non-contributing formula lines cannot have children; this guards both
         /// indent targets and outdented items that would take over siblings.
         /// </summary>
-        public static bool CanItemBecomeAParent(ICostScheduleItem sibling) => sibling.Mode != CostScheduleItemMode.GmdVariance && !sibling.IsNonContributingFormula;
+        public static bool CanItemBecomeAParent(ICostScheduleItem sibling) => sibling.Mode != CostScheduleItemMode.Provisional && !sibling.IsNonContributingFormula;
 
         private void RaiseBulkParentIdChangeFact(Guid projectId, List<IDirectCostScheduleItem> items)
         {

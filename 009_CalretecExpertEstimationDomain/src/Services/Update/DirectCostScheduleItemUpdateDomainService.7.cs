@@ -14,7 +14,6 @@ using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ReInsert;
-using Calretec.ExpertEstimation.WebServices.UpdateDtos.CostSchedule;
 using Calretec.ExpertEstimation.WebServices.Shared;
 using System;
 using System.Collections.Generic;
@@ -134,10 +133,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
                 // Hidden state is restored only for Regular items in Anticipated or Invoiced mode,
                 // and SetIsHidden is called only when the value actually differs.
-                if (previousState.PreviousQuantityState.OriginalCostScheduleItem.ItemType == CostScheduleItemType.Regular)
+                if (previousState.PreviousQuantityState.OriginalCostScheduleItem.ItemType == CostScheduleItemType.Contributing)
                 {
-                    if (previousState.PreviousQuantityState.OriginalCostScheduleItem.Mode == CostScheduleItemMode.Anticipated 
-                        || previousState.PreviousQuantityState.OriginalCostScheduleItem.Mode == CostScheduleItemMode.Invoiced)
+                    if (previousState.PreviousQuantityState.OriginalCostScheduleItem.Mode == CostScheduleItemMode.Standard 
+                        || previousState.PreviousQuantityState.OriginalCostScheduleItem.Mode == CostScheduleItemMode.Standard)
                     {
                         if (directCostScheduleItem.IsHidden != previousState.PreviousQuantityState.OriginalCostScheduleItem.IsHidden)
                         {
@@ -191,7 +190,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 // type is Regular, and only if it differs from the current value.
                 directCostScheduleItem.SetItemType(projectId, revertItemType.Value.OriginalItemType);
 
-                if (revertItemType.Value.OriginalItemType == CostScheduleItemType.Regular)
+                if (revertItemType.Value.OriginalItemType == CostScheduleItemType.Contributing)
                 {
                     if (directCostScheduleItem.IsHidden != revertItemType.Value.OriginalIsHiddenState)
                     {

@@ -7,11 +7,8 @@ using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.DirectCostSchedule;
-using Calretec.ExpertEstimation.Domain.Facts.ResourceSchedule;
 using Calretec.ExpertEstimation.Domain.Helpers.CostEstimate;
-using Calretec.ExpertEstimation.Domain.Logic.DomainServices.Update.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
 using Calretec.ExpertEstimation.Domain.Services.Query;
@@ -137,7 +134,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                             //When we switch from Resource to Line mode, set the quantity on the line to be the total calculated resource qty of the est line
                             //Why? Because we are disappearing the LP resource from the cost estimate
                             //And furthermore we can't do this later when we resolve the quantities from the target cost schedule - once the LP resource is gone the calc results won't be there
-                            if (setCalcMode == CostEstimateCalculationMode.EquipmentBased)
+                            if (setCalcMode == CostEstimateCalculationMode.Quantity)
                             {
                                 // Assumes every target item has a calculation result; if the
                                 // lookup returns null, reading CostEstimateCalculationResultId

@@ -37,7 +37,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         /// </summary>
         /// <param name="requestSource">
         ///     the CostEstimateSource of the copied cost estimate, e.g.
-        ///     CostEstimateSource.Indirect
+        ///     CostEstimateSource.OverheadCostSchedule
         /// </param>
         /// <param name="pastedCostEstimateParentId">
         ///     the line that the cost estimate will be pasted to, i.e. the copied cost
@@ -61,7 +61,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             // direct allocations still go through the remapping below.
             switch (requestSource)
             {
-                case CostEstimateSource.Indirect:
+                case CostEstimateSource.OverheadCostSchedule:
                     foreach (var codeSetPasteRequest in codeSetsPasteContext.CodeSets)
                     {
                         foreach (var code in codeSetPasteRequest.CodeSet.Items)
@@ -190,8 +190,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             // Open items are never treated as read-only.
             return new Dictionary<CostScheduleItemState, bool>
             {
-                { CostScheduleItemState.Open, false },
-                { CostScheduleItemState.CheckedOut, projectWorkflowProperties.CheckCostEstimatesAreReadOnly },
+                { CostScheduleItemState.Unfinished, false },
+                { CostScheduleItemState.Check, projectWorkflowProperties.CheckCostEstimatesAreReadOnly },
                 { CostScheduleItemState.Finished, projectWorkflowProperties.FinishedCostEstimatesAreReadOnly }
             };
         }

@@ -5,9 +5,7 @@ using System.Linq;
 using Calretec.ExpertEstimation.Calculations;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage;
 using Calretec.ExpertEstimation.Domain.CalculationContexts;
-using Calretec.ExpertEstimation.Domain.Context;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
-using Calretec.ExpertEstimation.Domain.Exceptions;
 using Calretec.ExpertEstimation.Domain.Extensions;
 using Calretec.ExpertEstimation.Domain.Facts.CostEstimate;
 using Calretec.ExpertEstimation.Domain.Facts.DirectCostSchedule;
@@ -18,7 +16,6 @@ using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CostSchedule;
 using Calretec.ExpertEstimation.Domain.Services.Clipboard;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
-using Calretec.ExpertEstimation.Domain.Services.Get;
 using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Domain.Services.ReInsert;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
@@ -28,7 +25,6 @@ using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.WebServices.CostEstimate;
-using Calretec.ExpertEstimation.WebServices.CostSchedules.Direct;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
 using Calretec.ExpertEstimation.WebServices.Messages.CostSchedule;
 using Calretec.ExpertEstimation.WebServices.Messages.CostSchedule.Direct;
@@ -190,7 +186,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
             // Besides the item-level fact, a project-wide fact schedules the direct cost
             // managed-defines calculation.
-            DomainFacts.Raise(new ManagedDefinesUpdated(projectId, true, ScheduledCalculationType.DirectCostManagedDefines));
+            DomainFacts.Raise(new ManagedDefinesUpdated(projectId, true, ScheduledCalculationType.DirectCostSchedule));
 
             return response;
         }

@@ -8,7 +8,6 @@ using Calretec.ExpertEstimation.Calculations.Calculators.Metrics;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Calculations.Contexts;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions;
-using Calretec.ExpertEstimation.Core.Helpers;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
@@ -39,6 +38,7 @@ using Calretec.ExpertEstimation.Dtos.Locks;
 using Calretec.ExpertEstimation.WebServices.CostSchedule;
 using Calretec.ExpertEstimation.WebServices.GlobalDefine;
 using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.Domain.Entities;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Update
 {
@@ -201,7 +201,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     // changes to any of its subcontractors.
                     if (SubstituteGlobalDefineInCostEstimate(projectId, subcontractor.CostEstimate, subcontractorResult.IndependentCostEstimateCalculationResult, globalDefinesToSubstitute, substituteGlobalDefine, comparison.Id, "Subcontractor Comparison Subcontractor", lockedEntityIds))
                     {
-                        UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.SubcontractorComparisonCalculation);
+                        UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.SubcontractorComparisons);
                     }
 
                     foreach (var subcontractorItemResult in subcontractorResult.Results)
@@ -210,7 +210,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
                         if (SubstituteGlobalDefineInCostEstimate(projectId, item.CostEstimate, subcontractorItemResult.CostEstimateCalculationResult, globalDefinesToSubstitute, substituteGlobalDefine, comparison.Id, "Subcontractor Comparison Subcontractor", lockedEntityIds))
                         {
-                            UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.SubcontractorComparisonCalculation);
+                            UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.SubcontractorComparisons);
                         }
                     }
                 }
@@ -312,8 +312,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             // are queued under different calculation types.
             if (changedCostScheduleItems.Any())
             {
-                ScheduleScheduleItemsCalculation<DirectCostScheduleItem>(projectId, ScheduledCalculationType.ScheduleDirectCostCalculation, changedCostScheduleItems);
-                ScheduleScheduleItemsCalculation<OverheadCostScheduleItem>(projectId, ScheduledCalculationType.ScheduleOverheadCostCalculation, changedCostScheduleItems);
+                ScheduleScheduleItemsCalculation<DirectCostScheduleItem>(projectId, ScheduledCalculationType.DirectCostSchedule, changedCostScheduleItems);
+                ScheduleScheduleItemsCalculation<OverheadCostScheduleItem>(projectId, ScheduledCalculationType.OverheadCostSchedule, changedCostScheduleItems);
             }
         }
 
@@ -329,7 +329,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 {
                     DomainFacts.Raise(new ShardChanged(groupResource));
 
-                    UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.ResourceScheduleCalculation, groupResource.Id);
+                    UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.Resources, groupResource.Id);
                 }
             }
         }
@@ -350,7 +350,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         // recalculation.
                         var matrixItemIds = matrix.MatrixItemList.Items.Where(mi => mi.MatrixCostEstimateTemplateId == costEstimateTemplate.Id).Select(mi => mi.Id).ToArray();
 
-                        UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.MatrixCalculation, matrix.Id, matrixItemIds);
+                        UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.MatrixItems, matrix.Id, matrixItemIds);
                     }
                 }
             }
@@ -413,7 +413,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         {
                             ((Domain.Models.Metrics.MetricCalculationSheetLineDomainModel)metricCalculationSheetLine).Formula = formula;
 
-                            UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.MetricCalculationSheetCalculation);
+                            UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.Metrics);
 
                             dirty = true;
                         }
@@ -459,7 +459,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         {
                             ((ResourceCalculationSheetLine)line).Formula = formula;
 
-                            UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.ResourceCalculationSheetCalculation);
+                            UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.ResourceTemplates);
                         }
                     }
                 }

@@ -1,8 +1,7 @@
-using Calretec.ExpertEstimation.Calculations.Engine;
 using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Domain.Entities;
-using Calretec.ExpertEstimation.Entities;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Update
 {

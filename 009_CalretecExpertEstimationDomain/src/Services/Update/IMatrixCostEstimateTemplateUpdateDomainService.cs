@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         /// Returns the applied quantity updates, which RevertQuantities can later undo.
         /// </summary>
         MatrixCostEstimateTemplateQuantityUpdateDto[] UpdateQuantity(Guid projectId, Guid matrixId, List<MatrixCostEstimateTemplateQuantityUpdateRequest> updateRequests);
-        UpdateMatrixCostEstimateTemplateFieldsResponse UpdateFields(Dtos.RequestBase<UpdateMatrixCostEstimateTemplateFieldsRequest> request);
+        UpdateMatrixCostEstimateTemplateFieldsResponse UpdateFields(Calretec.ExpertEstimation.Dtos.RequestBase<UpdateMatrixCostEstimateTemplateFieldsRequest> request);
         /// <summary>
         /// Undoes earlier quantity updates and reports the outcome only as a bool.
         /// </summary>

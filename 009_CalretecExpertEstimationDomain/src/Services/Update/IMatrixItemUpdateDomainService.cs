@@ -32,6 +32,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         /// <summary>
         /// Takes a generic field update wrapped in the shared request envelope.
         /// </summary>
-        UpdateMatrixItemFieldsResponse UpdateFields(Dtos.RequestBase<UpdateMatrixItemFieldsRequest> request);
+        UpdateMatrixItemFieldsResponse UpdateFields(Calretec.ExpertEstimation.Dtos.RequestBase<UpdateMatrixItemFieldsRequest> request);
     }
 }

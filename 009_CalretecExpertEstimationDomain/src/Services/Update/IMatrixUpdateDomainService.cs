@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         /// <summary>
         /// Generic field updates use the shared request envelope.
         /// </summary>
-        UpdateMatrixFieldsResponse UpdateFields(Dtos.RequestBase<UpdateMatrixFieldsRequest> req);
+        UpdateMatrixFieldsResponse UpdateFields(Calretec.ExpertEstimation.Dtos.RequestBase<UpdateMatrixFieldsRequest> req);
         /// <summary>
         /// Each request renames one matrix; the client id is passed too.
         /// </summary>

@@ -118,6 +118,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         /// <summary>
         /// Replaces text in overhead schedule items through the shared request envelope.
         /// </summary>
-        ReplaceOverheadCostTextResponse ReplaceText(Dtos.RequestBase<ReplaceOverheadCostScheduleTextRequest> req);
+        ReplaceOverheadCostTextResponse ReplaceText(Calretec.ExpertEstimation.Dtos.RequestBase<ReplaceOverheadCostScheduleTextRequest> req);
     }
 }

@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         /// Save point changes use the shared request envelope, which carries the identifying
         /// details.
         /// </summary>
-        UpdateSavePointNameResponse UpdateSavePointName(Dtos.RequestBase<UpdateSavePointNameRequest> request);
-        UpdateSavePointDescriptionResponse UpdateSavePointDescription(Dtos.RequestBase<UpdateSavePointDescriptionRequest> request);
+        UpdateSavePointNameResponse UpdateSavePointName(Calretec.ExpertEstimation.Dtos.RequestBase<UpdateSavePointNameRequest> request);
+        UpdateSavePointDescriptionResponse UpdateSavePointDescription(Calretec.ExpertEstimation.Dtos.RequestBase<UpdateSavePointDescriptionRequest> request);
     }
 }

@@ -24,7 +24,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         /// Targets the cost estimate of one quoter inside one comparison, so both ids are needed
         /// besides the project.
         /// </summary>
-        UpdateQuotationCostEstimateResponse UpdateCostEstimate(Guid projectId, Guid quotationComparisonId, Guid quoterId, Dtos.CostEstimates.UpdateCostEstimateDto costEstimate);
+        UpdateQuotationCostEstimateResponse UpdateCostEstimate(Guid projectId, Guid quotationComparisonId, Guid quoterId, Calretec.ExpertEstimation.Dtos.CostEstimates.UpdateCostEstimateDto costEstimate);
         UpdateQuoterFieldsResponse UpdateQuoterFields(Guid projectId, UpdateQuoterFieldsRequestDto[] request);
         UpdateQuoterNameResponse UpdateQuoterName(Guid projectId, List<UpdateQuoterNameRequestDto> requests);
         UpdateQuoterNotesResponse UpdateQuoterNotes(Guid projectId, List<UpdateQuoterNotesRequestDto> requests);
@@ -39,6 +39,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         /// Managed defines are stored per quoter, so the comparison and quoter ids both select the
         /// target.
         /// </summary>
-        SaveManagedDefinesForQuotationComparisonResponse SaveManagedDefines(Guid projectId, Guid comparisonId, Guid quoterId, Dtos.CostEstimates.ManagedDefineListDto data);
+        SaveManagedDefinesForQuotationComparisonResponse SaveManagedDefines(Guid projectId, Guid comparisonId, Guid quoterId, Calretec.ExpertEstimation.Dtos.CostEstimates.ManagedDefineListDto data);
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using Calretec.ExpertEstimation.Domain.Entities.QuotationComparionAggregate;
+using Calretec.ExpertEstimation.Domain.Entities.QuotationComparisonAggregate;
 using Calretec.ExpertEstimation.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Update

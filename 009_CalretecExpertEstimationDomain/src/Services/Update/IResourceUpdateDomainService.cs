@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         /// The group resource is identified by name, not by id. raiseFacts defaults to true; pass
         /// false to skip raising facts.
         /// </summary>
-        UpdateGroupResourceCostEstimateResponse UpdateGroupResourceCostEstimate(Guid projectId, string groupResourceName, Dtos.CostEstimates.UpdateCostEstimateDto costEstimate, bool raiseFacts = true);
+        UpdateGroupResourceCostEstimateResponse UpdateGroupResourceCostEstimate(Guid projectId, string groupResourceName, Calretec.ExpertEstimation.Dtos.CostEstimates.UpdateCostEstimateDto costEstimate, bool raiseFacts = true);
 
         ResourceProrataResponse UpdateQuantity(Guid projectId, List<UpdateQuantityRequestDto> requests);
 
@@ -83,9 +83,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             Guid projectId,
             UpdateUnitPerUnitCommentRequestDto updateRequest);
 
-        SaveQuestionDefinesForGroupResourceResponse SaveQuestionDefines(Guid projectId, Dtos.CostEstimates.QuestionDefineListDto data, Guid groupResourceId);
+        SaveQuestionDefinesForGroupResourceResponse SaveQuestionDefines(Guid projectId, Calretec.ExpertEstimation.Dtos.CostEstimates.QuestionDefineListDto data, Guid groupResourceId);
 
-        SaveManagedDefinesResponse SaveManagedDefines(Guid projectId, Dtos.CostEstimates.ManagedDefineListDto data, Guid groupResourceId);
+        SaveManagedDefinesResponse SaveManagedDefines(Guid projectId, Calretec.ExpertEstimation.Dtos.CostEstimates.ManagedDefineListDto data, Guid groupResourceId);
 
         UpdateDurationTypesResponse UpdateDurationTypes(Guid projectId, List<UpdateGroupResourceDurationTypeRequestDto> requests);
 

@@ -1,12 +1,8 @@
 using System;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity;
-using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.Internal;
-using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.MatricesCostEstimates;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.MatrixCostEstimateTemplates;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplatesAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate.GroupResourceEntity.Internal;
-using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate.GroupResourceEntity.Unit;
 using Calretec.ExpertEstimation.Domain.Models.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Controller;
@@ -17,7 +13,6 @@ using Calretec.ExpertEstimation.Dtos.CostSchedules.Entities;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Interfaces.CostEstimate;
-using Calretec.ExpertEstimation.Interfaces.CostSchedules;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Update
 {

@@ -192,7 +192,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             var settings = marginEntity.ProjectMarginSettings;
             foreach (var margin in settings.Margins)
             {
-                if (margin.CalculationType == MarginCalculationType.Escalation)
+                if (margin.CalculationType == MarginCalculationType.OnTotalCostWithEscalation)
                 {
                     ((ProjectMargin)margin).SetCalculationType(MarginCalculationType.Fixed);
                 }

@@ -392,7 +392,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             // The first event schedules a managed-defines recalculation for the project. The
             // second carries the template's resulting defines to listeners of this template, with
             // the template id passed for both id arguments.
-            DomainFacts.Raise(new ManagedDefinesUpdated(projectId, true, ScheduledCalculationType.SaveManagedDefines));
+            DomainFacts.Raise(new ManagedDefinesUpdated(projectId, true, ScheduledCalculationType.MatrixItems));
             DomainFacts.Raise(new MatrixItemCostEstimateTemplateManagedDefinesChanged(
                 projectId,
                 matrixId,

@@ -4,13 +4,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
     using System.Linq;
     using Interfaces;
     using Checks.MatrixDefines;
-    using Core.Interfaces;
     using Entities.MatricesAggregate.MatrixEntity.MatrixDefines;
     using Exceptions.Matrices;
     using Extensions;
     using Facts.MatrixDefines;
     using Repositories;
     using WebServices.Matrices;
+    using Calretec.ExpertEstimation.Extensions;
 
     public class MatrixDefineUpdateDomainService :
            DomainServiceThatWritesAggregates, IMatrixDefineUpdateDomainService
@@ -23,7 +23,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             _matricesRepository = matricesRepository;
         }
 
-        public SaveMatrixDefinesResponse Update(Guid projectId, Guid matrixId, Dtos.Projects.MatrixDefineListDto matrixDefinesList)
+        public SaveMatrixDefinesResponse Update(Guid projectId, Guid matrixId, Calretec.ExpertEstimation.Dtos.Projects.MatrixDefineListDto matrixDefinesList)
         {
             var response = new SaveMatrixDefinesResponse();
 

@@ -9,12 +9,9 @@ using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.M
 using Calretec.ExpertEstimation.Domain.Facts.MatrixItems;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
-using Calretec.ExpertEstimation.Domain.Repositories.EntityQueries;
 using Calretec.ExpertEstimation.Domain.Services.Bases;
 using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Dtos.Matrices;
-using Calretec.ExpertEstimation.Dtos.ProjectLibraryFiles;
-using Calretec.ExpertEstimation.Dtos.QuoteLibraryFiles;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Exceptions.Matrices;
@@ -269,7 +266,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 {
                     // If the attribute value was an output then we need to error back. We cannot set the value of an output type attribute.
                     var dbAttributeValue = m.MatrixAttributeList.Items.First(a => a.Id == newValue.Key).AttributeType;
-                    if (dbAttributeValue == MatrixAttributeType.OutputMatrixAttribute)
+                    if (dbAttributeValue == MatrixAttributeType.Output)
                     {
                         throw new ExpertEstimationException($"Cannot set value on an Output Matrix Attribute.");
                     }

@@ -9,7 +9,6 @@ using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.CostEstimateServices;
 using Calretec.ExpertEstimation.Domain.Services.ReInsert;
 using Calretec.ExpertEstimation.Dtos.CostSchedules;
-using Calretec.ExpertEstimation.Dtos.Mappers.CostSchedules;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Exceptions.CostSchedules;
 using Calretec.ExpertEstimation.WebServices.CostSchedule;
@@ -17,11 +16,7 @@ using Calretec.ExpertEstimation.WebServices.OverheadCostSchedule;
 using Calretec.ExpertEstimation.WebServices.Shared;
 using Serilog;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage;
-using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.FormulaItems;
-using Calretec.ExpertEstimation.Domain.Entities.ApprovalPackageAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.CandidateSchedules;
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.CostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.OverheadCostSchedule;
 using Calretec.ExpertEstimation.Domain.Interfaces;
@@ -266,9 +261,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 {
                     effectedItems.ForEach(i =>
                     {
-                        i.SetMarginType(projectId, MarginType.NonPercentage);
+                        i.SetMarginType(projectId, MarginType.ExtraMargin);
                         i.SetMarginValue(projectId, decimal.Zero);
-                        i.SetApplyMarginToItemType(projectId, ApplyMarginToItemType.None);
+                        i.SetApplyMarginToItemType(projectId, ApplyMarginToItemType.Project);
 
                     });
                 }

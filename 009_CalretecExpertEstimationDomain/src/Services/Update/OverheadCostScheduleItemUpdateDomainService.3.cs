@@ -131,7 +131,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         public WebServices.CostEstimate.UpdateOverheadCostScheduleItemCostEstimateResponse UpdateCostEstimate(
             Guid projectId,
             Guid scheduleItemId,
-            Dtos.CostEstimates.UpdateCostEstimateDto costEstimateDto)
+            Calretec.ExpertEstimation.Dtos.CostEstimates.UpdateCostEstimateDto costEstimateDto)
         {
             var overheadCostSchedule = _overheadCostScheduleRepository.GetForWrite(projectId, UnitOfWork);
             if (!overheadCostSchedule.ItemsById.TryGetValue(scheduleItemId, out var scheduleItem))
@@ -313,7 +313,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 }
 
                 // Disallow changing item states for these items
-                if ((matchingOverheadCostScheduleItem.Mode != CostScheduleItemMode.ItemBased
+                if ((matchingOverheadCostScheduleItem.Mode != CostScheduleItemMode.Standard
                      && !matchingOverheadCostScheduleItem.IsContributingFormula)
                     || matchingOverheadCostScheduleItem.IsQuoted)
                 {

@@ -5,7 +5,6 @@ using System.Linq;
 using Calretec.ExpertEstimation.Calculations;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Facts;
-using Calretec.ExpertEstimation.Domain.Infrastructure;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Calculators;
@@ -98,8 +97,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 // item types, margin type is off and the value is zero.
                 if (directCostScheduleItem.IsContributingItem)
                 {
-                    thisItem.SetApplyMarginToItemType(projectId, ApplyMarginToItemType.All);
-                    thisItem.SetMarginType(projectId, MarginType.Off);
+                    thisItem.SetApplyMarginToItemType(projectId, ApplyMarginToItemType.Project);
+                    thisItem.SetMarginType(projectId, MarginType.ExtraMargin);
                     thisItem.SetMarginValue(projectId, 0);
                 }
 

@@ -19,7 +19,6 @@ using Calretec.ExpertEstimation.Dtos.CostSchedules;
 using Calretec.ExpertEstimation.Dtos.GlobalDefines;
 using Calretec.ExpertEstimation.Dtos.TakeOffSets.Query;
 using Calretec.ExpertEstimation.Enums;
-using Calretec.ExpertEstimation.Enums.ExpressionLanguage;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ReInsert;
@@ -28,12 +27,13 @@ using Calretec.ExpertEstimation.WebServices.Messages;
 using Calretec.ExpertEstimation.WebServices.Messages.CostSchedule.Overhead;
 using Calretec.ExpertEstimation.WebServices.OverheadCostSchedule;
 using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Update
 {
 	public partial class OverheadCostScheduleItemUpdateDomainService : DomainServiceThatWritesAggregates, IOverheadCostScheduleItemUpdateDomainService
 	{
-		public ReplaceOverheadCostTextResponse ReplaceText(Dtos.RequestBase<ReplaceOverheadCostScheduleTextRequest> req)
+		public ReplaceOverheadCostTextResponse ReplaceText(Calretec.ExpertEstimation.Dtos.RequestBase<ReplaceOverheadCostScheduleTextRequest> req)
 		{
 			var projectId = req.CurrentContext.ProjectId;
 			var response = new ReplaceOverheadCostTextResponse();
@@ -181,7 +181,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
 			if (overheadCostSchedule.ItemsById.TryGetValue(overheadId, out var overheadCost))
 			{
-				if (overheadCost.ItemWeighting == CostScheduleItemWeighting.Percentage)
+				if (overheadCost.ItemWeighting == CostScheduleItemWeighting.EnteredPercentage)
 				{
 					overheadCost.SetDirectPercentageAllocated(projectId, directId, percentageAllocated, false);
 					// The total is reset to the sum of all direct allocations after the single
@@ -198,6 +198,37 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
 				UnitOfWork.QueueMessage(new OverheadAllocationsUpdatedMessage(projectId, overheadCostSchedule.ItemsById.Values.Any(i => i.TotalPercentageAllocated.IsNotNullOrZero())));
 			}
+		}
+
+		public void RemoveAllocationsForDeletedScheduleItems(Guid projectId, IEnumerable<ICostScheduleItem> costScheduleItems)
+		{
+			var deletedIds = costScheduleItems.Select(i => i.Id).ToHashSet();
+			if (deletedIds.Count == 0)
+				return;
+
+			var overheadCostSchedule = _overheadCostScheduleRepository.GetForWrite(projectId, UnitOfWork);
+			var allocatedItems = overheadCostSchedule.ItemsById.Values
+				.Where(i => i.DirectCostScheduleAllocations.Keys.Any(deletedIds.Contains))
+				.ToArray();
+			if (allocatedItems.Length == 0)
+				return;
+
+			foreach (var overheadCost in allocatedItems)
+			{
+				foreach (var directId in overheadCost.DirectCostScheduleAllocations.Keys.Where(deletedIds.Contains).ToArray())
+				{
+					overheadCost.RemoveDirectAllocatedTo(projectId, directId);
+				}
+
+				// As in ReallocateDirectScheduleItem, a percentage weighted item keeps its total
+				// equal to the sum of the allocations that are left.
+				if (overheadCost.ItemWeighting == CostScheduleItemWeighting.EnteredPercentage)
+				{
+					overheadCost.SetTotalPercentageAllocated(projectId, overheadCost.DirectCostScheduleAllocations.Values.SumWithNullCheck());
+				}
+			}
+
+			UnitOfWork.QueueMessage(new OverheadAllocationsUpdatedMessage(projectId, overheadCostSchedule.ItemsById.Values.Any(i => i.TotalPercentageAllocated.IsNotNullOrZero())));
 		}
 
 		/// <summary>

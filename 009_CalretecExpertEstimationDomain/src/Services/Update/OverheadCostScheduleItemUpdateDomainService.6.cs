@@ -209,7 +209,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         foreach (ICostEstimateLine line in costEstimate.Lines)
                         {
                             if (pasteCostEstimateIntoParent.ConvertEstimateToMode ==
-                                CostEstimateCalculationMode.CalculationMode)
+                                CostEstimateCalculationMode.Quantity)
                             {
                                 if (calcResult != null)
                                 {

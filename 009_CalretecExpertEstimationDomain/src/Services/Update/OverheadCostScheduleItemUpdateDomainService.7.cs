@@ -1,11 +1,9 @@
 using Calretec.ExpertEstimation.ClipboardModel;
-using Calretec.ExpertEstimation.Domain.Entities.Authentication;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.OverheadCostSchedule;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
-using Calretec.ExpertEstimation.Domain.Services.Validation;
 using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.CodeSets;
 using Calretec.ExpertEstimation.Dtos.CodeSets.Command;
@@ -33,7 +31,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         {
             switch (requestSource)
             {
-                case CostEstimateSource.DirectCostEstimateLine:
+                case CostEstimateSource.DirectCostSchedule:
                     //clipboard came from direct cost estimate line so transpose allocations
                     //create as row related resource allocations so they do not transpose back on next paste
                     foreach (var codeSetPasteRequest in codeSetsPasteContext.CodeSets)
@@ -60,7 +58,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     // runs the shared transposition after the direct line allocations have been
                     // moved across.
                     goto default;
-                case CostEstimateSource.GroupResourceEstimateLine:
+                case CostEstimateSource.GroupResource:
                     foreach (var codeSetPasteRequest in codeSetsPasteContext.CodeSets)
                     {
                         foreach (var code in codeSetPasteRequest.CodeSet.Items)
@@ -85,7 +83,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     goto default;
                 // Resource estimate lines need no preparatory step; their overhead allocations
                 // already carry the copied item id and go straight to remapping.
-                case CostEstimateSource.ResourceEstimateLine:
+                case CostEstimateSource.OverheadCostSchedule:
                 default:
                     var allCodeSets = new List<CodeSetPasteRequest>();
 
@@ -243,9 +241,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             // Create dict for easy determination of Read Only status per CostScheduleItemState
             return new Dictionary<CostScheduleItemState, bool>()
             {
-                { CostScheduleItemState.UnderDevelopment, false },
-                { CostScheduleItemState.FinishedForCheck, projectProperties.FinishedCostEstimatesAreReadOnly },
-                { CostScheduleItemState.Checked, projectProperties.CheckCostEstimatesAreReadOnly },
+                { CostScheduleItemState.Unfinished, false },
+                { CostScheduleItemState.Finished, projectProperties.FinishedCostEstimatesAreReadOnly },
+                { CostScheduleItemState.Check, projectProperties.CheckCostEstimatesAreReadOnly },
             };
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.StaffingScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.CostEstimate;
 using Calretec.ExpertEstimation.Domain.Facts.OverheadCostSchedule;
 using Calretec.ExpertEstimation.Domain.Interfaces;

@@ -1,29 +1,17 @@
 using Autofac;
 using Newtonsoft.Json;
-using Calretec.ExpertEstimation.Core.Expertlogic;
-using Calretec.ExpertEstimation.Dto.OverheadCostSchedule;
-using Calretec.ExpertEstimation.Domain.Exceptions;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ProjectSettings;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
-using Calretec.ExpertEstimation.Domain.UndoSteps.Items;
 using Calretec.ExpertEstimation.Domain.UndoSteps.OverheadAllocations;
-using Calretec.ExpertEstimation.Domain.UndoSteps.ProjectSettings;
-using Calretec.ExpertEstimation.Dtos.Settings.ErrorMessages;
 using Calretec.ExpertEstimation.Exceptions;
 using System;
 using System.Linq;
 using Calretec.ExpertEstimation.WebServices.OverheadCostSchedule;
 using Calretec.ExpertEstimation.Domain.Extensions;
 using Calretec.ExpertEstimation.WebServices.Shared;
-using Calretec.ExpertEstimation.WebServices.ProjectSettings.CancelAttachmentLinkUpdate;
 using Calretec.ExpertEstimation.Dtos.ProjectAttachments;
-using Calretec.ExpertEstimation.Dtos.OverheadCostSchedule.DeleteMany;
 using Calretec.ExpertEstimation.Dtos;
-using Calretec.ExpertEstimation.Domain.DAL.OverheadCostSchedule.UpdateItemsInMemory;
-using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate.Notes;
-using Calretec.ExpertEstimation.Dtos.Save;
 using Calretec.ExpertEstimation.Dtos.ProjectSavePoints.Command;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Update
@@ -37,7 +25,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         private void DeleteAllocations(
          Guid projectId,
          Guid[] costScheduleItemIds,
-         WebServices.OverheadCostSchedule.IUpdateSpecificOverheadCostScheduleItemPercentageAllocatedRequestDto[] correspondingAllocationsRequests)
+         WebServices.OverheadCostSchedule.UpdateSpecificOverheadCostScheduleItemPercentageAllocatedRequestDto[] correspondingAllocationsRequests)
         {
             DeleteAllocations(projectId, costScheduleItemIds);
             // Zip pairs ids and requests by position and stops at the shorter array, so each

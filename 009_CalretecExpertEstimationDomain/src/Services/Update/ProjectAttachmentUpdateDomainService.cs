@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAttachmentsAggregate;
-using Calretec.ExpertEstimation.Domain.Exceptions;
 using Calretec.ExpertEstimation.Domain.Extensions;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;

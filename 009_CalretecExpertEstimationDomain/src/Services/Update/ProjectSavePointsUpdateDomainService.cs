@@ -1,8 +1,6 @@
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
-using Calretec.ExpertEstimation.Domain.UndoSteps.Items;
 using Calretec.ExpertEstimation.Domain.UndoSteps.OverheadAllocations;
-using Calretec.ExpertEstimation.Domain.UndoSteps.ProjectSettings;
 using Calretec.ExpertEstimation.Dtos.ProjectSavePoints.Command;
 using Calretec.ExpertEstimation.Exceptions;
 using System.Linq;
@@ -24,7 +22,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         /// The save point is looked up in the project given by the request context; if it no longer
         /// exists an exception is thrown instead of returning an error response.
         /// </summary>
-        public UpdateSavePointNameResponse UpdateSavePointName(Dtos.RequestBase<UpdateSavePointNameRequest> request)
+        public UpdateSavePointNameResponse UpdateSavePointName(Calretec.ExpertEstimation.Dtos.RequestBase<UpdateSavePointNameRequest> request)
         {
             var projectSavePoints = _projectSavePointsRepository.GetForWrite(request.CurrentContext.ProjectId, UnitOfWork);
             var updateableSavePoint = projectSavePoints.SavePointsForUpdate.FirstOrDefault(sp => sp.Id == request.Request.Id);
@@ -43,7 +41,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         /// Follows the same rules as UpdateSavePointName: the save point is looked up in the
         /// context project and a missing one throws.
         /// </summary>
-        public UpdateSavePointDescriptionResponse UpdateSavePointDescription(Dtos.RequestBase<UpdateSavePointDescriptionRequest> request)
+        public UpdateSavePointDescriptionResponse UpdateSavePointDescription(Calretec.ExpertEstimation.Dtos.RequestBase<UpdateSavePointDescriptionRequest> request)
         {
             var projectSavePoints = _projectSavePointsRepository.GetForWrite(request.CurrentContext.ProjectId, UnitOfWork);
             var updateableSavePoint = projectSavePoints.SavePointsForUpdate.FirstOrDefault(sp => sp.Id == request.Request.Id);

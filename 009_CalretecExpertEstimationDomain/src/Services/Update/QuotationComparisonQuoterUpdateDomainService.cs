@@ -395,7 +395,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         ? quoterForLine.Name
                         : supplier;
 
-                    ResourceState state = ResourceState.Modified;
+                    ResourceState state = ResourceState.Unfinished;
                     //If it's the original value quoter, we need to discard some of the values and take it back to its base values
 
                     if (selectedQuoter.IsOriginalValuesQuoter)

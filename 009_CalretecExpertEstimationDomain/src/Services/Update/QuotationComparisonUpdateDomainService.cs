@@ -4,7 +4,6 @@ using Calretec.ExpertEstimation.Domain.Services.Controller.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Dtos.Quotations;
 using Calretec.ExpertEstimation.Exceptions.QuotationComparison;
-using Calretec.ExpertEstimation.Exceptions.Validation;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
@@ -221,7 +220,7 @@ public class QuotationComparisonUpdateDomainService : DomainServiceThatWritesAgg
                         quoterToUpdate.UpdateNotes(projectId, comparison.Id, updateRequest.Notes);
                     }
 
-                    if (updateRequest.Fields.HasFlag(QuotationComparisonQuoterFields.Factor))
+                    if (updateRequest.Fields.HasFlag(QuotationComparisonQuoterFields.QuoterFactor))
                     {
                         quoterToUpdate.UpdateFactor(projectId, comparison.Id, updateRequest.QuoterFactor);
                     }
@@ -478,7 +477,7 @@ public class QuotationComparisonUpdateDomainService : DomainServiceThatWritesAgg
         var categoryFolders = resource.CategoryFolders.ToDictionaryWithCapacity(item => item?.Id);
         // First throws if the schedule has no root folder named after the Resource type. That
         // folder is the fallback for requests with no folder or an unknown folder.
-        var defaultFolder = categoryFolders.First(folder => folder.Value.ParentId == Guid.Empty && folder.Value.Name == ResourceType.Resource.ToDescription()).Value;
+        var defaultFolder = categoryFolders.First(folder => folder.Value.ParentId == Guid.Empty && folder.Value.Name == ResourceType.Other.ToDescription()).Value;
 
         this.ProcessAutoCreateRequestItems(directItems, categoryFolders, defaultFolder, projectId, directCostSchedule.ItemsById, directItemsCostEstimatesById, comparison, currency, resource, resourceNames, resources, results, insertingResources, forceNamesToUpper, lastLineNumber);
         this.ProcessAutoCreateRequestItems(overheadItems, categoryFolders, defaultFolder, projectId, overheadCostSchedule.ItemsById, overheadCostEstimatesById, comparison, currency, resource, resourceNames, resources, results, insertingResources, forceNamesToUpper, lastLineNumber);
@@ -600,7 +599,7 @@ public class QuotationComparisonUpdateDomainService : DomainServiceThatWritesAgg
         // whose name is not a ResourceType produces a plain Resource.
         if (!Enum.TryParse<ResourceType>(folder.Name, true, out var type))
         {
-            type = ResourceType.Resource;
+            type = ResourceType.Other;
         }
 
         // The new resource starts with a rate of 0, a factor of 1.0, the project base currency,
@@ -634,7 +633,7 @@ public class QuotationComparisonUpdateDomainService : DomainServiceThatWritesAgg
                 // When the estimate represents a resource, the line quantity follows the item
                 // quantity through the #QTY formula. Otherwise the line uses a fixed quantity of
                 // 1.
-                if (costEstimate.EstimateRepresents == EstimateRepresents.Resource)
+                if (costEstimate.EstimateRepresents == EstimateRepresents.Total)
                 {
                     line.SetFormula("#QTY");
                 }
@@ -664,9 +663,9 @@ public class QuotationComparisonUpdateDomainService : DomainServiceThatWritesAgg
 
         return new Dictionary<CostScheduleItemState, bool>
         {
-            { CostScheduleItemState.Pending, false },
-            { CostScheduleItemState.Checked, workflowProperties.CheckCostEstimatesAreReadOnly },
-            { CostScheduleItemState.Completed, workflowProperties.FinishedCostEstimatesAreReadOnly }
+            { CostScheduleItemState.Unfinished, false },
+            { CostScheduleItemState.Check, workflowProperties.CheckCostEstimatesAreReadOnly },
+            { CostScheduleItemState.Finished, workflowProperties.FinishedCostEstimatesAreReadOnly }
         };
     }
 
@@ -680,7 +679,7 @@ public class QuotationComparisonUpdateDomainService : DomainServiceThatWritesAgg
                 item is IDirectCostScheduleItem);
         }
 
-        if (item.Mode == CostScheduleItemMode.ProvisionalSum)
+        if (item.Mode == CostScheduleItemMode.Provisional)
         {
             throw new QuotationComparisonAutoCreateResourceCostScheduleItemIsProvisionalSumException(
                 item.LineNumber, item is IDirectCostScheduleItem);
@@ -968,7 +967,7 @@ public class QuotationComparisonUpdateDomainService : DomainServiceThatWritesAgg
         quoter.IndependentCostEstimate.ManagedDefines.UpdateManagedDefines(data.ManagedDefines);
         // The managed define change schedules a budget generation and separately notifies
         // listeners of the quoter's independent estimate defines.
-        DomainFacts.Raise(new ManagedDefinesUpdated(projectId, true, ScheduledCalculationType.GenerateBudget));
+        DomainFacts.Raise(new ManagedDefinesUpdated(projectId, true, ScheduledCalculationType.QuotationComparisons));
         DomainFacts.Raise(new QuotationComparisonIndependentCostEstimateManagedDefinesChanged(projectId, comparisonId, quoter.Id, quoter.IndependentCostEstimate.ManagedDefines));
 
         return response;

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Calretec.ExpertEstimation.Domain.Entities.QuotationComparionAggregate;
+using Calretec.ExpertEstimation.Domain.Entities.QuotationComparisonAggregate;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;

@@ -137,7 +137,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         }
 
         public UpdateManagedDefinesResponse UpdateManagedDefines(Guid projectId, Guid templateId,
-            Dtos.CostEstimates.ManagedDefineListDto data)
+            Calretec.ExpertEstimation.Dtos.CostEstimates.ManagedDefineListDto data)
         {
             var response = new UpdateManagedDefinesResponse();
             // A missing template is reported through the response rather than thrown, unlike the

@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Calculations.ProjectVersioning;
 using Calretec.ExpertEstimation.Domain.Extensions;
 using Calretec.ExpertEstimation.Domain.Facts.Codes;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Interfaces.CodeSets;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Update
 {
@@ -35,7 +36,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 if (matchingCodes.Any())
                 {
                     // Scheduled once per code set that has at least one matching code.
-                    UnitOfWork.ScheduleCalculation(projectId, Enums.ScheduledCalculationType.CodeResourceNameChanged, codeSet.Id);
+                    UnitOfWork.ScheduleCalculation(projectId, Enums.ScheduledCalculationType.CodeAllocation, codeSet.Id);
                 }
                 renamedCodes.AddRange(matchingCodes);
             }

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate.Calculation;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate.Calculation;
 using Calretec.ExpertEstimation.Domain.Models.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Facts;
@@ -66,7 +64,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         /// undoable operation.
         /// </summary>
         public SubstituteResourceResponse SubstituteResource(Guid projectId, IEnumerable<Guid> resourceIdsToSubstitute,
-            Guid substituteResourceId, IEnumerable<Dtos.Locks.LockDto> projectLocks)
+            Guid substituteResourceId, IEnumerable<Calretec.ExpertEstimation.Dtos.Locks.LockDto> projectLocks)
         {
             // The write copy of the resource schedule is loaded here so the substitute can be
             // validated. Ids that no longer exist in it are dropped before anything else happens.
@@ -190,12 +188,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 if (costScheduleType == CostScheduleType.DirectCostSchedule)
                 {
                     this.ScheduleScheduleItemsCalculation<DirectCostScheduleItem>(projectId,
-                        ScheduledCalculationType.DirectCostScheduleItem, changedScheduleItems);
+                        ScheduledCalculationType.DirectCostSchedule, changedScheduleItems);
                 }
                 else
                 {
                     this.ScheduleScheduleItemsCalculation<OverheadCostScheduleItem>(projectId,
-                        ScheduledCalculationType.OverheadCostScheduleItem, changedScheduleItems);
+                        ScheduledCalculationType.OverheadCostSchedule, changedScheduleItems);
                 }
 
                 UnitOfWork.UndoableOperation.Include<UndoScheduleItemResourceSubstitutionStep>(step =>
@@ -257,7 +255,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 {
                     DomainFacts.Raise(new ShardChanged(groupResource));
                     // Recalculation is queued per changed group, one call per group id.
-                    UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.GroupResourceRecalculations, new[] { groupResource.Id });
+                    UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.Resources, new[] { groupResource.Id });
                     hasChanges = true;
                 }
             }
@@ -296,7 +294,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                             .Where(mi => mi.MatrixCostEstimateTemplateId == costEstimateTemplate.Id)
                             .Select(mi => mi.Id).ToArray();
                         UnitOfWork.ScheduleCalculation(projectId,
-                            ScheduledCalculationType.MatrixCostEstimateTemplates, matrix.Id, matrixItemIds);
+                            ScheduledCalculationType.MatrixItems, matrix.Id, matrixItemIds);
 
                         resourceSubstitutionPerformed = true;
                         DomainFacts.Raise(new ShardChanged(matrix));

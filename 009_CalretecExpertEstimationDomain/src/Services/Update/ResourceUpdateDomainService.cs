@@ -37,6 +37,7 @@ using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.WebServices.Shared;
 using Calretec.ExpertEstimation.WebServices.CostEstimate;
 using Calretec.ExpertEstimation.WebServices.Resource;
+using ResourceFolderHelper = Calretec.ExpertEstimation.Domain.Helpers.Resource.ResourceFolderHelper;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Update
 {
@@ -123,7 +124,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 // Remove any 'Missing Link to Excel Cell' messages for those Resources we have just removed links to.
                 UnitOfWork.AddProjectMessageUpdateCallback(() =>
                 {
-                    this._projectMessageManagementDomainService.RemoveSimilarMessages(projectId, pm => updatedResourceIds.Contains(pm.EntityId) && pm.Source == ProjectMessageSource.MissingLinkToExcelCell);
+                    this._projectMessageManagementDomainService.RemoveSimilarMessages(projectId, pm => updatedResourceIds.Contains(pm.EntityId) && pm.Source == ProjectMessageSource.ManagedDefinesMetadata);
                 });
             }
 
@@ -229,7 +230,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             }
 
             // can't sync base rate for group resources
-            if (resource.ResourceType == ResourceType.GroupResource)
+            if (resource.ResourceType == ResourceType.Group)
             {
                 throw new ExpertEstimationException(StringExtensions.FormatWith(
                     $"Cannot sync the {rateTypeFriendlyName} rate as the resource {{0}} is a group resource",
@@ -340,7 +341,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         request.Id));
                 }
 
-                if (resource.ResourceType == ResourceType.GroupResource)
+                if (resource.ResourceType == ResourceType.Group)
                 {
                     throw new ExpertEstimationException(StringExtensions.FormatWith(
                         "Cannot set the Excel link as the Resource {0} is a group resource",
@@ -426,7 +427,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         request.Id));
                 }
 
-                if (resource.ResourceType == ResourceType.GroupResource)
+                if (resource.ResourceType == ResourceType.Group)
                 {
                     throw new ExpertEstimationException(StringExtensions.FormatWith(
                         "Cannot set the Excel link as the Resource {0} is a group resource",
@@ -577,7 +578,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 algorithmRecalculationRequired = wasUpdated;
             }
 
-            if (request.Fields.HasFlag(ResourceFields.UserColumns))
+            if (request.Fields.HasFlag(ResourceFields.UserColumnValues))
             {
                 wasUpdated |= resource.UpdateUserColumnValues(projectId, request.UserColumnValues);
             }
@@ -816,8 +817,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
             var readOnlyStatusByState = new Dictionary<ResourceState, bool>
             {
-                {ResourceState.Design, false},
-                {ResourceState.Constructed, settings.CheckCostEstimatesAreReadOnly},
+                {ResourceState.Unfinished, false},
+                {ResourceState.Check, settings.CheckCostEstimatesAreReadOnly},
                 {ResourceState.Finished, settings.FinishedCostEstimatesAreReadOnly},
             };
             return readOnlyStatusByState;
@@ -957,7 +958,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 // Allocations from a direct cost item are re-keyed as group resource estimate line
                 // allocations for the same line ids. The direct list is then cleared, which also
                 // drops direct allocations belonging to other cost schedule items.
-                case CostEstimateSource.DirectCostItem:
+                case CostEstimateSource.DirectCostSchedule:
                     foreach (var request in codeSetsPasteContext.CodeSets)
                     {
                         foreach (CodeClipboardModel code in request.CodeSet.Items)
@@ -980,7 +981,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     break;
                 // Mirrors the direct cost case for overhead items. Matching allocations are moved,
                 // then the overhead list is cleared in full.
-                case CostEstimateSource.OverheadCostItem:
+                case CostEstimateSource.OverheadCostSchedule:
                     foreach (var request in codeSetsPasteContext.CodeSets)
                     {
                         foreach (CodeClipboardModel code in request.CodeSet.Items)
@@ -1257,7 +1258,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     continue;
                 }
 
-                if (resource.ResourceType == ResourceType.GroupResource)
+                if (resource.ResourceType == ResourceType.Group)
                 {
                     // Can't add units per unit to a group resource
                     continue;
@@ -1299,7 +1300,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         continue;
                     }
 
-                    if (resource.ResourceType == ResourceType.GroupResource)
+                    if (resource.ResourceType == ResourceType.Group)
                     {
                         // Can't add units per unit to a group resource
                         continue;
@@ -1359,7 +1360,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         continue;
                     }
 
-                    if (resource.ResourceType == ResourceType.GroupResource)
+                    if (resource.ResourceType == ResourceType.Group)
                     {
                         // Can't add units per unit to a group resource
                         continue;
@@ -1402,7 +1403,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     continue;
                 }
 
-                if (resource.ResourceType == ResourceType.GroupResource)
+                if (resource.ResourceType == ResourceType.Group)
                 {
                     // Can't add units per unit to a group resource
                     continue;
@@ -1431,7 +1432,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     continue;
                 }
 
-                if (resource.ResourceType == ResourceType.GroupResource)
+                if (resource.ResourceType == ResourceType.Group)
                 {
                     // Can't add units per unit to a group resource
                     continue;
@@ -1458,7 +1459,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     continue;
                 }
 
-                if (resource.ResourceType == ResourceType.GroupResource)
+                if (resource.ResourceType == ResourceType.Group)
                 {
                     // Can't add units per unit to a group resource
                     continue;
@@ -1524,7 +1525,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
             // Signals that managed defines changed for the group scope, in addition to the shard
             // and cost-estimate define facts.
-            DomainFacts.Raise(new ManagedDefinesUpdated(projectId, true, ScheduledCalculationType.Group));
+            DomainFacts.Raise(new ManagedDefinesUpdated(projectId, true, ScheduledCalculationType.Resources));
             DomainFacts.Raise(new GroupResourceCostEstimateManagedDefinesChanged(projectId, groupResourceId, costEstimate.ManagedDefines));
 
             return response;
@@ -1613,7 +1614,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             // Ids that are missing or not group resources are skipped. Unlike the revert, clearing
             // does not check read-only states.
             foreach (var r in this._resourceScheduleRepository.GetForWrite(projectId, UnitOfWork).ItemsById.TryGetMany(request.GroupResourceIds)
-                         .Where(i => i.ResourceType == ResourceType.GroupResource).Cast<IGroupResource>().ToArray())
+                         .Where(i => i.ResourceType == ResourceType.Group).Cast<IGroupResource>().ToArray())
             {
                 // Takes the snapshot, including managed defines, before the lines are removed.
                 // This is what RevertClearCostEstimateLines restores from.
@@ -1643,7 +1644,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             var resourceIdsToUpdate = request.RestoreEstimatePerGroupResource.Keys.ToHashSet();
 
             var updatedResources = this._resourceScheduleRepository.GetForWrite(projectId, UnitOfWork).ItemsById.TryGetMany(resourceIdsToUpdate)
-                         .Where(i => i.ResourceType == ResourceType.GroupResource).Cast<IGroupResource>()
+                         .Where(i => i.ResourceType == ResourceType.Group).Cast<IGroupResource>()
                          .ToArray();
 
             var readOnlyStatusByState = GetReadOnlyStatusByState(projectId);

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.APIv2Models.Enums;
 using Calretec.ExpertEstimation.Calculations;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
@@ -460,7 +459,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 throw new ExpertEstimationException(
                     "An existing Resource Name cannot be used as a new comparison item Resource. Ensure the name is unique.");
 
-            var baseResourcesParentFolderId = _resourceScheduleRepository.GetForRead(projectId).GetBaseFolderId(ResourceType.Base);
+            var baseResourcesParentFolderId = _resourceScheduleRepository.GetForRead(projectId).GetBaseFolderId(ResourceType.Subcontract);
             var projectSource = _projectSourceQueryDomainService.GetProjectSource(projectId);
             var baseCurrency = _projectPropertiesDomainService.GetCurrencyProperties(projectId).ProjectBaseCurrency;
 
@@ -469,11 +468,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             var resourceDto = new ResourceDto
             {
                 Name = comparisonItemResourceName,
-                ResourceType = ResourceType.Base,
+                ResourceType = ResourceType.Subcontract,
                 ResourceFolderId = baseResourcesParentFolderId,
                 CurrencyCode = baseCurrency,
                 ProjectSource = projectSource,
-                State = ResourceState.HasBeenQuoted
+                State = ResourceState.Plugged
             };
 
             var creationResult = _baseResourceCreationDomainService.AddResource(projectId, resourceDto);
@@ -883,7 +882,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     false,
                     0,
                     selectedSubcontractor.Name,
-                    ResourceState.CostsHaveBeenEstimated);
+                    ResourceState.Plugged);
             }
 
             DomainFacts.Raise(new ResourcesUpdated(projectId, updateResourceMetadata: updatedResources.Select(ur=>new UpdateResourceMetadata(ur, true)).ToArray()));

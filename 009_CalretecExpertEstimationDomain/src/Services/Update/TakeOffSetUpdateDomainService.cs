@@ -181,7 +181,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
                 // This path sets the reference name directly, without the reference check used in
                 // UpdateReferenceName.
-                if (req.Fields.HasFlag(TakeOffSetFields.Reference))
+                if (req.Fields.HasFlag(TakeOffSetFields.ReferenceName))
                     takeOffSet.SetReferenceName(projectId, req.Reference);
             }
             return response;

@@ -38,7 +38,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             todoList.SetItems(entities.ToArray());
             // The search text is repopulated by a scheduled calculation after the items change, so
             // searches reflect the new items only once that runs.
-            UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.TodoListRepopulateSearchText);
+            UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.TodoList);
         }
     }
 }

@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Domain.Models.CostEstimates;
-using Calretec.ExpertEstimation.CoreModels.Formatting;
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.CostSchedules;

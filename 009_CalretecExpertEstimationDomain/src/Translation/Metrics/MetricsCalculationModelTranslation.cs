@@ -1,7 +1,6 @@
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Models.Metrics;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Domain.Translation.Common;
 using Calretec.ExpertEstimation.Models.Calculation.Metrics;
 
 namespace Calretec.ExpertEstimation.Domain.Translation.Metrics;

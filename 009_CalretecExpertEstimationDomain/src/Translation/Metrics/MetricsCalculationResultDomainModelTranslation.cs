@@ -4,7 +4,6 @@ using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities.MetricCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Models.Metrics;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Domain.Translation.Common;
 using Calretec.ExpertEstimation.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Translation.Metrics;

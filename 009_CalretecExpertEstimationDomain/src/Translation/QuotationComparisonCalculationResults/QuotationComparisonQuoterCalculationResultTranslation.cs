@@ -1,7 +1,6 @@
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities.QuotationComparisonCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Models.QuotationComparisons;
-using Calretec.ExpertEstimation.Domain.Translation.CostEstimateCalculationResults;
 using Calretec.ExpertEstimation.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Translation.QuotationComparisonCalculationResults;

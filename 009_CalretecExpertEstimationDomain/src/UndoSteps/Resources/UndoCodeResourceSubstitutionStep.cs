@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Calculations.ProjectVersioning;
 using Calretec.ExpertEstimation.Domain.Facts.CodeAllocation;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Interfaces.CodeSets;
 
 namespace Calretec.ExpertEstimation.Domain.UndoSteps.Resources
 {
@@ -73,7 +74,7 @@ namespace Calretec.ExpertEstimation.Domain.UndoSteps.Resources
                             code.UpdateResourceName(resourceName, resourceMap[resourceName]);
                             // Scheduled once per renamed name; duplicates for the same code set
                             // are left to the unit of work.
-                            UnitOfWork.ScheduleCalculation(ProjectId, ScheduledCalculationType.CodeResourceNameChanged, new[] { codeSet.Id }, false);
+                            UnitOfWork.ScheduleCalculation(ProjectId, ScheduledCalculationType.CodeAllocation, new[] { codeSet.Id }, false);
                         }
                     }
 
@@ -112,7 +113,7 @@ namespace Calretec.ExpertEstimation.Domain.UndoSteps.Resources
                             code.GroupResourceCostEstimateLines.Remove(groupAllocation);
 
 
-                            UnitOfWork.ScheduleCalculation(ProjectId, ScheduledCalculationType.CodeResourceNameChanged, new[] { codeSet.Id }, false);
+                            UnitOfWork.ScheduleCalculation(ProjectId, ScheduledCalculationType.CodeAllocation, new[] { codeSet.Id }, false);
                         }
                     }
                 }

@@ -149,7 +149,7 @@ public class UndoGroupResourceResourceSubstitutionStep : UndoableOperationStep
         {
             // One calculation is scheduled for all affected groups after the loop, instead of one
             // per line.
-            UnitOfWork.ScheduleCalculation(ProjectId, ScheduledCalculationType.GroupResource,
+            UnitOfWork.ScheduleCalculation(ProjectId, ScheduledCalculationType.Resources,
                 groupResourcesWithRevertedCostEstimateLines.ToArray());
         }
 

@@ -71,7 +71,7 @@ public class UndoMatrixCostEstimateTemplateResourceSubstitutionStep : UndoableOp
                         .ToArray();
                     // This is scheduled once per reverted line, so a template with several
                     // affected lines schedules the same matrix items more than once.
-                    UnitOfWork.ScheduleCalculation(ProjectId, ScheduledCalculationType.MatrixCostEstimateTemplate,
+                    UnitOfWork.ScheduleCalculation(ProjectId, ScheduledCalculationType.MatrixItems,
                         matrix.Id, itemIds);
 
                     var resourceId = ResourceIdsByCostEstimateLineId[costEstimateLine.Id];

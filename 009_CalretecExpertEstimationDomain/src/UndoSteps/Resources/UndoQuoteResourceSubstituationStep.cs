@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Calculations.ProjectVersioning;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.UndoSteps.Resources
 {
@@ -54,7 +55,7 @@ namespace Calretec.ExpertEstimation.Domain.UndoSteps.Resources
                         }
                         // The second argument of SetResource is always passed as null here.
                         costEstimateLine.SetResource(CostEstimateLineResourceMap[costEstimateLine.Id], null);
-                        UnitOfWork.ScheduleCalculation(ProjectId, ScheduledCalculationType.BillItemAllocationUpdated, shouldFlagVersion: false);
+                        UnitOfWork.ScheduleCalculation(ProjectId, ScheduledCalculationType.QuotationComparisons, shouldFlagVersion: false);
                     }
                 }
             }

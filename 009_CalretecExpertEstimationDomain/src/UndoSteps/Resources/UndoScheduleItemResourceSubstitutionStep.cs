@@ -14,6 +14,7 @@ using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Services.Update;
 
 namespace Calretec.ExpertEstimation.Domain.UndoSteps.Resources;
 

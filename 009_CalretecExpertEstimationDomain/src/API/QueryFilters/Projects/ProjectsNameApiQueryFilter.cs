@@ -1,7 +1,6 @@
 namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.Projects
 {
     using System.Linq;
-    using Calretec.ExpertEstimation.API.QueryFilters;
     using Calretec.ExpertEstimation.Dtos.Projects;
     using Calretec.ExpertEstimation.Extensions;
     using Calretec.ExpertEstimation.APIv2Models.RequestModels;

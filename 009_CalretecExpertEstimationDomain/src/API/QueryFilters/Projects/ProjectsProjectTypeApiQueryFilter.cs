@@ -1,9 +1,7 @@
 namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.Projects
 {
     using System.Linq;
-    using Calretec.ExpertEstimation.API.QueryFilters;
     using Calretec.ExpertEstimation.Dtos.Projects;
-    using Calretec.ExpertEstimation.Enums.Rates;
     using Calretec.ExpertEstimation.Extensions;
     using Calretec.ExpertEstimation.APIv2Models.RequestModels;
     

@@ -25,8 +25,8 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
             // planting entry.
             return toFilter.Where(p =>
                           p.HiddenItemSpread != null &&
-                          p.HiddenItemSpread.ContainsKey(ResourceType.PlantingMaterialsCost) &&
-                          p.HiddenItemSpread[ResourceType.PlantingMaterialsCost] < requestModel.HiddenItemSpreadPlantLessThan.Value
+                          p.HiddenItemSpread.ContainsKey(ResourceType.Plant) &&
+                          p.HiddenItemSpread[ResourceType.Plant] < requestModel.HiddenItemSpreadPlantLessThan.Value
             );
         }
     }

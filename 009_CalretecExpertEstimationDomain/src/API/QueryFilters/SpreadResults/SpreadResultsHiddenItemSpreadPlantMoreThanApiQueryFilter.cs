@@ -24,8 +24,8 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
 
             return toFilter.Where(p =>
                           p.HiddenItemSpread != null &&
-                          p.HiddenItemSpread.ContainsKey(ResourceType.PlantingMaterialsCost) &&
-                          p.HiddenItemSpread[ResourceType.PlantingMaterialsCost] > requestModel.HiddenItemSpreadPlantMoreThan.Value
+                          p.HiddenItemSpread.ContainsKey(ResourceType.Plant) &&
+                          p.HiddenItemSpread[ResourceType.Plant] > requestModel.HiddenItemSpreadPlantMoreThan.Value
             );
         }
     }

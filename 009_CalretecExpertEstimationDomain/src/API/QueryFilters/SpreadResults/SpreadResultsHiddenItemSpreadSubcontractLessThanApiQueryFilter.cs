@@ -1,17 +1,9 @@
 using Autofac.Features.AttributeFilters;
-using Calretec.ExpertEstimation.Core.Helpers;
-using Calretec.ExpertEstimation.Core.Models;
-using Calretec.ExpertEstimation.Domain.Contracts.API;
-using Calretec.ExpertEstimation.Domain.Contracts.DataManagers;
 using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Dtos.SpreadAnalysis;
 using Calretec.ExpertEstimation.Enums;
-using Calretec.ExpertEstimation.Resources.Enums.Parsers;
 using System.Linq;
 using Microsoft.IO;
-using Calretec.ExpertEstimation.Resources.API.SpreadAnalysis;
-using Calretec.ExpertEstimation.ConstantsLibrary.General;
-using Calretec.ExpertEstimation.APIv2Models.ResponseModels.SpreadAnalysis;
 using Calretec.ExpertEstimation.APIv2Models.RequestModels;
 
 namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults

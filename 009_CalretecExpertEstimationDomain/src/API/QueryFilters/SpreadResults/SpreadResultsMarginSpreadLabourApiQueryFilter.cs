@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
 
             // The null and ContainsKey checks must come before the indexer, otherwise rows without
             // a labour entry would throw instead of being skipped.
-            return toFilter.Where(p => p.MarginSpread != null && p.MarginSpread.ContainsKey(ResourceType.Labor) && p.MarginSpread[ResourceType.Labor] == requestModel.MarginSpreadLabour.Value);
+            return toFilter.Where(p => p.MarginSpread != null && p.MarginSpread.ContainsKey(ResourceType.Labour) && p.MarginSpread[ResourceType.Labour] == requestModel.MarginSpreadLabour.Value);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
 
             // A row with no spread map or no labour key is dropped rather than treated as zero,
             // and the checks guard the indexer.
-            return toFilter.Where(p => p.MarginSpread != null && p.MarginSpread.ContainsKey(ResourceType.Labor) && p.MarginSpread[ResourceType.Labor] < requestModel.MarginSpreadLabourLessThan.Value);
+            return toFilter.Where(p => p.MarginSpread != null && p.MarginSpread.ContainsKey(ResourceType.Labour) && p.MarginSpread[ResourceType.Labour] < requestModel.MarginSpreadLabourLessThan.Value);
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
             }
             // The null and key checks come first so the indexer is never reached on a missing
             // dictionary or missing key; such rows are excluded.
-            return toFilter.Where(p => p.OverheadSpread != null && p.OverheadSpread.ContainsKey(ResourceType.other) && p.OverheadSpread[ResourceType.other] > requestModel.OverheadSpreadOtherMoreThan.Value);
+            return toFilter.Where(p => p.OverheadSpread != null && p.OverheadSpread.ContainsKey(ResourceType.Other) && p.OverheadSpread[ResourceType.Other] > requestModel.OverheadSpreadOtherMoreThan.Value);
         }
     }
 }

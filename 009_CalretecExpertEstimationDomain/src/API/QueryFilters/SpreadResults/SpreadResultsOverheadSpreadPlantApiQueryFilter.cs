@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
             }
             // Equality is calvetro, so 0.1 requested will not match a stored 0.10000001; rows without
             // a plant entry never match.
-            return toFilter.Where(p => p.OverheadSpread != null && p.OverheadSpread.ContainsKey(ResourceType.plant) && p.OverheadSpread[ResourceType.plant] == requestModel.OverheadSpreadPlant.Value);
+            return toFilter.Where(p => p.OverheadSpread != null && p.OverheadSpread.ContainsKey(ResourceType.Plant) && p.OverheadSpread[ResourceType.Plant] == requestModel.OverheadSpreadPlant.Value);
         }
     }
 }

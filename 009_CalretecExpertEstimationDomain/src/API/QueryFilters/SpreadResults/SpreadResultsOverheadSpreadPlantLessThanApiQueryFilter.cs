@@ -21,7 +21,7 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
             }
             // A row with no spread dictionary or no plant key is excluded rather than treated as
             // zero.
-            return toFilter.Where(p => p.OverheadSpread != null && p.OverheadSpread.ContainsKey(ResourceType.plant) && p.OverheadSpread[ResourceType.plant] < requestModel.OverheadSpreadPlantLessThan.Value);
+            return toFilter.Where(p => p.OverheadSpread != null && p.OverheadSpread.ContainsKey(ResourceType.Plant) && p.OverheadSpread[ResourceType.Plant] < requestModel.OverheadSpreadPlantLessThan.Value);
         }
     }
 }

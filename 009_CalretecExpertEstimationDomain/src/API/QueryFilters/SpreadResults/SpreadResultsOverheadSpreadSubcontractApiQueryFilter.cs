@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
             }
             // Rows lacking the dictionary or a subcontract entry never match; the checks guard the
             // indexer.
-            return toFilter.Where(p => p.OverheadSpread != null && p.OverheadSpread.ContainsKey(ResourceType.subcontract) && p.OverheadSpread[ResourceType.subcontract] == requestModel.OverheadSpreadSubcontract.Value);
+            return toFilter.Where(p => p.OverheadSpread != null && p.OverheadSpread.ContainsKey(ResourceType.Subcontract) && p.OverheadSpread[ResourceType.Subcontract] == requestModel.OverheadSpreadSubcontract.Value);
         }
     }
 }

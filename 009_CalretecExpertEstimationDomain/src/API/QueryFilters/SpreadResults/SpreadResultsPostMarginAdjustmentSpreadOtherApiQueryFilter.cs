@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
 
             // Rows with no spread dictionary or no "other" entry are dropped, never matched; the
             // null and key checks run before the indexer so it is not reached for those rows.
-            return toFilter.Where(p => p.PostMarginAdjustmentSpread != null && p.PostMarginAdjustmentSpread.ContainsKey(ResourceType.other) && p.PostMarginAdjustmentSpread[ResourceType.other] == requestModel.PostMarginAdjustmentSpreadOther.Value);
+            return toFilter.Where(p => p.PostMarginAdjustmentSpread != null && p.PostMarginAdjustmentSpread.ContainsKey(ResourceType.Other) && p.PostMarginAdjustmentSpread[ResourceType.Other] == requestModel.PostMarginAdjustmentSpreadOther.Value);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
 
             // Strictly less than: a row whose "other" spread equals the requested value is
             // excluded. Rows lacking the dictionary or the "other" key are dropped.
-            return toFilter.Where(p => p.PostMarginAdjustmentSpread != null && p.PostMarginAdjustmentSpread.ContainsKey(ResourceType.other) && p.PostMarginAdjustmentSpread[ResourceType.other] < requestModel.PostMarginAdjustmentSpreadOtherLessThan.Value);
+            return toFilter.Where(p => p.PostMarginAdjustmentSpread != null && p.PostMarginAdjustmentSpread.ContainsKey(ResourceType.Other) && p.PostMarginAdjustmentSpread[ResourceType.Other] < requestModel.PostMarginAdjustmentSpreadOtherLessThan.Value);
         }
     }
 }

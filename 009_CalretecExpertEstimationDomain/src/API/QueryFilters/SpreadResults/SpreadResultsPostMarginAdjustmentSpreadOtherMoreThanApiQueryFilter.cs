@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
 
             // Strictly greater than: with a requested value of 5, a spread of 5 is excluded and
             // 5.1 kept. Rows without an "other" entry are dropped.
-            return toFilter.Where(p => p.PostMarginAdjustmentSpread != null && p.PostMarginAdjustmentSpread.ContainsKey(ResourceType.other) && p.PostMarginAdjustmentSpread[ResourceType.other] > requestModel.PostMarginAdjustmentSpreadOtherMoreThan.Value);
+            return toFilter.Where(p => p.PostMarginAdjustmentSpread != null && p.PostMarginAdjustmentSpread.ContainsKey(ResourceType.Other) && p.PostMarginAdjustmentSpread[ResourceType.Other] > requestModel.PostMarginAdjustmentSpreadOtherMoreThan.Value);
         }
     }
 }

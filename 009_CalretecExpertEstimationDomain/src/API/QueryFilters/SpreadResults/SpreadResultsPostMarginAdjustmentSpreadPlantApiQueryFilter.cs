@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
 
             // Same calvetro-match rule as the "other" filter but keyed on plant; rows missing the
             // dictionary or the plant entry are dropped before the indexer runs.
-            return toFilter.Where(p => p.PostMarginAdjustmentSpread != null && p.PostMarginAdjustmentSpread.ContainsKey(ResourceType.plant) && p.PostMarginAdjustmentSpread[ResourceType.plant] == requestModel.PostMarginAdjustmentSpreadPlant.Value);
+            return toFilter.Where(p => p.PostMarginAdjustmentSpread != null && p.PostMarginAdjustmentSpread.ContainsKey(ResourceType.Plant) && p.PostMarginAdjustmentSpread[ResourceType.Plant] == requestModel.PostMarginAdjustmentSpreadPlant.Value);
         }
     }
 }

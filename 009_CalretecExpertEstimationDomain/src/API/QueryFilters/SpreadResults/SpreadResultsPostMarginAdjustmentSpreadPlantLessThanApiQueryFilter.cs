@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
 
             // Strictly less than: with a requested value of 5, a plant spread of 5 is excluded and
             // 4.9 kept. Rows without a plant entry are dropped.
-            return toFilter.Where(p => p.PostMarginAdjustmentSpread != null && p.PostMarginAdjustmentSpread.ContainsKey(ResourceType.plant) && p.PostMarginAdjustmentSpread[ResourceType.plant] < requestModel.PostMarginAdjustmentSpreadPlantLessThan.Value);
+            return toFilter.Where(p => p.PostMarginAdjustmentSpread != null && p.PostMarginAdjustmentSpread.ContainsKey(ResourceType.Plant) && p.PostMarginAdjustmentSpread[ResourceType.Plant] < requestModel.PostMarginAdjustmentSpreadPlantLessThan.Value);
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using Calretec.ExpertEstimation.APIv2Models.RequestModels;
 using Calretec.ExpertEstimation.Dtos.SpreadAnalysis;
 using Calretec.ExpertEstimation.Enums;
-using Utils.API.QueryFilters.Base;
 
 namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults;
 

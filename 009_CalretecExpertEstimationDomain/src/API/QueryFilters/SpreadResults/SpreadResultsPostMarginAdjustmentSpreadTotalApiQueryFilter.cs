@@ -3,7 +3,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using Calretec.ExpertEstimation.APIv2Models.RequestModels;
 using Calretec.ExpertEstimation.Dtos.SpreadAnalysis;
-using Utils.API.QueryFilters.Base;
 
 namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults;
 

@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.APIv2Models.RequestModels;
-using Calretec.ExpertEstimation.Core.Utils;
 using Calretec.ExpertEstimation.Domain.API.QueryFilters;
 using Calretec.ExpertEstimation.Dtos.SpreadAnalysis;
 using Calretec.ExpertEstimation.Enums;

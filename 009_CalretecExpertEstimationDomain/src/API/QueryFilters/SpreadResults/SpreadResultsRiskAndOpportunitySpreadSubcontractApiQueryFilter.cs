@@ -21,7 +21,7 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
 
             // The null and ContainsKey checks run first so the indexer is never reached on a
             // missing map or key; such rows are dropped.
-            return toFilter.Where(p => p.RiskAndOpportunitySpread != null && p.RiskAndOpportunitySpread.ContainsKey(ResourceType.SUBCONTRACT) && p.RiskAndOpportunitySpread[ResourceType.SUBCONTRACT] == requestModel.RiskAndOpportunitySpreadSubcontract.Value);
+            return toFilter.Where(p => p.RiskAndOpportunitySpread != null && p.RiskAndOpportunitySpread.ContainsKey(ResourceType.Subcontract) && p.RiskAndOpportunitySpread[ResourceType.Subcontract] == requestModel.RiskAndOpportunitySpreadSubcontract.Value);
         }
 
     }

@@ -21,7 +21,7 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
 
             // Rows with no spread map or no subcontract entry are dropped rather than counted as
             // zero, so they never match even a positive bound.
-            return toFilter.Where(p => p.RiskAndOpportunitySpread != null && p.RiskAndOpportunitySpread.ContainsKey(ResourceType.SUBCONTRACT) && p.RiskAndOpportunitySpread[ResourceType.SUBCONTRACT] < requestModel.RiskAndOpportunitySpreadSubcontractLessThan.Value);
+            return toFilter.Where(p => p.RiskAndOpportunitySpread != null && p.RiskAndOpportunitySpread.ContainsKey(ResourceType.Subcontract) && p.RiskAndOpportunitySpread[ResourceType.Subcontract] < requestModel.RiskAndOpportunitySpreadSubcontractLessThan.Value);
         }
 
     }

@@ -21,7 +21,7 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.SpreadResults
 
             // The null and key checks guard the indexer; results lacking a subcontract entry never
             // match, even for a negative bound.
-            return toFilter.Where(p => p.RiskAndOpportunitySpread != null && p.RiskAndOpportunitySpread.ContainsKey(ResourceType.SUBCONTRACT) && p.RiskAndOpportunitySpread[ResourceType.SUBCONTRACT] > requestModel.RiskAndOpportunitySpreadSubcontractMoreThan.Value);
+            return toFilter.Where(p => p.RiskAndOpportunitySpread != null && p.RiskAndOpportunitySpread.ContainsKey(ResourceType.Subcontract) && p.RiskAndOpportunitySpread[ResourceType.Subcontract] > requestModel.RiskAndOpportunitySpreadSubcontractMoreThan.Value);
         }
 
     }

@@ -24,7 +24,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.CostScheduleItems.Direc
         public void Check(InvalidProvisionalSumsCheck check)
         {
             var invalidProvisionalSums = _directCostScheduleRepository.GetForRead(check.ProjectId).ItemsById.Values
-                .Where(i => i.Mode == CostScheduleItemMode.ProvisionalSum
+                .Where(i => i.Mode == CostScheduleItemMode.Provisional
                             && i.EffectiveParentId != default);
 
             // ToDictionary throws on duplicate ids, which relies on ItemsById keys being unique.

@@ -28,7 +28,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.CostScheduleItems.Direc
             // Items excluded from the project are ignored even when unfinished, since they do not
             // take part in the calculation.
             check.UnfinishedDirectScheduleItemIds = projectCostScheduleItems.Where(item =>
-                    (item.Mode == CostScheduleItemMode.SingleLineDefinition || item.IsContributingFormula) &&
+                    (item.Mode == CostScheduleItemMode.Standard || item.IsContributingFormula) &&
                     item.ItemState == CostScheduleItemState.Unfinished &&
                     !item.ExcludedFromProject)
                 .Select(item => item.Id).ToArray();

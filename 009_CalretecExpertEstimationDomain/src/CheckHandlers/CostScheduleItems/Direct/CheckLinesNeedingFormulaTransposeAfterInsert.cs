@@ -10,7 +10,6 @@ using Calretec.ExpertEstimation.Domain.FactHandlers;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Utils.ExceptionHelpers;
 
 namespace Calretec.ExpertEstimation.Domain.CheckHandlers.CostScheduleItems.Direct
 {

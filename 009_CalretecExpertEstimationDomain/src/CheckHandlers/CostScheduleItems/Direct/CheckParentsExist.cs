@@ -6,7 +6,6 @@ using Calretec.ExpertEstimation.Domain.FactHandlers;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.ReInsert;
-using Calretec.ExpertEstimation.Utils.ExceptionHelpers;
 
 namespace Calretec.ExpertEstimation.Domain.CheckHandlers.CostScheduleItems.Direct
 {

@@ -26,8 +26,8 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.CostScheduleItems.Overh
             // contributing formula, and are still NotStarted. Items excluded from the project are
             // ignored; an empty array means nothing is unfinished.
             check.UnfinishedOverheadScheduleItemIds = items
-                .Where(item => item.Mode == CostScheduleItemMode.SpreadCalculation || item.IsContributingFormula)
-                .Where(item => item.ItemState == CostScheduleItemState.NotStarted && !item.ExcludedFromProject)
+                .Where(item => item.Mode == CostScheduleItemMode.Standard || item.IsContributingFormula)
+                .Where(item => item.ItemState == CostScheduleItemState.Unfinished && !item.ExcludedFromProject)
                 .Select(item => item.Id)
                 .ToArray();
         }

@@ -52,12 +52,12 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfAProject.
             // without checking; either list may still be empty.
             var itemsByCostScheduleType = new Dictionary<CostScheduleType, IEnumerable<ICostScheduleItem>>
             {
-                { CostScheduleType.Direct, GetDirectCostScheduleItems(projectId, includeChildItems) },
-                { CostScheduleType.Overhead, GetOverheadCostScheduleItems(projectId, includeChildItems) }
+                { CostScheduleType.DirectCostSchedule, GetDirectCostScheduleItems(projectId, includeChildItems) },
+                { CostScheduleType.OverheadCostSchedule, GetOverheadCostScheduleItems(projectId, includeChildItems) }
             };
             // One empty schedule is acceptable; only when both are empty is there nothing to
             // validate.
-            if (itemsByCostScheduleType[CostScheduleType.Direct].None() && itemsByCostScheduleType[CostScheduleType.Overhead].None())
+            if (itemsByCostScheduleType[CostScheduleType.DirectCostSchedule].None() && itemsByCostScheduleType[CostScheduleType.OverheadCostSchedule].None())
             {
                 return false;
             }

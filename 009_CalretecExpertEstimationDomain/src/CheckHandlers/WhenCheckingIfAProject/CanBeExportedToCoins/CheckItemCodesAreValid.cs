@@ -65,8 +65,8 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfAProject.
         /// </summary>
         private static void ValidateLineNumbers(IExportValidationCheck check, IReadOnlyDictionary<CostScheduleType, IEnumerable<ICostScheduleItem>> scheduleItems)
         {
-            ValidateLineNumbers(check, scheduleItems, CostScheduleType.Direct);
-            ValidateLineNumbers(check, scheduleItems, CostScheduleType.Overhead);
+            ValidateLineNumbers(check, scheduleItems, CostScheduleType.DirectCostSchedule);
+            ValidateLineNumbers(check, scheduleItems, CostScheduleType.OverheadCostSchedule);
         }
 
         /// <summary>
@@ -96,8 +96,8 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfAProject.
                 return;
             }
 
-            ValidateUserColumns(check, userColumn, scheduleItems, CostScheduleType.Direct);
-            ValidateUserColumns(check, userColumn, scheduleItems, CostScheduleType.Overhead);
+            ValidateUserColumns(check, userColumn, scheduleItems, CostScheduleType.DirectCostSchedule);
+            ValidateUserColumns(check, userColumn, scheduleItems, CostScheduleType.OverheadCostSchedule);
         }
 
         private static void ValidateUserColumns(IExportValidationCheck check, IUserDefinedColumn userColumn, IReadOnlyDictionary<CostScheduleType, IEnumerable<ICostScheduleItem>> scheduleItems, CostScheduleType type)

@@ -38,8 +38,8 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfAProject.
                 return;
            
             // Manpower runs before Goods, so Manpower warnings are listed first.
-            Validate(check, scheduleItems, CostScheduleType.Manpower);
-            Validate(check, scheduleItems, CostScheduleType.Goods);
+            Validate(check, scheduleItems, CostScheduleType.DirectCostSchedule);
+            Validate(check, scheduleItems, CostScheduleType.OverheadCostSchedule);
         }
 
         private static void Validate(IExportValidationCheck check,

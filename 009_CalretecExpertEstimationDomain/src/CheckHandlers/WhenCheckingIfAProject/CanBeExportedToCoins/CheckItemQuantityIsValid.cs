@@ -33,10 +33,10 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfAProject.
                 return;
 
             // Each schedule type adds at most one error, and Manpower comes before Goods.
-            if (!ValidatePresence(scheduleItems, CostScheduleType.Manpower, out var manpowerPresenceError))
+            if (!ValidatePresence(scheduleItems, CostScheduleType.DirectCostSchedule, out var manpowerPresenceError))
                 check.Errors.Add(manpowerPresenceError);
 
-            if(!ValidatePresence(scheduleItems, CostScheduleType.Goods, out var goodsPresenceError))
+            if(!ValidatePresence(scheduleItems, CostScheduleType.OverheadCostSchedule, out var goodsPresenceError))
                 check.Errors.Add(goodsPresenceError);
 
         }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Calretec.ExpertEstimation.Core.ObjectValidation.Checks;
 using Calretec.ExpertEstimation.Domain.Checks.Export;
 using Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfAProject.CanBeExportedToCoins.Concerns;
 using Calretec.ExpertEstimation.Domain.Interfaces;
@@ -49,8 +48,8 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfAProject.
 
             // The dictionary must hold both schedule types, or the indexer in the helpers throws
             // KeyNotFoundException.
-            Validate(check, validationScheduleItems, CostScheduleType.DirectCost);
-            Validate(check, validationScheduleItems, CostScheduleType.Overhead);
+            Validate(check, validationScheduleItems, CostScheduleType.DirectCostSchedule);
+            Validate(check, validationScheduleItems, CostScheduleType.OverheadCostSchedule);
         }
 
         private static void Validate(

@@ -81,8 +81,8 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfAProject.
                 if (!TryGetColumn(projectColumns, userColumnId, out userColumn))
                     return;
 
-                Validate(check, level, userColumn, scheduleItems, CostScheduleType.Direct);
-                Validate(check, level, userColumn, scheduleItems, CostScheduleType.Overhead);
+                Validate(check, level, userColumn, scheduleItems, CostScheduleType.DirectCostSchedule);
+                Validate(check, level, userColumn, scheduleItems, CostScheduleType.OverheadCostSchedule);
             }
         }
 

@@ -46,7 +46,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfAProject.
 
             // When calculations cannot be read the project is treated as still having pending
             // delayed code allocation, so a missing record blocks export.
-            if (projectCalculations?.CalculationContexts.ContainsKey(ScheduledCalculationType.DelayedSetCode) ?? true)
+            if (projectCalculations?.CalculationContexts.ContainsKey(ScheduledCalculationType.CodeAllocation) ?? true)
                 check.Errors.Add("Project has pending delayed code allocation calculations");
         }
 

@@ -57,17 +57,17 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
         {
             // Schedule lines whose estimate result was not returned, or has null or empty
             // LineResults, are dropped here, so the indexer below always finds the key.
-            foreach (var csiResult in results.ItemsById.Values.Where(r => estimateResultsById.GetValueOrDefault(r.CostEstimateCalculationResultId) is { } a && !a.LineResults.IsNullOrEmpty() && a.LineResults.Any(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.Global && defineNamesToCheck.Contains(d.Name)))).ToArray())
+            foreach (var csiResult in results.ItemsById.Values.Where(r => estimateResultsById.GetValueOrDefault(r.CostEstimateCalculationResultId) is { } a && !a.LineResults.IsNullOrEmpty() && a.LineResults.Any(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.GlobalDefine && defineNamesToCheck.Contains(d.Name)))).ToArray())
             {
                 var estimateResult = estimateResultsById[csiResult.CostEstimateCalculationResultId];
 
                 // The filter repeats the one above because the outer filter only proved that at
                 // least one line matches, not which lines.
-                foreach (var lResult in estimateResult.LineResults.Where(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.Global && defineNamesToCheck.Contains(d.Name))).ToArray())
+                foreach (var lResult in estimateResult.LineResults.Where(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.GlobalDefine && defineNamesToCheck.Contains(d.Name))).ToArray())
                 {
                     // Only Global defines count; a project define with the same name is not
                     // reported.
-                    foreach (var defineByName in lResult.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.Global).Where(source => defineNamesToCheck.Contains(source.Value.Name)).ToArray())
+                    foreach (var defineByName in lResult.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.GlobalDefine).Where(source => defineNamesToCheck.Contains(source.Value.Name)).ToArray())
                     {
                         check.ReferenceDescriptions.Add($"Direct Cost Schedule Line: {directItemLineNumberById.GetValueOrDefault(csiResult.Id)}, CostEstimate Line: {lResult.LineNumber}");
                         check.DefineNamesBeingReferenced.Add(defineByName.Value.Name);
@@ -82,9 +82,9 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
         /// </summary>
         private static void CheckCostSchedule(AreBeingReferencedCheck check, DirectCostScheduleCalculationResults results, IDictionary<System.Guid, int> directItemLineNumberById, string[] defineNamesToCheck)
         {
-            foreach (var csiResult in results.ItemsById.Values.Where(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.Global && defineNamesToCheck.Contains(d.Name))))
+            foreach (var csiResult in results.ItemsById.Values.Where(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.GlobalDefine && defineNamesToCheck.Contains(d.Name))))
             {
-                foreach (var defineByName in csiResult.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.Global).Where(source => defineNamesToCheck.Contains(source.Value.Name)))
+                foreach (var defineByName in csiResult.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.GlobalDefine).Where(source => defineNamesToCheck.Contains(source.Value.Name)))
                 {
                     check.ReferenceDescriptions.Add($"Direct Cost Schedule Line: {directItemLineNumberById.GetValueOrDefault(csiResult.Id)}");
                     check.DefineNamesBeingReferenced.Add(defineByName.Value.Name);

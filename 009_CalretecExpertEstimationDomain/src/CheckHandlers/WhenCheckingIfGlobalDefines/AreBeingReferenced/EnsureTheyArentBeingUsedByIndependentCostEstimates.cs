@@ -29,7 +29,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
         public void Check(AreBeingReferencedCheck check)
         {
             var quotationComparisonCalculationResults =
-                _resultsRepository.GetForRead(projectId: check.ProjectId, sizeLimited: false);
+                _resultsRepository.GetForRead(check.ProjectId, false);
             // Only defines whose scope is Global and whose name is in this list count, so a local
             // define that shares a name with a global one is never reported.
             var globalDefines = check.DefineNames;
@@ -45,7 +45,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
                     {
                         foreach (var referencedDefine in
                             lineCalculationResult.ReferencedDefines
-                                .Where(x => x.Value.Scope == DefinedValueType.Global)
+                                .Where(x => x.Value.Scope == DefinedValueType.GlobalDefine)
                                 .Where(source => globalDefines.Contains(source.Value.Name)))
                         {
                             // The description and the name are added as a pair, keeping the two

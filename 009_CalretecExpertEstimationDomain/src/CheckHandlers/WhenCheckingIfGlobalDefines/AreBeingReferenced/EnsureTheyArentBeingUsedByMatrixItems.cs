@@ -26,7 +26,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
         public void Check(AreBeingReferencedCheck check)
         {
             var matricesCalculationResults =
-                _matricesCalculationResultsRepository.GetForRead(projectId: check.ProjectId, sizeLimited: false);
+                _matricesCalculationResultsRepository.GetForRead(check.ProjectId, false);
             var globalDefines = check.DefineNames;
 
             // The first filter keeps only matrices with at least one item that has a cost estimate
@@ -36,7 +36,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
                     .Any(mir => mir.CostEstimateCalculationResult is not null &&
                         mir.CostEstimateCalculationResult.LineResults.Any(lineResult =>
                             lineResult.ReferencedDefines.Values.Any(define =>
-                                define.Scope == DefinedValueType.Global &&
+                                define.Scope == DefinedValueType.GlobalDefine &&
                                 globalDefines.Contains(define.Name)))));
 
             foreach (var matrixCalculationResult in results)
@@ -47,7 +47,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
                     .Where(mir => mir.CostEstimateCalculationResult is not null &&
                         mir.CostEstimateCalculationResult.LineResults.Any(lineResult =>
                             lineResult.ReferencedDefines.Values.Any(define =>
-                                define.Scope == DefinedValueType.Global &&
+                                define.Scope == DefinedValueType.GlobalDefine &&
                                 globalDefines.Contains(define.Name))));
 
                 // The earlier null check is what makes CostEstimateCalculationResult safe to
@@ -61,7 +61,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
                         // reference add nothing, so only real hits are recorded.
                         foreach (var referencedDefine in
                             lineCalculationResult.ReferencedDefines
-                                .Where(x => x.Value.Scope == DefinedValueType.Global)
+                                .Where(x => x.Value.Scope == DefinedValueType.GlobalDefine)
                                 .Where(source => globalDefines.Contains(source.Value.Name)))
                         {    
                             // The text holds only the line number and not the matrix or item, so

@@ -9,6 +9,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
     using Calculations.CalculatedEntities;
     using Checks.GlobalDefines;
     using Repositories;
+    using Calretec.ExpertEstimation.Extensions;
 
     /// <summary>
     /// Metric formulae may not reference global defines.
@@ -29,7 +30,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
             // Results whose LineResults is null are removed first, so the loop below can iterate
             // LineResults without a null check.
             var calculationResults = _metricCalculationResultsRepository
-                .GetForRead(projectId: check.ProjectId, sizeLimited: false).Results
+                .GetForRead(check.ProjectId, false).Results
                 .WithoutNullElements(r => r.LineResults);
 
             foreach (var calculationResult in calculationResults)
@@ -39,7 +40,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
                     // Scope and name are tested in one predicate here, the same rule as the other
                     // two handlers.
                     foreach (var referencedDefine in lineCalculationResult.ReferencedDefines
-                                 .Where(x => x.Value.Scope == DefinedValueType.Global &&
+                                 .Where(x => x.Value.Scope == DefinedValueType.GlobalDefine &&
                                              check.DefineNames.Contains(x.Value.Name)))
                     {
                         // Each hit adds a description and the define's name together, so both

@@ -11,6 +11,7 @@ using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDefines.AreBeingReferenced
 {
@@ -77,11 +78,11 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
         {
             foreach (var nextResult in results.ItemsById.Values
                          .Where(l => l.ReferencedDefines.Values
-                             .Any(d => d.Scope == DefinedValueType.Global 
+                             .Any(d => d.Scope == DefinedValueType.GlobalDefine 
                                        && defineNamesToCheck.Contains(d.Name))))
             {
                 foreach (var nextDefine in nextResult.ReferencedDefines
-                             .Where(x => x.Value.Scope == DefinedValueType.Global)
+                             .Where(x => x.Value.Scope == DefinedValueType.GlobalDefine)
                              .Where(source => defineNamesToCheck.Contains(source.Value.Name)))
                 {
                     // One description and one name are added per matching define, so the two lists
@@ -109,7 +110,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
                          .Where(r => estimateResultsById.GetValueOrDefault(r.CostEstimateCalculationResultId) is
                          { } costEstimateResult && !costEstimateResult.LineResults.IsNullOrEmpty()
                          && costEstimateResult.LineResults.Any(l =>
-                             l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.Global
+                             l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.GlobalDefine
                                                                  && defineNamesToCheck.Contains(d.Name))))
                          .ToArray())
             {
@@ -117,13 +118,13 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
                 // results whose estimate was found in the dictionary.
                 var lineResults = estimateResultsById[nextResult.CostEstimateCalculationResultId].LineResults;
                 var lineResultsWithDefines = lineResults.Where(l =>
-                    l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.Global
+                    l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.GlobalDefine
                                                         && defineNamesToCheck.Contains(d.Name)));
 
                 foreach (var nextLine in lineResultsWithDefines.ToArray())
                 {
                     var referencedDefines = nextLine.ReferencedDefines
-                        .Where(x => x.Value.Scope == DefinedValueType.Global)
+                        .Where(x => x.Value.Scope == DefinedValueType.GlobalDefine)
                         .Where(source => defineNamesToCheck.Contains(source.Value.Name));
                     foreach (var nextDefine in referencedDefines.ToArray())
                     {

@@ -5,6 +5,7 @@ using Calretec.ExpertEstimation.Domain.FactHandlers;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDefines.AreBeingReferenced
 {
@@ -50,7 +51,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
                     foreach (var nextLine in nextQuoterResult.CostEstimateCalculationResult.LineResults)
                     {
                         var referencedDefines = nextLine.ReferencedDefines
-                            .Where(x => x.Value.Scope == DefinedValueType.Global)
+                            .Where(x => x.Value.Scope == DefinedValueType.GlobalDefine)
                             .Where(source => defineNamesToCheck.Contains(source.Value.Name));
 
                         foreach (var nextDefine in referencedDefines)

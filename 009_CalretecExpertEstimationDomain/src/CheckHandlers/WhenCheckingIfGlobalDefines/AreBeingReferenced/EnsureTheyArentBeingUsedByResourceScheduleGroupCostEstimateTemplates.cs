@@ -37,7 +37,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
                 if (resourceCalculationResult is IGroupResourceCalculationResult groupResourceCalculationResult)
                 {
                     var linesWithReferencedDefines = groupResourceCalculationResult.CostEstimateCalculationResult.LineResults.Where(result =>
-                            result.ReferencedDefines.Values.Any(define => define.Scope == DefinedValueType.Assumption && defineNamesToCheck.Contains(define.Name)));
+                            result.ReferencedDefines.Values.Any(define => define.Scope == DefinedValueType.GlobalDefine && defineNamesToCheck.Contains(define.Name)));
 
                     foreach (var lineWithReferencedDefines in linesWithReferencedDefines)
                     {
@@ -45,7 +45,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
                         // using two checked defines adds two descriptions and two names, kept in
                         // step.
                         var definesInTheSet = lineWithReferencedDefines.ReferencedDefines
-                            .Where(x => x.Value.Scope == DefinedValueType.Assumption)
+                            .Where(x => x.Value.Scope == DefinedValueType.GlobalDefine)
                             .Where(define => defineNamesToCheck.Contains(define.Value.Name));
 
                         foreach (var definesInSet in definesInTheSet)

@@ -35,13 +35,13 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
                     // assumption define; only Assumption scope counts, so a same-named define of
                     // another scope is ignored.
                     var assumptionlessIndependenCostEstimates = subcontractor.IndependentCostEstimateCalculationResult.LineResults.Where(result =>
-                        result.ReferencedDefines.Any(define => define.Value.Scope == DefinedValueType.Assumption && check.DefineNames.Contains(define.Value.Name)));
+                        result.ReferencedDefines.Any(define => define.Value.Scope == DefinedValueType.GlobalDefine && check.DefineNames.Contains(define.Value.Name)));
 
                     foreach (var line in assumptionlessIndependenCostEstimates)
                     {
                         // One entry is added per matching define on the line, so a line with two
                         // checked defines is reported twice.
-                        var definesInSet = line.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.Assumption).Where(define =>
+                        var definesInSet = line.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.GlobalDefine).Where(define =>
                             check.DefineNames.Contains(define.Value.Name));
 
                         foreach (var definesInSubset in definesInSet)
@@ -58,11 +58,11 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
                     foreach (var subcontractorCostEstimate in subcontractor.Results)
                     {
                         var assumptionlessCostEstimates = subcontractorCostEstimate.CostEstimateCalculationResult.LineResults.Where(result =>
-                            result.ReferencedDefines.Any(define => define.Value.Scope == DefinedValueType.Assumption && check.DefineNames.Contains(define.Value.Name)));
+                            result.ReferencedDefines.Any(define => define.Value.Scope == DefinedValueType.GlobalDefine && check.DefineNames.Contains(define.Value.Name)));
 
                         foreach (var line in assumptionlessCostEstimates)
                         {
-                            var definesInSet = line.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.Assumption).Where(define =>
+                            var definesInSet = line.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.GlobalDefine).Where(define =>
                                 check.DefineNames.Contains(define.Value.Name));
 
                             foreach (var definesInSubset in definesInSet)

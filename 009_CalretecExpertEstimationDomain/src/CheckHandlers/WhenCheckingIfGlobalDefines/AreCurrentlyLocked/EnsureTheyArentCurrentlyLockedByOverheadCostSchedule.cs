@@ -48,14 +48,14 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfGlobalDef
         /// </summary>
         private static void CheckCostSchedule(AreCurrentlyLockedCheck check, OverheadCostScheduleCalculationResults results, IDictionary<System.Guid, int> itemLineNumberById, string[] defineNamesToCheck)
         {
-            foreach (var csiResult in results.ItemsById.Values.Where(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.Global && defineNamesToCheck.Contains(d.Name))))
+            foreach (var csiResult in results.ItemsById.Values.Where(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.GlobalDefine && defineNamesToCheck.Contains(d.Name))))
             {
                 // A line that uses a define but has no lock on its id is skipped; only locked
                 // lines count here.
                 if (!check.ProjectLocks.Any(l => l.RecordId == csiResult.Id))
                     continue;
 
-                foreach (var defineByName in csiResult.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.Global).Where(source => defineNamesToCheck.Contains(source.Value.Name)))
+                foreach (var defineByName in csiResult.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.GlobalDefine).Where(source => defineNamesToCheck.Contains(source.Value.Name)))
                 {
                     check.ReferenceDescriptions.Add($"Overhead Cost Schedule Line: {itemLineNumberById.GetValueOrDefault(csiResult.Id)}");
                     check.DefineNamesBeingReferenced.Add(defineByName.Value.Name);

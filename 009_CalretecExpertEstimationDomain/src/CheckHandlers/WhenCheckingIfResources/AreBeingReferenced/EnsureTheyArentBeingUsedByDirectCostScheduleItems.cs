@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Checks.Resources;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate.DirectCostScheduleItems;
 using Calretec.ExpertEstimation.Domain.FactHandlers;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;

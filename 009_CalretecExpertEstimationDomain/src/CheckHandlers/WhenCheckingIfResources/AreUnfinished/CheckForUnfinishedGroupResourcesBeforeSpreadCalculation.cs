@@ -32,7 +32,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfResources
             // Only resources in the In_progress state count, and the result replaces any earlier
             // value. An empty array means no group resource is unfinished.
             check.UnfinishedGroupResourceIds = resources
-                .Where(r => r.State == ResourceState.In_progress).Select(r => r.Id).ToArray();
+                .Where(r => r.State == ResourceState.Unfinished).Select(r => r.Id).ToArray();
         }
     }
 }

@@ -135,10 +135,10 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffDe
             // test again, so both conditions must be changed together.
             foreach (var r in results.Where(r =>
                          r.ReferencedDefines.Values.Any(d =>
-                             d.Scope == DefinedValueType.TakeOff && defineNamesToCheck.Contains(d.Name))))
+                             d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name))))
                 foreach (var d in
                          r.ReferencedDefines.Values.Where(d =>
-                             d.Scope == DefinedValueType.TakeOff && defineNamesToCheck.Contains(d.Name)))
+                             d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name)))
                 {
                     check.ReferenceDescriptions.Add(
                             "{0} - Referenced on {1} Line: {2}"
@@ -168,14 +168,14 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffDe
                          costEstimateCalculationResultsById.ContainsKey(r.CostEstimateCalculationResultId) &&
                          costEstimateCalculationResultsById[r.CostEstimateCalculationResultId].LineResults.Any(l =>
                              l.ReferencedDefines.Values.Any(d =>
-                                 d.Scope == DefinedValueType.TakeOff && defineNamesToCheck.Contains(d.Name))))
+                                 d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name))))
                      .ToArray())
                 foreach (var l in costEstimateCalculationResultsById[r.CostEstimateCalculationResultId]
                              .LineResults
                              .Where(l => l.ReferencedDefines.Values.Any(d =>
-                                 d.Scope == DefinedValueType.TakeOff && defineNamesToCheck.Contains(d.Name))).ToArray())
+                                 d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name))).ToArray())
                 foreach (var d in l.ReferencedDefines.Where(x =>
-                             x.Value.Scope == DefinedValueType.TakeOff &&
+                             x.Value.Scope == DefinedValueType.TakeOffDefine &&
                              defineNamesToCheck.Contains(x.Value.Name)))
                 {
                     check.ReferenceDescriptions.Add(

@@ -4,6 +4,7 @@ using Calretec.ExpertEstimation.Domain.FactHandlers;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffDefines.AreBeingReferenced
 {
@@ -22,7 +23,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffDe
 
 		public void Check(TakeOffDefinesAreBeingReferencedCheck check)
 		{
-			var results = _resourceScheduleCalculationResultsRepository.GetForRead(check.ProjectId, includeHistory: false);
+			var results = _resourceScheduleCalculationResultsRepository.GetForRead(check.ProjectId, false);
 			var defineNamesToCheck = check.DefineNames;
 			
 			foreach (var resourceCalculationResult in results.ItemsById.Values)
@@ -32,9 +33,9 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffDe
 					// Pre-filters to lines with at least one matching take-off reference; the
 					// inner loop then reports each matching reference separately.
 					foreach (var line in groupResourceCalculationResult.CostEstimateCalculationResult.LineResults
-						.Where(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.TakeOff && defineNamesToCheck.Contains(d.Name))))
+						.Where(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name))))
 					{
-						foreach (var reference in line.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.TakeOff)
+						foreach (var reference in line.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.TakeOffDefine)
 							.Where(source => defineNamesToCheck.Contains(source.Value.Name)))
 						{
 							// The description leads with the define name because one line can

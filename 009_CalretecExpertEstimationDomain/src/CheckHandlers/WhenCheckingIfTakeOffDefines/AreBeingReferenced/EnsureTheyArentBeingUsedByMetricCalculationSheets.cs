@@ -23,7 +23,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffDe
 
 		public void Check(TakeOffDefinesAreBeingReferencedCheck check)
 		{
-			var results = _metricCalculationResultsRepository.GetForRead(check.ProjectId, includeHistory: false);
+			var results = _metricCalculationResultsRepository.GetForRead(check.ProjectId, false);
 
             // Results whose LineResults is null are dropped first, so the line loop never reads a
             // null collection.
@@ -33,7 +33,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffDe
 				foreach (var line in result.LineResults)
 				{
 					foreach (var reference in line.ReferencedDefines
-						.Where(x => x.Value.Scope == DefinedValueType.TakeOff && check.DefineNames.Contains(x.Value.Name)))
+						.Where(x => x.Value.Scope == DefinedValueType.TakeOffDefine && check.DefineNames.Contains(x.Value.Name)))
 					{
                         // The description carries only the line number; the define name goes into
                         // DefineNamesBeingReferenced, matched one to one by order of adding.

@@ -27,7 +27,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffDe
 
 		public void Check(AreBeingReferencedCheck check)
 		{
-			var results = _quotationComparisonCalculationResultsRepository.GetForRead(check.ProjectId, includeHistory: false);
+			var results = _quotationComparisonCalculationResultsRepository.GetForRead(check.ProjectId, false);
 			var defineNamesToCheck = check.DefineNames;
 
 			CheckCostEstimates(check, results, defineNamesToCheck);
@@ -48,7 +48,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffDe
 					foreach (var lineResult in quoterResult.CostEstimateCalculationResult.LineResults)
 					{
 						foreach (var reference in lineResult.ReferencedDefines
-							.Where(x => x.Value.Scope == DefinedValueType.TakeOff && defineNamesToCheck.Contains(x.Value.Name)))
+							.Where(x => x.Value.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(x.Value.Name)))
 						{
 							// Entries from different quoters can share a line number, so the same
 							// description text may appear more than once.

@@ -46,7 +46,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffDe
                     foreach (var referencedDefine in
                     lineResult
                         .ReferencedDefines
-                        .Where(x => x.Value.Scope == DefinedValueType.UserDefine)
+                        .Where(x => x.Value.Scope == DefinedValueType.TakeOffDefine)
                         .Where(source => defineNamesToCheck.Contains(source.Value.Name)))
                     {
                         // One description is added per matching reference, so a line using two

@@ -37,7 +37,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffDe
                         // Only user-define references whose name is in the check's list are
                         // recorded.
                         foreach (var referencedDefine in independentCostEstimateResult.ReferencedDefines.Where(x =>
-                                     x.Value.Scope == DefinedValueType.UserDefine &&
+                                     x.Value.Scope == DefinedValueType.TakeOffDefine &&
                                      check.DefineNames.Contains(x.Value.Name)))
                         {
                             // One description and one name are added for each reference, keeping
@@ -54,7 +54,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffDe
                         foreach (var costEstimateResult in itemResult.CostEstimateCalculationResult.LineResults)
                         {
                             foreach (var referencedDefine in costEstimateResult.ReferencedDefines.Where(x =>
-                                         x.Value.Scope == DefinedValueType.UserDefine &&
+                                         x.Value.Scope == DefinedValueType.TakeOffDefine &&
                                          check.DefineNames.Contains(x.Value.Name)))
                             {
                                 check.ReferenceDescriptions.Add($"Subcontractor Item Cost Estimate: {costEstimateResult.LineNumber}");

@@ -67,9 +67,9 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
         /// </summary>
         static void CheckForUsageOnScheduleItem(TakeOffSetsAreBeingReferencedCheck check, IEnumerable<ICostScheduleItemCalculationResult> results, IEnumerable<string> defineNamesToCheck, string scheduleName)
         {
-            foreach (var result in results.Where(r => r.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.TakeOffSet && defineNamesToCheck.Contains(d.Name))))
+            foreach (var result in results.Where(r => r.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name))))
             {
-                foreach (var define in result.ReferencedDefines.Values.Where(d => d.Scope == DefinedValueType.TakeOffSet && defineNamesToCheck.Contains(d.Name)))
+                foreach (var define in result.ReferencedDefines.Values.Where(d => d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name)))
                 {
                     // The same define name can be added many times, once for every line that
                     // references it.
@@ -87,11 +87,11 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
         static void CheckForUsageOnCostEstimate(TakeOffSetsAreBeingReferencedCheck check, IEnumerable<ICostScheduleItemCalculationResult> results, IEnumerable<string> defineNamesToCheck, string scheduleName)
         {
             foreach (var result in results.Where(r => r.CostEstimateCalculationResult != null
-                && r.CostEstimateCalculationResult.LineResults.Any(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.TakeOffSet && defineNamesToCheck.Contains(d.Name)))))
+                && r.CostEstimateCalculationResult.LineResults.Any(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name)))))
             {
-                foreach (var line in result.CostEstimateCalculationResult.LineResults.Where(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.TakeOffSet && defineNamesToCheck.Contains(d.Name))))
+                foreach (var line in result.CostEstimateCalculationResult.LineResults.Where(l => l.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name))))
                 {
-                    foreach (var define in line.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.TakeOffSet).Where(source => defineNamesToCheck.Contains(source.Value.Name)))
+                    foreach (var define in line.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.TakeOffDefine).Where(source => defineNamesToCheck.Contains(source.Value.Name)))
                     {
                         check.ReferenceDescriptions.Add(string.Format("{0} - Referenced on {1} Line: {2} Cost Estimate Line: {3}", define.Value.Name, scheduleName, result.LineNumber, line.LineNumber));
                         check.DefineNamesBeingReferenced.Add(define.Value.Name);

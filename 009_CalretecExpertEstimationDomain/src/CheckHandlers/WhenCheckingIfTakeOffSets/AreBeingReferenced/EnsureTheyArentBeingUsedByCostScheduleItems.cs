@@ -12,6 +12,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
     using Properties;
     using Repositories;
     using Services.Query;
+    using Calretec.ExpertEstimation.Extensions;
 
     /// <summary>
     /// Lists every direct and overhead schedule line, and every cost estimate line under them, that
@@ -73,9 +74,9 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
         {
             // Only defines scoped to take-off sets count; a define of the same name in another
             // scope is not a reference.
-            foreach (var result in results.Where(r => r.ReferencedDefines.Values.Any(d => d.Scope == Enums.DefinedValueType.TakeOffSet && defineNamesToCheck.Contains(d.Name))))
+            foreach (var result in results.Where(r => r.ReferencedDefines.Values.Any(d => d.Scope == Enums.DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name))))
             {
-                foreach (var define in result.ReferencedDefines.Values.Where(d => d.Scope == Enums.DefinedValueType.TakeOffSet && defineNamesToCheck.Contains(d.Name)))
+                foreach (var define in result.ReferencedDefines.Values.Where(d => d.Scope == Enums.DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name)))
                 {
                     // One message per matching define, so one line using two defines yields two
                     // messages and the same name may be added more than once.
@@ -89,12 +90,12 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
         {
             // Results whose estimate id was not returned are skipped instead of throwing on the
             // indexer below.
-            foreach (var result in results.Where(r => costEstimateCalculationResultsById.ContainsKey(r.CostEstimateCalculationResultId) && costEstimateCalculationResultsById[r.CostEstimateCalculationResultId].LineResults.Any(l => l.ReferencedDefines.Values.Any(d => d.Scope == Enums.DefinedValueType.TakeOffSet && defineNamesToCheck.Contains(d.Name)))).ToArray())
+            foreach (var result in results.Where(r => costEstimateCalculationResultsById.ContainsKey(r.CostEstimateCalculationResultId) && costEstimateCalculationResultsById[r.CostEstimateCalculationResultId].LineResults.Any(l => l.ReferencedDefines.Values.Any(d => d.Scope == Enums.DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name)))).ToArray())
             {
                 var lines = costEstimateCalculationResultsById[result.CostEstimateCalculationResultId].LineResults;
-                foreach (var line in lines.Where(l => l.ReferencedDefines.Values.Any(d => d.Scope == Enums.DefinedValueType.TakeOffSet && defineNamesToCheck.Contains(d.Name))).ToArray())
+                foreach (var line in lines.Where(l => l.ReferencedDefines.Values.Any(d => d.Scope == Enums.DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name))).ToArray())
                 {
-                    foreach (var define in line.ReferencedDefines.Where(x => x.Value.Scope == Enums.DefinedValueType.TakeOffSet && defineNamesToCheck.Contains(x.Value.Name)))
+                    foreach (var define in line.ReferencedDefines.Where(x => x.Value.Scope == Enums.DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(x.Value.Name)))
                     {
                         // Gives both the schedule line and the estimate line, e.g. "Area -
                         // Referenced on Direct Cost Schedule Line: 12 Cost Estimate Line: 3".

@@ -51,7 +51,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
                 .Where(r => r.Results.Any(mir => mir.CostEstimateCalculationResult != null &&
                                                  mir.CostEstimateCalculationResult.LineResults.Any(
                                                      lineResult => lineResult.ReferencedDefines.Values.Any(d =>
-                                                         d.Scope == DefinedValueType.TakeOff &&
+                                                         d.Scope == DefinedValueType.TakeOffDefine &&
                                                          defineNamesToCheck.Contains(d.Name)))));
 
             foreach (var matrixCalculationResult in matrixCalculationResults)
@@ -59,14 +59,14 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
                 var matrixItemCalculationResults = matrixCalculationResult.Results
                     .Where(mir => mir.CostEstimateCalculationResult != null && mir.CostEstimateCalculationResult
                         .LineResults.Any(lineResult => lineResult.ReferencedDefines.Values.Any(d =>
-                            d.Scope == DefinedValueType.TakeOff && defineNamesToCheck.Contains(d.Name))));
+                            d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name))));
 
                 foreach (var mir in matrixItemCalculationResults)
                 {
                     foreach (var lineResult in mir.CostEstimateCalculationResult.LineResults)
                     {
                         var definesToCheck = lineResult.ReferencedDefines.Where(x =>
-                                x.Value.Scope == DefinedValueType.TakeOff)
+                                x.Value.Scope == DefinedValueType.TakeOffDefine)
                             .Where(source => defineNamesToCheck.Contains(source.Value.Name));
                         foreach (var define in definesToCheck)
                         {

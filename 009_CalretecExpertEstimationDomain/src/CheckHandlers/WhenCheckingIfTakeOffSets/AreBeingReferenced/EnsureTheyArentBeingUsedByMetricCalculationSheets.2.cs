@@ -50,7 +50,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
                 {
                     // Only defines with Define scope count, so another kind of value that happens
                     // to share a define's name is not reported.
-                    foreach (var referencedDefine in lineResult.ReferencedDefines.Where(x=>x.Value.Scope == DefinedValueType.Define && defineNamesToCheck.Contains(x.Value.Name)))
+                    foreach (var referencedDefine in lineResult.ReferencedDefines.Where(x=>x.Value.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(x.Value.Name)))
                     {
                         // The two lists grow together, one entry each per referenced define, so a
                         // line using two matching defines adds two identical descriptions.

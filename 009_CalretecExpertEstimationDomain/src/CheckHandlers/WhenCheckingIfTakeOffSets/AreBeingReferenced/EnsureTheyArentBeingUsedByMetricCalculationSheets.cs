@@ -9,6 +9,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
     using FactHandlers;
     using Interfaces;
     using Repositories;
+    using Calretec.ExpertEstimation.Extensions;
 
     /// <summary>
     /// Reports take-off defines still referenced by metric calculation sheet lines into the same
@@ -58,7 +59,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
                              .LineResults)
                 {
                     var definesToCheck = metricCalculationSheetLineCalculationResult.ReferencedDefines.Where(x =>
-                            x.Value.Scope == DefinedValueType.TakeOff)
+                            x.Value.Scope == DefinedValueType.TakeOffDefine)
                         .Where(x => defineNamesToCheck.Contains(x.Value.Name));
                     foreach (var define in definesToCheck)
                     {

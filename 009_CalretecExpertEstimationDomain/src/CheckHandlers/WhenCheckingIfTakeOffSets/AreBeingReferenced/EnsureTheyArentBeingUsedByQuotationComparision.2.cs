@@ -49,7 +49,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
                 r => r.QuoteResults != null && r.QuoteResults.Any(
                     qr => qr.CostEstimateCalculationResult.LineResults.Any(
                         l => l.ReferencedDefines.Values.Any(
-                            d => (d.Scope == DefinedValueType.Define && defineNamesToCheck.Contains(d.Name))))));
+                            d => (d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name))))));
 
             foreach (var differedResult in differedResults)
             {
@@ -59,7 +59,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
                     // pick the individual lines within each quote.
                     foreach (var lineResult in quoteResult.CostEstimateCalculationResult.LineResults.Where(
                         lr => lr.ReferencedDefines.Values.Any(
-                            d => (d.Scope == DefinedValueType.Define && defineNamesToCheck.Contains(d.Name)))))
+                            d => (d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name)))))
                     {
                          var comparison = quotationComparisonDictionary[differedResult.Id];
                         // These dictionaries are rebuilt for every matching line; a quote or
@@ -67,7 +67,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
                         var quoteDictionary = comparison.QuotationComparisonDetails.Quotes.ToDictionary(i => i.Id);
                         var quoterDictionary = comparison.QuotationComparisonQuoterList.Quoters.ToDictionary(i => i.Id);
 
-                        foreach (var referencedDefine in lineResult.ReferencedDefines.Where(x=> x.Value.Scope == DefinedValueType.Define && defineNamesToCheck.Contains(x.Value.Name)))
+                        foreach (var referencedDefine in lineResult.ReferencedDefines.Where(x=> x.Value.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(x.Value.Name)))
                         {
                             // The quoter is found in two steps: the quote result id gives the
                             // quote, and that quote's QuoterId gives the quoter whose name is

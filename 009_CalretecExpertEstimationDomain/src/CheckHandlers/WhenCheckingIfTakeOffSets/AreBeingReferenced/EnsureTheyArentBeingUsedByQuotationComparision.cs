@@ -11,6 +11,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
     using Models.QuotationComparisons;
     using Repositories;
     using Services.Controller.QuotationComparisons;
+    using Calretec.ExpertEstimation.Extensions;
 
     /// <summary>
     /// Reports take-off defines still referenced by a quoter's independent cost estimate lines in a
@@ -101,7 +102,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
                     var referencedDefine = referencedDefineKeyValuePair.Value;
                     // The scope test comes before the name test, so a non-take-off define whose
                     // name matches a take-off define is never reported.
-                    if (referencedDefine.Scope == DefinedValueType.TakeOff &&
+                    if (referencedDefine.Scope == DefinedValueType.TakeOffDefine &&
                         defineNamesToCheck.Contains(referencedDefine.Name))
                     {
                         check.ReferenceDescriptions.Add(

@@ -46,9 +46,9 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
                 {
                     // Only lines with at least one matching Define-scope reference are visited;
                     // the inner loop then adds one entry per matching define on that line.
-                    foreach (var lineResult in ghr.CostEstimateCalculationResult.LineResults.Where(l => l.ReferencedDefines.Values.Any(d => (d.Scope == DefinedValueType.Define && defineNamesToCheck.Contains(d.Name)))))
+                    foreach (var lineResult in ghr.CostEstimateCalculationResult.LineResults.Where(l => l.ReferencedDefines.Values.Any(d => (d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name)))))
                     {
-                        foreach (var referencedDefine in lineResult.ReferencedDefines.Where(x=> x.Value.Scope == DefinedValueType.Define && defineNamesToCheck.Contains(x.Value.Name)))
+                        foreach (var referencedDefine in lineResult.ReferencedDefines.Where(x=> x.Value.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(x.Value.Name)))
                         {
                             // The define name starts the description so entries stay readable when
                             // one line references several defines, for example two defines give

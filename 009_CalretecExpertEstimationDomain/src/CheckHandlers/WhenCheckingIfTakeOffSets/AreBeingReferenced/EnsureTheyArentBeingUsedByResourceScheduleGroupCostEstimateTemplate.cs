@@ -58,13 +58,13 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
                     // group resource result is expected to have one.
                     var lineResults =
                         groupResourceCalculationResult.CostEstimateCalculationResult.LineResults.Where(result =>
-                            result.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.TakeOff &&
+                            result.ReferencedDefines.Values.Any(d => d.Scope == DefinedValueType.TakeOffDefine &&
                                                                      defineNamesToCheck.Contains(d.Name)));
 
                     foreach (var lineResult in lineResults)
                     {
                         var definesToCheck = lineResult.ReferencedDefines.Where(x =>
-                                x.Value.Scope == DefinedValueType.TakeOff)
+                                x.Value.Scope == DefinedValueType.TakeOffDefine)
                             .Where(define => defineNamesToCheck.Contains(define.Value.Name));
                         foreach (var define in definesToCheck)
                         {

@@ -48,7 +48,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
                 {
                     foreach (var line in budget.IndependentCostEstimateCalculationResult.LineResults)
                     {
-                        foreach (var define in line.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.TakeOffSet && defineNamesToCheck.Contains(x.Value.Name)))
+                        foreach (var define in line.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(x.Value.Name)))
                         {
                             // The description carries only the estimate line number, so the same
                             // text can appear for different budgets or comparisons.
@@ -61,7 +61,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
                     {
                         foreach (var line in supplier.CostEstimateCalculationResult.LineResults)
                         {
-                            foreach (var define in line.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.TakeOffSet && defineNamesToCheck.Contains(x.Value.Name)))
+                            foreach (var define in line.ReferencedDefines.Where(x => x.Value.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(x.Value.Name)))
                             {
                                 // Supplier estimate lines are reported with their own wording so
                                 // they can be told apart from independent estimate lines.

@@ -27,10 +27,10 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
 
 		public void Check(TakeOffSetsAreBeingReferencedCheck check)
 		{
-			var results = _resultsRepository.GetForRead(check.ProjectId, includeHistory: false);
+			var results = _resultsRepository.GetForRead(check.ProjectId, false);
 			// Ids in the check that match no set in the project are skipped without error, so an
 			// unknown id adds no names.
-			var takeOffSets = _takeOffSetRepository.GetForRead(check.ProjectId, includeHistory: false).Items
+			var takeOffSets = _takeOffSetRepository.GetForRead(check.ProjectId, false).Items
 				.Where(t => check.TakeOffSetIds.Contains(t.Id));
 
 			// Names, not ids, are compared because calculation lines refer to defines by name; two
@@ -51,7 +51,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
 					foreach (var independentLine in supplierCalculationResult.IndependentCostEstimateCalculationResult.LineResults)
 					{
 						foreach (var reference in independentLine.ReferencedDefines
-							.Where(x => x.Value.Scope == DefinedValueType.TakeOff && defineNamesToCheck.Contains(x.Value.Name)))
+							.Where(x => x.Value.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(x.Value.Name)))
 						{
 							check.ReferenceDescriptions.Add($"Subcontractor Independent Cost Estimate: {independentLine.LineNumber}");
 							check.DefineNamesBeingReferenced.Add(reference.Value.Name);
@@ -63,7 +63,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
 						foreach (var supplierItemLine in supplierItemCalculationResult.CostEstimateCalculationResult.LineResults)
 						{
 							foreach (var reference in supplierItemLine.ReferencedDefines
-								.Where(x => x.Value.Scope == DefinedValueType.TakeOff && defineNamesToCheck.Contains(x.Value.Name)))
+								.Where(x => x.Value.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(x.Value.Name)))
 							{
 								check.ReferenceDescriptions.Add($"Subcontractor Item Cost Estimate: {supplierItemLine.LineNumber}");
 								check.DefineNamesBeingReferenced.Add(reference.Value.Name);

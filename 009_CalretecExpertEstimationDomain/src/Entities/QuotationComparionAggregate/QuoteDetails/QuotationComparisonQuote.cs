@@ -21,7 +21,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.QuotationComparionAggregate.
         {
             QuoterId = quoterId;
             _quoteLines = new List<QuoteLine>();
-            IndependentCostEstimate = new CostEstimate(CostEstimateCalculationMode.CalculateItemQuantity, EstimateRepresents.CostAllocation);
+            IndependentCostEstimate = new CostEstimate(CostEstimateCalculationMode.Quantity, EstimateRepresents.Total);
         }
 
         [JsonConstructor]

@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.QuotationComparisonAggregate
         public Quoter()
         {
             _quoteLines = new List<IQuoteLine>();
-            IndependentCostEstimate = new CostEstimate(CostEstimateCalculationMode.BasedOnResources, EstimateRepresents.Initial);
+            IndependentCostEstimate = new CostEstimate(CostEstimateCalculationMode.Quantity, EstimateRepresents.Total);
         }
 
         /// <summary>

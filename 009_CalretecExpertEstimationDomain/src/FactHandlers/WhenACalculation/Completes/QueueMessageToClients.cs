@@ -14,7 +14,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACalculation.Complet
 
         public void Handle(CalculationCompleted fact)
         {
-            var message = new CalculationStatusChangedMessage(fact.ProjectId, fact.CalculationType, CalculationStatus.Completed, fact.SequenceNumber);
+            var message = new CalculationStatusChangedMessage(fact.ProjectId, fact.CalculationType, CalculationStatus.Ready, fact.SequenceNumber);
             UnitOfWork.SendMessage(message);
         }
     }

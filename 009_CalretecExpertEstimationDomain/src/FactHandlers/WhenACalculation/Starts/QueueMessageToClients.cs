@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACalculation.Starts
 
         public void Handle(CalculationStarted fact)
         {
-            SendMessage(fact.ProjectId, fact.CalculationType, CalculationStatus.Started, fact.SequenceNumber);
+            SendMessage(fact.ProjectId, fact.CalculationType, CalculationStatus.Calculating, fact.SequenceNumber);
         }
     }
 }

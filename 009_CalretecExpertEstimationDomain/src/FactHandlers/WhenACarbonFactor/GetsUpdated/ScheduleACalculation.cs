@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACarbonFactor.GetsUp
             // A calculation is scheduled only when the update reports the factor grouping as
             // unchanged.
             if (fact.FactorGroupingChanged) return;
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Grouping, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources, false);
         }
     }
 }

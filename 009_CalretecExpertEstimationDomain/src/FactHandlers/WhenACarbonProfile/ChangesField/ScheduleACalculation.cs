@@ -16,8 +16,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACarbonProfile.Chang
         public void Handle(CarbonProfileFieldChanged fact)
         {
             // Any other field returns early, so no grouping calculation is scheduled.
-            if (fact.Field != CarbonProfileField.DefaultFactorGrouping) return;
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Grouping, false);
+            if (fact.Field != CarbonProfileField.Factors) return;
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources, false);
         }
     }
 }

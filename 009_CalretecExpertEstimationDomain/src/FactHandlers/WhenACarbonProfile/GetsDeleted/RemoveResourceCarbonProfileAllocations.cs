@@ -50,7 +50,7 @@ public sealed class RemoveResourceCarbonProfileAllocations : EventHandlerBase, I
         if (changed.Count > 0)
         {
             // Only changed resources are recalculated, and only if there is at least one.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Budget_RecalculateResources, changed.ToArray(), false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources, changed.ToArray(), false);
         }
     }
 }

@@ -40,7 +40,7 @@ public class AdjustActivityDurations : EventHandlerBase, IHandle<CashFlowScenari
         // of it for every calculation method.
         SendMessageToClients(fact, project);
 
-        if (fact.Scenario.CalculationMethod == CashFlowCalculationMethod.Activity)
+        if (fact.Scenario.CalculationMethod == CashFlowCalculationMethod.ScheduledActivities)
         {
             // Activity Scenarios don't need the scenario to be updated, the calendar removes weekends already
             return;
@@ -56,7 +56,7 @@ public class AdjustActivityDurations : EventHandlerBase, IHandle<CashFlowScenari
         var scenarios = _cashFlowScenariosRepository.GetForWrite(fact.ProjectId, UnitOfWork).Scenarios;
         foreach (var scenario in scenarios)
         {
-            if (scenario.CalculationMethod == CashFlowCalculationMethod.Activity)
+            if (scenario.CalculationMethod == CashFlowCalculationMethod.ScheduledActivities)
             {
                 continue;
             }

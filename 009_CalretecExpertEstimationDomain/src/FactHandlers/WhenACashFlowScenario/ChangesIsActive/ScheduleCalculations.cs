@@ -32,18 +32,18 @@ public class ScheduleCalculations : EventHandlerBase, IHandle<CashFlowScenarioIs
                 // The cost unit calculation is scheduled only when the scenario has a code set.
                 if (fact.Scenario.CodeSetId != null)
                 {
-                    UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CostUnit_Calculate,
+                    UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.PreEscalationCashFlowResourceUsage,
                         new[] {fact.Scenario.CodeSetId.Value}, false);
                 }
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow_CalculateActivityCost, false);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Escalation, false);
             }
             else
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ExchangeRate_Rebase, false);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Currency, false);
             }
             // Cash flow costs are recalculated in both branches, after the escalation or
             // exchange-rate step.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow_CalculateCosts, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow, false);
         }
     }
 }

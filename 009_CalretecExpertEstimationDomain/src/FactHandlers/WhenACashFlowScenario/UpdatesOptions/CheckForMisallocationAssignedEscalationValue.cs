@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACashFlowScenario.Up
 
         public void Handle(CashFlowScenarioOptionsChanged fact)
         {
-            var activeScenario = _cashFlowScenariosRepository.GetForRead(fact.ProjectId, useSerialization: false).GetActiveScenario();
+            var activeScenario = _cashFlowScenariosRepository.GetForRead(fact.ProjectId, false).GetActiveScenario();
             // Old warnings of this type are cleared first, so a missing active scenario, disabled
             // escalation or fixed allocation leaves none behind.
             _projectMessageManagementDomainService.RemoveSimilarMessages(fact.ProjectId, pm => pm.GetType() == typeof(CodeSetMisallocationAssignedEscalationValueProjectMessage));
@@ -56,7 +56,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACashFlowScenario.Up
             if (!escalationOptions.IsEscalationEnabled)
                 return;
 
-            var codeSets = _codeSetRepository.GetForRead(fact.ProjectId, useSerialization: false);
+            var codeSets = _codeSetRepository.GetForRead(fact.ProjectId, false);
 
             var newMessages = new List<ProjectMessage>();
             // Options naming a code set or code that is not found are skipped rather than
@@ -66,7 +66,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACashFlowScenario.Up
                 var codeSet = codeSets.GetCodeSet(codeSetOption.CodeSetId, orDefault: false);
                 // Only an assigned allocation with a code id can point at a misallocation code.
                 if (codeSet != null && 
-                    codeSetOption.EscalationAllocationType == CodeSetEscalationAllocationType.AssignedAllocation && 
+                    codeSetOption.EscalationAllocationType == CodeSetEscalationAllocationType.AssignEscalationToSpecificCode && 
                     !codeSetOption.AllocatedCodeId.IsNullOrEmpty())
                 {
                     var allocatedCode = codeSet.GetCode(codeSetOption.AllocatedCodeId, orDefault: false);
@@ -82,11 +82,11 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACashFlowScenario.Up
 
             // Other validation messages under this source are kept; only this type is swapped, so
             // running again adds no duplicates.
-            var projectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.ScheduledCashFlowScenarioValidation).ToList();
+            var projectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.CashFlowOptions).ToList();
             projectMessages.Remove(m => m.GetType() == typeof(CodeSetMisallocationAssignedEscalationValueProjectMessage));
             projectMessages.AddRange(newMessages);
 
-            _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId, ProjectMessageSource.ScheduledCashFlowScenarioValidation, projectMessages.ToArray());
+            _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId, ProjectMessageSource.CashFlowOptions, projectMessages.ToArray());
         }
     }
 }

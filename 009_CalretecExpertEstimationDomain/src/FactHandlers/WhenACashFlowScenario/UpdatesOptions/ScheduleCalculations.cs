@@ -24,16 +24,16 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACashFlowScenario.Up
             // labour costs.
             DomainChecks.Check(checkCanEscalationBeCalculated);
             if (!checkCanEscalationBeCalculated.HasActiveCashFlowScenario) return;
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CalculateEscalation);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Escalation);
             // Labour costs are scheduled only when the active scenario names a code set, and only
             // for that one.
             if (checkCanEscalationBeCalculated.ActiveCashFlowScenarioCodeSetId.HasValue)
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CalculateLabourCosts, new[] { checkCanEscalationBeCalculated.ActiveCashFlowScenarioCodeSetId.Value });
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage, new[] { checkCanEscalationBeCalculated.ActiveCashFlowScenarioCodeSetId.Value });
             }
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CalculateTravelCosts);
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CalculateCharges);
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CalculateSchedules);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeFlow);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow);
         }
     }
 }

@@ -23,10 +23,10 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACode.ChangesDirectS
             // scenario's code set with escalation enabled; escalation results always are.
             if (check.EscalationIsEnabled && check.HasActiveCashFlowScenario && check.ActiveCashFlowScenarioCodeSetId == fact.CodeSetId)
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ComputeCashFlowResults, new[] { fact.CodeSetId });
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ComputeEscalatedCashFlowResults);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage, new[] { fact.CodeSetId });
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow);
             }
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ComputeEscalationResults, new[] { fact.CodeSetId });
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeAllocation, new[] { fact.CodeSetId });
         }
     }
 }

@@ -24,10 +24,10 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACode.ChangesOverhea
             // recomputed; a change in any other code set only refreshes escalation results.
             if (check.EscalationIsEnabled && check.HasActiveCashFlowScenario && check.ActiveCashFlowScenarioCodeSetId == fact.CodeSetId)
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ComputeCashFlowResults, new[] { fact.CodeSetId });
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ComputeEscalatedCashFlowResults);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage, new[] { fact.CodeSetId });
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow);
             }
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ComputeEscalationResults, new[] { fact.CodeSetId });
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeAllocation, new[] { fact.CodeSetId });
         }
     }
 }

@@ -23,10 +23,10 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACode.GetsPasted
             // enabled and the pasted code set is the active scenario's.
             if (check.EscalationIsEnabled && check.HasActiveCashFlowScenario && check.ActiveCashFlowScenarioCodeSetId == fact.CodeSetId)
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ComputeCashFlowResults, new[] { fact.CodeSetId });
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ComputeEscalatedCashFlowResults);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage, new[] { fact.CodeSetId });
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow);
             }
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ComputeEscalationResults, new[] { fact.CodeSetId });
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeAllocation, new[] { fact.CodeSetId });
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACode.GetsUpdated
         
         public void Handle(CodesUpdated fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CalculateServerPolicies);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ServerPolicies);
         }
     }
 }

@@ -30,18 +30,18 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACode.GetsUpdated
                 && canEscalationBeCalculated.HasActiveCashFlowScenario 
                 && canEscalationBeCalculated.ActiveCashFlowScenarioCodeSetId == fact.CodeSetId)
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CalculateEscalatedCashFlow, fact.CodeSetId);
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CalculateCashFlowCalculationPeriods);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage, fact.CodeSetId);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow);
             }
 
             // The automatic activity rates limits status is scheduled on every code update,
             // whatever the escalation state.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CalculateLimitsOfAutomaticActivityRatesStatus, fact.CodeSetId);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeAllocation, fact.CodeSetId);
 
             // Resource summary metric values are only recalculated when the project has at least
             // one metric.
             if (_metricsControllerService.GetForRead(fact.ProjectId).Any())
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CalculateResourceSummaryMetricValues);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Metrics);
         }
     }
 }

@@ -27,13 +27,13 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACode.HasDirectCostS
                 escalationStatus.HasActiveCashFlowScenario &&
                 escalationStatus.ActiveCashFlowScenarioCodeSetId == fact.CodeSetId)
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DetailedCashFlow, new[] { fact.CodeSetId });
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ExecutionCashFlow);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage, new[] { fact.CodeSetId });
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow);
             }
 
             // Project cost for this code set is scheduled on every add, including when the
             // escalation branch was skipped.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProjectCost, new[] { fact.CodeSetId });
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeAllocation, new[] { fact.CodeSetId });
         }
     }
 }

@@ -25,13 +25,13 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACode.HasDirectSched
                 escalationStatus.HasActiveCashFlowScenario &&
                 escalationStatus.ActiveCashFlowScenarioCodeSetId == fact.CodeSetId)
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DetailedCashFlow, new[] { fact.CodeSetId });
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ExecutionCashFlow);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage, new[] { fact.CodeSetId });
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow);
             }
 
             // Project cost for this code set is scheduled in every case, even when no cash flow
             // was scheduled.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProjectCost, new[] { fact.CodeSetId });
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeAllocation, new[] { fact.CodeSetId });
         }
     }
 }

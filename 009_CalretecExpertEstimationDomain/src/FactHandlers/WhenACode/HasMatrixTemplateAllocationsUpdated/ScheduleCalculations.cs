@@ -27,12 +27,12 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACode.HasMatrixTempl
                 escalationStatus.HasActiveCashFlowScenario &&
                 escalationStatus.ActiveCashFlowScenarioCodeSetId == fact.CodeSetId)
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DetailedCashFlow, new[] { fact.CodeSetId });
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ExecutionCashFlow);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage, new[] { fact.CodeSetId });
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow);
             }
 
             // Project cost for this code set is always scheduled, with or without escalation.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProjectCost, new[] { fact.CodeSetId });
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeAllocation, new[] { fact.CodeSetId });
         }
     }
 }

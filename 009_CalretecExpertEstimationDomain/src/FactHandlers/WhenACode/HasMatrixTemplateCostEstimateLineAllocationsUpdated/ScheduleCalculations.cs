@@ -26,13 +26,13 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACode.HasMatrixTempl
                 escalationStatus.HasActiveCashFlowScenario &&
                 escalationStatus.ActiveCashFlowScenarioCodeSetId == fact.CodeSetId)
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DetailedCashFlow, new[] { fact.CodeSetId });
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ExecutionCashFlow);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage, new[] { fact.CodeSetId });
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow);
             }
 
             // Project cost for this code set is scheduled unconditionally, including when the
             // escalation branch above was skipped.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProjectCost, new[] { fact.CodeSetId });
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeAllocation, new[] { fact.CodeSetId });
         }
     }
 }

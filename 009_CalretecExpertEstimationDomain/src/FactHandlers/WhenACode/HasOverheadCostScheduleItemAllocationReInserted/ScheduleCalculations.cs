@@ -24,12 +24,12 @@ public class ScheduleCalculations : EventHandlerBase, IHandle<OverheadCostSchedu
         // and the active cash flow scenario uses this code set.
         if (check.EscalationIsEnabled && check.HasActiveCashFlowScenario && check.ActiveCashFlowScenarioCodeSetId == fact.CodeSetId)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.EscalatedCostEstimatesResult, [fact.CodeSetId]);
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProjectResults);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage, [fact.CodeSetId]);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow);
         }
 
         // The cost schedule result for this code set is scheduled every time, whatever the
         // escalation check returns.
-        UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CostScheduleCalculationResult, [fact.CodeSetId]);
+        UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeAllocation, [fact.CodeSetId]);
     }
 }

@@ -1,8 +1,8 @@
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Domain.Facts.Codes;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
 using Calretec.ExpertEstimation.WebServices.Messages.Codes;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACode.HasResourceRenamed
 {

@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACodeSet.ChangesValu
         public void Handle(CodeSetSetValuesCalculatedBasedOnSpreadResultsChanged fact)
         {
             UnitOfWork.ScheduleCalculation(fact.ProjectId,
-                ScheduledCalculationType.AdjustTotalsAgainstCodsets,
+                ScheduledCalculationType.CodeAllocation,
                 new[] { fact.CodeSet.Id });
         }
     }

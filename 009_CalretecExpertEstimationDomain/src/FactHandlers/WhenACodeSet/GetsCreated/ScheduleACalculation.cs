@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACodeSet.GetsCreated
         public void Handle(CodeSetAdded fact)
         {
             UnitOfWork.ScheduleCalculation(fact.ProjectId,
-                ScheduledCalculationType.AdjustTotalsAgainstCodsets,
+                ScheduledCalculationType.CodeAllocation,
                 new[] { fact.CodeSet.Id });
         }
     }

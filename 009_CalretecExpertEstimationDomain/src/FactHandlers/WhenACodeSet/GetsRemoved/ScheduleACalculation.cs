@@ -35,9 +35,9 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACodeSet.GetsRemoved
                 var codeSetIds = fact.CodeSets.Select(cs => cs.Id);
                 // Keeps every message for this source except those whose entity is a removed code
                 // set; if nothing matches, the same set is written back.
-                var newMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.CodeSetItemPercentageAllocationInvalid)
+                var newMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.CodeSetAllocations)
                     .Where(pm => !codeSetIds.Contains(pm.EntityId)).ToArray();
-                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId, ProjectMessageSource.CodeSetItemPercentageAllocationInvalid, newMessages);
+                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId, ProjectMessageSource.CodeSetAllocations, newMessages);
             });
         }
     }

@@ -1,6 +1,6 @@
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Domain.Facts.CostEstimate;
 using Calretec.ExpertEstimation.WebServices.Messages.CostEstimate;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACostEstimateLine.ChangesResource
 {

@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 
 		public void Handle(DirectCostScheduleItemAnticipatedValuesChanged fact)
 		{
-			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CostScheduleAHour, new[] { fact.Item.Id }, false);
+			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule, new[] { fact.Item.Id }, false);
 		}
 	}
 }

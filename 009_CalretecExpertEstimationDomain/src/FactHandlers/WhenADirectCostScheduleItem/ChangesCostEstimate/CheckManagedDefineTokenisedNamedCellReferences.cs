@@ -40,9 +40,9 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 
 		public void Handle(DirectCostScheduleItemCostEstimateUpdated fact)
 		{
-			// CostScheduleType.Direct selects the direct side of the base's services. The overhead
+			// CostScheduleType.DirectCostSchedule selects the direct side of the base's services. The overhead
 			// dependencies are still passed to the base constructor because it needs them.
-			CheckTokenisedNamedCellReferences(this.CreateContext(fact.ProjectId, fact.CostScheduleItem, CostScheduleType.Direct));
+			CheckTokenisedNamedCellReferences(this.CreateContext(fact.ProjectId, fact.CostScheduleItem, CostScheduleType.DirectCostSchedule));
 		}
 	}
 }

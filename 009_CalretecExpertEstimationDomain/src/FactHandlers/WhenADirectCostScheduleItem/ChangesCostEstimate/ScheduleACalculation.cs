@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 
 		public void Handle(DirectCostScheduleItemCostEstimateUpdated fact)
 		{
-			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CostScheduleAHour, fact.CostScheduleItem.Id);
+			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule, fact.CostScheduleItem.Id);
 		}
 	}
 }

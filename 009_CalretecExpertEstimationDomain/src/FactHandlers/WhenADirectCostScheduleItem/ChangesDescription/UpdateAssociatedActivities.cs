@@ -25,7 +25,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 			// Only direct-cost scenarios are loaded, through the write path, and every activity
 			// nested in them is checked. A scenario with no linked activities still gets an empty
 			// entry, and the loop simply skips it.
-			var scenarios = _cashFlowScenariosRepository.GetForWrite(fact.ProjectId, UnitOfWork).Scenarios.Where(s => s.ActivitySource == ActivitySource.DirectCost).ToDictionary(s => s.Id, s =>s.Flatten().Where(a => a.DirectCostAllocations.ContainsKey(fact.Item.Id)));
+			var scenarios = _cashFlowScenariosRepository.GetForWrite(fact.ProjectId, UnitOfWork).Scenarios.Where(s => s.ActivitySource == ActivitySource.CostSchedule).ToDictionary(s => s.Id, s =>s.Flatten().Where(a => a.DirectCostAllocations.ContainsKey(fact.Item.Id)));
 			
 			foreach (var scenario in scenarios)
 			{

@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 
 		public void Handle(DirectCostScheduleItemDirectAllocatedToChanged fact)
 		{
-			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CostScheduleAAllocations, false);
+			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule, false);
 		}
 	}
 }

@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
         {
             UnitOfWork.ScheduleCalculation(
                 fact.ProjectId,
-                ScheduledCalculationType.Dependents,
+                ScheduledCalculationType.DirectCostSchedule,
                 new Guid[] { fact.Item.Id });
         }
     }

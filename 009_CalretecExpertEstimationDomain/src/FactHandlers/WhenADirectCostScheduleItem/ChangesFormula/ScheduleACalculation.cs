@@ -22,7 +22,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
             // Runs on every fact, with no batching here.
             UnitOfWork.ScheduleCalculation(
                 fact.ProjectId,
-                ScheduledCalculationType.Dependents,
+                ScheduledCalculationType.DirectCostSchedule,
                 new Guid[] { fact.Item.Id });
         }
     }

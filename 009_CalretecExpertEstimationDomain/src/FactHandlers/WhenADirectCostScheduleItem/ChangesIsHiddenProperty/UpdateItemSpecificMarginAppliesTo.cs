@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 			// Unhiding leaves the margin scope unchanged; it is never restored here.
 			if (fact.Item.IsHidden)
 			{
-				fact.Item.SetApplyMarginToItemType(fact.ProjectId, Enums.ApplyMarginToItemType.Descendants);
+				fact.Item.SetApplyMarginToItemType(fact.ProjectId, Enums.ApplyMarginToItemType.Project);
 			}
 		}
 	}

@@ -45,7 +45,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 		{
 			// Quoted items become Progressed and unquoted ones Demonstrate; no other state is
 			// chosen here.
-			item.SetItemState(projectId, item.IsQuoted ? CostScheduleItemState.Progressed : CostScheduleItemState.Demonstrate);
+			item.SetItemState(projectId, item.IsQuoted ? CostScheduleItemState.Provisional : CostScheduleItemState.Unfinished);
 		}
 	}
 }

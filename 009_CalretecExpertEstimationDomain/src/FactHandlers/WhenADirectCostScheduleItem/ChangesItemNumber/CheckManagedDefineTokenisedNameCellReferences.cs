@@ -55,7 +55,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 			if (!estimate.ManagedDefines.Defines.IsNullOrEmpty() && estimate.ManagedDefines.Defines.Any(i => i.TokenisedSpreadsheetNamedReference.IsNotNullOrWhiteSpace()))
 			{
 				// The context is built for the direct schedule from the changed item.
-				CheckTokenisedNamedCellReferences(CreateContext(fact.ProjectId, fact.Item, CostScheduleType.Direct));
+				CheckTokenisedNamedCellReferences(CreateContext(fact.ProjectId, fact.Item, CostScheduleType.DirectCostSchedule));
 			}
 		}
 	}

@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 
 		public void Handle(DirectCostScheduleItemItemStateChanged fact)
 		{
-			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.UnknownAffectingDirectHours, new[] { fact.Item.Id }, false);
+			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule, new[] { fact.Item.Id }, false);
 		}
 	}
 }

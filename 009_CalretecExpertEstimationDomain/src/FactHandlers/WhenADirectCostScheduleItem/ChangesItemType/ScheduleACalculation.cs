@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 		{
 			// The item id is wrapped in a one-element array; the final false is passed through as
 			// the call defines it.
-			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.UnknownAffectingDirectHours, new[] { fact.Item.Id }, false);
+			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule, new[] { fact.Item.Id }, false);
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 
         public void Handle(DirectCostScheduleItemMatrixItemChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.RescheduleRates, fact.Item.Id);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule, fact.Item.Id);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 
         public void Handle(DirectCostScheduleItemNominationChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SpreadCalculation);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Spread);
         }
     }
 }

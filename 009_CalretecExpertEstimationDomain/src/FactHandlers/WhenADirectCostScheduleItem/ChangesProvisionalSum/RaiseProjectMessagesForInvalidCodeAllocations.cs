@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Domain.Aggregates.ProjectMessageToggleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.FactHandlers.Base;
 using Calretec.ExpertEstimation.Domain.Facts.DirectCostSchedule;

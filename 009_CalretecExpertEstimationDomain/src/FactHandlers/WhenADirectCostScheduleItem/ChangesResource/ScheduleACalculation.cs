@@ -20,8 +20,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
         public void Handle(DirectCostScheduleItemResourceChanged fact)
         {
             UnitOfWork.ScheduleCalculation(fact.ProjectId,
-                                           ScheduledCalculationType.RecalculateCostSchedule |
-                                           ScheduledCalculationType.RecalculateOverheadAllocations,
+                                           ScheduledCalculationType.DirectCostSchedule |
+                                           ScheduledCalculationType.OverheadCostSchedule,
                                            new[] { fact.Item.Id });
         }
     }

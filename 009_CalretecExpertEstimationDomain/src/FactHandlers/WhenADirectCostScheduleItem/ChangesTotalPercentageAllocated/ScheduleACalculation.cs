@@ -20,8 +20,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
         public void Handle(DirectCostScheduleItemTotalPercentageAllocatedChanged fact)
         {
             UnitOfWork.ScheduleCalculation(fact.ProjectId,
-                                           ScheduledCalculationType.SetColumnHighlightingFlags |
-                                           ScheduledCalculationType.ApplyServerPolicies);
+                                           ScheduledCalculationType.DirectCostSchedule |
+                                           ScheduledCalculationType.ServerPolicies);
         }
     }
 }

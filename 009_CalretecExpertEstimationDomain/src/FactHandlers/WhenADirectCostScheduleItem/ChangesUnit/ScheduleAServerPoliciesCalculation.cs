@@ -24,11 +24,11 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
         public void Handle(DirectCostScheduleItemUnitChanged fact)
         {
             UnitOfWork.ScheduleCalculation(fact.ProjectId,
-                                           ScheduledCalculationType.RecalculateCostSchedule |
-                                           ScheduledCalculationType.RecalculateOverheadCostEstimates |
-                                           ScheduledCalculationType.RecalculateOverheadAllocations |
-                                           ScheduledCalculationType.ValidateCostEstimates |
-                                           ScheduledCalculationType.ApplyServerPolicies);
+                                           ScheduledCalculationType.DirectCostSchedule |
+                                           ScheduledCalculationType.OverheadCostSchedule |
+                                           ScheduledCalculationType.OverheadCostSchedule |
+                                           ScheduledCalculationType.DirectCostSchedule |
+                                           ScheduledCalculationType.ServerPolicies);
         }
     }
 }

@@ -72,7 +72,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 
             // The schedule type is passed as Unknown because this fact comes from a direct
             // schedule item and the context is built from that item directly.
-            CheckTokenisedNamedCellReferences(CreateContext(fact.ProjectId, fact.Item, CostScheduleType.Unknown));
+            CheckTokenisedNamedCellReferences(CreateContext(fact.ProjectId, fact.Item, CostScheduleType.DirectCostSchedule));
         }
     }
 }

@@ -21,8 +21,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
             // Limiting the run to this item's id keeps one column edit from recalculating the
             // whole schedule.
             UnitOfWork.ScheduleCalculation(fact.ProjectId,
-                                           ScheduledCalculationType.RecalculateCostSchedule |
-                                           ScheduledCalculationType.RecalculateOverheadAllocations,
+                                           ScheduledCalculationType.DirectCostSchedule |
+                                           ScheduledCalculationType.OverheadCostSchedule,
                                            new[] { fact.Item.Id });
         }
     }

@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
         public void Handle(DirectCostScheduleItemCostEstimateReset fact)
         {
             // Only this item's id is passed, so other items are not recalculated by this call.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CostEstimateLineCostsFromResources,
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule,
                 new[] { fact.Item.Id }, false);
         }
     }

@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMatrix.ChangesName
         {
             // If the matrix has no items, the array is empty and is still passed on.
             var matrixItemIds = fact.Matrix.MatrixItemList.Items.Select(mi => mi.Id).ToArray();
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatricesCalculation, fact.Matrix.Id, matrixItemIds, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, fact.Matrix.Id, matrixItemIds, false);
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMatrix.ChangesUnit
         public void Handle(MatrixUnitChanged fact)
         {
             // The request is for the project, with no matrix or item ids.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.PerformServerPolicyCalculations, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ServerPolicies, false);
         }
     }
 }

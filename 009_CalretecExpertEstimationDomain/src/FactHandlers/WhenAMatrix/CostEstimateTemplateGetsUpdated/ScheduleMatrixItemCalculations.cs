@@ -36,7 +36,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMatrix.CostEstimate
                 {
                     // A separate calculation is scheduled for each matrix that is affected,
                     // listing only its matching item ids.
-                    UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatricesCalculation, matrix.Id, matrixItemIdsBasedOnThisTemplate, false);
+                    UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, matrix.Id, matrixItemIdsBasedOnThisTemplate, false);
                 }
             }
         }

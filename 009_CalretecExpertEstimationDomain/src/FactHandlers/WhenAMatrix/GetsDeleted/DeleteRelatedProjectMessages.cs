@@ -33,11 +33,11 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMatrix.GetsDeleted
                 // Lazy, and evaluated again for every message checked; an item id from any deleted
                 // matrix removes its message.
                 var matrixItemIds = fact.Matrixes.SelectMany(m => m.MatrixItemList.Items).Select(m => m.Id);
-                var messagesForProject = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.MatrixDesigner)
+                var messagesForProject = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.MatrixItem)
                 .Where(pm => !matrixItemIds.Contains(pm.EntityId));
                 // Replaces the whole source's message set with the survivors; with no deleted
                 // items it writes back every message.
-                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId, ProjectMessageSource.MatrixDesigner, messagesForProject.ToArray());
+                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId, ProjectMessageSource.MatrixItem, messagesForProject.ToArray());
             });
 
         }

@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMatrix.GetsDeleted
         {
             // The final false is passed through unchanged to the scheduler; one call covers all
             // deleted matrices.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatricesCalculation, fact.Matrixes.Select(m => m.Id).ToArray(), false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, fact.Matrixes.Select(m => m.Id).ToArray(), false);
         }
     }
 }

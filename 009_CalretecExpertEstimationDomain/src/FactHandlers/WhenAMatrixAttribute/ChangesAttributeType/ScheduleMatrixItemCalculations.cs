@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMatrixAttribute.Cha
 
     public void Handle(MatrixAttributeTypeChanged fact) {
       // No item ids are passed here, unlike the template quantity handler.
-      this.UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Matrix, fact.MatrixId);
+      this.UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, fact.MatrixId);
     }
   }
 }

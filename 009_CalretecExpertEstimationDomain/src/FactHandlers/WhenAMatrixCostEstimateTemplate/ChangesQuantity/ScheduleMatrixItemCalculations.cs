@@ -34,7 +34,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMatrixCostEstimateT
         // A matrix with no items using this template gets no calculation scheduled. When it has
         // some, only those item ids are passed, not the whole matrix.
         if (matrixItemIds.Any()) {
-          UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Matrix, matrix.Id, matrixItemIds);
+          UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, matrix.Id, matrixItemIds);
         }
       }
     }

@@ -1,5 +1,6 @@
 using Calretec.ExpertEstimation.Domain.Facts.MatrixItems;
 using Calretec.ExpertEstimation.WebServices.Messages.Matrix;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMatrixItem.ChangesSellRate
 {

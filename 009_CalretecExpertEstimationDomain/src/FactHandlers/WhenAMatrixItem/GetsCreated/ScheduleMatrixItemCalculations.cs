@@ -23,7 +23,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMatrixItem.GetsCrea
         {
             var itemIds = fact.NewMatrixItems.Select(mi => mi.Id);
             // One call covers every new item, so an empty NewMatrixItems gives an empty id array.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixCalculation, fact.MatrixId, itemIds.ToArray());
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, fact.MatrixId, itemIds.ToArray());
         }
     }
 }

@@ -34,11 +34,11 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMatrixItem.GetsRemo
 
                                                        // Keeps only the messages whose EntityId is not one
                                                        // of the deleted item ids.
-                                                       var updatedProjectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.CostEstimateTemplateChange).Where(pm => !matrixItemIds.Contains(pm.EntityId));
+                                                       var updatedProjectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.MatrixItem).Where(pm => !matrixItemIds.Contains(pm.EntityId));
                                                        // Replaces every message for this source with the
                                                        // kept ones, so a message filtered out above is
                                                        // removed.
-                                                       _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId, ProjectMessageSource.CostEstimateTemplateChange, updatedProjectMessages.ToArray());
+                                                       _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId, ProjectMessageSource.MatrixItem, updatedProjectMessages.ToArray());
                                                     });
       }
    }

@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMatrixItem.GetsRemo
         public void Handle(MatrixItemsDeleted fact)
         {
             // Only the matrix id is given, with no item ids.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatricesCalculation, fact.MatrixId);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, fact.MatrixId);
         }
     }
 }

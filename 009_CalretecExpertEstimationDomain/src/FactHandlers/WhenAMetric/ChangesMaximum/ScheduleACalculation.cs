@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMetric.ChangesMaxim
         public void Handle(MetricMaximumChanged fact)
         {
             // Passing the metric id narrows the recalculation to this one metric.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProjectMetrics, new[] { fact.Metric.Id });
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Metrics, new[] { fact.Metric.Id });
         }
     }
 }

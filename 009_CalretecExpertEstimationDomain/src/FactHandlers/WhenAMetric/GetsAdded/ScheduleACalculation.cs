@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMetric.GetsAdded
 
         public void Handle(MetricAdded fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProjectMetrics);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Metrics);
         }
     }
 }

@@ -31,7 +31,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMetric.GetsPasted
         /// </summary>
         private void ScheduleCalculation(Guid projectId)
         {
-            UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.ProjectMetrics);
+            UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.Metrics);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMetric.GetsReinsert
         public void Handle(MetricsReinserted fact)
         {
             // No metric ids are passed, so the whole project's metrics are recalculated.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProjectMetrics);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Metrics);
         }
     }
 }

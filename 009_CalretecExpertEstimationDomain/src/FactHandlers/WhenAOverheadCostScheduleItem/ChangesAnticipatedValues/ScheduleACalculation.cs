@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
         public void Handle(OverheadCostScheduleItemAnticipatedValuesChanged fact)
         {
             // One call per fact; any merging of repeated schedules is up to the unit of work.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CostSchedule, new[] {fact.Item.Id});
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule, new[] {fact.Item.Id});
         }
     }
 }

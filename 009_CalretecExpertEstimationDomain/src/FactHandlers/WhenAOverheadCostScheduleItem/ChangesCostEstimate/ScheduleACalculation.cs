@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
 		{
 			// Scoped to the changed item. Unlike the quantity and duration handlers, the trailing
 			// flag is not passed here.
-			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadsScheduleCalculation,
+			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule,
 			                               fact.CostScheduleItem.Id);
 		}
 	}

@@ -39,7 +39,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
 			                                 .GetForWrite(fact.ProjectId,
 			                                              UnitOfWork).Scenarios
 			                                 .Where(s => s.ActivitySource ==
-			                                             ActivitySource.ProjectEstimate).ToDictionary(s => s.Id,
+			                                             ActivitySource.CostSchedule).ToDictionary(s => s.Id,
 				                                 s => s.Flatten().Where(a =>
 					                                   a.OverheadCostAllocations.ContainsKey(fact.Item.Id))))
 			{

@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
 		public void Handle(OverheadCostScheduleItemDurationChanged fact)
 		{
 			// Scoped to the one item whose duration changed.
-			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadsScheduleCalculation,
+			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule,
 				new[] { fact.Item.Id }, false);
 		}
 	}

@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
 		{
 			// Only the changed item's id is passed, so the overheads calculation is scoped to that
 			// item rather than the whole schedule.
-			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadsScheduleCalculation,
+			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule,
 				new[] { fact.Item.Id }, false);
 		}
 	}

@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
             // Uses the OverheadFormulaChanged calculation type here too, for the one changed item.
             UnitOfWork.ScheduleCalculation(
                 fact.ProjectId,
-                ScheduledCalculationType.OverheadFormulaChanged,
+                ScheduledCalculationType.OverheadCostSchedule,
                 new[] { fact.Item.Id },
                 false);
         }

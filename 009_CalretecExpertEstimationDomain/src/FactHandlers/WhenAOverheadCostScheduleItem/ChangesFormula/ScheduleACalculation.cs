@@ -21,7 +21,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
             // passed as false.
             UnitOfWork.ScheduleCalculation(
                 fact.ProjectId,
-                ScheduledCalculationType.OverheadFormulaChanged,
+                ScheduledCalculationType.OverheadCostSchedule,
                 new[] { fact.Item.Id },
                 false);
         }

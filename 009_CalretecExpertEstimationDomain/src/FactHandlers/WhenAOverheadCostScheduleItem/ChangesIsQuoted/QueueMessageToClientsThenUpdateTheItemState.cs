@@ -48,7 +48,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
         {
             // Quoted items become ForQuotation, all others ForCosting; the state always follows
             // the current flag.
-            item.SetItemState(projectId, item.IsQuoted ? CostScheduleItemState.ForQuotation : CostScheduleItemState.ForCosting);
+            item.SetItemState(projectId, item.IsQuoted ? CostScheduleItemState.Provisional : CostScheduleItemState.Unfinished);
         }
     }
 }

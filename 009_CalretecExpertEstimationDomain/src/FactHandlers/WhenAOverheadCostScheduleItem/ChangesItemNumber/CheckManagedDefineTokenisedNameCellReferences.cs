@@ -32,7 +32,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
             // The check runs only when at least one define carries a non-blank tokenised
             // reference; otherwise resolution work is skipped.
             if (estimate.ManagedDefines.Defines.IsNullOrEmpty() == false && estimate.ManagedDefines.Defines.Any(i => i.TokenisedSpreadsheetNamedReference.IsNotNullOrWhiteSpace()))
-                CheckTokenisedNamedCellReferences(CreateContext(fact.ProjectId, fact.Item, CostScheduleType.Overhead));
+                CheckTokenisedNamedCellReferences(CreateContext(fact.ProjectId, fact.Item, CostScheduleType.OverheadCostSchedule));
         }
     }
 }

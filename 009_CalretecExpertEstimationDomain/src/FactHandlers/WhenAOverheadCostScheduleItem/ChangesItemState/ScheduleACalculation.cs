@@ -16,6 +16,6 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
         /// Each fact sends a one-element id array. Merging repeated requests is up to the unit of
         /// work.
         /// </summary>
-        public void Handle(OverheadCostScheduleItemItemStateChanged fact) { UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SingleOverheadCostScheduleItem, new[] { fact.Item.Id }, false); }
+        public void Handle(OverheadCostScheduleItemItemStateChanged fact) { UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule, new[] { fact.Item.Id }, false); }
     }
 }

@@ -17,6 +17,6 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
         /// Each fact passes a one-element id array. Combining several requests is up to the unit of
         /// work.
         /// </summary>
-        public void Handle(OverheadCostScheduleItemItemTypeChanged fact) { UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SingleOverheadCostScheduleItem, new[] { fact.Item.Id }, false); }
+        public void Handle(OverheadCostScheduleItemItemTypeChanged fact) { UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule, new[] { fact.Item.Id }, false); }
     }
 }

@@ -3,6 +3,7 @@ using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Services.Creation;
 using Calretec.ExpertEstimation.Domain.Services.Deletion;
+using Calretec.ExpertEstimation.Domain.Helpers;
 using Facts = Calretec.ExpertEstimation.Domain.Facts;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostScheduleItem.ChangesItemType

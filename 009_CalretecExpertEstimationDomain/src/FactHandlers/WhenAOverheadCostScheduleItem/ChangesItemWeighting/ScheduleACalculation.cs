@@ -16,6 +16,6 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
         /// The same call is made for every fact. Any merging of repeated requests is left to the
         /// unit of work.
         /// </summary>
-        public void Handle(OverheadCostScheduleItemItemWeightingChanged fact) { UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CostScheduleItemWeighting, false); }
+        public void Handle(OverheadCostScheduleItemItemWeightingChanged fact) { UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule, false); }
     }
 }

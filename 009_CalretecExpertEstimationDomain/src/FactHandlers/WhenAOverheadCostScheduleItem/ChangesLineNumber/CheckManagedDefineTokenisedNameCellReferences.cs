@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Domain.Checks.TokenisedNameCellReferences.CostEstimates.Overhead;
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.CostSchedule.Overhead;
 using Calretec.ExpertEstimation.Domain.FactHandlers.Base;
@@ -72,7 +71,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
                     CheckTokenisedNamedCellReferences(CreateContext(
                         fact.ProjectId,
                         fact.Item,
-                        CostScheduleType.Overhead
+                        CostScheduleType.OverheadCostSchedule
                     ));
                 }
             }

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Domain.Domain.Errors;
 using Calretec.ExpertEstimation.Domain.FactHandlers.Base;
 using Calretec.ExpertEstimation.Domain.Facts.CostSchedule.Overhead;
 using Calretec.ExpertEstimation.Domain.Interfaces;

@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
         public void Handle(OverheadCostScheduleItemQuantityChanged fact)
         {
             // No item id is given, so this requests a recalculation for the whole project.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.UpdateProjectActivitySpreads);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Spread);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
         public void Handle(OverheadCostScheduleItemResourceChanged fact)
         {
             // Passing just this item's id keeps the recalculation scoped to that one line.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SectionDurationDependentCalculations, new[] { fact.Item.Id }, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule, new[] { fact.Item.Id }, false);
         }
     }
 }

@@ -42,7 +42,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
             {
                 // The context is built for the overhead schedule type, so the base class resolves
                 // the references against overhead costs rather than direct costs.
-                CheckTokenisedNamedCellReferences(CreateContext(fact.ProjectId, fact.Item, CostScheduleType.OverheadCosts));
+                CheckTokenisedNamedCellReferences(CreateContext(fact.ProjectId, fact.Item, CostScheduleType.OverheadCostSchedule));
             }
         }
     }

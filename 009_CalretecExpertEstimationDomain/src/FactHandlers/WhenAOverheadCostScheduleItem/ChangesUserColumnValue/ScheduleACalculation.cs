@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
         {
             // Only the changed item's id is passed, which keeps the recalculation scoped to that
             // one line.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SectionDurationDependentCalculations, new[] { fact.Item.Id }, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule, new[] { fact.Item.Id }, false);
         }
     }
 }

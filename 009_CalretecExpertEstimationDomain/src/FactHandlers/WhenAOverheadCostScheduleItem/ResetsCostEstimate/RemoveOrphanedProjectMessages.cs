@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Domain.Entities.ProjectMessages.MessageTypes;
 using Calretec.ExpertEstimation.Domain.Facts.CostSchedule.Overhead;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Services;
@@ -40,7 +39,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
             {
                 var costEstimates = _costEstimatesQueryDomainService.GetCostEstimatesById(fact.ProjectId, false);
                 var projectMessagesForSource = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId,
-                    ProjectMessageSource.CostScheduleLines);
+                    ProjectMessageSource.DirectCostSchedule);
 
                 var currentCostEstimate = costEstimates.GetValueOrDefault(fact.Item.CostEstimateId);
                 // When the estimate cannot be found the id list is empty, so every line message
@@ -54,7 +53,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
 
                 // The whole source is rewritten with the remaining messages, so messages of other
                 // items in this source are passed back unchanged.
-                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId, ProjectMessageSource.CostScheduleLines,
+                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId, ProjectMessageSource.DirectCostSchedule,
                     projectMessagesForSource.Except(messagesToRemove).ToArray());
             });
         }

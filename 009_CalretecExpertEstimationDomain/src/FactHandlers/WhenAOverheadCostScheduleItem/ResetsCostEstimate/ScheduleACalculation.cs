@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
         public void Handle(OverheadCostScheduleItemCostEstimateReset fact)
         {
             // Only the reset item is passed, so the code set recalculation covers just that item.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.UpdateCodeSetsAndCodeSetsCalculated, new[] { fact.Item.Id });
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeAllocation, new[] { fact.Item.Id });
         }
     }
 }

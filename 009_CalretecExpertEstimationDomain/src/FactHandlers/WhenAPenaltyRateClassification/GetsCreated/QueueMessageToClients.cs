@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Facts.ResourceCalculationTemplates.PenaltyRateClassifications;
-using Calretec.ExpertEstimation.Domain.Helpers.Chunked;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.Interfaces.Exceptions;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
 using Calretec.ExpertEstimation.WebServices.Messages.ResourceCalculationTemplates;
 

@@ -1,6 +1,7 @@
 using Calretec.ExpertEstimation.Domain.Facts.Project;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.WebServices.Messages;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.AccessTokenChanged
 {

@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.CalculateRe
 
         public void Handle(CalculateResourceUnitsPerUnitChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.Project.Id, ScheduledCalculationType.ResourceCalculation);
+            UnitOfWork.ScheduleCalculation(fact.Project.Id, ScheduledCalculationType.Resources);
         }
     }
 }

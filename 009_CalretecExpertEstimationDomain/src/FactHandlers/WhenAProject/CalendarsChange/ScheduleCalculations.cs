@@ -42,7 +42,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.CalendarsCh
                 // added only when the check reports it enabled.
                 if (activeScenario != null && changingCalendars.Any(c => c.Id == activeScenario.ScenarioOptions.CalendarId))
                 {
-                    UnitOfWork.ScheduleCalculation(fact.ProjectId, canEscalationBeCalculated.EscalationIsEnabled ? ScheduledCalculationType.EscalationAndCashFlowCalculation : ScheduledCalculationType.CashFlowCalculation);
+                    UnitOfWork.ScheduleCalculation(fact.ProjectId, canEscalationBeCalculated.EscalationIsEnabled ? ScheduledCalculationType.Escalation : ScheduledCalculationType.CashFlow);
                 }
             }
         }

@@ -38,7 +38,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.CalendarsCh
                 // is not scheduled even when it is enabled.
                 if (canEscalationBeCalculated.EscalationIsEnabled && canEscalationBeCalculated.HasActiveCashFlowScenario)
                 {
-                    UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.EscalationAndCashFlowCalculation);
+                    UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Escalation);
                 }
 
             }

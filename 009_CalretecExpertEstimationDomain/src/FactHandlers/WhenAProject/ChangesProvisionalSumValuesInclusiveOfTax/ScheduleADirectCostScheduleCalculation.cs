@@ -11,7 +11,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.ChangesProv
 		public void Handle(ProvisionalSumValuesAreInclusiveOfTaxChangedFact fact)
 		{
 			// Despite the class name, this schedules a calendar results calculation.
-			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CalendarResults, false);
+			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule, false);
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.ChangesSale
 		{
 			// A new sales tax rate changes spread figures, so spread results are queued for
 			// recalculation.
-			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SpreadResults, false);
+			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Spread, false);
 		}
 	}
 }

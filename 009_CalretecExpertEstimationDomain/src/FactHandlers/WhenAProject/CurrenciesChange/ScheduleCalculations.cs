@@ -29,7 +29,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.CurrenciesC
 			// A change touching neither rates nor the set of codes schedules no recalculation.
 			if (currencyChanged || currencyAdedOrRemoved)
 			{
-				UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.UpdateCurrencyAddins, false);
+				UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Currency, false);
 				UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule, false);
 			}
 		}

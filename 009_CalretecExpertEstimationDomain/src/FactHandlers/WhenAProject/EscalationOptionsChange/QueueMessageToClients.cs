@@ -1,5 +1,6 @@
 using Calretec.ExpertEstimation.Domain.Facts.Project;
 using Calretec.ExpertEstimation.WebServices.Messages;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.EscalationOptionsChange
 {

@@ -1,5 +1,6 @@
 using Calretec.ExpertEstimation.Domain.Checks.Escalation;
 using Calretec.ExpertEstimation.Domain.Facts.Project;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.EscalationOptionsChange
 {
@@ -25,7 +26,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.EscalationO
                 // The cash-flow result is scheduled only when the active scenario has a code set
                 // id, and only for that one code set.
                 if (check.ActiveCashFlowScenarioCodeSetId.HasValue)
-                    UnitOfWork.ScheduleCalculation(fact.ProjectId, Enums.ScheduledCalculationType.CashFlowResult, new[] { check.ActiveCashFlowScenarioCodeSetId.Value });
+                    UnitOfWork.ScheduleCalculation(fact.ProjectId, Enums.ScheduledCalculationType.CashFlow, new[] { check.ActiveCashFlowScenarioCodeSetId.Value });
 
                 // Escalation is scheduled after the cash-flow result, and is scheduled even when
                 // the scenario has no code set id.

@@ -1,5 +1,4 @@
 using System;
-using Calretec.ExpertEstimation.Domain.Entities.ProjectCalculationsAggregate;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 

@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.Domain.Entities.ResourcePolicyValidationResultsAggregate;
-using Calretec.ExpertEstimation.Domain.Facts.ProjectState;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using System;

@@ -4,6 +4,7 @@ using Calretec.ExpertEstimation.Domain.Entities.CodeSetAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ItemNotesAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.Project;
 using Calretec.ExpertEstimation.Domain.Repositories;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.GetsCreated
 {

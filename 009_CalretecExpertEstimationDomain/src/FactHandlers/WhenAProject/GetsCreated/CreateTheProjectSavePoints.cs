@@ -3,6 +3,7 @@ using Calretec.ExpertEstimation.Domain.Attributes;
 using Calretec.ExpertEstimation.Domain.Entities.SavePointsAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.Project;
 using Calretec.ExpertEstimation.Domain.Repositories;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.GetsCreated
 {

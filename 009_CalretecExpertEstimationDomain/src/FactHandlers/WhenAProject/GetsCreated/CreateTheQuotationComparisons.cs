@@ -1,14 +1,14 @@
 using System;
 using Calretec.ExpertEstimation.Domain.Attributes;
-using Calretec.ExpertEstimation.Domain.Entities.QuotationComparionAggregate;
+using Calretec.ExpertEstimation.Domain.Entities.QuotationComparisonAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.Project;
 using Calretec.ExpertEstimation.Domain.Repositories;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.GetsCreated
 {
     /// <summary>
-    /// Creates the new project's QuotationComparisons. Its namespace is spelled
-    /// QuotationComparionAggregate and is used as it stands.
+    /// Creates the new project's QuotationComparisons.
     /// </summary>
     [AggregateCreator(typeof(QuotationComparisons))]
     public class CreateTheQuotationComparisons : EventHandlerBase, ICreateAnAggregate, IHandle<ProjectCreated>

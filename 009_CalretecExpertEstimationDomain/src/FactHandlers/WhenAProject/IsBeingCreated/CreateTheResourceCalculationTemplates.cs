@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Core.Extensions;
 using Calretec.ExpertEstimation.Domain.Attributes;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplatesAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.Project;

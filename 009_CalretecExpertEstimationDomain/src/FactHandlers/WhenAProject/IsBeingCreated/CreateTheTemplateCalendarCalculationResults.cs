@@ -1,5 +1,4 @@
 using System;
-using Calretec.ExpertEstimation.Core.Logging;
 using Calretec.ExpertEstimation.Domain.Attributes;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationSheetCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.Project;

@@ -18,8 +18,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.LinkedProje
         {
             // Linked-project recalculation is turned off on each of these calls so the
             // calculations do not cascade through further links.
-            UnitOfWork.ScheduleCalculation(fact.LinkedProjectId, ScheduledCalculationType.EscalationItem, recalculateLinkedProjects: false);
-            UnitOfWork.ScheduleCalculation(fact.LinkedProjectId, ScheduledCalculationType.EscalationActivity, recalculateLinkedProjects: false);
+            UnitOfWork.ScheduleCalculation(fact.LinkedProjectId, ScheduledCalculationType.Escalation, recalculateLinkedProjects: false);
+            UnitOfWork.ScheduleCalculation(fact.LinkedProjectId, ScheduledCalculationType.Escalation, recalculateLinkedProjects: false);
             UnitOfWork.ScheduleCalculation(fact.LinkedProjectId, ScheduledCalculationType.CashFlow, recalculateLinkedProjects: false);
         }
     }

@@ -17,9 +17,9 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.ResourceSel
         /// </summary>
         public void Handle(ResourceSellRateTypeChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.Project.Id, ScheduledCalculationType.CalculateDirectCostScheduleByIds);
-            UnitOfWork.ScheduleCalculation(fact.Project.Id, ScheduledCalculationType.CalculateOverheadCostScheduleByIds);
-            UnitOfWork.ScheduleCalculation(fact.Project.Id, ScheduledCalculationType.CalculateProjectResult);
+            UnitOfWork.ScheduleCalculation(fact.Project.Id, ScheduledCalculationType.DirectCostSchedule);
+            UnitOfWork.ScheduleCalculation(fact.Project.Id, ScheduledCalculationType.OverheadCostSchedule);
+            UnitOfWork.ScheduleCalculation(fact.Project.Id, ScheduledCalculationType.EstimatedCosts);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.SpreadOptio
         /// </summary>
         public void Handle(ProjectSpreadOptionsChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.Project.Id, ScheduledCalculationType.CalculateSpreadSchedule);
+            UnitOfWork.ScheduleCalculation(fact.Project.Id, ScheduledCalculationType.Spread);
         }
     }
 }

@@ -48,7 +48,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.UserColumns
             if (directCostCalculationIds.Any())
             {
                 UnitOfWork.ScheduleCalculation(projectId,
-                    ScheduledCalculationType.CalculateDirectCostScheduleByIds, directCostCalculationIds);
+                    ScheduledCalculationType.DirectCostSchedule, directCostCalculationIds);
             }
 
             // Overhead is checked separately, so one schedule can be recalculated while the other
@@ -56,7 +56,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.UserColumns
             if (overheadCostCalculationIds.Any())
             {
                 UnitOfWork.ScheduleCalculation(projectId,
-                    ScheduledCalculationType.CalculateOverheadCostScheduleByIds, overheadCostCalculationIds);
+                    ScheduledCalculationType.OverheadCostSchedule, overheadCostCalculationIds);
             }
         }
     }

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Domain.Entities.ProjectAttachments;
 using Calretec.ExpertEstimation.Domain.Facts.ProjectAttachments;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.Interfaces.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
 using Calretec.ExpertEstimation.WebServices.Messages.ProjectAttachments;
 

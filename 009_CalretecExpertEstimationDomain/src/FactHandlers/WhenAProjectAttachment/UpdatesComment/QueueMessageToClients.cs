@@ -3,7 +3,6 @@ using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.WebServices.Messages.ProjectAttachments;
 using System;
 using System.Collections.Generic;
-using Calretec.ExpertEstimation.Domain.Entities.ProjectAttachments;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProjectAttachment.UpdatesComment

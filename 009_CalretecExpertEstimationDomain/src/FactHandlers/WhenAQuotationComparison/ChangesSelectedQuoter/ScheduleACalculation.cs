@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparison
         {
             // Only the project id and calculation type are passed, so no comparison or quoter
             // detail reaches the calculation.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Rate);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons);
         }
     }
 }

@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
 using Calretec.ExpertEstimation.WebServices.Messages.QuotationComparisons;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparison.GetsCreated

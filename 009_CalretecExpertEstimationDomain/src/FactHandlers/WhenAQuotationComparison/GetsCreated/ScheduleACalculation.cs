@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparison
         {
             // Only the project id and calculation type are passed, so the schedule is per project,
             // not per comparison.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Rate);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons);
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparison
             if (fact.IsConfirmed)
             {
                 // forceRecalculation is false, so this requests a normal, non-forced run.
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparison,
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons,
                     forceRecalculation: false);
             }
         }

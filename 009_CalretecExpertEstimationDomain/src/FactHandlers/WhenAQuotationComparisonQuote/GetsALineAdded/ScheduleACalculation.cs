@@ -1,6 +1,6 @@
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisonQuotes;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparisonQuote.GetsALineAdded
 {
@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparison
 
         public void Handle(QuotationComparisonQuoteLineAdded fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisonCalculation, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons, false);
         }
     }
 }

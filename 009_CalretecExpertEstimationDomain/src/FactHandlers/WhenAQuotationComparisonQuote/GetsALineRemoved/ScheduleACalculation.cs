@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparison
         public void Handle(QuotationComparisonQuoteLineRemoved fact)
         {
             // Only the project id and calculation type are passed, not the removed line.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Rate);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons);
         }
     }
 }

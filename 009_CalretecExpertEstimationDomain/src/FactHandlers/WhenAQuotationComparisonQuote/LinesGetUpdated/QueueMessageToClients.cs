@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisonQuotes;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
 using Calretec.ExpertEstimation.WebServices.Messages.QuotationComparisons;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparisonQuote.LinesGetUpdated

@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparison
         public void Handle(QuotationComparisonQuoterFactorUpdated fact)
         {
             // Only the project id and calculation type are passed, not the new factor.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Rate);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons);
         }
     }
 }

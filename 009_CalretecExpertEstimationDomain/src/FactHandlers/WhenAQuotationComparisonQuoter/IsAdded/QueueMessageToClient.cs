@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
 using Calretec.ExpertEstimation.Dtos.Quotations;
 using Calretec.ExpertEstimation.WebServices.Messages.QuotationComparisons;
 

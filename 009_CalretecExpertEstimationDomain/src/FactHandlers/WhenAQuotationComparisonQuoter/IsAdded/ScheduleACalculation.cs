@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparison
         public void Handle(QuotationComparisonQuotersAdded fact)
         {
             // Only the project id and calculation type are passed, not the quoters.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Rate);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons);
         }
     }
 }

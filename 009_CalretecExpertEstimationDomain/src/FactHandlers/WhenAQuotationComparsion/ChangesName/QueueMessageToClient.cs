@@ -1,6 +1,6 @@
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisons;
-using Calretec.ExpertEstimation.WebServices.Messages.QuotationComparions;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.WebServices.Messages.QuotationComparisons;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparsion.ChangesName
 {

@@ -1,12 +1,12 @@
-using Calretec.ExpertEstimation.Core;
-using Calretec.ExpertEstimation.Domain.Entities.QuotationComparionAggregate;
+using Calretec.ExpertEstimation.Domain.Entities.QuotationComparisonAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Services;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.WebServices.Messages.CostEstimate;
-using Calretec.ExpertEstimation.WebServices.Messages.QuotationComparions;
 using System.Collections.Generic;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.WebServices.Messages.QuotationComparisons;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparsion.GetsDeleted
 {

@@ -1,6 +1,6 @@
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisons;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparsion.QuoteGetsConfirmed
 {
@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparsion
 
         public void Handle(QuotationComparisonQuoterConfirmed fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisonCalculation, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons, false);
         }
     }
 }

@@ -1,5 +1,6 @@
 using Calretec.ExpertEstimation.Domain.Facts.QuotationResources;
 using Calretec.ExpertEstimation.WebServices.Messages.QuotationResources;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationResource.ChangesQuotationComparionId
 {

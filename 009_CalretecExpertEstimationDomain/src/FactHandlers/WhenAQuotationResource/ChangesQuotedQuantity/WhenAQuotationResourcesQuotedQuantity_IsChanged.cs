@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Calretec.ExpertEstimation.Domain.Facts.QuotationResources;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.WebServices.Messages.QuotationResources;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationResource.ChangesQuotedQuantity
 {
@@ -54,7 +55,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationResource.C
 
         public void Handle(QuotationResourceQuotedQuantityChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparison);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons);
         }
     }
 }

@@ -3,6 +3,7 @@ using Calretec.ExpertEstimation.Domain.Facts.QuotationResources;
 using Calretec.ExpertEstimation.Dtos.Quotations;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.WebServices.Messages.QuotationResources;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationResource.GetDeleted
 {

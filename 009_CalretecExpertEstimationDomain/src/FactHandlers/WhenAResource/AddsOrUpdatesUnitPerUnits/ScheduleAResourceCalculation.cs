@@ -15,6 +15,6 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.AddsOrUpda
         }
 
         public void Handle(BaseResourceUnitPerUnitsChanged fact) =>
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.BaseResourceCarbonIntensity, new[] { fact.BaseResource.Id });
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources, new[] { fact.BaseResource.Id });
     }
 }

@@ -17,6 +17,6 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.AddsUnitPe
         }
 
         public void Handle(BaseResourceUnitPerUnitAdded fact) =>
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.BaseResourceCarbonIntensity, fact.BaseResource.Id);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources, fact.BaseResource.Id);
     }
 }

@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.ChangesApp
         
         public void Handle(BaseResourceAppliedFactorChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Costs, new[] { fact.BaseResource.Id }, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources, new[] { fact.BaseResource.Id }, false);
         }
     }
 }

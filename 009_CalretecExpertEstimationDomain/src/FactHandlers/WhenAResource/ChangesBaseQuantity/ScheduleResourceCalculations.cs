@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.ChangesBas
         
         public void Handle(GroupResourceBaseQuantityChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Costs, new[] { fact.GroupResource.Id }, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources, new[] { fact.GroupResource.Id }, false);
         }
     }
 }

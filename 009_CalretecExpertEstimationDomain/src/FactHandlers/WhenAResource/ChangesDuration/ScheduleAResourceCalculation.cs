@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.ChangesDur
         public ScheduleAResourceCalculation(IUnitOfWork unitOfWork) : base(unitOfWork) { }
         public void Handle(GroupResourceDurationChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Costs, new[] { fact.Resource.Id }, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources, new[] { fact.Resource.Id }, false);
         }
     }
 }

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Domain.Facts.Resources;
 using Calretec.ExpertEstimation.Dtos.ProjectAttachments;
 using Calretec.ExpertEstimation.WebServices.Messages.Resource;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.ChangesNameCellLink
 {

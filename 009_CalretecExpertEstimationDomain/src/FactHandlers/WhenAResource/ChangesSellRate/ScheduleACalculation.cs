@@ -15,6 +15,6 @@ public class ScheduleACalculation : EventHandlerBase,
 
 	public void Handle(BaseResourceSellRateChanged fact)
 	{
-		UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.InvoicedValue);
+		UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources);
 	}
 }

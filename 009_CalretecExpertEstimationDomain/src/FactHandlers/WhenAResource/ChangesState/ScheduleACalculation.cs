@@ -18,6 +18,6 @@ public class ScheduleACalculation : EventHandlerBase,
 	{
 		// The resource calculation is scheduled first, then the project-wide totals.
 		UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources, fact.Resource.Id);
-		UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProjectTotals);
+		UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.EstimatedCosts);
 	}
 }

@@ -1,11 +1,6 @@
 using Calretec.ExpertEstimation.Domain.Facts.Resources;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.Responses;
-using Calretec.ExpertEstimation.Domain.Responses.Components;
-using Calretec.ExpertEstimation.Domain.Responses.Components.Interfaces;
-using Calretec.ExpertEstimation.Domain.Responses.ValueObjects;
 using Calretec.ExpertEstimation.Domain.Services.Controller.QuotationComparisons;
-using static Calretec.ExpertEstimation.Domain.SmartEnum.QuotationComparisons.QuotationComparisonRestructureActionTypes;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.ChangesTaxImpost
 {

@@ -18,6 +18,6 @@ public class ScheduleAServerPoliciesCalculation :
 	public void Handle(ResourceUnitChanged fact)
 	{
 		// No resource id is passed, so this calculation covers the whole project.
-		UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ServerPoliciesOnly);
+		UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ServerPolicies);
 	}
 }

@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.CostEstima
 
 		public void Handle(GroupResourceCostEstimateUpdated fact)
 		{
-			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.UnitPerUnitTriggeredRecalculation, new[] { fact.GroupResource.Id }, false);
+			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources, new[] { fact.GroupResource.Id }, false);
 		}
 	}
 }

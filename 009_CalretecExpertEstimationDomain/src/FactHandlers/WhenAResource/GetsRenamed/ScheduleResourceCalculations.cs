@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.GetsRename
 
 		public void Handle(ResourceRenamed fact)
 		{
-			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.UnitPerUnitTriggeredRecalculation, new[] { fact.Resource.Id }, false);
+			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources, new[] { fact.Resource.Id }, false);
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Core;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Facts.Resources;
@@ -6,6 +5,7 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.GetsRenamed
 {
@@ -32,7 +32,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.GetsRename
             // the renames run.
             if (comparisons.Any())
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CalculateComparisonTemplates);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons);
             }
 
             comparisons.ForEach(i => i.SetResourceName(fact.ProjectId, fact.Resource.Name));

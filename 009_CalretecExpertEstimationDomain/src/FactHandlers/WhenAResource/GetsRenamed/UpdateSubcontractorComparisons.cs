@@ -1,6 +1,5 @@
 using System.Linq;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Entities.SubcontractorComparisonsAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.Resources;
@@ -10,6 +9,8 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.GetsRenamed
 {
@@ -67,7 +68,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.GetsRename
             // rename adds no work.
             if (comparisonItems.Any())
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CalculateSubcontractorsValues);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SubcontractorComparisons);
             }
         }
 
@@ -89,7 +90,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.GetsRename
             // matched.
             if (estimateLines.Any())
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CalculateSubcontractorsValues);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SubcontractorComparisons);
             }
         }
     }

@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.RemovesUni
 
 		public void Handle(BaseResourceUnitPerUnitRemoved fact)
 		{
-			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.UnitPerUnitTriggeredRecalculation,
+			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources,
 				fact.BaseResource.Id);
 		}
 	}

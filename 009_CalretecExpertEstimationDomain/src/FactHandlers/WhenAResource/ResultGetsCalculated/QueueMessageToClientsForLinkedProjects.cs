@@ -1,10 +1,11 @@
 using System.Linq;
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Domain.Facts.Resources;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
 using Calretec.ExpertEstimation.Dtos.Resources;
 using Calretec.ExpertEstimation.WebServices.Messages.Resource;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.WebServices.Resource;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.ResultGetsCalculated
 {

@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResourceCalculation
 
         public void Handle(ResourceCalculationTemplateNameChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ResourceCalculationAndPrice,
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ResourceTemplates,
                 fact.Template.Id);
         }
     }

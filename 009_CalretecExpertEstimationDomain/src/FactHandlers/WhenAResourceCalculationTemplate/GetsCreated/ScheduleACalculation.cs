@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResourceCalculation
         {
             // Only the new template ids are passed; the trailing false is this call's fourth
             // argument, left as the caller chose.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ResourceCalculationAndPrice,
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ResourceTemplates,
                 fact.NewResourceCalculationTemplates.Select(t => t.Id).ToArray(), false);
         }
     }

@@ -40,7 +40,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResourceCalculation
 
                 var projectMessages =
                     _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId,
-                        ProjectMessageSource.ResourceCalculation);
+                        ProjectMessageSource.Resources);
 
                 // Messages whose EntityId matches a deleted template id are dropped; messages for
                 // other templates stay and are written back unchanged.
@@ -52,7 +52,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResourceCalculation
                 // The whole ResourceCalculation source is replaced with the survivors, so skipping
                 // the removal above would write every message back, stale ones included.
                 _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId,
-                    ProjectMessageSource.ResourceCalculation, projectMessages.ToArray());
+                    ProjectMessageSource.Resources, projectMessages.ToArray());
             });
         }
     }

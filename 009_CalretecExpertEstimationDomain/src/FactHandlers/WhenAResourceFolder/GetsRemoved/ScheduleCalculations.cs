@@ -17,8 +17,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResourceFolder.Gets
         public void Handle(ResourceFoldersRemoved fact)
         {
             // No resource ids are passed here, unlike the resource-level handlers.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.BaseResourceCarbonIntensity);
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProcessIntensitiesForEstimateProcesses);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractor.Chang
 
         public void Handle(SubcontractorCostEstimateChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Default, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SubcontractorComparisons, false);
         }
     }
 }

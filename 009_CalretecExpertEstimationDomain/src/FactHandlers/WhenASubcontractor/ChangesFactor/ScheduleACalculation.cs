@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractor.Chang
 
         public void Handle(SubcontractorFactorChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Default, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SubcontractorComparisons, false);
         }
     }
 }

@@ -7,6 +7,7 @@ using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.SubcontractorComparison;
+using JetBrains.Annotations;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorComparison.ChangesIsConfirmed
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Facts.Resources;
 using Calretec.ExpertEstimation.Domain.Facts.SubcontractorComparison;
@@ -12,6 +11,7 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorComparison.ChangesItems
 {
@@ -59,7 +59,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorCompar
             // ToDictionary throw.
             var resourcesByName = aggregate.Resources.ToDictionary(r => r.Name);
 
-            var parentFolderId = aggregate.GetBaseFolderId(ResourceType.BaseResource);
+            var parentFolderId = aggregate.GetBaseFolderId(ResourceType.Subcontract);
             var createdResources = new List<IResource>();
             var projectSourceDto = _projectSourceQueryDomainService.GetProjectSource(fact.ProjectId);
 
@@ -89,7 +89,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorCompar
                 // are skipped or renamed.
                 var baseCurrency = _projectPropertiesDomainService.GetCurrencyProperties(fact.ProjectId).ProjectBaseCurrency;
 
-                var resource = aggregate.AddBaseResource(item.ResourceName, ResourceType.BaseResource, parentFolderId, baseCurrency, projectSourceDto);
+                var resource = aggregate.AddBaseResource(item.ResourceName, ResourceType.Subcontract, parentFolderId, baseCurrency, projectSourceDto);
 
                 createdResources.Add((IResource)resource);
                 // Registering the new name means a later item with the same name is skipped. Two

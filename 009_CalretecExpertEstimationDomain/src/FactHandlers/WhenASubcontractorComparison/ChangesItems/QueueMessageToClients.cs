@@ -4,6 +4,7 @@ using Calretec.ExpertEstimation.Domain.Facts.SubcontractorComparison;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.WebServices.Messages.SubcontractorComparisons;
 using Calretec.ExpertEstimation.WebServices.SubcontractorComparison;
+using JetBrains.Annotations;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorComparison.ChangesItems
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using Calretec.ExpertEstimation.Domain.Facts.SubcontractorComparison;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
+using JetBrains.Annotations;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorComparison.ChangesSelectedSubcontractorId
 {

@@ -2,6 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using Calretec.ExpertEstimation.Domain.Facts.SubcontractorComparison;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.WebServices.Messages.SubcontractorComparisons;
+using JetBrains.Annotations;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorComparison.ChangesSelectedSubcontractorId
 {

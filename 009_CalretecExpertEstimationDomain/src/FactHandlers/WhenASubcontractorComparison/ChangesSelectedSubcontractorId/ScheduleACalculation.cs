@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorCompar
 
 		public void Handle(SubcontractorComparisonSelectedSubcontractorIdChanged fact)
 		{
-			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SubcontractorChanged);
+			UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SubcontractorComparisons);
 		}
 	}
 }

@@ -3,6 +3,7 @@ using Calretec.ExpertEstimation.Domain.Facts.SubcontractorComparison;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
 using Calretec.ExpertEstimation.WebServices.Messages.SubcontractorComparisons;
+using JetBrains.Annotations;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorComparison.GetsAdded
 {

@@ -51,7 +51,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorCompar
 
 					// Keeps the resource's own rate, currency and tax, with a factor of one and
 					// zero for the other amount, and stamps the accepted quote state.
-					r.UpdateCostFieldsFromQuote(fact.ProjectId, r.BaseRate, r.CurrencyCode, decimal.One, r.TaxImpost, true, decimal.Zero, subContractorName, ResourceState.AcceptedQuote);
+					r.UpdateCostFieldsFromQuote(fact.ProjectId, r.BaseRate, r.CurrencyCode, decimal.One, r.TaxImpost, true, decimal.Zero, subContractorName, ResourceState.Confirmed);
 				}
 			}
 		}

@@ -32,7 +32,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorCompar
 
                     // The factor is set back to one, the quoted amount to zero and the quote text
                     // to empty.
-                    baseResource.UpdateCostFieldsFromQuote(fact.ProjectId, baseResource.BaseRate, baseResource.CurrencyCode, decimal.One, baseResource.TaxImpost, false, decimal.Zero, string.Empty, ResourceState.Unquoted);
+                    baseResource.UpdateCostFieldsFromQuote(fact.ProjectId, baseResource.BaseRate, baseResource.CurrencyCode, decimal.One, baseResource.TaxImpost, false, decimal.Zero, string.Empty, ResourceState.Unplugged);
                 }
             }
         }

@@ -1,5 +1,6 @@
 using Calretec.ExpertEstimation.Domain.Facts.SubcontractorComparison;
 using Calretec.ExpertEstimation.WebServices.Messages.SubcontractorComparisons;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorItem.ChangesIndependentCostEstimatePercent
 {

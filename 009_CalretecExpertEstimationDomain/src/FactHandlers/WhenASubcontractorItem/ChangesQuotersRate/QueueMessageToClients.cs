@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Calretec.ExpertEstimation.Domain.Facts.SubcontractorComparison;
 using Calretec.ExpertEstimation.WebServices.Messages.SubcontractorComparisons;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorItem.ChangesQuotersRate
 {

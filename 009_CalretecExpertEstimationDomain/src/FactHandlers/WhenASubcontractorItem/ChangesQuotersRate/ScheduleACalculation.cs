@@ -1,5 +1,6 @@
 using Calretec.ExpertEstimation.Domain.Facts.SubcontractorComparison;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorItem.ChangesQuotersRate
 {
@@ -15,7 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorItem.C
 
         public void Handle(SubcontractorItemQuotersRateChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SubcontractorSelectedItems);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SubcontractorComparisons);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorItem.G
                 return;
             }
 
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Default, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SubcontractorComparisons, false);
             _scheduled = true;
         }
     }

@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenATakeOffSet.GetsPast
         public void Handle(TakeOffSetPasted fact)
         {
             // Same standard-areas scheduling as for removal and reinsertion.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.StandardAreas, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.TakeOffs, false);
         }
     }
 }

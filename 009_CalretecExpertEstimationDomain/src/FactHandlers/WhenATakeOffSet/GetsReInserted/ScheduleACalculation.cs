@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenATakeOffSet.GetsReIn
         {
             // Same standard-areas scheduling as for removal and pasting, so all three changes
             // trigger one kind of recalculation.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.StandardAreas, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.TakeOffs, false);
         }
     }
 }

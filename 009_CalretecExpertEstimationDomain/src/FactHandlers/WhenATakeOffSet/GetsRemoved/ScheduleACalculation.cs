@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenATakeOffSet.GetsRemo
         {
             // Only the standard-areas calculation is scheduled, with the same arguments the pasted
             // and reinserted handlers pass.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.StandardAreas, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.TakeOffs, false);
         }
     }
 }

@@ -23,16 +23,16 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenCashFlowResourceUsag
             // Cost escalation only follows a usage run started by escalation, and only while
             // escalation is enabled.
             if (checkInfo.EscalationIsEnabled
-                && fact.SourceCalculationType == ScheduledCalculationType.EscalationCalculation)
+                && fact.SourceCalculationType == ScheduledCalculationType.Escalation)
             {
                 UnitOfWork.ScheduleCalculation(fact.ProjectId,
-                    ScheduledCalculationType.CostEscalationCalculation);
+                    ScheduledCalculationType.Escalation);
 
             }
 
             // Scenario resource usage results are queued every time, whatever the source.
             UnitOfWork.ScheduleCalculation(
-                fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsageScenarioResultsCalculation);
+                fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage);
         }
     }
 }

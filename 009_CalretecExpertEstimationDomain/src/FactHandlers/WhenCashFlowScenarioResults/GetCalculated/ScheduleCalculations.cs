@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenCashFlowScenarioResu
         public void Handle(CashFlowScenarioResultsCalculatedFact fact)
         {
             // No code set ids are passed here, unlike the code allocation handler.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsageCalculation);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage);
         }
     }
 }

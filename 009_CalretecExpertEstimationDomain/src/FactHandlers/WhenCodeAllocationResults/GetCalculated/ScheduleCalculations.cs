@@ -31,23 +31,23 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenCodeAllocationResult
             {
                 // An index run with escalation on leads to the escalation calculation.
                 if (checkInfo.EscalationIsEnabled
-                    && fact.SourceCalculationType == ScheduledCalculationType.EscalationIndexCalculation)
+                    && fact.SourceCalculationType == ScheduledCalculationType.PreEscalationCodeAllocation)
                 {
-                    UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.EscalationCalculation);
+                    UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Escalation);
                 }
 
                 // A cost allocation run with escalation off leads straight to scenario results.
                 if (!checkInfo.EscalationIsEnabled
-                    && fact.SourceCalculationType == ScheduledCalculationType.CashFlowCostAllocationCalculation)
+                    && fact.SourceCalculationType == ScheduledCalculationType.CodeAllocation)
                 {
                     UnitOfWork.ScheduleCalculation(fact.ProjectId,
-                        ScheduledCalculationType.CashFlowScenarioResultsCalculation);
+                        ScheduledCalculationType.CashFlow);
                 }
             }
 
             // Resource usage is recalculated for exactly the code sets just calculated, whatever
             // the branch above did.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsageCalculation,
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage,
                 calculatedCodeSetIds);
         }
     }

@@ -2,6 +2,7 @@ using System.Linq;
 using Calretec.ExpertEstimation.Domain.Extensions;
 using Calretec.ExpertEstimation.Domain.Facts.CodeSets;
 using Calretec.ExpertEstimation.WebServices.Messages.Codes;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenCodeSets.GetUpdated
 {

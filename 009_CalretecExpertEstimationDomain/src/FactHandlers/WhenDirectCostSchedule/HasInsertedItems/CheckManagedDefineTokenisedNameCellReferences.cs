@@ -53,7 +53,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenDirectCostSchedule.H
             {
                 // The schedule type is fixed to DirectCost because this handler only receives
                 // direct cost insert facts.
-                var context = CreateContext(fact.ProjectId, i, CostScheduleType.DirectCost);
+                var context = CreateContext(fact.ProjectId, i, CostScheduleType.DirectCostSchedule);
 
                 CheckTokenisedNamedCellReferences(context);
             }

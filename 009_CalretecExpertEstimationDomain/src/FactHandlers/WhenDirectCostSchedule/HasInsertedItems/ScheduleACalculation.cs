@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenDirectCostSchedule.H
         public void Handle(DirectCostScheduleItemsInserted fact)
         {
             // Uses the same calculation type and flag as the delete handler.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.RemoveSpreadGroupSchedules, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Spread, false);
         }
     }
 }

@@ -48,7 +48,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenDirectCostSchedule.I
                 // allocation. It can be scheduled once per affected code set.
                 if (recalculationRequired)
                 {
-                    UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ResourceUseInProjectBreakdown);
+                    UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage);
                 }
             }
         }

@@ -2,7 +2,6 @@ using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.DirectCostSchedule;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Services.Deletion;
-using Calretec.ExpertEstimation.Domain.UndoSteps.CostEstimates;
 using Calretec.ExpertEstimation.Extensions;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenDirectCostSchedule.ItemsGetDeleted

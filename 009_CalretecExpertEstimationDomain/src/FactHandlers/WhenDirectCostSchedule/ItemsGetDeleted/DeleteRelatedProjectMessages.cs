@@ -44,7 +44,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenDirectCostSchedule.I
                     .Where(pm => pm.LineNumber.HasValue && lineNumbers.Contains(pm.LineNumber.Value)).ToArray();
 
                 var removedIds = fact.Items.Select(i => i.Id).ToArray();
-                var costEstimatesMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.CostEstimate);
+                var costEstimatesMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.DirectCostEstimate);
                 // Cost estimate messages are matched on the deleted item ids, not on
                 // CostEstimateId.
                 var costEstimatesMessagesToRemove = costEstimatesMessages.Where(m => removedIds.Contains(m.EntityId)).ToArray();
@@ -59,7 +59,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenDirectCostSchedule.I
                     messages.ToArray());
 
                 _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId,
-                    ProjectMessageSource.CostEstimate,
+                    ProjectMessageSource.DirectCostEstimate,
                     costEstimatesMessages.ToArray());
             });
         }

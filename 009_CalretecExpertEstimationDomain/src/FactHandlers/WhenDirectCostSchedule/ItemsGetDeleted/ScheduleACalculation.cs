@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenDirectCostSchedule.I
         public void Handle(DirectCostScheduleItemsRemoved fact)
         {
             // Passes false as the third flag, as the insert handler also does.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.RemoveSpreadGroupSchedules, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Spread, false);
         }
     }
 }

@@ -14,6 +14,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenDirectCostScheduleRe
     using Dtos.CostSchedules;
     using Extensions;
     using WebServices.Messages.DirectCostSchedule;
+    using Calretec.ExpertEstimation.Extensions;
 
     /// <summary>
     /// Builds the client update for changed direct cost schedule results, joining each result with

@@ -22,13 +22,13 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenDirectCostScheduleRe
 
         public void Handle(DirectCostScheduleResultsCalculated fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectFundsCalculation);
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ResourceUsageCalculation);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage);
 
             // Metric usage is only scheduled when the project has metrics.
             if (_metricControllerService.GetForRead(fact.ProjectId).Any())
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MetricUsageCalculation);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Metrics);
             }
 
             var checkInfo = new CanEscalationBeCalculated(fact.ProjectId);
@@ -42,19 +42,19 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenDirectCostScheduleRe
                 // there is none.
                 if (checkInfo.ActiveCashFlowScenarioCodeSetId.HasValue)
                 {
-                    UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.EscalationIndexCalculation,
+                    UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.PreEscalationCodeAllocation,
                         new[] { checkInfo.ActiveCashFlowScenarioCodeSetId.Value });
                 }
 
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.EscalationCalculation);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Escalation);
             }
             else
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowScenarioResultsCalculation);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow);
             }
 
             // Cost allocation is queued in every case, after the branch.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowCostAllocationCalculation);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeAllocation);
         }
     }
 }

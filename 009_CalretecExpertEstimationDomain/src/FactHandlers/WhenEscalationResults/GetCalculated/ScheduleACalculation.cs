@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenEscalationResults.Ge
         {
             // Resource rates are not recalculated from the rates schedule in this follow-up.
             UnitOfWork.ScheduleCalculation(fact.ProjectId,
-                ScheduledCalculationType.ScheduleA,
+                ScheduledCalculationType.EstimatedCosts,
                 withResourceRateCalculationUsingRatesSchedule: false);
         }
     }

@@ -22,14 +22,14 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenEstimatedCosts.GetCa
 
         public void Handle(EstimatedCostsResultsCalculated fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MilestoneResults, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProjectMargins, false);
 
             var metrics = _metricsControllerService.GetForRead(fact.ProjectId);
             // Skipping the metric calculation when there are no metrics avoids queuing work that
             // would have nothing to compute.
             if (metrics.Any())
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MetricDomainModelCalculations, false);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Metrics, false);
             }
         }
     }

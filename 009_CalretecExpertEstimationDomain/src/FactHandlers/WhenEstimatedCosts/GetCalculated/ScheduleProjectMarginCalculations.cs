@@ -1,5 +1,6 @@
 using Calretec.ExpertEstimation.Domain.Facts.EstimatedCosts;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenEstimatedCosts.GetCalculated
 {
@@ -15,7 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenEstimatedCosts.GetCa
 
         public void Handle(EstimatedCostsResultsCalculated fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProjectMargin);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProjectMargins);
         }
     }
 }

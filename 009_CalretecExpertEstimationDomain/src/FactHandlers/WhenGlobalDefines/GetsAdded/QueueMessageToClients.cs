@@ -2,6 +2,7 @@ using System.Linq;
 using Calretec.ExpertEstimation.Domain.Facts.GlobalDefines;
 using Calretec.ExpertEstimation.Dtos.GlobalDefines;
 using Calretec.ExpertEstimation.WebServices.Messages.GlobalDefines;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenGlobalDefines.GetsAdded
 {

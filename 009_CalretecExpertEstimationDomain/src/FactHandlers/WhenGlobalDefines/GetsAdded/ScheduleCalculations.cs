@@ -1,5 +1,6 @@
 using Calretec.ExpertEstimation.Domain.Facts.GlobalDefines;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenGlobalDefines.GetsAdded
 {
@@ -15,11 +16,11 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenGlobalDefines.GetsAd
 
         public void Handle(GlobalDefinesAdded fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.HoursCalculations);
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ScheduleCosts);
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CostEstimateLines);
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationTotals);
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ActualTotals);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.EstimatedCosts);
         }
     }
 }

@@ -2,7 +2,6 @@ using Calretec.ExpertEstimation.Domain.Facts.GlobalDefineFacts;
 using Calretec.ExpertEstimation.Domain.FactHandlers.Base;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues;
-using Calretec.ExpertEstimation.Domain.ValueObjects.GlobalDefines;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenGlobalDefines.GetsUpdated
 {

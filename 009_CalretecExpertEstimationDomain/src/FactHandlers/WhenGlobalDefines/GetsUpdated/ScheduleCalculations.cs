@@ -20,14 +20,14 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenGlobalDefines.GetsUp
         {
             // Each call queues one calculation type with false as the last argument; the order
             // below follows the dependency chain from productivity through to metrics.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ProductivityModificationsResults, false);
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ScopeItemGroupsScopesResults, false);
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.TaskCalculationsResults, false);
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.AssignmentResults, false);
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CreateResourceScheduleResults, false);
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CreateTaskScheduleResults, false);
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.EscalationActivityResults, false);
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MetricDomainModelCalculations, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ResourceTemplates, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.TakeOffs, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Escalation, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Metrics, false);
         }
     }
 }

@@ -7,9 +7,6 @@ using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services;
 using Calretec.ExpertEstimation.Domain.Services.Update;
-using Calretec.ExpertEstimation.Dtos.DirectCostScheduleItems.Models;
-using Calretec.ExpertEstimation.Dtos.OverheadCostScheduleItems.Models;
-using Calretec.ExpertEstimation.Dtos.ProjectDetails.Models;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
@@ -55,8 +52,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenManagedDefines.GetMo
             // Only direct or overhead cost schedule updates can affect named cell references.
             // Other calculation types leave the flag unset, so a later qualifying fact still
             // triggers the check.
-            if (fact.CalculationType != ScheduledCalculationType.DirectCostScheduleAggregate &&
-                fact.CalculationType != ScheduledCalculationType.OverheadCostScheduleAggregate)
+            if (fact.CalculationType != ScheduledCalculationType.DirectCostSchedule &&
+                fact.CalculationType != ScheduledCalculationType.OverheadCostSchedule)
                 return;
 
 
@@ -66,8 +63,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenManagedDefines.GetMo
             
             // Exactly one of these is true, because the calculation type has already been limited
             // to the two accepted values.
-            var updateDirectCost = fact.CalculationType == ScheduledCalculationType.DirectCostScheduleAggregate;
-            var updateOverheadCost = fact.CalculationType == ScheduledCalculationType.OverheadCostScheduleAggregate;
+            var updateDirectCost = fact.CalculationType == ScheduledCalculationType.DirectCostSchedule;
+            var updateOverheadCost = fact.CalculationType == ScheduledCalculationType.OverheadCostSchedule;
             
             CheckAllTokenisedNamedCellReferences(fact.ProjectId, updateDirectCost, updateOverheadCost);
         }

@@ -36,12 +36,12 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenMarginResults.GetCal
         /// <param name="fact">The instance of the event class</param>
         public void Handle(ProjectMarginsResultsCalculated fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId,ScheduledCalculationType.ToDoListUpdate, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId,ScheduledCalculationType.TodoList, false);
             
             // Metric results are scheduled only when the project has at least one metric, so no
             // calculation is queued with nothing to produce.
             if (_metricsControllerService.GetForRead(fact.ProjectId).Any() == true)
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MetricServiceResultsCalculated, false);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Metrics, false);
         }
     }
 }

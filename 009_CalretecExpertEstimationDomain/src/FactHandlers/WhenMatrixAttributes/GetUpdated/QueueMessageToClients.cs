@@ -2,6 +2,7 @@ using System.Linq;
 using Calretec.ExpertEstimation.Domain.Facts.MatrixAttributes;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
 using Calretec.ExpertEstimation.WebServices.Messages.Matrix;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenMatrixAttributes.GetUpdated
 {

@@ -24,7 +24,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenMatrixDefines.GetUpd
         
         public void Handle(MatrixDefinesUpdated fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixAggregate,
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems,
                 fact.MatrixId
             );
         }

@@ -17,6 +17,6 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenMatrixResults.GetCal
 
         public void Handle(MatrixResultsCalculated fact) => UnitOfWork.ScheduleCalculation(
             fact.ProjectId,
-            ScheduledCalculationType.SpreadCalculations);
+            ScheduledCalculationType.Spread);
     }
 }

@@ -69,7 +69,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenMatrixResults.GetCal
             {
                 UnitOfWork.ScheduleCalculation(
                     fact.ProjectId,
-                    ScheduledCalculationType.DirectCostScheduleAggregate,
+                    ScheduledCalculationType.DirectCostSchedule,
                     costScheduleItemIdsToRecalculate.ToArray());
             }
         }

@@ -55,7 +55,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenMatrixResults.GetCal
             if (itemIdsWithExcelCostEstimatesThatUseChangedMatrixResults.Any())
             {
                 UnitOfWork.ScheduleCalculation(fact.ProjectId,
-                    ScheduledCalculationType.OverheadCostScheduleAggregate,
+                    ScheduledCalculationType.OverheadCostSchedule,
                     itemIdsWithExcelCostEstimatesThatUseChangedMatrixResults);
             }
         }

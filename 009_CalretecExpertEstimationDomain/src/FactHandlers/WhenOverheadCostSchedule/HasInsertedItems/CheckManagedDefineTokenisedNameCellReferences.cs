@@ -35,7 +35,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenOverheadCostSchedule
             foreach (var csRow in fact.InsertedItems)
             {
                 // Each inserted row gets its own context, with the overhead schedule type.
-                this.CheckTokenisedNamedCellReferences(this.CreateContext(fact.ProjectId, csRow, CostScheduleType.Overheads));
+                this.CheckTokenisedNamedCellReferences(this.CreateContext(fact.ProjectId, csRow, CostScheduleType.OverheadCostSchedule));
             }
         }
     }

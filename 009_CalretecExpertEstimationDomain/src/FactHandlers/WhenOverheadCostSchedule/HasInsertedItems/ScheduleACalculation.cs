@@ -15,6 +15,6 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenOverheadCostSchedule
 
         public void Handle(OverheadCostScheduleItemsInserted fact) => UnitOfWork.ScheduleCalculation(
             fact.ProjectId,
-            ScheduledCalculationType.OverheadCostScheduleResultsCalculations);
+            ScheduledCalculationType.OverheadCostSchedule);
     }
 }

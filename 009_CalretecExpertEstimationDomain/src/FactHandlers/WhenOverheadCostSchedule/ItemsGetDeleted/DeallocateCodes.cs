@@ -46,7 +46,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenOverheadCostSchedule
                 {
                     // Scheduled once for each changed code set, with no deduplication here;
                     // nothing is scheduled when nothing referenced the removed rows.
-                    UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.AllCost, false);
+                    UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.EstimatedCosts, false);
                 }
             }
         }

@@ -40,7 +40,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenOverheadCostSchedule
                 var lineNumbers = fact.Items.Select(csi => csi.LineNumber);
 
                 var csDatabaseMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId,
-                    ProjectMessageSource.OverheadCostScheduleDatabase);
+                    ProjectMessageSource.OverheadCostSchedule);
                 var itemsToRemove = csDatabaseMessages.Where(pm => pm is
                     OverheadCostScheduleProjectMessageWithLineNumber).Cast<OverheadCostScheduleProjectMessageWithLineNumber>()
                     .Where(pm => pm.LineNumber.HasValue && lineNumbers.Contains(
@@ -49,7 +49,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenOverheadCostSchedule
 
                 // Cost estimate messages are matched by entity id against the removed row ids.
                 var removedIds = fact.Items.Select(i => i.Id).ToArray();
-                var costEstDbMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.CostEstimateDatabase);
+                var costEstDbMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.DirectCostEstimate);
                 var ceItemsToRemove =
                     costEstDbMessages.Where(m => removedIds.Contains(m.EntityId)).ToArray();
 
@@ -58,9 +58,9 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenOverheadCostSchedule
                 // Each source is replaced as a whole with what is left, so every message not
                 // matched above is written back unchanged.
                 _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId,
-                    ProjectMessageSource.OverheadCostScheduleDatabase, csDatabaseMessages.ToArray());
+                    ProjectMessageSource.OverheadCostSchedule, csDatabaseMessages.ToArray());
                 _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId,
-                   ProjectMessageSource.CostEstimateDatabase, costEstDbMessages.ToArray());
+                   ProjectMessageSource.DirectCostEstimate, costEstDbMessages.ToArray());
             });
         }
     }

@@ -28,14 +28,14 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenOverheadCostSchedule
         {
             UnitOfWork.ScheduleCalculation(
                 fact.ProjectId,
-                ScheduledCalculationType.OverheadCostScheduleInformationResultsCalculations);
+                ScheduledCalculationType.OverheadCostSchedule);
 
             // Metrics are recalculated only when the project defines at least one metric.
             if (_metricsControllerService.GetForRead(fact.ProjectId).Any())
             {
                 UnitOfWork.ScheduleCalculation(
                     fact.ProjectId,
-                    ScheduledCalculationType.MetricsCalculations);
+                    ScheduledCalculationType.Metrics);
             }
 
             var evaluator = new CanEscalationBeCalculated(fact.ProjectId);
@@ -52,27 +52,27 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenOverheadCostSchedule
                 {
                     UnitOfWork.ScheduleCalculation(
                         fact.ProjectId,
-                        ScheduledCalculationType.DecascadeCodeSets,
+                        ScheduledCalculationType.CodeAllocation,
                         new[] { evaluator.ActiveCashFlowScenarioCodeSetId.Value });
                 }
 
                 // Escalation results
                 UnitOfWork.ScheduleCalculation(
                     fact.ProjectId,
-                    ScheduledCalculationType.EscalationCalculations);
+                    ScheduledCalculationType.Escalation);
             }
             else
             {
                 // Job costing results
                 UnitOfWork.ScheduleCalculation(
                     fact.ProjectId,
-                    ScheduledCalculationType.JobCostingResultsCalculations);
+                    ScheduledCalculationType.EstimatedCosts);
             }
 
             // Totals are scheduled last, after whichever of escalation or job costing was chosen.
             UnitOfWork.ScheduleCalculation(
                 fact.ProjectId,
-                ScheduledCalculationType.OverheadCostScheduleTotalResultsCalculations);
+                ScheduledCalculationType.OverheadCostSchedule);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenQuotationComparisonR
         {
             // Same call as the create and delete handlers; keep the three in step if the
             // calculation type changes.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.GenerateComparisonQuote, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons, false);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenQuotationComparisonR
         public void Handle(QuotationResourcesDeleted fact)
         {
             // Only schedules the work; the calculation itself runs outside this handler.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.GenerateComparisonQuote, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons, false);
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Linq;
 using Calretec.ExpertEstimation.Domain.Facts.QuotationResources;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Models.QuotationComparisons;
-using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
 using Calretec.ExpertEstimation.Dtos.Quotations;
 using Calretec.ExpertEstimation.WebServices.Messages.QuotationResources;
 

@@ -1,6 +1,7 @@
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Facts.QuotationResources;
 using Calretec.ExpertEstimation.Domain.Services.Update;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenQuotationComparisonResources.GetsUpdated
 {

@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResourceTemplateCale
         {
             // No resource ids are passed here, unlike the resource-update handler, which passes
             // the ids that changed.
-            UnitOfWork.ScheduleCalculation( fact.ProjectId, ScheduledCalculationType.ResourceProfile );
+            UnitOfWork.ScheduleCalculation( fact.ProjectId, ScheduledCalculationType.Resources );
         }
     }
 }

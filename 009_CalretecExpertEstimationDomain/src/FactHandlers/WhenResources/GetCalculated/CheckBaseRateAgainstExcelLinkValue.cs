@@ -1,6 +1,6 @@
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Domain.Facts.Resources;
 using Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetCalculated
 {

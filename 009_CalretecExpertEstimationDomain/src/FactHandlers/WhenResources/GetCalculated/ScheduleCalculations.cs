@@ -92,7 +92,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetCalcula
                 .ToArray()
                 .Any())
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparison);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons);
             }
         }
 
@@ -141,7 +141,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetCalcula
                 .ToArray()
                 .Any())
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SubcontractorComparison);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SubcontractorComparisons);
             }
         }
 
@@ -175,7 +175,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetCalcula
 
             if (affectedCostScheduleIds.Any())
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCost, affectedCostScheduleIds);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule, affectedCostScheduleIds);
             }
         }
 
@@ -213,7 +213,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetCalcula
 
             if (affectedCostScheduleIds.Any())
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCost, affectedCostScheduleIds);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule, affectedCostScheduleIds);
             }
         }
 
@@ -246,7 +246,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetCalcula
 
                 if (affectedMatrixItemId.Any())
                 {
-                    UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Matrices, m.Id, affectedMatrixItemId);
+                    UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, m.Id, affectedMatrixItemId);
                 }
             }
         }

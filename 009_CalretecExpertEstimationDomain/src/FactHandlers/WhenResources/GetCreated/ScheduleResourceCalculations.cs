@@ -20,13 +20,13 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetCreated
         {
             var impactedResourceIds = fact.Resources.Select(r => r.Id).ToArray();
 
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ResourceCalculations, impactedResourceIds);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources, impactedResourceIds);
 
             // Bill rates are recalculated only when a created resource is an IBaseResource with a
             // sell rate set; other resources never trigger it.
             if (fact.Resources.Any(r => r is IBaseResource brc && brc.SellRate != null))
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.BillRateCalculations);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources);
             }
         }
     }

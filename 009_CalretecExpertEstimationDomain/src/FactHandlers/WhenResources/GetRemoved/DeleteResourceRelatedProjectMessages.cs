@@ -33,7 +33,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetRemoved
                 // This is a lazy query over the removed resources; Contains below re-enumerates it
                 // for every message.
                 var ids = fact.Resources.Select(csi => csi.Id);
-                var projectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.ResourceValidation);
+                var projectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.Resources);
 
                 var projectMessagesForRemoval = projectMessages.Where(pm => ids.Contains(pm.EntityId)).ToArray();
                 // The removal set is materialised first because RemoveRange runs on the same
@@ -42,7 +42,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetRemoved
 
                 // The whole source is replaced with the survivors, so an empty result clears every
                 // resource-validation message for the project.
-                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId, ProjectMessageSource.ResourceValidation, projectMessages.ToArray());
+                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId, ProjectMessageSource.Resources, projectMessages.ToArray());
             });
         }
     }

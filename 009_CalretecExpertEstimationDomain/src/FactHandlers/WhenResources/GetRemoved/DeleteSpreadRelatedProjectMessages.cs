@@ -31,7 +31,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetRemoved
             UnitOfWork.AddProjectMessageUpdateCallback(() =>
             {
                 var ids = fact.Resources.Select(csi => csi.Id);
-                var projectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.SpreadPolicyValidation);
+                var projectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.Policies);
 
                 // Materialised before RemoveRange so the collection being modified is not the one
                 // still being enumerated.
@@ -40,7 +40,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetRemoved
 
                 // Replaces the whole spread-policy-validation source with what is left; no
                 // surviving messages means the source ends up empty.
-                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId, ProjectMessageSource.SpreadPolicyValidation, projectMessages.ToArray());
+                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(fact.ProjectId, ProjectMessageSource.Policies, projectMessages.ToArray());
             });
         }
     }

@@ -4,10 +4,8 @@ using Calretec.ExpertEstimation.Domain.Facts.Resources;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Services;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
-using Calretec.ExpertEstimation.Enums.Tags;
 using Calretec.ExpertEstimation.WebServices.Messages.Resource;
 using Calretec.ExpertEstimation.WebServices.Resource;
-using Calretec.ExpertEstimation.WebServices.Tag;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetRemoved
 {

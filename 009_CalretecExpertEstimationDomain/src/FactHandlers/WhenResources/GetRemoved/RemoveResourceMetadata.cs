@@ -31,7 +31,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetRemoved
                 HashSet<Guid> entityIds = new(fact.Resources.Select(r => r.Id));
                 _projectMessageManagementDomainService.RemoveSimilarMessages(
                     fact.ProjectId, 
-                    pm => entityIds.Contains(pm.EntityId) && pm.Source == ProjectMessageSource.ResourceMetadata);
+                    pm => entityIds.Contains(pm.EntityId) && pm.Source == ProjectMessageSource.ResourcesMetadata);
             });
         }
     }

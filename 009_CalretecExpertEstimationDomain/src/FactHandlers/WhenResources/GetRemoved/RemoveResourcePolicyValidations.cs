@@ -42,7 +42,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetRemoved
             {
                 _projectMessageManagementDomainService.RemoveSimilarMessages(
                     fact.ProjectId,
-                    p => p.Source == ProjectMessageSource.ResourcePolicyValidation && removedResourceIds.Contains(p.EntityId));
+                    p => p.Source == ProjectMessageSource.Policies && removedResourceIds.Contains(p.EntityId));
             });
         }
     }

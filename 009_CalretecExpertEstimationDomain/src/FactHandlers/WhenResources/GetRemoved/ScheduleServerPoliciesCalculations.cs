@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetRemoved
         {
             var impactedResourceIds = fact.Resources.Select(r => r.Id).ToArray();
 
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.AdditionalDurationCalculations, impactedResourceIds);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ServerPolicies, impactedResourceIds);
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetUpdated
             // An empty selection schedules nothing, which avoids a calculation with no resources.
             if (resourcesWithCostsOrSupplyChanges.Any())
             {
-                UnitOfWork.ScheduleCalculation( fact.ProjectId, ScheduledCalculationType.ResourceProfile, resourcesWithCostsOrSupplyChanges );
+                UnitOfWork.ScheduleCalculation( fact.ProjectId, ScheduledCalculationType.Resources, resourcesWithCostsOrSupplyChanges );
             } 
         }
     }

@@ -1,6 +1,6 @@
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Domain.Facts.SecurityConfiguration;
 using Calretec.ExpertEstimation.WebServices.Messages;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenSecurity.NodeInheritanceIsChanged
 {

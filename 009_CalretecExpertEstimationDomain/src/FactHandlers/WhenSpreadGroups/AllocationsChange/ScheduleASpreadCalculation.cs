@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenSpreadGroups.Allocat
         /// </summary>
         public void Handle( SpreadGroupAllocationsChanged fact )
         {
-            this.UnitOfWork.ScheduleCalculation( fact.ProjectId, ScheduledCalculationType.SpreadingCalculation );
+            this.UnitOfWork.ScheduleCalculation( fact.ProjectId, ScheduledCalculationType.Spread );
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenSpreadGroups.CountCh
         /// </summary>
         public void Handle(SpreadGroupCountChanged fact)
         {
-            this.UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SpreadingCalculation);
+            this.UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Spread);
         }
     }
 }

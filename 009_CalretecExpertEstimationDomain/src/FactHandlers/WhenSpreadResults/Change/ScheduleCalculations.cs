@@ -14,8 +14,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenSpreadResults.Change
         /// </summary>
         public void Handle(SpreadResultsChanged fact)
         {
-            this.UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ResUnitCost_Client);
-            this.UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.IndicativeCostEstimateVsActual_Client);
+            this.UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeAllocation);
+            this.UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Metrics);
         }
     }
 }

@@ -1,5 +1,6 @@
 using Calretec.ExpertEstimation.Domain.Facts.NamedCellDefines;
 using Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenSpreadSheetNamedCells.GetsUpdated
 {

@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenTakeOffDefines.GetsA
         /// </summary>
         public void Handle( TakeOffDefinesAdded fact )
         {
-            this.UnitOfWork.ScheduleCalculation( fact.ProjectId, ScheduledCalculationType.Takeoff_IndicatorsWithoutSpread_Client );
+            this.UnitOfWork.ScheduleCalculation( fact.ProjectId, ScheduledCalculationType.TakeOffs );
         }
     }
 }

@@ -15,7 +15,6 @@ using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Entities.CalculationResultAggregates;
 using Calretec.ExpertEstimation.Domain.Repositories.CalculationResults;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationSheetCalculationResultsAggregate;
-using Calretec.ExpertEstimation.CalculationResults.Entities.ResourceCalculationCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Domain.Services.Controller.Metrics;
@@ -77,35 +76,35 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenTakeOffDefines.GetsC
             // A single matching line in any resource calculation sheet is enough to schedule the
             // whole resource analysis, so Any stops the search at the first match.
             if (DoResourceCalcTemplatesUseModifiedDefines(fact))
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.ResourceAnalysis);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources);
 
             Guid[] groupResourceIds = GetGroupResourceIdsThatUseModifiedDefines(fact);
             if (groupResourceIds.Any())
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.GroupResourceAnalysis, groupResourceIds: groupResourceIds);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources, groupResourceIds: groupResourceIds);
 
             Guid[] matrixIds = GetMatrixIdsThatUseModifiedDefines(fact);
             if (matrixIds.Any())
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixAnalysis, matrixIds: matrixIds);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, matrixIds: matrixIds);
 
             Guid[] quotationComparisonIds = GetQuotationComparisonIdsThatUseModifiedDefines(fact);
             if (quotationComparisonIds.Any())
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparison, quotationComparisonIds: quotationComparisonIds);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons, quotationComparisonIds: quotationComparisonIds);
 
             Guid[] subcontractorComparisonIds = GetSubcontractorComparisonThatUseModifiedDefines(fact);
             if (subcontractorComparisonIds.Any())
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SubcontractorComparison, subcontractorComparisonIds: subcontractorComparisonIds);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SubcontractorComparisons, subcontractorComparisonIds: subcontractorComparisonIds);
 
             Guid[] directCostItemIds = GetDirectCostItemIdsThatUseModifiedDefines(fact);
             if (directCostItemIds.Any())
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCosts, directCostItemIds: directCostItemIds);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule, directCostItemIds: directCostItemIds);
 
             Guid[] overheadCostItemIds = GetOverheadCostItemIdsThatUseModifiedDefines(fact);
             if (overheadCostItemIds.Any())
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCosts, overheadCostItemIds: overheadCostItemIds);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule, overheadCostItemIds: overheadCostItemIds);
 
             var metricIds = GetMetricIdsThatUseModifiedDefines(fact);
             if (metricIds.Any())
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, type: ScheduledCalculationType.MetricAnalysis, metricIds: metricIds);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, type: ScheduledCalculationType.Metrics, metricIds: metricIds);
         }
         
         /// <summary>
@@ -113,7 +112,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenTakeOffDefines.GetsC
         /// ignoring case. Metric results whose LineResults is null are skipped.
         /// </summary>
         private Guid[] GetMetricIdsThatUseModifiedDefines(TakeOffDefinesCalculated fact) {
-            return _metricsCalculationResultControllerService.GetForRead(fact.ProjectId, bypassValidation: false)
+            return _metricsCalculationResultControllerService.GetForRead(fact.ProjectId, false)
                 .Where(mr => mr.LineResults != null && mr.LineResults
                     .WithoutNullElements(lr => lr.ReferencedDefines)
                     .SelectMany(lr => lr.ReferencedDefines.Values.Select(v => v.Name))
@@ -127,7 +126,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenTakeOffDefines.GetsC
         /// </summary>
         private bool DoResourceCalcTemplatesUseModifiedDefines(TakeOffDefinesCalculated fact) {
             return _resourceCalculationSheetCalculationResultsRepository
-                .GetForRead(fact.ProjectId, bypassValidation: false)
+                .GetForRead(fact.ProjectId, false)
                 .Items
                 .WithoutNullElements(calcSheets => calcSheets.LineResults)
                 .Any(template =>
@@ -144,8 +143,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenTakeOffDefines.GetsC
         /// resource types.
         /// </summary>
         private Guid[] GetGroupResourceIdsThatUseModifiedDefines(TakeOffDefinesCalculated fact) {
-            IResourceScheduleCalculationResults sch = _resourceScheduleCalculationResultsRepository.GetForRead(fact.ProjectId, bypassValidation: false);
-            return sch.ItemsById.Values.Where(rr => rr.ResourceType == ResourceType.GroupResource)
+            IResourceScheduleCalculationResults sch = _resourceScheduleCalculationResultsRepository.GetForRead(fact.ProjectId, false);
+            return sch.ItemsById.Values.Where(rr => rr.ResourceType == ResourceType.Group)
                 .Cast<IGroupResourceCalculationResult>()
                 .Where(grr => grr.CostEstimateCalculationResult is not null && grr.CostEstimateCalculationResult.LineResults is not null
                     && grr.CostEstimateCalculationResult.LineResults.WithoutNullElements(lr => lr.ReferencedDefines)
@@ -160,7 +159,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenTakeOffDefines.GetsC
         /// modified define. Results whose estimate or line results are null are skipped.
         /// </summary>
         private Guid[] GetMatrixIdsThatUseModifiedDefines(TakeOffDefinesCalculated fact) {
-            IMatricesCalculationResults mat = _matricesCalculationResultsRepository.GetForRead(fact.ProjectId, bypassValidation: false);
+            IMatricesCalculationResults mat = _matricesCalculationResultsRepository.GetForRead(fact.ProjectId, false);
             return mat.ItemsById.Values.Where(mcr =>mcr.Results is not null 
                 && mcr.Results.Where(r => r.CostEstimateCalculationResult is not null && r.CostEstimateCalculationResult.LineResults is not null)
                     .Any(r => r.CostEstimateCalculationResult.LineResults.Where(lr => lr.ReferencedDefines is not null)
@@ -175,7 +174,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenTakeOffDefines.GetsC
         /// references a modified define, ignoring case.
         /// </summary>
         private Guid[] GetQuotationComparisonIdsThatUseModifiedDefines(TakeOffDefinesCalculated fact) {
-            IQuotationComparisonCalculationResults mat = _quotationComparisonCalculationResultsRepository.GetForRead(fact.ProjectId, bypassValidation: false);
+            IQuotationComparisonCalculationResults mat = _quotationComparisonCalculationResultsRepository.GetForRead(fact.ProjectId, false);
             return mat.Results.Where(r=>r.Results is not null && r.Results.
                     Where(qr => qr.CostEstimateCalculationResult is not null && qr.CostEstimateCalculationResult.LineResults is not null)
                     .Any(qr => qr.CostEstimateCalculationResult.LineResults.WithoutNullElements(lr => lr.ReferencedDefines)
@@ -186,8 +185,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenTakeOffDefines.GetsC
         }
 
         private Guid[] GetDirectCostItemIdsThatUseModifiedDefines(TakeOffDefinesCalculated fact){
-            IDirectCostScheduleCalculationResults res=_directCostScheduleCalculationResultsRepository.GetForRead(fact.ProjectId, bypassValidation: false);
-            var estimates=_directCostEstimateCalculationResultsAggregateRepository.GetForRead(fact.ProjectId, bypassValidation: false).ItemsById;
+            IDirectCostScheduleCalculationResults res=_directCostScheduleCalculationResultsRepository.GetForRead(fact.ProjectId, false);
+            var estimates=_directCostEstimateCalculationResultsAggregateRepository.GetForRead(fact.ProjectId, false).ItemsById;
             // This filter matches define names case-insensitively against the item's own
             // ReferencedDefines values. It is lazy and runs only when the Union below is
             // enumerated.
@@ -222,8 +221,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenTakeOffDefines.GetsC
         }
 
         private Guid[] GetOverheadCostItemIdsThatUseModifiedDefines(TakeOffDefinesCalculated fact){
-            IOverheadCostScheduleCalculationResults res=_overheadCostScheduleCalculationResultsRepository.GetForRead(fact.ProjectId, bypassValidation: false);
-            var estimates=_overheadCostEstimateCalculationResultsAggregateRepository.GetForRead(fact.ProjectId, bypassValidation: false).ItemsById;
+            IOverheadCostScheduleCalculationResults res=_overheadCostScheduleCalculationResultsRepository.GetForRead(fact.ProjectId, false);
+            var estimates=_overheadCostEstimateCalculationResultsAggregateRepository.GetForRead(fact.ProjectId, false).ItemsById;
             var resultsWithDefines=res.ItemsById.Values.Where(r => r.ReferencedDefines is not null 
                 && r.ReferencedDefines.Values.Select(v => v.Name).Intersect(fact.ModifiedDefines, StringComparer.OrdinalIgnoreCase).Any());
             // Same two-way test as for direct cost items, applied to the overhead schedule and the
@@ -239,7 +238,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenTakeOffDefines.GetsC
         /// sub-result.
         /// </summary>
         private Guid[] GetSubcontractorComparisonThatUseModifiedDefines(TakeOffDefinesCalculated fact){
-            ISubcontractorComparisonCalculationResults res=_subcontractorComparisonCalculationResultsRepository.GetForRead(fact.ProjectId, bypassValidation: false);
+            ISubcontractorComparisonCalculationResults res=_subcontractorComparisonCalculationResultsRepository.GetForRead(fact.ProjectId, false);
             // First pass checks only the independent cost estimates. Null estimates and null line
             // result lists are filtered out before the lookup, so the ContainsKey probe never runs
             // on a missing collection.

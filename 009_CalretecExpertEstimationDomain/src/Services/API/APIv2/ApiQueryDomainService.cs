@@ -282,12 +282,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
                 var model = new ResourcesResponseModel
                 {
                     ProjectId = resourceSchedule.Id,
-                    BaseResourceResponseModelList = resourceDtos.Any(i => i.ResourceType != ResourceType.None)
-                        ? resourceDtos.Where(i => i.ResourceType != ResourceType.None)
+                    BaseResourceResponseModelList = resourceDtos.Any(i => i.ResourceType != ResourceType.Group)
+                        ? resourceDtos.Where(i => i.ResourceType != ResourceType.Group)
                             .Select(i => BuildBaseResourceResponseModel(i, resourceUserColumnsById)).ToArray()
                         : null,
-                    GroupResourceResponseModelList = resourceDtos.Any(i => i.ResourceType == ResourceType.None)
-                        ? resourceDtos.Where(i => i.ResourceType == ResourceType.None)
+                    GroupResourceResponseModelList = resourceDtos.Any(i => i.ResourceType == ResourceType.Group)
+                        ? resourceDtos.Where(i => i.ResourceType == ResourceType.Group)
                             .Select(i => BuildGroupResourceResponseModel(i, resourcesForSchedule, resourceUserColumnsById)).ToArray()
                         : null
                 };
@@ -451,164 +451,164 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
                     DirectTotal = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.DirectTotal,
-                        Labour = projectCosts.ResourceTypeCosts[ResourceType.LabourResource].DirectTotal ?? decimal.Zero,
-                        Material = projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].DirectTotal ?? decimal.Zero,
-                        Plant = projectCosts.ResourceTypeCosts[ResourceType.PlantResource].DirectTotal ?? decimal.Zero,
-                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].DirectTotal ?? decimal.Zero,
-                        Other = projectCosts.ResourceTypeCosts[ResourceType.OtherResource].DirectTotal ?? decimal.Zero
+                        Labour = projectCosts.ResourceTypeCosts[ResourceType.Labour].DirectTotal ?? decimal.Zero,
+                        Material = projectCosts.ResourceTypeCosts[ResourceType.Material].DirectTotal ?? decimal.Zero,
+                        Plant = projectCosts.ResourceTypeCosts[ResourceType.Plant].DirectTotal ?? decimal.Zero,
+                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.Subcontract].DirectTotal ?? decimal.Zero,
+                        Other = projectCosts.ResourceTypeCosts[ResourceType.Other].DirectTotal ?? decimal.Zero
                     },
                     DirectTotalIncludingEscalation = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.DirectTotalIncludingEscalation,
-                        Labour = projectCosts.ResourceTypeCosts[ResourceType.LabourResource].DirectTotalIncludingEscalation ?? decimal.Zero,
-                        Material = projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].DirectTotalIncludingEscalation ?? decimal.Zero,
-                        Plant = projectCosts.ResourceTypeCosts[ResourceType.PlantResource].DirectTotalIncludingEscalation ?? decimal.Zero,
-                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].DirectTotalIncludingEscalation ?? decimal.Zero,
-                        Other = projectCosts.ResourceTypeCosts[ResourceType.OtherResource].DirectTotalIncludingEscalation ?? decimal.Zero
+                        Labour = projectCosts.ResourceTypeCosts[ResourceType.Labour].DirectTotalIncludingEscalation ?? decimal.Zero,
+                        Material = projectCosts.ResourceTypeCosts[ResourceType.Material].DirectTotalIncludingEscalation ?? decimal.Zero,
+                        Plant = projectCosts.ResourceTypeCosts[ResourceType.Plant].DirectTotalIncludingEscalation ?? decimal.Zero,
+                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.Subcontract].DirectTotalIncludingEscalation ?? decimal.Zero,
+                        Other = projectCosts.ResourceTypeCosts[ResourceType.Other].DirectTotalIncludingEscalation ?? decimal.Zero
                     },
                     OverheadTotal = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.OverheadTotal,
-                        Labour = projectCosts.ResourceTypeCosts[ResourceType.LabourResource].OverheadTotal ?? decimal.Zero,
-                        Material = projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].OverheadTotal ?? decimal.Zero,
-                        Plant = projectCosts.ResourceTypeCosts[ResourceType.PlantResource].OverheadTotal ?? decimal.Zero,
-                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].OverheadTotal ?? decimal.Zero,
-                        Other = projectCosts.ResourceTypeCosts[ResourceType.OtherResource].OverheadTotal ?? decimal.Zero
+                        Labour = projectCosts.ResourceTypeCosts[ResourceType.Labour].OverheadTotal ?? decimal.Zero,
+                        Material = projectCosts.ResourceTypeCosts[ResourceType.Material].OverheadTotal ?? decimal.Zero,
+                        Plant = projectCosts.ResourceTypeCosts[ResourceType.Plant].OverheadTotal ?? decimal.Zero,
+                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.Subcontract].OverheadTotal ?? decimal.Zero,
+                        Other = projectCosts.ResourceTypeCosts[ResourceType.Other].OverheadTotal ?? decimal.Zero
                     },
                     OverheadTotalIncludingEscalation = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.OverheadTotalIncludingEscalation,
-                        Labour = projectCosts.ResourceTypeCosts[ResourceType.LabourResource].OverheadTotalIncludingEscalation ?? decimal.Zero,
-                        Material = projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].OverheadTotalIncludingEscalation ?? decimal.Zero,
-                        Plant = projectCosts.ResourceTypeCosts[ResourceType.PlantResource].OverheadTotalIncludingEscalation ?? decimal.Zero,
-                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].OverheadTotalIncludingEscalation ?? decimal.Zero,
-                        Other = projectCosts.ResourceTypeCosts[ResourceType.OtherResource].OverheadTotalIncludingEscalation ?? decimal.Zero
+                        Labour = projectCosts.ResourceTypeCosts[ResourceType.Labour].OverheadTotalIncludingEscalation ?? decimal.Zero,
+                        Material = projectCosts.ResourceTypeCosts[ResourceType.Material].OverheadTotalIncludingEscalation ?? decimal.Zero,
+                        Plant = projectCosts.ResourceTypeCosts[ResourceType.Plant].OverheadTotalIncludingEscalation ?? decimal.Zero,
+                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.Subcontract].OverheadTotalIncludingEscalation ?? decimal.Zero,
+                        Other = projectCosts.ResourceTypeCosts[ResourceType.Other].OverheadTotalIncludingEscalation ?? decimal.Zero
                     },
                     RiskAndOpportunities = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.RiskAndOpportunitiesTotal,
-                        Labour = projectCosts.ResourceTypeCosts[ResourceType.LabourResource].RiskAndOpportunitiesTotal ?? decimal.Zero,
-                        Material = projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].RiskAndOpportunitiesTotal ?? decimal.Zero,
-                        Plant = projectCosts.ResourceTypeCosts[ResourceType.PlantResource].RiskAndOpportunitiesTotal ?? decimal.Zero,
-                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].RiskAndOpportunitiesTotal ?? decimal.Zero,
-                        Other = projectCosts.ResourceTypeCosts[ResourceType.OtherResource].RiskAndOpportunitiesTotal ?? decimal.Zero
+                        Labour = projectCosts.ResourceTypeCosts[ResourceType.Labour].RiskAndOpportunitiesTotal ?? decimal.Zero,
+                        Material = projectCosts.ResourceTypeCosts[ResourceType.Material].RiskAndOpportunitiesTotal ?? decimal.Zero,
+                        Plant = projectCosts.ResourceTypeCosts[ResourceType.Plant].RiskAndOpportunitiesTotal ?? decimal.Zero,
+                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.Subcontract].RiskAndOpportunitiesTotal ?? decimal.Zero,
+                        Other = projectCosts.ResourceTypeCosts[ResourceType.Other].RiskAndOpportunitiesTotal ?? decimal.Zero
                     },
                     PremarginAdjustments = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.PremarginAdjustmentsTotal,
-                        Labour =  projectCosts.ResourceTypeCosts[ResourceType.LabourResource].PremarginAdjustmentsTotal ?? decimal.Zero,
-                        Material =  projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].PremarginAdjustmentsTotal ?? decimal.Zero,
-                        Plant =  projectCosts.ResourceTypeCosts[ResourceType.PlantResource].PremarginAdjustmentsTotal ?? decimal.Zero,
-                        Subcontract =  projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].PremarginAdjustmentsTotal ?? decimal.Zero,
-                        Other =  projectCosts.ResourceTypeCosts[ResourceType.OtherResource].PremarginAdjustmentsTotal ?? decimal.Zero
+                        Labour =  projectCosts.ResourceTypeCosts[ResourceType.Labour].PremarginAdjustmentsTotal ?? decimal.Zero,
+                        Material =  projectCosts.ResourceTypeCosts[ResourceType.Material].PremarginAdjustmentsTotal ?? decimal.Zero,
+                        Plant =  projectCosts.ResourceTypeCosts[ResourceType.Plant].PremarginAdjustmentsTotal ?? decimal.Zero,
+                        Subcontract =  projectCosts.ResourceTypeCosts[ResourceType.Subcontract].PremarginAdjustmentsTotal ?? decimal.Zero,
+                        Other =  projectCosts.ResourceTypeCosts[ResourceType.Other].PremarginAdjustmentsTotal ?? decimal.Zero
                     },
                     DirectTotalWithSellRates = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.DirectTotalFromResourcesWithSellRates,
-                        Labour = projectCosts.ResourceTypeCosts[ResourceType.LabourResource].DirectTotalWithSellRates ?? decimal.Zero,
-                        Material = projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].DirectTotalWithSellRates ?? decimal.Zero,
-                        Plant = projectCosts.ResourceTypeCosts[ResourceType.PlantResource].DirectTotalWithSellRates ?? decimal.Zero,
-                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].DirectTotalWithSellRates ?? decimal.Zero,
-                        Other = projectCosts.ResourceTypeCosts[ResourceType.OtherResource].DirectTotalWithSellRates ?? decimal.Zero
+                        Labour = projectCosts.ResourceTypeCosts[ResourceType.Labour].DirectTotalWithSellRates ?? decimal.Zero,
+                        Material = projectCosts.ResourceTypeCosts[ResourceType.Material].DirectTotalWithSellRates ?? decimal.Zero,
+                        Plant = projectCosts.ResourceTypeCosts[ResourceType.Plant].DirectTotalWithSellRates ?? decimal.Zero,
+                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.Subcontract].DirectTotalWithSellRates ?? decimal.Zero,
+                        Other = projectCosts.ResourceTypeCosts[ResourceType.Other].DirectTotalWithSellRates ?? decimal.Zero
                     },
                     DirectTotalWithoutSellRates = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.DirectTotalFromResourcesWithoutSellRates,
-                        Labour = projectCosts.ResourceTypeCosts[ResourceType.LabourResource].DirectTotalWithoutSellRates ?? decimal.Zero,
-                        Material = projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].DirectTotalWithoutSellRates ?? decimal.Zero,
-                        Plant = projectCosts.ResourceTypeCosts[ResourceType.PlantResource].DirectTotalWithoutSellRates ?? decimal.Zero,
-                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].DirectTotalWithoutSellRates ?? decimal.Zero,
-                        Other = projectCosts.ResourceTypeCosts[ResourceType.OtherResource].DirectTotalWithoutSellRates ?? decimal.Zero
+                        Labour = projectCosts.ResourceTypeCosts[ResourceType.Labour].DirectTotalWithoutSellRates ?? decimal.Zero,
+                        Material = projectCosts.ResourceTypeCosts[ResourceType.Material].DirectTotalWithoutSellRates ?? decimal.Zero,
+                        Plant = projectCosts.ResourceTypeCosts[ResourceType.Plant].DirectTotalWithoutSellRates ?? decimal.Zero,
+                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.Subcontract].DirectTotalWithoutSellRates ?? decimal.Zero,
+                        Other = projectCosts.ResourceTypeCosts[ResourceType.Other].DirectTotalWithoutSellRates ?? decimal.Zero
                     },
                     OverheadTotalWithSellRates = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.OverheadTotalFromResourcesWithSellRates,
-                        Labour = projectCosts.ResourceTypeCosts[ResourceType.LabourResource].OverheadTotalWithSellRates ?? decimal.Zero,
-                        Material = projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].OverheadTotalWithSellRates ?? decimal.Zero,
-                        Plant = projectCosts.ResourceTypeCosts[ResourceType.PlantResource].OverheadTotalWithSellRates ?? decimal.Zero,
-                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].OverheadTotalWithSellRates ?? decimal.Zero,
-                        Other = projectCosts.ResourceTypeCosts[ResourceType.OtherResource].OverheadTotalWithSellRates ?? decimal.Zero
+                        Labour = projectCosts.ResourceTypeCosts[ResourceType.Labour].OverheadTotalWithSellRates ?? decimal.Zero,
+                        Material = projectCosts.ResourceTypeCosts[ResourceType.Material].OverheadTotalWithSellRates ?? decimal.Zero,
+                        Plant = projectCosts.ResourceTypeCosts[ResourceType.Plant].OverheadTotalWithSellRates ?? decimal.Zero,
+                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.Subcontract].OverheadTotalWithSellRates ?? decimal.Zero,
+                        Other = projectCosts.ResourceTypeCosts[ResourceType.Other].OverheadTotalWithSellRates ?? decimal.Zero
                     },
                     OverheadTotalWithoutSellRates = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.OverheadTotalFromResourcesWithoutSellRates,
-                        Labour = projectCosts.ResourceTypeCosts[ResourceType.LabourResource].OverheadTotalWithoutSellRates ?? decimal.Zero,
-                        Material = projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].OverheadTotalWithoutSellRates ?? decimal.Zero,
-                        Plant = projectCosts.ResourceTypeCosts[ResourceType.PlantResource].OverheadTotalWithoutSellRates ?? decimal.Zero,
-                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].OverheadTotalWithoutSellRates ?? decimal.Zero,
-                        Other = projectCosts.ResourceTypeCosts[ResourceType.OtherResource].OverheadTotalWithoutSellRates ?? decimal.Zero
+                        Labour = projectCosts.ResourceTypeCosts[ResourceType.Labour].OverheadTotalWithoutSellRates ?? decimal.Zero,
+                        Material = projectCosts.ResourceTypeCosts[ResourceType.Material].OverheadTotalWithoutSellRates ?? decimal.Zero,
+                        Plant = projectCosts.ResourceTypeCosts[ResourceType.Plant].OverheadTotalWithoutSellRates ?? decimal.Zero,
+                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.Subcontract].OverheadTotalWithoutSellRates ?? decimal.Zero,
+                        Other = projectCosts.ResourceTypeCosts[ResourceType.Other].OverheadTotalWithoutSellRates ?? decimal.Zero
                     },
                     DirectEscalation = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.DirectEscalationTotal,
-                        Labour = projectCosts.ResourceTypeCosts[ResourceType.LabourResource].DirectEscalationTotal ?? decimal.Zero,
-                        Material =  projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].DirectEscalationTotal ?? decimal.Zero,
-                        Plant =  projectCosts.ResourceTypeCosts[ResourceType.PlantResource].DirectEscalationTotal ?? decimal.Zero,
-                        Subcontract =  projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].DirectEscalationTotal ?? decimal.Zero,
-                        Other =  projectCosts.ResourceTypeCosts[ResourceType.OtherResource].DirectEscalationTotal ?? decimal.Zero
+                        Labour = projectCosts.ResourceTypeCosts[ResourceType.Labour].DirectEscalationTotal ?? decimal.Zero,
+                        Material =  projectCosts.ResourceTypeCosts[ResourceType.Material].DirectEscalationTotal ?? decimal.Zero,
+                        Plant =  projectCosts.ResourceTypeCosts[ResourceType.Plant].DirectEscalationTotal ?? decimal.Zero,
+                        Subcontract =  projectCosts.ResourceTypeCosts[ResourceType.Subcontract].DirectEscalationTotal ?? decimal.Zero,
+                        Other =  projectCosts.ResourceTypeCosts[ResourceType.Other].DirectEscalationTotal ?? decimal.Zero
                     },
                     OverheadEscalation = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.OverheadEscalationTotal,
-                        Labour = projectCosts.ResourceTypeCosts[ResourceType.LabourResource].OverheadEscalationTotal ?? decimal.Zero,
-                        Material = projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].OverheadEscalationTotal ?? decimal.Zero,
-                        Plant = projectCosts.ResourceTypeCosts[ResourceType.PlantResource].OverheadEscalationTotal ?? decimal.Zero,
-                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].OverheadEscalationTotal ?? decimal.Zero,
-                        Other = projectCosts.ResourceTypeCosts[ResourceType.OtherResource].OverheadEscalationTotal ?? decimal.Zero
+                        Labour = projectCosts.ResourceTypeCosts[ResourceType.Labour].OverheadEscalationTotal ?? decimal.Zero,
+                        Material = projectCosts.ResourceTypeCosts[ResourceType.Material].OverheadEscalationTotal ?? decimal.Zero,
+                        Plant = projectCosts.ResourceTypeCosts[ResourceType.Plant].OverheadEscalationTotal ?? decimal.Zero,
+                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.Subcontract].OverheadEscalationTotal ?? decimal.Zero,
+                        Other = projectCosts.ResourceTypeCosts[ResourceType.Other].OverheadEscalationTotal ?? decimal.Zero
                     },
                     Escalation = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.TotalEscalation,
-                        Labour = projectCosts.ResourceTypeCosts[ResourceType.LabourResource].TotalEscalation ?? decimal.Zero,
-                        Material = projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].TotalEscalation ?? decimal.Zero,
-                        Plant = projectCosts.ResourceTypeCosts[ResourceType.PlantResource].TotalEscalation ?? decimal.Zero,
-                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].TotalEscalation ?? decimal.Zero,
-                        Other = projectCosts.ResourceTypeCosts[ResourceType.OtherResource].TotalEscalation ?? decimal.Zero
+                        Labour = projectCosts.ResourceTypeCosts[ResourceType.Labour].TotalEscalation ?? decimal.Zero,
+                        Material = projectCosts.ResourceTypeCosts[ResourceType.Material].TotalEscalation ?? decimal.Zero,
+                        Plant = projectCosts.ResourceTypeCosts[ResourceType.Plant].TotalEscalation ?? decimal.Zero,
+                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.Subcontract].TotalEscalation ?? decimal.Zero,
+                        Other = projectCosts.ResourceTypeCosts[ResourceType.Other].TotalEscalation ?? decimal.Zero
                     },
                     EstimatedSubtotal = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.Subtotal,
-                        Labour = projectCosts.ResourceTypeCosts[ResourceType.LabourResource].Subtotal ?? decimal.Zero,
-                        Material = projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].Subtotal ?? decimal.Zero,
-                        Plant = projectCosts.ResourceTypeCosts[ResourceType.PlantResource].Subtotal ?? decimal.Zero,
-                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].Subtotal ?? decimal.Zero,
-                        Other = projectCosts.ResourceTypeCosts[ResourceType.OtherResource].Subtotal ?? decimal.Zero
+                        Labour = projectCosts.ResourceTypeCosts[ResourceType.Labour].Subtotal ?? decimal.Zero,
+                        Material = projectCosts.ResourceTypeCosts[ResourceType.Material].Subtotal ?? decimal.Zero,
+                        Plant = projectCosts.ResourceTypeCosts[ResourceType.Plant].Subtotal ?? decimal.Zero,
+                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.Subcontract].Subtotal ?? decimal.Zero,
+                        Other = projectCosts.ResourceTypeCosts[ResourceType.Other].Subtotal ?? decimal.Zero
                     },
                     EstimatedTotal = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.Total,
-                        Labour = projectCosts.ResourceTypeCosts[ResourceType.LabourResource].Total ?? decimal.Zero,
-                        Material = projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].Total ?? decimal.Zero,
-                        Plant = projectCosts.ResourceTypeCosts[ResourceType.PlantResource].Total ?? decimal.Zero,
-                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].Total ?? decimal.Zero,
-                        Other = projectCosts.ResourceTypeCosts[ResourceType.OtherResource].Total ?? decimal.Zero
+                        Labour = projectCosts.ResourceTypeCosts[ResourceType.Labour].Total ?? decimal.Zero,
+                        Material = projectCosts.ResourceTypeCosts[ResourceType.Material].Total ?? decimal.Zero,
+                        Plant = projectCosts.ResourceTypeCosts[ResourceType.Plant].Total ?? decimal.Zero,
+                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.Subcontract].Total ?? decimal.Zero,
+                        Other = projectCosts.ResourceTypeCosts[ResourceType.Other].Total ?? decimal.Zero
                     },
                     EstimatedTotalWithSell = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.TotalWithSell,
-                        Labour = projectCosts.ResourceTypeCosts[ResourceType.LabourResource].TotalWithSellRates ?? decimal.Zero,
-                        Material = projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].TotalWithSellRates ?? decimal.Zero,
-                        Plant = projectCosts.ResourceTypeCosts[ResourceType.PlantResource].TotalWithSellRates ?? decimal.Zero,
-                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].TotalWithSellRates ?? decimal.Zero,
-                        Other = projectCosts.ResourceTypeCosts[ResourceType.OtherResource].TotalWithSellRates ?? decimal.Zero
+                        Labour = projectCosts.ResourceTypeCosts[ResourceType.Labour].TotalWithSellRates ?? decimal.Zero,
+                        Material = projectCosts.ResourceTypeCosts[ResourceType.Material].TotalWithSellRates ?? decimal.Zero,
+                        Plant = projectCosts.ResourceTypeCosts[ResourceType.Plant].TotalWithSellRates ?? decimal.Zero,
+                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.Subcontract].TotalWithSellRates ?? decimal.Zero,
+                        Other = projectCosts.ResourceTypeCosts[ResourceType.Other].TotalWithSellRates ?? decimal.Zero
                     },
                     EstimatedTotalWithoutSell = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.TotalWithoutSell,
-                        Labour =  projectCosts.ResourceTypeCosts[ResourceType.LabourResource].TotalWithoutSellRates ?? decimal.Zero,
-                        Material = projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].TotalWithoutSellRates ?? decimal.Zero,
-                        Plant = projectCosts.ResourceTypeCosts[ResourceType.PlantResource].TotalWithoutSellRates ?? decimal.Zero,
-                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].TotalWithoutSellRates ?? decimal.Zero,
-                        Other = projectCosts.ResourceTypeCosts[ResourceType.OtherResource].TotalWithoutSellRates ?? decimal.Zero
+                        Labour =  projectCosts.ResourceTypeCosts[ResourceType.Labour].TotalWithoutSellRates ?? decimal.Zero,
+                        Material = projectCosts.ResourceTypeCosts[ResourceType.Material].TotalWithoutSellRates ?? decimal.Zero,
+                        Plant = projectCosts.ResourceTypeCosts[ResourceType.Plant].TotalWithoutSellRates ?? decimal.Zero,
+                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.Subcontract].TotalWithoutSellRates ?? decimal.Zero,
+                        Other = projectCosts.ResourceTypeCosts[ResourceType.Other].TotalWithoutSellRates ?? decimal.Zero
                     },
                     EstimatedTotalIncludingEscalation = new ProjectSummaryResourceTypeValues
                     {
                         Total = projectCosts.TotalIncludingEscalation,
-                        Labour = projectCosts.ResourceTypeCosts[ResourceType.LabourResource].TotalIncludingEscalation ?? decimal.Zero,
-                        Material = projectCosts.ResourceTypeCosts[ResourceType.MaterialResource].TotalIncludingEscalation ?? decimal.Zero,
-                        Plant = projectCosts.ResourceTypeCosts[ResourceType.PlantResource].TotalIncludingEscalation ?? decimal.Zero,
-                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.SubcontractResource].TotalIncludingEscalation ?? decimal.Zero,
-                        Other = projectCosts.ResourceTypeCosts[ResourceType.OtherResource].TotalIncludingEscalation ?? decimal.Zero
+                        Labour = projectCosts.ResourceTypeCosts[ResourceType.Labour].TotalIncludingEscalation ?? decimal.Zero,
+                        Material = projectCosts.ResourceTypeCosts[ResourceType.Material].TotalIncludingEscalation ?? decimal.Zero,
+                        Plant = projectCosts.ResourceTypeCosts[ResourceType.Plant].TotalIncludingEscalation ?? decimal.Zero,
+                        Subcontract = projectCosts.ResourceTypeCosts[ResourceType.Subcontract].TotalIncludingEscalation ?? decimal.Zero,
+                        Other = projectCosts.ResourceTypeCosts[ResourceType.Other].TotalIncludingEscalation ?? decimal.Zero
                     },
                     MarginTotal = projectMarginResults.MarginTotal,
                     MarginTotalFromResourcesWithSellRates = projectMarginResults.MarginTotalFromResourcesWithSellRates,
@@ -675,12 +675,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
             var model = new ResourcesResponseModel
             {
                 ProjectId = requestModel.ProjectId,
-                BaseResourceResponseModelList = resourceDtos.Any(i => i.ResourceType != ResourceType.None)
-                    ? resourceDtos.Where(i => i.ResourceType != ResourceType.None)
+                BaseResourceResponseModelList = resourceDtos.Any(i => i.ResourceType != ResourceType.Group)
+                    ? resourceDtos.Where(i => i.ResourceType != ResourceType.Group)
                         .Select(i => BuildBaseResourceResponseModel(i, resourceUserColumnsById)).ToArray()
                     : null,
-                GroupResourceResponseModelList = resourceDtos.Any(i => i.ResourceType == ResourceType.None)
-                    ? resourceDtos.Where(i => i.ResourceType == ResourceType.None)
+                GroupResourceResponseModelList = resourceDtos.Any(i => i.ResourceType == ResourceType.Group)
+                    ? resourceDtos.Where(i => i.ResourceType == ResourceType.Group)
                         .Select(i => BuildGroupResourceResponseModel(i, resourcesNamesById, resourceUserColumnsById)).ToArray()
                     : null
             };
@@ -761,9 +761,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
             // FirstOrDefault may return null for a scenario that has no direct-cost or
             // overhead-cost activity group. The dereference of Activities below has no guard
             // against that.
-            var directCostsActivity = scenarioDto.Activities.FirstOrDefault(a => a.ActivityType == ActivityType.DirectCost);
+            var directCostsActivity = scenarioDto.Activities.FirstOrDefault(a => a.ActivityType == ActivityType.DirectCosts);
             var overheadCostsActivity =
-                scenarioDto.Activities.FirstOrDefault(a => a.ActivityType == ActivityType.OverheadCost);
+                scenarioDto.Activities.FirstOrDefault(a => a.ActivityType == ActivityType.OverheadCosts);
 
             // Each activity is mapped to the first key of its allocations. Only one cost item per
             // activity is assumed, and an activity with no allocation throws here.
@@ -1022,7 +1022,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
             if (!_calculationDomainService.HasScheduledCalculation(projectId,
                     new HasScheduledCalculationsRequest
                     {
-                        CalculationType = ScheduledCalculationType.CalculateCodeSet, Id = codeSetId
+                        CalculationType = ScheduledCalculationType.CodeAllocation, Id = codeSetId
                     }).Result)
             {
                 return false;
@@ -1034,7 +1034,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
             _calculationDomainService.InvokeCalculations(projectId,
                 new[]
                 {
-                    new CalculationDto(ScheduledCalculationType.CalculateCodeSet, new List<Guid>(1) { codeSetId })
+                    new CalculationDto(ScheduledCalculationType.CodeAllocation, new List<Guid>(1) { codeSetId })
                 });
 
             _unitOfWork.Commit();
@@ -1530,15 +1530,15 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
             }
 
             spreadPoolValues.Labour =
-                spreadPoolResourceTypeValues.GetValueOrDefault(ResourceType.LabourResource);
+                spreadPoolResourceTypeValues.GetValueOrDefault(ResourceType.Labour);
             spreadPoolValues.Material =
-                spreadPoolResourceTypeValues.GetValueOrDefault(ResourceType.MaterialResource);
+                spreadPoolResourceTypeValues.GetValueOrDefault(ResourceType.Material);
             spreadPoolValues.Plant =
-                spreadPoolResourceTypeValues.GetValueOrDefault(ResourceType.PlantResource);
+                spreadPoolResourceTypeValues.GetValueOrDefault(ResourceType.Plant);
             spreadPoolValues.Subcontract =
-                spreadPoolResourceTypeValues.GetValueOrDefault(ResourceType.SubcontractResource);
+                spreadPoolResourceTypeValues.GetValueOrDefault(ResourceType.Subcontract);
             spreadPoolValues.Other =
-                spreadPoolResourceTypeValues.GetValueOrDefault(ResourceType.OtherResource);
+                spreadPoolResourceTypeValues.GetValueOrDefault(ResourceType.Other);
             spreadPoolValues.Total = spreadPoolResourceTypeValues.Values.Sum();
         }
     }

@@ -26,7 +26,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.GlobalDefineUsageSt
                 }
 
                 // A same-named define of any other scope is a different value and is not reported.
-                if (globalDefine.Scope != DefinedValueType.Global)
+                if (globalDefine.Scope != DefinedValueType.GlobalDefine)
                 {
                     return;
                 }

@@ -112,7 +112,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.GlobalDefineUsageSt
 
             // The message source tells each activator which kind of schedule item calculation
             // result to open.
-            var usages = GetCostScheduleUsage(scheduleItemLookup, scheduleItemResults, itemCostEstimatesById, costEstimateCalculationResultsById, globalDefineName, sectionId, regex, scheduleType, ProjectMessageSource.DirectCostScheduleItemCalculationResult);
+            var usages = GetCostScheduleUsage(scheduleItemLookup, scheduleItemResults, itemCostEstimatesById, costEstimateCalculationResultsById, globalDefineName, sectionId, regex, scheduleType, ProjectMessageSource.DirectCostSchedule);
             return GenerateSectionResult(sectionId, usages, scheduleType, parentSectionId);
         }
 
@@ -132,7 +132,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.GlobalDefineUsageSt
             var calcResultIdHashSet = scheduleItemResults.Select(i => i.CostEstimateCalculationResultId).ToHashSet();
             var costEstimateCalculationResultsById = _overheadCostEstimateCalculationResultsQueryDomainService.GetCostEstimateCalculationResultsById(projectId, calcResultIdHashSet);
 
-            var usages = GetCostScheduleUsage(scheduleItemLookup, scheduleItemResults, itemCostEstimatesById, costEstimateCalculationResultsById, globalDefineName, sectionId, regex, scheduleType, ProjectMessageSource.OverheadCostScheduleItemCalculationResult);
+            var usages = GetCostScheduleUsage(scheduleItemLookup, scheduleItemResults, itemCostEstimatesById, costEstimateCalculationResultsById, globalDefineName, sectionId, regex, scheduleType, ProjectMessageSource.OverheadCostSchedule);
             return GenerateSectionResult(sectionId, usages, scheduleType, parentSectionId);
         }
 
@@ -149,7 +149,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.GlobalDefineUsageSt
                 if (scheduleItem == null) return;
                 // Only contributing items and Row items are reported; any other non-contributing
                 // item is skipped.
-                if (!scheduleItem.IsContributingItem && scheduleItem.ItemType != CostScheduleItemType.Row) return;
+                if (!scheduleItem.IsContributingItem && scheduleItem.ItemType != CostScheduleItemType.Contributing) return;
 
                 var usageResult = new List<GlobalDefineUseDto>();
 
@@ -157,7 +157,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.GlobalDefineUsageSt
                 {
                     // Leaving here also skips the item's cost estimate check below, so a define
                     // whose scope is not Local hides the whole item.
-                    if (referencedDefine.Scope != DefinedValueType.Local) return;
+                    if (referencedDefine.Scope != DefinedValueType.LocalDefine) return;
                     // Counts regex matches in the raw formula text; with a formula holding the
                     // define twice, the count is 2.
                     var usageCount = regularExpression.Matches(scheduleItem.Formula).Count;

@@ -78,7 +78,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.GlobalDefineUsageSt
 
                 // The resource id fills the slot that holds the line number for schedule items, so
                 // opening the activator goes to the resource.
-                var activator = new ActivatorInfoDto(ProjectMessageSource.Resource, groupResource.Id, default, groupResource.Id.ToString(), default);
+                var activator = new ActivatorInfoDto(ProjectMessageSource.Resources, groupResource.Id, default, groupResource.Id.ToString(), default);
 
                 var usages = GenerateCostEstimateResult(groupResourceCalculationResults.Id,
                     groupResource.CostEstimate.Lines.ToDictionaryWithCapacity(i => i.LineNumber,

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate.ValueObjects.CostEstimates;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.MatrixCostEstimateTemplates;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.MatrixDefines;

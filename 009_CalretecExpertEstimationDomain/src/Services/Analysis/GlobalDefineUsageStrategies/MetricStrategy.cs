@@ -77,7 +77,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.GlobalDefineUsageSt
                 {
                     // A metric line may resolve the name to a non-global value; only lines where
                     // it resolved to the global define are reported.
-                    if (value.Scope != DefinedValueType.Global)
+                    if (value.Scope != DefinedValueType.GlobalDefine)
                         return;
 
                     // Assumes every result line number exists on the sheet; a missing one throws

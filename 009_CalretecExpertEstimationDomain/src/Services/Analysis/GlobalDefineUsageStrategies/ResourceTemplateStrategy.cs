@@ -105,7 +105,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.GlobalDefineUsageSt
                 // and in global scope; a local define with the same name is ignored.
                 if (lineResult.ReferencedDefines.TryGetValue(globalDefineName, out var globalResult))
                 {
-                    if (globalResult.Scope != Enums.DefinedValueType.Global)
+                    if (globalResult.Scope != Enums.DefinedValueType.GlobalDefine)
                     {
                         return;
                     }

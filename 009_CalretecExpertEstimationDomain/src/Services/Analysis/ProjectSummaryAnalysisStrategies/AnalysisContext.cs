@@ -11,6 +11,7 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using System.Collections.Generic;
 using System.Linq;
+using MarginSettings = Calretec.ExpertEstimation.Domain.Entities.MarginSettingsAggregate.MarginSettings;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnalysisStrategies
 {
@@ -27,9 +28,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnaly
 
         public Dictionary<int, SummaryItemDto> Items { get; private set; }
 
-        public Project Project { get; private set; }
+        public Entities.ProjectAggregate.Project Project { get; private set; }
 
-        public EstimatedCosts EstimatedCosts { get; private set; }
+        public Entities.EstimatedCostsAggregate.EstimatedCosts EstimatedCosts { get; private set; }
 
         public MarginResults MarginResults { get; private set; }
 
@@ -72,8 +73,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnaly
         public Dictionary<ResourceType, EstimateCostTotals> EstimateCostTypeTotals { get; private set; }
 
         public AnalysisContext(
-            Project project,
-            EstimatedCosts estimatedCosts,
+            Entities.ProjectAggregate.Project project,
+            Entities.EstimatedCostsAggregate.EstimatedCosts estimatedCosts,
             MarginResults marginResults,
             MarginSettings marginSettings,
             IDirectCostScheduleCalculationResults directCostScheduleCalculationResults,
@@ -113,7 +114,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnaly
             });
 
             // True only when sell rates are calculated in base currency.
-            IgnoreSellRates = Project.SpreadCalculatorSettings.CalculateResourceSellRateType == CalculateResourceSellRateMode.UseBaseCurrency;
+            IgnoreSellRates = Project.SpreadCalculatorSettings.CalculateResourceSellRateType == CalculateResourceSellRateMode.IgnoreSellRates;
 
             // These three totals are the denominators for every item's PercentageOfContractValue,
             // PercentageOfTotalCost and PercentageOfDirectCost.

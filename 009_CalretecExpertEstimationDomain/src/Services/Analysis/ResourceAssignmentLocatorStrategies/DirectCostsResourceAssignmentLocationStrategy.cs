@@ -45,7 +45,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ResourceAssignmentL
                 {
                     ResourceId = dcItem.ResourceId.Value,
                     ItemId = dcItem.Id,
-                    Location = ResourceAssignmentLocation.DirectCostScheduleItem
+                    Location = ResourceAssignmentLocation.DirectCostSchedule
                 })
                 .ToList();
 
@@ -56,7 +56,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ResourceAssignmentL
                 {
                     ResourceId = cel.ResourceId.Value,
                     ItemId = kvp.Key,
-                    Location = ResourceAssignmentLocation.DirectCostItemCostEstimateLine
+                    Location = ResourceAssignmentLocation.DirectCostEstimate
                 }).ToList());
             }
 

@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ResourceAssignmentL
                         {
                             ResourceId = eem.cel.ResourceId.Value,
                             ItemId = eem.eerTemp.eer.matrix.Id,
-                            Location = ResourceAssignmentLocation.MatrixCostEstimateLine
+                            Location = ResourceAssignmentLocation.MatrixItemCostEstimate
                         }
                     )
                 )

@@ -45,7 +45,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ResourceAssignmentL
             {
                 ResourceId = ohcItem.ResourceId.Value,
                 ItemId = ohcItem.Id,
-                Location = ResourceAssignmentLocation.OverheadCostScheduleItem
+                Location = ResourceAssignmentLocation.OverheadCostSchedule
             })
                 .ToList();
 
@@ -54,7 +54,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ResourceAssignmentL
                 result.AddRange(kvp.Value.Lines.Where(i => i.ResourceId.HasValue).Select(cel => new ResourceAssignmentResultDto { 
                             ResourceId = cel.ResourceId.Value,
                             ItemId = kvp.Key,
-                            Location = ResourceAssignmentLocation.OverheadItemCostEstimateLine
+                            Location = ResourceAssignmentLocation.OverheadCostEstimate
                 }).ToList());
             }
 

@@ -31,7 +31,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ResourceAssignmentL
                 {
                     ResourceId = qcRes.ResourceId,
                     ItemId = comparison.Id,
-                    Location = ResourceAssignmentLocation.QuotationComparisonMaster,
+                    Location = ResourceAssignmentLocation.QuotationComparisonResources,
                 });
                 result.AddRange(calculatedResult);
 
@@ -44,7 +44,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ResourceAssignmentL
                     {
                         ResourceId = line.ResourceId.Value,
                         ItemId = quoter.Id,
-                        Location = ResourceAssignmentLocation.QuotationComparisonQuoter,
+                        Location = ResourceAssignmentLocation.QuotationComparisonCostEstimate,
                     }));
                 }
             }

@@ -29,7 +29,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ResourceAssignmentL
         result.AddRange(comparison.Items.Select(comparisonItem => new ResourceAssignmentResultDto
         {
           ItemId = comparisonItem.Id,
-          Location = ResourceAssignmentLocation.SubcontractorComparisonItem,
+          Location = ResourceAssignmentLocation.SubcontractorComparisonResource,
           ResourceId = comparisonItem.ResourceId,
         }));
         foreach (var subcontractor in comparison.Subcontractors)
@@ -69,7 +69,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ResourceAssignmentL
         {
           ResourceId = cel.ResourceId.Value,
           ItemId = item.SubcontractorComparisonItemId,
-          Location = ResourceAssignmentLocation.SubcontractorComparisonSubcontractorItem,
+          Location = ResourceAssignmentLocation.SubcontractorComparisonCostEstimate,
         });
     }
 
@@ -95,7 +95,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ResourceAssignmentL
         {
           ResourceId = sccel.ResourceId.Value,
           ItemId = sccel.Id,
-          Location = ResourceAssignmentLocation.SubcontractorComparisonSubcontractor,
+          Location = ResourceAssignmentLocation.SubcontractorComparisonIndependentCostEstimate,
         });
     }
   }

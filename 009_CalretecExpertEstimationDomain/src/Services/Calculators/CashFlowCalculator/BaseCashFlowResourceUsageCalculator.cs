@@ -12,6 +12,7 @@ using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Models;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.Utils;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculator
 {

@@ -34,6 +34,7 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Models;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculator
 {
@@ -41,7 +42,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
     /// This attribute ties the service to the cash flow entry of the scheduled calculation types,
     /// so that Calculate runs for it.
     /// </summary>
-    [Calculates(ScheduledCalculationType.CashFlowCalculator)]
+    [Calculates(ScheduledCalculationType.CashFlow)]
     public class CashFlowCalculatorDomainService : DomainServiceThatWritesAggregates, IDoCalculations
     {
         private readonly IResourceScheduleCalculationResultsRepository _resourceScheduleCalculationResultsRepository;
@@ -146,7 +147,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
             // Any project message that prevents the activity sequence calculation also stops this
             // calculator. This check runs after all the repositories above have been read, so
             // those reads happen even when the method returns here.
-            if (_projectMessagesQueryDomainService.GetProjectMessages(scheduledCalculationContext.ProjectId).Any(pm => pm.CalculationsPrevented.Contains(ScheduledCalculationType.ActivitySequenceCalculator)))
+            if (_projectMessagesQueryDomainService.GetProjectMessages(scheduledCalculationContext.ProjectId).Any(pm => pm.CalculationsPrevented.Contains(ScheduledCalculationType.CashFlow)))
                 return;
 
             // Only the first active scenario is calculated. With no active scenario the method
@@ -165,7 +166,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
                 cashFlowScenarioResults.SetDailyResults(Array.Empty<CashFlowScenarioDailyResult>());
                 UnitOfWork.AddProjectMessageUpdateCallback(() =>
                 {
-                    _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.CashFlowCalculator, _projectMessages.ToArray());
+                    _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.CashFlow, _projectMessages.ToArray());
                 });
                 return;
             }
@@ -244,7 +245,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
             // whole list is sent, so messages from an earlier run of this source are dropped.
             UnitOfWork.AddProjectMessageUpdateCallback(() =>
             {
-                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.CashFlowCalculator, _projectMessages.ToArray());
+                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.CashFlow, _projectMessages.ToArray());
             });
             
             DomainFacts.Raise(new CashFlowScenarioResultsCalculatedFact(scheduledCalculationContext.ProjectId));

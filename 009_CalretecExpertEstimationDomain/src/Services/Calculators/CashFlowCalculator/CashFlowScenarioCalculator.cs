@@ -166,7 +166,7 @@ public abstract class CashFlowScenarioCalculator<TContextType>(
         // With the Dates method, deferred income stays on its own date. Otherwise it is claimed on
         // the next progress claim date and received after the income delay.
         if (context.ScenarioOptions.AdvancedDeferredIncomeProcessingMethod ==
-            AdvancedDeferredIncomeProcessingMethod.Dates)
+            AdvancedDeferredIncomeProcessingMethod.OnDaySpecified)
         {
             foreach (IAdvancedDeferredIncomeCalculationModel calculationModel in calculationContext.CalculationModels)
             {

@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
                 // Flags quantities planned on non-working days, since those days never contribute
                 // income below; the flag does not stop processing.
                 if (!WorkingDayCache.GetOrAdd(date, date1 => date1.IsWorkingDay(context.Calendar.WorkingDays, context.NonWorkingDays)) &&
-                    context.Scenario.CalculationMethod == CashFlowCalculationMethod.QuantityOverTime &&
+                    context.Scenario.CalculationMethod == CashFlowCalculationMethod.QuantitiesOverTime &&
                     activity.Quantities.ContainsKey(date) &&
                     activity.Quantities[date].GetValueOrDefault() != decimal.Zero)
                 {
@@ -141,7 +141,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
                     item.SpreadResult is null)
                     continue;
                 // Uplift items are never spread as income here.
-                if (item.ItemResult!.ItemType == CostScheduleItemType.Uplift)
+                if (item.ItemResult!.ItemType == CostScheduleItemType.Contributing)
                 {
                     continue;
                 }
@@ -168,7 +168,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
         {
             // Quantity over time: the period's quantity share of the item quantity, split across
             // the period's working days.
-            if (context.Scenario.CalculationMethod == CashFlowCalculationMethod.QuantityOverTime)
+            if (context.Scenario.CalculationMethod == CashFlowCalculationMethod.QuantitiesOverTime)
             {
                 var periodDateRange = GetPeriodDateRange(activity, dailyResult, context);
                 var workingDaysInPeriod =

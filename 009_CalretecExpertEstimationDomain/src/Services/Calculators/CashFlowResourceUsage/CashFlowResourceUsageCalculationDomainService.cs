@@ -21,6 +21,7 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CashFlow;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowResourceUsage
 {
@@ -32,8 +33,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowResource
     /// and its associated direct and overhead cost schedules. It leverages different calculators
     /// to handle both item-based and code-based cash flow resource usage calculations.
     /// </remarks>
-    [Calculates(ScheduledCalculationType.Incremental)]
-    [Calculates(ScheduledCalculationType.Full)]
+    [Calculates(ScheduledCalculationType.PreEscalationCashFlowResourceUsage)]
+    [Calculates(ScheduledCalculationType.CashFlowResourceUsage)]
     public class CashFlowResourceUsageCalculationDomainService : DomainServiceThatWritesAggregates, IDoCalculations
     {
         private readonly ICashFlowScenariosRepository _cashFlowScenariosRepository;
@@ -134,7 +135,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowResource
                 // moment it runs. Any message added before then, including the duration warning,
                 // is included.
                 UnitOfWork.AddProjectMessageUpdateCallback(()
-                    => _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.CashFlowResourceUsageCalculationSource, _projectMessages.ToArray()));
+                    => _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.CashFlowResourceUsage, _projectMessages.ToArray()));
 
                 return;
             }
@@ -146,9 +147,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowResource
 
             // Only Work activities feed the calculators. Other activity types are dropped here,
             // even though the duration check above looks at every activity.
-            var activities = activeScenario.Flatten().Where(a => a.ActivityType == ActivityType.Work).ToArray();
+            var activities = activeScenario.Flatten().Where(a => a.ActivityType == ActivityType.Activity).ToArray();
 
-            var result = activeScenario.ActivitySource == ActivitySource.ScheduledItems 
+            var result = activeScenario.ActivitySource == ActivitySource.CostSchedule 
                 ? CalculateItemBasedCashFlowResourceUsage(scheduledCalculationContext, directItemLineNumbersById, overheadItemLineNumbersById, directCostScheduleResults, overheadCostScheduleResults, activities, activeScenario, calendar)
                 : CalculateCodeBasedCashFlowResourceUsage(scheduledCalculationContext, projectId, activeScenario, activities, calendar);
 
@@ -171,7 +172,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowResource
                 .SetCashFlowResourceUsageResults(result, activeScenario.Id);
 
             UnitOfWork.AddProjectMessageUpdateCallback(()
-                => _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.CashFlowResourceUsageCalculationSource, _projectMessages.ToArray()));
+                => _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.CashFlowResourceUsage, _projectMessages.ToArray()));
 
             // The fact is raised only after the results are set on the write aggregate, so
             // handlers see the same array that is stored.
@@ -235,7 +236,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowResource
             var maxAllowedFinishDate = projectStartDate.AddDays(DaysInOneHundredYears);
 
             DateTime projectFinishDate;
-            if (activeScenario.CalculationMethod == CashFlowCalculationMethod.ResourceRate)
+            if (activeScenario.CalculationMethod == CashFlowCalculationMethod.QuantitiesOverTime)
             {
                 // The resource rate method takes its end from the scenario finish date and
                 // requires it to be set. A missing finish date throws instead of being treated as

@@ -11,6 +11,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowResourceUsage
 {

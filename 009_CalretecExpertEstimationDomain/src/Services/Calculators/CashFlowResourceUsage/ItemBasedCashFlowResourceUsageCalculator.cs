@@ -11,6 +11,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowResourceUsage
 {
@@ -71,7 +72,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowResource
                 // Outside QuantityByPeriod each day has a factor of 1 and the multiple is the
                 // duration, which gives an even split.
                 decimal dailyQuantity = 1;
-                if (Scenario.CalculationMethod == CashFlowCalculationMethod.QuantityByPeriod)
+                if (Scenario.CalculationMethod == CashFlowCalculationMethod.QuantitiesOverTime)
                 {
                     // The quantity for the period containing this date is divided over that
                     // period's working days; a period quantity of 20 over 4 working days gives 5
@@ -108,7 +109,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowResource
             }
 
             // Check quantities
-            if (Scenario.CalculationMethod == CashFlowCalculationMethod.QuantityByPeriod)
+            if (Scenario.CalculationMethod == CashFlowCalculationMethod.QuantitiesOverTime)
             {
                 // Check we have allocated the total quantity
                 if (activity.DirectCostAllocations.Any())
@@ -162,12 +163,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowResource
                 var itemRusd = new ItemResourceUsageDailyResult(scheduleItemResult.Id);
                 // Only included Cost items add usage; any other item gets an empty result, which
                 // is then dropped.
-                if (scheduleItemResult.ItemType == ExpertEstimation.Enums.CostScheduleItemType.Cost && !scheduleItemResult.IsEffectivelyExcluded)
+                if (scheduleItemResult.ItemType == ExpertEstimation.Enums.CostScheduleItemType.Contributing && !scheduleItemResult.IsEffectivelyExcluded)
                 {
                     // In QuantityByPeriod usage is scaled by the daily quantity and divided by the
                     // item quantity, so a day with 5 of 100 units takes 5/100 of the usage; a null
                     // quantity counts as 1.
-                    var multiple = Scenario.CalculationMethod == CashFlowCalculationMethod.QuantityByPeriod
+                    var multiple = Scenario.CalculationMethod == CashFlowCalculationMethod.QuantitiesOverTime
                                         ? scheduleItemResult.Quantity ?? 1
                                         : activityDuration;
                     itemRusd.ResourceUsage.AddFactoredQuantities(new[] { scheduleItemResult.CostEstimateResourceUsage }, dailyPeriodQuantity, multiple, true);

@@ -26,6 +26,9 @@ using System;
 using System.Threading;
 using Serilog;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Interfaces.CodeSets;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
@@ -34,8 +37,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
     /// Both scheduled calculation types run the same Calculate method. The type that triggered the
     /// run is passed on in the raised fact.
     /// </summary>
-    [Calculates(ScheduledCalculationType.CalculateCodeAllocations)]
-    [Calculates(ScheduledCalculationType.CalculateSpecialistTotalHoursPerCodeSet)]
+    [Calculates(ScheduledCalculationType.CodeAllocation)]
+    [Calculates(ScheduledCalculationType.PreEscalationCodeAllocation)]
     public class CodeAllocationCalculatorDomainService : DomainServiceThatWritesAggregates, ICodeAllocationCalculatorDomainService, IDoCalculations
     {
         private readonly IResourceScheduleRepository _resourceScheduleRepository;
@@ -106,7 +109,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
             var projectId = scheduledCalculationContext.ProjectId;
 
             var codeSets = _codeSetRepository.GetForRead(projectId);
-            var projectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(scheduledCalculationContext.ProjectId, ProjectMessageSource.CodeAllocation);
+            var projectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(scheduledCalculationContext.ProjectId, ProjectMessageSource.CodeSetAllocations);
             var results = new List<CodeSetAllocationResult>();
 
             // An empty id list means every code set of the project is recalculated. Ids that match
@@ -177,7 +180,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
 
             // The project messages are replaced only once the new allocation results have been
             // placed. Both are skipped on every cancellation path above.
-            _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(scheduledCalculationContext.ProjectId, ProjectMessageSource.CodeAllocation, projectMessages.ToArray());
+            _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(scheduledCalculationContext.ProjectId, ProjectMessageSource.CodeSetAllocations, projectMessages.ToArray());
 
             var codeSetDtos = _codeSetQueryDomainService.GetCodeSets(projectId, codeSetIdsThatWereCalculated);
 
@@ -229,12 +232,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
             // Only plain item rows count. Summation rows and items whose line number is not
             // contributing are left out, so totals are not counted twice.
             var directCostScheduleItemCalculationResults = directCostScheduleCalculationResults.Items
-                .Where(r => r.ItemType == CostScheduleItemType.Item && !r.IsSummation && validDirectScheduleLineNumbers.Contains(r.LineNumber)).ToArray();
+                .Where(r => r.ItemType == CostScheduleItemType.Contributing && !r.IsSummation && validDirectScheduleLineNumbers.Contains(r.LineNumber)).ToArray();
             var validOverheadScheduleLineNumbers = ohcs.Items.GetContributingItemLineNumbers();
             Log.Verbose("Code Allocation Calculation - CalculateCodeSetResourceUsage - {contributingOHCSItems} contributing Overhead Schedule Items", validOverheadScheduleLineNumbers.Count);
             // The same item filter is applied to the overhead schedule results.
             var overheadCostScheduleItemCalcResults = overheadCostScheduleCalculationResults.Items
-                .Where(r => r.ItemType == CostScheduleItemType.Item && !r.IsSummation && validOverheadScheduleLineNumbers.Contains(r.LineNumber)).ToArray();
+                .Where(r => r.ItemType == CostScheduleItemType.Contributing && !r.IsSummation && validOverheadScheduleLineNumbers.Contains(r.LineNumber)).ToArray();
 
             // The argument order must match the context constructor. Several arguments share
             // types, so a swap may still compile.
@@ -282,11 +285,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
             var validDirectScheduleLineNumbers = dcs.Items.GetContributingItemLineNumbers();
             Log.Verbose("Code Allocation Calculation - CalculateCodeSetResourceUsage - {contributingDCSItems} contributing Direct Schedule Items", validDirectScheduleLineNumbers.Count);
             var directCostScheduleItemCalculationResults = directCostScheduleCalculationResults.Items
-                .Where(r => r.ItemType == CostScheduleItemType.Item && !r.IsSummation && validDirectScheduleLineNumbers.Contains(r.LineNumber)).ToArray();
+                .Where(r => r.ItemType == CostScheduleItemType.Contributing && !r.IsSummation && validDirectScheduleLineNumbers.Contains(r.LineNumber)).ToArray();
             var validOverheadScheduleLineNumbers = ohcs.Items.GetContributingItemLineNumbers();
             Log.Verbose("Code Allocation Calculation - CalculateCodeSetResourceUsage - {contributingOHCSItems} contributing Overhead Schedule Items", validOverheadScheduleLineNumbers.Count);
             var overheadCostScheduleItemCalcResults = overheadCostScheduleCalculationResults.Items
-                .Where(r => r.ItemType == CostScheduleItemType.Item && !r.IsSummation && validOverheadScheduleLineNumbers.Contains(r.LineNumber)).ToArray();
+                .Where(r => r.ItemType == CostScheduleItemType.Contributing && !r.IsSummation && validOverheadScheduleLineNumbers.Contains(r.LineNumber)).ToArray();
 
             var context = new CodeSetResourceUsageCalculatorContext(projectId, cancellationToken, codeSet,
                 dcs.Items, directCostScheduleItemCalculationResults,

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Interfaces.CodeSets;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
 {
@@ -53,7 +54,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
             var allocations = new List<CodeAllocation>();
 
             // Any schedule type other than Direct is looked up in the overhead table.
-            if (costScheduleType == CostScheduleType.Direct)
+            if (costScheduleType == CostScheduleType.DirectCostSchedule)
             {
                 if (DirectCostScheduleItemAllocations.ContainsKey(costScheduleItemId))
                 {
@@ -81,7 +82,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
         /// </summary>
         public CodeAllocation[] GetCostScheduleCostEstimateLineAllocations(Guid costScheduleItemId, Guid costEstimateLineId, CostScheduleType costScheduleType)
         {
-            if (costScheduleType == CostScheduleType.Direct)
+            if (costScheduleType == CostScheduleType.DirectCostSchedule)
             {
                 if (DirectCostEstimateLineAllocations.ContainsKey(costScheduleItemId))
                 {

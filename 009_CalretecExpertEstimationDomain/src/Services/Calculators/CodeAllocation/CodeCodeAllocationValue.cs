@@ -1,5 +1,6 @@
 using System;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Interfaces.CodeSets;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
 {

@@ -17,6 +17,8 @@ using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CodeSets;
 using Serilog;
+using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 // ReSharper disable InconsistentNaming
 
@@ -42,8 +44,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
         /// </summary>
         public CodeSetCodeAllocationValue CalculateOld(CodeSetResourceUsageCalculatorContext context)
         {
-            var directCostScheduleItemsToCalculate = context.DirectCostScheduleItems.Where(csi => csi.Mode != CostScheduleItemMode.Delete).ToArray();
-            var overheadCostScheduleItemsToCalculate = context.OverheadCostScheduleItems.Where(csi => csi.Mode != CostScheduleItemMode.Delete).ToArray();
+            var directCostScheduleItemsToCalculate = context.DirectCostScheduleItems.Where(csi => csi.Mode != CostScheduleItemMode.TextOnly).ToArray();
+            var overheadCostScheduleItemsToCalculate = context.OverheadCostScheduleItems.Where(csi => csi.Mode != CostScheduleItemMode.TextOnly).ToArray();
 
             Log.Verbose("CodeSetResourceUsage - Calculate - {dcsItemsToCalculateCount} Direct Schedule Items to Calculate", directCostScheduleItemsToCalculate.Length);
             Log.Verbose("CodeSetResourceUsage - Calculate - {ohcsItemsToCalculateCount} Overhead Schedule Items to Calculate", overheadCostScheduleItemsToCalculate.Length);
@@ -53,7 +55,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
 
             foreach (var csi in directCostScheduleItemsToCalculate)
             {
-                ProcessScheduleItem(context, CostScheduleType.Direct, csi, result);
+                ProcessScheduleItem(context, CostScheduleType.DirectCostSchedule, csi, result);
                 // The test uses the count before the decrement, so a line is logged each time that
                 // count is a multiple of 100. With 250 items, lines are logged at 200 and 100,
                 // reporting 199 and 99 remaining.
@@ -65,7 +67,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
             dcsItemsLeftToCalculate = overheadCostScheduleItemsToCalculate.Length;
             foreach (var csi in overheadCostScheduleItemsToCalculate)
             {
-                ProcessScheduleItem(context, CostScheduleType.Overhead, csi, result);
+                ProcessScheduleItem(context, CostScheduleType.OverheadCostSchedule, csi, result);
                 if (dcsItemsLeftToCalculate-- % 100 == 0) Log.Verbose("CodeSetResourceUsage - Calculate - {remainingOHCSItemsToCalculate} Overhead Schedule Items remaining to Calculate", dcsItemsLeftToCalculate);
             }
             
@@ -83,8 +85,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
         {
             Log.Verbose("CodeSetResourceUsage - Calculate");
 
-            var directCostScheduleItemsToCalculate = context.DirectCostScheduleItems.Where(csi => csi.Mode != CostScheduleItemMode.Delete).ToArray();
-            var overheadCostScheduleItemsToCalculate = context.OverheadCostScheduleItems.Where(csi => csi.Mode != CostScheduleItemMode.Delete).ToArray();
+            var directCostScheduleItemsToCalculate = context.DirectCostScheduleItems.Where(csi => csi.Mode != CostScheduleItemMode.TextOnly).ToArray();
+            var overheadCostScheduleItemsToCalculate = context.OverheadCostScheduleItems.Where(csi => csi.Mode != CostScheduleItemMode.TextOnly).ToArray();
 
             Log.Verbose("CodeSetResourceUsage - Calculate - {dcsItemsToCalculateCount} Direct Schedule Items to Calculate", directCostScheduleItemsToCalculate.Length);
             Log.Verbose("CodeSetResourceUsage - Calculate - {ohcsItemsToCalculateCount} Overhead Schedule Items to Calculate", overheadCostScheduleItemsToCalculate.Length);
@@ -92,18 +94,18 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
             int dcsItemsLeftToCalculate = directCostScheduleItemsToCalculate.Length;
             foreach (var csi in directCostScheduleItemsToCalculate)
             {
-                var result = ProcessScheduleItem(context, CostScheduleType.Direct, csi);
+                var result = ProcessScheduleItem(context, CostScheduleType.DirectCostSchedule, csi);
                 // Each item's per-code value is merged straight away, so the running totals for a
                 // code include every item processed so far.
-                ProcessResult(context, result, CostScheduleType.Direct, csi);
+                ProcessResult(context, result, CostScheduleType.DirectCostSchedule, csi);
                 if (dcsItemsLeftToCalculate-- % 100 == 0) Log.Verbose("CodeSetResourceUsage - Calculate - {remainingDCSItemsToCalculate} Direct Schedule Items remaining to Calculate", dcsItemsLeftToCalculate);
             }
 
             dcsItemsLeftToCalculate = overheadCostScheduleItemsToCalculate.Length;
             foreach (var csi in overheadCostScheduleItemsToCalculate)
             {
-                var result = ProcessScheduleItem(context, CostScheduleType.Overhead, csi);
-                ProcessResult(context, result, CostScheduleType.Overhead, csi);
+                var result = ProcessScheduleItem(context, CostScheduleType.OverheadCostSchedule, csi);
+                ProcessResult(context, result, CostScheduleType.OverheadCostSchedule, csi);
                 if (dcsItemsLeftToCalculate-- % 100 == 0) Log.Verbose("CodeSetResourceUsage - Calculate - {remainingDCSItemsToCalculate} Overhead Schedule Items remaining to Calculate", dcsItemsLeftToCalculate);
             }
 
@@ -128,7 +130,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
                     // The per-item usage for a new code is taken from whichever schedule usage
                     // matches this pass. It is keyed by the usage items' Id, while the merge path
                     // keys by the schedule item's Id.
-                    var scheduleItemResourceUsage = costScheduleType == CostScheduleType.Direct
+                    var scheduleItemResourceUsage = costScheduleType == CostScheduleType.DirectCostSchedule
                         ? codeUsage.DirectCostScheduleUsage.Items.Values.ToDictionaryWithCapacity(cs => cs.Id, cs => cs.ResourceUsage)
                         : codeUsage.OverheadCostScheduleUsage.Items.Values.ToDictionaryWithCapacity(cs => cs.Id, cs => cs.ResourceUsage);
 
@@ -169,13 +171,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
 
             // The schedule usage is looked up by line number, but the result is stored by item Id.
             // Nothing is recorded when the code has no usage for this item's line.
-            if (costScheduleType == CostScheduleType.Direct && codeUsage.DirectCostScheduleUsage.Items.ContainsKey(item.LineNumber))
+            if (costScheduleType == CostScheduleType.DirectCostSchedule && codeUsage.DirectCostScheduleUsage.Items.ContainsKey(item.LineNumber))
                 if (existingCode.ScheduleItemResourceUsage.ContainsKey(item.Id))
                     existingCode.ScheduleItemResourceUsage[item.Id].AddQuantities(new[] { codeUsage.DirectCostScheduleUsage.Items[item.LineNumber].ResourceUsage }, 1M);
                 else
                     existingCode.ScheduleItemResourceUsage[item.Id] = new ResourceUsage(new[] { codeUsage.DirectCostScheduleUsage.Items[item.LineNumber].ResourceUsage }, 1M);
 
-            if (costScheduleType == CostScheduleType.Overhead && codeUsage.OverheadCostScheduleUsage.Items.ContainsKey(item.LineNumber))
+            if (costScheduleType == CostScheduleType.OverheadCostSchedule && codeUsage.OverheadCostScheduleUsage.Items.ContainsKey(item.LineNumber))
                 if (existingCode.ScheduleItemResourceUsage.ContainsKey(item.Id))
                     existingCode.ScheduleItemResourceUsage[item.Id].AddQuantities(new[] { codeUsage.OverheadCostScheduleUsage.Items[item.LineNumber].ResourceUsage }, 1M);
                 else
@@ -223,7 +225,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
         private List<Task<CodeSetCodeAllocationValue>> GetCalculateTasks(CodeSetResourceUsageCalculatorContext context, IEnumerable<ICostScheduleItem> costScheduleItems, CostScheduleType costScheduleType)
         {
             var csiTasks = new List<Task<CodeSetCodeAllocationValue>>();
-            csiTasks.AddRange(costScheduleItems.Where(csi => csi.Mode != CostScheduleItemMode.Delete).Select(csi => Calretec.ExpertEstimation.Utils.ServerTaskHelpers.RunExceptionHandledTask<CodeSetCodeAllocationValue>(() => ProcessScheduleItem(context, costScheduleType, csi))));
+            csiTasks.AddRange(costScheduleItems.Where(csi => csi.Mode != CostScheduleItemMode.TextOnly).Select(csi => Calretec.ExpertEstimation.Utils.ServerTaskHelpers.RunExceptionHandledTask<CodeSetCodeAllocationValue>(() => ProcessScheduleItem(context, costScheduleType, csi))));
             return csiTasks;
         }
 
@@ -246,14 +248,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
 
             var dcsi = csi as IDirectCostScheduleItem;
             var csiSpreadResult = context.GetSpreadResultForScheduleItemId(csi.Id);
-            var csiResult = costScheduleType == CostScheduleType.Direct ? context.GetDirectCostItemCalculationResultForScheduleItemId(csi.Id) : context.GetOverheadCostItemCalculationResultForScheduleItemId(csi.Id);
+            var csiResult = costScheduleType == CostScheduleType.DirectCostSchedule ? context.GetDirectCostItemCalculationResultForScheduleItemId(csi.Id) : context.GetOverheadCostItemCalculationResultForScheduleItemId(csi.Id);
 
             // Overhead items without a result are skipped. So are direct items that have no spread
             // result or whose spread result is a summation. Only the remaining direct items go on,
             // using an empty result.
             if (csiResult == null)
             {
-                if (costScheduleType == CostScheduleType.Overhead || csiSpreadResult == null || csiSpreadResult.IsSummation)
+                if (costScheduleType == CostScheduleType.OverheadCostSchedule || csiSpreadResult == null || csiSpreadResult.IsSummation)
                     return itemCodeSetUsage;
 
                 csiResult = CreateEmptyCostScheduleItemResult(dcsi);
@@ -261,7 +263,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
 
             // Holds one item-level accumulator per code already in itemCodeSetUsage, chained onto
             // the direct or overhead usage that matches this pass.
-            var csiUsages = itemCodeSetUsage.CodeUsage.Values.ToDictionaryWithCapacity(cu => cu.Id, cu => new CostScheduleItemCodeAllocationValue(csi, costScheduleType == CostScheduleType.Direct ? cu.DirectCostScheduleUsage : cu.OverheadCostScheduleUsage));
+            var csiUsages = itemCodeSetUsage.CodeUsage.Values.ToDictionaryWithCapacity(cu => cu.Id, cu => new CostScheduleItemCodeAllocationValue(csi, costScheduleType == CostScheduleType.DirectCostSchedule ? cu.DirectCostScheduleUsage : cu.OverheadCostScheduleUsage));
             var allocationStack = new Stack<CodeAllocation[]>();
             var allocations = context.Allocations.GetCostScheduleItemAllocations(csiResult.Id, costScheduleType);
             // The item's own allocations sit at the bottom of the stack. Allocations pushed later
@@ -274,12 +276,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
 
             // Headers, other non-item types and summation items add no resource usage of their
             // own.
-            if (csiResult.ItemType != CostScheduleItemType.Item || csiResult.IsSummation)
+            if (csiResult.ItemType != CostScheduleItemType.Contributing || csiResult.IsSummation)
                 return itemCodeSetUsage;
 
             // For a direct item hidden by itself or an ancestor, the sell rates are set to null,
             // and ProcessResource then allocates cost only, with no income.
-            var effectiveParentSellRates = costScheduleType == CostScheduleType.Direct && topLevelResourceSellRates != null && IsCostScheduleItemHidden(dcsi, context.DirectCostScheduleItemsById) ? null : topLevelResourceSellRates;
+            var effectiveParentSellRates = costScheduleType == CostScheduleType.DirectCostSchedule && topLevelResourceSellRates != null && IsCostScheduleItemHidden(dcsi, context.DirectCostScheduleItemsById) ? null : topLevelResourceSellRates;
             var parentItemContext = new CodeSetResourceUsageCalculatorEffectiveParentItemContext(csi, csiResult, csiSpreadResult);
 
             ProcessScheduleResource(context, csi, allocationStack, csiUsages, csiResult, effectiveParentSellRates, costScheduleType, csiResult.LineNumber, projectMessages, parentItemContext);
@@ -287,7 +289,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
             // A direct item that names a matrix item is spread from that matrix's template.
             // Otherwise the item's own cost estimate lines are used. The item's own resource has
             // already been handled just above in either case.
-            if (costScheduleType == CostScheduleType.Direct && dcsi != null && dcsi.MatrixItemIdentifier != null)
+            if (costScheduleType == CostScheduleType.DirectCostSchedule && dcsi != null && dcsi.MatrixItemIdentifier != null)
                 ProcessScheduleMatrixItem(context, dcsi, csiUsages, allocationStack, effectiveParentSellRates, costScheduleType, csiResult.LineNumber, projectMessages, parentItemContext);
             else
                 ProcessScheduleCostEstimate(context, csiResult, csiUsages, csi, allocationStack, effectiveParentSellRates, costScheduleType, csiResult.LineNumber, projectMessages, parentItemContext);
@@ -409,7 +411,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
         private void ProcessScheduleMatrixItem(CodeSetResourceUsageCalculatorContext context, IDirectCostScheduleItem dcsi, Dictionary<Guid, CostScheduleItemCodeAllocationValue> csiUsages, Stack<CodeAllocation[]> allocationStack, IDictionary<Guid, decimal> resourceSellRates, CostScheduleType costScheduleType, int scheduleLineNumber, List<ProjectMessage> projectMessages, CodeSetResourceUsageCalculatorEffectiveParentItemContext parentItemContext)
         {
             // process items with matrix
-            if (costScheduleType == CostScheduleType.Direct)
+            if (costScheduleType == CostScheduleType.DirectCostSchedule)
             {
                 if (dcsi.MatrixItemIdentifier != null)
                 {
@@ -450,14 +452,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
                 {
                     var misallocatedIncome = sellTotal * (1.0M - totalIncomeAllocated);
                     csiUsages[context.MisallocationCode.Id].ApplyIncome(csiResult.Id, misallocatedIncome);
-                    CreateProjectMessageForIncomeMisallocation(context, projectMessages, CostScheduleType.Direct, csiResult.LineNumber, misallocatedIncome);
+                    CreateProjectMessageForIncomeMisallocation(context, projectMessages, CostScheduleType.DirectCostSchedule, csiResult.LineNumber, misallocatedIncome);
                 }
 
                 if (totalIncomeAllocated > 1.0M)
                 {
                     var misallocatedIncome = sellTotal * -(totalIncomeAllocated - 1.0M);
                     csiUsages[context.MisallocationCode.Id].ApplyIncome(csiResult.Id, misallocatedIncome);
-                    CreateProjectMessageForIncomeMisallocation(context, projectMessages, CostScheduleType.Direct, csiResult.LineNumber, misallocatedIncome);
+                    CreateProjectMessageForIncomeMisallocation(context, projectMessages, CostScheduleType.DirectCostSchedule, csiResult.LineNumber, misallocatedIncome);
                 }
             }
             else
@@ -834,7 +836,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
         {
             if (amount != decimal.Zero)
             {
-                if (costScheduleType == CostScheduleType.Direct)
+                if (costScheduleType == CostScheduleType.DirectCostSchedule)
                     projectMessages.Add(new CodeSetMisallocatedDirectScheduleCostProjectMessage(context.CodeSet.Name, context.CodeSet.Id, scheduleLineNumber));
                 else
                     projectMessages.Add(new CodeSetMisallocatedOverheadScheduleCostProjectMessage(context.CodeSet.Name, context.CodeSet.Id, scheduleLineNumber));
@@ -845,7 +847,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
         {
             if (amount != decimal.Zero)
             {
-                if (costScheduleType == CostScheduleType.Direct)
+                if (costScheduleType == CostScheduleType.DirectCostSchedule)
                     projectMessages.Add(new CodeSetMisallocatedDirectScheduleIncomeProjectMessage(context.CodeSet.Name, context.CodeSet.Id, scheduleLineNumber));
                 else
                     projectMessages.Add(new CodeSetMisallocatedOverheadScheduleIncomeProjectMessage(context.CodeSet.Name, context.CodeSet.Id, scheduleLineNumber));

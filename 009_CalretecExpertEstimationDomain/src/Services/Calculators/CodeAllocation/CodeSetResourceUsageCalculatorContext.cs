@@ -15,6 +15,9 @@ using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
+using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Interfaces.CodeSets;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
 {
@@ -35,7 +38,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
             IEnumerable<IOverheadCostScheduleItemCalculationResult> overheadCostScheduleItemResults,
             IEnumerable<IUpdatableResource> resources,
             IEnumerable<IResourceCalculationResult> resourceResults,
-            IDictionary<string, Matrix> matrices,
+            IDictionary<string, Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.Matrix> matrices,
             IDictionary<string, IMatrixCalculationResult> matrixResults,
             IDictionary<Guid, IDirectCostScheduleItemSpreadResult> spreadResultsByItemId,
             IList<ProjectMessage> projectMessages,
@@ -101,7 +104,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
         public IEnumerable<IUpdatableResource> Resources;
         public IDictionary<string, IResourceCalculationResult> ResourceResultsByName;
         public IDictionary<Guid, IResourceCalculationResultSummary> ResourceResultsById;
-        public IDictionary<string, Matrix> Matrices;
+        public IDictionary<string, Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.Matrix> Matrices;
         public IDictionary<string, IMatrixCalculationResult> MatrixResults;
         public IDictionary<Guid, IDirectCostScheduleItemSpreadResult> SpreadResultsByItemId;
         public IList<ProjectMessage> ProjectMessages;

@@ -1,6 +1,8 @@
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Entities.SpreadResultsAggregate;
+using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
 {

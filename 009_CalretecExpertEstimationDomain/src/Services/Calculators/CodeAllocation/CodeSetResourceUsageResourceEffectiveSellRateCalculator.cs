@@ -7,6 +7,7 @@ using Calretec.ExpertEstimation.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
 {
@@ -98,7 +99,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
 			// In every mode except recalculate-all, user-set sell rates go into results unchanged
 			// and are left out of the calculation. results.Add throws if the same id is added
 			// twice for the item.
-			if (context.ProjectSellRateMode != CalculateResourceSellRateMode.RecalculateSellRatesForAllResources)
+			if (context.ProjectSellRateMode != CalculateResourceSellRateMode.SellRatesOnResources)
 			{
 				// If not recalculating all sell rates, then just transfer all the existing sell rates to the results
 				foreach (var re in resourcesWithExistingSellRates)
@@ -176,7 +177,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
 	    {
 		    // In recalculate-all mode every rate is derived, so no margin is locked in and
 		    // costTotal is left unchanged.
-		    if (context.ProjectSellRateMode == CalculateResourceSellRateMode.RecalculateSellRatesForAllResources)
+		    if (context.ProjectSellRateMode == CalculateResourceSellRateMode.SellRatesOnResources)
 			    // No resources are truly set, as they are all recalculated
 			    return 0M;
 

@@ -1,5 +1,6 @@
 using Calretec.ExpertEstimation.Domain.Entities;
 using System;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
 {

@@ -2,6 +2,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
 {
     using Calretec.ExpertEstimation.Enums;
     using Calretec.ExpertEstimation.Interfaces;
+    using Calretec.ExpertEstimation.Interfaces.CodeSets;
 
     public class DirectCostEstimateLineAllocation : CodeAllocation
     {

@@ -5,6 +5,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocation
 
     using Calretec.ExpertEstimation.Domain.Entities;
     using Calretec.ExpertEstimation.Domain.Entities.SpreadResultsAggregate;
+    using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 
     public interface ICodeSetResourceUsageResourceEffectiveSellRateCalculator
     {

@@ -19,6 +19,7 @@ using Calretec.ExpertEstimation.Interfaces.CodeSets;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CodeSets;
 using Serilog;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 using static Calretec.ExpertEstimation.Domain.Enumerations.CodeAllocationCalculationTarget;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator
@@ -27,7 +28,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
     /// Runs for both code-allocation-only and all-allocation scheduled calculations.
     /// </summary>
     [Calculates(ScheduledCalculationType.CodeAllocation)]
-    [Calculates(ScheduledCalculationType.AllAllocation)]
+    [Calculates(ScheduledCalculationType.CodeAllocation)]
     public class CodeAllocationCalculatorDomainService : DomainServiceThatWritesAggregates, ICodeAllocationCalculatorDomainService, IDoCalculations
     {
         private readonly ICodeSetAllocationsRepository _codeSetAllocationsRepository;
@@ -124,13 +125,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
             var existingProjectMessages =
                 _projectMessagesQueryDomainService.GetProjectMessagesForSource(
                     projectId: scheduledCalculationContext.ProjectId,
-                    projectMessageSource: ProjectMessageSource.CodeAllocationCalculation);
+                    projectMessageSource: ProjectMessageSource.CodeSetAllocations);
             existingProjectMessages.Remove(pm => codeSetIdsThatWereCalculated.Contains(pm.EntityId) || pm is CodeAllocationCalculationExceptionProjectMessage);
             projectMessages.AddRange(existingProjectMessages);
 
             _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(
                 scheduledCalculationContext.ProjectId,
-                ProjectMessageSource.CodeAllocationCalculation, projectMessages.ToArray());
+                ProjectMessageSource.CodeSetAllocations, projectMessages.ToArray());
         }
 
         /// <summary>

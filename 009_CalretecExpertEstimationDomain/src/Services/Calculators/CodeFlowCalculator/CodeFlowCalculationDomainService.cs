@@ -18,6 +18,7 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces.CodeSets;
 using Calretec.ExpertEstimation.WebServices.Resource;
 using Serilog;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeFlowCalculator
 {

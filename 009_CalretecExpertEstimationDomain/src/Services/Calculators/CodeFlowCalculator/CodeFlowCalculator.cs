@@ -6,7 +6,6 @@ using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Domain.Entities.CashFlowResourceUsageAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.CashFlowResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.CodeSetAllocationAggregate;
-using Calretec.ExpertEstimation.Exceptions.CashFlow;
 using Calretec.ExpertEstimation.Exceptions.CodeFlow;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
@@ -207,7 +206,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeFlowCalculat
                 }
 
                 // For resources that have a defined ResourceType (all rate based resources)
-                if (resourceDto.ResourceType == ResourceType.None)
+                if (resourceDto.ResourceType == ResourceType.Group)
                 {
                     continue;
                 }
@@ -273,7 +272,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeFlowCalculat
                 }
 
                 // For resources that have a defined ResourceType (all rate based resources)
-                if (resourceDto.ResourceType == ResourceType.None)
+                if (resourceDto.ResourceType == ResourceType.Group)
                 {
                     continue;
                 }

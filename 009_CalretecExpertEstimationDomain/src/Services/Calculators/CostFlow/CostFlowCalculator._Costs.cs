@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+using System;
+using Calretec.ExpertEstimation.Extensions;
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CostFlow;
 
-using Dtos.Analysis.CostFlow;
+using Calretec.ExpertEstimation.Dtos.Analysis.CostFlow;
 using Extensions;
 
 public class CostFlowCalculator : ICostFlowCalculator

@@ -1,6 +1,9 @@
+using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Dtos.Analysis.CostFlow;
+using System;
+using System.Collections.Generic;
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CostFlow;
 
-using Dtos.Analysis.CostFlow;
 using Entities.CashFlowResultsAggregate;
 using Entities.CashFlowScenarioAggregate;
 using Interfaces;

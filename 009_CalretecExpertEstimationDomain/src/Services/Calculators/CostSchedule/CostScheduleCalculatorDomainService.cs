@@ -11,6 +11,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CostSchedule
     using Enums;
     using Entities.CostSchedule;
     using Utils;
+    using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
     public abstract class CostScheduleCalculatorDomainService : DomainServiceThatWritesAggregates
     {
@@ -188,7 +189,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CostSchedule
                 // Only included Cost lines that are not non-contributing formulas and that have a
                 // result count toward the heading. Other lines are ignored, not treated as zero.
                 var itemResults =
-                    headingItem.Value.Where(r => !r.ExcludedFromProject && r.ItemType == CostScheduleItemType.Cost && !r.IsNonContributingFormula)
+                    headingItem.Value.Where(r => !r.ExcludedFromProject && r.ItemType == CostScheduleItemType.Contributing && !r.IsNonContributingFormula)
                         .Where(r => resultLookup.ContainsKey(r.Id)).ToArray();
 
                 parentResultLookup.EstimatedTotal = itemResults.Sum(r => resultLookup[r.Id].EstimatedTotal.GetValueOrDefault());
@@ -226,7 +227,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CostSchedule
             // Only root items in NonResource mode, or contributing formulas, start a roll-up.
             // Other roots are not recalculated here. This line expects a Guid.Empty key to exist
             // whenever the dictionary is non-empty.
-            var nonResourceRootItems = itemsByParentId[Guid.Empty].Where(i => i.Mode == CostScheduleItemMode.NonResource || i.IsContributingFormula).OrderBy(i => i.LineNumber).ToArray();
+            var nonResourceRootItems = itemsByParentId[Guid.Empty].Where(i => i.Mode == CostScheduleItemMode.Standard || i.IsContributingFormula).OrderBy(i => i.LineNumber).ToArray();
             
             // Each root subtree runs in parallel. Subtrees must not share items, because results
             // are written without locking.
@@ -313,7 +314,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CostSchedule
             {
                 switch (item.ItemType)
                 {
-                    case CostScheduleItemType.Cost:
+                    case CostScheduleItemType.Contributing:
                         if (item.IsIncludedInCalculations(calculateUnfinishedItems))
                         {
                             summaryResult.EstimatedTotal = estimatedTotal;
@@ -326,7 +327,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CostSchedule
 
                         break;
 
-                    case CostScheduleItemType.Resource:
+                    case CostScheduleItemType.RateOnly:
                         // A resource line adds its own rate times its quantity on top of any child
                         // totals. For example, rate 12 with quantity 5 adds 60.
                         estimatedTotal += summaryResult.EstimatedRate.GetValueOrDefault() * item.Quantity.GetValueOrDefault();
@@ -379,7 +380,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CostSchedule
                 return;
             }
 
-            var childrenToCalculate = childResults.Where(i => i.ItemType == CostScheduleItemType.Cost).ToArray();
+            var childrenToCalculate = childResults.Where(i => i.ItemType == CostScheduleItemType.Contributing).ToArray();
 
             itemResult.ResourceUsage.AddQuantities(childrenToCalculate.Select(r => r.ResourceUsage));
 
@@ -403,7 +404,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CostSchedule
                 return;
             }
 
-            var childrenToCalculate = childResults.Where(i => i.ItemType == CostScheduleItemType.Cost).ToArray();
+            var childrenToCalculate = childResults.Where(i => i.ItemType == CostScheduleItemType.Contributing).ToArray();
 
             itemResult.MatrixItemUsage.AddQuantities(childrenToCalculate.Select(r => r.MatrixItemUsage));
         }
@@ -437,9 +438,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CostSchedule
             // Later-mode items never start an exclusion of their own; they only inherit one from
             // above. Otherwise, an item is excluded if it is not included in calculations or is
             // not a Cost line.
-            if (item.Mode != CostScheduleItemMode.Later)
+            if (item.Mode != CostScheduleItemMode.TextOnly)
             {
-                if (!item.IsIncludedInCalculations(calculateUnfinishedItems) || item.ItemType != CostScheduleItemType.Cost)
+                if (!item.IsIncludedInCalculations(calculateUnfinishedItems) || item.ItemType != CostScheduleItemType.Contributing)
                 {
                     isEffectivelyExcluded = true;
                 }
@@ -468,7 +469,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CostSchedule
         {
             // Counts only contributing, not-started lines that have a quantity. When unfinished
             // totals are calculated, lines with any resource usage are skipped.
-            return calculationResult.ItemState == CostScheduleItemState.NotStarted && calculationResult.Quantity != null &&
+            return calculationResult.ItemState == CostScheduleItemState.Unfinished && calculationResult.Quantity != null &&
                    contributingItemIds.Contains(calculationResult.Id) &&
                    (!calculateUnfinishedTotals || calculationResult.ResourceUsage.Resources.None());
         }

@@ -1,10 +1,12 @@
+using System;
+using System.Collections.Generic;
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CostSchedule;
 
 using Calculations.Calculators;
 using Calculations.Contexts;
 using Calculations.ExpressionLanguage.Functions;
-using Dtos.GlobalDefines;
-using Dtos.TakeOffSets.Query;
+using Calretec.ExpertEstimation.Dtos.GlobalDefines;
+using Calretec.ExpertEstimation.Dtos.TakeOffSets.Query;
 using Query;
 
 /// <summary>

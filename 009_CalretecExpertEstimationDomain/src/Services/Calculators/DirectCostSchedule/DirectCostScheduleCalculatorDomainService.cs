@@ -9,8 +9,6 @@ using Calretec.ExpertEstimation.Domain.CalculationContexts;
 using Calretec.ExpertEstimation.Domain.Calculators;
 using Calretec.ExpertEstimation.Domain.Checks.CostScheduleItems.Direct;
 using Calretec.ExpertEstimation.Domain.Checks.MatrixItems;
-using Calretec.ExpertEstimation.Domain.Dtos.CostScheduleItems.Direct;
-using Calretec.ExpertEstimation.Domain.Dtos.CostSchedules.Direct;
 using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleCalculationResultsAggregate;
@@ -43,6 +41,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.DirectCostSchedule
 {
@@ -227,7 +226,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.DirectCostSchedu
             UnitOfWork.AddProjectMessageUpdateCallback(() =>
             {
                 var projectMessagesFromDDatabase = _projectMessagesQueryDomainService
-                    .GetProjectMessagesForSources(projectId, new[] { ProjectMessageSource.DirectCostSchedule, ProjectMessageSource.DirectCostScheduleCalculation });
+                    .GetProjectMessagesForSources(projectId, new[] { ProjectMessageSource.DirectCostSchedule, ProjectMessageSource.DirectCostSchedule });
 
                 var lineNumbersBeingCalculated = itemsToCalculate
                     .Select(i => i.LineNumber)
@@ -247,7 +246,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.DirectCostSchedu
                     .ToArray();
 
                 var calculationMessagesThatNoLongerApply = projectMessagesFromDDatabase
-                    .Where(pm => pm.Source == ProjectMessageSource.DirectCostScheduleCalculation && itemIdsBeingCalculated.Contains(pm.EntityId))
+                    .Where(pm => pm.Source == ProjectMessageSource.DirectCostSchedule && itemIdsBeingCalculated.Contains(pm.EntityId))
                     .ToArray();
 
                 // Remove everything that contains line numbers or is for DirectCostScheduleCalculation
@@ -264,8 +263,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.DirectCostSchedu
 
                 // Messages are split by source so that each source's stored set is replaced in
                 // full by what this pass produced plus what was carried over.
-                var directCalculationProjectMessages = projectMessages.Where(p => p.Source == ProjectMessageSource.DirectCostScheduleCalculation).ToArray();
-                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.DirectCostScheduleCalculation, directCalculationProjectMessages);
+                var directCalculationProjectMessages = projectMessages.Where(p => p.Source == ProjectMessageSource.DirectCostSchedule).ToArray();
+                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.DirectCostSchedule, directCalculationProjectMessages);
                 _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.DirectCostSchedule, projectMessages.Except(directCalculationProjectMessages).ToArray());
             });
         }
@@ -416,7 +415,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.DirectCostSchedu
         /// heading totals but are not returned.
         /// </summary>
         private List<IDirectCostScheduleItemCalculationResult> Calculate(ProjectScheduledCalculationContext scheduledCalculationContext,
-            DirectCostSchedule directCostSchedule,
+            Entities.DirectCostScheduleAggregate.DirectCostSchedule directCostSchedule,
             IReadOnlyCollection<IResourceCalculationResult> resourceResults,
             IDictionary<string, IMatrixCalculationResult> matrixItemsByMatrixNameAndLocation,
             ConcurrentBag<ProjectMessage> projectMessages,
@@ -490,7 +489,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.DirectCostSchedu
             SetEffectiveExclusion(itemsByParentIdToCalculate, allResultsById, context.CalculateUnfinishedItems);
 
             var itemIdsWithResults = directCostSchedule.ItemsById.Values
-                .Where(i => i.Mode != CostScheduleItemMode.CostExcluded &&
+                .Where(i => i.Mode != CostScheduleItemMode.TextOnly &&
                             ((project.CalculateUnfinishedTotals || i.ItemState != CostScheduleItemState.Unfinished) && i.IsContributingItem)
                             || i.IsHeaderItem(itemsByParentId)).Select(i => i.Id)
                 .ToArray();
@@ -513,7 +512,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.DirectCostSchedu
                         return false;
                     }
 
-                    if (item.Mode != CostScheduleItemMode.CostIncluded && !item.IsContributingFormula)
+                    if (item.Mode != CostScheduleItemMode.Standard && !item.IsContributingFormula)
                     {
                         // If the item doesn't contribute then we cant show the warning
                         return false;
@@ -734,7 +733,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.DirectCostSchedu
             // The message is raised only when at least one item could contribute cost and the
             // total excluding hidden items is zero. A schedule with no contributing items stays
             // silent.
-            if (directCostScheduleItems.Any(csi=>csi.Mode == CostScheduleItemMode.CostIncluded||csi.IsContributingFormula) && directTotalExcludingHidden.IsZero())
+            if (directCostScheduleItems.Any(csi=>csi.Mode == CostScheduleItemMode.Standard||csi.IsContributingFormula) && directTotalExcludingHidden.IsZero())
             {
                 projectMessages.Add(new DirectTotalOfZeroProjectMessage(projectId));
             }

@@ -19,21 +19,19 @@ using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleCalculationResul
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Resource;
 using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Facts.Calculations;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Services.Calculators.Resource;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
-using Calretec.ExpertEstimation.Calculations.Facts;
-using Calretec.ExpertEstimation.Domain.Domain;
 using Calretec.ExpertEstimation.Domain.Entities.CashFlowScenarioAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 using Calretec.ExpertEstimation.Domain.Facts.Escalation;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Utils;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Escalation
 {
-  [Calculates(ScheduledCalculationType.EscalationResults)]
+  [Calculates(ScheduledCalculationType.Escalation)]
   public class EscalationCalculationDomainService : DomainServiceThatWritesAggregates,
     IDoCalculations
   {
@@ -437,7 +435,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Escalation
       // Only Adjusted or AdjustedAndLinked lines that also have a calculation result are
       // considered. They are ordered by line number so formulas run in sheet order.
       var adjustedItemsInLineNumberOrder = directCostScheduleItems
-        .Where(i => (i.Mode == CostScheduleItemMode.Adjusted || i.Mode == CostScheduleItemMode.AdjustedAndLinked)
+        .Where(i => (i.Mode == CostScheduleItemMode.Standard || i.Mode == CostScheduleItemMode.Standard)
                     && itemResultsById.ContainsKey(i.Id))
         .OrderBy(i => i.LineNumber)
         .ToArray();
@@ -477,7 +475,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Escalation
       IDictionary<Guid, IOverheadCostScheduleItemCalculationResult> itemResultsById)
     {
       var adjustedItemsInLineNumberOrder = overheadCostScheduleItems
-        .Where(i => (i.Mode == CostScheduleItemMode.Adjusted || i.Mode == CostScheduleItemMode.AdjustedAndLinked)
+        .Where(i => (i.Mode == CostScheduleItemMode.Standard || i.Mode == CostScheduleItemMode.Standard)
                     && itemResultsById.ContainsKey(i.Id))
         .OrderBy(i => i.LineNumber)
         .ToArray();
@@ -569,7 +567,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Escalation
       // Only top-level AdjustedAndLinked lines and contributing formulas are rolled up. Each
       // subtree is processed in parallel with the others.
       itemsByParentId[Guid.Empty]
-        .Where(i => i.Mode == CostScheduleItemMode.AdjustedAndLinked || i.IsContributingFormula)
+        .Where(i => i.Mode == CostScheduleItemMode.Standard || i.IsContributingFormula)
         .OrderBy(i => i.LineNumber).ToArray().ExecuteAsParallelForEach(item =>
         {
           CalculateItemTotal(item, itemsByParentId, allResults, calculateUnfinishedItems);
@@ -590,7 +588,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Escalation
           // Every heading must have an entry in the lookup, otherwise this throws.
           var headingResult = resultLookup[heading.Key.Id];
           var childResults = heading.Value.Where(r =>
-              !r.ExcludedFromProject && r.ItemType == CostScheduleItemType.CostEstimate &&
+              !r.ExcludedFromProject && r.ItemType == CostScheduleItemType.Contributing &&
               !r.IsNonContributingFormula && resultLookup.ContainsKey(r.Id))
             .Select(c => resultLookup[c.Id]);
 
@@ -627,8 +625,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Escalation
       {
         // Only Final or Revised children are walked, unless unfinished totals are requested.
         var includedChildItems = childItems
-          .Where(i => (i.ItemState == CostScheduleItemState.Final ||
-                       i.ItemState == CostScheduleItemState.Revised)
+          .Where(i => (i.ItemState == CostScheduleItemState.Finished ||
+                       i.ItemState == CostScheduleItemState.Check)
                       || calculateUnfinishedItems)
           .OrderBy(i => i.LineNumber).ToArray();
 
@@ -657,7 +655,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Escalation
 
       // Only included cost-estimate items take the rolled-up total. Other included types keep
       // their own value.
-      if (item.ItemType == CostScheduleItemType.CostEstimate &&
+      if (item.ItemType == CostScheduleItemType.Contributing &&
           item.IsIncludedInCalculations(calculateUnfinishedItems))
       {
         result.ItemTotalResourceEscalationValues = totalItemResourceEscalationValues;

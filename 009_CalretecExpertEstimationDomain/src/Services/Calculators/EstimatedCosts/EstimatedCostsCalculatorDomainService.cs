@@ -1,6 +1,3 @@
-using Calretec.ExpertEstimation.Domain.Common;
-using Calretec.ExpertEstimation.Domain.Common.Job;
-using Calretec.ExpertEstimation.Calculations.Calculators.EstimatedCosts;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.EscalationAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.EstimatedCostsAggregate;
@@ -18,10 +15,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Attributes;
-using Calretec.ExpertEstimation.Domain.Common.DomainFacts;
 using Calretec.ExpertEstimation.Domain.Facts.EstimatedCosts;
 using Calretec.ExpertEstimation.Domain.Entities.MarginSettingsAggregate;
 using Calretec.ExpertEstimation.Calculations.Calculators.ProjectSummary;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.EstimatedCosts
 {
@@ -174,7 +171,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.EstimatedCosts
         {
             return Enum.GetValues(typeof(ResourceType))
                 .Cast<ResourceType>()
-                .Where(i => i != ResourceType.Invalid)
+                .Where(i => i != ResourceType.Group)
                 .ToDictionaryWithCapacity(i => i, i => (decimal?)null);
         }
     }

@@ -28,10 +28,11 @@ using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.Dtos.Matrices;
 using Calretec.ExpertEstimation.Dtos.GlobalDefines;
 using Calretec.ExpertEstimation.Dtos.TakeOffSets.Query;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Matrix
 {
-    [Calculates(ScheduledCalculationType.MatrixCalculation)]
+    [Calculates(ScheduledCalculationType.MatrixItems)]
     public class MatrixCalculatorDomainService : DomainServiceThatWritesAggregates, IMatrixCalculatorDomainService, IDoCalculations
     {
         private readonly IGlobalDefineListRepository _globalDefineListRepository;
@@ -159,14 +160,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Matrix
                 UnitOfWork.AddProjectMessageUpdateCallback(() =>
                 {
                     IList<ProjectMessage> matrixProjectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(scheduledCalculationContext.ProjectId,
-                        ProjectMessageSource.MatrixCalculation);
+                        ProjectMessageSource.MatrixItem);
                     // Old messages about the items just recalculated are discarded, because this
                     // run's messages for them are already in projectMessages. Messages for items
                     // outside this run are kept and merged in.
                     matrixProjectMessages.Remove(pm => itemsToCalculate.Any(x => x.Value.Any(mi => mi.Id == pm.EntityId)));
                     projectMessages.AddRange(matrixProjectMessages);
                     _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(scheduledCalculationContext.ProjectId,
-                        ProjectMessageSource.MatrixCalculation, projectMessages.ToArray());
+                        ProjectMessageSource.MatrixItem, projectMessages.ToArray());
                 }
                     );
 

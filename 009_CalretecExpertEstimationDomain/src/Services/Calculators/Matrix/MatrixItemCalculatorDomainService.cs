@@ -6,7 +6,6 @@ using Calretec.ExpertEstimation.Calculations.Results;
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesCalculationResultsAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.MatrixWorkspacesAggregate;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;

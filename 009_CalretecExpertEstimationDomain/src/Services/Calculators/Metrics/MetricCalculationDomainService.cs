@@ -39,6 +39,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Metrics
 {
@@ -47,7 +48,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Metrics
 	/// metrics it runs the calculation sheet against the project's cost schedules, margins,
 	/// resources and code sets. It then stores the totals and replaces the metric warnings.
 	/// </summary>
-	[Calculates(ScheduledCalculationType.Metric)]
+	[Calculates(ScheduledCalculationType.Metrics)]
 	public class MetricCalculationDomainService : DomainServiceThatWritesAggregates, IDoCalculations
 	{
 		#region Fields
@@ -141,7 +142,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Metrics
 		/// </summary>
 		public void Calculate(ProjectScheduledCalculationContext context)
 		{
-			var metrics = _metricsControllerService.GetForRead(context.ProjectId, noResultTrackingRequired: false);
+			var metrics = _metricsControllerService.GetForRead(context.ProjectId, false);
 			var metricResults = new List<IMetricCalculationSheetCalculationResultDomainModel>();
 
 			var metricProjectMessages = new List<ProjectMessage>();
@@ -249,13 +250,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Metrics
 		/// </summary>
 		IMetricCalculationSheetCalculationContext CreateCalculationSheetCalculationContext(Guid projectId, IMetricCalculationModel metric, IList<ProjectMessage> projectMessages)
 		{
-			var directCostSchedule = _directCostScheduleCalculationResultsRepository.GetForRead(projectId, noResultTrackingRequired: false);
+			var directCostSchedule = _directCostScheduleCalculationResultsRepository.GetForRead(projectId, false);
 			var directCostScheduleResourceTypeTotals = GetResourceTypeTotals(directCostSchedule.ItemsById.Values);
-			var fullDirectCostSchedule = _directCostScheduleRepository.GetForRead(projectId, noResultTrackingRequired: false);
+			var fullDirectCostSchedule = _directCostScheduleRepository.GetForRead(projectId, false);
 
-			var overheadCostSchedule = _overheadCostScheduleCalculationResultsRepository.GetForRead(projectId, noResultTrackingRequired: false);
+			var overheadCostSchedule = _overheadCostScheduleCalculationResultsRepository.GetForRead(projectId, false);
 			var overheadCostScheduleResourceTypeTotals = GetResourceTypeTotals(overheadCostSchedule.ItemsById.Values);
-			var fullOverheadCostSchedule = _overheadCostScheduleRepository.GetForRead(projectId, noResultTrackingRequired: false);
+			var fullOverheadCostSchedule = _overheadCostScheduleRepository.GetForRead(projectId, false);
 
 			var hiddenItems = directCostSchedule.ItemsById.Values
 				.Where(r => r.IsHidden)
@@ -268,7 +269,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Metrics
 
 			var totalResourcesObscured = GetResourceTypeTotals(hiddenItems);
 
-			var marginSettings = _marginSettingsRepository.GetForRead(projectId, noResultTrackingRequired: false);
+			var marginSettings = _marginSettingsRepository.GetForRead(projectId, false);
 
 			// total of risks and opportunities
 			var riskAndOpportunities = marginSettings.ProjectMarginSettings.RiskAndOpportunities;
@@ -295,7 +296,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Metrics
 				premarginAdjustments.Sum(ro => ro.Other.GetValueOrDefault()));
 			var premarginAdjustmentTotal = premarginAdjustmentsResourceTypeDictionary.Sum(kvp => kvp.Value);
 
-			var project = _projectRepository.GetForRead(projectId, noResultTrackingRequired: false);
+			var project = _projectRepository.GetForRead(projectId, false);
 
 			var projectScheduleUserColumns = project
 				.ProjectUserColumns
@@ -307,7 +308,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Metrics
 				.ResourceUserColumns
 				.ToDictionaryWithCapacity(userDefinedColumn => userDefinedColumn.Id, userDefinedColumn => userDefinedColumn.Reference);
 
-			var projectResult = _projectResultRepository.GetForRead(projectId, noResultTrackingRequired: false);
+			var projectResult = _projectResultRepository.GetForRead(projectId, false);
 
 			var aggregateResourceUsage = new ResourceUsage();
 
@@ -322,7 +323,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Metrics
 				1m);
 
 			var resourcesById = ResourceCalculationModels(projectId);
-			var resourceCalculationResults = _resourceScheduleCalculationResultsRepository.GetForRead(projectId, noResultTrackingRequired: false)
+			var resourceCalculationResults = _resourceScheduleCalculationResultsRepository.GetForRead(projectId, false)
 				.ItemsById.Values.ToDictionaryWithCapacity(r => r.Id, r => (IResourceCalculationResultSummary)r);
 			var globalVariables1 = new Variables(
 				GetGlobalDefines(projectId),
@@ -338,7 +339,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Metrics
 						new MetricCostScheduleItemCalculationModel
 						{
 							Id = i.Id,
-							CostScheduleType = CostScheduleType.DirectCost,
+							CostScheduleType = CostScheduleType.DirectCostSchedule,
 							IsRoot = i.IsRoot,
 							Quantity = i.Quantity,
 							Unit = i.Unit,
@@ -354,7 +355,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Metrics
 							new MetricCostScheduleItemCalculationModel
 							{
 								Id = i.Id,
-								CostScheduleType = CostScheduleType.OverheadCost,
+								CostScheduleType = CostScheduleType.OverheadCostSchedule,
 								IsRoot = i.IsRoot,
 								Quantity = i.Quantity,
 								Unit = i.Unit,
@@ -365,14 +366,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Metrics
 			// therefore never given resource usage below.
 			var itemsToInclude = fullDirectCostSchedule
 				.ItemsById
-				.Values.Where(i => i.ItemType == CostScheduleItemType.Item)
+				.Values.Where(i => i.ItemType == CostScheduleItemType.Contributing)
 				.Select(i => i.Id).ToHashSet();
 
 			itemsToInclude.AddRange(
 				fullOverheadCostSchedule
 					.ItemsById
 					.Values
-					.Where(i => i.ItemType == CostScheduleItemType.Item)
+					.Where(i => i.ItemType == CostScheduleItemType.Contributing)
 					.Select(i => i.Id)
 				);
 
@@ -396,7 +397,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Metrics
 			// sequence, and it runs again on every enumeration.
 			IEnumerable<CodeSetDto> su4DtosWithResults =
 				_codeSetRepository
-					.GetForRead(projectId, noResultTrackingRequired: false)
+					.GetForRead(projectId, false)
 					.Items
 					.Select(codeSet => _codeSetDtoDomainService.ToCodeSetWithItemsAndAllocationResultsDto(
 							projectId,
@@ -422,8 +423,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Metrics
 				riskAndOpportunityTotal,
 				premarginAdjustmentsResourceTypeDictionary,
 				premarginAdjustmentTotal,
-                _estimatedCostsRepository.GetForRead(projectId, noResultTrackingRequired: false).ProjectEstimatedCosts.Total,
-				_marginResultsRepository.GetForRead(projectId, noResultTrackingRequired: false).ProjectMarginResults.MarginTotal,
+                _estimatedCostsRepository.GetForRead(projectId, false).ProjectEstimatedCosts.Total,
+				_marginResultsRepository.GetForRead(projectId, false).ProjectMarginResults.MarginTotal,
 				marginSettings.ProjectMarginSettings.PostMarginAdjustments.Sum(a => a.Amount.GetValueOrDefault()),
 				directCostSchedule.ProvisionalSumTotal,
 				projectResult.ProjectTotal.GetValueOrDefault(),
@@ -529,7 +530,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Metrics
 
 		Dictionary<Guid, IMetricResourceCalculationModel> ResourceCalculationModels(Guid projectId)
 		{
-			return _resourceRepository.GetForRead(projectId, noResultTrackingRequired: false)
+			return _resourceRepository.GetForRead(projectId, false)
 				.ItemsById.Values.Select(ResourceAsMetricResourceCalculationModel)
 				.ToDictionaryWithCapacity(resource => resource.Id);
 		}

@@ -38,10 +38,11 @@ using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.OverheadCostSchedule;
 using Calretec.ExpertEstimation.Utils;
 using Serilog;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSchedule
 {
-    [Attributes.Calculates(ScheduledCalculationType.OverheadCostScheduleCalculation)]
+    [Attributes.Calculates(ScheduledCalculationType.OverheadCostSchedule)]
     public class OverheadCostScheduleCalculatorDomainService : CostScheduleCalculatorDomainService, IOverheadCostScheduleCalculatorDomainService, IDoCalculations
     {
         private readonly IGlobalDefineListRepository _globalDefineListRepository;
@@ -201,7 +202,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
             // message update step and not inside this method.
             UnitOfWork.AddProjectMessageUpdateCallback(() =>
             {
-                List<ProjectMessage> calculationProjectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSources(projectId, ProjectMessageSource.OverheadCostSchedule_Exception, ProjectMessageSource.OverheadCostSchedule);
+                List<ProjectMessage> calculationProjectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSources(projectId, ProjectMessageSource.OverheadCostSchedule, ProjectMessageSource.OverheadCostSchedule);
 
                 int[] lineNumbersBeingCalculated = itemsToCalculate.Select(i => i.LineNumber).ToArray();
                 Guid[] itemIdsBeingCalculated = itemsToCalculate.Select(i => i.Id).ToArray();
@@ -233,7 +234,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
                 ProjectMessage[] thisCalculationProjectMessages = projectMessages.Where(p => p.Source == ProjectMessageSource.OverheadCostSchedule).ToArray();
 
                 _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.OverheadCostSchedule, thisCalculationProjectMessages);
-                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.OverheadCostSchedule_Exception, projectMessages.Except(thisCalculationProjectMessages).ToArray());
+                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.OverheadCostSchedule, projectMessages.Except(thisCalculationProjectMessages).ToArray());
             });
         }
 
@@ -391,7 +392,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
             // These are the ids that may keep a stored result when they were not recalculated:
             // included contributing lines (unfinished ones only when unfinished totals are on) and
             // header items.
-            Guid[] itemIdsWithResults = overheadCostSchedule.ItemsById.Values.Where(i => i.Mode != CostScheduleItemMode.Exclude && ((project.CalculateUnfinishedTotals || i.ItemState != CostScheduleItemState.Unfinished) && i.IsContributingItem) || i.IsHeaderItem(itemsByParentId)).Select(i => i.Id).ToArray();
+            Guid[] itemIdsWithResults = overheadCostSchedule.ItemsById.Values.Where(i => i.Mode != CostScheduleItemMode.TextOnly && ((project.CalculateUnfinishedTotals || i.ItemState != CostScheduleItemState.Unfinished) && i.IsContributingItem) || i.IsHeaderItem(itemsByParentId)).Select(i => i.Id).ToArray();
             // Stored results for lines not recalculated in this run are mixed in, so that parent
             // and heading totals see the whole schedule and not only the recalculated subset.
             var unidentifiedCurrentResults = currentResults.Where(r => !itemResults.ContainsKey(r.Id) && itemIdsWithResults.Contains(r.Id)).ToArray();
@@ -399,7 +400,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
             Dictionary<Guid, ICostScheduleItemCalculationResult> allResultsByIdIncludingUnidentifiedResults = combinedItemResults.ToDictionaryWithCapacity(r => r.Key, r => r.Value);
             // A parent with children whose own mode or formula adds resource quantities gets a
             // warning message. Its own cost is reported, not rejected.
-            IOverheadCostScheduleItem[] itemsThatHaveCosts = overheadCostSchedule.ItemsById.Values.Where(item => itemsByParentId.ContainsKey(item.Id) && (item.Mode == CostScheduleItemMode.AddCosts || item.IsContributingFormula) && allResultsByIdIncludingUnidentifiedResults.ContainsKey(item.Id) && allResultsByIdIncludingUnidentifiedResults[item.Id].ResourceUsage.ResourceQuantities.Any()).ToArray();
+            IOverheadCostScheduleItem[] itemsThatHaveCosts = overheadCostSchedule.ItemsById.Values.Where(item => itemsByParentId.ContainsKey(item.Id) && (item.Mode == CostScheduleItemMode.Standard || item.IsContributingFormula) && allResultsByIdIncludingUnidentifiedResults.ContainsKey(item.Id) && allResultsByIdIncludingUnidentifiedResults[item.Id].ResourceUsage.ResourceQuantities.Any()).ToArray();
 
             if (scheduledCalculationContext.CancellationToken.IsCancellationRequested) return null;
 
@@ -515,7 +516,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
                 {
                     // An invalid formula is reported, but the line is still calculated below with
                     // that formula instead of being skipped.
-                    var projectMessage = new OverheadCostScheduleExceptionProjectMessage(ProjectMessageSource.OverheadCostSchedule_Exception, formula.CalculationError.Format(), formula.CalculationError.InnermostExceptionMessage(), item.Id, item.LineNumber);
+                    var projectMessage = new OverheadCostScheduleExceptionProjectMessage(ProjectMessageSource.OverheadCostSchedule, formula.CalculationError.Format(), formula.CalculationError.InnermostExceptionMessage(), item.Id, item.LineNumber);
                     projectMessages.Add(projectMessage);
                 }
 

@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Calculations.Calculators;
-using Calretec.ExpertEstimation.Calculations.Models.Results.CostResults;
 using Calretec.ExpertEstimation.Domain.Attributes;
 using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
@@ -24,6 +23,7 @@ using Calretec.ExpertEstimation.Interfaces;
 using System;
 using System.Linq;
 using System.Threading;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.ProjectMargins
 {

@@ -1,6 +1,7 @@
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.Context;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Entities;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison
 {

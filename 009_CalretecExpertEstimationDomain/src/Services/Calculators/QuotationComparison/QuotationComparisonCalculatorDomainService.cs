@@ -15,13 +15,14 @@ using Calretec.ExpertEstimation.Exceptions.QuotationComparison;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.QuotationComparison;
 using Calretec.ExpertEstimation.Services.Calculators.QuotationComparison;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison
 {
     /// <summary>
     /// The attribute ties this service to quotation comparison scheduled calculations.
     /// </summary>
-    [Calculates(ScheduledCalculationType.QuotationComparisonCalculation)]
+    [Calculates(ScheduledCalculationType.QuotationComparisons)]
     public class QuotationComparisonCalculatorDomainService : DomainServiceThatWritesAggregates, IDoCalculations
     {
         private readonly IQuotationComparisonCalculationContextBuilder

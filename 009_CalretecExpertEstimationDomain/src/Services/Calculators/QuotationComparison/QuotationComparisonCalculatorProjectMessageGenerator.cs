@@ -7,6 +7,7 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes.QuotationComparison;
 using Calretec.ExpertEstimation.Services.Calculators.QuotationComparison;
+using Calretec.ExpertEstimation.Domain.Entities;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.Context;
 using Calretec.ExpertEstimation.Exceptions.QuotationComparison;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Models.Calculation.CalculationModelCollections;
 
 #endregion
 

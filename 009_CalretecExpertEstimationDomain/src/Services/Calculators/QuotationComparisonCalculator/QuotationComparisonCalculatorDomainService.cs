@@ -5,12 +5,11 @@ using System.Threading;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions;
 using Calretec.ExpertEstimation.Calculations.Results;
-using Calretec.ExpertEstimation.DataBaseEssentials;
 using Calretec.ExpertEstimation.Domain.Attributes;
 using Calretec.ExpertEstimation.Domain.CalculationContexts;
 using Calretec.ExpertEstimation.Domain.Entities.GlobalDefinesAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesCalculationResultsAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.QuotationComparionAggregate;
+using Calretec.ExpertEstimation.Domain.Entities.QuotationComparisonAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.QuotationComparisonCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisonQuotes;
 using Calretec.ExpertEstimation.Domain.Repositories;
@@ -20,6 +19,8 @@ using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparisonCalculator
 {
@@ -27,7 +28,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationCompari
     /// Runs when a CalculateQuotationComparison calculation is scheduled; rebuilds every
     /// comparison's quote results for one project and replaces the project's quote-result messages.
     /// </summary>
-    [Calculates(ScheduledCalculationType.CalculateQuotationComparison)]
+    [Calculates(ScheduledCalculationType.QuotationComparisons)]
     public class QuotationComparisonCalculatorDomainService : DomainServiceThatWritesAggregates, IDoCalculations
     {
         #region Declarations
@@ -93,7 +94,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationCompari
             if (cancelled) return;
             quotationResults.LastCalculated = DateTimeOffset.Now;
 
-            _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(scheduledCalculationContext.ProjectId, ProjectMessageSource.QuoteResults, messages.ToArray());
+            _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(scheduledCalculationContext.ProjectId, ProjectMessageSource.QuotationComparison, messages.ToArray());
             DomainFacts.Raise(new QuotationComparisonQuoteResultsCalculated(_projectId));
         }
 
@@ -152,7 +153,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationCompari
                 // CreateContext reloads variables, currencies and matrix results for every quote.
                 var context = CreateContext(resourceCalculationResults, quoteResources, isOriginalValueQuote, quoter, quotationComparison, GetQuoteTotal(quote.Id, previousQuotationResults.FirstOrDefault(i=>i.Id == quotationComparisonId)));
 
-                var quoteResults = _quotationComparisonQuoteCalculatorDomainService.Calculate(context, quote, ProjectMessageSource.QuoteResults, projectMessages);
+                var quoteResults = _quotationComparisonQuoteCalculatorDomainService.Calculate(context, quote, ProjectMessageSource.QuotationComparison, projectMessages);
                 quoteResult.QuoteResults.Add(quoteResults);
             }
 

@@ -2,15 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate.Context;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleCalculationResultsAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleCalculationResultsAggregate.Context;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions.Currencies;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes.BaseResource;
 using Calretec.ExpertEstimation.Services.Calculators.Resource;
+using Calretec.ExpertEstimation.ProjectMessageTypes;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Resource
 {

@@ -97,7 +97,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Resource
 
                 // Task resources are skipped, presumably because their carbon is counted through
                 // the resources they use.
-                if (((IResourceForAccumulatingUsage)calculatedResource).ResourceType == ResourceType.Task)
+                if (((IResourceForAccumulatingUsage)calculatedResource).ResourceType == ResourceType.Group)
                     continue;
 
                 // The first contributing resource's entry count is used as a starting capacity

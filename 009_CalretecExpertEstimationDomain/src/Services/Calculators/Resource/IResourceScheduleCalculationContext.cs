@@ -1,14 +1,10 @@
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions;
-using Calretec.ExpertEstimation.Domain.Constants;
-using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate.ResourceCalculators;
-using Calretec.ExpertEstimation.Domain.Queries;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using System;
 using System.Collections.Generic;
-using Calretec.ExpertEstimation.ProjectMessageTypes.MessageDisplayStrategy;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage;
 using Calretec.ExpertEstimation.Calculations.Contexts;
 

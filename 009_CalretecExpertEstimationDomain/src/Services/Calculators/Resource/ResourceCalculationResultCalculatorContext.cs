@@ -31,7 +31,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Resource
         public Dictionary<System.Guid, IResourceCalculationTemplate> ResourceCalculationTemplatesById { get; }
         public Variables ProjectVariables { get; }
         public IList<ProjectMessage> ResourceResultProjectMessages { get; }
-        public ProjectMessageSource ProjectMessageSource => ProjectMessageSource.ResourceCalculation;
+        public ProjectMessageSource ProjectMessageSource => ProjectMessageSource.Resources;
 
         /// <summary>
         /// Messages go straight into the list passed in, so its owner sees them without any extra

@@ -5,7 +5,6 @@ using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleCalculationResultsAggregate;
-using Calretec.ExpertEstimation.Domain.ValueObjects;
 using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
@@ -13,6 +12,7 @@ using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CostEstimate;
 using Calretec.ExpertEstimation.ProjectMessageTypes.Resource;
+using Calretec.ExpertEstimation.WebServices.Shared;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Resource
 {
@@ -157,7 +157,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Resource
                     // The line number and line id are included so the warning points to the calvetro
                     // line in the group's estimate.
                     scheduleCalculationContext.ResourceResultProjectMessages.Add(new CostEstimateLineResourceDoesNotExistProjectMessage(
-                        ProjectMessageSource.ResourceCalculation, ProjectMessageSource.ResourceCalculation,
+                        ProjectMessageSource.Resources, ProjectMessageSource.Resources,
                         calculatedResourceIdForLine.ToString(), line.LineNumber, groupResource.Id, groupResource.Name,
                         line.Id));
                     continue;

@@ -2,8 +2,6 @@ using Calretec.ExpertEstimation.Calculations.Contexts;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectResultsAggregate;
-using Calretec.ExpertEstimation.Dtos.ResourceFolders;
-using Calretec.ExpertEstimation.Enums.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using System;
@@ -120,7 +118,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Resource
 								.Union(NewResourceCalculationResultsById.Values).ToArray();
 		}
 
-		public ProjectMessageSource ProjectMessageSource => ProjectMessageSource.CostAndResources;
+		public ProjectMessageSource ProjectMessageSource => ProjectMessageSource.Resources;
 
 
 		public void AddProjectMessage(ProjectMessage message)

@@ -26,10 +26,11 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.GroupResources;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Resource;
 
-[Calculates(ScheduledCalculationType.ResourcesCalculation)]
+[Calculates(ScheduledCalculationType.Resources)]
 public class ResourcesCalculatorDomainService : DomainServiceThatWritesAggregates, IDoCalculations, IPastedResourceCalculator
 {
     private readonly IResultComparer<IBaseResourceCalculationResult> _baseResourceResultComparer;
@@ -166,7 +167,7 @@ public class ResourcesCalculatorDomainService : DomainServiceThatWritesAggregate
         {
             var activeProjectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSources(
                 scheduledCalculationContext.ProjectId,
-                [ProjectMessageSource.Resources, ProjectMessageSource.GroupResources]);
+                [ProjectMessageSource.Resources, ProjectMessageSource.Resources]);
             // Stored messages for any resource in this calculation set are removed by matching
             // either the invariant-culture name or the entity id, so the messages produced by this
             // run replace them instead of being duplicated.
@@ -186,9 +187,9 @@ public class ResourcesCalculatorDomainService : DomainServiceThatWritesAggregate
             // Messages are split by source because each source is replaced as a whole;
             // group-resource messages are stored under GroupResources and everything else under
             // Resources, and Except leaves no message in both.
-            var groupResourceProjectMessagesToStore = projectMessages.Where(p => p.Source == ProjectMessageSource.GroupResources).ToArray();
+            var groupResourceProjectMessagesToStore = projectMessages.Where(p => p.Source == ProjectMessageSource.Resources).ToArray();
             _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(scheduledCalculationContext.ProjectId,
-                ProjectMessageSource.GroupResources, groupResourceProjectMessagesToStore);
+                ProjectMessageSource.Resources, groupResourceProjectMessagesToStore);
             _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(
                 scheduledCalculationContext.ProjectId,
                 ProjectMessageSource.Resources, projectMessages.Except(groupResourceProjectMessagesToStore).ToArray());
@@ -314,7 +315,7 @@ public class ResourcesCalculatorDomainService : DomainServiceThatWritesAggregate
         // The result type of the old result chooses the comparer; both results are cast with as,
         // so a result whose runtime type does not match the chosen interface reaches the comparer
         // as null.
-        var comparer = old.ResourceType == ResourceType.GroupResource
+        var comparer = old.ResourceType == ResourceType.Group
             ? _groupResourceResultComparer.AreResultsDifferent(old as IGroupResourceCalculationResult,
                 current as IGroupResourceCalculationResult)
             : _baseResourceResultComparer.AreResultsDifferent(old as IBaseResourceCalculationResult,
@@ -329,12 +330,12 @@ public class ResourcesCalculatorDomainService : DomainServiceThatWritesAggregate
         // because duplicate keys are not allowed.
         return new Dictionary<Guid, ResourceType>
         {
-            {resourceSchedule.GetBaseFolderId(ResourceType.Dummy), ResourceType.Dummy},
-            {resourceSchedule.GetBaseFolderId(ResourceType.Man), ResourceType.Man},
-            {resourceSchedule.GetBaseFolderId(ResourceType.Machine), ResourceType.Machine},
+            {resourceSchedule.GetBaseFolderId(ResourceType.Other), ResourceType.Other},
+            {resourceSchedule.GetBaseFolderId(ResourceType.Labour), ResourceType.Labour},
+            {resourceSchedule.GetBaseFolderId(ResourceType.Plant), ResourceType.Plant},
             {resourceSchedule.GetBaseFolderId(ResourceType.Material), ResourceType.Material},
-            {resourceSchedule.GetBaseFolderId(ResourceType.Service), ResourceType.Service},
-            {resourceSchedule.GetBaseFolderId(ResourceType.GroupResource), ResourceType.GroupResource}
+            {resourceSchedule.GetBaseFolderId(ResourceType.Subcontract), ResourceType.Subcontract},
+            {resourceSchedule.GetBaseFolderId(ResourceType.Group), ResourceType.Group}
         };
     }
 }

@@ -16,6 +16,7 @@ using Calretec.ExpertEstimation.ProjectMessageTypes;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.ResourceTemplateCalculations
 {
@@ -117,7 +118,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.ResourceTemplate
 
 			// Both stages replace the messages for the same source; the shared list is passed to
 			// both, so the sheet stage's set also contains the calendar messages.
-			UpdateProjectMessages(scheduledCalculationContext.ProjectId, ProjectMessageSource.ResourceTemplatesCalculation, messages);
+			UpdateProjectMessages(scheduledCalculationContext.ProjectId, ProjectMessageSource.ResourceTemplates, messages);
 			DomainFacts.Raise(new ResourceCalculationSheetsCalculated(_projectId));
 		}
 
@@ -155,7 +156,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.ResourceTemplate
 
 			var messages = projectMessages.ToArray();
 
-			UpdateProjectMessages(_projectId, ProjectMessageSource.ResourceTemplatesCalculation, messages);
+			UpdateProjectMessages(_projectId, ProjectMessageSource.ResourceTemplates, messages);
 			DomainFacts.Raise(new ResourceTemplateCalendarCalculated(_projectId));
 			return false;
 		}
@@ -182,7 +183,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.ResourceTemplate
 				templateName,
 				classificationFactorLookups,
 				result.LineResults,
-				ProjectMessageSource.ResourceTemplatesCalculation,
+				ProjectMessageSource.ResourceTemplates,
 				projectMessages);
 		}
 

@@ -13,6 +13,7 @@ using Calretec.ExpertEstimation.ProjectMessageTypes.ServerPolicies;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.ServerPolicies
 {

@@ -180,7 +180,7 @@ public class DirectCostScheduleItemForSpread : IDirectScheduleItemForSpreadCalcu
     /// Standard items take the calculated total; other item types use quantity times the estimated
     /// rate. With no result or no quantity this gives zero.
     /// </summary>
-    private decimal GetEstimatedTotal() => (_entity.ItemType == CostScheduleItemType.Standard ? _result?.EstimatedTotal : _entity.Quantity * _result?.EstimatedRate) ?? decimal.Zero;
+    private decimal GetEstimatedTotal() => (_entity.ItemType == CostScheduleItemType.Contributing ? _result?.EstimatedTotal : _entity.Quantity * _result?.EstimatedRate) ?? decimal.Zero;
 
     /// <summary>
     /// Includes escalation, e.g. a calculated total of 1000 with escalation of 50 gives 1050.
@@ -255,7 +255,7 @@ public class DirectCostScheduleItemForSpread : IDirectScheduleItemForSpreadCalcu
     /// Built anew on every read, so changes to the returned dictionary are not kept.
     /// </summary>
     public IDictionary<ResourceType, decimal?> BaseResourceTypeTotals =>
-        ResourceTypeTotals.Where(kvp => kvp.Key != ResourceType.Escalation).ToDictionaryWithCapacity(k => k.Key, v => v.Value);
+        ResourceTypeTotals.Where(kvp => kvp.Key != ResourceType.Group).ToDictionaryWithCapacity(k => k.Key, v => v.Value);
 
     public IDictionary<ResourceType, decimal?> EscalationResourceTypeTotals => _escalationResourceTypeTotals;
 

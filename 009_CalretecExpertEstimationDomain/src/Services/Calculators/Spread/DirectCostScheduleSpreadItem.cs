@@ -4,6 +4,7 @@ using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
 {
@@ -30,13 +31,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
             // For Item lines the calculated total is used as is; for other types the total is
             // rebuilt as Quantity times EstimatedRate, so a quantity of 4 at a rate of 12.5 gives
             // 50.
-            EstimatedTotal = ItemType == CostScheduleItemType.Item ? itemResult.EstimatedTotal ?? 0 : Quantity * EstimatedRate;
+            EstimatedTotal = ItemType == CostScheduleItemType.Contributing ? itemResult.EstimatedTotal ?? 0 : Quantity * EstimatedRate;
 
             ResourceUsage = itemResult.ResourceUsage;
             // Pricelist totals are dropped here, so they never enter the base totals a spread
             // works from; the overhead snapshot keeps them.
             BaseResourceTypeTotals = itemResult.ResourceTypeTotals
-                .Where(r => r.Key != ResourceType.Pricelist)
+                .Where(r => r.Key != ResourceType.Group)
                 .ToDictionary(k => k.Key, v => v.Value);
 
             LineNumber = item.LineNumber;

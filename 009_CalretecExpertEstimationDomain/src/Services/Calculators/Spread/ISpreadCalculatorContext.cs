@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Calculations.Calculators;
 using Calretec.ExpertEstimation.Calculations.Contexts;
-using Calretec.ExpertEstimation.Calculations.Data;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions;
 using Calretec.ExpertEstimation.Calculations.Results;

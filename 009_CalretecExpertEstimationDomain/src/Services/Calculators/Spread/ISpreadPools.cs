@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Calretec.ExpertEstimation.Enums;
-using Calretec.ExpertEstimation.Utility;
 
 // ReSharper disable once CheckNamespace
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread

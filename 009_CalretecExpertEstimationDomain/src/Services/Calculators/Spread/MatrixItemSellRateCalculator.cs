@@ -13,6 +13,8 @@ using Calretec.ExpertEstimation.Dtos.Matrices;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
+using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
+using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
 {
@@ -151,7 +153,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
             if (itemsForSellRateCalculation.Any())
             {
                 DirectCostScheduleItemWithResults[] functionScheduleItems = itemsForSellRateCalculation
-                    .Where(i => i.Item.ItemType == CostScheduleItemType.Function)
+                    .Where(i => i.Item.ItemType == CostScheduleItemType.RateOnly)
                     .ToArray();
                 var rateScheduleItemCollemctionItems = itemsForSellRateCalculation
                     .Except(functionScheduleItems)
@@ -292,7 +294,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
             // than zero take part. A null calculated rate passes this filter but gives a null
             // term, which Sum skips, while its quantities still count in the total.
             var matrixItemForSellRateAppliedSellTotalsThatContainOneOrMoreRateItems = assignedMatrixItems
-                .Where(i => i.Value.Any(k => k.Item.ItemType == CostScheduleItemType.Rate) && matrixResultsByMatrixItemName[i.Key.MatrixItemName].CalculatedRate != default(decimal))
+                .Where(i => i.Value.Any(k => k.Item.ItemType == CostScheduleItemType.RateOnly) && matrixResultsByMatrixItemName[i.Key.MatrixItemName].CalculatedRate != default(decimal))
                 .ToArray();
 
             //Calculate Weighted Sell Rate for unallocated matrix items, using sum of sell totals/sum of rates
@@ -343,8 +345,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
 
         private bool ScheduleItemIsRateOnlyOrEquivalent(IDirectCostScheduleItem costScheduleItem, IMatrixItemCalculationResult matrixItemResult)
         {
-            return costScheduleItem.ItemType == CostScheduleItemType.Function ||
-                   (costScheduleItem.ItemType == CostScheduleItemType.Rate && !matrixItemResult.CalculatedRate.HasValue);
+            return costScheduleItem.ItemType == CostScheduleItemType.RateOnly ||
+                   (costScheduleItem.ItemType == CostScheduleItemType.RateOnly && !matrixItemResult.CalculatedRate.HasValue);
         }
 
         /// <summary>

@@ -153,7 +153,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
         /// <summary>
         /// Builds a new dictionary on every read and leaves out only the TypeEscalation key.
         /// </summary>
-        public IDictionary<ResourceType, decimal?> BaseResourceTypeTotals => ResourceTypeTotals.Where(kvp => kvp.Key != ResourceType.TypeEscalation).ToDictionaryWithCapacity(k => k.Key, k => k.Value);
+        public IDictionary<ResourceType, decimal?> BaseResourceTypeTotals => ResourceTypeTotals.Where(kvp => kvp.Key != ResourceType.Group).ToDictionaryWithCapacity(k => k.Key, k => k.Value);
         public IDictionary<ResourceType, decimal?> EscalationResourceTypeTotals => _escalationResourceTypeTotals;
         /// <summary>
         /// These stay empty, with no keys at all, when there is no escalation result.

@@ -3,6 +3,8 @@ using System.Linq;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
 {
@@ -24,7 +26,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
             EstimatedRate = itemResult.EstimatedRate ?? 0;
             // Same rule as for direct lines: Item lines take the calculated total, other types use
             // Quantity times EstimatedRate with nulls read as 0.
-            EstimatedTotal = ItemType == CostScheduleItemType.Item ? itemResult.EstimatedTotal ?? 0 : Quantity * EstimatedRate;
+            EstimatedTotal = ItemType == CostScheduleItemType.Contributing ? itemResult.EstimatedTotal ?? 0 : Quantity * EstimatedRate;
 
             ResourceUsage = itemResult.ResourceUsage;
             // Unlike direct lines, all resource types are copied, Pricelist included.

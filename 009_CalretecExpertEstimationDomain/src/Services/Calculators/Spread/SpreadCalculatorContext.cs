@@ -129,7 +129,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
 
         public SpreadCalculatorStep CurrentStep { get; set; }
 
-        public ProjectMessageSource ProjectMessageSource => ProjectMessageSource.CalculateSpread;
+        public ProjectMessageSource ProjectMessageSource => ProjectMessageSource.Spread;
 
         public void AddProjectMessage(ProjectMessage message)
         {

@@ -4,8 +4,6 @@ using System.Linq;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions;
-using Calretec.ExpertEstimation.Calculations.Results.Spread;
-using Calretec.ExpertEstimation.CalculationTypes.Calculators.Spread;
 using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.EscalationAggregate;
@@ -32,10 +30,11 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
 {
-    [Attributes.Calculates(ScheduledCalculationType.SpreadCalculatorDomainService)]
+    [Attributes.Calculates(ScheduledCalculationType.Spread)]
     public class SpreadCalculatorDomainService : DomainServiceThatWritesAggregates, IDoCalculations
     {
         private readonly IProjectRepository _projectRepository;
@@ -157,7 +156,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
             // A project message can block this calculator by listing it in CalculationsPrevented.
             // When any message does, the run stops before computing anything, and both the stored
             // spread results and this calculator's own messages stay unchanged.
-            if (_projectMessagesQueryDomainService.GetProjectMessages(projectId).Any(pm => pm.CalculationsPrevented.Contains(ScheduledCalculationType.SpreadCalculatorDomainService)))
+            if (_projectMessagesQueryDomainService.GetProjectMessages(projectId).Any(pm => pm.CalculationsPrevented.Contains(ScheduledCalculationType.Spread)))
             {
                 return;
             }
@@ -231,7 +230,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
             // raised none.
             UnitOfWork.AddProjectMessageUpdateCallback(() =>
                 _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId,
-                    ProjectMessageSource.SpreadCalculator,
+                    ProjectMessageSource.Spread,
                     spreadContext.ProjectMessages.ToArray()));
         }
 

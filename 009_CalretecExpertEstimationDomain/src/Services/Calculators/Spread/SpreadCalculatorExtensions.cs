@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SmartAssembly.Attributes;
+using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
 {
@@ -27,7 +28,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
             return directCostScheduleItems.Where(item => IsDirectItemValidForSpread(item, scheduleIdsAssignedToGroups))
                 .OrderByDescending(item => item.NominationType != ApplicationNominationType.None) // This puts nominated items at the beginning before any additional sorting
                 .ThenByDescending(item => item.LockedSellRate != null)
-                .ThenByDescending(item => item.ItemType == CostScheduleItemType.Provisional)
+                .ThenByDescending(item => item.ItemType == CostScheduleItemType.Contributing)
                 .ThenByDescending(item => Math.Abs(item.Quantity.GetValueOrDefault()))
                 .ThenBy(item => item.LineNumber)
                 .Select(item => item.Id).ToHashSet();

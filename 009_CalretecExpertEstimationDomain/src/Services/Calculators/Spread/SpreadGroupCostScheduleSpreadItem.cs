@@ -50,7 +50,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
                 .Where(item => !item.DirectCostSpreadItem.ExcludedFromProject
                                && item.DirectCostSpreadItem.IsIncluded
                                && !item.DirectCostSpreadItem.Quantity.IsZero()
-                               && item.DirectCostSpreadItem.NominationType == NominationType.Cost)
+                               && item.DirectCostSpreadItem.NominationType == NominationType.Rate)
                 .ToArray();
 
             // The first item is taken from all grouped items, not only the included ones, so a
@@ -63,7 +63,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
             // Totals use plain items only. Other item types remain in the group schedule and in
             // its resource usage, and still get the pool override, but they add nothing to
             // quantities, amounts or type totals.
-            _contributingItemsById = GroupCostSchedule.Where(i => i.DirectCostSpreadItem.ItemType == CostScheduleItemType.PlainItem).ToArray();
+            _contributingItemsById = GroupCostSchedule.Where(i => i.DirectCostSpreadItem.ItemType == CostScheduleItemType.Contributing).ToArray();
             ResourceUsage = new ResourceUsage(GroupCostSchedule.Select(i => i.DirectCostSpreadItem.ResourceUsage),
                 decimal.One);
             // Each type dictionary keys on the union of resource types found on any plain item. A
@@ -138,7 +138,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
 
         public ResourceUsage ResourceUsage { get; }
 
-        public CostScheduleItemState ItemState => CostScheduleItemState.Default;
+        public CostScheduleItemState ItemState => CostScheduleItemState.Unfinished;
 
         public IDictionary<ResourceType, decimal?> ResourceTypeTotalsExcludingEscalation => _combinedTypeTotalsExcludingEscalation;
 
@@ -258,7 +258,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
         /// </summary>
         public IDictionary<Guid, string> UserColumnValues => _firstItem?.DirectCostSpreadItem.UserColumnValues ?? new Dictionary<Guid, string>();
 
-        public CostScheduleItemWeighting ItemWeighting => CostScheduleItemWeighting.None;
+        public CostScheduleItemWeighting ItemWeighting => CostScheduleItemWeighting.ItemValue;
 
         public decimal? TotalPercentageAllocated => null;
 

@@ -31,6 +31,7 @@ using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.SubcontractorComparison;
 using Calretec.ExpertEstimation.Services.Calculators.SubcontractorComparison;
 using Calretec.ExpertEstimation.Services.Calculators.RateSource;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 using CostEstimateCalculationResult =
     Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate.CostEstimateCalculationResult;
 using SubcontractorCalculationResult =
@@ -400,7 +401,7 @@ public sealed class SubcontractorComparisonCalculationDomainService(
                 subcontractorIndependentCostEstimateResult, projectMessages, scheduleItemQuantity: 1,
                 itemEstimatedQuantity: null,
                 source: ProjectMessageSource.SubcontractorComparison,
-                viewTarget: ProjectMessageSource.SubcontractorComparisonSubcontractor);
+                viewTarget: ProjectMessageSource.SubcontractorComparisonCostEstimate);
 
         costEstimateCalculator.Calculate(costEstimateCalculationContext, subcontractor.CostEstimate,
             subcontractorIndependentCostEstimateResult);
@@ -424,7 +425,7 @@ public sealed class SubcontractorComparisonCalculationDomainService(
             CreateCostEstimateCalculationContext(calculationContext, subcontractorItem.Id,
                 subcontractorItem.CostEstimate, subcontractorItemQuoteResult, projectMessages, quantity, estimatedQuantity,
                 source: ProjectMessageSource.SubcontractorComparison,
-                viewTarget: ProjectMessageSource.SubcontractorComparisonItem);
+                viewTarget: ProjectMessageSource.SubcontractorComparisonItemCostEstimate);
 
         costEstimateCalculator.Calculate(costEstimateCalculationContext, subcontractorItem.CostEstimate,
             subcontractorItemQuoteResult);

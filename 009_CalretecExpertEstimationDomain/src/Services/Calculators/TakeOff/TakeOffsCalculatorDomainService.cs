@@ -15,10 +15,11 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.TakeOff;
 
-[Calculates(ScheduledCalculationType.TakeOff)]
+[Calculates(ScheduledCalculationType.TakeOffs)]
 public class TakeOffsCalculatorDomainService : DomainServiceThatWritesAggregates, IDoCalculations
 {
     private readonly IGlobalVariablesQueryDomainService _globalVariablesQueryDomainService;
@@ -98,7 +99,7 @@ public class TakeOffsCalculatorDomainService : DomainServiceThatWritesAggregates
         UnitOfWork.AddProjectMessageUpdateCallback(() =>
         {
             _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(scheduledCalculationContext.ProjectId,
-                                                                                   ProjectMessageSource.DefineFunctions, projectMessages.ToArray());
+                                                                                   ProjectMessageSource.GlobalDefinesMetadata, projectMessages.ToArray());
         });
 
 
@@ -121,7 +122,7 @@ public class TakeOffsCalculatorDomainService : DomainServiceThatWritesAggregates
                                              takeoffSet.Name,
                                              new Variables(GlobalVariables),
                                              results.LineResults,
-                                             ProjectMessageSource.DefineFunctions,
+                                             ProjectMessageSource.GlobalDefinesMetadata,
                                              _takeOffLineFormulaExecutor,
                                              projectMessages);
     }

@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.Domain.Attributes;
-using Calretec.ExpertEstimation.Domain.Enums;
 using Calretec.ExpertEstimation.Domain.Facts.TodoList;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
@@ -10,6 +9,7 @@ using Calretec.ExpertEstimation.ProjectMessageTypes.ToDoList;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.TodoList
 {
@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.TodoList
     /// Project-level calculation that counts unfinished to-do items as overdue or not yet due and
     /// replaces the project's to-do messages.
     /// </summary>
-    [Calculates(ScheduledCalculationType.Project)]
+    [Calculates(ScheduledCalculationType.TodoList)]
     public class TodoListCalculatorDomainService : DomainServiceThatWritesAggregates, IDoCalculations
     {
         private readonly ITodoListRepository _todoListRepository;
@@ -68,7 +68,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.TodoList
 
             UnitOfWork.AddProjectMessageUpdateCallback(() =>
             {
-                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(scheduledCalculationContext.ProjectId, ProjectMessageSource.Todolist, projectMessages.ToArray());
+                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(scheduledCalculationContext.ProjectId, ProjectMessageSource.TodoList, projectMessages.ToArray());
             });    
             
             

@@ -3,7 +3,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Dtos.ProjectAttachments.ManagedDefinesLinkedToSpreadsheetDtos;
+    using Calretec.ExpertEstimation.Dtos.ProjectAttachments.ManagedDefinesLinkedToSpreadsheetDtos;
     using Enums;
     using Interfaces;
     using Calretec.ExpertEstimation.Interfaces;
@@ -81,7 +81,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues
                 {
                     foreach (var managedDefine in managedDefinesDto.ManagedDefines)
                     {
-                        CheckManagedDefineLinkDetails(managedDefine.Name, managedDefine.Value, managedDefine.SpreadsheetNamedReference, managedDefine.SpreadsheetId, item.Id, item.CostEstimateId, ManagedDefinesArea.DirectCost);
+                        CheckManagedDefineLinkDetails(managedDefine.Name, managedDefine.Value, managedDefine.SpreadsheetNamedReference, managedDefine.SpreadsheetId, item.Id, item.CostEstimateId, ManagedDefinesArea.DirectCostItemCostEstimate);
                     }
                 }
             }
@@ -93,7 +93,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues
                 {
                     foreach (var managedDefine in managedDefinesDto.ManagedDefines)
                     {
-                        CheckManagedDefineLinkDetails(managedDefine.Name, managedDefine.Value, managedDefine.SpreadsheetNamedReference, managedDefine.SpreadsheetId, item.Id, item.CostEstimateId, ManagedDefinesArea.OverheadCost);
+                        CheckManagedDefineLinkDetails(managedDefine.Name, managedDefine.Value, managedDefine.SpreadsheetNamedReference, managedDefine.SpreadsheetId, item.Id, item.CostEstimateId, ManagedDefinesArea.OverheadCostItemCostEstimate);
                     }
                 }
             }
@@ -102,7 +102,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues
             {
                 foreach (var managedDefine in resource.CostEstimate.ManagedDefines.Defines)
                 {
-                    CheckManagedDefineLinkDetails(managedDefine.Name, managedDefine.Value, managedDefine.SpreadsheetNamedReference, managedDefine.SpreadsheetId, resource.Id, resource.CostEstimate.Id, ManagedDefinesArea.UpdatableGroupResource);
+                    CheckManagedDefineLinkDetails(managedDefine.Name, managedDefine.Value, managedDefine.SpreadsheetNamedReference, managedDefine.SpreadsheetId, resource.Id, resource.CostEstimate.Id, ManagedDefinesArea.GroupResourceCostEstimate);
                 }
             }
 
@@ -115,7 +115,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues
                 {
                     // Resource calculation templates have no child cost estimate here, so
                     // Guid.Empty is passed as the child id.
-                    CheckManagedDefineLinkDetails(managedDefine.Name, managedDefine.Value, managedDefine.SpreadsheetNamedReference, managedDefine.SpreadsheetId, resourceCalculationTemplate.Id, Guid.Empty, ManagedDefinesArea.ResourceCalculationSheet);
+                    CheckManagedDefineLinkDetails(managedDefine.Name, managedDefine.Value, managedDefine.SpreadsheetNamedReference, managedDefine.SpreadsheetId, resourceCalculationTemplate.Id, Guid.Empty, ManagedDefinesArea.ResourceCalcSheetTemplate);
                 }
             }
 
@@ -127,7 +127,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues
                     {
                         // For matrix templates the matrix id is passed as the entity and the
                         // template item id as the child.
-                        CheckManagedDefineLinkDetails(managedDefine.Name, managedDefine.Value, managedDefine.SpreadsheetNamedReference, managedDefine.SpreadsheetId, item.MatrixId, item.Id, ManagedDefinesArea.MatrixCostEstimateTemplate);
+                        CheckManagedDefineLinkDetails(managedDefine.Name, managedDefine.Value, managedDefine.SpreadsheetNamedReference, managedDefine.SpreadsheetId, item.MatrixId, item.Id, ManagedDefinesArea.MatrixItemCostEstimate);
                     }
                 }
             }
@@ -141,7 +141,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues
                         // Defines on a subcontractor's own cost estimate and those on each of its
                         // items are reported under different areas, so each reaches its own
                         // message type.
-                        CheckManagedDefineLinkDetails(managedDefine.Name, managedDefine.Value, managedDefine.SpreadsheetNamedReference, managedDefine.SpreadsheetId, subcontractor.Id, subcontractor.CostEstimate.Id, ManagedDefinesArea.IndependentSubcontractorCostEstimate);
+                        CheckManagedDefineLinkDetails(managedDefine.Name, managedDefine.Value, managedDefine.SpreadsheetNamedReference, managedDefine.SpreadsheetId, subcontractor.Id, subcontractor.CostEstimate.Id, ManagedDefinesArea.SubcontractorIndependentCostEstimate);
                     }
 
                     foreach (var item in subcontractor.Items)
@@ -150,7 +150,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues
                         {
                             // The entity id is the subcontractor, while the child id is the
                             // comparison item id rather than the item's cost estimate id.
-                            CheckManagedDefineLinkDetails(managedDefine.Name, managedDefine.Value, managedDefine.SpreadsheetNamedReference, managedDefine.SpreadsheetId, subcontractor.Id, item.SubcontractorComparisonItemId, ManagedDefinesArea.SubcontractorComparisonItem);
+                            CheckManagedDefineLinkDetails(managedDefine.Name, managedDefine.Value, managedDefine.SpreadsheetNamedReference, managedDefine.SpreadsheetId, subcontractor.Id, item.SubcontractorComparisonItemId, ManagedDefinesArea.SubcontractorItemCostEstimate);
                         }
                     }
                 }
@@ -162,13 +162,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues
                 {
                     foreach (var managedDefine in quoter.IndependentCostEstimate.ManagedDefines.Defines)
                     {
-                        CheckManagedDefineLinkDetails(managedDefine.Name, managedDefine.Value, managedDefine.SpreadsheetNamedReference, managedDefine.SpreadsheetId, quoter.Id, quoter.IndependentCostEstimate.Id, ManagedDefinesArea.QuotationComparisonQuoterCostEstimate);
+                        CheckManagedDefineLinkDetails(managedDefine.Name, managedDefine.Value, managedDefine.SpreadsheetNamedReference, managedDefine.SpreadsheetId, quoter.Id, quoter.IndependentCostEstimate.Id, ManagedDefinesArea.QuotationComparisonCostEstimate);
                     }
                 }
             }
 
             // Replace the messages of this project source with those in our local list
-            _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.ManagedDefinesLinkedToSpreadsheetAreNoLongerInSync, _projectMessages.ToArray());
+            _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.ManagedDefinesMetadata, _projectMessages.ToArray());
         }
 
         /// <summary>
@@ -543,21 +543,21 @@ namespace Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues
         {
             switch (area)
             {
-                case ManagedDefinesArea.DirectCost:
+                case ManagedDefinesArea.DirectCostItemCostEstimate:
                     return new DirectCostManagedDefineLinkedToSpreadsheetDoesntContainNamedCellProjectMessage(defineName, defineValue, namedReference, entityId, childEntityId);
-                case ManagedDefinesArea.OverheadCost:
+                case ManagedDefinesArea.OverheadCostItemCostEstimate:
                     return new OverheadCostManagedDefineLinkedToSpreadsheetDoesntContainNamedCellProjectMessage(defineName, defineValue, namedReference, entityId, childEntityId);
-                case ManagedDefinesArea.UpdatableGroupResource:
+                case ManagedDefinesArea.GroupResourceCostEstimate:
                     return new GroupResourceManagedDefineLinkedToSpreadsheetDoesntContainNamedCellProjectMessage(defineName, defineValue, namedReference, entityId, childEntityId);
-                case ManagedDefinesArea.MatrixCostEstimateTemplate:
+                case ManagedDefinesArea.MatrixItemCostEstimate:
                     return new MatrixItemManagedDefineLinkedToSpreadsheetDoesntContainNamedCellProjectMessage(defineName, defineValue, namedReference, entityId, childEntityId);
-                case ManagedDefinesArea.QuotationComparisonQuoterCostEstimate:
+                case ManagedDefinesArea.QuotationComparisonCostEstimate:
                     return new QuotationComparisonManagedDefineLinkedToSpreadsheetDoesntContainNamedCellProjectMessage(defineName, defineValue, namedReference, entityId, childEntityId);
-                case ManagedDefinesArea.SubcontractorComparisonItem:
+                case ManagedDefinesArea.SubcontractorItemCostEstimate:
                     return new SubcontractorItemManagedDefineLinkedToSpreadsheetDoesntContainNamedCellProjectMessage(defineName, defineValue, namedReference, entityId, childEntityId);
-                case ManagedDefinesArea.IndependentSubcontractorCostEstimate:
+                case ManagedDefinesArea.SubcontractorIndependentCostEstimate:
                     return new SubcontractorIndependentManagedDefineLinkedToSpreadsheetDoesntContainNamedCellProjectMessage(defineName, defineValue, namedReference, entityId, childEntityId);
-                case ManagedDefinesArea.ResourceCalculationSheet:
+                case ManagedDefinesArea.ResourceCalcSheetTemplate:
                     return new ResourceCalculationSheetManagedDefineLinkedToSpreadsheetDoesntContainNamedCellProjectMessage(defineName, defineValue, namedReference, entityId, childEntityId);
                 default:
                     throw new ArgumentOutOfRangeException("area");
@@ -572,21 +572,21 @@ namespace Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues
         {
             switch (area)
             {
-                case ManagedDefinesArea.DirectCost:
+                case ManagedDefinesArea.DirectCostItemCostEstimate:
                     return new DirectCostManagedDefineValueOutOfSyncProjectMessage(defineName, defineValue, namedReference, spreadsheetValue, entityId, childEntityId);
-                case ManagedDefinesArea.OverheadCost:
+                case ManagedDefinesArea.OverheadCostItemCostEstimate:
                     return new OverheadCostManagedDefineValueOutOfSyncProjectMessage(defineName, defineValue, namedReference, spreadsheetValue, entityId, childEntityId);
-                case ManagedDefinesArea.UpdatableGroupResource:
+                case ManagedDefinesArea.GroupResourceCostEstimate:
                     return new GroupResourceManagedDefineValueOutOfSyncProjectMessage(defineName, defineValue, namedReference, spreadsheetValue, entityId, childEntityId);
-                case ManagedDefinesArea.MatrixCostEstimateTemplate:
+                case ManagedDefinesArea.MatrixItemCostEstimate:
                     return new MatrixItemManagedDefineValueOutOfSyncProjectMessage(defineName, defineValue, namedReference, spreadsheetValue, entityId, childEntityId);
-                case ManagedDefinesArea.QuotationComparisonQuoterCostEstimate:
+                case ManagedDefinesArea.QuotationComparisonCostEstimate:
                     return new QuotationComparisonManagedDefineValueOutOfSyncProjectMessage(defineName, defineValue, namedReference, spreadsheetValue, entityId, childEntityId);
-                case ManagedDefinesArea.SubcontractorComparisonItem:
+                case ManagedDefinesArea.SubcontractorItemCostEstimate:
                     return new SubcontractorItemManagedDefineValueOutOfSyncProjectMessage(defineName, defineValue, namedReference, spreadsheetValue, entityId, childEntityId);
-                case ManagedDefinesArea.IndependentSubcontractorCostEstimate:
+                case ManagedDefinesArea.SubcontractorIndependentCostEstimate:
                     return new SubcontractorIndependentManagedDefineValueOutOfSyncProjectMessage(defineName, defineValue, namedReference, spreadsheetValue, entityId, childEntityId);
-                case ManagedDefinesArea.ResourceCalculationSheet:
+                case ManagedDefinesArea.ResourceCalcSheetTemplate:
                     return new ResourceCalculationSheetManagedDefineValueOutOfSyncProjectMessage(defineName, defineValue, namedReference, spreadsheetValue, entityId, childEntityId);
                 default:
                     throw new ArgumentOutOfRangeException("area");

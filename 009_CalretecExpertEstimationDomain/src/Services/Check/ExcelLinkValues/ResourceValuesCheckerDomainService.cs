@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAttachmentsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate;
-using Calretec.ExpertEstimation.Domain.Enums;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Creation;
@@ -76,7 +75,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues
             UnitOfWork.AddProjectMessageUpdateCallback(() =>
             {
                 _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId,
-                    ProjectMessageSource.SpreadsheetValuesTypes, projectMessages.ToArray());
+                    ProjectMessageSource.ManagedDefinesMetadata, projectMessages.ToArray());
             });
         }
 

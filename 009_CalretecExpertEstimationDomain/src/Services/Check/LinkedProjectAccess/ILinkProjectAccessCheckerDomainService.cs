@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using JetBrains.Annotations;
 
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
-using Calretec.ExpertEstimation.WebServices.ProjectManagement.LinkedProjects;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Check.LinkedProjectAccess
 {

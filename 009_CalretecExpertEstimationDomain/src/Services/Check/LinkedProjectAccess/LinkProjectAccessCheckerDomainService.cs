@@ -50,7 +50,7 @@ public class LinkProjectAccessCheckerDomainService : DomainServiceThatWritesAggr
 		// messages from this source, so an empty list clears a stale warning.
 		base.UnitOfWork.AddProjectMessageUpdateCallback(delegate
 		{
-			_projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.LinkedProjectsAccess, messages.ToArray());
+			_projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.LinkedProjects, messages.ToArray());
 		});
 	}
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
-using Calretec.ExpertEstimation.Domain.SharedDomainServices;
 using Calretec.ExpertEstimation.Domain.Services.Creation;
 using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Exceptions.QuotationComparison;

@@ -7,7 +7,6 @@ using Calretec.ExpertEstimation.Domain.Entities.QuotationComparisonAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Models.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Repositories;
-using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
 using Calretec.ExpertEstimation.Exceptions.QuotationComparison;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Utils;

@@ -11,6 +11,7 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.Currency;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.DomainValidators.Currency;
 
@@ -18,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.DomainValidators.Currency;
 /// Runs as the scheduled currency validation step and replaces this source's project messages with
 /// the current findings.
 /// </summary>
-[Calculates(ScheduledCalculationType.CurrencyValidation)]
+[Calculates(ScheduledCalculationType.Currency)]
 public class CurrencyValidatorDomainService : DomainServiceThatWritesAggregates, IDoCalculations
 {
     private readonly IProjectRepository _projectRepository;
@@ -79,7 +80,7 @@ public class CurrencyValidatorDomainService : DomainServiceThatWritesAggregates,
         UnitOfWork.AddProjectMessageUpdateCallback(() =>
             _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(
                 scheduledCalculationContext.ProjectId,
-                ProjectMessageSource.CurrencyValidator,
+                ProjectMessageSource.ProjectCurrencies,
                 messages.ToArray()));
     }
 

@@ -4,7 +4,6 @@ using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.Resources;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Models.Accumulators;
 using Calretec.ExpertEstimation.Dtos.Formatting;

@@ -15,7 +15,6 @@ using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Infrastructure;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Interfaces.CodeSets;
 using System;

@@ -1,3 +1,6 @@
+using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Extensions;
 namespace Calretec.ExpertEstimation.Domain.Services.Dtos.Reports;
 
 using System;
@@ -46,7 +49,7 @@ public class CurrencyCurrencyReportDtoDomainService : DomainService, ICurrencyRe
             .ToDictionaryWithCapacity(k => k.Key, v => v.ToArray());
         // Time results are left out before the cast, and the results are keyed by name, so they
         // are matched to resources by name rather than by id.
-        var baseResourceResultsByName = resourceScheduleCalculationResults.ItemsById.Values.Where(r => r.ResourceType != ResourceType.Time)
+        var baseResourceResultsByName = resourceScheduleCalculationResults.ItemsById.Values.Where(r => r.ResourceType != ResourceType.Group)
             .Cast<IBaseResourceCalculationResult>()
             .ToDictionaryWithCapacity(k => k.Name, v => v);
         var estimatedCostsEntity = _estimatedCostsRepository.GetForRead(projectId);

@@ -1,3 +1,5 @@
+using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.Extensions;
 namespace Calretec.ExpertEstimation.Domain.Services.Dtos.Reports;
 
 using System.Collections.Generic;

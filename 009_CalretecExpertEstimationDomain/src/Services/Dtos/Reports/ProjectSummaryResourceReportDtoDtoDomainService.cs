@@ -54,10 +54,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.Reports
             // Only Normal-mode items are counted here; items in other modes are excluded from the
             // item counts but still take part in the summation lines and provisional sums below.
             var directCostItemCount = directResultsByItem
-                .Where(kvp => kvp.Key.Mode == CostScheduleItemMode.Normal)
+                .Where(kvp => kvp.Key.Mode == CostScheduleItemMode.Standard)
                 .ToArray();
             var overheadCostItemCount = overheadResultsByItem
-                .Where(kvp => kvp.Key.Mode == CostScheduleItemMode.Normal)
+                .Where(kvp => kvp.Key.Mode == CostScheduleItemMode.Standard)
                 .ToArray();
 
             // The casts to Dictionary in this initializer throw InvalidCastException when the
@@ -120,9 +120,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.Reports
                     .ToList(),
                 PostAdjustments = BuildPostAdjustmentItemDtoList(projectMarginSettings.PostMarginAdjustments),
                 UnfinishedDirectCostItemCount = directResultsByItem.Keys.Count(csi =>
-                    csi.Mode == CostScheduleItemMode.Normal && csi.ItemState == CostScheduleItemState.InProgress),
+                    csi.Mode == CostScheduleItemMode.Standard && csi.ItemState == CostScheduleItemState.Unfinished),
                 UnfinishedOverheadCostItemCount = overheadResultsByItem.Keys.Count(csi =>
-                    csi.Mode == CostScheduleItemMode.Normal && csi.ItemState == CostScheduleItemState.InProgress),
+                    csi.Mode == CostScheduleItemMode.Standard && csi.ItemState == CostScheduleItemState.Unfinished),
                 PreAdjustments = BuildPreAdjustmentItemDtoList(projectMarginSettings.PremarginAdjustments),
                 RiskAndOpportunities = BuildRiskAndOpportunityItemDtoList(projectMarginSettings.RiskAndOpportunities),
                 ProvisionalSums = BuildProvisionalSumItemDtoList(directResultsByItem),

@@ -37,7 +37,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ExpertProjectExport.Mappers
             // before is discarded.
             costEstimateExportModel = new CostEstimateExportModel
             {
-                EstimateMode = costEstimate.Mode == CostEstimateCalculationMode.Mode1 ? (byte)1 : (byte)2,
+                EstimateMode = costEstimate.Mode == CostEstimateCalculationMode.Quantity ? (byte)1 : (byte)2,
 
                 Lines = costEstimate
                     .Lines

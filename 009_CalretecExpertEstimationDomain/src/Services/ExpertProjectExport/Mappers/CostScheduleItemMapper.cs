@@ -117,7 +117,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ExpertProjectExport.Mappers
                 IsItalic = item.Italics,
                 IsHighlighted = item.Highlight.HasValue,
                 HighlightColour = item.Highlight.HasValue ? $"{item.Highlight.Value.R}, {item.Highlight.Value.G}, {item.Highlight.Value.B}" : string.Empty,
-                RepresentsTotal = itemCostEstimate != null && itemCostEstimate.EstimateRepresents == EstimateRepresents.TimeBasedItems
+                RepresentsTotal = itemCostEstimate != null && itemCostEstimate.EstimateRepresents == EstimateRepresents.Total
             };
 
             if (result != null)
@@ -135,7 +135,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ExpertProjectExport.Mappers
                 model.CostTotalLabour = result.ResourceTypeCostEstimateTotals[ResourceType.Labour];
                 model.CostTotalMaterial = result.ResourceTypeCostEstimateTotals[ResourceType.Material];
                 model.CostTotalPlant = result.ResourceTypeCostEstimateTotals[ResourceType.Plant];
-                model.CostTotalSubcontract = result.ResourceTypeCostEstimateTotals[ResourceType.Subcontractor];
+                model.CostTotalSubcontract = result.ResourceTypeCostEstimateTotals[ResourceType.Subcontract];
 
                 // At most one branch below runs, adding Other into the chosen type; a missing
                 // total counts as 0, so 5 plus a missing Other gives 5. Any other setting drops
@@ -155,7 +155,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ExpertProjectExport.Mappers
                     model.CostTotalPlant = model.CostTotalPlant.GetValueOrDefault() + result.ResourceTypeCostEstimateTotals[ResourceType.Other].GetValueOrDefault();
                 }
 
-                if (context.ConvertOtherResourceTypeTo == ResourceType.Subcontractor)
+                if (context.ConvertOtherResourceTypeTo == ResourceType.Subcontract)
                 {
                     model.CostTotalSubcontract = model.CostTotalSubcontract.GetValueOrDefault() + result.ResourceTypeCostEstimateTotals[ResourceType.Other].GetValueOrDefault();
                 }
@@ -183,7 +183,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ExpertProjectExport.Mappers
         /// </summary>
         private static int MapItemType(IDirectCostScheduleItem item)
         {
-            if (item.Mode == CostScheduleItemMode.Indexation)
+            if (item.Mode == CostScheduleItemMode.Formula)
             {
                 return 4;
             }
@@ -198,7 +198,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ExpertProjectExport.Mappers
                 return 2;
             }
 
-            return item.ItemType == CostScheduleItemType.BudgetItem ? 1 : 0;
+            return item.ItemType == CostScheduleItemType.RateOnly ? 1 : 0;
         }
 
         /// <summary>
@@ -212,7 +212,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ExpertProjectExport.Mappers
                 return 2;
             }
 
-            return item.ItemType == CostScheduleItemType.BudgetItem ? 2 : 0;
+            return item.ItemType == CostScheduleItemType.RateOnly ? 2 : 0;
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
-using Calretec.ExpertEstimation.Domain.Entities.Resource;
 using Calretec.ExpertEstimation.Domain.Extensions;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Enums;

@@ -3,11 +3,8 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate;
-using Calretec.ExpertEstimation.Engine;
-using Calretec.ExpertEstimation.Entities;
 using Calretec.ExpertEstimation.ImportExport.ExpertProject;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Utility;
 
 namespace Calretec.ExpertEstimation.Domain.Services.ExpertProjectExport.Mappers
 {

@@ -54,12 +54,12 @@ public class ChatExportService : ImportExportServiceBase, IExportChatSystemData
         return exportResult && ArchiveDatabase(_archivePath, _dbPath);
     }
 
-    private void ExportUsers(ImportExport.Model.Conversation.ChatExport exportModel)
+    private void ExportUsers(Calretec.ExpertEstimation.ImportExport.Model.Conversation.ChatExport exportModel)
     {
         exportModel.Users = _userExportService.Export();
     }
 
-    private void ExportConversations(ImportExport.Model.Conversation.ChatExport exportModel)
+    private void ExportConversations(Calretec.ExpertEstimation.ImportExport.Model.Conversation.ChatExport exportModel)
     {
         exportModel.Conversations = _conversationExportService.Export();
     }

@@ -40,12 +40,12 @@ public class ChatImportService : ImportExportServiceBase, IImportChatSystemData
         return ImportUsers(exportModel) && ImportConversations(exportModel);
     }
 
-    private bool ImportUsers(ImportExport.Model.Conversation.ChatExport exportModel)
+    private bool ImportUsers(Calretec.ExpertEstimation.ImportExport.Model.Conversation.ChatExport exportModel)
     {
         return _userImporter.Import(exportModel.Users);
     }
 
-    private bool ImportConversations(ImportExport.Model.Conversation.ChatExport exportModel)
+    private bool ImportConversations(Calretec.ExpertEstimation.ImportExport.Model.Conversation.ChatExport exportModel)
     {
         return _conversationImporter.Import(exportModel.Conversations);
     }

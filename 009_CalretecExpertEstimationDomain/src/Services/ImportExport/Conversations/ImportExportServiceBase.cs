@@ -14,7 +14,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport.Conversations;
 /// </summary>
 public abstract class ImportExportServiceBase : ChatImportExportServiceBase
 {
-    protected bool WriteExportDataFile(ImportExport.Model.Conversation.ChatExport dataModel, string exportsPath)
+    protected bool WriteExportDataFile(Calretec.ExpertEstimation.ImportExport.Model.Conversation.ChatExport dataModel, string exportsPath)
     {
         // The name is built from the runtime type, "ChatExport.eedf", which must match the
         // constant the reader uses.
@@ -31,7 +31,7 @@ public abstract class ImportExportServiceBase : ChatImportExportServiceBase
         return File.Exists(Path.Combine(exportsPath, fileName));
     }
 
-    protected ImportExport.Model.Conversation.ChatExport ReadExportedDataFile(string exportsPath)
+    protected Calretec.ExpertEstimation.ImportExport.Model.Conversation.ChatExport ReadExportedDataFile(string exportsPath)
     {
         // Must stay equal to the name WriteExportDataFile builds from the model type, or imports
         // will find no file.

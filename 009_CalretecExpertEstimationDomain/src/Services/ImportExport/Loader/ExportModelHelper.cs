@@ -11,7 +11,6 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ImportExport.Model;
-using Calretec.ExpertEstimation.Wrappers;
 using Serilog;
 
 namespace Calretec.ExpertEstimation.Domain.Services.ImportExport.Loader;
@@ -55,13 +54,13 @@ public static class ExportModelHelper
 
         switch (dataStreamEncryptionType)
         {
-            case ProjectExportEncryptionType.Version1:
+            case ProjectExportEncryptionType.Version1Encryption:
             {
                 LoadDocumentForVersion1Encryption(data, savePointDataById, savePointDataIdById, document,
                     extractSavePoints);
                 break;
             }
-            case ProjectExportEncryptionType.Version2:
+            case ProjectExportEncryptionType.Version2Encryption:
             {
                 LoadDocumentForVersion2Encryption(data, document, savePointDataById, attachmentDataById, out archiveData);
 
@@ -459,12 +458,12 @@ public static class ExportModelHelper
 
         if (data[0].Take(3).SequenceEqual(CommonConstants.Version1EncryptionBytes))
         {
-            return ProjectExportEncryptionType.Version1;
+            return ProjectExportEncryptionType.Version1Encryption;
         }
 
         if (data[0].Take(3).SequenceEqual(CommonConstants.Version2EncryptionBytes))
         {
-            return ProjectExportEncryptionType.Version2;
+            return ProjectExportEncryptionType.Version2Encryption;
         }
 
         return ProjectExportEncryptionType.None;

@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Report.CodeAllocations
                     if (costEstimateLine.ResourceId.HasValue &&
                         code.ResourceIds.Contains(costEstimateLine.ResourceId.Value))
                     {
-                        GetCostAndIncome(CodeAllocationType.Both, out var resourceCost, out var resourceIncome);
+                        GetCostAndIncome(CodeAllocationType.CostAndIncome, out var resourceCost, out var resourceIncome);
 
                         var nameWithPath = code.GetCodeNameWithPath(codesById);
                         allocations.Add(new CostEstimateAllocationsDto($"[R] {nameWithPath}", resourceCost, resourceIncome));
@@ -92,7 +92,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Report.CodeAllocations
                 case CodeAllocationType.Income:
                     income = percentage;
                     break;
-                case CodeAllocationType.Both:
+                case CodeAllocationType.CostAndIncome:
                     cost = percentage;
                     income = percentage;
                     break;

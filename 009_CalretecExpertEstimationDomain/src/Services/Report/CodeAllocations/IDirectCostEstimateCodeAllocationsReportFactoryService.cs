@@ -1,8 +1,8 @@
 namespace Calretec.ExpertEstimation.Domain.Services.Report.CodeAllocations
 {
     using ExpertEstimation.Interfaces;
-    using Dtos.Reports.CodeAllocations;
-    using Dtos.Formatting;
+    using Calretec.ExpertEstimation.Dtos.Reports.CodeAllocations;
+    using Calretec.ExpertEstimation.Dtos.Formatting;
     using ExpertEstimation.Interfaces.CodeSets;
     using System;
     using System.Collections.Generic;

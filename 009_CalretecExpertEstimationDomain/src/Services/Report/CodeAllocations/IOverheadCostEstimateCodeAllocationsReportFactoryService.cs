@@ -1,9 +1,9 @@
 namespace Calretec.ExpertEstimation.Domain.Services.Report.CodeAllocations
 {
     using ExpertEstimation.Interfaces;
-    using Dtos.Formatting;
+    using Calretec.ExpertEstimation.Dtos.Formatting;
     using ExpertEstimation.Interfaces.CodeSets;
-    using Dtos.Reports.CodeAllocations;
+    using Calretec.ExpertEstimation.Dtos.Reports.CodeAllocations;
     using System;
     using System.Collections.Generic;
 

@@ -1,7 +1,7 @@
 namespace Calretec.ExpertEstimation.Domain.Services.Report.CodeAllocations
 {
-    using Dtos.Formatting;
-    using Dtos.Reports.CodeAllocations;
+    using Calretec.ExpertEstimation.Dtos.Formatting;
+    using Calretec.ExpertEstimation.Dtos.Reports.CodeAllocations;
     using System;
 
     /// <summary>

@@ -1,8 +1,8 @@
 namespace Calretec.ExpertEstimation.Domain.Services.Report.CodeAllocations
 {
     using System;
-    using Dtos.Formatting;
-    using Dtos.Reports.CodeAllocations;
+    using Calretec.ExpertEstimation.Dtos.Formatting;
+    using Calretec.ExpertEstimation.Dtos.Reports.CodeAllocations;
 
     /// <summary>
     /// Builds the resource code allocation report; the code set id is optional.

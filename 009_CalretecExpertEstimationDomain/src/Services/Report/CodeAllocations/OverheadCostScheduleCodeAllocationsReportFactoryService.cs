@@ -10,7 +10,6 @@ using Calretec.ExpertEstimation.Domain.Entities.CalculationResultAggregates;
 using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 using Calretec.ExpertEstimation.Dtos.Formatting;
 using Calretec.ExpertEstimation.Dtos.Reports.CodeAllocations;
-using Calretec.ExpertEstimation.Dtos.Reports.CodeAllocations.Collections;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;

@@ -9,7 +9,6 @@ using Calretec.ExpertEstimation.Domain.Services.Dtos;
 using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Dtos.Formatting;
 using Calretec.ExpertEstimation.Dtos.Reports.CodeAllocations;
-using Calretec.ExpertEstimation.Dtos.Reports.CodeAllocations.Collections;
 using Calretec.ExpertEstimation.Dtos.Reports.Resources;
 using Calretec.ExpertEstimation.Dtos.Resources;
 using Calretec.ExpertEstimation.Exceptions;

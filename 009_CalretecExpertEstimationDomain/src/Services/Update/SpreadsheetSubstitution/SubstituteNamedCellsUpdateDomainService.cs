@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate.ResourceEntity;
 using Calretec.ExpertEstimation.Domain.Entities.GlobalDefinesAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity;
@@ -10,29 +9,22 @@ using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.M
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAttachmentsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplatesAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.SubcontractorComparisonsAggregate.SubcontractorComparisonEntity;
-using Calretec.ExpertEstimation.Domain.Entities.SubcontractorComparisonsAggregate.SubcontractorComparisonEntity.SubcontractorItems;
 using Calretec.ExpertEstimation.Domain.Facts;
 using Calretec.ExpertEstimation.Domain.Facts.GlobalDefineFacts;
-using Calretec.ExpertEstimation.Domain.Models.CostEstimate.CostEstimates;
 using Calretec.ExpertEstimation.Domain.Models.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Controller.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
-using Calretec.ExpertEstimation.Domain.Translation.Domain;
 using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.ProjectAttachments;
-using Calretec.ExpertEstimation.Dtos.QuotationComparisons;
-using Calretec.ExpertEstimation.Dtos.ResourceSchedule.ResourceEntity;
 using Calretec.ExpertEstimation.Dtos.Spreadsheets;
-using Calretec.ExpertEstimation.Dtos.Translation;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Interfaces.CostEstimate;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.Models.CostEstimate.ResourceSchedule.ResourceEntity;
+using Calretec.ExpertEstimation.Domain.Entities.SubcontractorComparisonsAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Update.SpreadsheetSubstitution
 {

@@ -207,8 +207,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update.SpreadsheetValueSync
                     context.ProjectId,
                     groupResource.CostEstimate,
                     groupResourceElements.Select(e => e.ManagedDefineName).ToArray(),
-                    ManagedDefinesArea.Base,
-                    ScheduledCalculationType.ResourceForm,
+                    ManagedDefinesArea.ResourceCalcSheetTemplate,
+                    ScheduledCalculationType.Resources,
                     context.Warnings);
                 var syncedDefineNames = SyncCostEstimateManagedDefines(syncCostEstimateContext).ToArray();
 

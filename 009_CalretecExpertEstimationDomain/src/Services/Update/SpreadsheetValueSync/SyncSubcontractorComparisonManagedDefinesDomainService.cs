@@ -62,8 +62,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update.SpreadsheetValueSync
 						subcontractor.CostEstimate,
 						grouping.Select(e => e.ManagedDefineName)
 						.ToArray(),
-						ManagedDefinesArea.Subcontractor,
-						ScheduledCalculationType.SubcontractorComparison,
+						ManagedDefinesArea.SubcontractorIndependentCostEstimate,
+						ScheduledCalculationType.SubcontractorComparisons,
 						context.Warnings);
 
 					var updatedDefines = SyncCostEstimateManagedDefines(syncSpreadsheetElementContext)
@@ -114,8 +114,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update.SpreadsheetValueSync
 						var syncSpreadsheetElementContext = CreateSyncCostEstimateContext(context.ProjectId,
 							subcontractorItem.CostEstimate,
 							new []{ element.ManagedDefineName },
-							ManagedDefinesArea.SubcontractorItem,
-							ScheduledCalculationType.SubcontractorComparison,
+							ManagedDefinesArea.SubcontractorItemCostEstimate,
+							ScheduledCalculationType.SubcontractorComparisons,
 							context.Warnings);
 
 						var updatedDefines = SyncCostEstimateManagedDefines(syncSpreadsheetElementContext);

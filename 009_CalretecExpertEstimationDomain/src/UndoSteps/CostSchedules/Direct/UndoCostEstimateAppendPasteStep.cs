@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.Models.UndoOperation;
 using Calretec.ExpertEstimation.Domain.Services.Update;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
-using Unit = Calretec.ExpertEstimation.Extensions.Unit;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 

@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.Models.UndoOperation;
 using Calretec.ExpertEstimation.Domain.Services.Calculators;
 using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions.CostSchedules;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.WebServices.Messages.CostSchedule.Direct;
-using Unit = Calretec.ExpertEstimation.Extensions.Unit;
 using Calretec.ExpertEstimation.Domain.Repositories;
 
 namespace Calretec.ExpertEstimation.Domain.UndoSteps.CostSchedules.Direct
@@ -99,7 +97,7 @@ namespace Calretec.ExpertEstimation.Domain.UndoSteps.CostSchedules.Direct
                     
                     child.SetEffectiveParentId(ProjectId, newEffectiveParentId);
                     // We're (re)moving the item back into another item of which it is not the owner, need to override the effective item ID for everything below
-                    if (child.Mode == CostScheduleItemMode.SumOfDescendants && itemsByParentId.ContainsKey(child.Id) && itemsByParentId[child.Id].Length > 0)
+                    if (child.Mode == CostScheduleItemMode.Formula && itemsByParentId.ContainsKey(child.Id) && itemsByParentId[child.Id].Length > 0)
                     {
                         // The result is copied first because changing effective parents changes
                         // what GetEffectiveChildren would return while it is being enumerated.

@@ -1,9 +1,7 @@
 using System;
 
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.Models.UndoOperation;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
-using Unit = Calretec.ExpertEstimation.Extensions.Unit;
 using Calretec.ExpertEstimation.Domain.Services.Update;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
 using Calretec.ExpertEstimation.Exceptions.CostSchedules;

@@ -1,12 +1,9 @@
 using System;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.Models.UndoOperation;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
 using Calretec.ExpertEstimation.Domain.Services.Update;
 using Calretec.ExpertEstimation.WebServices.Messages.CostSchedule.Direct;
-using Unit = Calretec.ExpertEstimation.Extensions.Unit;
-using Calretec.ExpertEstimation.WebServices.Extensions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Domain.Services.Deletion;
 

@@ -3,16 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Domain.Models.UndoOperation;
 using Calretec.ExpertEstimation.Domain.Services.Calculators;
 using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions.CostSchedules;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.WebServices.Messages.CostSchedule.Overhead;
-using Unit = Calretec.ExpertEstimation.Extensions.Unit;
 using Calretec.ExpertEstimation.Domain.Repositories;
-using Calretec.ExpertEstimation.Domain.Services.Calculators.Benchmark;
 
 namespace Calretec.ExpertEstimation.Domain.UndoSteps.CostSchedules.Overhead
 {
@@ -102,7 +99,7 @@ namespace Calretec.ExpertEstimation.Domain.UndoSteps.CostSchedules.Overhead
                     
                     child.SetEffectiveParentId(ProjectId, newEffectiveParentId);
                     // We're (re)moving the item back into another item of which it is not the owner, need to override the effective item ID for everything below
-                    if (child.Mode == CostScheduleItemMode.SumOfDescendants && itemsByParentId.ContainsKey(child.Id) && itemsByParentId[child.Id].Length > 0)
+                    if (child.Mode == CostScheduleItemMode.Formula && itemsByParentId.ContainsKey(child.Id) && itemsByParentId[child.Id].Length > 0)
                     {
                         // ToArray takes a snapshot first, because SetEffectiveParentId changes the
                         // data that GetEffectiveChildren reads.

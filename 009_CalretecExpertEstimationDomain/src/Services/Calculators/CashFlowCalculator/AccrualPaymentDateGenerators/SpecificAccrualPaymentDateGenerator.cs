@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
 
             // Before the period the offset counts forward from the period's first day; otherwise
             // it counts back from the last day.
-            var days = options.Reference == AccrualReference.BeforePeriod
+            var days = options.Reference == AccrualReference.Start
                 ? options.Days
                 : -options.Days;
 
@@ -29,7 +29,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
             if (options.Period == AccrualPeriod.Week)
             {
                 // Calculate the Target Day Of Week for the start date
-                var targetDayOfWeek = (DayOfWeek) ((options.Reference == AccrualReference.BeforePeriod ? 0 : 6) +
+                var targetDayOfWeek = (DayOfWeek) ((options.Reference == AccrualReference.Start ? 0 : 6) +
                                                    days);
 
                 // Get the next target day of week on or after the start date
@@ -61,7 +61,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
                 {
                     // The day is computed within the same month, so the offset has to keep it
                     // between 1 and that month's length, or the DateTime constructor throws.
-                    var monthDay = (options.Reference == AccrualReference.BeforePeriod
+                    var monthDay = (options.Reference == AccrualReference.Start
                                        ? 1
                                        : DateTime.DaysInMonth(dt.Year, dt.Month)) + days;
 
@@ -77,7 +77,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
                 // offset move the date into a neighbouring year.
                 for (var year = startDate; year <= endDate; year++)
                 {
-                    var date = options.Reference == AccrualReference.BeforePeriod
+                    var date = options.Reference == AccrualReference.Start
                         ? new DateTime(year, 1, 1)
                         : new DateTime(year, 12, 31);
 

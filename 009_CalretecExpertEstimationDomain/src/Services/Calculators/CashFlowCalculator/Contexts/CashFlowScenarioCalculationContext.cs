@@ -13,6 +13,7 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculator.Contexts
 {

@@ -6,6 +6,7 @@ using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using System;
 using System.Collections.Generic;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculator.Contexts
 {

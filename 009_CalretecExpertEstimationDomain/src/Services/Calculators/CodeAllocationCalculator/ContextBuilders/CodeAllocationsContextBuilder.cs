@@ -22,7 +22,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
             {
                 // Direct and overhead schedules keep separate maps, so an item id is only looked
                 // up in the map for its own schedule type.
-                Dictionary<Guid, List<ICodeAllocation>> allocations = itemContext.CostScheduleType == CostScheduleType.Direct
+                Dictionary<Guid, List<ICodeAllocation>> allocations = itemContext.CostScheduleType == CostScheduleType.DirectCostSchedule
                     ? DirectCostScheduleItemAllocations
                     : OverheadCostScheduleItemAllocations;
 
@@ -42,14 +42,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
 
                 // With inheritance turned off, an item without its own entry gets an empty result
                 // rather than its parent's allocations.
-                if (usageContext.CodeSet.InheritAllocationsMode == CodeSetInheritAllocationsMode.None)
+                if (usageContext.CodeSet.InheritAllocationsMode == CodeSetInheritAllocationsMode.Independent)
                 {
                     return Array.Empty<ICodeAllocation>();
                 }
 
                 // Parent links are followed through the item models of the same schedule type as
                 // the allocations map.
-                IDictionary<Guid, ICostScheduleItemCalculationModel> costScheduleItemsById = itemContext.CostScheduleType == CostScheduleType.Direct
+                IDictionary<Guid, ICostScheduleItemCalculationModel> costScheduleItemsById = itemContext.CostScheduleType == CostScheduleType.DirectCostSchedule
                     ? usageContext.DirectCostScheduleItemsById
                     : usageContext.OverheadCostScheduleItemsById;
 
@@ -81,7 +81,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
             /// </summary>
             public ICodeAllocation[] GetCostScheduleCostEstimateLineAllocations(Guid costScheduleItemId, Guid costEstimateLineId, CostScheduleType costScheduleType)
             {
-                Dictionary<Guid, ICodeAllocation> allocations = (costScheduleType == CostScheduleType.Direct
+                Dictionary<Guid, ICodeAllocation> allocations = (costScheduleType == CostScheduleType.DirectCostSchedule
                         ? DirectCostEstimateLineAllocations
                         : OverheadCostEstimateLineAllocations)
                     .GetValueOrDefault(costScheduleItemId);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Calretec.ExpertEstimation.Domain.EntityExtenders;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Calculators;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Context;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Models.Accumulators;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.MatrixItems;
-using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.MatrixResourceUsages;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Calculators;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Context;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Models.Accumulators;

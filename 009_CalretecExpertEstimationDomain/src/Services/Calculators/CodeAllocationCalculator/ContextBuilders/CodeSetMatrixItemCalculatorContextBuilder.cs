@@ -4,8 +4,6 @@ using System.Linq;
 using Calretec.ExpertEstimation.Calculations.Results;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.MatrixCostEstimateTemplates;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.MatrixItems;
-using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.MatrixResourceUsages;
-using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.MatrixScheduleItems;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Calculators;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Context;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Models.Accumulators;

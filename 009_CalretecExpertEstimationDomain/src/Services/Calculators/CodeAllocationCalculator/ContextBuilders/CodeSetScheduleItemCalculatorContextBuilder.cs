@@ -51,12 +51,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
                 CostScheduleItemUsagesByCodeId = context.CalculationResult.CodeUsage.Values
                     .ToDictionaryWithCapacity(cu => cu.Id,
                         cu => (ICostScheduleItemCodeAllocationValue)new CostScheduleItemCodeAllocationValue(ScheduleItemCalculationModel,
-                            costScheduleType == CostScheduleType.Direct ? cu.DirectCostScheduleUsage : cu.OverheadCostScheduleUsage));
+                            costScheduleType == CostScheduleType.DirectCostSchedule ? cu.DirectCostScheduleUsage : cu.OverheadCostScheduleUsage));
 
                 // The stack must exist before the allocations are pushed below, and the allocation
                 // lookup on the next lines receives this partly built context.
                 AllocationStack = new Stack<ICodeAllocation[]>();
-                SpreadResult = CostScheduleType == CostScheduleType.Direct
+                SpreadResult = CostScheduleType == CostScheduleType.DirectCostSchedule
                     ? context.GetDirectCostSpreadResultForScheduleItemId(ScheduleItemCalculationModel.Id)
                     : context.GetOverheadCostSpreadResultForScheduleItemId(ScheduleItemCalculationModel.Id);
                 // This lookup runs while the context is only partly built: CodeAllocations,

@@ -1,7 +1,7 @@
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.ContextBuilders
 {
     using Context;
-    using Interfaces.CodeSets;
+    using Calretec.ExpertEstimation.Interfaces.CodeSets;
     using CodeAllocationCalculator.Calculators;
 
     /// <summary>

@@ -1,7 +1,5 @@
 using Autofac;
-using Calretec.ExpertEstimation.Domain.Repositories.Resources;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Context;
-using Calretec.ExpertEstimation.Domain.Services.Resources.CostEstimates;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Interfaces.CodeSets;

@@ -16,11 +16,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
         /// Schedule items only, excluding Items2 and SalesItem modes, excluded items, and items
         /// with state None.
         /// </summary>
-        private readonly Func<ICostScheduleItem, bool> _isItemValid = i => i.ItemType == CostScheduleItemType.Scheduleitem
-                                                                           && i.Mode != CostScheduleItemMode.Items2
-                                                                           && i.Mode != CostScheduleItemMode.SalesItem
+        private readonly Func<ICostScheduleItem, bool> _isItemValid = i => i.ItemType == CostScheduleItemType.Contributing
+                                                                           && i.Mode != CostScheduleItemMode.TextOnly
+                                                                           && i.Mode != CostScheduleItemMode.Formula
                                                                            && !i.ExcludedFromProject
-                                                                           && i.ItemState != CostScheduleItemState.None;
+                                                                           && i.ItemState != CostScheduleItemState.Unfinished;
 
         public ISet<Guid> GetContributingItemIds<TCostScheduleItemType>(TCostScheduleItemType[] allCostScheduleItems)
             where TCostScheduleItemType : ICostScheduleItem
@@ -89,7 +89,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
         {
             // A null result always excludes the item, as do Items2 mode, non-schedule-item types
             // and summation results.
-            return itemResult != null && costScheduleItem.Mode != CostScheduleItemMode.Items2 && costScheduleItem.ItemType == CostScheduleItemType.Scheduleitem && !itemResult.IsSummation;
+            return itemResult != null && costScheduleItem.Mode != CostScheduleItemMode.TextOnly && costScheduleItem.ItemType == CostScheduleItemType.Contributing && !itemResult.IsSummation;
         }
     }
 }

@@ -35,7 +35,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
             foreach (var dsi in context.DirectCostScheduleItemsById.Values)
             {
                 var directCostItemContext =
-                    _codeSetScheduleItemCalculatorContextBuilder.Build(CostScheduleType.DirectCost, dsi, context);
+                    _codeSetScheduleItemCalculatorContextBuilder.Build(CostScheduleType.DirectCostSchedule, dsi, context);
 
                 _costScheduleItemCostElementProcessor.Process(context, directCostItemContext);
                 // Post-decrement tests the value before the decrement, so a log line is written

@@ -35,7 +35,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
             foreach (var ohcsi in context.OverheadCostScheduleItemsById.Values)
             {
                 var overheadCostScheduleItemContext =
-                    _codeSetScheduleItemCalculatorContextBuilder.Build(CostScheduleType.Overhead, ohcsi, context);
+                    _codeSetScheduleItemCalculatorContextBuilder.Build(CostScheduleType.OverheadCostSchedule, ohcsi, context);
 
                 _costScheduleItemCostElementProcessor.Process(context, overheadCostScheduleItemContext);
                 if (remainingOHCSItemsToCalculate-- % 100 == 0)

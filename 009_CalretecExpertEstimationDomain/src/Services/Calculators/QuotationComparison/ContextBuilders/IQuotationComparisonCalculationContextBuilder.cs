@@ -1,5 +1,6 @@
 using Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.Context;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.ContextBuilders
 {

@@ -2,6 +2,7 @@ using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.Context;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Calculations.Contexts;
+using Calretec.ExpertEstimation.Domain.Entities;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.ContextBuilders
 {

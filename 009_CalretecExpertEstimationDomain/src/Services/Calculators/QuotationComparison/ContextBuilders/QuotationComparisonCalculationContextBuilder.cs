@@ -8,8 +8,6 @@ using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.Context;
 using Calretec.ExpertEstimation.Domain.Services.Controller.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Services.Query;
-using Calretec.ExpertEstimation.Domain.Translation.Common;
-using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Interfaces.CostEstimates;
@@ -17,6 +15,7 @@ using Calretec.ExpertEstimation.Models.Calculation.Common;
 using Calretec.ExpertEstimation.Models.Calculation.QuotationComparison;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.Services.Calculators.QuotationComparison;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.ContextBuilders
 {

@@ -6,6 +6,7 @@ using Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
+using Calretec.ExpertEstimation.Domain.Entities;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.ContextBuilders
 {
@@ -37,7 +38,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationCompari
                                                     null,
                                                     costEstimateLinesByLineNumber,
                                                     costEstimateResult.LineResults,
-                                                    ProjectMessageSource.QuotationComparisonCalculator,
+                                                    ProjectMessageSource.QuotationComparison,
                                                     new CostEstimateLineFormulaExecutor(),
                                                     quoterContext.IndependentCostEstimate.Mode,
                                                     quoterContext.IndependentCostEstimate.EstimateRepresents,

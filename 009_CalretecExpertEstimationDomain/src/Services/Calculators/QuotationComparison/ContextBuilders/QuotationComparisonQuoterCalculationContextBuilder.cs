@@ -9,21 +9,11 @@ using Calretec.ExpertEstimation.Calculations.Results;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Models.CostEstimates;
 using Calretec.ExpertEstimation.Domain.Models.QuotationComparisons;
-using Calretec.ExpertEstimation.Domain.Models.Resources.Base;
-using Calretec.ExpertEstimation.Domain.Models.Resources.Unknown;
-using Calretec.ExpertEstimation.Domain.Models.ScheduleCalculations;
-using Calretec.ExpertEstimation.Domain.Services.CostEstimates.Resources;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Interfaces.CostEstimates;
-using Calretec.ExpertEstimation.Interfaces.Resources;
 using Calretec.ExpertEstimation.Models.Calculation.Common;
 using Calretec.ExpertEstimation.Models.Calculation.QuotationComparison;
-using Calretec.ExpertEstimation.Models.Calculation.Resources.Unknown;
-using Calretec.ExpertEstimation.Models.Calculation.Results;
-using Calretec.ExpertEstimation.Services.Calculators.Context;
 using Calretec.ExpertEstimation.Services.Calculators.QuotationComparison;
-using Calretec.ExpertEstimation.Domain.Services.Calculators.CostEstimates.CostEstimates;
-using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.ExpressionResult;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Interfaces.CostEstimate;
@@ -119,7 +109,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationCompari
         {
             public QuotationComparisonQuoterCalculationContext(
                 IQuotationComparisonQuoterCalculationModel quoter,
-                Dictionary<Guid, Interfaces.IUpdatableBaseResource> baseResourcesById,
+                Dictionary<Guid, Calretec.ExpertEstimation.Interfaces.IUpdatableBaseResource> baseResourcesById,
                 Dictionary<Guid, IResourceCalculationResultSummary> calculatedResourcesById,
                 IDictionary<string, IMatrixCalculationResult> matrixItemsByMatrixNameAndLocation,
                 
@@ -153,7 +143,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationCompari
             }
 
             public IQuotationComparisonQuoterCalculationModel Quoter { get; }
-            public Dictionary<Guid, Interfaces.IUpdatableBaseResource> BaseResourcesById { get; }
+            public Dictionary<Guid, Calretec.ExpertEstimation.Interfaces.IUpdatableBaseResource> BaseResourcesById { get; }
             public Dictionary<Guid, IResourceCalculationResultSummary> CalculatedResourcesById { get; } 
             /// <summary>
             /// This is the only property with a setter, so it can be replaced after the context has

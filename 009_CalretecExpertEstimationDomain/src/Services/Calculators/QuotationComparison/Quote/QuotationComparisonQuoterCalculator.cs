@@ -12,13 +12,13 @@ using Calretec.ExpertEstimation.Domain.Models.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.ContextBuilders;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.Context;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.QuoteLine;
-using Calretec.ExpertEstimation.Domain.Translation.CostEstimateCalculationResults;
 using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.QuotationComparison;
 using Calretec.ExpertEstimation.Services.Calculators.QuotationComparison;
+using Calretec.ExpertEstimation.Domain.Entities;
 
 #endregion
 

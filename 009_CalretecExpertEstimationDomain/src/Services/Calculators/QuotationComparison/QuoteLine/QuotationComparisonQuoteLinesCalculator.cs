@@ -7,6 +7,7 @@ using Calretec.ExpertEstimation.Domain.Models.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.Context;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Services.Calculators.QuotationComparison;
+using Calretec.ExpertEstimation.Domain.Entities;
 
 #endregion
 

@@ -2,6 +2,7 @@ using System.Linq;
 using System;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.ProjectMessageTypes.Spreading;
+using Calretec.ExpertEstimation.ProjectMessageTypes.BaseResource;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators
 {
@@ -56,7 +57,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
         {
             // When sell rates are not calculated, sell-rate margins are not reported at all.
             if (context.SpreadCalculatorSettings.CalculateResourceSellRateType ==
-                CalculateResourceSellRateMode.DoNotCalculateResourceSellRates)
+                CalculateResourceSellRateMode.IgnoreSellRates)
                 return;
 
             // A null margin compares as false with "< 0" on a nullable, so the HasValue check adds

@@ -8,6 +8,7 @@ using Calretec.ExpertEstimation.Domain.Metadata;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators
 {
@@ -43,8 +44,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
                     // A line counts as a provisional sum whenever ProvisionalSum has a value,
                     // whatever its item type.
                     var isProvisionalSum = directCostScheduleItem.ProvisionalSum.HasValue;
-                    var isContributingItem = directCostScheduleItemCalculationResult.ItemType == CostScheduleItemType.Item;
-                    var isRateOnlyItem = directCostScheduleItemCalculationResult.ItemType == CostScheduleItemType.RateOnlyItem;
+                    var isContributingItem = directCostScheduleItemCalculationResult.ItemType == CostScheduleItemType.Contributing;
+                    var isRateOnlyItem = directCostScheduleItemCalculationResult.ItemType == CostScheduleItemType.RateOnly;
                     var strategy =
                         GetStrategy(isContributingItem, isRateOnlyItem, isProvisionalSum);
 

@@ -4,6 +4,7 @@ using Calretec.ExpertEstimation.Domain.Entities.SpreadResultsAggregate;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators
 {

@@ -2,6 +2,7 @@ using Calretec.ExpertEstimation.Domain.Attributes;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Entities.SpreadResultsAggregate;
 using Calretec.ExpertEstimation.Dtos.Projects;
+using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators
 {

@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
                 .Where(i => context.ProjectMarginResults.ResourceTypeMarginResults
                     .Any(rt => rt.Value.DirectItemsExtraMargin != null
                         && rt.Value.DirectItemsExtraMargin.ContainsKey(i)
-                        && rt.Value.DirectItemsExtraMargin[i].ApplyToItemType == ApplyMarginToItemType.DirectItem
+                        && rt.Value.DirectItemsExtraMargin[i].ApplyToItemType == ApplyMarginToItemType.Item
                         && rt.Value.DirectItemsExtraMargin[i].MarginTotal != decimal.Zero))
                 .ToArray();
 
@@ -54,7 +54,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             var items = context.ProjectMarginResults.ResourceTypeMarginResults
                 .Where(r => r.Value.DirectItemsExtraMargin != null)
                 .SelectMany(r => r.Value.DirectItemsExtraMargin
-                    .Where(k => !itemIdsInASpreadGroupWithItemSpecificMargin.Contains(k.Key) && k.Value.ApplyToItemType == ApplyMarginToItemType.DirectItem)
+                    .Where(k => !itemIdsInASpreadGroupWithItemSpecificMargin.Contains(k.Key) && k.Value.ApplyToItemType == ApplyMarginToItemType.Item)
                     .Select(k => k.Key))
                 .Distinct()
                 .ToArray();
@@ -97,7 +97,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             var items = context.ProjectMarginResults.ResourceTypeMarginResults
                 .Where(r => r.Value.DirectItemsOverrideMargin != null)
                 .SelectMany(r => r.Value.DirectItemsOverrideMargin
-                    .Where(k => !itemIdsInASpreadGroupWithItemSpecificMargin.Contains(k.Key) && k.Value.ApplyToItemType == ApplyMarginToItemType.DirectItem)
+                    .Where(k => !itemIdsInASpreadGroupWithItemSpecificMargin.Contains(k.Key) && k.Value.ApplyToItemType == ApplyMarginToItemType.Item)
                     .Select(k => k.Key))
                 .Distinct()
                 .ToArray();            

@@ -12,6 +12,8 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.Spreading;
+using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators
 {
@@ -87,7 +89,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
          switch (context.SpreadCalculatorSettings.CalculateResourceSellRateType)
          {
             //Allocate pool resources without sell rates (total is added to resourcesWithSellRates pool below)
-            case Enums.CalculateResourceSellRateMode.WithoutSellRates:
+            case Enums.CalculateResourceSellRateMode.IgnoreSellRates:
             {
                // The pool for resources without sell rates starts from their direct total and has
                // the hidden item and element totals after allocations taken away. This keeps
@@ -166,7 +168,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             }
             // This mode fills only the direct pool for resources with sell rates. Every other pool
             // stays empty here.
-            case Enums.CalculateResourceSellRateMode.WithSellRates:
+            case Enums.CalculateResourceSellRateMode.SellRatesOnResources:
             {
                AllocatePoolValueForResourcesWithSellRates(spreadPools, context.ProjectEstimatedCosts.ResourceTypeCosts,
                   hiddenDirectTotalFromResourcesWithSellRates);
@@ -263,7 +265,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
          // overhead and hidden item pools are first rebalanced per type. This uses the direct
          // total left after specific allocations and exclusions, and it runs before the general
          // reallocation below, which works from the pools' own totals.
-         if (context.SpreadCalculatorSettings.SpreadCalculationType == Enums.SpreadCalculationType.SellValuesCentric)
+         if (context.SpreadCalculatorSettings.SpreadCalculationType == Enums.SpreadCalculationType.ItemValue)
          {
             if (!context.SpreadCalculatorSettings.AllocationsReceiveNormalSpread)
             {
@@ -344,7 +346,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
          // returns null for a type, that type gets 0 rather than being left out.
          return projectMarginResults.ResourceTypeMarginResults
             .ToDictionary(k => k.Key, v => specificMarginsFunc(v.Value) == null ? (decimal?)0 :
-               specificMarginsFunc(v.Value).Where(r => r.Value.ApplyToItemType == Enums.ApplyMarginToItemType.Direct).Sum(r => r.Value.MarginTotal));
+               specificMarginsFunc(v.Value).Where(r => r.Value.ApplyToItemType == Enums.ApplyMarginToItemType.Item).Sum(r => r.Value.MarginTotal));
       }
 
       /// <summary>
@@ -514,7 +516,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
          // because the groups are counted through their own totals below. This way no item is
          // excluded twice.
          var contributingItemsNotInASpreadGroup = directCostScheduleItems.Where(item =>
-            item.ItemType != Enums.CostScheduleItemType.Cost &&
+            item.ItemType != Enums.CostScheduleItemType.Contributing &&
             item.IsRoot &&
             !item.IsHidden &&
             item.IsIncluded &&
@@ -544,7 +546,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
          var resultsExcludedFromMarginSpread = directCostScheduleItemResults
             .Where(r => contributingItemsNotInASpreadGroup.ContainsKey(r.Id))
             .ToDictionary(k => contributingItemsNotInASpreadGroup[k.Id], v => v)
-            .Where(i => !i.Key.ReceivesMarginSpread || (i.Key.MarginType == Enums.MarginType.Gross && i.Key.ApplyToItemType == Enums.ApplyMarginToItemType.Overhead))
+            .Where(i => !i.Key.ReceivesMarginSpread || (i.Key.MarginType == Enums.MarginType.OverrideMargin && i.Key.ApplyToItemType == Enums.ApplyMarginToItemType.Item))
             .Select(i => resourceUsageCalc.GetBaseResourceTypeDirectTotalsWithoutSellRates(i.Value.ResourceUsage, context.SpreadCalculatorSettings.CalculateResourceSellRateType))
             .CombineResourceTypeTotalCollections();
 
@@ -648,7 +650,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
                      // weighting, contribute an empty usage.
                      switch (item.ItemWeighting)
                      {
-                        case Enums.CostScheduleItemWeighting.Teams:
+                        case Enums.CostScheduleItemWeighting.ItemValue:
                         {
                            //percentage totals removed as already applied above if represented by a team value above 100% (totals are already factored and not the necessary sum total but the percentage value of that total)
                            resourceUsage.AddFactoredQuantities(
@@ -656,7 +658,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
                               alloc.Value.GetValueOrDefault(), 1);
                            break;
                         }
-                        case Enums.CostScheduleItemWeighting.Percentage:
+                        case Enums.CostScheduleItemWeighting.EnteredPercentage:
                         {
                            var tempResult = new ResourceUsage(new[] { result.ResourceUsage },
                               item.TotalPercentageAllocated.GetValueOrDefault());

@@ -32,7 +32,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
                 // For PMC10ISF spreading the ratio is worked out per resource type, but a zero
                 // total or value keeps the one from the previous iteration, or the pool-wide one
                 // on the first iteration.
-                if (spreadType == SpreadCalculationType.PMC10ISFSpreading)
+                if (spreadType == SpreadCalculationType.ResourceTypeContent)
                 {
                     if (!pool.InitialPoolResourceTypeTotals[resourceType.Key].IsZero())
                         unitTotal = pool.InitialPoolResourceTypeTotals[resourceType.Key];

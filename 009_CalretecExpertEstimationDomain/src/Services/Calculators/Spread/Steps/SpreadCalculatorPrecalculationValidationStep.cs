@@ -48,7 +48,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Steps
 
             // The ExclusivelyUseSellRates resource mode is rejected outright before any pools
             // exist.
-            if (context.SpreadCalculatorSettings.CalculateResourceSellRateType == CalculateResourceSellRateMode.ExclusivelyUseSellRates)
+            if (context.SpreadCalculatorSettings.CalculateResourceSellRateType == CalculateResourceSellRateMode.ExclusivelySellRatesOnResources)
                 throw new ExpertEstimationException("Can't calculate spread with Exclusively use Sell Rates on Resources.");
         }
 

@@ -47,7 +47,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Steps
             if (messages.Any(m => m.Level == ProjectMessageLevel.Error))
                 return new SpreadCalculatorStepResult(SpreadCalculationOutcome.Failure);
 
-            return messages.Any(m => m.Level == ProjectMessageLevel.Warn)
+            return messages.Any(m => m.Level == ProjectMessageLevel.Warning)
                 ? new SpreadCalculatorStepResult(SpreadCalculationOutcome.SuccessWithWarnings)
                 : new SpreadCalculatorStepResult(SpreadCalculationOutcome.Success);
         }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using Calretec.ExpertEstimation.Dtos.Analysis.ProjectAnalysis;
 using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnalysisStrategies.EstimatedCosts.ItemFactory;
+using Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnalysisStrategies.Other.ItemFactory;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnalysisStrategies.Margins.ItemFactory
 {

@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
         {  
             // When calculated rates always win, fixed sell rates give no margin and the totals
             // stay untouched.
-            if(context.ProjectSellRateMode == CalculateResourceSellRateMode.AlwaysUseCalculatedRate)
+            if(context.ProjectSellRateMode == CalculateResourceSellRateMode.ExclusivelySellRatesOnResources)
                 return;
 
             foreach(KeyValuePair<Guid, decimal> kvp in effectiveSellRateCalculatorContext.CostScheduleItemCalculationModel.ResourceUsage.ResourceQuantities)

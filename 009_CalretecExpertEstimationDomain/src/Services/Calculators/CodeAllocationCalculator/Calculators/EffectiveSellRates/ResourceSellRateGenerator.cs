@@ -58,7 +58,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
         {  
             bool isResourcePresentInCostScheduleItemResources = effectiveSellRateCalculatorContext.CostScheduleItemCalculationModel.ResourceUsage.ResourceQuantities.TryGetValue(resource.Id, out decimal resourceQuantity);
             
-            if(context.ProjectSellRateMode != CalculateResourceSellRateMode.AlwaysUseCalculatedRate 
+            if(context.ProjectSellRateMode != CalculateResourceSellRateMode.ExclusivelySellRatesOnResources 
                && resource is IUpdatableBaseResource baseResource
                && baseResource.SellRate.HasValue)
             {

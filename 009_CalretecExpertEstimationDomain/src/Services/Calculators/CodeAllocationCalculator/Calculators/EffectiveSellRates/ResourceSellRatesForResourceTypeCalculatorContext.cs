@@ -1,5 +1,6 @@
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Extensions;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Calculators.EffectiveSellRates
 {

@@ -30,10 +30,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
                     tMarResults.TotalMargin
                     + tMarResults.OverheadSpecificMarginTotal
                     + tMarResults.DirectItemsExtraMargin.Values
-                        .Where(c => c.ApplyToItemType == ApplyMarginToItemType.All)
+                        .Where(c => c.ApplyToItemType == ApplyMarginToItemType.Project)
                         .Sum(c => c.MarginTotal)
                     + tMarResults.DirectItemsOverrideMargin.Values
-                        .Where(c => c.ApplyToItemType == ApplyMarginToItemType.All)
+                        .Where(c => c.ApplyToItemType == ApplyMarginToItemType.Project)
                         .Sum(c => c.MarginTotal);
                     // A total that is only approximately zero is stored as exactly 0m, so tiny
                     // decimal residue is not carried into later steps.

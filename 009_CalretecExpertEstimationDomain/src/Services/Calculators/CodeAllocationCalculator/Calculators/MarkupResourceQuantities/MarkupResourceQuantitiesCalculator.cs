@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.APIv2Models.Interfaces.EngineModels.EngineModelDetails;
 using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Context;
 using Calretec.ExpertEstimation.Extensions;

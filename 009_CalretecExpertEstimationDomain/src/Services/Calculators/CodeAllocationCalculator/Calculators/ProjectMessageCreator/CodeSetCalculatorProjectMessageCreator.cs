@@ -48,7 +48,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
 
             // Any schedule type other than Direct falls through to the overhead message. A new
             // cost schedule type would be reported as overhead unless a branch is added here.
-            if (itemContext.CostScheduleType == CostScheduleType.Direct)
+            if (itemContext.CostScheduleType == CostScheduleType.DirectCostSchedule)
             {
                 // Create a new project message which details a cost misallocation for a direct cost schedule item
                 context.AddProjectMessage(new CodeSetMisallocatedDirectScheduleCostProjectMessage
@@ -82,7 +82,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
             if (amount.IsApproxZero())
                 return;
 
-            if (itemContext.CostScheduleType == CostScheduleType.Direct)
+            if (itemContext.CostScheduleType == CostScheduleType.DirectCostSchedule)
             {
                 // Create a new project message which details an income misallocation for a direct cost schedule item
                 context.AddProjectMessage(new CodeSetMisallocatedDirectScheduleIncomeProjectMessage

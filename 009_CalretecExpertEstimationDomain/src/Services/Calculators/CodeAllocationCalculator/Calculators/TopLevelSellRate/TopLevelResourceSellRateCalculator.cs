@@ -32,7 +32,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
         {
             // Hidden items are skipped only for cost schedules; other schedule types go on even
             // when hidden.
-            if (itemContext.CostScheduleType == CostScheduleType.Cost && _scheduleItemHelper.IsCostScheduleItemHidden(context, itemContext.DirectScheduleItem))
+            if (itemContext.CostScheduleType == CostScheduleType.DirectCostSchedule && _scheduleItemHelper.IsCostScheduleItemHidden(context, itemContext.DirectScheduleItem))
             {
                 return null;
             }

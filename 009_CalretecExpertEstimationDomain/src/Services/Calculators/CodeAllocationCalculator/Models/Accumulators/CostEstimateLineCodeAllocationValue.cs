@@ -61,7 +61,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
         /// </summary>
         private decimal GetValueToAccumulate(decimal quantity)
         {
-            return _estimateRepresents == EstimateRepresents.OneUnit
+            return _estimateRepresents == EstimateRepresents.Total
                        ? quantity
                        : quantity * (_parentScheduleQuantity ?? decimal.Zero);
         }

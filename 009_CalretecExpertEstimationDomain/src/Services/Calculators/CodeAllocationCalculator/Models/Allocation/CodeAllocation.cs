@@ -24,8 +24,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
         /// <summary>
         /// Both counts as cost and as income, so one allocation can feed both sides.
         /// </summary>
-        public bool IsCost => Type is CodeAllocationType.Both or CodeAllocationType.Cost;
+        public bool IsCost => Type is CodeAllocationType.CostAndIncome or CodeAllocationType.Cost;
 
-        public bool IsIncome => Type is CodeAllocationType.Both or CodeAllocationType.Income;
+        public bool IsIncome => Type is CodeAllocationType.CostAndIncome or CodeAllocationType.Income;
     }
 }

@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces.CodeSets;
-using Calretec.ExpertEstimation.Interfaces.Matrices;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Models.Allocation
 {
@@ -10,7 +9,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
     public class MatrixTemplateCodeAllocation : CodeAllocation
     {
         public MatrixTemplateCodeAllocation(ICode code)
-            : base(code, CodeAllocationType.Both)
+            : base(code, CodeAllocationType.CostAndIncome)
         {
         }
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Calretec.ExpertEstimation.Domain.Entities;
-using Calretec.ExpertEstimation.Entities;
 using Calretec.ExpertEstimation.Enums;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Models.CalculationModels

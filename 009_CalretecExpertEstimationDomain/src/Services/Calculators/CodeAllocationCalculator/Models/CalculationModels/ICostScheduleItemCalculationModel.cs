@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
-using Calretec.ExpertEstimation.Domain.Dtos.CostSchedules;
 using Calretec.ExpertEstimation.Enums;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Models.CalculationModels

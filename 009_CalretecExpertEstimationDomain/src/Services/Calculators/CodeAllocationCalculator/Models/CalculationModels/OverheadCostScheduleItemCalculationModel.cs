@@ -145,7 +145,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
         /// the result's total. Both branches read _result without a null check, so this needs
         /// result data.
         /// </summary>
-        private decimal GetEstimatedTotal() => _entity.ItemType == CostScheduleItemType.Cost
+        private decimal GetEstimatedTotal() => _entity.ItemType == CostScheduleItemType.Contributing
                                                    ? _entity.Quantity * _result.EstimatedRate ??
                                                      decimal.Zero
                                                    : _result.EstimatedTotal ?? decimal.Zero;

@@ -36,7 +36,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
         {
             // Only Standard schedules with a matrix item identifier reach this point. Every other
             // line returns here.
-            if (itemContext.CostScheduleType != CostScheduleType.Standard || itemContext.DirectScheduleItem?.MatrixItemIdentifier == null)
+            if (itemContext.CostScheduleType != CostScheduleType.DirectCostSchedule || itemContext.DirectScheduleItem?.MatrixItemIdentifier == null)
             {
                 return;
             }

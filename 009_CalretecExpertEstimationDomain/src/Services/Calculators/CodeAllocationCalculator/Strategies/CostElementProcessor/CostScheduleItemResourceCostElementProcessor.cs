@@ -2,7 +2,6 @@ using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalcul
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.ContextBuilders;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Models.Accumulators;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Interfaces.PlatformIntegration.v3;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Strategies.CostElementProcessor
 {

@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
     {
         public void Process(ICodeSetResourceUsageCalculatorContext context, ICodeSetScheduleItemCalculatorContext itemContext, ICodeSetResourceCalculatorContext resourceContext, ICodeSetResourceCostCalculatorContext resourceCostContext)
         {
-            if (context.EscalationType != CodeSetEscalationAllocationType.ToSpecificCode)
+            if (context.EscalationType != CodeSetEscalationAllocationType.AssignEscalationToSpecificCode)
             {
                 return;
             }

@@ -44,7 +44,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
 
             // Escalation goes with the cost only for ToSameCode. Other types place escalation in
             // other strategies.
-            if (context.EscalationType != CodeSetEscalationAllocationType.ToSameCode)
+            if (context.EscalationType != CodeSetEscalationAllocationType.UseCodeAllocation)
             {
                 return;
             }

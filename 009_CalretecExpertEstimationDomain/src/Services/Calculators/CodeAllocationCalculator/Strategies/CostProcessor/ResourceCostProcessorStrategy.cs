@@ -25,7 +25,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
                 var accumulator = resourceContext.CodeAllocationValuesByCodeId[allocation.Code.Id];
                 accumulator.Accumulate(resourceContext.Resource, quantity, resourceContext.UnitsPerUnit);
 
-                if (context.EscalationType == CodeSetEscalationAllocationType.ToSameCode)
+                if (context.EscalationType == CodeSetEscalationAllocationType.UseCodeAllocation)
                 {
                     var lineEscalation = resourceContext.LineEscalationValue * allocation.Percent;
                     accumulator.AppendEscalationValue(lineEscalation, resourceContext.Resource.ResourceType);

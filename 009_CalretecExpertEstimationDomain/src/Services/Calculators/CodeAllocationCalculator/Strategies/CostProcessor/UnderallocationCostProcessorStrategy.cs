@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
                 _codeSetCalculatorProjectMessageCreator.CreateProjectMessageForCostMisallocation(context, itemContext, quantity);
             }
 
-            if (context.EscalationType != CodeSetEscalationAllocationType.ToSameCode)
+            if (context.EscalationType != CodeSetEscalationAllocationType.UseCodeAllocation)
             {
                 return;
             }

@@ -26,7 +26,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
             }
 
             // Parent sell value over non-internal resources only, as quantity times sell rate.
-            var sum = itemContext.EffectiveParentItemContext.EffectiveParentItemCalculationModel.CostEstimateResourceUsage.ResourceQuantities.Where(rq => context.ResourcesById[rq.Key].ResourceType != ResourceType.Internal)
+            var sum = itemContext.EffectiveParentItemContext.EffectiveParentItemCalculationModel.CostEstimateResourceUsage.ResourceQuantities.Where(rq => context.ResourcesById[rq.Key].ResourceType != ResourceType.Group)
                 .Sum(rq => rq.Value * itemContext.ResourceSellRatesById[rq.Key]);
 
             // A near-zero sum gives a zero factor instead of dividing by it. Income 500 over a
@@ -34,7 +34,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
             // resource's rate.
             var factor = sum.IsApproxZero() ? decimal.Zero : incomeAllocated / sum;
 
-            foreach (var rq in itemContext.EffectiveParentItemContext.ChildItemResourceUsage.ResourceQuantities.Where(rq =>  context.ResourcesById[rq.Key].ResourceType != ResourceType.Internal))
+            foreach (var rq in itemContext.EffectiveParentItemContext.ChildItemResourceUsage.ResourceQuantities.Where(rq =>  context.ResourcesById[rq.Key].ResourceType != ResourceType.Group))
             {
                 var resourceRate = itemContext.ResourceSellRatesById[rq.Key];
                 var itemResourceQuantity = rq.Value;

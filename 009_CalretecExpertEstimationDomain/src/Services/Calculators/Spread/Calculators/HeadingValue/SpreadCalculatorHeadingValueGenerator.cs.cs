@@ -26,7 +26,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 			// Only headings that have at least one child are processed, which also guarantees the
 			// child-id lookup below finds an entry for every heading it is called with.
 			var	headingItems = context.DirectCostScheduleItemsById.Values
-				.Where(i => i.Mode == CostScheduleItemMode.Heading && itemIdsByParentId.ContainsKey(i.Id));
+				.Where(i => i.Mode == CostScheduleItemMode.TextOnly && itemIdsByParentId.ContainsKey(i.Id));
 
 			// for performance - we can quickly go from parent ids to it's child heading items
 			var	headingItemsByParentId = headingItems

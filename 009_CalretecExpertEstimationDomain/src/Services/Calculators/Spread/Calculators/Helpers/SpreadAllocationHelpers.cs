@@ -15,7 +15,7 @@ public class SpreadAllocationHelpers : ISpreadAllocationHelpers
     /// configured.
     /// </summary>
     public bool ItemCanHaveAllocationsConfigured(IScheduleItemForSpreadCalculations item)
-        => item.TotalPercentageAllocated.IsNotNullOrZero() && item.IsIncluded && item.ItemType == CostScheduleItemType.Unit;
+        => item.TotalPercentageAllocated.IsNotNullOrZero() && item.IsIncluded && item.ItemType == CostScheduleItemType.RateOnly;
 
     /// <summary>
     /// Valid when there is at least one allocation, every target exists among the direct items, and
@@ -37,8 +37,8 @@ public class SpreadAllocationHelpers : ISpreadAllocationHelpers
            !item.ExcludedFromProject &&
            item.IsRoot &&
            !item.IsHidden &&
-           (item.Mode == CostScheduleItemMode.Normal || item.IsContributingFormula) &&
-           item.ItemType == CostScheduleItemType.Unit && item.NominationType == NominationType.None && !item.LockedSellRate.HasValue;
+           (item.Mode == CostScheduleItemMode.Standard || item.IsContributingFormula) &&
+           item.ItemType == CostScheduleItemType.RateOnly && item.NominationType == NominationType.None && !item.LockedSellRate.HasValue;
 
     /// <summary>
     /// Beyond being configurable, the item must also be a root to have allocations actually

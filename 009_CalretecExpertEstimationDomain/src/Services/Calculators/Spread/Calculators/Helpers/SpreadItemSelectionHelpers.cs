@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
                 .Where(dci => dci.Value.IsRoot
                     && dci.Value.IsIncluded
                     && !dci.Value.IsHidden
-                    && ((dci.Value.Quantity != decimal.Zero || dci.Value.Mode == CostScheduleItemMode.Header))
+                    && ((dci.Value.Quantity != decimal.Zero || dci.Value.Mode == CostScheduleItemMode.TextOnly))
                     && !validItemIdsInSpreadGroups.Contains(dci.Key))
                 .Select(dc => dc.Key)
                 .ToArray();
@@ -58,12 +58,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
         /// </summary>
         private Func<KeyValuePair<Guid, IDirectScheduleItemForSpreadCalculations>, bool> ValidGroupItemsSelection
             => (dc) => !dc.Value.LockedSellRate.HasValue
-                     && dc.Value.NominationType == NominationType.Estimate
+                     && dc.Value.NominationType == NominationType.None
                      && dc.Value.IsRoot
                      && !dc.Value.IsHidden
-                     && dc.Value.Mode != CostScheduleItemMode.Header
+                     && dc.Value.Mode != CostScheduleItemMode.TextOnly
                      && dc.Value.IsIncluded
                      && dc.Value.Quantity != decimal.Zero
-                     && dc.Value.Mode != CostScheduleItemMode.Comment;
+                     && dc.Value.Mode != CostScheduleItemMode.TextOnly;
     }
 }

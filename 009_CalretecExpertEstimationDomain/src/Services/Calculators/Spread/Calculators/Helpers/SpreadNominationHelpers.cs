@@ -15,16 +15,16 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             // AddRateOnQuantity multiplies the value by the result quantity.
             return itemContext.SpreadItem.NominationType switch
             {
-                NominationType.Margin => itemContext.SpreadItem.EstimatedTotal * (decimal.One + itemContext.SpreadItem.NominationValue),
-                NominationType.AddRateOnQuantity => itemContext.SpreadItem.NominationValue * itemContext.SpreadResult.Quantity,
+                NominationType.Percentage => itemContext.SpreadItem.EstimatedTotal * (decimal.One + itemContext.SpreadItem.NominationValue),
+                NominationType.Rate => itemContext.SpreadItem.NominationValue * itemContext.SpreadResult.Quantity,
 								// rate without r/o r/o added later
-                NominationType.StaticRateCalculation => itemContext.SpreadItem.NominationValue,
+                NominationType.Total => itemContext.SpreadItem.NominationValue,
 								// 'Add l/s'
-                NominationType.NoAdjustmentsApplied => itemContext.SpreadItem.EstimatedTotal,
+                NominationType.EstimatedCost => itemContext.SpreadItem.EstimatedTotal,
 								// nothing can ever receive spread
-                NominationType.DontSpread => decimal.Zero,
+                NominationType.ZeroSell => decimal.Zero,
                 // add actual value
-                NominationType.Estimate => (itemContext.SpreadItem.LockedSellRate ?? decimal.Zero) * itemContext.SpreadResult.Quantity,
+                NominationType.None => (itemContext.SpreadItem.LockedSellRate ?? decimal.Zero) * itemContext.SpreadResult.Quantity,
                 _ => decimal.Zero
             };
         }

@@ -39,8 +39,8 @@ public class ContributingItemCalculationFinaliserStrategy : ItemCalculationFinal
     }
 
     public override bool UseThisStrategy(ISpreadItemCalculatorContext itemContext, ISpreadCalculatorContext context)
-        => itemContext.SpreadItem.ItemType == CostScheduleItemType.Unit &&
-           itemContext.SpreadItem.Mode != CostScheduleItemMode.ProvisionalSum &&
+        => itemContext.SpreadItem.ItemType == CostScheduleItemType.RateOnly &&
+           itemContext.SpreadItem.Mode != CostScheduleItemMode.Provisional &&
            itemContext is IDirectCostSpreadItemCalculatorContext;
 
     protected override void ExecuteInternal(ISpreadItemCalculatorContext itemContext, ISpreadCalculatorContext context)

@@ -11,7 +11,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 public class ProvisionalSumItemCalculationFinaliserStrategy : ItemCalculationFinaliserStrategyBase
 {
     public override bool UseThisStrategy(ISpreadItemCalculatorContext itemContext, ISpreadCalculatorContext context)
-        => itemContext.SpreadItem.Mode == CostScheduleItemMode.ProvisionalSum &&
+        => itemContext.SpreadItem.Mode == CostScheduleItemMode.Provisional &&
            itemContext is IDirectCostSpreadItemCalculatorContext;
 
     protected override void ExecuteInternal(ISpreadItemCalculatorContext itemContext, ISpreadCalculatorContext context)

@@ -14,7 +14,7 @@ public class RateOnlyItemCalculationFinaliserStrategy : ItemCalculationFinaliser
 {
     public override bool UseThisStrategy(ISpreadItemCalculatorContext itemContext, ISpreadCalculatorContext context)
         => itemContext.SpreadItem.ItemType == CostScheduleItemType.RateOnly &&
-           itemContext.SpreadItem.Mode != CostScheduleItemMode.ProvisionalSum &&
+           itemContext.SpreadItem.Mode != CostScheduleItemMode.Provisional &&
            itemContext is IDirectCostSpreadItemCalculatorContext;
 
     protected override void ExecuteInternal(ISpreadItemCalculatorContext itemContext, ISpreadCalculatorContext context)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Autofac;
 using Calretec.ExpertEstimation.Domain.Enumerations;
-using Calretec.ExpertEstimation.Domain.Helpers.Context;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.Helpers;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.ResourceTypeDistribution;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SpreadItemCalculators;
@@ -27,8 +26,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 
 		protected override Func<IDirectScheduleItemForSpreadCalculations, Guid[], bool> ItemFilter =>
 			(dc, validItemIdsForSpread) => validItemIdsForSpread.Contains(dc.Id) &&
-										   dc.NominationType == NominationType.Committed &&
-										   dc.ItemType == CostScheduleItemType.Direct &&
+										   dc.NominationType == NominationType.None &&
+										   dc.ItemType == CostScheduleItemType.Contributing &&
 										   !dc.LockedSellRate.HasValue;
 
 		protected override IList<IDirectScheduleItemForSpreadCalculations> GetItemsForCalculation(ISpreadCalculatorContext context)
@@ -55,7 +54,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 
 		protected override Func<IDirectScheduleItemForSpreadCalculations, Guid[], bool> ItemFilter =>
 			(dc, validItemIdsForSpread) => validItemIdsForSpread.Contains(dc.Id) &&
-										   dc.NominationType == NominationType.Committed &&
+										   dc.NominationType == NominationType.None &&
 										   dc.LockedSellRate.HasValue;
 	}
 
@@ -73,7 +72,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 
 		protected override Func<IDirectScheduleItemForSpreadCalculations, Guid[], bool> ItemFilter =>
 			(dc, validItemIdsForSpread) => validItemIdsForSpread.Contains(dc.Id) &&
-										   dc.NominationType != NominationType.Committed;
+										   dc.NominationType != NominationType.None;
 	}
 
 
@@ -91,8 +90,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 
 		protected override Func<IDirectScheduleItemForSpreadCalculations, Guid[], bool> ItemFilter =>
 			(dc, validItemIdsForSpread) => validItemIdsForSpread.Contains(dc.Id) &&
-										   dc.NominationType == NominationType.Committed &&
-										   dc.Mode == CostScheduleItemMode.ProvisionalSums &&
+										   dc.NominationType == NominationType.None &&
+										   dc.Mode == CostScheduleItemMode.Provisional &&
 										   !dc.LockedSellRate.HasValue;
 	}
 
@@ -110,7 +109,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 
 		protected override Func<IDirectScheduleItemForSpreadCalculations, Guid[], bool> ItemFilter =>
 			(dc, validItemIdsForSpread) => validItemIdsForSpread.Contains(dc.Id) &&
-										   dc.NominationType == NominationType.Committed &&
+										   dc.NominationType == NominationType.None &&
 										   dc.ItemType == CostScheduleItemType.RateOnly &&
 										   !dc.LockedSellRate.HasValue;
 	}
@@ -131,7 +130,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 
 		public void Execute(ISpreadCalculatorContext context)
 		{
-			if (context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.RateComponent)
+			if (context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ResourceTypeContent)
 			{
 				_nonSpreadableResourceTypeDistributer.DistributeNonSpreadableResourceTypes(context);
 			}

@@ -25,7 +25,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
         {
             // Rate items carry sell rates that were set manually. Every other item contributes its
             // spread sell total.
-            var scheduleItemsWithManuallySetSellRates = itemContext.AssignedItems.Where(i => i.ItemType == Enums.CostScheduleItemType.Rate).ToArray();
+            var scheduleItemsWithManuallySetSellRates = itemContext.AssignedItems.Where(i => i.ItemType == Enums.CostScheduleItemType.RateOnly).ToArray();
             var scheduleItemsWithCalculatedSellRates = itemContext.AssignedItems.Except(scheduleItemsWithManuallySetSellRates).ToArray();
 
             if (scheduleItemsWithCalculatedSellRates.Any())

@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Calculations.Results;
-using Calretec.ExpertEstimation.Calculations.Services;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.MatrixCostEstimateTemplates;
 using Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEntity.MatrixItems;

@@ -45,8 +45,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
         {
             get
             {
-                return AssignedItems.All(i => i.ItemType == Enums.CostScheduleItemType.Rate
-                                              || (i.ItemType == Enums.CostScheduleItemType.Calculated
+                return AssignedItems.All(i => i.ItemType == Enums.CostScheduleItemType.RateOnly
+                                              || (i.ItemType == Enums.CostScheduleItemType.Contributing
                                                   && !MatrixItemResult.CalculatedRate.HasValue));
             }
         }

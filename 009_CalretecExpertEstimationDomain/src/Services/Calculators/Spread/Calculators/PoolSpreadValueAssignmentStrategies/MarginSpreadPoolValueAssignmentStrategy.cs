@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             // as padding and also assigned directly below.
             var emptyDictionary = Enum.GetValues(typeof(ResourceType))
                 .Cast<ResourceType>()
-                .Except(new[] { ResourceType.Item })
+                .Except(new[] { ResourceType.Group })
                 .ToDictionary(i => i, i => (decimal?)0);
 
             // The regular value combines general margin, sell-rate margin and exactly one of extra

@@ -304,7 +304,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
         /// </summary>
         public void GenerateSpreadMessagesForResourcesWithSellRatesSmallerThanResourceRate(ISpreadCalculatorContext context)
         {
-            if (context.SpreadCalculatorSettings.CalculateResourceSellRateType == Enums.CalculateResourceSellRateMode.DoNotCalculateSellRates)
+            if (context.SpreadCalculatorSettings.CalculateResourceSellRateType == Enums.CalculateResourceSellRateMode.IgnoreSellRates)
             {
                 return;
             }
@@ -433,12 +433,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             // A target fails if it is not fully editable and not a contributing formula. It also
             // fails below if it is not of type DO. Both failures raise the same message type, so a
             // target that breaks both rules is reported twice.
-            if (directItem.Mode != Enums.CostScheduleItemMode.FullyEditable && !directItem.IsContributingFormula)
+            if (directItem.Mode != Enums.CostScheduleItemMode.Standard && !directItem.IsContributingFormula)
             {
                 GenerateSpreadAllocationToNonContributingDirectCostItemMessage(context, poolName, itemWithAllocation.LineNumber, directItem.LineNumber, itemWithAllocation.Id, directItem.Id);
             }
 
-            if (directItem.ItemType != Enums.CostScheduleItemType.DO)
+            if (directItem.ItemType != Enums.CostScheduleItemType.Contributing)
             {
                 GenerateSpreadAllocationToNonContributingDirectCostItemMessage(context, poolName, itemWithAllocation.LineNumber, directItem.LineNumber, itemWithAllocation.Id, directItem.Id);
             }

@@ -46,7 +46,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
         {
             // Unit items use the rate-only brackets unless the settings say they share the
             // contributing items' brackets; a null item type always uses the normal brackets.
-            var useRateOnlyRoundingRules = itemType == CostScheduleItemType.Unit && !spreadCalculatorSettings.RateOnlyItemsUseSameRoundingRulesAsContributingItems;
+            var useRateOnlyRoundingRules = itemType == CostScheduleItemType.RateOnly && !spreadCalculatorSettings.RateOnlyItemsUseSameRoundingRulesAsContributingItems;
 
             var roundingBrackets = spreadCalculatorSettings.RoundingBrackets
                 .Where(bracket => bracket.IsRateOnly == useRateOnlyRoundingRules)
@@ -119,9 +119,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             // The setting overrides everything: when it is true, locked and time-nominated items
             // are rounded like any other.
             return (isLockedSellRate
-                || nominationType == NominationType.Minutes
-                || nominationType == NominationType.Hours
-                || nominationType == NominationType.Time)
+                || nominationType == NominationType.Rate
+                || nominationType == NominationType.Total
+                || nominationType == NominationType.Total)
                 && !lockedSellRatesNominatedValuesAreSubjectToRounding;
         }
     }

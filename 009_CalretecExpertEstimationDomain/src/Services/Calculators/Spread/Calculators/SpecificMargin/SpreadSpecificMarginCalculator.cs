@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             // below.
             var spreadGroupContributingItemIds = context.SpreadGroups.SelectMany(g => g.AssignedDirectCostScheduleIds).Distinct().ToArray();
 
-            var idsForItemsWithExtraMargin = GetIdsForItemsWithExtraMargin(context, ApplyMarginToItemType.SpreadGroupContributingItemsOnly);
+            var idsForItemsWithExtraMargin = GetIdsForItemsWithExtraMargin(context, ApplyMarginToItemType.Item);
 
             // Drops every id already assigned to a spread group, so those items are not spread
             // again here. Ids are compared after Distinct on the group side only.
@@ -42,7 +42,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
         {
             var spreadGroupContributingItemIds = context.SpreadGroups.SelectMany(g => g.AssignedDirectCostScheduleIds).Distinct().ToArray();
 
-            var idsForItemsWithOverrideMargin = GetIdsForItemsWithOverrideMargin(context, ApplyMarginToItemType.SpreadGroupContributingItemsOnly);
+            var idsForItemsWithOverrideMargin = GetIdsForItemsWithOverrideMargin(context, ApplyMarginToItemType.Item);
 
             // Removes ids assigned to any spread group, matching the exclusion used for extra
             // margins.

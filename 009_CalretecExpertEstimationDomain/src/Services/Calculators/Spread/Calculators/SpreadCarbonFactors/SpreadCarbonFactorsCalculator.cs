@@ -38,7 +38,7 @@ public sealed class SpreadCarbonFactorsCalculator : ISpreadCarbonFactorsCalculat
                 spreadValues[resourceType] = 0;
             }
 
-            if (spreadType == SpreadCalculationType.RateOnly)
+            if (spreadType == SpreadCalculationType.ResourceTypeContent)
             {
                 sum = pool.InitialPoolResourceTypeTotals[resourceType].IsZero() ? 0 : pool.InitialPoolResourceTypeTotals[resourceType];
                 resourceTypeSum = spreadValues[resourceType].IsNullOrZero() ? 0 : spreadValues[resourceType].GetValueOrDefault();

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Combiners;
 using Calretec.ExpertEstimation.Domain.Enumerations;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.ItemCalculationFinaliserStrategies;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.Nominations;
@@ -72,7 +71,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
         {
             itemContext.SpreadResult.HasNomination = true;
 
-            if (context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.Nominee)
+            if (context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ResourceTypeContent)
             {
                 _spreadNominationCalculator.AllocateNominationBasedOnResourceTypes(
                     context, itemContext);

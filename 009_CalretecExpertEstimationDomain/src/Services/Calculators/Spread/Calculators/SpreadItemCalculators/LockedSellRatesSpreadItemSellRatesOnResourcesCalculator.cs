@@ -49,6 +49,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             // The base step runs after the margin is set, so later steps and finalisers see it.
             base.CalculateItemInternal(itemContext, context);
         }
-        public override CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.ByUsingResourceBasedSellRates;
+        public override CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.SellRatesOnResources;
     }
 }

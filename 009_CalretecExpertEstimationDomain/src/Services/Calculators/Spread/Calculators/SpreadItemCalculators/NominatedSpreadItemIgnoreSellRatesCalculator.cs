@@ -75,11 +75,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
       itemContext.SpreadResult.HasNomination = true;
       // A monetary spread splits the nomination by resource type, while rate-only splits it by the
       // item's own value.
-      if (context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.MonetarySpread)
+      if (context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ItemValue)
       {
         _spreadNominationCalculator.AllocateNominationBasedOnResourceTypes(context, itemContext);
       }
-      else if(context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.RateOnly)
+      else if(context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ResourceTypeContent)
       {
         _spreadNominationCalculator.AllocateNominationBasedOnItemValue(context, itemContext);
       }

@@ -38,7 +38,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
       _spreadCarbonFactorsCalculator = spreadCarbonFactorsCalculator;
     }
 
-    public override CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.UseSellRatesOnResources;
+    public override CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.SellRatesOnResources;
 
     public override SpreadItemCalculationStep CalculationStep => SpreadItemCalculationStep.NominatedItems;
 
@@ -90,11 +90,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
       ISpreadCalculatorContext context)
     {
       itemContext.SpreadResult.HasNomination = true;
-      if (context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.MonetarySpread)
+      if (context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ItemValue)
       {
         _spreadNominationCalculator.AllocateNominationBasedOnResourceTypes(context, itemContext);
       }
-      else if(context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.RateOnly)
+      else if(context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ResourceTypeContent)
       {
         _spreadNominationCalculator.AllocateNominationBasedOnItemValue(context, itemContext);
       }

@@ -30,6 +30,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
     /// Selected for the ProvisionalSumItems step with the PreOnlyBySellRates mode.
     /// </summary>
     public override SpreadItemCalculationStep CalculationStep => SpreadItemCalculationStep.ProvisionalSumItems;
-    public override CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.PreOnlyBySellRates;
+    public override CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.ExclusivelySellRatesOnResources;
   }
 }

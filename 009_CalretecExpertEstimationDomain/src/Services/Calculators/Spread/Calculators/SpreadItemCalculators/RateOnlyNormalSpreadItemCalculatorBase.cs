@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Core.UnboundedAggregateNumbers;
 using Calretec.ExpertEstimation.Domain.Entities.SpreadResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Enumerations;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.ProjectMessageCreator;

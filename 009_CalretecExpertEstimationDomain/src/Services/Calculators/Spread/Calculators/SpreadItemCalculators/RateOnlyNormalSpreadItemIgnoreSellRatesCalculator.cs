@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Core.UnboundedAggregateNumbers;
 using Calretec.ExpertEstimation.Domain.Entities.SpreadResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Enumerations;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.PoolDistributionStrategies;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.ProjectMessageCreator;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.ItemCalculationFinaliserStrategies;
-using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SpreadPool;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.RoundingCalculator;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;

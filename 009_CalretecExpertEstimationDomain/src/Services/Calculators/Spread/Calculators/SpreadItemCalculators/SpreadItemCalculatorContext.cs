@@ -24,7 +24,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 			{
 				// Non-normal items use rate times quantity instead of the stored estimated total,
 				// e.g. rate 12.5 and quantity 8 give 100.
-				return SpreadItem.ItemType != CostScheduleItemType.NormalCostScheduleItem ? SpreadItem.EstimatedRate * SpreadItem.Quantity : SpreadItem.EstimatedTotal;
+				return SpreadItem.ItemType != CostScheduleItemType.Contributing ? SpreadItem.EstimatedRate * SpreadItem.Quantity : SpreadItem.EstimatedTotal;
 			}
 		}
 

@@ -32,6 +32,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             _directTotalExcludedFromPoolSpreadPopulator.PopulateDirectTotalExcludedFromPools(context, context.Pools.Direct);
         }
 
-        public CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.IgnoreWhenZero;
+        public CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.IgnoreSellRates;
     }
 }

@@ -31,6 +31,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             SpreadInvalidSpecificMarginToGeneralMarginPool(context, context.OverrideMarginByItemId, i => new InvalidSpecificOverrideMarginProjectMessage(i.LineNumber, i.Id));
         }
 
-        public CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.IgnoreWhenZero;
+        public CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.IgnoreSellRates;
     }
 }

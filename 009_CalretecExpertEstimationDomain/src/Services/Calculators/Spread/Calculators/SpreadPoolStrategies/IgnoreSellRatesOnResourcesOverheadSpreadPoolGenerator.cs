@@ -41,6 +41,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             context.Pools.Overhead.SetInitialPoolResourceTypeTotals();
         }
 
-        public CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.IgnoreWhenZero;
+        public CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.IgnoreSellRates;
     }
 }

@@ -22,6 +22,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             context.Pools.PostmarginAdjustment.AddResourceTypeValueToPool(totalPerResourceTypes);
         }
 
-        public CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.IgnoreWhenZero;
+        public CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.IgnoreSellRates;
     }
 }

@@ -20,6 +20,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 
             context.Pools.PremarginAdjustment.AddResourceTypeValueToPool(totalPerResourceTypes);
         }
-        public CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.IgnoreWhenZero;
+        public CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.IgnoreSellRates;
     }
 }

@@ -23,6 +23,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             context.Pools.RiskAndOpportunity.AddResourceTypeValueToPool(riskAndOpportunities);
         }
 
-        public CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.ByUsingResourceBasedSellRates;
+        public CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.SellRatesOnResources;
     }
 }

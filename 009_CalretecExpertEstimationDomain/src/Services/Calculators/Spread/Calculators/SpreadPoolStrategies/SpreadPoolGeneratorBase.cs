@@ -1,4 +1,3 @@
-using ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Enums;

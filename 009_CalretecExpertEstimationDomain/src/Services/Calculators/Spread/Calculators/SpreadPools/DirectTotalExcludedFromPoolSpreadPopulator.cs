@@ -2,7 +2,9 @@ using Calretec.ExpertEstimation.Calculations.Calculators;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.Helpers;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Pools;
 using Calretec.ExpertEstimation.Exceptions;
-using Calretec.ExpertEstimation.ProjectMessageTypes.ItemMessages;
+using Calretec.ExpertEstimation.Enums;
+using System;
+using System.Collections.Generic;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SpreadPools;
 
@@ -30,8 +32,8 @@ public class DirectTotalExcludedFromPoolSpreadPopulator : IDirectTotalExcludedFr
 		//items in a spreadgroup are paied attention to in the spreadgroup loop,
 		//filter them out because we dont want to double count them.
 		var contributingItemsNotInASpreadGroup = context.DirectCostScheduleItemsById.Values
-			.Where(item => item.ItemType != CostScheduleItemType.TaxItem
-			               && item.Mode != CostScheduleItemMode.ProvisionalLineItem
+			.Where(item => item.ItemType != CostScheduleItemType.RateOnly
+			               && item.Mode != CostScheduleItemMode.Provisional
 			               && validItemIds.Contains(item.Id))
 			.ToDictionaryWithCapacity(i => i.Id, i => i);
 
@@ -64,8 +66,8 @@ public class DirectTotalExcludedFromPoolSpreadPopulator : IDirectTotalExcludedFr
 			itemResult => resourceUsageCalc.GetBaseResourceTypeDirectTotalsWithoutSellRates(
 				itemResult.ResourceUsage, context.SpreadCalculatorSettings.CalculateResourceSellRateType),
 			item => !item.ReceivesMarginSpread ||
-			        (item.MarginType == MarginType.PercentCost &&
-			         item.ApplyToItemType == ApplyMarginToItemType.CostOnly),
+			        (item.MarginType == MarginType.OverrideMargin &&
+			         item.ApplyToItemType == ApplyMarginToItemType.Item),
 			direct.DirectTotalExcludedFromMarginSpread);
 
 		// Spread groups are excluded from margin only by their flag; the cost-only margin rule is

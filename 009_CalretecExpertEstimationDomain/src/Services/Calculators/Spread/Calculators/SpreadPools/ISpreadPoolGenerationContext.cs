@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Calretec.ExpertEstimation.Calculations.Calculators;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
-using Calretec.ExpertEstimation.Domain.Entities.GpeEntities;
 using Calretec.ExpertEstimation.Enums;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SpreadPools

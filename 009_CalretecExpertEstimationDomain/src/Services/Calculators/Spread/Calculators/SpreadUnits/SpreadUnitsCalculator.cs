@@ -1,6 +1,9 @@
-using Calretec.ExpertEstimation.Calculations.ResourceSellRates.Helpers;
 using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Pools;
+using Calretec.ExpertEstimation.Enums;
+using System;
+using System.Collections.Generic;
+using Calretec.ExpertEstimation.Extensions;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SpreadUnits;
 
@@ -29,7 +32,7 @@ public class SpreadUnitsCalculator : ISpreadUnitsCalculator
 
 			// Fixed-rate allocation swaps in per-type totals, e.g. item labour 50 over pool labour
 			// 200 gives a quarter of each labour unit.
-			if (spreadType == SpreadCalculationType.FixedRateAllocation)
+			if (spreadType == SpreadCalculationType.ResourceTypeContent)
 			{
 				initialPoolTotal = pool.InitialPoolResourceTypeTotals[resourceType].IsZero()
 					? decimal.Zero

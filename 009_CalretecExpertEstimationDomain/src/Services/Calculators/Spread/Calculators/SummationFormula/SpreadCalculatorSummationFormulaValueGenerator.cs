@@ -21,7 +21,7 @@ public class SpreadCalculatorSummationFormulaValueGenerator : ISpreadCalculatorS
 		// Line order decides which summation formula runs first, so a later line can read results
 		// written by earlier lines.
 		var summationItems = context.DirectCostScheduleItemsById.Values.Where(i =>
-				i.Mode is CostScheduleItemMode.Normal or CostScheduleItemMode.ProvisionalSum)
+				i.Mode is CostScheduleItemMode.Standard or CostScheduleItemMode.Provisional)
 			.OrderBy(i => i.LineNumber)
 			.ToArray();
 

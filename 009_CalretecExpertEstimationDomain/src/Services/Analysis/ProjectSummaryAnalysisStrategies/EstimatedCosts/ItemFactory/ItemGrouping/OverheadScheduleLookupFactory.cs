@@ -37,11 +37,11 @@ public class OverheadScheduleLookupFactory : ScheduleLookupBaseFactory<IOverhead
 	/// </summary>
 	protected override IDictionary<Guid, IOverheadCostScheduleItemCalculationResult> GetResults(Guid projectId)
 	{
-		return _costScheduleCalculationResultsRepository.GetForRead(projectId, includeDeleted: false).ItemsById;
+		return _costScheduleCalculationResultsRepository.GetForRead(projectId, false).ItemsById;
 	}
 
 	protected override IEnumerable<IOverheadCostScheduleItem> GetItems(Guid projectId)
 	{
-		return _costScheduleRepository.GetForRead(projectId, includeDeleted: false).ItemsById.Values;
+		return _costScheduleRepository.GetForRead(projectId, false).ItemsById.Values;
 	}
 }

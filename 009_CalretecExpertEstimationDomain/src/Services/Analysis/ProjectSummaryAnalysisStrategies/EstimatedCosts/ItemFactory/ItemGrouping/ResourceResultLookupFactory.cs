@@ -22,6 +22,6 @@ public class ResourceResultLookupFactory : IResourceResultLookupFactory
 
 	public IDictionary<Guid, IResourceCalculationResult> Create(Guid projectId)
 	{
-		return _resourceScheduleCalculationResultsRepository.GetForRead(projectId, includeDeleted: false).ItemsById;
+		return _resourceScheduleCalculationResultsRepository.GetForRead(projectId, false).ItemsById;
 	}
 }

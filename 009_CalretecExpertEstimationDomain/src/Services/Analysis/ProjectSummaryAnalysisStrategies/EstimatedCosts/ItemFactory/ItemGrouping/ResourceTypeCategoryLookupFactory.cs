@@ -33,7 +33,7 @@ public class ResourceTypeCategoryLookupFactory : IResourceTypeCategoryLookupFact
 
 	public Dictionary<Guid, FolderDto> Create(Guid projectId)
 	{
-		ResourceSchedule resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, includeDeleted: false);
+		ResourceSchedule resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, false);
 		IUpdatableResourceFolder[] categoryFolders = resourceSchedule.CategoryFolders.ToArray();
 		// ToDictionary throws if two folder DTOs share an Id.
 		return _resourceDtoDomainService.ToDtos(projectId, categoryFolders).ToDictionary((FolderDto k) => k.Id, (FolderDto v) => v);

@@ -4,6 +4,8 @@ using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnalysisStrategies.EstimatedCosts.ItemFactory.ItemGrouping
 {

@@ -38,7 +38,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
 
                 // Groups, items without result data and excluded items are skipped, so their
                 // spread totals and the remaining overhead cost stay unchanged.
-                if (ohItemCalculationModel.ItemType != CostScheduleItemType.Item
+                if (ohItemCalculationModel.ItemType != CostScheduleItemType.Contributing
                     || !ohItemCalculationModel.HasResultData
                     || ohItemCalculationModel.IsEffectivelyExcluded)
                 {

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Calculations.Tools.Divisors;
 using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Pools;
 using Calretec.ExpertEstimation.Enums;

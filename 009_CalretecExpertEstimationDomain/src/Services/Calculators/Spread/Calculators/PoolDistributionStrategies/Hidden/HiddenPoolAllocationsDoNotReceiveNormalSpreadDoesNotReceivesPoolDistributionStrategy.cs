@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Common.Extensions;
 using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.PoolFactors;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SpreadCarbonFactors;

@@ -27,7 +27,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 		public override bool UseThisStrategy(ISpreadCalculatorContext context, ISpreadItemCalculatorContext itemContext)
 		{
 			return context.SpreadCalculatorSettings.AllocationsReceiveNormalSpread
-					&& context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ResourceTypeContentReceivesPool
+					&& context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ResourceTypeContent
 					&& itemContext.SpreadItem.ReceivesHiddenItemSpread;
 		}
 

@@ -22,10 +22,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
         {
             // Items with a manual margin override are left out, so they match neither this
             // strategy nor the "not receives" one.
-            return context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.Normal
+            return context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ItemValue
                        && itemContext.SpreadItem.ReceivesMarginSpread
                        && !context.OverrideMarginByItemId.ContainsKey(itemContext.SpreadItem.Id)
-                && context.SpreadCalculatorSettings.CalculateResourceSellRateType == CalculateResourceSellRateMode.OnResourceLevel;
+                && context.SpreadCalculatorSettings.CalculateResourceSellRateType == CalculateResourceSellRateMode.IgnoreSellRates;
         }
 
         protected override IDictionary<ResourceType, decimal?> SpreadPoolAmountOnItem(ISpreadCalculatorContext context, ISpreadItemCalculatorContext itemContext)

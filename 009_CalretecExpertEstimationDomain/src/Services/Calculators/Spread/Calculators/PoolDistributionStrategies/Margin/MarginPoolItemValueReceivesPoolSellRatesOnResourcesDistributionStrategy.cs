@@ -22,10 +22,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 
         public override bool UseThisStrategy(ISpreadCalculatorContext context, ISpreadItemCalculatorContext itemContext)
         {
-            return context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.Normal
+            return context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ItemValue
                        && itemContext.SpreadItem.ReceivesMarginSpread
                        && !context.OverrideMarginByItemId.ContainsKey(itemContext.SpreadItem.Id)
-                && context.SpreadCalculatorSettings.CalculateResourceSellRateType == CalculateResourceSellRateMode.OnItemLevel;
+                && context.SpreadCalculatorSettings.CalculateResourceSellRateType == CalculateResourceSellRateMode.SellRatesOnResources;
         }
 
         protected override IDictionary<ResourceType, decimal?> SpreadPoolAmountOnItem(ISpreadCalculatorContext context, ISpreadItemCalculatorContext itemContext)

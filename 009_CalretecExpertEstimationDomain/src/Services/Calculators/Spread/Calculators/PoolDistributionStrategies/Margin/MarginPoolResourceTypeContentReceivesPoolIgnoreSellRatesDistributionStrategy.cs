@@ -22,7 +22,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             return context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ResourceTypeContent
                        && itemContext.SpreadItem.ReceivesMarginSpread
                        && !context.OverrideMarginByItemId.ContainsKey(itemContext.SpreadItem.Id)
-                && context.SpreadCalculatorSettings.CalculateResourceSellRateType == CalculateResourceSellRateMode.OnResourceLevel;
+                && context.SpreadCalculatorSettings.CalculateResourceSellRateType == CalculateResourceSellRateMode.IgnoreSellRates;
         }
 
         protected override IDictionary<ResourceType, decimal?> SpreadPoolAmountOnItem(ISpreadCalculatorContext context, ISpreadItemCalculatorContext itemContext)

@@ -30,7 +30,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
                    itemContext.SpreadItem.ReceivesMarginSpread &&
                    !context.OverrideMarginByItemId.ContainsKey(itemContext.SpreadItem.Id) &&
                    context.SpreadCalculatorSettings.CalculateResourceSellRateType ==
-                   CalculateResourceSellRateMode.CalculateOnResources;
+                   CalculateResourceSellRateMode.SellRatesOnResources;
         }
 
         protected override IDictionary<ResourceType, decimal?> SpreadPoolAmountOnItem(ISpreadCalculatorContext context,

@@ -26,7 +26,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 
         public override bool UseThisStrategy(ISpreadCalculatorContext context, ISpreadItemCalculatorContext itemContext)
         {
-            return context.SpreadCalculatorSettings.AllocationsReceiveNormalSpread && context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.Total
+            return context.SpreadCalculatorSettings.AllocationsReceiveNormalSpread && context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ItemValue
                    && itemContext.SpreadItem.ReceivesOverheadSpread;
         }
 

@@ -24,7 +24,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 
         public override bool UseThisStrategy(ISpreadCalculatorContext context, ISpreadItemCalculatorContext itemContext)
         {
-            return context.SpreadCalculatorSettings.AllocationsReceiveNormalSpread && context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ResourceContent
+            return context.SpreadCalculatorSettings.AllocationsReceiveNormalSpread && context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ResourceTypeContent
                    && itemContext.SpreadItem.ReceivesOverheadSpread;
         }
 

@@ -1,7 +1,6 @@
 using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.PoolFactors;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SpreadItemCalculators;
-using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SpreadResourceTypeCalculators;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SpreadUnits;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;

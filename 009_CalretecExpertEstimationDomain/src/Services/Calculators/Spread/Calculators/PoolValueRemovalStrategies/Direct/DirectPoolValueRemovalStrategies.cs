@@ -48,7 +48,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             // An item with override margin applied to all item types is excluded from margin
             // spread even when its ReceivesMarginSpread flag is set.
             var excludeForOverrideMarginItem = directCostSpreadItemCalculatorContext.DirectCostSpreadItem.MarginType == MarginType.OverrideMargin &&
-                                               directCostSpreadItemCalculatorContext.DirectCostSpreadItem.ApplyToItemType == ApplyMarginToItemType.All;
+                                               directCostSpreadItemCalculatorContext.DirectCostSpreadItem.ApplyToItemType == ApplyMarginToItemType.Project;
 
             // Either condition alone is enough to remove the item from the total excluded from
             // margin spread.
@@ -72,7 +72,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
         {
             // Checking the mode first means a context of the wrong type raises no error unless
             // this mode is active.
-            if (context.SpreadCalculatorSettings.CalculateResourceSellRateType != CalculateResourceSellRateMode.CalculateWithSellRates)
+            if (context.SpreadCalculatorSettings.CalculateResourceSellRateType != CalculateResourceSellRateMode.SellRatesOnResources)
             {
                 return;
             }
@@ -81,7 +81,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
                 throw new Exceptions.ExpertEstimationException("Wrong Item Context type in GetType");
             }
             var excludeForOverrideMarginItem = directCostSpreadItemCalculatorContext.DirectCostSpreadItem.MarginType == MarginType.OverrideMargin &&
-                                               directCostSpreadItemCalculatorContext.DirectCostSpreadItem.ApplyToItemType == ApplyMarginToItemType.All;
+                                               directCostSpreadItemCalculatorContext.DirectCostSpreadItem.ApplyToItemType == ApplyMarginToItemType.Project;
 
             if (!(itemContext.SpreadItem.ReceivesMarginSpread) || excludeForOverrideMarginItem)
             {
@@ -195,7 +195,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
         /// </summary>
         public void Execute(ISpreadItemCalculatorContext itemContext, ISpreadCalculatorContext context)
         {
-            if (context.SpreadCalculatorSettings.CalculateResourceSellRateType != CalculateResourceSellRateMode.CalculateWithSellRates)
+            if (context.SpreadCalculatorSettings.CalculateResourceSellRateType != CalculateResourceSellRateMode.SellRatesOnResources)
             {
                 return;
             }

@@ -23,7 +23,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
         {
             // Runs only for allocation spreading where allocations do not receive the normal
             // spread. Otherwise the type list passed in is not used at all.
-            if (context.SpreadCalculatorSettings.SpreadCalculationType != SpreadCalculationType.AllocationSpreading || context.SpreadCalculatorSettings.AllocationsReceiveNormalSpread)
+            if (context.SpreadCalculatorSettings.SpreadCalculationType != SpreadCalculationType.ResourceTypeContent || context.SpreadCalculatorSettings.AllocationsReceiveNormalSpread)
                 return;
 
             // Rebuilds the list from all direct totals rather than the one passed in, because the

@@ -32,7 +32,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             spreadResult.SellRateIncludingTax = spreadResult.SellRate * (1m + context.TaxInformation.SalesTaxRate);
         }
 
-        public override CostScheduleItemType ItemType => CostScheduleItemType.ContributingItem;
+        public override CostScheduleItemType ItemType => CostScheduleItemType.Contributing;
         public override bool? IsProvisionalItem => false;
     }
 }

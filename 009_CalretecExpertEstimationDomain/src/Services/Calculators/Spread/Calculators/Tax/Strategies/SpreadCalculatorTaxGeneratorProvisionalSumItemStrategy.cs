@@ -40,7 +40,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             spreadResult.SellRateIncludingTax = null;
         }
 
-        public override CostScheduleItemType ItemType => CostScheduleItemType.ContributingItem;
+        public override CostScheduleItemType ItemType => CostScheduleItemType.Contributing;
         public override bool? IsProvisionalItem => true;
     }
 }

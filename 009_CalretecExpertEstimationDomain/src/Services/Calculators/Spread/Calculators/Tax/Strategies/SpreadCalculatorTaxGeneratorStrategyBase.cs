@@ -1,4 +1,5 @@
 using Calretec.ExpertEstimation.Domain.Entities.SpreadResultsAggregate;
+using Calretec.ExpertEstimation.Enums;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.Tax.Strategies;
 
@@ -19,7 +20,7 @@ public abstract class SpreadCalculatorTaxGeneratorStrategyBase : ISpreadCalculat
 		// exactly when the flag is true.
 		if (IsProvisionalItem.HasValue)
 		{
-			return (item.Mode == CostScheduleItemMode.ProvisionalLineItem) == IsProvisionalItem;
+			return (item.Mode == CostScheduleItemMode.Provisional) == IsProvisionalItem;
 		}
 
 		return true;

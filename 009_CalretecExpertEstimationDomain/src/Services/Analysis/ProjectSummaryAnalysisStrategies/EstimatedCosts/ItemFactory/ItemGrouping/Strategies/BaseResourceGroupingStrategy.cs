@@ -102,7 +102,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnaly
         private HashSet<Guid> DetermineResourcesToSummarise(ItemGroupingContext groupingContext, Guid parent)
         {
             // only cost resources
-            var resources = groupingContext.ResourceResultLookup.Values.Where(r => r.ResourceType != ResourceType.Time);
+            var resources = groupingContext.ResourceResultLookup.Values.Where(r => r.ResourceType != ResourceType.Group);
 
             // The top level applies no item, folder or type filter.
             if (groupingContext.CurrentLevel == 0)

@@ -10,7 +10,7 @@ using System.Linq;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnalysisStrategies.EstimatedCosts.ItemFactory.ItemGrouping.Strategies
 {
-    [GroupingStrategy(CustomisedGroupingEnum.CodeSets)]
+    [GroupingStrategy(CustomisedGroupingEnum.CodeSet)]
     public sealed class CodeSetsGroupingStrategy : GroupingStrategyBase, IGroupingStrategy
     {
         private readonly ICodeSetAllocationsRepository _codeSetAllocationsRepository;

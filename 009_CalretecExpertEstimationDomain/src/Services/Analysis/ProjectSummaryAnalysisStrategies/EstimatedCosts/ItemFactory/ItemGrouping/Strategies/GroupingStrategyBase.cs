@@ -90,7 +90,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnaly
                 {
                     // A generic resource adds its usage under its own unit and adds no carbon. A
                     // generic resource with a blank unit adds nothing.
-                    if (resourceResult.ResourceType == ResourceType.Generic)
+                    if (resourceResult.ResourceType == ResourceType.Other)
                     {
                         if (resourceResult.Unit.IsNotNullOrWhiteSpace())
                         {

@@ -11,7 +11,6 @@ using Calretec.ExpertEstimation.Dtos.Resources;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Services.Calculations;
 
 using Extensions = Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnalysisStrategies.Extensions;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Constants;
-using Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnalysisStrategies.Extensions;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 
@@ -90,7 +89,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnaly
                 }
 
                 // Unknown-type groups keep their lines but get no totals filled in.
-                if (resourceType != ResourceType.Unknown)
+                if (resourceType != ResourceType.Group)
                 {
                     item.Item.FillInTotals(resourceUsage, groupingContext);
                 }

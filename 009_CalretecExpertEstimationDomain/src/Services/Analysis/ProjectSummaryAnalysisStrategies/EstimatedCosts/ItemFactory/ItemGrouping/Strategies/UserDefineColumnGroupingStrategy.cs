@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
-using Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnalysisStrategies.Extensions;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
-using static Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnalysisStrategies.Extensions.ExtensionMethods;
+using static Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnalysisStrategies.EstimatedCosts.ItemFactory.ItemGrouping.ExtensionMethods;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnalysisStrategies.EstimatedCosts.ItemFactory.ItemGrouping.Strategies
 {
@@ -13,7 +12,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnaly
     /// Groups schedule lines by their value in the user-defined column selected by the current
     /// customisation.
     /// </summary>
-    [GroupingStrategy(CustomisedGroupingEnum.UserDefineColumn)]
+    [GroupingStrategy(CustomisedGroupingEnum.UserDefines)]
     public class UserDefineColumnGroupingStrategy : GroupingStrategyBase, IGroupingStrategy
     {
 

@@ -1,0 +1,9 @@
+namespace Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate
+{
+    /// <summary>
+    /// The matrices of a project.
+    /// </summary>
+    public interface IMatrices
+    {
+    }
+}

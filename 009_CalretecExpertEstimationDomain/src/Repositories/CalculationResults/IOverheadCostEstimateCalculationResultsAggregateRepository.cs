@@ -1,0 +1,8 @@
+using Calretec.ExpertEstimation.Domain.Entities.CalculationResultAggregates;
+
+namespace Calretec.ExpertEstimation.Domain.Repositories.CalculationResults
+{
+    public interface IOverheadCostEstimateCalculationResultsAggregateRepository : ISerialWriteAccessRepository<OverheadCostEstimateCalculationResultsAggregate>
+    {
+    }
+}

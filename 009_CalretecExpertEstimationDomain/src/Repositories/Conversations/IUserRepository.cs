@@ -1,0 +1,8 @@
+using Calretec.ExpertEstimation.Domain.ConversationEntities;
+
+namespace Calretec.ExpertEstimation.Domain.Repositories.Conversations
+{
+    public interface IUserRepository : ILiteDbRepository<User>
+    {
+    }
+}

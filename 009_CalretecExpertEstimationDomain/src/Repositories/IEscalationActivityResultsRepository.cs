@@ -1,0 +1,8 @@
+using Calretec.ExpertEstimation.Domain.Entities.EscalationAggregate;
+
+namespace Calretec.ExpertEstimation.Domain.Repositories
+{
+    public interface IEscalationActivityResultsRepository : ISerialWriteAccessRepository<EscalationActivityResults>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationSheetCalculationResultsAggregate;
+
+namespace Calretec.ExpertEstimation.Domain.Repositories
+{
+    public interface IResourceCalculationSheetCalculationResultsRepository : ISerialWriteAccessRepository<ResourceCalculationSheetCalculationResults>
+    {
+    }
+}
