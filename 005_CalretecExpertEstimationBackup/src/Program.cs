@@ -112,6 +112,7 @@ namespace Calretec.ExpertEstimation.Backup
 
         private static int Main(string[] args)
         {
+            Calretec.ExpertEstimation.Serialization.ClientProtobufInit.Init();
             string host = string.Empty, file = string.Empty;
             var port = 0;
             var includeAttachments = false;

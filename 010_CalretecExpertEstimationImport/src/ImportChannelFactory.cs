@@ -35,6 +35,8 @@ namespace Calretec.ExpertEstimation.Import
             _serviceName = typeName.Substring(1, typeName.Length - 8);
 
             _factory.Endpoint.Binding = BindingFactory.Create(TransferMode.Buffered);
+            // Mono's WCF ignores [ProtoBehavior]: the operations get protobuf formatters here.
+            ProtoOperationFormatting.Apply(_factory.Endpoint);
 
             foreach (var eb in _behaviours)
             {

@@ -26,6 +26,7 @@ namespace Calretec.ExpertEstimation.Import
         /// </summary>
         public static int Main(string[] args)
         {
+            Calretec.ExpertEstimation.Serialization.ClientProtobufInit.Init();
             if (args.Length != 4)
             {
                 Console.Error.WriteLine("Four arguments must be provided");

@@ -60,9 +60,7 @@ namespace Calretec.ExpertEstimation.Backup.Tests
             Assert.False(File.Exists(Path.Combine(_dir, "bk.zip")));
         }
 
-        // Mono's WCF ignores [ProtoBehavior] and uses DataContractSerializer, which refuses
-        // GetProjectNamesByIdResponse ([DataContract(IsReference = true)] over ResponseBase): the reply never arrives.
-        [Fact(Skip = "Needs 008: GetProjectNamesByIdResponse [DataContract(IsReference = true)] -> [DataContract]")]
+        [Fact]
         public void BackupWritesOneEntryPerProjectAndNeverOverwrites()
         {
             var port = FreePort();
@@ -74,6 +72,10 @@ namespace Calretec.ExpertEstimation.Backup.Tests
             host.AddServiceEndpoint(typeof(IFakeManagementQuery), binding, new Uri(root, "ProjectManagementQuery"), root);
             host.AddServiceEndpoint(typeof(IFakeProjectQuery), binding, new Uri(root, "ProjectQuery"), root);
             host.AddServiceEndpoint(typeof(IFakeManagementCommand), binding, new Uri(root, "ProjectManagementCommand"), root);
+            foreach (var endpoint in host.Description.Endpoints)
+            {
+                Calretec.ExpertEstimation.WebServices.ProtoOperationFormatting.Apply(endpoint);
+            }
             host.Open();
             try
             {

@@ -18,6 +18,8 @@ namespace Calretec.ExpertEstimation.Backup.Infrastructure
             var typeName = typeof(T).Name;
             _serviceName = typeName.Substring(1, typeName.Length - 8); // Substring to remove interface identifier and suffix.
             _factory.Endpoint.Binding = BindingFactory.Create();
+            // Mono's WCF ignores [ProtoBehavior]: the operations get protobuf formatters here.
+            Calretec.ExpertEstimation.WebServices.ProtoOperationFormatting.Apply(_factory.Endpoint);
 
             foreach (var behaviour in behaviours)
             {

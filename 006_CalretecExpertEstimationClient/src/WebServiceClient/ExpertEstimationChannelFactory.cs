@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.ServiceModel.Description;
+using Calretec.ExpertEstimation.WebServices;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient
 {
@@ -59,6 +60,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient
                 factory.Endpoint.Behaviors.Add(behaviour);
             }
 
+            // Mono's WCF ignores [ProtoBehavior]: the operations get protobuf formatters here.
+            ProtoOperationFormatting.Apply(factory.Endpoint);
             return factory;
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.ServiceModel.Description;
+using Calretec.ExpertEstimation.WebServices;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient
 {
@@ -37,7 +38,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient
             {
                 try
                 {
-                    return _factory.CreateChannel();
+                    return ProtoOperationFormatting.CreateChannel(_factory);
                 }
                 catch (ObjectDisposedException)
                 {
@@ -45,7 +46,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient
                     // aborted, as a reconnect does with the old channel; a new factory takes its
                     // place.
                     _factory = CreateFactory();
-                    return _factory.CreateChannel();
+                    return ProtoOperationFormatting.CreateChannel(_factory);
                 }
             }
         }
@@ -62,6 +63,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient
                 factory.Endpoint.Behaviors.Add(behaviour);
             }
 
+            // Mono's WCF ignores [ProtoBehavior]: the operations get protobuf formatters here.
+            ProtoOperationFormatting.Apply(factory.Endpoint);
             return factory;
         }
     }

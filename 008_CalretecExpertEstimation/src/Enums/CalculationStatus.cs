@@ -1,7 +1,8 @@
 namespace Calretec.ExpertEstimation.Enums
 {
     /// <summary>
-    /// Members count up from 0 in declaration order, from Calculating to Ready.
+    /// Members count up from 0 in declaration order, from Calculating to Ready; Pending (a
+    /// context not yet started) was added after them, so the sent numbers stay the same.
     /// </summary>
     public enum CalculationStatus
     {
@@ -9,6 +10,8 @@ namespace Calretec.ExpertEstimation.Enums
 
         Persisting,
 
-        Ready
+        Ready,
+
+        Pending = 3
     }
 }

@@ -139,6 +139,12 @@ namespace Calretec.ExpertEstimation.Enums
 		/// Server Policies.
 		/// </summary>
 		[Description("Server Policies")]
-		ServerPolicies = 220
+		ServerPolicies = 220,
+
+		/// <summary>
+		/// No calculation left: the scheduler takes the lowest pending stage (Min), so this
+		/// value must sort after every real stage; kept far above them at 1000.
+		/// </summary>
+		UndefinedCalculator = 1000
 	}
 }

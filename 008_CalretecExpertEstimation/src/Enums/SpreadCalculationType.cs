@@ -18,6 +18,10 @@ namespace Calretec.ExpertEstimation.Enums
 		/// Item Sell rates are determined based on item's contributing Resource Type Content.
 		/// </summary>
 		[Description("Item Sell rates are determined based on item's contributing Resource Type Content.")]
-		ResourceTypeContent = 2
+		ResourceTypeContent = 2,
+		/// <summary>
+		/// No type set (older exports); import reads it as ItemValue.
+		/// </summary>
+		None = 0
 	}
 }

@@ -301,7 +301,7 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
             // enabled.
             AddProjectForScheduledBackup(args.ProjectId);
 
-            if (GetBackupConfiguration().Triggers.HasFlag(BackupTriggers.OnProjectOpen) == false)
+            if (GetBackupConfiguration().Triggers.HasFlag(BackupTriggers.ProjectLoad) == false)
             {
                 return;
             }
@@ -319,13 +319,13 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
                 "[BA] - OnClientOpenedProject - ProjectId: {ProjectId} RequestedBy {ConnectedClientId} - Backing up project now it has been loaded",
                 args.ProjectId, args.ClientId);
             //Only the first user out of x project opens the project
-            TriggerBackup(args.ProjectId, BackupTriggers.OnProjectOpen);
+            TriggerBackup(args.ProjectId, BackupTriggers.ProjectLoad);
         }
 
         private void OnClientClosedProject(object sender, ConnectedClientProjectEventArgs args)
         {
             Log.Debug("[BA] - OnClientClosedProject - Client Closed Project");
-            if (GetBackupConfiguration().Triggers.HasFlag(BackupTriggers.OnLastProjectClosed) == false)
+            if (GetBackupConfiguration().Triggers.HasFlag(BackupTriggers.ProjectUnload) == false)
             {
                 return;
             }
@@ -342,7 +342,7 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
                 "[BA] - OnClientClosedProject - ProjectId: {ProjectId} RequestedBy {ConnectedClientId} - Backing up project now there are no users accessing it",
                 args.ProjectId, args.ClientId);
             //Last user out of x project closes the project
-            TriggerBackup(args.ProjectId, BackupTriggers.OnLastProjectClosed);
+            TriggerBackup(args.ProjectId, BackupTriggers.ProjectUnload);
         }
 
         // Declaring explicit function in case more work is required to determine if this should be added.

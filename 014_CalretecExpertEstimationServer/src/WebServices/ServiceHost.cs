@@ -46,7 +46,10 @@ namespace Calretec.ExpertEstimation.Server.WebServices
                 var isStreamedResponse = (serviceInterface.GetCustomAttribute<StreamedResponseDataAttribute>() != null);
 
                 // Add the service endpoint
-                host.AddServiceEndpoint(serviceInterface, Calretec.ExpertEstimation.WebServices.BindingFactory.Create(isStreamedResponse ? TransferMode.Streamed : TransferMode.Buffered), addr);
+                var endpoint = host.AddServiceEndpoint(serviceInterface, Calretec.ExpertEstimation.WebServices.BindingFactory.Create(isStreamedResponse ? TransferMode.Streamed : TransferMode.Buffered), addr);
+                // Mono: protobuf formatters for [ProtoBehavior] operations, and every host shares the one port.
+                Calretec.ExpertEstimation.WebServices.ProtoOperationFormatting.Apply(endpoint);
+                Calretec.ExpertEstimation.WebServices.NetTcpPortSharing.Share(endpoint);
 
                 EnableMetadata(host);
 

@@ -108,7 +108,7 @@ namespace Calretec.ExpertEstimation.Server.WebSites
 
         public static class Environments
         {
-            public static readonly SupportedEnvironment[] AllDevelopmentEnvironments = { SupportedEnvironment.Open, SupportedEnvironment.AcceptanceTest };
+            public static readonly SupportedEnvironment[] AllDevelopmentEnvironments = { SupportedEnvironment.Development, SupportedEnvironment.UserAcceptance };
         }
     }
 }

@@ -32,14 +32,14 @@ public class SubcontractorComparisonHelperService : ISubcontractorComparisonHelp
 
         if (model.ResourceId.HasValue) return false;
 
-        if (model.Mode == CostScheduleItemMode.Break) return false;
+        if (model.Mode == CostScheduleItemMode.TextOnly) return false;
 
         // A null quantity counts as zero and is rejected.
         if (model.Quantity.GetValueOrDefault(decimal.Zero) == decimal.Zero) return false;
 
-        if (model.Mode == CostScheduleItemMode.Summation) return false;
+        if (model.Mode == CostScheduleItemMode.Formula) return false;
 
-        if (model.Mode == CostScheduleItemMode.Results && model.IsSummationFormula) return false;
+        if (model.Mode == CostScheduleItemMode.Formula && model.IsSummationFormula) return false;
 
         if (model is IHaveAMatrixIdentifier { MatrixItemIdentifier: not null }) return false;
 

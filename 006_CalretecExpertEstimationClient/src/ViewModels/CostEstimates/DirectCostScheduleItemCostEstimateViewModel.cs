@@ -186,7 +186,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
 
         protected override UserMacroSectionContext GetMacroSectionContext => UserMacroSectionContext.DirectCostScheduleEstimate;
 
-        protected override ProjectMessageTypes.ProjectMessageSource ProjectMessageSource => ProjectMessageTypes.ProjectMessageSource.DirectCostScheduleEstimate;
+        protected override ProjectMessageTypes.ProjectMessageSource ProjectMessageSource => ProjectMessageTypes.ProjectMessageSource.DirectCostEstimate;
 
         /// <summary>
         /// Lets an activation find this open screen instead of opening another one for the same
@@ -290,7 +290,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
             }
         }
 
-        protected override CostEstimateSource GetEstimateSource => CostEstimateSource.DirectCostScheduleItem;
+        protected override CostEstimateSource GetEstimateSource => CostEstimateSource.DirectCostSchedule;
 
         /// <summary>
         /// The neighbouring item is resolved by a client request keyed on this item's id, so this

@@ -184,7 +184,7 @@ public class OverheadCostScheduleItemCostEstimateViewModel : ScheduleItemCostEst
 
     protected override UserMacroSectionContext GetMacroSectionContext => UserMacroSectionContext.ScheduleCostEstimate;
 
-    protected override ProjectMessageSource ProjectMessageSource => ProjectMessageSource.OverheadCostScheduleCostEstimates;
+    protected override ProjectMessageSource ProjectMessageSource => ProjectMessageSource.OverheadCostEstimate;
 
     /// <summary>
     /// Seeds an empty estimate with a single line that has a fresh id and line number 1. The line's

@@ -42,7 +42,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ItemNotes
     /// <summary>
     /// Docked panel showing the notes linked to every selected item of the focused cost-schedule
     /// tab. It saves rich-text edits through the update strategy registered for
-    /// ItemNoteFields.Content.
+    /// ItemNoteFields.NoteContent.
     /// </summary>
     [ViewId("14C3F8B3-CDC1-4C2D-BBE6-DA06D9304F5E")]
     public class ItemNotesViewModel
@@ -266,16 +266,16 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ItemNotes
             // Strategies are matched by their metadata: the field type must be ItemNoteFields and
             // the flags must include Content. Throws if none is registered.
             Meta<IUpdateStrategy, IUpdateMetadata> updateStrategy = this._updateStrategies.FirstOrDefault(m =>
-                m.Metadata.FieldType == typeof(ItemNoteFields) && m.Metadata.Field.HasFlag(ItemNoteFields.Content));
+                m.Metadata.FieldType == typeof(ItemNoteFields) && m.Metadata.Field.HasFlag(ItemNoteFields.NoteContent));
 
             if (updateStrategy is null)
             {
-                throw new ExpertEstimationException($@"Update Strategy not found for property {ItemNoteFields.Content}");
+                throw new ExpertEstimationException($@"Update Strategy not found for property {ItemNoteFields.NoteContent}");
             }
 
             // The three arrays are index-aligned: note, new text, and the note's stored text as
             // the old value.
-            updateStrategy.Value.Execute(this.LockScope, new object[] { this.SelectedItemNote }, ItemNoteFields.Content, new object[] { this.SelectedItemNoteContent }, new object[] { this.SelectedItemNote.Content }); // Using a seperate field as binding lags behind causing buggy bahaviour otherwise
+            updateStrategy.Value.Execute(this.LockScope, new object[] { this.SelectedItemNote }, ItemNoteFields.NoteContent, new object[] { this.SelectedItemNoteContent }, new object[] { this.SelectedItemNote.Content }); // Using a seperate field as binding lags behind causing buggy bahaviour otherwise
             // A null property name raises change notification for every property of the note.
             this.SelectedItemNote.NotifyOfPropertyChange(null);
 

@@ -182,12 +182,12 @@ public abstract class NoteViewModel : ViewModel, IAmASingleInstance, ISaveInTheC
             if (!acquiredLock)
             {
                 LoadNote();
-                result = new OnlineResult(OnlineResultStatus.SuccessWithWarning,
+                result = new OnlineResult(OnlineResultStatus.Warning,
                    $"Could not lock Project Note. It is currently locked by {LockedBy}.");
             }
             else
             {
-                result = new OnlineResult(OnlineResultStatus.SuccessWithWarning, $"Project Note may have changed.");
+                result = new OnlineResult(OnlineResultStatus.Warning, $"Project Note may have changed.");
             }
         }
         else

@@ -257,7 +257,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
       var updatedField = (TakeOffSetFields)Enum.Parse(typeof(TakeOffSetFields), fieldName);
 
       #region Duplicate Name Validation
-      if (updatedField == TakeOffSetFields.NAME) {
+      if (updatedField == TakeOffSetFields.Name) {
         // The grid has already written the new name into the item, so a clash shows up as a group
         // of two. Any duplicate in the list blocks the edit, not just one involving the edited
         // row. Names are compared case-sensitively, so "Ab" and "AB" are both accepted.
@@ -271,7 +271,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
         }
       }
 
-      if (updatedField == TakeOffSetFields.REFERENCE_NAME) {
+      if (updatedField == TakeOffSetFields.ReferenceName) {
         // Reference names are compared case-insensitively, so "Ab" and "AB" clash and the old
         // value is restored.
         var takeOffSetReferenceNameGroups = Items.GroupBy(i => i.ReferenceName.ToUpperInvariant()).ToList();
@@ -428,9 +428,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
 
       // Only Name, Description and ReferenceName support replace.
       return textField switch {
-        TakeOffSetFields.NAME => takeOffSetVm.Name,
-        TakeOffSetFields.DESCRIPTION => takeOffSetVm.Description,
-        TakeOffSetFields.REFERENCE_NAME => takeOffSetVm.ReferenceName,
+        TakeOffSetFields.Name => takeOffSetVm.Name,
+        TakeOffSetFields.Description => takeOffSetVm.Description,
+        TakeOffSetFields.ReferenceName => takeOffSetVm.ReferenceName,
         _ => throw new NotSupportedException($"{textField} does not support replace")
       };
     }

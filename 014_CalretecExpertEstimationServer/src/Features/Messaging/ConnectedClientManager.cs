@@ -67,7 +67,7 @@ namespace Calretec.ExpertEstimation.Server.Features.Messaging
             });
             SLog.Debug("[CM] - AddClient - Added client {ClientId}. Subscription: {SubscriptionInfo}", client.Id, client);
 
-            PerformanceCounters.UpdateCounter(ExpertEstimationPerformanceCounterType.NumberOfConnectedClients, _connectedClients.Count);
+            PerformanceCounters.UpdateCounter(ExpertEstimationPerformanceCounterType.ConnectedClientCount, _connectedClients.Count);
 
             HandleClientAdded(client);
             return client;
@@ -107,7 +107,7 @@ namespace Calretec.ExpertEstimation.Server.Features.Messaging
 
             // Updated on both paths so the counter also corrects itself after a removal that found
             // nothing.
-            PerformanceCounters.UpdateCounter(ExpertEstimationPerformanceCounterType.NumberOfConnectedClients, _connectedClients.Count);
+            PerformanceCounters.UpdateCounter(ExpertEstimationPerformanceCounterType.ConnectedClientCount, _connectedClients.Count);
             return removed;
         }
 

@@ -206,7 +206,7 @@ namespace Calretec.ExpertEstimation.Server.WebSites.NancyModules
                 Log.Debug($" User {userPrincipalName} is NOT an Administrator. Checking internal server access...");
 
                 // Check if they have server portal privileges via Project Lock Logic
-                if (!AttemptServerLogin(userSid, AuthenticationType.WindowsAccount))
+                if (!AttemptServerLogin(userSid, AuthenticationType.ActiveDirectory))
                 {
                     return UnauthorisedError($"Access Denied: User {userPrincipalName} does not have security access.");
                 }

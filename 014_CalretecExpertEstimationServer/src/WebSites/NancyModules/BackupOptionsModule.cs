@@ -37,9 +37,9 @@ namespace Calretec.ExpertEstimation.Server.WebSites.NancyModules
             var model = new BackupOptionsModel
             {
                 BackupPath = configuration.BackupPath,
-                EnableBackupOnLoad = configuration.Triggers.HasFlag(BackupTriggers.OpeningProject),
-                EnableBackupOnUnload = configuration.Triggers.HasFlag(BackupTriggers.ClosingProject),
-                BackupOnDelete = configuration.Triggers.HasFlag(BackupTriggers.DeletingProject),
+                EnableBackupOnLoad = configuration.Triggers.HasFlag(BackupTriggers.ProjectLoad),
+                EnableBackupOnUnload = configuration.Triggers.HasFlag(BackupTriggers.ProjectUnload),
+                BackupOnDelete = configuration.Triggers.HasFlag(BackupTriggers.OnDelete),
                 EnablePeriodicBackup = configuration.RunsPeriodically,
                 BackupPeriod = configuration.BackupPeriodInHours
             };
@@ -63,11 +63,11 @@ namespace Calretec.ExpertEstimation.Server.WebSites.NancyModules
             // cleared rather than kept.
             configuration.Triggers = 0;
             if (viewModel.EnableBackupOnLoad)
-                configuration.Triggers |= BackupTriggers.OpeningProject;
+                configuration.Triggers |= BackupTriggers.ProjectLoad;
             if (viewModel.EnableBackupOnUnload)
-                configuration.Triggers |= BackupTriggers.ClosingProject;
+                configuration.Triggers |= BackupTriggers.ProjectUnload;
             if (viewModel.BackupOnDelete)
-                configuration.Triggers |= BackupTriggers.DeletingProject;
+                configuration.Triggers |= BackupTriggers.OnDelete;
             configuration.RunsPeriodically = viewModel.EnablePeriodicBackup;
             configuration.BackupPeriodInHours = viewModel.BackupPeriod;
             this._unitOfWork.Update(serverConfiguration);

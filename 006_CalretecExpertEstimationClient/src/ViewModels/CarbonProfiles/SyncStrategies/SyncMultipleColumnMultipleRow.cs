@@ -134,7 +134,7 @@ public sealed class SyncMultipleColumnMultipleRow : SyncStrategy<SyncData<Carbon
             var requestField = PasteSingleColumnMultipleRow.GetFieldInformation(cell.ColumnName, out var factorId);
 
             // A factor column whose factor ID is missing goes to the plain-field branch.
-            if (requestField == CarbonProfileField.CarbonProfileFactorValue && factorId.HasValue)
+            if (requestField == CarbonProfileField.Factors && factorId.HasValue)
             {
                 var factorDto = BuildFactorValueDto(item, factorId, requestField, cell);
                 factorValues.Add(factorDto.Item1);
@@ -151,8 +151,8 @@ public sealed class SyncMultipleColumnMultipleRow : SyncStrategy<SyncData<Carbon
         
         if (factorValues.Count > 0)
         {
-            requestDto.SetField(CarbonProfileField.CarbonProfileFactorValue, factorValues.ToArray());
-            undoRequestDto.SetField(CarbonProfileField.CarbonProfileFactorValue, oldFactorValues.ToArray());
+            requestDto.SetField(CarbonProfileField.Factors, factorValues.ToArray());
+            undoRequestDto.SetField(CarbonProfileField.Factors, oldFactorValues.ToArray());
         }
         
         requests.Add(requestDto);

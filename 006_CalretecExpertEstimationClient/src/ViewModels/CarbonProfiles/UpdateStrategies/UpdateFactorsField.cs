@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CarbonProfiles.UpdateStrat
 /// Factor values have their own strategy because each value is wrapped in a one-element DTO array
 /// before it is sent.
 /// </summary>
-[UpdateStrategy(CarbonProfileField.CarbonProfileFactorValue)]
+[UpdateStrategy(CarbonProfileField.Factors)]
 public sealed class UpdateFactorsField : UpdateStrategy<CarbonProfileItemViewModel, CarbonProfileField>
 {
     private readonly IClientEventBroker _clientEventBroker;

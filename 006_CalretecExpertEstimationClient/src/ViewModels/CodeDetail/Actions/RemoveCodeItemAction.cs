@@ -69,7 +69,7 @@ public class RemoveCodeItemAction : ReadOnlyAwareReversibleActionBase,
 
 			// Works on one snapshot of the selection. A missing selection counts as empty.
 			var localSelectedItems = SelectedItems?.ToArray() ?? [];
-			var filteredItems = localSelectedItems.Where(item => item.CodeType == CodeType.Code).ToArray();
+			var filteredItems = localSelectedItems.Where(item => item.CodeType == CodeType.Standard).ToArray();
 
 			// Beyond the base reasons, at most one branch applies. Nothing selected gives one
 			// message.
@@ -79,10 +79,10 @@ public class RemoveCodeItemAction : ReadOnlyAwareReversibleActionBase,
 			{
 				// Root and misalloc reasons are checked only when no ordinary code is selected.
 				// Both can be returned together.
-				if (CheckSelectedItemsForCodeType(localSelectedItems, CodeType.OutlineRoot))
+				if (CheckSelectedItemsForCodeType(localSelectedItems, CodeType.Root))
 					yield return Resources.CodesCantDeleteRoot;
 
-				if (CheckSelectedItemsForCodeType(localSelectedItems, CodeType.Misalloc))
+				if (CheckSelectedItemsForCodeType(localSelectedItems, CodeType.Misallocation))
 					yield return Resources.CodesCantDeleteMisalloc;
 			}
 			else if (localSelectedItems.All(item => item.IsLocked))

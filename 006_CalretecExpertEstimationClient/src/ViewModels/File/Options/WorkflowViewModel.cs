@@ -328,7 +328,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Options
         public IEnumerable<ResourceState> PossibleConfirmedBaseResourceStates => new List<ResourceState>
         {
             ResourceState.Confirmed,
-            ResourceState.BaseResource,
+            ResourceState.Plugged,
             ResourceState.Unplugged
         };
 
@@ -338,7 +338,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Options
         /// </summary>
         public IEnumerable<ResourceState> PossibleUnpluggedBaseStates => new List<ResourceState>
         {
-            ResourceState.BaseResource,
+            ResourceState.Plugged,
             ResourceState.Unplugged
         };
 

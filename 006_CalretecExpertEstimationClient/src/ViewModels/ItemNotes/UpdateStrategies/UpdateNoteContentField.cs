@@ -11,7 +11,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ItemNotes.UpdateStrategies
 /// ItemNotesViewModel finds this strategy through this metadata: field type ItemNoteFields with the
 /// Content flag.
 /// </summary>
-[UpdateStrategy(typeof(ItemNoteFields), ItemNoteFields.Content)]
+[UpdateStrategy(typeof(ItemNoteFields), ItemNoteFields.NoteContent)]
 public class UpdateNoteContentField : UpdateStrategy<ItemNoteViewModel, ItemNoteFields>
 {
     private readonly IItemNotesCommandService _itemNotesCommandService;

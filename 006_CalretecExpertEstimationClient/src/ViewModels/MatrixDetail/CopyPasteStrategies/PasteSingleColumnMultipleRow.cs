@@ -34,7 +34,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail.CopyPasteStra
         private static readonly IDictionary<string, MatrixItemFields> MatrixItemFieldLookup =
             new Dictionary<string, MatrixItemFields>
             {
-                { nameof(MatrixItemViewModel.MatrixItemName), MatrixItemFields.ReplacementMatrixItemName },
+                { nameof(MatrixItemViewModel.MatrixItemName), MatrixItemFields.MatrixItemName },
                 { nameof(MatrixItemViewModel.MatrixCostEstimateTemplateId), MatrixItemFields.MatrixCostEstimateTemplateName }
             };
 
@@ -134,7 +134,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail.CopyPasteStra
                 case MatrixItemFields.MatrixCostEstimateTemplateName:
                     updateRequest.MatrixCostEstimateTemplateName = data;
                     break;
-                case MatrixItemFields.ReplacementMatrixItemName:
+                case MatrixItemFields.MatrixItemName:
                     updateRequest.ReplacementMatrixItemName = data;
                     break;
                 default:

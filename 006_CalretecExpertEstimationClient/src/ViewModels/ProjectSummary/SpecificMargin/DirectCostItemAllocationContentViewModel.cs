@@ -93,13 +93,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ProjectSummary.SpecificMar
     {
         new EnumerationMember
         {
-            Description = ApplyMarginToItemType.None.ToDescription(),
-            Value = ApplyMarginToItemType.None
+            Description = ApplyMarginToItemType.Project.ToDescription(),
+            Value = ApplyMarginToItemType.Project
         },
         new EnumerationMember
         {
             Description = "Parent Item",
-            Value = ApplyMarginToItemType.ParentItem
+            Value = ApplyMarginToItemType.Project
         },
     };
 
@@ -110,13 +110,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ProjectSummary.SpecificMar
     {
         new EnumerationMember
         {
-            Description = ApplyMarginToItemType.None.ToDescription(),
-            Value = ApplyMarginToItemType.None
+            Description = ApplyMarginToItemType.Project.ToDescription(),
+            Value = ApplyMarginToItemType.Project
         },
         new EnumerationMember
         {
-            Description = ApplyMarginToItemType.Itself.ToDescription(),
-            Value = ApplyMarginToItemType.Itself
+            Description = ApplyMarginToItemType.Item.ToDescription(),
+            Value = ApplyMarginToItemType.Item
         },
     };
 

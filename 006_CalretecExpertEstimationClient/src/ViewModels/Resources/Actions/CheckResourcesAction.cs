@@ -35,7 +35,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.Actions
         /// <summary>
         /// The only state-specific part; the base class builds the update operation.
         /// </summary>
-        protected override ResourceState TargetState => ResourceState.Reviewed;
+        protected override ResourceState TargetState => ResourceState.Check;
 
         /// <summary>
         /// True makes the base class apply this action to group resources, matching the tooltip.

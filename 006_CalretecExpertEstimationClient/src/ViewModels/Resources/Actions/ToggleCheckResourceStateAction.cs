@@ -28,24 +28,24 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.Actions
         {
             if (model.IsGroupResource)
             {
-                if (model.State != ResourceState.Checked)
+                if (model.State != ResourceState.Check)
                 {
-                    return ResourceState.Checked;
+                    return ResourceState.Check;
                 }
                 else
                 {
-                    return ResourceState.New;
+                    return ResourceState.Unfinished;
                 }
             }
             else
             {
-                if (model.State != ResourceState.Reviewed)
+                if (model.State != ResourceState.Check)
                 {
-                    return ResourceState.Reviewed;
+                    return ResourceState.Check;
                 }
                 else
                 {
-                    return ResourceState.Active;
+                    return ResourceState.Unfinished;
                 }
             }
         }

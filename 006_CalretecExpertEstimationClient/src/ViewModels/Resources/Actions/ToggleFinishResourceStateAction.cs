@@ -28,24 +28,24 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.Actions
         {
             if (model.IsGroupResource)
             {
-                if (model.State != ResourceState.PriceApproved)
+                if (model.State != ResourceState.Finished)
                 {
-                    return ResourceState.PriceApproved;
+                    return ResourceState.Finished;
                 }
                 else
                 {
-                    return ResourceState.New;
+                    return ResourceState.Unfinished;
                 }
             }
             else
             {
-                if (model.State != ResourceState.Done)
+                if (model.State != ResourceState.Confirmed)
                 {
-                    return ResourceState.Done;
+                    return ResourceState.Confirmed;
                 }
                 else
                 {
-                    return ResourceState.Active;
+                    return ResourceState.Unfinished;
                 }
             }
         }

@@ -41,9 +41,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.CopyPasteStrateg
         /// </summary>
         private readonly IDictionary<string, ResourceState> _groupResourceStates = new Dictionary<string, ResourceState>(StringComparer.InvariantCultureIgnoreCase)
         {
-            {"Finished", ResourceState.GroupFinished},
-            {"Unfinished", ResourceState.GroupUnfinished},
-            {"Check", ResourceState.GroupCheck}
+            {"Finished", ResourceState.Finished},
+            {"Unfinished", ResourceState.Unfinished},
+            {"Check", ResourceState.Check}
         };
 
         private readonly IDictionary<string, ResourceState> _baseResourceStates = new Dictionary<string, ResourceState>(StringComparer.InvariantCultureIgnoreCase)
@@ -146,7 +146,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.CopyPasteStrateg
                 m.Metadata.FieldType == field.GetType() &&
                 EnumExtensions.HasFlag<ResourceFields>(m.Metadata.Field, field)).Value;
 
-            if (field == ResourceFields.UserColumn)
+            if (field == ResourceFields.UserColumnValues)
             {
                 // User column values are keyed by column id. Each value is wrapped in a
                 // single-entry dictionary for its own target.
@@ -276,10 +276,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.CopyPasteStrateg
                     return ValidateDataAsCode(data);
                 case ResourceFields.Note:
                     return data;
-                case ResourceFields.Rate:
+                case ResourceFields.BaseRate:
                 case ResourceFields.CalculatedValue:
                 case ResourceFields.Units:
-                case ResourceFields.Factor:
+                case ResourceFields.AppliedFactor:
                 case ResourceFields.Wastage:
                 case ResourceFields.Productivity:
                     // A blank number is passed on as an empty string so the field is cleared. Text
@@ -289,11 +289,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.CopyPasteStrateg
                     return ValidateDataAsState(target, data);
                 case ResourceFields.BaseQuantity:
                     return ValidateDataAsBaseQuantity(target, data);
-                case ResourceFields.UserColumn:
+                case ResourceFields.UserColumnValues:
                     return data;
-                case ResourceFields.FolderPathId:
+                case ResourceFields.FolderId:
                     return ValidateDataAsFolderPathId(target, data);
-                case ResourceFields.Currency:
+                case ResourceFields.CurrencyCode:
                     return ValidateDataAsCurrency(data);
                 case ResourceFields.ResourceTemplateId:
                     return ValidateDataAsResourceTemplateId(data);
@@ -426,7 +426,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.CopyPasteStrateg
         {
             if (columnLookup.ContainsKey(field))
             {
-                return ResourceFields.UserColumn;
+                return ResourceFields.UserColumnValues;
             }
 
             return (ResourceFields)Enum.Parse(typeof(ResourceFields), field);

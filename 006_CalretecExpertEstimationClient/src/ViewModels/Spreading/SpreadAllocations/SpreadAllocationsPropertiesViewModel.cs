@@ -67,7 +67,7 @@ public class SpreadAllocationsPropertiesViewModel :
       // Every selected item must be a Work item that is not excluded and has a quantity. Each must
       // then be an overhead item or a hidden direct item. Any model that is not overhead is cast
       // to the direct type.
-      if (Items.All(i => i.Model.ItemType == CostScheduleItemType.Work && !i.Model.ExcludedFromProject && i.Model.Quantity.HasValue))
+      if (Items.All(i => i.Model.ItemType == CostScheduleItemType.Contributing && !i.Model.ExcludedFromProject && i.Model.Quantity.HasValue))
         return Items.All(i => i.Model is OverheadCostScheduleItemDataModel || ((DirectCostScheduleItemDataModel)i.Model).IsHidden);
       return false;
     }
@@ -118,7 +118,7 @@ public class SpreadAllocationsPropertiesViewModel :
         DirectCostScheduleItemSpreadResultModel scheduleItemSpreadResultModel = SpreadResultsProvider.Items.FirstOrDefault(i => i.Id == adcsi.Id);
         if (scheduleItemSpreadResultModel == null)
           return true;
-        if (scheduleItemSpreadResultModel.NominationType != NominationType.NotNominated || scheduleItemSpreadResultModel.SpreadGroup.HasValue || scheduleItemSpreadResultModel.LockedSellRate.HasValue)
+        if (scheduleItemSpreadResultModel.NominationType != NominationType.None || scheduleItemSpreadResultModel.SpreadGroup.HasValue || scheduleItemSpreadResultModel.LockedSellRate.HasValue)
           return true;
         foreach (SpreadAllocationItemViewModel i in Items.ToArray())
         {
@@ -140,7 +140,7 @@ public class SpreadAllocationsPropertiesViewModel :
           throw new ExpertEstimationException("Invalid item type.");
         }
       }
-      return AllocatedDirectItems.AllocatedDirectCostScheduleItems.Any(i => i.IsHidden || i.IsExcluded || i.EffectiveParentId != Guid.Empty || i.ProvisionalSum.HasValue || i.ItemType == CostScheduleItemType.Heading);
+      return AllocatedDirectItems.AllocatedDirectCostScheduleItems.Any(i => i.IsHidden || i.IsExcluded || i.EffectiveParentId != Guid.Empty || i.ProvisionalSum.HasValue || i.ItemType == CostScheduleItemType.RateOnly);
     }
   }
 

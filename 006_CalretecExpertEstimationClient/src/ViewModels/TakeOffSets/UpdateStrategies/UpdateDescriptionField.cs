@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets.UpdateStrategi
   /// <summary>
   /// Registered for DESCRIPTION and picked by the metadata flag match in TakeOffSetsViewModel.
   /// </summary>
-  [UpdateStrategy(typeof(TakeOffSetFields), TakeOffSetFields.DESCRIPTION)]
+  [UpdateStrategy(typeof(TakeOffSetFields), TakeOffSetFields.Description)]
   public class UpdateDescriptionField : UpdateStrategy<TakeOffSetItemViewModel, TakeOffSetFields> {
     private readonly IClientEventBroker _clientEventBroker;
     private readonly UpdateTakeOffSetDescriptionOperation.Factory _updateOperationFactory;

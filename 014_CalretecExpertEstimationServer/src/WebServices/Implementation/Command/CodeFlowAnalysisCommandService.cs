@@ -47,7 +47,7 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command
         private bool IsCalculationPending(Guid? codeSetId)
         {
             var currentCalculations = _calculationDomainService.GetScheduledCalculationTypes(_currentContext.ProjectId);
-            var isCalculationPending = currentCalculations.Contains(ScheduledCalculationType.OptimiseCashflow) || currentCalculations.Contains(ScheduledCalculationType.Calculate);
+            var isCalculationPending = currentCalculations.Contains(ScheduledCalculationType.CashFlow) || currentCalculations.Contains(ScheduledCalculationType.CodeFlow);
 
             if (codeSetId.HasValue)
             {
@@ -57,20 +57,20 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command
                         new HasScheduledCalculationsRequest()
                         {
                             ProjectId = _currentContext.ProjectId,
-                            CalculationType = ScheduledCalculationType.CalculateCodeDetailsForCodeSet,
+                            CalculationType = ScheduledCalculationType.CodeAllocation,
                             Id = codeSetId.Value
                         }).Result
                     || _calculationDomainService.HasScheduledCalculation(_currentContext.ProjectId,
                         new HasScheduledCalculationsRequest()
                         {
-                            CalculationType = ScheduledCalculationType.ExecuteNumericalWorkCodeSet,
+                            CalculationType = ScheduledCalculationType.CashFlowResourceUsage,
                             ProjectId = _currentContext.ProjectId,
                             Id = codeSetId.Value
                         }).Result;
             }
             else
             {
-                isCalculationPending = isCalculationPending || currentCalculations.Contains(ScheduledCalculationType.ExecuteNumericalWorkCodeSet);
+                isCalculationPending = isCalculationPending || currentCalculations.Contains(ScheduledCalculationType.CashFlowResourceUsage);
             }
 
             return isCalculationPending;
@@ -87,25 +87,25 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command
                 if (_calculationDomainService.HasScheduledCalculation(_currentContext.ProjectId,
                     new HasScheduledCalculationsRequest()
                     {
-                        CalculationType = ScheduledCalculationType.CalculateCodeDetailsForCodeSet,
+                        CalculationType = ScheduledCalculationType.CodeAllocation,
                         Id = codeSetId.Value
                     }).Result)
                 {
-                    calculationsToRun.Add(new CalculationDto(ScheduledCalculationType.CalculateCodeDetailsForCodeSet, new List<Guid> { codeSetId.Value }));
+                    calculationsToRun.Add(new CalculationDto(ScheduledCalculationType.CodeAllocation, new List<Guid> { codeSetId.Value }));
                 }
             }
-            if (!_cashFlowScenarioQueryDomainService.IsEscalationEnabled(_currentContext.ProjectId) && existingCalculationTypes.Contains(ScheduledCalculationType.Calculate))
+            if (!_cashFlowScenarioQueryDomainService.IsEscalationEnabled(_currentContext.ProjectId) && existingCalculationTypes.Contains(ScheduledCalculationType.CodeFlow))
             {
-                calculationsToRun.Add(new CalculationDto(ScheduledCalculationType.Calculate));
+                calculationsToRun.Add(new CalculationDto(ScheduledCalculationType.CodeFlow));
             }
-            if (existingCalculationTypes.Contains(ScheduledCalculationType.OptimiseCashflow))
+            if (existingCalculationTypes.Contains(ScheduledCalculationType.CashFlow))
             {
-                calculationsToRun.Add(new CalculationDto(ScheduledCalculationType.OptimiseCashflow));
+                calculationsToRun.Add(new CalculationDto(ScheduledCalculationType.CashFlow));
             }
 
             calculationsToRun.Add(codeSetId.HasValue?
-              new CalculationDto(ScheduledCalculationType.ExecuteNumericalWorkCodeSet, new List<Guid> { codeSetId.Value }) :
-              new CalculationDto(ScheduledCalculationType.ExecuteNumericalWorkCodeSet));
+              new CalculationDto(ScheduledCalculationType.CashFlowResourceUsage, new List<Guid> { codeSetId.Value }) :
+              new CalculationDto(ScheduledCalculationType.CashFlowResourceUsage));
 
             ExecuteWork(() => _calculationDomainService.InvokeCalculations(_currentContext.ProjectId, calculationsToRun.ToArray()));
         }

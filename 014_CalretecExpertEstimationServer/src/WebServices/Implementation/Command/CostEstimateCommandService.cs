@@ -99,11 +99,11 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command
             {
                 // The direct and overhead branches pass the same request fields in the same order
                 // and differ only in the domain service they call.
-                case CostScheduleType.DirectCost:
+                case CostScheduleType.DirectCostSchedule:
                     return ExecuteWork(() =>
                         _directCostScheduleItemUpdateDomainService.SaveQuestionDefines(_currentContext.ProjectId,
                             request.QuestionDefineList, request.ScheduleItemId));
-                case CostScheduleType.OverheadCost:
+                case CostScheduleType.OverheadCostSchedule:
                     return ExecuteWork(() =>
                         _overheadCostScheduleItemUpdateDomainService.SaveQuestionDefines(_currentContext.ProjectId,
                             request.QuestionDefineList, request.ScheduleItemId));
@@ -127,11 +127,11 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command
             var projectId = _currentContext.ProjectId;
             switch (request.ManagedDefineArea)
             {
-                case ManagedDefinesArea.DirectCost:
+                case ManagedDefinesArea.DirectCostItemCostEstimate:
                     return ExecuteWork(() => _directCostScheduleItemUpdateDomainService.SaveManagedDefines(_currentContext.ProjectId, request.ManagedDefineList, request.CostEstimateId));
-                case ManagedDefinesArea.OverheadCost:
+                case ManagedDefinesArea.OverheadCostItemCostEstimate:
                     return ExecuteWork(() => _overheadCostScheduleItemUpdateDomainService.SaveManagedDefines(_currentContext.ProjectId, request.ManagedDefineList, request.CostEstimateId));
-                case ManagedDefinesArea.GroupResource:
+                case ManagedDefinesArea.GroupResourceCostEstimate:
                     // This branch passes the project id read at the start of the method, while the
                     // other two branches read it from the context inside the delegate.
                     return ExecuteWork(() => _resourceUpdateDomainService.SaveManagedDefines(projectId, request.ManagedDefineList, request.CostEstimateId));

@@ -116,7 +116,7 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command
 								    }).ToList() ?? new List<ResourceCurrencyPasteDto>(),
 								    CodeSetsPasteContext = request.Codes,
 								    SourceCostEstimateParentId = copyPasteItem.SourceItem.Id,
-								    Source = CostEstimateSource.Direct
+								    Source = CostEstimateSource.DirectCostSchedule
 							    });
 
 						    // Dictionary.Add throws on a duplicate key, so each relay item must
@@ -253,7 +253,7 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command
                                 }).ToList() ?? new List<ResourceCurrencyPasteDto>(),
                                 CodeSetsPasteContext = request.Codes,
                                 SourceCostEstimateParentId = copyPasteItem.SourceItem.Id,
-                                Source = CostEstimateSource.Overhead
+                                Source = CostEstimateSource.OverheadCostSchedule
                             });
 
                     // Keyed by target id, so two relay items aimed at the same target throw here

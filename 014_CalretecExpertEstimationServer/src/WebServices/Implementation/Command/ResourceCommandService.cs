@@ -75,7 +75,7 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command
 				// Cost groups go to the group creation service, the only path that receives
 				// GroupResourceCostEstimateMode. For every other resource type that mode on the
 				// DTO is not passed on.
-				return request.NewResource.ResourceType == ResourceType.CostGroup
+				return request.NewResource.ResourceType == ResourceType.Group
 					? _groupResourceCreationDomainService.AddResource(_currentContext.ProjectId, request.NewResource,
 						request.NewResource.GroupResourceCostEstimateMode, request.LockScope)
 					: _baseResourceCreationService.AddResource(_currentContext.ProjectId, request.NewResource, request.LockScope);
@@ -93,7 +93,7 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command
 			{
 				// The branch tests the type on the incoming DTO, not on the resource named by
 				// SourceResourceId. The DTO's type alone decides which creation service clones it.
-				return request.Resource.ResourceType == ResourceType.CostGroup
+				return request.Resource.ResourceType == ResourceType.Group
 					? _groupResourceCreationDomainService.CloneResource(_currentContext.ProjectId, request.SourceResourceId, request.Resource, request.LockScope)
 					: _baseResourceCreationService.CloneResource(_currentContext.ProjectId, request.SourceResourceId, request.Resource, request.LockScope);
 			});

@@ -175,9 +175,9 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Query
             // throws instead of returning an empty result.
             switch (request.CostScheduleType)
             {
-                case CostScheduleType.Direct:
+                case CostScheduleType.DirectCostSchedule:
                     return _directCostScheduleQueryDomainService.GetQuestionDefines(baseRequest);
-                case CostScheduleType.Overhead:
+                case CostScheduleType.OverheadCostSchedule:
                     return _overheadCostScheduleQueryDomainService.GetQuestionDefines(baseRequest);
                 default:
                     throw new ExpertEstimationException("Get Question Defines not supported for this cost schedule type");
@@ -194,9 +194,9 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Query
             // overhead throws.
             switch (scheduleType)
             {
-                case CostScheduleType.Direct:
+                case CostScheduleType.DirectCostSchedule:
                     return _directCostScheduleQueryDomainService.GetManagedDefines(_currentContext.ProjectId, scheduleItemId);  
-                case CostScheduleType.Overhead:
+                case CostScheduleType.OverheadCostSchedule:
                     return _overheadCostScheduleQueryDomainService.GetManagedDefines(_currentContext.ProjectId, scheduleItemId);
                 default:
                     throw new ExpertEstimationException("Get Managed Defines not supported for this cost schedule type");

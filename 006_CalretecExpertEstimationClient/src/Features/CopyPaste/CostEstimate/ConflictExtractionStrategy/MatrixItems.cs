@@ -145,7 +145,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.CostEstimate.Confl
                 i => i.Name,
                 i => i.CostEstimate.Lines
                                    .WithoutNullElements(l => l.ReferencedDefines)
-                                   .SelectMany(l => l.ReferencedDefines.Where(j => j.Value.Scope == Enums.DefinedValueType.Template))
+                                   .SelectMany(l => l.ReferencedDefines.Where(j => j.Value.Scope == Enums.DefinedValueType.MatrixDefine))
                                    .Select(k => k.Key)
                                    .ToHashSet());
 

@@ -75,7 +75,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.Metrics.Calculatio
             model.Lines.ForEach(line =>
             {
                 line.ReferencedDefines
-                    .Where(rd => rd.Value.Scope == DefinedValueType.TakeOff)
+                    .Where(rd => rd.Value.Scope == DefinedValueType.TakeOffDefine)
                     .ForEach(rd => ProcessReferenceDefines(rd, toLookupUsingReferenceName, result));
             });
         }

@@ -40,7 +40,7 @@ public class TakeOffSetConflictExtractor : Metrics.CalculationSheet.ConflictExtr
             {
                 // Only defines scoped to a take-off set are relevant here.
                 var referencedDefines = line.ReferencedDefines
-                    .Where(rd => rd.Value.Scope == DefinedValueType.TakeOffSetDefine)
+                    .Where(rd => rd.Value.Scope == DefinedValueType.TakeOffDefine)
                     .ToDictionary(k => k.Key, v => v.Value);
                 ProcessReferencedDefines(referencedDefines, takeOffsByReferenceName, takeOffConflictByReferenceName, result);
             }

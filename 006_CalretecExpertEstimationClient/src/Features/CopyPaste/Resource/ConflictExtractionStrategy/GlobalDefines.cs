@@ -219,7 +219,7 @@ public class GlobalDefines : GlobalDefinesExtractorBase, IResourceConflictExtrac
         // Only Global-scoped defines are kept. Distinct removes repeats when several lines
         // reference the same define.
         return values.Select(rd => rd.Value)
-                     .Where(rd => rd.Scope == Enums.DefinedValueType.Global)
+                     .Where(rd => rd.Scope == Enums.DefinedValueType.GlobalDefine)
                      .Distinct()
                      .ToArray();
     }

@@ -49,7 +49,7 @@ namespace Calretec.ExpertEstimation.Client.Features.Search.Strategies.ProjectSea
 
             IEnumerable<GlobalDefinesProjectSearchResultModel> matchingSpreadsheetNamedReferences = globalDefines
                .Where(i => i.SpreadsheetNamedReference.SearchWithin(searchContext.SearchString))
-               .Select(gd => new GlobalDefinesProjectSearchResultModel(gd.SpreadsheetNamedReference, gd.Name, GlobalDefinesSearchResultField.SpreadsheetName));
+               .Select(gd => new GlobalDefinesProjectSearchResultModel(gd.SpreadsheetNamedReference, gd.Name, GlobalDefinesSearchResultField.NamedCell));
 
             // Results list all name hits first, then descriptions, references and spreadsheet
             // names. A define that matches in several fields gives one entry per field, each with

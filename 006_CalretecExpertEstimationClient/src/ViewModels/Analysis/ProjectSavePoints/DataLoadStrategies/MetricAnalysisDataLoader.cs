@@ -43,7 +43,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Analysis.ProjectSavePoints
                 object value;
                 switch (result.ResultType)
                 {
-                    case MetricResultType.Currency:
+                    case MetricResultType.Decimal:
                         value = FormatResult(result.Result, numberOfDecimals, "N");
                         break;
                     case MetricResultType.Percentage:

@@ -44,7 +44,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioO
             // A new entry gets a fresh Id and the absolute-value method, with no amount set.
             Id = Guid.NewGuid();
             Date = date;
-            _calculationMethod = AdvancedDeferredIncomeCalculationMethodEnum.AbsoluteValue;
+            _calculationMethod = AdvancedDeferredIncomeCalculationMethodEnum.Value;
         }
 
         public Guid Id
@@ -145,7 +145,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioO
         /// The two edit flags follow CalculationMethod, so a calculation method makes at most one
         /// amount editable.
         /// </summary>
-        public bool CanEditValue => _calculationMethod == AdvancedDeferredIncomeCalculationMethodEnum.AbsoluteValue;
+        public bool CanEditValue => _calculationMethod == AdvancedDeferredIncomeCalculationMethodEnum.Value;
 
         public bool CanEditPercentageOfContractValue =>
             _calculationMethod == AdvancedDeferredIncomeCalculationMethodEnum.PercentageOfContractValue;

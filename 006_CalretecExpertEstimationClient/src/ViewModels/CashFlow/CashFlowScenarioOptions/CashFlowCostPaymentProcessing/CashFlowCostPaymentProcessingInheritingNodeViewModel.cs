@@ -324,7 +324,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioO
                 return ValidateSpecificAccrualPeriodDays(model.AccrualModel);
             }
 
-            if (model.AccrualType == AccrualType.RegularPeriodic)
+            if (model.AccrualType == AccrualType.Regular)
             {
                 return ValidateRegularAccrualPeriodDays(model.AccrualModel);
             }

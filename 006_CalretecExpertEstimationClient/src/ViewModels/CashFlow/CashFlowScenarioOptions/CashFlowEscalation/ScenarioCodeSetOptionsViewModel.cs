@@ -33,7 +33,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioO
 			CodeLookupViewModel = codeLookupViewModelFactory( codeSetId, true );
 			// Only ByCode keeps a code. A null allocatedCodeId, or one not found in Items, leaves
 			// no selection.
-			SelectedCode = _escalationAllocationType != CodeSetEscalationAllocationType.ByCode ? null : CodeLookupViewModel.Items.FirstOrDefault( c => c.Id == allocatedCodeId );
+			SelectedCode = _escalationAllocationType != CodeSetEscalationAllocationType.AssignEscalationToSpecificCode ? null : CodeLookupViewModel.Items.FirstOrDefault( c => c.Id == allocatedCodeId );
 		}
 		public Guid CodeSetId { get; }
 
@@ -55,7 +55,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioO
 		}
 
 		[DependsOn( nameof( EscalationAllocationType ) )]
-		public bool IsCodeSelectionVisible => _escalationAllocationType == CodeSetEscalationAllocationType.ByCode;
+		public bool IsCodeSelectionVisible => _escalationAllocationType == CodeSetEscalationAllocationType.AssignEscalationToSpecificCode;
 
 		[DependsOn( nameof( EscalationAllocationType ) )]
 		public string EscalationAllocationTypeDisplayValue => EscalationAllocationType.ToDescription();
@@ -75,11 +75,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioO
 				NotifyOfPropertyChange();
 				NotifyOfPropertyChange( () => EscalationAllocationType );
 
-				if( _escalationAllocationType == CodeSetEscalationAllocationType.ByCode && CodeLookupViewModel?.Items != null )
+				if( _escalationAllocationType == CodeSetEscalationAllocationType.AssignEscalationToSpecificCode && CodeLookupViewModel?.Items != null )
 				{
 					// Switching to ByCode defaults to the first Activity code, or null if there is
 					// none. Any other type clears the selection.
-					SelectedCode = CodeLookupViewModel.Items.FirstOrDefault( c => c.CodeType == CodeType.Activity );
+					SelectedCode = CodeLookupViewModel.Items.FirstOrDefault( c => c.CodeType == CodeType.Standard );
 				}
 				else
 				{

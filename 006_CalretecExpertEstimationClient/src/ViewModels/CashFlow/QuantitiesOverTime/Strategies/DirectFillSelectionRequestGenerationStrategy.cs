@@ -32,7 +32,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.QuantitiesOverTim
                 
                 // Non-working days are excluded only in daily plans. Other period lengths fill
                 // every vacant cell.
-                if (scenario.PeriodLength == CashFlowPeriodLength.Daily)
+                if (scenario.PeriodLength == CashFlowPeriodLength.Day)
                 {
                     var workingDaysVacantItems = vacantItems
                         .Where(q => q.Key.IsWorkingDay(scenario.Calendar.WorkingDays, scenario.Calendar.GetNonWorkingDays())).ToArray();

@@ -45,7 +45,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.QuantitiesOverTim
                 // the selected cell.
                 var fillingDates = activity.Quantities.OrderBy(kvp => kvp.Key).SkipWhile(kvp => kvp.Key <= selectedQuantity.Key);
 
-                if (scenario.PeriodLength == CashFlowPeriodLength.Daily)
+                if (scenario.PeriodLength == CashFlowPeriodLength.Day)
                 {
                     fillingDates = fillingDates.Where(kvp => kvp.Key.IsWorkingDay(scenario.Calendar.WorkingDays, scenario.Calendar.GetNonWorkingDays()));
                 }

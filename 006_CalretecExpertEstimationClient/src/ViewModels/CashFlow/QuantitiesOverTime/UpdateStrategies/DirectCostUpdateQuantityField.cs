@@ -9,7 +9,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.QuantitiesOverTim
     /// Registered for the Quantities field under the same key as the overhead-cost strategy. Only
     /// the item view model type parameter tells the two apart.
     /// </summary>
-    [UpdateStrategy(typeof(QuantitiesOverTimeFields), QuantitiesOverTimeFields.Quantities)]
+    [UpdateStrategy(typeof(QuantitiesOverTimeFields), QuantitiesOverTimeFields.Quantity)]
     public class DirectCostUpdateQuantityField : UpdateQuantityField<DirectCostQuantitiesOverTimeItemViewModel>
     {
         public DirectCostUpdateQuantityField(IClientEventBroker clientEventBroker, UpdateQuantityOperation.Factory operationFactory)

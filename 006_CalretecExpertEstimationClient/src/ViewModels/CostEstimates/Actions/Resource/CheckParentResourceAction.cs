@@ -57,6 +57,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Reso
         /// This state is the only behavioural difference from FinishParentResourceAction.
         /// </summary>
         protected override ResourceState StateToChangeTo 
-            => ResourceState.Checked;
+            => ResourceState.Check;
     }
 }

@@ -28,6 +28,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Reso
     /// Checked is the state sent with the save request, and also the state that makes execution
     /// only close the lock scope.
     /// </summary>
-    protected override ResourceState StateToChangeTo => ResourceState.Checked;
+    protected override ResourceState StateToChangeTo => ResourceState.Check;
   }
 }

@@ -44,7 +44,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Reso
 
         // Each state is blocked only with its own setting. For example, a Finished parent with
         // only CheckCostEstimatesAreReadOnly set still allows redo.
-        if (_currentParentGroupResourceState == ResourceState.Checked && _currentProjectInformationProvider.CheckCostEstimatesAreReadOnly)
+        if (_currentParentGroupResourceState == ResourceState.Check && _currentProjectInformationProvider.CheckCostEstimatesAreReadOnly)
           yield return Resources.CostEstimateCheckActionPreventionMessage;
 
         if (_currentParentGroupResourceState == ResourceState.Finished && _currentProjectInformationProvider.FinshedCostEstimatesAreReadOnly)

@@ -21,7 +21,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Reso
     /// The save counts as complete only when a group resource state change targets a state other
     /// than Open, such as Checked or Finished.
     /// </summary>
-    protected override bool IsComplete => GroupResourceStateChange != null && GroupResourceStateChange.ResourceState != ResourceState.Open;
+    protected override bool IsComplete => GroupResourceStateChange != null && GroupResourceStateChange.ResourceState != ResourceState.Unfinished;
 
     public SaveAction(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider) 
       : base(clientEventBroker, securityProvider, productEditionProvider)

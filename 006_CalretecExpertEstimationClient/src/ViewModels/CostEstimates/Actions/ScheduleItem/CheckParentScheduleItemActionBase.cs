@@ -53,7 +53,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
         {
             // This is the only line that differs from FinishParentScheduleItemActionBase, apart
             // from the ribbon attributes.
-            get { return CostScheduleItemState.Checked; }
+            get { return CostScheduleItemState.Check; }
         }
     }
 }

@@ -101,7 +101,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.Updat
                 // its type is Factored. Only direct children are checked, and the scan stops at
                 // the first match.
                 if (_directCostScheduleProvider.Items.Where(i => i.ParentId == item.Id)
-                    .Any(i => !i.MarginValue.IsZero() || i.MarginType == MarginType.Factored))
+                    .Any(i => !i.MarginValue.IsZero() || i.MarginType == MarginType.OverrideMargin))
                 {
                     decision = true;
                     break;

@@ -9,7 +9,7 @@ using Calretec.ExpertEstimation.WebServices.CostSchedule;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.UpdateStrategies;
 
-[UpdateStrategy(typeof(DirectCostScheduleItemFields), DirectCostScheduleItemFields.Represents)]
+[UpdateStrategy(typeof(DirectCostScheduleItemFields), DirectCostScheduleItemFields.EstimateRepresents)]
 public sealed class UpdateRepresentsField : UpdateStrategy<DirectCostScheduleItemViewModel, DirectCostScheduleItemFields>
 {
     private readonly UpdateCostScheduleItemRepresentsOperation.Factory _updateOperationFactory;

@@ -197,7 +197,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Cop
             // A user-defined column value is passed as the column id paired with the raw text. The
             // lookup cannot miss, because GetFieldEnum returns this field only when the name is a
             // key.
-            return field == OverheadCostScheduleItemFields.ScheduleUserDefinedColumn
+            return field == OverheadCostScheduleItemFields.UserColumnValue
                 ? new KeyValuePair<Guid, object>(userDefinedColumnsByName[fieldString], value)
                 : (object)value;
         }
@@ -205,7 +205,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Cop
         private OverheadCostScheduleItemFields GetFieldEnum(string field, IReadOnlyDictionary<string, Guid> userDefinedColumnsByName)
         {
             return userDefinedColumnsByName.ContainsKey(field)
-                ? OverheadCostScheduleItemFields.ScheduleUserDefinedColumn
+                ? OverheadCostScheduleItemFields.UserColumnValue
                 : Enum.TryParse(field, out OverheadCostScheduleItemFields parsedField)
                     ? parsedField
                     : OverheadCostScheduleItemFields.None;

@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
 {
     /// <summary>
     /// Handles edits to the anticipated rate. The value goes through the same anticipated-value
-    /// operation as the total, tagged with AnticipatedValueType.Rate.
+    /// operation as the total, tagged with AnticipatedValueType.AnticipatedRate.
     /// </summary>
     [UpdateStrategy(typeof(OverheadCostScheduleItemFields), OverheadCostScheduleItemFields.AnticipatedRate)]
     public class UpdateAnticipatedRateField
@@ -69,14 +69,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                         {
                             Id = itemsToUpdate[i].Model.Id,
                             AnticipatedValue = (decimal?)oldValues[i],
-                            AnticipatedValueType = AnticipatedValueType.Rate
+                            AnticipatedValueType = AnticipatedValueType.AnticipatedRate
                         });
 
                         updateRequestForExecute.Add(new UpdateOverheadCostScheduleItemAnticipatedValueRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
                             AnticipatedValue = (decimal?)values[i],
-                            AnticipatedValueType = AnticipatedValueType.Rate
+                            AnticipatedValueType = AnticipatedValueType.AnticipatedRate
                         });
                     }
                 }
@@ -90,14 +90,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                         {
                             Id = itemsToUpdate[i].Model.Id,
                             AnticipatedValue = itemsToUpdate[i].Model.AnticipatedRate,
-                            AnticipatedValueType = AnticipatedValueType.Rate
+                            AnticipatedValueType = AnticipatedValueType.AnticipatedRate
                         });
 
                         updateRequestForExecute.Add(new UpdateOverheadCostScheduleItemAnticipatedValueRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
                             AnticipatedValue = (decimal?)values[i],
-                            AnticipatedValueType = AnticipatedValueType.Rate
+                            AnticipatedValueType = AnticipatedValueType.AnticipatedRate
                         });
                     }
                 }

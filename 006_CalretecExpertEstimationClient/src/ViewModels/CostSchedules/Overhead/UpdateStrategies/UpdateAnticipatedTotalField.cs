@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
 {
     /// <summary>
     /// Handles edits to the anticipated total. It goes through the same anticipated-value operation
-    /// as the rate, tagged with AnticipatedValueType.Total.
+    /// as the rate, tagged with AnticipatedValueType.AnticipatedTotal.
     /// </summary>
     [UpdateStrategy(typeof(OverheadCostScheduleItemFields), OverheadCostScheduleItemFields.AnticipatedTotal)]
     public class UpdateAnticipatedTotalField
@@ -69,7 +69,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                         {
                             Id = itemsToUpdate[i].Model.Id,
                             AnticipatedValue = (decimal?)oldValues[i],
-                            AnticipatedValueType = AnticipatedValueType.Total
+                            AnticipatedValueType = AnticipatedValueType.AnticipatedTotal
                         });
 
                         // The execute entry carries the new total for the same Id as the undo
@@ -78,7 +78,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                         {
                             Id = itemsToUpdate[i].Model.Id,
                             AnticipatedValue = (decimal?)values[i],
-                            AnticipatedValueType = AnticipatedValueType.Total
+                            AnticipatedValueType = AnticipatedValueType.AnticipatedTotal
                         });
 
                     }
@@ -93,14 +93,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                         {
                             Id = itemsToUpdate[i].Model.Id,
                             AnticipatedValue = itemsToUpdate[i].Model.AnticipatedRate,
-                            AnticipatedValueType = AnticipatedValueType.Total
+                            AnticipatedValueType = AnticipatedValueType.AnticipatedTotal
                         });
 
                         updateRequestForExecute.Add(new UpdateOverheadCostScheduleItemAnticipatedValueRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
                             AnticipatedValue = (decimal?)values[i],
-                            AnticipatedValueType = AnticipatedValueType.Total
+                            AnticipatedValueType = AnticipatedValueType.AnticipatedTotal
                         });
 
                     }

@@ -66,7 +66,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                             // caller's oldValues array.
                             if (oldValues[i] == null)
                             {
-                                oldValues[i] = CostScheduleItemState.Normal;
+                                oldValues[i] = CostScheduleItemState.Unfinished;
                             }
 
                             oldItemState.Add(new UpdateOverheadCostScheduleItemItemStatesRequestDto

@@ -95,7 +95,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
 
             foreach (var item in itemsToUpdate)
             {
-                if (_overheadCostScheduleProvider.Items.Where(i => i.ParentId == item.Id).Any(i => !i.MarginValue.IsZero() || i.MarginType == Enums.MarginType.Custom))
+                if (_overheadCostScheduleProvider.Items.Where(i => i.ParentId == item.Id).Any(i => !i.MarginValue.IsZero() || i.MarginType == Enums.MarginType.OverrideMargin))
                 {
                     anyChildSpecificMargins = true;
                     // One such child is enough to prompt, so the search stops at the first.

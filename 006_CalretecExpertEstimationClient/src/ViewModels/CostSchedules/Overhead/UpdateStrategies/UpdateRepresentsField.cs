@@ -14,7 +14,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
     /// Handles edits to what the estimate represents. The old and new value of each row go out
     /// together as one undoable operation.
     /// </summary>
-    [UpdateStrategy(typeof(OverheadCostScheduleItemFields), OverheadCostScheduleItemFields.Represents)]
+    [UpdateStrategy(typeof(OverheadCostScheduleItemFields), OverheadCostScheduleItemFields.EstimateRepresents)]
     public sealed class UpdateRepresentsField : UpdateStrategy<OverheadCostScheduleItemViewModel,
         OverheadCostScheduleItemFields>
     {

@@ -174,7 +174,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create
             {
                 ProjectName = string.Empty;
                 ProjectDescription = string.Empty;
-                ProjectType = ProjectType.Original;
+                ProjectType = ProjectType.Standard;
                 ProjectTenderNumber = string.Empty;
             }
             else

@@ -164,7 +164,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create
 
             // Any other status falls through to the final reset. Its warnings or error have
             // already been shown.
-            if (importResult.Status == ImportExport.ReturnStatus.Successful)
+            if (importResult.Status == ImportExport.ReturnStatus.Success)
             {
                 // Clearing the path refreshes CanCreate, FileHasBeenChosen and FileName before the
                 // project opens.

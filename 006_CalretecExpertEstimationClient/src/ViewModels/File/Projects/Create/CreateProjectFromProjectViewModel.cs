@@ -275,7 +275,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create
                 // ConstructionProject. Each setter raises its own notification.
                 ProjectName = string.Empty;
                 ProjectDescription = string.Empty;
-                ProjectType = ProjectType.ConstructionProject;
+                ProjectType = ProjectType.Standard;
                 ProjectTenderNumber = string.Empty;
                 foreach (IResult result in OpenProject(serverUri, response.ProjectId))
                 {

@@ -53,7 +53,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.Dir
             var selectedScheduleItem = _directCostScheduleProvider.Items.FirstOrDefault(i => i.Id == _costScheduleItemId);
             // ToDictionary throws if two schedule user columns share an id.
             var userColumns = _userColumnsProvider.ScheduleUserColumns.ToDictionary(k => k.Id, v => v.Reference);
-            var managedDefineNamedCellResolutionContext = new ManagedDefineNamedCellResolutionContext(_currentProjectInformationProvider.ProjectId, new[] { managedDefine.ToDto() }, selectedScheduleItem, CostScheduleType.None, userColumns);
+            var managedDefineNamedCellResolutionContext = new ManagedDefineNamedCellResolutionContext(_currentProjectInformationProvider.ProjectId, new[] { managedDefine.ToDto() }, selectedScheduleItem, CostScheduleType.DirectCostSchedule, userColumns);
             ResolveNamedCells(managedDefine, managedDefineNamedCellResolutionContext);
         }
 

@@ -78,7 +78,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.Ove
                  _currentProjectInformationProvider.ProjectId,
                  new[] { managedDefine.ToDto() },
                  scheduleItem,
-                 CostScheduleType.OverheadCosts,
+                 CostScheduleType.OverheadCostSchedule,
                  userColumnNamesById);
 
             ResolveNamedCells(managedDefine, resolutionContext);

@@ -43,7 +43,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadAllocation
         /// <summary>
         /// Editing needs a non-empty selection of Default-type items that are all visible.
         /// </summary>
-        public override bool CanEdit => base.CanEdit && Items.Any() && Items.All(i => i.Model.ItemType == CostScheduleItemType.Default) && Items.All(i => !i.Model.IsHidden) && !IsReadOnly;
+        public override bool CanEdit => base.CanEdit && Items.Any() && Items.All(i => i.Model.ItemType == CostScheduleItemType.Contributing) && Items.All(i => !i.Model.IsHidden) && !IsReadOnly;
 
         public override IList<Guid> Ids => Items.Select(i => i.Id).ToList();
 
@@ -108,7 +108,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadAllocation
             }
         }
 
-        public bool IsAllocatedToHidden => _itemWeighting == CostScheduleItemWeighting.Source;
+        public bool IsAllocatedToHidden => _itemWeighting == CostScheduleItemWeighting.EnteredPercentage;
 
         /// <summary>
         /// For an empty selection these return 0, not null, while the estimated-total sums return
@@ -122,7 +122,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadAllocation
 
         public bool IsPercentageAllocatedReadOnly => Items.Any(i => i.IsPercentageAllocatedReadOnly);
 
-        public bool IsPercentageAllocatedHidden => _itemWeighting == CostScheduleItemWeighting.Ratio;
+        public bool IsPercentageAllocatedHidden => _itemWeighting == CostScheduleItemWeighting.ItemValue;
 
         private decimal? _percentageAllocated;
         /// <summary>

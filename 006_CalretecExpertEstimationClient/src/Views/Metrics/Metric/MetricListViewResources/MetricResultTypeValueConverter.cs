@@ -56,12 +56,12 @@ namespace Calretec.ExpertEstimation.Client.Views.Metrics.Metric.MetricListViewRe
         {
             switch (resultType)
             {
-                case MetricResultType.FromMetric:
+                case MetricResultType.Decimal:
                     // Format strings use the thread's current culture, not the culture argument.
                     // For example, MetricTotal 2 shows 1234.5 as 1,234.50 in en-US.
                     return result.ToString($"N{_roundingSettings.MetricTotal}");
 
-                case MetricResultType.AsPercentage:
+                case MetricResultType.Percentage:
                     // P multiplies by 100, so Result holds a fraction here. For example, with
                     // MetricPercentage 1, 0.125 shows as 12.5 with the culture's percent sign.
                     return result.ToString($"P{_roundingSettings.MetricPercentage}");

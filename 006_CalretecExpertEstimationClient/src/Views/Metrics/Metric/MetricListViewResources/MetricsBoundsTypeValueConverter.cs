@@ -51,13 +51,13 @@ namespace Calretec.ExpertEstimation.Client.Views.Metrics.Metric.MetricListViewRe
             var scale = value.Scale();
             switch (resultType)
             {
-                case MetricResultType.FromMetric:
+                case MetricResultType.Decimal:
                     // The larger of Scale() and the setting wins. With MetricTotal 2, a Scale() of
                     // 4 gives N4 and a Scale() of 0 gives N2.
                     var numericScale = scale >= _roundingSettings.MetricTotal ? scale : _roundingSettings.MetricTotal;
                     return value.ToString($"N{numericScale}");
 
-                case MetricResultType.AsPercentage:
+                case MetricResultType.Percentage:
                     // The decimal count comes from the undivided value, before the division by 100
                     // below.
                     var percentageScale = scale >= _roundingSettings.MetricPercentage

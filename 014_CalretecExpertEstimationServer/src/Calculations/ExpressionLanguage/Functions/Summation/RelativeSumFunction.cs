@@ -59,7 +59,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
             // They still count in ReferencedLineNumbers, because that range comes from the
             // unfiltered walk.
             var itemsIncluded = itemsToRelativeSummarize
-                                .Where(l => l.ItemResult.ItemType != CostScheduleItemType.Note
+                                .Where(l => l.ItemResult.ItemType != CostScheduleItemType.RateOnly
                                          && (l.ItemResult.CompiledFormula == null || !l.ItemResult.CompiledFormula.ExcludesLineFromOtherFormulas)
                                          && ItemIsIncludedBasedOnParentItem(l.Item, items))
                                 .ToArray();
@@ -147,7 +147,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
             }
 
             var parent = items.FirstOrDefault(i => i.Id == item.EffectiveParentId);
-            if (parent != null && !parent.ExcludedFromProject && parent.ItemType != CostScheduleItemType.Note)
+            if (parent != null && !parent.ExcludedFromProject && parent.ItemType != CostScheduleItemType.RateOnly)
             {
                 return true;
             }
@@ -178,7 +178,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
                                          .SkipWhile(l => l.LineNumber >= currentScheduleItem.LineNumber)
                                          .Where(l => parentItem == null || l.LineNumber > parentItem.LineNumber)
                                          .TakeWhile(l => l.CompiledFormula == null || !l.CompiledFormula.IsRelativeSummationFormula || l.ParentId != currentScheduleItem.ParentId)
-                                         .Where(l => l.ItemType != CostScheduleItemType.Note)
+                                         .Where(l => l.ItemType != CostScheduleItemType.RateOnly)
                                          .Where(l => !l.IsEffectivelyExcluded)
                                          .Where(l => l.CompiledFormula == null || !l.CompiledFormula.ExcludesLineFromOtherFormulas)
                                          .Where(l => context.ParentContext.AllLineSpreadResultsById.ContainsKey(l.Id))
@@ -251,7 +251,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
                                      .SkipWhile(l => l.Item.LineNumber >= currentScheduleItem.LineNumber)
                                      .Where(l => l.Item.ParentId == currentScheduleItem.ParentId)
                                      .TakeWhile(l => l.ItemResult.CompiledFormula == null || !l.ItemResult.CompiledFormula.IsRelativeSummationFormula)
-                                     .Where(l => l.ItemResult.ItemType != CostScheduleItemType.Note)
+                                     .Where(l => l.ItemResult.ItemType != CostScheduleItemType.RateOnly)
                                      .Where(l => !l.ItemResult.IsEffectivelyExcluded)
                                      .Where(l => l.ItemResult.CompiledFormula == null || !l.ItemResult.CompiledFormula.ExcludesLineFromOtherFormulas)
                                      .Select(l => context.ParentContext.ScheduleItemEscalatedValues[l.ItemResult.Id])
@@ -288,7 +288,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
                                                   .ToArray();
 
             var itemsIncluded = itemsToRelativeSummarize
-                                .Where(l => l.ItemResult.ItemType != CostScheduleItemType.Note
+                                .Where(l => l.ItemResult.ItemType != CostScheduleItemType.RateOnly
                                          && (l.ItemResult.CompiledFormula == null || !l.ItemResult.CompiledFormula.ExcludesLineFromOtherFormulas)
                                          && ItemIsIncludedBasedOnParentItem(l.Item, items))
                                 .ToArray();
@@ -364,7 +364,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
                                      .SkipWhile(l => l.Item.LineNumber >= currentScheduleItem.LineNumber)
                                      .Where(l => l.Item.ParentId == currentScheduleItem.ParentId)
                                      .TakeWhile(l => l.ItemResult.CompiledFormula == null || !l.ItemResult.CompiledFormula.IsRelativeSummationFormula)
-                                     .Where(l => l.ItemResult.ItemType != CostScheduleItemType.Note)
+                                     .Where(l => l.ItemResult.ItemType != CostScheduleItemType.RateOnly)
                                      .Where(l => !l.ItemResult.IsEffectivelyExcluded)
                                      .Where(l => l.ItemResult.CompiledFormula == null || !l.ItemResult.CompiledFormula.ExcludesLineFromOtherFormulas)
                                      .Select(l => context.ParentContext.ScheduleItemEscalatedValues[l.ItemResult.Id])

@@ -38,7 +38,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
             var lineResults = context.ParentContext.ItemReferencesById.Values
                 .WithoutNullElements(l => l.ItemResult)
                 .Where(
-                    l => l.ItemResult.ItemType != CostScheduleItemType.Labor &&
+                    l => l.ItemResult.ItemType != CostScheduleItemType.RateOnly &&
                          references.AnyContain(l.Item.LineNumber) &&
                          l.Item.Id != context.CurrentLine.Id && // Exclude current result from accumulated total
                          (l.ItemResult.CompiledFormula == null || !l.ItemResult.CompiledFormula.ExcludesLineFromOtherFormulas) &&
@@ -125,7 +125,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
 
             return parent != null &&
                    !parent.ExcludedFromProject &&
-                   parent.ItemType != CostScheduleItemType.Labor;
+                   parent.ItemType != CostScheduleItemType.RateOnly;
         }
 
         [MutuallyExclusiveWithResource]
@@ -142,7 +142,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
             // counted as zero.
             var lineResults = context.ParentContext.ItemsById.Values
                                    .Where(
-                                        l => l.ItemType != CostScheduleItemType.Labor &&
+                                        l => l.ItemType != CostScheduleItemType.RateOnly &&
                                              !l.IsEffectivelyExcluded &&
                                              references.AnyContain(l.LineNumber) &&
                                              l.Id != context.CurrentLineDirectCalculationResult.Id && // Exclude current result from accumulated total
@@ -192,7 +192,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
         {
             // Lines that have no escalated values are dropped further down, so they add nothing.
             var lineEscalationResults = context.ParentContext.DirectItemReferencesById.Values.Where(
-                                                   l => l.ItemResult.ItemType != CostScheduleItemType.Labor &&
+                                                   l => l.ItemResult.ItemType != CostScheduleItemType.RateOnly &&
                                                         !l.ItemResult.IsEffectivelyExcluded &&
                                                         references.AnyContain(l.Item.LineNumber) &&
                                                         l.Item.Id != context.CurrentLineDirectCalculationResult.Id && // Exclude current result from accumulated total
@@ -229,7 +229,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
             // This mirrors the direct escalation overload, but it draws lines from the overhead
             // item references.
             var lineEscalationResults = context.ParentContext.OverheadItemReferencesById.Values.Where(
-                                                   l => l.ItemResult.ItemType != CostScheduleItemType.Labor &&
+                                                   l => l.ItemResult.ItemType != CostScheduleItemType.RateOnly &&
                                                         !l.ItemResult.IsEffectivelyExcluded &&
                                                         references.AnyContain(l.Item.LineNumber) &&
                                                         l.Item.Id != context.CurrentLineOverheadCalculationResult.Id && // Exclude current result from accumulated total
@@ -293,7 +293,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
             var lineResults = context.ParentContext.ItemReferencesById.Values
                 .WithoutNullElements(l => l.ItemResult)
                 .Where(
-                    l => l.ItemResult.ItemType != CostScheduleItemType.Labor &&
+                    l => l.ItemResult.ItemType != CostScheduleItemType.RateOnly &&
                          references.AnyContain(l.Item.LineNumber) &&
                          l.Item.Id != context.CurrentLine.Id && // Exclude current result from accumulated total
                          (l.ItemResult.CompiledFormula == null || !l.ItemResult.CompiledFormula.ExcludesLineFromOtherFormulas) &&

@@ -308,7 +308,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
             // throw. Lines whose formula excludes them from other formulas are skipped, which
             // stops summation lines from counting each other.
             return parentContext.ItemsById.Values
-                .Where(line => !line.IsEffectivelyExcluded && !line.IsSummation && line.ItemType != Enums.CostScheduleItemType.Subhead && (line.CompiledFormula == null || !line.CompiledFormula.ExcludesLineFromOtherFormulas) && parentContext.UserColumnValues.ContainsKey(columnStringConstant) && parentContext.AllLineSpreadResultsById.ContainsKey(line.Id))
+                .Where(line => !line.IsEffectivelyExcluded && !line.IsSummation && line.ItemType != Enums.CostScheduleItemType.RateOnly && (line.CompiledFormula == null || !line.CompiledFormula.ExcludesLineFromOtherFormulas) && parentContext.UserColumnValues.ContainsKey(columnStringConstant) && parentContext.AllLineSpreadResultsById.ContainsKey(line.Id))
                 .Select(line => new { line, columnValues = parentContext.UserColumnValues[columnStringConstant] })
                 .Where(a => a.columnValues.ContainsKey(a.line.Id) && matcher.IsMatch(a.columnValues[a.line.Id]))
                 .Select(a => parentContext.AllLineSpreadResultsById[a.line.Id])
@@ -328,7 +328,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
             // check.
             return context.ParentContext.OverheadItemReferencesById.Values
                 .Select(r => r.ItemResult)
-                .Where(line => !line.IsEffectivelyExcluded && !line.IsSummation && line.ItemType != Enums.CostScheduleItemType.Subhead && line.Quantity.HasValue && (line.CompiledFormula == null || !line.CompiledFormula.ExcludesLineFromOtherFormulas))
+                .Where(line => !line.IsEffectivelyExcluded && !line.IsSummation && line.ItemType != Enums.CostScheduleItemType.RateOnly && line.Quantity.HasValue && (line.CompiledFormula == null || !line.CompiledFormula.ExcludesLineFromOtherFormulas))
                 .Where(line => columnValues.ContainsKey(line.Id) && matcher.IsMatch(columnValues[line.Id]))
                 .Select(l => new { l, EscalationResult = context.ParentContext.ScheduleItemEscalatedValues.ContainsKey(l.Id) ? context.ParentContext.ScheduleItemEscalatedValues[l.Id] : null })
                 .WithoutNullElements(e => e.EscalationResult)
@@ -346,7 +346,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
 
             return context.ParentContext.DirectItemReferencesById.Values
                 .Select(r => r.ItemResult)
-                .Where(line => !line.IsEffectivelyExcluded && !line.IsSummation && line.ItemType != Enums.CostScheduleItemType.Subhead && line.Quantity.HasValue && (line.CompiledFormula == null || !line.CompiledFormula.ExcludesLineFromOtherFormulas))
+                .Where(line => !line.IsEffectivelyExcluded && !line.IsSummation && line.ItemType != Enums.CostScheduleItemType.RateOnly && line.Quantity.HasValue && (line.CompiledFormula == null || !line.CompiledFormula.ExcludesLineFromOtherFormulas))
                 .Where(line => columnValues.ContainsKey(line.Id) && matcher.IsMatch(columnValues[line.Id]))
                 .Select(l => new { l, EscalationResult = context.ParentContext.ScheduleItemEscalatedValues.ContainsKey(l.Id) ? context.ParentContext.ScheduleItemEscalatedValues[l.Id] : null })
                 .WithoutNullElements(e => e.EscalationResult)
@@ -424,7 +424,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
             // A parent id missing from the collection excludes the line.
             var parent = items.FirstOrDefault(i => i.Id == item.EffectiveParentId);
             // If the item is specifically point to a parent, only add it into the total when the parent is not excluded and is not a header
-            return parent != null && !parent.ExcludedFromProject && parent.ItemType != Enums.CostScheduleItemType.Subhead;
+            return parent != null && !parent.ExcludedFromProject && parent.ItemType != Enums.CostScheduleItemType.RateOnly;
         }
 
         private static IEnumerable<CostScheduleItemCalculationContextReference<IDirectCostScheduleItem, IDirectCostScheduleItemCalculationResult>> GetLinesIncludingEffectivelyExcluded(
@@ -441,7 +441,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
             // these references.
             return context.ItemReferencesById.Values
                 .WithoutNullElements(i => i.ItemResult)
-                .Where(item => !item.ItemResult.IsSummation && item.ItemResult.ItemType != Enums.CostScheduleItemType.Subhead && item.ItemResult.Quantity.HasValue && (item.ItemResult.CompiledFormula == null || !item.ItemResult.CompiledFormula.ExcludesLineFromOtherFormulas) && ItemIsIncludedBasedOnParentItem(item.Item, itemsCollection) && context.UserColumnValues.ContainsKey(columnStringConstant))
+                .Where(item => !item.ItemResult.IsSummation && item.ItemResult.ItemType != Enums.CostScheduleItemType.RateOnly && item.ItemResult.Quantity.HasValue && (item.ItemResult.CompiledFormula == null || !item.ItemResult.CompiledFormula.ExcludesLineFromOtherFormulas) && ItemIsIncludedBasedOnParentItem(item.Item, itemsCollection) && context.UserColumnValues.ContainsKey(columnStringConstant))
                 .Select(item => new { item, columnValues = context.UserColumnValues[columnStringConstant] })
                 .Where(line => line.columnValues.ContainsKey(line.item.ItemId) && matcher.IsMatch(line.columnValues[line.item.ItemId]))
                 .Select(t => t.item);
@@ -458,7 +458,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
             // Same rules as the direct cost schedule overload, applied to overhead items.
             return context.ItemReferencesById.Values
                 .WithoutNullElements(i => i.ItemResult)
-                .Where(item => !item.ItemResult.IsSummation && item.ItemResult.ItemType != Enums.CostScheduleItemType.Subhead && item.ItemResult.Quantity.HasValue && (item.ItemResult.CompiledFormula == null || !item.ItemResult.CompiledFormula.ExcludesLineFromOtherFormulas) && ItemIsIncludedBasedOnParentItem(item.Item, itemsCollection) && context.UserColumnValues.ContainsKey(columnStringConstant))
+                .Where(item => !item.ItemResult.IsSummation && item.ItemResult.ItemType != Enums.CostScheduleItemType.RateOnly && item.ItemResult.Quantity.HasValue && (item.ItemResult.CompiledFormula == null || !item.ItemResult.CompiledFormula.ExcludesLineFromOtherFormulas) && ItemIsIncludedBasedOnParentItem(item.Item, itemsCollection) && context.UserColumnValues.ContainsKey(columnStringConstant))
                 .Select(item => new { item, columnValues = context.UserColumnValues[columnStringConstant] })
                 .Where(line => line.columnValues.ContainsKey(line.item.ItemId) && matcher.IsMatch(line.columnValues[line.item.ItemId]))
                 .Select(t => t.item);

@@ -47,7 +47,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
       {
         // So Unchecked becomes Checked and Finished becomes Checked, while Checked becomes
         // Unchecked. Two presses starting from Finished end at Unchecked, not Finished.
-        return CurrentParentState != CostScheduleItemState.Checked ? CostScheduleItemState.Checked : CostScheduleItemState.Unchecked;
+        return CurrentParentState != CostScheduleItemState.Check ? CostScheduleItemState.Check : CostScheduleItemState.Unfinished;
       }
     }
 	}

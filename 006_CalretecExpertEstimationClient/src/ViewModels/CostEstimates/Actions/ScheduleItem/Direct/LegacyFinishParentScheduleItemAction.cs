@@ -37,6 +37,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
 		/// Anything but Finished becomes Finished, and Finished becomes Unchecked. So Checked
 		/// becomes Finished and then Unchecked: two presses from Checked lose the Checked state.
 		/// </summary>
-		protected override CostScheduleItemState StateToChangeTo => CurrentParentState != CostScheduleItemState.Finished ? CostScheduleItemState.Finished : CostScheduleItemState.Unchecked;
+		protected override CostScheduleItemState StateToChangeTo => CurrentParentState != CostScheduleItemState.Finished ? CostScheduleItemState.Finished : CostScheduleItemState.Unfinished;
 	}
 }

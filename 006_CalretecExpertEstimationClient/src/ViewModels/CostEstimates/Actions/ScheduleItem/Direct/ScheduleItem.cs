@@ -74,7 +74,7 @@ public class RedoAction : CostEstimateRedoActionBase, IHandle<ParentStateClientM
             }
             // Reads the project setting at enumeration time, so a change to it shows up on the
             // next requery without a new state message.
-            if (_currentParentScheduleItemState == CostScheduleItemState.InChecking && _currentProjectInformationProvider.CheckCostEstimatesAreReadOnly)
+            if (_currentParentScheduleItemState == CostScheduleItemState.Check && _currentProjectInformationProvider.CheckCostEstimatesAreReadOnly)
             {
                 yield return Resources.CostEstimateCheckActionPreventionMessage;
             }
@@ -161,7 +161,7 @@ public class UndoAction : CostEstimateUndoActionBase, IHandle<ParentStateClientM
             }
             // This applies only when the project makes estimates in checking read-only; otherwise
             // undo stays governed by the base reasons alone.
-            if (_currentParentScheduleItemState == CostScheduleItemState.InChecking && _currentProjectInformationProvider.CheckCostEstimatesAreReadOnly)
+            if (_currentParentScheduleItemState == CostScheduleItemState.Check && _currentProjectInformationProvider.CheckCostEstimatesAreReadOnly)
             {
                 yield return Resources.CostEstimateCheckActionPreventionMessage;
             }

@@ -16,11 +16,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
     public class ViewDirectScheduleManagedDefinesAction : ViewScheduleManagedDefinesActionBase
     {
         /// <summary>
-        /// This class only adds the fixed CostScheduleType.Direct passed to the base. The other
+        /// This class only adds the fixed CostScheduleType.DirectCostSchedule passed to the base. The other
         /// three dependencies are forwarded unchanged, so the base decides everything else.
         /// </summary>
         public ViewDirectScheduleManagedDefinesAction(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider)
-            : base(clientEventBroker, securityProvider, productEditionProvider, CostScheduleType.Direct)
+            : base(clientEventBroker, securityProvider, productEditionProvider, CostScheduleType.DirectCostSchedule)
         {
         }
     }

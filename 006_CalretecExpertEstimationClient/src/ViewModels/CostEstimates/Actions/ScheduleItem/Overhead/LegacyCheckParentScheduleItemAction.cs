@@ -28,6 +28,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
         /// Finished, goes to ReadyForManagement. Pressing F11 twice on a Finished parent therefore
         /// ends at NotEdited, not Finished.
         /// </summary>
-        protected override CostScheduleItemState StateToChangeTo => CurrentParentState == CostScheduleItemState.ReadyForManagement ? CostScheduleItemState.NotEdited : CostScheduleItemState.ReadyForManagement;
+        protected override CostScheduleItemState StateToChangeTo => CurrentParentState == CostScheduleItemState.Check ? CostScheduleItemState.Unfinished : CostScheduleItemState.Check;
     }
 }

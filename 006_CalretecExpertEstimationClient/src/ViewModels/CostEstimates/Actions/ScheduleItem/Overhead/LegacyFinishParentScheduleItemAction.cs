@@ -26,6 +26,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
         /// Toggles between Finished and NotEdited. A parent in ReadyForManagement goes straight to
         /// Finished. Pressing F10 twice on it leaves it NotEdited, so the ready state is lost.
         /// </summary>
-        protected override CostScheduleItemState StateToChangeTo => CurrentParentState == CostScheduleItemState.Finished ? CostScheduleItemState.NotEdited : CostScheduleItemState.Finished;
+        protected override CostScheduleItemState StateToChangeTo => CurrentParentState == CostScheduleItemState.Finished ? CostScheduleItemState.Unfinished : CostScheduleItemState.Finished;
     }
 }
