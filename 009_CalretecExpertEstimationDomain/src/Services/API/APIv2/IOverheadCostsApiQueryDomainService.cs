@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
         OverheadCostResponseModel GetOverheadCostItemsForProject(
             OverheadCostsRequestModel requestModel);
 
-        AggregateCostResponseAggregateModel GetOverheadCostItems(
+        OverheadCostResponseAggregateModel GetOverheadCostItems(
             OverheadCostsRequestModel requestModel);
     }
 }
