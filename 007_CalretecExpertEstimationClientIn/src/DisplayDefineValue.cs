@@ -1,4 +1,5 @@
 using Calretec.ExpertEstimation.Dtos;
+using Calretec.ExpertEstimation.WebServices.Shared;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using System;
@@ -26,7 +27,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure
             // Longest keys first, so a key that is a prefix of a longer one cannot split it.
             foreach (var item in referencedDefines.OrderByDescending(x => x.Key.Length))
             {
-                if (item.Value.Scope == DefinedValueType.Alias)
+                if (item.Value.Scope == DefinedValueType.ValueReference)
                     continue;
 
                 int start = result.IndexOf(item.Key, StringComparison.InvariantCultureIgnoreCase);

@@ -217,7 +217,7 @@ namespace Calretec.ExpertEstimation.Infrastructure
                              }
                            : new ProjectCalculationStatusDto
                              {
-                                 CalculationStatus = CalculationStatus.Complete,
+                                 CalculationStatus = CalculationStatus.Ready,
                                  ScheduledCalculationType = ScheduledCalculationType.UndefinedCalculator
                              };
             }
@@ -233,8 +233,8 @@ namespace Calretec.ExpertEstimation.Infrastructure
                                                                                        IDictionary<ScheduledCalculationType, ICalculationContext> calculations)
         {
             return IsProjectCalculated(projectId)
-                       ? new ProjectScheduledCalculationContext(projectId, nextCalculationType, calculations[nextCalculationType], CalculationStatus.InProgress)
-                       : new ProjectScheduledCalculationContext(projectId, nextCalculationType, CalculationStatus.InProgress);
+                       ? new ProjectScheduledCalculationContext(projectId, nextCalculationType, calculations[nextCalculationType], CalculationStatus.Calculating)
+                       : new ProjectScheduledCalculationContext(projectId, nextCalculationType, CalculationStatus.Calculating);
         }
 
         /// <summary>
@@ -321,12 +321,12 @@ namespace Calretec.ExpertEstimation.Infrastructure
 
             try
             {
-                PerformanceCounters.IncrementCounter(ExpertEstimationPerformanceCounterType.NumberOfTimesScheduledCalculationsInvoked);
+                PerformanceCounters.IncrementCounter(ExpertEstimationPerformanceCounterType.ConcurrentCalculationsCount);
                 InvokeCalculationsInIsolation(context, correlationId);
             }
             finally
             {
-                PerformanceCounters.DecrementCounter(ExpertEstimationPerformanceCounterType.NumberOfTimesScheduledCalculationsInvoked);
+                PerformanceCounters.DecrementCounter(ExpertEstimationPerformanceCounterType.ConcurrentCalculationsCount);
             }
         }
 

@@ -54,8 +54,9 @@ namespace Storage
                     Directory.CreateDirectory(directoryName);
                 }
 
-                // Any value other than Direct maps to shared mode.
-                var connectionModeString = liteDbConnectionMode == LiteDbConnectionMode.Direct ? DirectConnectionMode : SharedConnectionMode;
+                // Direct and Exclusive map to direct mode (LiteDB 5 opens the file exclusively
+                // there); Shared maps to shared mode.
+                var connectionModeString = liteDbConnectionMode == LiteDbConnectionMode.Shared ? SharedConnectionMode : DirectConnectionMode;
                 // For location C:\data\app.db and Direct this gives
                 // "Filename=C:\data\app.db;Password=...;Connection=direct".
                 return $"{FileName}{location}{Separator}{Password}{DbEncryptionKey}{Separator}{Connection}{connectionModeString}";

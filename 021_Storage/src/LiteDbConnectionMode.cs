@@ -6,6 +6,10 @@ namespace Storage
     public enum LiteDbConnectionMode
     {
         Direct,
-        Shared
+        Shared,
+        /// <summary>
+        /// One process holds the file alone; LiteDB 5 does this in its direct mode.
+        /// </summary>
+        Exclusive
     }
 }

@@ -30,14 +30,14 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Converters
             // InvalidCastException.
             switch((CashFlowDisplayPeriod)value)
             {
-                case CashFlowDisplayPeriod.Weekly:
+                case CashFlowDisplayPeriod.Weeks:
                     return DateTimeGridAlignment.Day;
-                case CashFlowDisplayPeriod.Monthly:
+                case CashFlowDisplayPeriod.Months:
                     return DateTimeGridAlignment.Month;
                 case CashFlowDisplayPeriod.Quarterly:
-                case CashFlowDisplayPeriod.BiAnnual:
+                case CashFlowDisplayPeriod.Bianually:
                     return DateTimeGridAlignment.Quarter;
-                case CashFlowDisplayPeriod.Annually:
+                case CashFlowDisplayPeriod.Yearly:
                     return DateTimeGridAlignment.Year;
                 default: //Daily, none selected
                     return DateTimeGridAlignment.Week;

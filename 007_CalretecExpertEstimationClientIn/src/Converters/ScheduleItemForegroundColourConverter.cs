@@ -129,7 +129,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Converters
                     return formattingElements.CostScheduleStateUnfinishedForeground;
                 case CostScheduleItemState.Finished:
                     return formattingElements.CostScheduleStateFinishedForeground;
-                case CostScheduleItemState.Checked:
+                case CostScheduleItemState.Check:
                     return formattingElements.CostScheduleStateCheckForeground;
                 default:
                     // An unknown state throws rather than returning a colour.
@@ -150,7 +150,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Converters
                     return formattingElements.UnfinishedRateOnlyForeground;
                 case CostScheduleItemState.Finished:
                     return formattingElements.FinishedRateOnlyForeground;
-                case CostScheduleItemState.Checked:
+                case CostScheduleItemState.Check:
                     return formattingElements.CheckRateOnlyForeground;
                 default:
                     // An unknown state throws rather than returning a colour.

@@ -7,7 +7,7 @@ public class ProcessHelper
 {
     [DllImport("user32.dll", CharSet = CharSet.Auto, SetLastError = true)]
     public static extern bool SetForegroundWindow(System.IntPtr hWnd);
-    [DllImport("user32.dll", CalvetroSpelling = true, CharSet = CharSet.Auto)]
+    [DllImport("user32.dll", ExactSpelling = true, CharSet = CharSet.Auto)]
     public static extern System.IntPtr GetForegroundWindow();
 
     /// <summary>

@@ -7,7 +7,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.TakeOff;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
-using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.DefineTokenMetadataViewModel;
+using static Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.DefineTokenMetadataViewModel;
 using Calretec.ExpertEstimation.Dtos.TakeOffSets.Query;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.WebServices.Contracts;

@@ -181,7 +181,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
             Client = null;
             TenderNumber = null;
             ProjectReferenceCode = null;
-            ProjectStatus = ProjectStatus.Proposed;
+            ProjectStatus = ProjectStatus.New;
             Created = null;
             TaxName = null;
             TaxRate = 0.0m;

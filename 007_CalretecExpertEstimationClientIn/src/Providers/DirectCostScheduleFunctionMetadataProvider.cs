@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
-using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.DefineTokenMetadataViewModel;
+using static Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.DefineTokenMetadataViewModel;
 using Calretec.ExpertEstimation.Dtos.FunctionMetadata;
 using Calretec.ExpertEstimation.Dtos.FunctionMetadata.Query;
 using Calretec.ExpertEstimation.Extensions;

@@ -48,7 +48,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
             // and the delegate is never invoked.
             if (!_productEditionProvider.GetEdition().IsAtLeast(FeatureToggling.Editions.Professional))
             {
-                return CostEstimateCalculationMode.Calculated;
+                return CostEstimateCalculationMode.Quantity;
             }
 
             return costEstimateSettingFunc(GetModel());

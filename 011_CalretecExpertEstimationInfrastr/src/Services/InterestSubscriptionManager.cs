@@ -76,7 +76,7 @@ namespace Calretec.ExpertEstimation.Infrastructure.Services
 
             // Update the Calretec Performance Counters
             PerformanceCounters.UpdateCounter(
-                ExpertEstimationPerformanceCounterType.ActiveProjectsOfInterest,
+                ExpertEstimationPerformanceCounterType.OpenProjectCount,
                 _projectInterest.Count(
                     pi => !pi.Value.IsEmpty
                 )
@@ -176,7 +176,7 @@ namespace Calretec.ExpertEstimation.Infrastructure.Services
         {
             // Update the Calretec Performance Counters
             PerformanceCounters.UpdateCounter(
-                ExpertEstimationPerformanceCounterType.ActiveProjectsOfInterest,
+                ExpertEstimationPerformanceCounterType.OpenProjectCount,
                 _projectInterest.Count(
                     pi => !pi.Value.IsEmpty
                 )

@@ -8,7 +8,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx
     /// Style settings that make a drop-down row commit its selection on mouse down rather than on
     /// the default event.
     /// </summary>
-    public class MouseDownSelectEventLookupEditStyleSettings : LookUpEditStyleSettings
+    public partial class MouseDownSelectEventLookupEditStyleSettings : LookUpEditStyleSettings
     {
         protected override SelectionEventMode GetSelectionEventMode(ISelectorEdit edit)
         {

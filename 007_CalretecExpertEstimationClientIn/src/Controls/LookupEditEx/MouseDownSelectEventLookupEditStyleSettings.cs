@@ -1,10 +1,11 @@
 using DevExpress.Xpf.Editors;
+using DevExpress.Xpf.Grid.LookUp;
 using System.Windows;
 using System.Windows.Input;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx
 {
-    internal class MouseDownSelectEventLookupEditStyleSettings : LookUpEditStyleSettings
+    public partial class MouseDownSelectEventLookupEditStyleSettings : LookUpEditStyleSettings
     {
         public MouseDownSelectEventLookupEditStyleSettings()
         {

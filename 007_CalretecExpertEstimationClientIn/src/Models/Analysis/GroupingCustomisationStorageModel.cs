@@ -49,7 +49,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Analysis
             if (model.IsHeadingModel)
             {
                 // Any schedule type other than Direct becomes an overhead heading.
-                if (model.ScheduleCustomisationType == CostScheduleType.Direct)
+                if (model.ScheduleCustomisationType == CostScheduleType.DirectCostSchedule)
                     result = new DirectCostHeadingModel();
                 else
                     result = new OverheadCostHeadingModel();

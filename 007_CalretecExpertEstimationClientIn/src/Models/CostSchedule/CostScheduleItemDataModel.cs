@@ -189,7 +189,7 @@ public abstract class CostScheduleItemDataModel : ICostScheduleItemDataModel, IM
     /// <summary>
     /// Header, non-scheduled and summation formula items cannot take allocations.
     /// </summary>
-    public bool IsValidToAllocate => !IsNonContributingFormula && Mode != CostScheduleItemMode.Header && Mode != CostScheduleItemMode.NonScheduled;
+    public bool IsValidToAllocate => !IsNonContributingFormula && Mode != CostScheduleItemMode.TextOnly && Mode != CostScheduleItemMode.TextOnly;
 
     public decimal? AnticipatedRate { get; set; }
 

@@ -44,7 +44,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule
         /// Summation rows and excluded items are read-only in every mode; highlighted or
         /// not-estimated items only in Default mode.
         /// </summary>
-        public bool IsProvisionalSumReadOnly => ExcludedFromProject || Mode == CostScheduleItemMode.ExcludedFromProject || ItemType == CostScheduleItemType.Summation || (Mode == CostScheduleItemMode.Default && (ItemState == CostScheduleItemState.Highlighted || ItemState == CostScheduleItemState.NotEstimated));
+        public bool IsProvisionalSumReadOnly => ExcludedFromProject || Mode == CostScheduleItemMode.TextOnly || ItemType == CostScheduleItemType.RateOnly || (Mode == CostScheduleItemMode.Standard && (ItemState == CostScheduleItemState.Check || ItemState == CostScheduleItemState.Finished));
 
         public bool IsHidden { get; set; }
 

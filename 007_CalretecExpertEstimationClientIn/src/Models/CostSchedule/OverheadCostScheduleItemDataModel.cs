@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule
         /// The typed parameter keeps overhead results off direct items; the map gives each
         /// resource's type for the shared update.
         /// </summary>
-        public void UpdateItemResult(OverheadCostScheduleItemResultDto resultDto, IDictionary<Guid, Enums.ResourceType> resourceTypeByResourceId)
+        public void UpdateItemResult(OverheadCostScheduleItemResultDto resultDto, IDictionary<Guid, ExpertEstimation.Enums.ResourceType> resourceTypeByResourceId)
         {
             UpdateModelWithItemResult(resultDto, resourceTypeByResourceId);
         }

@@ -30,7 +30,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Matrices
             // Only attributes of type OutputAttribute are kept. For example, of three attributes
             // where one is an output, OutputAttributeValues holds one entry.
             var outputAttributeIds = matrixAttributeDataModels
-                .Where(ma => ma.AttributeType == MatrixAttributeType.OutputAttribute)
+                .Where(ma => ma.AttributeType == MatrixAttributeType.Output)
                 .Select(ma => ma.Id).ToArray();
             OutputAttributeValues = matrixItemDataModel.ItemAttributes.Values
                 .Where(ia => outputAttributeIds.Contains(ia.Id))

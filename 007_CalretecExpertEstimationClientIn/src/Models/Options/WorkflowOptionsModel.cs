@@ -27,10 +27,10 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Options
             CopySelfPerformedCostEstimateWhenCreatingSubcontractor = false;
             // Finished schedule items paste as Confirmed and 'Check' items paste as Plugged, for
             // both Direct and Overhead Cost.
-            PastedFinishedDirectCostScheduleItemState = CostScheduleItemState.Confirmed;
-            PastedCheckDirectCostScheduleItemState = CostScheduleItemState.Plugged;
-            PastedFinishedOverheadCostScheduleItemState = CostScheduleItemState.Confirmed;
-            PastedCheckOverheadCostScheduleItemState = CostScheduleItemState.Plugged;
+            PastedFinishedDirectCostScheduleItemState = CostScheduleItemState.Finished;
+            PastedCheckDirectCostScheduleItemState = CostScheduleItemState.Check;
+            PastedFinishedOverheadCostScheduleItemState = CostScheduleItemState.Finished;
+            PastedCheckOverheadCostScheduleItemState = CostScheduleItemState.Check;
             // Groups follow the same pattern as schedule items: finished groups become Confirmed
             // and 'Check' groups become Plugged. Unplugged and confirmed base resources default to
             // the state their names give.

@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Dtos.ProjectAttachments;
 using Calretec.ExpertEstimation.Dtos.ProjectAttachments.Query;
 using Calretec.ExpertEstimation.Extensions;
 using System;

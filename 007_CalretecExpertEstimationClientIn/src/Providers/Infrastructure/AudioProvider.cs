@@ -24,7 +24,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers.Infrastructur
         {
             var configuredSound = _audioOptions.ConfiguredSounds.FirstOrDefault(s => s.Action == action);
             // No entry for the action, or the None sound, means silence, and callers get null.
-            if (configuredSound == null || configuredSound.Sound == ConfigurableSound.None)
+            if (configuredSound == null || configuredSound.Sound == AudioSample.None)
             {
                 return null;
             }

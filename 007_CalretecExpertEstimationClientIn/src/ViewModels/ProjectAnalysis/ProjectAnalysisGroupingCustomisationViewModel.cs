@@ -135,7 +135,7 @@ public class ProjectAnalysisGroupingCustomisationViewModel
             {
                 Id = 1,
                 ParentId = 0,
-                ScheduleCustomisationType = CostScheduleType.CostSchedule,
+                ScheduleCustomisationType = CostScheduleType.DirectCostSchedule,
                 CustomisedGrouping = CustomisedGroupingEnum.None
             },
             new GroupingCustomisationModel
@@ -168,7 +168,7 @@ public class ProjectAnalysisGroupingCustomisationViewModel
             
             new ModificationStrategy
             {
-                ExecutionCondition = (item, _) => item.CustomisedGrouping == CustomisedGroupingEnum.UserDefinedColumn,
+                ExecutionCondition = (item, _) => item.CustomisedGrouping == CustomisedGroupingEnum.UserDefines,
                 DoWork = SetUserDefinedColumnToDefaultIfNull
             },
             
@@ -369,7 +369,7 @@ public class ProjectAnalysisGroupingCustomisationViewModel
             customisationsReset.ForEach(i => i.CustomisedGrouping = CustomisedGroupingEnum.None);
 
             List<GroupingCustomisationModel> customisationsToPrune = [];
-            customisationsToPrune.AddRange(GetCustomisationToPrune(CostScheduleType.CostSchedule, customisationsReset, _items));
+            customisationsToPrune.AddRange(GetCustomisationToPrune(CostScheduleType.DirectCostSchedule, customisationsReset, _items));
             customisationsToPrune.AddRange(GetCustomisationToPrune(CostScheduleType.OverheadCostSchedule, customisationsReset, _items));
 
             if (customisationsToPrune.None())
@@ -415,7 +415,7 @@ public class ProjectAnalysisGroupingCustomisationViewModel
         var currentUserColumns = UserColumnLookup.Items.Select(i => i.Id).ToHashSet();
 
         var invalidCustomisations = customisations.Where(i =>
-            i.CustomisedGrouping == CustomisedGroupingEnum.UserDefinedColumn &&
+            i.CustomisedGrouping == CustomisedGroupingEnum.UserDefines &&
             !currentUserColumns.Contains(i.UserDefineColumnId ?? Guid.Empty)).ToArray();
 
         invalidCustomisations.ForEach(i => i.CustomisedGrouping = CustomisedGroupingEnum.None);
@@ -423,7 +423,7 @@ public class ProjectAnalysisGroupingCustomisationViewModel
         List<GroupingCustomisationModel> customisationsToPrune = [];
 
         customisationsToPrune.AddRange(
-            GetCustomisationToPrune(CostScheduleType.CostSchedule, invalidCustomisations, customisations));
+            GetCustomisationToPrune(CostScheduleType.DirectCostSchedule, invalidCustomisations, customisations));
         customisationsToPrune.AddRange(GetCustomisationToPrune(CostScheduleType.OverheadCostSchedule,
             invalidCustomisations, customisations));
 

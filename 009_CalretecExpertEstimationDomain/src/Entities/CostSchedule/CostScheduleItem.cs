@@ -842,7 +842,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostSchedule
                 SetEstimatedQuantityInternal(projectId, null);
                 SetDurationType(projectId, DurationPeriodLength.Hour);
                 SetDuration(projectId, null);
-                SetAnticipatedValue(projectId, null, AnticipatedValueType.AnticipatedValue);
+                SetAnticipatedValue(projectId, null, AnticipatedValueType.None);
             }
             else
             {

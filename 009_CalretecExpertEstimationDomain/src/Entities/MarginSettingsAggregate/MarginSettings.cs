@@ -27,7 +27,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.MarginSettingsAggregate
         {
             // init with default values
             var all = MarginConstants.AllMargins
-                .Select(item => ProjectMargin.CreateMarginFromMarginConstant(item, MarginCalculationType.FixedValue, 0m))
+                .Select(item => ProjectMargin.CreateMarginFromMarginConstant(item, MarginCalculationType.OnTotalCost, 0m))
                 .ToArray<IProjectMargin>();
             
             ProjectMarginSettings = new ProjectMarginSettings

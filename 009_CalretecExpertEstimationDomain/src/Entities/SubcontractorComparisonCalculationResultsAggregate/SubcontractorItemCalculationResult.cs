@@ -21,7 +21,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.SubcontractorComparisonCalcu
         /// </summary>
         public SubcontractorItemCalculationResult()
         {
-            ResourceState = BaseResourceState.NonPersistent;
+            ResourceState = BaseResourceState.Unplugged;
         }
 
         public SubcontractorItemCalculationResult(Guid id,

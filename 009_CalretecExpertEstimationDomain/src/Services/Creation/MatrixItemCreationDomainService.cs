@@ -82,8 +82,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
             // new cell gets its own template; otherwise an existing template with the given name
             // is shared, and only when no such name exists is one template created now and shared
             // by every new cell.
-            Guid? templateIdOpt = (itemCreationRange.CreateTemplateOption == NewMatrixItemTemplateSelection.Copy || !templatesByName.ContainsKey(itemCreationRange.MatrixTemplateName))
-                                      ? (itemCreationRange.CreateTemplateOption == NewMatrixItemTemplateSelection.Copy)
+            Guid? templateIdOpt = (itemCreationRange.CreateTemplateOption == NewMatrixItemTemplateSelection.NewTemplatePerMatrixItem || !templatesByName.ContainsKey(itemCreationRange.MatrixTemplateName))
+                                      ? (itemCreationRange.CreateTemplateOption == NewMatrixItemTemplateSelection.NewTemplatePerMatrixItem)
                                           ? new Guid?()
                                           : CreateMatrixCostEstimateTemplate(projectId, matrix, itemCreationRange.MatrixTemplateName, itemCreationRange.CostEstimateMode)
                                       : templatesByName[itemCreationRange.MatrixTemplateName];
@@ -108,7 +108,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                     }
 
                     Guid templateId;
-                    if (!templateIdOpt.HasValue || itemCreationRange.CreateTemplateOption == NewMatrixItemTemplateSelection.Copy)
+                    if (!templateIdOpt.HasValue || itemCreationRange.CreateTemplateOption == NewMatrixItemTemplateSelection.NewTemplatePerMatrixItem)
                     {
                         // The generated name is made unique against the template names that
                         // existed before this call; templates created earlier in the same loop are

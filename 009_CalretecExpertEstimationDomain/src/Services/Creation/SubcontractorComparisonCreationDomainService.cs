@@ -192,7 +192,7 @@ public sealed class SubcontractorComparisonCreationDomainService : Subcontractor
             subcontractorId,
             string.Empty,
             1,
-            BaseResourceState.Undefined,
+            BaseResourceState.Unplugged,
             null,
             null,
             false)).ToArray();

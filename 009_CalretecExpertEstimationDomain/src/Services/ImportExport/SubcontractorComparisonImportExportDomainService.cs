@@ -364,7 +364,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
                 subcontractorId,
                 exportModel.Comments,
                 exportModel.Factor ?? decimal.One,
-                exportModel.ResourceState ?? BaseResourceState.Normal,
+                exportModel.ResourceState ?? BaseResourceState.Unplugged,
                 exportModel.OverrideQuantity,
                 exportModel.EstimatedQuantity,
                 exportModel.QuotersRate,

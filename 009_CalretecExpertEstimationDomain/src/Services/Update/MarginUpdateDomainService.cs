@@ -194,7 +194,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             {
                 if (margin.CalculationType == MarginCalculationType.OnTotalCostWithEscalation)
                 {
-                    ((ProjectMargin)margin).SetCalculationType(MarginCalculationType.Fixed);
+                    ((ProjectMargin)margin).SetCalculationType(MarginCalculationType.OnTotalCost);
                 }
             }
             // The check runs after the conversion because turning escalation margins into fixed

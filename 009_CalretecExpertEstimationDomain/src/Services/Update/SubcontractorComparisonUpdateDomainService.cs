@@ -569,7 +569,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 subcontractor.Id,
                 string.Empty,
                 1,
-                BaseResourceState.UserAdded);
+                BaseResourceState.Plugged);
 
             // Lines are copied from the schedule item's estimate only for the self-performing
             // subcontractor, or for all subcontractors when copying is requested.

@@ -291,10 +291,10 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
                     ? DisplayDefineValue.ConvertDefine(itemDto.Formula, new Dictionary<string, ReferencedDefineDto>(), _roundSettings.ReportQuantity)
                     : itemDto.Formula,
                     Quantity = itemDto.Quantity,
-                    Production = itemDto.CostEstimateCalulationMode != CostEstimateCalculationMode.Number
+                    Production = itemDto.CostEstimateCalulationMode != CostEstimateCalculationMode.Quantity
                         ? 1
                         : (decimal?)null,
-                    Number = itemDto.CostEstimateCalulationMode != CostEstimateCalculationMode.Number
+                    Number = itemDto.CostEstimateCalulationMode != CostEstimateCalculationMode.Quantity
                         ? 1
                         : (decimal?)null,
                     ResourceName = resource.ResourceName,
@@ -405,7 +405,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
                             Production = estimateMode == CostEstimateCalculationMode.Production
                                 ? lineDto.Production
                                 : (decimal?)null,
-                            Number = estimateMode != CostEstimateCalculationMode.Number
+                            Number = estimateMode != CostEstimateCalculationMode.Quantity
                                 ? lineDto.Number
                                 : (decimal?)null,
                             ResourceName = lineDto.ResourceName,

@@ -318,7 +318,7 @@ public class GroupResourcesReportModelFactory : CostEstimateReportModelFactoryBa
                 estimateMode == CostEstimateCalculationMode.Production ?
                     lineDto.Production :
                     null,
-            Number = estimateMode != CostEstimateCalculationMode.CostEstimate ? lineDto.Number : null,
+            Number = estimateMode != CostEstimateCalculationMode.Quantity ? lineDto.Number : null,
             ResourceName = lineDto.ResourceName,
             ResourceDescription = lineDto.ResourceDescription,
             ResourceUnit = resource?.Unit,

@@ -87,7 +87,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
                 PostmarginAdjustment = _dto.ProjectMarginResults.PostmarginAdjustment, 
                 ProvisionalSums = _dto.ProvisionalSumTotal,
                 ProjectTotal = _dto.ProjectMarginResults.ProjectTotal,
-                AreSellRatesUsed = _dto.ResourceSellRateMode != CalculateResourceSellRateMode.DontUse,
+                AreSellRatesUsed = _dto.ResourceSellRateMode != CalculateResourceSellRateMode.IgnoreSellRates,
                 TypeTotalsDirectCosts = CreateResourceTypeModel(_dto.ResourceTypes, r => r.DirectTotal),
                 TypeTotalsDirectCostsWithoutResourceSell = CreateResourceTypeModel(_dto.ResourceTypes, r => r.DirectTotalWithoutResourceSell),
                 TypeTotalsDirectCostsWithResourceSell = CreateResourceTypeModel(_dto.ResourceTypes, r => r.DirectTotalWithResourceSell),

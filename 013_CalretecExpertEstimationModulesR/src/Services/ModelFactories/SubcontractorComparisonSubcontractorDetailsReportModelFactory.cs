@@ -337,11 +337,11 @@ public class SubcontractorComparisonSubcontractorDetailsReportModelFactory : ISu
                 resourceDivisor: 1.0M);
 
             // Resource states other than provisional sum and prime keep an empty marker.
-            if (subcontractorItemResult.ResourceState is BaseResourceState.ProvisionalSum)
+            if (subcontractorItemResult.ResourceState is BaseResourceState.Plugged)
             {
                 resourceState = "(U)";
             }
-            else if (subcontractorItemResult.ResourceState is BaseResourceState.Prime)
+            else if (subcontractorItemResult.ResourceState is BaseResourceState.Confirmed)
             {
                 resourceState = "(P)";
             }

@@ -43,7 +43,7 @@ public class CashFlowResultsReportOptionsViewModel : ReportOptionsViewModel<Cash
     public IEnumerable<CashFlowDisplayPeriod> AvailablePeriods =>
         ((CashFlowDisplayPeriod[])Enum.GetValues(typeof(CashFlowDisplayPeriod))).Except(new[]
         {
-            CashFlowDisplayPeriod.AnyType
+            CashFlowDisplayPeriod.None
         }).ToArray();
 
     public CashFlowDisplayPeriod SelectedDisplayPeriod
@@ -58,9 +58,9 @@ public class CashFlowResultsReportOptionsViewModel : ReportOptionsViewModel<Cash
             }
 
             // AnyType is turned into Day, so this setter never stores AnyType in the model.
-            if (value == CashFlowDisplayPeriod.AnyType)
+            if (value == CashFlowDisplayPeriod.None)
             {
-                value = CashFlowDisplayPeriod.Day;
+                value = CashFlowDisplayPeriod.Days;
             }
 
             ReportOptionsModel.DisplayPeriod = value;

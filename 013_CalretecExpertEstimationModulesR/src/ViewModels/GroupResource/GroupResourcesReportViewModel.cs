@@ -111,7 +111,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.GroupResource
 			if( model.GroupResources.All(
 					r
 						=> r.CostEstimateCalulationMode
-						   == CostEstimateCalculationMode.QuantityModeOnly ) )
+						   == CostEstimateCalculationMode.Quantity ) )
 			{
 				return new GroupResourcesQuantityModeOnlyReport( model, false );
 			}

@@ -60,6 +60,33 @@ namespace DevExpress.Xpf.Bars
         public string KeyTip { get; set; }
     }
 
+    /// <summary>
+    /// A place where an item is shown (a group, a menu); the item can be shown in several.
+    /// </summary>
+    public class BarItemLinkBase : FrameworkContentElement
+    {
+        /// <summary>
+        /// The item the link shows.
+        /// </summary>
+        public BarItem Item { get; set; }
+    }
+
+    public class BarItemLink : BarItemLinkBase
+    {
+        public BarItemLink()
+        {
+        }
+
+        public BarItemLink(BarItem item)
+        {
+            Item = item;
+        }
+    }
+
+    public class BarItemLinkCollection : System.Collections.ObjectModel.ObservableCollection<BarItemLinkBase>
+    {
+    }
+
     public class BarCheckItem : BarItem
     {
         public static readonly DependencyProperty IsCheckedProperty = DependencyProperty.Register(
@@ -76,6 +103,13 @@ namespace DevExpress.Xpf.Bars
             IsChecked = !(IsChecked ?? false);
             base.OnClick();
         }
+    }
+
+    /// <summary>
+    /// The content shown in an item's drop-down.
+    /// </summary>
+    public class PopupControlContainer : ContentControl
+    {
     }
 
     public class BarSplitCheckItem : BarCheckItem
@@ -97,6 +131,8 @@ namespace DevExpress.Xpf.Bars
         public DataTemplate ItemTemplate { get; set; }
 
         public DataTemplateSelector ItemTemplateSelector { get; set; }
+
+        public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
 
         public PopupMenuItemsDisplayMode PopupMenuItemsDisplayMode { get; set; }
     }
@@ -121,5 +157,16 @@ namespace DevExpress.Xpf.Bars
         public DevExpress.Xpf.Editors.Settings.BaseEditSettings EditSettings { get; set; }
 
         public double EditWidth { get; set; }
+    }
+}
+
+namespace DevExpress.Xpf.Bars
+{
+    public partial class BarButtonItem
+    {
+        /// <summary>
+        /// Whether the item's hint is shown as a screen tip on hover.
+        /// </summary>
+        public bool ShowScreenTip { get; set; } = true;
     }
 }

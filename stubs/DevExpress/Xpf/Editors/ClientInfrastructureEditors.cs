@@ -186,6 +186,29 @@ namespace DevExpress.Xpf.Editors
 
         public TextBox EditBox { get; } = new TextBox();
 
+        public int CaretIndex
+        {
+            get => EditBox.CaretIndex;
+            set => EditBox.CaretIndex = value;
+        }
+
+        public bool AcceptsReturn
+        {
+            get => EditBox.AcceptsReturn;
+            set => EditBox.AcceptsReturn = value;
+        }
+
+        public ScrollBarVisibility VerticalScrollBarVisibility
+        {
+            get => EditBox.VerticalScrollBarVisibility;
+            set => EditBox.VerticalScrollBarVisibility = value;
+        }
+
+        /// <summary>
+        /// Clicking or tabbing into the editor selects its text.
+        /// </summary>
+        public bool SelectAllOnGotFocus { get; set; }
+
         public override string DisplayText => Text;
 
         public void SelectAll() => EditBox.SelectAll();
@@ -257,7 +280,7 @@ namespace DevExpress.Xpf.Editors
 
         public void CancelPopup() => ClosePopup(PopupCloseMode.Cancel);
 
-        private void ClosePopup(PopupCloseMode mode)
+        public void ClosePopup(PopupCloseMode mode)
         {
             var closing = new ClosingPopupEventArgs(mode, EditValue);
             PopupClosing?.Invoke(this, closing);
@@ -315,6 +338,13 @@ namespace DevExpress.Xpf.Editors
 
         public bool AutoComplete { get; set; }
 
+        public bool IsCaseSensitiveSearch { get; set; }
+
+        /// <summary>
+        /// The text typed for the incremental search, as the edit strategy last saw it.
+        /// </summary>
+        public string AutoSearchText => (EditStrategy as LookUpEditStrategyBase)?.AutoSearchText ?? string.Empty;
+
         public bool ImmediatePopup { get; set; }
 
         public bool? IncrementalFiltering { get; set; }
@@ -322,6 +352,11 @@ namespace DevExpress.Xpf.Editors
         public bool IsTextEditable { get; set; } = true;
 
         public object SelectedItem { get; set; }
+
+        /// <summary>
+        /// The items the drop-down offers (the stand-in does not filter them).
+        /// </summary>
+        public IEnumerable FilteredItems => ItemsSource as IEnumerable ?? Array.Empty<object>();
 
         protected override EditStrategyBase CreateEditStrategy() => new LookUpEditStrategyBase(this);
     }
@@ -360,6 +395,11 @@ namespace DevExpress.Xpf.Editors
     /// </summary>
     public class ColorEdit : BaseEdit
     {
+        public static readonly DependencyProperty ColorProperty = DependencyProperty.Register(
+            nameof(Color), typeof(Color), typeof(ColorEdit),
+            new FrameworkPropertyMetadata(Colors.Transparent, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
+                (d, e) => ((ColorEdit)d).EditValue = e.NewValue));
+
         public ColorEdit()
         {
             InitializePaletteCollection();
@@ -369,9 +409,16 @@ namespace DevExpress.Xpf.Editors
 
         public Color Color
         {
-            get => EditValue is Color c ? c : Colors.Transparent;
-            set => EditValue = value;
+            get => (Color)GetValue(ColorProperty);
+            set => SetValue(ColorProperty, value);
         }
+
+        public Color DefaultColor { get; set; }
+
+        /// <summary>
+        /// Choosing a colour closes the popup the editor sits in.
+        /// </summary>
+        public bool CloseOwnerPopupOnClick { get; set; }
 
         public bool ShowDefaultColorButton { get; set; }
 
@@ -469,6 +516,15 @@ namespace DevExpress.Xpf.Editors.EditStrategy
         public TextEditStrategy(BaseEdit editor) : base(editor)
         {
         }
+
+        /// <summary>
+        /// Takes a value typed by the user; true when it was accepted.
+        /// </summary>
+        public virtual bool ProcessNewValue(string editText)
+        {
+            Editor.EditValue = editText;
+            return true;
+        }
     }
 
     /// <summary>
@@ -513,15 +569,57 @@ namespace DevExpress.Xpf.Editors.EditStrategy
         /// <summary>
         /// Takes a value typed by the user; true when it was accepted.
         /// </summary>
-        public virtual bool ProcessNewValue(string editText)
+        /// <summary>
+        /// The editor's edit box, whose text the strategy reads and writes.
+        /// </summary>
+        protected TextBox EditBox => (Editor as TextEditBase)?.EditBox;
+
+        /// <summary>
+        /// Holds the value being edited until it is posted to the editor.
+        /// </summary>
+        protected ValueContainerService ValueContainer => _valueContainer ??= new ValueContainerService(Editor);
+
+        private ValueContainerService _valueContainer;
+
+        /// <summary>
+        /// Shows the edit value as the editor's text.
+        /// </summary>
+        protected void UpdateDisplayText()
         {
-            Editor.EditValue = editText;
-            return true;
+            if (Editor is TextEditBase textEdit)
+            {
+                textEdit.Text = Convert.ToString(Editor.EditValue);
+            }
         }
+
+        /// <summary>
+        /// Takes the text typed so far as the incremental search text.
+        /// </summary>
+        public void UpdateAutoSearchText(string text) => AutoSearchTextChanged(text);
 
         protected virtual void AcceptPopupValueInternal(object editValue)
         {
             Editor.EditValue = editValue;
+        }
+    }
+
+    /// <summary>
+    /// The value being edited, posted to the editor as its edit value.
+    /// </summary>
+    public class ValueContainerService
+    {
+        private readonly BaseEdit _editor;
+
+        public ValueContainerService(BaseEdit editor)
+        {
+            _editor = editor;
+        }
+
+        public object EditValue => _editor.EditValue;
+
+        public void SetEditValue(object editValue, DevExpress.Xpf.Editors.Validation.Native.UpdateEditorSource updateSource)
+        {
+            _editor.EditValue = editValue;
         }
     }
 
@@ -532,5 +630,63 @@ namespace DevExpress.Xpf.Editors.EditStrategy
         }
 
         protected new ComboBoxEdit Editor => (ComboBoxEdit)base.Editor;
+    }
+}
+
+namespace DevExpress.Xpf.Editors.Validation.Native
+{
+    /// <summary>
+    /// What caused an editor's value to be updated.
+    /// </summary>
+    public enum UpdateEditorSource
+    {
+        DoValidate,
+        TextInput,
+        ValueChanging,
+        EnterKeyPressed,
+        LostFocus
+    }
+}
+
+namespace DevExpress.Xpf.Core
+{
+    using System.Windows.Input;
+
+    /// <summary>
+    /// Walks the visual tree.
+    /// </summary>
+    public static class LayoutTreeHelper
+    {
+        public static System.Collections.Generic.IEnumerable<DependencyObject> GetVisualChildren(DependencyObject parent)
+        {
+            if (!(parent is System.Windows.Media.Visual)) yield break;
+            var count = System.Windows.Media.VisualTreeHelper.GetChildrenCount(parent);
+            for (var i = 0; i < count; i++)
+            {
+                var child = System.Windows.Media.VisualTreeHelper.GetChild(parent, i);
+                yield return child;
+                foreach (var descendant in GetVisualChildren(child)) yield return descendant;
+            }
+        }
+    }
+}
+
+namespace DevExpress.Xpf.Editors.Helpers
+{
+    using System.Windows.Input;
+
+    /// <summary>
+    /// Reads modifier keys from a key event (falling back to the keyboard's current state).
+    /// </summary>
+    public static class ModifierKeysHelper
+    {
+        public static ModifierKeys GetKeyboardModifiers(KeyEventArgs e) =>
+            e?.KeyboardDevice?.Modifiers ?? Keyboard.Modifiers;
+
+        public static bool IsCtrlPressed(ModifierKeys modifiers) => (modifiers & ModifierKeys.Control) != 0;
+
+        public static bool IsShiftPressed(ModifierKeys modifiers) => (modifiers & ModifierKeys.Shift) != 0;
+
+        public static bool IsAltPressed(ModifierKeys modifiers) => (modifiers & ModifierKeys.Alt) != 0;
     }
 }

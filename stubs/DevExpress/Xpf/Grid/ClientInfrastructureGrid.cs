@@ -251,10 +251,45 @@ namespace DevExpress.Xpf.Grid
     }
 
     /// <summary>
-    /// A grid view that shows rows as a tree (children found through a child-list property).
+    /// A row of a tree list: its content, handle, children and whether it is expanded.
+    /// </summary>
+    public class TreeListNode
+    {
+        public TreeListNode(object content, int rowHandle)
+        {
+            Content = content;
+            RowHandle = rowHandle;
+        }
+
+        public object Content { get; }
+
+        public int RowHandle { get; }
+
+        public bool IsExpanded { get; set; }
+
+        public List<TreeListNode> Nodes { get; } = new List<TreeListNode>();
+
+        public void ExpandAll()
+        {
+            IsExpanded = true;
+            foreach (var node in Nodes) node.ExpandAll();
+        }
+
+        public void CollapseAll()
+        {
+            IsExpanded = false;
+            foreach (var node in Nodes) node.CollapseAll();
+        }
+    }
+
+    /// <summary>
+    /// A grid view that shows rows as a tree: the root rows of its data control, each a node
+    /// that can be expanded or collapsed.
     /// </summary>
     public class TreeListView : DataViewBase
     {
+        private readonly Dictionary<object, TreeListNode> _nodes = new Dictionary<object, TreeListNode>();
+
         public string ChildNodesPath { get; set; }
 
         public string KeyFieldName { get; set; }
@@ -262,5 +297,49 @@ namespace DevExpress.Xpf.Grid
         public string ParentFieldName { get; set; }
 
         public bool AutoExpandAllNodes { get; set; }
+
+        /// <summary>
+        /// The grid that shows this view.
+        /// </summary>
+        public DataControlBase DataControl { get; set; }
+
+        public TreeListNode GetNodeByVisibleIndex(int visibleIndex)
+        {
+            var row = DataControl?.GetRow(visibleIndex);
+            return row == null ? null : GetOrCreateNode(row, visibleIndex);
+        }
+
+        public TreeListNode GetNodeByContent(object content)
+        {
+            if (content == null) return null;
+            if (_nodes.TryGetValue(content, out var node)) return node;
+            var handle = DataControl?.DataController.FindRowByRowValue(content, -1) ?? -1;
+            return handle < 0 ? null : GetOrCreateNode(content, handle);
+        }
+
+        public TreeListNode GetNodeByRowHandle(int rowHandle) => GetNodeByVisibleIndex(rowHandle);
+
+        public void ExpandNode(int rowHandle)
+        {
+            var node = GetNodeByRowHandle(rowHandle);
+            if (node != null) node.IsExpanded = true;
+        }
+
+        public void CollapseNode(int rowHandle)
+        {
+            var node = GetNodeByRowHandle(rowHandle);
+            if (node != null) node.IsExpanded = false;
+        }
+
+        private TreeListNode GetOrCreateNode(object content, int handle)
+        {
+            if (!_nodes.TryGetValue(content, out var node))
+            {
+                node = new TreeListNode(content, handle);
+                _nodes[content] = node;
+            }
+
+            return node;
+        }
     }
 }

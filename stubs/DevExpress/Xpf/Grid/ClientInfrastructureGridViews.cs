@@ -23,3 +23,33 @@ namespace DevExpress.Xpf.Grid
         }
     }
 }
+
+namespace DevExpress.Xpf.Grid
+{
+    public abstract partial class DataViewBase
+    {
+        /// <summary>
+        /// The cell editor currently open (null when none).
+        /// </summary>
+        public object ActiveEditor { get; set; }
+
+        /// <summary>
+        /// Closes the open cell editor, keeping what was typed.
+        /// </summary>
+        public void CloseEditor() => ActiveEditor = null;
+
+        /// <summary>
+        /// Drops the edits of the current row and closes its editor.
+        /// </summary>
+        public void CancelRowEdit() => ActiveEditor = null;
+
+        /// <summary>
+        /// Posts the open editor's value; false when it could not be posted.
+        /// </summary>
+        public bool CommitEditing()
+        {
+            ActiveEditor = null;
+            return true;
+        }
+    }
+}

@@ -1,13 +1,46 @@
 // Stands in for DevExpress.Xpf.Ribbon (RibbonControl, RibbonStatusBarControl, backstage items) as
 // the client infrastructure (007) uses it: plain WPF controls holding their pages and items.
+using System.Collections;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows.Controls;
 
 namespace DevExpress.Xpf.Ribbon
 {
     public class RibbonControl : Control
     {
+        private readonly List<RibbonControl> _merged = new List<RibbonControl>();
+
         public ObservableCollection<object> Categories { get; } = new ObservableCollection<object>();
+
+        public IEnumerable CategoriesSource { get; set; }
+
+        /// <summary>
+        /// Whether this ribbon is merged into a parent ribbon.
+        /// </summary>
+        public bool IsMergedChild { get; private set; }
+
+        /// <summary>
+        /// Shows a child ribbon's categories in this one.
+        /// </summary>
+        public void Merge(RibbonControl child)
+        {
+            if (child == null || _merged.Contains(child)) return;
+            _merged.Add(child);
+            child.IsMergedChild = true;
+        }
+
+        public void UnMerge(RibbonControl child)
+        {
+            if (child == null || !_merged.Remove(child)) return;
+            child.IsMergedChild = false;
+        }
+
+        public void UnMerge()
+        {
+            foreach (var child in _merged.ToArray()) UnMerge(child);
+        }
     }
 
     public class RibbonStatusBarControl : Control
@@ -26,10 +59,21 @@ namespace DevExpress.Xpf.Ribbon
 
     public class BackstageButtonItem : BackstageItem
     {
+        public System.Windows.Input.ICommand Command { get; set; }
+
+        public System.Windows.Media.ImageSource Glyph { get; set; }
+
+        public string KeyTip { get; set; }
     }
 
     public class BackstageTabItem : BackstageItem
     {
+        /// <summary>
+        /// The pane shown when the tab is selected.
+        /// </summary>
+        public object ControlPane { get; set; }
+
+        public string KeyTip { get; set; }
     }
 }
 
@@ -62,6 +106,8 @@ namespace DevExpress.Xpf.Ribbon
         public bool IsSelected { get; set; }
 
         public ObservableCollection<RibbonPageGroup> Groups { get; } = new ObservableCollection<RibbonPageGroup>();
+
+        public IEnumerable GroupsSource { get; set; }
     }
 
     /// <summary>
@@ -76,6 +122,8 @@ namespace DevExpress.Xpf.Ribbon
         public bool ShowCaptionButton { get; set; }
 
         public ObservableCollection<object> Items { get; } = new ObservableCollection<object>();
+
+        public DevExpress.Xpf.Bars.BarItemLinkCollection ItemLinks { get; } = new DevExpress.Xpf.Bars.BarItemLinkCollection();
     }
 
     public class RibbonPageCategoryBase : ContentControl
@@ -83,6 +131,8 @@ namespace DevExpress.Xpf.Ribbon
         public string Caption { get; set; }
 
         public ObservableCollection<RibbonPage> Pages { get; } = new ObservableCollection<RibbonPage>();
+
+        public IEnumerable PagesSource { get; set; }
     }
 
     public class RibbonPageCategory : RibbonPageCategoryBase

@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Analysis.Project
             Heading = Resources.DirectCosts;
             ParentId = -1;
             Id = HeaderId;
-            ScheduleCustomisationType = CostScheduleType.Direct;
+            ScheduleCustomisationType = CostScheduleType.DirectCostSchedule;
         }
     }
 }

@@ -92,12 +92,12 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Analysis.Project
 
                 // Clearing the ids that don't match the new grouping runs before the backing field
                 // changes, so TypeValue never points at an id from an earlier grouping kind.
-                if (value != CustomisedGroupingEnum.UserDefined)
+                if (value != CustomisedGroupingEnum.UserDefines)
                 {
                     UserDefineColumnId = null;
                 }
 
-                if (value != CustomisedGroupingEnum.CodedCategory)
+                if (value != CustomisedGroupingEnum.CodeSet)
                 {
                     CodeSetId = null;
                 }
@@ -145,7 +145,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Analysis.Project
         [UsedImplicitly]
         public bool IsTypeValueReadOnly
         {
-            get { return CustomisedGrouping != CustomisedGroupingEnum.UserDefined && CustomisedGrouping != CustomisedGroupingEnum.CodedCategory; }
+            get { return CustomisedGrouping != CustomisedGroupingEnum.UserDefines && CustomisedGrouping != CustomisedGroupingEnum.CodeSet; }
         }
 
         /// <summary>
@@ -157,12 +157,12 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Analysis.Project
             // depending on the grouping. Any other grouping yields null.
             get
             {
-                if (CustomisedGrouping == CustomisedGroupingEnum.UserDefined)
+                if (CustomisedGrouping == CustomisedGroupingEnum.UserDefines)
                 {
                     return UserDefineColumnId;
                 }
 
-                if (CustomisedGrouping == CustomisedGroupingEnum.CodedCategory)
+                if (CustomisedGrouping == CustomisedGroupingEnum.CodeSet)
                 {
                     return CodeSetId;
                 }
@@ -178,12 +178,12 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Analysis.Project
 
                 // Under any other grouping the assignment is dropped, yet the TypeValue
                 // notification still fires.
-                if (CustomisedGrouping == CustomisedGroupingEnum.UserDefined)
+                if (CustomisedGrouping == CustomisedGroupingEnum.UserDefines)
                 {
                     UserDefineColumnId = value;
                 }
 
-                if (CustomisedGrouping == CustomisedGroupingEnum.CodedCategory)
+                if (CustomisedGrouping == CustomisedGroupingEnum.CodeSet)
                 {
                     CodeSetId = value;
                 }

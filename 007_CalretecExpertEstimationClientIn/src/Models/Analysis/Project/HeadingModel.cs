@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Analysis.Project
             Heading = Resources.OverheadCosts;
             ParentId = RootId;
             Id = HeaderId;
-            ScheduleCustomisationType = CostScheduleType.Overhead;
+            ScheduleCustomisationType = CostScheduleType.OverheadCostSchedule;
         }
     }
 }

@@ -6,24 +6,7 @@ using Calretec.ExpertEstimation.Enums;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.ViewLayoutModels
 {
-    /// <summary>
-    /// Common shape of every saved view layout. ViewId names the view and VersionNumber is stored
-    /// alongside the layout.
-    /// </summary>
-    public interface IViewLayoutModel
-    {
-        Guid ViewId { get; set; }
-        string VersionNumber { get; set; }
-    }
-
-    public interface IHaveGridViewLayoutModel
-    {
-        string GridLayout { get; set; }
-        /// <summary>
-        /// Null means no font size has been saved for the grid.
-        /// </summary>
-        double? GridFontSize { get; set; }
-    }
+    // IViewLayoutModel and IHaveGridViewLayoutModel are declared once, in Models.UserSettings.
 
     /// <summary>
     /// Marks a layout kept per item Id inside a parent's IdSpecificViewLayoutModels store.
@@ -210,7 +193,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.Vie
         public CodeFlowAnalysisSpecificIdViewLayoutModel()
         {
             // A new Id starts with a weekly display period.
-            DisplayPeriod = CashFlowDisplayPeriod.Weekly;
+            DisplayPeriod = CashFlowDisplayPeriod.Weeks;
         }
 
         public Guid ViewId { get; set; }

@@ -395,7 +395,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.MatrixItem.No
                 // a set quantity is used only when the estimate represents tasks, otherwise 1. For
                 // example, quantity 12 on a task estimate gives 12, while quantity 12 on any other
                 // estimate gives 1.
-                return itemModel.Quantity == null ? 1 : ((itemModel.CostEstimateSummary.CostEstimateRepresents == EstimateRepresents.Tasks) ? itemModel.Quantity.Value : 1);
+                return itemModel.Quantity == null ? 1 : ((itemModel.CostEstimateSummary.CostEstimateRepresents == EstimateRepresents.Rate) ? itemModel.Quantity.Value : 1);
             }
             else
             {
@@ -403,7 +403,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.MatrixItem.No
                 // from a real 1; a set quantity follows the same task rule as Assignments.
                 return itemModel.Quantity == null
                     ? (decimal?)null
-                    : ((itemModel.CostEstimateSummary.CostEstimateRepresents == EstimateRepresents.Tasks) ? itemModel.Quantity.Value : 1);
+                    : ((itemModel.CostEstimateSummary.CostEstimateRepresents == EstimateRepresents.Rate) ? itemModel.Quantity.Value : 1);
             }
         }
     }

@@ -215,10 +215,10 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.MatrixItem.No
             // Usages also skip headers and Ready items, which carry no own quantity in a usage
             // count; assignments keep them.
             if (item.IsNonContributingFormula ||
-                item.Mode == CostScheduleItemMode.Unselected ||
+                item.Mode == CostScheduleItemMode.TextOnly ||
                 item.ExcludedFromProject ||
-                forUsages && (item.ItemType == CostScheduleItemType.Header ||
-                              item.ItemState == CostScheduleItemState.Ready))
+                forUsages && (item.ItemType == CostScheduleItemType.RateOnly ||
+                              item.ItemState == CostScheduleItemState.Finished))
             {
                 return false;
             }
@@ -233,8 +233,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.MatrixItem.No
             // Descendants are excluded only for usages, and only below excluded, headed or
             // Ready-with-quantity items.
             return item.ExcludedFromProject ||
-                   (item.Quantity.HasValue && item.ItemState == CostScheduleItemState.Ready) ||
-                   item.ItemType == CostScheduleItemType.Header;
+                   (item.Quantity.HasValue && item.ItemState == CostScheduleItemState.Finished) ||
+                   item.ItemType == CostScheduleItemType.RateOnly;
         }
 
         private bool ItemDirectlyUsesMatrixItem(ICostScheduleItemDataModel model, IMatrixItemUsageTreeContext context)

@@ -178,7 +178,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.Resource.Node
 			// quantity 40 with AsQuantityMeasured passes 40, with any other representation passes
 			// 1.
 			decimal? parentQuantity = itemModel.Quantity != null
-				? itemModel.CostEstimateSummary.CostEstimateRepresents == EstimateRepresents.AsQuantityMeasured
+				? itemModel.CostEstimateSummary.CostEstimateRepresents == EstimateRepresents.Rate
 					? itemModel.Quantity
 					: 1
 				: null;
@@ -361,7 +361,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.Resource.Node
 			// lines are always scaled by a concrete value here.
 			decimal parentQuantity = itemModel.Quantity.HasValue &&
 			                         itemModel.CostEstimateSummary.CostEstimateRepresents ==
-			                         EstimateRepresents.AsQuantityMeasured
+			                         EstimateRepresents.Rate
 				? itemModel.Quantity.Value
 				: 1;
 

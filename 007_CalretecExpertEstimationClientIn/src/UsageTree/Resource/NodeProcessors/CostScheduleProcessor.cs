@@ -172,8 +172,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.Resource.Node
             // by the user (when in a forecasting mode) for example
             var validItemForExclusionIds =
                     items.Where(i => !i.IsNonContributingFormula &&
-                                     i.Mode != CostScheduleItemMode.Constituent &&
-                                     (i.ItemType == CostScheduleItemType.AssemblyItem ||
+                                     i.Mode != CostScheduleItemMode.TextOnly &&
+                                     (i.ItemType == CostScheduleItemType.RateOnly ||
                                       i.ExcludedFromProject))
                          .Select(i => i.Id);
 

@@ -211,7 +211,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
             
             // Scenarios based on an activity sequence are calculated through code set allocations.
             // Every other activity source uses the item-based calculator.
-            if (activeScenario.ActivitySource == ActivitySource.ActivitySequenceBased)
+            if (activeScenario.ActivitySource == ActivitySource.CodeSet)
             {
                 calculationResults = CalculateCodeBasedCashFlow(scheduledCalculationContext, projectId, directItemsForCalculations, overheadItemsForCalculations, activeScenario,
                     activities, resourceScheduleCalculationResults, calendar, _projectMessages,

@@ -99,7 +99,7 @@ public class OverheadCostEstimatesReportViewModel : ReportViewModel<OverheadCost
     {
         var model = _reportModelFactoryFactory(reportDto, ExpertEstimation.Modules.Reports.Properties.Resources.NameOverheadCostEstimatesReport).Create(ReportOptions);
 
-        if (ReportOnlyUsesSpecificCalculationMode(model, CostEstimateCalculationMode.Quantities))
+        if (ReportOnlyUsesSpecificCalculationMode(model, CostEstimateCalculationMode.Quantity))
         {
             var quantityModeOnlyReport = new CostEstimatesQuantityModeOnlyReport(model);
             if (model.ReportInformation.HasProjectErrors)

@@ -28,8 +28,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
         {
             // Project and estimate costing targets skip result building entirely, so
             // CodeAllocationResults gets no entries from this step for those targets.
-            if (context.CalculationTarget == CodeAllocationCalculationTarget.ProjectCosting
-                || context.CalculationTarget == CodeAllocationCalculationTarget.EstimateCosting)
+            if (context.CalculationTarget == CodeAllocationCalculationTarget.Report
+                || context.CalculationTarget == CodeAllocationCalculationTarget.Export)
             {  
                 return;
             }

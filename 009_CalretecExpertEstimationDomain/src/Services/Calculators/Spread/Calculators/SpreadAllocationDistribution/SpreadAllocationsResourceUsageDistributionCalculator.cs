@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 
             // Only ShareQuantities weights by item quantity. Every other allocation type falls
             // back to the equal split over the same items.
-            var distributionFactor = spreadAllocationToZeroValueType == SpreadAllocationToZeroValueItems.ShareQuantities
+            var distributionFactor = spreadAllocationToZeroValueType == SpreadAllocationToZeroValueItems.DistributeByQuantity
                 ? _spreadAllocationQuantityDistributionFactorCalculator.CalculateDistributionFactor(targetItem, allocatedItems)
                 : _spreadAllocationEqualDistributionFactorCalculator.CalculateDistributionFactor(allocatedItems);
 

@@ -1,0 +1,16 @@
+using System;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Annotations
+{
+	[Flags]
+	public enum ImplicitUseTargetFlags
+	{
+		Default = 1,
+		Itself = 1,
+		Members = 2,
+		/// <summary>
+		/// WithMembers is 3, which is Itself combined with Members.
+		/// </summary>
+		WithMembers = 3
+	}
+}

@@ -1,0 +1,3 @@
+// Namespaces a few files use without importing them.
+global using System;
+global using System.Collections.Generic;

@@ -1,0 +1,88 @@
+using Caliburn.Micro;
+using System.Reflection;
+using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
+using Calretec.ExpertEstimation.Security;
+
+namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
+{
+    /// <summary>
+    /// Base of the client's screens: a Caliburn screen that belongs to a lock scope, talks to the
+    /// client event broker and says when it is ready, read-only or valid.
+    /// </summary>
+    public abstract class ViewModel : Screen, IHaveLockScope, IAmAViewModel, IHandle
+    {
+        private bool _isReady;
+        private bool _isReadOnly;
+
+        protected ViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider)
+        {
+            ClientEventBroker = clientEventBroker;
+            SecurityProvider = securityProvider;
+            LockScope = Guid.NewGuid();
+        }
+
+        protected IClientEventBroker ClientEventBroker { get; }
+
+        protected ISecurityProvider SecurityProvider { get; }
+
+        public Guid LockScope { get; private set; }
+
+        public virtual void SetLockScope(Guid lockScope)
+        {
+            LockScope = lockScope;
+            NotifyOfPropertyChange(nameof(LockScope));
+        }
+
+        /// <summary>
+        /// Whether the screen validates its data as soon as its view has loaded.
+        /// </summary>
+        public bool CanValidationOnLoad { get; set; }
+
+        public virtual bool IsReady
+        {
+            get => _isReady;
+            set
+            {
+                if (_isReady == value) return;
+                _isReady = value;
+                NotifyOfPropertyChange();
+            }
+        }
+
+        public virtual bool IsReadOnly
+        {
+            get => _isReadOnly;
+            set
+            {
+                if (_isReadOnly == value) return;
+                _isReadOnly = value;
+                NotifyOfPropertyChange();
+            }
+        }
+
+        public virtual bool IsValid => true;
+
+        /// <summary>
+        /// The screen's [ViewId], or null when it has none.
+        /// </summary>
+        public virtual Guid? GetViewId() => GetType().GetCustomAttribute<ViewIdAttribute>()?.ViewId;
+
+        /// <summary>
+        /// The coroutine run when the screen is opened, before it is shown.
+        /// </summary>
+        public virtual IEnumerable<IResult> Initialize()
+        {
+            yield break;
+        }
+
+        /// <summary>
+        /// The coroutine run before the screen closes (e.g. asking to save).
+        /// </summary>
+        public virtual IEnumerable<IResult> GetCloseRoutine()
+        {
+            yield break;
+        }
+    }
+}
