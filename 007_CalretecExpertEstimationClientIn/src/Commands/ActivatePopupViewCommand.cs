@@ -1,6 +1,5 @@
 using Serilog;
 using Caliburn.Micro;
-using Calretec.ExpertEstimation.Core.Models;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;

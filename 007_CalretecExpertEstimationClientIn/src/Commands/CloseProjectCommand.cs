@@ -1,5 +1,4 @@
 using Caliburn.Micro;
-using Calretec.ExpertEstimation.Core.Models;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;

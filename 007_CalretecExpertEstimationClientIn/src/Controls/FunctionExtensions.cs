@@ -4,13 +4,13 @@ using System.Linq;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls
 {
-    public class FunctionExtensions
+    public static class FunctionExtensions
     {
         /// <summary>
         /// Returns the trailing run of letters, digits, '_', '%', '#' and '.' at the end of the
         /// text, e.g. "1+SU" gives "SU". Null or whitespace-only text gives an empty string.
         /// </summary>
-        public static string GetPartialFunctionName(string text)
+        public static string GetPartialFunctionName(this string text)
         {
             if (string.IsNullOrWhiteSpace(text))
                 return string.Empty;

@@ -13,7 +13,6 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Drawing.Themes;
 using DevExpress.Xpf.Core.Serialization;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.Native;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.Behaviours;
 using Calretec.ExpertEstimation.Interfaces;
 

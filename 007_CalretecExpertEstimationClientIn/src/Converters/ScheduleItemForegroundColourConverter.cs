@@ -31,7 +31,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Converters
         /// </summary>
         private static readonly SolidColorBrush _fallbackValue = EnumExtensions
             .GetAttribute<FormattingElementDefaultColourAttribute>(
-                FormattingElement.ScheduleFinishedItemForeground).DefaultColour.ToSolidColorBrush();
+                FormattingElement.CostScheduleStateFinishedForeground).DefaultColour.ToSolidColorBrush();
 
         /// <summary>
         /// Performs the conversion

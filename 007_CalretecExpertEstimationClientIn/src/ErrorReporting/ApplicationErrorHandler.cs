@@ -14,6 +14,10 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ErrorReporting
         /// </summary>
         public static string InstallationId { get; set; }
 
+        /// <summary>The context parts are shown one per line.</summary>
+        public static void HandleErrorWithDialog(Exception exception, string[] errorContext) =>
+            HandleErrorWithDialog(exception, errorContext == null || errorContext.Length == 0 ? null : string.Join(Environment.NewLine, errorContext));
+
         public static void HandleErrorWithDialog(Exception exception, string errorContext = null)
         {
             if (exception == null) return;

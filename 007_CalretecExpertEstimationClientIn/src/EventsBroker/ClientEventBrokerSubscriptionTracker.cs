@@ -93,6 +93,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker
             }
         }
 
+        public void UnsubscribeAndUntrack(ILifetimeScope scope, IHandle handle) => UnsubscribeAndUntrack(scope, new[] { handle });
+
         public void UnsubscribeAndUntrack(ILifetimeScope scope, IHandle[] handles)
         {
             lock (_updateLock)

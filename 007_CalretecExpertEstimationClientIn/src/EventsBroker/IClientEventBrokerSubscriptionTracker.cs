@@ -24,5 +24,6 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker
 		/// scope's subscriptions in place.
 		/// </summary>
 		void UnsubscribeAndUntrack(ILifetimeScope lifetimeReferenceLifetimeScope, IHandle[] handles);
+		void UnsubscribeAndUntrack(ILifetimeScope lifetimeReferenceLifetimeScope, IHandle handle);
 	}
 }

@@ -5,6 +5,10 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models
     /// </summary>
     public class ResourceUsageDataModel
     {
+        public ResourceUsageDataModel() : this(null, null)
+        {
+        }
+
         public ResourceUsageDataModel(Dictionary<Guid, decimal> resourceQuantities, Dictionary<string, decimal> unitQuantities)
         {
             ResourceQuantities = resourceQuantities ?? new Dictionary<Guid, decimal>();

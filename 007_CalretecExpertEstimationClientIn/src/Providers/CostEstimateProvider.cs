@@ -114,14 +114,14 @@ public class CostEstimateProvider :
         _clientEventBroker.PublishClientMessage(new CostEstimateProviderLoadedStatusChangedClientMessage(ProviderLoadedStatus.Loading));
 
         var directCostScheduleCostEstimates = _costEstimateQueryService.GetDirectCostScheduleCostEstimates(new GetDirectCostScheduleCostEstimatesRequest()).ScheduelItemCostEstimates.CostEstimateByItemId
-            .ToDictionaryWithCapacity(k => k.Key, v => _costScheduleCostEstimateDataModelFactory(v.Value));
+            .ToDictionaryWithCapacity(k => k.Key, v => (ICostEstimateDataModel)_costScheduleCostEstimateDataModelFactory(v.Value));
 
         // Load does not empty the map first, so entries fetched earlier on demand stay alongside
         // the bulk results. Call Clear to start from nothing.
         _cachedCostEstimates.AddRange(directCostScheduleCostEstimates);
 
         var overheadCostScheduleCostEstimates = _costEstimateQueryService.GetOverheadCostScheduleCostEstimates(new GetOverheadCostScheduleCostEstimatesRequest())
-            .ScheduleCostEstimates.CostEstimateByItemId.ToDictionaryWithCapacity(k => k.Key, v => _costScheduleCostEstimateDataModelFactory(v.Value));
+            .ScheduleCostEstimates.CostEstimateByItemId.ToDictionaryWithCapacity(k => k.Key, v => (ICostEstimateDataModel)_costScheduleCostEstimateDataModelFactory(v.Value));
 
         // Direct and overhead results go into the same map, so an overhead item id equal to a
         // direct item id would collide on one key.

@@ -170,29 +170,29 @@ public class FormattingProvider :
         // Each property below reads its own element key, so adding an element to the enum needs a
         // matching property assignment here as well as an entry in
         // CommonConstants.FormattingElements.
-        _formattingModel.ParentHighlight = effectiveColoursPerFormattingElement[FormattingElement.ParentHighlight];
-        _formattingModel.ChildHighlight = effectiveColoursPerFormattingElement[FormattingElement.ChildHighlightKey];
-        _formattingModel.SumHighlight = effectiveColoursPerFormattingElement[FormattingElement.SumHightlightKey];
+        _formattingModel.ParentHighlight = effectiveColoursPerFormattingElement[FormattingElement.CostScheduleParentHighlight];
+        _formattingModel.ChildHighlight = effectiveColoursPerFormattingElement[FormattingElement.CostScheduleChildHighlight];
+        _formattingModel.SumHighlight = effectiveColoursPerFormattingElement[FormattingElement.CostScheduleSumFormulaHighlight];
         _formattingModel.CostScheduleFormulaHighlight =
-            effectiveColoursPerFormattingElement[FormattingElement.CostScheduleFormulaHighlightKey];
+            effectiveColoursPerFormattingElement[FormattingElement.CostScheduleFormulaHighlight];
         _formattingModel.CostScheduleStateUnfinishedForeground =
-            effectiveColoursPerFormattingElement[FormattingElement.CostScheduleStateUnfinishedForegroundKey];
+            effectiveColoursPerFormattingElement[FormattingElement.CostScheduleStateUnfinishedForeground];
         _formattingModel.CostScheduleStateCheckForeground =
-            effectiveColoursPerFormattingElement[FormattingElement.CostScheduleStateCheckForegroundKey];
+            effectiveColoursPerFormattingElement[FormattingElement.CostScheduleStateCheckForeground];
         _formattingModel.CostScheduleStateFinishedForeground =
-            effectiveColoursPerFormattingElement[FormattingElement.CostScheduleStateFinishedForegroundKey];
+            effectiveColoursPerFormattingElement[FormattingElement.CostScheduleStateFinishedForeground];
         _formattingModel.CostScheduleStateIsQuotedForeground =
-            effectiveColoursPerFormattingElement[FormattingElement.CostScheduleStateIsQuotedForegroundKey];
+            effectiveColoursPerFormattingElement[FormattingElement.CostScheduleStateIsQuotedForeground];
         _formattingModel.CostScheduleProvisionalItemForeground =
             effectiveColoursPerFormattingElement[FormattingElement.CostScheduleProvisionalItemForeground];
         _formattingModel.CostScheduleStandardItemForeground =
             effectiveColoursPerFormattingElement[FormattingElement.CostScheduleStandardItemForeground];
         _formattingModel.CostEstimateFormulaHighlight =
-            effectiveColoursPerFormattingElement[FormattingElement.CostEstimateFormulaHighlightKey];
+            effectiveColoursPerFormattingElement[FormattingElement.CostEstimateFormulaHighlight];
         _formattingModel.CostEstimateDefineHighlight =
-            effectiveColoursPerFormattingElement[FormattingElement.CostEstimateDefineHighlightKey];
+            effectiveColoursPerFormattingElement[FormattingElement.CostEstimateDefineHighlight];
         _formattingModel.CostEstimateSummationHighlight =
-            effectiveColoursPerFormattingElement[FormattingElement.CostEstimateSummationHighlightKey];
+            effectiveColoursPerFormattingElement[FormattingElement.CostEstimateSummationHighlight];
         _formattingModel.CostEstimateLabourResourceTypeForeground =
             effectiveColoursPerFormattingElement[FormattingElement.CostEstimateLabourResourceTypeForeground];
         _formattingModel.CostEstimateMaterialResourceTypeForeground =
@@ -228,9 +228,9 @@ public class FormattingProvider :
         _formattingModel.ProjectMessagesNegativeValueForeground =
             effectiveColoursPerFormattingElement[FormattingElement.ProjectMessagesNegativeValueForeground];
         _formattingModel.TakeOffFormulaHighlight =
-            effectiveColoursPerFormattingElement[FormattingElement.TakeOffFormulaHighlightKey];
+            effectiveColoursPerFormattingElement[FormattingElement.TakeOffFormulaHighlight];
         _formattingModel.TakeOffSummationHighlight =
-            effectiveColoursPerFormattingElement[FormattingElement.TakeOffSummationHighlightKey];
+            effectiveColoursPerFormattingElement[FormattingElement.TakeOffSummationHighlight];
         _formattingModel.SpreadAllocationPercentageAboveHundredForeground =
             effectiveColoursPerFormattingElement[FormattingElement.SpreadAllocationPercentageAboveHundredForeground];
         _formattingModel.SpreadAllocationPercentageHundredForeground =
@@ -256,10 +256,10 @@ public class FormattingProvider :
         _formattingModel.CellGoodForeground =
             effectiveColoursPerFormattingElement[FormattingElement.CellGoodForeground];
         _formattingModel.CheckRateOnlyForeground =
-            effectiveColoursPerFormattingElement[FormattingElement.CheckRateOnlyForegroundKey];
+            effectiveColoursPerFormattingElement[FormattingElement.CheckRateOnlyForeground];
         _formattingModel.FinishedRateOnlyForeground =
-            effectiveColoursPerFormattingElement[FormattingElement.FinishedRateOnlyForegroundKey];
+            effectiveColoursPerFormattingElement[FormattingElement.FinishedRateOnlyForeground];
         _formattingModel.UnfinishedRateOnlyForeground =
-            effectiveColoursPerFormattingElement[FormattingElement.UnfinishedRateOnlyForegroundKey];
+            effectiveColoursPerFormattingElement[FormattingElement.UnfinishedRateOnlyForeground];
     }
 }

@@ -62,8 +62,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Ribbon
             checkItem.Command = new ActionDelegateCommand(viewModel, actionName, usageLog, "RibbonClicked");
             // Visibility and enablement are bound by path to the action on the view model; if no
             // such member exists, the binding fails quietly and the item keeps its default state.
-            checkItem.SetBinding(BarItem.IsVisibleProperty, new Binding($"{actionName}.IsAvailable") { Source = viewModel });
-            checkItem.SetBinding(BarItem.IsEnabledProperty, new Binding($"{actionName}.CanExecute") { Source = viewModel });
+            checkItem.SetBinding(BarItem.IsVisibleProperty, new System.Windows.Data.Binding($"{actionName}.IsAvailable") { Source = viewModel });
+            checkItem.SetBinding(BarItem.IsEnabledProperty, new System.Windows.Data.Binding($"{actionName}.CanExecute") { Source = viewModel });
 
             return checkItem;
         }

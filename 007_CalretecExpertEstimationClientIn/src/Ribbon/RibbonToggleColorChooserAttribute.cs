@@ -64,8 +64,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Ribbon
             colorChooser.Command = new ActionDelegateCommand(viewModel, actionName, usageLog, "RibbonClicked");
             // Hidden when the action is unavailable and disabled when it cannot execute, both read
             // through path bindings on the view model.
-            colorChooser.SetBinding(BarItem.IsVisibleProperty, new Binding($"{actionName}.IsAvailable") { Source = viewModel });
-            colorChooser.SetBinding(BarItem.IsEnabledProperty, new Binding($"{actionName}.CanExecute") { Source = viewModel });
+            colorChooser.SetBinding(BarItem.IsVisibleProperty, new System.Windows.Data.Binding($"{actionName}.IsAvailable") { Source = viewModel });
+            colorChooser.SetBinding(BarItem.IsEnabledProperty, new System.Windows.Data.Binding($"{actionName}.CanExecute") { Source = viewModel });
 
             return colorChooser;
         }

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Core.Interfaces.ClientInfrastructure.Storage.UserPreferences;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Storage;
 

@@ -55,9 +55,9 @@ public class RibbonActionManager : IRibbonActionManager, IHaveLockScope,
     private readonly IAmAViewModel _childViewModel;
     private readonly IRibbonActionStateContext _ribbonActionStateContext;
 
-    public BindableCollectionEx<Category> Categories { get; set; } = new(useParallelQueue: true);
+    public BindableCollectionEx<Category> Categories { get; set; } = new(manageHandleDependencies: true);
     private IEnumerable<RibbonItem> AllRibbonItems { get; set; } = new List<RibbonItem>();
-    public BindableCollectionEx<RibbonItem> ContextMenuItems { get; set; } = new(useParallelQueue: true);
+    public BindableCollectionEx<RibbonItem> ContextMenuItems { get; set; } = new(manageHandleDependencies: true);
 
     public RibbonActionManager(IRibbonBuilderService ribbonBuilderService, IRibbonActionStateContextBuilder ribbonActionStateContextBuilder,
         IAmAViewModel childViewModel)
@@ -83,7 +83,7 @@ public class RibbonActionManager : IRibbonActionManager, IHaveLockScope,
     public void ConstructCategories()
     {
         var ribbon = _ribbonBuilderService.BuildRibbon(_childViewModel, _ribbonActionStateContext);
-        Categories = new BindableCollectionEx<Category>(ribbon.Categories, useParallelQueue: true);
+        Categories = new BindableCollectionEx<Category>(ribbon.Categories, manageHandleDependencies: true);
 
         // Copied so later lookups see a fixed list of items.
         AllRibbonItems = new List<RibbonItem>(ribbon.RibbonItems);

@@ -15,9 +15,9 @@ namespace Calretec.ExpertEstimation.Dtos
         }
 
         /// <summary>
-        /// Both values are stored as given, with no null checks.
+        /// Both values are stored as given, with no null checks; domain-internal calls pass no context.
         /// </summary>
-        public RequestBase(TRequest request, ICurrentContext currentContext)
+        public RequestBase(TRequest request, ICurrentContext currentContext = null)
         {
             Request = request;
             CurrentContext = currentContext;

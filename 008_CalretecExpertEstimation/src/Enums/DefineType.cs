@@ -19,6 +19,7 @@ namespace Calretec.ExpertEstimation.Enums
         Local,
         Question,
         Managed,
-        [Description("Resource Usage Reference")] ResourceUsage
+        [Description("Resource Usage Reference")] ResourceUsage,
+        SystemTokenMacroDefinition
     }
 }

@@ -101,8 +101,8 @@ namespace Calretec.ExpertEstimation.Extensions
         /// </summary>
         /// <typeparam name="TKey">The type of the key.</typeparam>
         /// <param name="values">The values.</param>
-        /// <returns>IDictionary&lt;TKey, System.Decimal&gt;.</returns>
-        public static IDictionary<TKey, decimal> MergeDecimalLookups<TKey>(this IEnumerable<IDictionary<TKey, decimal>> values)
+        /// <returns>Dictionary&lt;TKey, System.Decimal&gt;.</returns>
+        public static Dictionary<TKey, decimal> MergeDecimalLookups<TKey>(this IEnumerable<IDictionary<TKey, decimal>> values)
         {
             // Each input is merged with factor 1, so the result holds plain per-key sums, e.g.
             // {a:1} and {a:2, b:3} give {a:3, b:3}. An empty sequence gives an empty dictionary; a

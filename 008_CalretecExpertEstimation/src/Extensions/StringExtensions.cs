@@ -164,7 +164,7 @@ namespace Calretec.ExpertEstimation.Extensions
         /// <summary>
         /// The singular word for a count of 1, else the plural.
         /// </summary>
-        public static string Pluralize(int count, string singular, string plural)
+        public static string Pluralize(this int count, string singular, string plural)
         {
             return count == 1 ? singular : plural;
         }

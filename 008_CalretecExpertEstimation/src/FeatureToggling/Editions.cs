@@ -24,6 +24,7 @@ namespace Calretec.ExpertEstimation.FeatureToggling
         /// All is 65535, which sets the low 16 bits. That covers bits 0 to 6 used above and leaves
         /// room for nine more editions before All needs to widen.
         /// </summary>
-        All = 65535
+        All = 65535,
+        Professional = 1 << 7
     }
 }

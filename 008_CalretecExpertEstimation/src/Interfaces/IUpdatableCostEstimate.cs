@@ -6,7 +6,7 @@ namespace Calretec.ExpertEstimation.Interfaces
     /// <summary>
     /// Cost estimate with line editing. Lines are identified by their number.
     /// </summary>
-    public interface IUpdatableCostEstimate : ICostEstimate
+    public interface IUpdatableCostEstimate : ICostEstimate, IShard
     {
         ICostEstimateLine AddLine(System.Guid projectId);
 

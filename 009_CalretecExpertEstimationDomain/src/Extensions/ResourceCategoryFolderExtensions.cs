@@ -42,7 +42,7 @@ public static class ResourceCategoryFolderExtensions
     /// <summary>
     /// Returns empty for an unknown id instead of throwing.
     /// </summary>
-    public static string GetFolderPath(Guid folderId, IDictionary<Guid, IUpdatableResourceFolder> folderLookups)
+    public static string GetFolderPath(this Guid folderId, IDictionary<Guid, IUpdatableResourceFolder> folderLookups)
     {
         if (!folderLookups.ContainsKey(folderId))
         {

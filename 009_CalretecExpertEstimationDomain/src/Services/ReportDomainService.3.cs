@@ -83,8 +83,8 @@ public partial class ReportDomainService : DomainService, IReportDomainService
         var reportDto = new SubmissionScheduleReportDto(projectMessages, GetProjectTenderNumber(projectId))
         {
             Items = items,
-            UnitTotals = unitTotals,
-            CarbonFactorTotals = carbonFactorTotals,
+            UnitTotals = unitTotals?.ToDictionary(p => p.Key, p => p.Value),
+            CarbonFactorTotals = carbonFactorTotals?.ToDictionary(p => p.Key, p => p.Value),
             UserDefinedColumns = scheduleUserColumns,
             SalesTaxName = project.SalesTaxName,
             SalesTaxRate = project.SalesTaxRate,
@@ -93,8 +93,8 @@ public partial class ReportDomainService : DomainService, IReportDomainService
             SellTotal = spreadResults.ProjectSpreadResult.SellTotal,
             SellTotalIncludingTax = spreadResults.ProjectSpreadResult.SellTotalIncludingTax,
             TaxAmount = spreadResults.ProjectSpreadResult.TaxAmount,
-            ResourceTypeSellTotals = resourceTypeSellTotals,
-            ResourceTypeSellTotalsIncludingTax = resourceTypeSellTotalsIncludingTax,
+            ResourceTypeSellTotals = resourceTypeSellTotals?.ToDictionary(p => p.Key, p => p.Value),
+            ResourceTypeSellTotalsIncludingTax = resourceTypeSellTotalsIncludingTax?.ToDictionary(p => p.Key, p => p.Value),
 			CarbonFactors = carbonFactors,
         };
         

@@ -88,11 +88,11 @@ namespace Calretec.ExpertEstimation.Domain.Services
 				spreadResultItem.SellTotal = itemSpreadResult.SellTotal;
 				spreadResultItem.EffectiveMarkup = itemSpreadResult.EffectiveMarkup;
 				spreadResultItem.HiddenItemSpread = itemSpreadResult.HiddenItemSpread;
-				spreadResultItem.OverheadSpread = itemSpreadResult.OverheadSpread;
-				spreadResultItem.RiskAndOpportunitySpread = itemSpreadResult.RiskAndOpportunitySpread;
-				spreadResultItem.PreMarginAdjustmentSpread = itemSpreadResult.PreMarginAdjustmentSpread;
-				spreadResultItem.MarginSpread = itemSpreadResult.MarginSpread;
-				spreadResultItem.PostMarginAdjustmentSpread = itemSpreadResult.PostMarginAdjustmentSpread;
+				spreadResultItem.OverheadSpread = itemSpreadResult.OverheadSpread?.ToDictionary(p => p.Key, p => p.Value);
+				spreadResultItem.RiskAndOpportunitySpread = itemSpreadResult.RiskAndOpportunitySpread?.ToDictionary(p => p.Key, p => p.Value);
+				spreadResultItem.PreMarginAdjustmentSpread = itemSpreadResult.PreMarginAdjustmentSpread?.ToDictionary(p => p.Key, p => p.Value);
+				spreadResultItem.MarginSpread = itemSpreadResult.MarginSpread?.ToDictionary(p => p.Key, p => p.Value);
+				spreadResultItem.PostMarginAdjustmentSpread = itemSpreadResult.PostMarginAdjustmentSpread?.ToDictionary(p => p.Key, p => p.Value);
 				spreadResultItem.CvPercentage = itemSpreadResult.CvPercentage;
 				// Unit totals combine the item's own quantities with those arriving through the
 				// spread; either source may be null and is then skipped.

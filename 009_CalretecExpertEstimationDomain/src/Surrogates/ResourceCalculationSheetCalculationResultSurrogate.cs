@@ -50,7 +50,7 @@ namespace Calretec.ExpertEstimation.Domain.Surrogates
         {
             return value == null
                 ? null
-                : new ResourceCalculationSheetCalculationResult(value.TemplateId, value.LineResults.Select(i=> (ResourceCalculationSheetLineCalculationResult)i).ToList<Interfaces.IResourceCalculationSheetLineCalculationResult>(), value.Total);
+                : new ResourceCalculationSheetCalculationResult(value.TemplateId, value.LineResults.Select(i=> (ResourceCalculationSheetLineCalculationResult)i).ToList<global::Calretec.ExpertEstimation.Interfaces.IResourceCalculationSheetLineCalculationResult>(), value.Total);
         }
     }
 }

@@ -63,7 +63,7 @@ namespace Calretec.ExpertEstimation.Domain.Surrogates
                 ? null
                 : new ResourceCalculationSheetCalculationResults(value.ProjectId, 
                     value.Items.Select(i => (Entities.ResourceCalculationTemplatesAggregate.
-                        ResourceCalculationSheetCalculationResult)i).ToList<Interfaces.IResourceCalculationSheetCalculationResult>(), 
+                        ResourceCalculationSheetCalculationResult)i).ToList<global::Calretec.ExpertEstimation.Interfaces.IResourceCalculationSheetCalculationResult>(), 
                     value.LastCalculated){Version = value.Version};
         }
     }

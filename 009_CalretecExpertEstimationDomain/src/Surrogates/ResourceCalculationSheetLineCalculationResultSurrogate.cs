@@ -83,7 +83,7 @@ namespace Calretec.ExpertEstimation.Domain.Surrogates
                 ? null
                 : new ResourceCalculationSheetLineCalculationResult(value.Id, value.LineNumber, value.Total, value.Value, 
                     value.FormulaResult,
-                    value.ReferencedDefines.ToDictionaryWithCapacity(i => i.Key, i=> (Interfaces.IReferenceDefine)(Calculations.CalculatedEntities.ReferencedDefine)i.Value),
+                    value.ReferencedDefines.ToDictionaryWithCapacity(i => i.Key, i=> (global::Calretec.ExpertEstimation.Interfaces.IReferenceDefine)(Calculations.CalculatedEntities.ReferencedDefine)i.Value),
                     value.IsSummationLine, value.LineIsExcludedFromFormulas, value.IsContributingLine);
         }
     }

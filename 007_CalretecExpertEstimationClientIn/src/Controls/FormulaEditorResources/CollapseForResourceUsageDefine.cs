@@ -7,7 +7,7 @@ using Calretec.ExpertEstimation.Enums;
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls.FormulaEditorResources
 {
     /// <summary>
-    /// Hides fields when the bound value is DefineType.RatesResourceDefinedUsingResource.
+    /// Hides fields when the bound value is DefineType.ResourceUsage.
     /// </summary>
     [ValueConversion(typeof(Enum), typeof(Visibility))]
     public class CollapseForResourceUsageDefine : IValueConverter
@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls.FormulaEditorR
         {
             // Null or any other type or value gives Visible, so only that one definition type
             // collapses the element.
-            return value is DefineType && (DefineType)value == DefineType.RatesResourceDefinedUsingResource
+            return value is DefineType && (DefineType)value == DefineType.ResourceUsage
                 ? Visibility.Collapsed
                 : Visibility.Visible;
         }

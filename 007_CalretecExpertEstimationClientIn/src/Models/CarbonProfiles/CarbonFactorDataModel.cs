@@ -90,7 +90,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.CarbonProfiles
         public static CarbonFactorDataModel CreateNew(string[] existingNames)
         {
             // The default name is made unique against the names already present.
-            var name = "New Factor".ToUniqueStringAlt(existingNames);
+            var name = "New Factor".ToUniqueString(existingNames);
 
             return new CarbonFactorDataModel(Guid.NewGuid(), name);
         }
@@ -106,7 +106,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.CarbonProfiles
                 throw new ArgumentNullException(nameof(factor));
 
             return new CarbonFactorDataModel(
-                factor.Name.ToUniqueStringAlt(existingNames),
+                factor.Name.ToUniqueString(existingNames),
                 factor
             );
         }

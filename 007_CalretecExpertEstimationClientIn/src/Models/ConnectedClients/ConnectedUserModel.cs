@@ -4,7 +4,6 @@ using System.Linq;
 using Calretec.ExpertEstimation.Dtos.ConnectedClients;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Interfaces.ConnectedClients;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.ConnectedClients
 {

@@ -3,7 +3,6 @@ using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Dtos.ConnectedClients;
 using Calretec.ExpertEstimation.Enums.Conversation;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Interfaces.ConnectedClients;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.ConnectedClients
 {
@@ -23,7 +22,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.ConnectedClients
 			PayloadDataType = conversationMessageDto.PayloadDataType;
 			// Only resource clipboard payloads are decoded; any other payload type leaves
 			// ResourcePayload null.
-			if (PayloadDataType == PayloadDataType.ResourceClipboard)
+			if (PayloadDataType == PayloadDataType.Resource)
 			{
 				var payload = conversationMessageDto.Payload?.DecompressAndDeserialize<ResourceScheduleClipboardModel>();
 				// A missing payload or a null result keeps ResourcePayload unset rather than

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Dtos.ConnectedClients;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Interfaces.ConnectedClients;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.ConnectedClients
 {

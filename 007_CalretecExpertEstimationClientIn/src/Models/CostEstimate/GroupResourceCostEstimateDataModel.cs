@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.ClientInfrastructure.IoCContainer;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Extensions;
 

@@ -6,7 +6,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.CostEstimate
     /// <summary>
     /// One user question with its value bounds and display precision, copied from the DTO.
     /// </summary>
-    public class QuestionDefineDataModel : IQuestionDefineDataModel
+    public class QuestionDefineDataModel : IQuestionDefineDataModel, Calretec.ExpertEstimation.Interfaces.IQuestionDefine
     {
         public delegate QuestionDefineDataModel Factory(QuestionDefineDto questionDefineDto);
 

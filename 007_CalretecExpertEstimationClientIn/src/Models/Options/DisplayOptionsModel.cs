@@ -11,6 +11,11 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Options
         public event PropertyChangedEventHandler PropertyChanged;
 
         public List<DisplayOptionsFormattingProfileModel> FormattingProfiles { get; set; } = new List<DisplayOptionsFormattingProfileModel>();
+
+        /// <summary>
+        /// The window title format with {variables}; null uses the default format.
+        /// </summary>
+        public string FormattedApplicationText { get; set; }
     }
 
     /// <summary>

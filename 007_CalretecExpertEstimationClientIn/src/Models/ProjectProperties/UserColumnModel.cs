@@ -37,7 +37,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.ProjectPropertie
         /// The udc_ prefix means the generated element name starts with a letter even when Name
         /// starts with a digit or is empty.
         /// </summary>
-        public string UniqueDisplayColumnName => (StringExtensions.GenerateValidFrameworkElementName("udc_" + Name));
+        public string UniqueDisplayColumnName => (Extensions.StringExtensions.GenerateValidFrameworkElementName("udc_" + Name));
 
         public string PropertiesPaneString =>
             Properties.Resources.UserColumnHeaderFormatString.FormatWith(Name, Reference);

@@ -6,7 +6,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.QuotationCompari
     using Calretec.ExpertEstimation.Interfaces.QuotationComparison;
     using System;
 
-    public class QuotationComparisonQuoteLineDataModel : IHaveQuoteLineCalculationFields
+    public class QuotationComparisonQuoteLineDataModel : IHaveQuoteLineCalculationFields, Calretec.ExpertEstimation.Interfaces.IHaveRateSourceFields
     {
         /// <summary>
         /// Calculated values are set here and later only by UpdateResult; user-entered values can

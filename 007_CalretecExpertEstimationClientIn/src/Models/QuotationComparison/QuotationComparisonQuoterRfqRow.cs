@@ -13,6 +13,11 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.QuotationCompari
 public class QuotationComparisonQuoterRfqRow : ExcelRow
 {
 	/// <summary>
+	/// Problems found with this row by validation. A field, so it is not written as a column.
+	/// </summary>
+	public readonly List<string> Errors = new List<string>();
+
+	/// <summary>
 	/// Required marks the order number and resource name as mandatory on a row, which is why they
 	/// are annotated and the others are not.
 	/// </summary>

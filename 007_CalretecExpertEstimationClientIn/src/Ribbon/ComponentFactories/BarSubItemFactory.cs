@@ -9,6 +9,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.ComponentFactori
     using Context;
     using DevExpress.Xpf.Bars;
     using Enums;
+    using Calretec.ExpertEstimation.Enums;
     using Extensions;
     using ViewModels;
 

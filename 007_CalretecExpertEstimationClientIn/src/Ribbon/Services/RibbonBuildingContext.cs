@@ -3,7 +3,6 @@ using DevExpress.Mvvm.Native;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Context;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.RibbonModels;
 using System;

@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserColumns;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 

@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Analysis.Project;
-using Shared.Domain.Factors;
 using System;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.ProjectAnalysis

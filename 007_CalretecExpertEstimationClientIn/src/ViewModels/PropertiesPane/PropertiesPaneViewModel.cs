@@ -1,5 +1,6 @@
 using Calretec.ExpertEstimation.ClientInfrastructure.Docking;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
@@ -133,6 +134,31 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.PropertiesPa
             UpdateSourceForDirtyBindings();
             if (Target is IHaveDataBehavior dataBehaviorModel && dataBehaviorModel.DataBehavior != null)
                 dataBehaviorModel.DataBehavior.EndEdit();
+        }
+
+        /// <summary>
+        /// Pushes values still pending in the target view's bindings (e.g. a text box that has not
+        /// lost focus) to their sources.
+        /// </summary>
+        private void UpdateSourceForDirtyBindings()
+        {
+            if (!((Target as ViewModel)?.GetView() is DependencyObject root)) return;
+
+            var pending = new System.Collections.Generic.Stack<DependencyObject>();
+            pending.Push(root);
+            while (pending.Count > 0)
+            {
+                var element = pending.Pop();
+                var properties = element.GetLocalValueEnumerator();
+                while (properties.MoveNext())
+                {
+                    var expression = System.Windows.Data.BindingOperations.GetBindingExpressionBase(element, properties.Current.Property);
+                    if (expression != null && expression.IsDirty) expression.UpdateSource();
+                }
+
+                for (var i = 0; i < System.Windows.Media.VisualTreeHelper.GetChildrenCount(element); i++)
+                    pending.Push(System.Windows.Media.VisualTreeHelper.GetChild(element, i));
+            }
         }
 
         public void ConnectTo(ISupportPropertiesPane currentViewModel)

@@ -55,9 +55,9 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.UserColumnLo
 
         public void Handle(UserColumnsChangedClientMessage message)
         {
-            // Only Custom lookups follow this message and only Resource lookups follow the other
+            // Only Schedule lookups follow this message and only Resource lookups follow the other
             // one. Lookups of any other type keep their initial list.
-            if (UserColumnType == UserColumnType.Custom)
+            if (UserColumnType == UserColumnType.Schedule)
                 ProcessChanges(message.Added, message.Removed.Select(item => item.Id).ToHashSet(), message.Updated.Select(item => item.Id).ToHashSet());
         }
 

@@ -14,6 +14,9 @@ namespace Calretec.ExpertEstimation.Enums.Resources
 		DeleteCurrentOperationOnly,
 
 		[Description("Remove all empty Resource subfolders")]
-		DeleteAllEmptyFolders
+		DeleteAllEmptyFolders,
+
+		[Description("Hide empty Resource subfolders")]
+		HideEmptySubfolders
 	}
 }

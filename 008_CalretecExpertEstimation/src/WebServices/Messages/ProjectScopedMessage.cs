@@ -389,6 +389,10 @@ namespace Calretec.ExpertEstimation.WebServices.Messages
     [ProtoInclude(474, typeof(TakeOffs.TakeOffSetsUpdatedMessage))]
     [ProtoInclude(475, typeof(TermsAndConditionsUpdatedMessage))]
     [ProtoInclude(476, typeof(TodoListChangedMessage))]
+    [ProtoInclude(477, typeof(SubcontractorComparisons.SubcontractorItemIndependentCostEstimatePercentChangedMessage))]
+    [ProtoInclude(478, typeof(Matrix.MatrixItemSellRateChangedMessage))]
+    [ProtoInclude(479, typeof(Codes.CodeSetsUpdatedMessage))]
+    [ProtoInclude(480, typeof(ProjectEscalationOptionsChangedMessage))]
     public abstract class ProjectScopedMessage : Message
     {
         #region Constructors

@@ -9,7 +9,7 @@ namespace Calretec.ExpertEstimation.WebServices.Shared
     /// </summary>
     [DataContract]
     [ProtoContract]
-    public class ReferencedDefineDto
+    public class ReferencedDefineDto : Calretec.ExpertEstimation.Interfaces.IReferenceDefine
     {
         /// <summary>
         /// Parameterless, so callers can fill the define with an object initializer.

@@ -13,7 +13,7 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Interfaces.CodeSets;
 using ProtoBuf;
-using ExpertEstimationDomainFacts = Calretec.ExpertEstimation.Domain.Facts;
+using ExpertEstimationDomainFacts = Calretec.ExpertEstimation.Domain;
 
 namespace Calretec.ExpertEstimation.Domain.Entities.CodeSetAggregate
 {

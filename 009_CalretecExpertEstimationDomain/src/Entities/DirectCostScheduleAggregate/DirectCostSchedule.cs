@@ -10,6 +10,7 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Logging;
+using Calretec.ExpertEstimation.Security.DirectCostSchedule;
 using Calretec.ExpertEstimation.Domain.Facts;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Surrogates;

@@ -6,6 +6,7 @@ using Newtonsoft.Json;
 using Calretec.ExpertEstimation.Domain.Facts.SecurityConfiguration;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Domain.Entities.SecurityConfigurationAggregate
 {
@@ -34,7 +35,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.SecurityConfigurationAggrega
 
             // Privilege ids not present in PrivilegeTypes are dropped on load, so stale or unknown
             // ids never reach callers. Each stored set is changed in place.
-            var allowedPrivileges = PrivilegeTypes.Keys;
+            var allowedPrivileges = Privilege.PrivilegeTypes.Keys;
             foreach (var groupPriv in GroupPrivileges)
             {
                 groupPriv.Value.IntersectWith(allowedPrivileges);

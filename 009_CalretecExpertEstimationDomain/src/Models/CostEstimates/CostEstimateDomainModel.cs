@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.Models.CostEstimates
         {
             // This constructor leaves Id at its default and starts with no lines and new define
             // models.
-            _lines = new List<Interfaces.CostEstimates.ICostEstimateLineDomainModel>();
+            _lines = new List<global::Calretec.ExpertEstimation.Interfaces.CostEstimates.ICostEstimateLineDomainModel>();
             Mode = mode;
             EstimateRepresents = estimateRepresents;
             QuestionDefines = new QuestionDefinesDomainModel();

@@ -77,7 +77,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis {
             ResourceScheduleCalculationResults resourceScheduleCalculationResults = _resourceScheduleCalculationResultsRepository.GetForRead(projectId, false);
             // Single throws if the scenario's calendar id matches no calendar, or matches more
             // than one, in the project's cash-flow settings.
-            Interfaces.ICalendar calendar = project.CashFlowSettings.Calendars.Single(c => c.Id == activeScenario.ScenarioOptions.CalendarId);
+            global::Calretec.ExpertEstimation.Interfaces.ICalendar calendar = project.CashFlowSettings.Calendars.Single(c => c.Id == activeScenario.ScenarioOptions.CalendarId);
             // Only time-slice activities from the flattened scenario tree are costed; with none,
             // the empty result is returned without error.
             var timeSliceActivities = activeScenario.Flatten().Where(a => a.ActivityType == ActivityType.Activity).ToArray();
@@ -91,7 +91,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis {
                 return response;
             }
 
-            IDictionary<System.Guid, Interfaces.IResourceCalculationResult> resourceResultsById = resourceScheduleCalculationResults.ItemsById;
+            IDictionary<System.Guid, global::Calretec.ExpertEstimation.Interfaces.IResourceCalculationResult> resourceResultsById = resourceScheduleCalculationResults.ItemsById;
             // The calculator reads all stored daily results, not only those of the active
             // scenario.
             IEnumerable<CostFlowDailyResultCalculationModel> results = CalculateCodeSetResults(activeScenario, timeSliceActivities, calendar, resourceResultsById, cashFlowResults.ItemsById.Values);

@@ -16,6 +16,7 @@ using Calretec.ExpertEstimation.Dtos.ProjectSavePoints.Command;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Wrappers;
 using ExpertEstimationExceptions = Calretec.ExpertEstimation.Exceptions;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Creation

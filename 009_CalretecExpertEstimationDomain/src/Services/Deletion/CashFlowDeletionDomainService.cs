@@ -140,7 +140,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Deletion
         private void DeleteActivities(Guid projectId, DeleteActivityRequest[] deleteRequests, bool deleteEmptyParents)
         {
             var deletedActivities = new List<ReinsertActivityDto>();
-            var updatedPredecessors = new List<UpdateActivityPredecessorsDto>();
+            var updatedPredecessors = new List<UpdatePredecessorsRequestDto>();
             foreach (var request in deleteRequests)
             {
                 foreach (var reinsert in request.Activities)
@@ -157,7 +157,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Deletion
                         if (pre.Length != a.Predecessors.Length)
                         {
                             updatedPredecessors.Add(
-                                new UpdateActivityPredecessorsDto(request.Scenario.Id, a.Id, a.Predecessors));
+                                new UpdatePredecessorsRequestDto(request.Scenario.Id, a.Id, a.Predecessors));
                             a.SetPredecessors(projectId, request.Scenario.Id, pre);
                         }
                     }

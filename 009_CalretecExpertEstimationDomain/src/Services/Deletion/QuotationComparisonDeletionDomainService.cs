@@ -89,7 +89,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Deletion
 				return response;
 			}
 
-			var reinsertModel = new List<ReInsert.QuotationComparisonQuoterReinsertModel>();
+			var reinsertModel = new List<global::Calretec.ExpertEstimation.ReInsert.QuotationComparisonQuoterReinsertModel>();
 			var quotersRemoved = new List<IQuotationComparisonQuoterDomainModel>();
 			quoterIdsToRemove.ForEach(quoterId =>
 			{

@@ -125,7 +125,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
             dto.IsHidden = item.IsHidden;
             dto.ItemWeighting = item.ItemWeighting;
             dto.TotalPercentageAllocated = item.TotalPercentageAllocated;
-            dto.DirectCostScheduleAllocations = item.DirectCostScheduleAllocations;
+            dto.DirectCostScheduleAllocations = item.DirectCostScheduleAllocations?.ToDictionary(p => p.Key, p => p.Value);
             dto.ZeroSellText = item.ZeroSellText;
             return dto;
         }
@@ -138,7 +138,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
             dto.IsHidden = item.IsHidden;
             dto.ItemWeighting = item.ItemWeighting;
             dto.TotalPercentageAllocated = item.TotalPercentageAllocated;
-            dto.DirectCostScheduleAllocations = item.DirectCostScheduleAllocations;
+            dto.DirectCostScheduleAllocations = item.DirectCostScheduleAllocations?.ToDictionary(p => p.Key, p => p.Value);
             dto.ZeroSellText = item.ZeroSellText;
 
             if (item.ResourceId.HasValue)
@@ -220,7 +220,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
             dto.IsEligibleForProrata = CostEstimateValidator.IsEligibleForProrataChange(costEstimate, item.Quantity);
             dto.ItemWeighting = item.ItemWeighting;
             dto.TotalPercentageAllocated = item.TotalPercentageAllocated;
-            dto.DirectCostScheduleAllocations = item.DirectCostScheduleAllocations;
+            dto.DirectCostScheduleAllocations = item.DirectCostScheduleAllocations?.ToDictionary(p => p.Key, p => p.Value);
             dto.UserColumnValues = item.UserColumnValues;
             dto.Highlight = item.Highlight;
             dto.Underline = item.Underline;
@@ -349,7 +349,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
             dto.IsHidden = directCostScheduleItem.IsHidden;
             dto.ItemWeighting = directCostScheduleItem.ItemWeighting;
             dto.TotalPercentageAllocated = directCostScheduleItem.TotalPercentageAllocated;
-            dto.DirectCostScheduleAllocations = directCostScheduleItem.DirectCostScheduleAllocations;
+            dto.DirectCostScheduleAllocations = directCostScheduleItem.DirectCostScheduleAllocations?.ToDictionary(p => p.Key, p => p.Value);
             dto.ZeroSellText = directCostScheduleItem.ZeroSellText;
             return dto;
         }
@@ -371,7 +371,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
             dto.IsHidden = directCostScheduleItem.IsHidden;
             dto.ItemWeighting = directCostScheduleItem.ItemWeighting;
             dto.TotalPercentageAllocated = directCostScheduleItem.TotalPercentageAllocated;
-            dto.DirectCostScheduleAllocations = directCostScheduleItem.DirectCostScheduleAllocations;
+            dto.DirectCostScheduleAllocations = directCostScheduleItem.DirectCostScheduleAllocations?.ToDictionary(p => p.Key, p => p.Value);
             dto.ZeroSellText = directCostScheduleItem.ZeroSellText;
             return dto;
         }
@@ -387,7 +387,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
             var dto = this.CreateDto<IOverheadCostScheduleItem, OverheadCostScheduleItemDto, IOverheadCostScheduleItemCalculationResult>(overheadCostScheduleItem, calculationResult, costEstimate, costEstimateCalculationResult);
             dto.ItemWeighting = overheadCostScheduleItem.ItemWeighting;
             dto.TotalPercentageAllocated = overheadCostScheduleItem.TotalPercentageAllocated;
-            dto.DirectCostScheduleAllocations = overheadCostScheduleItem.DirectCostScheduleAllocations;
+            dto.DirectCostScheduleAllocations = overheadCostScheduleItem.DirectCostScheduleAllocations?.ToDictionary(p => p.Key, p => p.Value);
             return dto;
         }
 

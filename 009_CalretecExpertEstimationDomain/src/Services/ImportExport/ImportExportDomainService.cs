@@ -24,6 +24,7 @@ using Calretec.ExpertEstimation.ImportExport.Model;
 using Calretec.ExpertEstimation.Interfaces;
 using Serilog;
 using Serilog.Events;
+using Calretec.ExpertEstimation.Wrappers;
 
 namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
 {

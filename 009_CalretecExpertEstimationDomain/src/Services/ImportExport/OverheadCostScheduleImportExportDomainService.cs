@@ -75,7 +75,7 @@ public class OverheadCostScheduleImportExportDomainService : CostScheduleImportE
                 UserColumnValues = ExportUserColumns(i.UserColumnValues, userColumnLookup),
                 AnticipatedValue = i.AnticipatedValue,
                 AnticipatedValueType = i.AnticipatedValueType,
-                Highlight = (Dtos.Formatting.SerializableColor?)i.Highlight,
+                Highlight = (global::Calretec.ExpertEstimation.Dtos.Formatting.SerializableColor?)i.Highlight,
                 Underline = i.Underline,
                 Italics = i.Italics,
                 Bold = i.Bold,

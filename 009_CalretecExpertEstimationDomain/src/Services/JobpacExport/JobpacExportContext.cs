@@ -13,6 +13,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
     using Entities.OverheadCostScheduleAggregate;
     using Calretec.ExpertEstimation.ImportExport.Jobpac;
     using Calretec.ExpertEstimation.ImportExport;
+using Calretec.ExpertEstimation.Extensions;
 
     /// <summary>
     /// Shared state for one export run: lookups built once from the inputs, plus counters and the

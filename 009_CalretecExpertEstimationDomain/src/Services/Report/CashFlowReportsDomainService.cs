@@ -92,8 +92,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Report
 				{
 					ResultDayNumber = r.PeriodNumber,
 					PeriodEndDate = r.PeriodEndDate,
-					ResourceTypeTotals = r.ResourceTypeTotals,
-					AccruedResourceTypeTotals = r.AccruedResourceTypeTotals,
+					ResourceTypeTotals = r.ResourceTypeTotals?.ToDictionary(p => p.Key, p => p.Value),
+					AccruedResourceTypeTotals = r.AccruedResourceTypeTotals?.ToDictionary(p => p.Key, p => p.Value),
 					AccruedIncome = r.AccruedIncome,
 					TotalIncome = r.TotalIncome
 				})

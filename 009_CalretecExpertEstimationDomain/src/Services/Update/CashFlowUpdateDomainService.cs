@@ -463,7 +463,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             return new SetActiveScenarioResponse{ OldActiveScenarioId = oldActiveScenarioId };
         }
 
-        public void RestorePredecessors(Guid projectId, List<UpdateActivityPredecessorsDto> requests)
+        public void RestorePredecessors(Guid projectId, List<UpdatePredecessorsRequestDto> requests)
         {
             var scenarios = _cashFlowScenariosRepository.GetForWrite(projectId, UnitOfWork);
             foreach (var predecessorUpdate in requests)

@@ -329,7 +329,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 {
                     DomainFacts.Raise(new ShardChanged(groupResource));
 
-                    UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.Resources, groupResource.Id);
+                    UnitOfWork.ScheduleCalculation(projectId, ScheduledCalculationType.Resources, new[] { groupResource.Id });
                 }
             }
         }

@@ -37,6 +37,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         /// <summary>
         /// Returns nothing; it puts back predecessor links taken from earlier predecessor data.
         /// </summary>
-        void RestorePredecessors(Guid projectId, List<UpdateActivityPredecessorsDto> requests);
+        void RestorePredecessors(Guid projectId, List<UpdatePredecessorsRequestDto> requests);
     }
 }

@@ -31,7 +31,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             {
                 return new UpdateMatrixTemplatesResponse
                     {
-                        ErrorMessages = new List<Dtos.ResponseMessage> { new Dtos.ResponseMessage() { ErrorMessage = "No Requests to Update."} }
+                        ErrorMessages = new List<global::Calretec.ExpertEstimation.Dtos.ResponseMessage> { new global::Calretec.ExpertEstimation.Dtos.ResponseMessage() { ErrorMessage = "No Requests to Update."} }
                     };
             }
 

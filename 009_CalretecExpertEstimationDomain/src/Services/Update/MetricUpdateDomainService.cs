@@ -7,6 +7,7 @@ using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.WebServices.Metrics;
 using System;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Update
 {

@@ -29,9 +29,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             {
                 return new UpdateResourcesResponse
                 {
-                    ErrorMessages = new List<Dtos.ResponseMessage>
+                    ErrorMessages = new List<global::Calretec.ExpertEstimation.Dtos.ResponseMessage>
                     {
-                        new Dtos.ResponseMessage
+                        new global::Calretec.ExpertEstimation.Dtos.ResponseMessage
                         {
                             ErrorMessage = "No Requests to Update."
                         }

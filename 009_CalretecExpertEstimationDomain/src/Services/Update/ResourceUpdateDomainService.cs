@@ -214,7 +214,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 DomainFacts.Raise(new ShardChanged(updatedResource));
             }
 
-            DomainFacts.Raise(new ResourcesUpdated(projectId, lockScope, resourcesToThrowUpdatedFactFor.Select(r => new UpdateResourceMetadata(r, updated: true)).ToArray()));
+            DomainFacts.Raise(new ResourcesUpdated(projectId, lockScope, resourcesToThrowUpdatedFactFor.Select(r => new UpdateResourceMetadata(r, true)).ToArray()));
 
             return new SyncLinkedBaseResourceRatesResponse();
         }
@@ -400,7 +400,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 updatedResources.Add(updatableDurationWeightedResource);
             }
 
-            DomainFacts.Raise(new ResourcesUpdated(projectId, null, updatedResources.Select(r => new UpdateResourceMetadata(r, updated: true)).ToArray()));
+            DomainFacts.Raise(new ResourcesUpdated(projectId, null, updatedResources.Select(r => new UpdateResourceMetadata(r, true)).ToArray()));
         }
 
         /// <summary>
@@ -481,7 +481,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 updatedResources.Add(updatableDurationWeightedResource);
             }
 
-            DomainFacts.Raise(new ResourcesUpdated(projectId, null, updatedResources.Select(r => new UpdateResourceMetadata(r, updated: true)).ToArray()));
+            DomainFacts.Raise(new ResourcesUpdated(projectId, null, updatedResources.Select(r => new UpdateResourceMetadata(r, true)).ToArray()));
         }
 
         public UpdateResponse Update(Guid projectId, Guid? lockScope, List<UpdateResourceRequest> requests)
@@ -761,7 +761,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 resource.SetBaseQuantity(projectId, r.NewValue.GetValueOrDefault());
             }
 
-            DomainFacts.Raise(new ResourcesUpdated(projectId, null, updatedResources.Select(r => new UpdateResourceMetadata(r, updated: true)).ToArray()));
+            DomainFacts.Raise(new ResourcesUpdated(projectId, null, updatedResources.Select(r => new UpdateResourceMetadata(r, true)).ToArray()));
 
             return new ResourceProrataResponse(clip.Select(r => new ResourcePasteRequestDto { Resource = r, NameConflictResolution = ResourceNameConflictResolution.Rename }).ToList());
         }
@@ -806,7 +806,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 DomainFacts.Raise(new ShardChanged(changedResource));
             }
 
-            DomainFacts.Raise(new ResourcesUpdated(projectId, null, changedResources.Select(r => new UpdateResourceMetadata(r, updated: true)).ToArray()));
+            DomainFacts.Raise(new ResourcesUpdated(projectId, null, changedResources.Select(r => new UpdateResourceMetadata(r, true)).ToArray()));
 
             return new RevertCostEstimateLinesPasteResponse();
         }

@@ -64,7 +64,7 @@ namespace Calretec.ExpertEstimation.Domain.Translation.CostEstimates
         /// precedence over the one converted from the estimate, which lets callers pass a list
         /// already filled with spreadsheet values.
         /// </summary>
-        public static TDto ToDto<TDto>(ICostEstimate costEstimate, Guid parentId, string parentCode, decimal? parentQuantity, decimal? parentDuration = null, ManagedDefineListDto? managedDefineListDto = null)
+        public static TDto ToDto<TDto>(this ICostEstimate costEstimate, Guid parentId, string parentCode, decimal? parentQuantity, decimal? parentDuration = null, ManagedDefineListDto? managedDefineListDto = null)
             where TDto : CostEstimateDto, new() {
             var costEstimateDto = new TDto {
                 ParentId = parentId,
@@ -83,7 +83,7 @@ namespace Calretec.ExpertEstimation.Domain.Translation.CostEstimates
         /// Domain model form of the generic overload, with the same precedence for a supplied
         /// managed define list.
         /// </summary>
-        public static TDto ToDto<TDto>(ICostEstimateDomainModel costEstimate, Guid parentId, string parentCode, decimal? parentQuantity, decimal? parentDuration = null, ManagedDefineListDto? managedDefineListDto = null)
+        public static TDto ToDto<TDto>(this ICostEstimateDomainModel costEstimate, Guid parentId, string parentCode, decimal? parentQuantity, decimal? parentDuration = null, ManagedDefineListDto? managedDefineListDto = null)
             where TDto : CostEstimateDto, new() {
             var costEstimateDto = new TDto
             {
@@ -102,7 +102,7 @@ namespace Calretec.ExpertEstimation.Domain.Translation.CostEstimates
         /// <summary>
         /// Non-generic form that always builds a plain CostEstimateDto.
         /// </summary>
-        public static CostEstimateDto ToDto(ICostEstimateDomainModel costEstimate, Guid parentId, string parentCode, decimal? parentQuantity, decimal? parentDuration = null, ManagedDefineListDto? managedDefineListDto = null) {
+        public static CostEstimateDto ToDto(this ICostEstimateDomainModel costEstimate, Guid parentId, string parentCode, decimal? parentQuantity, decimal? parentDuration = null, ManagedDefineListDto? managedDefineListDto = null) {
             var costEstimateDto = new CostEstimateDto
             {
                 ParentId = parentId,
@@ -155,14 +155,14 @@ namespace Calretec.ExpertEstimation.Domain.Translation.CostEstimates
         /// Keeps the Id, so a round trip through ToEntity returns an estimate with the same
         /// identity.
         /// </summary>
-        public static CostEstimateDomainModel ToDomainModel(ICostEstimate costEstimate) 
+        public static CostEstimateDomainModel ToDomainModel(this ICostEstimate costEstimate) 
             => new(costEstimate.Id, costEstimate.Lines.Select(CostEstimateLineTranslation.ToDomainModel), costEstimate.Mode, costEstimate.EstimateRepresents, QuestionDefinesTranslation.ToDomainModel(costEstimate.QuestionDefines), ManagedDefineListTranslation.ToDomainModel(costEstimate.ManagedDefines));
 
         /// <summary>
         /// Argument order differs from the domain model constructor: EstimateRepresents comes last
         /// here.
         /// </summary>
-        public static ICostEstimate ToEntity(ICostEstimateDomainModel costEstimate)
+        public static ICostEstimate ToEntity(this ICostEstimateDomainModel costEstimate)
             => new CostEstimate(costEstimate.Id, costEstimate.Lines.Select(CostEstimateLineTranslation.ToEntity), costEstimate.Mode, QuestionDefinesTranslation.ToEntity(costEstimate.QuestionDefines), ManagedDefineListTranslation.ToEntity(costEstimate.ManagedDefines), costEstimate.EstimateRepresents);
         #endregion
     }

@@ -2,6 +2,7 @@ using System.Linq;
 using Calretec.ExpertEstimation.Domain.Models.Metrics;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Models.Calculation.Metrics;
+using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
 
 namespace Calretec.ExpertEstimation.Domain.Translation.Metrics;
 

@@ -5,6 +5,7 @@ using Calretec.ExpertEstimation.Domain.Entities.MetricCalculationResultsAggregat
 using Calretec.ExpertEstimation.Domain.Models.Metrics;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
 
 namespace Calretec.ExpertEstimation.Domain.Translation.Metrics;
 

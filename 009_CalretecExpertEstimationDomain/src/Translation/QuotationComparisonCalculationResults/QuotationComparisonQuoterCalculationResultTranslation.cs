@@ -2,6 +2,7 @@ using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities.QuotationComparisonCalculationResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Models.QuotationComparisons;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
 
 namespace Calretec.ExpertEstimation.Domain.Translation.QuotationComparisonCalculationResults;
 

@@ -26,7 +26,7 @@ namespace Calretec.ExpertEstimation.Domain.UndoSteps.Activities
 
         public ReinsertActivityDto[] Activities { get; set; }
 
-        public UpdateActivityPredecessorsDto[] PredecessorUpdates { get; set; }
+        public UpdatePredecessorsRequestDto[] PredecessorUpdates { get; set; }
 
         public override bool Execute(UndoContext context)
         {

@@ -20,12 +20,12 @@ namespace Calretec.ExpertEstimation.Domain.UndoSteps.Activities
 
         public Guid ProjectId { get; set; }
 
-        public UpdateActivityPredecessorsDto PredecessorUpdate { get; set; }
+        public UpdatePredecessorsRequestDto PredecessorUpdate { get; set; }
 
         public override bool Execute(UndoContext context)
         {
             // The single update is wrapped in a one-item list to reuse the batch restore call.
-            _cashFlowUpdateDomainService.RestorePredecessors(ProjectId, new List<UpdateActivityPredecessorsDto>(){PredecessorUpdate});
+            _cashFlowUpdateDomainService.RestorePredecessors(ProjectId, new List<UpdatePredecessorsRequestDto>(){PredecessorUpdate});
             return true;
         }
     }

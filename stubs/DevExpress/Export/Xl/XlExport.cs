@@ -29,21 +29,21 @@ namespace DevExpress.Export.Xl
         IXlSheet CreateSheet();
     }
 
-    public interface IXlSheet : IDisposable
+    public partial interface IXlSheet : IDisposable
     {
         string Name { get; set; }
         IXlRow CreateRow();
         IXlColumn CreateColumn();
     }
 
-    public interface IXlRow : IDisposable
+    public partial interface IXlRow : IDisposable
     {
         int RowIndex { get; }
         float HeightInPoints { get; set; }
         IXlCell CreateCell();
     }
 
-    public interface IXlColumn : IDisposable
+    public partial interface IXlColumn : IDisposable
     {
         int ColumnIndex { get; }
         float WidthInCharacters { get; set; }
@@ -89,7 +89,7 @@ namespace DevExpress.Export.Xl
         public override string ToString() => _value?.ToString() ?? string.Empty;
     }
 
-    public class XlColor
+    public partial class XlColor
     {
         public Color Rgb { get; private set; }
         public bool IsEmpty { get; private set; }
@@ -128,7 +128,7 @@ namespace DevExpress.Export.Xl
         public override string ToString() => FormatCode;
     }
 
-    public class XlCellFormatting
+    public partial class XlCellFormatting
     {
         public XlFont Font { get; set; }
         public XlFill Fill { get; set; }
@@ -141,6 +141,7 @@ namespace DevExpress.Export.Xl
             if (other.Font != null) Font = other.Font;
             if (other.Fill != null) Fill = other.Fill;
             if (other.NumberFormat != null) NumberFormat = other.NumberFormat;
+            if (other.Alignment != null) Alignment = other.Alignment;
         }
 
         internal void WriteTo(ExcelStyle style)
@@ -162,6 +163,7 @@ namespace DevExpress.Export.Xl
             {
                 style.Numberformat.Format = NumberFormat.FormatCode;
             }
+            Alignment?.WriteTo(style);
         }
     }
 
@@ -202,7 +204,7 @@ namespace DevExpress.Export.Xl
         }
     }
 
-    internal sealed class EpplusXlSheet : IXlSheet
+    internal sealed partial class EpplusXlSheet : IXlSheet
     {
         private readonly ExcelWorksheet _worksheet;
         private int _rowCount;
@@ -220,10 +222,10 @@ namespace DevExpress.Export.Xl
 
         public IXlColumn CreateColumn() => new EpplusXlColumn(_worksheet, ++_columnCount);
 
-        public void Dispose() { }
+        public void Dispose() => WriteMergedCells();
     }
 
-    internal sealed class EpplusXlColumn : IXlColumn
+    internal sealed partial class EpplusXlColumn : IXlColumn
     {
         private readonly ExcelWorksheet _worksheet;
 
@@ -243,11 +245,12 @@ namespace DevExpress.Export.Xl
         {
             var column = _worksheet.Column(ColumnIndex);
             if (WidthInCharacters >= 0) column.Width = WidthInCharacters;
+            if (WidthInPixels >= 0) column.Width = WidthInPixels / PixelsPerCharacter;
             Formatting?.WriteTo(column.Style);
         }
     }
 
-    internal sealed class EpplusXlRow : IXlRow
+    internal sealed partial class EpplusXlRow : IXlRow
     {
         private readonly ExcelWorksheet _worksheet;
         private int _cellCount;

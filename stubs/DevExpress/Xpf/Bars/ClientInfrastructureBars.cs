@@ -144,8 +144,11 @@ namespace DevExpress.Xpf.Bars
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
                 (d, e) => ((BarEditItem)d).OnEditValueChanged(e.OldValue, e.NewValue)));
 
+        public event RoutedEventHandler EditValueChanged;
+
         protected virtual void OnEditValueChanged(object oldValue, object newValue)
         {
+            EditValueChanged?.Invoke(this, new RoutedEventArgs());
         }
 
         public object EditValue

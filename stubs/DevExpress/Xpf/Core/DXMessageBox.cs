@@ -11,6 +11,11 @@ namespace DevExpress.Xpf.Core
             return MessageBox.Show(messageBoxText, caption, button, icon);
         }
 
+        public static MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult)
+        {
+            return MessageBox.Show(messageBoxText, caption, button, icon, defaultResult);
+        }
+
         public static MessageBoxResult Show(
             Window owner,
             string messageBoxText,

@@ -171,7 +171,7 @@ namespace DevExpress.Xpf.Editors
     /// <summary>
     /// An editor with text: the text box it edits in and the text it shows.
     /// </summary>
-    public class TextEditBase : BaseEdit
+    public partial class TextEditBase : BaseEdit
     {
         public static readonly DependencyProperty TextProperty = DependencyProperty.Register(
             nameof(Text), typeof(string), typeof(TextEditBase),
@@ -184,7 +184,7 @@ namespace DevExpress.Xpf.Editors
             set => SetValue(TextProperty, value);
         }
 
-        public TextBox EditBox { get; } = new TextBox();
+        public EditBoxTextBox EditBox { get; } = new EditBoxTextBox();
 
         public int CaretIndex
         {
@@ -544,7 +544,7 @@ namespace DevExpress.Xpf.Editors.EditStrategy
     /// A drop-down's strategy: the text typed for incremental search filters the items, and a new
     /// value is taken from the text.
     /// </summary>
-    public class LookUpEditStrategyBase : TextEditStrategy
+    public partial class LookUpEditStrategyBase : TextEditStrategy
     {
         public LookUpEditStrategyBase(LookUpEditBase editor) : base(editor)
         {

@@ -33,6 +33,8 @@ namespace DevExpress.Xpf.Grid.LookUp
         }
 
         protected override EditStrategyBase CreateEditStrategy() => new LookUpEditStrategy(this);
+
+        public new LookUpEditStrategy EditStrategy => (LookUpEditStrategy)base.EditStrategy;
     }
 
     public class LookUpEditStrategy : LookUpEditStrategyBase
@@ -51,8 +53,6 @@ namespace DevExpress.Xpf.Grid.LookUp
     public class LookUpEditStyleSettings : BaseEditSettings
     {
         public bool SelectAllOnMouseDown { get; set; }
-
-        public SelectionEventMode SelectionEventMode(ISelectorEdit edit) => GetSelectionEventMode(edit);
 
         protected virtual SelectionEventMode GetSelectionEventMode(ISelectorEdit edit) => Editors.Internal.SelectionEventMode.MouseUp;
     }

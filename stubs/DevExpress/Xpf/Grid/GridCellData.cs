@@ -7,7 +7,7 @@ namespace DevExpress.Xpf.Grid
         public object Row { get; set; }
     }
 
-    public class GridCellData
+    public partial class GridCellData
     {
         public RowData RowData { get; set; }
 

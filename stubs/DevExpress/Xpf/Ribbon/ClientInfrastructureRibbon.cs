@@ -17,9 +17,9 @@ namespace DevExpress.Xpf.Ribbon
         public IEnumerable CategoriesSource { get; set; }
 
         /// <summary>
-        /// Whether this ribbon is merged into a parent ribbon.
+        /// Whether the child ribbon is merged into this one.
         /// </summary>
-        public bool IsMergedChild { get; private set; }
+        public bool IsMergedChild(RibbonControl child) => child != null && _merged.Contains(child);
 
         /// <summary>
         /// Shows a child ribbon's categories in this one.
@@ -28,13 +28,11 @@ namespace DevExpress.Xpf.Ribbon
         {
             if (child == null || _merged.Contains(child)) return;
             _merged.Add(child);
-            child.IsMergedChild = true;
         }
 
         public void UnMerge(RibbonControl child)
         {
-            if (child == null || !_merged.Remove(child)) return;
-            child.IsMergedChild = false;
+            _merged.Remove(child);
         }
 
         public void UnMerge()
@@ -115,6 +113,15 @@ namespace DevExpress.Xpf.Ribbon
     /// </summary>
     public class RibbonPageGroup : ContentControl
     {
+        /// <summary>
+        /// Shows or collapses the group.
+        /// </summary>
+        public new bool IsVisible
+        {
+            get => Visibility == System.Windows.Visibility.Visible;
+            set => Visibility = value ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+        }
+
         public string Caption { get; set; }
 
         public string KeyTip { get; set; }

@@ -1,6 +1,4 @@
 using Caliburn.Micro;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ItemStyling;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.DataRelay;
 using System;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.ItemNotes;
 

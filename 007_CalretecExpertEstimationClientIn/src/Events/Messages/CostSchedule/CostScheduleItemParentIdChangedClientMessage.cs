@@ -1,6 +1,4 @@
 using Caliburn.Micro;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ItemStyling;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.DataRelay;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.ItemNotes;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedule

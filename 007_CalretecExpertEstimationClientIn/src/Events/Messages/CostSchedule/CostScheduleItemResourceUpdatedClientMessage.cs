@@ -1,14 +1,9 @@
 using Caliburn.Micro;
-using Calretec.ExpertEstimation.ClientInfrastructure.Dictionaries;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.CostSchedule;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.DataRelay;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.GlobalResources;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.Matrices;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.ItemNotes;
-using Calretec.ExpertEstimation.Enums.CostSchedule;
-using Calretec.InterApp.Common.Enums;
 using System;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedule

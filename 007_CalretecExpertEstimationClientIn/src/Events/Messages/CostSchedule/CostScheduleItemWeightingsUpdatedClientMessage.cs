@@ -1,9 +1,6 @@
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ItemStyling;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.DataRelay;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.ItemNotes;
-using Calretec.ExpertEstimation.ClientInfrastructure.Models.Charts;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedule
 {

@@ -1,10 +1,6 @@
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ItemStyling;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.DataRelay;
 using System;
-using Calretec.ExpertEstimation.ClientInfrastructure.Enums.CostSchedule;
-using Calretec.ExpertEstimation.Dtos.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.ItemNotes;
 

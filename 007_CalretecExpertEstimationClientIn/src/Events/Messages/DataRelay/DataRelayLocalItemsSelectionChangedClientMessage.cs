@@ -1,5 +1,4 @@
 using Caliburn.Micro;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.DataRelay;
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using Caliburn.Micro;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.DataRelay;
 using System;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.DataRelay

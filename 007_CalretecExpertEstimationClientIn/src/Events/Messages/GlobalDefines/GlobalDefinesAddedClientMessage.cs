@@ -1,5 +1,4 @@
 using Caliburn.Micro;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.GlobalDefines;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.GlobalDefines;
 using System;
 

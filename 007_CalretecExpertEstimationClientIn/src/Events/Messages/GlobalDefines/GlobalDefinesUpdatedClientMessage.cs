@@ -1,9 +1,6 @@
 using Caliburn.Micro;
-using Calretec.ExpertEstimation.ClientInfrastructure.Dictionaries;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.GlobalDefines;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.GlobalDefines;
-using Calretec.InterApp.Common.Enums;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.GlobalDefines
 {

@@ -1,6 +1,4 @@
 using Caliburn.Micro;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ItemNotes;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.Spreadsheet;
 using System;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ItemNotes

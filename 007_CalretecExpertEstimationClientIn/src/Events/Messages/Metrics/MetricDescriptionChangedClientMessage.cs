@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.ClientInfrastructure.Events.Models.Metrics;
 using System;
 using Caliburn.Micro;
 

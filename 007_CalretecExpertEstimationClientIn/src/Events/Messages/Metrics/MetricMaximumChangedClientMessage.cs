@@ -1,5 +1,4 @@
 using Caliburn.Micro;
-using Calretec.ExpertEstimation.ClientInfrastructure.Events.Models.Metrics;
 using System;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Metrics

@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Analysis.Project
 
         public DirectCostHeadingModel()
         {
-            Heading = Resources.DirectCosts;
+            Heading = Properties.Resources.DirectCosts;
             ParentId = -1;
             Id = HeaderId;
             ScheduleCustomisationType = CostScheduleType.DirectCostSchedule;

@@ -298,7 +298,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Analysis.Project
 
                 var summaryLines = BuildOptionSummaries();
 
-                return summaryLines.None() ? Resources.NoOptionsSet : string.Join("\n", summaryLines);
+                return summaryLines.None() ? Properties.Resources.NoOptionsSet : string.Join("\n", summaryLines);
             }
         }
 
@@ -306,7 +306,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Analysis.Project
         {
             // The summary is compared with the NoOptionsSet resource text, so changing that text
             // or any summary line must keep the two distinct.
-            get { return GroupingOptionsSummary.IsNotNullOrWhiteSpace() && GroupingOptionsSummary != Resources.NoOptionsSet; }
+            get { return GroupingOptionsSummary.IsNotNullOrWhiteSpace() && GroupingOptionsSummary != Properties.Resources.NoOptionsSet; }
         }
 
         public Color? PrimaryColour

@@ -38,7 +38,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Analysis.Project
 
         public OverheadCostHeadingModel() : base()
         {
-            Heading = Resources.OverheadCosts;
+            Heading = Properties.Resources.OverheadCosts;
             ParentId = RootId;
             Id = HeaderId;
             ScheduleCustomisationType = CostScheduleType.OverheadCostSchedule;

@@ -35,16 +35,16 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources.Resour
     public class DirectCostEstimateLineNodeModel : CostEstimateLineNodeBaseModel
     {
         public DirectCostEstimateLineNodeModel(
-            Guid parentNodeId,
-            Guid costEstimateLineId,
-            decimal targetResourceRate,
-            string costEstimateLineDescription,
-            decimal? costEstimateLineQuantity,
-            int costEstimateLineNumber,
+            Guid parentId,
+            Guid id,
+            decimal resourceRate,
+            string name,
+            decimal? quantity,
+            int lineNumber,
             int parentscheduleLineNumber,
-            string scheduleItemNodeName,
+            string scheduleItemName,
             Guid directCostScheduleItemId)
-            : base (parentNodeId, costEstimateLineId, targetResourceRate, costEstimateLineNumber, costEstimateLineDescription, scheduleItemNodeName, costEstimateLineQuantity, parentscheduleLineNumber)
+            : base (parentId, id, resourceRate, lineNumber, name, scheduleItemName, quantity, parentscheduleLineNumber)
         {
             DirectCostScheduleItemId = directCostScheduleItemId;
         }
@@ -62,16 +62,16 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources.Resour
     public class DirectCostScheduleItemNodeModel : ResourceUsageNodeBaseModel
     {
         public DirectCostScheduleItemNodeModel(
-            Guid parentNodeId,
-            Guid scheduleItemId,
-            decimal targetResourceRate,
-            string scheduleItemDescription,
-            int scheduleItemLineNumber,
-            decimal? nodeQuantity
+            Guid parentId,
+            Guid id,
+            decimal resourceRate,
+            string name,
+            int lineNumber,
+            decimal? quantity = null
             )
-            : base(parentNodeId, scheduleItemId, targetResourceRate, $"Direct Cost Schedule : Line {scheduleItemLineNumber}", scheduleItemDescription, UsageTreeNodeType.DirectCostScheduleItem, string.Empty, nodeQuantity, scheduleItemLineNumber)
+            : base(parentId, id, resourceRate, $"Direct Cost Schedule : Line {lineNumber}", name, UsageTreeNodeType.DirectCostScheduleItem, string.Empty, quantity, lineNumber)
         {
-            HasAssignment = nodeQuantity.HasValue;
+            HasAssignment = quantity.HasValue;
         }
     }
 

@@ -8,7 +8,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources.Resour
         /// The template name is passed to the base as the parent node name, and the line id becomes
         /// the entity id.
         /// </summary>
-        public MatrixCostEstimateTemplateLineNodeModel(Guid parentNodeId, decimal targetResourceRate, Guid matrixId, Guid costEstimateTemplateId, Guid costEstimateLineId, int costEstimateLineNumber, string costEstimateTemplateName, string costEstimateLineDescription, decimal? costEstimateLineQuantity) : base(parentNodeId, costEstimateLineId, targetResourceRate, costEstimateLineNumber, costEstimateLineDescription, costEstimateTemplateName, costEstimateLineQuantity)
+        public MatrixCostEstimateTemplateLineNodeModel(Guid parentNodeId, decimal targetResourceRate, Guid matrixId, Guid costEstimateTemplateId, Guid costEstimateLineId, int costEstimateLineNumber, string costEstimateTemplateName, string costEstimateLineDescription, decimal? costEstimateLineQuantity = null) : base(parentNodeId, costEstimateLineId, targetResourceRate, costEstimateLineNumber, costEstimateLineDescription, costEstimateTemplateName, costEstimateLineQuantity)
         {
             MatrixId = matrixId;
             CostEstimateTemplateId = costEstimateTemplateId;

@@ -8,7 +8,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources.Resour
         /// The schedule item node name is passed as the parent node name and the schedule line
         /// number as the parent line number, so the line can be placed under its schedule item.
         /// </summary>
-        public OverheadCostEstimateLineNodeModel(Guid parentNodeId, Guid costEstimateLineId, decimal targetResourceRate, string costEstimateLineDescription, decimal? costEstimateLineQuantity, int costEstimateLineNumber, int parentscheduleLineNumber, string scheduleItemNodeName, Guid overheadCostScheduleItemId) : base(parentNodeId, costEstimateLineId, targetResourceRate, costEstimateLineNumber, costEstimateLineDescription, scheduleItemNodeName, costEstimateLineQuantity, parentscheduleLineNumber)
+        public OverheadCostEstimateLineNodeModel(Guid parentId, Guid id, decimal resourceRate, string name, decimal? quantity, int lineNumber, int parentscheduleLineNumber, string scheduleItemName, Guid overheadCostScheduleItemId) : base(parentId, id, resourceRate, lineNumber, name, scheduleItemName, quantity, parentscheduleLineNumber)
         {
             OverheadCostScheduleItemId = overheadCostScheduleItemId;
         }

@@ -9,11 +9,11 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources.Resour
         /// The schedule item's line number is used both in the node name and as its line number,
         /// e.g. "Overhead Cost Schedule : Line 3".
         /// </summary>
-        public OverheadCostScheduleItemNodeModel(Guid parentNodeId, Guid scheduleItemId, decimal targetResourceRate, string scheduleItemDescription, int scheduleItemLineNumber, decimal? nodeQuantity) : base(parentNodeId, scheduleItemId, targetResourceRate, $"Overhead Cost Schedule : Line {scheduleItemLineNumber}", scheduleItemDescription, UsageTreeNodeType.OverheadCostScheduleItem, string.Empty, nodeQuantity, scheduleItemLineNumber)
+        public OverheadCostScheduleItemNodeModel(Guid parentId, Guid id, decimal resourceRate, string name, int lineNumber, decimal? quantity = null) : base(parentId, id, resourceRate, $"Overhead Cost Schedule : Line {lineNumber}", name, UsageTreeNodeType.OverheadCostScheduleItem, string.Empty, quantity, lineNumber)
         {
             // An assignment exists only when a quantity was given; a null quantity leaves
             // HasAssignment false.
-            HasAssignment = nodeQuantity.HasValue;
+            HasAssignment = quantity.HasValue;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources.Resour
         /// The parent node name joins comparison and quoter, e.g. "QC1 - Quoter : Q1", and the line
         /// id is the entity id.
         /// </summary>
-        public QuotationComparisonIndependentCostEstimateLineNodeModel(Guid parentNodeId, decimal targetResourceRate, Guid comparisonId, Guid comparisonQuoterId, Guid costEstimateLineId, int costEstimateLineNumber, string quoterName, string comparisonNodeName, string costEstimateLineDescription, decimal? costEstimateLineQuantity) : base(parentNodeId, costEstimateLineId, targetResourceRate, costEstimateLineNumber, costEstimateLineDescription, $"{comparisonNodeName} - Quoter : {quoterName}", costEstimateLineQuantity)
+        public QuotationComparisonIndependentCostEstimateLineNodeModel(Guid parentNodeId, decimal targetResourceRate, Guid comparisonId, Guid comparisonQuoterId, Guid costEstimateLineId, int costEstimateLineNumber, string quoterName, string comparisonNodeName, string costEstimateLineDescription, decimal? costEstimateLineQuantity = null) : base(parentNodeId, costEstimateLineId, targetResourceRate, costEstimateLineNumber, costEstimateLineDescription, $"{comparisonNodeName} - Quoter : {quoterName}", costEstimateLineQuantity)
         {
             ComparisonId = comparisonId;
             ComparisonQuoterId = comparisonQuoterId;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.ClientInfrastructure.Binding;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums.SavvyHelp;
-using Calretec.ExpertEstimation.ClientInfrastructure.SavvyHelp.Descriptions.OverheadCostSchedule;
 using Calretec.ExpertEstimation.Extensions;
 
 #endregion

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Entities.Estimation;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums.SavvyHelp;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Binding;

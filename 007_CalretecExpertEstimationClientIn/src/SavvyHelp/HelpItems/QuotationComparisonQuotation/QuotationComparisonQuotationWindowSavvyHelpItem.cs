@@ -1,7 +1,6 @@
 namespace Calretec.ExpertEstimation.ClientInfrastructure.SavvyHelp.HelpItems.QuotationComparisonQuotation
 {
     using Binding;
-    using Enums.Estimating;
     using Enums.SavvyHelp;
     using Extensions;
     using System.Collections.Generic;

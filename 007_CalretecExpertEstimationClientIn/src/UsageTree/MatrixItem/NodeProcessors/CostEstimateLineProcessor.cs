@@ -1,6 +1,4 @@
 using System;
-using Calretec.ExpertEstimation.Core.Extensions;
-using Calretec.ExpertEstimation.Core.Helpers.Tree;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostEstimate;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Matrices.MatrixItemUsages;

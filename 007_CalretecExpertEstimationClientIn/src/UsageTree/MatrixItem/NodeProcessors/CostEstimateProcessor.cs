@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Core.Extensions;
-using Calretec.ExpertEstimation.Core.Helpers.Tree;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostEstimate;
 

@@ -1,10 +1,8 @@
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.Matrices.MatrixItems.UsageTreeFramework;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Matrices.MatrixItemUsages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Domain.UsageTree;
 using Calretec.ExpertEstimation.Enums;
 using System;
 using System.Collections.Generic;

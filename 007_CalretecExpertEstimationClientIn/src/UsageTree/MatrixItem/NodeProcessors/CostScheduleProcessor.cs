@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.ClientInfrastructure.Data;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Matrices.MatrixItemUsages;

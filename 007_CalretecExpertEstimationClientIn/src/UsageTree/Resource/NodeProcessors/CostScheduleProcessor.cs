@@ -4,7 +4,6 @@ using System.Linq;
 
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources.ResourceUsages;
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Utils;

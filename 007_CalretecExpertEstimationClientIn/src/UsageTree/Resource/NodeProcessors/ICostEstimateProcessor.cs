@@ -14,7 +14,7 @@ public interface ICostEstimateProcessor
         string parentNodeName,
         IReadOnlyCollection<CostEstimateLineSummaryModel> lineSummaryModels,
         bool includeQuantities,
-        CostEstimateLineProcessor.CostEstimateLineNodeModelFunc costEstimateLineViewModelFunc,
+        CostEstimateLineProcessor.CostEstimateLineNodeModelFunc createNodeModelFunc,
         decimal? parentQuantity = 1);
 
     /// <summary>
@@ -28,6 +28,6 @@ public interface ICostEstimateProcessor
         ICostEstimateDataModel costEstimateModel,
         IReadOnlyCollection<CostEstimateLineSummaryModel> lineSummaryModels,
         bool includeQuantities,
-        CostEstimateLineProcessor.CostEstimateLineNodeModelFunc costEstimateLineViewModelFunc,
+        CostEstimateLineProcessor.CostEstimateLineNodeModelFunc createNodeModelFunc,
         decimal? parentQuantity);
 }

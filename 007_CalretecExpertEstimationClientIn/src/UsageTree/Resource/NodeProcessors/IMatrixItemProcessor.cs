@@ -11,6 +11,6 @@ public interface IMatrixItemProcessor
     /// <summary>
     /// parentQuantity is a non-nullable decimal here, unlike the other processors.
     /// </summary>
-    TreeNodeModel<IAmAResourceUsageTreeNode> GetUsages(IResourceUsageTreeContext context, Guid parentNodeId, decimal parentQuantity, IMatrix matrix,
+    TreeNodeModel<IAmAResourceUsageTreeNode> GetUsages(IResourceUsageTreeContext context, Guid parentNodeId, decimal parentItemQuantity, IMatrix matrix,
         IMatrixItem matrixItem, bool includeQuantities);
 }

@@ -1,7 +1,6 @@
 using System;
 
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources.ResourceUsages;
-using Calretec.ExpertEstimation.Clone;
 using Calretec.ExpertEstimation.Extensions;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.Resource.NodeProcessors
@@ -40,7 +39,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.Resource.Node
 
             var children = _costEstimateProcessor.GetAssignments(context, viewModel.Model.Id,
                                 viewModel.Model.Name, costEstimateModel, lineSummaryModels,
-                                includeQuantities, costEstimateLineViewModelFunc);
+                                includeQuantities, costEstimateLineViewModelFunc, 1);
 
             // Returns null instead of an empty node, so the independent estimate is left out of
             // the tree when none of its lines assign the resource.

@@ -47,7 +47,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.Resource.Node
                     .GetAssignments(context, () => new QuotationComparisonIndependentCostEstimateNodeModel(quotationComparisonParentNode.Model.Id, context.TargetResourceRate, comparison.Id, quote.Id, quote.Name, quotationComparisonParentNode.Model.Name, quote.Notes)
                         , context.GetQuotationCostEstimate(comparison.Id, quote.Id)
                         , context.GetQuotationCostEstimateSummary(comparison.Id, quote.Id)?.CostEstimateLineSummaries?.ToArray()
-                        , (pId, celId, celNo, celDesc) => new QuotationComparisonIndependentCostEstimateLineNodeModel(pId, context.TargetResourceRate, comparison.Id, quote.Id, celId, celNo, quote.Name, quotationComparisonParentNode.Model.Name, celDesc));
+                        , (pId, celId, celNo, celDesc) => new QuotationComparisonIndependentCostEstimateLineNodeModel(pId, context.TargetResourceRate, comparison.Id, quote.Id, celId, celNo, quote.Name, quotationComparisonParentNode.Model.Name, celDesc), false);
 
                 // A quote that does not use the resource returns null and is skipped.
                 if (childNodes != null)

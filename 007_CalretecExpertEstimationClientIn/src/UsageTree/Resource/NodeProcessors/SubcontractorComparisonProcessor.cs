@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Calretec.ExpertEstimation.Core.Helpers.Tree;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostEstimate;

@@ -1,5 +1,4 @@
 using System;
-using Calretec.ExpertEstimation.Core.Helpers.Tree;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources.ResourceUsages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;

@@ -39,7 +39,7 @@ namespace Calretec.ExpertEstimation.WebServices.Messages.Resource
 			: base(Guid.Empty)
 		{ }
 
-		public ResourcesUpdatedMessage(Guid projectId, Dictionary<Guid, ResourceDto> createdById, Dictionary<Guid, ResourceDto> updatedById, Dictionary<Guid, ResourceDto> removedById, Guid? lockScope) : base(projectId)
+		public ResourcesUpdatedMessage(Guid projectId, Dictionary<Guid, ResourceDto> createdById, Dictionary<Guid, ResourceDto> updatedById, Dictionary<Guid, ResourceDto> removedById, Guid? lockScope = null) : base(projectId)
 		{
 			// Each dictionary is kept by reference; nulls are stored unchanged.
 			CreatedById = createdById;

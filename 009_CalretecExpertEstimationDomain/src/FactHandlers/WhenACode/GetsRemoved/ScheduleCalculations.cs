@@ -26,11 +26,11 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACode.GetsRemoved
                 && canEscalationBeCalculated.HasActiveCashFlowScenario 
                 && canEscalationBeCalculated.ActiveCashFlowScenarioCodeSetId == fact.CodeSet.Id)
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage, fact.CodeSet.Id);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage, new[] { fact.CodeSet.Id });
                 UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow);
             }
             // The automatic activity rates limits status is scheduled on every removal.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeAllocation, fact.CodeSet.Id);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeAllocation, new[] { fact.CodeSet.Id });
         }
     }
 }

@@ -30,13 +30,13 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACode.GetsUpdated
                 && canEscalationBeCalculated.HasActiveCashFlowScenario 
                 && canEscalationBeCalculated.ActiveCashFlowScenarioCodeSetId == fact.CodeSetId)
             {
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage, fact.CodeSetId);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage, new[] { fact.CodeSetId });
                 UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlow);
             }
 
             // The automatic activity rates limits status is scheduled on every code update,
             // whatever the escalation state.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeAllocation, fact.CodeSetId);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CodeAllocation, new[] { fact.CodeSetId });
 
             // Resource summary metric values are only recalculated when the project has at least
             // one metric.

@@ -112,7 +112,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACode.GetsUpdated
                         UnitOfWork.UndoableOperation.Include<UndoClearPredecessorsStep>(step =>
                         {
                             step.ProjectId = projectId;
-                            step.PredecessorUpdate = new UpdateActivityPredecessorsDto(scenario.Id, newParent.Id, previousPredecessors);
+                            step.PredecessorUpdate = new UpdatePredecessorsRequestDto(scenario.Id, newParent.Id, previousPredecessors);
                         });
                     }
                 }

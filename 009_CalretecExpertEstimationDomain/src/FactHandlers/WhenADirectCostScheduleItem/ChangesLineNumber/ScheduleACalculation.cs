@@ -14,7 +14,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 
         public void Handle(DirectCostScheduleLineNumberChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule, fact.Item.Id);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule, new[] { fact.Item.Id });
         }
     }
 }

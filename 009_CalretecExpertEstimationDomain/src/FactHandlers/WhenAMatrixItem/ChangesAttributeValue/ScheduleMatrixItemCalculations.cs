@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMatrixItem.ChangesA
 
         public void Handle(MatrixItemAttributeValueChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, fact.MatrixId, fact.MatrixItemId);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, fact.MatrixId, new[] { fact.MatrixItemId });
         }
     }
 }

@@ -30,7 +30,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMatrixItem.ChangesC
             // id.
             var matrix = _matricesRepository.GetForRead(fact.ProjectId)
                     .ItemsById.Values.First(m => m.MatrixItemList.Items.Any(mi => mi.Id == fact.MatrixItemId));
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, matrix.Id, fact.MatrixItemId);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, matrix.Id, new[] { fact.MatrixItemId });
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAMatrixItem.ChangesN
 
         public void Handle(MatrixItemNameChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, fact.MatrixId, fact.MatrixItemId);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, fact.MatrixId, new[] { fact.MatrixItemId });
         }
     }
 }

@@ -19,12 +19,12 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
         public void Handle(OverheadCostScheduleItemParentIdChanged fact)
         {
             // FromParentId identifies the parent the item was removed from.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule, fact.CostScheduleItem.Id, fact.FromParentId);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule, new[] { fact.CostScheduleItem.Id, fact.FromParentId });
         }
 
         public void Handle(OverheadCostScheduleItemEffectiveParentIdChanged fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule, fact.CostScheduleItem.Id, fact.FromEffectiveParentId);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule, new[] { fact.CostScheduleItem.Id, fact.FromEffectiveParentId });
         }
     }
 }

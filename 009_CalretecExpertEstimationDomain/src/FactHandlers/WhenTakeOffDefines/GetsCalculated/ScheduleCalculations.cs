@@ -80,31 +80,31 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenTakeOffDefines.GetsC
 
             Guid[] groupResourceIds = GetGroupResourceIdsThatUseModifiedDefines(fact);
             if (groupResourceIds.Any())
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources, groupResourceIds: groupResourceIds);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Resources, groupResourceIds);
 
             Guid[] matrixIds = GetMatrixIdsThatUseModifiedDefines(fact);
             if (matrixIds.Any())
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, matrixIds: matrixIds);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.MatrixItems, matrixIds);
 
             Guid[] quotationComparisonIds = GetQuotationComparisonIdsThatUseModifiedDefines(fact);
             if (quotationComparisonIds.Any())
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons, quotationComparisonIds: quotationComparisonIds);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons, quotationComparisonIds);
 
             Guid[] subcontractorComparisonIds = GetSubcontractorComparisonThatUseModifiedDefines(fact);
             if (subcontractorComparisonIds.Any())
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SubcontractorComparisons, subcontractorComparisonIds: subcontractorComparisonIds);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.SubcontractorComparisons, subcontractorComparisonIds);
 
             Guid[] directCostItemIds = GetDirectCostItemIdsThatUseModifiedDefines(fact);
             if (directCostItemIds.Any())
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule, directCostItemIds: directCostItemIds);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule, directCostItemIds);
 
             Guid[] overheadCostItemIds = GetOverheadCostItemIdsThatUseModifiedDefines(fact);
             if (overheadCostItemIds.Any())
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule, overheadCostItemIds: overheadCostItemIds);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.OverheadCostSchedule, overheadCostItemIds);
 
             var metricIds = GetMetricIdsThatUseModifiedDefines(fact);
             if (metricIds.Any())
-                UnitOfWork.ScheduleCalculation(fact.ProjectId, type: ScheduledCalculationType.Metrics, metricIds: metricIds);
+                UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Metrics, metricIds);
         }
         
         /// <summary>

@@ -81,7 +81,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
           ApiQueryResources.ProjectIdNeededErrorTitle,
           ApiQueryResources.ProjectIdNeededErrorDescription,
           requestModel.ProjectId,
-          response: HttpStatusCode.BadRequest);
+          statusCode: HttpStatusCode.BadRequest);
       }
 
       if (!requestModel.ScenarioId.HasValue)
@@ -90,7 +90,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
             ApiQueryResources.NoScenarioIdErrorTitle,
             ApiQueryResources.NoScenarioIdErrorDescription,
             requestModel.ProjectId,
-            response: HttpStatusCode.BadRequest);
+            statusCode: HttpStatusCode.BadRequest);
       }
 
       Guid projectId = requestModel.ProjectId.Value;
@@ -103,7 +103,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
             ApiQueryResources.ApiPasswordProtectedErrorTitle,
             ApiQueryResources.ApiPasswordProtectedErrorMessage,
             projectId,
-            response: HttpStatusCode.Forbidden);
+            statusCode: HttpStatusCode.Forbidden);
       }
 
       Guid scenarioId = requestModel.ScenarioId.Value;
@@ -118,7 +118,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
         return this.CreateErrorResponse<CashFlowQuantitiesOverTimeResponseModel>(
           ApiQueryResources.ScenarioNotFoundErrorTitle,
           ApiQueryResources.ScenarioNotFoundErrorDescription,
-          response: HttpStatusCode.BadRequest,
+          statusCode: HttpStatusCode.BadRequest,
           projectId: requestModel.ProjectId);
       }
 
@@ -129,7 +129,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
         return this.CreateErrorResponse<CashFlowQuantitiesOverTimeResponseModel>(
           ApiQueryResources.NotQuantitiesOverTimeErrorTitle,
           ApiQueryResources.NotQuantitiesOverTimeErrorDescription,
-          response: HttpStatusCode.BadRequest,
+          statusCode: HttpStatusCode.BadRequest,
           projectId: requestModel.ProjectId);
       }
 

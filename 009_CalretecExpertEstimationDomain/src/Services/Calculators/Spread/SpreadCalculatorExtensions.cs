@@ -26,7 +26,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
             // items come first, then locked sell rates, provisional items, larger absolute
             // quantities, and finally line number.
             return directCostScheduleItems.Where(item => IsDirectItemValidForSpread(item, scheduleIdsAssignedToGroups))
-                .OrderByDescending(item => item.NominationType != ApplicationNominationType.None) // This puts nominated items at the beginning before any additional sorting
+                .OrderByDescending(item => item.NominationType != NominationType.None) // This puts nominated items at the beginning before any additional sorting
                 .ThenByDescending(item => item.LockedSellRate != null)
                 .ThenByDescending(item => item.ItemType == CostScheduleItemType.Contributing)
                 .ThenByDescending(item => Math.Abs(item.Quantity.GetValueOrDefault()))
@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
             return item.IsRoot && item.IsIncluded && !item.IsHidden &&
                     (item.Quantity != null && !item.Quantity.Value.IsZero() || item.ProvisionalSum != null) &&
                     (!itemIdsInSpreadGroups.Contains(item.Id) ||
-                            (itemIdsInSpreadGroups.Contains(item.Id) && item.NominationType != ApplicationNominationType.None));
+                            (itemIdsInSpreadGroups.Contains(item.Id) && item.NominationType != NominationType.None));
 
         }
 

@@ -589,7 +589,7 @@ public sealed class SubcontractorComparisonCalculationDomainService(
             takeOffDefinesQueryDomainService.GetTakeOffDefines(projectId);
 
         GlobalVariables takeOffVariables = new();
-        foreach (Dtos.GlobalDefines.GlobalDefineDto item in takeOffDefineListResponse.TakeOffDefineList.TakeOffDefines)
+        foreach (global::Calretec.ExpertEstimation.Dtos.GlobalDefines.GlobalDefineDto item in takeOffDefineListResponse.TakeOffDefineList.TakeOffDefines)
         {
             takeOffVariables.SetValue(item.Name, item.Value, item.Description);
         }

@@ -139,7 +139,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.Reports
                     Quantity = topLevelCode.Quantity,
                     Total = resourceTypeTotals.Sum(rt => rt.Value),
                     Rate = topLevelCode.Quantity != 0 ? resourceTypeTotals.Sum(rt => rt.Value) / topLevelCode.Quantity : null,
-                    ResourceTypeTotals = resourceTypeTotals,
+                    ResourceTypeTotals = resourceTypeTotals?.ToDictionary(p => p.Key, p => p.Value),
                     ScheduleItems = CreateScheduleItemDtos(codeCodeAllocationValue.DirectCostScheduleUsage, context, false, estimatesById, estimateCalculationResultsById),
                     OverheadItems = CreateScheduleItemDtos(codeCodeAllocationValue.OverheadCostScheduleUsage, context, true, estimatesById, estimateCalculationResultsById),
                     IsLevel = subCodes.Any(),
@@ -182,7 +182,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.Reports
                         IsExcluded = costScheduleItem.ExcludedFromProject,
                         Quantity = costScheduleItem.Quantity,
                         Unit = costScheduleItem.Unit,
-                        ResourceTypeTotals = resourceTypeTotals,
+                        ResourceTypeTotals = resourceTypeTotals?.ToDictionary(p => p.Key, p => p.Value),
                         Total = resourceTypeTotals.Sum(rt => rt.Value),
                         Rate = costScheduleItem.Quantity == 0 ? default : resourceTypeTotals.Sum(rt => rt.Value) / costScheduleItem.Quantity,
                         Highlight = GetHighlight(costScheduleItem, context.FormattingSettings, isSummationLine, isFormula, parentItems)
@@ -326,7 +326,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.Reports
                         Quantity = quantity,
                         Production = costEstimateLineResult.CalculatedProduction,
                         Number = costEstimateLineResult.CalculatedNumber,
-                        ResourceTypeTotals = resourceTypeTotals,
+                        ResourceTypeTotals = resourceTypeTotals?.ToDictionary(p => p.Key, p => p.Value),
                         Total = resourceTypeTotals.Sum(rt => rt.Value),
                         Rate = costEstimateLineResult.ResourceRate,
                         IsExcluded = costEstimateLine.IsExcluded,
@@ -428,7 +428,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.Reports
             return new ResourceForCodeSetItemSummaryReportDto
             {
                 ResourceName = resource.Name,
-                ResourceTypeTotals = resourceTypeTotals,
+                ResourceTypeTotals = resourceTypeTotals?.ToDictionary(p => p.Key, p => p.Value),
                 Unit = context.ResourceResults[resourceId].Unit
             };
         }

@@ -35,7 +35,7 @@ public class ChatExportService : ImportExportServiceBase, IExportChatSystemData
     /// </summary>
     public bool ExportChatSystem(bool archive = false)
     {
-        var exportModel = new ImportExport.Model.Conversation.ChatExport();
+        var exportModel = new global::Calretec.ExpertEstimation.ImportExport.Model.Conversation.ChatExport();
 
         ExportUsers(exportModel);
         ExportConversations(exportModel);

@@ -46,7 +46,7 @@ public abstract class ImportExportServiceBase : ChatImportExportServiceBase
 
         fileContents = fileContents.Decrypt();
 
-        return JsonConvert.DeserializeObject<ImportExport.Model.Conversation.ChatExport>(Encoding.UTF8.GetString(fileContents));
+        return JsonConvert.DeserializeObject<global::Calretec.ExpertEstimation.ImportExport.Model.Conversation.ChatExport>(Encoding.UTF8.GetString(fileContents));
     }
 
     protected bool ArchiveDatabase(string archivePath, string dbPath)

@@ -11,6 +11,7 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ImportExport.Model;
+using Calretec.ExpertEstimation.Wrappers;
 using Serilog;
 
 namespace Calretec.ExpertEstimation.Domain.Services.ImportExport.Loader;

@@ -1,6 +1,7 @@
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Domain.Entities.SpreadResultsAggregate;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Pools;
 using System;
 using System.Collections.Generic;
 using Calretec.ExpertEstimation.Dtos.Projects;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Pools;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 

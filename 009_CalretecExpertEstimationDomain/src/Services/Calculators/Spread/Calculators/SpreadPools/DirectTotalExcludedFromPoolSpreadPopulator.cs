@@ -5,6 +5,8 @@ using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Enums;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Calretec.ExpertEstimation.Extensions;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SpreadPools;
 

@@ -3,6 +3,7 @@ using Calretec.ExpertEstimation.Domain.CalculationContexts;
 using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
 using Calretec.ExpertEstimation.Domain.Entities.SpreadResultsAggregate;
 using Calretec.ExpertEstimation.Exceptions;
+using System.Linq;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SummationFormula;
 

@@ -1,0 +1,29 @@
+using Microsoft.IO;
+
+namespace Calretec.ExpertEstimation.Wrappers
+{
+    /// <summary>
+    /// One shared pool of recyclable memory streams for the process; dispose each stream to give
+    /// its buffers back to the pool.
+    /// </summary>
+    public static class MemoryStreamManager
+    {
+        private static readonly RecyclableMemoryStreamManager Manager = new RecyclableMemoryStreamManager();
+
+        /// <summary>
+        /// An empty stream from the pool.
+        /// </summary>
+        public static RecyclableMemoryStream GetRecyclableMemoryStreamInstance()
+        {
+            return (RecyclableMemoryStream)Manager.GetStream();
+        }
+
+        /// <summary>
+        /// A stream from the pool holding a copy of the given bytes, positioned at the start.
+        /// </summary>
+        public static RecyclableMemoryStream GetRecyclableMemoryStreamInstance(byte[] data)
+        {
+            return (RecyclableMemoryStream)Manager.GetStream(data);
+        }
+    }
+}
