@@ -16,7 +16,7 @@ public class ExcelStyleRegistry : IExcelStyleRegistry
     /// into every new font.
     /// </summary>
     public XlFont BaseFont { get; set; } = null!;
-    private readonly Dictionary<string, XlCellFormatting> _styles;
+    private readonly Dictionary<string, XlCellFormatting> _styles = new Dictionary<string, XlCellFormatting>();
 
     /// <summary>
     /// The GUID strings only act as unique dictionary keys. A type-based registration uses the type
