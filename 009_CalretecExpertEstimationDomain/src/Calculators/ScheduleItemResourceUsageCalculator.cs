@@ -38,7 +38,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
             // The estimated quantity wins over the actual one. With neither set, the usage is
             // scaled by 0.
             var itemQuantity = item.EstimatedQuantity ?? item.Quantity ?? 0m;
-            itemResult.ResourceUsage.AddFactoredQuantities(new []{ resourceData.ResourceUsage }, itemQuantity);
+            itemResult.ResourceUsage.AddFactoredQuantities(new []{ resourceData.ResourceUsage }, itemQuantity, decimal.One);
         }
     }
 }

@@ -1,6 +1,7 @@
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Interfaces;
 using System;
+using System.Linq;
 
 namespace Calretec.ExpertEstimation.Domain.Extensions
 {
@@ -18,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.Extensions
                 ParentCode = parentCode,
                 ParentQuantity = parentQuantity,
                 ParentDuration = parentDuration,
-                Lines = @this.Lines.ToDtos(),
+                Lines = @this.Lines.ToDtos().ToList(),
                 Mode = @this.Mode
             };
     }

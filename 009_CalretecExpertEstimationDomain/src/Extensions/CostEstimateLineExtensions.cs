@@ -33,11 +33,11 @@ namespace Calretec.ExpertEstimation.Domain.Extensions
             Quantity = @this.EnteredQuantity,
             Production = @this.EnteredProduction,
             Number = @this.EnteredNumber,
-            ResourceName = @this.ResourceName,
+            ResourceId = @this.ResourceId,
             MatrixItemIdentifier = @this.MatrixItemIdentifier,
             Highlight = @this.Highlight,
             IsBold = @this.IsBold,
-            IsUnderline = @this.IsUnderline,
+            IsUnderlined = @this.IsUnderlined,
             IsItalics = @this.IsItalics,
             Tags = @this.Tags
         };

@@ -393,6 +393,8 @@ namespace Calretec.ExpertEstimation.WebServices.Messages
     [ProtoInclude(478, typeof(Matrix.MatrixItemSellRateChangedMessage))]
     [ProtoInclude(479, typeof(Codes.CodeSetsUpdatedMessage))]
     [ProtoInclude(480, typeof(ProjectEscalationOptionsChangedMessage))]
+    [ProtoInclude(481, typeof(SubcontractorComparisons.SubcontractorItemQuotersRateChangedMessage))]
+    [ProtoInclude(482, typeof(Resource.ResourceResultsCalculatedBroadcastMessage))]
     public abstract class ProjectScopedMessage : Message
     {
         #region Constructors

@@ -14,6 +14,14 @@ namespace Calretec.ExpertEstimation.Domain.Models.CostEstimates
     {
         private readonly List<Calretec.ExpertEstimation.Interfaces.CostEstimates.ICostEstimateLineDomainModel> _lines;
 
+        /// <summary>
+        /// An empty estimate with the default mode and representation, as the entity's parameterless constructor.
+        /// </summary>
+        public CostEstimateDomainModel()
+            : this(default(CostEstimateCalculationMode), default(EstimateRepresents))
+        {
+        }
+
         public CostEstimateDomainModel(CostEstimateCalculationMode mode,
             EstimateRepresents estimateRepresents = EstimateRepresents.Total)
         {

@@ -9,6 +9,7 @@ using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.WebServices.ResourceCalculationTemplate;
 
@@ -156,7 +157,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
             // Two facts are raised: a general managed defines change and one naming this template
             // with its resulting defines.
-            DomainFacts.Raise(new ManagedDefinesUpdated(projectId, true));
+            DomainFacts.Raise(new ManagedDefinesUpdated(projectId, true, ScheduledCalculationType.ResourceTemplates));
             DomainFacts.Raise(new ResourceCalculationSheetManagedDefinesChanged(projectId, templateId,
                 template.CalculationSheet.ManagedDefines));
             return response;

@@ -943,7 +943,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 {
                     // Numbering continues after the highest copied line. The extra line built just
                     // below holds a number of its own, so the reference line always lands last.
-                    var nextLineNumber = replacementSlaveLines.MaxOrDefault(l => l.LineNumber) + 1;
+                    var nextLineNumber = replacementSlaveLines.MaxOrDefault(l => l.LineNumber, 0) + 1;
 
                     // A blank separator line goes in only when lines were copied, so an item with
                     // no copied lines gets just the reference line.

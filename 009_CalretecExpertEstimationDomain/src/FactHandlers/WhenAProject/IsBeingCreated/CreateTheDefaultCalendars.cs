@@ -37,10 +37,10 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.IsBeingCrea
                 var calendars = new[]
                 {
                     new Calendar("5 Day Week", Weekdays.Monday | Weekdays.Tuesday | Weekdays.Wednesday |
-                                                 Weekdays.Thursday | Weekdays.Friday),
+                                                 Weekdays.Thursday | Weekdays.Friday, null),
                     new Calendar("7 Day Week", Weekdays.Monday | Weekdays.Tuesday | Weekdays.Wednesday |
                                                  Weekdays.Thursday | Weekdays.Friday | Weekdays.Saturday |
-                                                 Weekdays.Sunday)
+                                                 Weekdays.Sunday, null)
                 };
 
                 project.CashFlowSettings.SetCalendars(project.Id, calendars);

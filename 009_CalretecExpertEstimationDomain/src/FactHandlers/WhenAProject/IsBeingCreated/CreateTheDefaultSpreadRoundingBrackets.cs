@@ -43,9 +43,9 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.IsBeingCrea
                 // bracket.
                 roundingBrackets.AddRange(new[]
                 {
-                    new SpreadCalculatorSettingBracket(5, 0),
-                    new SpreadCalculatorSettingBracket(25, 1),
-                    new SpreadCalculatorSettingBracket(int.MaxValue, 2)
+                    new SpreadCalculatorSettingBracket(5, 0, false),
+                    new SpreadCalculatorSettingBracket(25, 1, false),
+                    new SpreadCalculatorSettingBracket(int.MaxValue, 2, false)
                 });
             }
 

@@ -21,7 +21,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.ChangesNam
         {
             // The check runs once per fact and covers the whole project, not just the resource
             // named in the fact.
-            _resourceValuesCheckerDomainService.CheckSpreadsheetValue(fact.ProjectId);
+            _resourceValuesCheckerDomainService.CheckSpreadsheetValues(fact.ProjectId);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenProjectAttachments.G
 
         public void Handle(ProjectAttachmentsRemoved fact)
         {
-            _resourceValuesCheckerDomainService.CheckSpreadsheetValue(fact.ProjectId);
+            _resourceValuesCheckerDomainService.CheckSpreadsheetValues(fact.ProjectId);
         }
     }
 }

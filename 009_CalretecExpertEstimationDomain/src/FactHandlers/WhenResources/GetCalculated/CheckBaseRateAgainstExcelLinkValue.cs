@@ -21,7 +21,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetCalcula
         {
             // The check runs for the whole project. Any result is handled inside the checker
             // service.
-            _resourceValuesCheckerDomainService.CheckSpreadsheetValue(fact.ProjectId);
+            _resourceValuesCheckerDomainService.CheckSpreadsheetValues(fact.ProjectId);
         }
     }
 }

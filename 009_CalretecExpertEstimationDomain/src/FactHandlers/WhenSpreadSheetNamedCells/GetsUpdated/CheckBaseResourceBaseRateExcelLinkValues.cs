@@ -22,7 +22,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenSpreadSheetNamedCell
 
         public void Handle(NamedCellUpdated fact)
         {
-            _resourceValuesCheckerDomainService.CheckSpreadsheetValue(fact.ProjectId);
+            _resourceValuesCheckerDomainService.CheckSpreadsheetValues(fact.ProjectId);
         }
     }
 }

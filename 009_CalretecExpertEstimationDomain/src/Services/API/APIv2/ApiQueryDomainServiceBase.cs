@@ -34,7 +34,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
                 ErrorOccurred = true,
                 ErrorTitle = errorTitle,
                 ErrorDetail = errorDetail,
-                StatusCode = statusCode.ToString(),
+                StatusCode = statusCode,
             };
 
             return responseModel;

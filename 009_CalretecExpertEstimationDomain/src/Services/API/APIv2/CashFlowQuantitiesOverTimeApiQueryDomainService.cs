@@ -163,12 +163,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
                                                          i => i.Id,
                                                          i => i.OverheadCostAllocations.Keys.First());
 
-      // StatusCode is set as a string on success, while errors set it through the error response
+      // StatusCode is set to OK on success, while errors set it through the error response
       // helper.
       CashFlowQuantitiesOverTimeResponseModel cr = new CashFlowQuantitiesOverTimeResponseModel()
                                                      {
                                                        ProjectId = requestModel.ProjectId,
-                                                       StatusCode = "200",
+                                                       StatusCode = HttpStatusCode.OK,
                                                      };
 
       cr.DirectCostItems = dcCosts.Activities.Select(act => this.BuildCashFlowQuantitiesOverTimeItemReponseModel(act, directCostItems, directCostItemIdByActivityId)).ToArray();

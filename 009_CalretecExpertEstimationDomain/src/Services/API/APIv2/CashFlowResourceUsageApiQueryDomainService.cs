@@ -121,7 +121,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
 			    new CashFlowResourceUsagePerItemPerDayResponseModel
 			    {
 				    ProjectId = requestModel.ProjectId,
-				    StatusCode = "200",
+				    StatusCode = System.Net.HttpStatusCode.OK,
 
 				    Items = resourceUsagesByItemId
 					    .Select(ru => new CashFlowResourceUsagePerItemPerDayItemResponseModel

@@ -64,7 +64,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
 		    var responseModel = new CashFlowScenariosResponseModel
 		    {
 			    ProjectId = requestModel.ProjectId,
-			    StatusCode = "200",
+			    StatusCode = System.Net.HttpStatusCode.OK,
 
 			    Scenarios = filteredScenarios
 				    .Select(BuildCashFlowScenarioResponseModel).ToArray(),

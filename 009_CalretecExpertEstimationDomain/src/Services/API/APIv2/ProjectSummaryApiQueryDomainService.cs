@@ -48,7 +48,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
             var responseModel = new ProjectSummaryResponseModel
             {
                 ProjectId = requestModel.ProjectId,
-                StatusCode = "200",
+                StatusCode = HttpStatusCode.OK,
                 ProjectSummaryInformation = new ProjectSummaryInformationModel()
                 {
                     DirectTotal = new ProjectSummaryResourceTypeValues()

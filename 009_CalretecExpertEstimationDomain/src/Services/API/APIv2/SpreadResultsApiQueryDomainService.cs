@@ -67,7 +67,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
 
             return new SpreadResultsResponseModel
             {
-                StatusCode = "200",
+                StatusCode = HttpStatusCode.OK,
                 ProjectId = spreadResults.Id,
                 SpreadResultResponseModelList = spreadResultItems
                     .Select(BuildSpreadResultResponseModel)

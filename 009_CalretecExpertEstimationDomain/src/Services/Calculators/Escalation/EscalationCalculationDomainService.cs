@@ -207,20 +207,20 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Escalation
         // totals. Parent totals come before heading totals so that headings sum children whose
         // totals are already rolled up.
         CalculateParentTotals(directCostScheduleItems.Values.GetItemsByEffectiveParentId(),
-          escalationCalcContext.ScheduleItemEscalatedValues.ToDictionaryWithCapacity(i => i.Key, i => i.Value),
+          escalationCalcContext.ScheduleItemEscalatedValues.ToDictionaryWithCapacity(i => i.Key, i => (IEscalationScheduleItemResult)i.Value),
           projectAggregate.CalculateUnfinishedTotals);
         // Each call takes a fresh dictionary copy of the escalated values. Result objects are
         // reached through that copy, so totals written on them are visible in the context too.
         CalculateHeadingTotals(
           ScheduleItemExtensions.GetItemsByHeading(directCostScheduleItems.Values, directCostScheduleItems),
-          escalationCalcContext.ScheduleItemEscalatedValues.ToDictionaryWithCapacity(i => i.Key, i => i.Value));
+          escalationCalcContext.ScheduleItemEscalatedValues.ToDictionaryWithCapacity(i => i.Key, i => (IEscalationScheduleItemResult)i.Value));
         
         CalculateParentTotals(overheadCostScheduleItems.Values.GetItemsByEffectiveParentId(),
-          escalationCalcContext.ScheduleItemEscalatedValues.ToDictionaryWithCapacity(i => i.Key, i => i.Value),
+          escalationCalcContext.ScheduleItemEscalatedValues.ToDictionaryWithCapacity(i => i.Key, i => (IEscalationScheduleItemResult)i.Value),
           projectAggregate.CalculateUnfinishedTotals);
         CalculateHeadingTotals(
           ScheduleItemExtensions.GetItemsByHeading(overheadCostScheduleItems.Values, overheadCostScheduleItems),
-          escalationCalcContext.ScheduleItemEscalatedValues.ToDictionaryWithCapacity(i => i.Key, i => i.Value));
+          escalationCalcContext.ScheduleItemEscalatedValues.ToDictionaryWithCapacity(i => i.Key, i => (IEscalationScheduleItemResult)i.Value));
         
         // Summation lines are evaluated last because their formulas read the finished totals of
         // other lines. Running them earlier would sum values that are not yet rolled up.
