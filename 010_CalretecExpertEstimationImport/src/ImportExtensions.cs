@@ -11,14 +11,6 @@ namespace Calretec.ExpertEstimation.Import
     public static class ImportExtensions
     {
         /// <summary>
-        /// Trim that lets null through.
-        /// </summary>
-        public static string SafeTrim(this string value)
-        {
-            return value?.Trim();
-        }
-
-        /// <summary>
         /// A property name as a dBase column name: the separator goes before each capital that
         /// follows a small letter or a digit, e.g. "TenTitle" gives "Ten_Title".
         /// </summary>
