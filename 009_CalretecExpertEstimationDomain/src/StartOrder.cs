@@ -5,9 +5,15 @@ namespace Calretec.ExpertEstimation.Domain
     /// </summary>
     public enum StartOrder
     {
-        DatabaseLoader = 0,
-        RootAggregateCreator = 1,
+        DatabaseScanBefore = 0,
+        RepositoriesCreated = 1,
         PreStartChecks = 2,
-        DontCare = 3
+        DontCare = 3,
+        DatabaseScanAfter = 4,
+        AfterPersistence = 5,
+        ClientFilesChecksumCache = 6,
+        KeepAliveBackgroundSender = 7,
+        BackupAgent = 8,
+        Last = 9
     }
 }

@@ -12,6 +12,15 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Content
         Large = 4,
         ExtraLarge = 8,
         Huge = 16,
-        All = Small | Medium | Large | ExtraLarge | Huge
+        All = Small | Medium | Large | ExtraLarge | Huge,
+
+        // Other names the actions give the sizes, by pixel size: 14 and 16 pixel glyphs are
+        // Small, 24 pixels Medium, the 40 pixel report glyph Large.
+        Size14 = Small,
+        Regular14x16 = Small,
+        SixteenByFourteen = Small,
+        Large16x16 = Small,
+        IconSize24X24 = Medium,
+        Forty = Large
     }
 }

@@ -1,6 +1,7 @@
 using Caliburn.Micro;
 using System.Reflection;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.Security;
@@ -83,6 +84,28 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
         public virtual IEnumerable<IResult> GetCloseRoutine()
         {
             yield break;
+        }
+
+        /// <summary>
+        /// The alerts shown in the banner above the screen.
+        /// </summary>
+        public BindableCollection<StaticClientMessage> BannerMessages { get; } = new BindableCollection<StaticClientMessage>();
+
+        /// <summary>
+        /// The alerts the screen wants shown now; none by default.
+        /// </summary>
+        protected virtual List<StaticClientMessage> GetNewBannerMessages()
+        {
+            return new List<StaticClientMessage>();
+        }
+
+        /// <summary>
+        /// Replaces the banner alerts with those GetNewBannerMessages gives now.
+        /// </summary>
+        protected void UpdateMessages()
+        {
+            BannerMessages.Clear();
+            BannerMessages.AddRange(GetNewBannerMessages());
         }
     }
 }

@@ -10,6 +10,10 @@ namespace Calretec.ExpertEstimation.Enums
     {
         [Description("Quantity")] Quantity = 0,
         [Description("Production")] Production = 1,
-        [Description("Time")] Time = 2
+        [Description("Time")] Time = 2,
+        /// <summary>
+        /// No line is in this mode: it stands for a set of lines whose modes differ (reports).
+        /// </summary>
+        [Description("Mixed")] Mixed = 3
     }
 }

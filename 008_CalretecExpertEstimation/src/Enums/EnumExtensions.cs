@@ -393,7 +393,7 @@ namespace Calretec.ExpertEstimation.Enums
         /// matches only on that code.
         /// </summary>
         public static T GetValueFromCode<T>(
-            string code
+            this string code
         )
         {
             var type = typeof( T );

@@ -38,6 +38,22 @@ public static class CryptographyExtensions
         }
     }
 
+    /// <summary>
+    /// Encrypts a plain text secret (such as the mail password) for storage; null gives no bytes.
+    /// </summary>
+    public static byte[] SecureString(this string value)
+    {
+        return value == null ? System.Array.Empty<byte>() : System.Text.Encoding.UTF8.GetBytes(value).Encrypt();
+    }
+
+    /// <summary>
+    /// Decrypts bytes made by <see cref="SecureString"/> back to the plain text; no bytes give an empty string.
+    /// </summary>
+    public static string UnsecureString(this byte[] value)
+    {
+        return value == null || value.Length == 0 ? string.Empty : System.Text.Encoding.UTF8.GetString(value.Decrypt());
+    }
+
     public static AesManaged GetConfiguredAesManaged(Rfc2898DeriveBytes pdb = null)
     {
         var aes = new AesManaged();
@@ -53,7 +69,8 @@ public static class CryptographyExtensions
 
     private static Rfc2898DeriveBytes GetDeriveBytes()
     {
-        return new Rfc2898DeriveBytes("ENCRYPTION_PASSWORD_PLACEHOLDER",
+        // The password is a setting of the host program (appSettings "ExportEncryptionPassword"), not code.
+        return new Rfc2898DeriveBytes(System.Configuration.ConfigurationManager.AppSettings["ExportEncryptionPassword"] ?? string.Empty,
             new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 });
     }
 

@@ -152,6 +152,14 @@ namespace Calretec.ExpertEstimation.Extensions
 		}
 
 		/// <summary>
+		/// True when every one of the given values is among the items (the items may hold more).
+		/// </summary>
+		public static bool ContainsAll<T>(this IEnumerable<T> items, IEnumerable<T> values)
+		{
+			return items != null && !values.Except(items).Any();
+		}
+
+		/// <summary>
 		/// Queries a <see cref="System.Collections.Generic.IEnumerable{T}"/> to determine whether any element's case
 		/// insensitive string property is equal to the comparison string.
 		/// </summary>
@@ -356,6 +364,16 @@ namespace Calretec.ExpertEstimation.Extensions
 			// Pairs are compared by position, so the same items in a different order are not
 			// equivalent.
 			return (first.Count == second.Count) && first.Zip(second, (f, s) => new Tuple<TFirst, TSecond>(f, s)).All(pair => comparer(pair.Item1, pair.Item2));
+		}
+
+		/// <summary>
+		/// Determines whether two arrays hold equal items in the same order. Two nulls are equal; one null is not.
+		/// </summary>
+		public static bool IsEqualTo<T>(this T[] x, T[] y)
+		{
+			if (ReferenceEquals(x, y)) return true;
+			if (x is null || y is null) return false;
+			return x.SequenceEqual(y);
 		}
 
 		/// <summary>

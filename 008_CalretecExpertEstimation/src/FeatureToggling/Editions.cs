@@ -25,6 +25,8 @@ namespace Calretec.ExpertEstimation.FeatureToggling
         /// room for nine more editions before All needs to widen.
         /// </summary>
         All = 65535,
-        Professional = 1 << 7
+        Professional = 1 << 7,
+        Advanced = 1 << 8,
+        ApplicationWithAnalytics = 1 << 9
     }
 }

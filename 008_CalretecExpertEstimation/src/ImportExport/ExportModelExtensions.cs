@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.ImportExport
         /// not be null.
         /// </summary>
         public static IEnumerable<System.ComponentModel.DataAnnotations.ValidationResult> Validate(
-            ProjectExportModel model
+            this ProjectExportModel model
         )
         {
             var results = new List<System.ComponentModel.DataAnnotations.ValidationResult>();

@@ -127,5 +127,10 @@ namespace Calretec.ExpertEstimation.Interfaces
         /// Gets overhead margin escalation total for resources without sell rates.
         /// </summary>
         decimal OverheadEscalationMarginFromResourcesWithoutSellRates { get; }
+
+        /// <summary>
+        /// Gets the total of each margin over the resource types, keyed by margin id.
+        /// </summary>
+        System.Collections.Generic.Dictionary<System.Guid, decimal> CalculateTotalMargins();
     }
 }

@@ -15,7 +15,8 @@ namespace Calretec.ExpertEstimation.Security
         /// An array of characters that may be used as shared secrets in HOTP generation.  The
         /// specification recommends a minimum size of 128 bits (about a 20-character string).
         /// </summary>
-        public static readonly byte[] SharedSecret = Encoding.ASCII.GetBytes("HOTP_SHARED_SECRET_PLACEHOLDER");
+        // The secret is a setting of the host program (appSettings "HotpSharedSecret"), not code.
+        public static readonly byte[] SharedSecret = Encoding.ASCII.GetBytes(System.Configuration.ConfigurationManager.AppSettings["HotpSharedSecret"] ?? string.Empty);
 
         /// <summary>
         /// Generates a new one-time password using the HOTP algorithm documented in RFC 4226

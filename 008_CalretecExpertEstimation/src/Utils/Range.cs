@@ -44,6 +44,12 @@ namespace Calretec.ExpertEstimation.Utils
 			get => EqualityComparer<T>.Default.Equals(_start, _end);
 		}
 
+		/// <summary>True when the value lies between Start and End, both included.</summary>
+		public bool Contains(T value)
+		{
+			return value.CompareTo(_start) >= 0 && value.CompareTo(_end) <= 0;
+		}
+
 		public override bool Equals(object obj)
 		{
 			// A null object is never equal, since a struct instance is never null.

@@ -80,7 +80,7 @@ namespace Calretec.ExpertEstimation.Utils
 		/// <param name="operation">The operation</param>
 		/// <param name="cancellationToken">The option CancellationToken.</param>
 		/// <returns>A list of the results</returns>
-		public static IEnumerable<TResult> ExecuteAsParallelForEachWithResult<TSource, TResult>(IEnumerable<TSource> source, Func<TSource, TResult> operation, CancellationToken? cancellationToken = default)
+		public static IEnumerable<TResult> ExecuteAsParallelForEachWithResult<TSource, TResult>(this IEnumerable<TSource> source, Func<TSource, TResult> operation, CancellationToken? cancellationToken = default)
 		{
 			// Results land in completion order, not in source order.
 			var resultQueue = new ConcurrentQueue<TResult>();
@@ -109,7 +109,7 @@ namespace Calretec.ExpertEstimation.Utils
 		/// <param name="operation">The operation</param>
 		/// <param name="cancellationToken">The option CancellationToken.</param>
 		/// <returns>A list of the results</returns>
-		public static void ExecuteAsParallelForEach<TSource>(IEnumerable<TSource> source, Action<TSource> operation, CancellationToken? cancellationToken = default)
+		public static void ExecuteAsParallelForEach<TSource>(this IEnumerable<TSource> source, Action<TSource> operation, CancellationToken? cancellationToken = default)
 		{
 			try
 			{

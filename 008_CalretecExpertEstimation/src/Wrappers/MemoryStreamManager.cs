@@ -25,5 +25,20 @@ namespace Calretec.ExpertEstimation.Wrappers
         {
             return (RecyclableMemoryStream)Manager.GetStream(data);
         }
+
+        /// <summary>
+        /// A stream from the pool holding a copy of the given blocks one after another, positioned
+        /// at the start.
+        /// </summary>
+        public static RecyclableMemoryStream GetRecyclableMemoryStreamInstance(byte[][] data)
+        {
+            var stream = GetRecyclableMemoryStreamInstance();
+            foreach (var block in data)
+            {
+                stream.Write(block, 0, block.Length);
+            }
+            stream.Position = 0;
+            return stream;
+        }
     }
 }

@@ -15,7 +15,7 @@ using System.Threading;
 
 namespace Calretec.ExpertEstimation.Domain.CalculationContexts
 {
-    public class EscalationCalculationContext : IEscalationCalculationContext
+    public class EscalationCalculationContext : IEscalationCalculationContext, IResourceCalculationResultCalculatorContext
     {
         private readonly Dictionary<Guid, IUpdatableResourceFolder> _foldersById;
         private readonly Dictionary<Guid, ICashFlowScenarioResourceNodeEscalationOptions> _nodeEscOptionsById;

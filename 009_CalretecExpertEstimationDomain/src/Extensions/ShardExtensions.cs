@@ -36,7 +36,7 @@ namespace Calretec.ExpertEstimation.Domain.Extensions
         {
             // The property is looked up on the interface type passed in, so owner must implement
             // that interface.
-            var result = (ISet<Guid>)type.GetProperty(nameof(IShardOwner<IInitiallyCompleteable>.ShardIds)).GetValue(owner);
+            var result = (ISet<Guid>)type.GetProperty("ShardIds").GetValue(owner);
 
             return result;
         }

@@ -403,7 +403,7 @@ namespace Calretec.ExpertEstimation.Domain.Repositories
             {
                 // The clone is kept in _tempWriteAggregate so repeated requests from the same
                 // calculation get the same instance.
-                _tempWriteAggregate = AggregateCloner.CloneAggregate(_writeAggregate as TAggregate);
+                _tempWriteAggregate = AggregateCloner.CloneAggregate(_writeAggregate as TAggregate, original: null, dirtyShardIds: null);
                 return (TAggregate)_tempWriteAggregate;
             }
 

@@ -656,7 +656,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
           if (options == CostEstimatesToShow.All) return true;
 
           // user has chosen to leave out excluded lines
-          if (options == CostEstimatesToShow.Excluded && !ce.IsExcluded) return true;
+          if (options == CostEstimatesToShow.AllExceptExcluded && !ce.IsExcluded) return true;
 
           // user has chosen to export summary lines
           if (options == CostEstimatesToShow.Summary && ce.IsSummaryLine) return true;

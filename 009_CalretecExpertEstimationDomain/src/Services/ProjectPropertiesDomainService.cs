@@ -505,7 +505,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
 		/// </summary>
 		public ValidateAllLinkedProjectsResponse ValidateAllLinkedProjects(Guid projectId)
 		{
-			var project = _projectScheduleQueryDomainService.GetProjects(projectId).FirstOrDefault();
+			var project = _projectScheduleQueryDomainService.GetProjects(new[] { projectId }).FirstOrDefault();
 
 			if (project == null)
 			{

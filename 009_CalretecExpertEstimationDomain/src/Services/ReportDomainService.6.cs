@@ -27,10 +27,10 @@ namespace Calretec.ExpertEstimation.Domain.Services
 
             var carbonProfile = _carbonProfileRepository.GetForRead(projectId, false);
 
-            // Ids with no matching factor in the profile are passed to TryGetMany and do not fail
+            // Ids with no matching factor in the profile are skipped and do not fail
             // the lookup here.
-            var selectedFactors = CarbonFactorDto.Create(carbonProfile.FactorsById
-                .TryGetMany(factorIds))
+            var selectedFactors = CarbonFactorDto.Create(factorIds
+                .Where(carbonProfile.FactorsById.ContainsKey).Select(id => carbonProfile.FactorsById[id]))
                 .OrderBy(item => item.Grouping)
                 .ThenBy(item => item.Name);
 

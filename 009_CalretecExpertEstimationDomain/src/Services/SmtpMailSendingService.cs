@@ -55,8 +55,8 @@ namespace Calretec.ExpertEstimation.Domain.Services
                         settings.MailPort,
                         securityOption);
 
-                    // Authentication is always NTLM against host:port, built from the same
-                    // settings used to connect.
+                    // Authentication is always NTLM, with the user name and password from the
+                    // same settings used to connect.
                     if (!client.IsAuthenticated)
                     {
                         var credentials = new NetworkCredential(settings.MailUsername,
@@ -67,9 +67,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
                             credentials.Domain,
                             credentials.UserName);
                         client.Authenticate(
-                            MailKit.Security.SaslMechanism.Create("NTLM",
-                                new Uri($"{settings.MailHost}:{settings.MailPort}"),
-                                credentials));
+                            MailKit.Security.SaslMechanism.Create("NTLM", credentials));
                     }
 
                     client.Send(message);

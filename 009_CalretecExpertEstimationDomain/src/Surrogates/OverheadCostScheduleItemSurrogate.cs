@@ -193,7 +193,7 @@ namespace Calretec.ExpertEstimation.Domain.Surrogates
                     value.CostEstimateId,
                     value.ItemWeighting,
                     value.TotalPercentageAllocated,
-                    value.DirectCostScheduleAllocations,
+                    value.DirectCostScheduleAllocations?.ToDictionary(a => a.Key, a => a.Value),
                     value.ParentId,
                     value.EffectiveParentId,
                     value.EstimatedQuantity,

@@ -352,7 +352,7 @@ namespace Calretec.ExpertEstimation.Domain.Surrogates
                 projectMessageSettings: (Entities.ProjectAggregate.ProjectMessageSettings)value.ProjectMessageSettings,
                 enforceUppercaseResourceNames: value.EnforceUppercaseResourceNames,
                 isArchived: value.IsArchived,
-                resourceLastModifiedAgeLimit: value.ResourceLastModifiedAgeLimit?.ToDictionaryWithCapacity(i => i.Key, i => i.Value) ?? new Dictionary<ResourceType, int?>(),
+                resourceLastModifiedAgeLimits: value.ResourceLastModifiedAgeLimit?.ToDictionaryWithCapacity(i => i.Key, i => i.Value) ?? new Dictionary<ResourceType, int?>(),
                 allowReadOnlyAccess: value.AllowReadOnlyAccess)
                     { Id = value.Id, Version = value.Version};
         }

@@ -94,7 +94,7 @@ namespace Calretec.ExpertEstimation.Domain.Surrogates
 					value.UtcCreatedDate,
 					value.Name,
 					value.Description,
-					value.Results,
+					(SavePointValues)value.Results,
 					value.AttachmentId,
 					value.AttachmentByteLength,
 					value.AttachmentIncludesSavePoints)

@@ -68,10 +68,10 @@ namespace Calretec.ExpertEstimation.Domain.Surrogates
 
 			return
 				new SavePointValues(
-					value.CostResults,
-					value.MarginResults,
-					value.ProjectResults,
-					value.MetricResults);
+					(SavePointEstimatedCostResults)value.CostResults,
+					(SavePointMarginResults)value.MarginResults,
+					(SavePointProjectResults)value.ProjectResults,
+					(SavePointMetricResults)value.MetricResults);
 		}
 	}
 }

@@ -7,7 +7,6 @@ using System.Windows;
 using DevExpress.Xpf.Printing.PreviewControl;
 using DevExpress.XtraPrinting;
 using Calretec.ExpertEstimation.Modules.Reports.Interfaces;
-using Calretec.ExpertEstimation.Modules.Reports.Misc;
 using Calretec.ExpertEstimation.ClientInfrastructure.Annotations;
 using DevExpress.XtraReports.UI;
 using Calretec.ExpertEstimation.Extensions;

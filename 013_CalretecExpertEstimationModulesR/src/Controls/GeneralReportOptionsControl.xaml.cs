@@ -4,8 +4,6 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Misc;
-using Calretec.ExpertEstimation.Modules.Reports.Print;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Controls
 {

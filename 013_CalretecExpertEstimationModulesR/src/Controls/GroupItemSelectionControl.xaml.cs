@@ -1,11 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using Calretec.ExpertEstimation.MaterialModule.Models.Box;
-using Calretec.ExpertEstimation.MaterialModule.Models.Building;
-using Calretec.ExpertEstimation.MaterialModule.ViewModels;
-using Calretec.ExpertEstimation.MaterialModule.ViewModels.Box;
-using Calretec.ExpertEstimation.MaterialModule.ViewModels.Building;
 using Button = System.Windows.Controls.Button;
 using UserControl = System.Windows.Controls.UserControl;
 

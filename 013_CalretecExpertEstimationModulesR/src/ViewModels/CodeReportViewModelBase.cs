@@ -1,6 +1,7 @@
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Calculations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Codes;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Extensions;

@@ -7,7 +7,6 @@ using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Utils;
 using Calretec.ExpertEstimation.Server.WindowsService;
-using Calretec.ExpertEstimation.Server.Extensions;
 
 namespace Calretec.ExpertEstimation.Server.Database
 {
@@ -59,7 +58,7 @@ namespace Calretec.ExpertEstimation.Server.Database
             var projectScheduleRepo = scope.Resolve<IProjectScheduleRepository>().GetForRead();
             var calculationRepo = scope.Resolve<IProjectCalculationsRepository>();
             var projectsInfo = projectScheduleRepo.ProjectMetadata.Keys
-                .Select(p => calculationRepo.GetForRead(p, evictAfterPolicyRun: false)).WithoutNullElements().ToArray();
+                .Select(p => calculationRepo.GetForRead(p, doNotCache: false)).WithoutNullElements().ToArray();
 
             // With nothing to schedule, return before logging so an empty store leaves no
             // scheduling message.

@@ -10,7 +10,6 @@ using Serilog;
 using Calretec.ExpertEstimation.Domain.Services.ImportExport;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Server.WindowsService;
-using Calretec.ExpertEstimation.Server.Extensions;
 
 namespace Calretec.ExpertEstimation.Server.Database
 {

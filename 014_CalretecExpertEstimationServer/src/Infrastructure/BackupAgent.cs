@@ -92,7 +92,7 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
                             waitCount, timeSpan);
                     }).HasValue == false)
             {
-                throw new Exceptions.ExpertEstimationException(
+                throw new global::Calretec.ExpertEstimation.Exceptions.ExpertEstimationException(
                     "The Ready event was not able to be acquired because it was already closed.");
             }
 
@@ -262,7 +262,7 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
                     // File.Create truncates any existing file of the same name.
                     using (var file = File.Create(fileFullPath))
                     {
-                        importExportService.ExportToStream(file, projectId);
+                        importExportService.ExportToStream(file, projectId, null, true, true, true);
                         Log.Debug("[BA] - Backup - {ProjectName} - Writing to file", project.Name);
                         Log.Debug("[BA] - Backup - {ProjectName} - Finished", project.Name);
                     }

@@ -73,7 +73,7 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
                             Tag, waitCount, timeSpan);
                     }).HasValue == false)
             {
-                throw new Exceptions.ExpertEstimationException(
+                throw new global::Calretec.ExpertEstimation.Exceptions.ExpertEstimationException(
                     "The Ready event was not able to be acquired because it was already closed.");
             }
 
@@ -97,7 +97,7 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
             // assemblies are kept.
             return allContexts.Where(
                     context => !context.IsInterface && !context.IsAbstract &&
-                               context.IsAssignableTo<Calculations.Contexts.ICalculationContext>())
+                               context.IsAssignableTo<global::Calretec.ExpertEstimation.Calculations.Contexts.ICalculationContext>())
                 .ToArray();
         }
 

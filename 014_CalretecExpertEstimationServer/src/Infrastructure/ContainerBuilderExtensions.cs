@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Reflection;
 using Autofac;
-using Calretec.ExpertEstimation.Domain.DomainServices;
 
 namespace Calretec.ExpertEstimation.Server.Infrastructure
 {

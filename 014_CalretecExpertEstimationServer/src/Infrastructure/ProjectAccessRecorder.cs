@@ -130,8 +130,8 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
 
             _readyEvent.Reset();
             ServerTaskHelpers.RunAndCatchExceptions(DoUpdate,
-                onSuccess: t => Reset(false),
-                onFailure: t => Reset(true));
+                continueWith: t => Reset(false),
+                actionExceptionAction: t => Reset(true));
         }
 
         private void Subscribe()

@@ -21,7 +21,6 @@ using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.S
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SpreadPoolStrategies;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.PoolValueRemovalStrategies;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.UnitQuantitiesCombiner;
-using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Spread;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Steps;
 using Calretec.ExpertEstimation.Calculations;
 using Calretec.ExpertEstimation.Calculations.Calculators;
@@ -33,12 +32,10 @@ using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalcul
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCalculator.Calculators;
 using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.MetricCalculationResultsAggregate;
-using Calretec.ExpertEstimation.Domain.Entities.PaymentMilestoneAggregation;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplatesAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.TakeOffSetAggregate;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CodeFlowCalculator;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CostFlow;
-using Calretec.ExpertEstimation.Domain.Services.Calculators.Resource.ResourceValueSources;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.Helpers;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.HeadingValue;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.Nominations.NominationTotalValueCalculator;
@@ -61,14 +58,8 @@ using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.S
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.TotalAllocatedResourceUsage;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SpreadCarbonFactors;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.RoundingCalculator;
-using Calretec.ExpertEstimation.Domain.Services.Calculators.CostFlow.CashFlow;
-using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.Helpers.ResourceValueSources;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.ItemSetCalculatorStrategies;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.ItemCalculationFinaliserStrategies;
-using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.ResourceTypeDistribution.ResourceTypeDistributionCalculator;
-using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SpreadAllocations.ResourceTypesForItemSelectors;
-using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SpreadAllocations.SpreadAllocationInitialisers;
-using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculators.SpreadAllocations.SpreadAllocationsSumResourceTypes;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Services.Calculators.Resource;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculator.CostPaymentLag;

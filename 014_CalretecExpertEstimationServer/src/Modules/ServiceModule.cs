@@ -5,9 +5,7 @@ namespace Calretec.ExpertEstimation.Server.Modules
   using Autofac;
 
   using Calretec.ExpertEstimation.Domain.Interfaces;
-  using Calretec.ExpertEstimation.Domain.Logging;
   using Calretec.ExpertEstimation.Domain.Security;
-  using Calretec.ExpertEstimation.Domain.Security.PrivilegeAttributes;
   using Calretec.ExpertEstimation.Domain.Services;
   using Calretec.ExpertEstimation.Server.Features;
   using Calretec.ExpertEstimation.Server.Features.Bots.ConversationBot;

@@ -6,7 +6,6 @@ using System.ServiceModel.Description;
 using Autofac.Integration.Wcf;
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Domain;
-using Calretec.ExpertEstimation.Serialisers;
 using Calretec.ExpertEstimation.Server.WindowsService;
 using Serilog;
 

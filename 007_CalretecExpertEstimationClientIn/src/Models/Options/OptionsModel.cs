@@ -18,6 +18,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Options
             ConflictResolutionOptions = new ConflictResolutionOptionsModel();
             DisplayRoundings = new DisplayRoundings();
             DisplayOptions = new DisplayOptionsModel();
+            ReportOptions = new ReportOptionsModel();
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -40,5 +41,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Options
         public DisplayRoundings DisplayRoundings { get; set; }
 
         public DisplayOptionsModel DisplayOptions { get; set; }
+
+        public ReportOptionsModel ReportOptions { get; set; }
     }
 }

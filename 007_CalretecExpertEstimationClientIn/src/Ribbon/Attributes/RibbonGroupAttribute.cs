@@ -14,6 +14,20 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes
             Order = order;
         }
 
+        /// <summary>
+        /// First in its group (order 0).
+        /// </summary>
+        public RibbonGroupAttribute(RibbonGroup ribbonGroup) : this(ribbonGroup, 0)
+        {
+        }
+
+        /// <summary>
+        /// Placed on the given line of its group; the line is the order.
+        /// </summary>
+        public RibbonGroupAttribute(RibbonGroup ribbonGroup, RibbonGroupLinePosition linePosition) : this(ribbonGroup, (int)linePosition)
+        {
+        }
+
         public RibbonGroup RibbonGroup { get; set; }
         public int Order { get; set; }
     }

@@ -52,6 +52,7 @@ namespace Calretec.ExpertEstimation.WebServices.Messages
     [ProtoInclude(290010, typeof(UserOpenedProjectMessage))]
     [ProtoInclude(300010, typeof(ProjectIsArchivedChangedMessage))]
     [ProtoInclude(310010, typeof(Security.UserRenamedServerMessage))]
+    [ProtoInclude(320010, typeof(NodeInheritanceChangedMessage))]
     public abstract class Message : IMessage
     {
         #region Constructors

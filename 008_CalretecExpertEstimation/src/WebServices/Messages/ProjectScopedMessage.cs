@@ -395,6 +395,10 @@ namespace Calretec.ExpertEstimation.WebServices.Messages
     [ProtoInclude(480, typeof(ProjectEscalationOptionsChangedMessage))]
     [ProtoInclude(481, typeof(SubcontractorComparisons.SubcontractorItemQuotersRateChangedMessage))]
     [ProtoInclude(482, typeof(Resource.ResourceResultsCalculatedBroadcastMessage))]
+    [ProtoInclude(483, typeof(Codes.CodeAllocatedResourceRenamedMessage))]
+    [ProtoInclude(484, typeof(CostEstimate.CostEstimateLineResourceChangedMessage))]
+    [ProtoInclude(485, typeof(GlobalDefines.GlobalDefinesAddedMessage))]
+    [ProtoInclude(486, typeof(Matrix.MatrixAttributesUpdatedMessage))]
     public abstract class ProjectScopedMessage : Message
     {
         #region Constructors

@@ -47,5 +47,12 @@ namespace Calretec.ExpertEstimation.WebServices.TakeOff
         [DataMember]
         [ProtoMember(8)]
         public TakeOffLineAttributeDto[] Attributes { get; set; } = Array.Empty<TakeOffLineAttributeDto>();
+
+        /// <summary>
+        /// The line's calculated total as the sender worked it out; null when the line has none.
+        /// </summary>
+        [DataMember]
+        [ProtoMember(9)]
+        public decimal? Total { get; set; }
     }
 }

@@ -215,7 +215,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate
                 applyToItemType,
                 marginType,
                 marginValue,
-                isStockCode: false,
+                isQuoted: false,
                 hasPrecedingPageBreak));
         }
 
@@ -308,7 +308,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate
                     applyToItemType,
                     marginType,
                     marginValue,
-                    isStockCode: false,
+                    isQuoted: false,
                     hasPrecedingPageBreak));
         }
 

@@ -70,7 +70,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.EscalationAggregate
             var itemsResults = ActivityResults.SelectMany(a => a.Value.ItemEscalationResults)
                 .Where(i => ids.Contains(i.Key)).Select(i => i.Value);
 
-            return new EscalatedResourceValue(itemsResults.Select(i => i.ResourceEscalationValues));
+            return new EscalatedResourceValue(itemsResults.Select(i => i.ResourceEscalationValues).ToArray());
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.EscalationAggregate
         {
             get
             {
-                return new EscalatedResourceValue(ActivityResults.Values.Select(ier => ier.SummarisedResourceEscalationValues));
+                return new EscalatedResourceValue(ActivityResults.Values.Select(ier => ier.SummarisedResourceEscalationValues).ToArray());
             }
         }
     }

@@ -42,9 +42,9 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplates
             CalculationSheet = new ResourceCalculationSheet();
             TemplateCalendar = new TemplateCalendar();
             TemplateCalendar.InsertLine(
-                id: Guid.NewGuid(),
+                lineId: Guid.NewGuid(),
                 lineNumber: 1,
-                penaltyRateClassificationValues: new Dictionary<Guid, decimal>{{ penaltyRateClassification.Id, decimal.Zero }});
+                classificationValues: new Dictionary<Guid, decimal>{{ penaltyRateClassification.Id, decimal.Zero }});
         }
 
         /// <summary>

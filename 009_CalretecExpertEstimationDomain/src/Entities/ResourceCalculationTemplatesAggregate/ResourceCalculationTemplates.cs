@@ -55,7 +55,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplates
 
             _items.Add(newItem);
 
-            DomainFacts.Raise(new ResourceCalculationTemplatesAdded(projectId, newItem));
+            DomainFacts.Raise(new ResourceCalculationTemplatesAdded(projectId, new[] { newItem }));
 
             return newItem;
         }
@@ -74,7 +74,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplates
 
             _items.Add(newResource);
 
-            DomainFacts.Raise(new ResourceCalculationTemplatesAdded(projectId, newResource));
+            DomainFacts.Raise(new ResourceCalculationTemplatesAdded(projectId, new[] { newResource }));
 
             return newResource;
         }
@@ -103,7 +103,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplates
 
             _items.Add(newTemplate);
 
-            DomainFacts.Raise(new ResourceCalculationTemplatesAdded(projectId, newTemplate));
+            DomainFacts.Raise(new ResourceCalculationTemplatesAdded(projectId, new[] { newTemplate }));
 
             return newTemplate;
         }

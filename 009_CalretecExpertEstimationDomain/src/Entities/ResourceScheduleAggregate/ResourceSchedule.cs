@@ -269,7 +269,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
                     description,
                     code, unit, state, baseRate, sellRate, rateAdjustment, taxImpost, appliedFactor, supplier,
                     unitsPerDay, quotationComparisonId, isQuotedRate, currencyCode: currencyCode,
-                    templateId: templateId, unitsPerUnit,
+                    resourceTemplateId: templateId, unitsPerUnit,
                     automaticFormula, baseRateExcelCellIdentifier, sellRateExcelCellIdentifier, projectSource, userColumnValues, carbonProfileAllocations));
         }
 
@@ -287,7 +287,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
             folderId = AssignToCategoryFolder(resourceType, folderId);
             return DoAdd(name,
                 () => new BaseResource(id, name, resourceType, folderId, description, code, unit, state, baseRate, sellRate, rateAdjustment,
-                    taxImpost, appliedFactor, supplier, unitsPerDay, currencyCode: currencyCode, templateId: templateId, unitsPerUnit: unitsPerUnit,
+                    taxImpost, appliedFactor, supplier, unitsPerDay, quoteComparisonId: null, isQuotedRate: false, currencyCode: currencyCode, resourceTemplateId: templateId, unitsPerUnit: unitsPerUnit,
                     automaticFormula: automaticFormula, baseRateExcelCellIdentifier: baseRateExcelCellIdentifier,
                     sellRateExcelCellIdentifier: sellRateExcelCellIdentifier, projectSource: projectSource, userColumnValues: userColumnValues, carbonProfileAllocations: carbonProfileAllocations));
         }

@@ -22,6 +22,13 @@ namespace Calretec.ExpertEstimation.Domain.Entities.SecurityConfigurationAggrega
         /// </summary>
         internal static readonly Guid KnownId = Guid.Parse("79B75DC4-F683-4B50-A2A6-8B737B3176B3");
 
+        /// <summary>
+        /// Name of the export file the system aggregate export writes for this aggregate
+        /// (type name + ".adf"); the server's node security import reads it back.
+        /// </summary>
+        public const string FileName = nameof(NodeSecurityConfigurations);
+        public const string FileNameExtension = ".adf";
+
         private IDictionary<Guid, NodeSecurityConfiguration> _itemsById;
 
         /// <summary>

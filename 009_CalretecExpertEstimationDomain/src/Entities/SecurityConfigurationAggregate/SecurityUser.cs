@@ -37,7 +37,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.SecurityConfigurationAggrega
         /// </summary>
         public string GenerateInvitationCode()
         {
-            InvitationCode = Hotp.GenerateOneTimePassword(Hotp.SharedSecret, DateTime.Now.Ticks);
+            InvitationCode = Hotp.GenerateOneTimePassword(Hotp.SharedSecret, DateTime.Now.Ticks, codeDigits: 6, truncationOffset: -1);
             return InvitationCode;
         }
     }

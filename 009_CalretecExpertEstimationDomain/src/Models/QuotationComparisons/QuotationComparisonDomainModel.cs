@@ -137,12 +137,12 @@ namespace Calretec.ExpertEstimation.Domain.Models.QuotationComparisons
         public void AddQuotationResources(Guid projectId, IQuotationComparisonResourceDomainModel[] quotationResources, string projectBaseCurrency, Dictionary<Guid, IBaseResource> resources)
         {
             // The batch is first checked against itself, by ResourceId and then by LineNumber.
-            if (quotationResources.DetectDuplicatesInCollection(i => i.ResourceId, out HashSet<Guid> duplicateResourceIds))
+            if (DuplicateDetectionHelper.DetectDuplicatesInCollection(quotationResources, i => i.ResourceId, out HashSet<Guid> duplicateResourceIds))
             {
                 throw new QuotationComparisonDuplicateResourceIdToBeAddedException(Name);
             }
 
-            if (quotationResources.DetectDuplicatesInCollection(i => i.LineNumber, out HashSet<int> duplicateOrderNumbers))
+            if (DuplicateDetectionHelper.DetectDuplicatesInCollection(quotationResources, i => i.LineNumber, out HashSet<int> duplicateOrderNumbers))
             {
                 throw new QuotationComparisonDuplicateOrderNumbersToBeAddedException(Name);
             }
@@ -151,7 +151,7 @@ namespace Calretec.ExpertEstimation.Domain.Models.QuotationComparisons
 
             // This runs on the merged list, so a duplicate here clashes with an existing resource.
             // The message lists names found in resources; ids with no entry there are left out.
-            if (_resources.DetectDuplicatesInCollection(i => i.ResourceId, out HashSet<Guid> duplicateChoiceResourceIds))
+            if (DuplicateDetectionHelper.DetectDuplicatesInCollection(_resources, i => i.ResourceId, out HashSet<Guid> duplicateChoiceResourceIds))
             {
                 throw new QuotationComparisonResourcesWithIdsAlreadyExistingInComparisonException(Name, duplicateChoiceResourceIds.Select(id => 
                     resources.TryGetValue(id, out IBaseResource resource) ? resource.Name : null).WithoutNullElements().ToArray());
@@ -159,7 +159,7 @@ namespace Calretec.ExpertEstimation.Domain.Models.QuotationComparisons
 
             // Line numbers must stay unique across the whole comparison, not just within the
             // batch.
-            if (_resources.DetectDuplicatesInCollection(i => i.LineNumber, out HashSet<int> duplicateChoiceOrderNumbers))
+            if (DuplicateDetectionHelper.DetectDuplicatesInCollection(_resources, i => i.LineNumber, out HashSet<int> duplicateChoiceOrderNumbers))
             {
                 throw new QuotationComparisonDuplicateOrderNumbersInComparisonException(Name, duplicateChoiceOrderNumbers.ToArray());
             }

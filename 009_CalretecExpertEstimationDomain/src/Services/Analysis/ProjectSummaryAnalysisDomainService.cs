@@ -154,9 +154,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis
             var context = new AnalysisContext(
                 project: _projectRepository.GetForRead(projectId, false),
                 estimatedCosts: _estimatedCostsRepository.GetForRead(projectId, false),
-                marginResult: _marginResultsRepository.GetForRead(projectId, false),
-                marginSetting: _marginSettingsRepository.GetForRead(projectId, false),
-                scheduleCalculationResult: _directCostScheduleCalculationResultsRepository.GetForRead(projectId, false), analysisOptions);
+                marginResults: _marginResultsRepository.GetForRead(projectId, false),
+                marginSettings: _marginSettingsRepository.GetForRead(projectId, false),
+                directCostScheduleCalculationResults: _directCostScheduleCalculationResultsRepository.GetForRead(projectId, false), analysisOptions);
 
             return context;
         }

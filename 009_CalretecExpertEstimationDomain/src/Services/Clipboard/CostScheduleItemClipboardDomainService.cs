@@ -275,7 +275,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Clipboard
                 .GetCostEstimateCalculationResultsById(projectId,
                     directCostScheduleItems.Select(item => item.CostEstimateId).ToHashSet());
             var costEstimateById =
-                _directCostEstimatesQueryDomainService.GetCostEstimatesById(projectId, includeActions: false);
+                _directCostEstimatesQueryDomainService.GetCostEstimatesById(projectId);
             // The calculation results aggregate is read once for each item inside this lambda,
             // rather than being held in a variable.
             var clipboardCostScheduleItems = directCostScheduleItems.Select(directCostScheduleItem =>
@@ -288,7 +288,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Clipboard
 
             var costEstimatesById = _directCostEstimatesQueryDomainService.GetCostEstimatesById(
                 projectId,
-                costEstimateIds, includeActions: false);
+                costEstimateIds);
             var resourceNamesById =
                 _resourceScheduleRepository.GetForRead(projectId).GetResourceNamesById();
 
@@ -386,7 +386,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Clipboard
             var costEstimateResultById = _overheadCostEstimateCalculationResultsQueryDomainService
                 .GetCostEstimateCalculationResultsById(projectId);
             var costEstimateById = _overheadCostEstimatesQueryDomainService.GetCostEstimatesById(projectId,
-                overheadCostScheduleItems.Select(item => item.CostEstimateId).ToHashSet(),includeActions: false);
+                overheadCostScheduleItems.Select(item => item.CostEstimateId).ToHashSet());
             var resourceNamesById =
                 _resourceScheduleRepository.GetForRead(projectId).GetResourceNamesById();
 

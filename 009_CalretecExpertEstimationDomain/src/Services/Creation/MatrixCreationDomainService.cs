@@ -138,14 +138,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                                                                     template.CostEstimate.Mode,
                                                                     newTemplate.CostEstimate,
                                                                     resources,
-                                                                    costEstimateResourceIdsToKeep: null, //leave as null to update anyway
+                                                                    matrices: null,
                                                                     request.ResourceIdUpdateLookup,
                                                                     changedDefines,
                                                                     itemIds,
-                                                                    isAssembly: false,
-                                                                    createNewResourceEstimateAsNecessary: true, 
-                                                                    shouldUpdateCalculations: false, //done manually after all items created
-                                                                    calculationsUpdateDelta: 1.0m);
+                                                                    costEstimateLineCountMustMatchExistingData: false,
+                                                                    mapOverExistingCostEstimateLines: true, 
+                                                                    convertClipboardLinesToSourceEstimateMode: false,
+                                                                    quantityFactor: 1.0m);
                     
                     itemIdLookup.Add(itemIds);
                 }
@@ -235,15 +235,15 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                                                                         template.CostEstimate,
                                                                         template.CostEstimate.Mode,
                                                                         newTemplate.CostEstimate,
-                                                                        resources: resourceSchedule.ItemsById.Values,
-                                                                        costEstimateResourceIdsToKeep: null, //leave as null to update anyway
-                                                                        resourceIdUpdateLookup: updateRequest.ResourceIdUpdateLookup,
+                                                                        currentProjectResources: resourceSchedule.ItemsById.Values,
+                                                                        matrices: null,
+                                                                        newResourceIdByPastedResourceId: updateRequest.ResourceIdUpdateLookup,
                                                                         changedDefines,
                                                                         itemIds,
-                                                                        isAssembly: false,
-                                                                        createNewResourceEstimateAsNecessary: true, 
-                                                                        shouldUpdateCalculations: false, //done manually after all items created
-                                                                        calculationsUpdateDelta: 1.0m);
+                                                                        costEstimateLineCountMustMatchExistingData: false,
+                                                                        mapOverExistingCostEstimateLines: true, 
+                                                                        convertClipboardLinesToSourceEstimateMode: false,
+                                                                        quantityFactor: 1.0m);
                         
                         itemIdLookup.Add(itemIds);
                     }
@@ -269,7 +269,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                         if (existingItemLookup.TryGetValue(pastedItem.Name, out var existingItem))
                         {
                             // Attribute values whose key matches no attribute are dropped. With
-                            // raiseFactIfUnchanged false, a value equal to the current one raises
+                            // typeWasChanged false, a value equal to the current one raises
                             // no fact.
                             pastedItem.Attributes.Where(i => attributeIdLookup.ContainsKey(i.Key))
                                       .ForEach(attribute =>
@@ -277,9 +277,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                                                    var attributeId = attributeIdLookup[attribute.Key];
                                                    existingItem.SetAttributeValue(projectId: projectId,
                                                                                   matrixId: existingMatrix.Id,
-                                                                                  matrixAttributeId: attributeId,
+                                                                                  attributeId: attributeId,
                                                                                   value: attribute.Value,
-                                                                                  raiseFactIfUnchanged: false);
+                                                                                  typeWasChanged: false);
                                                });
                         }
                         else

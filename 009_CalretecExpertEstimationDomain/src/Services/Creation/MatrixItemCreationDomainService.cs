@@ -126,7 +126,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                     // Every new item starts with a zero value for each attribute the matrix
                     // currently has, keyed by attribute id.
                     Dictionary<Guid, decimal> attributeDict = matrix.MatrixAttributeList.Items.ToDictionary(i => i.Id, i => decimal.Zero);
-                    string itemName = _matrixItemNameCreateDomainService.MatrixItemNameGenerator(vertical, horizontal);
+                    string itemName = _matrixItemNameCreateDomainService.MatrixItemNameGenerator(vertical, horizontal, null);
                     MatrixItem newItem = new MatrixItem(matrix.Id, itemName, vertical, horizontal, templateId);
                     newItem.Attributes.AddRange(attributeDict);
                     newItems.Add(newItem);
@@ -215,7 +215,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                 }
                 else
                 {
-                    addItem.Name = addItem.Name.ToUniqueStringAlt(matrixItems);
+                    addItem.Name = addItem.Name.ToUniqueString(matrixItems);
                 }
             }
 
@@ -268,12 +268,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
         }
 
         /// <summary>
-        /// AddNew and NoConflict both count as adds; every other conflict type is handled as an
+        /// A name-only conflict (free location) and None both count as adds; every other conflict type is handled as an
         /// update of the item at the same location.
         /// </summary>
         private static bool IsPasteAdd(MatrixItemPasteRequest request)
         {
-            return request.Conflict == MatrixItemConflictType.AddNew ||
+            return request.Conflict == MatrixItemConflictType.Name ||
                    request.Conflict == MatrixItemConflictType.None;
         }
 

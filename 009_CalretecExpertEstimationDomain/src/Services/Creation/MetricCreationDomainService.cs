@@ -36,10 +36,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 
             // A fresh id is always generated here, so an id in the dto is never used.
             var metric = new MetricDomainModel(Guid.NewGuid(), uniqueName, dto.Description, dto.Minimum, dto.Maximum,
-                dto.ResultType);
+                dto.ResultType, new MetricCalculationSheetDomainModel(null));
             _metricsControllerService.Add(projectId, metric);
 
-            return new AddMetricResponse(metric.ToDto());
+            return new AddMetricResponse(MetricsDtoTranslation.ToDto(metric));
         }
 
         public ReinsertMetricsResponse ReinsertMetrics(Guid projectId, IEnumerable<MetricDto> dtos)

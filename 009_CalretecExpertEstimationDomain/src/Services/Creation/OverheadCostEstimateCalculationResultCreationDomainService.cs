@@ -30,7 +30,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 
             // The result starts with empty resource and cell usage and takes the cost estimate's
             // id, which ties it to that estimate.
-            var calculationResult = new CostEstimateCalculationResult(new ResourceUsage(), new MatrixItemUsage())
+            var calculationResult = new CostEstimateCalculationResult(new ResourceUsage(), new MatrixItemUsage(), null, 0m, 0m)
                 {Id = costEstimateId};
             calculationResultsAggregate.AddCostEstimateResult(calculationResult);
 

@@ -550,7 +550,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
         private IOverheadCostScheduleItem AddOverheadCostScheduleItem(Guid projectId, CostEstimateCalculationMode defaultEstimateMode)
         {
             var schedule = _overheadCostScheduleRepository.GetForWrite(projectId, UnitOfWork);
-            var overheadItemCostEstimate = _costEstimateCreationDomainService.CreateCostEstimate(projectId, defaultEstimateMode);
+            var overheadItemCostEstimate = _costEstimateCreationDomainService.CreateCostEstimate(projectId, defaultEstimateMode, EstimateRepresents.Total);
             var overheadItem = schedule.AddItem(overheadItemCostEstimate.Id);
             var columnIdsFromDb = _projectRepository.GetForRead(projectId).ProjectUserColumns.ScheduleUserColumns.Select(c => c.Id).ToHashSet();
             SetDefaultUserColumns(overheadItem, columnIdsFromDb);
@@ -720,7 +720,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                 item.SetEstimatedQuantity(projectId, request.EstimatedQuantity);
             }
 
-            if (request.Fields.HasAnyFlags(OverheadCostScheduleItemFields.AnticipatedRate | OverheadCostScheduleItemFields.AnticipatedTotal))
+            if ((request.Fields & (OverheadCostScheduleItemFields.AnticipatedRate | OverheadCostScheduleItemFields.AnticipatedTotal)) != 0)
             {
                 // When both anticipated flags are set, rate wins only if it has a value; otherwise
                 // the total is applied, even when only the rate flag was set.
@@ -803,7 +803,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
             for (var itemCounter = 0; itemCounter < numberToInsert; itemCounter++)
             {
                 var lineNumber = insertAtLineNumber + itemCounter;
-                var newItemCostEstimate = _costEstimateCreationDomainService.CreateCostEstimate(projectId, defaultEstimateMode);
+                var newItemCostEstimate = _costEstimateCreationDomainService.CreateCostEstimate(projectId, defaultEstimateMode, EstimateRepresents.Total);
                 var newItem = schedule.AddItem(lineNumber, newItemCostEstimate.Id);
 
                 newItem.SetParentId(projectId, parentId);

@@ -158,14 +158,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                 }
 
                 //Verify they have a Default Level property defined, directly or through UseDetailsAttribute
-                var defaultLevelProperty = messageType.GetProperty(nameof(ProjectMessage.DefaultMessageLevel));
+                var defaultLevelProperty = messageType.GetProperty("DefaultMessageLevel");
                 // The static check applies only on the UseDetails path. A directly declared
                 // DefaultMessageLevel is read with a null target and must also be static, or
                 // GetValue throws.
                 ProjectMessageLevel defaultLevel;
                 if (defaultLevelProperty == null)
                 {
-                    defaultLevelProperty = useDetails?.ProjectMessageType.GetProperty(nameof(ProjectMessage.DefaultMessageLevel));
+                    defaultLevelProperty = useDetails?.ProjectMessageType.GetProperty("DefaultMessageLevel");
                     if(defaultLevelProperty == null)
                         throw new Exception("Project Message Type {0} does not have a Default Message Level".FormatWith(messageType.Name));
 
@@ -180,14 +180,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                 }
                 
                 //Verify they have a Resource entry for Name and Resolution
-                if (!allResourceProperties.TryGetValue(messageType.Name + nameof(ProjectMessage.Name), out var name))
-                    if(useDetails == null || !allResourceProperties.TryGetValue(useDetails.ProjectMessageType.Name+nameof(ProjectMessage.Name), out name))
+                if (!allResourceProperties.TryGetValue(messageType.Name + "Name", out var name))
+                    if(useDetails == null || !allResourceProperties.TryGetValue(useDetails.ProjectMessageType.Name+"Name", out name))
                         throw new Exception("Project Message Type {0} does not have a Resource Entry for Name".FormatWith(messageType.Name));
                 
                 // The resource keys are the type name followed by "Name" or "Description", for
                 // example a type Foo needs FooName and FooDescription.
-                if (!allResourceProperties.TryGetValue(messageType.Name + nameof(ProjectMessage.Description), out var description))
-                    if(useDetails == null || !allResourceProperties.TryGetValue(useDetails.ProjectMessageType.Name + nameof(ProjectMessage.Description), out description))
+                if (!allResourceProperties.TryGetValue(messageType.Name + "Description", out var description))
+                    if(useDetails == null || !allResourceProperties.TryGetValue(useDetails.ProjectMessageType.Name + "Description", out description))
                         throw new Exception("Project Message Type {0} does not have a Resource Entry for Description".FormatWith(messageType.Name));
 
                 returnValue.Add(messageType.Name, new ProjectMessageLevelConfiguration(messageType.Name, name, description,

@@ -67,7 +67,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 
             // Without an export these stay at zero and Guid.Empty, which the save point records as
             // having no attachment.
-            long attachmentByteLength = 0;
+            int attachmentByteLength = 0;
             var attachmentId = Guid.Empty;
 
             if (request.Request.ExportProject)
@@ -82,7 +82,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                         throw ExpertEstimationExceptions.SavePointTooLargeException.CreateException(request.Request.ExportProjectIncludesSavePoints);
                     }
 
-                    _importExportDomainService.ExportToStream(recyclableMemoryStream, request.CurrentContext.ProjectId, includeSavePoints:request.Request.ExportProjectIncludesSavePoints);
+                    _importExportDomainService.ExportToStream(recyclableMemoryStream, request.CurrentContext.ProjectId, null, false, true, withProjectSavePoints:request.Request.ExportProjectIncludesSavePoints);
 
                     // ensure the length of the export itself doesn't exceed the byte (4) limit.
                     if (recyclableMemoryStream.Length > int.MaxValue)

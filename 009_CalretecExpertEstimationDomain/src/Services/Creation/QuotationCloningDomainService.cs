@@ -7,6 +7,7 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Interfaces.CostEstimates;
 using Calretec.ExpertEstimation.WebServices.QuotationComparison;
+using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Creation
 {

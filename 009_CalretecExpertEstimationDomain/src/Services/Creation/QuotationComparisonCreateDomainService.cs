@@ -17,6 +17,7 @@ using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Interfaces.CostEstimates;
 using Calretec.ExpertEstimation.ReInsert;
 using Calretec.ExpertEstimation.WebServices.QuotationComparison;
+using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Creation
 {
@@ -77,7 +78,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 
             // The fact is raised only after all lines are added, so it carries the complete
             // quoter.
-            DomainFacts.Raise(new QuotationComparisonQuotersAdded(projectId, quoteComparisonId, newQuoter));
+            DomainFacts.Raise(new QuotationComparisonQuotersAdded(projectId, quoteComparisonId, new[] { newQuoter }));
 
             var newQuoterDto = QuotationComparisonQuoterTranslation.ToDto(newQuoter);
             return new AddQuoterResponse { NewQuoter = newQuoterDto };

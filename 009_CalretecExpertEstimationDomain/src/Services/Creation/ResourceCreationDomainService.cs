@@ -149,7 +149,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 				return response;
 			}
 
-			var resourceScheduleReadOnly = _resourceScheduleRepository.GetForRead(projectId, excludeSoftDeleted: false);
+			var resourceScheduleReadOnly = _resourceScheduleRepository.GetForRead(projectId, false);
 			var resourceSchedule = _resourceScheduleRepository.GetForWrite(projectId, UnitOfWork);
 			var resourceCalcTemplates = _templatesRepository.GetForRead(projectId);
 
@@ -161,11 +161,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 			var existingResourcesByName = resourceSchedule.ItemsById.Values.ToDictionaryWithCapacity(r => r.Name);
 			var newResourceIdByPastedResourceId = new Dictionary<Guid, Guid>();
 
-			// Only NewName requests, or Replace requests whose name already exists as a group
-			// resource or as a base resource without a quoted rate, are pasted. Replace requests
+			// Only Rename requests, or Overwrite requests whose name already exists as a group
+			// resource or as a base resource without a quoted rate, are pasted. Overwrite requests
 			// for quoted-rate base resources or for names not in the schedule are dropped silently
 			// and get no id mapping.
-			var resourcePasteModels = requests.Where(r => r.NameConflictResolution == ResourceNameConflictResolution.NewName ||
+			var resourcePasteModels = requests.Where(r => r.NameConflictResolution == ResourceNameConflictResolution.Rename ||
 			                                              (existingResourcesByName.ContainsKey(r.Resource.Name) &&
 			                                               (existingResourcesByName[r.Resource.Name] is IGroupResource ||
 			                                                !((IBaseResource)existingResourcesByName[r.Resource.Name]).IsQuotedRate)))
@@ -217,7 +217,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 				.ToDictionaryWithCapacity(k => k.Key, v => v.Value.NewCostEstimateLineIdByPastedId.ToDictionaryWithCapacity(k => k.Key, kv => kv.Value));
 
 			// Inserted and updated are told apart by whether the entity's id appears among the
-			// DTOs in InsertedResources, which only NewName requests add to. Every other pasted
+			// DTOs in InsertedResources, which only Rename requests add to. Every other pasted
 			// entity is raised as updated.
 			var inserted = resourcePasteModels.Where(r => response.InsertedResources.Any(ir => ir.Value.Id == r.entity.Id)).Select(r => r.entity).ToArray();
 			if (inserted.Any())
@@ -254,7 +254,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 			var pasteRequests = clipboard.ResourceScheduleDetails.Resources.Select(r => new ResourcePasteRequestDto
 			{
 				Resource = r,
-				NameConflictResolution = ResourceNameConflictResolution.NewName
+				NameConflictResolution = ResourceNameConflictResolution.Rename
 			});
 
 			var projectSource = _projectSourceQueryDomainService.GetProjectSource(linkedProjectId);
@@ -318,7 +318,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 			//Only resources with the same name should be considered as duplicates irrespective of foldering
 			switch (request.NameConflictResolution)
 			{
-				case ResourceNameConflictResolution.Replace:
+				case ResourceNameConflictResolution.Overwrite:
 					// SingleOrDefault throws if more than one resource has this name.
 					resource = resourceSchedule.ItemsById.Values.SingleOrDefault(r => r.Name == request.Resource.Name);
 
@@ -346,7 +346,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 					result.UpdatedResources.Resources.Add(_resourceClipboardDomainService.ToClipboardModel<ResourceClipboardModel>(projectId, resource, resource.ProjectSource ?? _projectSourceQueryDomainService.GetProjectSource(projectId)));
 
 					break;
-				case ResourceNameConflictResolution.NewName:
+				case ResourceNameConflictResolution.Rename:
 					// The new name is made unique against every name in the schedule with a
 					// case-sensitive comparison. That list is read again on each request, so names
 					// added earlier in this paste are included.
@@ -376,7 +376,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 			}
 
 			// An empty code stays null. A code equal to the resource's current code is kept as is,
-			// which lets a Replace keep its own code. Any other code is made unique against the
+			// which lets an Overwrite keep its own code. Any other code is made unique against the
 			// codes already in the schedule and those taken earlier in this paste, ignoring case.
 			var resourceCode = string.IsNullOrEmpty(request.Resource.Code) ? null : request.Resource.Code == resource.Code ? request.Resource.Code : request.Resource.Code.ToUniqueString(existingCodes, StringComparison.CurrentCultureIgnoreCase);
 
@@ -438,12 +438,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 			var context = _resourceDtoDomainService.GetContext(projectId);
 			switch (request.NameConflictResolution)
 			{
-				case ResourceNameConflictResolution.NewName:
+				case ResourceNameConflictResolution.Rename:
 					// The key is the pasted name, not the unique name, so two pasted resources
 					// with the same name make Add throw.
 					result.InsertedResources.Add(request.Resource.Name, _resourceDtoDomainService.ToDto(projectId, resource, context));
 					break;
-				case ResourceNameConflictResolution.Replace:
+				case ResourceNameConflictResolution.Overwrite:
 					break;
 			}
 

@@ -56,9 +56,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
         public PasteTakeOffSetsResponse PasteTakeOffSets(Guid projectId, System.Collections.Generic.IEnumerable<TakeOffSetPasteRequest> models)
         {
             var pasteToTakeOffSets = _takeOffSetRepository.GetForWrite(projectId, UnitOfWork);
-            // Only requests marked MergeWithExisting are pasted; any other resolution is skipped
+            // Only requests marked KeepBoth are pasted; any other resolution is skipped
             // and its id is absent from the response.
-            var takeOffsToBeUpdated = models.Where(r => r.Resolution == ConflictResolution.MergeWithExisting).Select(r => {
+            var takeOffsToBeUpdated = models.Where(r => r.Resolution == ConflictResolution.KeepBoth).Select(r => {
                 // A fresh id map per pasted set links the attributes' new ids to the take-off that
                 // refers to them.
                 var takeOffAttributeIdMapping = new System.Collections.Generic.Dictionary<Guid, Guid>();

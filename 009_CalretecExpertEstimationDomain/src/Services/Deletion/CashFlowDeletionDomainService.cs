@@ -111,7 +111,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Deletion
                 {
                     Scenario = s,
                     Activities = s.Flatten()
-                        .Where(a => a.CostScheduleItemId.HasValue && costScheduleItemIds.Contains(a.CostScheduleItemId.Value))
+                        .Where(a => costScheduleItemIds.Any(id => a.DirectCostAllocations.ContainsKey(id) || a.OverheadCostAllocations.ContainsKey(id)))
                         .ToArray()
                 })
                 .ToArray();

@@ -28,7 +28,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Deletion
         /// </summary>
         public bool DeleteItemNote(Guid projectId, Guid[] noteIds)
         {
-            ItemNotes notes = _itemNotesRepository.GetForWrite(projectId, UnitOfWork);
+            var notes = _itemNotesRepository.GetForWrite(projectId, UnitOfWork);
 
             return noteIds.All(noteId => notes.RemoveItemNote(noteId, projectId));
         }
@@ -47,7 +47,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Deletion
                 throw new ExpertEstimationException("A Note cannot be removed if it is currently referenced by another item.");
             }
 
-            ItemNotes notes = _itemNotesRepository.GetForWrite(projectId, UnitOfWork);
+            var notes = _itemNotesRepository.GetForWrite(projectId, UnitOfWork);
             IItemNote itemNote = notes.Notes.FirstOrDefault(n => n.Id == noteIdToRemove);
             if (itemNote == null)
             {

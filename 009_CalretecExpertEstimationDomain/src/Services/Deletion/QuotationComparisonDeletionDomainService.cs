@@ -12,6 +12,7 @@ using Calretec.ExpertEstimation.Exceptions.Resources;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.WebServices.QuotationComparison;
+using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Deletion
 {

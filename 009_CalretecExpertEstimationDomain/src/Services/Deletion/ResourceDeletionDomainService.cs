@@ -62,7 +62,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Deletion
             // set, which RecursiveDelete then reads through Count.
             if (deletedResources.Any())
             {
-                response.ReInsertModels = deletedResources.Select(r => r.ToReInsertModel(currencyProperties)).ToList();    
+                response.ReInsertModels = deletedResources.Select(r => ResourceTranslation.ToReInsertModel(r, currencyProperties)).ToList();    
             }
 
             return response;
@@ -110,8 +110,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Deletion
 
             // Sorted by ancestor/descendant order so that a requested folder nested inside another
             // requested folder is handled consistently with its ancestor.
-            var folders = resourceSchedule.CategoryFolders.Where(r => ids.Contains(r.Id))
-                .ToList().SortFoldersByAncestorDescendantOrder();
+            var folders = ResourceCategoryFolderExtensions.SortFoldersByAncestorDescendantOrder(resourceSchedule.CategoryFolders.Where(r => ids.Contains(r.Id))
+                .ToList());
 
             var allDescendants = new HashSet<IResourceFolder>();
 

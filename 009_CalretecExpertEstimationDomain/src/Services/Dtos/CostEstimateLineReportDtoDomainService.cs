@@ -111,7 +111,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
                 Total = totalPrice,
                 ReferencedDefines = referencedDefines.IsNullOrEmpty()
                     ? new()
-                    : referencedDefines.ToDictionaryWithCapacity(k => k.Key, v => new ReferencedDefineDto(v.Value)),
+                    : referencedDefines.ToDictionaryWithCapacity(k => k.Key, v => new ReferencedDefineDto(v.Value.Scope, v.Value.Name, v.Value.Description, v.Value.Reference, v.Value.Value)),
                 Tags = costEstimateLine.Tags,
                 MatrixIdentifier = costEstimateLine.MatrixItemIdentifier
             };

@@ -170,7 +170,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
                 ReferencedDefines = calculationResult?.ReferencedDefines == null
                     ? new Dictionary<string, ReferencedDefineDto>()
                     : calculationResult.ReferencedDefines.ToDictionaryWithCapacity(k => k.Key,
-                        v => new ReferencedDefineDto(v.Value)),
+                        v => new ReferencedDefineDto(v.Value.Scope, v.Value.Name, v.Value.Description, v.Value.Reference, v.Value.Value)),
                 CarbonFactorUsage = calculationResult?.CarbonFactorUsage
             };
 

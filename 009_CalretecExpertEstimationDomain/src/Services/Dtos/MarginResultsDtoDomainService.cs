@@ -20,8 +20,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
             return new ProjectSummaryReportMarginResultsDto
                    {
                        ProjectTotal = results.ProjectTotal,
-                       CorporateMargin = results.CorporateMargin,
-                       OverallMargin = results.OverallMargin,
+                       MarginResults = results.CalculateTotalMargins(),
                        DirectMarginFromResourcesWithoutSellRates = results.DirectMarginFromResourcesWithoutSellRates,
                        OverheadMarginFromResourcesWithoutSellRates = results.OverheadMarginFromResourcesWithoutSellRates,
                        MarginTotalFromResourcesWithSellRates = results.MarginTotalFromResourcesWithSellRates,

@@ -27,14 +27,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
         }
 
         /// <summary>
-        /// Only the Matrix attribute type maps to MatrixAttribute; every other value, including
+        /// Only the Input attribute type maps to MatrixInputAttribute; every other value, including
         /// types added later, falls back to TakeOff.
         /// </summary>
         private static DefineType GetAttributeType(MatrixAttributeType attributeType)
         {
             switch (attributeType)
             {
-                case MatrixAttributeType.Matrix:
+                case MatrixAttributeType.Input:
                     return DefineType.MatrixInputAttribute;
             }
             return DefineType.TakeOff;

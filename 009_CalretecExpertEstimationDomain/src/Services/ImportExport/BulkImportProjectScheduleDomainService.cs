@@ -81,7 +81,7 @@ public sealed class BulkImportProjectScheduleDomainService
     {
         lock (_lock)
         {
-            _project.Add(new ProjectMetadata(project.Id, project.Name, project.FolderId, Deleted: null));
+            _project.Add(new ProjectMetadata(project.Id, project.Name, project.FolderId));
         }
     }
 
@@ -209,7 +209,7 @@ public sealed class BulkImportProjectScheduleDomainService
 
         public InMemoryProjectFolders(ProjectFolders folders)
         {
-            _folders = folders.FoldersById.Values.ToList();
+            _folders = folders.FoldersById.Values.ToList<IProjectFolder>();
         }
 
         public IProjectFolder AddFolder(string name, Guid parentFolderId)

@@ -101,7 +101,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
         /// Values for column names absent from userColumnIdByName are dropped; a null value map
         /// gives an empty result, while a null name map would throw.
         /// </summary>
-        protected Dictionary<Guid, string> ImportUserColumnValues(Dictionary<string, string> userColumnValues, IDictionary<string, Guid> userColumnIdByName)
+        protected Dictionary<Guid, string> ImportUserColumnValues(IDictionary<string, string> userColumnValues, IDictionary<string, Guid> userColumnIdByName)
         {
             var result = new Dictionary<Guid, string>();
 

@@ -270,7 +270,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
             // matrix.
             return new MatrixItemIdentifier(matrixItem.MatrixName,
                 matrixItem.MatrixItemName.IsNullOrWhiteSpace() || !existsInMatrx
-                    ? _matrixItemNameCreateDomainService.MatrixItemNameGenerator(matrixItem.Vertical, matrixItem.Horizontal)
+                    ? _matrixItemNameCreateDomainService.MatrixItemNameGenerator(matrixItem.Vertical, matrixItem.Horizontal, null)
                     : matrixItem.MatrixItemName);
         }
     }

@@ -145,7 +145,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
             // archive; the zip is built fully in memory first and only then encrypted, so the
             // header always precedes ciphertext.
             var encryptedStream = MemoryStreamManager.GetRecyclableMemoryStreamInstance();
-            encryptedStream.WriteEncryptionHeaderBytes(ProjectExportEncryptionType.Version2Encryption);
+            CryptographyExtensions.WriteEncryptionHeaderBytes(encryptedStream, ProjectExportEncryptionType.Version2Encryption);
             var dataContractSerializer = new DataContractSerializer(typeof(ProjectExportModel));
             using var algorithm = CryptographyExtensions.GetConfiguredAesManaged(null);
             using var encryptionStream = new CryptoStream(encryptedStream, algorithm.CreateEncryptor(), CryptoStreamMode.Write);

@@ -170,13 +170,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
             var projectMargins = importContext.ExportModel.Margin.ProjectMargins.Select(ProjectMargin.Create)
                 .ToArray<Calculations.Calculators.IProjectMargin>();
 
-            // Dead costs carried are not part of the export model, so import always resets them to
+            // The tax percentage is not part of the export model, so import always resets it to
             // zero. Every lazy Select above is materialised here, before the settings object takes
             // ownership.
             settings.SetMarginSettings(
                 new ProjectMarginSettings(projectMargins,
                     importContext.ExportModel.Margin.ProvisionalSumsMarginPercentage,
-                    deadCostsCarried: 0,
+                    taxPercentage: 0,
                     fixedMargin: importContext.ExportModel.Margin.FixedMargin,
                     postMarginAdjustments: postMarginAdjustments
                         .ToArray<Calculations.Calculators.ProjectSummary.IPostMarginAdjustment>(),

@@ -72,7 +72,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
                 {
                     // Each item is exported with the quantity and name of its own template. An
                     // item whose template id does not resolve in the matrix cannot be exported.
-                    var template = matrix.GetTemplate(mi.MatrixCostEstimateTemplateId, forWriting: true);
+                    var template = matrix.GetTemplate(mi.MatrixCostEstimateTemplateId, mustExist: true);
                     // The lookup is rebuilt for every item. Any attribute key on an item that is
                     // missing from the matrix attribute list throws KeyNotFoundException.
                     var attributeNameLookup = matrix.MatrixAttributeList.Items.ToDictionary(a => a.Id, a => a.Name);
@@ -211,7 +211,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
                 // not already imported. Otherwise the template's own imported estimate is kept.
                 if (MatrixHasTemplate(matrixItemModel) && !TemplateAlreadyExists(matrix, matrixItemModel))
                 {
-                    matrix.GetTemplate(matrixItem.MatrixCostEstimateTemplateId, forWriting: true).SetCostEstimate(context.ProjectId, _costEstimateImportExportDomainService.Import(matrixItemModel.CostEstimate, context));
+                    matrix.GetTemplate(matrixItem.MatrixCostEstimateTemplateId, mustExist: true).SetCostEstimate(context.ProjectId, _costEstimateImportExportDomainService.Import(matrixItemModel.CostEstimate, context));
                 }
 
                 if (matrixItemModel.CycleTime != null)

@@ -136,7 +136,7 @@ public class OverheadCostScheduleImportExportDomainService : CostScheduleImportE
                     : importContext.ResourceNewIdsByExportId[i.ResourceId.Value];
 
                 var item = overheadCostSchedule.AddItem(
-                    sortOrder: i.LineNumber,
+                    lineNumber: i.LineNumber,
                     itemNumber: i.ItemNumber,
                     description: i.Description,
                     formula: i.Formula,
@@ -150,9 +150,9 @@ public class OverheadCostScheduleImportExportDomainService : CostScheduleImportE
                     costEstimateId: costEstimate.Id,
                     itemWeighting: i.ItemWeighting,
                     totalPercentageAllocated: i.TotalPercentageAllocated,
-                    directCostScheduleAllocations: ImportAllocations(i.SpecificSpreadAllocations, directCostSchedule.ItemsById.Values),
+                    directAllocations: ImportAllocations(i.SpecificSpreadAllocations, directCostSchedule.ItemsById.Values),
                     parentId: parentId,
-                    parentEquivalentId: effectiveParentId,
+                    effectiveParentId: effectiveParentId,
                     estimatedQuantity: i.EstimatedQuantity,
                     userColumnValues: ImportUserColumnValues(i.UserColumnValues, importContext.ScheduleUserColumnIdsByName),
                     durationType: i.DurationType,

@@ -192,7 +192,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
             var spreadCalculator = importContext.ExportModel.SpreadOptions == null ?
                 new SpreadCalculatorSettings() :
                 new SpreadCalculatorSettings(
-                    bracket: importContext.ExportModel.SpreadOptions.RoundingBrackets
+                    roundingBrackets: importContext.ExportModel.SpreadOptions.RoundingBrackets
                         .Select(b => new SpreadCalculatorSettingBracket(b.ValueUpTo, b.RoundToDecimalPlaces,
                             b.IsRateOnly)))
                 {
@@ -282,7 +282,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
                 projectUserColumns: projectUserColumns,
                 projectFormatting: projectFormatting,
                 marginSettings: marginSettings,
-                messageSettings: messageSettings,
+                projectMessageSettings: messageSettings,
                 workflowOptions: workflowOptions,
                 passwordHash: importContext.ExportModel.PasswordHash,
                 accessToken: importContext.ExportModel.AccessToken,
@@ -290,7 +290,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
                 projectReferenceCode: importContext.ExportModel.ProjectReferenceCode,
                 enforceUppercaseResourceNames: importContext.ExportModel.EnforceUppercaseResourceNames,
                 isArchived: importContext.ExportModel.IsArchived,
-                lastModifiedAgeLimits: importContext.ExportModel.ResourceRateLastChangedAgeLimits,
+                resourceLastModifiedAgeLimits: importContext.ExportModel.ResourceRateLastChangedAgeLimits,
                 allowReadOnlyAccess: importContext.ExportModel.AllowReadOnlyAccess)
             {
                 Client = importContext.ExportModel.Client,
@@ -325,11 +325,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
             // one.
             if (importContext.Password.IsNotNullOrWhiteSpace() && !project.HasPassword)
             {
-                // Both force flags are set so that the hash is always created and the password is
+                // Both update flags are set so that the hash is always created and the password is
                 // stored. Any validation messages are joined with newlines into the exception
                 // text, which aborts the import after currencies and folders have already been
                 // resolved.
-                project.SetProjectPassword(importContext.Password, accessToken: null, importContext.ExportModel.AllowReadOnlyAccess, null, out var validationErrors, forceCreateHashedPassword: true, forceSetPassword: true);
+                project.SetProjectPassword(importContext.Password, previousPassword: null, importContext.ExportModel.AllowReadOnlyAccess, null, out var validationErrors, updatePassword: true, updateAccess: true);
                 if (validationErrors != null && validationErrors.Any())
                     throw new ExpertEstimationException("Error importing password protected project. {0}".FormatWith(string.Join("\n", validationErrors)));
             }

@@ -61,7 +61,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
         public QuotationComparisonExportModel[] Export(Guid projectId, bool withSpreadsheetLinks)
         {
             var quotationComparisons =
-                _quotationComparisonControllerService.GetForRead(projectId, includeResources: true);
+                _quotationComparisonControllerService.GetForRead(projectId);
 
             // A project with no comparisons exports an empty array instead of null.
             if (quotationComparisons.IsNullOrEmpty())
@@ -333,7 +333,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
                 // unit of work. It happens while the enumerable is walked, so the ToArray at the
                 // call site is what makes it run; without that, the resources would be marked only
                 // when something enumerated the result later.
-                projectResource.SetQuoteComparisonId(importContext.ProjectId,
+                if (projectResource is not IUpdatableBaseResource baseResource)
+                {
+                    throw new ResourceIsNotBaseResourceException(projectResource.Name);
+                }
+
+                baseResource.SetQuoteComparisonId(importContext.ProjectId,
                     quotationComparisonId, selectedQuoterIsOriginalValuesQuoter);
                 yield return model;
             }
@@ -363,16 +368,15 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
                 return null;
             }
 
-            // Any of these four incoming states becomes Procurement on import; every other state,
-            // and null, passes through unchanged. For example, a line exported as Fixed comes back
-            // as Procurement, while a Procurement line stays Procurement.
+            // Any of these three incoming states becomes Plugged on import; every other state,
+            // and null, passes through unchanged. For example, a line exported as Confirmed comes
+            // back as Plugged, while a Plugged line stays Plugged.
             switch (state)
             {
-                case Enums.ResourceState.Original:
+                case Enums.ResourceState.Unplugged:
                 case Enums.ResourceState.Confirmed:
-                case Enums.ResourceState.Fixed:
-                case Enums.ResourceState.Procured:
-                    return Enums.ResourceState.Procurement;
+                case Enums.ResourceState.Plugged:
+                    return Enums.ResourceState.Plugged;
             }
 
             return state;

@@ -154,8 +154,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                 var matrixItemResult = relevantMatrixItemResults.First(r => r.Id == dto.Id);
                 var useInProjectDto = _useInProjectDtoDomainService.ToDto(projectId,
                     new MatrixItemIdentifier(matrixCalculationResult.MatrixName, matrixItemResult.MatrixItemName),
-                    matrixItemResult.CalculatedRate, estimatedCosts,
-                    applyCalculationModel: false);
+                    matrixItemResult.CalculatedRate, estimatedCosts);
                 return new MatrixCostEstimateTemplateUsageDto
                 {
                     Usage = useInProjectDto,
@@ -227,9 +226,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                 var matrixItem = matrix.MatrixItemList.Items.FirstOrDefault(mi => mi.MatrixItemName == mId.MatrixItemName);
                 if (matrixItem != null)
                 {
-                    // throwOnFail is false, so a template id that cannot be resolved only drops
+                    // mustExist is false, so a template id that cannot be resolved only drops
                     // that template's resources.
-                    var matrixCostEstimateTemplate = matrix.GetTemplate(matrixItem.MatrixCostEstimateTemplateId, throwOnFail:false);
+                    var matrixCostEstimateTemplate = matrix.GetTemplate(matrixItem.MatrixCostEstimateTemplateId, mustExist:false);
                     if (matrixCostEstimateTemplate != null)
                     {
                         var resourceIds = matrixCostEstimateTemplate.CostEstimate.Lines.Where(l => l.ResourceId.IsNotNullOrEmpty())

@@ -77,7 +77,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         /// </summary>
         private IDictionary<Guid, ProjectListNodeSecurityStateDto> GetNodeSecurityState()
         {
-            IList<NodeSecurityConfiguration> securityConfigurations = _nodeSecurityConfigurationRepository.GetForRead().SecurityConfigurations;
+            IEnumerable<NodeSecurityConfiguration> securityConfigurations = _nodeSecurityConfigurationRepository.GetForRead().SecurityConfigurations;
             Dictionary<Guid, ProjectListNodeSecurityStateDto> dictionary = new Dictionary<Guid, ProjectListNodeSecurityStateDto>();
             foreach (NodeSecurityConfiguration item in securityConfigurations)
             {

@@ -11,6 +11,7 @@ using Calretec.ExpertEstimation.Dtos.CostEstimates.Query;
 using Calretec.ExpertEstimation.Dtos.Quotations;
 using System;
 using System.Linq;
+using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Query
 {
@@ -90,7 +91,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                 .TryGetQuoter(request.QuoterId, quotationComparison.Name)
                 .IndependentCostEstimate.ToDto<CostEstimateDto>(
                     request.QuotationComparisonId,
-                    quotationComparison.Name);
+                    quotationComparison.Name,
+                    parentQuantity: null);
 
             return new GetQuotationCostEstimateResponse()
             {
@@ -119,7 +121,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
             // The summary pairs the quoter's stored estimate with that quoter's calculated result,
             // so both must refer to the same quoter id.
-            var costEstimateSummary = quoter.IndependentCostEstimate.ToSummaryDto(
+            var costEstimateSummary = CostEstimateTranslation.ToSummaryDto(quoter.IndependentCostEstimate,
                 quoterResult.IndependentCostEstimateCalculationResult);
 
             return new GetQuotationCostEstimateSummaryResponse()

@@ -126,9 +126,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                     groupResource.Id,
                     groupResource.Name,
                     groupResource.BaseQuantity,
-                    groupResource.Duration)
-                .Let(m => m.QuestionDefines = _questionDefineDtoDomainService.ToDto(groupResource.CostEstimate.QuestionDefines))
-                .Let(m => m.ManagedDefines = _managedDefinesDtoDomainService.CreateDefinesListDto(request.CurrentContext.ProjectId, groupResource.CostEstimate.ManagedDefines));
+                    groupResource.Duration);
+            dto.QuestionDefines = _questionDefineDtoDomainService.ToDto(groupResource.CostEstimate.QuestionDefines);
+            dto.ManagedDefines = _managedDefinesDtoDomainService.CreateDefinesListDto(request.CurrentContext.ProjectId, groupResource.CostEstimate.ManagedDefines);
 
             return new GetGroupResourceCostEstimateResponse
             {
@@ -195,8 +195,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
             return _resourceDtoDomainService.ToDtosWithResults(
                 resourceSchedule.ItemsById.Values,
-                projectId,
-                includeCalculationResults: false);
+                projectId);
         }
 
         public ResourceDto[] GetProjectResourcesFromIds(Guid projectId, List<Guid> ids)
@@ -208,8 +207,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
             return _resourceDtoDomainService.ToDtosWithResults(
                 resources,
-                projectId,
-                includeCalculationResults: false);
+                projectId);
         }
 
         public ResourceDto[] GetAllAsLookups(Guid projectId)
@@ -408,7 +406,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         {
             var dependencyMap = new ConcurrentDictionary<Guid, HashSet<Guid>>();
             
-            groupResources.ExecuteAsParallelForEach(groupResource =>
+            ServerTaskHelpers.ExecuteAsParallelForEach(groupResources, groupResource =>
             {
                 dependencyMap.TryAdd(
                     groupResource.Id,
@@ -445,7 +443,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             // threads.
             var allReferrers = new ConcurrentBag<Guid>(directReferrers);
 
-            directReferrers.ExecuteAsParallelForEach(referrer =>
+            ServerTaskHelpers.ExecuteAsParallelForEach(directReferrers, referrer =>
             {
                 foreach (var nested in GetRelatedGroupResources(dependencyMap, referrer))
                 {
@@ -640,8 +638,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         }
 
         /// <summary>
-        /// Ids with no calculation result are left out of the response. The regional cost total is
-        /// passed as zero, and structure resources are left out of the usage.
+        /// Ids with no calculation result are left out of the response. The escalation value is
+        /// passed as zero.
         /// </summary>
         public ResourceUsagesDto GetResourceUsageByResourceId(Guid projectId, List<Guid> resourceIds)
         {
@@ -662,8 +660,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                     v.CalculatedRate,
                     estimatedCosts,
                     resourceResultsById,
-                    regionalCostTotal: 0,
-                    includeStructureResources: false));
+                    escalationValue: 0));
 
             return new ResourceUsagesDto
             {
@@ -775,18 +772,16 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             // throws rather than being skipped.
             resourceDictionary.Values.OfType<IGroupResource>()
                 .Where(resource =>
-                    resourceLookupContext
-                        .ResourceResultsById[resource.Id]
-                        .As<IGroupResourceCalculationResult>()
+                    ((IGroupResourceCalculationResult)resourceLookupContext
+                        .ResourceResultsById[resource.Id])
                         .CostEstimateCalculationResult
                         .LineResults
                         .Any(result =>
                             result.ReferencedDefines.Values.Any(d => d.Scope is DefinedValueType.TakeOffDefine)))
                 .ForEach(groupResource =>
                 {
-                    resourceLookupContext
-                        .ResourceResultsById[groupResource.Id]
-                        .As<IGroupResourceCalculationResult>()
+                    ((IGroupResourceCalculationResult)resourceLookupContext
+                        .ResourceResultsById[groupResource.Id])
                         .CostEstimateCalculationResult
                         .LineResults
                         .SelectMany(lr => lr.ReferencedDefines.Values.Where(d => d.Scope is DefinedValueType.TakeOffDefine))

@@ -87,13 +87,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                                     SubcontractorName = subby.Name
                                 });
                             // Matches on the spreadsheet named reference are reported with the
-                            // Value field kind.
+                            // NamedCell field kind.
                             if (managedDefine.SpreadsheetNamedReference.SearchWithin(searchString))
                                 foundManagedDefines.Add(new SubcontractorComparisonItemCostEstimatesManagedDefinesSearchResultDto
                                 {
                                     Content = managedDefine.SpreadsheetNamedReference,
                                     CostEstimateId = subby.CostEstimate.Id,
-                                    Field = SubcontractorItemCostEstimateManagedDefinesSearchResultField.Value,
+                                    Field = SubcontractorItemCostEstimateManagedDefinesSearchResultField.NamedCell,
                                     ManagedDefineName = managedDefine.Name,
                                     ItemId = item.SubcontractorComparisonItemId,
                                     SubcontractorComparisonName = comparison.Name,

@@ -160,7 +160,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 		{
 			var directCostSchedule = _directCostScheduleRepository.GetForRead(projectId, false);
 			// Only cost items with zero-sell text that is not null or whitespace are tested. Each
-			// hit is reported under the Nomination field.
+			// hit is reported under the ZeroTextValue field.
 			var zeroSellResults =
 				directCostSchedule.ItemsById.Values.Where(i => i.ZeroSellText.IsNotNullOrWhiteSpace() && i.ZeroSellText.SearchWithin(searchString, StringComparison.InvariantCultureIgnoreCase))
 					.Select(i => new SpreadNominationsSearchResultDto
@@ -168,7 +168,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 						Content = i.ZeroSellText,
 						ItemLineNumber = i.LineNumber,
 						ItemId = i.Id,
-						Field = SpreadNominationsResultField.Nomination
+						Field = SpreadNominationsResultField.ZeroTextValue
 					});
 
 			var results = new List<SpreadNominationsSearchResultDto>();

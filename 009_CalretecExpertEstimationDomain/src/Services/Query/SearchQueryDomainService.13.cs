@@ -55,7 +55,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                 {
                     Content = adjustment.Description,
                     LineNumber = adjustment.LineNumber,
-                    Field = ProjectSummaryPostmarginAdjustmentsSearchResultField.Description
+                    Field = ProjectSummaryPostmarginAdjustmentsSearchResultField.Comment
                 });
 
             var resultsList = new List<ProjectSummaryPostmarginAdjustmentsSearchResultDto>();

@@ -157,7 +157,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                             CostScheduleItemId = i.Id,
                             CostScheduleLineNumber = i.LineNumber,
                             ManagedDefineName = define.Name,
-                            Field = DirectCostCostEstimateManagedDefinesSearchResultField.SpreadsheetNamedReference
+                            Field = DirectCostCostEstimateManagedDefinesSearchResultField.NamedCell
                         });
                     }
                 }

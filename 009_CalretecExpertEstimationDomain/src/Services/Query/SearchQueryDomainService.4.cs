@@ -82,7 +82,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
       // An empty list rather than null is returned when nothing matches.
       return new OverheadCostCostEstimatesManagedDefinesSearchResultsDto()
       {
-        Results = (IEnumerable<OverheadCostCostEstimatesManagedDefinesSearchResultDto>) matches
+        Results = matches
       };
     }
 
@@ -155,7 +155,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
       resultDtosForGroupResources5.AddRange(resultDtosForGroupResources4);
       return new GroupResourceCostEstimatesSearchResultsDto()
       {
-        Results = (IEnumerable<GroupResourceCostEstimatesSearchResultDto>) resultDtosForGroupResources5
+        Results = resultDtosForGroupResources5
       };
     }
 
@@ -201,7 +201,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
       resultDtosForGroupResources3.AddRange(resultDtosForGroupResources2);
       return new GroupResourceCostEstimatesQuestionDefinesSearchResultsDto()
       {
-        Results = (IEnumerable<GroupResourceCostEstimatesQuestionDefinesSearchResultDto>) resultDtosForGroupResources3
+        Results = resultDtosForGroupResources3
       };
     }
   }

@@ -46,7 +46,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                             CostEstimateId = r.CostEstimate.Id,
                             Field =
                                 GroupResourceCostEstimateManagedDefinesSearchResultField
-                                    .ManagedDefineName
+                                    .Name
                         });
                     }
                     // The checks are independent rather than else-if, so a define matching in

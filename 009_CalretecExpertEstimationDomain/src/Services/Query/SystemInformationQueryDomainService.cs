@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Diagnostics;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Query
 {

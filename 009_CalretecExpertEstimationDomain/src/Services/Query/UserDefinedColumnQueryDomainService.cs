@@ -76,8 +76,8 @@ public sealed class UserDefinedColumnQueryDomainService : DomainService, IUserDe
                 // This point is reached only when the references match but the definitions differ,
                 // so the candidate gets a new name and reference that avoid every value taken so
                 // far.
-                var name = candidate.Name.ToUniqueStringAlt(takenNames);
-                var reference = candidate.Reference.ToUniqueStringAlt(takenReferences);
+                var name = candidate.Name.ToUniqueString(takenNames);
+                var reference = candidate.Reference.ToUniqueString(takenReferences);
 
                 conflicts.Add(BuildReferenceConflict(existingColumn, candidate, name, reference));
                 // These are reserved only after the conflict is built, so the next candidate is

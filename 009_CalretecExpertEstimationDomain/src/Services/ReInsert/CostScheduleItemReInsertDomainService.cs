@@ -226,14 +226,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.ReInsert
                 itemState: model.ItemState,
                 lockedSellRate: model.LockedSellRate,
                 costEstimateId: costEstimate.Id,
-                parentItemId: model.ParentId,
+                parentId: model.ParentId,
                 effectiveParentId: effectiveParentId,
                 provisionalSum:model.ProvisionalSum,
                 nominationType:model.NominationType,
                 nominationValue:model.NominationValue,
                 itemWeighting: model.ItemWeighting,
                 totalPercentageAllocated: model.TotalPercentageAllocated,
-                directCostScheduleAllocations: model.DirectCostScheduleAllocations,
+                directAllocations: model.DirectCostScheduleAllocations,
                 matrixItemIdentifier: model.MatrixItemIdentifier,
                 estimatedQuantity: model.EstimateQuantity,
                 userColumnValues : model.UserColumnValues ,
@@ -244,27 +244,27 @@ namespace Calretec.ExpertEstimation.Domain.Services.ReInsert
                 italics: model.Italics,
                 bold : model.Bold ,
                 isHidden : model.IsHidden ,
-                receivesOverheadSpread :model.ReceivesOverheadSpread ,
-                receivesMarginSpread :model.ReceivesMarginSpread ,
-                receivesPreAdjustmentSpread :model.ReceivesPreAdjustmentSpread ,
-                receivesPostAdjustmentSpread :model.ReceivesPostAdjustmentSpread ,
-                receivesRiskAndOpportunitiesSpread:model.ReceivesRiskAndOpportunites ,
-                receivesHiddenItemSpread :model.ReceivesHiddenItemSpread ,
+                receivingOverhead :model.ReceivesOverheadSpread ,
+                receivingMargin :model.ReceivesMarginSpread ,
+                receivingPreAdjustment :model.ReceivesPreAdjustmentSpread ,
+                receivingPostAdjustment :model.ReceivesPostAdjustmentSpread ,
+                receivingRiskAndOpportunities:model.ReceivesRiskAndOpportunites ,
+                receivingHiddenItem :model.ReceivesHiddenItemSpread ,
                 applyToItemType:  model.ApplyToItemType,
                 marginType:model.MarginType ,
                 marginValue: model.MarginValue,
                 durationType : model.DurationType,
                 duration : model.Duration,
                 linkedItemNoteIds: model.LinkedItemNoteIds.Where(id => itemNotes.Any(note => note.Id == id)).ToArray(),
-                hasPreceedingPageBreak : model.HasPreceedingPageBreak);
+                hasPrecedingPageBreak : model.HasPreceedingPageBreak);
 
 
             // The reinserted fact carries both the snapshot and the new domain item, so handlers
             // can compare what was removed with what was put back.
             DomainFacts.Raise(new DirectCostScheduleItemReInserted(
                 projectId: projectId,
-                oldItem: model,
-                newItem: domainItem));
+                directCostScheduleItemReInsertModel: model,
+                directCostScheduleItem: domainItem));
 
             return domainItem;
         }
@@ -318,8 +318,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.ReInsert
                 costEstimateId: costEstimate.Id,
                 itemWeighting: model.ItemWeighting,
                 totalPercentageAllocated: model.TotalPercentageAllocated,
-                directCostScheduleAllocations: model.DirectCostScheduleAllocations,
-                parentItemId: model.ParentId,
+                directAllocations: model.DirectCostScheduleAllocations,
+                parentId: model.ParentId,
                 effectiveParentId: effectiveParentId,
                 estimatedQuantity: model.EstimateQuantity,
                 userColumnValues: model.UserColumnValues,

@@ -104,7 +104,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ReInsert
                 model.UserColumnValues,
                 model.CarbonProfileAllocations,
                 currencyCode: model.CurrencyCode,
-                resourceTemplateId: model.ResourceTemplateId
+                templateId: model.ResourceTemplateId
                 );
         }
 

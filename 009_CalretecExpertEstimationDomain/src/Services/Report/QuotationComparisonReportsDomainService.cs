@@ -28,6 +28,7 @@ using Calretec.ExpertEstimation.Models.Calculation.Common;
 using Calretec.ExpertEstimation.Services.Calculators.RateSource;
 using Calretec.ExpertEstimation.WebServices.Resource;
 using ResourceDto = Calretec.ExpertEstimation.WebServices.Resource.ResourceDto;
+using Calretec.ExpertEstimation.Domain.Translation.CostEstimateCalculationResults;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Report
 {

@@ -91,13 +91,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.Report
             // other sets or the project.
             var result = new TakeOffCalculationResult();
             var context = new TakeOffCalculationContext(
-                takeOffSetId: takeOffSet.Id,
-                takeOffSetName: takeOffSet.Name,
+                contextId: takeOffSet.Id,
+                takeoffSetName: takeOffSet.Name,
                 variables: new Variables(new GlobalVariables(), null, null, null, null, null),
-                lineResults: result.LineResults,
-                messageSource: ProjectMessageTypes.ProjectMessageSource.TakeOff,
-                takeOffLineFormulaExecutor: this._takeOffLineFormulaExecutor,
-                validationMessages: new List<ProjectMessage>());
+                allLines: result.LineResults,
+                projectMessageSource: ProjectMessageTypes.ProjectMessageSource.TakeOff,
+                lineFormulaExecutor: this._takeOffLineFormulaExecutor,
+                projectMessages: new List<ProjectMessage>());
 
             this._takeOffCalculator.Calculate(
                 context,

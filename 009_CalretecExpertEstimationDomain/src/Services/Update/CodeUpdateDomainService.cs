@@ -560,7 +560,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 				ICode code = codeSet.Items.SingleOrDefault(c => c.Id == codeId);
 				if (code != null)
 				{
-					int newLookupValue = request.LookupValue;
+					string newLookupValue = request.LookupValue;
 					// Lookup value updates raise no per-request CodesUpdated fact; the caller
 					// raises one CodeLookupValuesUpdated fact for the whole batch instead.
 					if (code.LookupValue != newLookupValue)

@@ -437,17 +437,17 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             var newLine = new CostEstimateLine(
                 id: Guid.NewGuid(),
                 lineNumber: newLineNumber,
-                name: celcm.Name,
-                quantity: quantity,
-                production: production,
-                number: number,
+                description: celcm.Name,
+                enteredQuantity: quantity,
+                enteredProduction: production,
+                enteredNumber: number,
                 resourceId: newResourceId,
                 matrixItemIdentifier: invalidMatrixReference != null ? new MatrixItemIdentifier(invalidMatrixReference.MatrixName, invalidMatrixReference.MatrixItemName) : null,
                 formula: formula,
                 isExcluded: celcm.IsExcluded,
                 highlight: celcm.Highlight.GetColor(),
                 isBold: celcm.IsBold,
-                isUnderlined: celcm.IsUnderlined,
+                isUnderline: celcm.IsUnderlined,
                 isItalics: celcm.IsItalics,
                 tags: celcm.Tags
             );

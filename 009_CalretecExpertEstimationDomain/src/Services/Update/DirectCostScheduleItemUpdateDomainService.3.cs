@@ -128,7 +128,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
                 // An unknown matrix identifier is reported without queuing a message. The item is
                 // left untouched.
-                if (this.HasInvalidMatrixItemIdentifier(matricesSchedule, request.MatrixItemIdentifier))
+                if (HasInvalidMatrixItemIdentifier(matricesSchedule, request.MatrixItemIdentifier))
                 {
                     response.FailedUpdatedItems.Add(request.Id, new[] { $"Matrix Item with Identifier '{request.MatrixItemIdentifier}' does not exist in the project." });
                 }

@@ -156,7 +156,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 {
                     // For any other weighting, the percentage argument is ignored and the item is
                     // allocated to directId as a reallocation.
-                    hiddenItem.SetDirectAllocatedTo(projectId, directId, isReallocation: true);
+                    hiddenItem.SetDirectAllocatedTo(projectId, directId, allocated: true);
                 }
 
                 // The flag tells listeners whether any item in the schedule still has a non-zero

@@ -57,7 +57,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 }
 
                 var reInsertModel = previousState.PreviousState.OriginalCostScheduleItem;
-                var calcFormula =_formulaFactory.Create(previousState.PreviousState.OriginalCostScheduleItem.Formula, returnSumEstimateRowsOnly: false);
+                var calcFormula =_formulaFactory.Create(previousState.PreviousState.OriginalCostScheduleItem.Formula);
 
                 // The formula is parsed from the saved text, while the saved quantity, unit,
                 // resource and anticipated values go in with it as the preserved state to restore
@@ -163,9 +163,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
             UpdateEffectiveParentIds(projectId, directCostSchedule.ItemsById.Values, effectiveParentItems);
 
-            // One bulk fact covers all restored items. With raiseEvenIfNoQuantityChansges set to
-            // false, it may be skipped when no quantity actually changed.
-            RaiseBulkItemQuantityChangeFact(projectId, changedItems, raiseEvenIfNoQuantityChansges: false);
+            // One bulk fact covers all restored items; a restore applies no prorata, so no
+            // ineligible cost estimate lines are reported.
+            RaiseBulkItemQuantityChangeFact(projectId, changedItems, ineligibleCostEstimateLinesExist: false);
 
             return new DirectCostScheduleRestoreQuantityResponse();
         }

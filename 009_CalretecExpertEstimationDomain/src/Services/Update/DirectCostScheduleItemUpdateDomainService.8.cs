@@ -196,8 +196,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         });
                     }
 
-                    // persistChanges is false so the paste stays within this unit of work,
-                    // together with the undo step recorded below.
                     var response2 = _costEstimatesUpdateDomainService.PasteEstimate(
                         projectId,
                         request.CostEstimate,
@@ -207,7 +205,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         matrices,
                         request.ResourceIdUpdateLookup,
                         defines, request.CodeSetsPasteContext.DirectItemIdLookups.GetValueOrDefault(estimateAction.ParentId),
-                        persistChanges: false,
+                        costEstimateLineCountMustMatchExistingData: false,
                         estimateAction.ReplaceExistingCostEstimate, estimateModeChange, quantityRatio.Value);
 
                     // Throws if the same schedule item is pasted into twice.

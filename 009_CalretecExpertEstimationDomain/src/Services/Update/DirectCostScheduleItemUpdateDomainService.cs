@@ -105,7 +105,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     // the remaining requests still run.
                     if (!item.UserColumnValues.ContainsKey(request.ColumnId))
                     {
-                        response.FailedUpdatedItems.Add(item.Id, "User Column no longer exists.");
+                        response.FailedUpdatedItems.Add(item.Id, new[] { "User Column no longer exists." });
                         // This return only leaves the lambda for the current request; ForEach
                         // carries on with the next one.
                         return;
@@ -114,7 +114,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 }
                 catch (ValidationException validationException)
                 {
-                    response.FailedUpdatedItems.Add(item.Id, validationException.Message);
+                    response.FailedUpdatedItems.Add(item.Id, new[] { validationException.Message });
                 }
             });
 
@@ -132,7 +132,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 // neither applied nor reported, while earlier ones stay applied.
                 if (!persistedDomainData.ItemsById.TryGetValue(request.Id, out var original))
                 {
-                    response.FailedUpdatedItems.Add(request.Id, "Unable to find Schedule Item that the change has been requested against.");
+                    response.FailedUpdatedItems.Add(request.Id, new[] { "Unable to find Schedule Item that the change has been requested against." });
                     return response;
                 }
 
@@ -206,7 +206,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 }
                 else
                 {
-                    response.FailedUpdatedItems.Add(request.Id, "Item doesn't exist");
+                    response.FailedUpdatedItems.Add(request.Id, new[] { "Item doesn't exist" });
                 }
             }
 
@@ -226,7 +226,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 }
                 else
                 {
-                    response.FailedUpdatedItems.Add(request.Id, "Item doesn't exist");
+                    response.FailedUpdatedItems.Add(request.Id, new[] { "Item doesn't exist" });
                 }
             }
 
@@ -254,7 +254,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 // it are silently skipped.
                 if (!persistedDomainData.ItemsById.TryGetValue(request.Id, out var original))
                 {
-                    response.FailedUpdatedItems.Add(request.Id, "Item doesn't exist");
+                    response.FailedUpdatedItems.Add(request.Id, new[] { "Item doesn't exist" });
                     return response;
                 }
 
@@ -266,7 +266,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 {
                     // When validation rejects the number, the item's current number is queued back
                     // to clients so their display returns to the stored value.
-                    response.FailedUpdatedItems.Add(original.Id, validationException.Message);
+                    response.FailedUpdatedItems.Add(original.Id, new[] { validationException.Message });
                     UnitOfWork.QueueMessage(new DirectCostScheduleItemNumbersChangedMessage(projectId, clientId)
                     {
                         ItemNumbersByItemId = new Dictionary<Guid, string> { { original.Id, original.ItemNumber } }
@@ -286,7 +286,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             // An unknown id returns at once, and the requests after it are left unprocessed.
             if (!persistedDomainData.ItemsById.TryGetValue(request.Id, out var original))
             {
-                response.FailedUpdatedItems.Add(request.Id, "Item doesn't exist");
+                response.FailedUpdatedItems.Add(request.Id, new[] { "Item doesn't exist" });
                 return response;
             }
 
@@ -296,7 +296,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             }
             catch (ValidationException validationException)
             {
-                response.FailedUpdatedItems.Add(original.Id, validationException.Message);
+                response.FailedUpdatedItems.Add(original.Id, new[] { validationException.Message });
                 // The stored description is sent back after a rejected edit, so the client drops
                 // the invalid text.
                 UnitOfWork.QueueMessage(new CostScheduleItemDescriptionChangedMessage(projectId, clientId, original.Id, original.Description));

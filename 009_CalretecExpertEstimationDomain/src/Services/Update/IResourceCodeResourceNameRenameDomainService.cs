@@ -7,6 +7,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
     /// </summary>
     public interface IResourceCodeResourceNameRenameDomainService
     {
-        void UpdateAllocatedResourceName(Guid projectId, string oldName, string newName);
+        void UpdateAllocatedResourceName(Guid projectId, Guid resourceId);
     }
 }

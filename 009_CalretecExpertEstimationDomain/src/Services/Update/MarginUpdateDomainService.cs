@@ -58,16 +58,15 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         {
             // The caller's own client is excluded so that editing the summary tab and saving
             // margins from the same client does not block itself.
-            var lockResult = _lockManager.Acquire(
-                resources: new[] { projectSummaryLockId }, 
-                rootId: projectId, 
-                excludeClientId: clientId); //Exclude local client from joint project lock check as it IS possible YOU are editing the Project Summary (General Properties) tab at the same time.
+            var lockResult = _lockManager.Acquire(new[] { projectSummaryLockId }, projectId, 0, Guid.NewGuid());
+            //Exclude local client from joint project lock check as it IS possible YOU are editing the Project Summary (General Properties) tab at the same time.
+            var otherClientLocks = lockResult.ExistingOutOfScopeLocks.Where(l => l.ClientId != clientId).ToArray();
 
             // Another client's lock on the project summary blocks the save before any margin data
             // is loaded, so nothing is written when this fails.
-            if (lockResult.ExistingOutOfScopeLocks.Length > 0)
+            if (otherClientLocks.Length > 0)
             {
-                var existingOutOfScopeLock = lockResult.ExistingOutOfScopeLocks[0];
+                var existingOutOfScopeLock = otherClientLocks[0];
                 string remoteUserName;
                 // A lock whose client is no longer connected still blocks the save; only the
                 // message falls back to a generic name.

@@ -292,11 +292,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     null,
                     request.ResourceIdUpdateLookup,
                     changedDefines,
-                    initiatePasteSessionDto: null,
-                    pasteAll: false,
-                    overWriteCostEstimate: paste.ReplaceExistingCostEstimate,
-                    changeName: false,
-                    scalar: quantityScalar
+                    itemLookupsContext: null,
+                    costEstimateLineCountMustMatchExistingData: false,
+                    mapOverExistingCostEstimateLines: paste.ReplaceExistingCostEstimate,
+                    convertClipboardLinesToSourceEstimateMode: false,
+                    quantityFactor: quantityScalar
                 );
 
                 dto.PastedCostEstimateLineIds = pasteResponse.EstimateLines.Select(ce => ce.Id).ToList();

@@ -150,7 +150,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
         {
             // Converts the sheet before loading metrics, so a conversion failure throws before any
             // metric is fetched for write.
-            IMetricCalculationSheetDomainModel calculationSheetDomainModel = metricCalculationSheet.ToDomainModel();
+            IMetricCalculationSheetDomainModel calculationSheetDomainModel = MetricsDtoTranslation.ToDomainModel(metricCalculationSheet);
 
             IMetricDomainModel metric = _metricsControllerService.GetForWrite(projectId, UnitOfWork).SingleOrDefault(m => m.Id == metricId);
             if (metric == null)

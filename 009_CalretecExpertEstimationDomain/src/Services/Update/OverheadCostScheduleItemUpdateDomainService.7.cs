@@ -206,9 +206,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     var restoreInfo = CostEstimateTranslation.ToDto<CostEstimateDto>(
                         costEstimate: costEstimate,
                         parentId: item.Id,
-                        lineNumber: item.LineNumber.ToString(CultureInfo.InvariantCulture),
-                        quantity: item.Quantity ?? 0,
-                        duration: item.Duration);
+                        parentCode: item.LineNumber.ToString(CultureInfo.InvariantCulture),
+                        parentQuantity: item.Quantity ?? 0,
+                        parentDuration: item.Duration);
 
                     // Add our managed defines
                     restoreInfo.ManagedDefines = _managedDefineDtoDomainService.CreateDefinesListDto(projectId, costEstimate.ManagedDefines);

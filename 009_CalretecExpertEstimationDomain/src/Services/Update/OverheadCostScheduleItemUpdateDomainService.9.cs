@@ -27,20 +27,22 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
          Guid[] costScheduleItemIds,
          WebServices.OverheadCostSchedule.UpdateSpecificOverheadCostScheduleItemPercentageAllocatedRequestDto[] correspondingAllocationsRequests)
         {
-            DeleteAllocations(projectId, costScheduleItemIds);
+            UpdateDirectAllocatedTo(projectId, 0, costScheduleItemIds.Zip(correspondingAllocationsRequests, (id, dto) =>
+                new UpdateSpecificOverheadCostScheduleItemAllocatedToRequestDto { SpecificCostScheduleItemId = id, DirectCostScheduleItemId = dto.DirectId, Allocated = false }));
             // Zip pairs ids and requests by position and stops at the shorter array, so each
             // request must sit at the same index as its item id; extra entries on either side are
             // silently left out of the undo step.
             var deletedAllocations = costScheduleItemIds.Zip(correspondingAllocationsRequests, (id, dto) =>
                 new WebServices.OverheadCostSchedule.UpdateSpecificOverheadCostScheduleItemPercentageAllocatedRequestDto()
                 {
-                    CostScheduleItemId = id,
+                    Id = id,
+                    DirectId = dto.DirectId,
                     PercentageAllocated = dto.PercentageAllocated,
                 }).ToList();
 
             // The undo step is recorded only after the allocations are removed, and it keeps each
             // item's percentage so that undoing can put the same allocation back.
-            _undoService.ApplyNewUndoStep(projectId, (UndoOverheadAllocationRemoveStep step) =>
+            UnitOfWork.UndoableOperation.Include<UndoOverheadAllocationRemoveStep>(step =>
             {
                 step.ProjectId = projectId;
                 // A fresh array is taken from the list here, so the undo step does not share the

@@ -402,7 +402,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     {
                         percentageAdjustmentRate = quoteLine.OriginalRateAdjustment.GetValueOrDefault();
                         supplier = quoteLine.OriginalSupplier;
-                        state = quoteLine.OriginalResourceState.GetValueOrDefault(ResourceState.Original);
+                        state = quoteLine.OriginalResourceState.GetValueOrDefault(ResourceState.Unplugged);
                     }
                     else
                     {
@@ -618,7 +618,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     false,
                     quoteLine.OriginalRateAdjustment.GetValueOrDefault(),
                     quoteLine.OriginalSupplier,
-                    quoteLine.OriginalResourceState.GetValueOrDefault(ResourceState.Original)
+                    quoteLine.OriginalResourceState.GetValueOrDefault(ResourceState.Unplugged)
                 );
             });
 

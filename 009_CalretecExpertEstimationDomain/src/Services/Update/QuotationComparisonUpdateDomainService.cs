@@ -355,7 +355,7 @@ public class QuotationComparisonUpdateDomainService : DomainServiceThatWritesAgg
                     DomainFacts.Raise(
                         new ResourcesUpdated(
                             projectId, null,
-                            resourcesToUpdate.Select(r => new UpdateResourceMetadata(r)).ToArray()));
+                            resourcesToUpdate.Select(r => new UpdateResourceMetadata(r, false)).ToArray()));
                 }
             }
         }
@@ -484,9 +484,10 @@ public class QuotationComparisonUpdateDomainService : DomainServiceThatWritesAgg
 
         // All created resources are reported in one fact, and the created results are queued as
         // one message carrying the caller's lock scope and client id.
-        DomainFacts.Raise(new ResourcesCreated(projectId, resources.ToArray()));
+        DomainFacts.Raise(new ResourcesCreated(projectId, resources.ToArray(), requestLockScope));
         UnitOfWork.QueueMessage(
-            new ResourcesAutoCreatedByQuotationComparisonMessage(projectId, requestLockScope, results.ToArray())
+            new ResourcesAutoCreatedByQuotationComparisonMessage(projectId, requestLockScope, results.ToArray(),
+                directItems.Concat(overheadItems).Any(item => !item.AddInCostEstimate))
             {
                 ClientId = clientId
             });
@@ -627,7 +628,7 @@ public class QuotationComparisonUpdateDomainService : DomainServiceThatWritesAgg
             if (costEstimate != null)
             {
                 var line = (CostEstimateLine)costEstimate.AddLine(projectId);
-                DomainFacts.Raise(new CostEstimateLinesAdded(projectId, line));
+                DomainFacts.Raise(new CostEstimateLinesAdded(projectId, new[] { line }));
 
                 line.SetResource(resource.Id);
                 // When the estimate represents a resource, the line quantity follows the item
@@ -1025,7 +1026,7 @@ public class QuotationComparisonUpdateDomainService : DomainServiceThatWritesAgg
                 return;
             }
 
-            ((IUpdatableBaseResource)i).SetQuoteComparisonId(projectId, removedResources.Contains(i.Id) ? null : quoteComparisonId, raiseMetadataUpdatedFact: false);
+            ((IUpdatableBaseResource)i).SetQuoteComparisonId(projectId, removedResources.Contains(i.Id) ? null : quoteComparisonId);
         });
     }
 }

@@ -11,7 +11,7 @@ using Calretec.ExpertEstimation.Interfaces.CodeSets;
 namespace Calretec.ExpertEstimation.Domain.Services.Update
 {
     /// <summary>
-    /// Renames one allocated resource name across every code in every code set of a project.
+    /// Refreshes every code, in every code set of a project, that is allocated to a renamed resource.
     /// </summary>
     public class ResourceCodeResourceNameRenameDomainService : DomainServiceThatWritesAggregates, IResourceCodeResourceNameRenameDomainService
     {
@@ -22,7 +22,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             _codeSetRepository = codeSetRepository;
         }
 
-        public void UpdateAllocatedResourceName(Guid projectId, string oldName, string newName)
+        public void UpdateAllocatedResourceName(Guid projectId, Guid resourceId)
         {
             var codeSets = _codeSetRepository.GetForWrite(projectId, UnitOfWork);
 
@@ -30,9 +30,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
             foreach (var codeSet in codeSets.Items)
             {
-                // Deferred query: it is enumerated by Any and again by AddRange, so it must be
-                // evaluated before any rename changes ResourceNames.
-                var matchingCodes = codeSet.Items.Where(code => code.ResourceNames.Contains(oldName));
+                // Deferred query: it is enumerated by Any and again by AddRange.
+                var matchingCodes = codeSet.Items.Where(code => code.ResourceIds.Contains(resourceId));
                 if (matchingCodes.Any())
                 {
                     // Scheduled once per code set that has at least one matching code.
@@ -41,11 +40,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 renamedCodes.AddRange(matchingCodes);
             }
 
-            // Renames happen only after all code sets are scanned, so the matching above sees the
-            // old names.
-            renamedCodes.ForEach(code => code.UpdateResourceName(oldName, newName));
-
-            // The fact is raised only when at least one code was renamed.
+            // The fact is raised only when at least one code holds the resource.
             if (renamedCodes.Count != 0) DomainFacts.Raise(new CodeAllocatedResourceRenamed(projectId, renamedCodes.ToArray()));
         }
     }

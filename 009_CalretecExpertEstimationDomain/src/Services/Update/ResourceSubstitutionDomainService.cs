@@ -82,7 +82,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             // Locks are matched only by record id, against schedule item, group resource, template
             // or quoter ids.
             var lockedEntityIds = projectLocks.Select(l => l.RecordId).ToHashSet();
-            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, asReportingEntity: false);
+            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId);
 
             var directCostSchedule = _directCostScheduleRepository.GetForWrite(projectId, UnitOfWork);
             var directCostEstimateIds = directCostSchedule.ItemsById.Values.Select(s => s.CostEstimateId).ToHashSet();
@@ -383,7 +383,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
             // This is a read copy of the resource schedule, used only for GetParentResources in
             // the group cycle check. The write copy loaded by SubstituteResource is separate.
-            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId, asReportingEntity: false);
+            var resourceSchedule = _resourceScheduleRepository.GetForRead(projectId);
             var hasChanges = false;
             // This returns true if at least one line was repointed. Callers use that to decide on
             // change events, recalculation and whether to record an undo step.

@@ -860,7 +860,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 // The snapshot is taken before any change and before the null paste-target check.
                 // As a result, every editable target appears in RestoreEstimatePerResource, even
                 // if it gets no lines, and RevertCostEstimateLinesPaste can rebuild it.
-                var original = groupResource.CostEstimate.ToDto<CostEstimateDto>(groupResource.Id, groupResource.Name, groupResource.BaseQuantity, groupResource.Duration, managedDefines: null);
+                var original = groupResource.CostEstimate.ToDto<CostEstimateDto>(groupResource.Id, groupResource.Name, groupResource.BaseQuantity, groupResource.Duration, managedDefineListDto: null);
                 original.ManagedDefines = this._managedDefinesDtoDomainService.CreateDefinesListDto(projectId, groupResource.CostEstimate.ManagedDefines);
 
                 restoreEstimatePerResource.Add(groupResource.Id, original);
@@ -1618,7 +1618,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             {
                 // Takes the snapshot, including managed defines, before the lines are removed.
                 // This is what RevertClearCostEstimateLines restores from.
-                var original = r.CostEstimate.ToDto<CostEstimateDto>(r.Id, r.Name, r.BaseQuantity, r.Duration, managedDefines: null);
+                var original = r.CostEstimate.ToDto<CostEstimateDto>(r.Id, r.Name, r.BaseQuantity, r.Duration, managedDefineListDto: null);
                 original.ManagedDefines = this._managedDefinesDtoDomainService.CreateDefinesListDto(projectId, r.CostEstimate.ManagedDefines);
 
                 originalCostEstimates.Add(r.Id, original);

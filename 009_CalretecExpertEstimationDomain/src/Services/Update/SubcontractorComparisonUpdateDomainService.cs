@@ -475,7 +475,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 State = ResourceState.Plugged
             };
 
-            var creationResult = _baseResourceCreationDomainService.AddResource(projectId, resourceDto);
+            var creationResult = _baseResourceCreationDomainService.AddResource(projectId, resourceDto, lockScope: null);
 
             return creationResult.NewResource.Id;
         }
@@ -560,8 +560,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             ISubcontractorComparisonItem item,
             bool isSelfPerformingSubcontractor)
         {
-            // The new subcontractor item reuses the comparison item's id. It starts with an empty
-            // comment, a factor of 1 and the UserAdded state.
+            // The new subcontractor item refers to the comparison item's id. It starts with an
+            // empty comment, a factor of 1, the Plugged state and no override quantities.
             var newItem = new SubcontractorItem(
                 item.Id,
                 subcontractorComparison.Id,
@@ -569,7 +569,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 subcontractor.Id,
                 string.Empty,
                 1,
-                BaseResourceState.Plugged);
+                BaseResourceState.Plugged,
+                null,
+                null,
+                false);
 
             // Lines are copied from the schedule item's estimate only for the self-performing
             // subcontractor, or for all subcontractors when copying is requested.
@@ -885,7 +888,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     ResourceState.Plugged);
             }
 
-            DomainFacts.Raise(new ResourcesUpdated(projectId, updateResourceMetadata: updatedResources.Select(ur=>new UpdateResourceMetadata(ur, true)).ToArray()));
+            DomainFacts.Raise(new ResourcesUpdated(projectId, null, updatedResources.Select(ur=>new UpdateResourceMetadata(ur, true)).ToArray()));
         }
 
         private void ApplySelectedSubcontractor(
@@ -959,7 +962,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         reference = "#ESTQTY";
 
                     replacementSlaveLines.Add(new CostEstimateLine(nextLineNumber, string.Empty, null, 1, 1,
-                        resource.Id, null, reference));
+                        resource.Id, null, reference, false, null, false, false, false, null));
                 }
 
                 var costEstimate = costEstimatesById.GetValueOrDefault(CostScheduleItem.CostEstimateId);
@@ -1004,7 +1007,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     // counts as zero.
                     var newBaseRate = (subcontractorItemResult.IndependentCostEstimateAllocatedTotal ?? 0m) / newQty;
 
-                    var resourceState = subcontractorItem.ResourceState;
+                    // The item's state and the resource state share the names Plugged, Unplugged and Confirmed.
+                    var resourceState = (ResourceState)Enum.Parse(typeof(ResourceState), subcontractorItem.ResourceState.ToString());
                     // need to finally check the quoted rate of the self performing sub as the result doesn't take this into account.
                     resource.UpdateCostFieldsFromQuote(projectId, quotedRate ?? 0, resource.CurrencyCode, effectiveFactor, resource.TaxImpost, true, newBaseRate,
                         rateSourceSubcontractor.Name, resourceState);

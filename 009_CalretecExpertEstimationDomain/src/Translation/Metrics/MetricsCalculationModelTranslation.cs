@@ -3,6 +3,7 @@ using Calretec.ExpertEstimation.Domain.Models.Metrics;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Models.Calculation.Metrics;
 using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
+using Calretec.ExpertEstimation.Domain.Translation.Common;
 
 namespace Calretec.ExpertEstimation.Domain.Translation.Metrics;
 

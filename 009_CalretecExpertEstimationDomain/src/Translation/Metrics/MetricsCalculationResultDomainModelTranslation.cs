@@ -6,6 +6,7 @@ using Calretec.ExpertEstimation.Domain.Models.Metrics;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
+using Calretec.ExpertEstimation.Domain.Translation.Common;
 
 namespace Calretec.ExpertEstimation.Domain.Translation.Metrics;
 

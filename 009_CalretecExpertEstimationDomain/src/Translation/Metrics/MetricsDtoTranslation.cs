@@ -26,7 +26,7 @@ namespace Calretec.ExpertEstimation.Domain.Translation.Metrics
                  minimum: domainModel.Minimum,
                  maximum: domainModel.Maximum,
                  resultType: domainModel.ResultType,
-                 total: resultDomainModel?.Total,
+                 result: resultDomainModel?.Total,
                  calculationSheet: MetricsDtoTranslation.ToDto(
                      domainModel: domainModel.CalculationSheet,
                      resultDomainModel: resultDomainModel));

@@ -3,6 +3,7 @@ using Calretec.ExpertEstimation.Domain.Entities.QuotationComparisonCalculationRe
 using Calretec.ExpertEstimation.Domain.Models.QuotationComparisons;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
+using Calretec.ExpertEstimation.Domain.Translation.CostEstimateCalculationResults;
 
 namespace Calretec.ExpertEstimation.Domain.Translation.QuotationComparisonCalculationResults;
 

@@ -352,7 +352,7 @@ namespace Calretec.ExpertEstimation.Domain.UndoSteps.Codes
 
 				foreach (var kvp in allocation.AllocatedScheduleCostEstimateLines)
 				{
-					foreach (var lineId in kvp.Value.AllocatedCostEstimateLines)
+					foreach (var lineId in kvp.Value.Lines)
 					{
 						// The same rule applies to overhead lines: the schedule key and the line
 						// id must both match on another code before the line is skipped.

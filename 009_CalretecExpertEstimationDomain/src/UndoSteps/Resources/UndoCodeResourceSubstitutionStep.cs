@@ -13,8 +13,8 @@ using Calretec.ExpertEstimation.Interfaces.CodeSets;
 namespace Calretec.ExpertEstimation.Domain.UndoSteps.Resources
 {
     /// <summary>
-    /// Reverses a resource substitution on codes in one project, renaming both plain resource
-    /// allocations and group cost estimate line allocations back through a per-code name map.
+    /// Reverses a resource substitution on codes in one project, swapping both plain resource
+    /// allocations and group cost estimate line allocations back through a per-code resource id map.
     /// </summary>
     public class UndoCodeResourceSubstitutionStep : UndoableOperationStep
     {
@@ -28,10 +28,10 @@ namespace Calretec.ExpertEstimation.Domain.UndoSteps.Resources
 
         public Guid ProjectId { get; set; }
         /// <summary>
-        /// Keyed by code id; each inner map goes from the current resource name to the name to
+        /// Keyed by code id; each inner map goes from the current resource id to the id to
         /// restore.
         /// </summary>
-        public IDictionary<Guid, IDictionary<string, string>> ResourceMap { get; set; }
+        public IDictionary<Guid, IDictionary<Guid, Guid>> ResourceMap { get; set; }
 
         public override bool Execute(UndoContext context)
         {
@@ -52,16 +52,16 @@ namespace Calretec.ExpertEstimation.Domain.UndoSteps.Resources
 
                     var resourceMap = ResourceMap[code.Id];
 
-                    // Iterates a copy because UpdateResourceName may change the collection being
+                    // Iterates a copy because the swap below changes the collection being
                     // enumerated.
-                    foreach (var resourceName in code.ResourceNames.ToArray())
+                    foreach (var resourceId in code.ResourceIds.ToArray())
                     {
-                        if (resourceMap.ContainsKey(resourceName))
+                        if (resourceMap.ContainsKey(resourceId))
                         {
                             if (lockedRecordIds.Contains(code.Id)) { throw new ExpertEstimationException("Substitution cannot be performed because a code is locked."); }
 
-                            // A code is added once per renamed resource, so a code with two mapped
-                            // names appears twice in the list for its code set.
+                            // A code is added once per swapped resource, so a code with two mapped
+                            // ids appears twice in the list for its code set.
                             if (allocationsByCodeSetId.ContainsKey(codeSet.Id))
                             {
                                 allocationsByCodeSetId[codeSet.Id].Add(code);
@@ -71,8 +71,9 @@ namespace Calretec.ExpertEstimation.Domain.UndoSteps.Resources
                                 allocationsByCodeSetId[codeSet.Id] = new List<ICode> { code };
                             }
 
-                            code.UpdateResourceName(resourceName, resourceMap[resourceName]);
-                            // Scheduled once per renamed name; duplicates for the same code set
+                            code.RemoveResourceId(resourceId);
+                            code.AddResourceId(resourceMap[resourceId]);
+                            // Scheduled once per swapped id; duplicates for the same code set
                             // are left to the unit of work.
                             UnitOfWork.ScheduleCalculation(ProjectId, ScheduledCalculationType.CodeAllocation, new[] { codeSet.Id }, false);
                         }

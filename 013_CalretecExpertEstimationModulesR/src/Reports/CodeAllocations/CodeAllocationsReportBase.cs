@@ -76,7 +76,7 @@ public abstract class CodeAllocationsReportBase<TReportOptions> : ExpertEstimati
     }
 
     protected static XRTableCell CreateColumnHeader(string columnName,
-        TextAlignment alignment = TextAlignment.MiddleLeft, double weight = Large)
+        TextAlignment alignment = TextAlignment.MiddleLeft, double widthSize = Large)
     {
         return new XRTableCell
         {
@@ -85,14 +85,14 @@ public abstract class CodeAllocationsReportBase<TReportOptions> : ExpertEstimati
             Name = _whitespacePattern.Replace(columnName, string.Empty),
             Text = columnName,
             TextAlignment = alignment,
-            Weight = weight
+            Weight = widthSize
         };
     }
 
     protected static XRTableCell CreateCell(string name,
         TextAlignment alignment = TextAlignment.MiddleLeft,
-        string? binding = null, BeforePrintEventHandler? formatter = null,
-        bool useTextAlignment = false, double weight = Large)
+        string? binding = null, BeforePrintEventHandler? formatEvent = null,
+        bool useTextAlignment = false, double widthSize = Large)
     {
         var cell = new XRTableCell
         {
@@ -100,7 +100,7 @@ public abstract class CodeAllocationsReportBase<TReportOptions> : ExpertEstimati
             Multiline = true,
             Name = name,
             TextAlignment = alignment,
-            Weight = weight,
+            Weight = widthSize,
             StylePriority =
             {
                 UseTextAlignment = useTextAlignment
@@ -111,17 +111,17 @@ public abstract class CodeAllocationsReportBase<TReportOptions> : ExpertEstimati
             }
         };
 
-        if (formatter != null)
+        if (formatEvent != null)
         {
-            cell.BeforePrint += formatter;
+            cell.BeforePrint += formatEvent;
         }
 
         return cell;
     }
 
-    protected static XRTableCell CreatePlaceholderCell(double weight = Large)
+    protected static XRTableCell CreatePlaceholderCell(double widthSize = Large)
     {
-        return CreateColumnHeader(string.Empty, TextAlignment.MiddleLeft, weight);
+        return CreateColumnHeader(string.Empty, TextAlignment.MiddleLeft, widthSize);
     }
 
     protected void FormatQuantity(object sender, CancelEventArgs eventArgs)

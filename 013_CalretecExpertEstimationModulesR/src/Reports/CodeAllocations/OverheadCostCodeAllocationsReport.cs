@@ -247,8 +247,8 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Reports.CodeAllocations
                 
                 CodeAllocationsReportBase<OverheadCostScheduleCodeAllocationsReportOptions>.CreatePlaceholderCell(widthSize: 0.27),
                 CodeAllocationsReportBase<OverheadCostScheduleCodeAllocationsReportOptions>.CreatePlaceholderCell(widthSize: 0.27),
-                CodeAllocationsReportBase<OverheadCostScheduleCodeAllocationsReportOptions>.CreateCell(nameof(CostCodeModel.Name), TextAlignment.MiddleLeft, widthSize: 0.35), 
-                CodeAllocationsReportBase<OverheadCostScheduleCodeAllocationsReportOptions>.CreateCell(nameof(CostCodeModel.Cost), TextAlignment.MiddleRight,
+                CodeAllocationsReportBase<OverheadCostScheduleCodeAllocationsReportOptions>.CreateCell(nameof(CostScheduleCodeAllocationsReportAllocationModel.Name), TextAlignment.MiddleLeft, widthSize: 0.35), 
+                CodeAllocationsReportBase<OverheadCostScheduleCodeAllocationsReportOptions>.CreateCell(nameof(CostScheduleCodeAllocationsReportAllocationModel.Cost), TextAlignment.MiddleRight,
                     formatEvent: FormatPercentage, widthSize: 0.22), 
             });
 

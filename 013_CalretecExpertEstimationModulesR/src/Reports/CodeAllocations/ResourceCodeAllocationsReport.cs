@@ -76,16 +76,16 @@ public sealed class ResourceCodeAllocationsReport : CodeAllocationsReportBase<Re
             "Iif([CostEstimateAllocations].Count() > 0, 'AliceBlue', 'Transparent')"));
 
         tableRow.Cells.AddRange([
-            CreateCell("Resource", TextAlignment.MiddleLeft, width: NameWidth),
-            CreateCell("Description", TextAlignment.MiddleLeft, width: DescriptionWidth),
-            CreateCell("TypeCategory", TextAlignment.MiddleLeft, width: TypeCategoryWidth),
-            CreateCell("UseInProject", TextAlignment.MiddleRight, beforePrint: FormatRate, width: UseInProjectWidth),
-            CreateCell("Unit", TextAlignment.MiddleLeft, width: UnitWidth),
-            CreateCell("BaseRate", TextAlignment.MiddleRight, beforePrint: FormatTotal, width: BaseRateWidth),
-            CreateCell("CalculatedRate", TextAlignment.MiddleRight, beforePrint: FormatQuantity,
-                width: CalculatedRateWidth),
-            CreateCell("ValueInProject", TextAlignment.MiddleRight, beforePrint: FormatTotal, width: ValueInProjectWidth),
-            CreateCell("AllocatedCode", TextAlignment.MiddleLeft, beforePrint: FormatTotal, width: AllocatedCodeWidth)
+            CreateCell("Resource", TextAlignment.MiddleLeft, widthSize: NameWidth),
+            CreateCell("Description", TextAlignment.MiddleLeft, widthSize: DescriptionWidth),
+            CreateCell("TypeCategory", TextAlignment.MiddleLeft, widthSize: TypeCategoryWidth),
+            CreateCell("UseInProject", TextAlignment.MiddleRight, formatEvent: FormatRate, widthSize: UseInProjectWidth),
+            CreateCell("Unit", TextAlignment.MiddleLeft, widthSize: UnitWidth),
+            CreateCell("BaseRate", TextAlignment.MiddleRight, formatEvent: FormatTotal, widthSize: BaseRateWidth),
+            CreateCell("CalculatedRate", TextAlignment.MiddleRight, formatEvent: FormatQuantity,
+                widthSize: CalculatedRateWidth),
+            CreateCell("ValueInProject", TextAlignment.MiddleRight, formatEvent: FormatTotal, widthSize: ValueInProjectWidth),
+            CreateCell("AllocatedCode", TextAlignment.MiddleLeft, formatEvent: FormatTotal, widthSize: AllocatedCodeWidth)
         ]);
 
         return tableRow;
@@ -117,7 +117,7 @@ public sealed class ResourceCodeAllocationsReport : CodeAllocationsReportBase<Re
         tableRow.Cells.AddRange([
             CreatePlaceholderCell(NameWidth),
             CreatePlaceholderCell(DescriptionWidth),
-            CreateCell("ResourceType", TextAlignment.MiddleLeft, width: TypeCategoryWidth),
+            CreateCell("ResourceType", TextAlignment.MiddleLeft, widthSize: TypeCategoryWidth),
             CreatePlaceholderCell(UseInProjectWidth),
             CreatePlaceholderCell(UnitWidth),
             CreatePlaceholderCell(BaseRateWidth),

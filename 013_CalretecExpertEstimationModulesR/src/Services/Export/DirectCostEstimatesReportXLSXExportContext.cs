@@ -26,7 +26,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export
         public XlCellFormatting MatrixItemOpenCloseFormatting { get; set; }
 
         /// <summary>
-        /// Set once per export to Default or Expert when every evaluated schedule item and matrix
+        /// Set once per export to Quantity or Time when every evaluated schedule item and matrix
         /// item uses that mode, otherwise Mixed.
         /// </summary>
         public CostEstimateCalculationMode SpecificCalculationModel { get; set; }

@@ -90,15 +90,15 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export
             DirectCostEstimatesReportXLSXExportContext context = new DirectCostEstimatesReportXLSXExportContext(
                 reportModel, optionsViewModel);
 
-            // Default is checked first; a report with no estimate lines and no matrix items passes
-            // both checks and so resolves to Default.
-            if (ReportOnlyUsesSpecificCalculationMode(reportModel, CostEstimateCalculationMode.Default))
+            // Quantity is checked first; a report with no estimate lines and no matrix items passes
+            // both checks and so resolves to Quantity.
+            if (ReportOnlyUsesSpecificCalculationMode(reportModel, CostEstimateCalculationMode.Quantity))
             {
-                context.SpecificCalculationModel = CostEstimateCalculationMode.Default;
+                context.SpecificCalculationModel = CostEstimateCalculationMode.Quantity;
             }
-            else if (ReportOnlyUsesSpecificCalculationMode(reportModel, CostEstimateCalculationMode.Expert))
+            else if (ReportOnlyUsesSpecificCalculationMode(reportModel, CostEstimateCalculationMode.Time))
             {
-                context.SpecificCalculationModel = CostEstimateCalculationMode.Expert;
+                context.SpecificCalculationModel = CostEstimateCalculationMode.Time;
             }
             else
             {

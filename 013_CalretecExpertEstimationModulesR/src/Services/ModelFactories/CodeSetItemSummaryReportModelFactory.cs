@@ -6,6 +6,8 @@ using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CodeSetItemSummary;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 
+using Enums = Calretec.ExpertEstimation.Enums;
+
 public class CodeSetItemSummaryReportModelFactory(
 	CodeSetItemSummaryReportDto dto,
 	IReportInformationModelFactory informationModelFactory) : ICodeSetItemSummaryReportModelFactory

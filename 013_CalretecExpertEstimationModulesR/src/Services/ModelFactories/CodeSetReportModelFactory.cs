@@ -7,6 +7,8 @@ using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CodeSetValues;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 
+using Enums = Calretec.ExpertEstimation.Enums;
+
 /// <summary>
 /// Builds the code set report model from the DTO supplied at construction; each call to Create
 /// reads only the options passed in, so one factory can serve several option sets.

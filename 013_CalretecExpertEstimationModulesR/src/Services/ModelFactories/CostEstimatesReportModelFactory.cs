@@ -8,7 +8,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
 using Calretec.ExpertEstimation.Modules.Reports.Enums;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CostEstimate;
-using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.RoundingsModels;
 using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.CostEstimate;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.DirectCostEstimates;

@@ -3,8 +3,6 @@ using System.Linq;
 using Calretec.ExpertEstimation.Dtos.Reports.Spread.SpreadAllocations;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.SpreadAllocations.DirectFocus;
-using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.SpreadAllocations.SpreadLump;
-using Calretec.ExpertEstimation.Modules.Reports.Services.PrintingService;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
 {

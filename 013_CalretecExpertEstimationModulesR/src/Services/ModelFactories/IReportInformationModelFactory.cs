@@ -1,8 +1,6 @@
-using Calretec.ExpertEstimation.Context;
 using Calretec.ExpertEstimation.Modules.Reports.Models;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels;
-using Calretec.ExpertEstimation.WebServices.Interface.ReportInformation.Services;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
 {

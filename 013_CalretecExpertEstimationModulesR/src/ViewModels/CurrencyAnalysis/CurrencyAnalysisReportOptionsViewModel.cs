@@ -4,7 +4,6 @@ using System.Linq;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;
-using Calretec.ExpertEstimation.Combinators.Strings;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CurrencyAnalysis;
 using Calretec.ExpertEstimation.Dtos.Reports.Currency;
 using Calretec.ExpertEstimation.Extensions;

@@ -7,7 +7,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Dtos.Reports.Currency;
 using Calretec.ExpertEstimation.Dtos.Reports.Query;
-using Calretec.ExpertEstimation.Localisation;
 using DevExpress.XtraReports;
 using Calretec.ExpertEstimation.Modules.Reports.Attributes;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CurrencyAnalysis;

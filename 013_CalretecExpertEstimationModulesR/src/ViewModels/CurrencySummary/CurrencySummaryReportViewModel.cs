@@ -8,10 +8,8 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
-using Calretec.ExpertEstimation.DataStructures.PageAreas;
 using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Dtos.Reports.Query;
-using Calretec.ExpertEstimation.Localisation;
 using DevExpress.XtraReports;
 using Calretec.ExpertEstimation.Modules.Reports.Extensions;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CurrencySummary;
@@ -20,7 +18,6 @@ using Calretec.ExpertEstimation.Modules.Reports.Properties;
 using Calretec.ExpertEstimation.Modules.Reports.Reports.CurrencySummary;
 using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.Utility;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.ReportConfiguration;
 

@@ -14,7 +14,6 @@ using Calretec.ExpertEstimation.Dtos.Reports.CodeAllocations;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Modules.Reports.Attributes;
 using Calretec.ExpertEstimation.Modules.Reports.Enums;
-using Calretec.ExpertEstimation.Modules.Reports.Helpers;
 using Calretec.ExpertEstimation.Modules.Reports.Models;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CodeAllocations;
 using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.CodeAllocations;

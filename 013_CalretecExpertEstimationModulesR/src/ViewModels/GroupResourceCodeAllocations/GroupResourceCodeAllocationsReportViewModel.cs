@@ -21,7 +21,6 @@ using Calretec.ExpertEstimation.Modules.Reports.Reports.GroupResource;
 using Calretec.ExpertEstimation.Modules.Reports.Reports.GroupResource.QuantityModeOnly;
 using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.Security.Permissions;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Reports.CodeAllocations;
 using Calretec.ExpertEstimation.WebServices.ReportConfiguration;
@@ -90,11 +89,11 @@ public sealed class GroupResourceCodeAllocationsReportViewModel
             return null;
 
         var reportModel = this._reportModelFactory.Create(reportDto, this.ReportOptions);
-        // When every group resource uses CostEstimateCalculationMode.None, the quantity-only
+        // When every group resource uses CostEstimateCalculationMode.Quantity, the quantity-only
         // layout is used; an empty resource list also satisfies All and picks that layout.
         XtraReport report =
             reportModel.GroupResources.All(resource =>
-                resource.CostEstimateCalulationMode == CostEstimateCalculationMode.None
+                resource.CostEstimateCalulationMode == CostEstimateCalculationMode.Quantity
             )
                 ? new GroupResourcesQuantityModeOnlyReport(reportModel, true)
                 : new GroupResourcesReport(reportModel);

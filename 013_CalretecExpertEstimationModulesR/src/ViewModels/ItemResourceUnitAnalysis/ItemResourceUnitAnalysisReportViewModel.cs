@@ -13,7 +13,6 @@ using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.ItemResource
 using Calretec.ExpertEstimation.Modules.Reports.Properties;
 using Calretec.ExpertEstimation.Modules.Reports.Reports.ItemResourceUnitAnalysis;
 using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
-using Calretec.ExpertEstimation.Modules.Reports.Statuses;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.ReportConfiguration;

@@ -1,8 +1,6 @@
 using Calretec.ExpertEstimation.ClientInfrastructure;
-using Calretec.ExpertEstimation.ClientInfrastructure.BaseClasses;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.Metrics;
-using Calretec.ExpertEstimation.ClientInfrastructure.Events.Responses.Projects;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;

@@ -4,7 +4,6 @@ using Caliburn.Micro;
 using DevExpress.XtraReports;
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
-using Calretec.ExpertEstimation.ClientInfrastructure.Composition;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.Dtos.Reports.QuotationComparison;

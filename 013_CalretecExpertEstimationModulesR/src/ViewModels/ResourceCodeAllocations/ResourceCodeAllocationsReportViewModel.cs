@@ -6,7 +6,6 @@ using DevExpress.XtraReports;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Codes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
-using Calretec.ExpertEstimation.ClientInfrastructure.Utils;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Modules.Reports.Attributes;

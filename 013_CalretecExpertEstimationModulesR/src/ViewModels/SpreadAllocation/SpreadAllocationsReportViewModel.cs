@@ -2,7 +2,6 @@ using Autofac;
 using Caliburn.Micro;
 using DevExpress.XtraReports;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
-using Calretec.ExpertEstimation.ClientInfrastructure.BaseClasses;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;

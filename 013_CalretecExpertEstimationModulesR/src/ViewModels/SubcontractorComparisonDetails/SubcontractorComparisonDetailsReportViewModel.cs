@@ -11,7 +11,6 @@ using Calretec.ExpertEstimation.Dtos.Reports.SubcontractorComparisons;
 using Calretec.ExpertEstimation.Modules.Reports.Attributes;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.SubcontractorComparisonDetails;
 using Calretec.ExpertEstimation.Modules.Reports.Properties;
-using Calretec.ExpertEstimation.Modules.Reports.ReportGenerators;
 using Calretec.ExpertEstimation.Modules.Reports.Reports.SubcontractorComparisonDetails;
 using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 using Calretec.ExpertEstimation.Security;

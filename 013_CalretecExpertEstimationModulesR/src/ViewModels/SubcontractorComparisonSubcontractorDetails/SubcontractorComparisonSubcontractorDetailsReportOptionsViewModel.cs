@@ -1,6 +1,5 @@
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
-using Calretec.ExpertEstimation.ClientInfrastructure.Helpers.Filtering;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Dtos.Reports.SubcontractorComparisons;

@@ -16,8 +16,6 @@ using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.ItemSelectionModels;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.SubmissionSchedule;
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.Utilities.Collections;
-using Calretec.ExpertEstimation.Utilities.Enums;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.SubmissionSchedule;
 

@@ -1,6 +1,3 @@
-using Calretec.ExpertEstimation.ClientInfrastructure.Controllers;
-using Calretec.ExpertEstimation.ClientInfrastructure.Resources.Extensions;
-using Calretec.ExpertEstimation.Modules.Reports.Comparison;
 using System.Windows.Controls;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Views.QuotationComparisonQuoterDetails

@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.ClientInfrastructure;
-using Calretec.ExpertEstimation.ClientInfrastructure.Resources.Extensions;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Views.QuotationComparisons
 {

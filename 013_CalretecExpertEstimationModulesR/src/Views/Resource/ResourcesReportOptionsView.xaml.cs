@@ -1,7 +1,3 @@
-using Calretec.ExpertEstimation.ClientInfrastructure.Controllers;
-using Calretec.ExpertEstimation.ClientInfrastructure.Resources.Extensions;
-using Calretec.ExpertEstimation.Model.Rates;
-using Calretec.ExpertEstimation.Modules.Reports.Methods;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Views.Resource
 {

@@ -1,5 +1,3 @@
-using Calretec.ExpertEstimation.ClientInfrastructure.Resources.Extensions;
-using Calretec.ExpertEstimation.Modules.Reports.RiskAndOpportunity;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Views.RiskAndOpportunities
 {

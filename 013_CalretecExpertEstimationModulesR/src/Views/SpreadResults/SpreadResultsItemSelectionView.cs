@@ -1,9 +1,5 @@
-using Calretec.ExpertEstimation.Model.Rates;
-using Calretec.ExpertEstimation.ClientInfrastructure.Controllers;
-using Calretec.ExpertEstimation.Modules.Reports.ReportModel;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
-using Calretec.ExpertEstimation.Modules.Reports.CodeEntities;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Views.SpreadResults
 {

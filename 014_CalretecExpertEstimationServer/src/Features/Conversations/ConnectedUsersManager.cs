@@ -11,7 +11,6 @@ using Calretec.ExpertEstimation.Dtos.ConnectedClients;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Infrastructure;
 using Calretec.ExpertEstimation.WebServices.Messages;
-using Calretec.ExpertEstimation.WebServices.Messages.Conversations;
 using Calretec.ExpertEstimation.WebServices.Messages.UserManagement;
 using Serilog;
 

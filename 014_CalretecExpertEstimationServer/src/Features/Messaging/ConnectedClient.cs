@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Domain.Massaging;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Domain.Messages;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using System;
 using System.Collections.Generic;
@@ -13,7 +12,7 @@ namespace Calretec.ExpertEstimation.Server.Features.Messaging
     /// Immutable-ish snapshot of one connection; the manager swaps in a new instance on every
     /// project change instead of mutating ProjectId in place.
     /// </summary>
-    public class ConnectedClient
+    public class ConnectedClient : IConnectedClient
     {
         internal ConnectedClient(IConnectedClient source) :
             this(source.Id, source.Token, source.Callback, source.UserName, source.Machine, source.MachineInformation.ToList(), source.UserId)
@@ -69,13 +68,13 @@ namespace Calretec.ExpertEstimation.Server.Features.Messaging
         /// <summary>
         /// Reads the live channel state each time, so the value can change between calls.
         /// </summary>
-        public bool IsAlive => Callback.State == CommunicationState.Opened;
+        public bool IsAlive => (Callback as ICommunicationObject)?.State == CommunicationState.Opened;
 
         public Guid UserId { get; set; }
 
         public override string ToString()
         {
-            return $"{{ ConnectionId: {Id}, UserName: {UserName}, MachineName: {Machine}, IsAlive: {IsAlive}, ProjectId: {ProjectId}, CallbackState: {Callback.State}, ProjectSubscriptionId: {ProjectSubscriptionId}}}";
+            return $"{{ ConnectionId: {Id}, UserName: {UserName}, MachineName: {Machine}, IsAlive: {IsAlive}, ProjectId: {ProjectId}, CallbackState: {(Callback as ICommunicationObject)?.State}, ProjectSubscriptionId: {ProjectSubscriptionId}}}";
         }
     }
 }

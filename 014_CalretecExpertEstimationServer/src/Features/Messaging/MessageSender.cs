@@ -37,7 +37,7 @@ namespace Calretec.ExpertEstimation.Server.Features.Messaging
 		public Task SendMessageToAllSubscribersAsync<T>(T message, string errorLogPrefix) where T : Message
 		{
 			return ServerTaskHelpers.RunAndCatchExceptions(() => { SendMessageToAllSubscribers(message); },
-				continuationFunction: task => Log.Error(task.Exception, $"{errorLogPrefix} SendMessageToAllSubscribers Failed"));
+				actionExceptionAction: task => Log.Error(task.Exception, $"{errorLogPrefix} SendMessageToAllSubscribers Failed"));
 		}
 
 		public void SendMessageToAllSubscribers<T>(T message) where T : Message
@@ -76,7 +76,7 @@ namespace Calretec.ExpertEstimation.Server.Features.Messaging
 				return SendMessageToAllSubscribersAsync(messages[0], errorLogPrefix);
 
 			return ServerTaskHelpers.RunAndCatchExceptions(() => { SendMessagesToAllSubscribers(messages); },
-				continuationFunction: task => Log.Error(task.Exception, $"{errorLogPrefix} SendMessagesToAllSubscribers Failed"));
+				actionExceptionAction: task => Log.Error(task.Exception, $"{errorLogPrefix} SendMessagesToAllSubscribers Failed"));
 		}
 
 		public void SendMessagesToAllSubscribers(Message[] messages)

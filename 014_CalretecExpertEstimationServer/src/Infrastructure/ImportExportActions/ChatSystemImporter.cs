@@ -39,7 +39,7 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure.ImportExportActions
 
                 // The work is synchronous and the result is wrapped in a task that is already
                 // complete.
-                return Task.FromResult(result ? ImportActionResult.Success : ImportActionResult.Error);
+                return Task.FromResult(result ? ImportActionResult.Success : ImportActionResult.ErrorContinue);
             }
         }
     }

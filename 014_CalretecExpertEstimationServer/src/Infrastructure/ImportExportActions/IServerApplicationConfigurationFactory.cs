@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Dtos.EnvironmentObjects;
 using Calretec.ExpertEstimation.ImportExport.ApplicationConfiguration;
 
 namespace Calretec.ExpertEstimation.Server.Infrastructure.ImportExportActions

@@ -40,7 +40,7 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure.ImportExportActions
             var result = UpdateNodeConfigurations(legacySettings);
             DoOnServerProgress($"Node Security Import {(result ? "completed successfully." : "failed.")}");
 
-            return Task.FromResult(result ? ImportActionResult.Success : ImportActionResult.Error);
+            return Task.FromResult(result ? ImportActionResult.Success : ImportActionResult.ErrorContinue);
         }
 
         /// <summary>

@@ -6,7 +6,6 @@ using Calretec.ExpertEstimation.Domain.Services.ImportExport;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ImportExport;
 using Calretec.ExpertEstimation.Server.WindowsService;
-using Calretec.ExpertEstimation.Storage;
 using Calretec.ExpertEstimation.Utils;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;

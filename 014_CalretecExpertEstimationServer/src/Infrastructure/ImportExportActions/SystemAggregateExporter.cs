@@ -72,7 +72,7 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure.ImportExportActions
                 WriteAggregateDataFile(projectFoldersProvider.GetForRead() ?? new ProjectFolders());
 
                 DoOnServerProgress("Exporting project level security configuration.");
-                WriteAggregateDataFile(projectSecurityProvider.GetForRead() ?? new NodeSecurityConfigurations());
+                WriteAggregateDataFile(projectSecurityProvider.GetForRead() as NodeSecurityConfigurations ?? new NodeSecurityConfigurations());
 
                 DoOnServerProgress("Exporting report configurations.");
                 WriteAggregateDataFile(reportConfigurationProvider.GetReportConfigurations() ?? new ReportConfigurations());

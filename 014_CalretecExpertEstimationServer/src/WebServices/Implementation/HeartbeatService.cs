@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Domain.Repositories;
-using Calretec.ExpertEstimation.Infrastructure.Helpers;
 using Calretec.ExpertEstimation.Server.Infrastructure;
 using Calretec.ExpertEstimation.Server.Infrastructure.ImportExportActions;
 using Calretec.ExpertEstimation.Shell.Contracts;

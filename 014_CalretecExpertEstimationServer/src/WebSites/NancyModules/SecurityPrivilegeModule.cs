@@ -128,7 +128,7 @@ namespace Calretec.ExpertEstimation.Server.WebSites.NancyModules
         {
             var permissions = Privilege.PrivilegeTypes.Select(t => new PrivilegeDto(t.Value)).Select(i => i.Id).ToHashSet();
 
-            var root = this.PrivilegeNodeBuilder.ResolveRootPrivilegeNode(
+            var root = PrivilegeNodeBuilder.ResolveRootPrivilegeNode(
                 Privilege.PrivilegeTypes.Select(t => new PrivilegeDto(t.Value)).ToArray()
                 , 
                 permissions, "");
@@ -140,7 +140,7 @@ namespace Calretec.ExpertEstimation.Server.WebSites.NancyModules
         {
             var permissions = _securityConfigurationQueryDomainService.GetProjectUserPrivileges(nodeId, userId).Select(i => i.Id).ToHashSet();
 
-            var root = this.PrivilegeNodeBuilder.ResolveRootPrivilegeNode(
+            var root = PrivilegeNodeBuilder.ResolveRootPrivilegeNode(
                 Privilege.PrivilegeTypes.Select(t => new PrivilegeDto(t.Value)).ToArray()
                 , 
                 permissions, "");
@@ -188,7 +188,7 @@ namespace Calretec.ExpertEstimation.Server.WebSites.NancyModules
                     Privilege.ServerPrivilegeTypes.Select(t => new PrivilegeDto(t.Value)).ToArray());
             }
 
-            var root = this.PrivilegeNodeBuilder.ResolveRootPrivilegeNode(list, permissions, "");
+            var root = PrivilegeNodeBuilder.ResolveRootPrivilegeNode(list, permissions, "");
 
             var model = new ProjectPrivilegesModel
             {

@@ -26,6 +26,15 @@ namespace DevExpress.Xpf.Grid
         public int VisibleIndex { get; set; }
 
         public double Width { get; set; } = double.NaN;
+
+        public static readonly DependencyProperty ReadOnlyProperty =
+            DependencyProperty.Register(nameof(ReadOnly), typeof(bool), typeof(GridColumnBase), new PropertyMetadata(false));
+
+        public bool ReadOnly
+        {
+            get => (bool)GetValue(ReadOnlyProperty);
+            set => SetValue(ReadOnlyProperty, value);
+        }
     }
 
     public class GridColumn : GridColumnBase

@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
     /// Builds the series list and axis caption for the selected cash-flow graph type. It also
     /// builds the cumulative cost list and merges related series.
     /// </summary>
-    public class CashFlowOptionsModel : GraphOptionsModel
+    public partial class CashFlowOptionsModel : GraphOptionsModel
     {
         /// <summary>
         /// The indexer throws KeyNotFoundException for any ResourceType not listed here. Only these

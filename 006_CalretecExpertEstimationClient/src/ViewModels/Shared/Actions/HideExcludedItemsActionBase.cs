@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Security;
 namespace Calretec.ExpertEstimation.Client.ViewModels.Shared.Actions;
 
 using Caliburn.Micro;

@@ -127,5 +127,23 @@ namespace Calretec.ExpertEstimation.Calculations.Calculators.ProjectSummary
             // Matches on the enum name and throws if no top-level folder has that name.
             return folders.GetResourceTypeFolders().First(f => f.Name == type.ToString());
         }
+
+        /// <summary>
+        /// All folders below the given folder, at any depth; the folder itself is not included.
+        /// </summary>
+        public static IEnumerable<IResourceFolder> GetChildFolders(this IEnumerable<IResourceFolder> folders, IResourceFolder folder)
+        {
+            var foldersByParentId = folders.ToLookup(f => f.ParentId);
+            var pending = new Stack<IResourceFolder>(foldersByParentId[folder.Id]);
+            while (pending.Count > 0)
+            {
+                var child = pending.Pop();
+                yield return child;
+                foreach (var grandChild in foldersByParentId[child.Id])
+                {
+                    pending.Push(grandChild);
+                }
+            }
+        }
     }
 }

@@ -58,7 +58,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.CostScheduleItems.Overh
                 // Reuses the already compiled formula when present, otherwise compiles without the
                 // cache so a stale entry is not picked up.
                 var calculationContext =
-                    ir.CompiledFormula ?? _overheadCostFormulaFactory.Create(formula, useCache: false);
+                    ir.CompiledFormula ?? _overheadCostFormulaFactory.Create(formula, skipCache: true);
 
                 // A range matches if it covers the insert point or starts after it; for an insert
                 // at line 10, ranges 5-12 and 15-20 match, but 3-8 does not. Invalid formulas are

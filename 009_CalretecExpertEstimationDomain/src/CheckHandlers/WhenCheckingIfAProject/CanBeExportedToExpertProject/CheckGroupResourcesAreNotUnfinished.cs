@@ -32,7 +32,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfAProject.
             // chosen code set.
             var resources = _resourceScheduleRepository.GetForRead(check.ProjectId).ItemsById.Values;
             var unfinishedGroupResources = resources.Where(r =>
-                r.ResourceType == UpdatableResourceType.Group && r.State == ResourceState.Unfinished);
+                r.ResourceType == ResourceType.Group && r.State == ResourceState.Unfinished);
 
             if (unfinishedGroupResources.Any())
             {

@@ -55,7 +55,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplates
             // generated id.
             newItem.Id = classificationId;
             
-            DomainFacts.Raise(new PenaltyRateClassificationsAdded(projectId, templateId, newItem));
+            DomainFacts.Raise(new PenaltyRateClassificationsAdded(projectId, templateId, new[] { newItem }));
 
             return newItem;
         }
@@ -64,7 +64,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplates
         {
             var item = AddPenaltyRateClassificationInternal(resolvedName, description,factor);
 
-            DomainFacts.Raise(new PenaltyRateClassificationsAdded(projectId, templateId, item));
+            DomainFacts.Raise(new PenaltyRateClassificationsAdded(projectId, templateId, new[] { item }));
 
             return item;
         }
@@ -126,7 +126,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplates
         {
             _items.Remove(penaltyRateClassifications);
             
-            DomainFacts.Raise(new PenaltyRateClassificationsDeleted(projectId, templateId, penaltyRateClassifications));
+            DomainFacts.Raise(new PenaltyRateClassificationsDeleted(projectId, templateId, new[] { penaltyRateClassifications }));
         }
     }
 }

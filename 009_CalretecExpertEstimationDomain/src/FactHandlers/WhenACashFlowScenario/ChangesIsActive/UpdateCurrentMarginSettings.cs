@@ -46,7 +46,7 @@ public class UpdateCurrentMarginSettings : EventHandlerBase, IHandle<CashFlowSce
         // it is current! so we need to check whether the current profile is set to got to preset on escelation
         var marginSettings = _marginSettingsRepository.GetForRead(fact.ProjectId);
         // One preset margin is enough to trigger the update, and the service is then called once.
-        var preset = marginSettings.ProjectMarginSettings.Margins.Any(item => item.CalculationType == MarginCalculationType.UseMarginPreset);
+        var preset = marginSettings.ProjectMarginSettings.Margins.Any(item => item.CalculationType == MarginCalculationType.OnTotalCostWithEscalation);
         if (preset)
         {
             _marginUpdateDomainService.EscelationNoLongerEnabled(fact.ProjectId);

@@ -63,13 +63,13 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACashFlowScenario.Up
             // reported.
             foreach (var codeSetOption in escalationOptions.CodeSetEscalationOptions)
             {
-                var codeSet = codeSets.GetCodeSet(codeSetOption.CodeSetId, orDefault: false);
+                var codeSet = codeSets.GetCodeSet(codeSetOption.CodeSetId, required: false);
                 // Only an assigned allocation with a code id can point at a misallocation code.
                 if (codeSet != null && 
                     codeSetOption.EscalationAllocationType == CodeSetEscalationAllocationType.AssignEscalationToSpecificCode && 
                     !codeSetOption.AllocatedCodeId.IsNullOrEmpty())
                 {
-                    var allocatedCode = codeSet.GetCode(codeSetOption.AllocatedCodeId, orDefault: false);
+                    var allocatedCode = codeSet.GetCode(codeSetOption.AllocatedCodeId, required: false);
                     if (allocatedCode != null && allocatedCode.IsMisallocationCode)
                         newMessages.Add(new CodeSetMisallocationAssignedEscalationValueProjectMessage(codeSet.Name, allocatedCode.Name, activeScenario.Name, activeScenario.Id));
                 }

@@ -47,7 +47,7 @@ public class UpdateCurrentMarginSettings : EventHandlerBase, IHandle<CashFlowSce
         // Margin settings are only read here; any change goes through the margin update service.
         foreach (var margin in marginSettings.ProjectMarginSettings.Margins)
         {
-            if (margin.CalculationType == MarginCalculationType.UseMarginPreset)
+            if (margin.CalculationType == MarginCalculationType.OnTotalCostWithEscalation)
             {
                 _marginUpdateDomainService.EscelationNoLongerEnabled(fact.ProjectId);
             }

@@ -69,7 +69,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACode.GetsUpdated
         /// </summary>
         private void SetActivityParent(Guid projectId, Activity activity, CashFlowScenario scenario, ICode code, Activity[] scenarioActivities)
         {
-            var currentParent = ActivityHelper.FindParent(activity, scenario);
+            var currentParent = (IActivity)ActivityHelper.FindParent(activity, scenario);
 
             // A root activity must move only if the code now has a parent; a nested one only if
             // its parent's code differs from the code's parent.

@@ -5,7 +5,7 @@ using Calretec.ExpertEstimation.Domain.Interfaces;
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACostEstimateLine.ChangesResource
 {
     /// <summary>
-    /// Sends clients the line id and the resource name carried in the fact.
+    /// Sends clients the line id and the resource id carried in the fact.
     /// </summary>
     public class QueueMessageToClients : EventHandlerBase, IHandle<CostEstimateLineResourceChanged>
     {
@@ -15,8 +15,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenACostEstimateLine.Ch
 
         public void Handle(CostEstimateLineResourceChanged fact)
         {
-            // Only the resource name is sent, not the resource object.
-            UnitOfWork.QueueMessage(new CostEstimateLineResourceChangedMessage(fact.ProjectId, fact.CostEstimateLineId, fact.ResourceName));
+            // Only the resource id is sent, not the resource object.
+            UnitOfWork.QueueMessage(new CostEstimateLineResourceChangedMessage(fact.ProjectId, fact.CostEstimateLineId, fact.ResourceId));
         }
     }
 }

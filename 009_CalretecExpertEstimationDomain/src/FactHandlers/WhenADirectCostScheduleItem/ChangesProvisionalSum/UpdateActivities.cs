@@ -30,7 +30,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 				return;
 			}
 
-			_cashFlowDeletionDomainService.DeleteActivitiesForCostScheduleItems(fact.ProjectId, fact.Item);
+			_cashFlowDeletionDomainService.DeleteActivitiesForCostScheduleItems(fact.ProjectId, new[] { fact.Item });
 		}
 	}
 }

@@ -31,7 +31,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 				return;
 			}
 
-			_cashFlowDeletionDomainService.DeleteActivitiesForCostScheduleItems(fact.ProjectId, fact.Item);
+			_cashFlowDeletionDomainService.DeleteActivitiesForCostScheduleItems(fact.ProjectId, new[] { fact.Item });
 		}
 	}
 }

@@ -1,5 +1,5 @@
 using Calretec.ExpertEstimation.Domain.Facts.Project;
-using Calretec.ExpertEstimation.Domain.Repositories;
+using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Domain.Services.Check.LinkedProjectAccess;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 
@@ -11,33 +11,31 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.AccessToken
     /// </summary>
     public class CheckLinkProjectAccess : EventHandlerBase, IHandle<ProjectAccessTokenChanged>
     {
-        private readonly IProjectRepository _projectRepository;
+        private readonly IProjectScheduleQueryDomainService _projectScheduleQueryDomainService;
         private readonly ILinkProjectAccessCheckerDomainService _checkerDomainService;
 
         /// <summary>
-        /// The repository finds the linking projects and the domain service rechecks the access of
+        /// The project schedule query finds the linking projects and the domain service rechecks the access of
         /// each one.
         /// </summary>
-        public CheckLinkProjectAccess(IUnitOfWork unitOfWork, IProjectRepository projectRepository, ILinkProjectAccessCheckerDomainService checkerDomainService) : base(unitOfWork)
+        public CheckLinkProjectAccess(IUnitOfWork unitOfWork, IProjectScheduleQueryDomainService projectScheduleQueryDomainService, ILinkProjectAccessCheckerDomainService checkerDomainService) : base(unitOfWork)
         {
-            _projectRepository = projectRepository;
+            _projectScheduleQueryDomainService = projectScheduleQueryDomainService;
             _checkerDomainService = checkerDomainService;
         }
 
         /// <summary>
         /// Does nothing when no project links to this one; each linking project is checked
-        /// separately, in the order the repository returns them.
+        /// separately, in the order the query returns them.
         /// </summary>
         public void Handle(ProjectAccessTokenChanged fact)
         {
             // find all projects that link to this one
             // for each project check the access
 
-            foreach (var projectThatHasALinkToThisOne in _projectRepository.GetProjectsThatLinkToMe(fact.ProjectId))
+            foreach (var projectThatHasALinkToThisOne in _projectScheduleQueryDomainService.GetProjectsThatLinkToAProject(fact.ProjectId))
             {
-                // Each item from GetProjectsThatLinkToMe goes straight to the checker, so both
-                // must agree on what that item is.
-                _checkerDomainService.CheckAccessToLinkedProjectFor(projectThatHasALinkToThisOne);
+                _checkerDomainService.CheckAccessToLinkedProjects(projectThatHasALinkToThisOne);
             }
 
         }

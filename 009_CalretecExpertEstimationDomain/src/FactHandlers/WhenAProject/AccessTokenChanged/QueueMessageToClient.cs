@@ -1,5 +1,5 @@
 using Calretec.ExpertEstimation.Domain.Facts.Project;
-using Calretec.ExpertEstimation.Domain.Repositories;
+using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.WebServices.Messages;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 
@@ -11,15 +11,15 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.AccessToken
     /// </summary>
     public class QueueMessageToClient : EventHandlerBase, IHandle<ProjectAccessTokenChanged>
     {
-        private readonly IProjectRepository _projectRepository;
+        private readonly IProjectScheduleQueryDomainService _projectScheduleQueryDomainService;
 
         /// <summary>
-        /// Reads the linking projects through the same repository call that CheckLinkProjectAccess
+        /// Reads the linking projects through the same query call that CheckLinkProjectAccess
         /// uses.
         /// </summary>
-        public QueueMessageToClient(IUnitOfWork unitOfWork, IProjectRepository projectRepository) : base(unitOfWork)
+        public QueueMessageToClient(IUnitOfWork unitOfWork, IProjectScheduleQueryDomainService projectScheduleQueryDomainService) : base(unitOfWork)
         {
-            _projectRepository = projectRepository;
+            _projectScheduleQueryDomainService = projectScheduleQueryDomainService;
         }
 
         /// <summary>
@@ -29,9 +29,9 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.AccessToken
         public void Handle(ProjectAccessTokenChanged fact)
         {
             // find all projects that link to this one
-            var linkingProjectIds = _projectRepository.GetProjectsThatLinkToMe(fact.ProjectId);
+            var linkingProjectIds = _projectScheduleQueryDomainService.GetProjectsThatLinkToAProject(fact.ProjectId);
 
-            // Each item from GetProjectsThatLinkToMe is passed as the message's project id.
+            // Each item from GetProjectsThatLinkToAProject is passed as the message's project id.
             foreach (var linkingProjectId in linkingProjectIds)
             {
                 // queue a message to clients that the protection of the linked project has changed

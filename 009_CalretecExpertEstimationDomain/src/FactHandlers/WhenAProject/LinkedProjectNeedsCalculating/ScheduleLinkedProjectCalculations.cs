@@ -16,11 +16,10 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.LinkedProje
 
         public void Handle(LinkedProjectRequiresCalculation fact)
         {
-            // Linked-project recalculation is turned off on each of these calls so the
-            // calculations do not cascade through further links.
-            UnitOfWork.ScheduleCalculation(fact.LinkedProjectId, ScheduledCalculationType.Escalation, recalculateLinkedProjects: false);
-            UnitOfWork.ScheduleCalculation(fact.LinkedProjectId, ScheduledCalculationType.Escalation, recalculateLinkedProjects: false);
-            UnitOfWork.ScheduleCalculation(fact.LinkedProjectId, ScheduledCalculationType.CashFlow, recalculateLinkedProjects: false);
+            // Scheduling a calculation does not cascade to further linked projects.
+            UnitOfWork.ScheduleCalculation(fact.LinkedProjectId, ScheduledCalculationType.Escalation);
+            UnitOfWork.ScheduleCalculation(fact.LinkedProjectId, ScheduledCalculationType.Escalation);
+            UnitOfWork.ScheduleCalculation(fact.LinkedProjectId, ScheduledCalculationType.CashFlow);
         }
     }
 }

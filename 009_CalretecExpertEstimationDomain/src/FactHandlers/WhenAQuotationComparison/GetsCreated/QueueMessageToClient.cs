@@ -1,6 +1,7 @@
 using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.WebServices.Messages.QuotationComparisons;
+using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparison.GetsCreated
 {

@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparison
         public void Handle(QuotationComparisonsImported fact)
         {
             UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons,
-                forceRecalculation: false);
+                continuation: false);
         }
     }
 }

@@ -20,9 +20,9 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparison
         {
             if (fact.IsConfirmed)
             {
-                // forceRecalculation is false, so this requests a normal, non-forced run.
+                // continuation is false, so this requests a new run rather than a continuation.
                 UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.QuotationComparisons,
-                    forceRecalculation: false);
+                    continuation: false);
             }
         }
     }

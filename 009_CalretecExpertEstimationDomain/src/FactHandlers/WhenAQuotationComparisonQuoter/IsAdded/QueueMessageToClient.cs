@@ -4,6 +4,7 @@ using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisons;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Dtos.Quotations;
 using Calretec.ExpertEstimation.WebServices.Messages.QuotationComparisons;
+using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparisonQuoter.IsAdded
 {

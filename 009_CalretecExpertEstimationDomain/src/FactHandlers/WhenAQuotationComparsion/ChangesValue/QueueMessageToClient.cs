@@ -4,6 +4,8 @@ using Calretec.ExpertEstimation.Dtos.Quotations;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.WebServices.Messages.QuotationComparisons;
+using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
+using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisonCalculationResults;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparsion.ChangesValue
 {
@@ -35,7 +37,9 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparsion
                 // The result is null when the comparison has no calculated entry. SingleOrDefault
                 // throws on duplicate ids.
                 var comparisonCalculationResult = calculationResults.Results.SingleOrDefault(r => r.Id == comparison.Id);
-                var value = new QuotationComparisonDto(comparison, quotationComparisons.Resources, comparisonCalculationResult);
+                var value = QuotationComparisonTranslation.ToDomainModel(comparison).ToDto(comparisonCalculationResult == null
+                    ? null
+                    : QuotationComparisonCalculationResultTranslation.ToDomainModel(comparisonCalculationResult));
                 UnitOfWork.QueueMessage(new QuotationComparisonValueChangedMessage(fact.ProjectId, value));                
             }
         }

@@ -8,8 +8,7 @@ using Calretec.ExpertEstimation.Domain.Interfaces;
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.GetsRenamed
 {
     /// <summary>
-    /// Updates resource codes whose allocated resource name matches the old name of the renamed
-    /// resource.
+    /// Updates resource codes that are allocated to the renamed resource.
     /// </summary>
     public class UpdateResourceCodeNames : EventHandlerBase, IHandle<ResourceRenamed>, IHandleFacts
     {
@@ -22,8 +21,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.GetsRename
         }
         public void Handle(ResourceRenamed fact)
         {
-            // Only the project, old name and new name are passed, so the service matches by name.
-            _resourceCodeResourceNameRenameDomainService.UpdateAllocatedResourceName(fact.ProjectId, fact.FromName, fact.Resource.Name);
+            // Codes hold resources by id, so the service matches the renamed resource by its id.
+            _resourceCodeResourceNameRenameDomainService.UpdateAllocatedResourceName(fact.ProjectId, fact.Resource.Id);
         }
     }
 }

@@ -36,7 +36,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorItem.C
             
             // Keyed by item id, so a later change to the same item overwrites the earlier rate;
             // null rates are kept as null.
-            _subcontractorItemRatesByItemId[fact.SubcontractorItem.Id] = fact.SubcontractorItem.QuotersRate;
+            _subcontractorItemRatesByItemId[fact.SubcontractorItem.Id] = fact.SubcontractorItem.QuotedRate;
         }
     }
 }

@@ -70,9 +70,9 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenEscalationResults.Ge
                 // give 350. A resource with no escalation values gets zero.
                 return summarisedResourceEscalationValues.ResourceValuesPerDatePerId.TryGetValue(r.Id, out var resourceValuesForDate)
                     ? _resourceUseInProjectDtoDomainService.ToDto(fact.ProjectId, r.Id, resourceScheduleResult, estimatedCosts, resourceResultsById,
-                        resourceValuesForDate.Values.Sum(), forEstimateAtCompletion: false)
+                        resourceValuesForDate.Values.Sum())
                     : _resourceUseInProjectDtoDomainService.ToDto(fact.ProjectId, r.Id, resourceScheduleResult, estimatedCosts, resourceResultsById,
-                        decimal.Zero, forEstimateAtCompletion: false);
+                        decimal.Zero);
             }).WithoutNullElements().ToArray()));
         }
     }

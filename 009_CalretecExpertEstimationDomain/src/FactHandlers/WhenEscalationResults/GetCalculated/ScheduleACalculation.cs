@@ -17,10 +17,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenEscalationResults.Ge
 
         public void Handle(EscalationResultsCalculated fact)
         {
-            // Resource rates are not recalculated from the rates schedule in this follow-up.
             UnitOfWork.ScheduleCalculation(fact.ProjectId,
-                ScheduledCalculationType.EstimatedCosts,
-                withResourceRateCalculationUsingRatesSchedule: false);
+                ScheduledCalculationType.EstimatedCosts);
         }
     }
 }

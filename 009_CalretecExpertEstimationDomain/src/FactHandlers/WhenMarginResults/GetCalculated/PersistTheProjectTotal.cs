@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Domain.Facts.ProjectMargins;
 using Calretec.ExpertEstimation.Domain.FactHandlers.Base;
 using Calretec.ExpertEstimation.Domain.Interfaces;
@@ -31,10 +32,10 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenMarginResults.GetCal
         {
             // The active cash flow scenario decides which of the two totals is stored.
             var activeScenario = _cashFlowScenarioQueryDomainService.GetActiveScenario(
-                new GetActiveCashFlowScenarioRequest()
+                new RequestBase<GetActiveCashFlowScenarioRequest>(new GetActiveCashFlowScenarioRequest()
                 {
                     ProjectId = fact.ProjectId
-                }.ForReadNoCheck()).ActiveCashFlowScenario;
+                })).ActiveCashFlowScenario;
 
             // The escalated total is used only when the active scenario has escalation enabled and
             // included in sell values. A missing scenario, options or escalation options counts as

@@ -6,7 +6,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenMatrixResults.GetCal
 {
     /// <summary>
     /// Any change in matrix results triggers a project-wide recalculation of the quotation
-    /// comparison matrix question results.
+    /// comparisons.
     /// </summary>
     public class ScheduleAQuotationComparisonCalculation : EventHandlerBase, IHandle<MatrixResultsCalculated>
     {
@@ -16,6 +16,6 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenMatrixResults.GetCal
         public void Handle(MatrixResultsCalculated fact) => UnitOfWork.ScheduleCalculation(
             fact.ProjectId,
             ScheduledCalculationType
-                .QuotationComparisonMatrixQuestionResultsCalculations);
+                .QuotationComparisons);
     }
 }

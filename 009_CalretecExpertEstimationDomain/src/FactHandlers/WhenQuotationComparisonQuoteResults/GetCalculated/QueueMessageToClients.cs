@@ -2,6 +2,7 @@ using System.Linq;
 using Calretec.ExpertEstimation.Domain.Facts.QuotationComparisonQuotes;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.WebServices.Messages.QuotationComparisons;
+using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
 
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenQuotationComparisonQuoteResults.GetCalculated
 {

@@ -159,7 +159,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenTakeOffDefines.GetsC
         /// modified define. Results whose estimate or line results are null are skipped.
         /// </summary>
         private Guid[] GetMatrixIdsThatUseModifiedDefines(TakeOffDefinesCalculated fact) {
-            IMatricesCalculationResults mat = _matricesCalculationResultsRepository.GetForRead(fact.ProjectId, false);
+            var mat = _matricesCalculationResultsRepository.GetForRead(fact.ProjectId, false);
             return mat.ItemsById.Values.Where(mcr =>mcr.Results is not null 
                 && mcr.Results.Where(r => r.CostEstimateCalculationResult is not null && r.CostEstimateCalculationResult.LineResults is not null)
                     .Any(r => r.CostEstimateCalculationResult.LineResults.Where(lr => lr.ReferencedDefines is not null)
@@ -238,7 +238,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenTakeOffDefines.GetsC
         /// sub-result.
         /// </summary>
         private Guid[] GetSubcontractorComparisonThatUseModifiedDefines(TakeOffDefinesCalculated fact){
-            ISubcontractorComparisonCalculationResults res=_subcontractorComparisonCalculationResultsRepository.GetForRead(fact.ProjectId, false);
+            var res=_subcontractorComparisonCalculationResultsRepository.GetForRead(fact.ProjectId, false);
             // First pass checks only the independent cost estimates. Null estimates and null line
             // result lists are filtered out before the lookup, so the ContainsKey probe never runs
             // on a missing collection.

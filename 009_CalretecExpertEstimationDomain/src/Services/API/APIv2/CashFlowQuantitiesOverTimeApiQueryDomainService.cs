@@ -135,10 +135,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
 
       // ToDictionary throws on duplicate item ids. Quantities may be null and are passed through
       // unchanged as the item's total quantity.
-      Dictionary<Guid, decimal?> directCostItems = this._directCostScheduleRepository.GetForRead(projectId, true).Items
+      Dictionary<Guid, decimal?> directCostItems = this._directCostScheduleRepository.GetForRead(projectId, true).ItemsById.Values
         .ToDictionary(i => i.Id, i => i.Quantity);
 
-      Dictionary<Guid, decimal?> overheadCostItems = this._overheadCostScheduleRepository.GetForRead(projectId, true).Items
+      Dictionary<Guid, decimal?> overheadCostItems = this._overheadCostScheduleRepository.GetForRead(projectId, true).ItemsById.Values
         .ToDictionary(i => i.Id, i => i.Quantity);
 
       CashFlowScenarioDto dto = new CashFlowScenarioDto(scenario);

@@ -76,12 +76,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
 		    // Resource names are looked up by id below; a resource id in the usage results that is
 		    // absent from this schedule makes the indexer throw KeyNotFoundException, and
 		    // ToDictionary throws on duplicate resource ids.
-		    var resourceNamesById = _resourceScheduleRepository.GetForRead(projectId).Resources.ToDictionary(r => r.Id, r => r.Name);
+		    var resourceNamesById = _resourceScheduleRepository.GetForRead(projectId).ItemsById.Values.ToDictionary(r => r.Id, r => r.Name);
 
 		    var cashFlowResourceUsageResults = _cashFlowResourceUsageRepository.GetForRead(projectId);
 		    // Without daily results there is nothing to report, so this is returned as an error
 		    // rather than an empty item list.
-		    if (cashFlowResourceUsageResults.DailyResults.None())
+		    if (cashFlowResourceUsageResults.ItemsById.Values.None())
 			    return CreateErrorResponse<CashFlowResourceUsagePerItemPerDayResponseModel>(ApiQueryResources.NoDailyResultsErrorTitle,
 				    ApiQueryResources.NoDailyResultsErrorDescription,
 				    requestModel.ProjectId,
@@ -90,7 +90,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
 
 		    // Flattens days, activities and items into one row per item per day, so an item active
 		    // on three days yields three rows.
-		    var resultsByDate = cashFlowResourceUsageResults.DailyResults.SelectMany(dailyResult => dailyResult.ActivityResultsByActivityId.Values.SelectMany(ar => ar.ItemResultsByItemId.Values), (dailyResult, itemResult) => new
+		    var resultsByDate = cashFlowResourceUsageResults.ItemsById.Values.SelectMany(dailyResult => dailyResult.ActivityResultsByActivityId.Values.SelectMany(ar => ar.ItemResultsByItemId.Values), (dailyResult, itemResult) => new
 		    {
 			    dailyResult.PeriodEndDate,
 			    ScheduleItemId = itemResult.ScheduleItemId,

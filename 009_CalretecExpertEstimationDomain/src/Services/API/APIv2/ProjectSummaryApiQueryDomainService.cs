@@ -26,13 +26,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
 
         public ProjectSummaryResponseModel GetProjectSummaryInformation(ProjectSummaryRequestModel requestModel)
         {
-            if (requestModel.ProjectId == Guid.Empty)
+            if (requestModel.ProjectId.GetValueOrDefault() == Guid.Empty)
             {
                 return CreateErrorResponse<ProjectSummaryResponseModel>(ApiQueryResources.ProjectIdNeededErrorTitle,
                     ApiQueryResources.ProjectIdNeededErrorDescription, requestModel.ProjectId, HttpStatusCode.BadRequest);
             }
 
-            var projectId = requestModel.ProjectId;
+            var projectId = requestModel.ProjectId.Value;
             var projectsPasswordRequirement = _projectInformationQueryDomainService.GetProjectPasswordRequirements();
             if (projectsPasswordRequirement.ContainsKey(projectId) && projectsPasswordRequirement[projectId])
             {

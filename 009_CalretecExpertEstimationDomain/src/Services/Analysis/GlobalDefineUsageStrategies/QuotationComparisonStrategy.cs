@@ -10,6 +10,7 @@ using Calretec.ExpertEstimation.Dtos.Analysis.GlobalDefines;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Interfaces.CostEstimates;
+using Calretec.ExpertEstimation.Domain.Translation.CostEstimateCalculationResults;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Analysis.GlobalDefineUsageStrategies
 {

@@ -137,7 +137,7 @@ public abstract class CashFlowScenarioCalculator<TContextType>(
                 continue;
             }
 
-            result.AdvancedDeferredCosts = advancedDeferredCost.Value ?? 0.1m;
+            result.AdvancedDeferredCosts = advancedDeferredCost.Value ?? 0m;
         }
     }
 
@@ -176,7 +176,7 @@ public abstract class CashFlowScenarioCalculator<TContextType>(
                     continue;
                 }
 
-                result.IncomePerAdvancedDeferredIncome[calculationModel.Id] = calculationModel.Value ?? 0.1m;
+                result.IncomePerAdvancedDeferredIncome[calculationModel.Id] = calculationModel.Value ?? 0m;
             }
 
             return;

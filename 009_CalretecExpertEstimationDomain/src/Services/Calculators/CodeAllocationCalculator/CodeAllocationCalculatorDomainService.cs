@@ -28,7 +28,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
     /// Runs for both code-allocation-only and all-allocation scheduled calculations.
     /// </summary>
     [Calculates(ScheduledCalculationType.CodeAllocation)]
-    [Calculates(ScheduledCalculationType.CodeAllocation)]
+    [Calculates(ScheduledCalculationType.PreEscalationCodeAllocation)]
     public class CodeAllocationCalculatorDomainService : DomainServiceThatWritesAggregates, ICodeAllocationCalculatorDomainService, IDoCalculations
     {
         private readonly ICodeSetAllocationsRepository _codeSetAllocationsRepository;

@@ -79,8 +79,8 @@ public class CostScheduleQuantityCalculatorDomainService : DomainService, ICostS
         // Global and take-off defines are kept in separate collections, so a name present in both
         // is not merged here.
         return new Variables(
-                             globalDefines: GetGlobalDefines(projectId),
-                             takeOffDefines: GetTakeOffDefines(projectId)
+                             globalVariables: GetGlobalDefines(projectId),
+                             takeOffVariables: GetTakeOffDefines(projectId)
                             );
     }
 

@@ -160,7 +160,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.DirectCostSchedu
             var itemsWithNewResults = newValuesById
                 .Select(newValuePair => new { newValuePair })
                 .Select(a => new { a, oldValue = originalValuesById.TryGetValue(a.newValuePair.Key, out var oldValue) ? oldValue : null })
-                .Where(a => !originalValuesById.ContainsKey(a.a.newValuePair.Key) || _directCostScheduleItemCalculationResultComparer.AreResultsDifferent(a.oldValue, a.newValuePair.Value))
+                .Where(a => !originalValuesById.ContainsKey(a.a.newValuePair.Key) || _directCostScheduleItemCalculationResultComparer.AreResultsDifferent(a.oldValue, a.a.newValuePair.Value))
                 .Select(a => a.a.newValuePair.Value)
                 .ToArray();
 

@@ -207,7 +207,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Matrix
                     if (originalResult.CalculatedRate != recalculatedResult.CalculatedRate ||
                         !originalResult.OutputAttributeValues.IsEqualTo(recalculatedResult.OutputAttributeValues) ||
                         !originalResult.ResourceUsage.Equals(recalculatedResult.ResourceUsage) ||
-                        !originalResult.CostEstimateLineSummaries.IsEqualTo(recalculatedResult.CostEstimateLineSummaries))
+                        !originalResult.CostEstimateLineSummaries.SequenceEqual(recalculatedResult.CostEstimateLineSummaries))
                     {
                         comparedDictionary.Add(itemName, recalculatedResult);
                     }

@@ -202,7 +202,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
             // message update step and not inside this method.
             UnitOfWork.AddProjectMessageUpdateCallback(() =>
             {
-                List<ProjectMessage> calculationProjectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSources(projectId, ProjectMessageSource.OverheadCostSchedule, ProjectMessageSource.OverheadCostSchedule);
+                List<ProjectMessage> calculationProjectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSources(projectId, new[] { ProjectMessageSource.OverheadCostSchedule, ProjectMessageSource.OverheadCostSchedule });
 
                 int[] lineNumbersBeingCalculated = itemsToCalculate.Select(i => i.LineNumber).ToArray();
                 Guid[] itemIdsBeingCalculated = itemsToCalculate.Select(i => i.Id).ToArray();
@@ -342,13 +342,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
             ResourceUsageCalculator resourceUsageCalculator = new ResourceUsageCalculator(resourceResults.OfType<IBaseResourceCalculationResult>().ToArray());
 
             DirectCostScheduleCalculationResults directCostScheduleCalculationResults = _directCostScheduleCalculationResultsRepository.GetForRead(scheduledCalculationContext.ProjectId);
-            DirectCostSchedule directCostSchedule = _directCostScheduleRepository.GetForRead(scheduledCalculationContext.ProjectId);
+            var directCostSchedule = _directCostScheduleRepository.GetForRead(scheduledCalculationContext.ProjectId);
             // Summation and effectively excluded direct cost lines are left out. A missing
             // EstimatedTotal counts as 0.
             var estimatedTotals = directCostScheduleCalculationResults.ItemsById.Values
                 .Where(r => !r.IsSummation && !r.IsEffectivelyExcluded)
                 .ToDictionaryWithCapacity(r => r.Id, r => r.EstimatedTotal.GetValueOrDefault());
-            var directCostLookup = GenerateDirectCostLookup(directCostSchedule.ItemsById.Values, project.ProjectUserColumns.ScheduleUserColumns, estimatedTotals);
+            var directCostLookup = GenerateDirectCostLookup(directCostSchedule.ItemsById.Values.ToArray(), project.ProjectUserColumns.ScheduleUserColumns, estimatedTotals);
             GlobalVariables globalVariablesContext = GetGlobalVariables(scheduledCalculationContext.ProjectId);
             GlobalVariables takeOffVariablesContext = GetTakeOffVariables(scheduledCalculationContext.ProjectId);
 
@@ -381,7 +381,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
             //Process all items apart from those that include summation functions which are done afterwards
             itemsToCalculate.ExecuteAsParallelForEach(item => CalculateItem(scheduledCalculationContext, projectMessages, item, summationItemsWithFormulas, estimatesById, context, itemResults, itemReferencesById, resourceResultsSummaries), scheduledCalculationContext.CancellationToken);
 
-            Dictionary<Guid, ICostScheduleItemCalculationResult> allResultsById = itemResults.ToDictionaryWithCapacity(r => r.Key, r => r.Value);
+            Dictionary<Guid, ICostScheduleItemCalculationResult> allResultsById = itemResults.ToDictionaryWithCapacity(r => r.Key, r => (ICostScheduleItemCalculationResult)r.Value);
 
             if (scheduledCalculationContext.CancellationToken.IsCancellationRequested) return null;
 
@@ -397,7 +397,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
             // and heading totals see the whole schedule and not only the recalculated subset.
             var unidentifiedCurrentResults = currentResults.Where(r => !itemResults.ContainsKey(r.Id) && itemIdsWithResults.Contains(r.Id)).ToArray();
             var combinedItemResults = new ConcurrentDictionary<Guid, IOverheadCostScheduleItemCalculationResult>(itemResults.Values.Union(unidentifiedCurrentResults).ToDictionaryWithCapacity(i => i.Id, i => i));
-            Dictionary<Guid, ICostScheduleItemCalculationResult> allResultsByIdIncludingUnidentifiedResults = combinedItemResults.ToDictionaryWithCapacity(r => r.Key, r => r.Value);
+            Dictionary<Guid, ICostScheduleItemCalculationResult> allResultsByIdIncludingUnidentifiedResults = combinedItemResults.ToDictionaryWithCapacity(r => r.Key, r => (ICostScheduleItemCalculationResult)r.Value);
             // A parent with children whose own mode or formula adds resource quantities gets a
             // warning message. Its own cost is reported, not rejected.
             IOverheadCostScheduleItem[] itemsThatHaveCosts = overheadCostSchedule.ItemsById.Values.Where(item => itemsByParentId.ContainsKey(item.Id) && (item.Mode == CostScheduleItemMode.Standard || item.IsContributingFormula) && allResultsByIdIncludingUnidentifiedResults.ContainsKey(item.Id) && allResultsByIdIncludingUnidentifiedResults[item.Id].ResourceUsage.ResourceQuantities.Any()).ToArray();
@@ -411,7 +411,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
 
             if (scheduledCalculationContext.CancellationToken.IsCancellationRequested) return null;
 
-            Dictionary<Guid, IOverheadCostScheduleItem[]> overheadCostScheduleItemsByParentId = overheadCostSchedule.ItemsById.Values.ToArray().GetItemsByEffectiveParentId();
+            IDictionary<Guid, IOverheadCostScheduleItem[]> overheadCostScheduleItemsByParentId = overheadCostSchedule.ItemsById.Values.ToArray().GetItemsByEffectiveParentId();
             // Parent totals are grouped by effective parent and need every child result in place
             // first, so this runs after the parallel pass.
             CalculateParentTotals(overheadCostScheduleItemsByParentId, allResultsById, allResultsByIdIncludingUnidentifiedResults, project.CalculateUnfinishedTotals, scheduledCalculationContext);
@@ -456,11 +456,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
 
                     //Recalculate with summations
                     IOverheadCostScheduleItemCalculationResult calculationResult = _overheadCostScheduleItemCalculator.Calculate(
-                        context: summationCalculationContext,
+                        parentContext: summationCalculationContext,
                         item: item,
-                        parentCostEstimate: costEstimate,
+                        costEstimate: costEstimate,
                         projectMessages: calculationMessages,
-                        summationFormula: summationItem.Value);
+                        formula: summationItem.Value);
 
                     if (scheduledCalculationContext.CancellationToken.IsCancellationRequested) return null;
 
@@ -533,11 +533,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
 
             List<ProjectMessage> calculationMessages = new List<ProjectMessage>();
             IOverheadCostScheduleItemCalculationResult calculationResult = _overheadCostScheduleItemCalculator.Calculate(
-                context: context,
+                parentContext: context,
                 item: item,
-                parentCostEstimate: costEstimate,
+                costEstimate: costEstimate,
                 projectMessages: calculationMessages,
-                summationFormula: formula);
+                formula: formula);
 
             // On cancellation the result is thrown away, along with its messages.
             if (scheduledCalculationContext.CancellationToken.IsCancellationRequested) return;

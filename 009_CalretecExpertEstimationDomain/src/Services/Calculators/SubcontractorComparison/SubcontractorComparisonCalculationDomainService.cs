@@ -240,7 +240,7 @@ public sealed class SubcontractorComparisonCalculationDomainService(
                 estimatedQuantity: comparisonItem.EstimatedQuantity,
                 overrideQuantity: subcontractorItem.OverrideQuantity,
                 overrideEstimatedQuantity: subcontractorItem.OverrideEstimatedQuantity,
-                quotedTotal: subcontractorItemQuoteResult.Total,
+                costEstimateCalculationResultTotal: subcontractorItemQuoteResult.Total,
                 subcontractor.Factor, subcontractorItem.Factor,
                 subcontractorItem.ResourceState, subcontractor.IsSelfPerformingSubcontractor, subcontractorItem.UseQuantityOnly);
 
@@ -404,7 +404,7 @@ public sealed class SubcontractorComparisonCalculationDomainService(
                 viewTarget: ProjectMessageSource.SubcontractorComparisonCostEstimate);
 
         costEstimateCalculator.Calculate(costEstimateCalculationContext, subcontractor.CostEstimate,
-            subcontractorIndependentCostEstimateResult);
+            subcontractorIndependentCostEstimateResult, false);
         
         return subcontractorIndependentCostEstimateResult;
     }
@@ -428,7 +428,7 @@ public sealed class SubcontractorComparisonCalculationDomainService(
                 viewTarget: ProjectMessageSource.SubcontractorComparisonItemCostEstimate);
 
         costEstimateCalculator.Calculate(costEstimateCalculationContext, subcontractorItem.CostEstimate,
-            subcontractorItemQuoteResult);
+            subcontractorItemQuoteResult, false);
 
         return subcontractorItemQuoteResult;
     }

@@ -61,7 +61,7 @@ public class LinkProjectAccessCheckerDomainService : DomainServiceThatWritesAggr
 		// With a lookup, only its keys are checked and the stored link list is ignored; without
 		// one, every stored link is checked with no password.
 		Guid[] array = ((linkedProjectPasswordLookup != null) ? linkedProjectPasswordLookup.Keys.ToArray() : readForProject.LinkedProjects.Keys.ToArray());
-		List<Project> manyForRead = _projectRepository.GetManyForRead(array, includeLinks: true);
+		List<Project> manyForRead = _projectRepository.GetManyForRead(array).ToList();
 		// Ids the repository does not return are never reported as invalid, because only loaded
 		// projects are iterated.
 		foreach (KeyValuePair<Guid, Project> item in manyForRead.ToDictionaryWithCapacity((Project p) => p.Id))

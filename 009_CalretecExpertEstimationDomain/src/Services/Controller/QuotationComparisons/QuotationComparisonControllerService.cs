@@ -11,6 +11,7 @@ using Calretec.ExpertEstimation.Exceptions.QuotationComparison;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Utils;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Controller.QuotationComparisons
 {

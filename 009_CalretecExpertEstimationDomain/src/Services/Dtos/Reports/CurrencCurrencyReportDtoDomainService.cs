@@ -44,7 +44,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.Reports
 
             // Groups non-Tbd resources by currency code, so every currency looks up its own
             // resources with one key.
-            Dictionary<string, IBaseResource[]> baseResourcesByCurrencyCode = (from r in resourceSchedule.Resources.Where(r => r.ResourceType != ResourceType.Group)
+            Dictionary<string, IBaseResource[]> baseResourcesByCurrencyCode = (from r in resourceSchedule.GetResourcesOfType<IBaseResource>().Where(r => r.ResourceType != ResourceType.Group)
                                                            group r as IBaseResource by r.CurrencyCode
                                                                into g
                                                                select new KeyValuePair<string, IBaseResource[]>(g.Key, g.ToArray())).ToDictionary(k => k.Key, v => v.Value);
@@ -52,7 +52,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.Reports
             // Keyed by resource name; two non-Tbd results with the same name make ToDictionary
             // throw.
             Dictionary<string, IBaseResourceCalculationResult> baseResourceResultsByName =
-                (from r in resourceScheduleCalculationResults.ResourceResults.Where(r => r.ResourceType != ResourceType.Group) 
+                (from r in resourceScheduleCalculationResults.ItemsById.Values.OfType<IBaseResourceCalculationResult>().Where(r => r.ResourceType != ResourceType.Group) 
                  select new KeyValuePair<string, IBaseResourceCalculationResult>(r.Name, r))
                  .ToDictionary(k => k.Key, v => v.Value);
 

@@ -14,6 +14,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport.Conversations;
 /// </summary>
 public abstract class ImportExportServiceBase : ChatImportExportServiceBase
 {
+    /// <summary>
+    /// Name of the chat export file: WriteExportDataFile builds it from the model type.
+    /// </summary>
+    public const string ExportFileName = $"{nameof(ChatExport)}.eedf";
+
     protected bool WriteExportDataFile(Calretec.ExpertEstimation.ImportExport.Model.Conversation.ChatExport dataModel, string exportsPath)
     {
         // The name is built from the runtime type, "ChatExport.eedf", which must match the

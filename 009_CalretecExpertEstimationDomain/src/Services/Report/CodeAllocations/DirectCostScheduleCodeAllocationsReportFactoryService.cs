@@ -75,9 +75,9 @@ public sealed class DirectCostScheduleCodeAllocationsReportFactoryService : Cost
         if (!TryGetCodeSet(codeSets, codeSetId, out var codeSet))
         {
             return new CostScheduleCodeAllocationsReportDto(
-                messages: GetProjectMessages(projectId),
-                errorMessage: null,
-                selectedCodeSetId: codeSetId,
+                projectMessages: GetProjectMessages(projectId),
+                tenderNumber: null,
+                codeSetId: codeSetId,
                 lines: Enumerable.Empty<CostScheduleCodeAllocationsReportLineDto>(),
                 codeSets: codeSetDtos);
         }
@@ -144,9 +144,9 @@ public sealed class DirectCostScheduleCodeAllocationsReportFactoryService : Cost
                 });
 
         return new CostScheduleCodeAllocationsReportDto(
-            messages: GetProjectMessages(projectId),
-            errorMessage: null,
-            selectedCodeSetId: codeSet.Id,
+            projectMessages: GetProjectMessages(projectId),
+            tenderNumber: null,
+            codeSetId: codeSet.Id,
             lines: lines,
             codeSets: codeSetDtos);
     }

@@ -84,9 +84,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Report.CodeAllocations
                 // matches no code set.
                 return new CostScheduleCodeAllocationsReportDto(
                     GetProjectMessages(projectId),
-                    meta: null,
+                    tenderNumber: null,
                     codeSetId,
-                    items: Enumerable.Empty<CostScheduleCodeAllocationsReportLineDto>(),
+                    lines: Enumerable.Empty<CostScheduleCodeAllocationsReportLineDto>(),
                     codeSets: codeSetsDto);
             }
 
@@ -150,9 +150,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Report.CodeAllocations
             // Lines keep the order of the schedule's ItemsById values; no sorting is applied here.
             return new CostScheduleCodeAllocationsReportDto(
                 GetProjectMessages(projectId),
-                meta: null,
+                tenderNumber: null,
                 codeSet.Id,
-                items: lineDtos,
+                lines: lineDtos,
                 codeSets: codeSetsDto);
         }
 

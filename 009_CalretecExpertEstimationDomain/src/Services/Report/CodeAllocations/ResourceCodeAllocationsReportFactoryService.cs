@@ -73,9 +73,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Report.CodeAllocations
             {
                 return new ResourceCodeAllocationsReportDto(
                     GetProjectMessages(projectId),
-                    meta: null,
+                    tenderNumber: null,
                     codeSetId,
-                    items: Enumerable.Empty<ResourceCodeAllocationsReportLineDto>(),
+                    lines: Enumerable.Empty<ResourceCodeAllocationsReportLineDto>(),
                     codeSets: codeSetsDto);
             }
 
@@ -101,7 +101,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Report.CodeAllocations
 
             return new ResourceCodeAllocationsReportDto(
                 GetProjectMessages(projectId),
-                meta: null,
+                tenderNumber: null,
                 codeSet.Id,
                 lineDtos,
                 codeSetsDto);

@@ -1,4 +1,3 @@
-using CaliburnNotifyPropertyChangeBase = Calretec.ExpertEstimation.ClientInfrastructure.Caliburn.NotifyPropertyChangeBase;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CashFlowResults
 {

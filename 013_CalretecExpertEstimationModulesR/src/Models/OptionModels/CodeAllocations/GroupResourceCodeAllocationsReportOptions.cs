@@ -1,6 +1,5 @@
 using System;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.GroupResource;
-using CaliburnNotifyPropertyChangeBase = Calretec.ExpertEstimation.ClientInfrastructure.Caliburn.NotifyPropertyChangeBase;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CodeAllocations
 {

@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.ItemSelectionModels;
-using CaliburnNotifyPropertyChangeBase = Calretec.ExpertEstimation.ClientInfrastructure.Caliburn.NotifyPropertyChangeBase;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CodeAllocations
 {

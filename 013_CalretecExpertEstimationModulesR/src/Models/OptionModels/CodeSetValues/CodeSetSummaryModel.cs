@@ -1,5 +1,4 @@
 using System;
-using CaliburnNotifyPropertyChangeBase = Calretec.ExpertEstimation.ClientInfrastructure.Caliburn.NotifyPropertyChangeBase;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CodeSetValues
 {

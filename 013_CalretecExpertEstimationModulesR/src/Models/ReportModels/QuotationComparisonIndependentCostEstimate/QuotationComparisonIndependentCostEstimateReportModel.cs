@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Calretec.ExpertEstimation.Dtos.QuotationComparison;
 using Calretec.ExpertEstimation.Modules.Reports.Enums;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.QuotationComparisonIndependentCostEstimate

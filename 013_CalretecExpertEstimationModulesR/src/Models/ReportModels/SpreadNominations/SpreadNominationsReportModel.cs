@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Media;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Modules.Reports.Interfaces;
-using Calretec.ExpertEstimation.Modules.Reports.Models.StyleModels;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.SpreadNominations
 {

@@ -3,8 +3,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Models;
 using Calretec.ExpertEstimation.Modules.Reports.Enums;
 using Calretec.ExpertEstimation.Modules.Reports.Interfaces;
 using Calretec.ExpertEstimation.Modules.Reports.Models;
-using Calretec.ExpertEstimation.Modules.Reports.Models.CsvModels;
-using Calretec.ExpertEstimation.Restrictions.Enums;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEstimatesColumnDataManagers
 {

@@ -24,11 +24,11 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEs
         /// <param name="context">The context</param>
         public void CreateColumn(IXlSheet sheet, DirectCostEstimatesReportXLSXExportContext context)
         {
-            // This column exists only in the LaborAndMaterial and LaborOnly modes. Every method in
+            // This column exists only in the Time mode. Every method in
             // this class repeats the same mode check, so the header, the values and the column
             // definition all appear or disappear together. If any one method dropped the check,
             // the cells in a row would shift out of line with the columns.
-            if (context.SpecificCalculationModel == CostEstimateCalculationMode.LaborAndMaterial || context.SpecificCalculationModel == CostEstimateCalculationMode.LaborOnly)
+            if (context.SpecificCalculationModel == CostEstimateCalculationMode.Time)
             {
                 using (IXlColumn numberColumn = sheet.CreateColumn())
                 {
@@ -46,9 +46,8 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEs
         /// <param name="context">The context</param>
         public void CreateColumnHeader(IXlRow row, DirectCostEstimatesReportXLSXExportContext context)
         {
-            // This checks the same two modes as CreateColumn, listed in the opposite order; both
-            // checks must stay equivalent.
-            if (context.SpecificCalculationModel == CostEstimateCalculationMode.LaborOnly || context.SpecificCalculationModel == CostEstimateCalculationMode.LaborAndMaterial)
+            // This checks the same mode as CreateColumn; both checks must stay equivalent.
+            if (context.SpecificCalculationModel == CostEstimateCalculationMode.Time)
             {
                 using (IXlCell numberHeadingCell = row.CreateCell())
                 {
@@ -66,7 +65,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEs
         /// <param name="context">The context</param>
         public void ExportScheduleItemValue(IXlRow row, CostScheduleItemReportModel scheduleItem, DirectCostEstimatesReportXLSXExportContext context)
         {
-            if (context.SpecificCalculationModel == CostEstimateCalculationMode.LaborAndMaterial || context.SpecificCalculationModel == CostEstimateCalculationMode.LaborOnly)
+            if (context.SpecificCalculationModel == CostEstimateCalculationMode.Time)
             {
                 using (IXlCell scheduleItemNumberCell = row.CreateCell())
                 {
@@ -87,7 +86,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEs
         /// <param name="context">The context</param>
         public void ExportCostEstimateLine(IXlRow row, CostEstimateLineReportModel costEstimateLine, XlCellFormatting costEstimateLineFormat, DirectCostEstimatesReportXLSXExportContext context)
         {
-            if (context.SpecificCalculationModel == CostEstimateCalculationMode.LaborAndMaterial || context.SpecificCalculationModel == CostEstimateCalculationMode.LaborOnly)
+            if (context.SpecificCalculationModel == CostEstimateCalculationMode.Time)
             {
                 using (IXlCell costEstimateLineNumberCell = row.CreateCell())
                 {
@@ -116,7 +115,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEs
         {
             // In the included modes, frame rows of an expanded matrix item get a blank cell here
             // so the columns stay aligned.
-            if (context.SpecificCalculationModel == CostEstimateCalculationMode.LaborOnly || context.SpecificCalculationModel == CostEstimateCalculationMode.LaborAndMaterial)
+            if (context.SpecificCalculationModel == CostEstimateCalculationMode.Time)
             {
                 using (IXlCell matrixItemNumberCell = row.CreateCell())
                 {
@@ -134,7 +133,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEs
         /// <param name="context">The context</param>
         public void CreateExplodedMatrixItemClosing(IXlRow row, MatrixItemReportModel matrixItem, DirectCostEstimatesReportXLSXExportContext context)
         {
-            if (context.SpecificCalculationModel == CostEstimateCalculationMode.LaborOnly || context.SpecificCalculationModel == CostEstimateCalculationMode.LaborAndMaterial)
+            if (context.SpecificCalculationModel == CostEstimateCalculationMode.Time)
             {
                 using (IXlCell matrixItemNumberCell = row.CreateCell())
                 {
@@ -152,7 +151,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEs
         /// <param name="context">The context</param>
         public void CreateExplodedGroupResourceOpening(IXlRow row, GroupResourceReportModel groupResource, DirectCostEstimatesReportXLSXExportContext context)
         {
-            if (context.SpecificCalculationModel == CostEstimateCalculationMode.LaborOnly || context.SpecificCalculationModel == CostEstimateCalculationMode.LaborAndMaterial)
+            if (context.SpecificCalculationModel == CostEstimateCalculationMode.Time)
             {
                 using (IXlCell groupResourceNumberCell = row.CreateCell())
                 {
@@ -173,7 +172,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEs
         /// <param name="context">The context</param>
         public void CreateExplodedGroupResourceClosing(IXlRow row, GroupResourceReportModel groupResource, DirectCostEstimatesReportXLSXExportContext context)
         {
-            if (context.SpecificCalculationModel == CostEstimateCalculationMode.LaborOnly || context.SpecificCalculationModel == CostEstimateCalculationMode.LaborAndMaterial)
+            if (context.SpecificCalculationModel == CostEstimateCalculationMode.Time)
             {
                 using (IXlCell groupResourceNumberCell = row.CreateCell())
                 {
@@ -192,7 +191,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEs
         /// <param name="context">The context</param>
         public void CreateUnitSummarySectionHeading(IXlRow row, DirectCostEstimatesReportXLSXExportContext context)
         {
-            if (context.SpecificCalculationModel == CostEstimateCalculationMode.LaborAndMaterial || context.SpecificCalculationModel == CostEstimateCalculationMode.LaborOnly)
+            if (context.SpecificCalculationModel == CostEstimateCalculationMode.Time)
             {
                 // In the quantity modes, summary section headings get a blank cell with the
                 // schedule item style, so the heading band covers this column too.
@@ -211,7 +210,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEs
         /// <param name="context">The context</param>
         public void CreateUnitSummaryHeader(IXlRow row, CostScheduleItemReportModel scheduleItem, DirectCostEstimatesReportXLSXExportContext context)
         {
-            if (context.SpecificCalculationModel == CostEstimateCalculationMode.LaborAndMaterial || context.SpecificCalculationModel == CostEstimateCalculationMode.LaborOnly)
+            if (context.SpecificCalculationModel == CostEstimateCalculationMode.Time)
             {
                 using (var unitSummaryNumberLine1 = row.CreateCell())
                 {
@@ -228,7 +227,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEs
         /// <param name="context">The context</param>
         public void ExportUnitSummaryValue(IXlRow row, UnitSummaryReportModel unit, DirectCostEstimatesReportXLSXExportContext context)
         {
-            if (context.SpecificCalculationModel == CostEstimateCalculationMode.LaborAndMaterial || context.SpecificCalculationModel == CostEstimateCalculationMode.LaborOnly)
+            if (context.SpecificCalculationModel == CostEstimateCalculationMode.Time)
             {
                 using (IXlCell unitSummaryNumberLine1Value = row.CreateCell())
                 {
@@ -246,7 +245,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEs
         /// <param name="context">The context</param>
         public void CreateResourceSummarySectionHeading(IXlRow row, DirectCostEstimatesReportXLSXExportContext context)
         {
-            if (context.SpecificCalculationModel == CostEstimateCalculationMode.LaborAndMaterial || context.SpecificCalculationModel == CostEstimateCalculationMode.LaborOnly)
+            if (context.SpecificCalculationModel == CostEstimateCalculationMode.Time)
             {
                 using (var resourceSummaryNumber = row.CreateCell())
                 {
@@ -263,7 +262,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEs
         /// <param name="context">The context</param>
         public void CreateResourceSummaryHeader(IXlRow row, CostScheduleItemReportModel scheduleItem, DirectCostEstimatesReportXLSXExportContext context)
         {
-            if (context.SpecificCalculationModel == CostEstimateCalculationMode.LaborAndMaterial || context.SpecificCalculationModel == CostEstimateCalculationMode.LaborOnly)
+            if (context.SpecificCalculationModel == CostEstimateCalculationMode.Time)
             {
                 using (var resourceSummaryNumberLine1 = row.CreateCell())
                 {
@@ -280,7 +279,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEs
         /// <param name="context">The context</param>
         public void ExportResourceSummaryValue(IXlRow row, ResourceListItemModel resource, DirectCostEstimatesReportXLSXExportContext context)
         {
-            if (context.SpecificCalculationModel == CostEstimateCalculationMode.LaborAndMaterial || context.SpecificCalculationModel == CostEstimateCalculationMode.LaborOnly)
+            if (context.SpecificCalculationModel == CostEstimateCalculationMode.Time)
             {
                 // Resource summary rows get a blank cell with the estimate line style, created
                 // only when this column is present, so the later cells stay in line with their

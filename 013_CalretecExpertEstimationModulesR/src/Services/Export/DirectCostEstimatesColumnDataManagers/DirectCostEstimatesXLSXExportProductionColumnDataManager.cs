@@ -10,7 +10,7 @@ using Enums;
 
 
 /// <summary>
-/// Writes the "Production" column only when the calculation mode is SpecificCalculation. In every
+/// Writes the "Production" column only when the calculation mode is Production. In every
 /// other mode each method writes no cell at all, so the column is absent from every row.
 /// </summary>
 public class DirectCostEstimatesXLSXExportProductionColumnDataManager : ColumnDataManagerBase, IDirectCostEstimatesExcelExportColumnDataManager
@@ -25,7 +25,7 @@ public class DirectCostEstimatesXLSXExportProductionColumnDataManager : ColumnDa
 	{
 		// Every method must test the same condition. If one method creates a cell while another
 		// does not, cells in that row shift under the wrong headings.
-		if (context.SpecificCalculationModel == CostEstimateCalculationMode.SpecificCalculation)
+		if (context.SpecificCalculationModel == CostEstimateCalculationMode.Production)
 		{
 			using IXlColumn format = sheet.CreateColumn();
 			// This column is narrower than the cost columns, which are 8.71 characters wide.
@@ -35,7 +35,7 @@ public class DirectCostEstimatesXLSXExportProductionColumnDataManager : ColumnDa
 
 	public void CreateColumnHeader(IXlRow row, DirectCostEstimatesReportXLSXExportContext context)
 	{
-		if (context.SpecificCalculationModel == CostEstimateCalculationMode.SpecificCalculation)
+		if (context.SpecificCalculationModel == CostEstimateCalculationMode.Production)
 		{
 			using IXlCell format = row.CreateCell();
 			format.Value = "Production";
@@ -45,7 +45,7 @@ public class DirectCostEstimatesXLSXExportProductionColumnDataManager : ColumnDa
 
 	public void ExportScheduleItemValue(IXlRow row, CostScheduleItemReportModel scheduleItem, DirectCostEstimatesReportXLSXExportContext context)
 	{
-		if (context.SpecificCalculationModel == CostEstimateCalculationMode.SpecificCalculation)
+		if (context.SpecificCalculationModel == CostEstimateCalculationMode.Production)
 		{
 			using IXlCell format = row.CreateCell();
 			// Schedule items have no production figure, so the cell is left empty and only carries
@@ -57,7 +57,7 @@ public class DirectCostEstimatesXLSXExportProductionColumnDataManager : ColumnDa
 
 	public void ExportCostEstimateLine(IXlRow row, CostEstimateLineReportModel costEstimateLine, XlCellFormatting costEstimateLineFormat, DirectCostEstimatesReportXLSXExportContext context)
 	{
-		if (context.SpecificCalculationModel == CostEstimateCalculationMode.SpecificCalculation)
+		if (context.SpecificCalculationModel == CostEstimateCalculationMode.Production)
 		{
 			using IXlCell xlCell = row.CreateCell();
 			// Production is a quantity, so it uses GetQuantityVariantValue and ReportQuantity
@@ -74,7 +74,7 @@ public class DirectCostEstimatesXLSXExportProductionColumnDataManager : ColumnDa
 
 	public void CreateExplodedMatrixItemOpening(IXlRow row, MatrixItemReportModel matrixItem, DirectCostEstimatesReportXLSXExportContext context)
 	{
-		if (context.SpecificCalculationModel == CostEstimateCalculationMode.SpecificCalculation)
+		if (context.SpecificCalculationModel == CostEstimateCalculationMode.Production)
 		{
 			using IXlCell format = row.CreateCell();
 			// These rows use the same conditional empty cell as the other rows, so the bracketing
@@ -86,7 +86,7 @@ public class DirectCostEstimatesXLSXExportProductionColumnDataManager : ColumnDa
 
 	public void CreateExplodedMatrixItemClosing(IXlRow row, MatrixItemReportModel matrixItem, DirectCostEstimatesReportXLSXExportContext context)
 	{
-		if (context.SpecificCalculationModel == CostEstimateCalculationMode.SpecificCalculation)
+		if (context.SpecificCalculationModel == CostEstimateCalculationMode.Production)
 		{
 			using IXlCell format = row.CreateCell();
 			format.Value = XlVariantValue.Empty;
@@ -96,7 +96,7 @@ public class DirectCostEstimatesXLSXExportProductionColumnDataManager : ColumnDa
 
 	public void CreateExplodedGroupResourceOpening(IXlRow row, GroupResourceReportModel groupResource, DirectCostEstimatesReportXLSXExportContext context)
 	{
-		if (context.SpecificCalculationModel == CostEstimateCalculationMode.SpecificCalculation)
+		if (context.SpecificCalculationModel == CostEstimateCalculationMode.Production)
 		{
 			using IXlCell format = row.CreateCell();
 			format.Value = XlVariantValue.Empty;
@@ -106,7 +106,7 @@ public class DirectCostEstimatesXLSXExportProductionColumnDataManager : ColumnDa
 
 	public void CreateExplodedGroupResourceClosing(IXlRow row, GroupResourceReportModel groupResource, DirectCostEstimatesReportXLSXExportContext context)
 	{
-		if (context.SpecificCalculationModel == CostEstimateCalculationMode.SpecificCalculation)
+		if (context.SpecificCalculationModel == CostEstimateCalculationMode.Production)
 		{
 			using IXlCell format = row.CreateCell();
 			format.Value = XlVariantValue.Empty;
@@ -116,18 +116,18 @@ public class DirectCostEstimatesXLSXExportProductionColumnDataManager : ColumnDa
 
 	public void CreateUnitSummarySectionHeading(IXlRow row, DirectCostEstimatesReportXLSXExportContext context)
 	{
-		if (context.SpecificCalculationModel == CostEstimateCalculationMode.SpecificCalculation)
+		if (context.SpecificCalculationModel == CostEstimateCalculationMode.Production)
 		{
 			using IXlCell format = row.CreateCell();
 			// The cell is styled but given no value. It is skipped together with the rest of the
-			// column outside SpecificCalculation.
+			// column outside Production.
 			format.ApplyFormatting(context.ScheduleItemFormatting);
 		}
 	}
 
 	public void CreateUnitSummaryHeader(IXlRow row, CostScheduleItemReportModel scheduleItem, DirectCostEstimatesReportXLSXExportContext context)
 	{
-		if (context.SpecificCalculationModel == CostEstimateCalculationMode.SpecificCalculation)
+		if (context.SpecificCalculationModel == CostEstimateCalculationMode.Production)
 		{
 			using IXlCell format = row.CreateCell();
 			format.ApplyFormatting(context.HeadingCellFormatting);
@@ -136,7 +136,7 @@ public class DirectCostEstimatesXLSXExportProductionColumnDataManager : ColumnDa
 
 	public void ExportUnitSummaryValue(IXlRow row, UnitSummaryReportModel unit, DirectCostEstimatesReportXLSXExportContext context)
 	{
-		if (context.SpecificCalculationModel == CostEstimateCalculationMode.SpecificCalculation)
+		if (context.SpecificCalculationModel == CostEstimateCalculationMode.Production)
 		{
 			using IXlCell format = row.CreateCell();
 			format.ApplyFormatting(context.CostEstimateLineFormatting);
@@ -145,7 +145,7 @@ public class DirectCostEstimatesXLSXExportProductionColumnDataManager : ColumnDa
 
 	public void CreateResourceSummarySectionHeading(IXlRow row, DirectCostEstimatesReportXLSXExportContext context)
 	{
-		if (context.SpecificCalculationModel == CostEstimateCalculationMode.SpecificCalculation)
+		if (context.SpecificCalculationModel == CostEstimateCalculationMode.Production)
 		{
 			using IXlCell format = row.CreateCell();
 			format.ApplyFormatting(context.ScheduleItemFormatting);
@@ -154,7 +154,7 @@ public class DirectCostEstimatesXLSXExportProductionColumnDataManager : ColumnDa
 
 	public void CreateResourceSummaryHeader(IXlRow row, CostScheduleItemReportModel scheduleItem, DirectCostEstimatesReportXLSXExportContext context)
 	{
-		if (context.SpecificCalculationModel == CostEstimateCalculationMode.SpecificCalculation)
+		if (context.SpecificCalculationModel == CostEstimateCalculationMode.Production)
 		{
 			using IXlCell format = row.CreateCell();
 			format.ApplyFormatting(context.HeadingCellFormatting);
@@ -163,7 +163,7 @@ public class DirectCostEstimatesXLSXExportProductionColumnDataManager : ColumnDa
 
 	public void ExportResourceSummaryValue(IXlRow row, ResourceListItemModel resource, DirectCostEstimatesReportXLSXExportContext context)
 	{
-		if (context.SpecificCalculationModel == CostEstimateCalculationMode.SpecificCalculation)
+		if (context.SpecificCalculationModel == CostEstimateCalculationMode.Production)
 		{
 			using IXlCell format = row.CreateCell();
 			format.ApplyFormatting(context.CostEstimateLineFormatting);

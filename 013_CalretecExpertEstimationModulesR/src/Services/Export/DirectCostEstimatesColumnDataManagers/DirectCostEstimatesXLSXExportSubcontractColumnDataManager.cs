@@ -1,6 +1,4 @@
 using DevExpress.Export.Xl;
-using Calretec.ExpertEstimation.Core.Enums;
-using Calretec.ExpertEstimation.Core.Properties;
 using Calretec.ExpertEstimation.Modules.Reports.Enums;
 using Calretec.ExpertEstimation.Modules.Reports.Interfaces;
 using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.CostEstimate;

@@ -9,15 +9,10 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
-using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.Grid;
-using Calretec.ExpertEstimation.CostScheduleFiltering;
 using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.FeatureToggling;
-using Calretec.ExpertEstimation.Localizations.CoreResources;
-using Calretec.ExpertEstimation.Modules.Reports.Extensions.CostEstimate;
-using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.Base;
 using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.DirectCostEstimates

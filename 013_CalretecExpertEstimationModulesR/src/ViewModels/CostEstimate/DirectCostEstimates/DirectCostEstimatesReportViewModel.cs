@@ -4,7 +4,7 @@ using Caliburn.Micro;
 using DevExpress.XtraPrinting.Caching;
 using DevExpress.XtraReports;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
-using Calretec.ExpertEstimation.ClientInfrastructure.ClientConstants;
+using static Calretec.ExpertEstimation.ClientInfrastructure.ClientConstants;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedule;

@@ -1,8 +1,5 @@
 using Calretec.ExpertEstimation.ClientInfrastructure.Models;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
-using Calretec.ExpertEstimation.Context;
-using Calretec.ExpertEstimation.Dtos.ProjectSetup;
-using Calretec.ExpertEstimation.Modules.ProjectSetup.UserDefinedColumns.Models;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CostEstimate;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.Resource;
 

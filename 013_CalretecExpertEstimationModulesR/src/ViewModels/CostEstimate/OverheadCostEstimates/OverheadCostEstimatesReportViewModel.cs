@@ -1,7 +1,7 @@
 using DevExpress.XtraReports;
 using DevExpress.XtraReports.UI;
 using Calretec.ExpertEstimation.ClientInfrastructure;
-using Calretec.ExpertEstimation.ClientInfrastructure.ClientConstants;
+using static Calretec.ExpertEstimation.ClientInfrastructure.ClientConstants;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Extensions;

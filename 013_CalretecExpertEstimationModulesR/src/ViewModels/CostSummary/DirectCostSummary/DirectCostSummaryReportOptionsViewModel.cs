@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using DevExpress.Xpf.Utils;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
@@ -14,7 +13,6 @@ using System.Collections.Generic;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.ItemSelectionModels;
-using Calretec.ExpertEstimation.ClientInfrastructure.Constants;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostSummary.DirectCostSummary
 {

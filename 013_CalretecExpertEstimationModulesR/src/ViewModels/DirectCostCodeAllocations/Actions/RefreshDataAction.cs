@@ -11,7 +11,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.DirectCostCodeAll
 /// puts refresh first.
 /// </summary>
 [RibbonOwnerViewId("c97bd4fb-b596-4b3e-90da-59ec5133c996")]
-[RibbonGroup(RibbonGroup.DirectCostCodeAllocations_ModifyData, index: 0)]
+[RibbonGroup(RibbonGroup.DirectCostCodeAllocations_ModifyData, order: 0)]
 public sealed class RefreshDataAction : ViewModels.Actions.RefreshDataAction {
     /// <summary>
     /// Only forwards the dependencies. All the work is done in the base.

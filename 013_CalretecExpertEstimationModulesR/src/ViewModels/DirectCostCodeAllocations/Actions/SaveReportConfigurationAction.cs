@@ -11,7 +11,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.DirectCostCodeAll
 /// refresh.
 /// </summary>
 [RibbonOwnerViewId("c97bd4fb-b596-4b3e-90da-59ec5133c996")]
-[RibbonGroup(RibbonGroup.DirectCostCodeAllocations_ModifyData, index: 1)]
+[RibbonGroup(RibbonGroup.DirectCostCodeAllocations_ModifyData, order: 1)]
 public sealed class SaveReportConfigurationAction : ViewModels.Actions.SaveReportConfigurationAction {
     /// <summary>
     /// The dependencies pass through unchanged. The base is named in full because this class shares

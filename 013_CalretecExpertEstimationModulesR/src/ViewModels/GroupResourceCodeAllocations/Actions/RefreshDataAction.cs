@@ -11,7 +11,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.GroupResourceCode
 /// screen. Index 0 puts refresh first in the group.
 /// </summary>
 [RibbonOwnerViewId("0468417B-EB02-4EF2-AF19-E48CCF7BEBBD")]
-[RibbonGroup(RibbonGroup.GroupResourceCodeAllocations_ModifyData, index: 0)]
+[RibbonGroup(RibbonGroup.GroupResourceCodeAllocations_ModifyData, order: 0)]
 public sealed class RefreshDataAction : ViewModels.Actions.RefreshDataAction {
     /// <summary>
     /// Adds no behaviour of its own. The dependencies go straight to the base.

@@ -17,7 +17,6 @@ using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.Metrics.Metr
 using Calretec.ExpertEstimation.Modules.Reports.Properties;
 using Calretec.ExpertEstimation.Modules.Reports.Reports.MetricDetails;
 using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
-using Calretec.ExpertEstimation.Modules.Reports.Statuses;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.ReportConfiguration;

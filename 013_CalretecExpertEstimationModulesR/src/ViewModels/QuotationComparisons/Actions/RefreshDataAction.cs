@@ -5,7 +5,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.Actions;
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.Wires.Interfaces.QuotationComparison;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.QuotationComparisons.Actions
 {

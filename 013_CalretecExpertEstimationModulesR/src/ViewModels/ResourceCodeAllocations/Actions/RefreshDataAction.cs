@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Grid;
-using Calretec.ExpertEstimation.ClientInfrastructure.DomainEntities.Ribbon;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;

@@ -1,9 +1,6 @@
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
-using Calretec.ExpertEstimation.ClientInfrastructure.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
-using Calretec.ExpertEstimation.Dtos.Enum;
-using Calretec.ExpertEstimation.ClientInfrastructure.DomainEntities.Ribbon;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.Security;

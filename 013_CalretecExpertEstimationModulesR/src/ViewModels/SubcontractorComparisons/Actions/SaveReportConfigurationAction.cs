@@ -1,6 +1,7 @@
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
+using Ribbon = Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.SubcontractorComparisons.Actions

@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Core.FilteringUI;
 using System.Windows.Controls;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Views.CostSummary.DirectCostSummary

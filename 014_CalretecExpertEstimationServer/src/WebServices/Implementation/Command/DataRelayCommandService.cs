@@ -32,6 +32,7 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command
         private readonly IOverheadCostScheduleItemUpdateDomainService _overheadCostScheduleItemUpdateDomainService;
         private readonly IOverheadCostScheduleItemCreationDomainService _overheadCostScheduleItemCreationDomainService;
         private readonly IDirectCostScheduleRepository _directCostScheduleRepository;
+        private readonly ICostEstimatesUpdateDomainService _costEstimatesUpdateDomainService;
 
         public DataRelayCommandService(ICurrentContext currentContext, IDirectCostScheduleItemUpdateDomainService directCostScheduleItemUpdateDomainService,
             IDirectCostScheduleItemCreationDomainService directCostScheduleItemCreationDomainService, IOverheadCostScheduleItemUpdateDomainService overheadCostScheduleItemUpdateDomainService,

@@ -4,7 +4,6 @@ using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Locking;
 using Calretec.ExpertEstimation.Domain.Services;
 using Calretec.ExpertEstimation.Dtos.ServerPolicies;
-using Calretec.ExpertEstimation.Server.Service.Contracts;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 
 namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command

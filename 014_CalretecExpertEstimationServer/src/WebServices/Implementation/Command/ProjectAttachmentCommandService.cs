@@ -7,10 +7,8 @@ using Calretec.ExpertEstimation.Domain.Services.Creation;
 using Calretec.ExpertEstimation.Domain.Services.Deletion;
 using Calretec.ExpertEstimation.Domain.Services.Update;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Server.Service.Contracts;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.ProjectAttachments;
-using Calretec.ExpertEstimation.Server.Infrastructure.Locking;
 using Calretec.ExpertEstimation.Domain.Locking;
 
 

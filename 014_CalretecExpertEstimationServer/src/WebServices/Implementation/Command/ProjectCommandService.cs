@@ -9,9 +9,7 @@ using Calretec.ExpertEstimation.Dtos.Locks;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services;
 using Calretec.ExpertEstimation.Domain.Services.Update;
-using Calretec.ExpertEstimation.Expressions;
 using Calretec.ExpertEstimation.Extensions;
-using Calretec.ExpertEstimation.Infrastructure.WCF;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Dtos.Locks.Query;
 using Calretec.ExpertEstimation.Server.Properties;
@@ -36,6 +34,7 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command
         private readonly IMarginUpdateDomainService _marginUpdateDomainService;
         private readonly IProjectManagementDomainService _projectManagementDomainService;
         private readonly ICalculationDomainService _calculationDomainService;
+        private readonly IConnectedClientManager _connectedClientManager;
 
         public ProjectCommandService(Func<IUnitOfWork> unitOfWorkFactory, ICurrentContext currentContext, IProjectRepository projectRepository,
             IProjectPropertiesDomainService projectPropertiesDomainService, IMarginUpdateDomainService marginUpdateDomainService, IProjectManagementDomainService projectManagementDomainService, ICalculationDomainService calculationDomainService, 

@@ -23,7 +23,6 @@ using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ImportExport;
-using Calretec.ExpertEstimation.ImportExport.External.Dtos;
 using Calretec.ExpertEstimation.ImportExport.Model;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Server.Features;
@@ -213,7 +212,7 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command
             return ExecuteWork(() =>
             {
                 string errorMessage = null;
-                Project project = _projectManagementDomainService.CreateProjectAsACopy(request.ProjectDto, ref errorMessage);
+                Project project = _projectManagementDomainService.CreateProjectAsACopy(request.ProjectDto, out errorMessage);
 
                 if (project == null)
                 {
@@ -240,7 +239,7 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command
             return ExecuteWork<TResponse>(() =>
             {
                 string errorMessage = null;
-                var project = _projectManagementDomainService.CreateNewProject(createProjectDto, ref errorMessage);
+                var project = _projectManagementDomainService.CreateNewProject(createProjectDto, out errorMessage);
                 if (project == null)
                 {
                     return new TResponse
@@ -261,7 +260,7 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command
             return ExecuteWork(() =>
             {
                 string errorMessage = null;
-                Project project = _projectManagementDomainService.CreateNewExpertProjectProject(request.ProjectDto, ref errorMessage);
+                Project project = _projectManagementDomainService.CreateNewExpertProjectProject(request.ProjectDto, out errorMessage);
 
                 if (project == null)
                 {

@@ -8,9 +8,7 @@ using Calretec.ExpertEstimation.Domain.Services.Creation;
 using Calretec.ExpertEstimation.Domain.Services.Deletion;
 using Calretec.ExpertEstimation.Domain.Services.Update;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Server.WebServices.Behavior;
 using Calretec.ExpertEstimation.WebServices.Contracts;
-using Calretec.ExpertEstimation.WebServices.Query;
 using Calretec.ExpertEstimation.WebServices.QuotationComparison;
 using Serilog;
 

@@ -1,16 +1,10 @@
 using Autofac.Features.Metadata;
 using Calretec.ExpertEstimation.Attributes;
-using Calretec.ExpertEstimation.Core;
-using Calretec.ExpertEstimation.Dtos.CalculationBases.Globals;
-using Calretec.ExpertEstimation.Dtos.Globals.CostEstimates;
-using Calretec.ExpertEstimation.Dtos.GlobalSettings;
 using Calretec.ExpertEstimation.Dtos.Locks;
 using Calretec.ExpertEstimation.Dtos.Resources;
-using Calretec.ExpertEstimation.Dtos.Resources.Calculations;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Enums.Resources;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Models.Resources;
 using Calretec.ExpertEstimation.Security.Resources.ResourceExplorer;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Resource;

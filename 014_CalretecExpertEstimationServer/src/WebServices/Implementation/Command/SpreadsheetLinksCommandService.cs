@@ -9,7 +9,6 @@ using Calretec.ExpertEstimation.Domain.Locking;
 using Calretec.ExpertEstimation.Domain.Services.Update.SpreadsheetSubstitution;
 using Calretec.ExpertEstimation.Domain.Services.Update.SpreadsheetValueSync;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Server.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 
 namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command

@@ -5,7 +5,6 @@ using Calretec.ExpertEstimation.Domain.Services.Deletion;
 using Calretec.ExpertEstimation.Domain.Services.Update;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ReInsert;
-using Calretec.ExpertEstimation.Server.Instrumentation;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.SubcontractorComparison;
 using System;

@@ -2,7 +2,6 @@ using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Dtos;
 using Calretec.ExpertEstimation.Dtos.CodeSets;
 using Calretec.ExpertEstimation.Dtos.CodeSets.Query;
-using Calretec.ExpertEstimation.Dtos.DataSets;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Shared;

@@ -1,6 +1,5 @@
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Services.Query;
-using Calretec.ExpertEstimation.Domain.Services.Validator;
 using Calretec.ExpertEstimation.Dtos.Matrices;
 using Calretec.ExpertEstimation.Dtos.Matrices.Query;
 using Calretec.ExpertEstimation.Interfaces;

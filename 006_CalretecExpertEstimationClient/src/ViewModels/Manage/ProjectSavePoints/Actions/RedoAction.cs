@@ -5,6 +5,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.Shell.Contracts.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Annotations;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Manage.ProjectSavePoints.Actions
 {

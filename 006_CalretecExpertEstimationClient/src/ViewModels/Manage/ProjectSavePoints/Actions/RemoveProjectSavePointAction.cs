@@ -30,6 +30,7 @@ using Calretec.ExpertEstimation.Security.ProjectList;
 using Calretec.ExpertEstimation.Shell.Contracts.Attributes;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
+using Calretec.ExpertEstimation.ClientInfrastructure.Annotations;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Manage.ProjectSavePoints.Actions
 {

@@ -16,6 +16,8 @@ using Calretec.ExpertEstimation.Models.Calculation.QuotationComparison;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.Services.Calculators.QuotationComparison;
 using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
+using Calretec.ExpertEstimation.Domain.Translation.QuotationComparisons;
+using Calretec.ExpertEstimation.Domain.Translation.Common;
 
 namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationComparison.ContextBuilders
 {

@@ -136,7 +136,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationCompari
                 
                 // Merges the three variable scopes into the one Variables set that the bidder's
                 // expressions are evaluated against.
-                Variables = new Variables(globalDefineVariables, takeOffDefinesVariables: takeOffDefineVariables, managedDefinesVariables: managedDefinesVariables);
+                Variables = new Variables(globalDefineVariables, takeOffVariables: takeOffDefineVariables, managedVariables: managedDefinesVariables);
                 // Indexed by ResourceId so comparison resources can be looked up directly. Two
                 // comparison resources with the same ResourceId would clash here.
                 ComparisonResourcesByResourceId = quotationComparisonCalculationModel.ComparisonResources.ToDictionaryWithCapacity(resource => resource.ResourceId);

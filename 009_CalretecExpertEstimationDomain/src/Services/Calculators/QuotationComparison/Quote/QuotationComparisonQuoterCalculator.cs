@@ -19,6 +19,7 @@ using Calretec.ExpertEstimation.ProjectMessageTypes;
 using Calretec.ExpertEstimation.ProjectMessageTypes.QuotationComparison;
 using Calretec.ExpertEstimation.Services.Calculators.QuotationComparison;
 using Calretec.ExpertEstimation.Domain.Entities;
+using Calretec.ExpertEstimation.Domain.Translation.CostEstimateCalculationResults;
 
 #endregion
 

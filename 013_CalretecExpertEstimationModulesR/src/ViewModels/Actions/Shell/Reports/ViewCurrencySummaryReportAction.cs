@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.Attributes;
-using Calretec.ExpertEstimation.ClientInfrastructure.AutomaticInformation;
 using Calretec.ExpertEstimation.ClientInfrastructure.Content;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;

@@ -6,8 +6,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Interfaces;
-using Calretec.ExpertEstimation.Common;
-using Calretec.ExpertEstimation.Core.BusinessData.Lookups;
 using Calretec.ExpertEstimation.Modules.Reports.Attributes;
 using Calretec.ExpertEstimation.Modules.Reports.Enums;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.QuotationComparisons;

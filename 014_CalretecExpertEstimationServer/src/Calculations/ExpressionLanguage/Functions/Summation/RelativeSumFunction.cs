@@ -25,7 +25,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
         public const string Description =
             "Sums the Escalation Totals of sibling items between the current item and the previous usage of RelativeSum";
 
-        private static readonly CarbonFactorCalculator CarbonFactorCalculator = new CarbonFactorCalculator();
+        internal static readonly CarbonFactorCalculator CarbonFactorCalculator = new CarbonFactorCalculator();
 
         [MutuallyExclusiveWithResource]
         [ExcludesLineFromOtherFormulas]

@@ -16,7 +16,6 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
     using Calretec.ExpertEstimation.Enums;
     using Calretec.ExpertEstimation.Extensions;
     using Calretec.ExpertEstimation.Interfaces;
-    using Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Functions.RelativeSummation;
     using LineReference = Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.LineReference;
 
     public static class SumFunction
@@ -39,7 +38,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
                 .WithoutNullElements(l => l.ItemResult)
                 .Where(
                     l => l.ItemResult.ItemType != CostScheduleItemType.RateOnly &&
-                         references.AnyContain(l.Item.LineNumber) &&
+                         LineReference.AnyContain(references, l.Item.LineNumber) &&
                          l.Item.Id != context.CurrentLine.Id && // Exclude current result from accumulated total
                          (l.ItemResult.CompiledFormula == null || !l.ItemResult.CompiledFormula.ExcludesLineFromOtherFormulas) &&
                          ItemIsIncludedBasedOnParentItem(l.Item, items))
@@ -144,7 +143,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
                                    .Where(
                                         l => l.ItemType != CostScheduleItemType.RateOnly &&
                                              !l.IsEffectivelyExcluded &&
-                                             references.AnyContain(l.LineNumber) &&
+                                             LineReference.AnyContain(references, l.LineNumber) &&
                                              l.Id != context.CurrentLineDirectCalculationResult.Id && // Exclude current result from accumulated total
                                              (l.CompiledFormula == null || !l.CompiledFormula.ExcludesLineFromOtherFormulas))
                                    .Select(l => new
@@ -194,7 +193,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
             var lineEscalationResults = context.ParentContext.DirectItemReferencesById.Values.Where(
                                                    l => l.ItemResult.ItemType != CostScheduleItemType.RateOnly &&
                                                         !l.ItemResult.IsEffectivelyExcluded &&
-                                                        references.AnyContain(l.Item.LineNumber) &&
+                                                        LineReference.AnyContain(references, l.Item.LineNumber) &&
                                                         l.Item.Id != context.CurrentLineDirectCalculationResult.Id && // Exclude current result from accumulated total
                                                         (l.ItemResult.CompiledFormula == null || !l.ItemResult.CompiledFormula.ExcludesLineFromOtherFormulas))
                                                .Select(
@@ -231,7 +230,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
             var lineEscalationResults = context.ParentContext.OverheadItemReferencesById.Values.Where(
                                                    l => l.ItemResult.ItemType != CostScheduleItemType.RateOnly &&
                                                         !l.ItemResult.IsEffectivelyExcluded &&
-                                                        references.AnyContain(l.Item.LineNumber) &&
+                                                        LineReference.AnyContain(references, l.Item.LineNumber) &&
                                                         l.Item.Id != context.CurrentLineOverheadCalculationResult.Id && // Exclude current result from accumulated total
                                                         (l.ItemResult.CompiledFormula == null || !l.ItemResult.CompiledFormula.ExcludesLineFromOtherFormulas))
                                                .Select(
@@ -267,7 +266,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
         /// </summary>
         public static IDictionary<ResourceType, IDictionary<string, decimal>> CombineResourceTypeUnits(ICollection<IDictionary<ResourceType, IDictionary<string, decimal>>> unitsPerResourceTypePerItem)
         {
-            return unitsPerResourceTypePerItem.SelectMany(i => i.Keys).Distinct().ToDictionaryWithCapacity(k => k, v => unitsPerResourceTypePerItem.Where(i => i.ContainsKey(v)).Select(i => i[v]).ToArray().MergeDecimalLookups());
+            return unitsPerResourceTypePerItem.SelectMany(i => i.Keys).Distinct().ToDictionaryWithCapacity(k => k, v => (IDictionary<string, decimal>)unitsPerResourceTypePerItem.Where(i => i.ContainsKey(v)).Select(i => i[v]).ToArray().MergeDecimalLookups());
         }
 
         /// <summary>
@@ -275,7 +274,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
         /// </summary>
         public static IDictionary<ResourceType, IDictionary<Guid, decimal>> CombineResourceTypeCarbonFactors(ICollection<IDictionary<ResourceType, IDictionary<Guid, decimal>>> carbonFactorPerResourceTypePerItem)
         {
-            return carbonFactorPerResourceTypePerItem.SelectMany(i => i.Keys).Distinct().ToDictionaryWithCapacity(k => k, v => carbonFactorPerResourceTypePerItem.Where(i => i.ContainsKey(v)).Select(i => i[v]).ToArray().MergeDecimalLookups());
+            return carbonFactorPerResourceTypePerItem.SelectMany(i => i.Keys).Distinct().ToDictionaryWithCapacity(k => k, v => (IDictionary<Guid, decimal>)carbonFactorPerResourceTypePerItem.Where(i => i.ContainsKey(v)).Select(i => i[v]).ToArray().MergeDecimalLookups());
         }
 
         [MutuallyExclusiveWithResource]
@@ -294,7 +293,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
                 .WithoutNullElements(l => l.ItemResult)
                 .Where(
                     l => l.ItemResult.ItemType != CostScheduleItemType.RateOnly &&
-                         references.AnyContain(l.Item.LineNumber) &&
+                         LineReference.AnyContain(references, l.Item.LineNumber) &&
                          l.Item.Id != context.CurrentLine.Id && // Exclude current result from accumulated total
                          (l.ItemResult.CompiledFormula == null || !l.ItemResult.CompiledFormula.ExcludesLineFromOtherFormulas) &&
                          ItemIsIncludedBasedOnParentItem(l.Item, items))

@@ -48,7 +48,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
       IClientEventBroker clientEventBroker,
       IResourceProvider resourceProvider,
       IModalDialogProvider modalDialogProvider,
-      Security.ISecurityProvider securityProvider,
+      ExpertEstimation.Security.ISecurityProvider securityProvider,
       ICurrentProjectInformationProvider currentProjectInformationProvider,
       CriteriaFactory<ResourceLookUp.ResourceCategoryLookupItemViewModel> criteriaFactory,
       Resources.CloneResourceViewModel.CloneFactory cloneResourceViewModelFactory,

@@ -27,7 +27,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
     /// </summary>
     public ConvertEstimateModeAction(
       ConvertEstimateModeOperation.Factory convertEstimateModeOperationFactory,
-      Security.ISecurityProvider securityProvider,
+      ExpertEstimation.Security.ISecurityProvider securityProvider,
       IClientEventBroker clientEventBroker,
       IModalDialogProvider modalDialogProvider,
       IProductEditionProvider productEditionProvider)

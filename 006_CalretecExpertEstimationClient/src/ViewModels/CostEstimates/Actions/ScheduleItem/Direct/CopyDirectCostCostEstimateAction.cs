@@ -34,7 +34,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
     public CopyDirectCostCostEstimateAction(
       IClientEventBroker clientEventBroker,
       IClipboardContext<CostEstimateLineViewModel, CostEstimateDetailsClipboardModel> clipboardContext,
-      Security.ISecurityProvider securityProvider,
+      ExpertEstimation.Security.ISecurityProvider securityProvider,
       IProductEditionProvider productEditionProvider) : base(clientEventBroker, clipboardContext, securityProvider, productEditionProvider)
     {
     }

@@ -32,7 +32,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
     /// are handed on unchanged.
     /// </summary>
     public CreateTakeOffSetAction(
-      Security.ISecurityProvider securityProvider,
+      ExpertEstimation.Security.ISecurityProvider securityProvider,
       IProductEditionProvider productEditionProvider,
       IClientEventBroker clientEventBroker,
       IModalDialogProvider modalDialogProvider,

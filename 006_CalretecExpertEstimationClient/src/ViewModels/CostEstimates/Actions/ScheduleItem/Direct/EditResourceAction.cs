@@ -50,7 +50,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
         ILockManager lockManager,
         IResourceCommandService resourceCommandService,
         IConnectedClientManager connectedClientManager,
-        Security.ISecurityProvider securityProvider,
+        ExpertEstimation.Security.ISecurityProvider securityProvider,
         ICurrentProjectInformationProvider currentProjectInformationProvider,
         IProductEditionProvider productEditionProvider,
         EditResourceViewModel.Factory editResourceViewModelFactory

@@ -28,7 +28,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
     /// </summary>
     public EstimateRepresentsAction(
       EstimateRepresentsOperation.Factory estimateRepresentsOperationFactory,
-      Security.ISecurityProvider securityProvider,
+      ExpertEstimation.Security.ISecurityProvider securityProvider,
       IProductEditionProvider productEditionProvider)
       : base(estimateRepresentsOperationFactory, securityProvider, productEditionProvider)
     {

@@ -29,7 +29,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
     /// </summary>
     public ExcludeFromCostEstimateAction(
       UpdateCostEstimateLineOperation.Factory updateOperationFactory,
-      Security.ISecurityProvider securityProvider,
+      ExpertEstimation.Security.ISecurityProvider securityProvider,
       IProductEditionProvider productEditionProvider)
       : base(updateOperationFactory, securityProvider, productEditionProvider)
     {

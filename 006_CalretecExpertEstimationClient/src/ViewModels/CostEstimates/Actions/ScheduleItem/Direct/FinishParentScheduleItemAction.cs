@@ -25,7 +25,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
 			IClientEventBroker clientEventBroker, 
 			IDirectCostScheduleCommandService directCostScheduleCommandService,
 			IOverheadCostScheduleCommandService overheadCostScheduleCommandService,
-			Security.ISecurityProvider securityProvider,
+			ExpertEstimation.Security.ISecurityProvider securityProvider,
 			IUserSettingsProvider userSettingsProvider,
 			IProductEditionProvider productEditionProvider)
 			: base(clientEventBroker, directCostScheduleCommandService, overheadCostScheduleCommandService, securityProvider, userSettingsProvider, productEditionProvider)

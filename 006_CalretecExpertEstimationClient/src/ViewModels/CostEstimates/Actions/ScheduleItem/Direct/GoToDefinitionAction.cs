@@ -25,7 +25,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
         /// strategies for that line type reach the base.
         /// </summary>
         public GoToDefinitionAction(
-        Security.ISecurityProvider securityProvider,
+        ExpertEstimation.Security.ISecurityProvider securityProvider,
             IModalDialogProvider modalDialogProvider,
             IEnumerable<IDefineNavigationStrategy<CostEstimateLineViewModel>> navigationStrategies,
             IProductEditionProvider productEditionProvider,

@@ -33,7 +33,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
     public GoToMatrixItemAction(
       IMatrixProvider matrixProvider,
       IContextualViewActivator<MatrixDetailActivationContext> viewActivator,
-      Security.ISecurityProvider securityProvider,
+      ExpertEstimation.Security.ISecurityProvider securityProvider,
       IProductEditionProvider productEditionProvider)
       : base(
           matrixProvider,

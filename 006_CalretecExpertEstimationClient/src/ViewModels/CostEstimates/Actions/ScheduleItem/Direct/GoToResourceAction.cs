@@ -31,7 +31,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
     /// which view the base can activate. Changing it changes where this action leads.
     /// </summary>
     public GoToResourceAction(
-      Security.ISecurityProvider securityProvider,
+      ExpertEstimation.Security.ISecurityProvider securityProvider,
       IResourceProvider resourceProvider,
       IContextualViewActivator<ResourceExplorerResourceFilterActivationContext> viewActivator,
       IProductEditionProvider productEditionProvider)

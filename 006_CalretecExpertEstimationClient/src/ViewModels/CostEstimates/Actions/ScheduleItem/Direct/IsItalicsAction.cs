@@ -29,7 +29,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
     public IsItalicsAction(
       IClientEventBroker clientEventBroker,
       SetLineItalicsOperation.Factory operationFactory,
-      Security.ISecurityProvider securityProvider,
+      ExpertEstimation.Security.ISecurityProvider securityProvider,
       IProductEditionProvider productEditionProvider)
       : base(clientEventBroker, operationFactory, securityProvider, productEditionProvider)
     { }

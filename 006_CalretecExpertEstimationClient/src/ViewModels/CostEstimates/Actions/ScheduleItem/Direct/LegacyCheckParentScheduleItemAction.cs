@@ -30,7 +30,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
 			IClientEventBroker clientEventBroker,
 			IDirectCostScheduleCommandService directCostScheduleCommandService,
       IOverheadCostScheduleCommandService overheadCostScheduleCommandService,
-      Security.ISecurityProvider securityProvider,
+      ExpertEstimation.Security.ISecurityProvider securityProvider,
       IProductEditionProvider productEditionProvider,
       IUserSettingsProvider userSettingsProvider) : base(
         clientEventBroker, directCostScheduleCommandService, overheadCostScheduleCommandService, securityProvider, productEditionProvider, userSettingsProvider)

@@ -36,7 +36,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
     public MultiInsertLinesAction(
       IModalDialogProvider modalDialogProvider,
       InsertCostEstimateLineOperation.Factory insertOperationFactory,
-      Security.ISecurityProvider securityProvider,
+      ExpertEstimation.Security.ISecurityProvider securityProvider,
       IProductEditionProvider productEditionProvider,
       InsertMultipleItemsViewModel.Factory insertMultipleItemsViewModelFactory)
             : base(

@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Security;
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct
 {
     using BaseActions;

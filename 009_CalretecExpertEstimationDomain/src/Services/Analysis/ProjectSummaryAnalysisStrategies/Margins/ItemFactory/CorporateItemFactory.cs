@@ -1,3 +1,5 @@
+using System.Linq;
+using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Dtos.Analysis.ProjectAnalysis;
 using Calretec.ExpertEstimation.Enums;
 
@@ -11,9 +13,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnaly
         /// </summary>
         public SummaryItemDto Create(AnalysisContext context, int parentId)
         {
+            var margin = context.MarginSettings.ProjectMarginSettings.Margins.FirstOrDefault(m => m.Id == MarginConstants.Corporate.Id);
             var corporateItem =
                 new SummaryItemDto(
-                    $"Corporate - {context.MarginSettings.ProjectMarginSettings.CorporateMarginPercentage:0.00%} {context.MarginSettings.ProjectMarginSettings.CorporateMarginCalculationType.ToDescription()}")
+                    $"Corporate - {margin?.Percentage:0.00%} {margin?.CalculationType.ToDescription()}")
                 {
                     Id = context.GenerateId(),
                     ParentId = parentId,

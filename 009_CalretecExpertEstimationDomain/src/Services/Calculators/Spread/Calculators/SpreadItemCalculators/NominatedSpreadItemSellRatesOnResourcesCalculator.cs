@@ -56,7 +56,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
       if (!itemContext.SpreadItem.ReceivesMarginSpread)
       {
         _spreadCalculatorProjectMessageCreator.GenerateMarginFromResourceSellRatesMessage(context,
-          itemContext.SpreadItem);
+          itemContext.SpreadItem, false);
       }
 
       // Allocation must come after the margin is recorded and before units and carbon factors,

@@ -1,3 +1,4 @@
+using System.Linq;
 using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Pools;
 using Calretec.ExpertEstimation.Enums;

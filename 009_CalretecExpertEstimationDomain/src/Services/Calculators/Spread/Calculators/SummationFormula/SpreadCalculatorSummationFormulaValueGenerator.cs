@@ -1,3 +1,5 @@
+using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage;
 using Calretec.ExpertEstimation.Domain.CalculationContexts;
 using Calretec.ExpertEstimation.Domain.Entities.CostSchedule;
@@ -34,7 +36,7 @@ public class SpreadCalculatorSummationFormulaValueGenerator : ISpreadCalculatorS
 
 		// Every candidate gets a compiled item formula, not just summation items, before any
 		// spread formula runs.
-		summationItems.ForEach(item => { item.CompiledFormula = context.FormulaFactoryForItemResult.Create(item.Formula, allowParseException: false); });
+		summationItems.ForEach(item => { item.CompiledFormula = context.FormulaFactoryForItemResult.Create(item.Formula); });
 
 		foreach (var item in summationItems)
 		{
@@ -67,7 +69,7 @@ public class SpreadCalculatorSummationFormulaValueGenerator : ISpreadCalculatorS
 	{
 		try
 		{
-			var formula = formulaFactoryForSpread.Create(item.Formula, allowParseException: false);
+			var formula = formulaFactoryForSpread.Create(item.Formula);
 
 			var itemResult = item.GetResult();
 

@@ -36,7 +36,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnaly
                     name = context.Project.OtherResourceTypeTitle;
                 }
 
-                var item = CreateSummaryItem(context, groupingContext, name, resourceType: resourceType);
+                var item = CreateSummaryItem(context, groupingContext, name, type: resourceType);
 
                 item.ConsumedResourceUsage = groupingContext.CollatedResourceUsage.GetValueOrDefault(parent);
 
@@ -71,8 +71,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnaly
                         {
                             resourceUsage.AddQuantity(
                                 resourceResultsById[q.Key],
-                                q.Value,
-                                copyQuantityAndPatternParameters: false);
+                                q.Value);
                         }
 
                         item.CostScheduleItemIds.Add(id);

@@ -1,0 +1,19 @@
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests
+{
+    /// <summary>
+    /// Asks the shell to open (or bring forward) the screen of the given view model type; the
+    /// parameters are handed to the new view model by name.
+    /// </summary>
+    public class ViewClientRequest : ClientRequestBase
+    {
+        public ViewClientRequest(Type viewModelType, params ViewRequestParameter[] parameters)
+        {
+            ViewModelType = viewModelType;
+            Parameters = parameters ?? Array.Empty<ViewRequestParameter>();
+        }
+
+        public Type ViewModelType { get; }
+
+        public IReadOnlyList<ViewRequestParameter> Parameters { get; }
+    }
+}
