@@ -12,6 +12,17 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure
     {
         public static string GetDescription(this Enum value) => value.ToDescription();
     }
+
+    /// <summary>
+    /// 008's string helpers, reachable from client files that import only the client's own
+    /// Extensions namespace (written there as "using Extensions;").
+    /// </summary>
+    public static class ClientStringExtensions
+    {
+        public static string FormatWith(this string format, params object[] args) => StringExtensions.FormatWith(format, args);
+
+        public static bool IsNotNullOrWhiteSpace(this string value) => StringExtensions.IsNotNullOrWhiteSpace(value);
+    }
 }
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure

@@ -50,7 +50,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports
                             new RibbonLocationGroup(tab, (int)group, group.ToDescription(), null),
                             sortOrder: 1,
                             item: CreateReportBarSubItem(area.ToSplitCamelCase(), area.ToDescription(), reports.Where(r => r.Attribute.Group == group && r.Attribute.Area == area), keyTips[area]),
-                            caption: area.ToDescription()
+                            tooltip: area.ToDescription()
                         );
                     }
                 }

@@ -10,6 +10,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Shortcuts;
+using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 
 namespace Calretec.ExpertEstimation.Modules.Reports

@@ -12,10 +12,9 @@ public class ReflectionLoadModulesModule : Autofac.Module
 {
     protected override void Load(ContainerBuilder builder)
     {
-        // The folder keeps its trailing backslash. For example, "C:\App\Client.dll" gives
-        // "C:\App\".
+        // The folder of the client assembly, whatever the platform's directory separator.
         var dll = Assembly.GetExecutingAssembly().Location;
-        var path = dll.Substring(0, dll.LastIndexOf("\\", StringComparison.Ordinal) + 1);
+        var path = Path.GetDirectoryName(dll);
         var moduleDlls = Directory.GetFiles(path, "Calretec.ExpertEstimation.Modules.*.dll");
         foreach (var dll1 in moduleDlls)
         {

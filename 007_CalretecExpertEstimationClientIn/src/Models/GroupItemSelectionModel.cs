@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models
 
         public BindableCollection<ItemSelectionModel> Items { get; }
 
-        public IEnumerable<string> SelectedItemNames => Items.Where(i => i.IsSelected).Select(i => i.Name);
+        public ISet<string> SelectedItemNames => new HashSet<string>(Items.Where(i => i.IsSelected).Select(i => i.Name));
 
         public IEnumerable<Guid> SelectedItemIds => Items.Where(i => i.IsSelected).Select(i => i.Id);
 

@@ -1,3 +1,5 @@
+using Calretec.ExpertEstimation.Interfaces;
+
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Models
 {
     /// <summary>
@@ -5,7 +7,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models
     /// its id, its name and whether it is ticked. Units are known by name only, so their Id stays
     /// empty.
     /// </summary>
-    public class ItemSelectionModel : PropertyChangedBaseEx
+    public class ItemSelectionModel : PropertyChangedBaseEx, IHaveIdAndName
     {
         private bool _isSelected;
         private bool _isEnabled = true;

@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Results
 
         public string FolderPath { get; private set; }
 
-        public override ResultCompletionEventArgs ExecuteAction(CoroutineExecutionContext context)
+        public override ResultCompletionEventArgs ExecuteAction(CoroutineExecutionContext context = null)
         {
             var dialog = new SaveFileDialog
                              {

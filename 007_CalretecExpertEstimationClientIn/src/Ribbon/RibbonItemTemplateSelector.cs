@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 
-namespace Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Views;
 
 /// <summary>
 /// Draws a ribbon button whose content carries a Name and a ToolTip (shown when key tips are on):

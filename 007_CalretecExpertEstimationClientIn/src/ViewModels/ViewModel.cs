@@ -66,6 +66,12 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
         public virtual bool IsValid => true;
 
         /// <summary>
+        /// Set by the code that closes the screen while its close routine runs, so checks that
+        /// would block closing can stand aside.
+        /// </summary>
+        public bool IsClosing { get; set; }
+
+        /// <summary>
         /// The screen's [ViewId], or null when it has none.
         /// </summary>
         public virtual Guid? GetViewId() => GetType().GetCustomAttribute<ViewIdAttribute>()?.ViewId;

@@ -162,9 +162,9 @@ namespace Calretec.ExpertEstimation.Extensions
         }
 
         /// <summary>
-        /// The singular word for a count of 1, else the plural.
+        /// The singular word for a count of 1, else the plural; by default the plural ending "s".
         /// </summary>
-        public static string Pluralize(this int count, string singular, string plural)
+        public static string Pluralize(this int count, string singular = "", string plural = "s")
         {
             return count == 1 ? singular : plural;
         }

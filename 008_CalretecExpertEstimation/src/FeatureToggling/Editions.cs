@@ -27,6 +27,10 @@ namespace Calretec.ExpertEstimation.FeatureToggling
         All = 65535,
         Professional = 1 << 7,
         Advanced = 1 << 8,
-        ApplicationWithAnalytics = 1 << 9
+        ApplicationWithAnalytics = 1 << 9,
+        Enterprise = 1 << 10,
+        GigaTon = 1 << 11,
+        QTO = 1 << 12,
+        ExpertEstimationLibrary = 1 << 13
     }
 }

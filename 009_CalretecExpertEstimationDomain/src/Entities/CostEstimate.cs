@@ -17,6 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate
     /// Holds the numbered lines of an estimate; every add or remove raises a domain fact carrying
     /// the project id passed in.
     /// </summary>
+    [ProtoBuf.ProtoContract(Surrogate = typeof(Surrogates.CostEstimateSurrogate))]
     public class CostEstimate : Entity, IUpdatableCostEstimate, ICostEstimate
     {
         private List<ICostEstimateLine> _lines;

@@ -10,6 +10,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate
     /// Totals and per-line results for one calculation of an estimate.
     /// </summary>
     [DataContract]
+    [ProtoBuf.ProtoContract(Surrogate = typeof(Surrogates.CostEstimateCalculationResultSurrogate))]
     public class CostEstimateCalculationResult : Entity, ICostEstimateCalculationResult
     {
         /// <summary>

@@ -15,6 +15,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate
     /// One estimate line. Quantity, production and number can only be set once a resource or matrix
     /// item is chosen, and a formula blocks a typed quantity.
     /// </summary>
+    [ProtoBuf.ProtoContract(Surrogate = typeof(Surrogates.CostEstimateLineSurrogate))]
     public class CostEstimateLine : Entity, ICostEstimateLine
     {
         private decimal? _enteredQuantity;

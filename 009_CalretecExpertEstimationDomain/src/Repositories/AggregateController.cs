@@ -607,8 +607,9 @@ namespace Calretec.ExpertEstimation.Domain.Repositories
                 }
                 else
                 {
-                    // Reads _unitOfWork, so this must run before ReleaseWriteLock sets it to null.
-                    return committed || !_unitOfWork.IsForCalculation;
+                    // Reads _unitOfWork before ReleaseWriteLock sets it to null; a second release in
+                    // the same unit of work (GetForWrite called twice) finds it null and clones.
+                    return committed || !IsUnitOfWorkForCalculation(_unitOfWork);
                 }
             }
 

@@ -7,7 +7,6 @@ using Caliburn.Micro;
 using DevExpress.XtraPrinting.Caching;
 using DevExpress.XtraReports;
 using DevExpress.XtraReports.UI;
-using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;

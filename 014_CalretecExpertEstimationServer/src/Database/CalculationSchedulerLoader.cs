@@ -70,7 +70,7 @@ namespace Calretec.ExpertEstimation.Server.Database
             Serilog.Log.Information("Scheduling pending calculations...");
             foreach (var info in projectsInfo)
             {
-                _calculationScheduler.Schedule(info.Id, info.CalculationContexts);
+                _calculationScheduler.Schedule(info.Id, info.CalculationContexts, Guid.Empty);
             }
         }
     }

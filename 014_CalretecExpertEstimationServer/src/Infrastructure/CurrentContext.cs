@@ -23,22 +23,23 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
                 return;
             }
 
-            var headers = context.RequestContext.RequestMessage.Headers;
+            // IncomingMessageHeaders: Mono's WCF leaves RequestContext empty on net.tcp.
+            var headers = context.IncomingMessageHeaders;
 
             if (headers.Any(h => h.Name == "Username" && h.Namespace == "Calretec"))
             {
-                Username = context.RequestContext.RequestMessage.Headers.GetHeader<string>("Username", "Calretec");
+                Username = headers.GetHeader<string>("Username", "Calretec");
             }
 
             IConnectedClient connectedClient = null;
             string clientToken;
             if (headers.Any(h => h.Name == "ClientId" && h.Namespace == "Calretec"))
             {
-                _clientId = context.RequestContext.RequestMessage.Headers.GetHeader<int?>("ClientId", "Calretec");
+                _clientId = headers.GetHeader<int?>("ClientId", "Calretec");
                 if (_clientId != null)
                 {
                     connectedClientManager.TryGetClient(_clientId.Value, out connectedClient);
-                    clientToken = context.RequestContext.RequestMessage.Headers.GetHeader<string>("ClientToken", "Calretec");
+                    clientToken = headers.GetHeader<string>("ClientToken", "Calretec");
                     if (connectedClient != null && connectedClient.Token != clientToken)
                     {
                         throw new ClientIdTokenMismatchException();
@@ -49,18 +50,18 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
             if (headers.Any(h => h.Name == "CurrentProject" && h.Namespace == "Calretec"))
             {
                 _projectId =
-                    context.RequestContext.RequestMessage.Headers.GetHeader<Guid?>("CurrentProject", "Calretec");
+                    headers.GetHeader<Guid?>("CurrentProject", "Calretec");
             }
 
             if (headers.Any(h => h.Name == "UserId" && h.Namespace == "Calretec"))
             {
-                UserId = context.RequestContext.RequestMessage.Headers.GetHeader<Guid>("UserId", "Calretec");
+                UserId = headers.GetHeader<Guid>("UserId", "Calretec");
             }
 
             if (headers.Any(h => h.Name == "RequestCorrelationId" && h.Namespace == "Calretec"))
             {
                 CorrelationId =
-                    context.RequestContext.RequestMessage.Headers.GetHeader<Guid>("RequestCorrelationId", "Calretec");
+                    headers.GetHeader<Guid>("RequestCorrelationId", "Calretec");
             }
 
             _action = headers.Action;

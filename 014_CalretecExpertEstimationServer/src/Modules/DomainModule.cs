@@ -88,7 +88,7 @@ namespace Calretec.ExpertEstimation.Server.Modules
         protected override void Load(ContainerBuilder builder)
         {
             // In-memory sessions are single instances, so all scopes share one set of data. On
-            // disk, each scope gets its own session instead.
+            // disk, each resolve gets its own session instead.
             if (UseInMemoryDatabase)
             {
                 builder.Register(context => new InMemorySession())
@@ -105,20 +105,22 @@ namespace Calretec.ExpertEstimation.Server.Modules
             }
             else
             {
-                // Each lifetime scope gets its own session, but every session wraps the one shared
-                // store resolved by name. The store, with its schema check and repair, is
-                // therefore first created when a session is first resolved, not when Load runs.
+                // Each resolve gets its own session (repositories dispose the session they ask
+                // for after every read, so a session shared by the scope would be ended under the
+                // unit of work), but every session wraps the one shared store resolved by name.
+                // The store, with its schema check and repair, is therefore first created when a
+                // session is first resolved, not when Load runs.
                 builder.Register(context => new EsentSession(context.ResolveNamed<EsentStore>("projectStore"), _projectsDatabasePath))
                        .As<ISession>()
-                       .InstancePerLifetimeScope();
+                       .InstancePerDependency();
 
                 builder.Register(context => new EsentAttachmentSession(context.ResolveNamed<EsentStore>("attachmentStore"), _attachmentsDatabasePath))
                        .As<IAttachmentSession>()
-                       .InstancePerLifetimeScope();
+                       .InstancePerDependency();
 
                 builder.Register(context => new EsentArchiveProjectSession(context.ResolveNamed<EsentStore>("archiveProjectStore"), _archiveProjectsDatabasePath))
                     .As<IArchiveProjectSession>()
-                    .InstancePerLifetimeScope();
+                    .InstancePerDependency();
 
                 // This is a single instance, so the create-or-repair work in CreateProjectStore
                 // runs at most once per container. The store name must match the ResolveNamed key

@@ -45,10 +45,10 @@ namespace Calretec.ExpertEstimation.Server.WebServices
                 var isStreamedResponse = (serviceInterface.GetCustomAttribute<StreamedResponseDataAttribute>() != null);
 
                 // Add the service endpoint
-                var endpoint = host.AddServiceEndpoint(serviceInterface, Calretec.ExpertEstimation.WebServices.BindingFactory.Create(isStreamedResponse ? TransferMode.Streamed : TransferMode.Buffered), addr);
+                var serviceEndpoint = host.AddServiceEndpoint(serviceInterface, Calretec.ExpertEstimation.WebServices.BindingFactory.Create(isStreamedResponse ? TransferMode.Streamed : TransferMode.Buffered), addr);
                 // Mono: protobuf formatters for [ProtoBehavior] operations, and every host shares the one port.
-                Calretec.ExpertEstimation.WebServices.ProtoOperationFormatting.Apply(endpoint);
-                Calretec.ExpertEstimation.WebServices.NetTcpPortSharing.Share(endpoint);
+                Calretec.ExpertEstimation.WebServices.ProtoOperationFormatting.Apply(serviceEndpoint);
+                Calretec.ExpertEstimation.WebServices.NetTcpPortSharing.Share(serviceEndpoint);
 
                 EnableMetadata(host);
 
@@ -73,14 +73,19 @@ namespace Calretec.ExpertEstimation.Server.WebServices
 
         private static void EnableMetadata(System.ServiceModel.ServiceHost host)
         {
-            var behaviour = new ServiceMetadataBehavior
+            var behaviour = new ServiceMetadataBehavior();
+            // Mono's WCF has no MetadataExporter.PolicyVersion: it is set only on .NET.
+            if (Type.GetType("Mono.Runtime") == null)
             {
-                MetadataExporter =
-                {
-                    PolicyVersion = PolicyVersion.Policy15
-                }
-            };
+                SetPolicyVersion(behaviour);
+            }
             host.Description.Behaviors.Add(behaviour);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void SetPolicyVersion(ServiceMetadataBehavior behaviour)
+        {
+            behaviour.MetadataExporter.PolicyVersion = PolicyVersion.Policy15;
         }
 
         private static void CustomiseBehaviours(System.ServiceModel.ServiceHost host)

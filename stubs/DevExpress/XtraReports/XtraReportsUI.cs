@@ -204,6 +204,8 @@ namespace DevExpress.XtraReports.UI
             if (_items.Remove(control)) control.Parent = null;
         }
 
+        public void RemoveAt(int index) => Remove(_items[index]);
+
         public bool Contains(XRControl control) => _items.Contains(control);
         public int IndexOf(XRControl control) => _items.IndexOf(control);
 
@@ -281,6 +283,18 @@ namespace DevExpress.XtraReports.UI
         {
             get => (int)WidthF;
             set => WidthF = value;
+        }
+
+        public int Left
+        {
+            get => (int)LocationFloat.X;
+            set => LocationFloat = new PointFloat(value, LocationFloat.Y);
+        }
+
+        public int Top
+        {
+            get => (int)LocationFloat.Y;
+            set => LocationFloat = new PointFloat(LocationFloat.X, value);
         }
 
         public float LeftF => LocationFloat.X;

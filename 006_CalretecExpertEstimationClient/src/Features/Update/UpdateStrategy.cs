@@ -12,6 +12,13 @@ namespace Calretec.ExpertEstimation.Client.Features.Update
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public class UpdateStrategyAttribute : Attribute, IUpdateMetadata
     {
+        /// <summary>
+        /// The field type is the type of the field value (its enum).
+        /// </summary>
+        public UpdateStrategyAttribute(object field) : this(field.GetType(), field)
+        {
+        }
+
         public UpdateStrategyAttribute(Type fieldType, object field)
         {
             FieldType = fieldType;

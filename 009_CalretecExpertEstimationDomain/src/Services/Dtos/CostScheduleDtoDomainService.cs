@@ -186,8 +186,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
         }
 
         /// <summary>
-        /// Maps the stored fields of a schedule item with no calculated values. costEstimate must
-        /// not be null, because its Id is read directly.
+        /// Maps the stored fields of a schedule item with no calculated values. costEstimate may be
+        /// null (an estimate added in the same unit of work is not yet readable); the estimate id
+        /// comes from the item.
         /// </summary>
         public TDto CreateEntityDto<TItem, TDto>(TItem item, ICostEstimate costEstimate)
             where TItem : ICostScheduleItem
@@ -195,7 +196,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
         {
             var dto = new TDto();
             dto.Id = item.Id;
-            dto.CostEstimateId = costEstimate.Id;
+            dto.CostEstimateId = item.CostEstimateId;
             dto.LineNumber = item.LineNumber;
             dto.ItemNumber = item.ItemNumber;
             dto.Description = item.Description;

@@ -326,7 +326,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Reports.GroupResource
             // 
             // bindingSource1
             // 
-            bindingSource1.DataSource = typeof(Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.CostEstimate.CostEstimateLineReportModel);
+            bindingSource1.DataSource = typeof(Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResource.CostEstimateLineReportModel);
             // 
             // DetailReport
             // 

@@ -9,6 +9,7 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Modules.Reports.Enums;
 using Calretec.ExpertEstimation.Modules.Reports.Interfaces;
 using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.CostEstimate;
+using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResource;
 using Calretec.ExpertEstimation.Modules.Reports.Properties;
 using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.DirectCostEstimates;
@@ -258,7 +259,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export
             }
         }
 
-        private void ExportCostEstimate(IXlSheet sheet, IList<CostEstimateLineReportModel> costEstimateLines,
+        private void ExportCostEstimate(IXlSheet sheet, IEnumerable<CostEstimateLineReportModel> costEstimateLines,
             DirectCostEstimatesReportXLSXExportContext context)
         {
             // Null means no lines; an empty list likewise writes nothing.

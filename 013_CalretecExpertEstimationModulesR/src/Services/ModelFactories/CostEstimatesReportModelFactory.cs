@@ -4,11 +4,13 @@ using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Dtos.Reports.Resources;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.WebServices.Shared;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
 using Calretec.ExpertEstimation.Modules.Reports.Enums;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CostEstimate;
 using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.CostEstimate;
+using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResource;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.DirectCostEstimates;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.OverheadCostEstimates;
@@ -549,7 +551,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
                     showDefineValue,
                     groupResourceDepth,
                     reportQuality,
-                    parentQuantity / resourceDto.BaseQuantity.GetValueOrDefault(1.0m));
+                    parentQuantity / resourceDto.BaseQuantity.GetValueOrDefault(1.0m)).ToArray();
             }
 
             return rm;

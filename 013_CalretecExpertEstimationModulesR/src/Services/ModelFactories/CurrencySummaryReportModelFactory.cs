@@ -4,6 +4,7 @@ using System;
 using System.Linq;
 using Dtos.Reports;
 using Extensions;
+using ExpertEstimation.Extensions;
 using Models.ReportModels.CurrencySummary;
 using ViewModels.CurrencySummary;
 ///<inheritdoc />

@@ -12,7 +12,7 @@ using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResourc
 using CostEstimateLineReportModel = Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResource.CostEstimateLineReportModel;
 using GroupResourceReportModel = Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResource.GroupResourceReportModel;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.GroupResource;
-using Calretec.ExpertEstimation.ClientInfrastructure;
+using DisplayDefineValue = Calretec.ExpertEstimation.ClientInfrastructure.DisplayDefineValue;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.GroupResourceCodeAllocations;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CodeAllocations;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.Resource;
@@ -348,7 +348,7 @@ public class GroupResourcesReportModelFactory : CostEstimateReportModelFactoryBa
             Highlight = lineDto.Highlight,
             CodeAllocation = lineDto.CodeAllocation,
             UnitTotals = GetUnitTotals(lineDto.ResourceUsage.UnitQuantities, quantityFactor),
-            CarbonFactorUsage = new(),
+            CarbonFactorUsage = new Dictionary<Guid, decimal>(),
         };
 
         if (resource != null)

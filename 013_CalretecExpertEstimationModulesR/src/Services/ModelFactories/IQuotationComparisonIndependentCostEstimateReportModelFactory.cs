@@ -4,11 +4,11 @@ using Calretec.ExpertEstimation.Modules.Reports.ViewModels.QuotationComparisonIn
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
 {
+    /// <summary>
+    /// Builds the quotation comparison independent cost estimate model from the server's answer and the options.
+    /// </summary>
     public interface IQuotationComparisonIndependentCostEstimateReportModelFactory
+        : IReportModelFactory<QuotationComparisonIndependentCostEstimateReportModel, QuotationComparisonsIndependentCostEstimateReportDto, QuotationComparisonIndependentCostEstimateReportOptionsViewModel>
     {
-        /// <summary>
-        /// Builds the quotation comparison independent cost estimate model from the server's answer and the options.
-        /// </summary>
-        QuotationComparisonIndependentCostEstimateReportModel BuildModel(QuotationComparisonsIndependentCostEstimateReportDto reportDto, QuotationComparisonIndependentCostEstimateReportOptionsViewModel optionsViewModel);
     }
 }

@@ -10,6 +10,6 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
         /// titleFormat is filled with {0} first, then the extra parameters; with the default it
         /// leaves the first value unchanged.
         /// </summary>
-        ReportInfoModel BuildModel(bool hasProjectWarnings, bool hasProjectErrors, string projectTenderNumber, ReportDisplayOptionsModel reportOptionsModel, string titleFormat = "{0}", string[] additionalTitleFormatParameters = null);
+        ReportInfoModel BuildModel(bool hasProjectWarnings, bool hasProjectErrors, string projectTenderNumber, ReportDisplayOptionsModel reportOptionsModel, string titleFormat = "{0}", params string[] additionalTitleFormatParameters);
     }
 }

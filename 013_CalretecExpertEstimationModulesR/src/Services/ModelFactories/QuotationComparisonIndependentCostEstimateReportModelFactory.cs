@@ -174,13 +174,13 @@ public sealed class QuotationComparisonIndependentCostEstimateReportModelFactory
             showDefineValue,
             groupResourceDepth,
             costEstimateLineVisibility,
-            groupDepth: 0,
+            0,
             costEstimateCalculationMode,
-            facOnCostEstimatePage: 1.0m,
+            1.0m,
             line,
             unitsToSummarise,
             resourcesByName,
-            resourceUsageLines: null,
+            null,
             roundings,
             onlyShowResourcesWithAllocationsOrCostEstimateAllocations);
     }

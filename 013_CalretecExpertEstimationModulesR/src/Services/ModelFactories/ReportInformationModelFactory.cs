@@ -1,4 +1,4 @@
-using Calretec.ExpertEstimation.ClientInfrastructure;
+using ClientConstants = Calretec.ExpertEstimation.ClientInfrastructure.ClientConstants;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.Extensions;
@@ -37,7 +37,7 @@ public class ReportInformationModelFactory : IReportInformationModelFactory
         string projectTenderNumber,
         ReportDisplayOptionsModel reportOptionsModel,
         string titleFormat = "{0}",
-        string[] additionalTitleFormatParameters = null)
+        params string[] additionalTitleFormatParameters)
     {
         // The settings are read twice, once for report display options and once for display
         // roundings.

@@ -200,7 +200,8 @@ public class SubcontractorComparisonSubcontractorDetailsItemGroupedReportModelFa
                 costEstimateLineVisibility,
                 false,
                 false,
-                groupResourceDepth);
+                groupResourceDepth,
+                0);
 
             var itemModel = new SubcontractorComparisonSubcontractorDetailsItemGroupedReportModelSubcontractorModel
             {

@@ -40,7 +40,7 @@ public class SubcontractorComparisonSubcontractorDetailsReportModelFactory : ISu
             dto.HasProjectErrors,
             dto.ProjectTenderNumber,
             optionsViewModel.ReportOptionsModel,
-            subtitleFormat: "{0}");
+            titleFormat: "{0}");
 
         // Filter rows are grouped by comparison, so the same subcontractor id can be selected in
         // one comparison and not in another. ToHashSet collapses duplicate ids.
@@ -172,18 +172,18 @@ public class SubcontractorComparisonSubcontractorDetailsReportModelFactory : ISu
                 comparisonSubcontractorDto.IsExcluded);
 
             var independentCostEstimateLines = CostEstimatesReportModelFactory.CreateCostEstimateLineReportModels(
-                costEstimateDTOs: comparisonSubcontractorDto.IndependentCostEstimateItems,
-                indentation: 0,
-                costEstimateMode: comparisonSubcontractorDto.IndependentCostEstimateMode,
-                summaryMode: false,
-                description: null,
-                resourcesByName: resourcesByName,
-                costEstimateLineVisibility: independentCostEstimateLineVisibility,
-                extraCommentColumns: false,
-                displayCostLineInfoDatesInComment: false,
-                groupResourceDepth: groupResourceDepth,
-                headingIndentationLevel: 0,
-                resourceDivisor: 1.0M);
+                comparisonSubcontractorDto.IndependentCostEstimateItems,
+                0,
+                comparisonSubcontractorDto.IndependentCostEstimateMode,
+                false,
+                null,
+                resourcesByName,
+                independentCostEstimateLineVisibility,
+                false,
+                false,
+                groupResourceDepth,
+                0,
+                1.0M);
 
             var comparisonSubcontractorModel = new SubcontractorComparisonSubcontractorDetailsReportModelSubcontractorModel
             {
@@ -322,19 +322,18 @@ public class SubcontractorComparisonSubcontractorDetailsReportModelFactory : ISu
             }
 
             var costEstimateLines = CostEstimatesReportModelFactory.CreateCostEstimateLineReportModels(
-                costEstimateDTOs:
                 subcontractorItemResult.CostEstimateItems,
-                indentation: 0,
-                costEstimateMode: subcontractorItemResult.CostEstimateMode,
-                summaryMode: false,
-                description: null,
-                resourcesByName: resourcesByName,
-                costEstimateLineVisibility: costEstimateLineVisibility,
-                extraCommentColumns: false,
-                displayCostLineInfoDatesInComment: false,
-                groupResourceDepth: groupResourceDepth,
-                headingIndentationLevel: 0,
-                resourceDivisor: 1.0M);
+                0,
+                subcontractorItemResult.CostEstimateMode,
+                false,
+                null,
+                resourcesByName,
+                costEstimateLineVisibility,
+                false,
+                false,
+                groupResourceDepth,
+                0,
+                1.0M);
 
             // Resource states other than provisional sum and prime keep an empty marker.
             if (subcontractorItemResult.ResourceState is BaseResourceState.Plugged)

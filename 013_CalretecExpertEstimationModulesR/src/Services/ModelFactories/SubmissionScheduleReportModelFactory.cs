@@ -40,11 +40,11 @@ public class SubmissionScheduleReportModelFactory(
         var model = new SubmissionScheduleReportModel
         {
             ReportInformation = _informationModelFactory.BuildModel (
-                dtoHasProjectWarnings: _dto.HasProjectWarnings,
-                dtoHasProjectErrors: _dto.HasProjectErrors,
-                dtoProjectTenderNumber: _dto.ProjectTenderNumber,
+                hasProjectWarnings: _dto.HasProjectWarnings,
+                hasProjectErrors: _dto.HasProjectErrors,
+                projectTenderNumber: _dto.ProjectTenderNumber,
                 reportOptionsModel: optionsViewModel.ReportOptionsModel,
-                reportNameSubtitleFormatString: "{0}"
+                titleFormat: "{0}"
             ),
 
             ResourceTypeNames = [.. CommonConstants.NonGroupResourceTypes.Select(t => t.ToString())],

@@ -110,14 +110,14 @@ public class CodeSetItemSummaryReportOptionsViewModel : ReportOptionsViewModel<C
         if (!ReportOptionsLoadedFromView) return;
 
         // If navigated to this report from another report, perform initial setup for new report
-        var localOptions = _userPreferenceStore.GetOrCreate<CodeSetItemSummaryReportDisplayOptionsModel>(loadIntoCurrentOptions: false);
+        var localOptions = _userPreferenceStore.GetOrCreate<CodeSetItemSummaryReportDisplayOptionsModel>(false);
         MigrateGeneralReportOptions(localOptions);
     }
 
     public string GetCodeSetName()
     {
         // Null and Guid.Empty are both treated as no selection.
-        if (ReportOptionsModel.SelectedItemId is null or Guid.Empty)
+        if (ReportOptionsModel.SelectedItemId is null || ReportOptionsModel.SelectedItemId == Guid.Empty)
         {
             return string.Empty;
         }

@@ -136,7 +136,7 @@ public class CodeSetResourcesReportOptionsViewModel : ReportOptionsViewModel<Cod
             if (ReportOptionsLoadedFromView)
             {
                 // If navigated to this report from another report, perform initial setup for new report
-                var localOptions = _userPreferenceStore.GetOrCreate<CodeSetResourcesReportDisplayOptionsModel>(loadIntoCurrentOptions: false);
+                var localOptions = _userPreferenceStore.GetOrCreate<CodeSetResourcesReportDisplayOptionsModel>(false);
                 // Runs only after CodeSets and the selection are set, so the migrated options see
                 // the new code set.
                 MigrateGeneralReportOptions(localOptions);
@@ -152,7 +152,7 @@ public class CodeSetResourcesReportOptionsViewModel : ReportOptionsViewModel<Cod
     public string GetCodeSetName()
     {
         // Null and Guid.Empty both mean "no selection" and give an empty name, never a lookup.
-        if (ReportOptionsModel.SelectedItemId is null or Guid.Empty)
+        if (ReportOptionsModel.SelectedItemId is null || ReportOptionsModel.SelectedItemId == Guid.Empty)
         {
             return string.Empty;
         }

@@ -115,7 +115,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate
         }
 
         [DependsOn(nameof(FilePath))]
-        public Boolean CanExport => IsValid();
+        public Boolean CanExport => Validator.TryValidateObject(this, new ValidationContext(this), null, true);
 
         /// <summary>
         /// Factory for the container: the two strings are supplied per call, the broker and

@@ -14,6 +14,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostSummary
     using Dtos.Reports;
 
     using Enums;
+    using ExpertEstimation.Enums;
 
     using FeatureToggling;
 

@@ -18,31 +18,11 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.DirectCostCodeAll
 /// the shared code allocation options.
 /// </summary>
 public sealed class DirectCostCodeAllocationsReportOptionsViewModel
-    : CodeAllocationsReportOptionsViewModelBase<
+    : CostScheduleCodeAllocationsReportOptionsViewModelBase<
         DirectCostScheduleCodeAllocationsReportOptions,
-        CostScheduleCodeAllocationsReportDto
+        DirectCostScheduleItemDataModel
     >
 {
-    private readonly IDirectCostScheduleProvider _directCostScheduleProvider;
-
-    /// <summary>
-    /// Set in the constructor, so it is never null after construction.
-    /// </summary>
-    private CostScheduleItemSelectionViewModel itemsFilter = null!;
-
-    public CostScheduleItemSelectionViewModel ItemsFilter
-    {
-        get => this.itemsFilter;
-        set
-        {
-            if (ReferenceEquals(this.itemsFilter, value))
-                return;
-
-            this.itemsFilter = value;
-            this.NotifyOfPropertyChange();
-        }
-    }
-
     public DirectCostCodeAllocationsReportOptionsViewModel(
         IClientEventBroker clientEventBroker,
         ISecurityProvider securityProvider,
@@ -50,81 +30,7 @@ public sealed class DirectCostCodeAllocationsReportOptionsViewModel
         IDirectCostScheduleProvider directCostScheduleProvider,
         FormattingViewModel.Factory formattingViewModelFactory
     )
-        : base(clientEventBroker, securityProvider, userPreferenceStore)
+        : base(clientEventBroker, securityProvider, userPreferenceStore, directCostScheduleProvider, formattingViewModelFactory)
     {
-        this._directCostScheduleProvider = directCostScheduleProvider;
-        // The filter starts from the filter stored in the options model, so a saved selection is
-        // restored.
-        this.ItemsFilter = new CostScheduleItemSelectionViewModel(
-            formattingViewModelFactory,
-            this.ReportOptionsModel.ItemSelectionFilter,
-            disableDrilldownOnLeafRowClick: true
-        );
-
-        // Filter changes are copied back into the options model so they are saved, and any change
-        // to the filter marks the options dirty.
-        this.ItemsFilter.PropertyChanged += (sender, args) =>
-        {
-            if (args.PropertyName is nameof(CostScheduleItemSelectionViewModel.Filter))
-                this.ReportOptionsModel.ItemSelectionFilter = this.ItemsFilter.Filter;
-
-            this.IsDirty = true;
-        };
-    }
-
-    /// <summary>
-    /// Rebuilds the selectable items from the report lines, each one selected at first.
-    /// </summary>
-    public override void SetData(CostScheduleCodeAllocationsReportDto dto)
-    {
-        var itemModelsById = this
-            ._directCostScheduleProvider.Items.ToDictionaryWithCapacity(
-                item => item.Id,
-                item => item
-            );
-
-        // Every line id must exist in the provider's items, or the dictionary lookup throws
-        // KeyNotFoundException.
-        var itemSelectionModels = dto
-            .Lines.Select(line => new CostScheduleItemSelectionModel(
-                itemModelsById[line.Id],
-                true
-            ))
-            .ToArray();
-
-        this.ItemsFilter.SetData(itemSelectionModels);
-
-        // When the options came from a saved view, the saved item selection is applied after the
-        // items are rebuilt, then the stored general options are migrated.
-        if (this.ReportOptionsLoadedFromView)
-        {
-            this.LoadSelectedItemIds();
-
-            var storedOptions =
-                this._userPreferenceStore.GetOrCreate<DirectCostScheduleCodeAllocationsReportOptions>();
-            this.MigrateGeneralReportOptions(storedOptions);
-        }
-
-        // The base call comes last, so the filter data is already in place.
-        base.SetData(dto);
-    }
-
-    /// <summary>
-    /// An empty or null saved selection leaves every item selected, rather than deselecting all of
-    /// them.
-    /// </summary>
-    private void LoadSelectedItemIds()
-    {
-        var selectedItemIds = this.ReportOptionsModel.SelectedItemIds;
-        if (selectedItemIds.IsNullOrEmpty())
-            return;
-
-        foreach (var item in this.ItemsFilter.Items)
-        {
-            if (!selectedItemIds.Contains(item.Id))
-            {
-                item.IsSelected = false;
-            }
-        }
     }
 }

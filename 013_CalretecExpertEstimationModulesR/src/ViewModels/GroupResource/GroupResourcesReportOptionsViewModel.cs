@@ -4,6 +4,7 @@ using System.Linq;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
@@ -161,7 +162,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.GroupResourceCode
             // The request is filled by whoever answers it on the broker; its Resources and Folders
             // are read right after publishing.
             var resourcesRequest = new GetResourcesRequest( allowCachedResources: true );
-            ClientEventBroker.PublishClientRequest( resourcesRequest, tryReadCache: true );
+            ClientEventBroker.PublishClientRequest( resourcesRequest, true );
             var foldersById = resourcesRequest.Folders.ToDictionaryWithCapacity( item => item.Id, item => item );
 
             // Only group resources are offered, all selected at first; the indexer throws if a
@@ -227,7 +228,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.GroupResourceCode
         public void Handle(ResourcesChangedClientMessage message)
         {
             var resourcesRequest = new GetResourcesRequest(allowCachedResources: true);
-            ClientEventBroker.PublishClientRequest(resourcesRequest, tryReadCache: true);
+            ClientEventBroker.PublishClientRequest(resourcesRequest, true);
             var foldersById = resourcesRequest.Folders
                 .ToDictionaryWithCapacity(f => f.Id, f => f);
 

@@ -104,7 +104,7 @@ public sealed class GroupResourceCodeAllocationsReportViewModel
             return report;
 
         report.Watermark.CopyFrom(
-            Extensions.ReportWatermark.Create("No Code Sets Exist", additionalTextSize: 24)
+            Extensions.ReportWatermark.Create("No Code Sets Exist", 24)
         );
         return report;
     }

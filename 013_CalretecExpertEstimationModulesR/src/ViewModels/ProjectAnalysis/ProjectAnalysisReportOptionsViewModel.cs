@@ -412,7 +412,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.ProjectAnalysis
             }
 
             var displayOptionsModel = _userPreferenceStore
-                .GetOrCreate<ProjectAnalysisReportDisplayOptionsModel>(newLockScope: false);
+                .GetOrCreate<ProjectAnalysisReportDisplayOptionsModel>(false);
 
             MigrateGeneralReportOptions(displayOptionsModel);
             MigrateReportOptions(displayOptionsModel);

@@ -5,6 +5,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Models;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;
 using Calretec.ExpertEstimation.Dtos.Reports;
+using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.ProjectSummary;
@@ -34,7 +35,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.ProjectSummary
 
         public GroupItemSelectionModel UnitsToDisplay { get; } = new GroupItemSelectionModel();
         public GroupItemSelectionModel FactorsToDisplay { get; } = new GroupItemSelectionModel();
-        public BindableCollectionEx<ItemSelectionModel> Metrics { get; } = new BindableCollectionEx<ItemSelectionModel>(isReadOnly: true);
+        public BindableCollectionEx<ItemSelectionModel> Metrics { get; } = new BindableCollectionEx<ItemSelectionModel>(true);
         public string Signature
         {
             get => signature;

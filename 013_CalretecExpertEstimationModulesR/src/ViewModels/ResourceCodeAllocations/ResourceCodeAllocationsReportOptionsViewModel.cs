@@ -4,6 +4,7 @@ using System.Linq;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Extensions;
@@ -79,7 +80,7 @@ public sealed class ResourceCodeAllocationsReportOptionsViewModel : CodeAllocati
     public override void SetData( ResourceCodeAllocationsReportDto dto )
     {
         //Need to request Resources directly, since all Resources are not sent with the ReportsDto
-        var request = new GetResourcesRequest( requestSend: true );
+        var request = new GetResourcesRequest( allowCachedResources: true );
         // The request is sent synchronously, so Folders and Resources are filled in when this
         // returns.
         ClientEventBroker.PublishClientRequest( request, true );
@@ -100,7 +101,7 @@ public sealed class ResourceCodeAllocationsReportOptionsViewModel : CodeAllocati
         {
             LoadSelectedItemIds();
             var generalReportOptionsModel =
-                _userPreferenceStore.GetOrCreate<ResourceCodeAllocationsReportOptions>( saveIfNew: false );
+                _userPreferenceStore.GetOrCreate<ResourceCodeAllocationsReportOptions>( false );
             MigrateGeneralReportOptions( generalReportOptionsModel );
         }
 
@@ -130,7 +131,7 @@ public sealed class ResourceCodeAllocationsReportOptionsViewModel : CodeAllocati
 
     public void Handle( ResourcesChangedClientMessage message )
     {
-        var request = new GetResourcesRequest( requestSend: true );
+        var request = new GetResourcesRequest( allowCachedResources: true );
         ClientEventBroker.PublishClientRequest( request, true );
         var foldersById = request.Folders.ToDictionaryWithCapacity( f => f.Id, f => f );
 

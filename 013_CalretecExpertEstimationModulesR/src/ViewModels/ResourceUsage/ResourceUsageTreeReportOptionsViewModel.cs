@@ -7,6 +7,7 @@ using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
@@ -114,7 +115,7 @@ public class ResourceUsageTreeReportOptionsViewModel
     {
         // The request is filled in by its handler during publish, so Folders and Resources are
         // read from the same object afterwards.
-        var options = new GetResourcesRequest(resolveFolders: true);
+        var options = new GetResourcesRequest(allowCachedResources: true);
         ClientEventBroker.PublishClientRequest(options);
         // Read before the filter is reset, so the previous selection survives the reload.
         var selectedItemIds = GetSelectedItemIds();
@@ -131,7 +132,7 @@ public class ResourceUsageTreeReportOptionsViewModel
         // overwritten.
         if (ReportOptionsLoadedFromView)
         {
-            var generalOptions = _userPreferenceStore.GetOrCreate<ResourceUsageTreeDisplayOptionsModel>(_isLoadResource: false);
+            var generalOptions = _userPreferenceStore.GetOrCreate<ResourceUsageTreeDisplayOptionsModel>(false);
             MigrateGeneralReportOptions(generalOptions);
 
             MigrateReportOptions();

@@ -42,7 +42,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.RiskAndOpportunit
             ReportConfigurationDto reportConfigurationToUse = null)
             : base(
                   clientEventBroker: clientEventBroker, 
-                  header: Resources.NameRiskAndOpportunitiesReport, 
+                  reportName: Resources.NameRiskAndOpportunitiesReport, 
                   reportOptions: reportOptions,
                   securityProvider: securityProvider,
                   reportQueryService: reportQueryService,

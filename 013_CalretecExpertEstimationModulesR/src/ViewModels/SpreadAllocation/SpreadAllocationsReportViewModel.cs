@@ -47,7 +47,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.SpreadAllocation
             ReportConfigurationDto reportConfigurationToUse = null)
             : base(
                 clientEventBroker: clientEventBroker,
-                header: Resources.NameSpreadAllocationsReport,
+                reportName: Resources.NameSpreadAllocationsReport,
                 reportOptions: reportOptions,
                 securityProvider: securityProvider,
                 reportQueryService: reportQueryService,

@@ -50,7 +50,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.SpreadNominations
             ReportConfigurationDto reportConfigurationToUse = null)
             : base(
                   clientEventBroker: clientEventBroker, 
-                  header: Resources.NameSpreadNominationsReport, 
+                  reportName: Resources.NameSpreadNominationsReport, 
                   reportOptions: reportOptions, 
                   securityProvider: securityProvider, 
                   reportQueryService: reportQueryService, 

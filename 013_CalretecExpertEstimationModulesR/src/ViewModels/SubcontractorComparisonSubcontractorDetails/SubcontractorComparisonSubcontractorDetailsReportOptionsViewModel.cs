@@ -81,7 +81,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.SubcontractorComp
                 
                 // Independent cost estimate line visibility only applies under item grouping, so
                 // it is listed only then.
-                if (ReportOptionsModel.GroupingType == GroupingType.ItemGrouped)
+                if (ReportOptionsModel.GroupingType == Enums.SubcontractorComparisonSubcontractorDetailsDisplayGrouping.Item)
                 {
                     yield return $"{ReportOptionsModel.IndependentCostEstimateLineVisibility.ToDescription()} independent cost estimate lines";
                 }
@@ -92,7 +92,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.SubcontractorComp
                     yield return $"Explode group resources {ReportOptionsModel.GroupResourceDepth} deep";
                 }
 
-                if (ReportOptionsModel.ShowParentAndHeadingItems && ReportOptionsModel.GroupingType == GroupingType.ItemGrouped)
+                if (ReportOptionsModel.ShowParentAndHeadingItems && ReportOptionsModel.GroupingType == Enums.SubcontractorComparisonSubcontractorDetailsDisplayGrouping.Item)
                 {
                     yield return "Show parent/heading items";
                 }

@@ -95,7 +95,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.SubcontractorComp
         /// </summary>
         protected override IReport CreateReport(SubcontractorComparisonSubcontractorDetailsReportDto reportDto)
         {
-            return ReportOptions.ReportOptionsModel.GroupingType == GroupingType.ItemGrouped
+            return ReportOptions.ReportOptionsModel.GroupingType == Enums.SubcontractorComparisonSubcontractorDetailsDisplayGrouping.Item
                 ? new SubcontractorComparisonSubcontractorDetailsReport(_subcontractorComparisonSubcontractorDetailsReportModelFactory.Create(ReportOptions, reportDto))
                 : new SubcontractorComparisonSubcontractorDetailsItemGroupedReport(_subcontractorComparisonSubcontractorDetailsItemGroupedReportModelFactory.Create(ReportOptions, reportDto));
         }

@@ -106,7 +106,7 @@ public class SubmissionScheduleReportOptionsViewModel : ReportOptionsViewModel<S
             if (ReportOptionsModel.ShowExcludeSalesTaxStatement)
                 yield return "Show \"Excludes " + SalesTaxName + "\" statement";
             // Any value other than ExclSalesTax is reported as including sales tax.
-            if (ReportOptionsModel.DisplayedSellTotal == SlTotalCv.ExclSalesTax)
+            if (ReportOptionsModel.DisplayedSellTotal == Enums.SpreadResultsDisplayedSellTotal.SellTotalExcludingTax)
                 yield return "Show Sell Totals excluding " + SalesTaxName;
             else
                 yield return "Show Sell Totals including " + SalesTaxName;

@@ -134,6 +134,11 @@ namespace DevExpress.Xpf.Bars
 
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
 
+        /// <summary>
+        /// The items shown in the sub menu.
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<BarItem> Items { get; } = new System.Collections.ObjectModel.ObservableCollection<BarItem>();
+
         public PopupMenuItemsDisplayMode PopupMenuItemsDisplayMode { get; set; }
     }
 

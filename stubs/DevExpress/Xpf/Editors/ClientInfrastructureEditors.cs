@@ -497,6 +497,7 @@ namespace DevExpress.Xpf.Editors.Settings
 
     public class TextEditSettings : BaseEditSettings
     {
+        public TextWrapping TextWrapping { get; set; } = TextWrapping.NoWrap;
     }
 
     public class ComboBoxEditSettings : TextEditSettings

@@ -35,6 +35,21 @@ namespace DevExpress.Xpf.Grid
             get => (bool)GetValue(ReadOnlyProperty);
             set => SetValue(ReadOnlyProperty, value);
         }
+
+        /// <summary>
+        /// The editor settings of the column's cells.
+        /// </summary>
+        public DevExpress.Xpf.Editors.Settings.BaseEditSettings EditSettings { get; set; }
+
+        /// <summary>
+        /// Where the cell values come from when not read from FieldName.
+        /// </summary>
+        public System.Windows.Data.BindingBase Binding { get; set; }
+
+        /// <summary>
+        /// The column's place among the grouped columns, or -1 when the rows are not grouped by it.
+        /// </summary>
+        public int GroupIndex { get; set; } = -1;
     }
 
     public class GridColumn : GridColumnBase
@@ -43,6 +58,19 @@ namespace DevExpress.Xpf.Grid
 
     public class GridColumnCollection : ObservableCollection<GridColumn>
     {
+        private int _updateDepth;
+
+        /// <summary>
+        /// True between BeginUpdate and the matching EndUpdate.
+        /// </summary>
+        public bool IsUpdating => _updateDepth > 0;
+
+        public void BeginUpdate() => _updateDepth++;
+
+        public void EndUpdate()
+        {
+            if (_updateDepth > 0) _updateDepth--;
+        }
     }
 
     /// <summary>
@@ -253,6 +281,15 @@ namespace DevExpress.Xpf.Grid
         public GridSummaryItemCollection TotalSummary { get; } = new GridSummaryItemCollection();
 
         public GridSortInfoCollection SortInfo { get; } = new GridSortInfoCollection();
+
+        /// <summary>
+        /// Groups the rows by the column, after any columns they are already grouped by.
+        /// </summary>
+        public void GroupBy(GridColumn column)
+        {
+            if (column == null || column.GroupIndex >= 0) return;
+            column.GroupIndex = Columns.Count(c => c.GroupIndex >= 0);
+        }
     }
 
     public class GridSortInfoCollection : ObservableCollection<GridSortInfo>

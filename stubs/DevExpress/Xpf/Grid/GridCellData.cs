@@ -2,7 +2,7 @@
 // leads to the row's item.
 namespace DevExpress.Xpf.Grid
 {
-    public class RowData
+    public partial class RowData
     {
         public object Row { get; set; }
     }

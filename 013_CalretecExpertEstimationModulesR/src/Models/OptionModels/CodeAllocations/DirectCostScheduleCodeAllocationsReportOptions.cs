@@ -6,7 +6,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CodeAllo
     /// Code allocation options for direct cost schedules, adding a filter on which schedule items
     /// are included.
     /// </summary>
-    public sealed class DirectCostScheduleCodeAllocationsReportOptions : CodeAllocationsReportOptionsBase
+    public sealed class DirectCostScheduleCodeAllocationsReportOptions : CodeAllocationsReportOptionsBase, ICostScheduleCodeAllocationsReportOptions
     {
         #region Fields
 

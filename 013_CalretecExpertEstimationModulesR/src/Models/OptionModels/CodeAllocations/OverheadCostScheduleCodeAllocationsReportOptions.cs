@@ -6,7 +6,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CodeAllo
     /// Code allocation options for overhead cost schedules, adding a filter on which schedule items
     /// are included.
     /// </summary>
-    public sealed class OverheadCostScheduleCodeAllocationsReportOptions : CodeAllocationsReportOptionsBase
+    public sealed class OverheadCostScheduleCodeAllocationsReportOptions : CodeAllocationsReportOptionsBase, ICostScheduleCodeAllocationsReportOptions
     {
         #region Fields
 

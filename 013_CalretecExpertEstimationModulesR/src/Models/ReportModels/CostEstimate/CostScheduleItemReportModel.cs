@@ -5,6 +5,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.CostEsti
     using System.Windows.Media;
     using Calretec.ExpertEstimation.Modules.Reports.Interfaces;
     using Calretec.ExpertEstimation.Enums;
+    using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResource;
 
     /// <summary>
     /// One schedule item row of the cost estimate report, carrying its formatting flags, totals and

@@ -2,6 +2,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.CostEsti
 {
     using System.Collections.Generic;
     using Calretec.ExpertEstimation.Enums;
+    using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResource;
 
     /// <summary>
     /// Estimate lines of one matrix item, identified by matrix name and item name together.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Media;
 using Calretec.ExpertEstimation.Modules.Reports.Interfaces;
+using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.CostEstimate;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResource
 {
@@ -59,6 +60,8 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupRes
         public bool IsUnderlined { get; set; }
 
         public GroupResourceReportModel GroupResource { get; set; }
+
+        public MatrixItemReportModel MatrixItem { get; set; }
 
         public System.Windows.Media.Color? Highlight { get; set; }
 

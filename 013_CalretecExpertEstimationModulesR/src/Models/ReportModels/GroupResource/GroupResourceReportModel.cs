@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Media;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Modules.Reports.Interfaces;
 using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.CostEstimate;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResource
@@ -11,7 +12,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupRes
     /// One resource row of the group resources report, with its cost estimate lines, unit
     /// quantities and carbon usage.
     /// </summary>
-    public sealed class GroupResourceReportModel
+    public sealed class GroupResourceReportModel : IFormatReportItems
     {
         public string Name { get; set; }
 

@@ -1,6 +1,7 @@
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Modules.Reports.Interfaces;
 using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.CostEstimate;
+using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResource;
 using System.Windows.Media;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.SubcontractorComparisonSubcontractorDetails;

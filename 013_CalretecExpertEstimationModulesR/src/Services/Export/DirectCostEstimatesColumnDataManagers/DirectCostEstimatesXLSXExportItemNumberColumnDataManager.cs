@@ -2,6 +2,7 @@ using DevExpress.Export.Xl;
 using Calretec.ExpertEstimation.Modules.Reports.Enums;
 using Calretec.ExpertEstimation.Modules.Reports.Interfaces;
 using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.CostEstimate;
+using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResource;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEstimatesColumnDataManagers
 {

@@ -6,6 +6,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEs
 
 using Interfaces;
 using Models.ReportModels.CostEstimate;
+using Models.ReportModels.GroupResource;
 using Enums;
 
 

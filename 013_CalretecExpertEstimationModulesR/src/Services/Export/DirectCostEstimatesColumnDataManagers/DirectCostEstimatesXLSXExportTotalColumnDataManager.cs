@@ -1,6 +1,7 @@
 using Calretec.ExpertEstimation.Modules.Reports.Enums;
 using Calretec.ExpertEstimation.Modules.Reports.Interfaces;
 using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.CostEstimate;
+using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResource;
 using DevExpress.Export.Xl;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEstimatesColumnDataManagers

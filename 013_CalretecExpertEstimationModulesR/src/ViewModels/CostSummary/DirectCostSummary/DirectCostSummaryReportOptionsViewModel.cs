@@ -31,7 +31,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostSummary.Direc
             InitializeSortByOptions();
             // The item filter is created after InitializeSortByOptions and is seeded from the
             // model's stored filter, so a null stored filter selects every item rather than none.
-            ItemsFilter = new CostScheduleItemSelectionViewModel(formattingViewModelFactory, ReportOptionsModel.ItemSelectionFilter, isNullFilterConsideredAcceptAll: true);
+            ItemsFilter = new CostScheduleItemSelectionViewModel(formattingViewModelFactory, ReportOptionsModel.ItemSelectionFilter, true);
             // Any property change on the filter marks the options dirty, not only a change to
             // Filter itself.
             ItemsFilter.PropertyChanged += (s, e) =>
@@ -130,7 +130,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostSummary.Direc
 
 			    // Reads the user's own stored options without copying global defaults; only the
 			    // anticipated totals and define value flags are taken from it.
-			    var optionsDto = _userPreferenceStore.GetOrCreate<DirectCostSummaryReportDisplayOptionsModel>(copyGlobal: false);
+			    var optionsDto = _userPreferenceStore.GetOrCreate<DirectCostSummaryReportDisplayOptionsModel>(false);
 			    MigrateGeneralReportOptions(optionsDto);
 
 			    ReportOptionsModel.ShowAnticipatedTotals = optionsDto.ShowAnticipatedTotals;

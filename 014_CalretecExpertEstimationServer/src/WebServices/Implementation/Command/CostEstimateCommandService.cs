@@ -68,10 +68,9 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command
         public UpdateGroupResourceCostEstimateResponse UpdateGroupResourceCostEstimate(
             UpdateGroupResourceCostEstimateRequest request)
         {
-            // Group edits from this endpoint always pass overrideAllocationData as true.
             return ExecuteWork(() =>
                     _resourceUpdateDomainService.UpdateGroupResourceCostEstimate(_currentContext.ProjectId,
-                        request.GroupName, request.UpdateCostEstimateDto, overrideAllocationData: true));
+                        request.GroupName, request.UpdateCostEstimateDto));
         }
 
         public UpdateMatrixTemplateCostEstimateResponse UpdateMatrixTemplateCostEstimate(

@@ -165,9 +165,8 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Query
       // the empty id, for example by returning an empty report.
       var codeSetId = request.CodeSetId ?? System.Guid.Empty;
       // Unlike the other code set reports, this one skips CreateRequest and passes the project id
-      // directly, with showCodeSetResources fixed to true so code set resources are always
-      // included.
-      var reportDto = _reportDomainService.GetCodeSetResourcesReportDto(_currentContext.ProjectId, codeSetId, showCodeSetResources:true);
+      // directly; an id that is not found (such as the empty id) falls back to the first code set.
+      var reportDto = _reportDomainService.GetCodeSetResourcesReportDto(_currentContext.ProjectId, codeSetId, defaultToFirstCodeSetIfNotFound:true);
       // The domain service returns a bare report DTO, so the response is built here instead of
       // being passed through.
       return new GetCodeSetResourceReportResponse

@@ -150,7 +150,7 @@ namespace Calretec.ExpertEstimation.Server.WebSites.NancyModules.APIv2.Data
 
             // Error responses carry the exception message with an empty reason.
             const string reason = "";
-            var errorResponse = ResponseExtensions.CreateErrorResponse<TResponseModel>(ex.Message, reason, System.Net.HttpStatusCode.InternalServerError);
+            var errorResponse = Calretec.ExpertEstimation.APIv2Models.Extensions.ResponseExtensions.CreateErrorResponse<TResponseModel>(ex.Message, reason, System.Net.HttpStatusCode.InternalServerError);
 
             return this.GetResponseAsRequestedContentType(errorResponse);
         }
@@ -176,7 +176,7 @@ namespace Calretec.ExpertEstimation.Server.WebSites.NancyModules.APIv2.Data
         /// <returns>A TResponseModel inserted with details describing the fact that the response was forbidden</returns>
         protected static TResponseModel CreateForbiddenResponse<TResponseModel>(string reason) where TResponseModel : ResponseModelBase, new()
         {
-            return ResponseExtensions.CreateErrorResponse<TResponseModel>(reason, string.Empty, System.Net.HttpStatusCode.Forbidden);
+            return Calretec.ExpertEstimation.APIv2Models.Extensions.ResponseExtensions.CreateErrorResponse<TResponseModel>(reason, string.Empty, System.Net.HttpStatusCode.Forbidden);
         }
     }
 }

@@ -1,0 +1,85 @@
+using System;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.CostSchedule;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Interfaces;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules
+{
+    /// <summary>
+    /// One row of a cost schedule grid over the item's data model. Whether a field can be edited
+    /// comes from the flags the server sends with the item, and from the row's lock.
+    /// </summary>
+    public abstract class CostScheduleItemViewModel<TItemModel> : ValidatedModelBase, IIdentifiable, ICanBeLocked
+        where TItemModel : ICostScheduleItemDataModel
+    {
+        protected CostScheduleItemViewModel(TItemModel model)
+        {
+            if (model == null)
+            {
+                throw new ArgumentNullException(nameof(model));
+            }
+
+            Model = model;
+        }
+
+        public TItemModel Model { get; }
+
+        public Guid Id => Model.Id;
+
+        public Guid ParentId => Model.ParentId;
+
+        public decimal? Quantity => Model.Quantity;
+
+        public bool IsStandard => Model.IsStandard;
+
+        public bool IsLocked { get; private set; }
+
+        public string LockedBy { get; private set; }
+
+        public bool IsQuantityReadOnly => IsLocked || Model.IsQuantityReadOnly;
+
+        public bool IsDurationReadOnly => IsLocked || Model.IsDurationReadOnly;
+
+        public bool IsFormulaReadOnly => IsLocked || Model.IsFormulaReadOnly;
+
+        public bool IsDescriptionReadOnly => IsLocked;
+
+        public bool IsItemTypeReadOnly => IsLocked;
+
+        public bool IsItemStateReadOnly => IsLocked;
+
+        /// <summary>
+        /// Whether the column of the given field (a property name of the item) can be edited.
+        /// </summary>
+        public virtual bool IsFieldReadOnly(string fieldName)
+        {
+            switch (fieldName)
+            {
+                case nameof(Quantity):
+                    return IsQuantityReadOnly;
+                case "Duration":
+                    return IsDurationReadOnly;
+                case "Formula":
+                    return IsFormulaReadOnly;
+                case "EstimatedQuantity":
+                    return IsLocked || Model.IsEstimatedQuantityReadOnly;
+                default:
+                    return IsLocked;
+            }
+        }
+
+        public void SetQuantity(decimal? quantity)
+        {
+            Model.Quantity = quantity;
+            NotifyOfPropertyChange(nameof(Quantity));
+        }
+
+        public void SetIsLocked(bool isLocked)
+        {
+            IsLocked = isLocked;
+            NotifyOfPropertyChange(string.Empty);
+        }
+
+        public void SetLockedBy(string lockedBy) => LockedBy = lockedBy;
+    }
+}

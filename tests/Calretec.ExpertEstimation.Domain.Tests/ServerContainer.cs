@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Autofac;
+using Autofac.Builder;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
+using Calretec.ExpertEstimation.Domain.Facts.Project;
+using Calretec.ExpertEstimation.Domain.Interfaces;
+using Calretec.ExpertEstimation.Dtos.Projects;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Infrastructure;
+using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Server;
+using Calretec.ExpertEstimation.Server.Database;
+using Calretec.ExpertEstimation.Server.Modules;
+using Calretec.ExpertEstimation.Server.WindowsService;
+
+namespace Calretec.ExpertEstimation.Domain.Tests
+{
+    /// <summary>
+    /// The server's container, built by its own IoC class with the in-memory stores (RunInMemory),
+    /// as the service does before it starts; the root aggregates are created by the server's own
+    /// start-up creators. Each command runs in a lifetime scope and unit of work as a WCF command
+    /// does, and the calculations it schedules are run by the server's CalculationScheduler.
+    /// </summary>
+    public class ServerContainer
+    {
+        private readonly object _lock = new object();
+        private int _pendingChains;
+
+        public ServerContainer()
+        {
+            ServerProtoBufInit.Init();
+            Calretec.ExpertEstimation.Server.WindowsService.ServerLogBootstrapper.Bootstrap("/tmp/hdt/logs/t.log", "/tmp/hdt/logs/e.log", false, false); // PROBE
+            Calretec.ExpertEstimation.Constants.CommonConstants.LogAdjuster.MinimumLevel = Serilog.Events.LogEventLevel.Debug; // PROBE
+            DomainModule.SetUseInMemory();
+            IoC.LetThereBeIoC(ContainerBuildOptions.IgnoreStartableComponents, builder =>
+            {
+                builder.RegisterType<Domain.Services.ImportExport.ImportProjectScheduleDomainService>()
+                    .As<Domain.Services.ImportExport.IImportProjectScheduleDomainService>()
+                    .InstancePerLifetimeScope();
+                // Stands in for the WCF request headers a client sends (user name, client id).
+                builder.RegisterType<TestContext>().As<ICurrentContext>().InstancePerLifetimeScope();
+                // The server's scheduler, watched: a command that schedules work starts a chain of
+                // stages that ends with ProjectCalculated.
+                builder.RegisterType<CalculationScheduler>().AsSelf().SingleInstance();
+                builder.Register(c => new WatchedScheduler(c.Resolve<CalculationScheduler>(), this)).As<ICalculationScheduler>().SingleInstance();
+                builder.RegisterInstance(new CalculatedHandler(this)).As<IHandle<ProjectCalculated>>();
+            });
+
+            IoC.Container.Resolve<ProjectScheduleRootAggregateCreator>().Start();
+            IoC.Container.Resolve<ProjectFoldersRootAggregateCreator>().Start();
+            IoC.Container.Resolve<NodeSecurityConfigurationsRootAggregateCreator>().Start();
+        }
+
+        public T Execute<T>(Func<ILifetimeScope, T> work)
+        {
+            using (var scope = IoC.Container.BeginLifetimeScope())
+            using (var unitOfWork = scope.Resolve<IUnitOfWork>())
+            {
+                var result = work(scope);
+                unitOfWork.Commit();
+                return result;
+            }
+        }
+
+        /// <summary>
+        /// Runs the work as Execute does, then waits until the calculations it scheduled have run
+        /// (the scheduler reports the project calculated).
+        /// </summary>
+        public T ExecuteAndCalculate<T>(Func<ILifetimeScope, T> work)
+        {
+            var result = Execute(work);
+            lock (_lock)
+            {
+                var deadline = DateTime.UtcNow.AddSeconds(60);
+                while (_pendingChains > 0)
+                {
+                    if (!Monitor.Wait(_lock, deadline - DateTime.UtcNow > TimeSpan.Zero ? deadline - DateTime.UtcNow : TimeSpan.Zero))
+                        throw new TimeoutException("the project was not calculated in time");
+                }
+            }
+            return result;
+        }
+
+        public T Read<T>(Func<ILifetimeScope, T> read)
+        {
+            using (var scope = IoC.Container.BeginLifetimeScope())
+            {
+                return read(scope);
+            }
+        }
+
+        private class WatchedScheduler : ICalculationScheduler
+        {
+            private readonly ICalculationScheduler _scheduler;
+            private readonly ServerContainer _server;
+
+            public WatchedScheduler(ICalculationScheduler scheduler, ServerContainer server)
+            {
+                _scheduler = scheduler;
+                _server = server;
+            }
+
+            public void Schedule(Guid projectId, IDictionary<ScheduledCalculationType, ICalculationContext> calculationTypes, Guid unitOfWorkId)
+            {
+                // A command's schedule starts a chain; the stages' own schedules continue it.
+                if (!calculationTypes.ContainsKey(ScheduledCalculationType.UndefinedCalculator))
+                    lock (_server._lock) _server._pendingChains = 1;
+                _scheduler.Schedule(projectId, calculationTypes, unitOfWorkId);
+            }
+
+            public ProjectCalculationStatusDto GetCalculationStatus(Guid projectId) => _scheduler.GetCalculationStatus(projectId);
+        }
+
+        private class CalculatedHandler : IHandle<ProjectCalculated>
+        {
+            private readonly ServerContainer _server;
+
+            public CalculatedHandler(ServerContainer server) => _server = server;
+
+            public void Handle(ProjectCalculated fact)
+            {
+                lock (_server._lock)
+                {
+                    _server._pendingChains = 0;
+                    Monitor.PulseAll(_server._lock);
+                }
+            }
+        }
+
+        private class TestContext : ICurrentContext
+        {
+            public bool HasProjectId => false;
+            public string Username => "estimator";
+            public Guid UserId { get; set; }
+            public Guid ProjectId => Guid.Empty;
+            public int ClientId => 1;
+            public Guid CorrelationId => Guid.Empty;
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.ServiceModel;
+using Calretec.ExpertEstimation.Serialization;
+using Calretec.ExpertEstimation.WebServices;
+using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Requests;
+using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Responses;
+using Calretec.ExpertEstimation.WebServices.ProjectManagement;
+using Xunit;
+
+namespace Calretec.ExpertEstimation.Server.Tests
+{
+    public class ServerTests
+    {
+        private const string BaseAddress = "net.tcp://localhost:5001/";
+
+        private static TResponse Call<TService, TResponse>(string name, Func<TService, TResponse> call)
+        {
+            ClientProtobufInit.Init();
+            var binding = BindingFactory.Create(TransferMode.Buffered);
+            binding.SendTimeout = TimeSpan.FromSeconds(30);
+            var factory = new ChannelFactory<TService>(binding, new EndpointAddress(BaseAddress + name));
+            ProtoOperationFormatting.Apply(factory.Endpoint);
+            try
+            {
+                return call(factory.CreateChannel());
+            }
+            finally
+            {
+                factory.Abort();
+            }
+        }
+
+        [Fact]
+        public void A_project_created_through_WCF_is_found_again_after_a_restart()
+        {
+            using var server = new ServerProcess();
+            server.Start("--script");
+            Assert.True(server.WaitForOutput("Press Q to exit"), server.Output);
+
+            var created = Call<IProjectManagementCommandService, CreateNewProjectResponse>("ProjectManagementCommand",
+                s => s.CreateNewProject(new CreateNewProjectRequest
+                {
+                    // Guid.Empty (the default folder id) is the root folder.
+                    ProjectDto = new CreateProjectDto { ProjectName = "Bridge" }
+                }));
+            Assert.True(created.ProjectId != Guid.Empty, string.Join(", ", created.ErrorMessages.Select(m => m.ErrorMessage)) + server.Output);
+            Assert.Equal(0, server.Stop());
+
+            server.Start("--script");
+            Assert.True(server.WaitForOutput("Press Q to exit"), server.Output);
+            var projects = Call<IProjectManagementQueryService, GetProjectsResponse>("ProjectManagementQuery",
+                s => s.GetProjects(new GetProjectsRequest()));
+            Assert.Contains(projects.ProjectMetadata, p => p.Id == created.ProjectId && p.Name == "Bridge");
+        }
+
+        [Fact]
+        public void The_web_api_refuses_a_project_list_request_without_an_api_key()
+        {
+            using var server = new ServerProcess();
+            server.Start("--script");
+            Assert.True(server.WaitForOutput("Press Q to exit"), server.Output);
+
+            using var client = new HttpClient();
+            var response = client.GetAsync("http://localhost:1234/apiv2/projects").Result;
+
+            Assert.Equal(HttpStatusCode.Unauthorized, response.StatusCode);
+            Assert.Contains("Access denied", response.Content.ReadAsStringAsync().Result);
+        }
+    }
+}
