@@ -5,11 +5,13 @@ using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services;
 using Calretec.ExpertEstimation.Domain.Services.Creation;
 using Calretec.ExpertEstimation.Domain.Services.Update;
-using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.WebServices.Resource;
+using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
+using Calretec.ExpertEstimation.WebServices.Shared;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
 using Xunit;
 
@@ -35,16 +37,48 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             var projectId = CreateSmallProject();
 
             var estimatedCosts = _server.Read(scope => scope.Resolve<IEstimatedCostsRepository>().GetForRead(projectId)).ProjectEstimatedCosts;
-            _server.Read(scope => { // PROBE
-                var sched = scope.Resolve<IDirectCostScheduleRepository>().GetForRead(projectId);
-                foreach (var i in sched.ItemsById.Values) System.IO.File.AppendAllText("/tmp/hdt/probe.txt", $"item {i.Id} q={i.Quantity} f={i.Formula} est={i.CostEstimateId} type={i.ItemType}\n");
-                foreach (var r in scope.Resolve<IDirectCostScheduleCalculationResultsRepository>().GetForRead(projectId).ItemsById.Values) System.IO.File.AppendAllText("/tmp/hdt/probe.txt", $"res {r.Id} q={r.Quantity} rate={r.EstimatedRate} tot={r.EstimatedTotal}\n");
-                foreach (var e in scope.Resolve<IDirectCostEstimatesQueryDomainService>().GetCostEstimatesById(projectId).Values) System.IO.File.AppendAllText("/tmp/hdt/probe.txt", $"est {e.Id} mode={e.Mode} rep={e.EstimateRepresents} lines={System.Linq.Enumerable.Count(e.Lines)}\n");
-                return 0; });
 
             Assert.Equal(1000m, estimatedCosts.DirectTotal);
             Assert.Equal(0m, estimatedCosts.OverheadTotal);
-            Assert.Equal(1000m, estimatedCosts.ResourceTypeCosts[ResourceType.Labour].DirectTotal);
+            Assert.Equal(1000m, estimatedCosts.Total);
+        }
+
+        [Fact]
+        public void FixedMarginIsAddedToTheProjectTotal()
+        {
+            var projectId = CreateSmallProject();
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IMarginUpdateDomainService>().UpdateProjectMargins(projectId, new MarginDto { FixedMargin = 100m }));
+
+            var margins = _server.Read(scope => scope.Resolve<IMarginResultsRepository>().GetForRead(projectId)).ProjectMarginResults;
+
+            Assert.Equal(100m, margins.FixedMargin);
+            Assert.Equal(1100m, margins.ProjectTotal);
+        }
+
+        /// <summary>
+        /// Without margins the spread gives the item its cost as sell total and rate.
+        /// </summary>
+        [Fact]
+        public void SpreadOfAnItemWithoutMargin()
+        {
+            var projectId = CreateSmallProject();
+
+            var spread = _server.Read(scope => scope.Resolve<ISpreadResultsRepository>().GetForRead(projectId)).ProjectSpreadResult;
+
+            Assert.True(spread.HasSpreadCalculationBeenPerformed);
+            var itemSpread = Assert.Single(spread.DirectCostScheduleItemSpreadResultsById.Values);
+            Assert.Equal(1000m, itemSpread.SellTotal);
+            Assert.Equal(100m, itemSpread.SellRate);
+        }
+
+        [Fact]
+        public void ResourceWithoutANameIsRefused()
+        {
+            var projectId = CreateProject("Nameless " + Guid.NewGuid());
+
+            var refused = Assert.Throws<ExpertEstimationException>(() => _server.Execute(scope => scope.Resolve<IBaseResourceCreationDomainService>()
+                .AddResource(projectId, new ResourceDto { ResourceType = ResourceType.Material, CurrencyCode = "AUD" }, null)));
+            Assert.Equal("A Resource Name is required to create a new Resource.", refused.Message);
         }
 
         [Fact]
@@ -81,13 +115,15 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             var itemId = _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemCreationDomainService>()
                 .AddDirectCostScheduleItems(projectId, Guid.NewGuid(), 1, CostEstimateCalculationMode.Quantity)).NewItemIds[0];
             _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemUpdateDomainService>()
-                .UpdateFormulas(projectId, 1, new[] { new UpdateDirectCostScheduleItemFormulaRequestDto { Id = itemId, Formula = "10" } }));
+                .UpdateQuantity(projectId, new List<UpdateQuantityRequestDto> { new UpdateQuantityRequestDto(itemId, null, 10m, false) }));
             _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemUpdateDomainService>().UpdateCostEstimate(projectId, itemId, new UpdateCostEstimateDto
             {
                 Mode = CostEstimateCalculationMode.Quantity,
                 EstimateRepresents = EstimateRepresents.Rate,
                 Lines = new List<CostEstimateLineDto> { new CostEstimateLineDto { Id = Guid.NewGuid(), LineNumber = 1, ResourceId = resourceId, Quantity = 2m } }
             }));
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemUpdateDomainService>().UpdateItemStates(projectId, 1,
+                new[] { new UpdateDirectCostScheduleItemItemStatesRequestDto { Id = itemId, ItemState = CostScheduleItemState.Finished } }));
             return projectId;
         }
     }

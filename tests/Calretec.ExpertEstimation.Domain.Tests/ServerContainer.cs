@@ -31,8 +31,6 @@ namespace Calretec.ExpertEstimation.Domain.Tests
         public ServerContainer()
         {
             ServerProtoBufInit.Init();
-            Calretec.ExpertEstimation.Server.WindowsService.ServerLogBootstrapper.Bootstrap("/tmp/hdt/logs/t.log", "/tmp/hdt/logs/e.log", false, false); // PROBE
-            Calretec.ExpertEstimation.Constants.CommonConstants.LogAdjuster.MinimumLevel = Serilog.Events.LogEventLevel.Debug; // PROBE
             DomainModule.SetUseInMemory();
             IoC.LetThereBeIoC(ContainerBuildOptions.IgnoreStartableComponents, builder =>
             {

@@ -1,3 +1,6 @@
+using System;
+using Calretec.ExpertEstimation.Enums;
+
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Binding
 {
     /// <summary>
@@ -5,6 +8,19 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Binding
     /// </summary>
     public class EnumerationMember
     {
+        public EnumerationMember()
+        {
+        }
+
+        /// <summary>
+        /// The choice for an enum value, shown by its description.
+        /// </summary>
+        public EnumerationMember(Enum value)
+        {
+            Value = value;
+            Description = value.ToDescription();
+        }
+
         public string Description { get; set; }
 
         public object Value { get; set; }

@@ -14,13 +14,23 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Content
         Huge = 16,
         All = Small | Medium | Large | ExtraLarge | Huge,
 
-        // Other names the actions give the sizes, by pixel size: 14 and 16 pixel glyphs are
-        // Small, 24 pixels Medium, the 40 pixel report glyph Large.
+        // Other names the actions give the sizes, by pixel size: 14, 16 and 20 pixel glyphs are
+        // Small, 24 pixels Medium, the 32 pixel and the 40 pixel report glyphs Large.
         Size14 = Small,
         Regular14x16 = Small,
         SixteenByFourteen = Small,
         Large16x16 = Small,
         IconSize24X24 = Medium,
-        Forty = Large
+        Forty = Large,
+        Size14x14 = Small,
+        _14x14 = Small,
+        Large14X14 = Small,
+        Size16 = Small,
+        Size16x16 = Small,
+        Icon16x16 = Small,
+        S16x16 = Small,
+        Small16x16 = Small,
+        Size20 = Small,
+        _32x32 = Large
     }
 }

@@ -51,6 +51,11 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Operations
         }
 
         /// <summary>
+        /// A successful result with nothing to undo: the undo chain ends here.
+        /// </summary>
+        public static ReversibleOperationResult Stop => new ReversibleOperationResult((IReversibleOperation)null);
+
+        /// <summary>
         /// Undoes the executed operation (null when it failed).
         /// </summary>
         public IReversibleOperation ReversibleOperation { get; }

@@ -31,6 +31,7 @@ namespace Calretec.ExpertEstimation.FeatureToggling
         Enterprise = 1 << 10,
         GigaTon = 1 << 11,
         QTO = 1 << 12,
-        ExpertEstimationLibrary = 1 << 13
+        ExpertEstimationLibrary = 1 << 13,
+        MICET = 1 << 14
     }
 }

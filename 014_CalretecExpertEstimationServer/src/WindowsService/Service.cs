@@ -63,7 +63,9 @@ namespace Calretec.ExpertEstimation.Server.WindowsService
 
             var errorLogFilePath = System.IO.Path.Combine(codeBase, "EEServer_Error.eelog");
 
-            _isUserInteractive = Environment.UserInteractive;
+            // Mono reports false for every process; under Mono a service runs through mono-service,
+            // which never calls Main, so reaching Main there means a console start.
+            _isUserInteractive = Environment.UserInteractive || Type.GetType("Mono.Runtime") != null;
 
             var inputRedirected = Console.IsInputRedirected;
             var outputRedirected = Console.IsOutputRedirected;

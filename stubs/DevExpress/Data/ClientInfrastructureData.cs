@@ -30,6 +30,9 @@ namespace DevExpress.Data
 
         public object Row { get; }
 
+        /// <summary>The handle of the row being added (Calculate step).</summary>
+        public int RowHandle { get; set; }
+
         public object TotalValue { get; set; }
 
         public bool TotalValueReady { get; set; }

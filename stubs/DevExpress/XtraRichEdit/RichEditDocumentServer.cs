@@ -109,6 +109,7 @@ namespace DevExpress.XtraRichEdit.API.Native
     {
         public float Width { get; set; } = 2480F;
         public float Height { get; set; } = 3508F;
+        public DevExpress.Drawing.Printing.DXPaperKind PaperKind { get; set; } = DevExpress.Drawing.Printing.DXPaperKind.A4;
     }
 
     public class Section

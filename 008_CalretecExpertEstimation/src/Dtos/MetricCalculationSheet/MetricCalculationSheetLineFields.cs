@@ -25,4 +25,10 @@ public enum MetricCalculationSheetLineFields
 
     [SupportedInEditions(Editions.All)]
     Formula = 1 << 2,
+
+    /// <summary>
+    /// The text typed into a line's value cell (a number or a formula).
+    /// </summary>
+    [SupportedInEditions(Editions.All)]
+    RawValue = 1 << 3,
 }

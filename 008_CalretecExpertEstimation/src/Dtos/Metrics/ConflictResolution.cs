@@ -13,4 +13,7 @@ public enum ConflictResolution
 
     [EnumMember]
     KeepBoth,
+
+    [EnumMember]
+    Overwrite,
 }

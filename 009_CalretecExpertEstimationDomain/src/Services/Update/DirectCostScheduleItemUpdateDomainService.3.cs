@@ -342,10 +342,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 // call rather than being recorded in FailedUpdatedItems.
                 var updatedItem = directCostScheduleItems[request.Id];
 
-                // Contribution-mode items change state only when they are a contributing formula.
+                // Text-only (heading) items change state only when they are a contributing formula.
                 // Quoted items are never changed. Skipped items get no failure entry, so the
                 // client sees them as accepted.
-                if (updatedItem.Mode != CostScheduleItemMode.Standard || updatedItem.IsContributingFormula)
+                if (updatedItem.Mode != CostScheduleItemMode.TextOnly || updatedItem.IsContributingFormula)
                 {
                     if (!updatedItem.IsQuoted)
                     {

@@ -71,7 +71,7 @@ namespace DevExpress.Xpf.Bars
         public BarItem Item { get; set; }
     }
 
-    public class BarItemLink : BarItemLinkBase
+    public partial class BarItemLink : BarItemLinkBase
     {
         public BarItemLink()
         {

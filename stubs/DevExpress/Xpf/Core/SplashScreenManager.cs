@@ -32,6 +32,12 @@ namespace DevExpress.Xpf.Core
             _splashScreen.Show();
         }
 
+        /// <summary>
+        /// Shows the splash window; afterInitialization only says when in the start-up it is
+        /// shown, which this stand-in does not tell apart.
+        /// </summary>
+        public void ShowOnStartup(bool afterInitialization) => ShowOnStartup();
+
         public void Close()
         {
             var splashScreen = _splashScreen;

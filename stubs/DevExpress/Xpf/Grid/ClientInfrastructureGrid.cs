@@ -10,10 +10,11 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
+using DevExpress.Data.TreeList;
 
 namespace DevExpress.Xpf.Grid
 {
-    public class GridColumnBase : FrameworkContentElement
+    public partial class GridColumnBase : FrameworkContentElement
     {
         public string FieldName { get; set; }
 
@@ -230,7 +231,7 @@ namespace DevExpress.Xpf.Grid
         public ColumnSortOrder SortOrder { get; set; }
     }
 
-    public class GridSummaryItem : DependencyObject
+    public partial class GridSummaryItem : DependencyObject
     {
         public string FieldName { get; set; }
 
@@ -266,7 +267,7 @@ namespace DevExpress.Xpf.Grid
     }
 
     [ContentProperty("Columns")]
-    public class GridControl : DataControlBase
+    public partial class GridControl : DataControlBase
     {
         public GridControl()
         {
@@ -299,7 +300,7 @@ namespace DevExpress.Xpf.Grid
     /// <summary>
     /// A row of a tree list: its content, handle, children and whether it is expanded.
     /// </summary>
-    public class TreeListNode
+    public partial class TreeListNode : TreeListNodeBase
     {
         public TreeListNode(object content, int rowHandle)
         {
@@ -332,7 +333,7 @@ namespace DevExpress.Xpf.Grid
     /// A grid view that shows rows as a tree: the root rows of its data control, each a node
     /// that can be expanded or collapsed.
     /// </summary>
-    public class TreeListView : DataViewBase
+    public partial class TreeListView : DataViewBase
     {
         private readonly Dictionary<object, TreeListNode> _nodes = new Dictionary<object, TreeListNode>();
 
@@ -368,20 +369,20 @@ namespace DevExpress.Xpf.Grid
         public void ExpandNode(int rowHandle)
         {
             var node = GetNodeByRowHandle(rowHandle);
-            if (node != null) node.IsExpanded = true;
+            if (node != null) Native.TreeListNodeExtensions.SetNodeExpanded(node, true);
         }
 
         public void CollapseNode(int rowHandle)
         {
             var node = GetNodeByRowHandle(rowHandle);
-            if (node != null) node.IsExpanded = false;
+            if (node != null) Native.TreeListNodeExtensions.SetNodeExpanded(node, false);
         }
 
         private TreeListNode GetOrCreateNode(object content, int handle)
         {
             if (!_nodes.TryGetValue(content, out var node))
             {
-                node = new TreeListNode(content, handle);
+                node = new TreeListNode(content, handle) { View = this };
                 _nodes[content] = node;
             }
 

@@ -75,16 +75,16 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.ConflictResolution
         private DefaultConflictResolutionDecision<ProrataDecision> GetDefaultProrataDecision() => _options.ProrataOption switch
         {
             ProrataOptions.AlwaysAsk => new DefaultConflictResolutionDecision<ProrataDecision>(false, ProrataDecision.AlterPastedLine),
-            ProrataOptions.AutoAlterCopied => new DefaultConflictResolutionDecision<ProrataDecision>(true, ProrataDecision.AlterPastedLine),
-            ProrataOptions.AutoLeaveCopied => new DefaultConflictResolutionDecision<ProrataDecision>(true, ProrataDecision.LeavePastedLine),
+            ProrataOptions.AlterPastedLineQuantities => new DefaultConflictResolutionDecision<ProrataDecision>(true, ProrataDecision.AlterPastedLine),
+            ProrataOptions.LeavePastedLineQuantities => new DefaultConflictResolutionDecision<ProrataDecision>(true, ProrataDecision.LeavePastedLine),
             _ => throw new ExpertEstimationException($"{_options.ProrataOption} is not a valid ProRata Decision")
         };
         
         private DefaultConflictResolutionDecision<ModeDecision> GetDefaultCostEstimateModeDecision() => _options.CostEstimateModeOption switch
         {
             CostEstimateModeOptions.AlwaysAsk => new DefaultConflictResolutionDecision<ModeDecision>(false, ModeDecision.ConvertEstimate),
-            CostEstimateModeOptions.AutoConvertEstimate => new DefaultConflictResolutionDecision<ModeDecision>(true, ModeDecision.ConvertEstimate),
-            CostEstimateModeOptions.AutoConvertPastedLine => new DefaultConflictResolutionDecision<ModeDecision>(true, ModeDecision.ConvertPastedLine),
+            CostEstimateModeOptions.ConvertCostEstimate => new DefaultConflictResolutionDecision<ModeDecision>(true, ModeDecision.ConvertEstimate),
+            CostEstimateModeOptions.ConvertPastedLines => new DefaultConflictResolutionDecision<ModeDecision>(true, ModeDecision.ConvertPastedLine),
             _ => throw new ExpertEstimationException($"{_options.CostEstimateModeOption} is not a valid Cost Estimate Mode Decision")
         };
         
@@ -95,9 +95,9 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.ConflictResolution
         private DefaultConflictResolutionDecision<ResourceResolutionDecision> GetDefaultResourcePasteResolutionDecision() => _options.PasteResourcesOption switch
         {
             PasteResourcesOptions.AlwaysAsk => new DefaultConflictResolutionDecision<ResourceResolutionDecision>(false, ResourceResolutionDecision.KeepBothItems),
-            PasteResourcesOptions.AutoPasted => new DefaultConflictResolutionDecision<ResourceResolutionDecision>(true, ResourceResolutionDecision.KeepBothItems),
-            PasteResourcesOptions.AutoCopied => new DefaultConflictResolutionDecision<ResourceResolutionDecision>(true, ResourceResolutionDecision.KeepPasted),
-            PasteResourcesOptions.AutoProject => new DefaultConflictResolutionDecision<ResourceResolutionDecision>(true, ResourceResolutionDecision.KeepProjectItem),
+            PasteResourcesOptions.KeepBoth => new DefaultConflictResolutionDecision<ResourceResolutionDecision>(true, ResourceResolutionDecision.KeepBothItems),
+            PasteResourcesOptions.KeepDonor => new DefaultConflictResolutionDecision<ResourceResolutionDecision>(true, ResourceResolutionDecision.KeepPasted),
+            PasteResourcesOptions.KeepProject => new DefaultConflictResolutionDecision<ResourceResolutionDecision>(true, ResourceResolutionDecision.KeepProjectItem),
             _ => throw new ExpertEstimationException($"{_options.PasteResourcesOption} is not a valid Resource Paste Decision")
         };
         
@@ -108,8 +108,8 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.ConflictResolution
         private DefaultConflictResolutionDecision<ResourceResolutionDecision> GetDefaultResourceUpdateResolutionDecision() => _options.UpdateResourceOption switch
         {
             UpdateResourceOptions.AlwaysAsk => new DefaultConflictResolutionDecision<ResourceResolutionDecision>(false, ResourceResolutionDecision.KeepProjectItem),
-            UpdateResourceOptions.AutoCopied => new DefaultConflictResolutionDecision<ResourceResolutionDecision>(true, ResourceResolutionDecision.KeepPasted),
-            UpdateResourceOptions.AutoCurrent => new DefaultConflictResolutionDecision<ResourceResolutionDecision>(true, ResourceResolutionDecision.KeepProjectItem),
+            UpdateResourceOptions.KeepDonor => new DefaultConflictResolutionDecision<ResourceResolutionDecision>(true, ResourceResolutionDecision.KeepPasted),
+            UpdateResourceOptions.KeepProject => new DefaultConflictResolutionDecision<ResourceResolutionDecision>(true, ResourceResolutionDecision.KeepProjectItem),
             _ => throw new ExpertEstimationException($"{_options.UpdateResourceOption} is not a valid Resource Update Decision")
         };
         
@@ -120,7 +120,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.ConflictResolution
         private DefaultConflictResolutionDecision<QuestionDefineResolutionDecision> GetDefaultResourceQuestionDefineDecision() => _options.ResourceQuestionDefinesOption switch
         {
             ResourceQuestionDefinesOptions.AlwaysAsk => new DefaultConflictResolutionDecision<QuestionDefineResolutionDecision>(false, QuestionDefineResolutionDecision.UseCustomValue),
-            ResourceQuestionDefinesOptions.AutoAltered => new DefaultConflictResolutionDecision<QuestionDefineResolutionDecision>(true, QuestionDefineResolutionDecision.UseDefault),
+            ResourceQuestionDefinesOptions.UseDefault => new DefaultConflictResolutionDecision<QuestionDefineResolutionDecision>(true, QuestionDefineResolutionDecision.UseDefault),
             _ => throw new ExpertEstimationException($"{_options.ResourceQuestionDefinesOption} is not a valid Question Define Decision")
         };
         
@@ -130,7 +130,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.ConflictResolution
         private DefaultConflictResolutionDecision<QuestionDefineResolutionDecision> GetDefaultScheduleItemQuestionDefineDecision() => _options.ScheduleQuestionDefinesOption switch
         {
             ScheduleQuestionDefinesOptions.AlwaysAsk => new DefaultConflictResolutionDecision<QuestionDefineResolutionDecision>(false, QuestionDefineResolutionDecision.UseCustomValue),
-            ScheduleQuestionDefinesOptions.AutoAltered => new DefaultConflictResolutionDecision<QuestionDefineResolutionDecision>(true, QuestionDefineResolutionDecision.UseDefault),
+            ScheduleQuestionDefinesOptions.UseDefault => new DefaultConflictResolutionDecision<QuestionDefineResolutionDecision>(true, QuestionDefineResolutionDecision.UseDefault),
             _ => throw new ExpertEstimationException($"{_options.ScheduleQuestionDefinesOption} is not a valid Question Define Decision")
         };
         
@@ -140,8 +140,8 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.ConflictResolution
         private DefaultConflictResolutionDecision<CurrencyResolutionDecision> GetDefaultCurrencyResolutionDecision() => _options.CurrenciesOption switch
         {
             CurrenciesOptions.AlwaysAsk => new DefaultConflictResolutionDecision<CurrencyResolutionDecision>(false, CurrencyResolutionDecision.KeepPastedItem),
-            CurrenciesOptions.AutoPasted => new DefaultConflictResolutionDecision<CurrencyResolutionDecision>(true, CurrencyResolutionDecision.KeepPastedItem),
-            CurrenciesOptions.AutoCurrent => new DefaultConflictResolutionDecision<CurrencyResolutionDecision>(true, CurrencyResolutionDecision.KeepProjectItem),
+            CurrenciesOptions.KeepPastedCurrencies => new DefaultConflictResolutionDecision<CurrencyResolutionDecision>(true, CurrencyResolutionDecision.KeepPastedItem),
+            CurrenciesOptions.KeepProjectCurrencies => new DefaultConflictResolutionDecision<CurrencyResolutionDecision>(true, CurrencyResolutionDecision.KeepProjectItem),
             _ => throw new ExpertEstimationException($"{_options.CurrenciesOption} is not a valid Currencies Decision")
         };
         
@@ -153,32 +153,32 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.ConflictResolution
         private DefaultConflictResolutionDecision<TemplateResolutionDecision> GetDefaultResourceCalculationTemplateDecision() => _options.ResourceCalculationTemplateOption switch
         {
             ResourceCalculationTemplateOptions.AlwaysAsk => new DefaultConflictResolutionDecision<TemplateResolutionDecision>(false, TemplateResolutionDecision.KeepBothItems),
-            ResourceCalculationTemplateOptions.AutoPasted => new DefaultConflictResolutionDecision<TemplateResolutionDecision>(true, TemplateResolutionDecision.KeepBothItems),
-            ResourceCalculationTemplateOptions.AutoCurrent => new DefaultConflictResolutionDecision<TemplateResolutionDecision>(true, TemplateResolutionDecision.KeepProjectItem),
+            ResourceCalculationTemplateOptions.KeepBothTemplates => new DefaultConflictResolutionDecision<TemplateResolutionDecision>(true, TemplateResolutionDecision.KeepBothItems),
+            ResourceCalculationTemplateOptions.KeepProjectTemplates => new DefaultConflictResolutionDecision<TemplateResolutionDecision>(true, TemplateResolutionDecision.KeepProjectItem),
             _ => throw new ExpertEstimationException($"{_options.ResourceCalculationTemplateOption} is not a valid Resource Calculation Template Decision")
         };
         
         private DefaultConflictResolutionDecision<TakeOffSetResolutionDecision> GetDefaultTakeoffSetResolutionDecision() => _options.TakeOffSetsOption switch
         {
             TakeOffSetsOptions.AlwaysAsk => new DefaultConflictResolutionDecision<TakeOffSetResolutionDecision>(false, TakeOffSetResolutionDecision.KeepBothItems),
-            TakeOffSetsOptions.AutoPasted => new DefaultConflictResolutionDecision<TakeOffSetResolutionDecision>(true, TakeOffSetResolutionDecision.KeepBothItems),
-            TakeOffSetsOptions.AutoCurrent => new DefaultConflictResolutionDecision<TakeOffSetResolutionDecision>(true, TakeOffSetResolutionDecision.KeepProjectItem),
+            TakeOffSetsOptions.KeepBoth => new DefaultConflictResolutionDecision<TakeOffSetResolutionDecision>(true, TakeOffSetResolutionDecision.KeepBothItems),
+            TakeOffSetsOptions.KeepProject => new DefaultConflictResolutionDecision<TakeOffSetResolutionDecision>(true, TakeOffSetResolutionDecision.KeepProjectItem),
             _ => throw new ExpertEstimationException($"{_options.TakeOffSetsOption} is not a valid Takeoff Sets Decision")
         };
 
         private DefaultConflictResolutionDecision<MetricResolutionDecision> GetDefaultMetricResolutionDecision() => _options.MetricsOption switch
         {
             MetricsOptions.AlwaysAsk => new DefaultConflictResolutionDecision<MetricResolutionDecision>(false, MetricResolutionDecision.KeepBothItems),
-            MetricsOptions.AutoPasted => new DefaultConflictResolutionDecision<MetricResolutionDecision>(true, MetricResolutionDecision.KeepBothItems),
-            MetricsOptions.AutoCurrent => new DefaultConflictResolutionDecision<MetricResolutionDecision>(true, MetricResolutionDecision.KeepProjectItem),
+            MetricsOptions.KeepBoth => new DefaultConflictResolutionDecision<MetricResolutionDecision>(true, MetricResolutionDecision.KeepBothItems),
+            MetricsOptions.KeepProject => new DefaultConflictResolutionDecision<MetricResolutionDecision>(true, MetricResolutionDecision.KeepProjectItem),
             _ => throw new ExpertEstimationException($"{_options.MetricsOption} is not a valid Metrics Decision")
         };
         
         private DefaultConflictResolutionDecision<GlobalResolutionDecision> GetDefaultGlobalDefinesDecision() => _options.GlobalDefinesOption switch
         {
             GlobalDefinesOptions.AlwaysAsk => new DefaultConflictResolutionDecision<GlobalResolutionDecision>(false, GlobalResolutionDecision.KeepBothItems),
-            GlobalDefinesOptions.AutoPasted => new DefaultConflictResolutionDecision<GlobalResolutionDecision>(true, GlobalResolutionDecision.KeepBothItems),
-            GlobalDefinesOptions.AutoCurrent => new DefaultConflictResolutionDecision<GlobalResolutionDecision>(true, GlobalResolutionDecision.KeepProjectItem),
+            GlobalDefinesOptions.KeepBothGlobalDefines => new DefaultConflictResolutionDecision<GlobalResolutionDecision>(true, GlobalResolutionDecision.KeepBothItems),
+            GlobalDefinesOptions.KeepProjectGlobalDefines => new DefaultConflictResolutionDecision<GlobalResolutionDecision>(true, GlobalResolutionDecision.KeepProjectItem),
             _ => throw new ExpertEstimationException($"{_options.GlobalDefinesOption} is not a valid Global Define Decision")
         };
         
@@ -188,8 +188,8 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.ConflictResolution
         private DefaultConflictResolutionDecision<AppendOrReplaceDecision> GetDefaultAppendOrReplaceDecision() => _options.AppendOrReplaceOption switch
         {
             AppendOrReplaceOptions.AlwaysAsk => new DefaultConflictResolutionDecision<AppendOrReplaceDecision>(false, AppendOrReplaceDecision.Append),
-            AppendOrReplaceOptions.AutoAppend => new DefaultConflictResolutionDecision<AppendOrReplaceDecision>(true, AppendOrReplaceDecision.Append),
-            AppendOrReplaceOptions.AutoReplace => new DefaultConflictResolutionDecision<AppendOrReplaceDecision>(true, AppendOrReplaceDecision.Replace),
+            AppendOrReplaceOptions.Append => new DefaultConflictResolutionDecision<AppendOrReplaceDecision>(true, AppendOrReplaceDecision.Append),
+            AppendOrReplaceOptions.Replace => new DefaultConflictResolutionDecision<AppendOrReplaceDecision>(true, AppendOrReplaceDecision.Replace),
             _ => throw new ExpertEstimationException($"{_options.AppendOrReplaceOption} is not a valid Append or Replace Decision")
         };
 
@@ -199,24 +199,24 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.ConflictResolution
         private DefaultConflictResolutionDecision<CodeAllocationDecision> GetDefaultCodeAllocationDecision() => _options.CodeAllocationsOption switch
         {
             CodeAllocationsOptions.AlwaysAsk => new DefaultConflictResolutionDecision<CodeAllocationDecision>(false, CodeAllocationDecision.IgnoreAllocations),
-            CodeAllocationsOptions.AutoIgnore => new DefaultConflictResolutionDecision<CodeAllocationDecision>(true, CodeAllocationDecision.IgnoreAllocations),
-            CodeAllocationsOptions.AutoInclude => new DefaultConflictResolutionDecision<CodeAllocationDecision>(true, CodeAllocationDecision.IncludeAllocations),
+            CodeAllocationsOptions.Ignore => new DefaultConflictResolutionDecision<CodeAllocationDecision>(true, CodeAllocationDecision.IgnoreAllocations),
+            CodeAllocationsOptions.Include => new DefaultConflictResolutionDecision<CodeAllocationDecision>(true, CodeAllocationDecision.IncludeAllocations),
             _ => throw new ExpertEstimationException($"{_options.CodeAllocationsOption} is not a valid Code Allocation Decision")
         };
         
         private DefaultConflictResolutionDecision<MatrixDefineResolutionDecision> GetDefaultMatrixDefinesDecision() => _options.MatrixDefinesOption switch
         {
             MatrixDefinesOptions.AlwaysAsk => new DefaultConflictResolutionDecision<MatrixDefineResolutionDecision>(false, MatrixDefineResolutionDecision.KeepBothItems),
-            MatrixDefinesOptions.AutoPasted => new DefaultConflictResolutionDecision<MatrixDefineResolutionDecision>(true, MatrixDefineResolutionDecision.KeepBothItems),
-            MatrixDefinesOptions.AutoCurrent => new DefaultConflictResolutionDecision<MatrixDefineResolutionDecision>(true, MatrixDefineResolutionDecision.KeepProjectItem),
+            MatrixDefinesOptions.KeepBoth => new DefaultConflictResolutionDecision<MatrixDefineResolutionDecision>(true, MatrixDefineResolutionDecision.KeepBothItems),
+            MatrixDefinesOptions.KeepProject => new DefaultConflictResolutionDecision<MatrixDefineResolutionDecision>(true, MatrixDefineResolutionDecision.KeepProjectItem),
             _ => throw new ExpertEstimationException($"{_options.MatrixDefinesOption} is not a valid Matrix Define Decision")
         };
         
         private DefaultConflictResolutionDecision<MatrixTemplateResolutionDecision> GetDefaultMatrixTemplateDecision() => _options.MatrixTemplateOption switch
         {
             MatrixTemplateOptions.AlwaysAsk => new DefaultConflictResolutionDecision<MatrixTemplateResolutionDecision>(false, MatrixTemplateResolutionDecision.KeepBothItems),
-            MatrixTemplateOptions.AutoPasted => new DefaultConflictResolutionDecision<MatrixTemplateResolutionDecision>(true, MatrixTemplateResolutionDecision.KeepBothItems),
-            MatrixTemplateOptions.AutoCurrent => new DefaultConflictResolutionDecision<MatrixTemplateResolutionDecision>(true, MatrixTemplateResolutionDecision.KeepProjectItem),
+            MatrixTemplateOptions.KeepBoth => new DefaultConflictResolutionDecision<MatrixTemplateResolutionDecision>(true, MatrixTemplateResolutionDecision.KeepBothItems),
+            MatrixTemplateOptions.KeepProject => new DefaultConflictResolutionDecision<MatrixTemplateResolutionDecision>(true, MatrixTemplateResolutionDecision.KeepProjectItem),
             _ => throw new ExpertEstimationException($"{_options.MatrixTemplateOption} is not a valid Matrix Template Decision")
         };
         
@@ -235,8 +235,8 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.ConflictResolution
         private DefaultConflictResolutionDecision<UserDefinedColumnResolutionDecision> GetDefaultUserDefinedColumnDecision(UserDefinedColumnsOptions option) => option switch
         {
             UserDefinedColumnsOptions.AlwaysAsk => new DefaultConflictResolutionDecision<UserDefinedColumnResolutionDecision>(false, UserDefinedColumnResolutionDecision.Discard),
-            UserDefinedColumnsOptions.AutoCreate => new DefaultConflictResolutionDecision<UserDefinedColumnResolutionDecision>(true, UserDefinedColumnResolutionDecision.CreateMerge),
-            UserDefinedColumnsOptions.AutoDiscard => new DefaultConflictResolutionDecision<UserDefinedColumnResolutionDecision>(true, UserDefinedColumnResolutionDecision.Discard),
+            UserDefinedColumnsOptions.CreateMerge => new DefaultConflictResolutionDecision<UserDefinedColumnResolutionDecision>(true, UserDefinedColumnResolutionDecision.CreateMerge),
+            UserDefinedColumnsOptions.Discard => new DefaultConflictResolutionDecision<UserDefinedColumnResolutionDecision>(true, UserDefinedColumnResolutionDecision.Discard),
             _ => throw new ExpertEstimationException($"{option} is not a valid User Defined Column Decision")
         };
         
@@ -247,16 +247,16 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.ConflictResolution
         private DefaultConflictResolutionDecision<MatrixItemResolutionDecision> GetDefaultMatrixItemUpdateDecision() => _options.UpdateMatrixItemsOption switch
         {
             UpdateMatrixItemOptions.AlwaysAsk => new DefaultConflictResolutionDecision<MatrixItemResolutionDecision>(false, MatrixItemResolutionDecision.CreateOrMerge),
-            UpdateMatrixItemOptions.AutoCreate => new DefaultConflictResolutionDecision<MatrixItemResolutionDecision>(true, MatrixItemResolutionDecision.CreateOrMerge),
-            UpdateMatrixItemOptions.AutoDiscard => new DefaultConflictResolutionDecision<MatrixItemResolutionDecision>(true, MatrixItemResolutionDecision.KeepProjectItem),
+            UpdateMatrixItemOptions.KeepBoth => new DefaultConflictResolutionDecision<MatrixItemResolutionDecision>(true, MatrixItemResolutionDecision.CreateOrMerge),
+            UpdateMatrixItemOptions.KeepProject => new DefaultConflictResolutionDecision<MatrixItemResolutionDecision>(true, MatrixItemResolutionDecision.KeepProjectItem),
             _ => throw new ExpertEstimationException($"{_options.UpdateMatrixItemsOption} is not a valid Matrix Item Decision")
         };
         
         private DefaultConflictResolutionDecision<MatrixItemResolutionDecision> GetDefaultMatrixItemPasteDecision() => _options.PasteMatrixItemsOption switch
         {
             PasteMatrixItemOptions.AlwaysAsk => new DefaultConflictResolutionDecision<MatrixItemResolutionDecision>(false, MatrixItemResolutionDecision.CreateOrMerge),
-            PasteMatrixItemOptions.AutoCreate => new DefaultConflictResolutionDecision<MatrixItemResolutionDecision>(true, MatrixItemResolutionDecision.CreateOrMerge),
-            PasteMatrixItemOptions.AutoDiscard => new DefaultConflictResolutionDecision<MatrixItemResolutionDecision>(true, MatrixItemResolutionDecision.KeepProjectItem),
+            PasteMatrixItemOptions.CreateMerge => new DefaultConflictResolutionDecision<MatrixItemResolutionDecision>(true, MatrixItemResolutionDecision.CreateOrMerge),
+            PasteMatrixItemOptions.KeepProject => new DefaultConflictResolutionDecision<MatrixItemResolutionDecision>(true, MatrixItemResolutionDecision.KeepProjectItem),
             _ => throw new ExpertEstimationException($"{_options.PasteMatrixItemsOption} is not a valid Matrix Item Decision")
         };
         
@@ -268,36 +268,36 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.ConflictResolution
         private DefaultConflictResolutionDecision<CarbonFactorResolutionDecision> GetCarbonFactorsPasteDecision() => _options.PasteCarbonFactorsOption switch
         {
             PasteCarbonFactorsOptions.AlwaysAsk => new DefaultConflictResolutionDecision<CarbonFactorResolutionDecision>(false, CarbonFactorResolutionDecision.KeepBothItems),
-            PasteCarbonFactorsOptions.AutoDiscard => new DefaultConflictResolutionDecision<CarbonFactorResolutionDecision>(true, CarbonFactorResolutionDecision.KeepBothItems),
-            PasteCarbonFactorsOptions.AutoCurrent => new DefaultConflictResolutionDecision<CarbonFactorResolutionDecision>(true, CarbonFactorResolutionDecision.KeepProjectItem),
-            PasteCarbonFactorsOptions.AutoCopied => new DefaultConflictResolutionDecision<CarbonFactorResolutionDecision>(true, CarbonFactorResolutionDecision.KeepDonor),
+            PasteCarbonFactorsOptions.KeepBothCarbonFactors => new DefaultConflictResolutionDecision<CarbonFactorResolutionDecision>(true, CarbonFactorResolutionDecision.KeepBothItems),
+            PasteCarbonFactorsOptions.KeepProjectCarbonFactors => new DefaultConflictResolutionDecision<CarbonFactorResolutionDecision>(true, CarbonFactorResolutionDecision.KeepProjectItem),
+            PasteCarbonFactorsOptions.KeepDonorCarbonFactors => new DefaultConflictResolutionDecision<CarbonFactorResolutionDecision>(true, CarbonFactorResolutionDecision.KeepDonor),
             _ => throw new ExpertEstimationException($"{_options.PasteCarbonFactorsOption} is not a valid Carbon Factors Decision")
         };
         
         private DefaultConflictResolutionDecision<CarbonFactorResolutionDecision> GetCarbonFactorsUpdateDecision() => _options.UpdateCarbonFactorsOption switch
         {
             UpdateCarbonFactorsOptions.AlwaysAsk => new DefaultConflictResolutionDecision<CarbonFactorResolutionDecision>(false, CarbonFactorResolutionDecision.KeepBothItems),
-            UpdateCarbonFactorsOptions.AutoDiscard => new DefaultConflictResolutionDecision<CarbonFactorResolutionDecision>(true, CarbonFactorResolutionDecision.KeepBothItems),
-            UpdateCarbonFactorsOptions.AutoCurrent => new DefaultConflictResolutionDecision<CarbonFactorResolutionDecision>(true, CarbonFactorResolutionDecision.KeepProjectItem),
-            UpdateCarbonFactorsOptions.AutoCopied => new DefaultConflictResolutionDecision<CarbonFactorResolutionDecision>(true, CarbonFactorResolutionDecision.KeepDonor),
+            UpdateCarbonFactorsOptions.KeepBothCarbonFactors => new DefaultConflictResolutionDecision<CarbonFactorResolutionDecision>(true, CarbonFactorResolutionDecision.KeepBothItems),
+            UpdateCarbonFactorsOptions.KeepProjectCarbonFactors => new DefaultConflictResolutionDecision<CarbonFactorResolutionDecision>(true, CarbonFactorResolutionDecision.KeepProjectItem),
+            UpdateCarbonFactorsOptions.KeepDonorCarbonFactors => new DefaultConflictResolutionDecision<CarbonFactorResolutionDecision>(true, CarbonFactorResolutionDecision.KeepDonor),
             _ => throw new ExpertEstimationException($"{_options.UpdateCarbonFactorsOption} is not a valid Carbon Factors Decision")
         };
         
         private DefaultConflictResolutionDecision<CarbonProfileResolutionDecision> GetCarbonProfilesPasteDecision() => _options.PasteCarbonProfilesOption switch
         {
             PasteCarbonProfilesOptions.AlwaysAsk => new DefaultConflictResolutionDecision<CarbonProfileResolutionDecision>(false, CarbonProfileResolutionDecision.KeepBothItems),
-            PasteCarbonProfilesOptions.AutoDiscard => new DefaultConflictResolutionDecision<CarbonProfileResolutionDecision>(true, CarbonProfileResolutionDecision.KeepBothItems),
-            PasteCarbonProfilesOptions.AutoCurrent => new DefaultConflictResolutionDecision<CarbonProfileResolutionDecision>(true, CarbonProfileResolutionDecision.KeepProjectItem),
-            PasteCarbonProfilesOptions.AutoCopied => new DefaultConflictResolutionDecision<CarbonProfileResolutionDecision>(true, CarbonProfileResolutionDecision.KeepDonor),
+            PasteCarbonProfilesOptions.KeepBothCarbonProfiles => new DefaultConflictResolutionDecision<CarbonProfileResolutionDecision>(true, CarbonProfileResolutionDecision.KeepBothItems),
+            PasteCarbonProfilesOptions.KeepProjectCarbonProfiles => new DefaultConflictResolutionDecision<CarbonProfileResolutionDecision>(true, CarbonProfileResolutionDecision.KeepProjectItem),
+            PasteCarbonProfilesOptions.KeepDonorCarbonProfiles => new DefaultConflictResolutionDecision<CarbonProfileResolutionDecision>(true, CarbonProfileResolutionDecision.KeepDonor),
             _ => throw new ExpertEstimationException($"{_options.PasteCarbonProfilesOption} is not a valid Carbon Profile Decision")
         };
         
         private DefaultConflictResolutionDecision<CarbonProfileResolutionDecision> GetCarbonProfilesUpdateDecision() => _options.UpdateCarbonProfilesOption switch
         {
             UpdateCarbonProfilesOptions.AlwaysAsk => new DefaultConflictResolutionDecision<CarbonProfileResolutionDecision>(false, CarbonProfileResolutionDecision.KeepBothItems),
-            UpdateCarbonProfilesOptions.AutoDiscard => new DefaultConflictResolutionDecision<CarbonProfileResolutionDecision>(true, CarbonProfileResolutionDecision.KeepBothItems),
-            UpdateCarbonProfilesOptions.AutoCurrent => new DefaultConflictResolutionDecision<CarbonProfileResolutionDecision>(true, CarbonProfileResolutionDecision.KeepProjectItem),
-            UpdateCarbonProfilesOptions.AutoCopied => new DefaultConflictResolutionDecision<CarbonProfileResolutionDecision>(true, CarbonProfileResolutionDecision.KeepDonor),
+            UpdateCarbonProfilesOptions.KeepBothCarbonProfiles => new DefaultConflictResolutionDecision<CarbonProfileResolutionDecision>(true, CarbonProfileResolutionDecision.KeepBothItems),
+            UpdateCarbonProfilesOptions.KeepProjectCarbonProfiles => new DefaultConflictResolutionDecision<CarbonProfileResolutionDecision>(true, CarbonProfileResolutionDecision.KeepProjectItem),
+            UpdateCarbonProfilesOptions.KeepDonorCarbonProfiles => new DefaultConflictResolutionDecision<CarbonProfileResolutionDecision>(true, CarbonProfileResolutionDecision.KeepDonor),
             _ => throw new ExpertEstimationException($"{_options.UpdateCarbonProfilesOption} is not a valid Carbon Profile Decision")
         };
 

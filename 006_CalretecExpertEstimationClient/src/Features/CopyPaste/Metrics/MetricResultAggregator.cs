@@ -61,7 +61,7 @@ public class MetricResultAggregator : IMetricResultAggregator
             return new MetricPasteRequest
             {
                 Metric = i,
-                Resolution = Dtos.Metrics.ConflictResolution.KeepBothItems,
+                Resolution = Dtos.Metrics.ConflictResolution.KeepBoth,
                 PastedName = i.Name
             };
         }));
@@ -82,7 +82,7 @@ public class MetricResultAggregator : IMetricResultAggregator
                 return new MetricPasteRequest
                 {
                     Metric = i.Key.Metric,
-                    Resolution = Dtos.Metrics.ConflictResolution.KeepBothItems
+                    Resolution = Dtos.Metrics.ConflictResolution.KeepBoth
                 };
             }));
     }
@@ -157,7 +157,7 @@ public class MetricResultAggregator : IMetricResultAggregator
         takeOffs.Add(new Dtos.TakeOffSets.TakeOffSetPasteRequest
         {
             TakeOffSet = model,
-            Resolution = Dtos.TakeOffSets.ConflictResolution.KeepBothItems,
+            Resolution = Dtos.TakeOffSets.ConflictResolution.KeepBoth,
             PastedName = pastedName,
             PastedReference = existingReference
         });

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Units;
 using Calretec.ExpertEstimation.Dtos.Units;
 using Calretec.ExpertEstimation.Extensions;

@@ -11,6 +11,7 @@ using Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioOptio
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Controls.ColouredText;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
+using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums.SavvyHelp;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.CashFlow.CashFlowScenarios;
@@ -22,7 +23,7 @@ using Calretec.ExpertEstimation.Validation;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioOptions
 {
-	[ViewModelSavvyHelpTarget(SavvyHelpTarget.CashFlowScenario_AdvancedDeferredCostsOptions)]
+	[ViewModelSavvyHelpTarget(SavvyHelpTarget.CashFlowScenarioOptionsAdvancedDeferredCostsPage)]
 	public class ScenarioAdvancedDeferredCostsOptionsViewModel : PropertyChangedBaseEx, IAmACashFlowScenarioOptionsViewModel
 	{
 		private readonly IAdvancedDeferredCostCalculator _calculator;

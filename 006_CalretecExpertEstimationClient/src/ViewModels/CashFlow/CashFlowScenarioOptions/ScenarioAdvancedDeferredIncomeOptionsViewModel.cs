@@ -8,6 +8,8 @@ using Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioOptio
 using Calretec.ExpertEstimation.Client.Views.CashFlow.CashFlowScenarioOptions;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Controls.ColouredText;
+using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums.SavvyHelp;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
@@ -31,7 +33,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioO
 /// Options page for a scenario's advanced deferred income. Rows are kept recalculated against the
 /// project total, and they are handed over when the scenario is saved.
 /// </summary>
-[ViewModelSavvyHelpTarget(SavvyHelpTarget.CashFlowScenarioAdvancedDeferredIncomeOptionsViewModel)]
+[ViewModelSavvyHelpTarget(SavvyHelpTarget.CashFlowScenarioOptionsAdvancedDeferredIncomePage)]
 public class ScenarioAdvancedDeferredIncomeOptionsViewModel : PropertyChangedBaseEx, IAmACashFlowScenarioOptionsViewModel,
     IHandle<CanSaveClientRequest>,
     IHandle<CashFlowScenarioOptionsDataToSaveClientRequest>,

@@ -6,6 +6,7 @@ using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Models.CashFlowScenarios;
 using Calretec.ExpertEstimation.Client.Properties;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums.SavvyHelp;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.CashFlow.CashFlowScenarios;
@@ -24,7 +25,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioO
 	/// to CanSaveClientRequest and writes its values into
 	/// CashFlowScenarioOptionsDataToSaveClientRequest.
 	/// </summary>
-	[ViewModelSavvyHelpTarget( SavvyHelpTarget.CashFlowScenarioIncome )]
+	[ViewModelSavvyHelpTarget( SavvyHelpTarget.CashFlowScenarioOptionsIncomePage )]
 	public class ScenarioIncomeOptionsViewModel :
 		ValidatedModelBase,
 		IAmACashFlowScenarioOptionsViewModel,

@@ -1,5 +1,8 @@
 namespace Calretec.ExpertEstimation.Client.ViewModels.Shared.Formulas;
 
+using System.Collections.Generic;
+using System.Linq;
+
 using Calculations.ExpressionLanguage;
 
 using CostEstimates;

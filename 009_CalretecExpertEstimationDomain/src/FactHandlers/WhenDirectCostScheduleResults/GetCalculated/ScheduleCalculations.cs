@@ -22,7 +22,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenDirectCostScheduleRe
 
         public void Handle(DirectCostScheduleResultsCalculated fact)
         {
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.EstimatedCosts);
             UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage);
 
             // Metric usage is only scheduled when the project has metrics.

@@ -121,7 +121,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.Metrics.Calculatio
                                 ExistingName = conflict.ExistingItemName,
                                 ExistingReferenceName = conflict.ExistingItemReference,
                                 ExistingDescription = conflict.ExistingDescription,
-                                Resolution = ConflictResolution.KeepBothItems,
+                                Resolution = ConflictResolution.KeepBoth,
                                 ExistingTemplateDifferences = conflict.ExistingTemplateDifferences,
                                 NewTemplateDifferences = conflict.NewTemplateDifferences
 

@@ -143,7 +143,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.Metrics.Calculatio
             takeOffs.Add(new TakeOffSetPasteRequest
             {
                 TakeOffSet = model,
-                Resolution = Dtos.TakeOffSets.ConflictResolution.KeepBothItems,
+                Resolution = Dtos.TakeOffSets.ConflictResolution.KeepBoth,
                 PastedName = name,
                 PastedReference = existingReference
             });

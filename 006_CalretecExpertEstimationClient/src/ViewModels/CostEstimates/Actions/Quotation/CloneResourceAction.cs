@@ -2,7 +2,7 @@ using Calretec.ExpertEstimation.Client.Infrastructure;
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions.Resource;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.BaseActions;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations.UpdateCostEstimateLineOperation;
+using static Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations.UpdateCostEstimateLineOperation;
 using Calretec.ExpertEstimation.Client.ViewModels.ResourceLookUp;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources.CloneResourceViewModel;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;

@@ -1,5 +1,5 @@
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.BaseActions;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations.InsertCostEstimateLineOperation;
+using static Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations.InsertCostEstimateLineOperation;
 using Calretec.ExpertEstimation.Client.ViewModels.InsertMultipleItems;
 using Calretec.ExpertEstimation.Client.ViewModels.Shared.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;

@@ -21,7 +21,7 @@ using Calretec.ExpertEstimation.Services;
 namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.DirectCosts
 {
     [RibbonOwnerViewId("63A8C052-C286-4E20-96E2-CA28D2EFC9F5")]
-    [RibbonGroup(RibbonGroup.ManagedDefinesRibbonDirectCostViewSpreadsheets, ribbonGroupOrder: 1)]
+    [RibbonGroup(RibbonGroup.ManagedDefinesRibbonDirectCostViewSpreadsheets, 1)]
     public class LinkNameCellAction : LinkNameCellActionBase
 	{
         private readonly ICurrentProjectInformationProvider _currentProjectInformationProvider;

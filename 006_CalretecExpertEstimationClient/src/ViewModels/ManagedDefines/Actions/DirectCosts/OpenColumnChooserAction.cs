@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.Dir
     /// and grid search at order 2.
     /// </summary>
     [RibbonOwnerViewId("63A8C052-C286-4E20-96E2-CA28D2EFC9F5")]
-    [RibbonGroup(RibbonGroup.ManagedDefinesRibbonDirectCostViewEditingCommands, ribbonGroupOrder: 1)]
+    [RibbonGroup(RibbonGroup.ManagedDefinesRibbonDirectCostViewEditingCommands, 1)]
     public class OpenColumnChooserAction : OpenColumnChooserActionTableViewBase
     {
         /// <summary>

@@ -11,7 +11,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.Dir
     /// Order 2 puts it after the column chooser, which has order 1 in the editing-commands group.
     /// </summary>
     [RibbonOwnerViewId("63A8C052-C286-4E20-96E2-CA28D2EFC9F5")]
-    [RibbonGroup(RibbonGroup.ManagedDefinesRibbonDirectCostViewEditingCommands, ribbonGroupOrder: 2)]
+    [RibbonGroup(RibbonGroup.ManagedDefinesRibbonDirectCostViewEditingCommands, 2)]
     public class OpenGridSearchAction : OpenGridSearchActionTableViewBase
     {
         /// <summary>

@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.Dir
     /// Order 1 in the defines group. No other action in this folder uses that group.
     /// </summary>
     [RibbonOwnerViewId("63A8C052-C286-4E20-96E2-CA28D2EFC9F5")]
-    [RibbonGroup(RibbonGroup.ManagedDefinesRibbonDirectCostViewDefines, ribbonGroupOrder: 1)]
+    [RibbonGroup(RibbonGroup.ManagedDefinesRibbonDirectCostViewDefines, 1)]
     public class RemoveDefineAction : RemoveDefineActionBase
     {
         /// <summary>

@@ -14,7 +14,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.Dir
     [RibbonCaption("Restore Layout")]
     [RibbonToolTip("Restore the cost estimate layout.")]
     [RibbonOwnerViewId("63A8C052-C286-4E20-96E2-CA28D2EFC9F5")]
-    [RibbonGroup(RibbonGroup.ManagedDefinesRibbonDirectCostViewLayout, ribbonGroupOrder: 1)]
+    [RibbonGroup(RibbonGroup.ManagedDefinesRibbonDirectCostViewLayout, 1)]
     [RibbonKeyTip("RL")]
     [RibbonGlyph("RestoreLayout", ClientInfrastructure.Content.IconSize.Small)]
     public class RestoreLayoutAction : RestoreLayoutActionBase

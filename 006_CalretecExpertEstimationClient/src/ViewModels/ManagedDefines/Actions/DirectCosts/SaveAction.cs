@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.Dir
     /// Order 2 in the cost home group, which it shares with EditAction, which declares no order.
     /// </summary>
     [RibbonOwnerViewId("63A8C052-C286-4E20-96E2-CA28D2EFC9F5")]
-    [RibbonGroup(RibbonGroup.ManagedDefinesRibbonDirectCostViewCostHome, ribbonGroupOrder: 2)]
+    [RibbonGroup(RibbonGroup.ManagedDefinesRibbonDirectCostViewCostHome, 2)]
     public class SaveAction : ManagedDefinesSaveActionBase
     {
         /// <summary>

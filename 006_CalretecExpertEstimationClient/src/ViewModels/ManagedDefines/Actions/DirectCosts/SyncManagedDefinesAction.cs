@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.Dir
     /// Last in the spreadsheets group at order 3, after link at 1 and unlink at 2.
     /// </summary>
     [RibbonOwnerViewId("63A8C052-C286-4E20-96E2-CA28D2EFC9F5")]
-    [RibbonGroup(RibbonGroup.ManagedDefinesRibbonDirectCostViewSpreadsheets, ribbonGroupOrder: 3)]
+    [RibbonGroup(RibbonGroup.ManagedDefinesRibbonDirectCostViewSpreadsheets, 3)]
     public class SyncManagedDefinesAction : SyncManagedDefinesActionBase
 	{
 		/// <summary>

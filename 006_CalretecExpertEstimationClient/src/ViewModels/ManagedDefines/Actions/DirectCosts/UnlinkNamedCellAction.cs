@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.Dir
     /// Order 2 in the spreadsheets group places it between link at 1 and sync at 3.
     /// </summary>
     [RibbonOwnerViewId("63A8C052-C286-4E20-96E2-CA28D2EFC9F5")]
-    [RibbonGroup(RibbonGroup.ManagedDefinesRibbonDirectCostViewSpreadsheets, ribbonGroupOrder: 2)]
+    [RibbonGroup(RibbonGroup.ManagedDefinesRibbonDirectCostViewSpreadsheets, 2)]
     public class UnlinkNamedCellAction : UnlinkNamedCellActionBase
     {
         /// <summary>

@@ -17,8 +17,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.Quo
     /// The group and the view id decide where this action appears. Its class name and base class
     /// match the other areas' add actions, and the namespace separates them.
     /// </summary>
-    [RibbonGroup(Group: RibbonGroup.QuotationComparisonDefines, Index: 0)]
-    [RibbonOwnerViewId(ViewId: "883B6510-FA24-4F83-A2C4-8458BDE6C314")]
+    [RibbonGroup(RibbonGroup.QuotationComparisonDefines, 0)]
+    [RibbonOwnerViewId("883B6510-FA24-4F83-A2C4-8458BDE6C314")]
     public class AddDefineAction : AddDefineActionBase
     {
         /// <summary>

@@ -17,8 +17,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.Res
     /// The ribbon group and owner view id are the only per-area settings. The same class name is
     /// used in other areas, so only the namespace tells them apart.
     /// </summary>
-    [RibbonGroup(Group: RibbonGroup.ResourceCalculationTemplateDefines, Index: 0)]
-    [RibbonOwnerViewId(ViewId: "816975D4-A832-4251-81C4-AE2FDC5334DA")]
+    [RibbonGroup(RibbonGroup.ResourceCalculationTemplateDefines, 0)]
+    [RibbonOwnerViewId("816975D4-A832-4251-81C4-AE2FDC5334DA")]
     public class AddDefineAction : AddDefineActionBase
     {
         /// <summary>

@@ -14,8 +14,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.Sub
     /// Only the ribbon group, owner view id and namespace set this action apart from the other
     /// areas' add actions, which share its class name and base class.
     /// </summary>
-    [RibbonGroup(Group: RibbonGroup.SubcontractorComparisonIndependentDefines, Index: 0)]
-    [RibbonOwnerViewId(ViewId: "B5070B1F-A215-40C9-B485-F1DE8174DD64")]
+    [RibbonGroup(RibbonGroup.SubcontractorComparisonIndependentDefines, 0)]
+    [RibbonOwnerViewId("B5070B1F-A215-40C9-B485-F1DE8174DD64")]
     public class AddDefineAction : AddDefineActionBase
     {
         /// <summary>

@@ -39,7 +39,7 @@ public class ContributingItemCalculationFinaliserStrategy : ItemCalculationFinal
     }
 
     public override bool UseThisStrategy(ISpreadItemCalculatorContext itemContext, ISpreadCalculatorContext context)
-        => itemContext.SpreadItem.ItemType == CostScheduleItemType.RateOnly &&
+        => itemContext.SpreadItem.ItemType == CostScheduleItemType.Contributing &&
            itemContext.SpreadItem.Mode != CostScheduleItemMode.Provisional &&
            itemContext is IDirectCostSpreadItemCalculatorContext;
 

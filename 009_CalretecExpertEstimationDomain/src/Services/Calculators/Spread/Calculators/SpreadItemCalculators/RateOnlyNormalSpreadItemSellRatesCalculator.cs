@@ -66,6 +66,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 		/// UseThisCalculator.
 		/// </summary>
 		public override SpreadItemCalculationStep CalculationStep => SpreadItemCalculationStep.NormalItems | SpreadItemCalculationStep.RateOnlyItems;
-		public override Enums.CalculateResourceSellRateMode SellRateMode => Enums.CalculateResourceSellRateMode.IgnoreSellRates;
+		public override Enums.CalculateResourceSellRateMode SellRateMode => Enums.CalculateResourceSellRateMode.SellRatesOnResources;
 	}
 }

@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Caliburn.Micro;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.CreateTakeOffSet
+{
+    /// <summary>
+    /// Dialog for a new take-off set: its name, description, reference and the names of its
+    /// attributes (one per line in AttributesText). OK needs a name.
+    /// </summary>
+    public class CreateTakeOffSetViewModel : Screen
+    {
+        public delegate CreateTakeOffSetViewModel Factory();
+
+        private string _newTakeOffSetName;
+        private string _attributesText;
+
+        public CreateTakeOffSetViewModel()
+        {
+            DisplayName = "Create Take-Off Set";
+        }
+
+        /// <summary>
+        /// The name as typed (bound to the NewTakeOffSetName box).
+        /// </summary>
+        public string NewTakeOffSetName
+        {
+            get => _newTakeOffSetName;
+            set
+            {
+                _newTakeOffSetName = value;
+                NotifyOfPropertyChange();
+                NotifyOfPropertyChange(nameof(CanOk));
+            }
+        }
+
+        public string TakeOffSetName => NewTakeOffSetName?.Trim();
+
+        public string TakeOffSetDescription { get; set; }
+
+        public string TakeOffSetReference { get; set; }
+
+        /// <summary>
+        /// The attribute names, one per line.
+        /// </summary>
+        public string AttributesText
+        {
+            get => _attributesText;
+            set
+            {
+                _attributesText = value;
+                NotifyOfPropertyChange();
+                NotifyOfPropertyChange(nameof(SelectedAttributes));
+            }
+        }
+
+        /// <summary>
+        /// The distinct, non-empty attribute names in the order typed.
+        /// </summary>
+        public IEnumerable<string> SelectedAttributes => (AttributesText ?? string.Empty)
+            .Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries)
+            .Select(a => a.Trim())
+            .Where(a => a.Length > 0)
+            .Distinct(StringComparer.CurrentCultureIgnoreCase);
+
+        public bool CanOk => !string.IsNullOrWhiteSpace(TakeOffSetName);
+
+        public void Ok() => TryClose(true);
+
+        public void Cancel() => TryClose(false);
+    }
+}

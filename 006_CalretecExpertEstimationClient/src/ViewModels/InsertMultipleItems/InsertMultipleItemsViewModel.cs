@@ -1,0 +1,48 @@
+using System.Globalization;
+using Caliburn.Micro;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.InsertMultipleItems
+{
+    /// <summary>
+    /// Dialog asking how many items (lines, ...) to insert. NumberOfLinesToInsert is 0 until a
+    /// whole positive number is typed.
+    /// </summary>
+    public class InsertMultipleItemsViewModel : Screen
+    {
+        public delegate InsertMultipleItemsViewModel Factory(string itemName);
+
+        private string _lineToInsert;
+
+        public InsertMultipleItemsViewModel(string itemName)
+        {
+            ItemName = itemName;
+            DisplayName = $"Insert Multiple {itemName}s";
+        }
+
+        public string ItemName { get; }
+
+        /// <summary>
+        /// The number as typed.
+        /// </summary>
+        public string LineToInsert
+        {
+            get => _lineToInsert;
+            set
+            {
+                _lineToInsert = value;
+                NotifyOfPropertyChange();
+                NotifyOfPropertyChange(nameof(NumberOfLinesToInsert));
+                NotifyOfPropertyChange(nameof(CanInsert));
+            }
+        }
+
+        public int NumberOfLinesToInsert =>
+            int.TryParse(LineToInsert, NumberStyles.Integer, CultureInfo.CurrentCulture, out var number) && number > 0 ? number : 0;
+
+        public bool CanInsert => NumberOfLinesToInsert > 0;
+
+        public void Insert() => TryClose(true);
+
+        public void Cancel() => TryClose(false);
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Interfaces;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
+{
+    /// <summary>
+    /// One resource row of the resource explorer, over the resource's data model. Which fields can
+    /// be edited depends on the row lock, linked resources and the resource kind.
+    /// </summary>
+    public class ResourceItemViewModel : ValidatedModelBase, IIdentifiable
+    {
+        public delegate ResourceItemViewModel Factory(ResourceModel resourceModel);
+
+        public ResourceItemViewModel(ResourceModel resourceModel)
+        {
+            ResourceModel = resourceModel ?? throw new ArgumentNullException(nameof(resourceModel));
+        }
+
+        public ResourceModel ResourceModel { get; }
+
+        public Guid Id => ResourceModel.Id;
+
+        /// <summary>
+        /// The category folder the resource sits in.
+        /// </summary>
+        public Guid ParentId => ResourceModel.FolderId;
+
+        public string Name => ResourceModel.Name;
+
+        public string Code => ResourceModel.Code;
+
+        public string Description => ResourceModel.Description;
+
+        public string Unit => ResourceModel.Unit;
+
+        public ResourceType ResourceType => ResourceModel.ResourceType;
+
+        public ResourceState State => ResourceModel.State;
+
+        public bool IsGroupResource => ResourceModel.IsGroupResource;
+
+        public string FolderPath => ResourceModel.FolderPath;
+
+        public bool IsLocked => ResourceModel.IsLocked;
+
+        public bool IsLinkedResource => ResourceModel.IsLinkedResource;
+
+        /// <summary>
+        /// Whether the column of the given field (a ResourceFields name or a user column) can be
+        /// edited: nothing of a locked row; of a linked resource only its state and folder; a group
+        /// resource's rate comes from its estimate.
+        /// </summary>
+        public bool IsFieldReadOnly(string fieldName)
+        {
+            if (IsLocked)
+            {
+                return true;
+            }
+
+            if (IsLinkedResource)
+            {
+                return fieldName != nameof(State) && fieldName != nameof(FolderPath);
+            }
+
+            return IsGroupResource && (fieldName == nameof(ResourceModel.BaseRate) || fieldName == nameof(ResourceModel.SellRate));
+        }
+
+        /// <summary>
+        /// Tells bindings that the underlying model changed.
+        /// </summary>
+        public void Refresh() => NotifyOfPropertyChange(string.Empty);
+    }
+}
