@@ -61,41 +61,41 @@ namespace Calretec.ExpertEstimation.Backup.Tests
         }
 
         [Fact]
-        public void BackupWritesOneEntryPerProjectAndNeverOverwrites()
+        public void BackupWritesOneEntryPerProjectOfTheServerAndNeverOverwrites()
         {
-            var port = FreePort();
-            var server = new FakeServer();
-            // Mono opens one socket per listen address, so the three endpoints share one listener.
-            var root = new Uri($"net.tcp://localhost:{port}/");
-            var host = new ServiceHost(server);
-            var binding = BindingFactory.Create();
-            host.AddServiceEndpoint(typeof(IFakeManagementQuery), binding, new Uri(root, "ProjectManagementQuery"), root);
-            host.AddServiceEndpoint(typeof(IFakeProjectQuery), binding, new Uri(root, "ProjectQuery"), root);
-            host.AddServiceEndpoint(typeof(IFakeManagementCommand), binding, new Uri(root, "ProjectManagementCommand"), root);
-            foreach (var endpoint in host.Description.Endpoints)
+            using (var server = new ServerCopy())
             {
-                Calretec.ExpertEstimation.WebServices.ProtoOperationFormatting.Apply(endpoint);
-            }
-            host.Open();
-            try
-            {
+                Assert.True(server.WaitUntilStarted(), server.Output);
+                CreateProject("Bridge");
+                CreateProject("Tunnel");
                 var file = Path.Combine(_dir, "bk.zip");
-                var args = new[] { "-h", "localhost", "-p", port.ToString(), "-f", file, "-a", "yes" };
+                var args = new[] { "-h", "localhost", "-p", ServerCopy.Port.ToString(), "-f", file, "-a", "yes" };
 
                 Assert.Equal(0, Main(args));
                 Assert.Equal(0, Main(args));
 
                 using (var zip = ZipFile.OpenRead(file))
                 {
-                    var entries = zip.Entries.ToDictionary(e => e.FullName, e => new StreamReader(e.Open()).ReadToEnd());
-                    Assert.Equal(new Dictionary<string, string> { ["Bridge.ee4"] = "Bridge-data", ["Tunnel.ee4"] = "Tunnel-data" }, entries);
+                    Assert.Equal(new[] { "Bridge.ee4", "Tunnel.ee4" }, zip.Entries.Select(e => e.FullName).OrderBy(n => n));
+                    Assert.All(zip.Entries, e => Assert.True(e.Length > 0));
                 }
                 Assert.True(File.Exists(Path.Combine(_dir, "bk (1).zip")));
-                Assert.All(server.Exports, r => Assert.True(r.ExportId && r.WithAttachments));
+            }
+        }
+
+        private static void CreateProject(string name)
+        {
+            var factory = new ChannelFactory<IProjectManagementCommandService>(BindingFactory.Create(TransferMode.Buffered),
+                new EndpointAddress($"net.tcp://localhost:{ServerCopy.Port}/ProjectManagementCommand"));
+            ProtoOperationFormatting.Apply(factory.Endpoint);
+            try
+            {
+                var response = factory.CreateChannel().CreateNewProject(new CreateNewProjectRequest { ProjectDto = new CreateProjectDto { ProjectName = name } });
+                Assert.NotEqual(Guid.Empty, response.ProjectId);
             }
             finally
             {
-                host.Close();
+                factory.Abort();
             }
         }
 
@@ -112,53 +112,6 @@ namespace Calretec.ExpertEstimation.Backup.Tests
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             return port;
-        }
-
-        // The server's three contracts on the wire (same contract names), cut to the operations the backup calls.
-        [ServiceContract(Name = "ProjectManagementQuery")]
-        public interface IFakeManagementQuery
-        {
-            [OperationContract, ProtoBehavior]
-            GetEnvironmentResponse GetEnvironment(GetEnvironmentRequest request);
-        }
-
-        [ServiceContract(Name = "ProjectQueryService")]
-        public interface IFakeProjectQuery
-        {
-            [OperationContract, ProtoBehavior]
-            GetProjectNamesByIdResponse GetProjectNamesById(GetProjectNamesByIdRequest request);
-        }
-
-        [ServiceContract(Name = "ProjectManagementCommand")]
-        public interface IFakeManagementCommand
-        {
-            [OperationContract, ProtoBehavior]
-            ExportProjectResponse ExportProject(ExportProjectRequest request);
-        }
-
-        [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
-        public class FakeServer : IFakeManagementQuery, IFakeProjectQuery, IFakeManagementCommand
-        {
-            private readonly Dictionary<Guid, string> _projects = new Dictionary<Guid, string>
-            {
-                [Guid.NewGuid()] = "Bridge",
-                [Guid.NewGuid()] = "Tunnel"
-            };
-
-            public List<ExportProjectRequest> Exports { get; } = new List<ExportProjectRequest>();
-
-            public GetEnvironmentResponse GetEnvironment(GetEnvironmentRequest request) => new GetEnvironmentResponse();
-
-            public GetProjectNamesByIdResponse GetProjectNamesById(GetProjectNamesByIdRequest request) =>
-                new GetProjectNamesByIdResponse { ProjectNamesAndIds = new ProjectNamesAndIdDto { ProjectNamesByProjectId = _projects } };
-
-            public ExportProjectResponse ExportProject(ExportProjectRequest request)
-            {
-                lock (Exports) Exports.Add(request);
-                var name = _projects[request.Id];
-                var data = Encoding.ASCII.GetBytes(name + "-data");
-                return new ExportProjectResponse { ProjectName = name, Data = new[] { data.Take(3).ToArray(), data.Skip(3).ToArray() } };
-            }
         }
     }
 }

@@ -122,7 +122,7 @@ public abstract class CloneResourceActionBase<TViewModel> : ReadOnlyAwareReversi
 
         // Caliburn's Execute.OnUIThread blocks until the dialog closes, so cloneConfirmed is set
         // before it is read. A null dialog result counts as cancelled.
-        Execute.OnUIThread(() => cloneConfirmed = _modalDialogProvider.ShowModal(cloneResourceViewModel) ?? false);
+        Caliburn.Micro.Execute.OnUIThread(() => cloneConfirmed = _modalDialogProvider.ShowModal(cloneResourceViewModel) ?? false);
 
         if (cloneConfirmed)
         {

@@ -11,6 +11,7 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using DevExpress.Data;
 using DevExpress.Data.TreeList;
+using DevExpress.Xpf.Grid.TreeList;
 
 namespace DevExpress.Data
 {
@@ -189,36 +190,6 @@ namespace DevExpress.Xpf.Grid
         protected override object GetContent() => Content;
     }
 
-    /// <summary>
-    /// Compares two nodes for a custom sort: a handler sets Result (&lt;0, 0, &gt;0) and Handled.
-    /// </summary>
-    public class TreeListCustomColumnSortEventArgs : EventArgs
-    {
-        public TreeListCustomColumnSortEventArgs(GridColumnBase column, TreeListNodeBase node1, TreeListNodeBase node2, object value1, object value2)
-        {
-            Column = column;
-            Node1 = node1;
-            Node2 = node2;
-            Value1 = value1;
-            Value2 = value2;
-        }
-
-        public GridColumnBase Column { get; }
-
-        public TreeListNodeBase Node1 { get; }
-
-        public TreeListNodeBase Node2 { get; }
-
-        public object Value1 { get; }
-
-        public object Value2 { get; }
-
-        public int Result { get; set; }
-
-        public bool Handled { get; set; }
-    }
-
-    public delegate void TreeListCustomColumnSortEventHandler(object sender, TreeListCustomColumnSortEventArgs e);
 
     public partial class TreeListView
     {
@@ -310,4 +281,38 @@ namespace DevExpress.Xpf.Grid
             RowDoubleClick?.Invoke(this, new RowDoubleClickEventArgs(rowHandle, changedButton));
         }
     }
+}
+
+namespace DevExpress.Xpf.Grid.TreeList
+{
+    /// <summary>
+    /// Compares two nodes for a custom sort: a handler sets Result (&lt;0, 0, &gt;0) and Handled.
+    /// </summary>
+    public class TreeListCustomColumnSortEventArgs : EventArgs
+    {
+        public TreeListCustomColumnSortEventArgs(GridColumnBase column, TreeListNodeBase node1, TreeListNodeBase node2, object value1, object value2)
+        {
+            Column = column;
+            Node1 = node1;
+            Node2 = node2;
+            Value1 = value1;
+            Value2 = value2;
+        }
+
+        public GridColumnBase Column { get; }
+
+        public TreeListNodeBase Node1 { get; }
+
+        public TreeListNodeBase Node2 { get; }
+
+        public object Value1 { get; }
+
+        public object Value2 { get; }
+
+        public int Result { get; set; }
+
+        public bool Handled { get; set; }
+    }
+
+    public delegate void TreeListCustomColumnSortEventHandler(object sender, TreeListCustomColumnSortEventArgs e);
 }

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Units;
 using Calretec.ExpertEstimation.Dtos.ServerPolicies;

@@ -4,7 +4,7 @@ using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.BaseActions;
 using static Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations.UpdateCostEstimateLineOperation;
 using Calretec.ExpertEstimation.Client.ViewModels.ResourceLookUp;
-using Calretec.ExpertEstimation.Client.ViewModels.Resources.CloneResourceViewModel;
+using static Calretec.ExpertEstimation.Client.ViewModels.Resources.CloneResourceViewModel;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;

@@ -1,5 +1,5 @@
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.BaseActions;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations.ConvertEstimateModeOperation;
+using static Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations.ConvertEstimateModeOperation;
 using Calretec.ExpertEstimation.Client.ViewModels.Shared.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
