@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -7,21 +6,16 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.ServiceModel;
-using System.Text;
-using Calretec.ExpertEstimation.Backup.Infrastructure;
-using Calretec.ExpertEstimation.Dtos.Projects;
-using Calretec.ExpertEstimation.Dtos.Projects.Query;
+using Calretec.ExpertEstimation.WebServices;
+using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Requests;
-using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Responses;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
-using ProtoBuf.ServiceModel;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Backup.Tests
 {
     /// <summary>
-    /// Runs the backup program through its Main, against a fake server on a free localhost port
-    /// where one is needed.
+    /// Runs the backup program through its Main; the backup runs against a copy of the server program.
     /// </summary>
     public class ProgramTests : IDisposable
     {

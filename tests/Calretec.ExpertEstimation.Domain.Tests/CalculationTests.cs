@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Autofac;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services;
@@ -12,6 +13,7 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
 using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.WebServices.Cashflow;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
 using Xunit;
 
@@ -44,7 +46,7 @@ namespace Calretec.ExpertEstimation.Domain.Tests
         }
 
         [Fact]
-        public void FixedMarginIsAddedToTheProjectTotal()
+        public void FixedMarginIsAddedToTheProjectTotalAndSpreadToTheItem()
         {
             var projectId = CreateSmallProject();
             _server.ExecuteAndCalculate(scope => scope.Resolve<IMarginUpdateDomainService>().UpdateProjectMargins(projectId, new MarginDto { FixedMargin = 100m }));
@@ -53,6 +55,11 @@ namespace Calretec.ExpertEstimation.Domain.Tests
 
             Assert.Equal(100m, margins.FixedMargin);
             Assert.Equal(1100m, margins.ProjectTotal);
+
+            // The spread carries the whole margin onto the only item.
+            var spread = _server.Read(scope => scope.Resolve<ISpreadResultsRepository>().GetForRead(projectId)).ProjectSpreadResult;
+            Assert.Equal(0m, spread.MisallocatedMargins);
+            Assert.Equal(1100m, Assert.Single(spread.DirectCostScheduleItemSpreadResultsById.Values).SellTotal);
         }
 
         /// <summary>
@@ -69,6 +76,28 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             var itemSpread = Assert.Single(spread.DirectCostScheduleItemSpreadResultsById.Values);
             Assert.Equal(1000m, itemSpread.SellTotal);
             Assert.Equal(100m, itemSpread.SellRate);
+        }
+
+        /// <summary>
+        /// A scenario built from the cost schedule (one activity per item) is made active; the
+        /// cash flow, run when the client asks for it, pays out the item's cost and earns its sell total.
+        /// </summary>
+        [Fact]
+        public void CashFlowOfTheActiveScenario()
+        {
+            var projectId = CreateSmallProject();
+            var calendarId = _server.Read(scope => scope.Resolve<IProjectRepository>().GetForRead(projectId)).CashFlowSettings.Calendars.First().Id;
+            var scenarioId = _server.ExecuteAndCalculate(scope => scope.Resolve<ICashFlowCreationDomainService>().CreateScenario(projectId, new CreateScenarioRequest
+            {
+                Name = "Scenario", ActivitySource = ActivitySource.CostSchedule, CalendarId = calendarId, CalculationMethod = CashFlowCalculationMethod.ScheduledActivities
+            })).CashFlowScenario.Id;
+            _server.ExecuteAndCalculate(scope => scope.Resolve<ICashFlowUpdateDomainService>().SetActiveScenario(projectId, new SetActiveScenarioRequest(scenarioId)));
+            _server.ExecuteAndCalculate(scope => scope.Resolve<ICalculationDomainService>().InvokeCalculation(projectId, ScheduledCalculationType.CashFlow, new[] { scenarioId }));
+
+            var dailyResults = _server.Read(scope => scope.Resolve<ICashFlowResultsRepository>().GetForRead(projectId)).DailyResults;
+
+            Assert.Equal(1000m, dailyResults.Sum(d => d.TotalCost));
+            Assert.Equal(1000m, dailyResults.Sum(d => d.TotalIncome));
         }
 
         [Fact]

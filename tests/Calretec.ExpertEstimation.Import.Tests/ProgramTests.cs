@@ -1,8 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.ServiceModel;
 using System.Text;
+using Calretec.ExpertEstimation.Dtos.CostSchedules.Query;
 using Calretec.ExpertEstimation.Enums.Import;
+using Calretec.ExpertEstimation.WebServices;
+using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Requests;
+using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Responses;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Import.Tests
@@ -49,6 +55,49 @@ namespace Calretec.ExpertEstimation.Import.Tests
             Assert.Contains("Carbon analysis", _errors.ToString());
         }
 
+        [Fact]
+        public void ImportedProjectArrivesOnTheServer()
+        {
+            using var server = new ServerProcess();
+            Assert.True(server.WaitForOutput("Press Q to exit"), server.Output);
+            var output = new StringWriter();
+            var originalOutput = Console.Out;
+            Console.SetOut(output);
+            int code;
+            try
+            {
+                // Guid.Empty is the server's root folder; the carbon warning is ignored.
+                code = Program.Main(new[] { WriteLegacyProject("Job"), Guid.Empty.ToString(), ServerProcess.BaseAddress, "True" });
+            }
+            finally
+            {
+                Console.SetOut(originalOutput);
+            }
+
+            Assert.True(code == 0, _errors.ToString() + server.Output);
+            var projectId = Guid.Parse(output.ToString().Split('\n')[0].Trim());
+            var projects = Call<IProjectManagementQueryService, GetProjectsResponse>("ProjectManagementQuery", TransferMode.Buffered,
+                s => s.GetProjects(new GetProjectsRequest()));
+            Assert.Contains(projects.ProjectMetadata, p => p.Id == projectId && p.Name == "Bridge");
+            var items = Call<IDirectCostScheduleQueryService, GetScheduleItemCountForProjectResponse>("DirectCostScheduleQuery", TransferMode.Streamed,
+                s => s.GetScheduleItemCountForProject(new GetScheduleItemCountForProjectRequest { ProjectId = projectId }));
+            Assert.Equal(1, items.ScheduleItemCount);
+        }
+
+        private static TResponse Call<TService, TResponse>(string name, TransferMode mode, Func<TService, TResponse> call)
+        {
+            var factory = new ChannelFactory<TService>(BindingFactory.Create(mode), new EndpointAddress(ServerProcess.BaseAddress + name));
+            ProtoOperationFormatting.Apply(factory.Endpoint);
+            try
+            {
+                return call(factory.CreateChannel());
+            }
+            finally
+            {
+                factory.Abort();
+            }
+        }
+
         /// <summary>
         /// The six tables beside Job.EE3: twelve settings rows, one labour resource with a carbon
         /// value (the carbon analysis feature), one schedule item and one cost code.
@@ -56,12 +105,14 @@ namespace Calretec.ExpertEstimation.Import.Tests
         private string WriteLegacyProject(string name)
         {
             var root = Path.Combine(_dir, name);
-            WriteTable(root + ".EE3", new[] { ("TEN_TITLE", 'C', 20, 0), ("OPEN_MSG", 'M', 10, 0) },
-                Enumerable.Repeat(new[] { "Bridge", "" }, 12).ToArray());
-            WriteTable(root + "RS3.RES", new[] { ("RES_TYPE", 'C', 1, 0), ("RES_NAME", 'C', 20, 0), ("CARBON_CR", 'N', 10, 2), ("RES_CALC", 'M', 10, 0) },
-                new[] { "L", "Carpenter", "1.50", "" },
-                new[] { "M", "Timber", "0.00", "" });
-            WriteTable(root + "SC3.SCH", new[] { ("LINE_NO", 'C', 10, 0), ("DESCRIPT", 'M', 10, 0) }, new[] { "1", "" });
+            WriteTable(root + ".EE3", new[] { ("TEN_TITLE", 'C', 20, 0), ("OPEN_MSG", 'M', 10, 0), ("CURRENCY", 'C', 3, 0) },
+                Enumerable.Repeat(new[] { "Bridge", "", "AUD" }, 12).ToArray());
+            WriteTable(root + "RS3.RES", new[] { ("RES_TYPE", 'C', 1, 0), ("RES_NAME", 'C', 20, 0), ("CARBON_CR", 'N', 10, 2), ("RES_CALC", 'M', 10, 0),
+                    ("RES_UNIT", 'C', 5, 0), ("SORT2", 'C', 5, 0), ("SORT_CODE", 'C', 5, 0), ("CURRENCY", 'C', 3, 0) },
+                new[] { "L", "Carpenter", "1.50", "", "hr", "", "", "AUD" },
+                new[] { "M", "Timber", "0.00", "", "m3", "", "", "AUD" });
+            WriteTable(root + "SC3.SCH", new[] { ("LINE_NO", 'C', 10, 0), ("DESCRIPT", 'M', 10, 0), ("ITEM_NO", 'C', 5, 0), ("UNIT", 'C', 5, 0), ("UNIQUE_ID", 'C', 5, 0) },
+                new[] { "1", "", "1.1", "m2", "A1" });
             WriteTable(root + "CF3.ACT", new[] { ("ACT_NAME", 'C', 20, 0), ("ACTIVITY", 'M', 10, 0) });
             WriteTable(root + "CC3.CDE", new[] { ("C_CODE", 'C', 10, 0), ("C_DESC", 'M', 10, 0) }, new[] { "100", "" });
             WriteTable(root + "CM3.CMP", new[] { ("CMP_TYPE", 'N', 2, 0), ("CMP_DATA", 'M', 10, 0) });

@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Client.Commands
 
         protected override IEnumerable<IResult> ExecuteCoroutine()
         {
-            Execute.OnUIThread(() => Application.Current?.MainWindow?.Close());
+            Caliburn.Micro.Execute.OnUIThread(() => Application.Current?.MainWindow?.Close());
             yield break;
         }
     }

@@ -5,8 +5,7 @@ using Calretec.ExpertEstimation.Attributes;
 namespace Calretec.ExpertEstimation.Enums
 {
     /// <summary>
-    /// Bits start at 1, so there is no zero member; default(CalculateResourceSellRateMode) matches
-    /// no named value.
+    /// Bits start at 1; None (0) is default(CalculateResourceSellRateMode), no mode set.
     /// </summary>
     [Flags]
     public enum CalculateResourceSellRateMode
@@ -22,6 +21,11 @@ namespace Calretec.ExpertEstimation.Enums
         /// </summary>
         [Description("Sell rates on resources represent the complete markup applied to the project")]
         [IgnoreMember]
-        ExclusivelySellRatesOnResources = 1 << 2
+        ExclusivelySellRatesOnResources = 1 << 2,
+
+        /// <summary>
+        /// No mode set (older exports); a project always has one of the modes above.
+        /// </summary>
+        None = 0
     };
 }

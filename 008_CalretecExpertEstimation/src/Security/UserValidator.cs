@@ -25,6 +25,13 @@ namespace Calretec.ExpertEstimation.Security
             // Select the logon type. Local logon ( without domain ) is Interactive, otherwise use network type.
             int sLogonType = domainName.Equals(Environment.MachineName, StringComparison.OrdinalIgnoreCase) ? LOGON32_LOGON_INTERACTIVE : LOGON32_LOGON_NETWORK;
 
+            // LogonUser (advapi32) exists only on Windows; elsewhere no Windows sign-in can succeed,
+            // so the logon fails as a refused one does.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                return null;
+            }
+
             // Stays zero if LogonUser fails, so the finally block closes nothing in that case.
             IntPtr newToken = IntPtr.Zero;
 

@@ -17,6 +17,8 @@ namespace Calretec.ExpertEstimation.Serialization
             TypeString = type.AssemblyQualifiedName;
         }
 
+        // The constructor JSON stores (exports, documents) are read back through.
+        [Newtonsoft.Json.JsonConstructor]
         public SerializableType(string typeString)
         {
             TypeString = typeString;

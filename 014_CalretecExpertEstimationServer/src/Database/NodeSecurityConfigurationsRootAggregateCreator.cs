@@ -8,7 +8,7 @@ using Calretec.ExpertEstimation.Server.WindowsService;
 
 namespace Calretec.ExpertEstimation.Server.Database
 {
-    public class NodeSecurityConfigurationsRootAggregateCreator : Domain.Interfaces.IStartWhenAppStarts
+    public class NodeSecurityConfigurationsRootAggregateCreator : Domain.Interfaces.IStartWhenAppStarts, Infrastructure.ImportExportActions.IStartOnImport
     {
         public StartOrder Order => StartOrder.RepositoriesCreated;
 

@@ -7,7 +7,7 @@ using Calretec.ExpertEstimation.Server.WindowsService;
 
 namespace Calretec.ExpertEstimation.Server.Database
 {
-    public class ProjectScheduleRootAggregateCreator : Domain.Interfaces.IStartWhenAppStarts
+    public class ProjectScheduleRootAggregateCreator : Domain.Interfaces.IStartWhenAppStarts, Infrastructure.ImportExportActions.IStartOnImport
     {
         /// <summary>
         /// Runs once repositories exist, ahead of loaders that read the schedule.

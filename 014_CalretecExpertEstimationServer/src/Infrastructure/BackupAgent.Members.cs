@@ -20,7 +20,7 @@ using Calretec.ExpertEstimation.Domain.Interfaces;
 
 namespace Calretec.ExpertEstimation.Server.Infrastructure
 {
-    partial class BackupAgent : IStartWhenAppStarts
+    partial class BackupAgent : IStartWhenAppStarts, IHandle<Domain.Facts.Project.ProjectModifiedDateChanged>
     {
         private readonly IConnectedClientManager _connectedClientManager;
     }

@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.Currencies;
 using Calretec.ExpertEstimation.ClipboardModel;
 
 namespace Calretec.ExpertEstimation.Client.Features.CopyPaste
@@ -8,7 +9,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste
     /// </summary>
     public class ProjectCurrencyResolutionDto
     {
-        public ResourceCurrencyClipboardModel ExistingCurrency { get; set; }
+        public ProjectCurrencyDataModel ExistingCurrency { get; set; }
 
         public ResourceCurrencyClipboardModel ResolvedCurrency { get; set; }
     }

@@ -84,7 +84,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste
         {
             _results.Add(new ResourcePasteRequestDto()
             {
-                NameConflictResolution = ResourceNameConflictResolution.NewName,
+                NameConflictResolution = ResourceNameConflictResolution.Rename,
                 Resource = _currentResource
             });
 

@@ -9,6 +9,6 @@ namespace Calretec.ExpertEstimation.Client.Features.DataRelay
     /// </summary>
     public interface IAllDataRelayConflictExtractor
     {
-        DataRelayConflictResolutionDecisions GetAllConflicts(ConflictResolutionDecisionsMapper.DefaultConflictResolutionDecisions defaultDecisions, DataRelayCostScheduleClipboardModel clipboardModel);
+        DataRelayConflictResolutionDecisions GetAllConflicts(CopyPaste.ConflictResolutionDecisionsMapper.DefaultConflictResolutionDecisions defaultDecisions, DataRelayCostScheduleClipboardModel clipboardModel);
     }
 }

@@ -13,7 +13,4 @@ public enum ConflictResolution
 
     [EnumMember]
     KeepBoth,
-
-    [EnumMember]
-    Overwrite,
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
@@ -23,7 +24,7 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure.ImportExportActions
             using (var scope = IoC.Container.BeginLifetimeScope())
             {
                 var exporter = scope.Resolve<ChatExportService.Factory>().Invoke(
-                    $@"{FolderPaths.AncillaryDatabase}\ChatData.db",
+                    Path.Combine(FolderPaths.AncillaryDatabase, "ChatData.db"),
                     FolderPaths.Exports,
                     archiveFolder
                 );

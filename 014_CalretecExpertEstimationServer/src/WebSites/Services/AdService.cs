@@ -1,3 +1,4 @@
+using System;
 using System.DirectoryServices.AccountManagement;
 using System.Linq;
 using System.Security.Principal;
@@ -50,6 +51,13 @@ namespace Calretec.ExpertEstimation.Server.WebSites.Services
             if (isInRole)
             {
                 return new UserInGroupResponse(DetectGroupMembershipResult.Success);
+            }
+
+            // The local and domain account stores (System.DirectoryServices.AccountManagement)
+            // exist only on Windows; elsewhere there is no group to look the user up in.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                return new UserInGroupResponse(DetectGroupMembershipResult.NotInGroup);
             }
 
             // Failures from the SID lookup, such as a domain server being down, are passed on as

@@ -92,7 +92,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.Metrics
                 ExistingDescription = conflict.ExistingDescription,
                 ExistingMaximum = conflict.ExistingMaximum,
                 ExistingMinimum = conflict.ExistingMinimum,
-                Resolution = Dtos.Metrics.ConflictResolution.Overwrite
+                Resolution = Dtos.Metrics.ConflictResolution.KeepBoth
             };
         }
     }

@@ -2,6 +2,7 @@
 
 using System;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
 using Calretec.ExpertEstimation.Enums;
 
 namespace Calretec.ExpertEstimation.Client.Infrastructure.Actions.GoToDefinition

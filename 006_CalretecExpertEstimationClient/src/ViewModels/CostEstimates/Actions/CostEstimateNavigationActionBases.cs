@@ -9,6 +9,7 @@ using Calretec.ExpertEstimation.Client.ViewActivators.Resources;
 using Calretec.ExpertEstimation.Client.Views;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.CostEstimate;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.Security;
@@ -122,18 +123,30 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
                     yield return reason;
                 }
 
-                var request = new MoveToAdjacentCostEstimateClientRequest(LockScope, MoveToNext, execute: false);
-                _clientEventBroker.PublishClientRequest(request, false);
-                if (!request.CanMove)
+                if (!HasAdjacentCostEstimate())
                 {
                     yield return MoveToNext ? "There is no next cost estimate." : "There is no previous cost estimate.";
                 }
             }
         }
 
+        private bool HasAdjacentCostEstimate()
+        {
+            if (MoveToNext)
+            {
+                var hasNext = new HasNextCostEstimateClientRequest(LockScope);
+                _clientEventBroker.PublishClientRequest(hasNext, false);
+                return hasNext.HasNext;
+            }
+
+            var hasPrevious = new HasPreviousCostEstimateClientRequest(LockScope);
+            _clientEventBroker.PublishClientRequest(hasPrevious, false);
+            return hasPrevious.HasPrevious;
+        }
+
         public override void OnExecute()
         {
-            _clientEventBroker.PublishClientRequest(new MoveToAdjacentCostEstimateClientRequest(LockScope, MoveToNext, execute: true), false);
+            _clientEventBroker.PublishClientRequest(new MoveToAdjacentCostEstimateClientRequest(LockScope, MoveToNext));
         }
     }
 

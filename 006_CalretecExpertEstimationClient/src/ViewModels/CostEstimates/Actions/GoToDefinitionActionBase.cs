@@ -36,8 +36,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
             _goToDefinitionViewModelFactory = goToDefinitionViewModelFactory;
         }
 
-        public override bool CanExecuteWhenItemIsReadOnly => true;
-
         private ReferencedDefineDataModel[] ReferencedDefines => _selectedLines
             .SelectMany(l => l.ReferencedDefines.Values)
             .Where(d => d != null && _navigationStrategies.Any(s => s.DefineType == d.Scope && s.CanOpenView))

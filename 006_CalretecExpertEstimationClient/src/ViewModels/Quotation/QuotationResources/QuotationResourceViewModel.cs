@@ -1,6 +1,7 @@
 using System;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.QuotationComparison;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Quotation.QuotationResources
 {
@@ -8,7 +9,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Quotation.QuotationResourc
     /// One resource line of a quotation comparison's resources grid, starting from the line's
     /// data model; the grid edits its resource and quoted quantity.
     /// </summary>
-    public class QuotationResourceViewModel : PropertyChangedBaseEx, IQuotationResourceViewModel
+    public class QuotationResourceViewModel : ValidatedModelBase, IQuotationResourceViewModel
     {
         public QuotationResourceViewModel(QuotationComparisonResourceDataModel model)
         {

@@ -46,7 +46,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.EstimatedCosts
 
             // In None mode the overhead schedule is ignored and the overhead base is 0. Escalation
             // and anticipated overhead amounts are still added on top.
-            decimal outputOverheadTotal = resourceSellRateMode == CalculateResourceSellRateMode.IgnoreSellRates
+            decimal outputOverheadTotal = resourceSellRateMode == CalculateResourceSellRateMode.None
                                               ? 0
                                               : overheadCostScheduleTotal ?? 0;
             decimal overheadEscalationTotal = overheadEscalation.Any() ? outputOverheadTotal + overheadEscalation.Sum(de => de.Value ?? 0) : outputOverheadTotal;
@@ -134,17 +134,17 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.EstimatedCosts
                 // When the sell-rate mode is None, the per-folder totals without sell rates and
                 // all overhead folder totals are null for every category instead of being
                 // calculated. Only the direct totals with sell rates are computed in every mode.
-                resourceTypeEstimatedCost.ResourceFolderDirectTotalsWithoutSellRates = resourceSellRateMode != CalculateResourceSellRateMode.IgnoreSellRates
+                resourceTypeEstimatedCost.ResourceFolderDirectTotalsWithoutSellRates = resourceSellRateMode != CalculateResourceSellRateMode.None
                                                                                            ? resourceUsageCalculator.TotalWithoutSellRatesPerCategory(
                                                                                                typeCategoryIds, directResourceUsage!, resourceSellRateMode)
                                                                                            : typeCategoryIds.ToDictionaryWithCapacity(k => k, _ => (decimal?)null);
 
-                resourceTypeEstimatedCost.ResourceFolderOverheadTotalsWithSellRates = resourceSellRateMode != CalculateResourceSellRateMode.IgnoreSellRates
+                resourceTypeEstimatedCost.ResourceFolderOverheadTotalsWithSellRates = resourceSellRateMode != CalculateResourceSellRateMode.None
                                                                                           ? resourceUsageCalculator.TotalWithSellRatesPerCategory(
                                                                                               typeCategoryIds, overheadResourceUsage!, resourceSellRateMode)
                                                                                           : typeCategoryIds.ToDictionaryWithCapacity(k => k, _ => (decimal?)null);
 
-                resourceTypeEstimatedCost.ResourceFolderOverheadTotalsWithoutSellRates = resourceSellRateMode != CalculateResourceSellRateMode.IgnoreSellRates
+                resourceTypeEstimatedCost.ResourceFolderOverheadTotalsWithoutSellRates = resourceSellRateMode != CalculateResourceSellRateMode.None
                                                                                             ? resourceUsageCalculator.TotalWithoutSellRatesPerCategory(
                                                                                                 typeCategoryIds, overheadResourceUsage!, resourceSellRateMode)
                                                                                             : typeCategoryIds.ToDictionaryWithCapacity(k => k, _ => (decimal?)null);

@@ -346,7 +346,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
         private bool ScheduleItemIsRateOnlyOrEquivalent(IDirectCostScheduleItem costScheduleItem, IMatrixItemCalculationResult matrixItemResult)
         {
             return costScheduleItem.ItemType == CostScheduleItemType.RateOnly ||
-                   (costScheduleItem.ItemType == CostScheduleItemType.RateOnly && !matrixItemResult.CalculatedRate.HasValue);
+                   (costScheduleItem.ItemType == CostScheduleItemType.Contributing && !matrixItemResult.CalculatedRate.HasValue);
         }
 
         /// <summary>

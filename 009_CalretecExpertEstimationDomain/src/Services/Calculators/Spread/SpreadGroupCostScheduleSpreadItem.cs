@@ -43,18 +43,18 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
                 throw new ArgumentNullException(nameof(groupedItems));
             }
 
-            // Only lines that are in the project, included, of non-zero quantity and nominated as
-            // cost take part in the group. An input with none of these gives an empty schedule,
+            // Only lines that are in the project, included, of non-zero quantity and not nominated
+            // take part in the group. An input with none of these gives an empty schedule,
             // and all totals become zero or empty.
             GroupCostSchedule = groupedItems
                 .Where(item => !item.DirectCostSpreadItem.ExcludedFromProject
                                && item.DirectCostSpreadItem.IsIncluded
                                && !item.DirectCostSpreadItem.Quantity.IsZero()
-                               && item.DirectCostSpreadItem.NominationType == NominationType.Rate)
+                               && item.DirectCostSpreadItem.NominationType == NominationType.None)
                 .ToArray();
 
             // The first item is taken from all grouped items, not only the included ones, so a
-            // line that is excluded, has zero quantity or is not a cost nomination can still
+            // line that is excluded, has zero quantity or is nominated can still
             // decide the group's pool flags and user column values. It is ordered by line number
             // so the choice does not depend on input order.
             _firstItem = groupedItems.Any()

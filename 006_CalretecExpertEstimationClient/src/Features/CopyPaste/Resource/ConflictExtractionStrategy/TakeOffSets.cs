@@ -126,7 +126,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.Resource.ConflictE
                 ExistingName = conflict.ExistingItemName,
                 ExistingReferenceName = conflict.ExistingItemReference,
                 ExistingDescription = conflict.ExistingDescription,
-                Resolution = ConflictResolution.Overwrite,
+                Resolution = ConflictResolution.KeepBoth,
                 ExistingTemplateDifferences = conflict.ExistingTemplateDifferences,
                 NewTemplateDifferences = conflict.NewTemplateDifferences
             };

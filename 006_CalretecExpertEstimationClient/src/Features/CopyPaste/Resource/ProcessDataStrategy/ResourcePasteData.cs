@@ -43,7 +43,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.Resource.ProcessDa
                 results.Resources.Add(new ResourcePasteRequestDto
                 {
                     Resource = resource.Value,
-                    NameConflictResolution = ResourceNameConflictResolution.AddWithNewId
+                    NameConflictResolution = ResourceNameConflictResolution.Rename
                 });
             });
             // The flag is collected across the loop so that at most one warning is shown per
@@ -53,7 +53,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.Resource.ProcessDa
             AdjustableResources(decisions).ForEach(kvp =>
             {
                 // This only counts when the default decision is KeepPasted.
-                if (GetResourceResolution(kvp.Value, decisions.DefaultResourceDecision) == ResourceNameConflictResolution.AddWithNewId &&
+                if (GetResourceResolution(kvp.Value, decisions.DefaultResourceDecision) == ResourceNameConflictResolution.Rename &&
                     decisions.DefaultResourceDecision == ResourceResolutionDecision.KeepPasted) {
                     raiseFlag = true;
                 }
@@ -93,11 +93,11 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.Resource.ProcessDa
             // A resource locked by a quote is never replaced, whatever was decided.
             if (value.ResourceConflict.IsLockedByQuote)
             {
-                return ResourceNameConflictResolution.AddWithNewId;
+                return ResourceNameConflictResolution.Rename;
             }
             // Only an effective KeepPasted replaces. Every other decision adds a copy with a new
             // id.
-            return (value.Resolution ?? defaultResourceDecision) == ResourceResolutionDecision.KeepPasted ? ResourceNameConflictResolution.Replace : ResourceNameConflictResolution.AddWithNewId;
+            return (value.Resolution ?? defaultResourceDecision) == ResourceResolutionDecision.KeepPasted ? ResourceNameConflictResolution.Overwrite : ResourceNameConflictResolution.Rename;
         }
     }
 }

@@ -105,7 +105,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.Resource.ProcessDa
             allReferenceNames.Add(newReference);
             takeOffs.Add(new TakeOffSetPasteRequest { 
                 TakeOffSet = model, 
-                Resolution = ConflictResolution.AddWithNewReferenceAndName,
+                Resolution = ConflictResolution.KeepBoth,
                 PastedName = existingName,
                 PastedReference = existingReference
             });

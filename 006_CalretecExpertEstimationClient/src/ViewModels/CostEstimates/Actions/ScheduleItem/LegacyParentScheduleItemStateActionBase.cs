@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
                 // The "already in state" reason is dropped, so the action stays enabled when the
                 // parent already has the target state. OnExecute then closes the estimate instead
                 // of failing.
-                foreach (var reason in base.CanExecuteFailedReasons.Where(r => r != Resources.ScheduleItemAlreadyInState))
+                foreach (var reason in base.CanExecuteFailedReasons.Where(r => r != Properties.Resources.ScheduleItemAlreadyInState))
                 {
                     yield return reason;
                 }

@@ -67,7 +67,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
 
                 if (CurrentParentState == StateToChangeTo)
                 {
-                    yield return Resources.ScheduleItemAlreadyInState;
+                    yield return Properties.Resources.ScheduleItemAlreadyInState;
                 }
             }
         }

@@ -11,11 +11,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 public class SpreadAllocationHelpers : ISpreadAllocationHelpers
 {
     /// <summary>
-    /// Only included unit lines with a nonzero allocated percentage can have allocations
+    /// Only included contributing lines with a nonzero allocated percentage can have allocations
     /// configured.
     /// </summary>
     public bool ItemCanHaveAllocationsConfigured(IScheduleItemForSpreadCalculations item)
-        => item.TotalPercentageAllocated.IsNotNullOrZero() && item.IsIncluded && item.ItemType == CostScheduleItemType.RateOnly;
+        => item.TotalPercentageAllocated.IsNotNullOrZero() && item.IsIncluded && item.ItemType == CostScheduleItemType.Contributing;
 
     /// <summary>
     /// Valid when there is at least one allocation, every target exists among the direct items, and
@@ -28,7 +28,7 @@ public class SpreadAllocationHelpers : ISpreadAllocationHelpers
 
     /// <summary>
     /// An eligible target received the pool, is outside spread groups, is not excluded, is a root,
-    /// is not hidden, is normal or a contributing formula, is a unit line, is not nominated and has
+    /// is not hidden, is normal or a contributing formula, is a contributing line, is not nominated and has
     /// no locked sell rate.
     /// </summary>
     public bool IsValidToBeAllocatedTo(IDirectScheduleItemForSpreadCalculations item, IEnumerable<Guid> directItemIdsInSpreadGroups, Func<IDirectScheduleItemForSpreadCalculations, bool> receivedSpreadPool)
@@ -38,7 +38,7 @@ public class SpreadAllocationHelpers : ISpreadAllocationHelpers
            item.IsRoot &&
            !item.IsHidden &&
            (item.Mode == CostScheduleItemMode.Standard || item.IsContributingFormula) &&
-           item.ItemType == CostScheduleItemType.RateOnly && item.NominationType == NominationType.None && !item.LockedSellRate.HasValue;
+           item.ItemType == CostScheduleItemType.Contributing && item.NominationType == NominationType.None && !item.LockedSellRate.HasValue;
 
     /// <summary>
     /// Beyond being configurable, the item must also be a root to have allocations actually

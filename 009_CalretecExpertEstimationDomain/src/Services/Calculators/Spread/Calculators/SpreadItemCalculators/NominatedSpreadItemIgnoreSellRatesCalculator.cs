@@ -67,19 +67,19 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 
     /// <summary>
     /// Marks the result as nominated before allocating. For a calculation type other than
-    /// MonetarySpread or RateOnly, no value is allocated, but HasNomination is still set.
+    /// ResourceTypeContent or ItemValue, no value is allocated, but HasNomination is still set.
     /// </summary>
     private void AllocateValueFromNomination(ISpreadItemCalculatorContext itemContext,
       ISpreadCalculatorContext context)
     {
       itemContext.SpreadResult.HasNomination = true;
-      // A monetary spread splits the nomination by resource type, while rate-only splits it by the
-      // item's own value.
-      if (context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ItemValue)
+      // Resource type content splits the nomination by resource type, while item value splits it by
+      // the item's own value.
+      if (context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ResourceTypeContent)
       {
         _spreadNominationCalculator.AllocateNominationBasedOnResourceTypes(context, itemContext);
       }
-      else if(context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ResourceTypeContent)
+      else if(context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ItemValue)
       {
         _spreadNominationCalculator.AllocateNominationBasedOnItemValue(context, itemContext);
       }

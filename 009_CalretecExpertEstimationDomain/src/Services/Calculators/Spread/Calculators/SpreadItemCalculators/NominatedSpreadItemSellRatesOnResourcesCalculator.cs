@@ -90,11 +90,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
       ISpreadCalculatorContext context)
     {
       itemContext.SpreadResult.HasNomination = true;
-      if (context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ItemValue)
+      if (context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ResourceTypeContent)
       {
         _spreadNominationCalculator.AllocateNominationBasedOnResourceTypes(context, itemContext);
       }
-      else if(context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ResourceTypeContent)
+      else if(context.SpreadCalculatorSettings.SpreadCalculationType == SpreadCalculationType.ItemValue)
       {
         _spreadNominationCalculator.AllocateNominationBasedOnItemValue(context, itemContext);
       }

@@ -27,9 +27,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
     }
 
     /// <summary>
-    /// Selected for the ProvisionalSumItems step with the PreOnlyBySellRates mode.
+    /// Selected for the ProvisionalSumItems step in either sell rate mode the spread accepts.
     /// </summary>
     public override SpreadItemCalculationStep CalculationStep => SpreadItemCalculationStep.ProvisionalSumItems;
-    public override CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.ExclusivelySellRatesOnResources;
+    public override CalculateResourceSellRateMode SellRateMode => CalculateResourceSellRateMode.IgnoreSellRates | CalculateResourceSellRateMode.SellRatesOnResources;
   }
 }

@@ -45,10 +45,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             {
                 throw new Exceptions.ExpertEstimationException("Wrong Item Context type in GetType");
             }
-            // An item with override margin applied to all item types is excluded from margin
+            // An item with override margin applied to the item itself is excluded from margin
             // spread even when its ReceivesMarginSpread flag is set.
             var excludeForOverrideMarginItem = directCostSpreadItemCalculatorContext.DirectCostSpreadItem.MarginType == MarginType.OverrideMargin &&
-                                               directCostSpreadItemCalculatorContext.DirectCostSpreadItem.ApplyToItemType == ApplyMarginToItemType.Project;
+                                               directCostSpreadItemCalculatorContext.DirectCostSpreadItem.ApplyToItemType == ApplyMarginToItemType.Item;
 
             // Either condition alone is enough to remove the item from the total excluded from
             // margin spread.
@@ -81,7 +81,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
                 throw new Exceptions.ExpertEstimationException("Wrong Item Context type in GetType");
             }
             var excludeForOverrideMarginItem = directCostSpreadItemCalculatorContext.DirectCostSpreadItem.MarginType == MarginType.OverrideMargin &&
-                                               directCostSpreadItemCalculatorContext.DirectCostSpreadItem.ApplyToItemType == ApplyMarginToItemType.Project;
+                                               directCostSpreadItemCalculatorContext.DirectCostSpreadItem.ApplyToItemType == ApplyMarginToItemType.Item;
 
             if (!(itemContext.SpreadItem.ReceivesMarginSpread) || excludeForOverrideMarginItem)
             {
