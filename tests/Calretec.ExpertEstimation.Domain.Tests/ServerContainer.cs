@@ -27,6 +27,7 @@ namespace Calretec.ExpertEstimation.Domain.Tests
     {
         private readonly object _lock = new object();
         private int _pendingChains;
+        private DateTime _lastActivity;
 
         public ServerContainer()
         {
@@ -68,17 +69,26 @@ namespace Calretec.ExpertEstimation.Domain.Tests
         /// </summary>
         public T ExecuteAndCalculate<T>(Func<ILifetimeScope, T> work)
         {
+            WaitUntilCalculated();
             var result = Execute(work);
+            WaitUntilCalculated();
+            return result;
+        }
+
+        // Calculated: no chain is pending and the scheduler has been quiet for half a second (a
+        // late ProjectCalculated of an earlier chain must not end the wait for a newer one).
+        private void WaitUntilCalculated()
+        {
             lock (_lock)
             {
                 var deadline = DateTime.UtcNow.AddSeconds(60);
-                while (_pendingChains > 0)
+                while (_pendingChains > 0 || DateTime.UtcNow - _lastActivity < TimeSpan.FromMilliseconds(500))
                 {
-                    if (!Monitor.Wait(_lock, deadline - DateTime.UtcNow > TimeSpan.Zero ? deadline - DateTime.UtcNow : TimeSpan.Zero))
+                    if (DateTime.UtcNow > deadline)
                         throw new TimeoutException("the project was not calculated in time");
+                    Monitor.Wait(_lock, TimeSpan.FromMilliseconds(100));
                 }
             }
-            return result;
         }
 
         public T Read<T>(Func<ILifetimeScope, T> read)
@@ -103,8 +113,12 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             public void Schedule(Guid projectId, IDictionary<ScheduledCalculationType, ICalculationContext> calculationTypes, Guid unitOfWorkId)
             {
                 // A command's schedule starts a chain; the stages' own schedules continue it.
-                if (!calculationTypes.ContainsKey(ScheduledCalculationType.UndefinedCalculator))
-                    lock (_server._lock) _server._pendingChains = 1;
+                lock (_server._lock)
+                {
+                    _server._lastActivity = DateTime.UtcNow;
+                    if (!calculationTypes.ContainsKey(ScheduledCalculationType.UndefinedCalculator))
+                        _server._pendingChains = 1;
+                }
                 _scheduler.Schedule(projectId, calculationTypes, unitOfWorkId);
             }
 
@@ -122,6 +136,7 @@ namespace Calretec.ExpertEstimation.Domain.Tests
                 lock (_server._lock)
                 {
                     _server._pendingChains = 0;
+                    _server._lastActivity = DateTime.UtcNow;
                     Monitor.PulseAll(_server._lock);
                 }
             }

@@ -60,6 +60,8 @@ namespace Calretec.ExpertEstimation.Server.Tests
                 RedirectStandardOutput = true,
             };
             startInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
+            // Mono's WCF holds a pool thread per listening host and Mono grows the pool slowly.
+            startInfo.EnvironmentVariables["MONO_THREADS_PER_CPU"] = "50";
             _process = Process.Start(startInfo);
             _process.OutputDataReceived += (_, e) => { lock (_output) _output.AppendLine(e.Data); };
             _process.BeginOutputReadLine();

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Http;
 using System.ServiceModel;
 using Calretec.ExpertEstimation.Serialization;
 using Calretec.ExpertEstimation.WebServices;
@@ -13,11 +11,12 @@ using Xunit;
 
 namespace Calretec.ExpertEstimation.Server.Tests
 {
+    [Collection("Server ports")]
     public class ServerTests
     {
         private const string BaseAddress = "net.tcp://localhost:5001/";
 
-        private static TResponse Call<TService, TResponse>(string name, Func<TService, TResponse> call)
+        internal static TResponse Call<TService, TResponse>(string name, Func<TService, TResponse> call)
         {
             ClientProtobufInit.Init();
             var binding = BindingFactory.Create(TransferMode.Buffered);
@@ -55,20 +54,6 @@ namespace Calretec.ExpertEstimation.Server.Tests
             var projects = Call<IProjectManagementQueryService, GetProjectsResponse>("ProjectManagementQuery",
                 s => s.GetProjects(new GetProjectsRequest()));
             Assert.Contains(projects.ProjectMetadata, p => p.Id == created.ProjectId && p.Name == "Bridge");
-        }
-
-        [Fact]
-        public void The_web_api_refuses_a_project_list_request_without_an_api_key()
-        {
-            using var server = new ServerProcess();
-            server.Start("--script");
-            Assert.True(server.WaitForOutput("Press Q to exit"), server.Output);
-
-            using var client = new HttpClient();
-            var response = client.GetAsync("http://localhost:1234/apiv2/projects").Result;
-
-            Assert.Equal(HttpStatusCode.Unauthorized, response.StatusCode);
-            Assert.Contains("Access denied", response.Content.ReadAsStringAsync().Result);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste.CarbonFactors;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste.CarbonProfiles;
@@ -70,6 +71,17 @@ namespace Calretec.ExpertEstimation.Client.Modules
 
         private void LoadCopyPasteFeatures(ContainerBuilder builder)
         {
+            // The conflict extractors and paste data processors each processor and aggregator runs
+            // in ProcessOrder are found by scan and resolved through their interfaces
+            // (IEnumerable<I...ConflictExtractor>, IEnumerable<IProcess...PasteData>). A class derived
+            // from another concrete strategy is registered only under the interfaces it adds, so the
+            // base strategy does not run twice.
+            builder.RegisterAssemblyTypes(typeof(FeaturesModule).Assembly)
+                .Where(t => t is { IsAbstract: false } && t.IsAssignableTo<IHaveAProcessOrder>())
+                .As(t => t.BaseType is { IsAbstract: false } baseType
+                    ? t.GetInterfaces().Except(baseType.GetInterfaces())
+                    : t.GetInterfaces())
+                .InstancePerDependency();
             builder.RegisterType<ResourceTemplateConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<ResourceConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<TakeOffSetConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();

@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
     /// Base of the client's screens: a Caliburn screen that belongs to a lock scope, talks to the
     /// client event broker and says when it is ready, read-only or valid.
     /// </summary>
-    public abstract class ViewModel : Screen, IHaveLockScope, IAmAViewModel, IHandle
+    public abstract class ViewModel : Screen, IHaveLockScope, IAmAViewModel, IHandle, IHandle<UsabilityUpdatedClientMessage>
     {
         private bool _isReady;
         private bool _isReadOnly;
@@ -90,6 +90,48 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
         public virtual IEnumerable<IResult> GetCloseRoutine()
         {
             yield break;
+        }
+
+        private bool _isOffline;
+
+        /// <summary>
+        /// True while the connection to the server is lost; GoOnline clears it.
+        /// </summary>
+        public bool IsOffline
+        {
+            get => _isOffline;
+            set
+            {
+                if (_isOffline == value) return;
+                _isOffline = value;
+                NotifyOfPropertyChange();
+            }
+        }
+
+        /// <summary>
+        /// Run when the connection to the server is back: the screen reloads or re-locks what it
+        /// needs and says whether that worked.
+        /// </summary>
+        public virtual Calretec.ExpertEstimation.ClientInfrastructure.Results.OnlineResult GoOnline()
+        {
+            IsOffline = false;
+            return Calretec.ExpertEstimation.ClientInfrastructure.Results.OnlineResult.Success;
+        }
+
+        /// <summary>
+        /// Loads the screen's data into its view model.
+        /// </summary>
+        public virtual void PopulateData()
+        {
+        }
+
+        /// <summary>
+        /// The project's edition, feature usage or lock changed; screens whose content depends on
+        /// them override this. The read-only state is read again.
+        /// </summary>
+        public virtual void Handle(UsabilityUpdatedClientMessage message)
+        {
+            NotifyOfPropertyChange(nameof(IsReadOnly));
         }
 
         /// <summary>

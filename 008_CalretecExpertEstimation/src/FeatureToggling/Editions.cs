@@ -32,6 +32,10 @@ namespace Calretec.ExpertEstimation.FeatureToggling
         GigaTon = 1 << 11,
         QTO = 1 << 12,
         ExpertEstimationLibrary = 1 << 13,
-        MICET = 1 << 14
+        MICET = 1 << 14,
+        /// <summary>
+        /// Any edition: the same set as All.
+        /// </summary>
+        Any = All
     }
 }

@@ -15,6 +15,13 @@ namespace Calretec.ExpertEstimation.FeatureToggling
     {
         private readonly Editions _edition;
 
+        /// <summary>
+        /// Without an edition the target is available in all editions.
+        /// </summary>
+        public SupportedInEditionsAttribute() : this(Editions.All)
+        {
+        }
+
         public SupportedInEditionsAttribute(Editions edition)
         {
             _edition = edition;

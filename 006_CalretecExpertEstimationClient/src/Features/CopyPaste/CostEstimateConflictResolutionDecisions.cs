@@ -84,6 +84,11 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste
         /// </summary>
         public int AppendOrReplaceConflictCount { get; set; }
 
+        /// <summary>
+        /// Whether those schedule items' pasted cost estimates are added to or replace the existing ones.
+        /// </summary>
+        public AppendOrReplaceScheduleResolutionDecision AppendOrReplaceScheduleDecision { get; set; }
+
         public int MICETMatrixDefineConflictCount => ConflictedCostEstimateMatrixDefines.Count;
         public int MatrixDefineConflictCount => MatrixCollectionOfTemplateDepedencyTree.Keys.Sum(m => m.ConflictingDefines.Count);
         public int MatrixTemplateConflictCount => MatrixCollectionOfTemplateDepedencyTree.Values.Sum(t => t.Values.Count(d => d.HasConflicts));
@@ -118,6 +123,9 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste
             DefaultMatrixItemCostEstimateTemplateDefineDecision = decisions.DefaultMatrixDefinesDecision.Decision;
             DefaultModeDecision = decisions.DefaultCostEstimateModeDecision.Decision;
             DefaultProrataDecision = decisions.DefaultProrataDecision.Decision;
+            AppendOrReplaceScheduleDecision = decisions.DefaultAppendOrReplaceDecision.Decision == AppendOrReplaceDecision.Replace
+                ? AppendOrReplaceScheduleResolutionDecision.Replace
+                : AppendOrReplaceScheduleResolutionDecision.Append;
         }
     }
 }

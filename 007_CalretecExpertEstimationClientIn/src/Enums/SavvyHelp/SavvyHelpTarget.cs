@@ -1425,6 +1425,14 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Enums.SavvyHelp
 		/// </summary>
 		[Description("carbon emission profiles")]
 		[SavvyHelpTargetId(339)]
-		ResourceExplorerCarbonProfileAllocations
+		ResourceExplorerCarbonProfileAllocations,
+
+		/// <summary>
+		/// The to-do list window's name as its view model uses it; the same target (and attributes,
+		/// since either name may come back from ToString) as ToDoListWindow.
+		/// </summary>
+		[Description("to do list")]
+		[SavvyHelpTargetId(163)]
+		TodoList = ToDoListWindow
 	}
 }

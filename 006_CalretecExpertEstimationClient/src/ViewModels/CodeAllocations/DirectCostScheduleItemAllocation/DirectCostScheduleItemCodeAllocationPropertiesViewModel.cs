@@ -16,6 +16,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Codes;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Security.CodeSets.Allocations.DirectScheduleAllocations;
 using Calretec.ExpertEstimation.WebServices.Code;

@@ -31,7 +31,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CodeDetail.Actions
 	[RibbonKeyTip("A")]
 	[RibbonCaption("Add Code")]
 	[RibbonToolTip("Adds a new Code to the current Code Set.")]
-	[RibbonGlyph("AddItem", imageSize: IconSize.Size14)]
+	[RibbonGlyph("AddItem", IconSize.Size14)]
 	public class AddCodeAction : ReadOnlyAwareReversibleActionBase,
 		IHandle<FocusedItemChangedClientMessage<CodeViewModel>>
 	{

@@ -56,16 +56,4 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
         {
         }
     }
-
-    /// <summary>
-    /// Ribbon split button holding the report actions of a cost estimate; reports can be viewed in
-    /// read-only screens too.
-    /// </summary>
-    public abstract class ViewReportsParentActionBase : ScopedActionBase, ISplitButtonAction
-    {
-        protected ViewReportsParentActionBase(ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider)
-            : base(securityProvider, productEditionProvider)
-        {
-        }
-    }
 }

@@ -11,10 +11,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.Su
     using ClientInfrastructure.Interfaces.CostSchedule;
     using ClientInfrastructure.Interfaces.ViewModels;
     using ClientInfrastructure.Models.SubcontractorComparison;
-    using Services.Calculators.SubcontractorComparison;
+    using Calretec.ExpertEstimation.Services.Calculators.SubcontractorComparison;
     using Enums;
     using Exceptions;
-    using Interfaces;
+    using Calretec.ExpertEstimation.Interfaces;
 
     public class SubcontractorDetailsItemViewModel : PropertyChangedBaseEx, IIdentifiable, IRefreshItemProperties, IHandle<DirectCostScheduleItemUserColumnValuesChangedClientMessage>,
                                                      IHaveAParent, IHaveParentIdsFilteredOut, ICanBeCollapsed, IHaveParentalStatus, IHaveAncestryDepth, IHaveALineNumber

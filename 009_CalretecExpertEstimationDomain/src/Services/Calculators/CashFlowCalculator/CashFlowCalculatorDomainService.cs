@@ -143,7 +143,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
             var overheadCostScheduleCalculationResults =  _overheadCostScheduleCalculationResultsRepository.GetForRead(projectId);
             var resourceScheduleCalculationResults =  _resourceScheduleCalculationResultsRepository.GetForRead(projectId);
             var spreadResults = _spreadResultsRepository.GetForRead(projectId);
-/*DBG*/System.IO.File.AppendAllText("/tmp/cfdbg.txt", "enter scenarios=" + cashFlowScenarios.Scenarios.Count() + " active=" + cashFlowScenarios.Scenarios.Count(x => x.IsActive) + "\n");
 
             // Any project message that prevents the activity sequence calculation also stops this
             // calculator. This check runs after all the repositories above have been read, so
@@ -179,7 +178,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
             // Only leaf activities of type Activity are passed on. Other activity types in the
             // flattened tree are left out.
             var activities = activeScenario.Flatten().Where(a => a.ActivityType == ActivityType.Activity).ToArray();
-/*DBG*/System.IO.File.AppendAllText("/tmp/cfdbg.txt", "activities=" + string.Join(";", activeScenario.Flatten().Select(a => a.ActivityType + " " + a.StartDate + "-" + a.FinishDate + " d=" + (a.DirectCostAllocations == null ? "null" : a.DirectCostAllocations.Count.ToString()))) + "\n");
 
             var costPaymentProcessingItemCalculatedModelsById = _costPaymentProcessingItemGenerator.GenerateCostPaymentProcessingItemsForCalculation(projectId, activeScenario);
             var costPaymentLagItemCalculationModelsById = _costPaymentLagItemGenerator.GenerateCostPaymentLagItemsForCalculation(projectId, activeScenario);
@@ -232,7 +230,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
             // are: no code set allocation for the scenario's code set, or resource usage that is
             // empty or belongs to a different scenario. In that case the stored results and
             // project messages are left as they were, and no fact is raised.
-/*DBG*/System.IO.File.AppendAllText("/tmp/cfdbg.txt", "results=" + (calculationResults == null ? "null" : calculationResults.Length + " cost=" + calculationResults.Sum(r => r.TotalCost) + " income=" + calculationResults.Sum(r => r.TotalIncome)) + " cancel=" + scheduledCalculationContext.CancellationToken.IsCancellationRequested + "\n");
             if (calculationResults == null)
                 return;
 

@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CodeAllocations.ResourceCo
     /// </summary>
     [PrivilegeAttribute(typeof(CopyResourceAllocationsPrivilege))]
     [RibbonOwnerViewId("7A93E2A3-E70C-43ED-A5A6-AC3AA62AC3E3")]
-    [RibbonGroup(RibbonGroup.ResourceAllocation, priority: 0)]
+    [RibbonGroup(RibbonGroup.ResourceAllocation, 0)]
     public class CopyAction : CopyActionBase<ResourceForAllocationViewModel, CM.ResourceAllocationsClipboardModel>
     {
         /// <summary>

@@ -1,0 +1,31 @@
+using System;
+using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.Matrices;
+using Calretec.ExpertEstimation.Interfaces;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail
+{
+    /// <summary>
+    /// One matrix item as a row of the matrix detail grid: its name, its place in the matrix
+    /// (vertical, horizontal) and its cost estimate template.
+    /// </summary>
+    public class MatrixItemViewModel : PropertyChangedBaseEx, IIdentifiable
+    {
+        public MatrixItemViewModel(MatrixItemDataModel model)
+        {
+            Model = model;
+        }
+
+        public MatrixItemDataModel Model { get; }
+
+        public Guid Id => Model.Id;
+
+        public string MatrixItemName => Model.MatrixItemName;
+
+        public int Vertical => Model.Vertical;
+
+        public int Horizontal => Model.Horizontal;
+
+        public Guid MatrixCostEstimateTemplateId => Model.MatrixCostEstimateTemplateId;
+    }
+}
