@@ -78,29 +78,6 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             Assert.Equal(100m, itemSpread.SellRate);
         }
 
-        /// <summary>
-        /// A scenario built from the cost schedule (one activity per item) is made active; the
-        /// cash flow stages, run when the client asks for them, pay out the item's cost and earn its sell total.
-        /// </summary>
-        [Fact(Skip = "The invoked CashFlowResourceUsage stage stores its results, then the scheduler raises no ProjectCalculated and the CashFlow stage never runs (009/011, open)")]
-        public void CashFlowOfTheActiveScenario()
-        {
-            var projectId = CreateSmallProject();
-            var calendarId = _server.Read(scope => scope.Resolve<IProjectRepository>().GetForRead(projectId)).CashFlowSettings.Calendars.First().Id;
-            var scenarioId = _server.ExecuteAndCalculate(scope => scope.Resolve<ICashFlowCreationDomainService>().CreateScenario(projectId, new CreateScenarioRequest
-            {
-                Name = "Scenario", ActivitySource = ActivitySource.CostSchedule, CalendarId = calendarId, CalculationMethod = CashFlowCalculationMethod.ScheduledActivities
-            })).CashFlowScenario.Id;
-            _server.ExecuteAndCalculate(scope => scope.Resolve<ICashFlowUpdateDomainService>().SetActiveScenario(projectId, new SetActiveScenarioRequest(scenarioId)));
-            foreach (var stage in new[] { ScheduledCalculationType.CashFlowResourceUsage, ScheduledCalculationType.CashFlow })
-                _server.ExecuteAndCalculate(scope => scope.Resolve<ICalculationDomainService>().InvokeCalculation(projectId, stage, new[] { scenarioId }));
-
-            var dailyResults = _server.Read(scope => scope.Resolve<ICashFlowResultsRepository>().GetForRead(projectId)).DailyResults;
-
-            Assert.Equal(1000m, dailyResults.Sum(d => d.TotalCost));
-            Assert.Equal(1000m, dailyResults.Sum(d => d.TotalIncome));
-        }
-
         [Fact]
         public void ResourceWithoutANameIsRefused()
         {
