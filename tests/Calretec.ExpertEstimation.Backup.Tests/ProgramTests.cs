@@ -10,6 +10,7 @@ using Calretec.ExpertEstimation.WebServices;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Requests;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
+using Calretec.ExpertEstimation.Server.Tests;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Backup.Tests
@@ -54,16 +55,19 @@ namespace Calretec.ExpertEstimation.Backup.Tests
             Assert.False(File.Exists(Path.Combine(_dir, "bk.zip")));
         }
 
+        private const int Port = 5101;
+
         [Fact]
         public void BackupWritesOneEntryPerProjectOfTheServerAndNeverOverwrites()
         {
-            using (var server = new ServerCopy())
+            using (var server = new ServerProcess(Port, 1334))
             {
-                Assert.True(server.WaitUntilStarted(), server.Output);
+                server.Start("--script");
+                Assert.True(server.WaitForOutput("Press Q to exit"), server.Output);
                 CreateProject("Bridge");
                 CreateProject("Tunnel");
                 var file = Path.Combine(_dir, "bk.zip");
-                var args = new[] { "-h", "localhost", "-p", ServerCopy.Port.ToString(), "-f", file, "-a", "yes" };
+                var args = new[] { "-h", "localhost", "-p", Port.ToString(), "-f", file, "-a", "yes" };
 
                 Assert.Equal(0, Main(args));
                 Assert.Equal(0, Main(args));
@@ -80,7 +84,7 @@ namespace Calretec.ExpertEstimation.Backup.Tests
         private static void CreateProject(string name)
         {
             var factory = new ChannelFactory<IProjectManagementCommandService>(BindingFactory.Create(TransferMode.Buffered),
-                new EndpointAddress($"net.tcp://localhost:{ServerCopy.Port}/ProjectManagementCommand"));
+                new EndpointAddress($"net.tcp://localhost:{Port}/ProjectManagementCommand"));
             ProtoOperationFormatting.Apply(factory.Endpoint);
             try
             {

@@ -9,6 +9,7 @@ using Calretec.ExpertEstimation.WebServices;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Requests;
 using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Responses;
+using Calretec.ExpertEstimation.Server.Tests;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Import.Tests
@@ -58,7 +59,8 @@ namespace Calretec.ExpertEstimation.Import.Tests
         [Fact]
         public void ImportedProjectArrivesOnTheServer()
         {
-            using var server = new ServerProcess();
+            using var server = new ServerProcess(5201, 1434);
+            server.Start("--script");
             Assert.True(server.WaitForOutput("Press Q to exit"), server.Output);
             var output = new StringWriter();
             var originalOutput = Console.Out;
@@ -67,7 +69,7 @@ namespace Calretec.ExpertEstimation.Import.Tests
             try
             {
                 // Guid.Empty is the server's root folder; the carbon warning is ignored.
-                code = Program.Main(new[] { WriteLegacyProject("Job"), Guid.Empty.ToString(), ServerProcess.BaseAddress, "True" });
+                code = Program.Main(new[] { WriteLegacyProject("Job"), Guid.Empty.ToString(), server.BaseAddress, "True" });
             }
             finally
             {
@@ -76,17 +78,17 @@ namespace Calretec.ExpertEstimation.Import.Tests
 
             Assert.True(code == 0, _errors.ToString() + server.Output);
             var projectId = Guid.Parse(output.ToString().Split('\n')[0].Trim());
-            var projects = Call<IProjectManagementQueryService, GetProjectsResponse>("ProjectManagementQuery", TransferMode.Buffered,
+            var projects = Call<IProjectManagementQueryService, GetProjectsResponse>(server.BaseAddress + "ProjectManagementQuery", TransferMode.Buffered,
                 s => s.GetProjects(new GetProjectsRequest()));
             Assert.Contains(projects.ProjectMetadata, p => p.Id == projectId && p.Name == "Bridge");
-            var items = Call<IDirectCostScheduleQueryService, GetScheduleItemCountForProjectResponse>("DirectCostScheduleQuery", TransferMode.Streamed,
+            var items = Call<IDirectCostScheduleQueryService, GetScheduleItemCountForProjectResponse>(server.BaseAddress + "DirectCostScheduleQuery", TransferMode.Streamed,
                 s => s.GetScheduleItemCountForProject(new GetScheduleItemCountForProjectRequest { ProjectId = projectId }));
             Assert.Equal(1, items.ScheduleItemCount);
         }
 
-        private static TResponse Call<TService, TResponse>(string name, TransferMode mode, Func<TService, TResponse> call)
+        private static TResponse Call<TService, TResponse>(string address, TransferMode mode, Func<TService, TResponse> call)
         {
-            var factory = new ChannelFactory<TService>(BindingFactory.Create(mode), new EndpointAddress(ServerProcess.BaseAddress + name));
+            var factory = new ChannelFactory<TService>(BindingFactory.Create(mode), new EndpointAddress(address));
             ProtoOperationFormatting.Apply(factory.Endpoint);
             try
             {

@@ -11,7 +11,8 @@ namespace Calretec.ExpertEstimation.Server.Tests
     /// <summary>
     /// Runs a copy of the server program, as the README starts it ("--script"), in its own folder
     /// with its data in a temporary folder. The interactive mode wants a terminal, so it runs under
-    /// script(1); Stop sends Q.
+    /// script(1); Stop sends Q. Test projects run side by side, so each gives its copy its own
+    /// ports (the backup and import tests link this file).
     /// </summary>
     internal sealed class ServerProcess : IDisposable
     {
@@ -19,8 +20,9 @@ namespace Calretec.ExpertEstimation.Server.Tests
         private Process _process;
         private readonly StringBuilder _output = new StringBuilder();
 
-        public ServerProcess()
+        public ServerProcess(int port = 5001, int webPort = 1234)
         {
+            BaseAddress = $"net.tcp://localhost:{port}/";
             _folder = Path.Combine(Path.GetTempPath(), "ee-server-" + Guid.NewGuid().ToString("N"));
             var programFolder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
             foreach (var file in Directory.GetFiles(programFolder, "*", SearchOption.AllDirectories))
@@ -32,11 +34,20 @@ namespace Calretec.ExpertEstimation.Server.Tests
 
             // The data goes beside the program copy, not two levels above it.
             var config = XDocument.Load(ConfigPath);
-            config.Root.Element("appSettings").Elements("add")
-                .Single(e => (string)e.Attribute("key") == "CustomisedBaseFolderPath")
-                .SetAttributeValue("value", Path.Combine(_folder, "data"));
+            var settings = new[]
+            {
+                ("CustomisedBaseFolderPath", Path.Combine(_folder, "data")), ("BaseAddress", BaseAddress),
+                ("BaseWebUrl", $"http://localhost:{webPort}/"), ("BaseHttpsWebUrl", $"https://localhost:{webPort + 2}/"),
+            };
+            foreach (var (key, value) in settings)
+            {
+                config.Root.Element("appSettings").Elements("add").Single(e => (string)e.Attribute("key") == key)
+                    .SetAttributeValue("value", value);
+            }
             config.Save(ConfigPath);
         }
+
+        public string BaseAddress { get; }
 
         private string ProgramFolder => Path.Combine(_folder, "program");
 
