@@ -43,7 +43,7 @@ public static class CryptographyExtensions
     /// </summary>
     public static byte[] SecureString(this string value)
     {
-        return value == null ? System.Array.Empty<byte>() : System.Text.Encoding.UTF8.GetBytes(value).Encrypt();
+        return value.ToTransportPayload();
     }
 
     /// <summary>
@@ -51,7 +51,7 @@ public static class CryptographyExtensions
     /// </summary>
     public static string UnsecureString(this byte[] value)
     {
-        return value == null || value.Length == 0 ? string.Empty : System.Text.Encoding.UTF8.GetString(value.Decrypt());
+        return value.FromTransportPayloadOrDefault() ?? string.Empty;
     }
 
     public static AesManaged GetConfiguredAesManaged(Rfc2898DeriveBytes pdb = null)
