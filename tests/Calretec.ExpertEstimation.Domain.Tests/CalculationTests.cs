@@ -6,6 +6,7 @@ using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services;
 using Calretec.ExpertEstimation.Domain.Services.Creation;
 using Calretec.ExpertEstimation.Domain.Services.Update;
+using UpdateStartAndFinishDatesRequestDto = Calretec.ExpertEstimation.Dtos.Activities.UpdateStartAndFinishDatesRequestDto;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.WebServices.Resource;
 using Calretec.ExpertEstimation.Dtos.Projects;
@@ -76,6 +77,33 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             var itemSpread = Assert.Single(spread.DirectCostScheduleItemSpreadResultsById.Values);
             Assert.Equal(1000m, itemSpread.SellTotal);
             Assert.Equal(100m, itemSpread.SellRate);
+        }
+
+        /// <summary>
+        /// A scenario built from the cost schedule (one activity per item) is made active; the
+        /// cash flow stages, run when the client asks for them, pay out the item's cost and earn its sell total.
+        /// </summary>
+        [Fact]
+        public void CashFlowOfTheActiveScenario()
+        {
+            var projectId = CreateSmallProject();
+            var calendarId = _server.Read(scope => scope.Resolve<IProjectRepository>().GetForRead(projectId)).CashFlowSettings.Calendars.First().Id;
+            var scenarioId = _server.ExecuteAndCalculate(scope => scope.Resolve<ICashFlowCreationDomainService>().CreateScenario(projectId, new CreateScenarioRequest
+            {
+                Name = "Scenario", ActivitySource = ActivitySource.CostSchedule, CalendarId = calendarId, CalculationMethod = CashFlowCalculationMethod.ScheduledActivities
+            })).CashFlowScenario.Id;
+            // The item's activity is moved to a fixed week, Monday to Saturday: five working days (the finish date is not worked).
+            var activityId = _server.Read(scope => scope.Resolve<ICashFlowScenariosRepository>().GetForRead(projectId)).Scenarios.Single().Flatten().Single(a => a.ActivityType == ActivityType.Activity).Id;
+            _server.ExecuteAndCalculate(scope => scope.Resolve<ICashFlowUpdateDomainService>().UpdateActivityStartAndFinishDates(projectId,
+                new List<UpdateStartAndFinishDatesRequestDto> { new UpdateStartAndFinishDatesRequestDto(scenarioId, activityId, new DateTime(2027, 1, 4), new DateTime(2027, 1, 9)) }));
+            _server.ExecuteAndCalculate(scope => scope.Resolve<ICashFlowUpdateDomainService>().SetActiveScenario(projectId, new SetActiveScenarioRequest(scenarioId)));
+            foreach (var stage in new[] { ScheduledCalculationType.CashFlowResourceUsage, ScheduledCalculationType.CashFlow })
+                _server.ExecuteAndCalculate(scope => scope.Resolve<ICalculationDomainService>().InvokeCalculation(projectId, stage, new[] { scenarioId }));
+
+            var dailyResults = _server.Read(scope => scope.Resolve<ICashFlowResultsRepository>().GetForRead(projectId)).DailyResults;
+
+            Assert.Equal(1000m, dailyResults.Sum(d => d.TotalCost));
+            Assert.Equal(1000m, dailyResults.Sum(d => d.TotalIncome));
         }
 
         [Fact]

@@ -71,6 +71,10 @@ namespace Calretec.ExpertEstimation.Domain.Tests
         {
             WaitUntilCalculated();
             var result = Execute(work);
+            // The command's schedule may reach the scheduler just after the commit returns: the
+            // quiet time counts from here.
+            lock (_lock)
+                _lastActivity = DateTime.UtcNow;
             WaitUntilCalculated();
             return result;
         }

@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.CashFlow
         /// are kept so that a copy can rebuild it.
         /// </summary>
         public CashFlowActivityNotCompletelyAllocatedProjectMessage(int activityNumber, string activityName, Guid entityId, decimal? quantity, decimal allocatedQuantity, Guid? childEntityId = null)
-            : base(ProjectMessageSource.CashFlow, ProjectMessageViewAction.Highlight, ProjectMessageTypeResources.CashFlowActivityNotCompletelyAllocated.FormatWith(activityNumber, activityName, quantity, allocatedQuantity), null, entityId, childEntityId: childEntityId)
+            : base(ProjectMessageSource.CashFlowResourceUsage, ProjectMessageViewAction.Highlight, ProjectMessageTypeResources.CashFlowActivityNotCompletelyAllocated.FormatWith(activityNumber, activityName, quantity, allocatedQuantity), null, entityId, childEntityId: childEntityId)
         {
             ActivityNumber = activityNumber;
             ActivityName = activityName;

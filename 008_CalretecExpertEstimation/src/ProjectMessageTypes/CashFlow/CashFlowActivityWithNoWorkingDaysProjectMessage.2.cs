@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.CashFlow
         /// are kept so that a copy can rebuild it.
         /// </summary>
         public CashFlowActivityWithNoWorkingDaysProjectMessage(int activityNumber, string activityName, Guid entityId, Guid? childEntityId = null)
-            : base(ProjectMessageSource.CashFlow, ProjectMessageViewAction.Highlight, ProjectMessageTypeResources.CashFlowActivityWithNoWorkingDays.FormatWith(activityNumber, activityName), null, entityId, childEntityId: childEntityId)
+            : base(ProjectMessageSource.CashFlowResourceUsage, ProjectMessageViewAction.Highlight, ProjectMessageTypeResources.CashFlowActivityWithNoWorkingDays.FormatWith(activityNumber, activityName), null, entityId, childEntityId: childEntityId)
         {
             ActivityNumber = activityNumber;
             ActivityName = activityName;

@@ -30,9 +30,9 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenCashFlowResourceUsag
 
             }
 
-            // Scenario resource usage results are queued every time, whatever the source.
+            // The scenario results (the cash flow) are queued every time, whatever the source.
             UnitOfWork.ScheduleCalculation(
-                fact.ProjectId, ScheduledCalculationType.CashFlowResourceUsage);
+                fact.ProjectId, ScheduledCalculationType.CashFlow);
         }
     }
 }

@@ -140,8 +140,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
                     item.ItemResult is null ||
                     item.SpreadResult is null)
                     continue;
-                // Uplift items are never spread as income here.
-                if (item.ItemResult!.ItemType == CostScheduleItemType.Contributing)
+                // Rate-only items are never spread as income here.
+                if (item.ItemResult!.ItemType == CostScheduleItemType.RateOnly)
                 {
                     continue;
                 }
