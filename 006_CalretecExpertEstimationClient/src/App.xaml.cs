@@ -91,10 +91,10 @@ namespace Calretec.ExpertEstimation.Client {
         protected override void OnStartup(StartupEventArgs e) {
             // The true argument makes these class handlers run even when a control has already
             // handled the event.
-            EventManager.RegisterClassHandler(typeof(TextBox), PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(SelectivelyHandleMouseButton), true);
-            EventManager.RegisterClassHandler(typeof(TextBox), GotKeyboardFocusEvent, new RoutedEventHandler(SelectAllText), true);
-            EventManager.RegisterClassHandler(typeof(TextBox), ContextMenuOpeningEvent, new RoutedEventHandler(OpenedPopupEdit), true);
-            EventManager.RegisterClassHandler(typeof(PopupBaseEdit), ContextMenuClosingEvent, new RoutedEventHandler(ClosedPopupEdit), true);
+            EventManager.RegisterClassHandler(typeof(TextBox), UIElement.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(SelectivelyHandleMouseButton), true);
+            EventManager.RegisterClassHandler(typeof(TextBox), UIElement.GotKeyboardFocusEvent, new RoutedEventHandler(SelectAllText), true);
+            EventManager.RegisterClassHandler(typeof(TextBox), FrameworkElement.ContextMenuOpeningEvent, new RoutedEventHandler(OpenedPopupEdit), true);
+            EventManager.RegisterClassHandler(typeof(PopupBaseEdit), FrameworkElement.ContextMenuClosingEvent, new RoutedEventHandler(ClosedPopupEdit), true);
 
             base.OnStartup(e);
         }

@@ -12,10 +12,15 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure
     {
         public static string GetDescription(this Enum value) => value.ToDescription();
     }
+}
 
+namespace Calretec.ExpertEstimation
+{
     /// <summary>
     /// 008's string helpers, reachable from client files that import only the client's own
-    /// Extensions namespace (written there as "using Extensions;").
+    /// Extensions namespace (written there as "using Extensions;"). Declared in the enclosing
+    /// namespace of every client file, so it is found before the imported copies and the call is
+    /// never ambiguous in files that import 008's Extensions as well.
     /// </summary>
     public static class ClientStringExtensions
     {

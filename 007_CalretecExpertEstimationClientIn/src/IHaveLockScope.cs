@@ -32,7 +32,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure
     public interface ICurrentProject
     {
         Guid? Id { get; set; }
-        Guid? ClientId { get; set; }
+        int? ClientId { get; set; }
         string ClientToken { get; set; }
         bool IsOpenedReadOnly { get; set; }
     }

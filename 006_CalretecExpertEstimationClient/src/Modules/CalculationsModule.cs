@@ -5,12 +5,9 @@ using Calretec.ExpertEstimation.Calculations.Calculators.AdvancedDeferredIncome;
 using Calretec.ExpertEstimation.Calculations.Calculators.AdvancedDeferredCost;
 using Calretec.ExpertEstimation.Calculations.Calculators.Metrics;
 using Calretec.ExpertEstimation.Calculations.ResultComparers;
-using Calretec.ExpertEstimation.Client.ViewModels.Analysis.CodeIntersection;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
 using Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.Calculations;
 using Calretec.ExpertEstimation.Client.ViewModels.ProjectSummary;
-using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheets.Calculations;
-using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplateCalendars.Calculators;
 using Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadAllocations.DirectCostSpreadAllocations.SpreadAllocationsCalculator;
 using Calretec.ExpertEstimation.Client.ViewModels.TakeOffs;
 using Calretec.ExpertEstimation.Interfaces;
@@ -87,19 +84,17 @@ public class CalculationsModule : CalculationsCommonModule
         // instance for the container's lifetime, so such dependencies are not fresh per call.
         builder.RegisterType<CostEstimateLineCalculator>().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<TakeOffClientSideCalculator>().AsSelf().InstancePerDependency();
-        builder.RegisterType<ResourceCalculationSheetClientSideCalculator>().AsSelf().InstancePerDependency();
-        builder.RegisterType<MetricCalculationSheetClientSideCalculator>().AsSelf().InstancePerDependency();
-        builder.RegisterType<TemplateCalendarClientSideCalculator>().AsSelf().InstancePerDependency();
+        // The resource calculation sheet and template calendar client-side calculators are left out of the build (their screens are absent).
+        // Not registered: MetricCalculationSheetClientSideCalculator and ProjectSummaryClientSideCalculator are declared nowhere and nothing asks for them.
 
         builder.RegisterType<TakeOffLineCalculator>().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<TemplateCalendarLineCalculator>().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<ResourceCalculationSheetLineCalculator>().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<MetricCalculationSheetLineCalculator>().AsImplementedInterfaces().SingleInstance();
 
-        builder.RegisterType<CodeIntersectionClientSideCalculator>().AsImplementedInterfaces().SingleInstance();
+        // The code intersection client-side calculator is left out of the build (its screen and calculation context are absent).
 
         builder.RegisterType<ProjectMarginCalculator>().AsImplementedInterfaces().InstancePerDependency();
-        builder.RegisterType<ProjectSummaryClientSideCalculator>().AsSelf().InstancePerDependency();
         builder.RegisterType<ProrataCalculator>().AsImplementedInterfaces().InstancePerDependency();
 
         builder.RegisterType<ResourceCalculatedRateResultCalculator>().AsImplementedInterfaces().InstancePerDependency();

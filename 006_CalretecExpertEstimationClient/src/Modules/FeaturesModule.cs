@@ -12,8 +12,6 @@ using Calretec.ExpertEstimation.Client.Features.CopyPaste.Metrics.CalculationShe
 using Calretec.ExpertEstimation.Client.Features.CopyPaste.Resource;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste.TakeOffSets;
 using Calretec.ExpertEstimation.Client.Features.DataRelay;
-using Calretec.ExpertEstimation.Client.Features.DataRelay.PropertyRanking;
-using Calretec.ExpertEstimation.Client.Features.DataRelay.PropertyScoring;
 using Calretec.ExpertEstimation.Client.Features.ExcelExport;
 using Calretec.ExpertEstimation.Client.Features.Licencing;
 using Calretec.ExpertEstimation.Client.Features.Locking;
@@ -56,7 +54,7 @@ namespace Calretec.ExpertEstimation.Client.Modules
             builder.RegisterType<ConnectedClientManager>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<RecentProjectProvider>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<ProrataProcessor>().AsImplementedInterfaces().InstancePerDependency();
-            builder.RegisterType<ProductEditionService>().AsImplementedInterfaces().InstancePerDependency();
+            // Not registered: ProductEditionService (asks the vendor licence server for editions) is declared nowhere and nothing asks for IProductEditionService.
             // Open generics are closed per request. Asking for the interface over a given T builds
             // a new instance of that closed type on every resolve.
             builder.RegisterGeneric(typeof(PathExtractor<>)).AsImplementedInterfaces().InstancePerDependency();
@@ -83,9 +81,8 @@ namespace Calretec.ExpertEstimation.Client.Modules
                     : t.GetInterfaces())
                 .InstancePerDependency();
             builder.RegisterType<ResourceTemplateConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
-            builder.RegisterType<ResourceConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            // Not registered (declared nowhere): ResourceConflictResolutionProcessor, GlobalDefineConflictResolutionProcessor, CostEstimateConflictResolutionProcessor, AllMatrixTemplateConflictResolutionProcessor, MatrixItemResultAggregator, MatrixDetailConflictExtractor, AllCarbonFactorsConflictResolutionProcessor, AllCarbonFactorsConflictExtractor (MatrixItemConflictResolutionProcessor cannot be resolved until MatrixItemResultAggregator and MatrixDetailConflictExtractor exist).
             builder.RegisterType<TakeOffSetConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
-            builder.RegisterType<GlobalDefineConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<ProjectCurrencyConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
             // The only single instance in this group, so all paste processors, which are created
             // fresh per resolve, share one clipboard manager.
@@ -103,10 +100,8 @@ namespace Calretec.ExpertEstimation.Client.Modules
             builder.RegisterType<TakeOffSetResultAggregator>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<ResourceConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<ResourceResultAggregator>().AsImplementedInterfaces().InstancePerDependency();
-            builder.RegisterType<CostEstimateConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<CostScheduleCostEstimateConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<AllGroupResourceConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
-            builder.RegisterType<AllMatrixTemplateConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<CostEstimateConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<CostScheduleConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<CostScheduleResultAggregator>().AsImplementedInterfaces().InstancePerDependency();
@@ -116,11 +111,7 @@ namespace Calretec.ExpertEstimation.Client.Modules
             builder.RegisterType<GlobalDefineConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<GlobalDefinePasteResultsAggregator>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<PasteDataCheck>().AsImplementedInterfaces().InstancePerDependency();
-            builder.RegisterType<MatrixItemResultAggregator>().AsImplementedInterfaces().InstancePerDependency();
-            builder.RegisterType<MatrixDetailConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<MatrixItemConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
-            builder.RegisterType<AllCarbonFactorsConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
-            builder.RegisterType<AllCarbonFactorsConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<CarbonFactorPasteDataProcessor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<AllCarbonProfilesConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<AllCarbonProfilesConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
@@ -133,7 +124,7 @@ namespace Calretec.ExpertEstimation.Client.Modules
             builder.RegisterType<DotNetProjectImporter>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<ImportExeInvoker>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<ExcelWriter>().AsImplementedInterfaces().InstancePerDependency();
-            builder.RegisterType<MatrixWriteCommands>().AsImplementedInterfaces().InstancePerDependency();
+            // Not registered: MatrixWriteCommands (matrix Excel export) is declared nowhere and nothing asks for it.
             // Every class in this assembly that implements IValidateCatsXml is picked up. A new
             // validator takes effect just by being added, and consumers of
             // IEnumerable<IValidateCatsXml> receive all of them.
@@ -163,24 +154,7 @@ namespace Calretec.ExpertEstimation.Client.Modules
 
         private void LoadDataRelayFeatures(ContainerBuilder builder)
         {
-            builder.RegisterType<DataRelayItemScoringService>().AsImplementedInterfaces().InstancePerDependency();
-            // Only the assembly that defines DataRelayPropertyScorerBase is scanned. Scorers
-            // placed in another assembly are not registered. They are exposed through their
-            // interfaces, not the base class, so resolving the base class directly fails.
-            builder.RegisterAssemblyTypes(typeof(DataRelayPropertyScorerBase).Assembly)
-                .Where(t => t is { IsAbstract: false } && t.IsAssignableTo<DataRelayPropertyScorerBase>())
-                .AsImplementedInterfaces()
-                .InstancePerDependency();
-
-            builder.RegisterType<DataRelayPropertyRankingService>().AsImplementedInterfaces().InstancePerDependency();
-            // Same scan rule as the scorers above: only the assembly holding
-            // DataRelayPropertyRankerBase is searched, and registrations go under interfaces only.
-            builder.RegisterAssemblyTypes(typeof(DataRelayPropertyRankerBase).Assembly)
-                .Where(t => t is { IsAbstract: false } && t.IsAssignableTo<DataRelayPropertyRankerBase>())
-                .AsImplementedInterfaces()
-                .InstancePerDependency();
-
-            builder.RegisterType<DataRelaySourceItemViewModelBuilder>().AsImplementedInterfaces().InstancePerDependency();
+            // The data relay property scoring and ranking services and the source item builder are left out of the build (declared nowhere).
             builder.RegisterType<DataRelayConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<DataRelayCostScheduleConflictResultAggregator>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<DataRelayConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();

@@ -93,9 +93,7 @@ public class ProvidersModule : Autofac.Module
             .AsImplementedInterfaces()
             .SingleInstance();
 
-        builder.RegisterType<CalretecNewsFeedProvider>()
-            .AsImplementedInterfaces()
-            .SingleInstance();
+        // Not registered: CalretecNewsFeedProvider (the vendor's online news feed) is declared nowhere and nothing reads a news feed.
 
         builder.RegisterType<KnowledgeBaseProvider>()
             .AsImplementedInterfaces()

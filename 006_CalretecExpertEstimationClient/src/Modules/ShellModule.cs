@@ -16,6 +16,8 @@ namespace Calretec.ExpertEstimation.Client.Modules
 
             builder.RegisterType<ShellViewModel>().AsSelf().SingleInstance();
             builder.RegisterType<WorkspaceViewModel>().AsSelf().SingleInstance();
+            // One alerts list, shown by every page of the File menu.
+            builder.RegisterType<AlertsViewModel>().AsSelf().SingleInstance();
         }
     }
 }

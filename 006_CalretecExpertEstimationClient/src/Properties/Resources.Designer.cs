@@ -66,6 +66,18 @@ namespace Calretec.ExpertEstimation.Client.Properties {
             }
         }
         
+        public static string CantEditQuestionDefinesGroupResourceState {
+            get {
+                return ResourceManager.GetString("CantEditQuestionDefinesGroupResourceState", resourceCulture);
+            }
+        }
+        
+        public static string CantEditQuestionDefinesScheduleItemState {
+            get {
+                return ResourceManager.GetString("CantEditQuestionDefinesScheduleItemState", resourceCulture);
+            }
+        }
+        
         public static string CanOnlyViewActivitiesForOneScenario {
             get {
                 return ResourceManager.GetString("CanOnlyViewActivitiesForOneScenario", resourceCulture);
@@ -627,6 +639,72 @@ namespace Calretec.ExpertEstimation.Client.Properties {
         public static string ValidationFailureHeading {
             get {
                 return ResourceManager.GetString("ValidationFailureHeading", resourceCulture);
+            }
+        }
+        
+        public static string AdvancedDeferredCosts {
+            get {
+                return ResourceManager.GetString("AdvancedDeferredCosts", resourceCulture);
+            }
+        }
+        
+        public static string AdvancedDeferredIncome {
+            get {
+                return ResourceManager.GetString("AdvancedDeferredIncome", resourceCulture);
+            }
+        }
+        
+        public static string BalancedAdvancedDeferredCostsWarning {
+            get {
+                return ResourceManager.GetString("BalancedAdvancedDeferredCostsWarning", resourceCulture);
+            }
+        }
+        
+        public static string BalancedAdvancedDeferredIncomeWarning {
+            get {
+                return ResourceManager.GetString("BalancedAdvancedDeferredIncomeWarning", resourceCulture);
+            }
+        }
+        
+        public static string UnbalancedAdvancedDeferredCostsWarningStart {
+            get {
+                return ResourceManager.GetString("UnbalancedAdvancedDeferredCostsWarningStart", resourceCulture);
+            }
+        }
+        
+        public static string Surplus {
+            get {
+                return ResourceManager.GetString("Surplus", resourceCulture);
+            }
+        }
+        
+        public static string Deficit {
+            get {
+                return ResourceManager.GetString("Deficit", resourceCulture);
+            }
+        }
+        
+        public static string NameRequiredError {
+            get {
+                return ResourceManager.GetString("NameRequiredError", resourceCulture);
+            }
+        }
+        
+        public static string ProjectOptionsProjectDisplayDecimalsHeader {
+            get {
+                return ResourceManager.GetString("ProjectOptionsProjectDisplayDecimalsHeader", resourceCulture);
+            }
+        }
+        
+        public static string ProjectOptionsProjectDisplayDecimalsDescription {
+            get {
+                return ResourceManager.GetString("ProjectOptionsProjectDisplayDecimalsDescription", resourceCulture);
+            }
+        }
+        
+        public static string AllResourcesFolderName {
+            get {
+                return ResourceManager.GetString("AllResourcesFolderName", resourceCulture);
             }
         }
     }

@@ -285,7 +285,7 @@ namespace Calretec.ExpertEstimation.Client.Providers
 			// The metric being renamed is excluded, so keeping its own name counts as available.
 			// Names are compared with ordinal, case-sensitive equality.
 			IEnumerable<MetricDataModel> publicMetrics = Items.Where(metric => metric.Id != clientRequest.Id);
-			if (publicMetrics.Any(peer => peer.Name == clientRequest.Target)) { clientRequest.IsUnique = false; }
+			if (publicMetrics.Any(peer => peer.Name == clientRequest.TargetValue)) { clientRequest.IsUnique = false; }
 			// Marked handled whether or not a clash was found.
 			clientRequest.IsHandled = true;
 		}

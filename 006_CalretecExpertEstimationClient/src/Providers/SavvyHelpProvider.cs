@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.ViewModels.SavvyHelp;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums.SavvyHelp;
@@ -36,7 +37,7 @@ public class SavvyHelpProvider : ISavvyHelpProvider,
     {
       // Started without awaiting; until it finishes, CurrentKnowledgeBaseArticles returns an empty
       // list.
-      _ = _knowledgeBaseArticlesProvider.Load();
+      _knowledgeBaseArticlesProvider.Load(CancellationToken.None);
     }
   }
 

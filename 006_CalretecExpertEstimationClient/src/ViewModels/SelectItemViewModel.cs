@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
@@ -13,14 +14,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels
     /// chosen for it.
     /// </summary>
     public class SelectItemViewModel<TDataModel> : PropertyChangedBaseEx, IIdentifiable, IHaveAParent, IHaveParentIdsFilteredOut,
-        ICanBeCollapsed, IHaveParentalStatus, IHaveAncestryDepth, IHaveALineNumber
+        ICanBeCollapsed, IHaveParentalStatus, IHaveAncestryDepth, IHaveALineNumber, IRefreshItemProperties
         where TDataModel : CostScheduleItemDataModel
     {
-        public delegate SelectItemViewModel<TDataModel> ItemFactory(TDataModel model);
+        public delegate SelectItemViewModel<TDataModel> ItemFactory(TDataModel model, bool isSelected = false);
 
-        public SelectItemViewModel(TDataModel model)
+        public SelectItemViewModel(TDataModel model, bool isSelected = false)
         {
             Model = model ?? throw new ArgumentNullException(nameof(model));
+            IsSelected = isSelected;
         }
 
         public TDataModel Model { get; }
@@ -38,6 +40,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels
         public List<Guid> ParentIdsFiltered { get; } = new List<Guid>();
 
         public bool IsCollapsed { get; set; }
+
+        /// <summary>
+        /// The item is picked (e.g. included in a drop or an allocation).
+        /// </summary>
+        public bool IsSelected { get; set; }
 
         /// <summary>
         /// A line under a parent line (its parent's total holds it).

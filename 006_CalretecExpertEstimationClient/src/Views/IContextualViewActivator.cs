@@ -1,6 +1,5 @@
 using System;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ActivationContext;
-using Calretec.ExpertEstimation.EventAggregation;
 
 namespace Calretec.ExpertEstimation.Client.Views
 {

@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient
 
         public ConnectedServerDetails()
         {
-            var serverDetails = App.ServerDetails ?? throw new InvalidOperationException("The client was launched without a server.");
+            var serverDetails = Client.App.ServerDetails ?? throw new InvalidOperationException("The client was launched without a server.");
 
             HostWithTransport = serverDetails.Uri.StartsWith(Transport, StringComparison.OrdinalIgnoreCase)
                 ? serverDetails.Uri

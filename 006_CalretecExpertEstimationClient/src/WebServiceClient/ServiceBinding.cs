@@ -14,7 +14,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient
     /// </summary>
     internal static class ServiceBinding
     {
-        public static Binding Create(Type contract)
+        public static System.ServiceModel.Channels.Binding Create(Type contract)
         {
             var isStreamedResponse = contract.GetCustomAttribute<StreamedResponseDataAttribute>() != null;
 

@@ -161,5 +161,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Enums
         CarbonProfiles,
         [Description("Carbon Emission Factors")]
         CarbonFactors,
+        [Description("Project Notes")]
+        ProjectNotes,
     }
 }

@@ -11,9 +11,9 @@ public static class DispatcherHelper
     /// <summary>
     /// Raises the notice later on the UI thread at Render priority, so it can be called from any
     /// thread. It returns before any handler runs. With no application dispatcher nothing is
-    /// raised.
+    /// raised. Without a field name every property is announced as changed.
     /// </summary>
-    public static void NotifyOfPropertyChange(INotifyPropertyChangedEx element, string field)
+    public static void NotifyOfPropertyChange(INotifyPropertyChangedEx element, string field = null)
     {
         if (element == null)
         {

@@ -42,6 +42,24 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ImportExport
             return basePattern;
         }
 
+        /// <summary>
+        /// With trimTrailingZeros the decimal places show only as far as they are not zero: 2 places
+        /// gives "0.##"; without it this is the same as Number(thousands, decimalPlaces).
+        /// </summary>
+        public static string Number(bool trimTrailingZeros, int decimalPlaces, bool thousands = false)
+        {
+            if (!trimTrailingZeros)
+                return Number(thousands, decimalPlaces);
+
+            var basePattern = thousands ? ThousandsSeparator + Integer : Integer;
+            return decimalPlaces > 0 ? basePattern + '.' + new string('#', decimalPlaces) : basePattern;
+        }
+
+        public static string CustomCurrency(bool trimTrailingZeros, int decimalPlaces, char currencySymbol, bool thousands = false)
+        {
+            return currencySymbol + Number(trimTrailingZeros, decimalPlaces, thousands);
+        }
+
         public static string CustomPercent(bool thousands = false, int decimalPlaces = 0)
         {
             return Number(thousands, decimalPlaces) + '%';

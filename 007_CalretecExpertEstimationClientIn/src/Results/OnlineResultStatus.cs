@@ -7,5 +7,10 @@ public enum OnlineResultStatus
     /// Success is 0, so an unset OnlineResultStatus value reads as Success.
     /// </summary>
     Success,
-    Warning
+    Warning,
+    /// <summary>
+    /// The screen could not go back online as it was (e.g. its lock was taken or its data changed
+    /// meanwhile); its data has been reloaded from the server.
+    /// </summary>
+    Error
 }

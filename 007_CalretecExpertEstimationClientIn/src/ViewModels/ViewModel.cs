@@ -63,7 +63,16 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
             }
         }
 
-        public virtual bool IsValid => true;
+        /// <summary>
+        /// Whether the screen's data passes the data annotations on its properties ([Required], [CustomValidation], ...).
+        /// </summary>
+        public virtual bool IsValid() => Calretec.ExpertEstimation.Extensions.ValidationExtensions.Validate(this);
+
+        /// <summary>
+        /// Whether the view re-reads its edited (dirty) bindings when the screen is validated, so a
+        /// value typed but not yet committed is checked too.
+        /// </summary>
+        public bool ReevaluateDirtyBindingOnValidation { get; set; }
 
         /// <summary>
         /// Set by the code that closes the screen while its close routine runs, so checks that
@@ -135,6 +144,48 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
         }
 
         /// <summary>
+        /// The ribbon action of type T that the ribbon of this screen's lock scope holds, or null
+        /// when its ribbon has none.
+        /// </summary>
+        protected T GetAction<T>() where T : class
+        {
+            var request = new Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.GetRibbonActionScopedClientRequest(LockScope, typeof(T));
+            ClientEventBroker.PublishClientRequest(request, false);
+            return request.RibbonAction?.Action as T;
+        }
+
+        /// <summary>
+        /// The record whose server lock guards the screen's data (e.g. the to-do list's or a
+        /// note's lock id); Guid.Empty while the screen has none.
+        /// </summary>
+        public Guid LockRecordId { get; set; }
+
+        /// <summary>
+        /// Who holds the lock of LockRecordId when this client could not take it.
+        /// </summary>
+        public string LockedBy { get; private set; }
+
+        public void SetLockedBy(string lockedBy)
+        {
+            LockedBy = lockedBy;
+            NotifyOfPropertyChange(nameof(LockedBy));
+        }
+
+        /// <summary>
+        /// Whether the privilege check of the screen's lock scope refuses saving. Each read asks
+        /// again; a scope nobody answers for is not refused.
+        /// </summary>
+        public bool PrivilegeResultDisallowed
+        {
+            get
+            {
+                var request = new Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.GetPrivilegeResultDisallowedClientRequest(LockScope);
+                ClientEventBroker.PublishClientRequest(request, false);
+                return request.PrivilegeResultDisallowed;
+            }
+        }
+
+        /// <summary>
         /// The alerts shown in the banner above the screen.
         /// </summary>
         public BindableCollection<StaticClientMessage> BannerMessages { get; } = new BindableCollection<StaticClientMessage>();
@@ -142,6 +193,24 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
         /// <summary>
         /// The alerts the screen wants shown now; none by default.
         /// </summary>
+        /// <summary>
+        /// Runs the callback without raising property change notifications, as
+        /// PropertyChangedBaseEx does; the previous state comes back even when the callback throws.
+        /// </summary>
+        protected void SuppressPropertyChanges(Action callback)
+        {
+            var oldValue = IsNotifying;
+            try
+            {
+                IsNotifying = false;
+                callback();
+            }
+            finally
+            {
+                IsNotifying = oldValue;
+            }
+        }
+
         protected virtual List<StaticClientMessage> GetNewBannerMessages()
         {
             return new List<StaticClientMessage>();

@@ -15,6 +15,27 @@ namespace Calretec.ExpertEstimation.Diagnostics
         private const decimal BytesPerGigabyte = 1024m * 1024m * 1024m;
 
         /// <summary>
+        /// The process's processor time and the clock when the application started
+        /// (PrefetchCountersOnApplicationStart), the base that later readings are compared with.
+        /// </summary>
+        public static TimeSpan StartProcessorTime { get; private set; }
+
+        public static DateTime StartTime { get; private set; }
+
+        /// <summary>
+        /// Takes the starting counters at application start, so the difference measured at close
+        /// is taken from the start and not from the first reading.
+        /// </summary>
+        public static void PrefetchCountersOnApplicationStart()
+        {
+            using (var process = Process.GetCurrentProcess())
+            {
+                StartProcessorTime = process.TotalProcessorTime;
+                StartTime = DateTime.Now;
+            }
+        }
+
+        /// <summary>
         /// Gives the operating system name and version, and whether it is 64-bit.
         /// </summary>
         public static string GetWindowsVersion()

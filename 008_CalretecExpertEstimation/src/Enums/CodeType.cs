@@ -7,6 +7,7 @@ namespace Calretec.ExpertEstimation.Enums
     {
         Standard,
         Misallocation,
-        Root
+        Root,
+        AdministrationOverheadCost
     }
 }

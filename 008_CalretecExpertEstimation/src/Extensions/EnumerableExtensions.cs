@@ -313,6 +313,14 @@ namespace Calretec.ExpertEstimation.Extensions
 		}
 
 		/// <summary>
+		/// Returns the single common value in a collection, or the type's default if there is none
+		/// </summary>
+		public static T SameOrDefault<T>(this IEnumerable<T> items)
+		{
+			return items.SameOrDefault(default(T));
+		}
+
+		/// <summary>
 		/// Returns a common single value using a selector to transform the items, or a default value if there is none
 		/// </summary>
 		/// <typeparam name="TSource"></typeparam>

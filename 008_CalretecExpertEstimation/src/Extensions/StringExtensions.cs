@@ -168,5 +168,13 @@ namespace Calretec.ExpertEstimation.Extensions
         {
             return count == 1 ? singular : plural;
         }
+
+        /// <summary>
+        /// The verb that agrees with the count: "is" for 1, else "are".
+        /// </summary>
+        public static string PluralizeWithIs(this int count)
+        {
+            return count.Pluralize("is", "are");
+        }
     }
 }

@@ -36,6 +36,20 @@ namespace Calretec.ExpertEstimation.FeatureToggling
         /// <summary>
         /// Any edition: the same set as All.
         /// </summary>
-        Any = All
+        Any = All,
+        Directory = 1 << 15,
+        Studio = 1 << 16,
+        Consultant = 1 << 17,
+        PLATINUM = 1 << 18,
+        Project = 1 << 19,
+        Elite = 1 << 20,
+        CSE = 1 << 21,
+        PerformanceCostManagement = 1 << 22,
+        UnitCost = 1 << 23,
+        JobCosting = 1 << 24,
+        Complete = 1 << 25,
+        Premium = 1 << 26,
+        PremiumEdition = Premium,
+        Freeform = 1 << 27
     }
 }

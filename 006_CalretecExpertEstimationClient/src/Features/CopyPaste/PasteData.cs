@@ -27,5 +27,12 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste
         public bool IsRecurringPaste { get; set; }
 
         public CsvParsingResponse ParsedCsv => CsvParsing.ParseCsv(ClipboardText, Format);
+
+        /// <summary>
+        /// The project's resources by name, for pastes whose rows name resources; a paste that
+        /// creates resources refreshes it.
+        /// </summary>
+        public IDictionary<string, Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources.ResourceModel> Resources { get; set; } =
+            new Dictionary<string, Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources.ResourceModel>();
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.ClipboardModel;
-using Calretec.ExpertEstimation.Core;
 using Calretec.ExpertEstimation.Dtos.Resources;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.WebServices.Resource;

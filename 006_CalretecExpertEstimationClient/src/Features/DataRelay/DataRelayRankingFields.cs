@@ -2,7 +2,6 @@ namespace Calretec.ExpertEstimation.Client.Features.DataRelay
 {
     using System.ComponentModel;
     using FeatureToggling;
-    using Localisation;
     using System.Runtime.Serialization;
 
     /// <summary>

@@ -1,4 +1,3 @@
-using DevExpress.Utils.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Extensions;
 using System;

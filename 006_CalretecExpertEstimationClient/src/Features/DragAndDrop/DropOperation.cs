@@ -2,7 +2,6 @@ using System;
 
 namespace Calretec.ExpertEstimation.Client.Features.DragAndDrop
 {
-    using Localisation;
 
     /// <summary>
     /// Despite the Flags attribute these values are sequential: Move (3) equals Insert |
@@ -30,5 +29,10 @@ namespace Calretec.ExpertEstimation.Client.Features.DragAndDrop
         /// Moves the source.
         /// </summary>
         Move = 3,
+
+        /// <summary>
+        /// Merges the source into the target: the same operation as Set.
+        /// </summary>
+        Merge = Set,
     }
 }

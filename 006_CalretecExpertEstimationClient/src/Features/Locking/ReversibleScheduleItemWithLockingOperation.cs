@@ -47,5 +47,29 @@ namespace Calretec.ExpertEstimation.Client.Features.Locking
         }
 
         protected abstract IReversibleOperation ExecuteWithLocks();
+
+        /// <summary>
+        /// Shows the reasons of the items the server failed to update (the first 10).
+        /// </summary>
+        protected static void AlertUserOfErrors(IDictionary<Guid, string[]> failedItems)
+        {
+            Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.ReversibleScheduleItemOperation.AlertUserOfErrors(failedItems);
+        }
+
+        /// <summary>
+        /// Shows the warnings of the items the server updated with warnings (the first 10).
+        /// </summary>
+        protected static void AlertUserOfWarnings(IDictionary<Guid, string[]> itemsWithWarnings)
+        {
+            if (itemsWithWarnings == null)
+            {
+                return;
+            }
+
+            foreach (var warning in itemsWithWarnings.Take(10))
+            {
+                Calretec.ExpertEstimation.ClientInfrastructure.Alerts.Alert.OfWarning("Update Item", string.Join(",\n", warning.Value ?? Array.Empty<string>()));
+            }
+        }
     }
 }

@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.Client.Features.Sync
     {
         public ClipboardDataFormats Format { get; set; }
 
-        public IReadOnlyList<TItem> Targets { get; set; }
+        public TItem[] Targets { get; set; }
     }
 
     /// <summary>

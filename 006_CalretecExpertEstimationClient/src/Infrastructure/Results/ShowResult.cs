@@ -43,7 +43,7 @@ public abstract class ShowResult<T> : ResultBase where T : ViewModel
             var viewModel = InitializeViewModel();
             // The init action sees the child before it is shown.
             _initAction?.Invoke(viewModel.ChildViewModel as T);
-            Execute.OnUIThread(() => ShowViewModel(viewModel));
+            Caliburn.Micro.Execute.OnUIThread(() => ShowViewModel(viewModel));
         }).ContinueWith(result => ProcessExecutionResult(result, new CoroutineExecutionContext
         {
             Source = context.Source,

@@ -3,6 +3,7 @@ using Calretec.ExpertEstimation.Client.ViewModels.Quotation.QuotationResources;
 using Calretec.ExpertEstimation.Client.Views;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Exceptions;
 using Calretec.ExpertEstimation.Exceptions.QuotationComparison;
 

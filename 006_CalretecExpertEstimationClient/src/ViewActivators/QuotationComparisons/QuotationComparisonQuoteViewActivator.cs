@@ -4,6 +4,7 @@ using Calretec.ExpertEstimation.Client.ViewModels.Quotation.QuotationComparisonQ
 using Calretec.ExpertEstimation.Client.Views;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Exceptions;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Exceptions.QuotationComparison;

@@ -11,9 +11,7 @@ using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.ReportConfiguration;
 using System.Xml.Serialization;
 using DevExpress.Xpf.Grid;
-using Calretec.ExpertEstimation.Client.Custom.Events;
 using Calretec.ExpertEstimation.Client.Providers.Units;
-using Calretec.ExpertEstimation.Client.ViewModels.OverheadCostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
@@ -21,7 +19,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.CostEstimate;
 using Calretec.ExpertEstimation.Modules.Reports.Properties;
-using Calretec.ExpertEstimation.Utils.WaitScreen;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.BaseActions
 {
@@ -29,7 +26,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.BaseActions
     /// Builds a report configuration from the selected schedule items and the grid's unit columns.
     /// Subclasses supply the item ids and run the configuration.
     /// </summary>
-    [RibbonGlyph(nameof(Resources.Report))]
+    [RibbonGlyph("Report")]
     public abstract class ViewCostEstimatesReportActionBase : ReadyAwareDirectActionBase
     {
         protected readonly IClientEventBroker ClientEventBroker;
@@ -62,8 +59,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.BaseActions
         }
 
         protected string ReportName => ScheduleType == CostScheduleType.DirectCostSchedule
-            ? Modules.Reports.Properties.Resources.NameDirectCostEstimatesReport
-            : Modules.Reports.Properties.Resources.NameOverheadCostEstimatesReport;
+            ? ExpertEstimation.Modules.Reports.Properties.Resources.NameDirectCostEstimatesReport
+            : ExpertEstimation.Modules.Reports.Properties.Resources.NameOverheadCostEstimatesReport;
         
         /// <summary>
         /// These are plain strings, so the compiler does not check them against any type.

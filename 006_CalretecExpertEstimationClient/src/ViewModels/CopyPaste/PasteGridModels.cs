@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
+using System.Reflection;
 using Caliburn.Micro;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CopyPaste
@@ -19,6 +22,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CopyPaste
         public string ColumnName { get; set; }
 
         public string Data { get; set; }
+
+        /// <summary>
+        /// The column the cell lies in.
+        /// </summary>
+        public ColumnPasteModel Column { get; set; }
     }
 
     /// <summary>
@@ -34,6 +42,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CopyPaste
         }
 
         public BindableCollection<CellPasteModel> Cells { get; }
+
+        /// <summary>
+        /// The row's number in the pasted data, from 1.
+        /// </summary>
+        public int RowNumber { get; set; }
 
         public bool IsSelected
         {
@@ -91,5 +104,40 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CopyPaste
         }
 
         public BindableCollection<CellPasteModel> Cells { get; }
+
+        /// <summary>
+        /// The field enums the column can be mapped to.
+        /// </summary>
+        public IReadOnlyList<Type> FieldTypes { get; set; } = Array.Empty<Type>();
+
+        /// <summary>
+        /// The field the column is mapped to, with the default ([DefaultValue] of the field's enum
+        /// member) a blank cell takes.
+        /// </summary>
+        public PasteFieldModel Field => new PasteFieldModel(FieldName, FieldTypes
+            .Where(type => type != null && type.IsEnum)
+            .Select(type => type.GetField(FieldName ?? string.Empty, BindingFlags.Public | BindingFlags.Static))
+            .Where(member => member != null)
+            .Select(member => member.GetCustomAttribute<DefaultValueAttribute>()?.Value)
+            .FirstOrDefault(value => value != null));
+    }
+
+    /// <summary>
+    /// A field a pasted column is mapped to.
+    /// </summary>
+    public class PasteFieldModel
+    {
+        public PasteFieldModel(string name, object defaultValue)
+        {
+            Name = name;
+            DefaultValue = defaultValue;
+        }
+
+        public string Name { get; }
+
+        /// <summary>
+        /// The value a blank cell of the field takes; null when the field has none.
+        /// </summary>
+        public object DefaultValue { get; }
     }
 }

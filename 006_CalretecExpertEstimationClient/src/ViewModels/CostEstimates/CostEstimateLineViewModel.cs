@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
     /// ResourceQuantity, CompiledFormula, FormulaError and ReferencedDefines are filled by the
     /// client-side calculator.
     /// </summary>
-    public class CostEstimateLineViewModel : ValidatedModelBase, IIdentifiable, IHaveAResourceId
+    public class CostEstimateLineViewModel : ValidatedModelBase, IIdentifiable, IHaveAResourceId, IHaveALineNumber
     {
         public delegate CostEstimateLineViewModel Factory(Guid lockScope, CostEstimateLineDataModel model,
             CostEstimateCalculationMode addMode, bool isUiOperation, bool hasMatrixItem, decimal? scheduleItemDuration);

@@ -34,7 +34,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.SavvyHelp;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
-using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.CostEstimates;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Features.Locking.Behaviours;
 using Calretec.ExpertEstimation.Client.Features.Update;
@@ -60,7 +59,6 @@ using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.WebServices.CostEstimate;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
 using Calretec.ExpertEstimation.Client.ViewModels.MatrixLookup;
-using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostEstimate.CostScheduleMapper;
 
 #endregion
 
@@ -73,7 +71,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
     /// </summary>
     [ViewId("ACFE8600-C15A-4A43-B477-0DEB08A9DB52")]
     [UseView(typeof(CostEstimateViewModel))]
-    [ViewModelSavvyHelpTarget(SavvyHelpTarget.DirectCostScheduleItemCostEstimate)]
+    [ViewModelSavvyHelpTarget(SavvyHelpTarget.CostEstimateWindow)]
     [Privilege(typeof(EditCostEstimatePrivilege))]
     public class DirectCostScheduleItemCostEstimateViewModel : ScheduleItemCostEstimateViewModel,
         IHaveSearchArea,
@@ -182,9 +180,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         /// </summary>
         public override bool IsDirectCostSchedule => true;
 
-        public SearchArea WindowSearchArea => SearchArea.DirectCostScheduleEstimate;
+        public SearchArea WindowSearchArea => SearchArea.DirectCostCostEstimates;
 
-        protected override UserMacroSectionContext GetMacroSectionContext => UserMacroSectionContext.DirectCostScheduleEstimate;
+        protected override UserMacroSectionContext GetMacroSectionContext => UserMacroSectionContext.DirectCostEstimate;
 
         protected override ProjectMessageTypes.ProjectMessageSource ProjectMessageSource => ProjectMessageTypes.ProjectMessageSource.DirectCostEstimate;
 

@@ -22,5 +22,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         {
             return edition.IsAtLeast(Editions.Studio);
         }
+
+        public static bool IsResourceCalculationAvailable(Editions edition)
+        {
+            return edition.IsAtLeast(Editions.Studio);
+        }
     }
 }

@@ -48,7 +48,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.SavvyHelp;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;
-using Calretec.ExpertEstimation.ClientInfrastructure.ValueSubstitutions;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Constants;
@@ -69,7 +68,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
 /// </summary>
 [PrivilegeAttribute(typeof(EditCostEstimatePrivilege))]
 [ViewIdAttribute("4039D694-BB59-4BC0-B4B8-EA3D0B573A8D")]
-[ViewModelSavvyHelpTarget(ClientInfrastructure.Enums.SavvyHelp.SavvyHelpTarget.CostSchedule)]
+[ViewModelSavvyHelpTarget(ClientInfrastructure.Enums.SavvyHelp.SavvyHelpTarget.CostEstimateWindow)]
 [UseView(typeof(CostEstimateViewModel))]
 public class OverheadCostScheduleItemCostEstimateViewModel : ScheduleItemCostEstimateViewModel,
     IHaveSearchArea,
@@ -180,9 +179,9 @@ public class OverheadCostScheduleItemCostEstimateViewModel : ScheduleItemCostEst
     /// </summary>
     public override bool IsDirectCostSchedule => false;
 
-    public SearchArea WindowSearchArea => SearchArea.ScheduleCostEstimates;
+    public SearchArea WindowSearchArea => SearchArea.OverheadCostCostEstimates;
 
-    protected override UserMacroSectionContext GetMacroSectionContext => UserMacroSectionContext.ScheduleCostEstimate;
+    protected override UserMacroSectionContext GetMacroSectionContext => UserMacroSectionContext.OverheadCostEstimate;
 
     protected override ProjectMessageSource ProjectMessageSource => ProjectMessageSource.OverheadCostEstimate;
 

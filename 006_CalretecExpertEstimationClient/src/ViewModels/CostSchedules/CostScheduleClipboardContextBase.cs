@@ -21,6 +21,7 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules;
+using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
 
 public abstract class CostScheduleClipboardContextBase<TItemViewModel, TItemModel, TClipboardModel, TFields>
     : PasteCellClipboardContextBase<TItemViewModel, TClipboardModel>,
@@ -36,6 +37,11 @@ public abstract class CostScheduleClipboardContextBase<TItemViewModel, TItemMode
     private readonly IClipboardManager _clipboardManager;
 
     protected abstract ClipboardDataFormats ClipboardDataFormat { get; }
+
+    /// <summary>
+    /// The clipboard model of the copied rows (the schedule kind's own model).
+    /// </summary>
+    protected abstract TClipboardModel GetClipboardModel(IEnumerable<TItemViewModel> source);
 
     protected CostScheduleClipboardContextBase(
         IClientEventBroker clientEventBroker,

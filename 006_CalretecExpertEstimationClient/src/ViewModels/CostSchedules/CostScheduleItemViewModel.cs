@@ -2,6 +2,7 @@ using System;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Interfaces.ItemNotes;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules
 {
@@ -9,7 +10,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules
     /// One row of a cost schedule grid over the item's data model. Whether a field can be edited
     /// comes from the flags the server sends with the item, and from the row's lock.
     /// </summary>
-    public abstract class CostScheduleItemViewModel<TItemModel> : ValidatedModelBase, IIdentifiable, ICanBeLocked
+    public abstract class CostScheduleItemViewModel<TItemModel> : ValidatedModelBase, IIdentifiable, ICanBeLocked, IHaveItemNoteLinks, IHaveAParent, Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.IAmProrataCapable
         where TItemModel : ICostScheduleItemDataModel
     {
         protected CostScheduleItemViewModel(TItemModel model)
@@ -31,6 +32,18 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules
         public decimal? Quantity => Model.Quantity;
 
         public bool IsStandard => Model.IsStandard;
+
+        /// <summary>
+        /// The quantity the item was loaded with, before any edit (the base of a prorata).
+        /// </summary>
+        public decimal? OriginalQuantity => Model.OriginalQuantity;
+
+        public bool IsEligibleForProrata => Model.IsEligibleForProrata;
+
+        /// <summary>
+        /// The item notes linked to the item (shown in the notes panel when the row is selected).
+        /// </summary>
+        public System.Collections.Generic.IEnumerable<Guid> LinkedItemNoteIds => Model.LinkedItemNoteIds;
 
         public bool IsLocked { get; private set; }
 

@@ -17,6 +17,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules
         }
 
         /// <summary>
+        /// Why the operation can't run now; none by default.
+        /// </summary>
+        public virtual IEnumerable<string> CanExecuteFailedReasons => Enumerable.Empty<string>();
+
+        /// <summary>
         /// Shows the reasons of the failed items; only the first 10 so the user isn't flooded.
         /// </summary>
         public static void AlertUserOfErrors(IDictionary<Guid, string[]> failedItems)

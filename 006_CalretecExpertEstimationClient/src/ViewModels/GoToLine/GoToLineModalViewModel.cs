@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using Caliburn.Micro;
-using Calretec.ExpertEstimation.Client.ViewModels.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.Results;
@@ -91,7 +90,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.GoToLine
             get => _selectedDuplicatedItem;
             set
             {
-                if (_selectedDuplicatedItem == value)
+                if (Equals(_selectedDuplicatedItem, value))
                 {
                     return;
                 }

@@ -13,6 +13,7 @@ using Calretec.ExpertEstimation.Security.SubcontractorComparison.ComparisonDetai
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.GoToSubcontractorComparison
 {
+    using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
     /// <summary>
     /// Popup for choosing which subcontractor comparison to open. OK is allowed only when an item
     /// is selected and the user may view comparison details in the current project.

@@ -23,7 +23,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Models.ItemNotes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Results;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
-using Calretec.ExpertEstimation.Core.Messaging.Dispatchers.Queries;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Enums.ItemNotes;
 using Calretec.ExpertEstimation.Exceptions;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Caliburn.Micro;
-using Calretec.ExpertEstimation.Client.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CashFlow.CashFlowScenarios;

@@ -1,12 +1,9 @@
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.UsageTree;
 using Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.MatrixItem;
-using Calretec.ExpertEstimation.Services.Matrix;
 using System;
 using System.Collections.Generic;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Matrices.MatrixItemUsages;
-using Calretec.ExpertEstimation.Client.ViewModels.MatrixSearch;
-using Calretec.ExpertEstimation.Client.ViewModels.Sow.SowSearch;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Matrices;
 using Calretec.ExpertEstimation.Helpers;

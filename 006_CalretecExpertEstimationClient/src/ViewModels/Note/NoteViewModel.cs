@@ -29,6 +29,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Windows;
 using IResult = Caliburn.Micro.IResult;
 namespace Calretec.ExpertEstimation.Client.ViewModels.Note;
+using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
 
 /// <summary>
 /// Base for a notes window. Subclasses supply how the note and its lock id are loaded and saved.

@@ -42,5 +42,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceSearch
         /// The project of the folder; Guid.Empty for the root and project nodes.
         /// </summary>
         public Guid ProjectId => Folder?.ProjectId ?? Guid.Empty;
+
+        /// <summary>
+        /// The node is a project's base folder of one resource type (Labour, Material, ...).
+        /// </summary>
+        public bool IsResourceTypeFolder => Folder?.IsBaseFolder == true;
     }
 }

@@ -1,7 +1,6 @@
 using Caliburn.Micro;
 using DevExpress.Data.Filtering;
 using Calretec.ExpertEstimation.Attributes;
-using Calretec.ExpertEstimation.Client.Extensions.ControlExtensions;
 using Calretec.ExpertEstimation.Client.Features.Search.ResourceSearch.Strategies;
 using Calretec.ExpertEstimation.Client.Infrastructure;
 using Calretec.ExpertEstimation.Client.Models;

@@ -25,8 +25,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
 
         public string Name { get; set; }
 
-        public bool IsRootElement => ParentId == null;
+        public bool IsRootElement() => ParentId == null;
 
-        public bool IsFieldReadOnly(string fieldName) => IsRootElement;
+        public bool IsFieldReadOnly(string fieldName) => IsRootElement();
     }
 }

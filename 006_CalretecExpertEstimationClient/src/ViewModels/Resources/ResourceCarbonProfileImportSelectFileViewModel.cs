@@ -27,7 +27,7 @@ public class ResourceCarbonProfileImportSelectFileViewModel
     /// <summary>
     /// Same folder setting as the export dialog, so both dialogs open in the same place.
     /// </summary>
-    protected override string PreviousFolder => Options.WorkflowOptions.ResourceCarbonProfileAssignmentsFolder;
+    protected override string PreviousFolder { get => Options.WorkflowOptions.ResourceCarbonProfileAssignmentsFolder; set => Options.WorkflowOptions.ResourceCarbonProfileAssignmentsFolder = value; }
 
     public delegate ResourceCarbonProfileImportSelectFileViewModel Factory();
 

@@ -1,18 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Autofac.Features.Metadata;
-using Calretec.ExpertEstimation.Client.Core.Globalization;
-using Calretec.ExpertEstimation.Client.Core.Languages;
-using Calretec.ExpertEstimation.Client.Features.Undo;
 using Calretec.ExpertEstimation.Client.Features.Update;
 using Calretec.ExpertEstimation.Client.Infrastructure;
-using Calretec.ExpertEstimation.Client.Infrastructure.Logging;
 using Calretec.ExpertEstimation.Client.Infrastructure.PropertyUpdater;
 using Calretec.ExpertEstimation.Client.ViewModels.ResourceLookUp;
 using Calretec.ExpertEstimation.ClientInfrastructure;
-using Calretec.ExpertEstimation.ClientInfrastructure.Caliburn.Micro.Threading;
 using Calretec.ExpertEstimation.Dtos.Resources;
-using Calretec.ExpertEstimation.Shell.Contracts.Messaging;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
 {

@@ -49,6 +49,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         public bool IsLinkedResource => ResourceModel.IsLinkedResource;
 
         /// <summary>
+        /// The resource's use of each carbon factor, by factor id (the factor summary columns
+        /// show it).
+        /// </summary>
+        public System.Collections.Generic.Dictionary<Guid, decimal> CarbonFactorUsage => ResourceModel.CarbonFactorUsage;
+
+        /// <summary>
         /// Whether the column of the given field (a ResourceFields name or a user column) can be
         /// edited: nothing of a locked row; of a linked resource only its state and folder; a group
         /// resource's rate comes from its estimate.

@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Client.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.ServerPolicies;
-using Calretec.ExpertEstimation.ClientInfrastructure.Validation.ErrorHandling;
 using Calretec.ExpertEstimation.Dtos.ServerPolicies;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.ServerPolicies

@@ -1,6 +1,7 @@
 using Calretec.ExpertEstimation.Security;
 namespace Calretec.ExpertEstimation.Client.ViewModels.ServerPolicies;
 
+using System;
 using ClientInfrastructure.EventsBroker;
 using ClientInfrastructure.Models.ServerPolicies;
 using ClientInfrastructure.ViewModels;

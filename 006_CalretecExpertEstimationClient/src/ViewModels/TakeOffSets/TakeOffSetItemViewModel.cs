@@ -26,7 +26,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets
             Name = dto.Name;
             Description = dto.Description;
             ReferenceName = dto.ReferenceName;
-            TakeOffAttributesLockId = dto.TakeOffAttributesLockId;
+            TakeOffAttributesLockRecordId = dto.TakeOffAttributesLockId;
         }
 
         public Guid Id { get; }
@@ -40,7 +40,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets
         /// <summary>
         /// The lock id of the set's attribute list, echoed back when its attributes are edited.
         /// </summary>
-        public Guid TakeOffAttributesLockId { get; private set; }
+        public Guid TakeOffAttributesLockRecordId { get; private set; }
 
         public Guid LockRecordId { get; private set; }
 

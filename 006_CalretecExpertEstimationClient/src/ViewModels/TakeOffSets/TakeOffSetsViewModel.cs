@@ -85,7 +85,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
       _activationContextExecuter = activationContextExecuter;
       _updateTakeOffSetsFactory = updateTakeOffSetsFactory;
       _lockingManager = lockingManagerFactory(this);
-      DisplayName = Resources.TakeOffSetHeading;
+      DisplayName = Properties.Resources.TakeOffSetHeading;
 
       _items = takeOffSetProvider.GetTakeOffSets();
       // The clipboard, operation handler, selection manager and activation executer all get this
@@ -189,7 +189,16 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
       _lockingManager.ApplyLocks();
     }
 
-    public IEnumerable<IResult> GridEnterPressedOrDoubleClick(ReadOnlyRoutedEventArgs e) {
+    /// <summary>
+    /// The sets themselves come from the take-off set provider, which follows the server; a
+    /// refresh only applies the record locks again.
+    /// </summary>
+    public IEnumerable<IResult> LoadDataChanges(Guid[] toRefresh) {
+      RefreshData();
+      yield break;
+    }
+
+    public IEnumerable<IResult> GridEnterPressedOrDoubleClick(System.Windows.RoutedEventArgs e) {
       var action = GetAction<ViewTakeOffCalculationsAction>();
       // A missing action counts as not executable, so nothing opens.
       if (action?.CanExecuteFailedReasons.Any() ?? true) {
@@ -243,7 +252,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
       // If the takeoff is locked, we should not aim to save its data, as it is likely to not be valid and will quite rightly be denied by business rules
       if (takeOffSet.IsLocked) {
         yield return AsyncTask.For(() => DataBehavior.EndEdit(), true);
-        Alert.OfWarning(Resources.TakeOffSetHeading, Resources.TakeOffSetEditError);
+        Alert.OfWarning(Properties.Resources.TakeOffSetHeading, Properties.Resources.TakeOffSetEditError);
         yield break;
       }
 
@@ -264,7 +273,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
         var takeOffSetNameGroups = Items.GroupBy(i => i.Name).ToList();
         if (takeOffSetNameGroups.Any(g => g.Count() > 1)) {
           takeOffSet.Name = oldValue as string;
-          Alert.OfError(Resources.ValidationFailureHeading, Resources.NameNotUniqueError);
+          Alert.OfError(Properties.Resources.ValidationFailureHeading, Properties.Resources.NameNotUniqueError);
           DataBehavior.EndEdit();
           RefreshData();
           yield break;
@@ -277,7 +286,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
         var takeOffSetReferenceNameGroups = Items.GroupBy(i => i.ReferenceName.ToUpperInvariant()).ToList();
         if (takeOffSetReferenceNameGroups.Any(g => g.Count() > 1)) {
           takeOffSet.ReferenceName = oldValue as string;
-          Alert.OfError(Resources.ValidationFailureHeading, Resources.NameNotUniqueError);
+          Alert.OfError(Properties.Resources.ValidationFailureHeading, Properties.Resources.NameNotUniqueError);
           DataBehavior.EndEdit();
           RefreshData();
           yield break;
@@ -288,7 +297,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
       // we actually commit any changes
       if (takeOffSet.IsLocked) {
         yield return AsyncTask.For(() => DataBehavior.EndEdit(), true);
-        Alert.OfWarning(Resources.TakeOffSetHeading, "Editing was cancelled due to someone else locking the TakeOff set");
+        Alert.OfWarning(Properties.Resources.TakeOffSetHeading, "Editing was cancelled due to someone else locking the TakeOff set");
         yield break;
       }
       if (IsOffline || Equals(oldValue, newValue)) {

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using FluentValidation.Results;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.GlobalDefines;
-using Calretec.ExpertEstimation.ClientInfrastructure.Validation.ErrorHandling;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
-using Calretec.ExpertEstimation.Shell.Contracts.ProjectMessages.ClientServerError;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffs
 {

@@ -8,10 +8,10 @@ using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Extensions;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.Behaviours;
 using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Extensions;
-using PasteStrategyExtension = Calretec.ExpertEstimation.Client.Features.CopyPaste.PasteStrategyExtension;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.Client.Infrastructure.Clipboard;
 using Calretec.ExpertEstimation.Interfaces;
@@ -50,7 +50,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffs
             // the TakeOffLine key, replacing any entry already there. Setting the clipboard before
             // this request would leave out the cell formats.
             var request = new CopySelectedCellsToClipboardClientRequest(LockScope);
-            _clientEventBroker.PublishClientRequest(request, sendToSameClient: true);
+            _clientEventBroker.PublishClientRequest(request, true);
 
             var clipboardData = request.ClipboardFormats;
             clipboardData[ClipboardDataFormats.TakeOffLine.ToString()] = takeOffClipboardModel;
@@ -202,7 +202,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffs
         private ICellInformation?[] GetSelectedCells()
         {
             var viewRequest = new GetViewClientRequest(LockScope);
-            _clientEventBroker.PublishClientRequest(viewRequest, sendToSameClient: true);
+            _clientEventBroker.PublishClientRequest(viewRequest, true);
 
             return viewRequest.View is IHaveAGrid viewAndHaveGrid
                 ? viewAndHaveGrid.Grid.SelectedCellInformation == null

@@ -17,7 +17,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffs
     /// attribute values, formatting) come from the line's DTO; Total, CompiledFormula, FormulaError
     /// and ReferencedDefines are filled by the client-side calculator.
     /// </summary>
-    public class TakeOffLineViewModel : ValidatedModelBase, IIdentifiable, ITakeOffLine
+    public class TakeOffLineViewModel : ValidatedModelBase, IIdentifiable, ITakeOffLine, Calretec.ExpertEstimation.Interfaces.IHaveALineNumber
     {
         private readonly IReadOnlyDictionary<Guid, string> _attributeNamesById;
 

@@ -12,7 +12,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TodoList
     /// </summary>
     public class TodoListItemViewModel : ValidatedModelBase, IIdentifiable
     {
-        public delegate TodoListItemViewModel Factory(TodoListItemDto item);
+        /// <summary>
+        /// Builds a new item from a pasted (clipboard) to-do item.
+        /// </summary>
+        public delegate TodoListItemViewModel Factory(ClipboardModel.ToDoListItemClipboardModel item);
 
         /// <summary>
         /// A new item, entered today.
@@ -26,6 +29,22 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TodoList
         public TodoListItemViewModel(TodoListItemDto item)
         {
             Id = item.Id;
+            DateEntered = item.DateEntered;
+            Description = item.Description;
+            EnteredBy = item.EnteredBy;
+            RequiredByDate = item.RequiredByDate;
+            CompletionDate = item.CompletionDate;
+            Responsibility = item.Responsibility;
+            Priority = item.Priority;
+            Comment = item.Comment;
+        }
+
+        /// <summary>
+        /// A new item (its own id) with the values of a pasted to-do item.
+        /// </summary>
+        public TodoListItemViewModel(ClipboardModel.ToDoListItemClipboardModel item)
+        {
+            Id = Guid.NewGuid();
             DateEntered = item.DateEntered;
             Description = item.Description;
             EnteredBy = item.EnteredBy;

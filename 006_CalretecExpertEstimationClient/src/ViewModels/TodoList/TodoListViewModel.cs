@@ -10,20 +10,15 @@ using System.Windows;
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Client.Features.Locking;
 using Calretec.ExpertEstimation.Client.Features.Locking.Behaviours;
-using Calretec.ExpertEstimation.Client.Features.Locking.CloseRoutine;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
-using Calretec.ExpertEstimation.Client.Features.Pasting;
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests.ToDo;
 using Calretec.ExpertEstimation.Client.Infrastructure.Results;
-using Calretec.ExpertEstimation.Client.Infrastructure.Utilities;
 using Calretec.ExpertEstimation.Client.Properties;
 using Calretec.ExpertEstimation.Client.ViewActivators.TodoList;
-using Calretec.ExpertEstimation.Client.ViewModels.Actions;
 using Calretec.ExpertEstimation.Client.ViewModels.TodoList.Actions;
 using Calretec.ExpertEstimation.Client.ViewModels.TodoList.Operations;
-using Calretec.ExpertEstimation.Client.ViewModels.TodoList.Operations.PasteOperation.PasteCellPlans;
 using Calretec.ExpertEstimation.Client.Views;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
@@ -35,7 +30,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ActivationContext;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.Xaml.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Results;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings;
@@ -47,9 +41,7 @@ using Calretec.ExpertEstimation.Dtos.TodoList.Query;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.Validation;
 using Calretec.ExpertEstimation.WebServices.Messages;
-using Calretec.ExpertEstimation.Client.Features.Replace;
 using Calretec.ExpertEstimation.Client.HelperServices.Replace;
-using Calretec.ExpertEstimation.ClientInfrastructure.Enums.ExpertOptions;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.Security.ToDoList;
 using IActivationContextExecuter = 
@@ -59,6 +51,7 @@ using GetTodoListItemsClientRequest =
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.TodoList
 {
+	using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
 	/// <summary>
 	/// Single-instance window over the shared to-do list. Edits are allowed only while IsEditing is
 	/// true, which is set only after the server lock is acquired. IsDirty simply mirrors IsEditing.

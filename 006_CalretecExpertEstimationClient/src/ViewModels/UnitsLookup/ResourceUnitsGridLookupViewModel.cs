@@ -3,7 +3,7 @@ using Calretec.ExpertEstimation.Client.Providers.Units;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
-using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels.Hierarchy;
+using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Units;
 using Caliburn.Micro;
 

@@ -36,7 +36,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.UnitsLookup
             // Asks for takeoff lines in this lock scope. With no handler this returns false
             // instead of throwing, and only provider units are listed.
             var request = new TakeOffLinesClientRequest(LockScope);
-            if (ClientEventBroker.PublishClientRequest(request, throwIfNotHandled:false))
+            if (ClientEventBroker.PublishClientRequest(request, raiseExceptionWhenNotHandled:false))
             {
                 var viewModelUnits = request.Items.Select(item => item.Unit).Where(unit => unit.IsNotNullOrWhiteSpace());
                 modelUnits.AddRange(viewModelUnits);

@@ -6,6 +6,7 @@ namespace Calretec.ExpertEstimation.Client.Views.Bindings
     /// <summary>
     /// Bound to one element; each PushBinding is set up against that element when it is added.
     /// </summary>
+    [PropertyChanged.DoNotNotify]
     public class PushBindingCollection : FreezableCollection<PushBinding>
     {
         public FrameworkElement TargetObject { get; private set; }

@@ -6,7 +6,6 @@ using Calretec.ExpertEstimation.Client.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Controls;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
-using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.ContextMenu;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 
 namespace Calretec.ExpertEstimation.Client.Views.CodeSets;

@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using System.Windows;
 using DevExpress.XtraEditors.DXErrorProvider;
-using Calretec.ExpertEstimation.Client.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.Controls;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models;
 

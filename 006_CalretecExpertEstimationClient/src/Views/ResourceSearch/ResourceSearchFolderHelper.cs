@@ -1,7 +1,6 @@
 using System;
 using DevExpress.Data.TreeList;
 using DevExpress.Xpf.Grid.TreeList;
-using DevExpress.Xpf.Layout.Core;
 using Calretec.ExpertEstimation.Client.ViewModels.ResourceSearch;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Controls;
@@ -9,7 +8,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Models.InheritingNodeModel;
 using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
-using Calretec.ExpertEstimation.Shell.Contracts.Tools;
 
 namespace Calretec.ExpertEstimation.Client.Views.ResourceSearch
 {

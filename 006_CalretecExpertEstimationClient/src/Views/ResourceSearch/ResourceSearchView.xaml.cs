@@ -2,7 +2,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.TreeList;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ResourceSearch;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.ResourceSearch;
-using Calretec.ExpertEstimation.ClientInfrastructure.Expansion;
 using Calretec.ExpertEstimation.ClientInfrastructure.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Caliburn.Micro;

@@ -325,7 +325,7 @@ namespace Calretec.ExpertEstimation.Client.Views.Resources
 
             // Without the feature, the columns are made read-only, but they can still show results
             // from templates the project already uses.
-            if (!FeatureInspector.IsResourceCalculationAvailable(_currentProjectInformationProvider.CurrentEdition))
+            if (!ViewModels.CostEstimates.FeatureInspector.IsResourceCalculationAvailable(_currentProjectInformationProvider.CurrentEdition))
             {
                 ResourceCalculationResult.AllowEditing = DefaultBoolean.False;
                 ResourceTemplate.AllowEditing = DefaultBoolean.False;
@@ -369,7 +369,7 @@ namespace Calretec.ExpertEstimation.Client.Views.Resources
         /// </summary>
         private void UpdateResourceCalculationColumnState(bool showColumn)
         {
-            if (FeatureInspector.IsResourceCalculationAvailable(_currentProjectInformationProvider.CurrentEdition))
+            if (ViewModels.CostEstimates.FeatureInspector.IsResourceCalculationAvailable(_currentProjectInformationProvider.CurrentEdition))
             {
                 return;
             }

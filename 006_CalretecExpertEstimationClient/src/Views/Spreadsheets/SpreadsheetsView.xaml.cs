@@ -7,7 +7,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Controls;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
-using Calretec.ExpertEstimation.Parts.Products;
 
 namespace Calretec.ExpertEstimation.Client.Views.Spreadsheets
 {

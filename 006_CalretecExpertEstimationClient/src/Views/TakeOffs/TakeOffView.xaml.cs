@@ -195,6 +195,7 @@ namespace Calretec.ExpertEstimation.Client.Views.TakeOffs
         private void AddLineClick(object sender, System.Windows.RoutedEventArgs e)
         {
             _awaitingLineInsertion = true;
+            (DataContext as TakeOffViewModel)?.AddInitialLine();
         }
 
         public void Handle(TakeOffCalculationCompletedClientMessage message)

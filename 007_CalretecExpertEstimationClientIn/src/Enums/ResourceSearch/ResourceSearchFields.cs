@@ -45,6 +45,10 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Enums.ResourceSearch
         /// Marked as not used, so this member has no Description, unlike the other fields.
         /// </summary>
         [EnumValueNotUsed] SpreadsheetNamedReference,
+        /// <summary>
+        /// The resource's formatted (HTML) text; not offered as a search field.
+        /// </summary>
+        [EnumValueNotUsed] HTML,
     }
 
 }

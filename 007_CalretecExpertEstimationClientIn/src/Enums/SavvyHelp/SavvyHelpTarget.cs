@@ -1433,6 +1433,14 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Enums.SavvyHelp
 		/// </summary>
 		[Description("to do list")]
 		[SavvyHelpTargetId(163)]
-		TodoList = ToDoListWindow
+		TodoList = ToDoListWindow,
+
+		/// <summary>
+		/// The topic shown when no other target is selected: the home topic (same attributes, since
+		/// either name may come back from ToString).
+		/// </summary>
+		[Description("Welcome to SavvyHelp!")]
+		[SavvyHelpTargetId(84)]
+		DefaultHelp = Home
 	}
 }

@@ -14,5 +14,10 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages
         }
 
         public AuthenticationType AuthenticationType { get; }
+
+        /// <summary>
+        /// Whether the security provider reloads the user's privileges from the server.
+        /// </summary>
+        public bool ReloadPrivileges { get; set; }
     }
 }

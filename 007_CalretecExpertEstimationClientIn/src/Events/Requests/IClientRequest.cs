@@ -8,7 +8,20 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests
         /// </summary>
         StartEdit = 1,
         CancelEdit = 2,
-        Save = 3
+        Save = 3,
+        /// <summary>
+        /// The user asked to save without closing the edit.
+        /// </summary>
+        UserAskedToSimpleSave = 4,
+        /// <summary>
+        /// The user has started changing the content.
+        /// </summary>
+        UserIsMakingChanges = 5,
+        /// <summary>
+        /// The to-do list's names for the start and the cancel of an edit session.
+        /// </summary>
+        Opened = StartEdit,
+        Cancelled = CancelEdit
     }
 
     /// <summary>

@@ -15,5 +15,15 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests
         public Type ViewModelType { get; }
 
         public IReadOnlyList<ViewRequestParameter> Parameters { get; }
+
+        /// <summary>
+        /// What the opened screen should do (filter, highlight, select a page ...); null for none.
+        /// </summary>
+        public Interfaces.ActivationContext.IActivationContext ActivationContext { get; set; }
+
+        /// <summary>
+        /// Bring forward an open screen of the view model type instead of opening a new one.
+        /// </summary>
+        public bool UtiliseExistingView { get; set; }
     }
 }

@@ -8,7 +8,12 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.InheritingNodeMo
     public enum InheritingNodeModelType
     {
         ResourceCategory,
-        Resource
+        Resource,
+        /// <summary>
+        /// A folder node of a tree that also holds by-level nodes; folders sort above them.
+        /// </summary>
+        Folder,
+        ByLevel
     }
 
     /// <summary>

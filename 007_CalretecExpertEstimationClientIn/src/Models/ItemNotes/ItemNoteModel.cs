@@ -50,5 +50,13 @@ public class ItemNoteModel : IModel
 
     public int OverheadCostItemLinkCount { get; set; }
 
+    /// <summary>
+    /// The title shown for the note: its own title, or who created it and when when it has none.
+    /// </summary>
+    public string CreateTitle()
+    {
+        return string.IsNullOrWhiteSpace(Title) ? $"{CreatedBy} {Created:g}".Trim() : Title;
+    }
+
     public delegate ItemNoteModel Factory(ItemNoteDto dto);
 }

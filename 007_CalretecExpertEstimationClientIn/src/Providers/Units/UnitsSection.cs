@@ -17,5 +17,13 @@ public enum UnitsSection
     TakeOff = 0b0000010000000, // 128
 
 
-    AllResourceUnits = BaseResources | GroupResources
+    AllResourceUnits = BaseResources | GroupResources,
+
+    /// <summary>
+    /// Names the units lookups and the server policy use: Resource is the base resources' list,
+    /// Labor the group resources' list (Resource | Labor is AllResourceUnits), Codes the code sets'.
+    /// </summary>
+    Resource = BaseResources,
+    Labor = GroupResources,
+    Codes = CodeSet
 }

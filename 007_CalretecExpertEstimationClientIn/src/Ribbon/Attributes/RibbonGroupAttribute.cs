@@ -28,7 +28,20 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes
         {
         }
 
+        /// <summary>
+        /// First in its group, on the given tab.
+        /// </summary>
+        public RibbonGroupAttribute(RibbonGroup ribbonGroup, RibbonTab ribbonTab) : this(ribbonGroup, 0)
+        {
+            RibbonTab = ribbonTab;
+        }
+
         public RibbonGroup RibbonGroup { get; set; }
+
+        /// <summary>
+        /// The tab the group is shown on, when the attribute names one.
+        /// </summary>
+        public RibbonTab? RibbonTab { get; set; }
         public int Order { get; set; }
     }
 }

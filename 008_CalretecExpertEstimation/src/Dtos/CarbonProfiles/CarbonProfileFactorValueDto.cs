@@ -13,6 +13,13 @@ namespace Calretec.ExpertEstimation.Dtos.CarbonProfiles
         }
 
         /// <summary>
+        /// A factor of the profile with no value (a blank cell clears it).
+        /// </summary>
+        public CarbonProfileFactorValueDto(Guid carbonFactorId) : this(carbonFactorId, null)
+        {
+        }
+
+        /// <summary>
         /// A null Value stays null and distinct from zero, so an unset factor value survives the
         /// round trip.
         /// </summary>

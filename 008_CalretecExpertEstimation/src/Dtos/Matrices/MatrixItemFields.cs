@@ -53,4 +53,9 @@ public enum MatrixItemFields
     [Synonyms("Matrix Item Name", "Name")]
     [SupportsReplace]
     MatrixItemName = 1 << 4,
+
+    /// <summary>
+    /// The name of the item's cost estimate template (pasted as text).
+    /// </summary>
+    MatrixCostEstimateTemplateName = 1 << 5,
 }

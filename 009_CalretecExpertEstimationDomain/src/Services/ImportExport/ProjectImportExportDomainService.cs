@@ -206,7 +206,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
                     AllocationsBeforePostMarginSpread = importContext.ExportModel.SpreadOptions.AllocationsBeforePostMarginSpread,
                     CalculateResourceSellRateType =
                         (importContext.ExportModel.SpreadOptions.CalculateResourceSellRateType == CalculateResourceSellRateMode.IgnoreSellRates) || 
-                        (importContext.ExportModel.SpreadOptions.CalculateResourceSellRateType == CalculateResourceSellRateMode.IgnoreSellRates) ? 
+                        (importContext.ExportModel.SpreadOptions.CalculateResourceSellRateType == CalculateResourceSellRateMode.None) ? 
                             CalculateResourceSellRateMode.IgnoreSellRates :
                             importContext.ExportModel.SpreadOptions.CalculateResourceSellRateType,
                     MiscloseThreshold = importContext.ExportModel.SpreadOptions.MiscloseThreshold,

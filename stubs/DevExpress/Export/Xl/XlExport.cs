@@ -58,6 +58,7 @@ namespace DevExpress.Export.Xl
         XlVariantValue Value { get; set; }
         XlCellFormatting Formatting { get; set; }
         void ApplyFormatting(XlCellFormatting formatting);
+        void SetFormula(IXlFormulaParameter formula);
     }
 
     /// <summary>A cell value: empty, text, number, boolean or date.</summary>
@@ -292,10 +293,21 @@ namespace DevExpress.Export.Xl
 
         public void ApplyFormatting(XlCellFormatting formatting) => Formatting.MergeWith(formatting);
 
+        private string _formula;
+
+        public void SetFormula(IXlFormulaParameter formula) => _formula = formula?.ToFormulaText();
+
         public void Dispose()
         {
             var cell = _worksheet.Cells[RowIndex, ColumnIndex];
-            cell.Value = Value.ToObject();
+            if (_formula != null)
+            {
+                cell.Formula = _formula;
+            }
+            else
+            {
+                cell.Value = Value.ToObject();
+            }
             _formatting?.WriteTo(cell.Style);
         }
     }

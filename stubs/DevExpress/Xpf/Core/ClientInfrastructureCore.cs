@@ -8,7 +8,7 @@ using System.Windows.Media;
 
 namespace DevExpress.Xpf.Core.Native
 {
-    public static class LayoutHelper
+    public static partial class LayoutHelper
     {
         /// <summary>
         /// The nearest ancestor of type T in the visual (or logical) tree, or null.

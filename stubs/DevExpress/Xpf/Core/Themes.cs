@@ -10,6 +10,19 @@ namespace DevExpress.Xpf.Core
     public static class ApplicationThemeHelper
     {
         public static string ApplicationThemeName { get; set; }
+
+        /// <summary>
+        /// Takes the theme name saved in the application's settings (appSettings key
+        /// "ApplicationThemeName") when one is saved; otherwise the current name stays.
+        /// </summary>
+        public static void UpdateApplicationThemeName()
+        {
+            var saved = System.Configuration.ConfigurationManager.AppSettings["ApplicationThemeName"];
+            if (!string.IsNullOrWhiteSpace(saved))
+            {
+                ApplicationThemeName = saved;
+            }
+        }
     }
 
     public sealed class LightweightTheme

@@ -83,7 +83,7 @@ namespace DevExpress.Xpf.Editors
     /// Base of every editor: the edit value, its change events and the edit strategy that
     /// applies typed text.
     /// </summary>
-    public class BaseEdit : Control
+    public partial class BaseEdit : Control
     {
         public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(
             nameof(EditValue), typeof(object), typeof(BaseEdit),

@@ -252,7 +252,7 @@ namespace DevExpress.Xpf.Grid
         }
     }
 
-    public class RowDoubleClickEventArgs : RoutedEventArgs
+    public partial class RowDoubleClickEventArgs : RoutedEventArgs
     {
         public RowDoubleClickEventArgs(int rowHandle, MouseButton changedButton)
         {

@@ -20,7 +20,7 @@ namespace DevExpress.Xpf.Grid
 
         public object Header { get; set; }
 
-        public bool AllowEditing { get; set; } = true;
+        public DevExpress.Utils.DefaultBoolean AllowEditing { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
 
         public bool Visible { get; set; } = true;
 
@@ -60,6 +60,11 @@ namespace DevExpress.Xpf.Grid
     public class GridColumnCollection : ObservableCollection<GridColumn>
     {
         private int _updateDepth;
+
+        /// <summary>
+        /// The column showing the field, or null.
+        /// </summary>
+        public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName);
 
         /// <summary>
         /// True between BeginUpdate and the matching EndUpdate.
@@ -171,7 +176,23 @@ namespace DevExpress.Xpf.Grid
 
         public IList SelectedItems { get; set; } = new ObservableCollection<object>();
 
-        public DataViewBase View { get; set; }
+        private DataViewBase _view;
+
+        /// <summary>
+        /// The view of the rows; a table view is told which grid shows it.
+        /// </summary>
+        public DataViewBase View
+        {
+            get => _view;
+            set
+            {
+                _view = value;
+                if (value is TableView tableView && this is GridControl grid)
+                {
+                    tableView.DataControl = grid;
+                }
+            }
+        }
 
         internal IList Rows => ItemsSource == null ? new List<object>() : ItemsSource.Cast<object>().ToList();
 

@@ -31,7 +31,7 @@ namespace DevExpress.Xpf.Grid
         /// <summary>
         /// The cell editor currently open (null when none).
         /// </summary>
-        public object ActiveEditor { get; set; }
+        public DevExpress.Xpf.Editors.BaseEdit ActiveEditor { get; set; }
 
         /// <summary>
         /// Closes the open cell editor, keeping what was typed.

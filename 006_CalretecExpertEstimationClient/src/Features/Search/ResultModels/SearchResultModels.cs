@@ -14,6 +14,11 @@ namespace Calretec.ExpertEstimation.Client.Features.Search.ResultModels
         }
 
         public string Content { get; }
+
+        /// <summary>
+        /// Set on hits found in the window that is open, not in the whole project.
+        /// </summary>
+        public bool IsCurrentWindow { get; set; }
     }
 
     /// <summary>

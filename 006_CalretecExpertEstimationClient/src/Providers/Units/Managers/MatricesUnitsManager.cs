@@ -1,3 +1,4 @@
+using System.Linq;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Units;
 using Calretec.ExpertEstimation.Dtos.Units;
 using Calretec.ExpertEstimation.Extensions;

@@ -18,7 +18,6 @@ using Calretec.ExpertEstimation.Client.Infrastructure.Clipboard;
 using Calretec.ExpertEstimation.Client.ViewModels.CarbonProfiles.CopyPasteStrategies;
 using Calretec.ExpertEstimation.Client.ViewModels.CarbonProfiles.Operations;
 using Calretec.ExpertEstimation.Client.ViewModels.CopyPaste;
-using Calretec.ExpertEstimation.Client.ViewModels.Sync;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.WebServices.CarbonProfiles;
@@ -67,7 +66,7 @@ public sealed class SyncMultipleColumnMultipleRow : SyncStrategy<SyncData<Carbon
         var model = _multiColumnSyncModelFactory(syncData.Targets);
         var assignedData = _modalDialogProvider.ShowModal<SyncDataColumnAssignmentViewModel>(viewModel =>
         {
-            viewModel.RefreshData(model, typeof(CarbonProfileField), parsedCsvData.ParsedCellsByRow, typeof(CarbonProfileItemViewModel), string.Format(Resources.UpdateFormattedExplanation, "Carbon Emission Profiles"));
+            viewModel.RefreshData(model, typeof(CarbonProfileField), parsedCsvData.ParsedCellsByRow, typeof(CarbonProfileItemViewModel), string.Format(Properties.Resources.UpdateFormattedExplanation, "Carbon Emission Profiles"));
         });
 
         // A cancelled dialog, an invalid assignment or no column mapped to Name all end with no

@@ -32,10 +32,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioO
 		public ScenarioAdvancedDeferredCostsOptionsViewModel(IAdvancedDeferredCostCalculator calculator)
 		{
 			_calculator = calculator;
-			AdvancedDeferredCosts = new BindableCollectionEx<AdvancedDeferredCostItemViewModel>(suppressNotifyOnDispose: true);
-			SelectedAdvancedDeferredCosts = new BindableCollectionEx<AdvancedDeferredCostItemViewModel>(suppressNotifyOnDispose: true);
+			AdvancedDeferredCosts = new BindableCollectionEx<AdvancedDeferredCostItemViewModel>();
+			SelectedAdvancedDeferredCosts = new BindableCollectionEx<AdvancedDeferredCostItemViewModel>();
 
-			UnbalancedWarning = new BindableCollectionEx<ColouredTextElement>(suppressNotifyOnDispose: true);
+			UnbalancedWarning = new BindableCollectionEx<ColouredTextElement>();
 		}
 
 		public SearchArea WindowSearchArea => SearchArea.CashFlowScenarioOptionsAdvancedDeferredCosts;

@@ -5,7 +5,6 @@ using Calretec.ExpertEstimation.Calculations.Contexts;
 using Calretec.ExpertEstimation.Client.Models.CashFlowScenarios;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioOptions.CashFlowAdvancedDeferredIncome;
-using Calretec.ExpertEstimation.Client.Views.CashFlow.CashFlowScenarioOptions;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Controls.ColouredText;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
@@ -16,7 +15,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.CashFlow.CashFlowScenarios;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.SavvyHelp;
-using Calretec.ExpertEstimation.Core.Enums;
 using Calretec.ExpertEstimation.Dtos.CashFlowScenarios;
 using DevExpress.Xpf.Grid;
 using Calretec.ExpertEstimation.Enums;
@@ -59,7 +57,7 @@ public class ScenarioAdvancedDeferredIncomeOptionsViewModel : PropertyChangedBas
         UnbalancedWarning = new BindableCollectionEx<ColouredTextElement>(true);
     }
 
-    public SearchArea WindowSearchArea => SearchArea.AdvancedDeferredIncomeOptionsView;
+    public SearchArea WindowSearchArea => SearchArea.CashFlowScenarioOptionsAdvancedDeferredIncome;
 
     public string DisplayName => "Cash Flow Scenario Options - Advanced Deferred Income";
 

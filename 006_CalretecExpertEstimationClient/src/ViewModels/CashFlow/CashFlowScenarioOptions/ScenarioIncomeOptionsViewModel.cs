@@ -133,7 +133,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioO
 			}
 		}
 
-		public string HeaderText => Resources.Income;
+		public string HeaderText => Client.Properties.Resources.Income;
 
 		public bool IsEditing
 		{
@@ -176,7 +176,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioO
 		{
 			// The incoming value is ANDed in so that one invalid handler keeps the combined result
 			// false, whatever order handlers run in.
-			message.CanSave = IsValid() && message.CanSave;
+			message.CanSave = IsValid && message.CanSave;
 
 			message.IsHandled = true;
 		}
@@ -221,7 +221,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioO
 		/// </summary>
 		bool IAmACashFlowScenarioOptionsViewModel.IsValid()
 		{
-			return IsValid();
+			return IsValid;
 		}
 	}
 }

@@ -16,7 +16,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Codes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
-using Calretec.ExpertEstimation.ClientInfrastructure.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Dtos.Codes;
 using Calretec.ExpertEstimation.Enums;

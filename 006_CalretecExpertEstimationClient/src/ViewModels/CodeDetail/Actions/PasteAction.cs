@@ -14,6 +14,7 @@ using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.Security.CodeSets.Codes;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CodeDetail.Actions;
+using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
 
 /// <summary>
 /// Paste runs in the background with interaction blocked, so the grid cannot change mid-paste. It

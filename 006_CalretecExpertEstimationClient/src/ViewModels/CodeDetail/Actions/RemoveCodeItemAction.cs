@@ -21,6 +21,7 @@ using System.Linq;
 using System.Windows.Input;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CodeDetail.Actions;
+using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
 
 /// <summary>
 /// Ctrl+Delete also triggers this. It is gated by the remove-codes privilege.

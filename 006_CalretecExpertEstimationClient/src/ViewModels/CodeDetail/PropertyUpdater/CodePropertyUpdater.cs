@@ -4,7 +4,6 @@ using Calretec.ExpertEstimation.Client.Features.Update;
 using Calretec.ExpertEstimation.Client.Infrastructure.PropertyUpdater;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.Dtos.Codes;
-using Calretec.ExpertEstimation.WebServices.Contracts.Services;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CodeDetail.PropertyUpdater;
 

@@ -1,6 +1,5 @@
 using System.Globalization;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
-using Calretec.ExpertEstimation.Client.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;

@@ -1,7 +1,5 @@
-using Calretec.ExpertEstimation.Client.Features.ConflictResolution.Core;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste.CostEstimate.ConflictExtractionStrategy.Helper;
-using Calretec.ExpertEstimation.Client.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;

@@ -1,6 +1,5 @@
 using Autofac;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
-using Calretec.ExpertEstimation.Client.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Client.ViewModels.ConflictResolution.Resource;
 

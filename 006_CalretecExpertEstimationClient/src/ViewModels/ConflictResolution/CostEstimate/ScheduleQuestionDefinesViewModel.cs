@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Client.Features.ConflictResolution.Core;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
-using Calretec.ExpertEstimation.Client.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Enums;

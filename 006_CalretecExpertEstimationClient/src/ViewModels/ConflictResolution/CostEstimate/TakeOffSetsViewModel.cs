@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
-using Calretec.ExpertEstimation.Client.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Caliburn.Micro;

@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.ViewModels.ConflictResolution.CostEstimate;
-using Calretec.ExpertEstimation.Client.ViewModels.ConflictResolution.CostEstimate.Define;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;

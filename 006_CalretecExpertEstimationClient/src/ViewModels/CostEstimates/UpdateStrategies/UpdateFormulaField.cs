@@ -52,9 +52,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.UpdateStrate
                 if (builder.HasChanges)
                 {
                     var clientRequest = new OperationHandlerClientRequest(lockScope);
-                    // Published with blocking so the request carries its handler before the next
-                    // line uses it.
-                    _clientEventBroker.PublishClientRequest(clientRequest, block: true);
+                    // Requests are answered synchronously, so the request carries its handler
+                    // before the next line uses it; an unanswered request throws.
+                    _clientEventBroker.PublishClientRequest(clientRequest, true);
                     clientRequest.OperationHandler.Execute(builder.GetOperation(lockScope));
                 }
             });

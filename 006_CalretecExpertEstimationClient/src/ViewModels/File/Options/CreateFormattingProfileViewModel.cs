@@ -7,10 +7,10 @@ using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Results;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Security;
-using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.File.Options
 {
+	using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
 	public class CreateFormattingProfileViewModel : PopupViewModel
 	{
 		public delegate CreateFormattingProfileViewModel Factory();

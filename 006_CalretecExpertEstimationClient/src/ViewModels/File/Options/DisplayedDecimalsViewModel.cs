@@ -7,10 +7,10 @@ using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Security;
-using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.File.Options
 {
+	using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
 	public class DisplayedDecimalsViewModel : ViewModel, IAmAUserOptionsViewModel
 	{
 		private DisplayRoundings displayRounding;

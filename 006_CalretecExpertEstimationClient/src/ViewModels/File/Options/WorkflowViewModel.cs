@@ -15,6 +15,7 @@ using System.ComponentModel.DataAnnotations;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.File.Options
 {
+    using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
     /// <summary>
     /// The Workflow page of the options dialog. It copies WorkflowOptions into bindable properties
     /// and back, and blocks saving until at least one resource filter field is chosen.

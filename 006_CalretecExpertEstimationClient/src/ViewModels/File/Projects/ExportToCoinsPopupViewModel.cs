@@ -19,6 +19,7 @@ using System.Linq;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
 {
+    using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
     /// <summary>
     /// Provides behaviour for the exporting project to Coins popup view.
     /// </summary>
@@ -99,10 +100,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
             {
                 LevelCodeOptions[i] = new LevelCodeSelectionViewModel(
                     level: i + 1, 
-                    previousLevelOptions: i <= 0 
+                    availableOptions: i <= 0 
                         ? scheduleModel 
                         : LevelCodeOptions[i - 1].Options,
-                    onSelectionChanged: UpdateLevelCodeOptions);
+                    onUpdate: UpdateLevelCodeOptions);
             }
 
             // This is the initial item list. After any level change it is rebuilt from the last
@@ -251,7 +252,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
             // come from the one above.
             LevelCodeOptions.Where(level => level.Level > selectedLevel.Level).ForEach(level => level.Update());
 
-            ItemCodeOptions.UpdateThenNotify(action: () =>
+            ItemCodeOptions.UpdateThenNotify(updateAction: () =>
             {
                 // Item codes are the last level's options minus the placeholder and any option
                 // already selected at a level. Clones are used rather than the level's own

@@ -54,7 +54,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
 			AccessCheckResponseModel accessCheckResponse;
 			// The access payload obtained here is sent with the export request, so this check must
 			// run before the export task is built.
-			if (!AccessCheck.TryAccessCheck(projectId, true, out accessCheckResponse, allowOpeningInNotLockedState: true))
+			if (!AccessCheck.TryAccessCheck(projectId, true, out accessCheckResponse, skipOnAllowReadOnly: true))
 				return false;
 
 			var exportToExpertProjectViewModel = _exportToExpertProjectViewModelFactory.Invoke(projectId);
@@ -96,7 +96,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
 
 			// prompt user to select a file to write to
 
-			var dlg = Results
+			var dlg = Infrastructure.Results
 				.Show.SaveFileDialog()
 				.WithDefaultExtension(".xml")
 				.WithFilter("Expert Project Files|*{0}".FormatWith(".xml"))

@@ -15,6 +15,7 @@ using System.Linq;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
 {
+	using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
 	/// <summary>
 	/// Options dialog for the Expert Project export. Export validates on the server and only closes
 	/// the dialog when there are no validation messages.

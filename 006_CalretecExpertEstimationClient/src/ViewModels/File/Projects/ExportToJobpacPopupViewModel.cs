@@ -15,6 +15,7 @@ using System.Linq;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
 {
+	using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
 	/// <summary>
 	/// Options dialog for the Jobpac export. Unlike the Expert Project dialog, its options are
 	/// supplied by the caller rather than fetched here.

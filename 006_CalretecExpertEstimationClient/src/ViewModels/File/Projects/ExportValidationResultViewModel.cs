@@ -13,6 +13,8 @@ using System.Text;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects;
 
+using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
+
 /// <summary>
 /// Lists export errors and warnings. Continuing is allowed only when there are no errors, and
 /// warnings alone never block it.

@@ -1,6 +1,5 @@
 using System;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
-using Calretec.ExpertEstimation.ClientInfrastructure.Storage.DataModels;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;

@@ -55,14 +55,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail.CopyPasteStra
 
             var request = new MatrixDetailClientRequest(lockScope);
             // Waits for the reply, because MatrixId and Attributes are read right after this call.
-            _clientEventBroker.PublishClientRequest(request, shouldWait: true);
+            _clientEventBroker.PublishClientRequest(request, true);
 
             var updateDtos = GetUpdateRequestDtos(pasteData, request.Attributes);
 
             var operation = _updateMatrixOperationFactory(lockScope, request.MatrixId, updateDtos, true);
 
             var operationHandlerRequest = new OperationHandlerClientRequest(lockScope);
-            _clientEventBroker.PublishClientRequest(operationHandlerRequest, shouldWait: true);
+            _clientEventBroker.PublishClientRequest(operationHandlerRequest, true);
             operationHandlerRequest.OperationHandler.Execute(operation);
         }
 
@@ -77,9 +77,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail.CopyPasteStra
                 return false;
             }
 
-            // Only Amount attributes can match, by calvetro name. If names repeat, the first match
+            // Only Input (amount) attributes can match, by calvetro name. If names repeat, the first match
             // wins.
-            var matchingAttribute = matrixInfoAttributes.FirstOrDefault(attribute => attribute.Name == fieldName && attribute.AttributeType == MatrixAttributeType.Amount);
+            var matchingAttribute = matrixInfoAttributes.FirstOrDefault(attribute => attribute.Name == fieldName && attribute.AttributeType == MatrixAttributeType.Input);
             attributeId = matchingAttribute?.Id;
             return attributeId.HasValue;
         }

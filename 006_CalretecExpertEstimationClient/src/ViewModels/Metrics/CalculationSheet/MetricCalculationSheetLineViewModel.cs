@@ -14,7 +14,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet
     /// from the line's DTO; Total, CompiledFormula and FormulaError are filled by the client-side
     /// calculation.
     /// </summary>
-    public class MetricCalculationSheetLineViewModel : ValidatedModelBase, IMetricCalculationSheetLineViewModel
+    public class MetricCalculationSheetLineViewModel : ValidatedModelBase, IMetricCalculationSheetLineViewModel, Calretec.ExpertEstimation.Interfaces.IHaveALineNumber
     {
         public MetricCalculationSheetLineViewModel(MetricCalculationSheetLineDto lineDto)
         {

@@ -11,6 +11,7 @@ using Calretec.ExpertEstimation.Client.Properties;
 using Calretec.ExpertEstimation.Client.ViewModels.Note;
 using Calretec.ExpertEstimation.Security;
 namespace Calretec.ExpertEstimation.Client.ViewModels.Note.Actions;
+using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
 
 /// <summary>
 /// The save also runs from Ctrl+S and in the background. The close routine calls DoSave directly

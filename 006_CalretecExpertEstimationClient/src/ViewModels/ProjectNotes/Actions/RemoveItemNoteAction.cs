@@ -20,6 +20,7 @@ using Calretec.ExpertEstimation.Security.ItemNotes;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.ProjectNotes.Actions
 {
+	using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
 	[UsedImplicitly]
 	[RibbonGroup(RibbonGroup.RemoveNoteGroup, RibbonTab.NotesTab)]
 	[Shortcut(ModifierKeys.Control, Key.Delete)]

@@ -76,7 +76,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties.Actions
 
                 if (RibbonActionStateContext.MyScopeIsBeingEdited)
                 {
-                    yield return Resources.CantLockProjectWhileEditing;
+                    yield return Properties.Resources.CantLockProjectWhileEditing;
                 }
 
                 if (RibbonActionStateContext.TheProjectWasOpenedReadOnly)

@@ -12,7 +12,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.Dtos.ProjectInformation.Query;
-using Calretec.ExpertEstimation.Dtos.Security;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.Security.Projects;
@@ -69,12 +68,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties.Actions
 
                 if (RibbonActionStateContext.MyScopeIsBeingEdited)
                 {
-                    yield return Resources.CannotRemovePasswordWhileEditing;
+                    yield return Properties.Resources.CannotRemovePasswordWhileEditing;
                 }
 
                 if (!IsProtected)
                 {
-                    yield return Resources.NoPasswordSet;
+                    yield return Properties.Resources.NoPasswordSet;
                 }
             }
         }
@@ -90,7 +89,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties.Actions
             // An empty list means only this client is connected, so removal can go ahead.
             if (clientsToBlockLock.Any())
             {
-                Alert.OfError(Resources.Password, Resources.CannotRemovePasswordWithOtherClientsStillConnectedToProjectFormattedMessage.FormatWith(string.Join("\n", clientsToBlockLock)));
+                Alert.OfError(Properties.Resources.Password, Properties.Resources.CannotRemovePasswordWithOtherClientsStillConnectedToProjectFormattedMessage.FormatWith(string.Join("\n", clientsToBlockLock)));
                 return;
             }
 
@@ -108,11 +107,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties.Actions
             var response = _projectCommandService.RemoveProjectProtection(new RemoveProjectProtectionRequest { Data = existingPassword.ToTransportPayload() });
             if (!response.Success)
             {
-                Alert.OfError(Resources.Password, string.Join("\n", response.ReasonsWhySaveWasRejected));
+                Alert.OfError(Properties.Resources.Password, string.Join("\n", response.ReasonsWhySaveWasRejected));
                 return;
             }
 
-            Alert.OfSuccess(Resources.Password, Resources.PasswordSuccessfullyRemovedMessage);
+            Alert.OfSuccess(Properties.Resources.Password, Properties.Resources.PasswordSuccessfullyRemovedMessage);
         }
     }
 }

@@ -95,7 +95,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties.Actions
             // Any message at all counts as a failure. All messages are shown, joined by new lines.
             if (saveResult.Messages.Any())
             {
-                Alert.OfError(Resources.Error, string.Join(Environment.NewLine, saveResult.Messages));
+                Alert.OfError(Properties.Resources.Error, string.Join(Environment.NewLine, saveResult.Messages));
                 return false;
             }
 
@@ -126,7 +126,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties.Actions
                 bool? result = null;
                 // The dialog is shown on the UI thread because this action runs in the background.
                 // The result is passed out through the closure.
-                Execute.OnUIThread(() =>
+                Caliburn.Micro.Execute.OnUIThread(() =>
                 {
                     result = _modalDialogProvider.ShowModal(projectPasswordViewModel);
                 });
@@ -148,7 +148,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties.Actions
                 invalidProjects = _projectInformationQueryService.GetInvalidLinkProjects(new GetInvalidLinkProjectsRequest { LinkProjectDetails = linkProjectDetails }).ProjectIds;
 
                 // Every round after the first shows the dialog with an incorrect-password message.
-                errorMessage = Resources.LinkedProjectPasswordIncorrectErrorMessage;
+                errorMessage = Properties.Resources.LinkedProjectPasswordIncorrectErrorMessage;
             }
 
             return !invalidProjects.Any();

@@ -5,21 +5,15 @@ using DevExpress.Data.Filtering;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedule.Direct;
 using Calretec.ExpertEstimation.Client.Extensions;
 using Calretec.ExpertEstimation.Client.Infrastructure;
-using Calretec.ExpertEstimation.Client.Resources.ProjectSummary;
-using Calretec.ExpertEstimation.Client.Resources.ProjectSummary.AllocationGrids;
 using Calretec.ExpertEstimation.Client.ViewModels.ResourceLookUp;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
-using Calretec.ExpertEstimation.ClientInfrastructure.Models.MarginPopup;
 using Calretec.ExpertEstimation.ClientInfrastructure.Utility;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
-using Calretec.ExpertEstimation.Core.Models.User;
 using Calretec.ExpertEstimation.Interfaces;
-using Calretec.ExpertEstimation.Interfaces.Infragistics.LookUp;
-using Calretec.ExpertEstimation.Interfaces.User.Command;
 using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.ProjectSummary.SpecificMargin

@@ -96,7 +96,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ProjectSummary.SpecificMar
             }
         }
 
-        public override string ScheduleTitle => Resources.OverheadCostSchedule;
+        public override string ScheduleTitle => Client.Properties.Resources.OverheadCostSchedule;
 
         public override IEnumerable<IResult> Initialize()
         {
@@ -235,7 +235,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ProjectSummary.SpecificMar
 
         public void Handle(OptionsUpdatedClientMessage message)
         {
-            UpdateChangedItems<SelectItemViewModel<DirectCostScheduleItemDataModel>>();
+            UpdateChangedItems<SelectItemViewModel<OverheadCostScheduleItemDataModel>>();
         }
 
         public void Handle(BestFitOverheadLineNumberClientMessage message)

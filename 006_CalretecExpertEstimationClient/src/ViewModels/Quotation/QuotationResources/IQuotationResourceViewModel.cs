@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Client.Features.QuotationResources;
 using Calretec.ExpertEstimation.Interfaces;
 namespace Calretec.ExpertEstimation.Client.ViewModels.Quotation.QuotationResources;
 

@@ -1,4 +1,5 @@
 using System;
+using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.QuotationComparison;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
@@ -11,9 +12,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Quotation.QuotationResourc
     /// </summary>
     public class QuotationResourceViewModel : ValidatedModelBase, IQuotationResourceViewModel
     {
-        public QuotationResourceViewModel(QuotationComparisonResourceDataModel model)
+        private readonly IResourceProvider _resourceProvider;
+
+        public delegate QuotationResourceViewModel Factory(QuotationComparisonResourceDataModel model);
+
+        public QuotationResourceViewModel(QuotationComparisonResourceDataModel model, IResourceProvider resourceProvider)
         {
             Model = model ?? throw new ArgumentNullException(nameof(model));
+            _resourceProvider = resourceProvider;
             ResourceId = model.ResourceId;
             QuotedQuantity = model.QuotedQuantity;
             LineNumber = model.LineNumber;
@@ -24,6 +30,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Quotation.QuotationResourc
         public Guid Id => Model.Id;
 
         public Guid? ResourceId { get; set; }
+
+        /// <summary>
+        /// The name of the line's resource in the project; null when it has none.
+        /// </summary>
+        public string ResourceName => ResourceId.HasValue ? _resourceProvider?.GetModelById(ResourceId.Value)?.Name : null;
 
         public decimal? QuotedQuantity { get; set; }
 

@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Constants;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources.Operations;
@@ -64,13 +65,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.Actions
                 }
                 if (_selectedFolderModel == null)
                 {
-                    yield return Resources.NoItemSelectedErrorMessage;
+                    yield return Properties.Resources.NoItemSelectedErrorMessage;
                 }
 
                 // The root element cannot take a subfolder.
                 if (_selectedFolderModel.IsRootElement())
                 {
-                    yield return Resources.CannotAddElementUnderAllResourcesErrorMessage;
+                    yield return Properties.Resources.CannotAddElementUnderAllResourcesErrorMessage;
                 }
             }
         }

@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Constants;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Content;
@@ -67,7 +68,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.Actions
             bool? confirmCreate = false;
             // Caliburn runs this synchronously on the UI thread, so confirmCreate is set before
             // the check below.
-            Execute.OnUIThread(() =>
+            Caliburn.Micro.Execute.OnUIThread(() =>
             {
                 confirmCreate = _modalDialogProvider.ShowModal(vm);
             });
@@ -79,7 +80,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.Actions
                 return _addOperationFactory(LockScope, vm.ToDto(_currentProjectInformationProvider.CreateProjectSource()));
             }
             // Cancelling returns Stop, so no operation is created or recorded.
-            return Stop;
+            return ReversibleOperationBase.Stop;
         }
 
         public void Handle(SelectionChangedClientMessage<FolderItemViewModel> clientMessage)

@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Content;
 using Calretec.ExpertEstimation.ClientInfrastructure.ContextMenu;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Calretec.ExpertEstimation.ClientInfrastructure.Contracts;
 using Calretec.ExpertEstimation.ClientInfrastructure.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Helpers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CarbonProfiles;
@@ -116,14 +115,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.CopyPaste
                                  var field = GetFieldEnum(column.FieldName, unitPerUnitColumnsByUnit, userDefinedColumnsByName);
 
                                  var cellValue = column.Cells[rowIndex].Data;
-                                 // A turnover cell is stored as a decimal string only when it
-                                 // parses as a percentage; otherwise the raw text is passed
-                                 // through.
-                                 if (field == ResourceFields.Turnover && AssignmentInspector.TryParsePercentageAsDecimal(cellValue, out var percentage))
-                                 {
-                                     cellValue = percentage.ToString(System.Globalization.CultureInfo.CurrentCulture);
-                                 }
-                                 else if (field == ResourceFields.Unit)
+                                 if (field == ResourceFields.Unit)
                                  {
                                      // ToUpper uses the current culture.
                                      cellValue = cellValue.ToUpper();//enforce upper case for units.

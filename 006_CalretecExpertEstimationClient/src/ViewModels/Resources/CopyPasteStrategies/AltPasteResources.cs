@@ -5,7 +5,6 @@ using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste.Common;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources.Operations;
-using Calretec.ExpertEstimation.Client.ViewModels.Resources.RowOperations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;

@@ -152,12 +152,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.CopyPasteStrateg
                 // single-entry dictionary for its own target.
                 var userColumnValueId = userColumnIdLookup[pasteData.Field];
                 updateStrategy.Execute(lockScope, validResourcesToPasteInto.Select(d => d.Key).ToArray(), field,
-                    validResourcesToPasteInto.Select(d => d.Value).Select(d => new Dictionary<Guid, string> { { userColumnValueId,  (string)d }}).ToArray());
+                    validResourcesToPasteInto.Select(d => d.Value).Select(d => new Dictionary<Guid, string> { { userColumnValueId,  (string)d }}).ToArray(), null);
                 return;
             }
 
             updateStrategy.Execute(lockScope, validResourcesToPasteInto.Select(d => d.Key).ToArray(), field,
-                validResourcesToPasteInto.Select(d => d.Value).Select(d => d).ToArray());
+                validResourcesToPasteInto.Select(d => d.Value).Select(d => d).ToArray(), null);
         }
 
         /// <summary>
@@ -267,21 +267,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.CopyPasteStrateg
             {
                 case ResourceFields.Name:
                     return ValidateDataAsName(data);
-                case ResourceFields.GroupUnitRate:
-                case ResourceFields.GroupUnits:
-                case ResourceFields.GroupCalculatedValue:
-                case ResourceFields.UnconfirmedOrMissingRateCount:
-                    return data;
                 case ResourceFields.Code:
                     return ValidateDataAsCode(data);
-                case ResourceFields.Note:
-                    return data;
                 case ResourceFields.BaseRate:
-                case ResourceFields.CalculatedValue:
-                case ResourceFields.Units:
                 case ResourceFields.AppliedFactor:
-                case ResourceFields.Wastage:
-                case ResourceFields.Productivity:
                     // A blank number is passed on as an empty string so the field is cleared. Text
                     // that does not parse as a decimal is rejected.
                     return string.IsNullOrWhiteSpace(data) ? string.Empty : ValidateDataAsNumber(data);

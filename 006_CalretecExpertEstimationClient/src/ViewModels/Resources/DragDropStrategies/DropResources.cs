@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste.Common;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste.Resource;
 using Calretec.ExpertEstimation.Client.Features.DragAndDrop;

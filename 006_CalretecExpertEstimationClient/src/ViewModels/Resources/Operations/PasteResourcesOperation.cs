@@ -10,7 +10,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.Dtos.CodeSets;
 using Calretec.ExpertEstimation.Dtos.CodeSets.Command;
-using Calretec.ExpertEstimation.Dtos.Events.Resource;
 using Calretec.ExpertEstimation.Dtos.GlobalDefines;
 using Calretec.ExpertEstimation.Dtos.Resources;
 using Calretec.ExpertEstimation.Dtos.TakeOffSets;

@@ -10,6 +10,7 @@ using CostEstimates;
 using ExpertEstimation.Interfaces;
 
 using Extensions;
+using ExpertEstimation.Extensions;
 
 using ResourceCalculationSheets;
 

@@ -62,7 +62,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets.Actions
             // Stop, so no operation or undo step is made.
             if (_modalDialogProvider.ShowModal(popupViewModel) != true)
             {
-                return Stop;
+                return ReversibleOperationBase.Stop;
             }
 
             var name = popupViewModel.TakeOffSetName;
@@ -70,7 +70,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets.Actions
             var reference = popupViewModel.TakeOffSetReference;
             // Only the names of selected attributes are passed. If none are selected the array is
             // empty.
-            var attributes = popupViewModel.Attributes.Where(a => a.IsSelected).Select(i => i.Name).ToArray();
+            var attributes = popupViewModel.SelectedAttributes.ToArray();
 
             // Name, description and reference are passed as entered in the dialog. No further
             // checks are made here.

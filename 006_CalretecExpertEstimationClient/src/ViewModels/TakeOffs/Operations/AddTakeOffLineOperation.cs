@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.ClientInfrastructure.BindableCollections;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.TakeOff;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
-using Calretec.ExpertEstimation.Client.ViewModels.Projects.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.TakeOff;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffs.Operations

@@ -4,11 +4,9 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Calretec.ExpertEstimation.Calculations;
 using Calretec.ExpertEstimation.Calculations.Contexts;
-using Calretec.ExpertEstimation.ClientInfrastructure.BindableCollections;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.TakeOff;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
-using Calretec.ExpertEstimation.Client.ViewModels.Projects.Operations;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffs.Operations
 {

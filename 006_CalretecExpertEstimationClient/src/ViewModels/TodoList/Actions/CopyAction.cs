@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
-using Calretec.ExpertEstimation.Client.Localization;
 using Calretec.ExpertEstimation.ClientInfrastructure.ContextMenu;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;

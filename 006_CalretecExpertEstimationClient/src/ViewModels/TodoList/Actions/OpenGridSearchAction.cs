@@ -1,14 +1,11 @@
 using Calretec.ExpertEstimation.Security;
 namespace Calretec.ExpertEstimation.Client.ViewModels.TodoList.Actions
 {
-    using Api;
     using BaseActions;
     using ClientInfrastructure.EventsBroker;
     using ClientInfrastructure.Properties;
     using ClientInfrastructure.Ribbon.Attributes;
     using ClientInfrastructure.Ribbon.Enum;
-    using ClientInfrastructure.Ribbon.Enums.Shell;
-    using ClientInfrastructure.Ribbon.Enums.Shell.RibbonModuleTab.BaseTodoList;
     using ClientInfrastructure.Providers;
     using Security;
 

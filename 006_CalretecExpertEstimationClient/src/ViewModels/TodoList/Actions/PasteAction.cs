@@ -6,7 +6,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Content;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enums.Shell.RibbonModuleTab.TodoList;
 using Calretec.ExpertEstimation.ClientInfrastructure.ContextMenu;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.Security;
@@ -18,6 +17,7 @@ using Calretec.ExpertEstimation.Security.ToDoList;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.TodoList.Actions
 {
+    using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
     /// <summary>
     /// Row paste, nested under PasteParentSplitAction through RibbonItemParent. It is hidden from
     /// the context menu and gated by PastePrivilege.

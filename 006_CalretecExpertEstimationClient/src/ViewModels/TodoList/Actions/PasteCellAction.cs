@@ -5,7 +5,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TodoList.Actions
     using Calretec.ExpertEstimation.ClientInfrastructure.Properties;
     using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
     using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-    using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enums.Shell.RibbonModuleTab.TodoList;
     using Calretec.ExpertEstimation.ClientInfrastructure.ContextMenu;
     using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
     using Calretec.ExpertEstimation.Security;

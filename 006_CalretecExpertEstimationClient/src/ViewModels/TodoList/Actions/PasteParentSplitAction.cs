@@ -10,6 +10,7 @@ using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.TodoList.Actions
 {
+    using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
     /// <summary>
     /// Split-button parent that PasteAction and PasteCellAction name through RibbonItemParent. Its
     /// caption, glyph, tooltip and key tip mirror PasteAction.

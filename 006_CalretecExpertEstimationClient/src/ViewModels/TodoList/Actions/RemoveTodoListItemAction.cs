@@ -6,7 +6,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Content;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enums.Shell.RibbonModuleTab.TodoList;
 using Calretec.ExpertEstimation.ClientInfrastructure.Shortcuts;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Security;
@@ -18,6 +17,7 @@ using Calretec.ExpertEstimation.Security.ToDoList;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.TodoList.Actions
 {
+    using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
     [RibbonGroup(RibbonGroup.Update, 1)]
     [RibbonOwnerViewId("F553A5DE-E330-4D9C-A56A-9F9D6BD6DA52")]
     [Shortcut(ModifierKeys.Control, Key.Delete)]

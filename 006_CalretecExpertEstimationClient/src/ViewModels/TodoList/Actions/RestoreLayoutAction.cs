@@ -5,8 +5,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TodoList.Actions
     using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
     using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
     using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-    using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enums.Shell;
-    using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enums.Shell.RibbonModuleTab.BaseTodoList;
     using Calretec.ExpertEstimation.Security;
     using ClientInfrastructure.Content;
 

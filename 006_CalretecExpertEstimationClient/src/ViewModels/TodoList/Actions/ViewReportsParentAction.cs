@@ -4,7 +4,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TodoList.Actions
     using ClientInfrastructure.Providers;
     using ClientInfrastructure.Ribbon.Attributes;
     using ClientInfrastructure.Ribbon.Enum;
-    using ClientInfrastructure.Ribbon.Enums.Shell.RibbonModuleTab.TodoList;
     using Calretec.ExpertEstimation.Security;
 
     /// <summary>

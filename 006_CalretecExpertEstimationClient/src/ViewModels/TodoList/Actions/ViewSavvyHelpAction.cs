@@ -1,14 +1,11 @@
 namespace Calretec.ExpertEstimation.Client.ViewModels.TodoList.Actions
 {
     using ClientInfrastructure.Actions;
-    using Calretec.ExpertEstimation.Client.Config;
     using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
     using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.SavvyHelp;
     using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
     using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
     using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-    using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enums.Shell.RibbonModuleTab.Administration;
-    using Calretec.ExpertEstimation.ClientInfrastructure.Time;
     using Calretec.ExpertEstimation.Security;
     using ClientInfrastructure.Content;
     using ClientInfrastructure.Enums.SavvyHelp;
@@ -40,9 +37,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TodoList.Actions
 
         public override void OnExecute()
         {
-            // Always requests the FactoryViewMode help target. Nothing from the selection or the
-            // list state is passed.
-            _clientEventBroker.PublishClientRequest(new ViewSavvyHelpClientRequest(SavvyHelpTarget.FactoryViewMode));
+            // Always requests the to-do list window's help target. Nothing from the selection or
+            // the list state is passed.
+            _clientEventBroker.PublishClientRequest(new ViewSavvyHelpClientRequest(SavvyHelpTarget.ToDoListWindow));
         }
     }
 }

@@ -2,7 +2,6 @@ using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enums.Shell.RibbonModuleTab.TodoList;
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Security.Reports.ProjectDetails;
 using Calretec.ExpertEstimation.Modules.Reports.Attributes;

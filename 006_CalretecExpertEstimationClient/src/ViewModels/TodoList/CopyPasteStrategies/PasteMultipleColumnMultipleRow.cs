@@ -18,6 +18,7 @@ using static Calretec.ExpertEstimation.Client.ViewModels.TodoList.CopyPasteStrat
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.TodoList.CopyPasteStrategies
 {
+    using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
     /// <summary>
     /// Pastes several text columns. The user assigns columns to to-do fields in a dialog, and each
     /// row becomes a new item added to the list rather than written into the selected rows.

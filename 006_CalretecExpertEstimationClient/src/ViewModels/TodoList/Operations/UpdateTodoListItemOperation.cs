@@ -1,10 +1,8 @@
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.Dtos.TodoList;
-using Calretec.ExpertEstimation.Dtos.TodoList.Operations;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
-using Calretec.ExpertEstimation.Utilities;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using System;
 using System.Collections.Generic;

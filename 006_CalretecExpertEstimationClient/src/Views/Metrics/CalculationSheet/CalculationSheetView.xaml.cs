@@ -121,9 +121,10 @@ namespace Calretec.ExpertEstimation.Client.Views.Metrics.CalculationSheet
 
         private void AddLineClick(object sender, RoutedEventArgs e)
         {
-            // This only records the request. Focus moves when
+            // Records the request and has the sheet add its first line. Focus moves when
             // InitialMetricCalculationSheetLineAddedClientMessage arrives.
             _awaitingLineInsertion = true;
+            (DataContext as Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.CalculationSheetViewModel)?.AddInitialLine();
         }
 
         #endregion

@@ -4,8 +4,6 @@ using System.Linq;
 using Autofac;
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Configuration;
-using Calretec.ExpertEstimation.ClientInfrastructure.Features.CopyPaste.Resource;
-using Calretec.ExpertEstimation.ClientInfrastructure.Webservice.ResourceService;
 using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Dtos.Resources;
 using Calretec.ExpertEstimation.Extensions;

@@ -5,8 +5,6 @@ using Autofac;
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
 using Calretec.ExpertEstimation.ClientInfrastructure.Configuration;
-using Calretec.ExpertEstimation.ClientInfrastructure.Features.CopyPaste.Resource;
-using Calretec.ExpertEstimation.ClientInfrastructure.Webservice.ResourceService;
 using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Dtos.Resources;
 using Calretec.ExpertEstimation.Extensions;

@@ -34,7 +34,7 @@ namespace Calretec.ExpertEstimation.Client.Features.Search.ResourceSearch.Strate
             _resourceCalculationTemplatesProvider = resourceCalculationTemplatesProvider;
             _quotationComparisonProvider = quotationComparisonProvider;
             // Marks this strategy as the one for local resources.
-            Scope = ResourceSearchScope.Local;
+            Scope = ResourceSearchScope.Project;
         }
 
         public override IEnumerable<ResourceSearchItemViewModel> DoSearch(string searchTerm, IResourceSearchField[] fields, ResourceSearchMode mode, CaseSensitivity caseSensitivity)

@@ -25,7 +25,7 @@ namespace Calretec.ExpertEstimation.Client.Features.Search.Strategies.ProjectSea
             _searchQueryService = searchQueryService;
         }
 
-        public SearchArea SearchArea => SearchArea.CostEstimateStructureGroupResourceManagedDefine;
+        public SearchArea SearchArea => SearchArea.GroupResourceCostEstimateManagedDefines;
 
         public IEnumerable<SearchResultModel> DoSearch(ISearchStrategyContext searchContext)
         {

@@ -24,7 +24,7 @@ namespace Calretec.ExpertEstimation.Client.Features.Search.Strategies.ProjectSea
             _searchQueryService = searchQueryService;
         }
 
-        public SearchArea SearchArea => SearchArea.CostEstimateStructureGroupResource;
+        public SearchArea SearchArea => SearchArea.GroupResourceCostEstimate;
 
         public IEnumerable<SearchResultModel> DoSearch(ISearchStrategyContext searchContext)
         {

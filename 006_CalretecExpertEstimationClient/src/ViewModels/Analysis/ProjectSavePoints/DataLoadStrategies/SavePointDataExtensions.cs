@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Analysis.ProjectSavePoints
         /// </summary>
         public static IDictionary<string, T> CreateIndexedData<T>(this IEnumerable<ProjectSavePointDataModel> models, Func<ProjectSavePointDataModel, T> dataFunc)
         {
-            return models.ToDictionary(k => k.Name.GenerateValidFrameworkElementName(Resources.SavePointAnalysisColumnFrameworkNameFormat), dataFunc);
+            return models.ToDictionary(k => k.Name.GenerateValidFrameworkElementName(Client.Properties.Resources.SavePointAnalysisColumnFrameworkNameFormat), dataFunc);
         }
     }
 }

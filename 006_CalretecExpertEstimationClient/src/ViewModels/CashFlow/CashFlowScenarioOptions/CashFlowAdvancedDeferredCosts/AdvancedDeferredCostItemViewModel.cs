@@ -88,7 +88,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioO
             }
         }
 
-        public void UpdateFromCalculationModel(AdvancedDeferredCostCalculationModel model)
+        public void UpdateFromCalculationModel(IAdvancedDeferredCostCalculationModel model)
         {
             CumulativeValue = model.CumulativeValue;
         }

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using Calretec.ExpertEstimation.Client.Models.ProjectProperties;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
-using Calretec.ExpertEstimation.Primitives;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioOptions.CashFlowEscalation
 {

@@ -404,7 +404,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioO
             _escalationValues.AddRange(createdEscalations);
         }
 
-        public SavvyHelpTarget CashFlowScenarioOptionsEscalationPageInheritOptions => SavvyHelpTarget.CashFlowScenarioOptionsEscalationInheritOptions;
+        public SavvyHelpTarget CashFlowScenarioOptionsEscalationPageInheritOptions => SavvyHelpTarget.CashFlowScenarioOptionsEscalationPageInheritOptions;
 
         public void Handle(ScenarioEscalationDatesChangedClientMessage message)
         {

@@ -63,17 +63,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarios
                 // null.
                 if (_selectedItems.IsNullOrEmpty())
                 {
-                    yield return Resources.NoItemSelectedErrorMessage;
+                    yield return Client.Properties.Resources.NoItemSelectedErrorMessage;
                 }
                 else if (_selectedItems.Length > 1)
                 {
-                    yield return Resources.CanOnlyViewActivitiesForOneScenario;
+                    yield return Client.Properties.Resources.CanOnlyViewActivitiesForOneScenario;
                 }
                 else if (_selectedItems?.FirstOrDefault()?.CalculationMethod != CashFlowCalculationMethod.QuantitiesOverTime)
                 {
                     // Reached when the one selected scenario is not calculated by quantities over
                     // time, and also when that item is null.
-                    yield return Resources.CannotViewActivitiesScenario;
+                    yield return Client.Properties.Resources.CannotViewActivitiesScenario;
                 }
             }
         }

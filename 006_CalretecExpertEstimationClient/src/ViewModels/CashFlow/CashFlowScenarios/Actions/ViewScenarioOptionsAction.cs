@@ -62,11 +62,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarios
                 // null.
                 if (_selectedItems.IsNullOrEmpty())
                 {
-                    yield return Resources.NoItemSelectedErrorMessage;
+                    yield return Client.Properties.Resources.NoItemSelectedErrorMessage;
                 }
                 else if (_selectedItems.Length > 1)
                 {
-                    yield return Resources.CanOnlyViewScenarioOptionsForOneScenario;
+                    yield return Client.Properties.Resources.CanOnlyViewScenarioOptionsForOneScenario;
                 }
             }
         }

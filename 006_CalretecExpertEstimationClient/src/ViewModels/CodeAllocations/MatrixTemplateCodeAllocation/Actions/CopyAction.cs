@@ -8,7 +8,6 @@ using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.Security.CodeSets.Allocations.MatrixAllocations;
-using Calretec.ExpertEstimation.Security.Permissions.Attributes;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CodeAllocations.MatrixTemplateCodeAllocation.Actions
 {

@@ -1,7 +1,5 @@
 using Calretec.ExpertEstimation.Client.Infrastructure;
-using Calretec.ExpertEstimation.Client.Infrastructure.Actions.Resource;
 using Calretec.ExpertEstimation.Client.Providers;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.BaseActions;
 using static Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations.UpdateCostEstimateLineOperation;
 using Calretec.ExpertEstimation.Client.ViewModels.ResourceLookUp;
 using static Calretec.ExpertEstimation.Client.ViewModels.Resources.CloneResourceViewModel;

@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Client.ViewModels.BaseActions;
 using Calretec.ExpertEstimation.Client.ViewModels.CreateTakeOffSet;
-using Calretec.ExpertEstimation.Client.ViewModels.Shared.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;

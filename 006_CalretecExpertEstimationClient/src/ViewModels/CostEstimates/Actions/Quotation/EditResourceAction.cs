@@ -1,10 +1,8 @@
 using Calretec.ExpertEstimation.Client.Features.Locking;
 using Calretec.ExpertEstimation.Client.Features.Multiuser;
 using Calretec.ExpertEstimation.Client.Features.Prorata;
-using Calretec.ExpertEstimation.Client.Infrastructure.Actions.Resource;
 using Calretec.ExpertEstimation.Client.Providers;
-using Calretec.ExpertEstimation.Client.ViewModels.Resources.EditResourceViewModel;
-using Calretec.ExpertEstimation.Client.ViewModels.Shared.Ribbon.Attributes;
+using static Calretec.ExpertEstimation.Client.ViewModels.Resources.EditResourceViewModel;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;

@@ -1,7 +1,5 @@
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions.GoToDefinition;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.BaseActions;
 using Calretec.ExpertEstimation.Client.ViewModels.GoToDefinition;
-using Calretec.ExpertEstimation.Client.ViewModels.Shared.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;

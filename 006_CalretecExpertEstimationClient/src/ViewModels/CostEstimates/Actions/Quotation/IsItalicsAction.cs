@@ -1,6 +1,4 @@
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.BaseActions;
 using static Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations.SetLineItalicsOperation;
-using Calretec.ExpertEstimation.Client.ViewModels.Shared.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;

@@ -1,7 +1,5 @@
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.BaseActions;
 using static Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations.InsertCostEstimateLineOperation;
 using Calretec.ExpertEstimation.Client.ViewModels.InsertMultipleItems;
-using Calretec.ExpertEstimation.Client.ViewModels.Shared.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;

@@ -1,9 +1,6 @@
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Infrastructure.Clipboard;
-using Calretec.ExpertEstimation.Client.Infrastructure.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Providers;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.BaseActions;
-using Calretec.ExpertEstimation.Client.ViewModels.Shared.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;

@@ -1,6 +1,4 @@
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.BaseActions;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.RestoreAutosave;
-using Calretec.ExpertEstimation.Client.ViewModels.Shared.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;

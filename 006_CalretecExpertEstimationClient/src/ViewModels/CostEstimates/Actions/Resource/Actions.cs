@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Client.Features.Infrastructure.Grid;
 using Calretec.ExpertEstimation.Client.Features.Locking;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Infrastructure.Clipboard;
@@ -11,22 +10,11 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Utils;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.ClientInfrastructure.UIContent;
-using Calretec.ExpertEstimation.Client.Exceptions;
 using Caliburn.Micro;
-using Calretec.ExpertEstimation.ClientInfrastructure.UIContent.GridControl.ContentController;
-using Calretec.ExpertEstimation.ClientInfrastructure.UIContent.GridControl.DragDrop;
-using Calretec.ExpertEstimation.Client.Features.Lines.Navigation;
-using Calretec.ExpertEstimation.ClipboardModel.Base;
-using Calretec.ExpertEstimation.ClientInfrastructure.UIContent.GridControl.PasteDialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Helpers;
-using Calretec.ExpertEstimation.ClipboardModel.Entities;
-using Calretec.ExpertEstimation.Client.Wpf.ClientInfrastructure.PasteHandling;
-using Calretec.ExpertEstimation.ClientInfrastructure.Helpers.Grid.PasteHandling;
 using System.ComponentModel.Composition;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Resource {

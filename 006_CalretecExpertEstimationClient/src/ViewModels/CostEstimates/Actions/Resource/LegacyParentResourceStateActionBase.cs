@@ -34,7 +34,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Reso
       get
       {
         return from r in base.CanExecuteFailedReasons
-               where r != Resources.ResourceAlreadyInState
+               where r != Properties.Resources.ResourceAlreadyInState
                select r;
       }
     }

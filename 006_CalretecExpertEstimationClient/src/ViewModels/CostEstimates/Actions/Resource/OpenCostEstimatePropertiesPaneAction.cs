@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
-using Calretec.ExpertEstimation.ClientInfrastructure.Factories.PropertyViewFactory;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;

@@ -77,16 +77,16 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Reso
           yield return ExpertEstimation.ClientInfrastructure.Properties.Resources.ProjectIsReadOnlyAccess;
 
         if (RibbonActionStateContext.MyScopeIsLocked)
-          yield return Resources.CantChangeStateLockedParent;
+          yield return Properties.Resources.CantChangeStateLockedParent;
 
         // The id stays empty until a LockedRecordIdChangedClientMessage arrives, so this reason is
         // produced before any record is locked.
         if (_lockedRecordId == Guid.Empty)
-          yield return Resources.CantChangeStateUnknownParent;
+          yield return Properties.Resources.CantChangeStateUnknownParent;
 
         // Legacy subclasses drop this reason and handle the same case in OnExecute instead.
         if (CurrentParentState == StateToChangeTo)
-          yield return Resources.ResourceAlreadyInState;
+          yield return Properties.Resources.ResourceAlreadyInState;
       }
     }
 

@@ -45,10 +45,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Reso
         // Each state is blocked only with its own setting. For example, a Finished parent with
         // only CheckCostEstimatesAreReadOnly set still allows redo.
         if (_currentParentGroupResourceState == ResourceState.Check && _currentProjectInformationProvider.CheckCostEstimatesAreReadOnly)
-          yield return Resources.CostEstimateCheckActionPreventionMessage;
+          yield return Properties.Resources.CostEstimateCheckActionPreventionMessage;
 
         if (_currentParentGroupResourceState == ResourceState.Finished && _currentProjectInformationProvider.FinshedCostEstimatesAreReadOnly)
-          yield return Resources.CostEstimateFinishedActionPreventionMessage;
+          yield return Properties.Resources.CostEstimateFinishedActionPreventionMessage;
       }
     }
     /// <summary>

@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
-using Calretec.ExpertEstimation.Client.Features.CreateActions;
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.ContextMenu;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
@@ -9,8 +8,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
-using Calretec.ExpertEstimation.Core;
-using Calretec.ExpertEstimation.Dto.CostSchedules;
 using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Security.DirectCostSchedule;
 

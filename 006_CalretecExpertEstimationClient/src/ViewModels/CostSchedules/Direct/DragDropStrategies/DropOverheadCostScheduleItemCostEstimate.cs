@@ -131,13 +131,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.DragD
                     : codeSetPasteRequests
             };
 
-            var sourceCalculationMode = clipboardModel.CostEstimate.Mode;
-
             var targetCalculationMode = dropData.Target.Model.CostEstimateSummary.CostEstimateCalculationMode;
 
-            // The mode is chosen in this order: the mode picked during conflict resolution for
-            // this target, then the target's own mode, then the source estimate's mode. For
-            // example, with no resolved entry and a target mode of null, the source mode is used.
+            // The mode is the one picked during conflict resolution for this target, else the
+            // target's own mode.
             if (!conflictResults.CostEstimateCalculationMode.TryGetValue(
                   dropData.Target.Model.Id,
                   out var calculationMode))
@@ -152,7 +149,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.DragD
             var operationParentData = new PasteCostEstimateIntoParent
             {
                 ParentId = dropData.Target.Model.Id,
-                ConvertEstimateToMode = calculationMode ?? sourceCalculationMode,
+                ConvertEstimateToMode = calculationMode,
                 ReflectQuantityChange = reflectQuantityChange,
                 ReplaceExistingCostEstimate = replaceExistingCostEstimate,
             };
@@ -253,7 +250,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.DragD
             // runs the paste as a reversible operation.
             var operationRequest = new OperationHandlerClientRequest(lockScope);
 
-            _clientEventBroker.PublishClientRequest(operationRequest, publishOverride: true);
+            _clientEventBroker.PublishClientRequest(operationRequest, true);
 
             operationRequest.OperationHandler.Execute(operation);
         }

@@ -6,7 +6,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.Client.Features.Locking;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
-using Calretec.ExpertEstimation.Client.ViewModels.Shared.DirectCostSchedule;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.Operations;
 

@@ -7,7 +7,6 @@ using Calretec.ExpertEstimation.Client.Features.Locking;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
-using Calretec.ExpertEstimation.Client.ViewModels.Shared.DirectCostSchedule;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.Operations;
 

@@ -7,7 +7,6 @@ using Calretec.ExpertEstimation.Client.Features.CopyPaste.Resource;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.Providers.CostSchedule;
 using Calretec.ExpertEstimation.Client.ViewModels.CopyPaste;
-using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.CopyPaste;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;

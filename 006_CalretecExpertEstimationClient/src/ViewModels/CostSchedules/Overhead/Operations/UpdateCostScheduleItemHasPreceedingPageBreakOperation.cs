@@ -4,7 +4,6 @@ using System.Linq;
 using Calretec.ExpertEstimation.Client.Features.Locking;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
-using Calretec.ExpertEstimation.Core.Interfaces;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.OverheadCostSchedule;

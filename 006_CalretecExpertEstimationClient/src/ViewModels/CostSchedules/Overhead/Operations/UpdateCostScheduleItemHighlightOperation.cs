@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
-using Calretec.ExpertEstimation.Core.Interfaces;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.OverheadCostSchedule;
 

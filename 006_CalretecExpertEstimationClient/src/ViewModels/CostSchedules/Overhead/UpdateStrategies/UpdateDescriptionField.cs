@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calretec.ExpertEstimation.Auditing.Enums;
 using Calretec.ExpertEstimation.Client.Features.Update;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Validation;
 using Calretec.ExpertEstimation.Dtos.CostSchedules;
-using Calretec.ExpertEstimation.Core.Helpers;
 using Calretec.ExpertEstimation.WebServices.CostSchedule;
 using Calretec.ExpertEstimation.WebServices.OverheadCostSchedule;
 

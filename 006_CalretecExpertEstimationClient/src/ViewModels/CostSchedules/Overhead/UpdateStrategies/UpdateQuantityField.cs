@@ -11,6 +11,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
     using ClientInfrastructure.Providers.Interfaces;
     using Dtos.CostSchedules;
     using Extensions;
+    using ExpertEstimation.Extensions;
     using Operations;
 
     /// <summary>

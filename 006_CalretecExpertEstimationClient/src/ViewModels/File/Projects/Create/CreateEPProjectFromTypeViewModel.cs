@@ -11,7 +11,6 @@ using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Client.Infrastructure.Results;
-using Calretec.ExpertEstimation.Channels.Extensions;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;

@@ -17,6 +17,7 @@ using Calretec.ExpertEstimation.Client.Properties;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create
 {
+    using Resources = Calretec.ExpertEstimation.Client.Properties.Resources;
     /// <summary>
     /// Screen that imports a project file in an older format into the selected folder on the
     /// connected server, then opens the new project.

@@ -12,7 +12,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Projects;
 using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
-using Calretec.ExpertEstimation.Client.Channels;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create;

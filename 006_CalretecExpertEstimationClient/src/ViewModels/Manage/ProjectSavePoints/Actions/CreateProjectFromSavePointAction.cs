@@ -16,7 +16,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.ProjectSavePoints;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
-using Calretec.ExpertEstimation.Core.Exporters;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
@@ -109,7 +108,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Manage.ProjectSavePoints.A
         private bool CanCreateProjectInFolder()
         {
             var folderId = _currentProjectInformationProvider.FolderId;
-            return SecurityProvider.HasAccessAtNode<CanCreateProjectWithinFolderPrivilege>(folderId);
+            return SecurityProvider.HasAccessAtNode<CanCreateProjectWithinFolderPrivilege>(folderId, false);
         }
 
         public override void OnExecute()
@@ -137,7 +136,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Manage.ProjectSavePoints.A
                 // OnUIThread waits for the dialog to close, so result is set before the next line
                 // reads it. Yes includes earlier save points, No leaves them out, and Cancel
                 // aborts.
-                Execute.OnUIThread((() => { result = _modalDialogProvider.ShowMessageBox(Properties.Resources.IncludeSavePointsInNewProjectMessage, Properties.Resources.IncludeSavePointsInNewProjectTitleMessage, MessageBoxButton.YesNoCancel, MessageBoxImage.None, MessageBoxResult.Cancel); }));
+                Caliburn.Micro.Execute.OnUIThread((() => { result = _modalDialogProvider.ShowMessageBox(Properties.Resources.IncludeSavePointsInNewProjectMessage, Properties.Resources.IncludeSavePointsInNewProjectTitleMessage, MessageBoxButton.YesNoCancel, MessageBoxImage.None, MessageBoxResult.Cancel); }));
                 if (result == MessageBoxResult.Cancel)
                 {
                     return;
@@ -178,7 +177,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Manage.ProjectSavePoints.A
             // Anything other than an explicit Yes, including closing the dialog, leaves the new
             // project unopened.
             var openResult = MessageBoxResult.No;
-            Execute.OnUIThread((() => { openResult = _modalDialogProvider.ShowMessageBox(Properties.Resources.OpenNewProjectMessage, Properties.Resources.OpenNewProjectTitleMessage, MessageBoxButton.YesNo, MessageBoxImage.None, MessageBoxResult.Cancel); }));
+            Caliburn.Micro.Execute.OnUIThread((() => { openResult = _modalDialogProvider.ShowMessageBox(Properties.Resources.OpenNewProjectMessage, Properties.Resources.OpenNewProjectTitleMessage, MessageBoxButton.YesNo, MessageBoxImage.None, MessageBoxResult.Cancel); }));
             if (openResult != MessageBoxResult.Yes)
                 return;
 

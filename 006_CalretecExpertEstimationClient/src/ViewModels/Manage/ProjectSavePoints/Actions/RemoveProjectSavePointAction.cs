@@ -6,7 +6,6 @@ using System.Windows.Input;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Client.Infrastructure.Results;
-using Calretec.ExpertEstimation.Client.ViewModels.RibbonShell;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
 using Calretec.ExpertEstimation.ClientInfrastructure.BusyNotifications;

@@ -1,7 +1,6 @@
 #region using...
 
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.Security.Constants;
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
@@ -9,8 +8,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.Client.Infrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Content;
-using Calretec.ExpertEstimation.Client.Helpers;
-using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Constants;
 
 #endregion
 

@@ -1,13 +1,10 @@
 #region using...
 
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.Security.Constants;
-using Calretec.ExpertEstimation.Cell;
 using Calretec.ExpertEstimation.Client.Infrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
-using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Constants;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 
 #endregion

@@ -2,18 +2,13 @@
 
 using DevExpress.Xpf.Grid;
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.Security.Constants;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
-using Calretec.ExpertEstimation.ClientInfrastructure.Perspective.Views;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
-using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Constants;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-using Calretec.ExpertEstimation.ClientInfrastructure.UserNotification;
-using Calretec.ExpertEstimation.ResourceManager.Properties;
 
 #endregion
 

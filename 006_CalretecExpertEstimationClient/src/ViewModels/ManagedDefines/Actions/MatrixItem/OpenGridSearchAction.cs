@@ -1,15 +1,12 @@
 #region using...
 
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.Security.Constants;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
-using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Constants;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.Client.Infrastructure;
 using Calretec.ExpertEstimation.Client.ViewModels.BaseActions;
-using Calretec.ExpertEstimation.Core.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Content;
 
 #endregion

@@ -1,28 +1,20 @@
 #region using...
 
-using Calretec.ExpertEstimation.CientSystemsIntegration.Messages;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.Security.Constants;
 using Calretec.ExpertEstimation.Client.Infrastructure;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions;
-using Calretec.ExpertEstimation.Client.ViewModels.SharedActions.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
-using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Constants;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-using Calretec.ExpertEstimation.Core.Events;
-using Calretec.ExpertEstimation.ResourceManager.Properties;
 using DevExpress.Xpf.Core;
 using Calretec.ExpertEstimation.ClientInfrastructure.Content;
 using Calretec.ExpertEstimation.ClientInfrastructure.Helpers;
-using Calretec.ExpertEstimation.Client.Helpers;
 using Calretec.ExpertEstimation.Client.Providers;
-using Calretec.ExpertEstimation.Enum;
 
 #endregion
 

@@ -1,19 +1,14 @@
 #region using...
 
-using Calretec.ExpertEstimation.CientSystemsIntegration.Requests;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.Security.Constants;
 using Calretec.ExpertEstimation.Client.Infrastructure;
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
 using Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
-using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Constants;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-using Calretec.ExpertEstimation.ProductServices.Client.Helpers;
-using Calretec.ExpertEstimation.ResourceManager.Properties;
 
 #endregion
 

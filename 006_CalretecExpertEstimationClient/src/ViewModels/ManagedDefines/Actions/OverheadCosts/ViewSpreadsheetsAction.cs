@@ -1,17 +1,13 @@
 #region using...
 
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.Security.Constants;
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.Client.Infrastructure;
-using Calretec.ExpertEstimation.CientSystemsIntegration.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Content;
-using Calretec.ExpertEstimation.Client.Helpers;
-using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Constants;
 
 #endregion
 

@@ -3,12 +3,10 @@ using System;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Printing;
 
-using Calretec.ExpertEstimation.Client.Utils.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-using Calretec.ExpertEstimation.Core.ManagedDefines;
 using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.QuotationComparison

@@ -1,5 +1,3 @@
-using Calretec.ExpertEstimation.Client.Attachments.Model;
-using Calretec.ExpertEstimation.Client.HelperServices.Dialogs;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
@@ -7,7 +5,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-using Calretec.ExpertEstimation.Core.Common.Document;
 using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.SubcontractorComparisonIndependent

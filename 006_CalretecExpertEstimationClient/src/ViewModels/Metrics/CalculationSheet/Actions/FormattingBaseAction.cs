@@ -53,7 +53,7 @@ public abstract class FormattingBaseAction : ReadOnlyAwareDirectActionBase, IChe
 
             if (SelectedItems.IsNullOrEmpty())
             {
-                yield return Resources.NoItemSelectedErrorMessage;
+                yield return Properties.Resources.NoItemSelectedErrorMessage;
             }
         }
     }

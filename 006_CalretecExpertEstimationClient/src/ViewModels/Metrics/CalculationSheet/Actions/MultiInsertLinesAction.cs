@@ -4,6 +4,7 @@ using System.Windows.Input;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Client.Properties;
+using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions;
 using Calretec.ExpertEstimation.Client.ViewModels.InsertMultipleItems;
 using Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
@@ -21,7 +22,6 @@ using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.Security.Manage.Metrics.CalculationSheet;
 using ViewIds = Calretec.ExpertEstimation.Constants.ViewIds;
-using ClientInfrastructureProperties = Calretec.ExpertEstimation.ClientInfrastructure.Resources.Resources;
 using ClientInfrastructureContent = Calretec.ExpertEstimation.ClientInfrastructure.Content;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.Actions;
@@ -78,7 +78,7 @@ public class MultiInsertLinesAction : ReadOnlyAwareReversibleActionBase, IHandle
 
             if (_selectedLines.IsNullOrEmpty())
             {
-                yield return Resources.NoItemSelectedErrorMessage;
+                yield return Properties.Resources.NoItemSelectedErrorMessage;
             }
         }
     }

@@ -5,7 +5,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.Security;
 using ViewIds = Calretec.ExpertEstimation.Constants.ViewIds;
-using DxResources = Calretec.ExpertEstimation.ClientInfrastructure.Resources.Resources;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.Actions;
 

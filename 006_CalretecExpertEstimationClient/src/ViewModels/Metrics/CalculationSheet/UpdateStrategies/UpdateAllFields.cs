@@ -6,11 +6,9 @@ using Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.Opera
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
-using Calretec.ExpertEstimation.ClientInfrastructure.Formatting;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Validation;
 using Calretec.ExpertEstimation.Dtos.MetricCalculationSheet;
-using Calretec.ExpertEstimation.FormulaLanguage;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.UpdateStrategies
 {

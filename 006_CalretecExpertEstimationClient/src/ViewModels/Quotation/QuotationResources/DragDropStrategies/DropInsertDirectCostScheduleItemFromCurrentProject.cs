@@ -70,7 +70,7 @@ public class DropInsertDirectCostScheduleItemFromCurrentProject : DragDropStrate
             // already has cost estimate lines with a resource.
             if (directCostScheduleItems.Any(i => i.CostEstimateSummary.CostEstimateLineSummaries.Any(cels => cels.ResourceId.HasValue)))
             {
-                Alert.OfInformation(Resources.AutoCreateResource, Resources.AutoCreateResourceWithCostEstimate);
+                Alert.OfInformation(Properties.Resources.AutoCreateResource, Properties.Resources.AutoCreateResourceWithCostEstimate);
             }
         }
     }

@@ -84,7 +84,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Quotation.QuotationResourc
                 // already has an estimate line linked to a resource.
                 if (includedCostScheduleItems.Any(i => i.CostEstimateSummary.CostEstimateLineSummaries.Any(cels => cels.ResourceId.HasValue)))
                 {
-                    Alert.OfInformation(Resources.AutoCreateResource, Resources.AutoCreateResourceWithCostEstimate);
+                    Alert.OfInformation(Properties.Resources.AutoCreateResource, Properties.Resources.AutoCreateResourceWithCostEstimate);
                 }
             }
         }

@@ -74,7 +74,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Quotation.QuotationResourc
                 // already carries a resource-linked estimate line.
                 if (includedCostScheduleItems.Any(i => i.CostEstimateSummary.CostEstimateLineSummaries.Any(cels => cels.ResourceId.HasValue)))
                 {
-                    Alert.OfInformation(Resources.AutoCreateResource, Resources.AutoCreateResourceWithCostEstimate);
+                    Alert.OfInformation(Properties.Resources.AutoCreateResource, Properties.Resources.AutoCreateResourceWithCostEstimate);
                 }
             }
         }

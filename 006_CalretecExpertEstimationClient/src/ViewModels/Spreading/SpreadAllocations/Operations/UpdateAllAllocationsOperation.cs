@@ -63,7 +63,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadAllocation
 		/// </summary>
 		protected override HashSet<Guid> IdsToLock => _allocations.Select((item) => item.Id).ToHashSet();
 
-		protected override string ItemTypeName => Resources.SpecificCostScheduleSpreadAllocationHeader;
+		protected override string ItemTypeName => Client.Properties.Resources.SpecificCostScheduleSpreadAllocationHeader;
 
 		/// <summary>
 		/// Builds names for the lines that could not be locked. Every id is looked up in both the
@@ -96,7 +96,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadAllocation
 			if (UpdateEnteredPercent(entered) == false)
 			{
 				// Stop the operation and don't do undo anything
-				Alert.OfError(Resources.Error, $"Failed to update allocation for item '{CostScheduleItemWeighting.EnteredPercentage}' with entered percentage.");
+				Alert.OfError(Client.Properties.Resources.Error, $"Failed to update allocation for item '{CostScheduleItemWeighting.EnteredPercentage}' with entered percentage.");
 				return Stop;
 			}
 
@@ -107,7 +107,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadAllocation
 			if (UpdateItemValue(itemValue) == false)
 			{
 				// Stop the operation and don't do undo anything
-				Alert.OfError(Resources.Error, $"Failed to update allocation for item '{CostScheduleItemWeighting.ItemValue}' with item value.");
+				Alert.OfError(Client.Properties.Resources.Error, $"Failed to update allocation for item '{CostScheduleItemWeighting.ItemValue}' with item value.");
 				return Stop;
 			}
 

@@ -1,9 +1,5 @@
 using DevExpress.Xpf.Grid;
-using Calretec.ExpertEstimation.AsyncExecutionNotification.AsyncActionResult;
-using Calretec.ExpertEstimation.ClientInfrastructure.Common;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
-using Calretec.ExpertEstimation.ClientModels;
-using Calretec.ExpertEstimation.ClientModels.Authorization;
 using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.Attributes;

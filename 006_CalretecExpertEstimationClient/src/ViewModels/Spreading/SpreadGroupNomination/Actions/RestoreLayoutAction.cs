@@ -8,7 +8,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.Security.Spread.SpreadGroups;
-using Calretec.ExpertEstimation.Security.Spreadsheet;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadGroupNomination.Actions
 {

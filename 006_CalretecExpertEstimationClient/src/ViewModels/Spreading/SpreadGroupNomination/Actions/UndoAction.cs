@@ -7,7 +7,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.RibbonItemViewModels;
 using Calretec.ExpertEstimation.Helpers;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Models;

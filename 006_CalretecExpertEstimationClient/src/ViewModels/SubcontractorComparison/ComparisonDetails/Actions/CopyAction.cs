@@ -6,7 +6,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.ClipboardModel;
-using Calretec.ExpertEstimation.ExpertEstimationVersion;
 using Calretec.ExpertEstimation.Security;
 using PrivilegeEntities = Calretec.ExpertEstimation.Security.SubcontractorComparison.ComparisonDetails;
 
@@ -14,11 +13,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.Co
 {
     /// <summary>
     /// Attributes wire this action into the ribbon: it is shown only with the copy-details
-    /// privilege, only in the listed ribbon groups, from the Basic edition upward, and only for the
-    /// view with the given owner ID. Changing that ID unbinds it from the comparison screen.
+    /// privilege, in the clipboard group, and only for the view with the given owner ID.
+    /// Changing that ID unbinds it from the comparison screen.
     /// </summary>
     [Privilege(typeof(PrivilegeEntities.CopySubcontractorComparisonDetailsPrivilege))]
-    [RibbonGroup(RibbonGroup.ExternalContractor | RibbonGroup.SubcontractorComparison, ExpertEdition.Basic)]
+    [RibbonGroup(RibbonGroup.Clipboard, 0)]
     [RibbonOwnerViewId("E42CE54F-2D31-42DC-9675-7C81A38B1542")]
     public class CopyAction : CopyActionBase<ComparisonDetailsItemViewModel, ComparisonDetailsClipboardModel>
     {

@@ -2,6 +2,7 @@ using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
@@ -19,7 +20,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.Su
     [RibbonOwnerViewId("0C38C75E-A7DA-41FC-ACB0-512C337085C1")]
     [Privilege(typeof(CopySubcontractorComparisonItemsPrivilege))]
     [RibbonGroup(RibbonGroup.Clipboard, 0)]
-    public class CopyAction : CopyActionBase<SelectItemViewModel, SubcontractorComparisonItemsClipboardModel>
+    public class CopyAction : CopyActionBase<SelectItemViewModel<DirectCostScheduleItemDataModel>, SubcontractorComparisonItemsClipboardModel>
     {
         /// <summary>
         /// All copy behaviour lives in the base class; this type only binds it to selected item
@@ -27,7 +28,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.Su
         /// </summary>
         public CopyAction(
             IClientEventBroker clientEventBroker,
-            IClipboardContext<SelectItemViewModel, SubcontractorComparisonItemsClipboardModel> clipboardContext,
+            IClipboardContext<SelectItemViewModel<DirectCostScheduleItemDataModel>, SubcontractorComparisonItemsClipboardModel> clipboardContext,
             ISecurityProvider securityProvider,
             IProductEditionProvider productEditionProvider)
             : base(clientEventBroker, clipboardContext, securityProvider, productEditionProvider)

@@ -1,19 +1,10 @@
 using Autofac;
 
 using Calretec.ExpertEstimation.Attributes;
-using Calretec.ExpertEstimation.Client.Features.CostEstimateResources.ResourceGenerator;
 using Calretec.ExpertEstimation.Client.Infrastructure;
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
-using Calretec.ExpertEstimation.Client.Infrastructure.ExceptionHandling;
-using Calretec.ExpertEstimation.Client.Infrastructure.Logging;
 using Calretec.ExpertEstimation.Client.Providers;
-using Calretec.ExpertEstimation.Client.Resources;
-using Calretec.ExpertEstimation.Client.Services.ParentCostEstimateResource;
-using Calretec.ExpertEstimation.Client.ViewModels.CostCalculation.Queries.GetCostEstimateLineWithDetail;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItems.Base;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Context;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations.UpdateProrata;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
@@ -21,11 +12,9 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClipboardModel;
-using Calretec.ExpertEstimation.Drawing.Content;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Client.HelperServices.CostEstimates;
 
-using ResourceStrings = Calretec.ExpertEstimation.Client.Resources.Strings;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct
 {

@@ -1,19 +1,13 @@
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
-using Calretec.ExpertEstimation.Client.Infrastructure.ExceptionHandling;
-using Calretec.ExpertEstimation.Client.Infrastructure.Logging;
-using Calretec.ExpertEstimation.Client.Resources;
-using Calretec.ExpertEstimation.Client.ViewModels.BaseActions.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.ClientInfrastructure.Shortcuts;
 using Calretec.ExpertEstimation.ClipboardModel;
-using Calretec.ExpertEstimation.Localization;
 using Calretec.ExpertEstimation.Security.DirectCostSchedule.CostEstimate;
-using ResourceStrings = Calretec.ExpertEstimation.Client.Resources.Strings;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct
 {

@@ -1,9 +1,5 @@
 using Calretec.ExpertEstimation.Attributes;
-using Calretec.ExpertEstimation.Client.Features.M2dm;
-using Calretec.ExpertEstimation.Client.Infrastructure.ExceptionHandling;
-using Calretec.ExpertEstimation.Client.Infrastructure.Logging;
 using Calretec.ExpertEstimation.Client.Providers;
-using Calretec.ExpertEstimation.Client.Resources;
 using Calretec.ExpertEstimation.Client.ViewModels.BaseActions;
 using Calretec.ExpertEstimation.Client.ViewModels.CreateTakeOffSet;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
@@ -11,9 +7,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
-using Calretec.ExpertEstimation.Localization;
 using Calretec.ExpertEstimation.WebServices.Contracts;
-using ResourceStrings = Calretec.ExpertEstimation.Client.Resources.Strings;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct
 {

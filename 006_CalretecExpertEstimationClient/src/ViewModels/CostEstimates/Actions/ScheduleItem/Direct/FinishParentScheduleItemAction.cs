@@ -1,10 +1,8 @@
-using Calretec.ExpertEstimation.Client.Services.ParentSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.Enums;
-using Calretec.ExpertEstimation.RestClient.Resource;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct

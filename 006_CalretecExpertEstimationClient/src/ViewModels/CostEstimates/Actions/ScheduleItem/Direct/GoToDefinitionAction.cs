@@ -9,7 +9,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.Security.DirectCostSchedule;
 
-using ResourceStrings = Calretec.ExpertEstimation.Client.Resources.Strings;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct
 {

@@ -1,19 +1,12 @@
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Client.Infrastructure;
-using Calretec.ExpertEstimation.Client.Infrastructure.ExceptionHandling;
-using Calretec.ExpertEstimation.Client.Infrastructure.Logging;
 using Calretec.ExpertEstimation.Client.Providers;
-using Calretec.ExpertEstimation.Client.Resources;
 using Calretec.ExpertEstimation.Client.ViewActivators.Matrices;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItems.Base;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Context;
 using Calretec.ExpertEstimation.Client.Views;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.Enums;
-using Calretec.ExpertEstimation.Localization;
-using ResourceStrings = Calretec.ExpertEstimation.Client.Resources.Strings;
 using Calretec.ExpertEstimation.Security.DirectCostSchedule.CostEstimate;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct

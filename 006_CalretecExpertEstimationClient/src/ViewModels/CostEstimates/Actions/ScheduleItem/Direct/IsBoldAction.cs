@@ -1,11 +1,7 @@
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Client.Infrastructure;
-using Calretec.ExpertEstimation.Client.Infrastructure.ExceptionHandling;
-using Calretec.ExpertEstimation.Client.Infrastructure.Logging;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.BaseActions;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItems.Base;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Context;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;

@@ -1,12 +1,7 @@
 using Autofac;
 
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
-using Calretec.ExpertEstimation.Client.Infrastructure.ExceptionHandling;
-using Calretec.ExpertEstimation.Client.Infrastructure.Logging;
 using Calretec.ExpertEstimation.Client.ViewModels.BaseActions;
-using Calretec.ExpertEstimation.Client.ViewModels.CostCalculation.Shared;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItems.Base;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Context;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;

@@ -1,11 +1,9 @@
 using Calretec.ExpertEstimation.Attributes;
-using Calretec.ExpertEstimation.Client.Services.ParentSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Shortcuts;
 using Calretec.ExpertEstimation.Enums;
-using Calretec.ExpertEstimation.RestClient.Resource;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 
 using System.Windows.Input;

@@ -1,6 +1,5 @@
 using System.Windows.Input;
 using Calretec.ExpertEstimation.Attributes;
-using Calretec.ExpertEstimation.Client.Services.ParentSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;

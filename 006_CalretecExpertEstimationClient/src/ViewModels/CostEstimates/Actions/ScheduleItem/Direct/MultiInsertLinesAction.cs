@@ -1,15 +1,7 @@
 using Autofac;
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Client.Infrastructure;
-using Calretec.ExpertEstimation.Client.Infrastructure.ExceptionHandling;
-using Calretec.ExpertEstimation.Client.Infrastructure.Logging;
-using Calretec.ExpertEstimation.Client.Infrastructure.SearchNavigationBase.ActivationParameter;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItems.Base;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Context;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations;
-using Calretec.ExpertEstimation.Client.ViewModels.InsertCostEstimateLines;
-using Calretec.ExpertEstimation.Client.ViewModels.InsertCostEstimateLines.DisciplineTree;
-using Calretec.ExpertEstimation.Client.ViewModels.InsertCostEstimateLines.Queries.GetPositionTreeItemInfo;
 using Calretec.ExpertEstimation.Client.ViewModels.InsertMultipleItems;
 using Calretec.ExpertEstimation.Client.Views;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;

@@ -76,13 +76,13 @@ public class RedoAction : CostEstimateRedoActionBase, IHandle<ParentStateClientM
             // next requery without a new state message.
             if (_currentParentScheduleItemState == CostScheduleItemState.Check && _currentProjectInformationProvider.CheckCostEstimatesAreReadOnly)
             {
-                yield return Resources.CostEstimateCheckActionPreventionMessage;
+                yield return Properties.Resources.CostEstimateCheckActionPreventionMessage;
             }
             // The two checks never both match, since the state can't be InChecking and Finished at
             // once.
             if (_currentParentScheduleItemState == CostScheduleItemState.Finished && _currentProjectInformationProvider.FinshedCostEstimatesAreReadOnly)
             {
-                yield return Resources.CostEstimateFinishedActionPreventionMessage;
+                yield return Properties.Resources.CostEstimateFinishedActionPreventionMessage;
             }
         }
     }
@@ -163,11 +163,11 @@ public class UndoAction : CostEstimateUndoActionBase, IHandle<ParentStateClientM
             // undo stays governed by the base reasons alone.
             if (_currentParentScheduleItemState == CostScheduleItemState.Check && _currentProjectInformationProvider.CheckCostEstimatesAreReadOnly)
             {
-                yield return Resources.CostEstimateCheckActionPreventionMessage;
+                yield return Properties.Resources.CostEstimateCheckActionPreventionMessage;
             }
             if (_currentParentScheduleItemState == CostScheduleItemState.Finished && _currentProjectInformationProvider.FinshedCostEstimatesAreReadOnly)
             {
-                yield return Resources.CostEstimateFinishedActionPreventionMessage;
+                yield return Properties.Resources.CostEstimateFinishedActionPreventionMessage;
             }
         }
     }

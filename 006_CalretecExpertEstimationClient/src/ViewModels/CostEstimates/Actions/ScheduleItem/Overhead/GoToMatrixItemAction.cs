@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewActivators.Matrices;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ClientSide;
 using Calretec.ExpertEstimation.Client.Views;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;

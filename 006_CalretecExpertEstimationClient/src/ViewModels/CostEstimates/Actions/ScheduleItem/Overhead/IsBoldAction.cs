@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ClientSide;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;

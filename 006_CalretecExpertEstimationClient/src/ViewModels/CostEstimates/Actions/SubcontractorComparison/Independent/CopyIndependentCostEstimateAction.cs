@@ -2,7 +2,6 @@ using Caliburn.Micro;
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
-using Calretec.ExpertEstimation.Client.IntegratedOrder.IntegratedOrderReview;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
@@ -23,7 +22,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
 /// </summary>
 [Privilege(
     typeof(CopyIndependentCostEstimatePrivilege))]
-[RibbonOwnerViewId(IntegratedOrderReviewViewModel.ViewGuid)]
+[RibbonOwnerViewId(ClientInfrastructure.ViewModels.ViewIdReference.SubcontractorCostEstimateViewModelViewId)]
 [RibbonGroup(
     RibbonGroup.DataSeparatedVertical,
     1)]

@@ -5,7 +5,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.Client.ViewModels.BaseActions;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.SubcontractorComparison.Independent;
-using Calretec.ExpertEstimation.Client.IntegratedOrder.IntegratedOrderReview;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.Client.ViewModels.CreateTakeOffSet;
 using Calretec.ExpertEstimation.Security;
@@ -18,7 +17,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
 /// CostEstimateLeft, below GoToDefinitionAction (1), GoToResourceAction (2) and
 /// GoToMatrixItemAction (3).
 /// </summary>
-[RibbonOwnerViewId(IntegratedOrderReviewViewModel.ViewGuid)]
+[RibbonOwnerViewId(ClientInfrastructure.ViewModels.ViewIdReference.SubcontractorCostEstimateViewModelViewId)]
 [RibbonItemParent(typeof(CreateAction))]
 [RibbonGroup(RibbonGroup.CostEstimateLeft, 0)]
 public class CreateTakeOffSetAction : CreateTakeOffSetActionBase

@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
 /// This action is bound to the integrated order review view. In RecordLine it has number 5, between
 /// RemoveLinesAction (3) and ResourceSearchAction (15).
 /// </summary>
-[RibbonOwnerViewId(IntegratedOrder.IntegratedOrderReview.IntegratedOrderReviewViewModel.ViewGuid)]
+[RibbonOwnerViewId(ClientInfrastructure.ViewModels.ViewIdReference.SubcontractorCostEstimateViewModelViewId)]
 [RibbonGroup(RibbonGroup.RecordLine, 5)]
 public class EditResourceAction : EditResourceActionBase
 {

@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
 /// This is the only action in this folder placed in RecordLineSeparatedVerticalWithOptional, with
 /// number 5.
 /// </summary>
-[RibbonOwnerViewId(IntegratedOrder.IntegratedOrderReview.IntegratedOrderReviewViewModel.ViewGuid)]
+[RibbonOwnerViewId(ClientInfrastructure.ViewModels.ViewIdReference.SubcontractorCostEstimateViewModelViewId)]
 [RibbonGroup(RibbonGroup.RecordLineSeparatedVerticalWithOptional, 5)]
 public class ExcludeFromCostEstimateAction : ExcludeFromCostEstimateActionBase
 {

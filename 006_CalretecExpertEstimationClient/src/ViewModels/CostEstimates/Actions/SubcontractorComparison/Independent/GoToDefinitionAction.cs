@@ -13,7 +13,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
 /// In CostEstimateLeft this action has number 1, between CreateTakeOffSetAction (0) and
 /// GoToResourceAction (2).
 /// </summary>
-[RibbonOwnerViewId(IntegratedOrder.IntegratedOrderReview.IntegratedOrderReviewViewModel.ViewGuid)]
+[RibbonOwnerViewId(ClientInfrastructure.ViewModels.ViewIdReference.SubcontractorCostEstimateViewModelViewId)]
 [RibbonGroup(RibbonGroup.CostEstimateLeft, 1)]
 public class GoToDefinitionAction : GoToDefinitionActionBase
 {

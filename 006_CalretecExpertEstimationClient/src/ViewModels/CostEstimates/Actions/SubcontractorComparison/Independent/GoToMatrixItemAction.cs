@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
 /// This is the only sealed action in this folder, so it cannot be derived from. It has number 3 in
 /// CostEstimateLeft, the highest there.
 /// </summary>
-[RibbonOwnerViewId(IntegratedOrder.IntegratedOrderReview.IntegratedOrderReviewViewModel.ViewGuid)]
+[RibbonOwnerViewId(ClientInfrastructure.ViewModels.ViewIdReference.SubcontractorCostEstimateViewModelViewId)]
 [RibbonGroup(RibbonGroup.CostEstimateLeft, 3)]
 public sealed class GoToMatrixItemAction : GoToMatrixItemCostEstimateActionBase
 {

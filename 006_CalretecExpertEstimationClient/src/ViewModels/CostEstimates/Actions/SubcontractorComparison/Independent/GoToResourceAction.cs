@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
 /// This action has number 2 in CostEstimateLeft, between GoToDefinitionAction (1) and
 /// GoToMatrixItemAction (3).
 /// </summary>
-[RibbonOwnerViewId(IntegratedOrder.IntegratedOrderReview.IntegratedOrderReviewViewModel.ViewGuid)]
+[RibbonOwnerViewId(ClientInfrastructure.ViewModels.ViewIdReference.SubcontractorCostEstimateViewModelViewId)]
 [RibbonGroup(RibbonGroup.CostEstimateLeft, 2)]
 public class GoToResourceAction : GoToResourceActionBase
 {

@@ -4,7 +4,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.SubcontractorComparison.Independent;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations;
-using Calretec.ExpertEstimation.Client.IntegratedOrder.IntegratedOrderReview;
 using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.SubcontractorComparison.Independent;
@@ -13,7 +12,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
 /// This action is nested under InsertLineParentAction together with MultiInsertLinesAction. Its
 /// RecordLine number 0 is below that action's 1.
 /// </summary>
-[RibbonOwnerViewId(IntegratedOrderReviewViewModel.ViewGuid)]
+[RibbonOwnerViewId(ClientInfrastructure.ViewModels.ViewIdReference.SubcontractorCostEstimateViewModelViewId)]
 [RibbonItemParent(typeof(InsertLineParentAction))]
 [RibbonGroup(RibbonGroup.RecordLine, 0)]
 public class InsertLinesAction : InsertLinesActionBase

@@ -3,7 +3,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations;
-using Calretec.ExpertEstimation.Client.IntegratedOrder.IntegratedOrderReview;
 using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.SubcontractorComparison.Independent;
@@ -12,7 +11,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
 /// Underlined has number 2 in CostEstimateRight, after bold (0) and italics (1) and before
 /// highlight (4).
 /// </summary>
-[RibbonOwnerViewId(IntegratedOrderReviewViewModel.ViewGuid)]
+[RibbonOwnerViewId(ClientInfrastructure.ViewModels.ViewIdReference.SubcontractorCostEstimateViewModelViewId)]
 [RibbonGroup(RibbonGroup.CostEstimateRight, 2)]
 public class IsUnderlinedAction : IsUnderlinedActionBase
 {

@@ -4,7 +4,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-using Calretec.ExpertEstimation.Client.IntegratedOrder.IntegratedOrderReview;
 using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.SubcontractorComparison.Independent;
@@ -13,7 +12,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
 /// This action is nested under InsertLineParentAction with InsertLinesAction. Its RecordLine number
 /// 1 follows that action's 0.
 /// </summary>
-[RibbonOwnerViewId(IntegratedOrderReviewViewModel.ViewGuid)]
+[RibbonOwnerViewId(ClientInfrastructure.ViewModels.ViewIdReference.SubcontractorCostEstimateViewModelViewId)]
 [RibbonGroup(RibbonGroup.RecordLine, 1)]
 [RibbonItemParent(typeof(InsertLineParentAction))]
 public class MultiInsertLinesAction : MultiInsertLinesActionBase

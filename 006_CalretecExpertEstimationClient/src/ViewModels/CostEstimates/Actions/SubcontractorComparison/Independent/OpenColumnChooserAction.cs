@@ -1,11 +1,9 @@
 using DevExpress.Xpf.Docking;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
-using Calretec.ExpertEstimation.ClientInfrastructure.Events.Layout;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.Client.ViewModels.BaseActions;
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.Security.Modules.Authorization.PredefinedPermissionActions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.SubcontractorComparison.Independent

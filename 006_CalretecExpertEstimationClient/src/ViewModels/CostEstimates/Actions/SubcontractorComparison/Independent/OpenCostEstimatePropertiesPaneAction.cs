@@ -1,9 +1,7 @@
 using DevExpress.Xpf.Spreadsheet;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-using Calretec.ExpertEstimation.Client.ViewModels.BaseActions.CostEstimates;
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.Security.Modules.Authorization.PredefinedPermissionActions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 

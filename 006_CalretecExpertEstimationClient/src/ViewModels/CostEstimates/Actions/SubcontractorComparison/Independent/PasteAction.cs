@@ -1,6 +1,5 @@
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Infrastructure.Clipboard;
-using Calretec.ExpertEstimation.Client.Infrastructure.Exceptions;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
@@ -16,7 +15,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
 /// DataSeparatedVertical number 1 is also used by CopyIndependentCostEstimateAction, which sits
 /// outside that parent.
 /// </summary>
-[RibbonOwnerViewId(IntegratedOrder.IntegratedOrderReview.IntegratedOrderReviewViewModel.ViewGuid)]
+[RibbonOwnerViewId(ClientInfrastructure.ViewModels.ViewIdReference.SubcontractorCostEstimateViewModelViewId)]
 [RibbonItemParent(typeof(PasteParentSplitAction))]
 [RibbonGroup(RibbonGroup.DataSeparatedVertical, 1)]
 public class PasteAction : PasteActionBase

@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
 /// DataSeparatedVertical number 2 follows PasteAction's 1.
 /// </summary>
 [RibbonItemParent(typeof(PasteParentSplitAction))]
-[RibbonOwnerViewId(IntegratedOrder.IntegratedOrderReview.IntegratedOrderReviewViewModel.ViewGuid)]
+[RibbonOwnerViewId(ClientInfrastructure.ViewModels.ViewIdReference.SubcontractorCostEstimateViewModelViewId)]
 [RibbonGroup(RibbonGroup.DataSeparatedVertical, 2)]
 public class PasteCellAction : PasteCellActionBase
 {

@@ -5,7 +5,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.Client.IntegratedOrder.IntegratedOrderReview;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.SubcontractorComparison.Independent;
 
@@ -13,7 +12,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
 /// Its number 10 is the highest among the DataSeparatedVertical actions here, above copy and paste
 /// (1) and paste cell (2).
 /// </summary>
-[RibbonOwnerViewId(IntegratedOrderReviewViewModel.ViewGuid)]
+[RibbonOwnerViewId(ClientInfrastructure.ViewModels.ViewIdReference.SubcontractorCostEstimateViewModelViewId)]
 [RibbonGroup(RibbonGroup.DataSeparatedVertical, 10)]
 public class RecoverAutosaveAction : RecoverAutosaveActionBase
 {

@@ -2,9 +2,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
-using Calretec.ExpertEstimation.Client.ViewModels.BaseActions.CostEstimates;
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.Security.Modules.Authorization.PredefinedPermissionActions;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.SubcontractorComparison.Independent
 {

@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
 /// This action has number 3 in RecordLine, after the insert actions (0 and 1) and before
 /// EditResourceAction (5).
 /// </summary>
-[RibbonOwnerViewId(IntegratedOrder.IntegratedOrderReview.IntegratedOrderReviewViewModel.ViewGuid)]
+[RibbonOwnerViewId(ClientInfrastructure.ViewModels.ViewIdReference.SubcontractorCostEstimateViewModelViewId)]
 [RibbonGroup(RibbonGroup.RecordLine, 3)]
 public class RemoveLinesAction : RemoveLinesActionBase
 {

@@ -3,7 +3,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.Client.ViewModels.ResourceSearch;
-using Calretec.ExpertEstimation.Client.IntegratedOrder.IntegratedOrderReview;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.Client.Features.Locking;
 using Calretec.ExpertEstimation.Security;
@@ -14,7 +13,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
 /// Its number 15 is the highest in RecordLine, above insert (0, 1), remove (3) and edit resource
 /// (5).
 /// </summary>
-[RibbonOwnerViewId(IntegratedOrderReviewViewModel.ViewGuid)]
+[RibbonOwnerViewId(ClientInfrastructure.ViewModels.ViewIdReference.SubcontractorCostEstimateViewModelViewId)]
 [RibbonGroup(RibbonGroup.RecordLine, 15)]
 public class ResourceSearchAction : ResourceSearchActionBase
 {

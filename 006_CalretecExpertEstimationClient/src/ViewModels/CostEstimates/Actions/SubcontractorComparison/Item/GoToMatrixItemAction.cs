@@ -1,4 +1,3 @@
-using Calretec.ExpertEstimation.Client.Features.Authentication;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewActivators.Matrices;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.SubcontractorComparison.Item;

@@ -1,7 +1,4 @@
-using Calretec.ExpertEstimation.Client.Follow.From.Base;
 using Calretec.ExpertEstimation.Client.Providers;
-using Calretec.ExpertEstimation.Client.Providers.ResourceProvider.Models;
-using Calretec.ExpertEstimation.Client.ViewActivators.ResourceExplorer;
 using Calretec.ExpertEstimation.Client.ViewActivators.Resources;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.SubcontractorComparison.Item;
 using Calretec.ExpertEstimation.Client.Views;

@@ -1,0 +1,47 @@
+using System.Linq;
+using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.ViewModels.Shell;
+using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Results;
+
+namespace Calretec.ExpertEstimation.Client.Infrastructure.Results;
+
+/// <summary>
+/// Leaves the open project: closes every tab of the shell's workspace, clears the current project
+/// and tells the client that the workspace is empty. The shell, broker and current project are
+/// set by the bootstrapper's BuildUp before the step runs.
+/// </summary>
+public class OpenEmptyWorkspace : ResultBase
+{
+    public ShellViewModel Shell { get; set; }
+
+    public IClientEventBroker ClientEventBroker { get; set; }
+
+    public ICurrentProject CurrentProject { get; set; }
+
+    public override ResultCompletionEventArgs ExecuteAction(CoroutineExecutionContext context)
+    {
+        var workspace = Shell?.ActiveItem;
+        if (workspace != null)
+        {
+            foreach (var tab in workspace.Items.ToList())
+            {
+                workspace.DeactivateItem(tab, true);
+            }
+        }
+
+        if (CurrentProject != null)
+        {
+            CurrentProject.Id = null;
+            CurrentProject.IsOpenedReadOnly = false;
+        }
+
+        ClientEventBroker?.PublishClientMessage(new CurrentProjectChangedClientMessage(null));
+        ClientEventBroker?.PublishClientMessage(new EmptyWorkspaceLoadedClientMessage());
+
+        return new ResultCompletionEventArgs();
+    }
+}

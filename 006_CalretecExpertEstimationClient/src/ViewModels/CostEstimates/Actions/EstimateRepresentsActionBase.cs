@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations;
+using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
+using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Security;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
+{
+    /// <summary>
+    /// Chooses whether the estimate represents its item's total or its rate; choosing another
+    /// value runs the undoable EstimateRepresentsOperation while the estimate is edited.
+    /// </summary>
+    [RibbonCaption("Estimate Represents")]
+    [RibbonKeyTip("ER")]
+    [RibbonToolTip("Choose whether the cost estimate represents the item's total or its rate.")]
+    public abstract class EstimateRepresentsActionBase : IsEditingAwareReversibleActionBase, IComboboxButtonAction
+    {
+        private readonly EstimateRepresentsOperation.Factory _operationFactory;
+        private EstimateRepresents _selected = EstimateRepresents.Total;
+        private EstimateRepresents _requested;
+
+        protected EstimateRepresentsActionBase(EstimateRepresentsOperation.Factory operationFactory,
+            ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider)
+            : base(securityProvider, productEditionProvider)
+        {
+            _operationFactory = operationFactory;
+        }
+
+        protected override bool OnlyExecutesWhenInEditMode => true;
+
+        public IEnumerable<string> Values => Enum.GetValues(typeof(EstimateRepresents)).Cast<EstimateRepresents>().Select(v => v.ToString());
+
+        public string EditValue
+        {
+            get => _selected.ToString();
+            set
+            {
+                if (Enum.TryParse<EstimateRepresents>(value, out var represents) && represents != _selected)
+                {
+                    _requested = represents;
+                    Execute(operation => _selected = represents);
+                }
+
+                NotifyOfPropertyChange();
+            }
+        }
+
+        public override IReversibleOperation BuildOperation() => _operationFactory(LockScope, _requested);
+    }
+}

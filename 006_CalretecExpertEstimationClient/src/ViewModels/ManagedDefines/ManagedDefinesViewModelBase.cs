@@ -1,0 +1,202 @@
+using System;
+using System.Linq;
+using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Features.Locking;
+using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests.ManagedDefines;
+using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.ManagedDefines;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Dtos.CostEstimates;
+using Calretec.ExpertEstimation.Dtos.Locks;
+using Calretec.ExpertEstimation.Exceptions;
+using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.WebServices.Shared;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
+{
+    /// <summary>
+    /// A managed defines screen: the defines of one cost estimate in a grid. Editing locks the
+    /// record the subclass names; save sends the whole list to the server, cancel reloads it.
+    /// The ribbon actions reach the rows through ManagedDefinesClientRequest.
+    /// </summary>
+    public abstract class ManagedDefinesViewModelBase : ViewModel,
+        IHandle<ManagedDefinesClientRequest>,
+        IHandle<SaveManagedDefinesClientRequest>,
+        IHandle<ChangeIsEditingClientRequest>
+    {
+        private readonly ILockManager _lockManager;
+        private readonly ManagedDefineViewModel.Factory _managedDefineFactory;
+        private LockDto _editLock;
+        private int _versionHash;
+        private bool _isEditing;
+
+        protected ManagedDefinesViewModelBase(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
+            ILockManager lockManager, ManagedDefineViewModel.Factory managedDefineFactory)
+            : base(clientEventBroker, securityProvider)
+        {
+            _lockManager = lockManager;
+            _managedDefineFactory = managedDefineFactory;
+        }
+
+        public BindableCollectionEx<ManagedDefineViewModel> Items { get; } = new BindableCollectionEx<ManagedDefineViewModel>();
+
+        public bool IsEditing
+        {
+            get => _isEditing;
+            private set
+            {
+                if (_isEditing == value)
+                {
+                    return;
+                }
+
+                _isEditing = value;
+                NotifyOfPropertyChange();
+                ClientEventBroker.PublishClientMessage(new IsEditingChangedClientMessage(LockScope, _isEditing));
+            }
+        }
+
+        /// <summary>
+        /// The record locked while the defines are edited (the item that owns the cost estimate).
+        /// </summary>
+        protected abstract Guid EditLockRecordId { get; }
+
+        /// <summary>
+        /// Reads the cost estimate's defines from the server.
+        /// </summary>
+        protected abstract ManagedDefineListDto LoadManagedDefines();
+
+        /// <summary>
+        /// Sends the edited defines to the server.
+        /// </summary>
+        protected abstract ISaveResponse SaveManagedDefines(ManagedDefineListDto managedDefines);
+
+        /// <summary>
+        /// The defines are read when the screen is first shown.
+        /// </summary>
+        protected override void OnInitialize()
+        {
+            base.OnInitialize();
+            Reload();
+        }
+
+        public void Handle(ManagedDefinesClientRequest request)
+        {
+            if (request.ScopeId != LockScope)
+            {
+                return;
+            }
+
+            request.Items = Items;
+            request.IsHandled = true;
+        }
+
+        public void Handle(SaveManagedDefinesClientRequest request)
+        {
+            if (request.ScopeId != LockScope)
+            {
+                return;
+            }
+
+            var managedDefines = new ManagedDefineListDto(_versionHash,
+                Items.OrderBy(i => i.OrderNumber).Select(i => i.ToDto()).ToList());
+            try
+            {
+                var response = SaveManagedDefines(managedDefines);
+                if (response.ReasonsWhySaveWasRejected != null && response.ReasonsWhySaveWasRejected.Any())
+                {
+                    Alert.OfError(DisplayName, string.Join(Environment.NewLine, response.ReasonsWhySaveWasRejected));
+                    return;
+                }
+            }
+            catch (Exception ex)
+            {
+                Alert.OfError(DisplayName, ex.InnermostExceptionMessage());
+                return;
+            }
+
+            request.IsHandled = true;
+        }
+
+        public void Handle(ChangeIsEditingClientRequest request)
+        {
+            if (request.ScopeId != LockScope)
+            {
+                return;
+            }
+
+            request.IsHandled = true;
+            switch (request.Reason)
+            {
+                case ChangeIsEditingReason.StartEdit:
+                    _editLock = _lockManager.Acquire(EditLockRecordId, LockScope);
+                    if (_editLock == null)
+                    {
+                        Alert.OfWarning(DisplayName, "The managed defines are being edited elsewhere.");
+                        return;
+                    }
+
+                    IsEditing = true;
+                    break;
+                case ChangeIsEditingReason.CancelEdit:
+                    ReleaseEditLock();
+                    IsEditing = false;
+                    Reload();
+                    break;
+                case ChangeIsEditingReason.Save:
+                    ReleaseEditLock();
+                    IsEditing = false;
+                    Reload();
+                    break;
+            }
+        }
+
+        protected override void OnDeactivate(bool close)
+        {
+            if (close)
+            {
+                ReleaseEditLock();
+            }
+
+            base.OnDeactivate(close);
+        }
+
+        /// <summary>
+        /// Shows the defines as the server holds them.
+        /// </summary>
+        protected void Reload()
+        {
+            ManagedDefineListDto managedDefines;
+            try
+            {
+                managedDefines = LoadManagedDefines() ?? new ManagedDefineListDto();
+            }
+            catch (Exception ex)
+            {
+                Alert.OfError(DisplayName, ex.InnermostExceptionMessage());
+                return;
+            }
+
+            _versionHash = managedDefines.VersionHash;
+            Items.ReplaceWith(managedDefines.ManagedDefines
+                .OrderBy(d => d.OrderNumber)
+                .Select(d => _managedDefineFactory(LockScope, d))
+                .ToArray());
+        }
+
+        private void ReleaseEditLock()
+        {
+            if (_editLock == null)
+            {
+                return;
+            }
+
+            _lockManager.Release(_editLock);
+            _editLock = null;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calretec.ExpertEstimation.ClientInfrastructure.Docking
+{
+    /// <summary>
+    /// A tool window that has ribbon actions of its own (its ribbon shows while it has the focus).
+    /// </summary>
+    public interface IAmAToolWindowWithActions : IAmAToolWindow
+    {
+    }
+}
