@@ -1,14 +1,18 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
+using Calretec.ExpertEstimation.Shell.Contracts;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Requests;
 using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Responses;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
+using Newtonsoft.Json.Linq;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Encodings;
 using Org.BouncyCastle.Crypto.Engines;
@@ -64,6 +68,15 @@ namespace Calretec.ExpertEstimation.Server.Tests
 
             for (var i = 0; i < 60 && !(Directory.Exists(backups) && Directory.GetFiles(backups, "Bridge-*.ee4").Any()); i++) Thread.Sleep(500);
             Assert.NotEmpty(Directory.GetFiles(backups, "Bridge-*.ee4"));
+
+            // The shell downloads the client package and checks its files against the heartbeat's MD5s.
+            using (var zip = new ZipArchive(client.GetStreamAsync(Web + "download/client").Result))
+            using (var exe = zip.GetEntry("Calretec.ExpertEstimation.Client.exe").Open())
+            {
+                var beat = JObject.Parse(ServerTests.Call<IHeartbeatService, string>("Heartbeat", s => s.Beat()));
+                Assert.Equal(Encoding.Default.GetString(MD5.Create().ComputeHash(exe)),
+                    (string)beat["ClientFileCheckSumsByFileName"]["Calretec.ExpertEstimation.Client.exe"]);
+            }
             Assert.Equal(0, server.Stop());
 
             server.Start("--export");

@@ -80,7 +80,9 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
         IHandle<ProjectFolderUsageUpdateMessage>,
         IHandle<CheckCostEstimatesAreReadOnlyChangedMessage>,
         IHandle<FinishedCostEstimatesAreReadOnlyChangedMessage>,
-        IHandle<ScheduleItemManagedDefinesUpdatedMessage>
+        IHandle<ScheduleItemManagedDefinesUpdatedMessage>,
+        IHandle<EstimatedCostsUpdatedMessage>,
+        IHandle<ProjectMarginsUpdatedMessage>
 
     {
         private readonly IProductEditionProvider _editionProvider;
@@ -699,5 +701,16 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
             _clientEventBroker.PublishClientMessage(new FinishedCostEstimatesAreReadOnlyChangedClientMessage(message.FinishedCostEstimatesAreReadOnly));
         }
 
+        // The project's estimated costs and margins are calculated on the server; the views
+        // (reports, summaries) listen to the client messages.
+        public void Handle(EstimatedCostsUpdatedMessage message)
+        {
+            _clientEventBroker.PublishClientMessage(new EstimatedCostsUpdatedClientMessage(message.EstimatedCosts));
+        }
+
+        public void Handle(ProjectMarginsUpdatedMessage message)
+        {
+            _clientEventBroker.PublishClientMessage(new ProjectMarginsUpdatedClientMessage(message.TotalMargin));
+        }
     }
 }

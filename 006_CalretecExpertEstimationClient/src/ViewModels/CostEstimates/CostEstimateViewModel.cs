@@ -64,7 +64,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         IHandle<ShowCostEstimatePropertiesPaneClientRequest>,
         IHandle<AutosaveCostEstimateRequest>,
         IHandle<GetCostEstimateIdClientRequest>,
-        IHandle<RestoreCostEstimateAutosaveClientRequest>
+        IHandle<RestoreCostEstimateAutosaveClientRequest>,
+        IHandle<CostEstimateModeClientRequest>,
+        IHandle<ShowItemDetailsClientRequest>,
+        IHandle<SetCostEstimateLineResourceClientRequest>
     {
         protected readonly BindableCollectionEx<CostEstimateLineViewModel> _costEstimateLines = new BindableCollectionEx<CostEstimateLineViewModel>(true);
 
@@ -81,6 +84,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
 
         private bool _isEditing;
         private bool _isDirty;
+        private bool _showItemDetails;
         private bool _isLoading;
         private decimal? _total;
         private OperationHandler _operationHandler;
@@ -353,6 +357,20 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         public bool CloseRoutineStartedExecution { get; set; }
 
         /// <summary>
+        /// Whether the pane with the details of the estimate's parent item is shown beside the grid.
+        /// </summary>
+        public bool ShowItemDetails
+        {
+            get => _showItemDetails;
+            set
+            {
+                if (_showItemDetails == value) return;
+                _showItemDetails = value;
+                NotifyOfPropertyChange();
+            }
+        }
+
+        /// <summary>
         /// The helpers working for this screen follow it into the new scope; the undo history
         /// starts again there.
         /// </summary>
@@ -601,6 +619,51 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         {
             message.CostEstimateId = CostEstimateId ?? Guid.Empty;
             message.IsHandled = CostEstimateId.HasValue;
+        }
+
+        public void Handle(CostEstimateModeClientRequest message)
+        {
+            message.Mode = Mode;
+            message.IsHandled = true;
+        }
+
+        /// <summary>
+        /// Shows or hides the item details pane when asked to, and tells the state it shows.
+        /// </summary>
+        public void Handle(ShowItemDetailsClientRequest message)
+        {
+            if (message.Show.HasValue)
+            {
+                ShowItemDetails = message.Show.Value;
+            }
+
+            message.IsShown = ShowItemDetails;
+            message.IsHandled = true;
+        }
+
+        /// <summary>
+        /// Gives the line the resource (its id and name) through an undoable line update.
+        /// </summary>
+        public void Handle(SetCostEstimateLineResourceClientRequest message)
+        {
+            message.IsHandled = true;
+            var line = _costEstimateLines.FirstOrDefault(l => l.Id == message.LineId);
+            if (line == null)
+            {
+                return;
+            }
+
+            var builder = new UpdateCostEstimateLineOperationBuilder(UpdateCostEstimateLineOperationFactory);
+            builder.AddChange(line.Id, CostEstimateLineFields.ResourceId, line.ResourceId, (Guid?)message.ResourceId);
+            if (ResourceProvider.TryGetResourceModel(message.ResourceId, out var resource) && resource != null)
+            {
+                builder.AddChange(line.Id, CostEstimateLineFields.ResourceName, line.ResourceName, resource.Name);
+            }
+
+            if (builder.HasChanges)
+            {
+                OperationHandler.Execute(builder.GetOperation(LockScope));
+            }
         }
 
         /// <summary>

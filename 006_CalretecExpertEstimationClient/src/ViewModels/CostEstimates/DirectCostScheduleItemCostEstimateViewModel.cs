@@ -59,6 +59,8 @@ using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.WebServices.CostEstimate;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
 using Calretec.ExpertEstimation.Client.ViewModels.MatrixLookup;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
+using Calretec.ExpertEstimation.Dtos.Matrices;
 
 #endregion
 
@@ -77,7 +79,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         IHaveSearchArea,
         IMatchActivationContext,
         IHandle<NavigateToManagedDefineClientMessage>,
-        IHandle<GetCostEstimateScheduleItemIdClientRequest>
+        IHandle<GetCostEstimateScheduleItemIdClientRequest>,
+        IHandle<HasMatrixItemClientRequest>,
+        IHandle<GetMatrixInfoClientRequest>
     {
         private readonly CostEstimateLineViewModel.Factory _lineItemFactory;
         private readonly IDirectCostScheduleCommandService _directCostScheduleCommandService;
@@ -358,6 +362,33 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         public void Handle(GetCostEstimateScheduleItemIdClientRequest message)
         {
             message.CostScheduleLineId = ScheduleItemId;
+            message.IsHandled = true;
+        }
+
+        /// <summary>
+        /// The matrix item the item's estimate is assigned from; null when it has none.
+        /// </summary>
+        private MatrixItemIdentifier AssignedMatrixItem => (CostScheduleItem as DirectCostScheduleItemDataModel)?.MatrixItemIdentifier;
+
+        public void Handle(HasMatrixItemClientRequest message)
+        {
+            message.HasMatrixItem = AssignedMatrixItem != null;
+            message.IsHandled = true;
+        }
+
+        /// <summary>
+        /// Answered only when the assigned matrix item is found among the project's matrices.
+        /// </summary>
+        public void Handle(GetMatrixInfoClientRequest message)
+        {
+            var identifier = AssignedMatrixItem;
+            if (identifier == null || !MatrixProvider.TryGetMatrixItem(identifier, out var matrixItem))
+            {
+                return;
+            }
+
+            message.MatrixId = matrixItem.MatrixId;
+            message.MatrixItemId = matrixItem.Id;
             message.IsHandled = true;
         }
     }

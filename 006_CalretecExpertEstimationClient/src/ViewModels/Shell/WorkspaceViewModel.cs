@@ -1,7 +1,14 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Autofac;
 using Autofac.Core;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.Shell;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using IoC = Calretec.ExpertEstimation.ClientInfrastructure.IoC;
 
@@ -9,15 +16,23 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
 {
     /// <summary>
     /// The tabs of the shell, one active at a time: each is a screen in its ribbon container,
-    /// resolved in its own tracked lifetime scope under the workspace's scope.
+    /// resolved in its own tracked lifetime scope under the workspace's scope. It opens the screens
+    /// that actions and activators ask for (ViewClientRequest).
     /// </summary>
-    public class WorkspaceViewModel : Conductor<RibbonContainerViewModel>.Collection.OneActive
+    public class WorkspaceViewModel : Conductor<RibbonContainerViewModel>.Collection.OneActive, IHandle<ViewClientRequest>
     {
         private readonly ILifetimeScope _lifetimeScope;
+        private readonly IClientEventBroker _clientEventBroker;
+        private readonly IClientEventBrokerSubscriptionTracker _subscriptionTracker;
+        private readonly IModalDialogProvider _modalDialogProvider;
 
-        public WorkspaceViewModel(ILifetimeScope lifetimeScope)
+        public WorkspaceViewModel(ILifetimeScope lifetimeScope, IClientEventBroker clientEventBroker,
+            IClientEventBrokerSubscriptionTracker subscriptionTracker, IModalDialogProvider modalDialogProvider)
         {
             _lifetimeScope = lifetimeScope;
+            _clientEventBroker = clientEventBroker;
+            _subscriptionTracker = subscriptionTracker;
+            _modalDialogProvider = modalDialogProvider;
         }
 
         /// <summary>
@@ -29,6 +44,63 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
             viewModelScope = IoC.BeginNewTrackedLifetimeScope(_lifetimeScope);
             AppBootstrapper.SetLifetimeScopeForViewModel(typeof(T), viewModelScope);
             return viewModelScope.Resolve<T>(parameters);
+        }
+
+        /// <summary>
+        /// An open screen that matches the request's activation context is brought forward; so is
+        /// any open screen of the type when the request asks to utilise an existing view (or the
+        /// screen is single-instance), and that screen is handed the context. Otherwise the screen
+        /// is created in its own scope with the named parameters and the activation context, and
+        /// the scope ends when the screen closes; a popup is shown as a modal dialog, not as a tab.
+        /// </summary>
+        public void Handle(ViewClientRequest message)
+        {
+            message.IsHandled = true;
+            var context = message.ActivationContext;
+            var open = Items.Where(t => message.ViewModelType.IsInstanceOfType(t.ChildViewModel)).ToArray();
+            var existing = context == null ? null : open.FirstOrDefault(t => (t.ChildViewModel as IMatchActivationContext)?.MatchesActivationContext(context) == true);
+            if (existing == null && (message.UtiliseExistingView || typeof(IAmASingleInstance).IsAssignableFrom(message.ViewModelType)))
+            {
+                existing = open.FirstOrDefault();
+                if (existing != null && context != null)
+                {
+                    _clientEventBroker.PublishClientMessage(new InitializeWithClientMessage(existing.LockScope, context));
+                }
+            }
+
+            var tab = existing ?? CreateTab(message);
+            if (tab.ChildViewModel is PopupViewModel popup)
+            {
+                _modalDialogProvider.ShowModal(popup);
+                return;
+            }
+
+            Execute.OnUIThread(() => ActivateItem(tab));
+        }
+
+        private RibbonContainerViewModel CreateTab(ViewClientRequest message)
+        {
+            var parameters = message.Parameters.Select(p => (Parameter)new NamedParameter(p.Name, p.Value)).ToList();
+            var context = message.ActivationContext;
+            if (context != null)
+            {
+                // Given to the constructor parameter that takes the context (IActivationContext or its own context type).
+                parameters.Add(new ResolvedParameter((p, _) => p.ParameterType.IsInstanceOfType(context), (_, _) => context));
+            }
+
+            var viewModelScope = IoC.BeginNewTrackedLifetimeScope(_lifetimeScope);
+            AppBootstrapper.SetLifetimeScopeForViewModel(message.ViewModelType, viewModelScope);
+            var viewModel = (ViewModel)viewModelScope.Resolve(message.ViewModelType, parameters);
+            viewModel.Deactivated += (sender, e) =>
+            {
+                if (e.WasClosed)
+                {
+                    _subscriptionTracker.EndScope(viewModelScope);
+                    viewModelScope.Dispose();
+                }
+            };
+
+            return viewModelScope.Resolve<RibbonContainerViewModel>(new NamedParameter("childViewModel", viewModel));
         }
     }
 }

@@ -165,6 +165,18 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.Matrices
             }
         }
 
+        /// <summary>
+        /// Defines are matched by Name; names the matrix does not hold are ignored.
+        /// </summary>
+        public void RemoveMatrixDefines(IEnumerable<string> defineNames)
+        {
+            lock (_matrixDefinesLockHandle)
+            {
+                var names = new HashSet<string>(defineNames);
+                _matrixDefines.RemoveAll(d => names.Contains(d.Name));
+            }
+        }
+
         public void ReplaceMatrixDefines(IEnumerable<MatrixDefineDataModel> matrixDefines)
         {
             lock (_matrixDefinesLockHandle)

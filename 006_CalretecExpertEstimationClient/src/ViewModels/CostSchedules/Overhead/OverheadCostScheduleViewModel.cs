@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedule.Overhead;
@@ -15,7 +17,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
     /// read from the overhead cost schedule provider and read again when the items change.
     /// </summary>
     [ViewId("D5F8FB6E-87DB-40FF-91A4-759BA7E11024")]
-    public class OverheadCostScheduleViewModel : ViewModel, IHandle<OverheadCostScheduleItemsChangedClientMessage>
+    public class OverheadCostScheduleViewModel : ViewModel, IHandle<OverheadCostScheduleItemsChangedClientMessage>,
+        IHandle<GetPreviousOverheadCostScheduleItemModelClientRequest>,
+        IHandle<GetNextOverheadCostScheduleItemModelClientRequest>
     {
         private readonly IOverheadCostScheduleProvider _overheadCostScheduleProvider;
 
@@ -42,6 +46,28 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         public void Handle(OverheadCostScheduleItemsChangedClientMessage message)
         {
             PopulateData();
+        }
+
+        /// <summary>
+        /// The item before the given one in the schedule's rows (for the cost estimate screen's
+        /// previous button); none for the first row or an item not in the schedule.
+        /// </summary>
+        public void Handle(GetPreviousOverheadCostScheduleItemModelClientRequest message) => AnswerAdjacentItem(message, -1);
+
+        public void Handle(GetNextOverheadCostScheduleItemModelClientRequest message) => AnswerAdjacentItem(message, 1);
+
+        private void AnswerAdjacentItem(CostScheduleItemModelClientRequest message, int offset)
+        {
+            var rows = Items.ToArray();
+            var index = Array.FindIndex(rows, row => row.Id == message.ScheduleItemId);
+            if (index < 0)
+            {
+                return;
+            }
+
+            message.IsHandled = true;
+            var adjacent = index + offset;
+            message.ScheduleItemModel = adjacent >= 0 && adjacent < rows.Length ? rows[adjacent].Model : null;
         }
     }
 }
