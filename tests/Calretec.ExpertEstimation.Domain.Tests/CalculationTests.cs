@@ -106,6 +106,27 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             Assert.Equal(1000m, dailyResults.Sum(d => d.TotalIncome));
         }
 
+        /// <summary>
+        /// A provisional sum is taken on an unfinished contributing item and refused on a finished one.
+        /// </summary>
+        [Fact]
+        public void ProvisionalSumIsRefusedOnlyOnAFinishedItem()
+        {
+            var projectId = CreateSmallProject();
+            var finishedItemId = _server.Read(scope => scope.Resolve<IDirectCostScheduleRepository>().GetForRead(projectId)).ItemsById.Keys.Single();
+            var newItemId = _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemCreationDomainService>()
+                .AddDirectCostScheduleItems(projectId, Guid.NewGuid(), 1, CostEstimateCalculationMode.Quantity)).NewItemIds[0];
+
+            var response = _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemUpdateDomainService>().UpdateProvisionalSums(projectId, 1, new[]
+            {
+                new UpdateDirectCostScheduleItemProvisionalSumRequestDto { Id = newItemId, ProvisionalSum = 500m },
+                new UpdateDirectCostScheduleItemProvisionalSumRequestDto { Id = finishedItemId, ProvisionalSum = 500m }
+            }));
+
+            Assert.Equal(new[] { finishedItemId }, response.FailedUpdatedItems.Keys);
+            Assert.Equal(500m, _server.Read(scope => scope.Resolve<IDirectCostScheduleRepository>().GetForRead(projectId)).ItemsById[newItemId].ProvisionalSum);
+        }
+
         [Fact]
         public void ResourceWithoutANameIsRefused()
         {

@@ -351,16 +351,16 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate
         }
 
         /// <summary>
-        /// ExcludedFromProject, a summation formula or a ProvisionalItem type always lock the sum.
-        /// Item state only locks it in Standard mode, so a Completed or Closed text-only line stays
+        /// ExcludedFromProject, a summation formula or a rate-only item always lock the sum.
+        /// Item state only locks it in Standard mode, so a Finished or Checked text-only line stays
         /// editable.
         /// </summary>
         [JsonIgnore]
         public bool IsProvisionalSumReadOnly => 
             ExcludedFromProject 
             || Mode == CostScheduleItemMode.Formula 
-            || ItemType == CostScheduleItemType.Contributing
-            || (Mode == CostScheduleItemMode.Standard && (ItemState == CostScheduleItemState.Finished || ItemState == CostScheduleItemState.Finished));
+            || ItemType == CostScheduleItemType.RateOnly
+            || (Mode == CostScheduleItemMode.Standard && (ItemState == CostScheduleItemState.Finished || ItemState == CostScheduleItemState.Check));
 
         /// <summary>
         /// Gives the line a fixed sum, or clears it when null or 0 is passed. Setting a sum also
