@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
     public class AnticipatedValueCalculator : IAnticipatedValueCalculator
     {
         public void Calculate(ICostScheduleItem item, CostScheduleItemCalculationResult itemResult) {
-            bool isCategory = item.ItemType == CostScheduleItemType.Contributing;
+            bool isCategory = item.ItemType == CostScheduleItemType.RateOnly;
 
             // A missing or zero quantity or value clears both results and also avoids division by
             // zero.
@@ -27,7 +27,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
             if (item.AnticipatedValueType == AnticipatedValueType.AnticipatedTotal)
             {
                 itemResult.AnticipatedRate = item.AnticipatedValue / item.Quantity;
-                // Categories keep a rate but never a total. Total 1000 over quantity 4 gives rate
+                // Rate-only items keep a rate but never a total. Total 1000 over quantity 4 gives rate
                 // 250.
                 itemResult.AnticipatedTotal = isCategory ? null : item.AnticipatedValue;
             }
