@@ -51,9 +51,21 @@ namespace Calretec.ExpertEstimation.Client.Modules
             // The next three are single instances, so every consumer shares one object and any
             // state it holds lasts as long as the container.
             builder.RegisterType<LockManager>().AsImplementedInterfaces().SingleInstance();
+            // One lock behaviour per screen: it holds that screen's lock.
+            builder.RegisterType<Features.Locking.Behaviours.ViewModelLockBehaviour>().As<Features.Locking.Behaviours.IViewModelLockBehaviour>().InstancePerDependency();
+            builder.RegisterType<Features.Locking.Behaviours.SharedViewModelLockBehaviour>().As<Features.Locking.Behaviours.ISharedViewModelLockBehaviour>().InstancePerDependency();
             builder.RegisterType<ConnectedClientManager>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<RecentProjectProvider>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<ProrataProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            // Whether the cost estimate of an item in a state is read only (the project's workflow properties).
+            builder.RegisterType<HelperServices.CostEstimates.CostEstimateClientHelperService>().AsImplementedInterfaces().InstancePerDependency();
+            // The subcontractor comparison helper services and the lump sum distribution strategies
+            // (resolved together as IEnumerable<IDistributeLumpSumValueStrategy>).
+            builder.RegisterAssemblyTypes(typeof(FeaturesModule).Assembly)
+                .Where(t => !t.IsAbstract && t.Namespace == typeof(HelperServices.SubcontractorComparison.IDistributeLumpSumValueStrategy).Namespace
+                    && (t.IsAssignableTo<HelperServices.IHelperService>() || t.IsAssignableTo<HelperServices.SubcontractorComparison.IDistributeLumpSumValueStrategy>()))
+                .AsImplementedInterfaces()
+                .InstancePerDependency();
             // Not registered: ProductEditionService (asks the vendor licence server for editions) is declared nowhere and nothing asks for IProductEditionService.
             // Open generics are closed per request. Asking for the interface over a given T builds
             // a new instance of that closed type on every resolve.
@@ -87,6 +99,12 @@ namespace Calretec.ExpertEstimation.Client.Modules
             // The only single instance in this group, so all paste processors, which are created
             // fresh per resolve, share one clipboard manager.
             builder.RegisterType<ClipboardManager>().AsImplementedInterfaces().SingleInstance();
+            // The grids' clipboard contexts: one per screen scope, shared by the screen (which gives
+            // it its lock scope) and the copy and paste actions of the screen's ribbon.
+            builder.RegisterAssemblyTypes(typeof(FeaturesModule).Assembly)
+                .Where(t => !t.IsAbstract)
+                .AsClosedTypesOf(typeof(IClipboardContext<,>))
+                .InstancePerLifetimeScope();
             builder.RegisterType<CodeConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<MetricCalculationSheetConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<MetricCalculationSheetConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();

@@ -17,6 +17,14 @@ namespace Calretec.ExpertEstimation.Client.Modules
             builder.RegisterType<CurrentProject>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<CurrentUser>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<CoroutineViewActivator>().AsImplementedInterfaces().SingleInstance();
+            // Screens opened for an activation context: the activators that open them, the one that
+            // picks the activator for a context, and each screen's executer of the context it is handed.
+            builder.RegisterAssemblyTypes(typeof(SessionModule).Assembly)
+                .Where(t => !t.IsAbstract && typeof(Views.IContextualViewActivator).IsAssignableFrom(t))
+                .AsImplementedInterfaces()
+                .InstancePerDependency();
+            builder.RegisterType<Views.ContextActivator>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<Infrastructure.ActivationContextExecuter.ActivationContextExecuter>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<ViewModels.File.Projects.Create.ProjectAccessCheck>().As<ViewModels.File.Projects.Create.IProjectAccessCheck>().InstancePerDependency();
             builder.RegisterType<Infrastructure.Messaging.ClientMessageSubscriptionManager>().AsImplementedInterfaces().SingleInstance();
 

@@ -94,6 +94,32 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
         }
 
         /// <summary>
+        /// Opening the screen (its first activation, as a tab or a dialog) loads its data
+        /// (PopulateData, off the UI thread) and then runs its Initialize coroutine; a screen opened
+        /// for an activation context is then handed that context.
+        /// </summary>
+        protected override void OnInitialize()
+        {
+            base.OnInitialize();
+            this.ExecuteCoroutine(Start, e =>
+            {
+                if (!e.WasCancelled && e.Error == null && this is IHaveActivationContext { ActivationContext: { } context })
+                {
+                    ClientEventBroker.PublishClientMessage(new Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.Shell.InitializeWithClientMessage(LockScope, context));
+                }
+            });
+        }
+
+        private IEnumerable<IResult> Start()
+        {
+            yield return Calretec.ExpertEstimation.ClientInfrastructure.Results.AsyncTask.For(PopulateData);
+            foreach (var result in Initialize())
+            {
+                yield return result;
+            }
+        }
+
+        /// <summary>
         /// The coroutine run before the screen closes (e.g. asking to save).
         /// </summary>
         public virtual IEnumerable<IResult> GetCloseRoutine()

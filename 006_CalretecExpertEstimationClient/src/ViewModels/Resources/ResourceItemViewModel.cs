@@ -30,6 +30,19 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
 
         public string Name => ResourceModel.Name;
 
+        /// <summary>
+        /// The name under the field name the resource grids' columns use.
+        /// </summary>
+        public string ResourceName => ResourceModel.Name;
+
+        public Guid FolderId => ResourceModel.FolderId;
+
+        public decimal? ValueInProject => ResourceModel.ValueInProject;
+
+        public decimal? UseInProject => ResourceModel.UseInProject;
+
+        public decimal CalculatedRate => ResourceModel.CalculatedRate;
+
         public string Code => ResourceModel.Code;
 
         public string Description => ResourceModel.Description;

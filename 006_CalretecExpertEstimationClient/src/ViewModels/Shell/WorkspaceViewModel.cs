@@ -4,9 +4,14 @@ using System.Linq;
 using Autofac;
 using Autofac.Core;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Infrastructure.Results;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Projects;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.ProjectSavePoints;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
@@ -17,22 +22,27 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
     /// <summary>
     /// The tabs of the shell, one active at a time: each is a screen in its ribbon container,
     /// resolved in its own tracked lifetime scope under the workspace's scope. It opens the screens
-    /// that actions and activators ask for (ViewClientRequest).
+    /// that actions and activators ask for (ViewClientRequest), the File menu's projects page,
+    /// and opens the new projects it is asked to (OpenNewProjectRequest).
     /// </summary>
-    public class WorkspaceViewModel : Conductor<RibbonContainerViewModel>.Collection.OneActive, IHandle<ViewClientRequest>
+    public class WorkspaceViewModel : Conductor<RibbonContainerViewModel>.Collection.OneActive, IHandle<ViewClientRequest>,
+        IHandle<ShowProjectsBackstagePageClientMessage>, IHandle<OpenNewProjectRequest>
     {
         private readonly ILifetimeScope _lifetimeScope;
         private readonly IClientEventBroker _clientEventBroker;
         private readonly IClientEventBrokerSubscriptionTracker _subscriptionTracker;
         private readonly IModalDialogProvider _modalDialogProvider;
+        private readonly IProjectAccessCheck _accessCheck;
 
         public WorkspaceViewModel(ILifetimeScope lifetimeScope, IClientEventBroker clientEventBroker,
-            IClientEventBrokerSubscriptionTracker subscriptionTracker, IModalDialogProvider modalDialogProvider)
+            IClientEventBrokerSubscriptionTracker subscriptionTracker, IModalDialogProvider modalDialogProvider,
+            IProjectAccessCheck accessCheck)
         {
             _lifetimeScope = lifetimeScope;
             _clientEventBroker = clientEventBroker;
             _subscriptionTracker = subscriptionTracker;
             _modalDialogProvider = modalDialogProvider;
+            _accessCheck = accessCheck;
         }
 
         /// <summary>
@@ -76,6 +86,26 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
             }
 
             Execute.OnUIThread(() => ActivateItem(tab));
+        }
+
+        /// <summary>
+        /// The File menu's projects page (e.g. after the project is closed): the projects screen,
+        /// brought forward when it is open.
+        /// </summary>
+        public void Handle(ShowProjectsBackstagePageClientMessage message)
+        {
+            Handle(new ViewClientRequest(typeof(ProjectsViewModel)) { UtiliseExistingView = true });
+        }
+
+        /// <summary>
+        /// A project just created (e.g. from a save point) is opened on the given server after the
+        /// access check, as the projects screen opens one.
+        /// </summary>
+        public void Handle(OpenNewProjectRequest message)
+        {
+            message.IsHandled = true;
+            var open = Workspace.OpenProjectWorkspace(message.ServerUri, message.ProjectId, true, _accessCheck);
+            Execute.OnUIThread(() => Coroutine.BeginExecute(new IResult[] { open }.AsEnumerable().GetEnumerator()));
         }
 
         private RibbonContainerViewModel CreateTab(ViewClientRequest message)

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using Calretec.ExpertEstimation.Client.ViewModels.OpeningNote;
 
 
 namespace Calretec.ExpertEstimation.Client.Views.OpeningNote
@@ -14,11 +15,15 @@ namespace Calretec.ExpertEstimation.Client.Views.OpeningNote
 
         /// <summary>
         /// Detaches itself, so this handler runs on the first Loaded only, even if the view is
-        /// loaded again.
+        /// loaded again; it puts the view model's note into the read-only editor.
         /// </summary>
         private void OpeningNotePopupView_Loaded(object sender, RoutedEventArgs e)
         {
             Loaded -= OpeningNotePopupView_Loaded;
+            if (DataContext is OpeningNotePopupViewModel viewModel)
+            {
+                OpeningNoteEditControl.OpenDocumentBytes = viewModel.OpeningNoteDocument;
+            }
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.Resource {
         private readonly IResourceResultAggregator _resultsAggregator;
 
 
-        private readonly AltResourceConflictResolutionViewModel.Factory _resolutionViewModelFactory;
+        private readonly ViewModels.ResourceConflictResolution.ResourceConflictResolutionViewModel.Factory _resolutionViewModelFactory;
 
         private readonly ILifetimeTracker _lifetimeTracker;
         private readonly ILifetimeReference _lifetimeReference;
@@ -29,7 +29,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.Resource {
             IModalDialogProvider modalDialogProvider,
             IAllResourceConflictsExtractor conflictExtractor,
             IResourceResultAggregator resultsAggregator,
-            AltResourceConflictResolutionViewModel.Factory resolutionViewModelFactory,
+            ViewModels.ResourceConflictResolution.ResourceConflictResolutionViewModel.Factory resolutionViewModelFactory,
             ILifetimeTracker lifetimeTracker,
             ILifetimeReference lifetimeReference
         ) : base(modalDialogProvider, lifetimeTracker, lifetimeReference) {

@@ -93,9 +93,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.QuantitiesOverTim
             _operationHandler = new OperationHandler(ClientEventBroker, lockScope);
         }
 
+        /// <summary>
+        /// Runs after the screen's data has loaded (PopulateData, on opening).
+        /// </summary>
         public override IEnumerable<IResult> Initialize()
         {
-            PopulateData();
             IsReady = true;
             yield break;
         }

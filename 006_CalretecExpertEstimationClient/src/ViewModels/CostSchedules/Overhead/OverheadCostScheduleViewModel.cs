@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Features.CopyPaste;
+using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
@@ -8,31 +10,74 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedul
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.PropertiesPane;
+using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
 {
     /// <summary>
     /// The overhead cost schedule screen: one row per overhead schedule item of the open project,
-    /// read from the overhead cost schedule provider and read again when the items change.
+    /// read from the overhead cost schedule provider and read again when the items change. Its
+    /// properties pane shows the selected rows' user column values.
     /// </summary>
     [ViewId("D5F8FB6E-87DB-40FF-91A4-759BA7E11024")]
-    public class OverheadCostScheduleViewModel : ViewModel, IHandle<OverheadCostScheduleItemsChangedClientMessage>,
+    public class OverheadCostScheduleViewModel : ViewModel, ISupportPropertiesPane, IHandle<OverheadCostScheduleItemsChangedClientMessage>,
         IHandle<GetPreviousOverheadCostScheduleItemModelClientRequest>,
-        IHandle<GetNextOverheadCostScheduleItemModelClientRequest>
+        IHandle<GetNextOverheadCostScheduleItemModelClientRequest>,
+        IHandle<ShowPropertiesPaneClientRequest>
     {
         private readonly IOverheadCostScheduleProvider _overheadCostScheduleProvider;
 
         public OverheadCostScheduleViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
-            IOverheadCostScheduleProvider overheadCostScheduleProvider)
+            IOverheadCostScheduleProvider overheadCostScheduleProvider,
+            OverheadCostSchedulePropertiesViewModel.Factory propertiesViewModelFactory = null,
+            IClipboardContext<OverheadCostScheduleItemViewModel, OverheadCostScheduleClipboardModel> clipboardContext = null)
             : base(clientEventBroker, securityProvider)
         {
             _overheadCostScheduleProvider = overheadCostScheduleProvider;
             DisplayName = "Overhead Cost Schedule";
             Items = new BindableCollectionEx<OverheadCostScheduleItemViewModel>();
+            OverheadPropertiesViewModel = propertiesViewModelFactory?.Invoke(LockScope);
+            ClipboardContext = clipboardContext;
+            ClipboardContext?.SetLockScope(LockScope);
         }
 
+        /// <summary>
+        /// The clipboard of the grid, shared with the copy action of the screen's ribbon.
+        /// </summary>
+        public IClipboardContext<OverheadCostScheduleItemViewModel, OverheadCostScheduleClipboardModel> ClipboardContext { get; }
+
         public BindableCollectionEx<OverheadCostScheduleItemViewModel> Items { get; }
+
+        /// <summary>
+        /// The user column values of the rows selected in the grid.
+        /// </summary>
+        public OverheadCostSchedulePropertiesViewModel OverheadPropertiesViewModel { get; }
+
+        public IPropertiesPaneViewModel PropertiesViewModel => OverheadPropertiesViewModel;
+
+        public override void SetLockScope(Guid lockScope)
+        {
+            base.SetLockScope(lockScope);
+            OverheadPropertiesViewModel?.SetLockScope(lockScope);
+            ClipboardContext?.SetLockScope(lockScope);
+        }
+
+        public void Handle(ShowPropertiesPaneClientRequest message)
+        {
+            OverheadPropertiesViewModel?.DisplayPropertiesPane();
+            message.IsHandled = true;
+        }
+
+        protected override void OnDeactivate(bool close)
+        {
+            base.OnDeactivate(close);
+            if (close)
+            {
+                OverheadPropertiesViewModel?.Dispose();
+            }
+        }
 
         public override void PopulateData()
         {

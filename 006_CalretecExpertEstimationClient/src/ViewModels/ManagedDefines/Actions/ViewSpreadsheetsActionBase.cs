@@ -4,6 +4,8 @@ using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests.ManagedDefines;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.Security;
@@ -40,7 +42,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions
                                                .Select(i => i.SpreadsheetId)
                                                .Distinct()
                                                .ToArray();
-            _clientEventBroker.PublishClientRequest(new ViewSpreadsheetsClientRequest(spreadsheetIds));
+            // The open spreadsheets screen answers the request; when none is open, one is opened
+            // showing the same spreadsheets.
+            if (!_clientEventBroker.PublishClientRequest(new ViewSpreadsheetsClientRequest(spreadsheetIds), false))
+            {
+                _clientEventBroker.PublishClientRequest(new ViewClientRequest(typeof(SpreadsheetsViewModel),
+                    new ViewRequestParameter("spreadsheetIds", spreadsheetIds)));
+            }
         }
     }
 }

@@ -20,6 +20,8 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.ViewLayoutModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.PropertiesPane;
+using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests;
 using Calretec.ExpertEstimation.Dtos.MetricCalculationSheet;
 using Calretec.ExpertEstimation.Dtos.Metrics;
 using Calretec.ExpertEstimation.Security;
@@ -42,7 +44,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet
         IHandle<GetLineItemsClientRequest<MetricCalculationSheetLineViewModel>>,
         IHandle<CalculationSheetClientRequest>,
         IHandle<LineCountRelatedOperationCompletedClientMessage>,
-        IHandle<MetricCalculationSheetResultTypeSelectionChangedClientMessage>
+        IHandle<MetricCalculationSheetResultTypeSelectionChangedClientMessage>,
+        ISupportPropertiesPane, IHandle<ShowPropertiesPaneClientRequest>
     {
         private readonly IMetricProvider _metricProvider;
         private readonly IMetricCommandService _metricCommandService;
@@ -65,9 +68,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet
             InsertLineOperation.Factory insertLineOperationFactory,
             UpdateLineOperation.Factory updateLineOperationFactory,
             IEnumerable<Meta<IUpdateStrategy, IUpdateMetadata>> updateStrategies,
-            Guid metricId)
+            Guid metricId,
+            CalculationSheetPropertiesViewModel.Factory propertiesViewModelFactory = null)
             : base(clientEventBroker, securityProvider)
         {
+            SheetPropertiesViewModel = propertiesViewModelFactory?.Invoke(LockScope, metricId);
             _metricProvider = metricProvider;
             _metricCommandService = metricCommandService;
             _lineFactory = lineFactory;
@@ -200,6 +205,34 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet
         {
             return new MetricCalculationSheetLineDto(line.Id, line.LineNumber, line.Description, line.Total, line.Formula,
                 line.IsItalics, line.IsBold, line.IsUnderlined, line.Highlight);
+        }
+
+        /// <summary>
+        /// The sheet's metric and the selected lines' totals.
+        /// </summary>
+        public CalculationSheetPropertiesViewModel SheetPropertiesViewModel { get; }
+
+        public IPropertiesPaneViewModel PropertiesViewModel => SheetPropertiesViewModel;
+
+        public override void SetLockScope(Guid lockScope)
+        {
+            base.SetLockScope(lockScope);
+            SheetPropertiesViewModel?.SetLockScope(lockScope);
+        }
+
+        public void Handle(ShowPropertiesPaneClientRequest message)
+        {
+            SheetPropertiesViewModel?.DisplayPropertiesPane();
+            message.IsHandled = true;
+        }
+
+        protected override void OnDeactivate(bool close)
+        {
+            base.OnDeactivate(close);
+            if (close)
+            {
+                SheetPropertiesViewModel?.Dispose();
+            }
         }
 
         public override IViewLayoutModel CreateDefaultLayoutModel(Guid viewId)

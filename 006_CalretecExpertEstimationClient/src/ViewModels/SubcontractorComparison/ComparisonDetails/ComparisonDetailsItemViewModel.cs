@@ -20,6 +20,30 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.Co
 
         public Guid Id => Model.Id;
 
+        public bool IsSelectedSubcontractor => Model.IsSelectedSubcontractor;
+
+        public int? Rank => Model.Rank;
+
+        public string Name => Model.Name;
+
+        public string Notes => Model.Notes;
+
+        public decimal Factor => Model.Factor;
+
+        public decimal? ProportionedIndependentCostEstimateValue => Model.ProportionedIndependentCostEstimateValue;
+
+        public decimal? PercentDifference => Model.PercentDifference;
+
+        public string Status => Model.Status;
+
+        public bool Excluded => Model.IsExcluded;
+
+        public decimal? ConfirmedValue => Model.ConfirmedTotal;
+
+        public decimal? UnpluggedValue => Model.UnpluggedTotal;
+
+        public decimal? PluggedValue => Model.PluggedTotal;
+
         public decimal TotalQuotedValue => Model.QuotedTotal ?? 0m;
 
         public decimal TotalSelfPerformedValue => Model.SelfPerformingTotal ?? 0m;

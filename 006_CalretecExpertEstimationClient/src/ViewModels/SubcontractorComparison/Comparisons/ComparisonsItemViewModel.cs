@@ -18,5 +18,37 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.Co
         public SubcontractorComparisonDataModel Model { get; }
 
         public Guid Id => Model.Id;
+
+        public bool IsLocked => Model.IsLocked;
+
+        public string Name => Model.Name;
+
+        public string Description => Model.Description;
+
+        public int NoOfItems => Model.Items.Count;
+
+        public int NoOfSubcontractors => Model.Subcontractors.Count;
+
+        public string SelectedSubcontractorName => Model.SelectedSubcontractorName;
+
+        public decimal? QuotedValue => Model.QuotedTotal;
+
+        public decimal? SelfPerformedValue => Model.SelfPerformingTotal;
+
+        public decimal? IndependentCostEstimateValue => Model.IndependentCostEstimateTotal;
+
+        public decimal SubcontractorValue => Model.Total;
+
+        public int Rank => Model.Rank;
+
+        public decimal PercentDifference => Model.PercentDifference;
+
+        public string Status => Model.Status;
+
+        public decimal ConfirmedValue => Model.ConfirmedValue;
+
+        public decimal UnpluggedValue => Model.UnpluggedValue;
+
+        public decimal PluggedValue => Model.PluggedValue;
     }
 }

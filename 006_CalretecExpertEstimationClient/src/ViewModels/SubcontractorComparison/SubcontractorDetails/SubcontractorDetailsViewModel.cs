@@ -3,7 +3,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.Su
     using System;
     using System.Linq;
     using ClientInfrastructure;
+    using Caliburn.Micro;
     using ClientInfrastructure.Attributes;
+    using ClientInfrastructure.Events.Requests.SubcontractorComparisons.SubcontractorDetails;
     using ClientInfrastructure.EventsBroker;
     using ClientInfrastructure.Models.SubcontractorComparison;
     using ClientInfrastructure.Providers.Interfaces;
@@ -16,7 +18,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.Su
     /// take its rate from any subcontractor of the comparison that quoted the same item.
     /// </summary>
     [ViewId("9C9CC0B9-5AF1-45DB-952B-7A674ECC39DF")]
-    public class SubcontractorDetailsViewModel : ViewModel
+    public class SubcontractorDetailsViewModel : ViewModel, IHandle<GetSubcontractorIdsClientRequest>
     {
         private readonly IDirectCostScheduleProvider _directCostScheduleProvider;
 
@@ -38,6 +40,24 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.Su
         public SubcontractorDataModel Subcontractor { get; }
 
         public BindableCollectionEx<SubcontractorDetailsItemViewModel> Items { get; } = new BindableCollectionEx<SubcontractorDetailsItemViewModel>();
+
+        /// <summary>
+        /// The line the grid's cursor is on.
+        /// </summary>
+        public SubcontractorDetailsItemViewModel SelectedItem { get; set; }
+
+        /// <summary>
+        /// Tells the subcontractor item actions of this screen's scope which subcontractor and
+        /// comparison it shows and which item (the current line, else the first) they act on.
+        /// </summary>
+        public void Handle(GetSubcontractorIdsClientRequest message)
+        {
+            var line = SelectedItem ?? Items.FirstOrDefault();
+            message.SubcontractorComparisonId = Comparison.Id;
+            message.SubcontractorId = Subcontractor.Id;
+            message.SubcontractorItemId = line?.SubcontractorItemId ?? Guid.Empty;
+            message.IsHandled = true;
+        }
 
         /// <summary>
         /// Builds the lines again from the subcontractor's items; items whose schedule item is no

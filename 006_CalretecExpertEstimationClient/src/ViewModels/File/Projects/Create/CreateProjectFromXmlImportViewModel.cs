@@ -6,6 +6,7 @@ using System.Linq;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create.Import;
 using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
+using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Results;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
@@ -22,15 +23,20 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create
     {
         private readonly ICatsProjectImporter _catsProjectImporter;
         private readonly IConnectedServerDetails _connectedServerDetails;
+        private readonly IModalDialogProvider _modalDialogProvider;
+        private readonly CatsImportValidationFailViewModel.Factory _validationFailFactory;
         private string _importCatsDirectCostFilePath;
         private string _importCatsOverheadCostFilePath;
         private bool _isCreating;
 
         public CreateProjectFromXmlImportViewModel(IClientEventBroker clientEventBroker, IProjectAccessCheck accessCheck,
             ICatsProjectImporter catsProjectImporter, ISecurityProvider securityProvider,
-            IConnectedServerDetails connectedServerDetails)
+            IConnectedServerDetails connectedServerDetails, IModalDialogProvider modalDialogProvider,
+            CatsImportValidationFailViewModel.Factory validationFailFactory)
             : base(clientEventBroker, securityProvider, accessCheck)
         {
+            _modalDialogProvider = modalDialogProvider;
+            _validationFailFactory = validationFailFactory;
             _catsProjectImporter = catsProjectImporter;
             _connectedServerDetails = connectedServerDetails;
             DisplayName = "Import XML File";
@@ -106,11 +112,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create
                 {
                     Alert.OfWarning("Project Import", string.Join("\n", importResult.Warnings));
                 }
-
-                if (!string.IsNullOrWhiteSpace(importResult.Error))
-                {
-                    Alert.OfError("Import Error", importResult.Error);
-                }
             }, false).WithBusyMessage("Importing project. Please wait...");
 
             if (importResult == null)
@@ -118,6 +119,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create
                 Alert.OfError("Project Import", "Project import failed due to an error on the server");
                 yield return UIThread.Execute(() => IsCreating = false);
                 yield return Stop.Now();
+            }
+
+            // The files' validation errors (or the server's refusal), one per line, in a list.
+            if (!string.IsNullOrWhiteSpace(importResult.Error))
+            {
+                var errors = importResult.Error.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+                yield return UIThread.Execute(() => _modalDialogProvider.ShowModal(_validationFailFactory(errors)));
             }
 
             if (importResult.Status == ImportExport.ReturnStatus.Success && importResult.ProjectId.HasValue)

@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autofac.Features.Metadata;
+using Calretec.ExpertEstimation.Client.Features.CopyPaste;
+using Calretec.ExpertEstimation.Client.HelperServices.CostEstimates;
+using Calretec.ExpertEstimation.Client.Infrastructure.Clipboard;
+using Calretec.ExpertEstimation.Client.Providers.CostSchedule;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
+using Calretec.ExpertEstimation.ClipboardModel;
+using Calretec.ExpertEstimation.Dtos.CostSchedules;
+using Calretec.ExpertEstimation.Dtos.CostSchedules.Query;
+using Calretec.ExpertEstimation.WebServices.Contracts;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
+{
+    /// <summary>
+    /// The clipboard of the direct cost schedule grid: copied rows go to the clipboard as the
+    /// server's clipboard model of those items (with the resources, matrices, take-offs and notes
+    /// they use) under the DirectCostScheduleItem format.
+    /// </summary>
+    public class DirectCostScheduleClipboardContext : CostScheduleClipboardContextBase<DirectCostScheduleItemViewModel, DirectCostScheduleItemDataModel, DirectCostScheduleClipboardModel, DirectCostScheduleItemFields>
+    {
+        private readonly IDirectCostScheduleQueryService _queryService;
+
+        public DirectCostScheduleClipboardContext(IClientEventBroker clientEventBroker, IEnumerable<Meta<IPasteStrategy, IPasteMetadata>> pasteStrategies,
+            IUserColumnsProvider userColumnsProvider, ICostEstimateClientHelperService costEstimateClientHelperService, IClipboardManager clipboardManager,
+            IDirectCostScheduleQueryService queryService)
+            : base(clientEventBroker, pasteStrategies, userColumnsProvider, costEstimateClientHelperService, clipboardManager)
+        {
+            _queryService = queryService;
+        }
+
+        protected override ClipboardDataFormats ClipboardDataFormat => ClipboardDataFormats.DirectCostScheduleItem;
+
+        protected override DirectCostScheduleClipboardModel GetClipboardModel(IEnumerable<DirectCostScheduleItemViewModel> source)
+        {
+            return _queryService.GetScheduleItemsForClipboard(new GetScheduleItemsForClipboardRequest
+            {
+                CostScheduleItemIds = source.Select(i => i.Id).ToList()
+            }).ClipboardModel;
+        }
+    }
+}

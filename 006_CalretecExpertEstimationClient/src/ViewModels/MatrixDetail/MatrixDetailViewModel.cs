@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests.Matrices.MatrixDetail;
+using Calretec.ExpertEstimation.Client.Providers;
+using Calretec.ExpertEstimation.Client.ViewActivators.Matrices;
+using Calretec.ExpertEstimation.Client.ViewModels.MatrixAttributes;
+using Calretec.ExpertEstimation.Client.ViewModels.MatrixCostEstimateTemplates;
+using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.Shell;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Matrices;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ActivationContext;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Security;
+using CostEstimateTemplatesMatrixInfoClientRequest = Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.MatrixCostEstimateTemplates.MatrixInfoClientRequest;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail
+{
+    /// <summary>
+    /// The items of one matrix (opened from the matrices list or a cost estimate line's "go to
+    /// matrix item" with a MatrixDetailActivationContext), with one column per matrix attribute,
+    /// read from the matrix provider and read again when the matrix's items or attributes change.
+    /// It answers its ribbon's requests for the matrix's id, name, attributes, templates and items.
+    /// </summary>
+    [ViewId("562B7536-3893-4FD5-A928-225399CD6DB8")]
+    public class MatrixDetailViewModel : ViewModel, IHaveAttributes<IMatrixAttributeViewModel>, IHaveActivationContext, IMatchActivationContext,
+        IHandle<MatrixDetailClientRequest>,
+        IHandle<MatrixInfoClientRequest>,
+        IHandle<CostEstimateTemplatesMatrixInfoClientRequest>,
+        IHandle<MatrixItemsClientRequest>,
+        IHandle<MatrixAttributesMetadataClientRequest>,
+        IHandle<MatrixItemsListChangedClientMessage>,
+        IHandle<MatrixAttributesUpdatedClientMessage>,
+        IHandle<MatrixCostEstimateTemplatesUpdatedClientMessage>,
+        IHandle<MatrixNameUpdatedClientMessage>,
+        IHandle<InitializeWithClientMessage>
+    {
+        private readonly IMatrixProvider _matrixProvider;
+        private IMatrixAttributeViewModel[] _attributes = new IMatrixAttributeViewModel[0];
+        private CostEstimateTemplateViewModel[] _templates = new CostEstimateTemplateViewModel[0];
+        private MatrixItemViewModel _selectedItem;
+
+        public MatrixDetailViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
+            IMatrixProvider matrixProvider, Guid matrixId = default, IActivationContext activationContext = null)
+            : base(clientEventBroker, securityProvider)
+        {
+            _matrixProvider = matrixProvider;
+            ActivationContext = activationContext;
+            MatrixId = activationContext is MatrixDetailActivationContext context ? context.MatrixId : matrixId;
+            Items = new BindableCollectionEx<MatrixItemViewModel>();
+        }
+
+        public Guid MatrixId { get; }
+
+        public string MatrixName { get; private set; }
+
+        public IActivationContext ActivationContext { get; private set; }
+
+        public BindableCollectionEx<MatrixItemViewModel> Items { get; }
+
+        public MatrixItemViewModel SelectedItem
+        {
+            get => _selectedItem;
+            set
+            {
+                _selectedItem = value;
+                NotifyOfPropertyChange();
+            }
+        }
+
+        public IEnumerable<IMatrixAttributeViewModel> Attributes => _attributes;
+
+        public override void PopulateData()
+        {
+            if (!_matrixProvider.TryGetMatrix(MatrixId, out var matrix))
+            {
+                Items.ReplaceWith(new MatrixItemViewModel[0]);
+                IsReady = true;
+                return;
+            }
+
+            MatrixName = matrix.MatrixName;
+            DisplayName = $"{matrix.MatrixName} - Matrix Items";
+            NotifyOfPropertyChange(nameof(MatrixName));
+            _attributes = matrix.MatrixAttributes.OrderBy(a => a.SortOrder).Select(a => (IMatrixAttributeViewModel)new MatrixAttributeViewModel(a)).ToArray();
+            _templates = matrix.MatrixCostEstimateTemplates.OrderBy(t => t.Name).Select(t => new CostEstimateTemplateViewModel(t)).ToArray();
+            Items.ReplaceWith(matrix.MatrixItems
+                .OrderBy(item => item.Vertical)
+                .ThenBy(item => item.Horizontal)
+                .Select(item => new MatrixItemViewModel(item))
+                .ToArray());
+            NotifyOfPropertyChange(nameof(Attributes));
+            ClientEventBroker.PublishClientMessage(new RefreshMatrixAttributeColumnsScopedClientMessage(LockScope));
+            HighlightContextItem();
+            IsReady = true;
+        }
+
+        public bool MatchesActivationContext(IActivationContext activationContext)
+        {
+            return activationContext is MatrixDetailActivationContext context && context.MatrixId == MatrixId;
+        }
+
+        public void Handle(InitializeWithClientMessage message)
+        {
+            if (message.ScopeId != LockScope)
+            {
+                return;
+            }
+
+            ActivationContext = message.ActivationContext;
+            HighlightContextItem();
+        }
+
+        private void HighlightContextItem()
+        {
+            if (ActivationContext is IHighlightByIdActivationContext context)
+            {
+                SelectedItem = Items.FirstOrDefault(item => item.Id == context.Id) ?? SelectedItem;
+            }
+        }
+
+        public void Handle(MatrixDetailClientRequest message)
+        {
+            if (message.ScopeId != LockScope)
+            {
+                return;
+            }
+
+            message.MatrixId = MatrixId;
+            message.MatrixName = MatrixName;
+            message.Attributes = _attributes;
+            message.Templates = _templates;
+            message.Items = Items.ToArray();
+            message.IsHandled = true;
+        }
+
+        public void Handle(MatrixInfoClientRequest message)
+        {
+            if (message.ScopeId != LockScope)
+            {
+                return;
+            }
+
+            message.MatrixId = MatrixId;
+            message.MatrixName = MatrixName;
+            message.IsHandled = true;
+        }
+
+        public void Handle(CostEstimateTemplatesMatrixInfoClientRequest message)
+        {
+            if (message.ScopeId != LockScope)
+            {
+                return;
+            }
+
+            message.MatrixId = MatrixId;
+            message.MatrixName = MatrixName;
+            message.IsHandled = true;
+        }
+
+        public void Handle(MatrixItemsClientRequest message)
+        {
+            if (message.ScopeId != LockScope)
+            {
+                return;
+            }
+
+            message.Items = Items.ToArray();
+            message.IsHandled = true;
+        }
+
+        public void Handle(MatrixAttributesMetadataClientRequest message)
+        {
+            if (message.ScopeId != LockScope)
+            {
+                return;
+            }
+
+            message.Items = _attributes;
+            message.IsHandled = true;
+        }
+
+        public void Handle(MatrixItemsListChangedClientMessage message)
+        {
+            if ((message.AddedMatrixItemIdsByMatrixId?.ContainsKey(MatrixId) ?? false)
+                || (message.RemovedMatrixItemIdsByMatrixId?.ContainsKey(MatrixId) ?? false))
+            {
+                PopulateData();
+            }
+        }
+
+        public void Handle(MatrixAttributesUpdatedClientMessage message)
+        {
+            if (message.MatrixIds != null && message.MatrixIds.Contains(MatrixId))
+            {
+                PopulateData();
+            }
+        }
+
+        public void Handle(MatrixCostEstimateTemplatesUpdatedClientMessage message)
+        {
+            PopulateData();
+        }
+
+        public void Handle(MatrixNameUpdatedClientMessage message)
+        {
+            if (message.MatrixId == MatrixId)
+            {
+                PopulateData();
+            }
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Autofac;
+using Autofac.Core;
+using Caliburn.Micro;
+using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Interfaces;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Modules.Reports.Attributes;
+using Calretec.ExpertEstimation.Security;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.Reports
+{
+    /// <summary>
+    /// Lists the reports the reports module registers: its ribbon actions that open a report screen
+    /// ([ForReportViewModel]), by sub-menu and place as on the Reports tab. Choosing one runs that
+    /// report's action, so its privilege, edition and open-project checks apply as on the ribbon.
+    /// </summary>
+    public class ReportsListViewModel : ViewModel, IAmASingleInstance
+    {
+        private readonly ILifetimeScope _lifetimeScope;
+        private ReportTypeItem _selectedReportTypesList;
+
+        public ReportsListViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider, ILifetimeScope lifetimeScope)
+            : base(clientEventBroker, securityProvider)
+        {
+            _lifetimeScope = lifetimeScope;
+            DisplayName = "Reports";
+            ReportTypesList = new BindableCollection<ReportTypeItem>(GetReports(lifetimeScope.ComponentRegistry));
+        }
+
+        public BindableCollection<ReportTypeItem> ReportTypesList { get; }
+
+        public ReportTypeItem SelectedReportTypesList
+        {
+            get => _selectedReportTypesList;
+            set
+            {
+                if (ReferenceEquals(_selectedReportTypesList, value)) return;
+                _selectedReportTypesList = value;
+                NotifyOfPropertyChange();
+                OpenReport();
+            }
+        }
+
+        /// <summary>
+        /// Runs the chosen report's action when it may run now (privilege, edition, open project).
+        /// </summary>
+        public void OpenReport()
+        {
+            if (SelectedReportTypesList == null)
+            {
+                return;
+            }
+
+            var action = (DirectActionBase)_lifetimeScope.Resolve(SelectedReportTypesList.ActionType);
+            action.ReevaluateRibbonActionCanExecute(false);
+            if (action.CanExecute)
+            {
+                action.Execute();
+            }
+        }
+
+        public override void PopulateData()
+        {
+            IsReady = true;
+        }
+
+        /// <summary>
+        /// The registered ribbon actions that open a report, ordered by sub-menu caption, place and caption.
+        /// </summary>
+        public static IEnumerable<ReportTypeItem> GetReports(IComponentRegistry registry)
+        {
+            return registry.Registrations
+                .Where(r => r.Services.OfType<TypedService>().Any(s => s.ServiceType == typeof(IRibbonAction)))
+                .Select(r => r.Activator.LimitType)
+                .Distinct()
+                .Where(t => typeof(DirectActionBase).IsAssignableFrom(t) && t.GetCustomAttribute<ForReportViewModelAttribute>() != null)
+                .Select(t => new ReportTypeItem(
+                    t.GetCustomAttribute<RibbonCaptionAttribute>()?.Caption ?? t.Name,
+                    t.GetCustomAttribute<RibbonToolTipAttribute>()?.ToolTip,
+                    t.GetCustomAttribute<RibbonItemParentAttribute>()?.ParentAction.GetCustomAttribute<RibbonCaptionAttribute>()?.Caption,
+                    t.GetCustomAttribute<RibbonGroupAttribute>()?.Order ?? 0,
+                    t,
+                    t.GetCustomAttribute<ForReportViewModelAttribute>().ReportViewModel))
+                .OrderBy(i => i.Section, StringComparer.CurrentCultureIgnoreCase)
+                .ThenBy(i => i.Order)
+                .ThenBy(i => i.Name, StringComparer.CurrentCultureIgnoreCase)
+                .ToArray();
+        }
+    }
+}

@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Providers;
+using Calretec.ExpertEstimation.Client.ViewActivators.Resources;
+using Calretec.ExpertEstimation.Client.Views.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.Shell;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ActivationContext;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.ViewLayoutModels;
+using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Security;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
+{
+    /// <summary>
+    /// The resources job: the category folder tree of the open project under an "All Resources"
+    /// root (id Guid.Empty, the parent of the base folders), and the resources of the focused
+    /// folder and its subfolders, read from the resource provider and read again when resources or
+    /// folders change. The focused folder and resource are published as selection messages for the
+    /// ribbon actions. Opened with a resource filter it shows only those resources.
+    /// </summary>
+    [ViewId(ViewIdReference.ResourceExplorerViewModelViewId)]
+    public class ResourceExplorerViewModel : WindowWithUserSettingsViewModel, IAmASingleInstance, IHaveOperationHandler,
+        IHandle<GetLineItemsClientRequest<FolderItemViewModel>>,
+        IHandle<GetLineItemsClientRequest<ResourceItemViewModel>>,
+        IHandle<ResourcesChangedClientMessage>,
+        IHandle<ResourceFolderUpdateClientMessage>,
+        IHandle<ResourceCategoryFolderAddedClientMessage>,
+        IHandle<InitializeWithClientMessage>
+    {
+        private readonly IResourceProvider _resourceProvider;
+        private IFilterActivationContext _activationContext;
+        private FolderItemViewModel _focusedFolder;
+        private ResourceItemViewModel _focusedResource;
+
+        public ResourceExplorerViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
+            IResourceProvider resourceProvider, ResourceExplorerResourceFilterActivationContext activationContext = null)
+            : base(clientEventBroker, securityProvider)
+        {
+            _resourceProvider = resourceProvider;
+            _activationContext = activationContext;
+            DisplayName = "Resource Explorer";
+            OperationHandler = new OperationHandler(clientEventBroker, LockScope);
+        }
+
+        public OperationHandler OperationHandler { get; }
+
+        /// <summary>
+        /// The folder tree (key Id, parent ParentId).
+        /// </summary>
+        public BindableCollectionEx<FolderItemViewModel> Folders { get; } = new BindableCollectionEx<FolderItemViewModel>();
+
+        /// <summary>
+        /// The resources of the focused folder and all folders under it.
+        /// </summary>
+        public BindableCollectionEx<ResourceItemViewModel> Items { get; } = new BindableCollectionEx<ResourceItemViewModel>();
+
+        /// <summary>
+        /// Shown while the project has no resources (the view's getting started button).
+        /// </summary>
+        public bool NoResourcesExist => _resourceProvider.NoResourcesExist;
+
+        public FolderItemViewModel FocusedFolder
+        {
+            get => _focusedFolder;
+            set
+            {
+                if (ReferenceEquals(_focusedFolder, value))
+                {
+                    return;
+                }
+
+                _focusedFolder = value;
+                NotifyOfPropertyChange();
+                LoadResources();
+                ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<FolderItemViewModel>(LockScope,
+                    value == null ? Array.Empty<FolderItemViewModel>() : new[] { value }, value) { AllItems = Folders });
+            }
+        }
+
+        public ResourceItemViewModel FocusedResource
+        {
+            get => _focusedResource;
+            set
+            {
+                if (ReferenceEquals(_focusedResource, value))
+                {
+                    return;
+                }
+
+                _focusedResource = value;
+                NotifyOfPropertyChange();
+                ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<ResourceItemViewModel>(LockScope,
+                    value == null ? Array.Empty<ResourceItemViewModel>() : new[] { value }, value)
+                {
+                    AllItems = Items,
+                    FocusedItemIndex = value == null ? -1 : Items.IndexOf(value)
+                });
+            }
+        }
+
+        public override IEnumerable<IResult> Initialize()
+        {
+            foreach (var result in base.Initialize())
+            {
+                yield return result;
+            }
+
+            PopulateData();
+        }
+
+        public override void PopulateData()
+        {
+            LoadFolders();
+            IsReady = true;
+        }
+
+        protected override void OnViewLoaded(object view)
+        {
+            base.OnViewLoaded(view);
+            _activationContext?.ApplyFilter(view as IHaveAGrid);
+        }
+
+        private void LoadFolders()
+        {
+            var focusedId = _focusedFolder?.Id ?? Guid.Empty;
+            var root = new FolderItemViewModel(Guid.Empty, null, Properties.Resources.AllResourcesFolderName);
+            var folders = _resourceProvider.GetLocalCategoryFolders()
+                .Select(f => new FolderItemViewModel(f.Id, f.ParentId, f.Name))
+                .OrderBy(f => f.Name)
+                .ToList();
+            folders.Insert(0, root);
+            Folders.ReplaceWith(folders.ToArray());
+
+            _focusedFolder = null;
+            FocusedFolder = Folders.FirstOrDefault(f => f.Id == focusedId) ?? root;
+        }
+
+        private void LoadResources()
+        {
+            var folderIds = GetFolderAndSubfolderIds(_focusedFolder?.Id ?? Guid.Empty);
+            var focusedId = _focusedResource?.Id;
+            Items.ReplaceWith(_resourceProvider.GetLocalResources()
+                .Where(r => folderIds == null || folderIds.Contains(r.FolderId))
+                .OrderBy(r => r.Name)
+                .Select(r => new ResourceItemViewModel(r))
+                .ToArray());
+            NotifyOfPropertyChange(nameof(NoResourcesExist));
+            FocusedResource = Items.FirstOrDefault(r => r.Id == focusedId) ?? Items.FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The folder and every folder under it; null for the root (all resources).
+        /// </summary>
+        private ISet<Guid> GetFolderAndSubfolderIds(Guid folderId)
+        {
+            if (folderId == Guid.Empty)
+            {
+                return null;
+            }
+
+            var ids = new HashSet<Guid> { folderId };
+            bool added;
+            do
+            {
+                added = false;
+                foreach (var folder in Folders.Where(f => f.ParentId.HasValue && ids.Contains(f.ParentId.Value) && !ids.Contains(f.Id)))
+                {
+                    ids.Add(folder.Id);
+                    added = true;
+                }
+            }
+            while (added);
+
+            return ids;
+        }
+
+        public override IViewLayoutModel CreateDefaultLayoutModel(Guid viewId)
+        {
+            return new ResourceExplorerViewLayoutModel { ViewId = viewId };
+        }
+
+        public void Handle(OperationHandlerClientRequest message)
+        {
+            message.OperationHandler = OperationHandler;
+            message.IsHandled = true;
+        }
+
+        public void Handle(GetLineItemsClientRequest<FolderItemViewModel> message)
+        {
+            message.Items = Folders;
+            message.IsHandled = true;
+        }
+
+        public void Handle(GetLineItemsClientRequest<ResourceItemViewModel> message)
+        {
+            message.Items = Items;
+            message.IsHandled = true;
+        }
+
+        public void Handle(ResourcesChangedClientMessage message)
+        {
+            LoadResources();
+            (GetView() as ResourceExplorerView)?.HandleResourcesChangedClientMessage(message);
+        }
+
+        public void Handle(ResourceFolderUpdateClientMessage message)
+        {
+            LoadFolders();
+        }
+
+        /// <summary>
+        /// A folder added from this screen is focused.
+        /// </summary>
+        public void Handle(ResourceCategoryFolderAddedClientMessage message)
+        {
+            LoadFolders();
+            FocusedFolder = Folders.FirstOrDefault(f => f.Id == message.FolderId) ?? FocusedFolder;
+        }
+
+        /// <summary>
+        /// The open explorer asked to show other resources (go to resource): the new filter is applied.
+        /// </summary>
+        public void Handle(InitializeWithClientMessage message)
+        {
+            if (message.ActivationContext is IFilterActivationContext context)
+            {
+                _activationContext = context;
+                context.ApplyFilter(GetView() as IHaveAGrid);
+            }
+        }
+    }
+}

@@ -1,0 +1,123 @@
+using System;
+using System.Linq;
+using Castle.DynamicProxy;
+using Calretec.ExpertEstimation.Client.Features.Locking;
+using Calretec.ExpertEstimation.Client.Features.Multiuser;
+using Calretec.ExpertEstimation.Client.ViewModels.CommonPhrases;
+using Calretec.ExpertEstimation.Client.ViewModels.Debug;
+using Calretec.ExpertEstimation.Client.ViewModels.Reports;
+using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.CommonPhrases;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.Dtos.Locks;
+using Calretec.ExpertEstimation.Dtos.MessageSubscription;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Interfaces;
+using Calretec.ExpertEstimation.Modules.Reports.ViewModels.Actions.Shell.Reports;
+using Calretec.ExpertEstimation.Modules.Reports.ViewModels.ProjectAnalysis;
+using Autofac;
+using Xunit;
+
+namespace Calretec.ExpertEstimation.Client.Tests
+{
+    /// <summary>
+    /// Screens that support the others: the reports list, the common phrase popup and the current
+    /// locks debug screen.
+    /// </summary>
+    public class SupportScreensTests
+    {
+        private static readonly ProxyGenerator Generator = new ProxyGenerator();
+        private readonly ClientEventBroker _broker = new ClientEventBroker(new IMessageInterceptor[0]);
+
+        /// <summary>
+        /// Answers every member read with the given value (the one member the screen reads).
+        /// </summary>
+        private sealed class Returns : IInterceptor
+        {
+            private readonly object _value;
+
+            public Returns(object value) => _value = value;
+
+            public void Intercept(IInvocation invocation) => invocation.ReturnValue = _value;
+        }
+
+        /// <summary>
+        /// A cost estimate screen of the given scope saying its phrases are the direct cost estimate's.
+        /// </summary>
+        private sealed class DirectEstimateScreen : Caliburn.Micro.IHandle<CommonPhrasesContextClientRequest>
+        {
+            private readonly Guid _scope;
+
+            public DirectEstimateScreen(Guid scope) => _scope = scope;
+
+            public void Handle(CommonPhrasesContextClientRequest message)
+            {
+                if (message.ScopeId != _scope) return;
+                message.SectionContext = UserMacroSectionContext.DirectCostEstimate;
+                message.IsHandled = true;
+            }
+        }
+
+        [Fact]
+        public void ReportsListListsTheReportActionsInTheirSubMenuOrder()
+        {
+            // The report module's ribbon actions as ReportsModule registers them (scanning the whole
+            // module needs its WPF views, which Mono cannot load); the parent menu opens no report.
+            var builder = new ContainerBuilder();
+            foreach (var action in new[] { typeof(ViewProjectAnalysisReportAction), typeof(ViewProjectReportsParentAction), typeof(ViewProjectNotesReportAction), typeof(ViewProjectSummaryReportAction) })
+            {
+                builder.RegisterType(action).As<IRibbonAction>();
+            }
+
+            using (var container = builder.Build())
+            {
+                var reports = ReportsListViewModel.GetReports(container.ComponentRegistry).ToArray();
+
+                Assert.Equal(new[] { "Project Summary", "Project Notes", "Project Analysis" }, reports.Select(r => r.Name));
+                Assert.All(reports, r => Assert.Equal("Project", r.Section));
+                Assert.Equal(typeof(ProjectAnalysisReportViewModel), reports[2].ReportType);
+            }
+        }
+
+        [Fact]
+        public void CommonPhrasePopupOffersOnlyThePhrasesOfTheAskingScreensSection()
+        {
+            var scope = Guid.NewGuid();
+            var estimate = new DirectEstimateScreen(scope);
+            _broker.Subscribe(estimate);
+            var phrases = new[]
+            {
+                new TextInsertUserMacroModel { Description = "Schedule only", InsertText = "a", AvailableToDirectCostSchedule = true },
+                new TextInsertUserMacroModel { Description = "Estimate", InsertText = "b", AvailableToDirectCostEstimate = true },
+            };
+            var settings = Generator.CreateInterfaceProxyWithoutTarget<IUserSettingsProvider>(new Returns(phrases));
+            var popup = new InsertCommonPhrasePopupViewModel(_broker, null, settings, scope);
+
+            popup.PopulateData();
+
+            Assert.Equal(new[] { "b" }, popup.CommonPhrases.Select(p => p.InsertText));
+            Assert.Equal("b", popup.InsertText);
+            GC.KeepAlive(estimate);
+        }
+
+        [Fact]
+        public void CurrentLocksNameTheHoldingClientAndFollowLockChanges()
+        {
+            var connected = new ConnectedClientManager();
+            connected.SetClients(new[] { new ConnectedClientDto { Id = 7, UserName = "ann", Machine = "pc7" } });
+            var locks = new System.Collections.Generic.List<LockDto> { new LockDto(Guid.NewGuid(), Guid.NewGuid(), 7, Guid.NewGuid()) };
+            var lockManager = Generator.CreateInterfaceProxyWithoutTarget<ILockManager>(new Returns(locks));
+            var screen = new CurrentLocksViewModel(_broker, null, lockManager, connected);
+            screen.PopulateData();
+
+            locks.Add(new LockDto(Guid.NewGuid(), Guid.NewGuid(), 9, Guid.NewGuid()));
+            screen.Handle(new LocksChangedClientMessage(Guid.NewGuid()));
+
+            Assert.Equal(new[] { "ann", "Unknown" }, screen.Locks.Select(l => l.UserName));
+            Assert.Equal("pc7", screen.Locks[0].Machine);
+        }
+    }
+}
