@@ -3,6 +3,7 @@ using Autofac.Core;
 using Autofac.Features.ResolveAnything;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Infrastructure;
+using Calretec.ExpertEstimation.Client.Infrastructure.UsageReporting;
 using Calretec.ExpertEstimation.Client.Providers.Security;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
@@ -11,7 +12,9 @@ using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.LifetimeTracking;
 using Calretec.ExpertEstimation.ClientInfrastructure.Modules;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Services;
 using Calretec.ExpertEstimation.Security;
+using Calretec.InterApp.UsageReporting;
 
 namespace Calretec.ExpertEstimation.Client.Modules
 {
@@ -53,10 +56,16 @@ namespace Calretec.ExpertEstimation.Client.Modules
             builder.RegisterType<ModalWindowManager>().As<IModalWindowManager>().SingleInstance();
             builder.RegisterType<ThemedWindowManager>().As<IWindowManager>().SingleInstance();
             builder.RegisterType<LayoutManager>().As<ILayoutManager>().SingleInstance();
+            builder.RegisterType<ViewModelUserSettingsManager>().As<IViewModelUserSettingsManager>().SingleInstance();
             builder.RegisterType<GridLayoutManager>().As<IGridLayoutManager>().SingleInstance();
             builder.RegisterType<PivotGridLayoutManager>().As<IPivotGridLayoutManager>().SingleInstance();
 
             builder.RegisterType<ExpertEstimationSecurityProvider>().As<ISecurityProvider>().SingleInstance();
+
+            // Ribbons: each screen's ribbon is built from the actions registered for it.
+            builder.RegisterType<RibbonBuilderService>().As<IRibbonBuilderService>();
+            builder.RegisterType<RibbonActionStateContextBuilder>().As<IRibbonActionStateContextBuilder>();
+            builder.RegisterType<UsageLog>().As<IUsageLog>().SingleInstance();
         }
 
         protected override void AttachToComponentRegistration(IComponentRegistry componentRegistry, IComponentRegistration registration)
