@@ -57,8 +57,14 @@ namespace Calretec.ExpertEstimation.Client.Modules
             builder.RegisterType<ConnectedClientManager>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<RecentProjectProvider>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<ProrataProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            // Checks the name and reference of a user column against the project's other user columns.
+            builder.RegisterType<Validation.ModelValidators.UserColumnValidator>().As<ClientInfrastructure.Validation.ModelValidators.IUserColumnValidator>().InstancePerDependency();
             // Whether the cost estimate of an item in a state is read only (the project's workflow properties).
             builder.RegisterType<HelperServices.CostEstimates.CostEstimateClientHelperService>().AsImplementedInterfaces().InstancePerDependency();
+            // The rows of the spreadsheets properties pane: the elements linked to the selected spreadsheets' named cells.
+            builder.RegisterType<HelperServices.Spreadsheets.SpreadsheetLinkItemLoader>().AsImplementedInterfaces().InstancePerDependency();
+            // Each estimate screen configures its own add-resource helper (action, cancel routine, name, filter).
+            builder.RegisterType<HelperServices.AddResource.InteractiveAddResourceHelper>().As<HelperServices.AddResource.IInteractiveAddResourceHelper>().InstancePerDependency();
             // The subcontractor comparison helper services and the lump sum distribution strategies
             // (resolved together as IEnumerable<IDistributeLumpSumValueStrategy>).
             builder.RegisterAssemblyTypes(typeof(FeaturesModule).Assembly)
@@ -93,7 +99,7 @@ namespace Calretec.ExpertEstimation.Client.Modules
                     : t.GetInterfaces())
                 .InstancePerDependency();
             builder.RegisterType<ResourceTemplateConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
-            // Not registered (declared nowhere): ResourceConflictResolutionProcessor, GlobalDefineConflictResolutionProcessor, CostEstimateConflictResolutionProcessor, AllMatrixTemplateConflictResolutionProcessor, MatrixItemResultAggregator, MatrixDetailConflictExtractor, AllCarbonFactorsConflictResolutionProcessor, AllCarbonFactorsConflictExtractor (MatrixItemConflictResolutionProcessor cannot be resolved until MatrixItemResultAggregator and MatrixDetailConflictExtractor exist).
+            // Not registered (declared nowhere): ResourceConflictResolutionProcessor, GlobalDefineConflictResolutionProcessor, CostEstimateConflictResolutionProcessor, AllMatrixTemplateConflictResolutionProcessor, AllCarbonFactorsConflictResolutionProcessor, AllCarbonFactorsConflictExtractor.
             builder.RegisterType<TakeOffSetConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<ProjectCurrencyConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
             // The only single instance in this group, so all paste processors, which are created
@@ -130,6 +136,8 @@ namespace Calretec.ExpertEstimation.Client.Modules
             builder.RegisterType<GlobalDefinePasteResultsAggregator>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<PasteDataCheck>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<MatrixItemConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<MatrixDetailConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();
+            builder.RegisterType<MatrixItemResultAggregator>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<CarbonFactorPasteDataProcessor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<AllCarbonProfilesConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<AllCarbonProfilesConflictExtractor>().AsImplementedInterfaces().InstancePerDependency();

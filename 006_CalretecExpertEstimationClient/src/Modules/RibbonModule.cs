@@ -32,6 +32,12 @@ public class RibbonModule : Module
             .Where(t => t.IsClass && t.Name.EndsWith("RibbonItemGenerationStrategy"))
             .AsImplementedInterfaces()
             .SingleInstance();
+
+        // The File menu's entries (GlobalRibbonBuilder takes every menu item strategy).
+        builder.RegisterAssemblyTypes(typeof(RibbonModule).Assembly)
+            .Where(t => t.IsClass && t.Name.EndsWith("RibbonMenuItemGenerationStrategy"))
+            .As<IRibbonMenuItemGenerationStrategy>()
+            .SingleInstance();
     }
 
     private static void RegisterRibbonCommands(ContainerBuilder builder)

@@ -1,4 +1,5 @@
 using Autofac;
+using Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioOptions;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.ProjectOperationStrategies;
 using Calretec.ExpertEstimation.ClientInfrastructure.Modules;
 
@@ -18,11 +19,30 @@ namespace Calretec.ExpertEstimation.Client.Modules
 
             builder.RegisterAllViewModels<ViewModelsModule>();
 
+            // The cost estimate operations convert the open estimate's mode and what it represents through these.
+            builder.RegisterType<ViewModels.CostEstimates.EstimateModeConversions.CostEstimateModeConverter>().As<ViewModels.CostEstimates.EstimateModeConversions.ICostEstimateModeConverter>().InstancePerDependency();
+            builder.RegisterType<ViewModels.CostEstimates.CostEstimateRepresentsConverter>().As<ViewModels.CostEstimates.ICostEstimateRepresentsConverter>().InstancePerDependency();
+
             // The projects screen runs the strategies of an operation (export, export to Expert
             // Project ...) that fit its selection; it receives all of them.
             builder.RegisterAssemblyTypes(typeof(ViewModelsModule).Assembly)
                 .Where(t => !t.IsAbstract && typeof(IProjectOperationStrategy).IsAssignableFrom(t))
                 .As<IProjectOperationStrategy>()
+                .InstancePerDependency();
+
+            // The pages of the cash flow scenario options dialog, each with the section it shows
+            // (IAmCashFlowScenarioOptionsViewModelMetadata); every dialog gets its own pages.
+            RegisterCashFlowScenarioOptionsPage<ScenarioAdvancedDeferredCostsOptionsViewModel>(builder, CashFlowScenarioOptionsSection.ScenarioAdvancedDeferredCostsOptions);
+            RegisterCashFlowScenarioOptionsPage<ScenarioIncomeOptionsViewModel>(builder, CashFlowScenarioOptionsSection.ScenarioIncomeOptions);
+            RegisterCashFlowScenarioOptionsPage<ScenarioAdvancedDeferredIncomeOptionsViewModel>(builder, CashFlowScenarioOptionsSection.ScenarioAdvancedDeferredIncomeOptions);
+        }
+
+        private static void RegisterCashFlowScenarioOptionsPage<T>(ContainerBuilder builder, CashFlowScenarioOptionsSection section)
+            where T : IAmACashFlowScenarioOptionsViewModel
+        {
+            builder.RegisterType<T>()
+                .As<IAmACashFlowScenarioOptionsViewModel>()
+                .WithMetadata(nameof(IAmCashFlowScenarioOptionsViewModelMetadata.Section), section)
                 .InstancePerDependency();
         }
     }

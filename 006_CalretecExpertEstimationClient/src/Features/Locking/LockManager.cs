@@ -1,26 +1,36 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Caliburn.Micro;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.Dtos.Locks;
 using Calretec.ExpertEstimation.Dtos.Locks.Query;
 using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.Messages;
 
 namespace Calretec.ExpertEstimation.Client.Features.Locking
 {
     /// <summary>
     /// The record locks this client holds on the server, by lock scope (one scope per open
     /// screen). Locks are taken and given back through the server's lock service; the local list
-    /// lets a screen see that another screen of this client is editing a record.
+    /// lets a screen see that another screen of this client is editing a record. The server's
+    /// lock messages (any client's locks of the project) replace the local list with the
+    /// project's current locks and tell the lock scopes concerned (LocksChangedClientMessage).
     /// </summary>
-    public class LockManager : ILockManager
+    public class LockManager : ILockManager,
+        IHandle<LocksAcquiredMessage>,
+        IHandle<LocksReleasedMessage>
     {
         private readonly ILockCommandService _lockCommandService;
+        private readonly IClientEventBroker _clientEventBroker;
         private readonly object _sync = new object();
         private readonly List<LockDto> _locks = new List<LockDto>();
 
-        public LockManager(ILockCommandService lockCommandService)
+        public LockManager(ILockCommandService lockCommandService, IClientEventBroker clientEventBroker)
         {
             _lockCommandService = lockCommandService;
+            _clientEventBroker = clientEventBroker;
         }
 
         public ICollection<LockDto> AllLocks
@@ -112,6 +122,38 @@ namespace Calretec.ExpertEstimation.Client.Features.Locking
             {
                 _locks.Clear();
                 _locks.AddRange(locks ?? Array.Empty<LockDto>());
+            }
+        }
+
+        public void Handle(LocksAcquiredMessage message)
+        {
+            var changedScopes = (message.NewlyAcquiredLocks ?? Array.Empty<LockDto>()).Where(l => l != null).Select(l => l.LockScope);
+            UpdateLocks(message.CurrentLocks, changedScopes);
+        }
+
+        public void Handle(LocksReleasedMessage message)
+        {
+            var releasedIds = new HashSet<Guid>(message.ReleasedLockIds ?? Array.Empty<Guid>());
+            Guid[] changedScopes;
+            lock (_sync)
+            {
+                changedScopes = _locks.Where(l => releasedIds.Contains(l.Id)).Select(l => l.LockScope).ToArray();
+            }
+
+            UpdateLocks(message.CurrentLocks, changedScopes);
+        }
+
+        /// <summary>
+        /// The message's current locks become the local list; each lock scope whose locks changed
+        /// is told once, after the list is replaced.
+        /// </summary>
+        private void UpdateLocks(LockDto[] currentLocks, IEnumerable<Guid> changedScopes)
+        {
+            var scopes = changedScopes.Distinct().ToArray();
+            SetLocks(currentLocks?.Where(l => l != null).ToArray());
+            foreach (var scope in scopes)
+            {
+                _clientEventBroker.PublishClientMessage(new LocksChangedClientMessage(scope));
             }
         }
 

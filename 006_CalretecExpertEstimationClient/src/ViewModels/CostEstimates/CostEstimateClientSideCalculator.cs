@@ -201,7 +201,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         /// The open estimate as the shared calculator reads it: a snapshot of its lines taken when
         /// the run starts, so edits made during the run wait for the next one.
         /// </summary>
-        private sealed class ClientCostEstimate : ICostEstimate
+        internal sealed class ClientCostEstimate : ICostEstimate
         {
             public ClientCostEstimate(Guid id, CostEstimateViewModel costEstimate)
             {

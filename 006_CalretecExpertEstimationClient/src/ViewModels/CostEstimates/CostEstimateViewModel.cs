@@ -67,7 +67,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         IHandle<RestoreCostEstimateAutosaveClientRequest>,
         IHandle<CostEstimateModeClientRequest>,
         IHandle<ShowItemDetailsClientRequest>,
-        IHandle<SetCostEstimateLineResourceClientRequest>
+        IHandle<SetCostEstimateLineResourceClientRequest>,
+        IHandle<CostEstimateForModeChangeClientRequest>,
+        IHandle<CostEstimateForEstimateRepresentsChangeClientRequest>
     {
         protected readonly BindableCollectionEx<CostEstimateLineViewModel> _costEstimateLines = new BindableCollectionEx<CostEstimateLineViewModel>(true);
 
@@ -625,6 +627,33 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         {
             message.Mode = Mode;
             message.IsHandled = true;
+        }
+
+        /// <summary>
+        /// Gives the estimate as it stands (before the change) and takes the new mode; the
+        /// estimate calculates again in it.
+        /// </summary>
+        public void Handle(CostEstimateForModeChangeClientRequest message)
+        {
+            message.IsHandled = true;
+            message.CostEstimate = new CostEstimateClientSideCalculator.ClientCostEstimate(CostEstimateId ?? Guid.Empty, this);
+            Mode = message.Mode;
+            NotifyOfPropertyChange(nameof(Mode));
+            OnLinesChanged();
+        }
+
+        /// <summary>
+        /// Gives the estimate as it stands (before the change) and the parent's quantity, and
+        /// takes the new EstimateRepresents value.
+        /// </summary>
+        public void Handle(CostEstimateForEstimateRepresentsChangeClientRequest message)
+        {
+            message.IsHandled = true;
+            message.CostEstimate = new CostEstimateClientSideCalculator.ClientCostEstimate(CostEstimateId ?? Guid.Empty, this);
+            message.ParentScheduleItemQuantity = ParentQuantity;
+            EstimateRepresents = message.EstimateRepresents;
+            NotifyOfPropertyChange(nameof(EstimateRepresents));
+            OnLinesChanged();
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.UserColumns
         /// A name must be 1 to 25 characters.
         /// </summary>
         [StringLength(25, MinimumLength = 1)]
-        [CustomValidation(typeof(UserColumnModel), nameof(ValidateName))]
+        [CustomValidation(typeof(UserColumnViewModel), nameof(ValidateName))]
         public string Name
         {
             get => Model.Name;
@@ -79,7 +79,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.UserColumns
         }
 
         [StringLength(25, MinimumLength = 1)]
-        [CustomValidation(typeof(UserColumnModel), nameof(ValidateReference))]
+        [CustomValidation(typeof(UserColumnViewModel), nameof(ValidateReference))]
         public string Reference
         {
             get => Model.Reference;

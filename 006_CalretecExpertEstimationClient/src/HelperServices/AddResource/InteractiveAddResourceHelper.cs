@@ -1,0 +1,68 @@
+using System;
+using DevExpress.Data.Filtering;
+using Calretec.ExpertEstimation.Client.Providers;
+using Calretec.ExpertEstimation.Client.ViewModels.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+
+namespace Calretec.ExpertEstimation.Client.HelperServices.AddResource
+{
+    /// <summary>
+    /// Asks for a new resource in the Add Resource dialog (its name prefilled), creates it and
+    /// hands it to the configured action. Closing the dialog without OK, or a new resource that the
+    /// filter (where it can be evaluated) does not fit, runs the cancel routine instead.
+    /// </summary>
+    public class InteractiveAddResourceHelper : IInteractiveAddResourceHelper
+    {
+        private readonly IModalDialogProvider _modalDialogProvider;
+        private readonly AddResourceViewModel.Factory _addResourceViewModelFactory;
+        private readonly IResourceProvider _resourceProvider;
+        private readonly ICurrentProjectInformationProvider _currentProjectInformationProvider;
+
+        private Action<ResourceModel> _resourceForItemAction;
+        private System.Action _cancelledRoutine;
+        private string _resourceName;
+        private CriteriaOperator _filter;
+
+        public InteractiveAddResourceHelper(IModalDialogProvider modalDialogProvider,
+            AddResourceViewModel.Factory addResourceViewModelFactory,
+            IResourceProvider resourceProvider,
+            ICurrentProjectInformationProvider currentProjectInformationProvider)
+        {
+            _modalDialogProvider = modalDialogProvider;
+            _addResourceViewModelFactory = addResourceViewModelFactory;
+            _resourceProvider = resourceProvider;
+            _currentProjectInformationProvider = currentProjectInformationProvider;
+        }
+
+        public void SetResourceForItemAction(Action<ResourceModel> action) => _resourceForItemAction = action;
+
+        public void SetCancelledRoutine(System.Action action) => _cancelledRoutine = action;
+
+        public void SetResourceName(string name) => _resourceName = name;
+
+        public void SetFilter(CriteriaOperator filter) => _filter = filter;
+
+        public void Execute()
+        {
+            var viewModel = _addResourceViewModelFactory(_resourceName, null, true, null);
+            bool? confirmed = false;
+            Caliburn.Micro.Execute.OnUIThread(() => confirmed = _modalDialogProvider.ShowModal(viewModel));
+            if (!confirmed.GetValueOrDefault())
+            {
+                _cancelledRoutine?.Invoke();
+                return;
+            }
+
+            var resource = _resourceProvider.AddResourceWithDto(viewModel.ToDto(_currentProjectInformationProvider.CreateProjectSource()));
+            if (resource == null || (_filter is LambdaCriteriaOperator<ResourceModel> filter && !filter.Fit(resource)))
+            {
+                _cancelledRoutine?.Invoke();
+                return;
+            }
+
+            _resourceForItemAction?.Invoke(resource);
+        }
+    }
+}
