@@ -40,11 +40,16 @@ namespace Calretec.ExpertEstimation.Client.Features.Locking
 
             if (rejectedLocks)
             {
-                return new ReversibleOperationResult("This operation cannot be performed while the schedule items are being edited.");
+                return new ReversibleOperationResult(ItemsBeingEditedMessage);
             }
 
             return new ReversibleOperationResult(successfulOperation);
         }
+
+        /// <summary>
+        /// The refusal shown when another scope holds one of the locks.
+        /// </summary>
+        protected virtual string ItemsBeingEditedMessage => "This operation cannot be performed while the schedule items are being edited.";
 
         protected abstract IReversibleOperation ExecuteWithLocks();
 
