@@ -14,8 +14,8 @@ namespace Calretec.ExpertEstimation.WebServices
     /// own socket per host, so the second host on a port fails with "Address already in use".
     /// Share gives the endpoint a private loopback listen address (its own port, same path) and
     /// keeps its address; one router per shared port accepts the connections, reads the .NET
-    /// Message Framing preamble up to its Via record (the address the client called) and relays
-    /// the connection, with the bytes it read, to the endpoint registered for that path. On .NET,
+    /// Message Framing preamble (its Via record is the address the client called) and relays the
+    /// connection, with the bytes it read, to the endpoint registered for that path. On .NET,
     /// where hosts in one process already share a port, Share leaves the endpoint alone.
     /// </summary>
     public static class NetTcpPortSharing
@@ -59,6 +59,7 @@ namespace Calretec.ExpertEstimation.WebServices
 
         private sealed class Router
         {
+            private const int MaxPreambleAttempts = 5;
             private readonly Dictionary<string, int> _ports = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
             private readonly TcpListener _listener;
 
@@ -121,10 +122,8 @@ namespace Calretec.ExpertEstimation.WebServices
                         }
                     }
 
-                    service = new TcpClient { NoDelay = true };
-                    await service.ConnectAsync(IPAddress.Loopback, port).ConfigureAwait(false);
-                    var serviceStream = service.GetStream();
-                    await serviceStream.WriteAsync(preamble.GetBuffer(), 0, (int)preamble.Length).ConfigureAwait(false);
+                    ReadToPreambleEnd(clientStream, preamble);
+                    service = await ConnectAndSendPreamble(port, preamble, clientStream).ConfigureAwait(false);
                     await Task.WhenAll(Pump(client, service), Pump(service, client)).ConfigureAwait(false);
                 }
                 catch (Exception)
@@ -136,6 +135,46 @@ namespace Calretec.ExpertEstimation.WebServices
                 {
                     service?.Close();
                     client.Close();
+                }
+            }
+
+            /// <summary>
+            /// Connects to the endpoint and sends the preamble, then waits for the endpoint's first
+            /// byte (its preamble ack), which it passes on to the client. Mono's TCP listener at
+            /// times leaves an accepted connection unread while it serves the next one, so a
+            /// connection that gets no answer is dropped and the preamble sent again on a new one;
+            /// the client sends nothing more until it has the ack.
+            /// </summary>
+            private static async Task<TcpClient> ConnectAndSendPreamble(int port, MemoryStream preamble, Stream clientStream)
+            {
+                for (var attempt = 1; ; attempt++)
+                {
+                    var service = new TcpClient { NoDelay = true };
+                    try
+                    {
+                        await service.ConnectAsync(IPAddress.Loopback, port).ConfigureAwait(false);
+                        var serviceStream = service.GetStream();
+                        await serviceStream.WriteAsync(preamble.GetBuffer(), 0, (int)preamble.Length).ConfigureAwait(false);
+                        var answer = new byte[1];
+                        var read = serviceStream.ReadAsync(answer, 0, 1);
+                        if (attempt == MaxPreambleAttempts || await Task.WhenAny(read, Task.Delay(TimeSpan.FromSeconds(2 * attempt))).ConfigureAwait(false) == read)
+                        {
+                            if (await read.ConfigureAwait(false) == 0)
+                            {
+                                throw new EndOfStreamException();
+                            }
+
+                            await clientStream.WriteAsync(answer, 0, 1).ConfigureAwait(false);
+                            return service;
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        service.Close();
+                        throw;
+                    }
+
+                    service.Close();
                 }
             }
 
@@ -185,19 +224,8 @@ namespace Calretec.ExpertEstimation.WebServices
                             ReadByte(stream, preamble);
                             break;
                         case 0x02:
-                            var length = 0;
-                            for (var shift = 0; ; shift += 7)
-                            {
-                                var b = ReadByte(stream, preamble);
-                                length |= (b & 0x7F) << shift;
-                                if ((b & 0x80) == 0 || shift > 28)
-                                {
-                                    break;
-                                }
-                            }
-
-                            var via = new byte[length];
-                            for (var i = 0; i < length; i++)
+                            var via = new byte[ReadLength(stream, preamble)];
+                            for (var i = 0; i < via.Length; i++)
                             {
                                 via[i] = (byte)ReadByte(stream, preamble);
                             }
@@ -205,6 +233,49 @@ namespace Calretec.ExpertEstimation.WebServices
                             return new Uri(Encoding.UTF8.GetString(via));
                         default:
                             throw new InvalidDataException("Unexpected framing record " + record);
+                    }
+                }
+            }
+
+            /// <summary>
+            /// Reads the records after the Via up to the preamble end (0x0C): a known encoding
+            /// (0x03 encoding) or an extensible one (0x04, a 7-bit encoded length, the content type).
+            /// </summary>
+            private static void ReadToPreambleEnd(Stream stream, MemoryStream preamble)
+            {
+                while (true)
+                {
+                    var record = ReadByte(stream, preamble);
+                    switch (record)
+                    {
+                        case 0x03:
+                            ReadByte(stream, preamble);
+                            break;
+                        case 0x04:
+                            for (var length = ReadLength(stream, preamble); length > 0; length--)
+                            {
+                                ReadByte(stream, preamble);
+                            }
+
+                            break;
+                        case 0x0C:
+                            return;
+                        default:
+                            throw new InvalidDataException("Unexpected framing record " + record);
+                    }
+                }
+            }
+
+            private static int ReadLength(Stream stream, MemoryStream preamble)
+            {
+                var length = 0;
+                for (var shift = 0; ; shift += 7)
+                {
+                    var b = ReadByte(stream, preamble);
+                    length |= (b & 0x7F) << shift;
+                    if ((b & 0x80) == 0 || shift > 28)
+                    {
+                        return length;
                     }
                 }
             }
