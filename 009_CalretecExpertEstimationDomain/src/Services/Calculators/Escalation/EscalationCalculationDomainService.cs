@@ -435,7 +435,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Escalation
       // Only Adjusted or AdjustedAndLinked lines that also have a calculation result are
       // considered. They are ordered by line number so formulas run in sheet order.
       var adjustedItemsInLineNumberOrder = directCostScheduleItems
-        .Where(i => (i.Mode == CostScheduleItemMode.Standard || i.Mode == CostScheduleItemMode.Standard)
+        .Where(i => (i.Mode == CostScheduleItemMode.Standard || i.Mode == CostScheduleItemMode.Provisional)
                     && itemResultsById.ContainsKey(i.Id))
         .OrderBy(i => i.LineNumber)
         .ToArray();
@@ -475,7 +475,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Escalation
       IDictionary<Guid, IOverheadCostScheduleItemCalculationResult> itemResultsById)
     {
       var adjustedItemsInLineNumberOrder = overheadCostScheduleItems
-        .Where(i => (i.Mode == CostScheduleItemMode.Standard || i.Mode == CostScheduleItemMode.Standard)
+        .Where(i => (i.Mode == CostScheduleItemMode.Standard || i.Mode == CostScheduleItemMode.Provisional)
                     && itemResultsById.ContainsKey(i.Id))
         .OrderBy(i => i.LineNumber)
         .ToArray();
