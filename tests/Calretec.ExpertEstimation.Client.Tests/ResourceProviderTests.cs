@@ -5,6 +5,7 @@ using System.Threading;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
@@ -59,6 +60,11 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(@"Material\Concrete", provider.GetModelById(cement.Id).FolderPath);
             Assert.Equal(2, provider.GetLocalCategoryFolders().Length);
             Assert.True(provider.GetLocalCategoryFolders().Single(f => f.Id == material.Id).IsBaseFolder);
+            // The reports ask for the same through the broker.
+            var request = new GetResourcesRequest(allowCachedResources: true);
+            Assert.True(_broker.PublishClientRequest(request));
+            Assert.Equal(new[] { cement.Id }, request.Resources.Select(r => r.Id));
+            Assert.Equal(2, request.Folders.Length);
 
             var sand = Resource("Sand", material.Id, _projectId);
             _broker.PublishServerMessage(new ResourcesUpdatedMessage(_projectId,

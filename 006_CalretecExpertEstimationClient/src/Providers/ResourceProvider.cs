@@ -6,6 +6,7 @@ using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
@@ -70,7 +71,8 @@ namespace Calretec.ExpertEstimation.Client.Providers
         IHandle<ResourceProjectSourceChangedMessage>,
         IHandle<ResourceUsedInQuoteUpdatedMessage>,
         IHandle<LinkedProjectOtherResourceTypeTitleChangedMessage>,
-        IHandle<LinkedProjectsUpdatedMessage>
+        IHandle<LinkedProjectsUpdatedMessage>,
+        IHandle<GetResourcesRequest>
     {
         private const char FolderPathSeparator = '\\';
 
@@ -829,6 +831,22 @@ namespace Calretec.ExpertEstimation.Client.Providers
         /// again, since the cached ones may belong to projects no longer linked.
         /// </summary>
         [HandleInBackground]
+        /// <summary>
+        /// Answers the reports' request for the project's own resources and category folders: from
+        /// the cache when the request allows it and the cache is loaded, else after loading again.
+        /// </summary>
+        public void Handle(GetResourcesRequest request)
+        {
+            if (!request.AllowCachedResources || !IsLoaded)
+            {
+                Load(CancellationToken.None);
+            }
+
+            request.Resources = GetLocalResources();
+            request.Folders = GetLocalCategoryFolders();
+            request.IsHandled = true;
+        }
+
         public void Handle(LinkedProjectsUpdatedMessage message)
         {
             if (!IsLoaded || IsLinkedProject(message.ProjectId))
