@@ -138,6 +138,12 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(20m, provider.OverheadCosts.Total);
             Assert.Equal((15m, 3m, 8m, 141m), (provider.TotalMargin, provider.TotalPostmarginAdjustments, provider.TotalProvisionalSums, provider.ProjectTotal));
             Assert.True(provider.HasSpreadBeenPerformed);
+
+            // The resources report asks for the project total through the broker.
+            var totalRequest = new ClientInfrastructure.Events.Requests.Resources.GetProjectTotalRequest();
+            _broker.Subscribe(provider);
+            _broker.PublishClientRequest(totalRequest);
+            Assert.Equal(141m, totalRequest.ProjectTotal);
         }
 
         [Fact]

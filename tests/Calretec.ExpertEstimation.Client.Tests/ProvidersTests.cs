@@ -12,6 +12,8 @@ using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ProjectProperties;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Projects;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.UserDefinedColumns;
+using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Units;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
 using Calretec.ExpertEstimation.ClipboardModel;
@@ -25,6 +27,7 @@ using Calretec.ExpertEstimation.Dtos.Units.Query;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Responses;
 using Calretec.ExpertEstimation.WebServices.Messages;
+using Calretec.ExpertEstimation.WebServices.Metrics;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Client.Tests
@@ -93,7 +96,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var properties = new ProjectPropertiesDto
             {
                 Schedules = new ProjectPropertiesSchedulesDto(new List<ProjectUserColumnDto> { Column(kept, "Zone"), Column(dropped, "Level") }),
-                Resources = new ProjectPropertiesResourcesDto()
+                Resources = new ProjectPropertiesResourcesDto { ResourceUserColumns = { new ResourceUserColumnDto(Guid.NewGuid(), "Supplier", null, "S") } }
             };
             var query = Service<IProjectQueryService>(new GetProjectPropertiesResponse { ProjectProperties = properties });
             var provider = new UserColumnsProvider(_broker, query);
@@ -110,6 +113,27 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(new[] { dropped }, changed.Message.Removed.Select(c => c.Id));
             Assert.Equal(new[] { "Area" }, changed.Message.Updated.Select(c => c.Name));
             Assert.Equal(kept, provider.ScheduleUserColumnIdsByName["AREA"]);
+
+            // The user-column lookups and the reports ask the provider for the columns of one kind.
+            var schedule = new GetUserDefinedColumnInformationClientRequest(UserColumnType.Schedule);
+            var resource = new GetUserDefinedColumnInformationClientRequest(UserColumnType.Resource);
+            _broker.PublishClientRequest(schedule);
+            _broker.PublishClientRequest(resource);
+            Assert.Equal(new[] { "Area", "Trade" }, schedule.UserDefinedColumns.Select(c => c.Name));
+            Assert.Equal(new[] { "Supplier" }, resource.UserDefinedColumns.Select(c => c.Name));
+        }
+
+        [Fact]
+        public void MetricsRequestIsAnsweredWithTheLoadedMetrics()
+        {
+            var provider = new MetricProvider(_broker, Service<IMetricQueryService>(new GetMetricsResponse { Metrics = new[] { new MetricDto(Guid.NewGuid(), "Floor area", null) } }));
+            _broker.Subscribe(provider);
+            provider.Load(CancellationToken.None);
+
+            var request = new ClientInfrastructure.Events.Requests.Metrics.GetMetricsRequest();
+            _broker.PublishClientRequest(request);
+
+            Assert.Equal(new[] { "Floor area" }, request.Metrics.Select(m => m.Name));
         }
 
         [Fact]

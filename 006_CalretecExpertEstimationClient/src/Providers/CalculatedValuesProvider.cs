@@ -22,7 +22,8 @@ namespace Calretec.ExpertEstimation.Client.Providers
                                             IModelDataProvider,
                                             IHandle<EstimatedCostsUpdatedMessage>,
                                             IHandle<ProjectMarginsUpdatedMessage>,
-                                            IHandle<SpreadChangedMessage>
+                                            IHandle<SpreadChangedMessage>,
+                                            IHandle<ClientInfrastructure.Events.Requests.Resources.GetProjectTotalRequest>
     {
         private readonly IProjectQueryService _projectQueryService;
         private readonly ISpreadAnalysisQueryService _spreadAnalysisQueryService;
@@ -112,6 +113,15 @@ namespace Calretec.ExpertEstimation.Client.Providers
         public void Handle(SpreadChangedMessage message)
         {
             HasSpreadBeenPerformed = message.HasSpreadBeenPerformed;
+        }
+
+        /// <summary>
+        /// Answers the reports' request for the project total with ProjectTotal.
+        /// </summary>
+        public void Handle(ClientInfrastructure.Events.Requests.Resources.GetProjectTotalRequest request)
+        {
+            request.ProjectTotal = ProjectTotal;
+            request.IsHandled = true;
         }
 
         private void LoadMargins()

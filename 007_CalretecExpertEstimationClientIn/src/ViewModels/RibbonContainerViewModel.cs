@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using System.Windows;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.RibbonModels;
 
@@ -10,7 +12,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 /// Wraps a screen with its ribbon, forwarding lock scope changes to both the screen and its ribbon
 /// manager.
 /// </summary>
-public class RibbonContainerViewModel : Conductor<ViewModel>, IHaveLockScope
+public class RibbonContainerViewModel : Conductor<ViewModel>, IHaveLockScope,
+    IHandle<CloseLockScopeClientRequest>, IHandle<GetViewClientRequest>
 {
     private readonly ViewModel _childViewModel;
     private readonly IRibbonActionManager _ribbonActionManager;
@@ -52,5 +55,28 @@ public class RibbonContainerViewModel : Conductor<ViewModel>, IHaveLockScope
     {
         ChildViewModel.SetLockScope(lockScope);
         _ribbonActionManager.SetLockScope(lockScope);
+    }
+
+    /// <summary>
+    /// The screen of this lock scope is closed with its tab (the workspace drops the tab and the
+    /// screen's scope ends).
+    /// </summary>
+    public void Handle(CloseLockScopeClientRequest message)
+    {
+        message.IsHandled = true;
+        Execute.OnUIThread(() => TryClose());
+    }
+
+    /// <summary>
+    /// The view showing this lock scope's screen (of the asked type, when one is given), e.g. for
+    /// the actions that work on its grid.
+    /// </summary>
+    public void Handle(GetViewClientRequest message)
+    {
+        if (message.ViewModelType == null || message.ViewModelType.IsInstanceOfType(ChildViewModel))
+        {
+            message.View = ChildViewModel.GetView() as FrameworkElement;
+            message.IsHandled = true;
+        }
     }
 }

@@ -5,6 +5,7 @@ using System.Threading;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ProjectProperties;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.UserDefinedColumns;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.ProjectProperties;
 using Calretec.ExpertEstimation.Dtos.Projects;
@@ -21,7 +22,8 @@ namespace Calretec.ExpertEstimation.Client.Providers.CostSchedule
     /// </summary>
     public class UserColumnsProvider : IUserColumnsProvider,
         IHandle<ProjectUserColumnsChangedMessage>,
-        IHandle<ResourceUserColumnsChangedMessage>
+        IHandle<ResourceUserColumnsChangedMessage>,
+        IHandle<GetUserDefinedColumnInformationClientRequest>
     {
         private readonly IClientEventBroker _clientEventBroker;
         private readonly IProjectQueryService _projectQueryService;
@@ -113,6 +115,15 @@ namespace Calretec.ExpertEstimation.Client.Providers.CostSchedule
             }
 
             _clientEventBroker.PublishClientMessage(new ResourceUserColumnsChangedClientMessage(added, removed, updated));
+        }
+
+        /// <summary>
+        /// Answers the user-column lookups and the reports with the held columns of the asked kind.
+        /// </summary>
+        public void Handle(GetUserDefinedColumnInformationClientRequest request)
+        {
+            request.UserDefinedColumns = request.UserColumnType == UserColumnType.Resource ? _resourceUserColumns : _scheduleUserColumns;
+            request.IsHandled = true;
         }
 
         private static UserColumnModel[] ToModels(IEnumerable<ProjectUserColumnDto> dtos, UserColumnType type)

@@ -57,7 +57,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         IHandle<HasNextCostEstimateClientRequest>,
         IHandle<HasPreviousCostEstimateClientRequest>,
         IHandle<MoveToAdjacentCostEstimateClientRequest>,
-        IHandle<GetParentIdClientRequest>
+        IHandle<GetParentIdClientRequest>,
+        IHandle<AnySharedViewsWithLockScopeAndLockRecordIdClientRequest>
     {
         private ICostScheduleItemDataModel _costScheduleItem;
 
@@ -273,6 +274,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         {
             message.Id = ScheduleItemId;
             message.IsHandled = true;
+        }
+
+        /// <summary>
+        /// Another open estimate screen of the scope showing the same item keeps the item's lock when the sender closes.
+        /// </summary>
+        public void Handle(AnySharedViewsWithLockScopeAndLockRecordIdClientRequest message)
+        {
+            if (!ReferenceEquals(message.Sender, this) && message.LockRecordId == LockRecordId)
+            {
+                message.HasThisLockscopeAndLockRecordId = true;
+            }
         }
 
         public void Handle(HasNextCostEstimateClientRequest message)

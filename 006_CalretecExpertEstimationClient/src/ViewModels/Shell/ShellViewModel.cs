@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using DevExpress.Xpf.Ribbon;
 
@@ -9,7 +10,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
     /// The client's main window: it conducts the workspace whose tabs show the open screens, and
     /// shows the File menu's entries (Open, New, Close Project, Exit ...).
     /// </summary>
-    public class ShellViewModel : Conductor<WorkspaceViewModel>
+    public class ShellViewModel : Conductor<WorkspaceViewModel>, IHandle<CloseApplicationForServerChangeClientRequest>
     {
         public ShellViewModel(WorkspaceViewModel workspace, IGlobalRibbonBuilder globalRibbonBuilder)
         {
@@ -34,5 +35,23 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
         /// confirmation.
         /// </summary>
         public bool ClosingDueToFailedSecurity { get; set; }
+
+        /// <summary>
+        /// A project on another server is opened by the shell, which launches the client for that
+        /// server once this one has closed; when the shell can't select it (project or server
+        /// unknown, server offline) the client stays open.
+        /// </summary>
+        public void Handle(CloseApplicationForServerChangeClientRequest message)
+        {
+            message.IsHandled = true;
+            if (App.CurrentShell?.SelectProject(message.ServerUri, message.ProjectId)?.IsSelected == true)
+            {
+                OpeningProjectOnAlternativeServer = true;
+                Execute.OnUIThread(() => TryClose());
+                return;
+            }
+
+            OpeningProjectOnAlternativeServer = false;
+        }
     }
 }

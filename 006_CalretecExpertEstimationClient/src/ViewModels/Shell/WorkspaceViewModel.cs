@@ -26,7 +26,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
     /// and opens the new projects it is asked to (OpenNewProjectRequest).
     /// </summary>
     public class WorkspaceViewModel : Conductor<RibbonContainerViewModel>.Collection.OneActive, IHandle<ViewClientRequest>,
-        IHandle<ShowProjectsBackstagePageClientMessage>, IHandle<OpenNewProjectRequest>
+        IHandle<ShowProjectsBackstagePageClientMessage>, IHandle<OpenNewProjectRequest>, IHandle<CloseViewClientRequest>
     {
         private readonly ILifetimeScope _lifetimeScope;
         private readonly IClientEventBroker _clientEventBroker;
@@ -106,6 +106,27 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
             message.IsHandled = true;
             var open = Workspace.OpenProjectWorkspace(message.ServerUri, message.ProjectId, true, _accessCheck);
             Execute.OnUIThread(() => Coroutine.BeginExecute(new IResult[] { open }.AsEnumerable().GetEnumerator()));
+        }
+
+        /// <summary>
+        /// Closes the given screen (e.g. the loading screen once the project is ready): its tab when
+        /// it is shown in one, else the screen itself (a dialog).
+        /// </summary>
+        public void Handle(CloseViewClientRequest message)
+        {
+            message.IsHandled = true;
+            var tab = Items.FirstOrDefault(t => t.ChildViewModel == message.ViewModel);
+            Execute.OnUIThread(() =>
+            {
+                if (tab != null)
+                {
+                    DeactivateItem(tab, true);
+                }
+                else
+                {
+                    message.ViewModel?.TryClose();
+                }
+            });
         }
 
         private RibbonContainerViewModel CreateTab(ViewClientRequest message)

@@ -1,7 +1,9 @@
+using System;
 using System.Linq;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
@@ -14,7 +16,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Options
     /// the text shown in the application's title. New profiles are named in the create-profile
     /// dialog, which refuses a name already used.
     /// </summary>
-    public class DisplayViewModel : ViewModel, IAmAUserOptionsViewModel
+    public class DisplayViewModel : ViewModel, IAmAUserOptionsViewModel, IHandle<FormattingProfileNameExistsClientRequest>
     {
         private readonly CreateFormattingProfileViewModel.Factory _createFormattingProfileFactory;
         private readonly IModalDialogProvider _modalDialogProvider;
@@ -114,6 +116,16 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Options
         public void ResetOptions()
         {
             LoadOptions(new OptionsModel());
+        }
+
+        /// <summary>
+        /// Whether one of the profiles on this page, other than the one being edited, already has the name.
+        /// </summary>
+        public void Handle(FormattingProfileNameExistsClientRequest message)
+        {
+            message.NameExists = FormattingProfiles.Any(p => p.Id != message.CurrentProfileId
+                                                             && string.Equals(p.Name, message.ProfileName, StringComparison.OrdinalIgnoreCase));
+            message.IsHandled = true;
         }
 
         bool IAmAOptionsViewModel.IsValid()
