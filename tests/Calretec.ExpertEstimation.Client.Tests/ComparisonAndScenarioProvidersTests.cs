@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Caliburn.Micro;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.Providers.ResourceCalculationSheet;
@@ -9,6 +10,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CashFlow.CashFlowScenarios;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.QuotationComparisons;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ResourceCalculations.Calendars;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.SubcontractorComparisons;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.Dtos.CashFlowScenarios;
@@ -128,8 +130,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 PenaltyRateClassificationsLockId = lockId,
                 Classifications = { new PenaltyRateClassificationMetadataDto { Id = Guid.NewGuid(), Name = "Saturday", Factor = 1.5m } }
             };
+            var calendar = new GetTemplateCalendarResponse { TemplateCalendar = new TemplateCalendarDto { Lines = { new TemplateCalendarLineRequestDto { Id = Guid.NewGuid(), Total = 38m } } } };
             var provider = new ResourceCalculationTemplatesProvider(
-                Service<IResourceCalculationTemplatesQueryService>(new GetTemplatesResponse { Templates = { template } }));
+                Service<IResourceCalculationTemplatesQueryService>(new GetTemplatesResponse { Templates = { template } }, calendar), _broker);
             provider.Load(CancellationToken.None);
 
             var sunday = new PenaltyRateClassificationMetadataDto { Id = Guid.NewGuid(), Name = "Sunday", Factor = 2m };
@@ -140,6 +143,14 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(new[] { ("Saturday", 1.5m), ("Sunday", 2m) },
                 provider.GetPenaltyRateClassifications(template.Id).Select(c => (c.Name, c.Factor)));
             Assert.Empty(provider.GetPenaltyRateClassifications(Guid.NewGuid()));
+
+            // The server calculated the calendars: each held one is read again and announced.
+            var completed = new Handler<TemplateCalendarCalculationCompletedClientMessage>();
+            _broker.Subscribe(completed);
+            provider.Handle(new ResourceTemplateCalendarUpdatedMessage(Guid.Empty));
+            Assert.True(completed.Received.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal(template.Id, completed.Message.TemplateId);
+            Assert.Equal(38m, Assert.Single(provider.GetTemplateCalendarLines(template.Id)).Total);
         }
 
         /// <summary>
@@ -160,6 +171,19 @@ namespace Calretec.ExpertEstimation.Client.Tests
             public void Intercept(IInvocation invocation)
             {
                 invocation.ReturnValue = _responses.FirstOrDefault(r => invocation.Method.ReturnType.IsInstanceOfType(r));
+            }
+        }
+
+        private sealed class Handler<T> : IHandle<T>
+        {
+            public readonly ManualResetEventSlim Received = new ManualResetEventSlim();
+
+            public T Message { get; private set; }
+
+            public void Handle(T message)
+            {
+                Message = message;
+                Received.Set();
             }
         }
     }

@@ -8,7 +8,10 @@ using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.Providers.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedule.Direct;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ItemNotes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ProjectSummary.SpecificMargin;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
@@ -16,6 +19,9 @@ using Calretec.ExpertEstimation.Dtos.CostSchedules;
 using Calretec.ExpertEstimation.Dtos.CostSchedules.Entities;
 using Calretec.ExpertEstimation.Dtos.CostSchedules.Query;
 using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.WebServices.Messages.CostSchedule.Direct;
+using Calretec.ExpertEstimation.WebServices.Messages.CostSchedule.NestedCollectionDtos;
 using Calretec.ExpertEstimation.WebServices.Messages.DirectCostSchedule;
 using Xunit;
 
@@ -81,6 +87,13 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(150m, childModel.EstimatedTotal);
             Assert.Equal(200m, provider.ItemsById[parent.Id].EstimatedTotal);
             Assert.Null(provider.GetModelForId(grandchild.Id));
+
+            // New totals, weightings and note links are announced to the screens that show them.
+            var note = Guid.NewGuid();
+            broker.PublishServerMessage(new DirectCostScheduleItemItemWeightingsChangedMessage(projectId) { ItemWeightingsByItemId = { [child.Id] = CostScheduleItemWeighting.EnteredPercentage } });
+            broker.PublishServerMessage(new DirectCostScheduleItemNotesLinkedMessage(projectId, new Dictionary<Guid, CostScheduleItemNoteDto> { [child.Id] = new CostScheduleItemNoteDto { Notes = new List<Guid> { note } } }));
+            Assert.True(SpinWait.SpinUntil(() => screen.EstimatedTotalUpdated && screen.WeightingsUpdated && screen.NoteLinkIds.Contains(child.Id), 5000));
+            Assert.Equal(CostScheduleItemWeighting.EnteredPercentage, childModel.ItemWeighting);
         }
 
         private static DirectCostScheduleItemEntityDto Item(int lineNumber, Guid parentId)
@@ -113,7 +126,10 @@ namespace Calretec.ExpertEstimation.Client.Tests
         private sealed class Screen :
             IHandle<DirectCostScheduleProviderLoadingStatusChangedClientMessage>,
             IHandle<DirectCostScheduleItemRowsRemovedClientMessage>,
-            IHandle<DirectCostScheduleItemRowsInsertedClientMessage>
+            IHandle<DirectCostScheduleItemRowsInsertedClientMessage>,
+            IHandle<EstimatedTotalUpdatedClientMessage>,
+            IHandle<CostScheduleItemWeightingsUpdatedClientMessage>,
+            IHandle<ItemNoteLinksChangedClientMessage>
         {
             public ConcurrentQueue<ProviderLoadedStatus> Statuses { get; } = new ConcurrentQueue<ProviderLoadedStatus>();
             public ConcurrentQueue<Guid> RemovedIds { get; } = new ConcurrentQueue<Guid>();
@@ -122,6 +138,13 @@ namespace Calretec.ExpertEstimation.Client.Tests
             public void Handle(DirectCostScheduleProviderLoadingStatusChangedClientMessage message) => Statuses.Enqueue(message.Status);
             public void Handle(DirectCostScheduleItemRowsRemovedClientMessage message) => message.Ids.ToList().ForEach(RemovedIds.Enqueue);
             public void Handle(DirectCostScheduleItemRowsInsertedClientMessage message) => message.ItemIds.ForEach(InsertedIds.Enqueue);
+            public bool EstimatedTotalUpdated { get; private set; }
+            public bool WeightingsUpdated { get; private set; }
+            public ConcurrentQueue<Guid> NoteLinkIds { get; } = new ConcurrentQueue<Guid>();
+
+            public void Handle(EstimatedTotalUpdatedClientMessage message) => EstimatedTotalUpdated = true;
+            public void Handle(CostScheduleItemWeightingsUpdatedClientMessage message) => WeightingsUpdated = true;
+            public void Handle(ItemNoteLinksChangedClientMessage message) => message.ItemIdsUpdated.ToList().ForEach(NoteLinkIds.Enqueue);
         }
     }
 }

@@ -44,7 +44,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
         {
             var matrixId = Guid.NewGuid();
             var wall = new MatrixItemDto(Guid.NewGuid(), matrixId, "Wall", 1, 1, 0m, null, null, Guid.Empty, new MatrixItemUseInProjectDto());
-            var matrix = new MatrixWithItemsDto { Id = matrixId, Name = "Walls", Items = { wall } };
+            var template = new MatrixCostEstimateTemplateDto { Id = Guid.NewGuid(), MatrixId = matrixId, Name = "Brick", Quantity = 1m };
+            var matrix = new MatrixWithItemsDto { Id = matrixId, Name = "Walls", Items = { wall }, Templates = { template } };
             var results = new MatrixResultsDto();
             results.ResultsByMatrixName["Walls"] = new MatrixCalculationResultDto { Results = { new MatrixItemCalculationResultDto { Id = wall.Id, Quantity = 3m, CalculatedRate = 42m } } };
             var provider = new MatrixProvider(_broker, Service<IMatricesQueryService>(
@@ -77,6 +78,18 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(new[] { door.Id }, calculated.Message.UpdatedMatrixItemIdsByMatrixId[matrixId]);
             Assert.True(provider.TryGetMatrixItem(new MatrixItemIdentifier("Walls", "Door"), out var doorItem));
             Assert.Equal(7m, doorItem.EstimatedRate);
+
+            var templatesUpdated = new Handler<MatrixCostEstimateTemplatesUpdatedClientMessage>();
+            _broker.Subscribe(templatesUpdated);
+            _broker.PublishServerMessage(new MatrixCostEstimateTemplateChangedMessage(Guid.Empty)
+            {
+                MatrixId = matrixId,
+                Updated = { new MatrixCostEstimateTemplateDto { Id = template.Id, MatrixId = matrixId, Name = "Block", Quantity = 2m } }
+            });
+            Assert.True(templatesUpdated.Received.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal((matrixId, template.Id), (templatesUpdated.Message.MatrixId, Assert.Single(templatesUpdated.Message.CostEstimateTemplateIds)));
+            Assert.True(provider.TryGetMatrix(matrixId, out var walls));
+            Assert.Equal(("Block", 2m), (walls.MatrixCostEstimateTemplates.Single().Name, walls.MatrixCostEstimateTemplates.Single().Quantity));
         }
 
         [Fact]
@@ -108,6 +121,13 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.True(updated.Received.Wait(TimeSpan.FromSeconds(10)));
             Assert.Equal(codeSetId, Assert.Single(requests.OfType<GetCodeSetRequest>()).CodeSetId);
             Assert.Equal(new[] { "Concrete", "Steel" }, provider.GetAllCodes().Where(c => c.Name != null).Select(c => c.Name));
+
+            var addedOrRemoved = new Handler<ClientInfrastructure.Events.Messages.CodeSetsAddedOrRemovedClientMessage>();
+            _broker.Subscribe(addedOrRemoved);
+            _broker.PublishServerMessage(new CodeSetsRemovedMessage { CodeSetIds = { codeSetId } });
+            Assert.True(addedOrRemoved.Received.Wait(TimeSpan.FromSeconds(10)));
+            Assert.False(addedOrRemoved.Message.HasCodeSets);
+            Assert.Equal(new[] { codeSetId }, addedOrRemoved.Message.Removed);
         }
 
         [Fact]

@@ -125,9 +125,17 @@ namespace Calretec.ExpertEstimation.Client.Providers
 
         #region Messages
 
-        public void Handle(CodeSetAddedMessage message) => ReplaceCodeSets(new[] { message.CodeSet });
+        public void Handle(CodeSetAddedMessage message)
+        {
+            ReplaceCodeSets(new[] { message.CodeSet });
+            PublishCodeSetsAddedOrRemoved(null);
+        }
 
-        public void Handle(CodeSetsInsertedMessage message) => ReplaceCodeSets(message.CodeSets);
+        public void Handle(CodeSetsInsertedMessage message)
+        {
+            ReplaceCodeSets(message.CodeSets);
+            PublishCodeSetsAddedOrRemoved(null);
+        }
 
         public void Handle(CodeSetsUpdatedMessage message) => ReplaceCodeSets(message.CodeSets);
 
@@ -147,6 +155,8 @@ namespace Calretec.ExpertEstimation.Client.Providers
                     _clientEventBroker.PublishClientMessage(new CodeSetUpdatedClientMessage(codeSetId));
                 }
             }
+
+            PublishCodeSetsAddedOrRemoved(message.CodeSetIds);
         }
 
         public void Handle(CodeSetNameChangedMessage message) => UpdateCodeSet(message.CodeSetId, s => s.Name = message.Name);
@@ -199,6 +209,12 @@ namespace Calretec.ExpertEstimation.Client.Providers
         public void Handle(MatrixTemplateCostEstimateLineAllocationsUpdatedMessage message) => ReloadCodeSet(message.CodeSetId);
 
         #endregion Messages
+
+        private void PublishCodeSetsAddedOrRemoved(IEnumerable<Guid>? removed)
+        {
+            _clientEventBroker.PublishClientMessage(new ClientInfrastructure.Events.Messages.CodeSetsAddedOrRemovedClientMessage(
+                !_codeSets.IsEmpty, removed?.ToArray()));
+        }
 
         private void UpdateCodeSet(Guid codeSetId, Action<CodeSetDataModel> update)
         {

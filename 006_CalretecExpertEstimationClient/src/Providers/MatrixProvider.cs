@@ -57,7 +57,8 @@ namespace Calretec.ExpertEstimation.Client.Providers
                                   IHandle<MatrixCostEstimateTemplateAddedMessage>,
                                   IHandle<MatrixCostEstimateTemplateRemovedMessage>,
                                   IHandle<MatrixCostEstimateTemplateNameChangedMessage>,
-                                  IHandle<MatrixCostEstimateTemplateQuantityChangedMessage>
+                                  IHandle<MatrixCostEstimateTemplateQuantityChangedMessage>,
+                                  IHandle<MatrixCostEstimateTemplateChangedMessage>
     {
         private readonly IClientEventBroker _clientEventBroker;
         private readonly IMatricesQueryService _matricesQueryService;
@@ -587,6 +588,20 @@ namespace Calretec.ExpertEstimation.Client.Providers
 
             template.Quantity = message.Quantity;
             _clientEventBroker.PublishClientMessage(new MatrixCostEstimateTemplateQuantityUpdatedClientMessage(message.MatrixId, template.Id));
+        }
+
+        public void Handle(MatrixCostEstimateTemplateChangedMessage message)
+        {
+            var updatedIds = new List<Guid>();
+            foreach (var dto in message.Updated ?? new List<MatrixCostEstimateTemplateDto>())
+            {
+                if (!TryGetTemplate(message.MatrixId, dto.Id, out var template)) { continue; }
+
+                template.UpdateFrom(dto);
+                updatedIds.Add(template.Id);
+            }
+
+            _clientEventBroker.PublishClientMessage(new MatrixCostEstimateTemplatesUpdatedClientMessage(message.MatrixId, updatedIds.ToArray()));
         }
 
         #endregion Messages

@@ -293,11 +293,13 @@ namespace Calretec.ExpertEstimation.Client.Providers
         }
 
         /// <summary>
-        /// A screen found its list stale (e.g. a project gone): reload from the server.
+        /// A screen found its list stale (e.g. a project gone): reload from the server, and the
+        /// screens that list the available projects (open, new) rebuild their lists.
         /// </summary>
         public void Handle(RefreshProjectsListClientMessage message)
         {
             Load(CancellationToken.None);
+            _clientEventBroker.PublishClientMessage(new AvailableProjectsUpdatedClientMessage());
         }
 
         #endregion Messages

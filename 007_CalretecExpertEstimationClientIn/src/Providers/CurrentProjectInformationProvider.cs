@@ -82,7 +82,9 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
         IHandle<FinishedCostEstimatesAreReadOnlyChangedMessage>,
         IHandle<ScheduleItemManagedDefinesUpdatedMessage>,
         IHandle<EstimatedCostsUpdatedMessage>,
-        IHandle<ProjectMarginsUpdatedMessage>
+        IHandle<ProjectMarginsUpdatedMessage>,
+        IHandle<ProjectRecalculatedMessage>,
+        IHandle<WebServices.Messages.ProjectMargins.RiskAndOpportunitiesUpdatedMessage>
 
     {
         private readonly IProductEditionProvider _editionProvider;
@@ -372,6 +374,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
         // LoadProjectInformation to have run. FeatureUsageTotals is dereferenced directly.
         public void Handle(ResourceCalculationTemplateCountChangedMessage message)
         {
+            _clientEventBroker.PublishClientMessage(new Events.Messages.ResourceCalculations.Calendars.ResourceCalculationTemplateCountChangedClientMessage());
             FeatureUsageTotals.HasResourceCalculationTemplates = message.HasTemplates;
             PublishUsabilityUpdateMessage();
         }
@@ -428,13 +431,14 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
             PublishUsabilityUpdateMessage();
         }
 
-        // Usability is published only when the flag actually changes.
+        // Usability and the templates-usage client message are published only when the flag actually changes.
         public void Handle(ResourceTemplatesUsageMessage message)
         {
             if (FeatureUsageTotals.HasResourceCalculationTemplatesUsed != message.AreUsed)
             {
                 FeatureUsageTotals.HasResourceCalculationTemplatesUsed = message.AreUsed;
                 PublishUsabilityUpdateMessage();
+                _clientEventBroker.PublishClientMessage(new Events.Messages.Resources.ResourcesUseTemplatesClientMessage(message.AreUsed));
             }
         }
 
@@ -711,6 +715,17 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
         public void Handle(ProjectMarginsUpdatedMessage message)
         {
             _clientEventBroker.PublishClientMessage(new ProjectMarginsUpdatedClientMessage(message.TotalMargin));
+        }
+
+        // The open project was recalculated; listeners read the new total themselves.
+        public void Handle(ProjectRecalculatedMessage message)
+        {
+            _clientEventBroker.PublishClientMessage(new ProjectTotalUpdatedClientMessage());
+        }
+
+        public void Handle(WebServices.Messages.ProjectMargins.RiskAndOpportunitiesUpdatedMessage message)
+        {
+            _clientEventBroker.PublishClientMessage(new RiskAndOpportunitiesUpdatedClientMessage());
         }
     }
 }

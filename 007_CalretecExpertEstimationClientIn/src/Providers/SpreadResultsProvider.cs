@@ -134,11 +134,14 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
         #region ** IHandle Messages **
 
         /// <summary>
-        /// An empty result set is ignored entirely, so the summary is not updated and no message is
-        /// published in that case.
+        /// An empty result set leaves the held results and summary as they are, and no
+        /// SpreadResultItemModelsChangedClientMessage is published in that case.
         /// </summary>
         public void Handle(SpreadChangedMessage message)
         {
+            // The spread reports listen for this; it goes out even when no item results came.
+            _clientEventBroker.PublishClientMessage(new Events.Messages.SpreadChangedClientMessage(message.HasSpreadBeenPerformed));
+
             if (message.Results.ItemSpreadResults.None())
                 return;
 

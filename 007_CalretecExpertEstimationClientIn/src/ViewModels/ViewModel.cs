@@ -16,6 +16,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
     {
         private bool _isReady;
         private bool _isReadOnly;
+        private bool _isClosing;
 
         protected ViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider)
         {
@@ -60,6 +61,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
                 if (_isReadOnly == value) return;
                 _isReadOnly = value;
                 NotifyOfPropertyChange();
+                // The ribbon and the properties pane of this lock scope follow the screen's read-only state.
+                ClientEventBroker?.PublishClientMessage(new ViewModelReadOnlyChangedClientMessage(LockScope, value));
             }
         }
 
@@ -78,7 +81,17 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
         /// Set by the code that closes the screen while its close routine runs, so checks that
         /// would block closing can stand aside.
         /// </summary>
-        public bool IsClosing { get; set; }
+        public bool IsClosing
+        {
+            get => _isClosing;
+            set
+            {
+                if (_isClosing == value) return;
+                _isClosing = value;
+                // The ribbon of this lock scope stands still while the screen closes.
+                ClientEventBroker?.PublishClientMessage(new Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.ViewModels.ViewModelClosingChangedClientMessage(LockScope, value));
+            }
+        }
 
         /// <summary>
         /// The screen's [ViewId], or null when it has none.

@@ -24,6 +24,12 @@ public class OpenEmptyWorkspace : ResultBase
 
     public override ResultCompletionEventArgs ExecuteAction(CoroutineExecutionContext context)
     {
+        // The open project's screens and ribbon learn that its workspace is closing before its tabs close.
+        if (CurrentProject?.Id != null)
+        {
+            ClientEventBroker?.PublishClientMessage(new ProjectWorkspaceClosingClientMessage());
+        }
+
         var workspace = Shell?.ActiveItem;
         if (workspace != null)
         {

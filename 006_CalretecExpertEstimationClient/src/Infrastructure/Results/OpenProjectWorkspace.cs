@@ -76,14 +76,28 @@ public class OpenProjectWorkspace : ResultBase, IStartRoutineStrategyContext
 
         if (strategies.Count == 0)
         {
-            return Complete(new ResultCompletionEventArgs());
+            return Complete(Ready(new ResultCompletionEventArgs()));
         }
 
         // The steps are taken one after another as the routine runs, so a step sees what the
         // steps before it did.
         var routine = strategies.SelectMany(strategy => strategy.Execute(this));
-        Coroutine.BeginExecute(routine.GetEnumerator(), context, (_, e) => Complete(e));
+        Coroutine.BeginExecute(routine.GetEnumerator(), context, (_, e) => Complete(Ready(e)));
         return new ResultCompletionEventArgs();
+    }
+
+    /// <summary>
+    /// A start routine that ran to its end (not cancelled, no error) leaves the project ready to
+    /// be worked on: the ribbon counts a project as open and the loading screen closes.
+    /// </summary>
+    private ResultCompletionEventArgs Ready(ResultCompletionEventArgs e)
+    {
+        if (!e.WasCancelled && e.Error == null && !CancellationTokenSource.IsCancellationRequested)
+        {
+            Caliburn.Micro.Execute.OnUIThread(() => ClientEventBroker.PublishClientMessage(new CurrentProjectReadyClientMessage()));
+        }
+
+        return e;
     }
 
     private ResultCompletionEventArgs Complete(ResultCompletionEventArgs e)

@@ -269,11 +269,12 @@ namespace Calretec.ExpertEstimation.Client.Providers.CostSchedule
         }
 
         /// <summary>
-        /// Links (or with link false unlinks) the notes of each item.
+        /// Links (or with link false unlinks) the notes of each item, and reports the items whose
+        /// note links changed.
         /// </summary>
         protected ISet<Guid> UpdateNoteLinks(IDictionary<Guid, CostScheduleItemNoteDto> notesByItemId, Guid projectId, bool link)
         {
-            return UpdateItems(notesByItemId, (item, notes) =>
+            var itemIds = UpdateItems(notesByItemId, (item, notes) =>
             {
                 foreach (var noteId in notes?.Notes ?? new List<Guid>())
                 {
@@ -287,6 +288,13 @@ namespace Calretec.ExpertEstimation.Client.Providers.CostSchedule
                     }
                 }
             });
+            if (itemIds.Count > 0)
+            {
+                // The notes pane refreshes when one of its items is among them.
+                ClientEventBroker.PublishClientMessage(new ClientInfrastructure.Events.Messages.ItemNotes.ItemNoteLinksChangedClientMessage(itemIds.ToArray()));
+            }
+
+            return itemIds;
         }
 
         /// <summary>

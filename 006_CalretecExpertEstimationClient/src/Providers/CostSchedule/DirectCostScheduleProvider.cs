@@ -202,6 +202,11 @@ namespace Calretec.ExpertEstimation.Client.Providers.CostSchedule
             var ids = ApplyResults(message.ItemResultsThatChanged);
             ClientEventBroker.PublishClientMessage(new DirectCostScheduleResultsCalculatedClientMessage());
             PublishItemsChanged(ids);
+            if (ids.Count > 0)
+            {
+                // The items' estimated totals changed: the project summary's allocation grid sums them again.
+                ClientEventBroker.PublishClientMessage(new ClientInfrastructure.Events.Messages.ProjectSummary.SpecificMargin.EstimatedTotalUpdatedClientMessage());
+            }
         }
 
         public void Handle(DirectCostScheduleItemBulkParentChangedMessage message)
@@ -323,6 +328,7 @@ namespace Calretec.ExpertEstimation.Client.Providers.CostSchedule
         public void Handle(DirectCostScheduleItemItemWeightingsChangedMessage message)
         {
             PublishItemsChanged(UpdateItems(message.ItemWeightingsByItemId, (item, value) => item.ItemWeighting = value));
+            ClientEventBroker.PublishClientMessage(new CostScheduleItemWeightingsUpdatedClientMessage());
         }
 
         public void Handle(DirectCostScheduleItemTotalPercentageAllocationsChangedMessage message)

@@ -314,6 +314,7 @@ namespace Calretec.ExpertEstimation.Client.Providers.CostSchedule
         public void Handle(OverheadCostScheduleItemItemWeightingsChangedMessage message)
         {
             PublishItemsChanged(UpdateItems(message.ItemWeightingsByItemId, (item, value) => item.ItemWeighting = value));
+            ClientEventBroker.PublishClientMessage(new CostScheduleItemWeightingsUpdatedClientMessage());
         }
 
         public void Handle(OverheadCostScheduleItemTotalPercentageAllocationsChangedMessage message)

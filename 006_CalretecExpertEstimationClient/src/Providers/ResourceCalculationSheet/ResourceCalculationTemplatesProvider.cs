@@ -4,6 +4,8 @@ using System.Linq;
 using System.Threading;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ResourceCalculations.Calendars;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheetPenaltyRates;
 using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplateCalendars;
 using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplates;
@@ -34,6 +36,7 @@ public class ResourceCalculationTemplatesProvider : IResourceCalculationTemplate
     IHandle<ResourceTemplateCalendarUpdatedMessage>
 {
     private readonly IResourceCalculationTemplatesQueryService _templatesQueryService;
+    private readonly IClientEventBroker _clientEventBroker;
     private readonly BindableCollectionEx<ResourceCalculationTemplateViewModel> _templates = new(false);
     private readonly Dictionary<Guid, BindableCollectionEx<PenaltyRateClassificationViewModel>> _classificationsBySheetId = new();
     private readonly Dictionary<Guid, BindableCollectionEx<TemplateCalendarLineViewModel>> _calendarLinesByTemplateId = new();
@@ -41,9 +44,10 @@ public class ResourceCalculationTemplatesProvider : IResourceCalculationTemplate
     private readonly Dictionary<Guid, Guid> _calendarLockIdByTemplateId = new();
     private readonly object _templatesLock = new();
 
-    public ResourceCalculationTemplatesProvider(IResourceCalculationTemplatesQueryService templatesQueryService)
+    public ResourceCalculationTemplatesProvider(IResourceCalculationTemplatesQueryService templatesQueryService, IClientEventBroker clientEventBroker)
     {
         _templatesQueryService = templatesQueryService;
+        _clientEventBroker = clientEventBroker;
     }
 
     public bool IsLoaded { get; private set; }
@@ -288,7 +292,7 @@ public class ResourceCalculationTemplatesProvider : IResourceCalculationTemplate
 
     /// <summary>
     /// The message does not say which template's calendar changed, so every held calendar is read
-    /// again.
+    /// again; each one read is announced as calculated, so its open calendar takes the new totals.
     /// </summary>
     public void Handle(ResourceTemplateCalendarUpdatedMessage message)
     {
@@ -306,6 +310,8 @@ public class ResourceCalculationTemplatesProvider : IResourceCalculationTemplate
                 if (_calendarLinesByTemplateId.TryGetValue(templateId, out var lines))
                     lines.ReplaceWith((calendar?.Lines ?? new List<TemplateCalendarLineRequestDto>()).Select(l => new TemplateCalendarLineViewModel(l)).ToArray());
             }
+
+            _clientEventBroker.PublishClientMessage(new TemplateCalendarCalculationCompletedClientMessage(templateId));
         }
     }
 }

@@ -9,6 +9,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.Shell;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ProjectProperties;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
@@ -36,7 +37,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         IHandle<ResourcesChangedClientMessage>,
         IHandle<ResourceFolderUpdateClientMessage>,
         IHandle<ResourceCategoryFolderAddedClientMessage>,
-        IHandle<InitializeWithClientMessage>
+        IHandle<InitializeWithClientMessage>,
+        IHandle<ResourceUserColumnsChangedClientMessage>
     {
         private readonly IResourceProvider _resourceProvider;
         private IFilterActivationContext _activationContext;
@@ -217,6 +219,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         public void Handle(ResourceFolderUpdateClientMessage message)
         {
             LoadFolders();
+        }
+
+        /// <summary>
+        /// The project's resource user columns changed: this screen's view adds, removes and
+        /// updates its user columns.
+        /// </summary>
+        public void Handle(ResourceUserColumnsChangedClientMessage message)
+        {
+            ClientEventBroker.PublishClientMessage(new RefreshVisibleResourceUserColumnsClientMessage(LockScope, message.Added, message.Removed, message.Updated));
         }
 
         /// <summary>

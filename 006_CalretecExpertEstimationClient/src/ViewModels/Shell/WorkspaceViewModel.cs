@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Autofac;
 using Autofac.Core;
 using Caliburn.Micro;
@@ -9,6 +11,7 @@ using Calretec.ExpertEstimation.Client.ViewModels.File.Projects;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.ProjectSavePoints;
@@ -127,6 +130,25 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
                     message.ViewModel?.TryClose();
                 }
             });
+        }
+
+        /// <summary>
+        /// Switching tabs tells the client which screen's tab was left (closed or only left) and
+        /// which is shown now: the ribbon, the properties pane and the notes panel follow it.
+        /// </summary>
+        protected override async Task ChangeActiveItemAsync(RibbonContainerViewModel newItem, bool closePrevious, CancellationToken cancellationToken = default)
+        {
+            var previous = ActiveItem;
+            await base.ChangeActiveItemAsync(newItem, closePrevious, cancellationToken);
+            if (previous != null && previous != newItem)
+            {
+                _clientEventBroker.PublishClientMessage(new TabDeactivatedClientMessage(previous.ChildViewModel, closePrevious));
+            }
+
+            if (newItem != null && newItem != previous)
+            {
+                _clientEventBroker.PublishClientMessage(new TabActivatedClientMessage(newItem.ChildViewModel));
+            }
         }
 
         private RibbonContainerViewModel CreateTab(ViewClientRequest message)

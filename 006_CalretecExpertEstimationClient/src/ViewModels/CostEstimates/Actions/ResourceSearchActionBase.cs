@@ -9,6 +9,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ResourceSearch;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
@@ -85,6 +86,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
             }
 
             var search = _resourceSearchViewModelFactory(line.ResourceName ?? string.Empty);
+            // The popup does not search while it is built: this runs the first search for the line's resource name.
+            ClientEventBroker.PublishClientMessage(new TriggerResourceSearchClientMessage());
             if (_modalDialogProvider.ShowModal(search) != true || search.SelectedResource == null)
             {
                 return;

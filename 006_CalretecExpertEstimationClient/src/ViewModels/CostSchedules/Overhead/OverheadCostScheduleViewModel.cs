@@ -5,13 +5,19 @@ using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedule.Overhead;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ProjectProperties;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.PropertiesPane;
 using Calretec.ExpertEstimation.ClipboardModel;
+using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
@@ -25,17 +31,21 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
     public class OverheadCostScheduleViewModel : ViewModel, ISupportPropertiesPane, IHandle<OverheadCostScheduleItemsChangedClientMessage>,
         IHandle<GetPreviousOverheadCostScheduleItemModelClientRequest>,
         IHandle<GetNextOverheadCostScheduleItemModelClientRequest>,
-        IHandle<ShowPropertiesPaneClientRequest>
+        IHandle<ShowPropertiesPaneClientRequest>,
+        IHandle<UserColumnsChangedClientMessage>
     {
         private readonly IOverheadCostScheduleProvider _overheadCostScheduleProvider;
+        private readonly IProductEditionProvider _productEditionProvider;
 
         public OverheadCostScheduleViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             IOverheadCostScheduleProvider overheadCostScheduleProvider,
             OverheadCostSchedulePropertiesViewModel.Factory propertiesViewModelFactory = null,
-            IClipboardContext<OverheadCostScheduleItemViewModel, OverheadCostScheduleClipboardModel> clipboardContext = null)
+            IClipboardContext<OverheadCostScheduleItemViewModel, OverheadCostScheduleClipboardModel> clipboardContext = null,
+            IProductEditionProvider productEditionProvider = null)
             : base(clientEventBroker, securityProvider)
         {
             _overheadCostScheduleProvider = overheadCostScheduleProvider;
+            _productEditionProvider = productEditionProvider;
             DisplayName = "Overhead Cost Schedule";
             Items = new BindableCollectionEx<OverheadCostScheduleItemViewModel>();
             OverheadPropertiesViewModel = propertiesViewModelFactory?.Invoke(LockScope);
@@ -91,6 +101,39 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         public void Handle(OverheadCostScheduleItemsChangedClientMessage message)
         {
             PopulateData();
+        }
+
+        /// <summary>
+        /// The project's schedule user columns changed: this screen's view adds, removes and
+        /// updates its user columns.
+        /// </summary>
+        public void Handle(UserColumnsChangedClientMessage message)
+        {
+            ClientEventBroker.PublishClientMessage(new RefreshVisibleUserColumnsClientMessage(LockScope, message.Added, message.Removed, message.Updated));
+        }
+
+        protected override void OnViewLoaded(object view)
+        {
+            base.OnViewLoaded(view);
+            // The view takes this screen's scope, so the scoped messages for it reach it.
+            (view as IHaveLockScope)?.SetLockScope(LockScope);
+            if (_productEditionProvider != null)
+            {
+                PublishResourceTypeValueColumnsVisibility(_productEditionProvider.GetEdition());
+            }
+        }
+
+        public override void Handle(UsabilityUpdatedClientMessage message)
+        {
+            base.Handle(message);
+            PublishResourceTypeValueColumnsVisibility(message.Edition);
+        }
+
+        // The resource type value columns are offered in the view's column chooser only in the
+        // editions that have resource type values.
+        private void PublishResourceTypeValueColumnsVisibility(Editions edition)
+        {
+            ClientEventBroker.PublishClientMessage(new OverheadResouceTypeValueColumnsVisibilityUpdatedClientMessage(LockScope, FeatureInspector.IsResourceTypeValuesAvailable(edition)));
         }
 
         /// <summary>

@@ -1,4 +1,6 @@
 using System;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Resource;
@@ -14,15 +16,18 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.Operations
         public delegate AddCategoryFolderOperation Factory(Guid lockScope, Guid parentId);
 
         private readonly IResourceCommandService _resourceCommandService;
+        private readonly IClientEventBroker _clientEventBroker;
         private readonly RemoveCategoryFolderOperation.Factory _removeCategoryFolderOperationFactory;
         private readonly Guid _parentId;
 
         public AddCategoryFolderOperation(IResourceCommandService resourceCommandService,
             RemoveCategoryFolderOperation.Factory removeCategoryFolderOperationFactory,
+            IClientEventBroker clientEventBroker,
             Guid lockScope,
             Guid parentId) : base(lockScope)
         {
             _resourceCommandService = resourceCommandService;
+            _clientEventBroker = clientEventBroker;
             _removeCategoryFolderOperationFactory = removeCategoryFolderOperationFactory;
             _parentId = parentId;
         }
@@ -34,6 +39,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.Operations
                 ParentId = _parentId,
                 LockScope = LockScope
             });
+            // The explorer of this lock scope focuses the new folder.
+            _clientEventBroker.PublishClientMessage(new ResourceCategoryFolderAddedClientMessage(LockScope, response.NewFolder.Id));
 
             return new ReversibleOperationResult(_removeCategoryFolderOperationFactory(LockScope, new[] { response.NewFolder.Id }));
         }
