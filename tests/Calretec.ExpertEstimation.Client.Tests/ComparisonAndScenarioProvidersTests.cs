@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Caliburn.Micro;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.Providers.ResourceCalculationSheet;
@@ -145,7 +144,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Empty(provider.GetPenaltyRateClassifications(Guid.NewGuid()));
 
             // The server calculated the calendars: each held one is read again and announced.
-            var completed = new Handler<TemplateCalendarCalculationCompletedClientMessage>();
+            var completed = new ProvidersTests.Handler<TemplateCalendarCalculationCompletedClientMessage>();
             _broker.Subscribe(completed);
             provider.Handle(new ResourceTemplateCalendarUpdatedMessage(Guid.Empty));
             Assert.True(completed.Received.Wait(TimeSpan.FromSeconds(10)));
@@ -171,19 +170,6 @@ namespace Calretec.ExpertEstimation.Client.Tests
             public void Intercept(IInvocation invocation)
             {
                 invocation.ReturnValue = _responses.FirstOrDefault(r => invocation.Method.ReturnType.IsInstanceOfType(r));
-            }
-        }
-
-        private sealed class Handler<T> : IHandle<T>
-        {
-            public readonly ManualResetEventSlim Received = new ManualResetEventSlim();
-
-            public T Message { get; private set; }
-
-            public void Handle(T message)
-            {
-                Message = message;
-                Received.Set();
             }
         }
     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Caliburn.Micro;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
@@ -51,8 +50,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var provider = new MatrixProvider(_broker, Service<IMatricesQueryService>(
                 new GetAllMatricesWithItemsResponse { Items = { matrix } },
                 new GetAllMatricesResultsResponse { Results = results }));
-            var listChanged = new Handler<MatrixItemsListChangedClientMessage>();
-            var calculated = new Handler<MatrixResultsCalculatedClientMessage>();
+            var listChanged = new ProvidersTests.Handler<MatrixItemsListChangedClientMessage>();
+            var calculated = new ProvidersTests.Handler<MatrixResultsCalculatedClientMessage>();
             _broker.Subscribe(provider);
             _broker.Subscribe(listChanged);
             _broker.Subscribe(calculated);
@@ -79,7 +78,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.True(provider.TryGetMatrixItem(new MatrixItemIdentifier("Walls", "Door"), out var doorItem));
             Assert.Equal(7m, doorItem.EstimatedRate);
 
-            var templatesUpdated = new Handler<MatrixCostEstimateTemplatesUpdatedClientMessage>();
+            var templatesUpdated = new ProvidersTests.Handler<MatrixCostEstimateTemplatesUpdatedClientMessage>();
             _broker.Subscribe(templatesUpdated);
             _broker.PublishServerMessage(new MatrixCostEstimateTemplateChangedMessage(Guid.Empty)
             {
@@ -107,7 +106,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var provider = new CodeProvider(_broker, Service<ICodeSetQueryService>(requests,
                 new GetCodeSetsResponse { CodeSets = { CodeSet("Concrete") } },
                 new GetCodeSetResponse { CodeSet = CodeSet("Concrete", "Steel") }));
-            var updated = new Handler<CodeSetUpdatedClientMessage>();
+            var updated = new ProvidersTests.Handler<CodeSetUpdatedClientMessage>();
             _broker.Subscribe(provider);
             _broker.Subscribe(updated);
             provider.Load(CancellationToken.None);
@@ -122,7 +121,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(codeSetId, Assert.Single(requests.OfType<GetCodeSetRequest>()).CodeSetId);
             Assert.Equal(new[] { "Concrete", "Steel" }, provider.GetAllCodes().Where(c => c.Name != null).Select(c => c.Name));
 
-            var addedOrRemoved = new Handler<ClientInfrastructure.Events.Messages.CodeSetsAddedOrRemovedClientMessage>();
+            var addedOrRemoved = new ProvidersTests.Handler<ClientInfrastructure.Events.Messages.CodeSetsAddedOrRemovedClientMessage>();
             _broker.Subscribe(addedOrRemoved);
             _broker.PublishServerMessage(new CodeSetsRemovedMessage { CodeSetIds = { codeSetId } });
             Assert.True(addedOrRemoved.Received.Wait(TimeSpan.FromSeconds(10)));
@@ -211,19 +210,6 @@ namespace Calretec.ExpertEstimation.Client.Tests
             {
                 _requests.AddRange(invocation.Arguments);
                 invocation.ReturnValue = _responses.FirstOrDefault(r => invocation.Method.ReturnType.IsInstanceOfType(r));
-            }
-        }
-
-        private sealed class Handler<T> : IHandle<T>
-        {
-            public readonly ManualResetEventSlim Received = new ManualResetEventSlim();
-
-            public T Message { get; private set; }
-
-            public void Handle(T message)
-            {
-                Message = message;
-                Received.Set();
             }
         }
     }
