@@ -28,15 +28,6 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// <summary>
         /// Answers the named members of an interface (the others return their default).
         /// </summary>
-        private sealed class Answers : IInterceptor
-        {
-            private readonly Func<IInvocation, object> _answer;
-
-            public Answers(Func<IInvocation, object> answer) => _answer = answer;
-
-            public void Intercept(IInvocation invocation) => invocation.ReturnValue = _answer(invocation);
-        }
-
         private static T Proxy<T>(Func<IInvocation, object> answer) where T : class =>
             Generator.CreateInterfaceProxyWithoutTarget<T>(new Answers(answer));
 

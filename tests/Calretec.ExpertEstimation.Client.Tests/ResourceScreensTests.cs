@@ -20,15 +20,6 @@ namespace Calretec.ExpertEstimation.Client.Tests
     {
         private static readonly ProxyGenerator Generator = new ProxyGenerator();
 
-        private sealed class Answers : IInterceptor
-        {
-            private readonly Func<IInvocation, object> _answer;
-
-            public Answers(Func<IInvocation, object> answer) => _answer = answer;
-
-            public void Intercept(IInvocation invocation) => invocation.ReturnValue = _answer(invocation);
-        }
-
         private static T Proxy<T>(Func<IInvocation, object> answer) where T : class =>
             Generator.CreateInterfaceProxyWithoutTarget<T>(new Answers(answer));
 

@@ -107,14 +107,5 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
         private static T Service<T>(Func<IInvocation, object> answer) where T : class =>
             Generator.CreateInterfaceProxyWithoutTarget<T>(new Answers(answer));
-
-        private sealed class Answers : IInterceptor
-        {
-            private readonly Func<IInvocation, object> _answer;
-
-            public Answers(Func<IInvocation, object> answer) => _answer = answer;
-
-            public void Intercept(IInvocation invocation) => invocation.ReturnValue = _answer(invocation);
-        }
     }
 }
