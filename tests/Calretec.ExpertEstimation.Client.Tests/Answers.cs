@@ -4,7 +4,8 @@ using Castle.DynamicProxy;
 namespace Calretec.ExpertEstimation.Client.Tests
 {
     /// <summary>
-    /// Answers each call of a proxied interface with what the test's function returns for it.
+    /// Answers each call of a proxied interface with what the test's function returns for it
+    /// (null for a value type gives its default).
     /// </summary>
     internal sealed class Answers : IInterceptor
     {
@@ -12,6 +13,11 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
         public Answers(Func<IInvocation, object> answer) => _answer = answer;
 
-        public void Intercept(IInvocation invocation) => invocation.ReturnValue = _answer(invocation);
+        public void Intercept(IInvocation invocation)
+        {
+            var type = invocation.Method.ReturnType;
+            invocation.ReturnValue = _answer(invocation)
+                ?? (type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null);
+        }
     }
 }

@@ -32,23 +32,6 @@ namespace Calretec.ExpertEstimation.Client.Tests
     {
         private static readonly ProxyGenerator Generator = new ProxyGenerator();
 
-        /// <summary>
-        /// Answers the named members of an interface (the others return their default).
-        /// </summary>
-        private sealed class Answers : IInterceptor
-        {
-            private readonly Func<IInvocation, object> _answer;
-
-            public Answers(Func<IInvocation, object> answer) => _answer = answer;
-
-            public void Intercept(IInvocation invocation)
-            {
-                var type = invocation.Method.ReturnType;
-                invocation.ReturnValue = _answer(invocation)
-                    ?? (type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null);
-            }
-        }
-
         private static T Proxy<T>(Func<IInvocation, object> answer = null) where T : class =>
             Generator.CreateInterfaceProxyWithoutTarget<T>(new Answers(answer ?? (_ => null)));
 

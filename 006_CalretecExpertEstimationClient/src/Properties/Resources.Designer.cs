@@ -1,7 +1,7 @@
 namespace Calretec.ExpertEstimation.Client.Properties {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
-    ///   The first commit has no source text for these strings: Resources.resx holds texts made from the key names.
+    ///   Resources.resx holds the client's user-facing texts, one for each key name.
     /// </summary>
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

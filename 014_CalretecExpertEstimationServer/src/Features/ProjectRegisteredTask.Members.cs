@@ -1,4 +1,3 @@
-using System;
 using Calretec.ExpertEstimation.Domain.Services;
 
 namespace Calretec.ExpertEstimation.Server.Features

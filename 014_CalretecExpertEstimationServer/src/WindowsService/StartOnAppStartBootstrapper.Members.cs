@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using System.Linq;
 using Calretec.ExpertEstimation.Domain.Interfaces;
-using Calretec.ExpertEstimation.Extensions;
-using Autofac;
 
 namespace Calretec.ExpertEstimation.Server.WindowsService
 {

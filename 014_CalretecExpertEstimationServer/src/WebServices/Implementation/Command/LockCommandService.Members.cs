@@ -1,7 +1,4 @@
-using Calretec.ExpertEstimation.Dtos.Locks;
-using Calretec.ExpertEstimation.Dtos.Locks.Query;
 using Calretec.ExpertEstimation.Domain.Locking;
-using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 
 namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command

@@ -1,6 +1,4 @@
 using Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues;
-using Calretec.ExpertEstimation.Dtos.ProjectAttachments.ManagedDefinesLinkedToSpreadsheetDtos;
-using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 
 namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Query

@@ -1,7 +1,5 @@
-using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.Domain.Services.Query;
-using Calretec.ExpertEstimation.Dtos.Search.Query;
 
 namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Query
 {
