@@ -1,0 +1,13 @@
+namespace Calretec.ProductSelector.UI.Views
+{
+    /// <summary>
+    /// Interaction logic for LicenceKeyChangeView.xaml
+    /// </summary>
+    public partial class LicenceKeyChangeView
+    {
+        public LicenceKeyChangeView()
+        {
+            InitializeComponent();
+        }
+    }
+}
