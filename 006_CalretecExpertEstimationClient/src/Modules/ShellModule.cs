@@ -18,6 +18,8 @@ namespace Calretec.ExpertEstimation.Client.Modules
             builder.RegisterType<WorkspaceViewModel>().AsSelf().SingleInstance();
             // One alerts list, shown by every page of the File menu.
             builder.RegisterType<AlertsViewModel>().AsSelf().SingleInstance();
+            // The docking layout of the tabs.
+            builder.RegisterType<Infrastructure.Docking.TabManager>().As<Infrastructure.Docking.ITabManager>().SingleInstance();
         }
     }
 }

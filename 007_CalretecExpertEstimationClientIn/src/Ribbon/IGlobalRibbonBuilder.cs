@@ -13,4 +13,9 @@ public interface IGlobalRibbonBuilder
     /// </summary>
     /// <returns></returns>
     IEnumerable<BackstageItem> BuildGlobalMenuItems();
+
+    /// <summary>
+    /// Builds the ribbon pages (tabs) of the items every item generation strategy supplies.
+    /// </summary>
+    IEnumerable<RibbonPage> BuildGlobalRibbonPages();
 }

@@ -20,6 +20,11 @@ public class RibbonContainerViewModel : Conductor<ViewModel>, IHaveLockScope,
 
     public ViewModel ChildViewModel => _childViewModel;
 
+    /// <summary>
+    /// The screen shown in the view's Container.
+    /// </summary>
+    public ViewModel Container => _childViewModel;
+
     public RibbonContainerViewModel(ViewModel childViewModel, RibbonActionManager.Factory ribbonActionManagerFactory)
     {
         _childViewModel = childViewModel;

@@ -14,6 +14,7 @@ using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.CodeSet;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CodeSets
 {
@@ -22,6 +23,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CodeSets
     /// set changes. A name, description or reference edited in the grid is saved through the code
     /// set command service; a refused save keeps the old value and shows the server's reason.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.HomeTab.CodingGroup), "Code Sets", 10, "CS", "Open the code sets of the project.")]
     [ViewId("BA8DF0E0-CD1E-4A67-AC72-69BE734F94AD")]
     public class CodeSetsViewModel : ViewModel, IHandle<CodeSetUpdatedClientMessage>, IHandle<CodeSetsAddedOrRemovedClientMessage>
     {

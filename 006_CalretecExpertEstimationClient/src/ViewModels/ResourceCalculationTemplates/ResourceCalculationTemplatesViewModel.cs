@@ -10,6 +10,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplates
 {
@@ -18,6 +19,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplat
     /// provider's live list of templates, one row each; the focused row is published as the
     /// selection. The list follows the provider, so added and removed templates show at once.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.HomeTab.ResourcesGroup), "Calculation Templates", 20, "CT", "Open the resource calculation templates of the project.")]
     [ViewId(ViewIdReference.ResourceCalculationTemplatesViewModelViewId)]
     public class ResourceCalculationTemplatesViewModel : ViewModel, IAmASingleInstance,
         IHandle<GetLineItemsClientRequest<ResourceCalculationTemplateViewModel>>,

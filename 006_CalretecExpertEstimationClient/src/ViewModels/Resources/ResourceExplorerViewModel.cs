@@ -20,6 +20,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.ViewLay
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
 {
@@ -30,6 +31,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
     /// folders change. The focused folder and resource are published as selection messages for the
     /// ribbon actions. Opened with a resource filter it shows only those resources.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.HomeTab.ResourcesGroup), "Resource Explorer", 10, "RE", "Open the resources of the project.")]
     [ViewId(ViewIdReference.ResourceExplorerViewModelViewId)]
     public class ResourceExplorerViewModel : WindowWithUserSettingsViewModel, IAmASingleInstance, IHaveOperationHandler,
         IHandle<GetLineItemsClientRequest<FolderItemViewModel>>,

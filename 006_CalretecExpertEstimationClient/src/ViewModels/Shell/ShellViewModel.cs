@@ -1,23 +1,53 @@
+using System;
 using System.Collections.Generic;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
-using DevExpress.Xpf.Ribbon;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.RibbonModels;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using BackstageItem = DevExpress.Xpf.Ribbon.BackstageItem;
+using RibbonPage = DevExpress.Xpf.Ribbon.RibbonPage;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
 {
     /// <summary>
     /// The client's main window: it conducts the workspace whose tabs show the open screens, and
-    /// shows the File menu's entries (Open, New, Close Project, Exit ...).
+    /// shows the File menu's entries (Open, New, Close Project, Exit ...) and the project ribbon: the
+    /// pages of the ribbon item generation strategies (the Home tab's screens, the reports) and the
+    /// ribbon actions owned by the shell's view id.
     /// </summary>
-    public class ShellViewModel : Conductor<WorkspaceViewModel>, IHandle<CloseApplicationForServerChangeClientRequest>
+    [ViewId(ViewIdReference.ShellViewModelViewId)]
+    public class ShellViewModel : Conductor<WorkspaceViewModel>, IAmAViewModel, IHandle<CloseApplicationForServerChangeClientRequest>
     {
-        public ShellViewModel(WorkspaceViewModel workspace, IGlobalRibbonBuilder globalRibbonBuilder)
+        private readonly IRibbonActionManager _ribbonActionManager;
+
+        public ShellViewModel(WorkspaceViewModel workspace, IGlobalRibbonBuilder globalRibbonBuilder,
+            RibbonActionManager.Factory ribbonActionManagerFactory)
         {
             DisplayName = "Expert Estimation";
             FileMenuItems = globalRibbonBuilder.BuildGlobalMenuItems();
+            RibbonPages = globalRibbonBuilder.BuildGlobalRibbonPages();
+            _ribbonActionManager = ribbonActionManagerFactory(this);
+            _ribbonActionManager.ConstructCategories();
             ActivateItem(workspace);
         }
+
+        /// <summary>
+        /// The pages of the project ribbon (Home, Reports ...) in their sort order.
+        /// </summary>
+        public IEnumerable<RibbonPage> RibbonPages { get; }
+
+        /// <summary>
+        /// The categories of the ribbon actions owned by the shell.
+        /// </summary>
+        public BindableCollectionEx<Category> Categories => _ribbonActionManager.Categories;
+
+        public bool IsReadOnly => false;
+
+        public Guid? GetViewId() => new Guid(ViewIdReference.ShellViewModelViewId);
 
         /// <summary>
         /// The File menu's entries in their sort order.

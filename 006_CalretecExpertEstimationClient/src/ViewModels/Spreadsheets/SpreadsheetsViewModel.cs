@@ -16,6 +16,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.PropertiesPane;
 using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets
 {
@@ -26,6 +27,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets
     /// spreadsheets the request names (all of them when it names none). Its properties pane shows
     /// what the selected spreadsheets' named cells are linked to.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.HomeTab.ProjectDataGroup), "Spreadsheets", 30, "SS", "Open the spreadsheets of the project.")]
     [ViewId("B75687F7-32FE-4F58-967D-E882D6C46AC7")]
     public class SpreadsheetsViewModel : ViewModel, IAmASingleInstance, ISupportPropertiesPane,
         IHandle<ViewSpreadsheetsClientRequest>,

@@ -50,6 +50,7 @@ using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.Security.TakeOff.TakeOffSets;
 
 using Serilog;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
   /// <summary>
@@ -57,6 +58,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
   /// operation-handler requests, and cancels grid editing on TakeOffSetCancelEditClientMessage.
   /// </summary>
   [Privilege(typeof(EditTakeOffSetsPrivilege))]
+  [RibbonActivateView(typeof(RibbonLocations.HomeTab.MetricsGroup), "Take-Off Sets", 20, "TO", "Open the take-off sets of the project.")]
   [ViewId("02D0C62D-25E2-4387-8227-E5C052890B37")]
   [MinimumProductEdition(Editions.PLATINUM)]
   public class TakeOffSetsViewModel : WindowWithUserSettingsViewModel, IHaveOperationHandler, IHandle<OperationHandlerClientRequest>,

@@ -8,13 +8,21 @@ using System.Windows.Controls;
 
 namespace DevExpress.Xpf.Ribbon
 {
+    [System.Windows.Markup.ContentProperty(nameof(Categories))]
     public class RibbonControl : Control
     {
         private readonly List<RibbonControl> _merged = new List<RibbonControl>();
 
         public ObservableCollection<object> Categories { get; } = new ObservableCollection<object>();
 
-        public IEnumerable CategoriesSource { get; set; }
+        public static readonly System.Windows.DependencyProperty CategoriesSourceProperty = System.Windows.DependencyProperty.Register(
+            nameof(CategoriesSource), typeof(IEnumerable), typeof(RibbonControl));
+
+        public IEnumerable CategoriesSource
+        {
+            get => (IEnumerable)GetValue(CategoriesSourceProperty);
+            set => SetValue(CategoriesSourceProperty, value);
+        }
 
         /// <summary>
         /// Whether the child ribbon is merged into this one.
@@ -135,11 +143,18 @@ namespace DevExpress.Xpf.Ribbon
 
     public class RibbonPageCategoryBase : ContentControl
     {
+        public static readonly DependencyProperty PagesSourceProperty = DependencyProperty.Register(
+            nameof(PagesSource), typeof(IEnumerable), typeof(RibbonPageCategoryBase));
+
         public string Caption { get; set; }
 
         public ObservableCollection<RibbonPage> Pages { get; } = new ObservableCollection<RibbonPage>();
 
-        public IEnumerable PagesSource { get; set; }
+        public IEnumerable PagesSource
+        {
+            get => (IEnumerable)GetValue(PagesSourceProperty);
+            set => SetValue(PagesSourceProperty, value);
+        }
     }
 
     public class RibbonPageCategory : RibbonPageCategoryBase

@@ -22,6 +22,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.PropertiesPane;
 using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Dtos.CostSchedules;
 using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
 {
@@ -33,6 +34,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
     /// properties pane shows the selected rows' user column values; copied rows go through the
     /// grid's clipboard context.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.HomeTab.ProjectDataGroup), "Direct Cost Schedule", 10, "DC", "Open the direct cost schedule of the project.")]
     [ViewId(ViewIdReference.DirectCostScheduleViewModelViewId)]
     public class DirectCostScheduleViewModel : ViewModel, IHaveOperationHandler, ISupportPropertiesPane,
         IHandle<DirectCostScheduleItemsModelPropertyUpdatedClientMessage>,

@@ -19,6 +19,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.PropertiesPane;
 using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
 {
@@ -27,6 +28,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
     /// read from the overhead cost schedule provider and read again when the items change. Its
     /// properties pane shows the selected rows' user column values.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.HomeTab.ProjectDataGroup), "Overhead Cost Schedule", 20, "OC", "Open the overhead cost schedule of the project.")]
     [ViewId("D5F8FB6E-87DB-40FF-91A4-759BA7E11024")]
     public class OverheadCostScheduleViewModel : ViewModel, ISupportPropertiesPane, IHandle<OverheadCostScheduleItemsChangedClientMessage>,
         IHandle<GetPreviousOverheadCostScheduleItemModelClientRequest>,

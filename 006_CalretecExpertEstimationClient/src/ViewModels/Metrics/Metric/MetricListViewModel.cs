@@ -17,6 +17,7 @@ using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Metrics;
 using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.Metric
 {
@@ -27,6 +28,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.Metric
     /// save keeps the old value and shows the server's reason. The focused metric's calculation
     /// sheet opens in its own tab.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.HomeTab.MetricsGroup), "Metrics", 10, "ME", "Open the metrics of the project.")]
     [ViewId("90AD9A54-61D6-41DB-85FD-9E53523BD1D8")]
     public class MetricListViewModel : ViewModel,
         IHandle<MetricsCountChangedClientMessage>,

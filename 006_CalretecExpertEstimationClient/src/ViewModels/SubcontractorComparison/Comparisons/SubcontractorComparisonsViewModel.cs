@@ -10,6 +10,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.Comparisons
 {
@@ -18,6 +19,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.Co
     /// the subcontractor comparison provider (ordered by name) and read again whenever the
     /// provider announces that comparisons were added, removed, renamed or recalculated.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.HomeTab.ProjectDataGroup), "Subcontractor Comparisons", 40, "SC", "Open the subcontractor comparisons of the project.")]
     [ViewId("58C2612E-66CF-4FD9-9311-90CB56289AA5")]
     public class SubcontractorComparisonsViewModel : ViewModel,
         IHandle<SubcontractorComparisonsAddedClientMessage>,

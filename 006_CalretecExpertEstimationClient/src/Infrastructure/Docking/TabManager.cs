@@ -1,0 +1,29 @@
+#nullable enable
+
+using System.Linq;
+using DevExpress.Xpf.Docking;
+using Calretec.ExpertEstimation.ClientInfrastructure.Extensions;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+
+namespace Calretec.ExpertEstimation.Client.Infrastructure.Docking
+{
+    /// <summary>
+    /// The tabs of the shell's dock layout: a tab is the layout panel that shows a screen's ribbon
+    /// container; closing it takes the panel out of the layout.
+    /// </summary>
+    public class TabManager : ITabManager
+    {
+        private DockLayoutManager? _dock;
+
+        public void Initialize(DockLayoutManager dock)
+        {
+            _dock = dock;
+        }
+
+        public bool CloseTab(RibbonContainerViewModel viewModel)
+        {
+            var panel = _dock?.Panels.FirstOrDefault(p => p.GetRibbonContainerViewForLayoutPanel()?.DataContext == viewModel);
+            return panel != null && _dock!.Panels.Remove(panel);
+        }
+    }
+}
