@@ -8,5 +8,10 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure
     public interface ICurrentUser
     {
         Guid UserId { get; }
+
+        /// <summary>
+        /// Keeps the user token the connected server issued for this user.
+        /// </summary>
+        void SetUserId(Guid userId);
     }
 }

@@ -91,7 +91,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
         private sealed class User : ICurrentUser
         {
-            public Guid UserId { get; } = Guid.NewGuid();
+            public Guid UserId { get; private set; } = Guid.NewGuid();
+
+            public void SetUserId(Guid userId) => UserId = userId;
         }
     }
 }

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
 
@@ -30,6 +32,15 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure
                 var tokens = _userSettingsProvider.GetSetting(settings => settings.UserTokensByServerTokenId);
                 return tokens?.FirstOrDefault(token => token.ServerTokenId == serverTokenId)?.UserTokenId ?? Guid.Empty;
             }
+        }
+
+        public void SetUserId(Guid userId)
+        {
+            var serverTokenId = _connectedServerDetails.ServerTokenId;
+            var tokens = (_userSettingsProvider.GetSetting(settings => settings.UserTokensByServerTokenId) ?? new List<UserTokensModel>())
+                .Where(token => token.ServerTokenId != serverTokenId).ToList();
+            tokens.Add(new UserTokensModel { ServerTokenId = serverTokenId, UserTokenId = userId });
+            _userSettingsProvider.StoreSetting(settings => settings.UserTokensByServerTokenId, tokens);
         }
     }
 }

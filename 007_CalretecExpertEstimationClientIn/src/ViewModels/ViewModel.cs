@@ -35,6 +35,16 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
         {
             LockScope = lockScope;
             NotifyOfPropertyChange(nameof(LockScope));
+            (GetView() as IHaveLockScope)?.SetLockScope(lockScope);
+        }
+
+        /// <summary>
+        /// The view takes this screen's scope, so the scoped messages for it reach it.
+        /// </summary>
+        protected override void OnViewLoaded(object view)
+        {
+            base.OnViewLoaded(view);
+            (view as IHaveLockScope)?.SetLockScope(LockScope);
         }
 
         /// <summary>

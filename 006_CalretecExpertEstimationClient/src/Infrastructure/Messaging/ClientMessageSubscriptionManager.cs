@@ -15,11 +15,13 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
 using Calretec.ExpertEstimation.Diagnostics;
+using Calretec.ExpertEstimation.Dtos.ConnectedClients;
 using Calretec.ExpertEstimation.Dtos.LinkedProjects;
 using Calretec.ExpertEstimation.Dtos.MessageSubscription;
 using Calretec.ExpertEstimation.Dtos.MessageSubscription.Query;
 using Calretec.ExpertEstimation.Dtos.ProjectInformation.Query;
 using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Messages;
 using Serilog;
@@ -43,13 +45,14 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Messaging
         private readonly IProjectInformationQueryService _projectInformationQueryService;
         private readonly ICurrentUser _currentUser;
         private readonly IConnectedServerDetails _connectedServerDetails;
+        private readonly IConnectedUsersCommandService _connectedUsersCommandService;
         private Timer _timer;
         private IMessageSubscriptionService _messageSubscriptionService;
         private bool _isAttemptingToReconnect;
         private readonly TimeSpan _heartbeat;
         private readonly object _offlineLock = new object();
 
-        public ClientMessageSubscriptionManager(Func<IMessageSubscriptionService> messageSubscriptionServiceFactory, ICurrentProject currentProject, ILockManager lockManager, IConnectedClientManager connectedClientManager, ICurrentProjectInformationProvider currentProjectInformationProvider, IClientEventBroker clientEventBroker, IRecentProjectProvider recentProjectProvider, IProjectInformationQueryService projectInformationQueryService, ICurrentUser currentUser, IConnectedServerDetails connectedServerDetails)
+        public ClientMessageSubscriptionManager(Func<IMessageSubscriptionService> messageSubscriptionServiceFactory, ICurrentProject currentProject, ILockManager lockManager, IConnectedClientManager connectedClientManager, ICurrentProjectInformationProvider currentProjectInformationProvider, IClientEventBroker clientEventBroker, IRecentProjectProvider recentProjectProvider, IProjectInformationQueryService projectInformationQueryService, ICurrentUser currentUser, IConnectedServerDetails connectedServerDetails, IConnectedUsersCommandService connectedUsersCommandService)
         {
             // Read once. Used as both the due time and the period of the offline timer.
             _heartbeat = Heartbeat.GetHeartBeat();
@@ -64,6 +67,7 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Messaging
             _projectInformationQueryService = projectInformationQueryService;
             _currentUser = currentUser;
             _connectedServerDetails = connectedServerDetails;
+            _connectedUsersCommandService = connectedUsersCommandService;
             // Created stopped (Timeout.Infinite). It calls GoOffline only if no ping restarts it
             // within one heartbeat.
             _timer = new Timer(_ =>
@@ -96,6 +100,20 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Messaging
             
             var serverTokenId = response.RegistrationResult.ServerTokenId;
             _connectedServerDetails.ServerTokenId = serverTokenId;
+
+            // The user as this server knows them (the Windows user): the server issues the user's
+            // token once, and the user's privileges are then loaded for it.
+            if (_currentUser.UserId == Guid.Empty)
+            {
+                _currentUser.SetUserId(_connectedUsersCommandService.RequestUserTokenId(new RequestUserTokenIdRequest
+                {
+                    ServerTokenId = serverTokenId,
+                    Username = Environment.UserName,
+                    WindowsUserSddl = System.Security.Principal.WindowsIdentity.GetCurrent().User?.Value
+                }).TokenId);
+            }
+
+            _clientEventBroker.PublishClientMessage(new CurrentUserChangedClientMessage(AuthenticationType.ActiveDirectory) { ReloadPrivileges = true });
 
             // Armed only after registration succeeds, so missed heartbeats can only take the
             // client offline once it is registered.

@@ -59,12 +59,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Analysis
             OptionsDisplay.AddRange(lines);
         }
 
-        protected override void OnViewLoaded(object view)
-        {
-            base.OnViewLoaded(view);
-            (view as IHaveLockScope)?.SetLockScope(LockScope);
-        }
-
         protected override void OnActivate()
         {
             base.OnActivate();

@@ -82,12 +82,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Graphing
             OptionsDisplay.AddRange(lines);
         }
 
-        protected override void OnViewLoaded(object view)
-        {
-            base.OnViewLoaded(view);
-            (view as IHaveLockScope)?.SetLockScope(LockScope);
-        }
-
         protected override void OnActivate()
         {
             base.OnActivate();

@@ -133,6 +133,35 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
         }
 
         /// <summary>
+        /// Closing a tab runs its screen's close routine first (e.g. saving its changes), with the
+        /// screen marked as closing; a routine that is cancelled or fails keeps the tab open, and
+        /// so does a screen that refuses to close.
+        /// </summary>
+        public override async Task DeactivateItemAsync(RibbonContainerViewModel item, bool close, CancellationToken cancellationToken = default)
+        {
+            var screen = item?.ChildViewModel;
+            if (!close || screen == null || screen.IsClosing)
+            {
+                await base.DeactivateItemAsync(item, close, cancellationToken);
+                return;
+            }
+
+            screen.IsClosing = true;
+            var routine = new TaskCompletionSource<ResultCompletionEventArgs>();
+            Coroutine.BeginExecute(screen.GetCloseRoutine().GetEnumerator(), null, (_, e) => routine.TrySetResult(e));
+            var result = await routine.Task;
+            if (!result.WasCancelled && result.Error == null)
+            {
+                await base.DeactivateItemAsync(item, true, cancellationToken);
+            }
+
+            if (Items.Contains(item))
+            {
+                screen.IsClosing = false;
+            }
+        }
+
+        /// <summary>
         /// Switching tabs tells the client which screen's tab was left (closed or only left) and
         /// which is shown now: the ribbon, the properties pane and the notes panel follow it.
         /// </summary>

@@ -117,8 +117,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         protected override void OnViewLoaded(object view)
         {
             base.OnViewLoaded(view);
-            // The view takes this screen's scope, so the scoped messages for it reach it.
-            (view as IHaveLockScope)?.SetLockScope(LockScope);
             if (_productEditionProvider != null)
             {
                 PublishResourceTypeValueColumnsVisibility(_productEditionProvider.GetEdition());
