@@ -19,6 +19,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CashFlowResults;
 /// <summary>
 /// Cash flow results report: the results of the active cash flow, one row per period.
 /// </summary>
+[Report(ReportGroup.All, ReportArea.Project, "Cash Flow Results", "Prints the results of the currently active Cash flow.", 60, "CFRR")]
 [ViewId("112C4E35-F962-482E-9578-C7AB8B1BE6C6")]
 [ReportDisplayOptionsModel(typeof(CashFlowResultsReportDisplayOptionsModel))]
 public class CashFlowResultsReportViewModel : ReportViewModel<CashFlowResultsReportOptionsViewModel, CashFlowResultsReportDto>

@@ -37,6 +37,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CodeSetResource;
 /// <summary>
 /// The ribbon export action uses this same view id to attach itself to this report.
 /// </summary>
+[Report(ReportGroup.All, ReportArea.Codes, "Code Set Resources", "Prints the resources allocated to each code of a Code Set.", 1, "CSRR")]
 [ViewId("66519509-324B-4916-9F1E-77B4FDAA5AE0")]
 [ReportDisplayOptionsModel(typeof(CodeSetResourcesReportDisplayOptionsModel))]
 public class CodeSetResourcesReportViewModel :

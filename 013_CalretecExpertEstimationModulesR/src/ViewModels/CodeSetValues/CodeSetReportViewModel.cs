@@ -24,6 +24,7 @@ using Calretec.ExpertEstimation.WebServices.ReportConfiguration;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CodeSetValues
 {
+	[Report(ReportGroup.All, ReportArea.Codes, "Code Set", "Prints the values of a Code Set and the totals allocated to each code.", 0, "CSR")]
 	[ViewId("5A64EE29-3969-4771-8160-5CCEF55D80E6")]
 	[ReportDisplayOptionsModel(typeof(CodeSetReportDisplayOptionsModel))]
 	public class CodeSetReportViewModel : CodeReportViewModelBase<CodeSetReportDto, CodeSetReportOptionsViewModel>, IHandle<CodeSetsAddedOrRemovedClientMessage>

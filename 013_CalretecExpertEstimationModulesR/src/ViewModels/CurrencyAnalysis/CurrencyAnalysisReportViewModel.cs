@@ -23,6 +23,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CurrencyAnalysis;
 ///     Class CurrencyAnalysisReportViewModel.
 /// </summary>
 /// <seealso cref="ReportViewModel&lt;CurrencyAnalysisReportOptionsViewModel, CurrencyAnalysisReportDto&gt;" />
+[Report(ReportGroup.All, ReportArea.Project, "Currency Analysis", "Prints the breakdown of value used throughout the project for each currency.", 50, "CAR")]
 [ViewId("D57D6C3E-32E6-4804-BC2B-C689385D17AC")]
 [ReportDisplayOptionsModel(typeof(CurrencyAnalysisReportDisplayOptionsModel))]
 public class CurrencyAnalysisReportViewModel :

@@ -24,6 +24,7 @@ using Calretec.ExpertEstimation.WebServices.ReportConfiguration;
 namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CurrencySummary;
 
 [ReportDisplayOptionsModel(typeof(CurrencySummaryDisplayOptionsModel))]
+[Report(ReportGroup.All, ReportArea.Project, "Currency Summary", "Prints the values of currencies included in the project.", 40, "CS")]
 [ViewId("7D92B084-F621-48F8-8975-21BE444447FF")]
 public class CurrencySummaryReportViewModel : ReportViewModel<CurrencySummaryReportOptionsViewModel,
     CurrencySummaryReportDto>, IHandle<ResourceResultsCalculatedClientMessage>,

@@ -34,6 +34,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.DirectCostCodeAll
 /// Report view for direct cost code allocations; only lines whose items are selected in the options
 /// filter are printed.
 /// </summary>
+[Report(ReportGroup.All, ReportArea.CostSchedule, "Direct Cost Code Allocations", "Prints Code Allocations for Direct Cost Schedule Items and Cost Estimates.", 4, "DCCAR")]
 [ViewId("c97bd4fb-b596-4b3e-90da-59ec5133c996")]
 [ReportDisplayOptionsModel(typeof(DirectCostScheduleCodeAllocationsReportOptions))]
 public sealed class DirectCostCodeAllocationsReportViewModel

@@ -28,6 +28,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.GroupResource
 	/// Report screen for group resources; it picks the quantity-only layout or the full layout from
 	/// the loaded data.
 	/// </summary>
+	[Report(ReportGroup.All, ReportArea.Resources, "Group Resources", "Prints the Group Resource Cost Estimate details of all Group Resources in the project.", 1, "G")]
 	[ViewId( "71999F4C-5620-4AFA-95FE-83921FC3EA43" )]
 	[ReportDisplayOptionsModel(
 		typeof( ProjectGroupResourcesReportDisplayOptionsModel ) )]

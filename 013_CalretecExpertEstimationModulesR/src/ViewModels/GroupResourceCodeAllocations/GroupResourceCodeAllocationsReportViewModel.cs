@@ -31,6 +31,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.GroupResourceCode
 /// Report view for group resource code allocations; it refreshes when the viewed code set changes
 /// or resource results are recalculated, and it supports user formatting settings.
 /// </summary>
+[Report(ReportGroup.All, ReportArea.CostSchedule, "Group Resource Code Allocations", "Prints Code Allocations for Group Resources.", 7, "GRCAR")]
 [ViewId("0468417B-EB02-4EF2-AF19-E48CCF7BEBBD")]
 [ReportDisplayOptionsModel(typeof(GroupResourceCodeAllocationsReportOptions))]
 public sealed class GroupResourceCodeAllocationsReportViewModel

@@ -20,6 +20,7 @@ using Calretec.ExpertEstimation.WebServices.ReportConfiguration;
 namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.ItemResourceUnitAnalysis;
 
 [ReportDisplayOptionsModel(typeof(ItemResourceUnitAnalysisReportDisplayOptionsModel))]
+[Report(ReportGroup.All, ReportArea.CostSchedule, "Item Resource Unit Analysis", "Prints the resource quantities of the cost schedule items per unit.", 8, "IRUA")]
 [ViewId("CB88838E-4B5B-4982-B967-2B968E851654")]
 public class ItemResourceUnitAnalysisReportViewModel : ReportViewModel<ItemResourceUnitAnalysisReportOptionsViewModel,
     ItemResourceUnitAnalysisReportDto>

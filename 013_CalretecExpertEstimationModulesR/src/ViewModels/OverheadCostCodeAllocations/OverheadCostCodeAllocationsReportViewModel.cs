@@ -25,6 +25,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.OverheadCostCodeA
 /// Report view for overhead cost code allocations; only lines whose items are selected in the options
 /// filter are printed.
 /// </summary>
+[Report(ReportGroup.All, ReportArea.CostSchedule, "Overhead Cost Code Allocations", "Prints Code Allocations for Overhead Cost Schedule Items and Cost Estimates.", 5, "OCCAR")]
 [ViewId("b730cf58-b2ee-4602-b705-c53ff7ba1e9c")]
 [ReportDisplayOptionsModel(typeof(OverheadCostScheduleCodeAllocationsReportOptions))]
 public sealed class OverheadCostCodeAllocationsReportViewModel

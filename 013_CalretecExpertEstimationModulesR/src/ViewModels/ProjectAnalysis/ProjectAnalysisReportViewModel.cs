@@ -23,6 +23,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.ProjectAnalysis;
 /// Project analysis report: the server analyses the project with the grouping customisations and
 /// detail options chosen, and the model factory builds the printed model from its answer.
 /// </summary>
+[Report(ReportGroup.All, ReportArea.Project, "Project Analysis", "Print a detailed analysis of the costs, adjustments and margin breakdown within the project.", 15, "PA")]
 [ViewId("9A4CA281-9588-47F3-A0D2-BA5CFE9F569B")]
 [ReportDisplayOptionsModel(typeof(ProjectAnalysisReportDisplayOptionsModel))]
 public class ProjectAnalysisReportViewModel : ReportViewModel<ProjectAnalysisReportOptionsViewModel, ProjectAnalysisReportDto>

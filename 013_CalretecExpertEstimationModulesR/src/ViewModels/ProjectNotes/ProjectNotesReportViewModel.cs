@@ -23,6 +23,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.ProjectNotes;
 /// Report screen listing project notes; data is loaded through the shared report base and rebuilt
 /// when note contents change.
 /// </summary>
+[Report(ReportGroup.All, ReportArea.Project, "Project Notes", "Prints the Project Notes that have been added to the project.", 10, "PNR")]
 [ViewId("D8F3BFD2-B02F-401A-917E-FC5557CE988C")]
 [ReportDisplayOptionsModel(typeof(ProjectNotesReportDisplayOptionsModel))]
 public class ProjectNotesReportViewModel : ReportViewModel<ProjectNotesReportOptionsViewModel, ProjectNotesReportDto>,

@@ -28,6 +28,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.ProjectSummary;
 /// Project summary report screen that can attach a currency summary and a sorted metric summary as
 /// sub-reports, using their own option view models rather than this report's options.
 /// </summary>
+[Report(ReportGroup.All, ReportArea.Project, "Project Summary", "Prints an overview of the estimated costs and margin included in the project.", 0, "PS")]
 [ViewId("84D4992F-CD40-4015-B76F-ED13CA56E22B")]
 [ReportDisplayOptionsModel(typeof(ProjectSummaryReportDisplayOptionsModel))]
 public class ProjectSummaryReportViewModel : ReportViewModel<ProjectSummaryReportOptionsViewModel, ProjectSummaryReportDto>,

@@ -29,6 +29,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.Resource;
 /// <summary>
 /// ViewModel for the Project Resources report
 /// </summary>
+[Report(ReportGroup.All, ReportArea.Resources, "Resources", "Prints the Resource details of all Resources in the project.", 0, "R1")]
 [ViewId("30A208C5-019C-4F34-A2A6-03C00FFD677C")]
 [ReportDisplayOptionsModel(typeof(ResourcesReportDisplayOptionsModel))]
 public class ResourcesReportViewModel

@@ -30,6 +30,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.ResourceCodeAlloc
 /// The view id is a fixed identity; changing it would disconnect this view from anything keyed on
 /// that id.
 /// </summary>
+[Report(ReportGroup.All, ReportArea.CostSchedule, "Resource Code Allocations", "Prints the Code Allocations for Resources.", 6, "RCAR")]
 [ViewId( "2357210F-F509-4A77-A544-0DD33077EE2B" )]
 [ReportDisplayOptionsModel( typeof( ResourceCodeAllocationsReportOptions ) )]
 public sealed class ResourceCodeAllocationsReportViewModel : CodeAllocationsReportViewModelBase<

@@ -30,6 +30,7 @@ using Calretec.ExpertEstimation.WebServices.ReportConfiguration;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.ResourceUsage;
 
+[Report(ReportGroup.All, ReportArea.Resources, "Resource Usage Tree", "Prints the total usage and value of the selected resources in the project.", 3, "R2")]
 [ViewId("F2EB15A2-6E8C-482F-ACF8-1E35498B862A")]
 [ReportDisplayOptionsModel(typeof(ResourceUsageTreeDisplayOptionsModel))]
 public class ResourceUsageTreeReportViewModel

@@ -24,6 +24,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.RiskAndOpportunit
     /// <summary>
     /// Report screen for risks and opportunities. It refreshes whenever they are updated.
     /// </summary>
+    [Report(ReportGroup.All, ReportArea.Project, "Risk and Opportunities", "Prints the details of the Risk and Opportunities within the project.", 70, "RO")]
     [ViewId("18F62860-7667-480B-8535-B7BB3FAF93B1")]
     [ReportDisplayOptionsModel(typeof(RiskAndOpportunitiesDisplayOptionsModel))]
     public class RiskAndOpportunitiesReportViewModel : ReportViewModel<RiskAndOpportunitiesReportOptionsViewModel, RiskAndOpportunitiesReportDto>, IHandle<RiskAndOpportunitiesUpdatedClientMessage>

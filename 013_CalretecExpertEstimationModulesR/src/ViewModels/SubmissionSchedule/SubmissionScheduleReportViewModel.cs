@@ -32,6 +32,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.SubmissionSchedul
 /// Report view that refreshes when spreads, tax data, zero sell text or user columns change.
 /// </summary>
 [ReportDisplayOptionsModel(typeof(SubmissionScheduleDisplayOptionsModel))]
+[Report(ReportGroup.All, ReportArea.Submission, "Submission Schedule", "Prints the sell rates and totals for the items included in the client’s schedule.", 0, "SS")]
 [ViewId("5093AA90-3D38-453E-9C30-7B72D53D908A")]
 public class SubmissionScheduleReportViewModel : ReportViewModel<SubmissionScheduleReportOptionsViewModel, SubmissionScheduleReportDto>,          
     IHandle<SpreadChangedClientMessage>,

@@ -25,6 +25,7 @@ using Calretec.ExpertEstimation.WebServices.ReportConfiguration;
 namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.TakeOffCalculations
 {
     [ReportDisplayOptionsModel(typeof(TakeOffCalculationReportDisplayOptionsModel))]
+    [Report(ReportGroup.All, ReportArea.Project, "Take Off Calculations", "Prints Take Off Calculations defined in the project.", 30, "TOC")]
     [ViewId("BDB4C4A5-05F6-4A82-A8B5-0F150DA56ED0")]
     public class TakeOffCalculationsReportViewModel : ReportViewModel<TakeOffCalculationsReportOptionsViewModel, TakeOffCalculationsReportDto>,
         IHandle<TakeOffSetChangedClientMessage>,

@@ -18,6 +18,7 @@ using Calretec.ExpertEstimation.WebServices.ReportConfiguration;
 namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.ToDoList
 {
     [ReportDisplayOptionsModel(typeof(ToDoListReportDisplayOptionsModel))]
+    [Report(ReportGroup.All, ReportArea.Project, "To Do List", "Prints the list of the To Do List items.", 80, "TDLR")]
     [ViewId("7B4B4990-3D8D-4A1F-B70B-CECD5B71482A")]
     public class ToDoListReportViewModel : ReportViewModel<ToDoListReportOptionsViewModel, ToDoListReportDto>
     {

@@ -23,6 +23,7 @@ using Calretec.ExpertEstimation.WebServices.ReportConfiguration;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.UserColumns
 {
+    [Report(ReportGroup.All, ReportArea.Project, "User Defined Column Report", "Prints the results of the User Defined Column Analysis.", 20, "UDC")]
     [ViewId     ("8C3543A6-97E1-4429-AEE2-FD29D79B8481")]
     [ReportDisplayOptionsModel(typeof(UserDefinedColumnsReportDisplayOptionsModel))]
     public class UserDefinedColumnsReportViewModel

@@ -39,6 +39,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.Dire
     /// The export actions carry this same id in RibbonOwnerViewId, which ties them to this view, so
     /// change all three together.
     /// </summary>
+    [Report(ReportGroup.All, ReportArea.CostSchedule, "Direct Cost Estimates", "Prints the items included in the Direct Cost Summary window with their associated cost estimates.", 2, "DCE")]
     [ViewId("65E15A4E-13F6-43BF-B9E8-7257FD492380")]
     [ReportDisplayOptionsModel(typeof(DirectCostEstimatesReportDisplayOptionsModel))]
     public class DirectCostEstimatesReportViewModel : ReportViewModel<DirectCostEstimatesReportOptionsViewModel, CostEstimatesReportDto>, IHandle<CostScheduleEstimateReportDtoClientRequest>, IHandle<CostScheduleEstimateReportModelClientRequest>, IHandle<DirectCostScheduleItemUserColumnValuesChangedClientMessage>, ISupportFormatting

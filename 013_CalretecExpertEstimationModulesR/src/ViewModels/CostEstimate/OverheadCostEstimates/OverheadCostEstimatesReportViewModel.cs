@@ -38,6 +38,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.Over
 /// it means changing those attributes too.
 /// </summary>
 [ReportDisplayOptionsModel(typeof(OverheadCostEstimatesReportDisplayOptionsModel))]
+[Report(ReportGroup.All, ReportArea.CostSchedule, "Overhead Cost Estimates", "Prints the items included in the Overhead Cost Summary window with their associated cost estimates.", 3, "OCE")]
 [ViewId("3664D598-289A-45A7-AAA4-A9AD2F162B20")]
 public class OverheadCostEstimatesReportViewModel : ReportViewModel<OverheadCostEstimatesReportOptionsViewModel, CostEstimatesReportDto>, ISupportFormatting, IHandle<CostScheduleEstimateReportDtoClientRequest>, IHandle<OverheadCostScheduleItemUserColumnValuesChangedClientMessage>
 {

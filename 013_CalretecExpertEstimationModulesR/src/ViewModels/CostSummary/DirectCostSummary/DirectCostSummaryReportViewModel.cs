@@ -29,6 +29,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostSummary.Direc
 	/// <summary>
 	/// The view id must stay fixed, as it identifies this report screen.
 	/// </summary>
+	[Report(ReportGroup.All, ReportArea.CostSchedule, "Direct Cost Summary", "Prints the items included in the Direct Cost Summary window.", 0, "DCS")]
 	[ViewId("C0DF4166-E493-4E39-811F-36484A8E1094")]
 	[ReportDisplayOptionsModel(typeof(DirectCostSummaryReportDisplayOptionsModel))]
 	public class DirectCostSummaryReportViewModel : ReportViewModel<DirectCostSummaryReportOptionsViewModel, CostSummaryReportDto>, IHandle<ProjectUpdatedClientMessage>, IHandle<DirectCostScheduleItemUserColumnValuesChangedClientMessage>, ISupportFormatting

@@ -41,6 +41,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostSummary.Overh
     using WebServices.ReportConfiguration;
 
     [ReportDisplayOptionsModel(typeof(Models.OptionModels.CostSummary.OverheadCostSummaryReportDisplayOptionsModel))]
+    [Report(ReportGroup.All, ReportArea.CostSchedule, "Overhead Cost Summary", "Prints the items included in the Overhead Cost Summary window.", 1, "OCS")]
     [ViewId("A0304F66-5654-4D24-9DCA-857D8D9D69E3")]
     public class OverheadCostSummaryReportViewModel
         : ReportViewModel<OverheadCostSummaryReportOptionsViewModel, CostSummaryReportDto>,

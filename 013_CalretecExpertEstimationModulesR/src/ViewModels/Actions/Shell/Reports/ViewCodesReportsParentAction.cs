@@ -1,0 +1,25 @@
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
+using Calretec.ExpertEstimation.Security;
+
+namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.Actions.Shell.Reports
+{
+    /// <summary>
+    /// The "Codes" drop-down of the shell's Reports group; its items are the report actions whose
+    /// RibbonItemParent names this type.
+    /// </summary>
+    [RibbonGlyph("Report")]
+    [RibbonCaption("Codes")]
+    [RibbonToolTip("Reports on the project's code sets.")]
+    [RibbonKeyTip("O")]
+    [RibbonOwnerViewId("5B18FF02-AD38-480B-9700-3B68F8C19A9C")]
+    [RibbonGroup(RibbonGroup.Reports, 35)]
+    public sealed class ViewCodesReportsParentAction : ReportsParentActionBase
+    {
+        public ViewCodesReportsParentAction(ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider)
+            : base(securityProvider, productEditionProvider)
+        {
+        }
+    }
+}
