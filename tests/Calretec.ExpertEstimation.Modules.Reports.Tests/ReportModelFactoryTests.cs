@@ -4,11 +4,9 @@ using System.Linq;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.Dtos.Reports;
-using Calretec.ExpertEstimation.Dtos.Reports.Query;
 using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CurrencySummary;
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.WebServices.Contracts;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Tests
@@ -16,9 +14,9 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
     public class ReportModelFactoryTests
     {
         [Fact]
-        public void CurrencySummaryModelIsBuiltFromTheReportQueryAnswer()
+        public void CurrencySummaryModelPutsTheBaseCurrencyFirstWithEachShareOfTheAdjustedTotal()
         {
-            var answer = new CurrencySummaryReportDto
+            var dto = new CurrencySummaryReportDto
             {
                 BaseCurrencyCode = "AUD",
                 Currencies = new List<CurrencyReportDto>
@@ -27,13 +25,10 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
                     new CurrencyReportDto { CurrencyCode = "AUD", CurrencyName = "Australian Dollar", TotalBaseValue = 750m, RateAdjustmentTotal = 0m }
                 }
             };
-            var reportQueryService = Fake.Of<IReportQueryService>(i =>
-                i.Method.Name == nameof(IReportQueryService.GetCurrencySummaryReport) ? new GetCurrencySummaryReportResponse { ReportDto = answer } : null);
             var project = Fake.Of<ICurrentProjectInformationProvider>(i => i.Method.Name == "get_ProjectName" ? "Harbour Bridge" : null);
             var informationFactory = new ReportInformationModelFactory(() => new DateTimeOffset(2026, 12, 13, 9, 0, 0, TimeSpan.Zero), project, Fake.UserSettings());
             var options = new CurrencySummaryReportOptionsViewModel(Fake.Of<IClientEventBroker>(), Fake.PreferenceStore(), Fake.Of<ISecurityProvider>());
 
-            var dto = reportQueryService.GetCurrencySummaryReport(new GetCurrencySummaryReportRequest()).ReportDto;
             var model = new CurrencySummaryReportModelFactory(informationFactory, dto).Create(options);
 
             // The base currency comes first; each share is of the total including rate adjustments.

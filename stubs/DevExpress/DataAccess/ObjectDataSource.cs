@@ -4,7 +4,7 @@ using System.ComponentModel;
 
 namespace DevExpress.DataAccess.ObjectBinding
 {
-    public class ObjectDataSource : Component
+    public class ObjectDataSource : Component, ISupportInitialize
     {
         public ObjectDataSource() { }
         public ObjectDataSource(IContainer container) { container?.Add(this); }
@@ -13,5 +13,8 @@ namespace DevExpress.DataAccess.ObjectBinding
         public object DataSource { get; set; }
         public string DataMember { get; set; }
         public object Constructor { get; set; }
+
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
     }
 }

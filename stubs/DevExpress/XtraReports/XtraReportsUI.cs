@@ -226,11 +226,14 @@ namespace DevExpress.XtraReports.UI
     }
 
     /// <summary>Base of every report element: its layout, appearance, bindings and print events.</summary>
-    public class XRControl : Component
+    public class XRControl : Component, ISupportInitialize
     {
         private XRControlCollection _controls;
 
         public XRControl() { }
+
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
 
         public string Name { get; set; }
         public virtual string Text { get; set; } = string.Empty;

@@ -13,5 +13,5 @@ public class CostScheduleEstimateReportModelClientRequest(Guid scopeId)
 {
     public CostEstimatesReportDto Model { get; set; }
 
-    public DirectCostEstimatesReportOptionsViewModel OptionsViewModel { get; set; }
+    public IDirectCostEstimatesReportOptionsViewModel OptionsViewModel { get; set; }
 }

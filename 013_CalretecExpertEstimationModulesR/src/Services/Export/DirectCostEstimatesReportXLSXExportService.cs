@@ -13,6 +13,7 @@ using Calretec.ExpertEstimation.Modules.Reports.Models.ReportModels.GroupResourc
 using Calretec.ExpertEstimation.Modules.Reports.Properties;
 using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.DirectCostEstimates;
+using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.OverheadCostEstimates;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export
 {
@@ -41,7 +42,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export
         /// Returns false on any failure instead of throwing; the file may already have been created
         /// and partly written by then.
         /// </summary>
-        public bool Export(CostEstimatesReportDto dto, DirectCostEstimatesReportOptionsViewModel optionsViewModel,
+        public bool Export(CostEstimatesReportDto dto, IDirectCostEstimatesReportOptionsViewModel optionsViewModel,
             string reportName, string fileName)
         {
             DirectCostEstimatesReportXLSXExportContext context = CreateReportContext(dto, optionsViewModel);
@@ -82,11 +83,13 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export
         }
 
         private DirectCostEstimatesReportXLSXExportContext CreateReportContext(CostEstimatesReportDto reportDto,
-            DirectCostEstimatesReportOptionsViewModel optionsViewModel)
+            IDirectCostEstimatesReportOptionsViewModel optionsViewModel)
         {
             // The report model is built before the export starts, so building errors are not
             // caught by the try block in Export.
-            CostEstimatesReportModel reportModel = _reportModelFactoryFactory(reportDto, Resources.NameDirectCostEstimatesReport).Create(optionsViewModel);
+            CostEstimatesReportModel reportModel = optionsViewModel is OverheadCostEstimatesReportOptionsViewModel overheadOptions
+                ? _reportModelFactoryFactory(reportDto, Resources.NameOverheadCostEstimatesReport).Create(overheadOptions)
+                : _reportModelFactoryFactory(reportDto, Resources.NameDirectCostEstimatesReport).Create((DirectCostEstimatesReportOptionsViewModel)optionsViewModel);
 
             DirectCostEstimatesReportXLSXExportContext context = new DirectCostEstimatesReportXLSXExportContext(
                 reportModel, optionsViewModel);

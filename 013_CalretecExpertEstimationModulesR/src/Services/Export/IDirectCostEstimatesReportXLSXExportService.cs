@@ -9,6 +9,6 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export
         /// Returns whether the export succeeded; reportName and fileName are passed through as
         /// given.
         /// </summary>
-        bool Export(CostEstimatesReportDto dto, DirectCostEstimatesReportOptionsViewModel optionsViewModel, string reportName, string fileName);
+        bool Export(CostEstimatesReportDto dto, IDirectCostEstimatesReportOptionsViewModel optionsViewModel, string reportName, string fileName);
     }
 }

@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate
     /// Shared options for cost estimate reports: unit and user column selections plus the summary
     /// text shown for the chosen options.
     /// </summary>
-    public abstract class CostEstimatesReportOptionsViewModel<TDisplayOptionsModel> : ReportOptionsViewModel<TDisplayOptionsModel, CostEstimatesReportDto>
+    public abstract class CostEstimatesReportOptionsViewModel<TDisplayOptionsModel> : ReportOptionsViewModel<TDisplayOptionsModel, CostEstimatesReportDto>, DirectCostEstimates.IDirectCostEstimatesReportOptionsViewModel
         where TDisplayOptionsModel : CostEstimatesReportDisplayOptionsModel, new()
     {
         private GroupItemSelectionModel _unitsToSummarise;
@@ -31,6 +31,8 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate
             : base(clientEventBroker, securityProvider, userPreferenceStore)
         {
         }
+
+        CostEstimatesReportDisplayOptionsModel DirectCostEstimates.IDirectCostEstimatesReportOptionsViewModel.ReportOptionsModel => ReportOptionsModel;
 
         public GroupItemSelectionModel UnitsToSummarise
         {

@@ -84,7 +84,12 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.Acti
 			// becomes C:\Out\Budget.xlsx.
 			string fullFilePath = Path.Combine(showSaveFileDialog.FolderPath, Path.GetFileNameWithoutExtension(showSaveFileDialog.FileName) + ".xlsx");
 
-			_exportService.Export(request.Model, request.OptionsViewModel, request.OptionsViewModel.ReportOptionsModel.ReportTitle, fullFilePath);
+			if (!_exportService.Export(request.Model, request.OptionsViewModel, request.OptionsViewModel.ReportOptionsModel.ReportTitle, fullFilePath))
+			{
+				Alert.OfError("Export Error", "The report could not be exported to {0}.".FormatWith(fullFilePath));
+				return;
+			}
+
 			Alert.OfSuccess("Export Complete", "The report was exported successfully.");
 			// Opens the saved file with the program registered for .xlsx files; this runs only
 			// after the export call returns.

@@ -6,12 +6,13 @@ using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.Resource;
 namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.DirectCostEstimates
 {
     /// <summary>
-    /// Read-only view of the options the direct cost estimates model and Excel export consume.
+    /// Read-only view of the options the cost estimates model and Excel export consume (direct
+    /// and overhead).
     /// </summary>
     public interface IDirectCostEstimatesReportOptionsViewModel
     {
         GroupItemSelectionModel UnitsToDisplay { get; }
-        DirectCostEstimatesReportDisplayOptionsModel ReportOptionsModel { get; }
+        CostEstimatesReportDisplayOptionsModel ReportOptionsModel { get; }
         ReportOptionsModel GeneralReportingOptions { get; }
         /// <summary>
         /// Units whose summaries are listed, separate from the units shown in the body.

@@ -40,7 +40,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.Over
 [ReportDisplayOptionsModel(typeof(OverheadCostEstimatesReportDisplayOptionsModel))]
 [Report(ReportGroup.All, ReportArea.CostSchedule, "Overhead Cost Estimates", "Prints the items included in the Overhead Cost Summary window with their associated cost estimates.", 3, "OCE")]
 [ViewId("3664D598-289A-45A7-AAA4-A9AD2F162B20")]
-public class OverheadCostEstimatesReportViewModel : ReportViewModel<OverheadCostEstimatesReportOptionsViewModel, CostEstimatesReportDto>, ISupportFormatting, IHandle<CostScheduleEstimateReportDtoClientRequest>, IHandle<OverheadCostScheduleItemUserColumnValuesChangedClientMessage>
+public class OverheadCostEstimatesReportViewModel : ReportViewModel<OverheadCostEstimatesReportOptionsViewModel, CostEstimatesReportDto>, ISupportFormatting, IHandle<CostScheduleEstimateReportDtoClientRequest>, IHandle<CostScheduleEstimateReportModelClientRequest>, IHandle<OverheadCostScheduleItemUserColumnValuesChangedClientMessage>
 {
     /// <summary>
     /// Takes the report data and the report name, and returns a factory that builds the model from
@@ -79,6 +79,14 @@ public class OverheadCostEstimatesReportViewModel : ReportViewModel<OverheadCost
         message.ReportOption = GetOptions(ReportOptions);
         message.ReportTitle = "Overhead Cost Estimate";
         message.DefaultFileName = "Overhead Cost Estimate";
+        message.IsHandled = true;
+    }
+
+    public void Handle(CostScheduleEstimateReportModelClientRequest message)
+    {
+        // Hands over the live options view model, as the direct report does.
+        message.Model = ReportDto;
+        message.OptionsViewModel = ReportOptions;
         message.IsHandled = true;
     }
 
