@@ -7,6 +7,7 @@ using Autofac.Core;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
@@ -19,7 +20,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Reports
     /// Lists the reports the reports module registers: its ribbon actions that open a report screen
     /// ([ForReportViewModel]), by sub-menu and place as on the Reports tab. Choosing one runs that
     /// report's action, so its privilege, edition and open-project checks apply as on the ribbon.
+    /// Opened from the Reports tab's All group.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.ReportTab.All), "Reports", 0, "L", "List the reports of the project.")]
     public class ReportsListViewModel : ViewModel, IAmASingleInstance
     {
         private readonly ILifetimeScope _lifetimeScope;
