@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Spreading.SpreadGroups.Nominations;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Dtos.SpreadGroups;
+using Calretec.ExpertEstimation.Dtos.SpreadGroups.Query;
+using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.WebServices.Contracts;
+
+namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadGroupNomination
+{
+    /// <summary>
+    /// The direct cost schedule lines (from the direct cost schedule provider), each with the
+    /// spread group it is nominated to (from the server's spread groups); the focused line is the
+    /// selection its copy action receives.
+    /// </summary>
+    [ViewId(ViewIdReference.SpreadGroupAllocationViewModelViewId)]
+    public class SpreadGroupAllocationViewModel : ViewModel
+    {
+        private readonly IDirectCostScheduleProvider _directCostScheduleProvider;
+        private readonly ISpreadGroupQueryService _spreadGroupQueryService;
+        private SpreadGroupNominationItemViewModel _focusedItem;
+
+        public SpreadGroupAllocationViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
+            IDirectCostScheduleProvider directCostScheduleProvider, ISpreadGroupQueryService spreadGroupQueryService)
+            : base(clientEventBroker, securityProvider)
+        {
+            _directCostScheduleProvider = directCostScheduleProvider;
+            _spreadGroupQueryService = spreadGroupQueryService;
+            DisplayName = "Spread Group Allocation";
+            Items = new BindableCollectionEx<SpreadGroupNominationItemViewModel>();
+        }
+
+        public BindableCollectionEx<SpreadGroupNominationItemViewModel> Items { get; }
+
+        public SpreadGroupNominationItemViewModel FocusedItem
+        {
+            get => _focusedItem;
+            set
+            {
+                _focusedItem = value;
+                NotifyOfPropertyChange();
+                ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<SpreadGroupNominationItemViewModel>(LockScope,
+                    value == null ? Array.Empty<SpreadGroupNominationItemViewModel>() : new[] { value }, value)
+                {
+                    AllItems = Items
+                });
+            }
+        }
+
+        public override void PopulateData()
+        {
+            var groups = _spreadGroupQueryService.GetSpreadGroups(new GetSpreadGroupsRequest()).SpreadGroups?.SpreadGroups ?? new List<SpreadGroupDto>();
+            Items.ReplaceWith(_directCostScheduleProvider.Items.OrderBy(item => item.LineNumber).Select(item => new SpreadGroupNominationItemViewModel(new SpreadGroupNominationItemDto
+            {
+                Id = item.Id,
+                LineNumber = item.LineNumber,
+                ItemNumber = item.ItemNumber,
+                Description = item.Description,
+                Quantity = item.Quantity,
+                Unit = item.Unit,
+                EstimatedRate = item.EstimatedRate,
+                EstimatedTotal = item.EstimatedTotal,
+                SpreadGroupId = groups.FirstOrDefault(group => group.AssignedDirectCostScheduleIds?.Contains(item.Id) == true)?.Id
+            })).ToArray());
+            FocusedItem = Items.FirstOrDefault(item => item.Id == _focusedItem?.Id) ?? Items.FirstOrDefault();
+            IsReady = true;
+        }
+    }
+}
