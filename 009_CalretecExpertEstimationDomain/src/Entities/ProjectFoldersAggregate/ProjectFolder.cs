@@ -14,6 +14,11 @@ public class ProjectFolder : Entity, IProjectFolder
     /// </summary>
     public static readonly Guid RootFolderId = Guid.Empty;
 
+    /// <summary>
+    /// The folder the client lists every project under; it is never stored.
+    /// </summary>
+    public static readonly Guid ShowAllProjectsFolderId = new Guid("6C1B5E2A-3F4D-4B8E-9A7C-2D5E8F0A1B3C");
+
     public ProjectFolder()
     {
     }

@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Domain.Entities.ProjectFoldersAggregate;
 using Calretec.ExpertEstimation.Domain.Services;
 using Calretec.ExpertEstimation.Dtos.ProjectManagement;
 using Calretec.ExpertEstimation.Interfaces;
@@ -5,7 +6,7 @@ using Calretec.ExpertEstimation.Interfaces;
 namespace Calretec.ExpertEstimation.Domain.Services.Dtos
 {
     /// <summary>
-    /// Copies a folder's id, name and parent id into a DTO.
+    /// Copies a folder's id, name and parent id into a DTO (the root marked as such).
     /// </summary>
     public class ProjectFolderDtoDomainService : DomainService, IProjectFolderDtoDomainService
     {
@@ -15,7 +16,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
                       {
                           Id = folder.Id,
                           Name = folder.Name,
-                          ParentId = folder.ParentId
+                          ParentId = folder.ParentId,
+                          IsRoot = folder.Id == ProjectFolder.RootFolderId
                       };
             return dto;
         }

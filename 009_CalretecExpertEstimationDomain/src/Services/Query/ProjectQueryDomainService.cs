@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
+using Calretec.ExpertEstimation.Domain.Entities.ProjectFoldersAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectResultsAggregate;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
@@ -277,6 +278,18 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                 ProjectFolders = folders.Folders.Where(f => request == null || request.Request.FolderIds.IsNullOrEmpty() || request.Request.FolderIds.Contains(f.Id))
                     .Select(f => _projectFolderDtoDomainService.ToDto(f)).ToList()
             };
+
+            // Every folder asked for: the root (where folders and projects without a parent sit),
+            // which the store does not always hold, and the folder that shows all projects.
+            if (request == null || request.Request.FolderIds.IsNullOrEmpty())
+            {
+                if (!folders.FoldersById.ContainsKey(ProjectFolder.RootFolderId))
+                {
+                    response.ProjectFolders.Insert(0, new ProjectFolderDto { Id = ProjectFolder.RootFolderId, Name = "Projects", ParentId = ProjectFolder.RootFolderId, IsRoot = true });
+                }
+
+                response.ProjectFolders.Add(new ProjectFolderDto { Id = ProjectFolder.ShowAllProjectsFolderId, Name = "All Projects", ParentId = ProjectFolder.RootFolderId, IsShowAllProjects = true });
+            }
 
             return response;
         }

@@ -120,6 +120,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
             RefreshFolders();
         }
 
+        /// <summary>
+        /// Opening the screen lists the folders a project can be created in.
+        /// </summary>
+        public override void PopulateData()
+        {
+            RefreshFolders();
+            IsReady = true;
+        }
+
         public EnumerationMember[] NewProjectViewSelections
         {
             get => _newProjectViewSelections;

@@ -37,7 +37,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
     /// Backstage screen for opening projects: the server's project folders as a tree and the
     /// projects of the selected folder (all projects under the show-all folder) as a grid, kept
     /// current from the projects provider's messages. It opens, copies, moves, exports and deletes
-    /// projects and creates, moves and deletes folders; exports go through the registered project
+    /// projects and creates, renames, moves and deletes folders; exports go through the registered project
     /// operation strategies.
     /// </summary>
     [RibbonActivateView(null, "Open", 5, "O", "Open an Expert Estimation project.",
@@ -73,6 +73,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
         private readonly Dictionary<Guid, ProjectInfoViewModel> _allProjects = new Dictionary<Guid, ProjectInfoViewModel>();
         private FolderDataModel _selectedFolder;
         private ProjectInfoViewModel _focusedProject;
+        private string _folderName;
 
         public ProjectsViewModel(IClientEventBroker clientEventBroker, IUserSettingsProvider userSettingsProvider,
             ISecurityProvider securityProvider, AlertsViewModel alertsViewModel,
@@ -426,6 +427,35 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
             }
         }
 
+        /// <summary>
+        /// The name the selected folder is renamed to.
+        /// </summary>
+        public string FolderName
+        {
+            get => _folderName;
+            set
+            {
+                if (string.Equals(_folderName, value, StringComparison.Ordinal)) return;
+                _folderName = value;
+                NotifyOfPropertyChange();
+                NotifyOfPropertyChange(nameof(CanRenameFolder));
+            }
+        }
+
+        public bool CanRenameFolder => SelectedFolderIsOrdinary && !string.IsNullOrWhiteSpace(FolderName) && FolderName != SelectedFolder.Name;
+
+        /// <summary>
+        /// The folders' messages bring the new name back to the tree.
+        /// </summary>
+        public void RenameFolder()
+        {
+            var response = _projectManagementCommandService.UpdateFolderName(new UpdateFolderNameRequest { FolderId = SelectedFolder.Id, Name = FolderName.Trim() });
+            if (!response.Success)
+            {
+                Alert.OfError("Rename Folder", string.Join("\r\n", response.ErrorMessages.Select(m => m.ErrorMessage)));
+            }
+        }
+
         public bool CanMoveFolderToFolder => SelectedFolderIsOrdinary
                                              && SecurityProvider.HasAccessAtNode<CanMoveFolderPrivilege>(SelectedFolder.Id, false);
 
@@ -515,6 +545,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
 
         private void NotifyFolderActions()
         {
+            FolderName = SelectedFolder?.Name;
+            NotifyOfPropertyChange(nameof(CanRenameFolder));
             NotifyOfPropertyChange(nameof(CanCreateFolder));
             NotifyOfPropertyChange(nameof(CanDeleteFolder));
             NotifyOfPropertyChange(nameof(CanMoveFolderToFolder));

@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.ServiceModel;
+using System.Threading;
+using Autofac;
+using Castle.DynamicProxy;
+using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
+using Calretec.ExpertEstimation.Client.Providers;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Projects;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.ProjectOperationStrategies;
+using Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties;
+using Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties.Actions;
+using Calretec.ExpertEstimation.Client.ViewModels.Shell;
+using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
+using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.ProjectManagement;
+using Xunit;
+
+namespace Calretec.ExpertEstimation.Client.Tests
+{
+    /// <summary>
+    /// The backstage pages against a server copy: the open page's folders and projects, folder
+    /// creation and renaming, and a project renamed through its properties screen.
+    /// </summary>
+    public class BackstageTests : IClassFixture<ServerFixture>, IDisposable
+    {
+        private static readonly ProxyGenerator Generator = new ProxyGenerator();
+        private readonly ServerFixture _fixture;
+        private readonly IContainer _container;
+        private readonly List<IClientChannel> _subscriptionChannels = new List<IClientChannel>();
+        private readonly ISecurityProvider _security = Allowing<ISecurityProvider>();
+        private readonly ProjectsProvider _provider;
+
+        public BackstageTests(ServerFixture fixture)
+        {
+            _fixture = fixture;
+            Assert.True(fixture.Started, fixture.Server.Output);
+            _container = ClientContainer.Build(fixture.Server.BaseAddress, _subscriptionChannels);
+            _provider = new ProjectsProvider(Broker, _container.Resolve<IProjectManagementQueryService>(), null, null);
+        }
+
+        public void Dispose()
+        {
+            if (_subscriptionChannels.Count > 0)
+            {
+                _subscriptionChannels.ForEach(channel => channel.Abort());
+                typeof(ClientMessageSubscriptionManager).GetField("_messageSubscriptionService", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(_container.Resolve<IClientMessageSubscriptionManager>(), null);
+            }
+
+            _container.Dispose();
+        }
+
+        private IClientEventBroker Broker => _container.Resolve<IClientEventBroker>();
+
+        private IProjectManagementCommandService Commands => _container.Resolve<IProjectManagementCommandService>();
+
+        /// <summary>
+        /// Says yes to every privilege; other members answer their type's default.
+        /// </summary>
+        private static T Allowing<T>() where T : class => Generator.CreateInterfaceProxyWithoutTarget<T>(new Answers(invocation =>
+        {
+            var type = invocation.Method.ReturnType;
+            return type == typeof(bool) ? true : type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
+        }));
+
+        private ProjectsViewModel OpenPage()
+        {
+            var screen = new ProjectsViewModel(Broker, Allowing<IUserSettingsProvider>(), _security, new AlertsViewModel(Broker), _provider,
+                data => new ProjectInfoViewModel(_security, _provider, null, data),
+                Commands, null, null, _container.Resolve<IConnectedServerDetails>(), _container.Resolve<ICurrentUser>(),
+                new IProjectOperationStrategy[0], null, null, null);
+            screen.PopulateData();
+            return screen;
+        }
+
+        [Fact]
+        public void OpenPageListsTheRootAndShowAllFoldersWithTheirProjectsAndAFolderIsCreatedAndRenamed()
+        {
+            var name = "Harbour " + Guid.NewGuid().ToString("N");
+            Commands.CreateNewProject(new CreateNewProjectRequest { ProjectDto = new CreateProjectDto { ProjectName = name } });
+
+            var screen = OpenPage();
+
+            Assert.True(screen.SelectedFolder.IsShowAllProjects);
+            Assert.Contains(name, screen.ProjectItems.Select(p => p.Name));
+            screen.SelectedFolder = screen.Folders.Single(f => f.IsRoot);
+            Assert.Contains(name, screen.ProjectItems.Select(p => p.Name));
+            Assert.True(screen.CanCreateFolder);
+            Assert.False(screen.CanRenameFolder);
+
+            screen.CreateFolder();
+            _provider.Load(CancellationToken.None);
+            screen.PopulateData();
+            var created = screen.Folders.Single(f => f.Name == "New Folder");
+            screen.SelectedFolder = created;
+            screen.FolderName = "Tenders " + created.Id;
+            Assert.True(screen.CanRenameFolder);
+            screen.RenameFolder();
+
+            _provider.Load(CancellationToken.None);
+            Assert.Equal("Tenders " + created.Id, _provider.GetFolderForId(created.Id).Name);
+        }
+
+        [Fact]
+        public void ProjectIsRenamedThroughItsPropertiesScreensSaveAction()
+        {
+            var projectId = Commands.CreateNewProject(new CreateNewProjectRequest { ProjectDto = new CreateProjectDto { ProjectName = "Quay " + Guid.NewGuid().ToString("N") } }).ProjectId;
+            _container.Resolve<ICurrentProject>().Id = projectId;
+            // Saving needs the client's session on the project (a project opens with it).
+            var subscription = _container.Resolve<IClientMessageSubscriptionManager>();
+            subscription.Connect();
+            subscription.Subscribe();
+            var screen = new ProjectPropertiesViewModel(Broker, _security, _container.Resolve<IProjectQueryService>());
+            Broker.Subscribe(screen);
+            var save = new SaveAction(Broker, _container.Resolve<IProjectCommandService>(), _security, _container.Resolve<IProjectInformationQueryService>(),
+                _provider, null, Allowing<IProductEditionProvider>());
+            save.SetLockScope(screen.LockScope);
+            screen.PopulateData();
+
+            screen.ProjectName = "";
+            Assert.False(save.DoSave());
+
+            screen.ProjectName = "Renamed " + projectId;
+            Assert.True(save.DoSave());
+
+            _provider.Load(CancellationToken.None);
+            Assert.Equal("Renamed " + projectId, _provider.GetProjectForId(projectId).Name);
+            GC.KeepAlive(screen);
+        }
+    }
+}
