@@ -9,20 +9,27 @@ using Calretec.ExpertEstimation.Client.Features.Locking.Behaviours;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefines;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefines.Actions.GroupResource;
+using Calretec.ExpertEstimation.Client.ViewModels.GlobalDefines.UsageTree;
 using Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.ManagedDefines;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.GlobalDefines;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.CostEstimates.Query;
+using Calretec.ExpertEstimation.Dtos.CostSchedules.Entities;
+using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.CostEstimate;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
 using Calretec.ExpertEstimation.WebServices.ResourceCalculationTemplate;
+using Calretec.ExpertEstimation.WebServices.Shared;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Client.Tests
@@ -125,6 +132,29 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(resource.Id, sent.GroupResourceId);
             Assert.Equal((7, "Height"), (sent.QuestionDefineList.VersionHash, sent.QuestionDefineList.QuestionDefines.Single().Name));
             GC.KeepAlive(screen);
+        }
+
+        /// <summary>
+        /// The usage tree puts under each global define the schedule items whose formulas used it
+        /// as a global define (not a managed define of the same name).
+        /// </summary>
+        [Fact]
+        public void GlobalDefineUsageTreeShowsTheScheduleItemsThatUseEachGlobalDefine()
+        {
+            var span = new GlobalDefineDataModel { Name = "Span" };
+            var defines = Proxy<IGlobalDefinesProvider>(_ => new IGlobalDefineDataModel[] { span, new GlobalDefineDataModel { Name = "Bays" } });
+            DirectCostScheduleItemDataModel Direct(string itemNumber, DefinedValueType scope) =>
+                new DirectCostScheduleItemDataModel(new DirectCostScheduleItemEntityDto { Id = Guid.NewGuid(), ItemNumber = itemNumber })
+                {
+                    ReferencedDefines = { { "Span", new ReferencedDefineDto(scope, "Span", "", "", 12m) } }
+                };
+            var direct = Proxy<IDirectCostScheduleProvider>(_ => new[] { Direct("1.1", DefinedValueType.GlobalDefine), Direct("1.2", DefinedValueType.ManagedDefine) });
+            var overhead = Proxy<IOverheadCostScheduleProvider>(_ => new OverheadCostScheduleItemDataModel[0]);
+            var screen = new GlobalDefineUsageTreeViewModelViewModel(new ClientEventBroker(new IMessageInterceptor[0]), null, defines, direct, overhead);
+
+            screen.PopulateData();
+
+            Assert.Equal(new[] { ("Bays", Guid.Empty), ("Span", Guid.Empty), ("1.1", span.Id) }, screen.Nodes.Select(n => (n.Name, n.ParentId)));
         }
 
         private static T Proxy<T>(Func<IInvocation, object> answer) where T : class =>

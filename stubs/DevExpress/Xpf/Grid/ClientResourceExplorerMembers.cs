@@ -1,6 +1,6 @@
 // Stands in for the DevExpress.Xpf.Grid members the desktop client's (006) resource explorer and
 // schedule views call: the filter panel mode and the column chooser factory of a view, whether a
-// cell editor is open, collapsing every node of a tree list and a node's parent. No panel is
+// cell editor is open, expanding and collapsing every node of a tree list and a node's parent. No panel is
 // drawn; the values are kept so callers see their effect.
 using System.Windows.Controls;
 
@@ -57,6 +57,18 @@ namespace DevExpress.Xpf.Grid
             for (var handle = 0; handle < count; handle++)
             {
                 CollapseNode(handle);
+            }
+        }
+
+        /// <summary>
+        /// Expands the node of every row of the view's data control.
+        /// </summary>
+        public void ExpandAllNodes()
+        {
+            var count = DataControl?.VisibleRowCount ?? 0;
+            for (var handle = 0; handle < count; handle++)
+            {
+                ExpandNode(handle);
             }
         }
     }
