@@ -56,9 +56,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
     [UseView(typeof(CostEstimateViewModel))]
     public class GroupResourceCostEstimateViewModel : CostEstimateViewModel,
         IHaveALockRecordId,
-        IHandle<GroupResourceCostEstimateDetailsClientRequest>,
-        IHandle<SaveEstimateAndParentStateRequest>,
-        IHandle<GetParentIdClientRequest>
+        IHandle<SaveEstimateAndParentStateRequest>
     {
         private readonly IResourceCommandService _resourceCommandService;
         private readonly ResourceModel _resource;
@@ -182,15 +180,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
             }
         }
 
-        public void Handle(GroupResourceCostEstimateDetailsClientRequest message)
-        {
-            message.ResourceId = ResourceId;
-            message.ResourceName = _resource?.Name;
-            message.ResourceState = _resource?.State;
-            message.LockRecordId = LockRecordId;
-            message.IsHandled = true;
-        }
-
         /// <summary>
         /// Saves the estimate with the resource's new state, ends editing and closes the screen when
         /// asked to.
@@ -208,12 +197,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
             {
                 ClientEventBroker.PublishClientRequest(new CloseLockScopeClientRequest(LockScope), false);
             }
-        }
-
-        public void Handle(GetParentIdClientRequest message)
-        {
-            message.Id = ResourceId;
-            message.IsHandled = true;
         }
     }
 }
