@@ -82,7 +82,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
                 .Where(t => t.GetCustomAttribute<ForReportViewModelAttribute>() != null && areas.ContainsKey(t.GetCustomAttribute<RibbonItemParentAttribute>().ParentAction))
                 .ToArray();
 
-            Assert.Equal(25, inAreas.Length);
+            Assert.Equal(26, inAreas.Length);
             Assert.All(inAreas, action =>
             {
                 var report = action.GetCustomAttribute<ForReportViewModelAttribute>().ReportViewModel.GetCustomAttribute<ReportAttribute>(false);

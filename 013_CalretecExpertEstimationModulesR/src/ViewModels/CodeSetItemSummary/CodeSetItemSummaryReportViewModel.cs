@@ -26,6 +26,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CodeSetItemSummar
 /// </summary>
 [ViewId(ViewIdReference.CodeSetItemSummaryReportViewModelViewId)]
 [ReportDisplayOptionsModel(typeof(CodeSetItemSummaryReportDisplayOptionsModel))]
+[Report(ReportGroup.All, ReportArea.Codes, "Code Set Item Summary", "Prints the items and estimate lines allocated to each code of a Code Set, with their totals.", 2, "CSIS")]
 public class CodeSetItemSummaryReportViewModel :
     CodeReportViewModelBase<CodeSetItemSummaryReportDto, CodeSetItemSummaryReportOptionsViewModel>
 {
