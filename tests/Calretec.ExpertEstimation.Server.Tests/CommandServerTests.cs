@@ -9,7 +9,7 @@ namespace Calretec.ExpertEstimation.Server.Tests
 {
     public class CommandServerTests
     {
-        private sealed class Reporter : IProgressReporter
+        internal sealed class Reporter : IProgressReporter
         {
             public List<string> Messages { get; } = new List<string>();
 

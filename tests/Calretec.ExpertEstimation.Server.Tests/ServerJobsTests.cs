@@ -12,6 +12,7 @@ using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Requests;
 using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Responses;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
+using Calretec.ProductSelector.Core.Engine;
 using Newtonsoft.Json.Linq;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Encodings;
@@ -36,8 +37,14 @@ namespace Calretec.ExpertEstimation.Server.Tests
             return body;
         }
 
+        private static bool IsRunning(string program) => Directory.GetDirectories("/proc").Any(folder =>
+        {
+            try { return File.ReadAllText(Path.Combine(folder, "cmdline")).Contains(program); }
+            catch (Exception) { return false; }
+        });
+
         [Fact]
-        public void A_project_is_served_by_the_web_api_backed_up_on_schedule_exported_and_imported_into_an_empty_store()
+        public void Projects_are_served_by_the_web_api_backed_up_on_schedule_exported_and_imported_through_the_product_selector_pipe()
         {
             using var server = new ServerProcess();
             using var client = new HttpClient();
@@ -51,12 +58,23 @@ namespace Calretec.ExpertEstimation.Server.Tests
             var apiKey = Guid.NewGuid().ToString("N");
             Send(client, HttpMethod.Post, "api/group", "{\"Name\":\"Reports\",\"ApiKey\":\"" + apiKey + "\"}", HttpStatusCode.OK);
             Assert.Contains(apiKey, Send(client, HttpMethod.Get, "api/groups", null, HttpStatusCode.OK));
-            ServerTests.Call<IProjectManagementCommandService, CreateNewProjectResponse>("ProjectManagementCommand",
-                s => s.CreateNewProject(new CreateNewProjectRequest { ProjectDto = new CreateProjectDto { ProjectName = "Bridge" } }));
+            foreach (var name in new[] { "Bridge", "Tunnel" })
+                ServerTests.Call<IProjectManagementCommandService, CreateNewProjectResponse>("ProjectManagementCommand",
+                    s => s.CreateNewProject(new CreateNewProjectRequest { ProjectDto = new CreateProjectDto { ProjectName = name } }));
+            var projectsList = JObject.Parse(Send(client, HttpMethod.Get, "api/projects", null, HttpStatusCode.OK));
+            Assert.Equal("Folder", (string)projectsList.SelectToken("projectsList.type"));
+            Assert.Equal("Project", (string)projectsList.SelectToken("$..children[?(@.label == 'Bridge')].type"));
 
             Assert.Contains("Access denied", Send(client, HttpMethod.Get, "apiv2/projects", null, HttpStatusCode.Unauthorized));
             client.DefaultRequestHeaders.Add("X-Api-Key", apiKey);
             Assert.Contains("\"name\":\"Bridge\"", Send(client, HttpMethod.Get, "apiv2/projects", null, HttpStatusCode.OK));
+            // With API keys turned off in the server options the key is refused.
+            var options = JObject.Parse(Send(client, HttpMethod.Get, "api/options", null, HttpStatusCode.OK));
+            options["apiKeysEnabled"] = false;
+            Send(client, HttpMethod.Post, "api/options", options.ToString(), HttpStatusCode.OK);
+            Assert.Contains("Access denied", Send(client, HttpMethod.Get, "apiv2/projects", null, HttpStatusCode.Unauthorized));
+            options["apiKeysEnabled"] = true;
+            Send(client, HttpMethod.Post, "api/options", options.ToString(), HttpStatusCode.OK);
 
             // A Windows sign-in cannot succeed off Windows: refused, as a failed logon is.
             var key = (AsymmetricKeyParameter)new PemReader(new StringReader(Send(client, HttpMethod.Get, "api/auth/get-public-key", null, HttpStatusCode.OK))).ReadObject();
@@ -69,13 +87,15 @@ namespace Calretec.ExpertEstimation.Server.Tests
             for (var i = 0; i < 60 && !(Directory.Exists(backups) && Directory.GetFiles(backups, "Bridge-*.ee4").Any()); i++) Thread.Sleep(500);
             Assert.NotEmpty(Directory.GetFiles(backups, "Bridge-*.ee4"));
 
-            // The shell downloads the client package and checks its files against the heartbeat's MD5s.
+            // The shell downloads the client package and checks each top-level file's MD5 against the
+            // heartbeat's text turned back into bytes, as its server selector does.
             using (var zip = new ZipArchive(client.GetStreamAsync(Web + "download/client").Result))
-            using (var exe = zip.GetEntry("Calretec.ExpertEstimation.Client.exe").Open())
             {
                 var beat = JObject.Parse(ServerTests.Call<IHeartbeatService, string>("Heartbeat", s => s.Beat()));
-                Assert.Equal(Encoding.Default.GetString(MD5.Create().ComputeHash(exe)),
-                    (string)beat["ClientFileCheckSumsByFileName"]["Calretec.ExpertEstimation.Client.exe"]);
+                foreach (var entry in zip.Entries.Where(e => e.FullName == e.Name))
+                    using (var file = entry.Open())
+                        Assert.Equal(MD5.Create().ComputeHash(file),
+                            Encoding.GetEncoding("ISO-8859-1").GetBytes((string)beat["ClientFileCheckSumsByFileName"][entry.Name]));
             }
             Assert.Equal(0, server.Stop());
 
@@ -85,13 +105,20 @@ namespace Calretec.ExpertEstimation.Server.Tests
             foreach (var file in new[] { "Bridge.ee4", "ServerSecurityConfiguration.adf", "ProjectFolders.adf", "ChatExport.eedf" })
                 Assert.True(File.Exists(Path.Combine(exports, file)), file + server.Output);
 
-            Directory.Delete(Path.Combine(server.DataFolder, "Databases"), true);
-            server.Start("--import", "--script");
-            Assert.True(0 == server.Stop(), server.Output);
+            // The product selector imports through the server's pipe: the databases are archived and
+            // the exports read back.
+            var reporter = new CommandServerTests.Reporter();
+            var importer = new ProductSelectorCommandClient(reporter, server.ProgramPath, Serilog.Log.Logger, new CancellationTokenSource(300_000).Token);
+            Assert.True(importer.ImportAsync().Result, string.Join("\n", reporter.Messages));
+            Assert.Equal(0, importer.FailedCount);
+            // That server copy closes its stores and exits on its own once the pipe is done.
+            for (var i = 0; i < 120 && IsRunning(server.ProgramPath); i++) Thread.Sleep(500);
 
             server.Start("--script");
             Assert.True(server.WaitForOutput("Press Q to exit"), server.Output);
-            Assert.Contains("\"name\":\"Bridge\"", Send(client, HttpMethod.Get, "apiv2/projects", null, HttpStatusCode.OK));
+            var projects = Send(client, HttpMethod.Get, "apiv2/projects", null, HttpStatusCode.OK);
+            Assert.Contains("\"name\":\"Bridge\"", projects);
+            Assert.Contains("\"name\":\"Tunnel\"", projects);
         }
     }
 }

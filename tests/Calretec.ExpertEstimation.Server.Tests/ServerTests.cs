@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
+using Calretec.ExpertEstimation.InstallActions.Utils;
 using Calretec.ExpertEstimation.Serialization;
 using Calretec.ExpertEstimation.WebServices;
 using Calretec.ExpertEstimation.WebServices.Contracts;
@@ -51,9 +53,27 @@ namespace Calretec.ExpertEstimation.Server.Tests
 
             server.Start("--script");
             Assert.True(server.WaitForOutput("Press Q to exit"), server.Output);
+            // The root records stored at the first start are found, not added again.
+            Assert.DoesNotContain("KeyDuplicate", server.Output);
             var projects = Call<IProjectManagementQueryService, GetProjectsResponse>("ProjectManagementQuery",
                 s => s.GetProjects(new GetProjectsRequest()));
             Assert.Contains(projects.ProjectMetadata, p => p.Id == created.ProjectId && p.Name == "Bridge");
+        }
+
+        [Fact]
+        public void The_certificate_the_install_actions_put_in_the_store_is_found_by_the_server()
+        {
+            var name = "ee-test-" + Guid.NewGuid().ToString("N");
+            var certificate = CertificateGenerator.CreateSelfSignedCertificate(name, new[] { "localhost" });
+            CertificateGenerator.InstallCertificateInWindowsStore(StoreLocation.CurrentUser, certificate);
+            try
+            {
+                Assert.True(Infrastructure.X509CertificateUtils.Exists(StoreLocation.CurrentUser, name));
+            }
+            finally
+            {
+                CertificateGenerator.UnInstallCertificateInWindowsStore(StoreLocation.CurrentUser, certificate);
+            }
         }
     }
 }

@@ -143,7 +143,7 @@ namespace Calretec.ExpertEstimation.Domain.Repositories
             }
 
             Log.Verbose("[AC] {aggregateId}/{aggregateType} - Contains-NotFoundInCache - {cachedAggregateCount} Cached Aggregates", id, typeof(TAggregate).Name, _cachedAggregates.Count);
-            return false;
+            return session.Exists<TAggregate>(id);
         }
 
         public ISet<Guid> GetCachedAggregateIds()

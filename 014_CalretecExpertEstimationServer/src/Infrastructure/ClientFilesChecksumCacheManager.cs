@@ -104,9 +104,9 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
         private static string CreateCheckSumAsString(MD5 md5, Stream zipFileStream)
         {
 #pragma warning disable CA5351 // Do Not Use Broken Cryptographic Algorithms
-            // Raw hash bytes are decoded as text in the system code page, so comparisons only
-            // match when the same decoding is used on both sides.
-            return Encoding.Default.GetString(md5.ComputeHash(zipFileStream));
+            // Latin-1 maps each byte to one character, so the shell gets the raw hash bytes back
+            // with the same encoding.
+            return Encoding.GetEncoding("ISO-8859-1").GetString(md5.ComputeHash(zipFileStream));
 #pragma warning restore CA5351 // Do Not Use Broken Cryptographic Algorithms
         }
     }

@@ -5,13 +5,13 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
     public static class X509CertificateUtils
     {
         /// <summary>
-        /// True when the personal (My) store at the given location holds a certificate whose subject
-        /// name is the given name, as the install step creates it ("CN=" + name). Expired
-        /// certificates count as well.
+        /// True when the personal store at the given location, opened as the install step opens it
+        /// (new X509Store(location), "MY"), holds a certificate whose subject name is the given name,
+        /// as the install step creates it ("CN=" + name). Expired certificates count as well.
         /// </summary>
         public static bool Exists(StoreLocation storeLocation, string certificateName)
         {
-            using (var store = new X509Store(StoreName.My, storeLocation))
+            using (var store = new X509Store(storeLocation))
             {
                 store.Open(OpenFlags.ReadOnly);
                 var certificates = store.Certificates.Find(X509FindType.FindBySubjectName, certificateName, false);

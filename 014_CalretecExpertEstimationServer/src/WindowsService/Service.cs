@@ -133,8 +133,8 @@ namespace Calretec.ExpertEstimation.Server.WindowsService
                 }
 
                 // Import must be known at build time because it chooses which import schedule
-                // service gets registered.
-                BuildIoC(service, import);
+                // service gets registered; the product selector's pipe (command) may import too.
+                BuildIoC(service, import || command);
 
                 if (_isUserInteractive)
                 {

@@ -211,7 +211,7 @@ namespace Calretec.ExpertEstimation.Shell.UI.ViewModels
             }
 
             ClientFileCheckSumsByFileNameByServer[uriWithTransport] = heartbeat.ClientFileCheckSumsByFileName?
-                .ToDictionary(item => item.Key, item => item.Value == null ? null : Encoding.Default.GetBytes(item.Value));
+                .ToDictionary(item => item.Key, item => item.Value == null ? null : Encoding.GetEncoding("ISO-8859-1").GetBytes(item.Value));
             return heartbeat;
         }
 

@@ -38,7 +38,7 @@ namespace Calretec.ExpertEstimation.Server.WebSites.Models
         /// <summary>
         /// Gets the string representation of the node type
         /// </summary>
-        public string Type => this.IsContainerNode ? "Project" : "Folder";
+        public string Type => this.IsContainerNode ? "Folder" : "Project";
 
         /// <summary>
         /// Gets or sets a value indicating whether the node is a Project (false) or Folder (true)

@@ -89,6 +89,14 @@ namespace Calretec.ExpertEstimation.Server.WebSites.Services
         {
             unauthorizedResponse = null;
 
+            // With API keys turned off in the server options no key is accepted.
+            if (_securityService.IsApiKeyValidationEnabled() == false)
+            {
+                unauthorizedResponse = BuildUnauthorized("Access denied.");
+                Log.Warning("[Access Denied] - API authentication failed: API keys are disabled.");
+                return null;
+            }
+
             // A key that maps to no group is rejected with the same generic message as a missing
             // key, so callers cannot tell the two cases apart.
             var group = _securityService.GetGroupByApiKey(apiKey);
