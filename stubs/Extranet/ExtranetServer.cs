@@ -5,7 +5,6 @@
 using System;
 using System.Net;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace Extranet
@@ -18,7 +17,6 @@ namespace Extranet
             "\"MaxVersionLimitedByProductSelector\":false,\"LatestAvailableProductVersion\":null,\"ProductSelectorUpgradeAvailable\":false}";
 
         private readonly HttpListener _listener = new HttpListener();
-        private int _requestCount;
 
         /// <param name="prefix">The address to listen on, for example http://localhost:5480/.</param>
         public ExtranetServer(string prefix)
@@ -28,9 +26,6 @@ namespace Extranet
         }
 
         public string Prefix { get; }
-
-        /// <summary>The number of licence key checks answered so far.</summary>
-        public int LicenceKeyChecks => _requestCount;
 
         public void Start()
         {
@@ -82,7 +77,6 @@ namespace Extranet
             if (request.HttpMethod == "GET" && path.EndsWith("/api/ProductDescription", StringComparison.OrdinalIgnoreCase)
                 && !string.IsNullOrEmpty(request.QueryString["licenceKey"]))
             {
-                Interlocked.Increment(ref _requestCount);
                 Console.WriteLine("[Extranet] licence key check refused");
                 context.Response.StatusCode = 200;
                 context.Response.ContentType = "application/json; charset=utf-8";

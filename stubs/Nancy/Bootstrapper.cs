@@ -51,8 +51,6 @@ namespace Nancy.Bootstrapper
 
         protected TContainer ApplicationContainer { get; private set; }
 
-        protected IPipelines ApplicationPipelines => _applicationPipelines;
-
         protected virtual IRootPathProvider RootPathProvider => new DefaultRootPathProvider();
 
         protected IReadOnlyList<Type> ModuleTypes { get; private set; } = new Type[0];

@@ -132,8 +132,6 @@ namespace Nancy
     {
         NancyContext Context { get; }
 
-        string RootPath { get; }
-
         IEnumerable<ISerializer> Serializers { get; }
     }
 
@@ -145,8 +143,6 @@ namespace Nancy
         }
 
         public NancyContext Context { get; }
-
-        public string RootPath => DefaultRootPathProvider.CurrentRootPath;
 
         public IEnumerable<ISerializer> Serializers
         {
@@ -185,13 +181,6 @@ namespace Nancy
         {
             return new StreamResponse(() => stream, contentType);
         }
-
-        public static Response AsFile(this IResponseFormatter formatter, string applicationRelativeFilePath, string contentType = null)
-        {
-            return contentType == null
-                ? new GenericFileResponse(applicationRelativeFilePath, formatter.Context)
-                : new GenericFileResponse(applicationRelativeFilePath, contentType, formatter.Context);
-        }
     }
 
     public static class NegotiatorExtensions
@@ -200,24 +189,6 @@ namespace Nancy
         public static Negotiator WithHeader(this Negotiator negotiator, string header, string value)
         {
             negotiator.NegotiationContext.Headers.Add(Tuple.Create(header, value));
-            return negotiator;
-        }
-
-        public static Negotiator WithStatusCode(this Negotiator negotiator, HttpStatusCode statusCode)
-        {
-            negotiator.NegotiationContext.StatusCode = statusCode;
-            return negotiator;
-        }
-
-        public static Negotiator WithModel(this Negotiator negotiator, object model)
-        {
-            negotiator.NegotiationContext.DefaultModel = model;
-            return negotiator;
-        }
-
-        public static Negotiator WithView(this Negotiator negotiator, string viewName)
-        {
-            negotiator.NegotiationContext.ViewName = viewName;
             return negotiator;
         }
     }

@@ -23,8 +23,6 @@ namespace Nancy
             _items = new List<Func<NancyContext, Response>>(other._items);
         }
 
-        public IEnumerable<Func<NancyContext, Response>> PipelineItems => _items;
-
         public void AddItemToStartOfPipeline(Func<NancyContext, Response> item)
         {
             _items.Insert(0, item);

@@ -92,12 +92,6 @@ namespace Nancy
             return response;
         }
 
-        public static Response WithStatusCode(this Response response, HttpStatusCode statusCode)
-        {
-            response.StatusCode = statusCode;
-            return response;
-        }
-
         /// <summary>
         /// Makes the browser save the body as a file. With no file name the name of the file the
         /// response reads from is used, when it has one.

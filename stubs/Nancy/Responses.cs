@@ -12,8 +12,6 @@ namespace Nancy
 {
     public interface ISerializer
     {
-        bool CanSerialize(string contentType);
-
         IEnumerable<string> Extensions { get; }
 
         void Serialize<TModel>(string contentType, TModel model, Stream outputStream);
@@ -32,11 +30,6 @@ namespace Nancy.Responses
         public IEnumerable<string> Extensions
         {
             get { yield return "json"; }
-        }
-
-        public bool CanSerialize(string contentType)
-        {
-            return IsJsonType(contentType);
         }
 
         public void Serialize<TModel>(string contentType, TModel model, Stream outputStream)

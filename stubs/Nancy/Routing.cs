@@ -40,8 +40,6 @@ namespace Nancy.Routing
 
         public IDictionary<Type, object> Raw { get; }
 
-        public IEnumerable<Type> MetadataTypes => Raw.Keys;
-
         public bool Has<TMetadata>()
         {
             return Raw.ContainsKey(typeof(TMetadata));

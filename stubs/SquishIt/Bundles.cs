@@ -101,11 +101,6 @@ namespace SquishIt.Framework.Base
             return RenderTags(Find(CachedBundles, name));
         }
 
-        public string RenderNamed(string name)
-        {
-            return RenderTags(Find(NamedBundles, name));
-        }
-
         private static Registration Find(ConcurrentDictionary<string, Registration> bundles, string name)
         {
             if (name == null || !bundles.TryGetValue(name, out var registration))

@@ -61,12 +61,6 @@ namespace SquishIt.Framework
             return this;
         }
 
-        public Configuration UseQueryStringInvalidationStrategy()
-        {
-            HashAsVirtualDirectory = false;
-            return this;
-        }
-
         public Configuration UseDefaultOutputBaseHref(string baseHref)
         {
             DefaultOutputBaseHref = baseHref ?? "/";
@@ -82,12 +76,6 @@ namespace SquishIt.Framework
         public Configuration UseSHA1Hasher()
         {
             _hasher = SHA1.Create;
-            return this;
-        }
-
-        public Configuration UseMD5Hasher()
-        {
-            _hasher = MD5.Create;
             return this;
         }
 

@@ -43,7 +43,6 @@ namespace Sytarix.VO
         }
 
         public void RegisterClient(object client) { if (!aClients.Contains(client)) aClients.Add(client); }
-        public void UnRegisterClient(object client) { aClients.Remove(client); }
 
         /// <summary>
         /// Tells every client about a change (kind[, description]). A client can refuse an

@@ -156,23 +156,6 @@ namespace Sytarix.VO
             }, __Usual._NIL);
         }
 
-        /// <summary>FIELDPUT(uField, uValue).</summary>
-        [ClipperCallingConvention("uField", "uValue")]
-        public virtual __Usual FIELDPUT(params __Usual[] a)
-        {
-            var uField = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
-            var uValue = a != null && a.Length > 1 ? a[1] : __Usual._NIL;
-            return InArea("FIELDPUT", () =>
-            {
-                uint pos = SytarixVORDDClasses.Functions.__GetFldPos(uField, wFieldCount);
-                if (pos == 0)
-                    throw new DbError(new __Usual(this), (__Usual)new __Symbol("FIELDPUT"), (__Usual)1, (__Usual)__CavoStr(5211u), uField, (__Usual)"uField");
-                Check(VODBFieldPut(pos, uValue));
-                Notify(-1, FieldSym(pos));
-                return uValue;
-            }, __Usual._NIL);
-        }
-
         /// <summary>Closes the table and frees its work area.</summary>
         [ClipperCallingConvention()]
         public virtual __Usual Close(params __Usual[] a)

@@ -114,7 +114,6 @@ namespace Sytarix.Internal
     public static class CompilerServices
     {
         [ThreadStatic] private static int _depth;
-        public static int SequenceDepth => _depth;
         public static void EnterBeginSequence() { _depth++; }
         public static void ExitBeginSequence() { if (_depth > 0) _depth--; }
 

@@ -65,7 +65,6 @@ namespace LansaLin
 
     public abstract class RDDBase : IDisposable
     {
-        public const uint ES_WARNING = 1;
         public const uint ES_ERROR = 2;
         /// <summary>Runtime type code of a STRING argument.</summary>
         public const uint ADT_STRING = 7;
@@ -89,7 +88,6 @@ namespace LansaLin
         protected object m_valResult;
         protected DBFILTERSTATE m_dbfi = new DBFILTERSTATE();
         protected List<DBRELINFO> m_lpdbRelations = new List<DBRELINFO>();
-        protected DBRELINFO m_lpdbriParent;
 
         // Table state kept by the DBF drivers.
         protected internal uint m_lRecno;

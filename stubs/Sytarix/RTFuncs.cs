@@ -327,7 +327,6 @@ namespace SytarixRTFuncs
         public static bool VODBAppend(bool lRelease) => Run(r => r.Append(lRelease));
         public static bool VODBCommit() => Run(r => r.Flush());
         public static bool VODBRecall() => Run(r => r.Recall());
-        public static bool VODBDelete() => Run(r => r.DeleteRecord());
         public static bool VODBClearScope() => Run(r => r.OrderInfo(DBOrderInfo.DBOI_SCOPETOPCLEAR, new DBORDERINFO()) && r.OrderInfo(DBOrderInfo.DBOI_SCOPEBOTTOMCLEAR, new DBORDERINFO()));
 
         public static bool VODBEof() { bool f = true; var r = Current; if (r != null) r.Eof(ref f); return f; }

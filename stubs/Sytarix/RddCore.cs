@@ -55,8 +55,6 @@ namespace LansaLin
         public ICodeblock itmCobExpr;
         public string abKey;
         public RDDBase lpaParent;
-        public RDDBase lpaChild;
-        public bool isScoped;
     }
 
     public class DBSCOPEINFO
@@ -66,8 +64,6 @@ namespace LansaLin
         public long lNext;
         public object itmRecID;
         public bool fRest;
-        public bool fIgnoreFilter;
-        public bool fIncludeDeleted;
         public bool fLast;
     }
 
@@ -79,7 +75,6 @@ namespace LansaLin
 
     public class DBTRANSINFO
     {
-        public RDDBase lpaSource;
         public RDDBase lpaDest;
         public DBSCOPEINFO dbsci = new DBSCOPEINFO();
         public int uiFlags;
@@ -144,7 +139,6 @@ namespace LansaLin
     {
         public ICodeblock itmCobExpr;
         public string abFilterText;
-        public bool fOptimized;
     }
 
     public class DBORDERINFO
@@ -161,7 +155,6 @@ namespace LansaLin
     {
         public bool fActive;
         public string abFor;
-        public object abWhile;
         public ICodeblock itmCobFor;
         public ICodeblock itmCobWhile;
         public ICodeblock itmCobEval;
@@ -174,7 +167,6 @@ namespace LansaLin
         public bool fScoped;
         public bool fAll;
         public bool fAdditive;
-        public bool fUseCurrent;
         public bool fCustom;
         public bool fNoOptimize;
     }

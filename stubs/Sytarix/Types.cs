@@ -45,15 +45,6 @@ namespace Sytarix
         public bool IsEmpty => _julian == 0;
         public DateTime ToDateTime() => _julian == 0 ? DateTime.MinValue : Epoch.AddDays(_julian - EpochJulian);
 
-        /// <summary>Reads the DBF form YYYYMMDD; blanks or an invalid date give the empty date.</summary>
-        public static __VODate FromDbfString(string s)
-        {
-            if (s != null && s.Length == 8 && DateTime.TryParseExact(s, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var dt))
-                return new __VODate(dt);
-            return new __VODate(0);
-        }
-
-        public string ToDbfString() => _julian == 0 ? "        " : ToDateTime().ToString("yyyyMMdd", CultureInfo.InvariantCulture);
         public override string ToString() => _julian == 0 ? "" : ToDateTime().ToString("d", CultureInfo.CurrentCulture);
     }
 
@@ -106,7 +97,6 @@ namespace Sytarix
     public interface ICodeblock
     {
         object EvalBlock(params object[] args);
-        int PCount();
     }
 
     /// <summary>Compiled codeblock: a subclass implements Eval.</summary>
@@ -115,7 +105,6 @@ namespace Sytarix
         private readonly int _pcount;
         protected Codeblock(int pcount) { _pcount = pcount; }
         public abstract __Usual Eval(params __Usual[] args);
-        public int PCount() => _pcount;
 
         public object EvalBlock(params object[] args)
         {

@@ -43,25 +43,6 @@ namespace Sytarix
         public bool IsPtr => _value is IntPtr;
         public bool IsObject => _set && !(IsArray || IsDate || IsNumeric || IsLogic || IsString || IsSymbol || IsCodeblock || IsPtr);
 
-        /// <summary>xBase type code: 0 NIL, 1 LONG, 2 DATE, 3 FLOAT, 5 ARRAY, 6 OBJECT, 7 STRING, 8 LOGIC, 9 CODEBLOCK, 10 SYMBOL, 18 PTR.</summary>
-        public uint UsualType
-        {
-            get
-            {
-                if (IsNil) return 0;
-                if (IsLong) return 1;
-                if (IsDate) return 2;
-                if (IsFloat) return 3;
-                if (IsArray) return 5;
-                if (IsString) return 7;
-                if (IsLogic) return 8;
-                if (IsCodeblock) return 9;
-                if (IsSymbol) return 10;
-                if (IsPtr) return 18;
-                return 6;
-            }
-        }
-
         public static object ToObject(__Usual u) => u._value;
         public static __Usual Psz2Usual(__Psz p) => new __Usual(p.ToString());
 

@@ -5,8 +5,6 @@ namespace DevExpress.Mvvm
     {
         public string Title { get; set; }
 
-        public string Subtitle { get; set; }
-
         public string Status { get; set; }
 
         public double Progress { get; set; }

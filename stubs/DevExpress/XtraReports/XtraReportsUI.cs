@@ -297,11 +297,6 @@ namespace DevExpress.XtraReports.UI
             set => LocationFloat = new PointFloat(LocationFloat.X, value);
         }
 
-        public float LeftF => LocationFloat.X;
-        public float TopF => LocationFloat.Y;
-        public float RightF => LocationFloat.X + WidthF;
-        public float BottomF => LocationFloat.Y + HeightF;
-
         public Color BackColor { get; set; } = Color.Empty;
         public Color ForeColor { get; set; } = Color.Empty;
         public Color BorderColor { get; set; } = Color.Empty;
@@ -314,7 +309,6 @@ namespace DevExpress.XtraReports.UI
         public bool CanGrow { get; set; } = true;
         public bool CanShrink { get; set; }
         public bool Multiline { get; set; }
-        public bool WordWrap { get; set; } = true;
         public bool KeepTogether { get; set; }
 
         public string StyleName { get; set; }
@@ -357,7 +351,6 @@ namespace DevExpress.XtraReports.UI
         public event BeforePrintEventHandler BeforePrint;
         public event EventHandler AfterPrint;
 
-        protected virtual void OnBeforePrint(CancelEventArgs e) => BeforePrint?.Invoke(this, e);
         protected virtual void OnAfterPrint(EventArgs e) => AfterPrint?.Invoke(this, e);
 
         /// <summary>
@@ -415,12 +408,8 @@ namespace DevExpress.XtraReports.UI
 
     public class XRPageInfo : XRLabel
     {
-        public PageInfo PageInfo { get; set; }
         public string Format { get; set; }
-        public int StartPageNumber { get; set; } = 1;
     }
-
-    public enum PageInfo { None, PageNumber, NumberOfTotal, DateTime, UserName, Total }
 
     public class XRRichText : XRLabel
     {
@@ -454,8 +443,6 @@ namespace DevExpress.XtraReports.UI
                 if (value != null) value.Parent = this;
             }
         }
-
-        public bool GenerateOwnPages { get; set; }
     }
 
     public class XRWatermark : Watermark
@@ -513,8 +500,6 @@ namespace DevExpress.XtraReports.UI
         private List<XRTableRow> Rows => _table.Controls.OfType<XRTableRow>().ToList();
 
         public int Count => Rows.Count;
-        public XRTableRow FirstRow => Rows.FirstOrDefault();
-        public XRTableRow LastRow => Rows.LastOrDefault();
         public XRTableRow this[int index] => Rows[index];
         public void Add(XRTableRow row) => _table.Controls.Add(row);
         public void AddRange(XRTableRow[] rows) => _table.Controls.AddRange(rows);
@@ -585,7 +570,6 @@ namespace DevExpress.XtraReports.UI
         public float Indent { get; set; }
         public string KeyFieldName { get; set; }
         public string ParentFieldName { get; set; }
-        public string ChildListFieldName { get; set; }
     }
 
     public class GroupField
@@ -624,7 +608,6 @@ namespace DevExpress.XtraReports.UI
         public void Add(Band band) => _owner.Controls.Add(band);
         public void AddRange(Band[] bands) => _owner.Controls.AddRange(bands);
         public void Remove(Band band) => _owner.Controls.Remove(band);
-        public T GetBandByType<T>() where T : Band => Bands.OfType<T>().FirstOrDefault();
         public IEnumerator<Band> GetEnumerator() => Bands.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -633,7 +616,6 @@ namespace DevExpress.XtraReports.UI
     {
         public HierarchyPrintOptions HierarchyPrintOptions { get; } = new HierarchyPrintOptions();
         public bool KeepTogetherWithDetailReports { get; set; }
-        public GroupFieldCollection SortFields { get; } = new GroupFieldCollection();
     }
 
     public class TopMarginBand : Band { }
@@ -654,25 +636,17 @@ namespace DevExpress.XtraReports.UI
 
     public class ReportFooterBand : Band
     {
-        public bool PrintAtBottom { get; set; }
     }
 
     public class GroupHeaderBand : Band
     {
         public GroupFieldCollection GroupFields { get; } = new GroupFieldCollection();
         public int Level { get; set; }
-        public bool RepeatEveryPage { get; set; }
-    }
-
-    public class GroupFooterBand : Band
-    {
-        public int Level { get; set; }
     }
 
     public class ReportPrintOptions
     {
         public bool PrintOnEmptyDataSource { get; set; } = true;
-        public string DetailCountOnEmptyDataSource { get; set; }
     }
 
     /// <summary>A report or a detail report: bands over a data source whose current row can be read.</summary>
@@ -700,12 +674,6 @@ namespace DevExpress.XtraReports.UI
                 foreach (object row in rows) return row;
             }
             return null;
-        }
-
-        public object GetCurrentColumnValue(string columnName)
-        {
-            object row = GetCurrentRow();
-            return row?.GetType().GetProperty(columnName)?.GetValue(row);
         }
     }
 

@@ -16,7 +16,6 @@ namespace Microsoft.Isam.Esent.Interop.Engine
         public ColumndefGrbit Grbit;
 
         public bool IsLong => Type == JET_coltyp.LongText || Type == JET_coltyp.LongBinary;
-        public bool IsText => Type == JET_coltyp.Text || Type == JET_coltyp.LongText;
         public bool NotNull => (Grbit & ColumndefGrbit.ColumnNotNULL) != 0;
         public bool AutoIncrement => (Grbit & ColumndefGrbit.ColumnAutoincrement) != 0;
     }

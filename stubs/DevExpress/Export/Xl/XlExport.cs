@@ -72,11 +72,7 @@ namespace DevExpress.Export.Xl
 
         public bool IsEmpty => _value == null;
         public bool IsNumeric => _value is double;
-        public bool IsText => _value is string;
         public bool IsBoolean => _value is bool;
-        public bool IsDateTime => _value is DateTime;
-        public double NumericValue => _value is double d ? d : 0d;
-        public string TextValue => _value as string;
 
         /// <summary>The value as EPPlus stores it (null when empty).</summary>
         public object ToObject() => _value;

@@ -55,12 +55,6 @@ namespace DevExpress.Xpf.Bars
         public BarItemCollection Items { get; } = new BarItemCollection();
 
         public BarCollection Bars { get; } = new BarCollection();
-
-        /// <summary>
-        /// The item of that name among the manager's and its bars' items, or null.
-        /// </summary>
-        public BarItem FindItem(string name) =>
-            Items.Concat(Bars.SelectMany(b => b.Items)).FirstOrDefault(i => i.Name == name);
     }
 
     public partial class BarItemLink

@@ -88,17 +88,6 @@ namespace DevExpress.Xpf.Core.Serialization
             var current = (XtraCreateCollectionItemEventHandler)d.GetValue(CreateCollectionItemHandlersProperty);
             d.SetValue(CreateCollectionItemHandlersProperty, current - handler);
         }
-
-        /// <summary>
-        /// Raised while restoring a saved collection: the handlers may replace the item created.
-        /// </summary>
-        public static object RaiseCreateCollectionItem(DependencyObject d, string collectionName, IList collection, object item)
-        {
-            var handlers = (XtraCreateCollectionItemEventHandler)d.GetValue(CreateCollectionItemHandlersProperty);
-            var args = new XtraCreateCollectionItemEventArgs(collectionName, collection, item);
-            handlers?.Invoke(d, args);
-            return args.CollectionItem;
-        }
     }
 }
 

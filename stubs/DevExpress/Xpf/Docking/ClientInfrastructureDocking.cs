@@ -7,7 +7,5 @@ namespace DevExpress.Xpf.Docking
     public class LayoutPanel : ContentControl
     {
         public object Caption { get; set; }
-
-        public bool AllowClose { get; set; } = true;
     }
 }

@@ -7,6 +7,5 @@ namespace DevExpress.Xpf.Docking
 {
     public class DockLayoutManager : ContentControl
     {
-        public ObservableCollection<LayoutPanel> Panels { get; } = new ObservableCollection<LayoutPanel>();
     }
 }

@@ -336,20 +336,12 @@ namespace DevExpress.Xpf.Editors
 
         public string ValueMember { get; set; }
 
-        public bool AutoComplete { get; set; }
-
         public bool IsCaseSensitiveSearch { get; set; }
 
         /// <summary>
         /// The text typed for the incremental search, as the edit strategy last saw it.
         /// </summary>
         public string AutoSearchText => (EditStrategy as LookUpEditStrategyBase)?.AutoSearchText ?? string.Empty;
-
-        public bool ImmediatePopup { get; set; }
-
-        public bool? IncrementalFiltering { get; set; }
-
-        public bool IsTextEditable { get; set; } = true;
 
         public object SelectedItem { get; set; }
 
@@ -420,12 +412,6 @@ namespace DevExpress.Xpf.Editors
         /// </summary>
         public bool CloseOwnerPopupOnClick { get; set; }
 
-        public bool ShowDefaultColorButton { get; set; }
-
-        public bool ShowNoColorButton { get; set; }
-
-        public bool ShowMoreColorsButton { get; set; }
-
         protected virtual void InitializePaletteCollection()
         {
         }
@@ -469,8 +455,6 @@ namespace DevExpress.Xpf.Editors
         protected virtual void ProcessPreviewKeyDownInternal(KeyEventArgs e)
         {
         }
-
-        public void ProcessPreviewKeyDown(KeyEventArgs e) => ProcessPreviewKeyDownInternal(e);
     }
 }
 
@@ -687,7 +671,5 @@ namespace DevExpress.Xpf.Editors.Helpers
         public static bool IsCtrlPressed(ModifierKeys modifiers) => (modifiers & ModifierKeys.Control) != 0;
 
         public static bool IsShiftPressed(ModifierKeys modifiers) => (modifiers & ModifierKeys.Shift) != 0;
-
-        public static bool IsAltPressed(ModifierKeys modifiers) => (modifiers & ModifierKeys.Alt) != 0;
     }
 }

@@ -13,6 +13,4 @@ namespace DevExpress.Xpf.Editors
 
         public string DisplayText { get; }
     }
-
-    public delegate void ProcessNewValueEventHandler(object sender, ProcessNewValueEventArgs e);
 }

@@ -6,16 +6,5 @@ namespace DevExpress.Xpf.Editors
 {
     public class SearchControl : TextEdit
     {
-        public static readonly DependencyProperty SearchTextProperty = DependencyProperty.Register(
-            nameof(SearchText), typeof(string), typeof(SearchControl),
-            new FrameworkPropertyMetadata(string.Empty, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
-
-        public string SearchText
-        {
-            get => (string)GetValue(SearchTextProperty);
-            set => SetValue(SearchTextProperty, value);
-        }
-
-        public string NullText { get; set; }
     }
 }

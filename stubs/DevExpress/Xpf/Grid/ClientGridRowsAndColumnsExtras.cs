@@ -73,8 +73,6 @@ namespace DevExpress.Xpf.Grid
         }
 
         public int RowHandle { get; }
-
-        public bool InRow => RowHandle >= 0;
     }
 
     public partial class RowDoubleClickEventArgs

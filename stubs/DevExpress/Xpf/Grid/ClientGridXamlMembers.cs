@@ -100,8 +100,6 @@ namespace DevExpress.Xpf.Grid
         public object Value { get; }
 
         public string DisplayText { get; set; }
-
-        public bool ShowAsNullText { get; set; }
     }
 
     public delegate void CustomColumnDisplayTextEventHandler(object sender, CustomColumnDisplayTextEventArgs e);
@@ -194,19 +192,6 @@ namespace DevExpress.Xpf.Grid
     public partial class TreeListView
     {
         public event TreeListCustomColumnSortEventHandler CustomColumnSort;
-
-        /// <summary>
-        /// Compares two nodes by the column: the CustomColumnSort handlers decide first, then the
-        /// values' default order.
-        /// </summary>
-        public int CompareNodes(GridColumnBase column, TreeListNode node1, TreeListNode node2)
-        {
-            var property = column?.FieldName;
-            object Value(TreeListNode n) => n?.Content == null || property == null ? null : n.Content.GetType().GetProperty(property)?.GetValue(n.Content);
-            var args = new TreeListCustomColumnSortEventArgs(column, node1, node2, Value(node1), Value(node2));
-            CustomColumnSort?.Invoke(this, args);
-            return args.Handled ? args.Result : Comparer<object>.Default.Compare(args.Value1, args.Value2);
-        }
     }
 
     /// <summary>
@@ -240,16 +225,6 @@ namespace DevExpress.Xpf.Grid
         public bool ShowGroupPanel { get; set; } = true;
 
         public event GetIsEditorActivationActionEventHandler GetIsEditorActivationAction;
-
-        /// <summary>
-        /// Whether the key opens the cell's editor (the handlers may say otherwise).
-        /// </summary>
-        public bool IsEditorActivationAction(GridColumn column, object row, KeyEventArgs keyDownEventArgs, bool byDefault)
-        {
-            var args = new GetIsEditorActivationActionEventArgs(column, row, keyDownEventArgs, byDefault);
-            GetIsEditorActivationAction?.Invoke(this, args);
-            return args.IsActivationAction;
-        }
     }
 
     public partial class RowDoubleClickEventArgs : RoutedEventArgs
@@ -272,14 +247,6 @@ namespace DevExpress.Xpf.Grid
         public bool AutoWidth { get; set; }
 
         public event RowDoubleClickEventHandler RowDoubleClick;
-
-        /// <summary>
-        /// Raises RowDoubleClick for the row under a double click.
-        /// </summary>
-        public void RaiseRowDoubleClick(int rowHandle, MouseButton changedButton = MouseButton.Left)
-        {
-            RowDoubleClick?.Invoke(this, new RowDoubleClickEventArgs(rowHandle, changedButton));
-        }
     }
 }
 

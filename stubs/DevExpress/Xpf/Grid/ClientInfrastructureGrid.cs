@@ -66,11 +66,6 @@ namespace DevExpress.Xpf.Grid
         /// </summary>
         public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName);
 
-        /// <summary>
-        /// True between BeginUpdate and the matching EndUpdate.
-        /// </summary>
-        public bool IsUpdating => _updateDepth > 0;
-
         public void BeginUpdate() => _updateDepth++;
 
         public void EndUpdate()
@@ -212,10 +207,6 @@ namespace DevExpress.Xpf.Grid
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
-
-        protected void RaiseEndSorting() => EndSorting?.Invoke(this, new RoutedEventArgs());
-
-        protected void RaiseFilterGroupSortChanging(FilterGroupSortChangingEventArgs e) => FilterGroupSortChanging?.Invoke(this, e);
     }
 
     public class FilterGroupSortChangingEventArgs : RoutedEventArgs
@@ -281,8 +272,6 @@ namespace DevExpress.Xpf.Grid
         public int ListSourceRowIndex { get; }
 
         public bool IsGetData { get; }
-
-        public bool IsSetData => !IsGetData;
 
         public object Value { get; set; }
     }
@@ -358,13 +347,9 @@ namespace DevExpress.Xpf.Grid
     {
         private readonly Dictionary<object, TreeListNode> _nodes = new Dictionary<object, TreeListNode>();
 
-        public string ChildNodesPath { get; set; }
-
         public string KeyFieldName { get; set; }
 
         public string ParentFieldName { get; set; }
-
-        public bool AutoExpandAllNodes { get; set; }
 
         /// <summary>
         /// The grid that shows this view.

@@ -13,8 +13,6 @@ namespace DevExpress.Xpf.Grid.LookUp
     {
         private GridControl _grid;
 
-        public bool AutoPopulateColumns { get; set; } = true;
-
         public bool PopupHasFocus => PopupElement?.IsKeyboardFocusWithin ?? false;
 
         /// <summary>
@@ -70,16 +68,6 @@ namespace DevExpress.Xpf.Editors.Internal
     /// An editor whose popup lists items to select from.
     /// </summary>
     public interface ISelectorEdit
-    {
-    }
-}
-
-namespace DevExpress.Xpf.Editors.Popups
-{
-    /// <summary>
-    /// The list shown in a combo box popup.
-    /// </summary>
-    public class EditorListBox : System.Windows.Controls.ListBox
     {
     }
 }

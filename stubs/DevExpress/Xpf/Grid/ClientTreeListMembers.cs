@@ -144,15 +144,5 @@ namespace DevExpress.Xpf.Grid
     public partial class GridColumnBase
     {
         public event GridCellValidationEventHandler Validate;
-
-        /// <summary>
-        /// Runs the column's Validate handlers on a value typed into a cell.
-        /// </summary>
-        public GridCellValidationEventArgs ValidateValue(object value, object row, int rowHandle)
-        {
-            var args = new GridCellValidationEventArgs(value, row, rowHandle);
-            Validate?.Invoke(this, args);
-            return args;
-        }
     }
 }

@@ -14,8 +14,6 @@ namespace DevExpress.Xpf.Ribbon
 
         public ObservableCollection<object> Categories { get; } = new ObservableCollection<object>();
 
-        public IEnumerable CategoriesSource { get; set; }
-
         /// <summary>
         /// Whether the child ribbon is merged into this one.
         /// </summary>
@@ -43,9 +41,6 @@ namespace DevExpress.Xpf.Ribbon
 
     public class RibbonStatusBarControl : Control
     {
-        public ObservableCollection<object> LeftItems { get; } = new ObservableCollection<object>();
-
-        public ObservableCollection<object> RightItems { get; } = new ObservableCollection<object>();
     }
 
     /// <summary>
@@ -125,8 +120,6 @@ namespace DevExpress.Xpf.Ribbon
         public string Caption { get; set; }
 
         public string KeyTip { get; set; }
-
-        public bool ShowCaptionButton { get; set; }
 
         public ObservableCollection<object> Items { get; } = new ObservableCollection<object>();
 

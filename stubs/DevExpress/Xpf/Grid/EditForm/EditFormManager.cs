@@ -9,8 +9,6 @@ namespace DevExpress.Xpf.Grid.EditForm
         bool IsEditFormVisible { get; }
 
         void ShowEditForm();
-
-        void CloseEditForm();
     }
 
     public class EditFormManager : IEditFormManager
@@ -29,11 +27,6 @@ namespace DevExpress.Xpf.Grid.EditForm
         public void ShowEditForm()
         {
             SetVisible(true);
-        }
-
-        public void CloseEditForm()
-        {
-            SetVisible(false);
         }
 
         private void SetVisible(bool visible)
