@@ -51,9 +51,6 @@ namespace DevExpress.Xpf.Ribbon
 
     public class RibbonStatusBarControl : Control
     {
-        public ObservableCollection<object> LeftItems { get; } = new ObservableCollection<object>();
-
-        public ObservableCollection<object> RightItems { get; } = new ObservableCollection<object>();
     }
 
     /// <summary>
@@ -133,8 +130,6 @@ namespace DevExpress.Xpf.Ribbon
         public string Caption { get; set; }
 
         public string KeyTip { get; set; }
-
-        public bool ShowCaptionButton { get; set; }
 
         public ObservableCollection<object> Items { get; } = new ObservableCollection<object>();
 
