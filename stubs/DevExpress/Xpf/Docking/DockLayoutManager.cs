@@ -7,5 +7,6 @@ namespace DevExpress.Xpf.Docking
 {
     public class DockLayoutManager : ContentControl
     {
+        public ObservableCollection<LayoutPanel> Panels { get; } = new ObservableCollection<LayoutPanel>();
     }
 }
