@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.ServiceModel;
+using System.Threading;
+using Autofac;
+using Caliburn.Micro;
+using Castle.DynamicProxy;
+using Calretec.ExpertEstimation.Client.Infrastructure;
+using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
+using Calretec.ExpertEstimation.Client.Modules;
+using Calretec.ExpertEstimation.Client.ViewModels.Shell;
+using Calretec.ExpertEstimation.Client.ViewModels.Shell.StartRoutineStrategies;
+using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
+using Calretec.ExpertEstimation.ClientInfrastructure.Results;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Dtos.Projects;
+using Calretec.ExpertEstimation.Dtos.Projects.Query;
+using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.Project;
+using Xunit;
+
+namespace Calretec.ExpertEstimation.Client.Tests
+{
+    /// <summary>
+    /// Opening a project (its start routine steps), closing a screen's tab, a screen's view and the
+    /// user the client registers as.
+    /// </summary>
+    public class ShellAndStartRoutineTests : IClassFixture<ServerFixture>
+    {
+        private static readonly ProxyGenerator Generator = new ProxyGenerator();
+        private readonly ServerFixture _fixture;
+
+        public ShellAndStartRoutineTests(ServerFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        private sealed class Context : IStartRoutineStrategyContext
+        {
+            public Screen Screen => null;
+
+            public CancellationTokenSource CancellationTokenSource { get; } = new CancellationTokenSource();
+        }
+
+        private sealed class ClosingScreen : ViewModel
+        {
+            private readonly bool _cancel;
+
+            public ClosingScreen(IClientEventBroker broker, bool cancel) : base(broker, null)
+            {
+                _cancel = cancel;
+            }
+
+            public bool ClosingWhenRoutineRan { get; private set; }
+
+            public override IEnumerable<IResult> GetCloseRoutine()
+            {
+                ClosingWhenRoutineRan = IsClosing;
+                if (_cancel)
+                {
+                    yield return Stop.Now();
+                }
+            }
+        }
+
+        private sealed class View : IHaveLockScope
+        {
+            public Guid LockScope { get; private set; }
+
+            public void SetLockScope(Guid lockScope) => LockScope = lockScope;
+        }
+
+        private static T Service<T>(List<string> calls, params object[] responses) where T : class =>
+            Generator.CreateInterfaceProxyWithoutTarget<T>(new Answers(invocation =>
+            {
+                calls.Add(invocation.Method.Name);
+                return responses.FirstOrDefault(r => invocation.Method.ReturnType.IsInstanceOfType(r));
+            }));
+
+        private static ResultCompletionEventArgs Run(IEnumerable<IResult> routine)
+        {
+            ResultCompletionEventArgs completed = null;
+            var done = new ManualResetEventSlim();
+            Coroutine.BeginExecute(routine.GetEnumerator(), null, (_, e) =>
+            {
+                completed = e;
+                done.Set();
+            });
+            Assert.True(done.Wait(TimeSpan.FromSeconds(10)));
+            return completed;
+        }
+
+        /// <summary>
+        /// SessionModule registers every start routine strategy of the client assembly; Mono can't
+        /// load the assembly's WPF types, so the strategies' namespace is read here.
+        /// </summary>
+        [Fact]
+        public void Opening_a_project_has_a_start_step_for_each_of_the_fifteen_steps()
+        {
+            Type[] types;
+            try
+            {
+                types = typeof(SessionModule).Assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                types = e.Types.Where(t => t != null).ToArray();
+            }
+
+            var steps = types.Where(t => t.Namespace == typeof(IStartRoutineStrategy).Namespace)
+                .Where(t => !t.IsAbstract && typeof(IStartRoutineStrategy).IsAssignableFrom(t))
+                .Select(t => ((IStartRoutineStrategy)FormatterServices.GetUninitializedObject(t)).Step)
+                .OrderBy(s => s)
+                .Select(s => s.ToString());
+
+            Assert.Equal(Enum.GetNames(typeof(StartRoutineStrategyStep)), steps);
+        }
+
+        [Fact]
+        public void A_project_that_was_never_calculated_is_calculated_when_it_opens()
+        {
+            var projectId = Guid.NewGuid();
+            var calls = new List<string>();
+            var requests = new List<CalculateProjectRequest>();
+            var query = Service<IProjectQueryService>(calls, new HaveProjectResourcesBeenCalculatedResponse { Result = new ProjectCalculationStatusesDto() });
+            var command = Generator.CreateInterfaceProxyWithoutTarget<IProjectCommandService>(new Answers(invocation =>
+            {
+                requests.Add((CalculateProjectRequest)invocation.Arguments[0]);
+                return new CalculateProjectResponse();
+            }));
+            var strategy = new LoadCalculationStatusStrategy(query, command, new CurrentProject { Id = projectId });
+
+            var result = Run(strategy.Execute(new Context()));
+
+            Assert.Null(result.Error);
+            Assert.Equal(projectId, Assert.Single(requests).ProjectId);
+        }
+
+        [Fact]
+        public void A_calculated_project_is_not_calculated_again()
+        {
+            var calls = new List<string>();
+            var query = Service<IProjectQueryService>(calls, new HaveProjectResourcesBeenCalculatedResponse { Result = new ProjectCalculationStatusesDto { ResourcesCalculated = true } });
+            var command = Service<IProjectCommandService>(calls);
+            var strategy = new LoadCalculationStatusStrategy(query, command, new CurrentProject { Id = Guid.NewGuid() });
+
+            Run(strategy.Execute(new Context()));
+
+            Assert.Equal(new[] { nameof(IProjectQueryService.HaveProjectResourcesBeenCalculated) }, calls);
+        }
+
+        [Fact]
+        public void Without_a_current_project_the_opening_stops_at_its_first_step()
+        {
+            var context = new Context();
+
+            var result = Run(new HasCurrentProjectStrategy(new CurrentProject()).Execute(context));
+
+            Assert.True(result.WasCancelled);
+            Assert.True(context.CancellationTokenSource.IsCancellationRequested);
+        }
+
+        [Fact]
+        public void Closing_a_tab_runs_its_screens_close_routine_while_the_screen_is_closing()
+        {
+            var broker = new ClientEventBroker(new IMessageInterceptor[] { new ScopedMessageInterceptor() });
+            var workspace = new WorkspaceViewModel(null, broker, null, null, null);
+            ((IActivate)workspace).Activate();
+            RibbonActionManager.Factory ribbon = _ => Generator.CreateInterfaceProxyWithoutTarget<IRibbonActionManager>(new Answers(_ => null));
+            var screen = new ClosingScreen(broker, false);
+            var tab = new RibbonContainerViewModel(screen, ribbon);
+            workspace.ActivateItem(tab);
+
+            workspace.DeactivateItem(tab, true);
+
+            Assert.True(screen.ClosingWhenRoutineRan);
+            Assert.DoesNotContain(tab, workspace.Items);
+        }
+
+        [Fact]
+        public void A_cancelled_close_routine_keeps_the_tab_open()
+        {
+            var broker = new ClientEventBroker(new IMessageInterceptor[] { new ScopedMessageInterceptor() });
+            var workspace = new WorkspaceViewModel(null, broker, null, null, null);
+            ((IActivate)workspace).Activate();
+            RibbonActionManager.Factory ribbon = _ => Generator.CreateInterfaceProxyWithoutTarget<IRibbonActionManager>(new Answers(_ => null));
+            var screen = new ClosingScreen(broker, true);
+            var tab = new RibbonContainerViewModel(screen, ribbon);
+            workspace.ActivateItem(tab);
+
+            workspace.DeactivateItem(tab, true);
+
+            Assert.Contains(tab, workspace.Items);
+            Assert.False(screen.IsClosing);
+        }
+
+        [Fact]
+        public void A_screens_view_takes_the_screens_lock_scope()
+        {
+            var screen = new ClosingScreen(new ClientEventBroker(new IMessageInterceptor[0]), false);
+            var view = new View();
+            screen.AttachView(view);
+            var lockScope = Guid.NewGuid();
+
+            screen.SetLockScope(lockScope);
+
+            Assert.Equal(lockScope, view.LockScope);
+        }
+
+        [Fact]
+        public void Registering_with_the_server_asks_for_the_users_privileges_to_be_loaded()
+        {
+            Assert.True(_fixture.Started, _fixture.Server.Output);
+            var channels = new List<IClientChannel>();
+            var container = ClientContainer.Build(_fixture.Server.BaseAddress, channels);
+            var handler = new ProvidersTests.Handler<CurrentUserChangedClientMessage>();
+            container.Resolve<IClientEventBroker>().Subscribe(handler);
+            var subscription = container.Resolve<IClientMessageSubscriptionManager>();
+            try
+            {
+                subscription.Connect();
+
+                Assert.True(handler.Received.Wait(TimeSpan.FromSeconds(10)));
+                Assert.True(handler.Message.ReloadPrivileges);
+            }
+            finally
+            {
+                channels.ForEach(channel => channel.Abort());
+                typeof(ClientMessageSubscriptionManager).GetField("_messageSubscriptionService", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(subscription, null);
+                container.Dispose();
+            }
+        }
+    }
+}
