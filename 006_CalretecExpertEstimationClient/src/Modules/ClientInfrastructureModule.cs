@@ -65,6 +65,8 @@ namespace Calretec.ExpertEstimation.Client.Modules
             // Ribbons: each screen's ribbon is built from the actions registered for it.
             builder.RegisterType<RibbonBuilderService>().As<IRibbonBuilderService>();
             builder.RegisterType<RibbonActionStateContextBuilder>().As<IRibbonActionStateContextBuilder>();
+            // Each screen's own ribbon manager, made through RibbonActionManager.Factory.
+            builder.RegisterType<ClientInfrastructure.ViewModels.RibbonActionManager>().As<ClientInfrastructure.ViewModels.IRibbonActionManager>();
             builder.RegisterType<UsageLog>().As<IUsageLog>().SingleInstance();
         }
 
