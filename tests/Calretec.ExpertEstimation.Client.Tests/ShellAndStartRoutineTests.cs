@@ -6,6 +6,7 @@ using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.Threading;
 using Autofac;
+using Autofac.Features.ResolveAnything;
 using Caliburn.Micro;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Infrastructure;
@@ -14,12 +15,22 @@ using Calretec.ExpertEstimation.Client.Modules;
 using Calretec.ExpertEstimation.Client.ViewModels.Shell;
 using Calretec.ExpertEstimation.Client.ViewModels.Shell.StartRoutineStrategies;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Modules;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Context;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Interfaces;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Services;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Results;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Dtos.Projects;
+using Calretec.ExpertEstimation.FeatureToggling;
+using Calretec.ExpertEstimation.Modules.Reports;
+using Calretec.ExpertEstimation.Security;
+using Calretec.InterApp.UsageReporting;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Project;
@@ -83,6 +94,24 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 return responses.FirstOrDefault(r => invocation.Method.ReturnType.IsInstanceOfType(r));
             }));
 
+        /// <summary>
+        /// The types of the assembly in the namespace (and below) that Mono can load.
+        /// </summary>
+        private static IEnumerable<Type> LoadableTypes(Assembly assembly, string ns)
+        {
+            Type[] types;
+            try
+            {
+                types = assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                types = e.Types.Where(t => t != null).ToArray();
+            }
+
+            return types.Where(t => t.Namespace != null && t.Namespace.StartsWith(ns));
+        }
+
         private static ResultCompletionEventArgs Run(IEnumerable<IResult> routine)
         {
             ResultCompletionEventArgs completed = null;
@@ -103,23 +132,57 @@ namespace Calretec.ExpertEstimation.Client.Tests
         [Fact]
         public void Opening_a_project_has_a_start_step_for_each_of_the_fifteen_steps()
         {
-            Type[] types;
-            try
-            {
-                types = typeof(SessionModule).Assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException e)
-            {
-                types = e.Types.Where(t => t != null).ToArray();
-            }
-
-            var steps = types.Where(t => t.Namespace == typeof(IStartRoutineStrategy).Namespace)
+            var steps = LoadableTypes(typeof(SessionModule).Assembly, typeof(IStartRoutineStrategy).Namespace)
                 .Where(t => !t.IsAbstract && typeof(IStartRoutineStrategy).IsAssignableFrom(t))
                 .Select(t => ((IStartRoutineStrategy)FormatterServices.GetUninitializedObject(t)).Step)
                 .OrderBy(s => s)
                 .Select(s => s.ToString());
 
             Assert.Equal(Enum.GetNames(typeof(StartRoutineStrategyStep)), steps);
+        }
+
+        /// <summary>
+        /// Stands for the shell (Mono can't load ShellViewModel's WPF members), by the shell's view id.
+        /// </summary>
+        [ViewId(ViewIdReference.ShellViewModelViewId)]
+        private sealed class ShellOwner
+        {
+        }
+
+        /// <summary>
+        /// The report actions of 013 name the shell's view id as their owner; the shell's ribbon is
+        /// built from the actions its view id owns.
+        /// </summary>
+        [Fact]
+        public void The_shells_ribbon_holds_the_41_actions_the_shell_owns()
+        {
+            var builder = new ContainerBuilder();
+            builder.RegisterSource(new InterfaceMetadataRegistrationSource());
+            builder.RegisterSource(new AnyConcreteTypeNotAlreadyRegisteredSource(t => t.Assembly == typeof(RibbonBuilderService).Assembly));
+            // As ReportsModule registers them (its assembly scan meets WPF types Mono can't load):
+            // each action with the metadata the module reads from its attributes.
+            var module = new ReportsModule();
+            var metadata = typeof(ReportsModule).GetMethod("GetMetaDataForRibbonAction", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (var action in LoadableTypes(typeof(ReportsModule).Assembly, "Calretec.ExpertEstimation.Modules.Reports.ViewModels.Actions")
+                         .Where(t => !t.IsAbstract && !t.IsInterface && typeof(IRibbonAction).IsAssignableFrom(t)))
+            {
+                builder.RegisterType(action).As<IRibbonAction>()
+                    .WithMetadata((IEnumerable<KeyValuePair<string, object>>)metadata.Invoke(module, new object[] { action }));
+            }
+
+            builder.RegisterType<RibbonBuilderService>().As<IRibbonBuilderService>();
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<IUsageLog>(new Answers(_ => null)));
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<IClientEventBroker>(new Answers(_ => null)));
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<ISecurityProvider>(new Answers(_ => true)));
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<IProductEditionProvider>(new Answers(_ => Editions.PLATINUM)));
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<ICurrentProjectInformationProvider>(new Answers(_ => null)));
+            using var container = builder.Build();
+            var shellType = Type.GetType("Calretec.ExpertEstimation.Client.ViewModels.Shell.ShellViewModel, Calretec.ExpertEstimation.Client");
+
+            var ribbon = container.Resolve<IRibbonBuilderService>().BuildRibbon(new ShellOwner(), new RibbonActionStateContext());
+
+            Assert.Equal(new Guid(ViewIdReference.ShellViewModelViewId), shellType.GetCustomAttribute<ViewIdAttribute>().ViewId);
+            Assert.Equal(41, ribbon.RibbonItems.Count);
         }
 
         [Fact]

@@ -3,7 +3,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
-using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Interfaces;
 using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.Actions.Shell.Reports
@@ -13,7 +12,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.Actions.Shell.Rep
     /// <typeparamref name="TReportViewModel"/> (a new tab, or the open one brought forward).
     /// Privilege and edition checks come from the attributes on the concrete action.
     /// </summary>
-    public abstract class ReportViewRequestActionBase<TReportViewModel> : DirectActionBase, IRibbonAction
+    public abstract class ReportViewRequestActionBase<TReportViewModel> : DirectActionBase, IButtonAction
     {
         protected ReportViewRequestActionBase(IClientEventBroker eventBroker, ISecurityProvider securityProvider,
             IProductEditionProvider productEditionProvider)
