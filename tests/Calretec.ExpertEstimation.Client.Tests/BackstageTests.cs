@@ -28,6 +28,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
     /// The backstage pages against a server copy: the open page's folders and projects, folder
     /// creation and renaming, and a project renamed through its properties screen.
     /// </summary>
+    [Collection(nameof(ServerFixture))]
     public class BackstageTests : IClassFixture<ServerFixture>, IDisposable
     {
         private static readonly ProxyGenerator Generator = new ProxyGenerator();

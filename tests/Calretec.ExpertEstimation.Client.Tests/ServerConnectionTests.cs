@@ -38,9 +38,18 @@ namespace Calretec.ExpertEstimation.Client.Tests
     }
 
     /// <summary>
+    /// The test classes that start a server copy on the same ports run one after another.
+    /// </summary>
+    [CollectionDefinition(nameof(ServerFixture))]
+    public sealed class ServerCollection
+    {
+    }
+
+    /// <summary>
     /// The client's connection to a running server: service proxies that send the context headers,
     /// and the message subscription that receives what the server pushes.
     /// </summary>
+    [Collection(nameof(ServerFixture))]
     public class ServerConnectionTests : IClassFixture<ServerFixture>, IDisposable
     {
         private readonly ServerFixture _fixture;

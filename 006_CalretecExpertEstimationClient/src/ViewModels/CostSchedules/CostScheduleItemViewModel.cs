@@ -29,7 +29,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules
 
         public Guid ParentId => Model.ParentId;
 
-        public decimal? Quantity => Model.Quantity;
+        /// <summary>
+        /// The grid's editor writes the edited quantity here before the screen hands it to the
+        /// quantity's update strategy (which sets the old one back when the edit is declined).
+        /// </summary>
+        public decimal? Quantity
+        {
+            get => Model.Quantity;
+            set => SetQuantity(value);
+        }
 
         public bool IsStandard => Model.IsStandard;
 

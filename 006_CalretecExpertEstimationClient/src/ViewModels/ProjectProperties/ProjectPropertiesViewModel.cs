@@ -7,6 +7,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.ProjectProperties;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
@@ -20,6 +21,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties
     /// editing (the project's name among them), its save action asks this screen for the
     /// properties to send (ProjectPropertiesSaveClientRequest), and cancelling reads them again.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.HomeTab.ProjectDetailsGroup), "Properties", 0, "P", "View and edit the project's properties.")]
     [ViewId(ViewIdReference.ProjectPropertiesViewModelViewId)]
     public class ProjectPropertiesViewModel : ViewModel,
         IHandle<ChangeIsEditingClientRequest>,

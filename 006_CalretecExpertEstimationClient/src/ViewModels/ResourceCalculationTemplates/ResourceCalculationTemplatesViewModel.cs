@@ -2,11 +2,13 @@ using System;
 using System.Linq;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Providers.ResourceCalculationSheet;
+using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplateCalendars;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ResourceCalculations.Calendars;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Security;
@@ -18,6 +20,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplat
     /// provider's live list of templates, one row each; the focused row is published as the
     /// selection. The list follows the provider, so added and removed templates show at once.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.HomeTab.ResourcesGroup), "Calculation Templates", 1, "T", "View the project's resource calculation templates.")]
     [ViewId(ViewIdReference.ResourceCalculationTemplatesViewModelViewId)]
     public class ResourceCalculationTemplatesViewModel : ViewModel, IAmASingleInstance,
         IHandle<GetLineItemsClientRequest<ResourceCalculationTemplateViewModel>>,
@@ -60,6 +63,21 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplat
         {
             base.OnInitialize();
             PopulateData();
+        }
+
+        /// <summary>
+        /// Opens the calendar of the focused template.
+        /// </summary>
+        public void OpenCalendar()
+        {
+            if (FocusedItem == null)
+            {
+                return;
+            }
+
+            ClientEventBroker.PublishClientRequest(new ViewClientRequest(typeof(TemplateCalendarViewModel),
+                new ViewRequestParameter("templateId", FocusedItem.Id),
+                new ViewRequestParameter("templateName", FocusedItem.Name)));
         }
 
         public void Handle(GetLineItemsClientRequest<ResourceCalculationTemplateViewModel> message)

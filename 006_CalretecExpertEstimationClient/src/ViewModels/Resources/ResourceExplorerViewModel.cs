@@ -12,6 +12,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architectur
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ProjectProperties;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ActivationContext;
@@ -30,6 +31,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
     /// folders change. The focused folder and resource are published as selection messages for the
     /// ribbon actions. Opened with a resource filter it shows only those resources.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.HomeTab.ResourcesGroup), "Resources", 0, "R", "View the project's resources.")]
     [ViewId(ViewIdReference.ResourceExplorerViewModelViewId)]
     public class ResourceExplorerViewModel : WindowWithUserSettingsViewModel, IAmASingleInstance, IHaveOperationHandler,
         IHandle<GetLineItemsClientRequest<FolderItemViewModel>>,

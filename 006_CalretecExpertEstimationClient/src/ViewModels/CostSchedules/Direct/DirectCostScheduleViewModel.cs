@@ -6,6 +6,8 @@ using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Features.Update;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests;
+using Calretec.ExpertEstimation.Client.ViewActivators.CostEstimates;
+using Calretec.ExpertEstimation.Client.Views;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
@@ -17,6 +19,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.PropertiesPane;
 using Calretec.ExpertEstimation.ClipboardModel;
@@ -33,6 +36,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
     /// properties pane shows the selected rows' user column values; copied rows go through the
     /// grid's clipboard context.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.HomeTab.DefaultGroup), "Direct Costs", 0, "D", "View the project's direct cost schedule.")]
     [ViewId(ViewIdReference.DirectCostScheduleViewModelViewId)]
     public class DirectCostScheduleViewModel : ViewModel, IHaveOperationHandler, ISupportPropertiesPane,
         IHandle<DirectCostScheduleItemsModelPropertyUpdatedClientMessage>,
@@ -47,15 +51,18 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
     {
         private readonly IDirectCostScheduleProvider _directCostScheduleProvider;
         private readonly IEnumerable<Meta<IUpdateStrategy, IUpdateMetadata>> _updateStrategies;
+        private readonly IContextualViewActivator<DirectScheduleItemCostEstimateActivationContext> _costEstimateActivator;
         private readonly BindableCollectionEx<DirectCostScheduleItemViewModel> _items = new BindableCollectionEx<DirectCostScheduleItemViewModel>();
 
         public DirectCostScheduleViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             IDirectCostScheduleProvider directCostScheduleProvider,
             IEnumerable<Meta<IUpdateStrategy, IUpdateMetadata>> updateStrategies,
             DirectCostSchedulePropertiesViewModel.Factory propertiesViewModelFactory,
-            IClipboardContext<DirectCostScheduleItemViewModel, DirectCostScheduleClipboardModel> clipboardContext)
+            IClipboardContext<DirectCostScheduleItemViewModel, DirectCostScheduleClipboardModel> clipboardContext,
+            IContextualViewActivator<DirectScheduleItemCostEstimateActivationContext> costEstimateActivator = null)
             : base(clientEventBroker, securityProvider)
         {
+            _costEstimateActivator = costEstimateActivator;
             ClipboardContext = clipboardContext;
             ClipboardContext?.SetLockScope(LockScope);
             _directCostScheduleProvider = directCostScheduleProvider;
@@ -170,6 +177,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
         {
             DirectPropertiesViewModel?.DisplayPropertiesPane();
             message.IsHandled = true;
+        }
+
+        /// <summary>
+        /// Opens (or brings forward) the cost estimate of the row's item.
+        /// </summary>
+        public void OpenCostEstimate(DirectCostScheduleItemViewModel row)
+        {
+            if (row != null)
+            {
+                _costEstimateActivator?.Activate(new DirectScheduleItemCostEstimateActivationContext(row.Id), true);
+            }
         }
 
         /// <summary>

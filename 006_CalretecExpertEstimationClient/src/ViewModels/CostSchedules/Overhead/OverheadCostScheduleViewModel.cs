@@ -3,6 +3,9 @@ using System.Linq;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests;
+using Calretec.ExpertEstimation.Client.ViewActivators.CostEstimates;
+using Calretec.ExpertEstimation.Client.Views;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
@@ -27,6 +30,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
     /// read from the overhead cost schedule provider and read again when the items change. Its
     /// properties pane shows the selected rows' user column values.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.HomeTab.DefaultGroup), "Overhead Costs", 1, "O", "View the project's overhead cost schedule.")]
     [ViewId("D5F8FB6E-87DB-40FF-91A4-759BA7E11024")]
     public class OverheadCostScheduleViewModel : ViewModel, ISupportPropertiesPane, IHandle<OverheadCostScheduleItemsChangedClientMessage>,
         IHandle<GetPreviousOverheadCostScheduleItemModelClientRequest>,
@@ -36,14 +40,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
     {
         private readonly IOverheadCostScheduleProvider _overheadCostScheduleProvider;
         private readonly IProductEditionProvider _productEditionProvider;
+        private readonly IContextualViewActivator<OverheadScheduleItemCostEstimateActivationContext> _costEstimateActivator;
 
         public OverheadCostScheduleViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             IOverheadCostScheduleProvider overheadCostScheduleProvider,
             OverheadCostSchedulePropertiesViewModel.Factory propertiesViewModelFactory = null,
             IClipboardContext<OverheadCostScheduleItemViewModel, OverheadCostScheduleClipboardModel> clipboardContext = null,
-            IProductEditionProvider productEditionProvider = null)
+            IProductEditionProvider productEditionProvider = null,
+            IContextualViewActivator<OverheadScheduleItemCostEstimateActivationContext> costEstimateActivator = null)
             : base(clientEventBroker, securityProvider)
         {
+            _costEstimateActivator = costEstimateActivator;
             _overheadCostScheduleProvider = overheadCostScheduleProvider;
             _productEditionProvider = productEditionProvider;
             DisplayName = "Overhead Cost Schedule";
@@ -66,6 +73,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         public OverheadCostSchedulePropertiesViewModel OverheadPropertiesViewModel { get; }
 
         public IPropertiesPaneViewModel PropertiesViewModel => OverheadPropertiesViewModel;
+
+        /// <summary>
+        /// Opens (or brings forward) the cost estimate of the row's item.
+        /// </summary>
+        public void OpenCostEstimate(OverheadCostScheduleItemViewModel row)
+        {
+            if (row != null)
+            {
+                _costEstimateActivator?.Activate(new OverheadScheduleItemCostEstimateActivationContext(row.Id), true);
+            }
+        }
 
         public override void SetLockScope(Guid lockScope)
         {

@@ -70,6 +70,14 @@ namespace Calretec.ExpertEstimation.Client.Views.CostSchedules.Overhead
       Loaded += CostScheduleViewLoaded;
     }
 
+    /// <summary>
+    /// A double click opens the row's cost estimate.
+    /// </summary>
+    private void TableView_OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
+    {
+      (DataContext as OverheadCostScheduleViewModel)?.OpenCostEstimate(Grid.GetRow(e.RowHandle) as OverheadCostScheduleItemViewModel);
+    }
+
     public void CancelEditing()
     {
       // The cancel can be requested off the UI thread, so the editor and grid are only touched
