@@ -7,6 +7,9 @@ using System.Threading;
 using Autofac;
 using Caliburn.Micro;
 using Castle.DynamicProxy;
+using Calretec.ExpertEstimation.Client.Features.Locking;
+using Calretec.ExpertEstimation.Client.Features.Multiuser;
+using Calretec.ExpertEstimation.Client.Infrastructure.Locking;
 using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.Providers.CostSchedule;
@@ -28,18 +31,20 @@ using Xunit;
 namespace Calretec.ExpertEstimation.Client.Tests
 {
     /// <summary>
-    /// The direct cost schedule screen against a server copy: the add line action's new line
-    /// reaches the screen's rows, and the item's cost estimate opens from its row.
+    /// The direct cost schedule screen against a server copy (each test class has its own: a
+    /// client the server still sends to after an earlier test's aborted session can hold up its
+    /// messages on Mono).
     /// </summary>
-    [Collection(nameof(ServerFixture))]
-    public class ScheduleEditingTests : IClassFixture<ServerFixture>, IDisposable
+    public abstract class ScheduleServerTestsBase : IClassFixture<ServerFixture>, IDisposable
     {
-        private static readonly ProxyGenerator Generator = new ProxyGenerator();
-        private readonly IContainer _container;
+        protected static readonly ProxyGenerator Generator = new ProxyGenerator();
+        protected readonly ServerFixture _fixture;
+        protected readonly IContainer _container;
         private readonly List<IClientChannel> _subscriptionChannels = new List<IClientChannel>();
 
-        public ScheduleEditingTests(ServerFixture fixture)
+        protected ScheduleServerTestsBase(ServerFixture fixture)
         {
+            _fixture = fixture;
             Assert.True(fixture.Started, fixture.Server.Output);
             _container = ClientContainer.Build(fixture.Server.BaseAddress, _subscriptionChannels);
         }
@@ -59,11 +64,46 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// <summary>
         /// Says yes to every privilege; other members answer their type's default.
         /// </summary>
-        private static T Allowing<T>() where T : class => Generator.CreateInterfaceProxyWithoutTarget<T>(new Answers(invocation =>
+        protected static T Allowing<T>() where T : class => Generator.CreateInterfaceProxyWithoutTarget<T>(new Answers(invocation =>
         {
             var type = invocation.Method.ReturnType;
             return type == typeof(bool) ? true : type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
         }));
+
+        /// <summary>
+        /// The client opens the project (its session subscribes to the project's messages).
+        /// </summary>
+        protected static void Open(IContainer container, Guid projectId)
+        {
+            container.Resolve<ICurrentProject>().Id = projectId;
+            var subscription = container.Resolve<IClientMessageSubscriptionManager>();
+            subscription.Connect();
+            subscription.Subscribe();
+        }
+
+        protected ILifetimeScope ScheduleScope() => _container.BeginLifetimeScope(builder =>
+        {
+            builder.RegisterType<DirectCostScheduleProvider>().As<IDirectCostScheduleProvider>().SingleInstance();
+            builder.RegisterType<DirectCostScheduleItemDataModel>();
+            // The resources are not loaded: the schedule's lines have none.
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<IResourceProvider>(new Answers(_ => false)));
+            builder.RegisterType<DirectScheduleItemCostEstimateViewActivator>();
+        });
+
+        protected Guid CreateProject() => _container.Resolve<IProjectManagementCommandService>()
+            .CreateNewProject(new CreateNewProjectRequest { ProjectDto = new CreateProjectDto { ProjectName = "Pier " + Guid.NewGuid().ToString("N") } }).ProjectId;
+    }
+
+    /// <summary>
+    /// The add line action's new line reaches the direct schedule's rows, and the item's cost
+    /// estimate opens from its row.
+    /// </summary>
+    [Collection(nameof(ServerFixture))]
+    public class ScheduleEditingTests : ScheduleServerTestsBase
+    {
+        public ScheduleEditingTests(ServerFixture fixture) : base(fixture)
+        {
+        }
 
         private sealed class ViewRequests : IHandle<ViewClientRequest>
         {
@@ -79,21 +119,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
         [Fact]
         public void ScheduleTakesANewLineAndOpensTheItemsCostEstimate()
         {
-            var projectId = _container.Resolve<IProjectManagementCommandService>()
-                .CreateNewProject(new CreateNewProjectRequest { ProjectDto = new CreateProjectDto { ProjectName = "Pier " + Guid.NewGuid().ToString("N") } }).ProjectId;
-            _container.Resolve<ICurrentProject>().Id = projectId;
-            var subscription = _container.Resolve<IClientMessageSubscriptionManager>();
-            subscription.Connect();
-            subscription.Subscribe();
+            Open(_container, CreateProject());
 
-            using (var scope = _container.BeginLifetimeScope(builder =>
-                   {
-                       builder.RegisterType<DirectCostScheduleProvider>().As<IDirectCostScheduleProvider>().SingleInstance();
-                       builder.RegisterType<DirectCostScheduleItemDataModel>();
-                       // The resources are not loaded: the schedule's lines have none.
-                       builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<IResourceProvider>(new Answers(_ => false)));
-                       builder.RegisterType<DirectScheduleItemCostEstimateViewActivator>();
-                   }))
+            using (var scope = ScheduleScope())
             {
                 var broker = scope.Resolve<IClientEventBroker>();
                 var security = Allowing<ISecurityProvider>();
@@ -119,6 +147,67 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 Assert.Equal(typeof(DirectCostScheduleItemCostEstimateViewModel), views.Request.ViewModelType);
                 Assert.Same(row.Model, views.Request.Parameters.Single(p => p.Name == "costScheduleItem").Value);
                 GC.KeepAlive(screen);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Another user's lock on a schedule line shows on the row.
+    /// </summary>
+    [Collection(nameof(ServerFixture))]
+    public class ScheduleLockTests : ScheduleServerTestsBase
+    {
+        public ScheduleLockTests(ServerFixture fixture) : base(fixture)
+        {
+        }
+
+        /// <summary>
+        /// Another user (already in the project) locks a line, as opening its cost estimate does:
+        /// the schedule's row shows the lock and who holds it.
+        /// </summary>
+        [Fact]
+        public void AnotherUsersLockShowsOnTheScheduleRow()
+        {
+            var projectId = CreateProject();
+            var otherChannels = new List<IClientChannel>();
+            using (var other = ClientContainer.Build(_fixture.Server.BaseAddress, otherChannels))
+            using (var scope = ScheduleScope())
+            {
+                try
+                {
+                Open(other, projectId);
+                Open(_container, projectId);
+                var broker = scope.Resolve<IClientEventBroker>();
+                var lockManager = scope.Resolve<ILockManager>();
+                var provider = scope.Resolve<IDirectCostScheduleProvider>();
+                LockingManager<DirectCostScheduleViewModel, DirectCostScheduleItemViewModel> lockingManager = null;
+                var screen = new DirectCostScheduleViewModel(broker, Allowing<ISecurityProvider>(), provider, null, null, null, null,
+                    parent => lockingManager = new LockingManager<DirectCostScheduleViewModel, DirectCostScheduleItemViewModel>(parent, lockManager,
+                        scope.Resolve<IConnectedClientManager>(), broker));
+                broker.Subscribe((IHandle)lockManager);
+                broker.Subscribe((IHandle)provider);
+                broker.Subscribe(screen);
+                broker.Subscribe(lockingManager);
+                provider.Load(CancellationToken.None);
+                new AddLineAction(provider, Allowing<ISecurityProvider>(), Allowing<IProductEditionProvider>()).OnExecute();
+                Assert.True(SpinWait.SpinUntil(() => screen.Items.Count == 1, 30000));
+                var row = screen.Items[0];
+                Assert.False(row.IsLocked);
+
+                Assert.NotNull(other.Resolve<ILockManager>().Acquire(row.Id, Guid.NewGuid()));
+
+                Assert.True(SpinWait.SpinUntil(() => row.IsLocked, 30000));
+                Assert.Contains(Environment.UserName, row.LockedBy);
+                Assert.False(screen.CanEditField(row, "Quantity"));
+                GC.KeepAlive(screen);
+                }
+                finally
+                {
+                    // As the class's own client (see Dispose).
+                    otherChannels.ForEach(channel => channel.Abort());
+                    typeof(ClientMessageSubscriptionManager).GetField("_messageSubscriptionService", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .SetValue(other.Resolve<IClientMessageSubscriptionManager>(), null);
+                }
             }
         }
     }

@@ -8,9 +8,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules
 {
     /// <summary>
     /// One row of a cost schedule grid over the item's data model. Whether a field can be edited
-    /// comes from the flags the server sends with the item, and from the row's lock.
+    /// comes from the flags the server sends with the item, and from the row's lock (the item's
+    /// record, held by another screen or user).
     /// </summary>
-    public abstract class CostScheduleItemViewModel<TItemModel> : ValidatedModelBase, IIdentifiable, ICanBeLocked, IHaveItemNoteLinks, IHaveAParent, Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.IAmProrataCapable
+    public abstract class CostScheduleItemViewModel<TItemModel> : ValidatedModelBase, IIdentifiable, ICanBeLocked, IHaveALockRecordId, IHaveItemNoteLinks, IHaveAParent, Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.IAmProrataCapable
         where TItemModel : ICostScheduleItemDataModel
     {
         protected CostScheduleItemViewModel(TItemModel model)
@@ -21,6 +22,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules
             }
 
             Model = model;
+            LockRecordId = model.Id;
         }
 
         public TItemModel Model { get; }
@@ -102,5 +104,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules
         }
 
         public void SetLockedBy(string lockedBy) => LockedBy = lockedBy;
+
+        /// <summary>
+        /// The item's lock (taken by whoever edits the item or its cost estimate).
+        /// </summary>
+        public Guid LockRecordId { get; private set; }
+
+        public void SetLockRecordId(Guid lockRecordId) => LockRecordId = lockRecordId;
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Infrastructure.Locking;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewActivators.Resources;
 using Calretec.ExpertEstimation.Client.Views.Resources;
@@ -16,6 +17,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ActivationContext;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.ViewLayoutModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
@@ -29,11 +31,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
     /// root (id Guid.Empty, the parent of the base folders), and the resources of the focused
     /// folder and its subfolders, read from the resource provider and read again when resources or
     /// folders change. The focused folder and resource are published as selection messages for the
-    /// ribbon actions. Opened with a resource filter it shows only those resources.
+    /// ribbon actions. Opened with a resource filter it shows only those resources. The rows show the
+    /// resources other screens or users hold locked.
     /// </summary>
     [RibbonActivateView(typeof(RibbonLocations.HomeTab.ResourcesGroup), "Resources", 0, "R", "View the project's resources.")]
     [ViewId(ViewIdReference.ResourceExplorerViewModelViewId)]
-    public class ResourceExplorerViewModel : WindowWithUserSettingsViewModel, IAmASingleInstance, IHaveOperationHandler,
+    public class ResourceExplorerViewModel : WindowWithUserSettingsViewModel, IAmASingleInstance, IHaveOperationHandler, IHaveChildItems<ResourceItemViewModel>,
         IHandle<GetLineItemsClientRequest<FolderItemViewModel>>,
         IHandle<GetLineItemsClientRequest<ResourceItemViewModel>>,
         IHandle<ResourcesChangedClientMessage>,
@@ -43,14 +46,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         IHandle<ResourceUserColumnsChangedClientMessage>
     {
         private readonly IResourceProvider _resourceProvider;
+        private readonly LockingManager<ResourceExplorerViewModel, ResourceItemViewModel> _lockingManager;
         private IFilterActivationContext _activationContext;
         private FolderItemViewModel _focusedFolder;
         private ResourceItemViewModel _focusedResource;
 
         public ResourceExplorerViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
-            IResourceProvider resourceProvider, ResourceExplorerResourceFilterActivationContext activationContext = null)
+            IResourceProvider resourceProvider, ResourceExplorerResourceFilterActivationContext activationContext = null,
+            Func<ResourceExplorerViewModel, LockingManager<ResourceExplorerViewModel, ResourceItemViewModel>> lockingManagerFactory = null)
             : base(clientEventBroker, securityProvider)
         {
+            _lockingManager = lockingManagerFactory?.Invoke(this);
             _resourceProvider = resourceProvider;
             _activationContext = activationContext;
             DisplayName = "Resource Explorer";
@@ -159,6 +165,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
                 .OrderBy(r => r.Name)
                 .Select(r => new ResourceItemViewModel(r))
                 .ToArray());
+            _lockingManager?.ApplyLocks();
             NotifyOfPropertyChange(nameof(NoResourcesExist));
             FocusedResource = Items.FirstOrDefault(r => r.Id == focusedId) ?? Items.FirstOrDefault();
         }

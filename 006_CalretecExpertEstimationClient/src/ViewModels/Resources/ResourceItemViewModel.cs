@@ -10,13 +10,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
     /// One resource row of the resource explorer, over the resource's data model. Which fields can
     /// be edited depends on the row lock, linked resources and the resource kind.
     /// </summary>
-    public class ResourceItemViewModel : ValidatedModelBase, IIdentifiable
+    public class ResourceItemViewModel : ValidatedModelBase, IIdentifiable, ICanBeLocked, IHaveALockRecordId
     {
         public delegate ResourceItemViewModel Factory(ResourceModel resourceModel);
 
         public ResourceItemViewModel(ResourceModel resourceModel)
         {
             ResourceModel = resourceModel ?? throw new ArgumentNullException(nameof(resourceModel));
+            LockRecordId = resourceModel.Id;
         }
 
         public ResourceModel ResourceModel { get; }
@@ -58,6 +59,26 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         public string FolderPath => ResourceModel.FolderPath;
 
         public bool IsLocked => ResourceModel.IsLocked;
+
+        /// <summary>
+        /// Who holds the resource locked ("[machine] user"); null when nobody else does.
+        /// </summary>
+        public string LockedBy { get; private set; }
+
+        /// <summary>
+        /// The resource's lock (taken by whoever edits the resource or its estimate).
+        /// </summary>
+        public Guid LockRecordId { get; private set; }
+
+        public void SetIsLocked(bool isLocked)
+        {
+            ResourceModel.IsLocked = isLocked;
+            NotifyOfPropertyChange(string.Empty);
+        }
+
+        public void SetLockedBy(string lockedBy) => LockedBy = lockedBy;
+
+        public void SetLockRecordId(Guid lockRecordId) => LockRecordId = lockRecordId;
 
         public bool IsLinkedResource => ResourceModel.IsLinkedResource;
 

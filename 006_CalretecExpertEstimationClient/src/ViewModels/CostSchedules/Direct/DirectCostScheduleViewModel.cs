@@ -6,6 +6,7 @@ using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Features.Update;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests;
+using Calretec.ExpertEstimation.Client.Infrastructure.Locking;
 using Calretec.ExpertEstimation.Client.ViewActivators.CostEstimates;
 using Calretec.ExpertEstimation.Client.Views;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests.CostSchedule;
@@ -17,6 +18,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedule.Direct;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
@@ -34,11 +36,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
     /// kept current from the provider's client messages. Edits of a cell go through the update
     /// strategies of its field (as undoable operations of the screen's operation handler); the
     /// properties pane shows the selected rows' user column values; copied rows go through the
-    /// grid's clipboard context.
+    /// grid's clipboard context; the rows show the items other screens or users hold locked.
     /// </summary>
     [RibbonActivateView(typeof(RibbonLocations.HomeTab.DefaultGroup), "Direct Costs", 0, "D", "View the project's direct cost schedule.")]
     [ViewId(ViewIdReference.DirectCostScheduleViewModelViewId)]
-    public class DirectCostScheduleViewModel : ViewModel, IHaveOperationHandler, ISupportPropertiesPane,
+    public class DirectCostScheduleViewModel : ViewModel, IHaveOperationHandler, ISupportPropertiesPane, IHaveChildItems<DirectCostScheduleItemViewModel>,
         IHandle<DirectCostScheduleItemsModelPropertyUpdatedClientMessage>,
         IHandle<DirectCostScheduleItemRowsAddedClientMessage>,
         IHandle<DirectCostScheduleItemRowsInsertedClientMessage>,
@@ -52,6 +54,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
         private readonly IDirectCostScheduleProvider _directCostScheduleProvider;
         private readonly IEnumerable<Meta<IUpdateStrategy, IUpdateMetadata>> _updateStrategies;
         private readonly IContextualViewActivator<DirectScheduleItemCostEstimateActivationContext> _costEstimateActivator;
+        private readonly LockingManager<DirectCostScheduleViewModel, DirectCostScheduleItemViewModel> _lockingManager;
         private readonly BindableCollectionEx<DirectCostScheduleItemViewModel> _items = new BindableCollectionEx<DirectCostScheduleItemViewModel>();
 
         public DirectCostScheduleViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
@@ -59,10 +62,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
             IEnumerable<Meta<IUpdateStrategy, IUpdateMetadata>> updateStrategies,
             DirectCostSchedulePropertiesViewModel.Factory propertiesViewModelFactory,
             IClipboardContext<DirectCostScheduleItemViewModel, DirectCostScheduleClipboardModel> clipboardContext,
-            IContextualViewActivator<DirectScheduleItemCostEstimateActivationContext> costEstimateActivator = null)
+            IContextualViewActivator<DirectScheduleItemCostEstimateActivationContext> costEstimateActivator = null,
+            Func<DirectCostScheduleViewModel, LockingManager<DirectCostScheduleViewModel, DirectCostScheduleItemViewModel>> lockingManagerFactory = null)
             : base(clientEventBroker, securityProvider)
         {
             _costEstimateActivator = costEstimateActivator;
+            _lockingManager = lockingManagerFactory?.Invoke(this);
             ClipboardContext = clipboardContext;
             ClipboardContext?.SetLockScope(LockScope);
             _directCostScheduleProvider = directCostScheduleProvider;
@@ -113,6 +118,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
                     : new DirectCostScheduleItemViewModel(item))
                 .ToArray();
             _items.ReplaceWith(rows);
+            _lockingManager?.ApplyLocks();
             if (!IsReady)
             {
                 IsReady = true;

@@ -3,6 +3,7 @@ using System.Linq;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests;
+using Calretec.ExpertEstimation.Client.Infrastructure.Locking;
 using Calretec.ExpertEstimation.Client.ViewActivators.CostEstimates;
 using Calretec.ExpertEstimation.Client.Views;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
@@ -15,6 +16,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedul
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedule.Overhead;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ProjectProperties;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
@@ -28,11 +30,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
     /// <summary>
     /// The overhead cost schedule screen: one row per overhead schedule item of the open project,
     /// read from the overhead cost schedule provider and read again when the items change. Its
-    /// properties pane shows the selected rows' user column values.
+    /// properties pane shows the selected rows' user column values; the rows show the items other
+    /// screens or users hold locked.
     /// </summary>
     [RibbonActivateView(typeof(RibbonLocations.HomeTab.DefaultGroup), "Overhead Costs", 1, "O", "View the project's overhead cost schedule.")]
     [ViewId("D5F8FB6E-87DB-40FF-91A4-759BA7E11024")]
-    public class OverheadCostScheduleViewModel : ViewModel, ISupportPropertiesPane, IHandle<OverheadCostScheduleItemsChangedClientMessage>,
+    public class OverheadCostScheduleViewModel : ViewModel, ISupportPropertiesPane, IHaveChildItems<OverheadCostScheduleItemViewModel>, IHandle<OverheadCostScheduleItemsChangedClientMessage>,
         IHandle<GetPreviousOverheadCostScheduleItemModelClientRequest>,
         IHandle<GetNextOverheadCostScheduleItemModelClientRequest>,
         IHandle<ShowPropertiesPaneClientRequest>,
@@ -41,16 +44,19 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         private readonly IOverheadCostScheduleProvider _overheadCostScheduleProvider;
         private readonly IProductEditionProvider _productEditionProvider;
         private readonly IContextualViewActivator<OverheadScheduleItemCostEstimateActivationContext> _costEstimateActivator;
+        private readonly LockingManager<OverheadCostScheduleViewModel, OverheadCostScheduleItemViewModel> _lockingManager;
 
         public OverheadCostScheduleViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             IOverheadCostScheduleProvider overheadCostScheduleProvider,
             OverheadCostSchedulePropertiesViewModel.Factory propertiesViewModelFactory = null,
             IClipboardContext<OverheadCostScheduleItemViewModel, OverheadCostScheduleClipboardModel> clipboardContext = null,
             IProductEditionProvider productEditionProvider = null,
-            IContextualViewActivator<OverheadScheduleItemCostEstimateActivationContext> costEstimateActivator = null)
+            IContextualViewActivator<OverheadScheduleItemCostEstimateActivationContext> costEstimateActivator = null,
+            Func<OverheadCostScheduleViewModel, LockingManager<OverheadCostScheduleViewModel, OverheadCostScheduleItemViewModel>> lockingManagerFactory = null)
             : base(clientEventBroker, securityProvider)
         {
             _costEstimateActivator = costEstimateActivator;
+            _lockingManager = lockingManagerFactory?.Invoke(this);
             _overheadCostScheduleProvider = overheadCostScheduleProvider;
             _productEditionProvider = productEditionProvider;
             DisplayName = "Overhead Cost Schedule";
@@ -113,6 +119,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
                 .OrderBy(item => item.LineNumber)
                 .Select(item => new OverheadCostScheduleItemViewModel(item))
                 .ToArray());
+            _lockingManager?.ApplyLocks();
             IsReady = true;
         }
 
