@@ -162,8 +162,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
-        /// Another user (already in the project) locks a line, as opening its cost estimate does:
-        /// the schedule's row shows the lock and who holds it.
+        /// Another user opens the project and locks a line, as opening its cost estimate does: the
+        /// schedule's row shows the lock and who holds it.
         /// </summary>
         [Fact]
         public void AnotherUsersLockShowsOnTheScheduleRow()
@@ -175,9 +175,10 @@ namespace Calretec.ExpertEstimation.Client.Tests
             {
                 try
                 {
-                Open(other, projectId);
-                Open(_container, projectId);
                 var broker = scope.Resolve<IClientEventBroker>();
+                broker.Subscribe((IHandle)scope.Resolve<IConnectedClientManager>());
+                Open(_container, projectId);
+                Open(other, projectId);
                 var lockManager = scope.Resolve<ILockManager>();
                 var provider = scope.Resolve<IDirectCostScheduleProvider>();
                 LockingManager<DirectCostScheduleViewModel, DirectCostScheduleItemViewModel> lockingManager = null;
