@@ -2,15 +2,16 @@ using System;
 using System.Linq;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Providers.ResourceCalculationSheet;
+using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplateCalendars;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ResourceCalculations.Calendars;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplates
 {
@@ -62,6 +63,21 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplat
         {
             base.OnInitialize();
             PopulateData();
+        }
+
+        /// <summary>
+        /// Opens the calendar of the focused template.
+        /// </summary>
+        public void OpenCalendar()
+        {
+            if (FocusedItem == null)
+            {
+                return;
+            }
+
+            ClientEventBroker.PublishClientRequest(new ViewClientRequest(typeof(TemplateCalendarViewModel),
+                new ViewRequestParameter("templateId", FocusedItem.Id),
+                new ViewRequestParameter("templateName", FocusedItem.Name)));
         }
 
         public void Handle(GetLineItemsClientRequest<ResourceCalculationTemplateViewModel> message)
