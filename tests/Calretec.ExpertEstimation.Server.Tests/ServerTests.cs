@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
+using Calretec.ExpertEstimation.Dtos.CostSchedules.Query;
 using Calretec.ExpertEstimation.Serialization;
 using Calretec.ExpertEstimation.WebServices;
 using Calretec.ExpertEstimation.WebServices.Contracts;
@@ -16,16 +18,24 @@ namespace Calretec.ExpertEstimation.Server.Tests
     {
         private const string BaseAddress = "net.tcp://localhost:5001/";
 
-        internal static TResponse Call<TService, TResponse>(string name, Func<TService, TResponse> call)
+        internal static TResponse Call<TService, TResponse>(string name, Func<TService, TResponse> call, Guid? currentProject = null)
         {
             ClientProtobufInit.Init();
-            var binding = BindingFactory.Create(TransferMode.Buffered);
+            var streamed = typeof(TService).GetCustomAttributes(typeof(Calretec.ExpertEstimation.Attributes.StreamedResponseDataAttribute), false).Any();
+            var binding = BindingFactory.Create(streamed ? TransferMode.Streamed : TransferMode.Buffered);
             binding.SendTimeout = TimeSpan.FromSeconds(30);
             var factory = new ChannelFactory<TService>(binding, new EndpointAddress(BaseAddress + name));
             ProtoOperationFormatting.Apply(factory.Endpoint);
             try
             {
-                return call(factory.CreateChannel());
+                var channel = factory.CreateChannel();
+                using (new OperationContextScope((IContextChannel)channel))
+                {
+                    // The open project goes in the context header, as the client's inspector sends it.
+                    if (currentProject.HasValue)
+                        OperationContext.Current.OutgoingMessageHeaders.Add(MessageHeader.CreateHeader(Headers.CurrentProject, Headers.Namespace, currentProject));
+                    return call(channel);
+                }
             }
             finally
             {
@@ -54,6 +64,23 @@ namespace Calretec.ExpertEstimation.Server.Tests
             var projects = Call<IProjectManagementQueryService, GetProjectsResponse>("ProjectManagementQuery",
                 s => s.GetProjects(new GetProjectsRequest()));
             Assert.Contains(projects.ProjectMetadata, p => p.Id == created.ProjectId && p.Name == "Bridge");
+        }
+
+        [Fact]
+        public void Schedule_queries_for_two_projects_in_a_row_each_answer_their_own_project()
+        {
+            using var server = new ServerProcess();
+            server.Start("--script");
+            Assert.True(server.WaitForOutput("Press Q to exit"), server.Output);
+            var projectIds = new[] { "Harbour Road", "Quarry Lane" }.Select(name => Call<IProjectManagementCommandService, CreateNewProjectResponse>("ProjectManagementCommand",
+                s => s.CreateNewProject(new CreateNewProjectRequest { ProjectDto = new CreateProjectDto { ProjectName = name } })).ProjectId).ToArray();
+
+            foreach (var projectId in new[] { projectIds[0], projectIds[1], projectIds[0] })
+            {
+                var schedule = Call<IDirectCostScheduleQueryService, GetDirectCostScheduleResponse>("DirectCostScheduleQuery",
+                    s => s.GetDirectCostSchedule(new GetDirectCostScheduleRequest()), projectId);
+                Assert.Equal(projectId, schedule.DirectCostScheduleAggregate.Id);
+            }
         }
     }
 }

@@ -38,6 +38,10 @@ namespace Calretec.ExpertEstimation.Server.WebServices
                 var serviceInterface = serviceType.GetInterface("I" + serviceType.Name);
 
                 var host = new System.ServiceModel.ServiceHost(serviceType, addr);
+                // Each call gets its own instance (and lifetime scope), built from that call's context
+                // headers: under Mono the default per-session instance outlives its connection and
+                // would answer later calls with the project and client of the call that built it.
+                host.Description.Behaviors.Find<ServiceBehaviorAttribute>().InstanceContextMode = InstanceContextMode.PerCall;
                 host.AddDependencyInjectionBehavior(serviceInterface, IoC.Container);
                 CustomiseBehaviours(host);
 
