@@ -25,6 +25,7 @@ namespace Calretec.ExpertEstimation.Domain.Tests
     /// labour resource at 50 per hour and one direct cost item of quantity 10 whose estimate uses
     /// 2 hours of it per unit, so the item costs 10 x 2 x 50 = 1000.
     /// </summary>
+    [Collection("Server container")]
     public class CalculationTests : IClassFixture<ServerContainer>
     {
         private readonly ServerContainer _server;
