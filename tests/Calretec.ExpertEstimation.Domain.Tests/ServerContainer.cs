@@ -39,7 +39,7 @@ namespace Calretec.ExpertEstimation.Domain.Tests
                     .As<Domain.Services.ImportExport.IImportProjectScheduleDomainService>()
                     .InstancePerLifetimeScope();
                 // Stands in for the WCF request headers a client sends (user name, client id).
-                builder.RegisterType<TestContext>().As<ICurrentContext>().InstancePerLifetimeScope();
+                builder.Register(c => new TestContext(this)).As<ICurrentContext>().InstancePerLifetimeScope();
                 // The server's scheduler, watched: a command that schedules work starts a chain of
                 // stages that ends with ProjectCalculated.
                 builder.RegisterType<CalculationScheduler>().AsSelf().SingleInstance();
@@ -51,6 +51,11 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             IoC.Container.Resolve<ProjectFoldersRootAggregateCreator>().Start();
             IoC.Container.Resolve<NodeSecurityConfigurationsRootAggregateCreator>().Start();
         }
+
+        /// <summary>
+        /// The project the calls' CurrentProject header names (none while empty).
+        /// </summary>
+        public Guid CurrentProjectId { get; set; }
 
         public T Execute<T>(Func<ILifetimeScope, T> work)
         {
@@ -148,10 +153,14 @@ namespace Calretec.ExpertEstimation.Domain.Tests
 
         private class TestContext : ICurrentContext
         {
-            public bool HasProjectId => false;
+            private readonly ServerContainer _server;
+
+            public TestContext(ServerContainer server) => _server = server;
+
+            public bool HasProjectId => _server.CurrentProjectId != Guid.Empty;
             public string Username => "estimator";
             public Guid UserId { get; set; }
-            public Guid ProjectId => Guid.Empty;
+            public Guid ProjectId => _server.CurrentProjectId;
             public int ClientId => 1;
             public Guid CorrelationId => Guid.Empty;
         }

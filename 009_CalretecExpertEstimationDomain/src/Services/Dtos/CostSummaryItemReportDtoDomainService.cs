@@ -110,8 +110,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
                 userDefinedColumnValues);
 
             // The dynamic dispatch picks the direct or overhead overload at runtime from the
-            // actual types. If no overload fits, including when the calculation result is null, it
-            // throws RuntimeBinderException.
+            // actual types. If no overload fits, it throws RuntimeBinderException.
             mappedResult.ContributesToTotal = DoesItemContributeToTotal((dynamic) costScheduleItem, (dynamic) calculationResult);
 
             return mappedResult;
@@ -192,16 +191,16 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
 
         /// <summary>
         /// Direct lines also drop out of the total when hidden; overhead lines have no hidden
-        /// check.
+        /// check. An item not yet calculated (no result) is not counted as excluded.
         /// </summary>
         private bool DoesItemContributeToTotal(IDirectCostScheduleItem costScheduleItem, IDirectCostScheduleItemCalculationResult costScheduleItemCalculationResult)
         {
-            return costScheduleItem.IsContributingItem && !costScheduleItem.IsHidden && !costScheduleItemCalculationResult.IsEffectivelyExcluded;
+            return costScheduleItem.IsContributingItem && !costScheduleItem.IsHidden && costScheduleItemCalculationResult?.IsEffectivelyExcluded != true;
         }
 
         private bool DoesItemContributeToTotal(IOverheadCostScheduleItem costScheduleItem, IOverheadCostScheduleItemCalculationResult costScheduleItemCalculationResult)
         {
-            return costScheduleItem.IsContributingItem && !costScheduleItemCalculationResult.IsEffectivelyExcluded;
+            return costScheduleItem.IsContributingItem && costScheduleItemCalculationResult?.IsEffectivelyExcluded != true;
         }
 
         /// <summary>

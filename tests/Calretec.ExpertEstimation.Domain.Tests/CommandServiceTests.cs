@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autofac;
+using Calretec.ExpertEstimation.Calculations.Calculators;
+using Calretec.ExpertEstimation.Domain.Repositories;
+using Calretec.ExpertEstimation.Domain.Services;
+using Calretec.ExpertEstimation.Domain.Services.Creation;
+using Calretec.ExpertEstimation.Domain.Services.Dtos;
+using Calretec.ExpertEstimation.Domain.Services.Update;
+using Calretec.ExpertEstimation.Dtos.Formatting;
+using Calretec.ExpertEstimation.Dtos.Projects;
+using Calretec.ExpertEstimation.Dtos.Spreadsheets;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Server.WebServices.Implementation.Command;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.WebServices.Matrices;
+using Calretec.ExpertEstimation.WebServices.Metrics;
+using Calretec.ExpertEstimation.WebServices.ProjectManagement;
+using Xunit;
+
+namespace Calretec.ExpertEstimation.Domain.Tests
+{
+    /// <summary>
+    /// The server's command services, each call resolved in its own lifetime scope as the WCF host
+    /// resolves it, with the project of the call's context.
+    /// </summary>
+    [Collection("Server container")]
+    public class CommandServiceTests : IClassFixture<ServerContainer>
+    {
+        private readonly ServerContainer _server;
+
+        public CommandServiceTests(ServerContainer server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void A_removed_matrix_is_reinserted_from_the_removal_answer()
+        {
+            _server.CurrentProjectId = CreateProject();
+            var matrixId = Call<MatricesCommandService, AddMatrixResponse>(s => s.AddMatrix(new AddMatrixRequest())).AddedItems.Single().Id;
+
+            var removed = Call<MatricesCommandService, RemoveMatricesResponse>(s => s.RemoveMatrices(new RemoveMatricesRequest { MatricesToRemove = { matrixId } }));
+            Assert.Empty(Matrices());
+
+            Call<MatricesCommandService, ReInsertMatricesResponse>(s => s.ReInsertMatrices(new ReInsertMatricesRequest { MatricesToAdd = removed.ReInsertModels }));
+            Assert.Equal(new[] { matrixId }, Matrices());
+        }
+
+        [Fact]
+        public void A_removed_metric_is_answered_and_gone()
+        {
+            _server.CurrentProjectId = CreateProject();
+            var metric = Call<MetricCommandService, AddMetricResponse>(s => s.AddMetric(new AddMetricRequest(new MetricDto(Guid.Empty, "Area", "Floor area")))).NewMetric;
+
+            var removed = Call<MetricCommandService, RemoveMetricsResponse>(s => s.RemoveMetrics(new RemoveMetricsRequest(new[] { metric.Id })));
+
+            Assert.Equal("Area", Assert.Single(removed.RemovedMetrics).Name);
+            Assert.Empty(_server.Read(scope => scope.Resolve<IMetricRepository>().GetForRead(_server.CurrentProjectId)).Items);
+        }
+
+        /// <summary>
+        /// The sync answers for every element; a global define the project doesn't hold is not
+        /// synced and is reported.
+        /// </summary>
+        [Fact]
+        public void Spreadsheet_link_sync_reports_a_global_define_that_is_not_found()
+        {
+            _server.CurrentProjectId = CreateProject();
+
+            var response = Call<SpreadsheetLinksCommandService, SyncElementsLinkedToSpreadsheetsResponse>(s => s.SyncElementsLinkedToSpreadsheets(new SyncElementsLinkedToSpreadsheetsRequest
+            {
+                GlobalDefineElements = { new GlobalDefineElement { GlobalDefineName = "RATE" } }
+            }));
+
+            Assert.False(Assert.Single(response.GlobalDefineElements).Success);
+            Assert.Contains("Global Define 'RATE' was not found.", response.Warnings);
+        }
+
+        /// <summary>
+        /// A line added since the last calculation has no result yet: the Direct Cost Summary still
+        /// gives it a row.
+        /// </summary>
+        [Fact]
+        public void Cost_summary_gives_a_row_to_a_line_not_yet_calculated()
+        {
+            var projectId = CreateProject();
+            var itemId = _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemCreationDomainService>()
+                .AddDirectCostScheduleItems(projectId, Guid.NewGuid(), 1, CostEstimateCalculationMode.Quantity)).NewItemIds[0];
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemUpdateDomainService>()
+                .UpdateQuantity(projectId, new List<UpdateQuantityRequestDto> { new UpdateQuantityRequestDto(itemId, null, 10m, false) }));
+            var items = _server.Read(scope => scope.Resolve<IDirectCostScheduleRepository>().GetForRead(projectId)).ItemsById.Values;
+
+            var rows = _server.Read(scope => scope.Resolve<ICostSummaryItemReportDtoDomainService>().MapCostSummaryItems(projectId, items.ToList(),
+                Array.Empty<Entities.CostSchedule.ICostScheduleItemCalculationResult>(), new ResourceUsageCalculator(Array.Empty<Calretec.ExpertEstimation.Interfaces.IBaseResourceCalculationResult>()),
+                new Dictionary<Guid, string>(), new FormattingDto()));
+
+            Assert.True(Assert.Single(rows).ContributesToTotal);
+        }
+
+        private Guid[] Matrices() => _server.Read(scope => scope.Resolve<IMatricesRepository>().GetForRead(_server.CurrentProjectId)).ItemsById.Keys.ToArray();
+
+        /// <summary>
+        /// One call as the host makes it; then waits for the calculations the call scheduled.
+        /// </summary>
+        private TResponse Call<TService, TResponse>(Func<TService, TResponse> call)
+        {
+            var response = _server.Read(scope => call(scope.Resolve<TService>()));
+            _server.ExecuteAndCalculate(scope => response);
+            return response;
+        }
+
+        private Guid CreateProject()
+        {
+            string failure = null;
+            var project = _server.Execute(scope => scope.Resolve<IProjectManagementDomainService>().CreateNewProject(new CreateProjectDto { ProjectName = "Commands " + Guid.NewGuid() }, out failure));
+            Assert.True(project != null, failure);
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IProjectManagementDomainService>().CalculateProject(project.Id));
+            return project.Id;
+        }
+    }
+}
