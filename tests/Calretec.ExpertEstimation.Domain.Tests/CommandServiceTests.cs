@@ -7,16 +7,20 @@ using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services;
 using Calretec.ExpertEstimation.Domain.Services.Creation;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
+using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Domain.Services.Update;
 using Calretec.ExpertEstimation.Dtos.Formatting;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Spreadsheets;
+using Calretec.ExpertEstimation.Dtos.TodoList;
+using Calretec.ExpertEstimation.Dtos.TodoList.Query;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Server.WebServices.Implementation.Command;
 using Calretec.ExpertEstimation.WebServices.Shared;
 using Calretec.ExpertEstimation.WebServices.Matrices;
 using Calretec.ExpertEstimation.WebServices.Metrics;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
+using Calretec.ExpertEstimation.WebServices.TakeOffSets;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Domain.Tests
@@ -58,6 +62,27 @@ namespace Calretec.ExpertEstimation.Domain.Tests
 
             Assert.Equal("Area", Assert.Single(removed.RemovedMetrics).Name);
             Assert.Empty(_server.Read(scope => scope.Resolve<IMetricRepository>().GetForRead(_server.CurrentProjectId)).Items);
+        }
+
+        [Fact]
+        public void A_take_off_set_added_by_its_command_is_in_the_project()
+        {
+            _server.CurrentProjectId = CreateProject();
+
+            var takeOffSetId = Call<TakeOffSetCommandService, AddTakeOffSetResponse>(s => s.AddTakeOffSet(new AddTakeOffSetRequest())).TakeOffSetId;
+
+            Assert.Equal(takeOffSetId, Assert.Single(_server.Read(scope => scope.Resolve<ITakeOffSetQueryDomainService>().GetAllForProject(_server.CurrentProjectId))).Id);
+        }
+
+        [Fact]
+        public void A_to_do_list_sent_whole_is_stored()
+        {
+            _server.CurrentProjectId = CreateProject();
+            var item = new TodoListItemDto(Guid.NewGuid(), new DateTime(2027, 1, 4), "Check rates", "estimator", null, null, "estimator", 1, "");
+
+            Call<TodoListCommandService, UpdateToDoListItemsResponse>(s => s.UpdateTodoListItems(new UpdateToDoListItemsRequest { ToDoList = new TodoListDto { Items = { item } } }));
+
+            Assert.Equal("Check rates", Assert.Single(_server.Read(scope => scope.Resolve<ITodoListQueryDomainService>().GetTodoList(_server.CurrentProjectId)).TodoListDto.Items).Description);
         }
 
         /// <summary>
