@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
 using System.Text;
 using Calretec.ExpertEstimation.Dtos.CostSchedules.Query;
 using Calretec.ExpertEstimation.Enums.Import;
@@ -86,13 +87,60 @@ namespace Calretec.ExpertEstimation.Import.Tests
             Assert.Equal(1, items.ScheduleItemCount);
         }
 
-        private static TResponse Call<TService, TResponse>(string address, TransferMode mode, Func<TService, TResponse> call)
+        /// <summary>
+        /// Two legacy projects imported one after the other (as the client does, one import program
+        /// run each): each project's schedule, asked for by the open project, holds its own lines.
+        /// </summary>
+        [Fact]
+        public void TwoImportsInARowKeepTheirOwnLines()
+        {
+            using var server = new ServerProcess(5201, 1434);
+            server.Start("--script");
+            Assert.True(server.WaitForOutput("Press Q to exit"), server.Output);
+            var harbourRoad = Import(server, WriteLegacyProject("Harbour", "Harbour Road", new[] { "1", "", "1.1", "m2", "A1" }, new[] { "2", "", "1.2", "m3", "A2" }, new[] { "3", "", "1.3", "m", "A3" }));
+            var quarryLane = Import(server, WriteLegacyProject("Quarry", "Quarry Lane", new[] { "1", "", "2.1", "m2", "B1" }, new[] { "2", "", "2.2", "m3", "B2" }));
+
+            foreach (var (projectId, lines) in new[] { (harbourRoad, 3), (quarryLane, 2), (harbourRoad, 3) })
+            {
+                var schedule = Call<IDirectCostScheduleQueryService, GetDirectCostScheduleResponse>(server.BaseAddress + "DirectCostScheduleQuery", TransferMode.Streamed,
+                    s => s.GetDirectCostSchedule(new GetDirectCostScheduleRequest()), projectId);
+                Assert.Equal(lines, schedule.DirectCostScheduleAggregate.Items.Count);
+            }
+        }
+
+        private Guid Import(ServerProcess server, string eeFile)
+        {
+            var output = new StringWriter();
+            var originalOutput = Console.Out;
+            Console.SetOut(output);
+            int code;
+            try
+            {
+                code = Program.Main(new[] { eeFile, Guid.Empty.ToString(), server.BaseAddress, "True" });
+            }
+            finally
+            {
+                Console.SetOut(originalOutput);
+            }
+
+            Assert.True(code == 0, _errors.ToString() + server.Output);
+            return Guid.Parse(output.ToString().Split('\n')[0].Trim());
+        }
+
+        private static TResponse Call<TService, TResponse>(string address, TransferMode mode, Func<TService, TResponse> call, Guid? currentProject = null)
         {
             var factory = new ChannelFactory<TService>(BindingFactory.Create(mode), new EndpointAddress(address));
             ProtoOperationFormatting.Apply(factory.Endpoint);
             try
             {
-                return call(factory.CreateChannel());
+                var channel = factory.CreateChannel();
+                using (new OperationContextScope((IContextChannel)channel))
+                {
+                    // The open project goes in the context header, as the client sends it.
+                    if (currentProject.HasValue)
+                        OperationContext.Current.OutgoingMessageHeaders.Add(MessageHeader.CreateHeader(Headers.CurrentProject, Headers.Namespace, currentProject));
+                    return call(channel);
+                }
             }
             finally
             {
@@ -102,19 +150,19 @@ namespace Calretec.ExpertEstimation.Import.Tests
 
         /// <summary>
         /// The six tables beside Job.EE3: twelve settings rows, one labour resource with a carbon
-        /// value (the carbon analysis feature), one schedule item and one cost code.
+        /// value (the carbon analysis feature), the given schedule items (one by default) and one cost code.
         /// </summary>
-        private string WriteLegacyProject(string name)
+        private string WriteLegacyProject(string name, string title = "Bridge", params string[][] scheduleRows)
         {
             var root = Path.Combine(_dir, name);
             WriteTable(root + ".EE3", new[] { ("TEN_TITLE", 'C', 20, 0), ("OPEN_MSG", 'M', 10, 0), ("CURRENCY", 'C', 3, 0) },
-                Enumerable.Repeat(new[] { "Bridge", "", "AUD" }, 12).ToArray());
+                Enumerable.Repeat(new[] { title, "", "AUD" }, 12).ToArray());
             WriteTable(root + "RS3.RES", new[] { ("RES_TYPE", 'C', 1, 0), ("RES_NAME", 'C', 20, 0), ("CARBON_CR", 'N', 10, 2), ("RES_CALC", 'M', 10, 0),
                     ("RES_UNIT", 'C', 5, 0), ("SORT2", 'C', 5, 0), ("SORT_CODE", 'C', 5, 0), ("CURRENCY", 'C', 3, 0) },
                 new[] { "L", "Carpenter", "1.50", "", "hr", "", "", "AUD" },
                 new[] { "M", "Timber", "0.00", "", "m3", "", "", "AUD" });
             WriteTable(root + "SC3.SCH", new[] { ("LINE_NO", 'C', 10, 0), ("DESCRIPT", 'M', 10, 0), ("ITEM_NO", 'C', 5, 0), ("UNIT", 'C', 5, 0), ("UNIQUE_ID", 'C', 5, 0) },
-                new[] { "1", "", "1.1", "m2", "A1" });
+                scheduleRows.Length > 0 ? scheduleRows : new[] { new[] { "1", "", "1.1", "m2", "A1" } });
             WriteTable(root + "CF3.ACT", new[] { ("ACT_NAME", 'C', 20, 0), ("ACTIVITY", 'M', 10, 0) });
             WriteTable(root + "CC3.CDE", new[] { ("C_CODE", 'C', 10, 0), ("C_DESC", 'M', 10, 0) }, new[] { "100", "" });
             WriteTable(root + "CM3.CMP", new[] { ("CMP_TYPE", 'N', 2, 0), ("CMP_DATA", 'M', 10, 0) });
