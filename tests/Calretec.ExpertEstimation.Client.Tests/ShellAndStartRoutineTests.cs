@@ -9,6 +9,7 @@ using Autofac;
 using Autofac.Features.ResolveAnything;
 using Caliburn.Micro;
 using Castle.DynamicProxy;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.Client.Infrastructure;
 using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
 using Calretec.ExpertEstimation.Client.Modules;
@@ -154,7 +155,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// built from the actions its view id owns.
         /// </summary>
         [Fact]
-        public void The_shells_ribbon_holds_the_41_actions_the_shell_owns()
+        public void The_shells_ribbon_holds_every_action_the_shell_owns()
         {
             var builder = new ContainerBuilder();
             builder.RegisterSource(new InterfaceMetadataRegistrationSource());
@@ -162,10 +163,12 @@ namespace Calretec.ExpertEstimation.Client.Tests
             // As ReportsModule registers them (its assembly scan meets WPF types Mono can't load):
             // each action with the metadata the module reads from its attributes.
             var module = new ReportsModule();
+            var owned = 0;
             var metadata = typeof(ReportsModule).GetMethod("GetMetaDataForRibbonAction", BindingFlags.NonPublic | BindingFlags.Instance);
             foreach (var action in LoadableTypes(typeof(ReportsModule).Assembly, "Calretec.ExpertEstimation.Modules.Reports.ViewModels.Actions")
                          .Where(t => !t.IsAbstract && !t.IsInterface && typeof(IRibbonAction).IsAssignableFrom(t)))
             {
+                owned += action.GetCustomAttribute<RibbonOwnerViewIdAttribute>()?.OwnerViewId == new Guid(ViewIdReference.ShellViewModelViewId) ? 1 : 0;
                 builder.RegisterType(action).As<IRibbonAction>()
                     .WithMetadata((IEnumerable<KeyValuePair<string, object>>)metadata.Invoke(module, new object[] { action }));
             }
@@ -182,7 +185,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var ribbon = container.Resolve<IRibbonBuilderService>().BuildRibbon(new ShellOwner(), new RibbonActionStateContext());
 
             Assert.Equal(new Guid(ViewIdReference.ShellViewModelViewId), shellType.GetCustomAttribute<ViewIdAttribute>().ViewId);
-            Assert.Equal(41, ribbon.RibbonItems.Count);
+            Assert.Equal(48, owned);
+            Assert.Equal(owned, ribbon.RibbonItems.Count);
         }
 
         [Fact]
