@@ -34,7 +34,10 @@ namespace Calretec.ExpertEstimation.Client.Tests
     {
         private static readonly ProxyGenerator Generator = new ProxyGenerator();
 
-        public static IContainer Build(string serverBaseAddress, ICollection<IClientChannel> subscriptionChannels)
+        /// <summary>
+        /// register adds the client modules a test needs on top of the connection.
+        /// </summary>
+        public static IContainer Build(string serverBaseAddress, ICollection<IClientChannel> subscriptionChannels, Action<ContainerBuilder> register = null)
         {
             // As the client's start does (AppBootstrapper): the surrogates of the types protobuf
             // cannot write itself (DateTimeOffset, ...).
@@ -61,6 +64,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             builder.RegisterType<ConnectedClientManager>().AsImplementedInterfaces().SingleInstance();
             builder.Register(_ => Nothing<ICurrentProjectInformationProvider>()).SingleInstance();
             builder.Register(_ => Nothing<IRecentProjectProvider>()).SingleInstance();
+            register?.Invoke(builder);
 
             return builder.Build();
         }

@@ -26,12 +26,13 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste
         }
 
         /// <summary>
-        /// Copies the selected cells of the grid and, with a format, the clipboard model under it.
+        /// Copies the selected cells of the grid (when its view supplies them) and, with a format,
+        /// the clipboard model under it.
         /// </summary>
         protected void SetClipboardData(ClipboardDataFormats format, object clipboardModel, Action onCompleted)
         {
             var request = new CopySelectedCellsToClipboardClientRequest(LockScope);
-            EventBroker.PublishClientRequest(request, true);
+            EventBroker.PublishClientRequest(request, false);
 
             var clipboardData = request.ClipboardFormats;
             if (format != ClipboardDataFormats.None)

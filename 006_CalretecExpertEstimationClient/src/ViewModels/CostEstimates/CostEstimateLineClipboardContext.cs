@@ -4,6 +4,7 @@ using System.Linq;
 using Autofac.Features.Metadata;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Infrastructure.Clipboard;
+using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Dtos.Resources.Query;
@@ -21,20 +22,24 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
     public class CostEstimateLineClipboardContext : StrategyClipboardContextBase<CostEstimateLineViewModel, CostEstimateDetailsClipboardModel>
     {
         private readonly IResourceQueryService _resourceQueryService;
+        private readonly IResourceProvider _resourceProvider;
 
         public CostEstimateLineClipboardContext(IEnumerable<Meta<IPasteStrategy, IPasteMetadata>> pasteStrategies, IClipboardManager clipboardManager,
-            IClientEventBroker clientEventBroker, IResourceQueryService resourceQueryService)
+            IClientEventBroker clientEventBroker, IResourceQueryService resourceQueryService, IResourceProvider resourceProvider)
             : base(pasteStrategies, clipboardManager, clientEventBroker)
         {
             _resourceQueryService = resourceQueryService;
+            _resourceProvider = resourceProvider;
         }
 
         public override void Copy(IEnumerable<CostEstimateLineViewModel> source, Action onCompleted = null)
         {
             var lines = source.OrderBy(l => l.LineNumber).ToArray();
+            var resourcesById = _resourceProvider.GetLocalResourcesById();
             var resources = _resourceQueryService.GetResourcesForClipboard(new GetResourcesForClipboardRequest
             {
-                ResourceNames = lines.Where(l => l.ResourceId != null).Select(l => l.ResourceName).Distinct().ToList()
+                ResourceNames = lines.Where(l => l.ResourceId != null && resourcesById.ContainsKey(l.ResourceId.Value))
+                    .Select(l => resourcesById[l.ResourceId.Value].Name).Distinct().ToList()
             }).ResourceClipboardModel;
 
             var clipboardModel = new CostEstimateClipboardModel
