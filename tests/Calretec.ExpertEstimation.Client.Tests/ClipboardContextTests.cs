@@ -4,6 +4,8 @@ using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
 using Autofac;
+using Autofac.Features.Metadata;
+using Caliburn.Micro;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.HelperServices.CostEstimates;
@@ -11,7 +13,12 @@ using Calretec.ExpertEstimation.Client.Infrastructure.Clipboard;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.Providers.CostSchedule;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
+using Calretec.ExpertEstimation.Client.ViewModels.TodoList;
+using Calretec.ExpertEstimation.Client.ViewModels.TodoList.CopyPasteStrategies;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostEstimate;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources;
 using Calretec.ExpertEstimation.ClipboardModel;
@@ -128,6 +135,46 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 Assert.Equal(cement.Id, copied.CostEstimate.Lines[0].ResourceId);
                 Assert.Equal(new[] { "CEMENT" }, copied.ResourceScheduleDetails.Resources.Select(r => r.Name));
                 Assert.False(context.CanPaste(new PasteData<CostEstimateLineViewModel> { Format = ClipboardDataFormats.CostEstimate }));
+            }
+        }
+
+        /// <summary>
+        /// The to-do list's paste goes through the strategy registered for its grid and its
+        /// ToDoListItem format: copied items are added to the list as new items; a format the
+        /// list has no strategy for is refused.
+        /// </summary>
+        [Fact]
+        public void CopiedToDoItemsArePastedIntoTheListByItsStrategy()
+        {
+            var broker = new ClientEventBroker(new IMessageInterceptor[0]);
+            var clipboard = new MemoryClipboard();
+            var strategy = new PasteToDoListItems(broker, clipboard, item => new TodoListItemViewModel(item));
+            var context = new TodoListClipboardContext(new[]
+            {
+                new Meta<IPasteStrategy, IPasteMetadata>(strategy,
+                    new PasteStrategyAttribute(ClipboardDataFormats.ToDoListItem) { PasteDataType = typeof(PasteData<TodoListItemViewModel>) })
+            }, clipboard, broker);
+            var list = new ListItems();
+            broker.Subscribe(list);
+
+            context.Copy(new[] { new TodoListItemViewModel { Description = "Check rates", Priority = 2 } });
+            var paste = new PasteData<TodoListItemViewModel> { Format = ClipboardDataFormats.ToDoListItem };
+            Assert.True(context.CanPaste(paste));
+            context.Paste(paste);
+
+            var pasted = Assert.Single(list.Items);
+            Assert.Equal(("Check rates", 2), (pasted.Description, pasted.Priority));
+            Assert.False(context.CanPaste(new PasteData<TodoListItemViewModel> { Format = ClipboardDataFormats.Resource }));
+        }
+
+        private sealed class ListItems : IHandle<GetLineItemsClientRequest<TodoListItemViewModel>>
+        {
+            public BindableCollectionEx<TodoListItemViewModel> Items { get; } = new BindableCollectionEx<TodoListItemViewModel>();
+
+            public void Handle(GetLineItemsClientRequest<TodoListItemViewModel> message)
+            {
+                message.Items = Items;
+                message.IsHandled = true;
             }
         }
 
