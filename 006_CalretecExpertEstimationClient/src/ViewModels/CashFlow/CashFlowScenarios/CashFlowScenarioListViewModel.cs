@@ -6,6 +6,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Security;
 
@@ -15,6 +16,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarios
     /// The project's cash flow scenarios, as the cash flow scenario provider holds them; the
     /// focused scenario is the selection its options and overhead cost scheduling actions open.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.HomeTab.CashFlowGroup), "Cash Flow Scenarios", 10, "CF", "Open the cash flow scenarios of the project.")]
     [ViewId(ViewIdReference.CashFlowScenarioListViewModelViewId)]
     public class CashFlowScenarioListViewModel : ViewModel
     {

@@ -4,6 +4,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Dtos.SpreadGroups;
 using Calretec.ExpertEstimation.Dtos.SpreadGroups.Query;
@@ -16,6 +17,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadGroup
     /// The project's spread groups, read from the server's spread group query service; the focused
     /// group is the selection its copy action receives.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.HomeTab.SpreadingGroup), "Spread Groups", 10, "SG", "Open the spread groups of the project.")]
     [ViewId(ViewIdReference.SpreadGroupViewModelViewId)]
     public class SpreadGroupViewModel : ViewModel
     {
