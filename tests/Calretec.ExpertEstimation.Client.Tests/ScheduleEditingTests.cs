@@ -5,9 +5,14 @@ using System.Reflection;
 using System.ServiceModel;
 using System.Threading;
 using Autofac;
+using Autofac.Features.Metadata;
+using Autofac.Features.ResolveAnything;
 using Caliburn.Micro;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Features.Locking;
+using Calretec.ExpertEstimation.Client.Features.Prorata;
+using Calretec.ExpertEstimation.Client.Features.Update;
+using Calretec.ExpertEstimation.Client.Modules;
 using Calretec.ExpertEstimation.Client.Features.Multiuser;
 using Calretec.ExpertEstimation.Client.Infrastructure.Locking;
 using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
@@ -18,13 +23,18 @@ using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
+using Calretec.ExpertEstimation.ClientInfrastructure.Modules;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
+using Calretec.ExpertEstimation.Dtos.Projects;
+using Calretec.ExpertEstimation.Dtos.Projects.Query;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.Project;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
 using Xunit;
 
@@ -83,12 +93,39 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
         protected ILifetimeScope ScheduleScope() => _container.BeginLifetimeScope(builder =>
         {
+            // The update strategies as StrategiesModule registers them (over the client types Mono
+            // can load, see ClientContainer), their operations and helpers as the client's own
+            // classes on request (ClientInfrastructureModule).
+            builder.RegisterTypes(ClientTypes())
+                .Where(t => !t.IsAbstract && t.GetCustomAttribute<UpdateStrategyAttribute>() != null && typeof(IUpdateStrategy).IsAssignableFrom(t))
+                .As<IUpdateStrategy>()
+                .WithMetadata(t => new Dictionary<string, object>
+                {
+                    { nameof(IUpdateMetadata.FieldType), t.GetCustomAttribute<UpdateStrategyAttribute>().FieldType },
+                    { nameof(IUpdateMetadata.Field), t.GetCustomAttribute<UpdateStrategyAttribute>().Field },
+                });
+            builder.RegisterSource(new InterfaceMetadataRegistrationSource());
+            builder.RegisterSource(new AnyConcreteTypeNotAlreadyRegisteredSource(type => type.Assembly == typeof(StrategiesModule).Assembly));
+            builder.RegisterType<ProrataProcessor>().AsImplementedInterfaces();
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<IModalDialogProvider>(new Answers(_ => null)));
             builder.RegisterType<DirectCostScheduleProvider>().As<IDirectCostScheduleProvider>().SingleInstance();
             builder.RegisterType<DirectCostScheduleItemDataModel>();
             // The resources are not loaded: the schedule's lines have none.
             builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<IResourceProvider>(new Answers(_ => false)));
             builder.RegisterType<DirectScheduleItemCostEstimateViewActivator>();
         });
+
+        private static Type[] ClientTypes()
+        {
+            try
+            {
+                return typeof(StrategiesModule).Assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null).ToArray();
+            }
+        }
 
         protected Guid CreateProject() => _container.Resolve<IProjectManagementCommandService>()
             .CreateNewProject(new CreateNewProjectRequest { ProjectDto = new CreateProjectDto { ProjectName = "Pier " + Guid.NewGuid().ToString("N") } }).ProjectId;
@@ -120,6 +157,12 @@ namespace Calretec.ExpertEstimation.Client.Tests
         public void ScheduleTakesANewLineAndOpensTheItemsCostEstimate()
         {
             Open(_container, CreateProject());
+            // A new line is unfinished: the project totals its unfinished lines.
+            var properties = _container.Resolve<IProjectQueryService>().GetProjectProperties(new GetProjectPropertiesRequest()).ProjectProperties;
+            var calculations = properties.Calculations;
+            properties.Calculations = new ProjectPropertiesCalculationsDto(calculations.IncludeProvisionalSumsInContractValueMargin,
+                calculations.CalculateContractValueMarginsAsOne, calculations.CalculateResourceUnitsPerUnit, true, calculations.Margins);
+            _container.Resolve<IProjectCommandService>().UpdateProjectDetails(new UpdateProjectDetailsRequest { ProjectProperties = properties });
 
             using (var scope = ScheduleScope())
             {
@@ -127,7 +170,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 var security = Allowing<ISecurityProvider>();
                 var provider = scope.Resolve<IDirectCostScheduleProvider>();
                 var screen = new DirectCostScheduleViewModel(broker, security, provider,
-                    null,
+                    scope.Resolve<IEnumerable<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>>>(),
                     null, null, scope.Resolve<DirectScheduleItemCostEstimateViewActivator>());
                 var views = new ViewRequests();
                 broker.Subscribe((IHandle)provider);
@@ -141,6 +184,11 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 var row = screen.Items[0];
                 Assert.Equal(1, row.Model.LineNumber);
                 Assert.True(screen.CanEditField(row, "Quantity"));
+
+                row.Quantity = 12m;
+                Assert.True(screen.UpdateField(new[] { row }, "Quantity", 12m, null));
+                Assert.True(SpinWait.SpinUntil(() => row.Model.EstimatedTotal != null, 30000));
+                Assert.Equal(12m, row.Model.Quantity);
 
                 screen.OpenCostEstimate(row);
 

@@ -52,14 +52,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
         IHandle<ShowPropertiesPaneClientRequest>
     {
         private readonly IDirectCostScheduleProvider _directCostScheduleProvider;
-        private readonly IEnumerable<Meta<IUpdateStrategy, IUpdateMetadata>> _updateStrategies;
+        private readonly IEnumerable<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>> _updateStrategies;
         private readonly IContextualViewActivator<DirectScheduleItemCostEstimateActivationContext> _costEstimateActivator;
         private readonly LockingManager<DirectCostScheduleViewModel, DirectCostScheduleItemViewModel> _lockingManager;
         private readonly BindableCollectionEx<DirectCostScheduleItemViewModel> _items = new BindableCollectionEx<DirectCostScheduleItemViewModel>();
 
         public DirectCostScheduleViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             IDirectCostScheduleProvider directCostScheduleProvider,
-            IEnumerable<Meta<IUpdateStrategy, IUpdateMetadata>> updateStrategies,
+            IEnumerable<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>> updateStrategies,
             DirectCostSchedulePropertiesViewModel.Factory propertiesViewModelFactory,
             IClipboardContext<DirectCostScheduleItemViewModel, DirectCostScheduleClipboardModel> clipboardContext,
             IContextualViewActivator<DirectScheduleItemCostEstimateActivationContext> costEstimateActivator = null,
@@ -71,7 +71,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
             ClipboardContext = clipboardContext;
             ClipboardContext?.SetLockScope(LockScope);
             _directCostScheduleProvider = directCostScheduleProvider;
-            _updateStrategies = updateStrategies ?? Enumerable.Empty<Meta<IUpdateStrategy, IUpdateMetadata>>();
+            _updateStrategies = updateStrategies ?? Enumerable.Empty<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>>();
             DisplayName = "Direct Cost Schedule";
             OperationHandler = new OperationHandler(clientEventBroker, LockScope);
             DirectPropertiesViewModel = propertiesViewModelFactory?.Invoke(LockScope);
@@ -225,7 +225,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
                 return false;
             }
 
-            strategy.Value.Execute(LockScope, rows.Cast<object>().ToArray(), field,
+            strategy.Value.Value.Execute(LockScope, rows.Cast<object>().ToArray(), field,
                 rows.Select(_ => value).ToArray(), rows.Select(_ => oldValue).ToArray());
             return true;
         }
