@@ -226,7 +226,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.DirectCostSchedu
             UnitOfWork.AddProjectMessageUpdateCallback(() =>
             {
                 var projectMessagesFromDDatabase = _projectMessagesQueryDomainService
-                    .GetProjectMessagesForSources(projectId, new[] { ProjectMessageSource.DirectCostSchedule, ProjectMessageSource.DirectCostSchedule });
+                    .GetProjectMessagesForSources(projectId, new[] { ProjectMessageSource.DirectCostSchedule, ProjectMessageSource.DirectCostEstimate });
 
                 var lineNumbersBeingCalculated = itemsToCalculate
                     .Select(i => i.LineNumber)
@@ -265,7 +265,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.DirectCostSchedu
                 // full by what this pass produced plus what was carried over.
                 var directCalculationProjectMessages = projectMessages.Where(p => p.Source == ProjectMessageSource.DirectCostSchedule).ToArray();
                 _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.DirectCostSchedule, directCalculationProjectMessages);
-                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.DirectCostSchedule, projectMessages.Except(directCalculationProjectMessages).ToArray());
+                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.DirectCostEstimate, projectMessages.Except(directCalculationProjectMessages).ToArray());
             });
         }
 
