@@ -30,12 +30,16 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.Modules;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
+using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
+using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.CostEstimate;
 using Calretec.ExpertEstimation.WebServices.Project;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
+using Calretec.ExpertEstimation.WebServices.Resource;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Client.Tests
@@ -156,7 +160,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
         [Fact]
         public void ScheduleTakesANewLineAndOpensTheItemsCostEstimate()
         {
-            Open(_container, CreateProject());
+            var projectId = CreateProject();
+            Open(_container, projectId);
             // A new line is unfinished: the project totals its unfinished lines.
             var properties = _container.Resolve<IProjectQueryService>().GetProjectProperties(new GetProjectPropertiesRequest()).ProjectProperties;
             var calculations = properties.Calculations;
@@ -189,6 +194,26 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 Assert.True(screen.UpdateField(new[] { row }, "Quantity", 12m, null));
                 Assert.True(SpinWait.SpinUntil(() => row.Model.EstimatedTotal != null, 30000));
                 Assert.Equal(12m, row.Model.Quantity);
+
+                // The line's rate comes from its cost estimate, sent as the estimate screen's Save
+                // sends it: 2 of a resource at 10.
+                var labour = _container.Resolve<IResourceCommandService>().AddResourceWithDto(new AddResourceWithDtoRequest
+                {
+                    NewResource = new ResourceDto { Name = "LABOUR", Unit = "hr", ResourceType = ResourceType.Labour, BaseQuantity = 1m, BaseRate = 10m,
+                        AppliedFactor = 1m, TaxImpost = 0m, CurrencyCode = properties.Currency.ProjectBaseCurrency, ProjectId = projectId }
+                }).NewResource;
+                _container.Resolve<ICostEstimateCommandService>().UpdateDirectCostScheduleItemCostEstimate(new UpdateDirectCostScheduleItemCostEstimateRequest
+                {
+                    ScheduleItemId = row.Id,
+                    UpdateCostEstimateDto = new UpdateCostEstimateDto
+                    {
+                        Mode = CostEstimateCalculationMode.Quantity,
+                        EstimateRepresents = EstimateRepresents.Rate,
+                        Lines = { new CostEstimateLineDto { Id = Guid.NewGuid(), LineNumber = 1, Name = "Labour", Formula = "2", ResourceId = labour.Id } }
+                    }
+                });
+
+                Assert.True(SpinWait.SpinUntil(() => row.Model.EstimatedTotal == 12m * 20m, 30000), $"{row.Model.EstimatedTotal}");
 
                 screen.OpenCostEstimate(row);
 
