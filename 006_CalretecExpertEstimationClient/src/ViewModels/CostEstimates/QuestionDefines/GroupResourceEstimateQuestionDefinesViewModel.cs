@@ -16,6 +16,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.Results;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.CostEstimates.Query;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
@@ -31,18 +32,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
     /// </summary>
     [ViewId(ViewIdReference.GroupResourceEstimateQuestionDefinesViewModelViewId)]
     [UseView(typeof(ScheduleEstimateQuestionDefinesViewModel))]
-    public class GroupResourceEstimateQuestionDefinesViewModel : ViewModel,
-        IHaveALockRecordId,
-        ICanBeLocked,
-        IHandle<QuestionDefinesClientRequest>,
-        IHandle<GroupResourceCostEstimateDetailsClientRequest>,
-        IHandle<ChangeIsEditingClientRequest>
+    public class GroupResourceEstimateQuestionDefinesViewModel : EstimateQuestionDefinesViewModelBase,
+        IHandle<GroupResourceCostEstimateDetailsClientRequest>
     {
         private readonly ICostEstimateQueryService _costEstimateQueryService;
-        private readonly QuestionDefineViewModel.Factory _questionDefineFactory;
-        private readonly IViewModelLockBehaviour _viewModelLockBehaviour;
         private readonly ResourceModel _resource;
-        private bool _isEditing;
 
         public GroupResourceEstimateQuestionDefinesViewModel(Guid resourceId,
             IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
@@ -50,102 +44,33 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
             IResourceProvider resourceProvider,
             QuestionDefineViewModel.Factory questionDefineFactory,
             IViewModelLockBehaviour viewModelLockBehaviour)
-            : base(clientEventBroker, securityProvider)
+            : base(resourceId, clientEventBroker, securityProvider, questionDefineFactory, viewModelLockBehaviour)
         {
             _costEstimateQueryService = costEstimateQueryService;
-            _questionDefineFactory = questionDefineFactory;
-            _viewModelLockBehaviour = viewModelLockBehaviour;
             resourceProvider.TryGetResourceModel(resourceId, out _resource);
 
             ResourceId = resourceId;
-            LockRecordId = resourceId;
             DisplayName = _resource == null ? "Question Defines" : $"Question Defines - {_resource.Name}";
         }
 
         public Guid ResourceId { get; }
 
-        public BindableCollectionEx<QuestionDefineViewModel> Items { get; } = new BindableCollectionEx<QuestionDefineViewModel>(true);
-
-        public int VersionHash { get; private set; }
-
-        public Guid LockRecordId { get; private set; }
-
-        public void SetLockRecordId(Guid lockRecordId)
+        protected override void PublishParentState()
         {
-            LockRecordId = lockRecordId;
-        }
-
-        public bool IsLocked { get; private set; }
-
-        public void SetIsLocked(bool isLocked)
-        {
-            IsLocked = isLocked;
-            NotifyOfPropertyChange(nameof(IsLocked));
-        }
-
-        public string LockedBy { get; private set; }
-
-        public void SetLockedBy(string lockedBy)
-        {
-            LockedBy = lockedBy;
-            NotifyOfPropertyChange(nameof(LockedBy));
-        }
-
-        public bool IsEditing
-        {
-            get => _isEditing;
-            private set
+            if (_resource != null)
             {
-                if (_isEditing == value) return;
-                _isEditing = value;
-                NotifyOfPropertyChange();
-                ClientEventBroker.PublishClientMessage(new IsEditingChangedClientMessage(LockScope, _isEditing));
+                ClientEventBroker.PublishClientMessage(new ParentStateClientMessage<ResourceState>(LockScope, _resource.State));
             }
-        }
-
-        public override IEnumerable<IResult> Initialize()
-        {
-            yield return AsyncTask.For(LoadQuestionDefines, true).OnSuccess(() =>
-            {
-                _viewModelLockBehaviour.Attach(this);
-                if (_resource != null)
-                {
-                    ClientEventBroker.PublishClientMessage(new ParentStateClientMessage<ResourceState>(LockScope, _resource.State));
-                }
-
-                IsReady = true;
-                ClientEventBroker.PublishClientMessage(new IsReadyChangedClientMessage(LockScope, true));
-            }).WithBusyMessage("Loading Question Defines");
         }
 
         /// <summary>
         /// The server finds the group resource by its name.
         /// </summary>
-        private void LoadQuestionDefines()
-        {
-            var questionDefines = _costEstimateQueryService.GetQuestionDefinesForGroupResource(new GetQuestionDefinesForGroupResourceRequest
+        protected override QuestionDefineListDto GetQuestionDefines() =>
+            _costEstimateQueryService.GetQuestionDefinesForGroupResource(new GetQuestionDefinesForGroupResourceRequest
             {
                 GroupResourceName = _resource?.Name
             }).QuestionDefines;
-
-            var items = (questionDefines?.QuestionDefines ?? new List<Dtos.CostEstimates.QuestionDefineDto>())
-                .OrderBy(d => d.OrderNumber)
-                .Select(d => _questionDefineFactory(LockScope, d))
-                .ToArray();
-
-            Execute.OnUIThread(() =>
-            {
-                VersionHash = questionDefines?.VersionHash ?? 0;
-                Items.ReplaceWith(items);
-            });
-        }
-
-        public void Handle(QuestionDefinesClientRequest message)
-        {
-            message.Items = Items;
-            message.VersionHash = VersionHash;
-            message.IsHandled = true;
-        }
 
         public void Handle(GroupResourceCostEstimateDetailsClientRequest message)
         {
@@ -154,30 +79,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
             message.ResourceState = _resource?.State;
             message.LockRecordId = LockRecordId;
             message.IsHandled = true;
-        }
-
-        /// <summary>
-        /// Editing takes the resource's lock; cancel and save give it back and show the defines as
-        /// the server holds them.
-        /// </summary>
-        public void Handle(ChangeIsEditingClientRequest message)
-        {
-            message.IsHandled = true;
-            if (message.Reason == ChangeIsEditingReason.StartEdit)
-            {
-                if (!_viewModelLockBehaviour.Lock())
-                {
-                    Alert.OfError(DisplayName, "The question defines could not be locked for editing: they are being edited by another user.");
-                    return;
-                }
-
-                IsEditing = true;
-                return;
-            }
-
-            _viewModelLockBehaviour.Unlock();
-            IsEditing = false;
-            LoadQuestionDefines();
         }
     }
 }

@@ -18,6 +18,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Results;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.CostEstimates.Query;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
@@ -32,18 +33,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
     /// screen's save action; cancelling reloads them from the server.
     /// </summary>
     [ViewId("ED5F1483-16C2-4FE5-9AE3-5FAF62349E73")]
-    public class ScheduleEstimateQuestionDefinesViewModel : ViewModel,
-        IHaveALockRecordId,
-        ICanBeLocked,
-        IHandle<QuestionDefinesClientRequest>,
-        IHandle<ScheduleCostEstimateDetailsClientRequest>,
-        IHandle<ChangeIsEditingClientRequest>
+    public class ScheduleEstimateQuestionDefinesViewModel : EstimateQuestionDefinesViewModelBase,
+        IHandle<ScheduleCostEstimateDetailsClientRequest>
     {
         private readonly ICostEstimateQueryService _costEstimateQueryService;
-        private readonly QuestionDefineViewModel.Factory _questionDefineFactory;
-        private readonly IViewModelLockBehaviour _viewModelLockBehaviour;
         private readonly ICostScheduleItemDataModel _costScheduleItem;
-        private bool _isEditing;
 
         public ScheduleEstimateQuestionDefinesViewModel(Guid projectId, Guid costScheduleItemId,
             IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
@@ -52,12 +46,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
             IOverheadCostScheduleProvider overheadCostScheduleProvider,
             QuestionDefineViewModel.Factory questionDefineFactory,
             IViewModelLockBehaviour viewModelLockBehaviour)
-            : base(clientEventBroker, securityProvider)
+            : base(costScheduleItemId, clientEventBroker, securityProvider, questionDefineFactory, viewModelLockBehaviour)
         {
             ProjectId = projectId;
             _costEstimateQueryService = costEstimateQueryService;
-            _questionDefineFactory = questionDefineFactory;
-            _viewModelLockBehaviour = viewModelLockBehaviour;
 
             // The item is a direct one when the direct schedule holds it, else an overhead one.
             if (directCostScheduleProvider.ItemsById.TryGetValue(costScheduleItemId, out var directItem))
@@ -72,7 +64,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
             }
 
             ScheduleItemId = costScheduleItemId;
-            LockRecordId = costScheduleItemId;
             DisplayName = _costScheduleItem == null
                 ? "Question Defines"
                 : $"Question Defines - {_costScheduleItem.ItemNumber} {_costScheduleItem.Description}".TrimEnd();
@@ -84,86 +75,20 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
 
         public CostScheduleType ScheduleType { get; }
 
-        public BindableCollectionEx<QuestionDefineViewModel> Items { get; } = new BindableCollectionEx<QuestionDefineViewModel>(true);
-
-        public int VersionHash { get; private set; }
-
-        public Guid LockRecordId { get; private set; }
-
-        public void SetLockRecordId(Guid lockRecordId)
+        protected override void PublishParentState()
         {
-            LockRecordId = lockRecordId;
-        }
-
-        public bool IsLocked { get; private set; }
-
-        public void SetIsLocked(bool isLocked)
-        {
-            IsLocked = isLocked;
-            NotifyOfPropertyChange(nameof(IsLocked));
-        }
-
-        public string LockedBy { get; private set; }
-
-        public void SetLockedBy(string lockedBy)
-        {
-            LockedBy = lockedBy;
-            NotifyOfPropertyChange(nameof(LockedBy));
-        }
-
-        public bool IsEditing
-        {
-            get => _isEditing;
-            private set
+            if (_costScheduleItem != null)
             {
-                if (_isEditing == value) return;
-                _isEditing = value;
-                NotifyOfPropertyChange();
-                ClientEventBroker.PublishClientMessage(new IsEditingChangedClientMessage(LockScope, _isEditing));
+                ClientEventBroker.PublishClientMessage(new ParentStateClientMessage<CostScheduleItemState>(LockScope, _costScheduleItem.ItemState));
             }
         }
 
-        public override IEnumerable<IResult> Initialize()
-        {
-            yield return AsyncTask.For(LoadQuestionDefines, true).OnSuccess(() =>
-            {
-                _viewModelLockBehaviour.Attach(this);
-                if (_costScheduleItem != null)
-                {
-                    ClientEventBroker.PublishClientMessage(new ParentStateClientMessage<CostScheduleItemState>(LockScope, _costScheduleItem.ItemState));
-                }
-
-                IsReady = true;
-                ClientEventBroker.PublishClientMessage(new IsReadyChangedClientMessage(LockScope, true));
-            }).WithBusyMessage("Loading Question Defines");
-        }
-
-        private void LoadQuestionDefines()
-        {
-            var questionDefines = _costEstimateQueryService.GetQuestionDefinesForScheduleEstimate(new GetQuestionDefinesForScheduleEstimateRequest
+        protected override QuestionDefineListDto GetQuestionDefines() =>
+            _costEstimateQueryService.GetQuestionDefinesForScheduleEstimate(new GetQuestionDefinesForScheduleEstimateRequest
             {
                 ScheduleItemId = ScheduleItemId,
                 CostScheduleType = ScheduleType
             }).QuestionDefines;
-
-            var items = (questionDefines?.QuestionDefines ?? new List<Dtos.CostEstimates.QuestionDefineDto>())
-                .OrderBy(d => d.OrderNumber)
-                .Select(d => _questionDefineFactory(LockScope, d))
-                .ToArray();
-
-            Execute.OnUIThread(() =>
-            {
-                VersionHash = questionDefines?.VersionHash ?? 0;
-                Items.ReplaceWith(items);
-            });
-        }
-
-        public void Handle(QuestionDefinesClientRequest message)
-        {
-            message.Items = Items;
-            message.VersionHash = VersionHash;
-            message.IsHandled = true;
-        }
 
         public void Handle(ScheduleCostEstimateDetailsClientRequest message)
         {
@@ -172,30 +97,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
             message.ItemState = _costScheduleItem?.ItemState;
             message.LockRecordId = LockRecordId;
             message.IsHandled = true;
-        }
-
-        /// <summary>
-        /// Editing takes the item's lock; cancel and save give it back and show the defines as the
-        /// server holds them.
-        /// </summary>
-        public void Handle(ChangeIsEditingClientRequest message)
-        {
-            message.IsHandled = true;
-            if (message.Reason == ChangeIsEditingReason.StartEdit)
-            {
-                if (!_viewModelLockBehaviour.Lock())
-                {
-                    Alert.OfError(DisplayName, "The question defines could not be locked for editing: they are being edited by another user.");
-                    return;
-                }
-
-                IsEditing = true;
-                return;
-            }
-
-            _viewModelLockBehaviour.Unlock();
-            IsEditing = false;
-            LoadQuestionDefines();
         }
 
         /// <summary>
@@ -222,7 +123,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
                 yield return Stop.Now();
             }
 
-            _viewModelLockBehaviour.UnlockFromClose();
+            ViewModelLockBehaviour.UnlockFromClose();
             IsEditing = false;
         }
     }
