@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using System.ServiceModel;
 using Autofac;
 using Castle.DynamicProxy;
@@ -33,6 +35,22 @@ namespace Calretec.ExpertEstimation.Client.Tests
     internal static class ClientContainer
     {
         private static readonly ProxyGenerator Generator = new ProxyGenerator();
+
+        /// <summary>
+        /// The types of the assembly that Mono can load (its WPF types fail; a type that failed
+        /// here stays failed for the run, see TypeScanningTestsLast).
+        /// </summary>
+        public static Type[] LoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null).ToArray();
+            }
+        }
 
         /// <summary>
         /// register adds the client modules a test needs on top of the connection.

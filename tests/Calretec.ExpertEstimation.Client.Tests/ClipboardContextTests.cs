@@ -53,7 +53,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var memoryClipboard = clipboard = new MemoryClipboard();
             return ClientContainer.Build(_fixture.Server.BaseAddress, new List<IClientChannel>(), builder =>
             {
-                builder.RegisterTypes(ClientTypes().ToArray())
+                builder.RegisterTypes(ClientContainer.LoadableTypes(typeof(CostEstimateLineClipboardContext).Assembly))
                     .Where(t => !t.IsAbstract)
                     .AsClosedTypesOf(typeof(IClipboardContext<,>))
                     .InstancePerLifetimeScope();
@@ -64,18 +64,6 @@ namespace Calretec.ExpertEstimation.Client.Tests
             });
         }
 
-        private static IEnumerable<Type> ClientTypes()
-        {
-            try
-            {
-                return typeof(CostEstimateLineClipboardContext).Assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException e)
-            {
-                return e.Types.Where(t => t != null);
-            }
-        }
-
         /// <summary>
         /// The ribbon creates its actions through the container when a screen shows them: every
         /// grid clipboard context that an action's (or a screen's) constructor asks for resolves
@@ -84,7 +72,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         [Fact]
         public void EveryClipboardContextARibbonActionAsksForResolves()
         {
-            var contextTypes = ClientTypes()
+            var contextTypes = ClientContainer.LoadableTypes(typeof(CostEstimateLineClipboardContext).Assembly)
                 .SelectMany(ConstructorParameterTypes)
                 .Where(t => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(IClipboardContext<,>))
                 .Distinct()

@@ -100,7 +100,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             // The update strategies as StrategiesModule registers them (over the client types Mono
             // can load, see ClientContainer), their operations and helpers as the client's own
             // classes on request (ClientInfrastructureModule).
-            builder.RegisterTypes(ClientTypes())
+            builder.RegisterTypes(ClientContainer.LoadableTypes(typeof(StrategiesModule).Assembly))
                 .Where(t => !t.IsAbstract && t.GetCustomAttribute<UpdateStrategyAttribute>() != null && typeof(IUpdateStrategy).IsAssignableFrom(t))
                 .As<IUpdateStrategy>()
                 .WithMetadata(t => new Dictionary<string, object>
@@ -118,18 +118,6 @@ namespace Calretec.ExpertEstimation.Client.Tests
             builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<IResourceProvider>(new Answers(_ => false)));
             builder.RegisterType<DirectScheduleItemCostEstimateViewActivator>();
         });
-
-        private static Type[] ClientTypes()
-        {
-            try
-            {
-                return typeof(StrategiesModule).Assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException e)
-            {
-                return e.Types.Where(t => t != null).ToArray();
-            }
-        }
 
         protected Guid CreateProject() => _container.Resolve<IProjectManagementCommandService>()
             .CreateNewProject(new CreateNewProjectRequest { ProjectDto = new CreateProjectDto { ProjectName = "Pier " + Guid.NewGuid().ToString("N") } }).ProjectId;

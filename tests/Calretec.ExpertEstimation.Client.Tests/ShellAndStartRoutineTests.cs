@@ -98,20 +98,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// <summary>
         /// The types of the assembly in the namespace (and below) that Mono can load.
         /// </summary>
-        private static IEnumerable<Type> LoadableTypes(Assembly assembly, string ns)
-        {
-            Type[] types;
-            try
-            {
-                types = assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException e)
-            {
-                types = e.Types.Where(t => t != null).ToArray();
-            }
-
-            return types.Where(t => t.Namespace != null && t.Namespace.StartsWith(ns));
-        }
+        private static IEnumerable<Type> LoadableTypes(Assembly assembly, string ns) =>
+            ClientContainer.LoadableTypes(assembly).Where(t => t.Namespace != null && t.Namespace.StartsWith(ns));
 
         private static ResultCompletionEventArgs Run(IEnumerable<IResult> routine)
         {
