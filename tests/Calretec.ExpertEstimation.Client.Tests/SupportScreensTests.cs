@@ -8,6 +8,7 @@ using Calretec.ExpertEstimation.Client.ViewModels.Debug;
 using Calretec.ExpertEstimation.Client.ViewModels.Reports;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.CommonPhrases;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
@@ -61,24 +62,43 @@ namespace Calretec.ExpertEstimation.Client.Tests
             }
         }
 
+        private sealed class ViewRequests : Caliburn.Micro.IHandle<ViewClientRequest>
+        {
+            public ViewClientRequest Last { get; private set; }
+
+            public void Handle(ViewClientRequest message)
+            {
+                message.IsHandled = true;
+                Last = message;
+            }
+        }
+
         [Fact]
-        public void ReportsListListsTheReportActionsInTheirSubMenuOrder()
+        public void ReportsListListsTheReportActionsInTheirSubMenuOrderAndChoosingOneRequestsItsScreen()
         {
             // The report module's ribbon actions as ReportsModule registers them (scanning the whole
-            // module needs its WPF views, which Mono cannot load); the parent menu opens no report.
+            // module needs its WPF views, which Mono cannot load); the parent menu opens no report,
+            // and the notes screen's own Project Notes button is not listed again.
             var builder = new ContainerBuilder();
-            foreach (var action in new[] { typeof(ViewProjectAnalysisReportAction), typeof(ViewProjectReportsParentAction), typeof(ViewProjectNotesReportAction), typeof(ViewProjectSummaryReportAction) })
+            foreach (var action in new[] { typeof(ViewProjectAnalysisReportAction), typeof(ViewProjectReportsParentAction), typeof(ViewProjectNotesReportAction), typeof(ViewProjectSummaryReportAction), typeof(ViewModels.Note.Actions.ViewProjectNotesReportAction) })
             {
                 builder.RegisterType(action).As<IRibbonAction>();
             }
 
             using (var container = builder.Build())
             {
-                var reports = ReportsListViewModel.GetReports(container.ComponentRegistry).ToArray();
+                var list = new ReportsListViewModel(_broker, null, container);
+                var reports = list.ReportTypesList.ToArray();
 
                 Assert.Equal(new[] { "Project Summary", "Project Notes", "Project Analysis" }, reports.Select(r => r.Name));
                 Assert.All(reports, r => Assert.Equal("Project", r.Section));
                 Assert.Equal(typeof(ProjectAnalysisReportViewModel), reports[2].ReportType);
+
+                var requests = new ViewRequests();
+                _broker.Subscribe(requests);
+                list.SelectedReportTypesList = reports[2];
+
+                Assert.Equal(typeof(ProjectAnalysisReportViewModel), requests.Last?.ViewModelType);
             }
         }
 

@@ -6,6 +6,7 @@ using Autofac;
 using Autofac.Core;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
@@ -18,20 +19,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Reports
 {
     /// <summary>
     /// Lists the reports the reports module registers: its ribbon actions that open a report screen
-    /// ([ForReportViewModel]), by sub-menu and place as on the Reports tab. Choosing one runs that
-    /// report's action, so its privilege, edition and open-project checks apply as on the ribbon.
-    /// Opened from the Reports tab's All group.
+    /// ([ForReportViewModel]), by sub-menu and place as on the Reports tab. Choosing one requests that
+    /// report's screen, as its action does. Opened from the Reports tab's All group.
     /// </summary>
     [RibbonActivateView(typeof(RibbonLocations.ReportTab.All), "Reports", 0, "L", "List the reports of the project.")]
     public class ReportsListViewModel : ViewModel, IAmASingleInstance
     {
-        private readonly ILifetimeScope _lifetimeScope;
         private ReportTypeItem _selectedReportTypesList;
 
         public ReportsListViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider, ILifetimeScope lifetimeScope)
             : base(clientEventBroker, securityProvider)
         {
-            _lifetimeScope = lifetimeScope;
             DisplayName = "Reports";
             ReportTypesList = new BindableCollection<ReportTypeItem>(GetReports(lifetimeScope.ComponentRegistry));
         }
@@ -51,7 +49,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Reports
         }
 
         /// <summary>
-        /// Runs the chosen report's action when it may run now (privilege, edition, open project).
+        /// Requests the chosen report's screen (a new tab, or the open one brought forward).
         /// </summary>
         public void OpenReport()
         {
@@ -60,12 +58,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Reports
                 return;
             }
 
-            var action = (DirectActionBase)_lifetimeScope.Resolve(SelectedReportTypesList.ActionType);
-            action.ReevaluateRibbonActionCanExecute(false);
-            if (action.CanExecute)
-            {
-                action.Execute();
-            }
+            ClientEventBroker.PublishClientRequest(new ViewClientRequest(SelectedReportTypesList.ReportType), true);
         }
 
         public override void PopulateData()
@@ -74,7 +67,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Reports
         }
 
         /// <summary>
-        /// The registered ribbon actions that open a report, ordered by sub-menu caption, place and caption.
+        /// The reports module's registered ribbon actions that open a report (the To Do List and Project
+        /// Notes screens' own report buttons are left out), ordered by sub-menu caption, place and caption.
         /// </summary>
         public static IEnumerable<ReportTypeItem> GetReports(IComponentRegistry registry)
         {
@@ -82,7 +76,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Reports
                 .Where(r => r.Services.OfType<TypedService>().Any(s => s.ServiceType == typeof(IRibbonAction)))
                 .Select(r => r.Activator.LimitType)
                 .Distinct()
-                .Where(t => typeof(DirectActionBase).IsAssignableFrom(t) && t.GetCustomAttribute<ForReportViewModelAttribute>() != null)
+                .Where(t => typeof(DirectActionBase).IsAssignableFrom(t) && t.GetCustomAttribute<ForReportViewModelAttribute>() != null && t.Assembly == typeof(ForReportViewModelAttribute).Assembly)
                 .Select(t => new ReportTypeItem(
                     t.GetCustomAttribute<RibbonCaptionAttribute>()?.Caption ?? t.Name,
                     t.GetCustomAttribute<RibbonToolTipAttribute>()?.ToolTip,
