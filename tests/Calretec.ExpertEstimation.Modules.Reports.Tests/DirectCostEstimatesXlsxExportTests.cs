@@ -10,6 +10,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Dtos.CostSchedules.Entities;
 using Calretec.ExpertEstimation.Dtos.Reports;
+using Calretec.ExpertEstimation.Dtos.Reports.Resources;
 using Calretec.ExpertEstimation.Modules.Reports.Interfaces;
 using Calretec.ExpertEstimation.Modules.Reports.Services.Export;
 using Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEstimatesColumnDataManagers;
@@ -84,6 +85,12 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
                     Assert.Contains("Concrete", itemRows[1]);
                     Assert.Contains("m3", itemRows[1]);
                 }
+
+                // A report model that can't be built (two resources of one name) is a failed
+                // export, which the action reports.
+                dto.Resources.Add(new ResourceForReportDto { ResourceName = "Labour" });
+                dto.Resources.Add(new ResourceForReportDto { ResourceName = "Labour" });
+                Assert.False(exportService.Export(dto, options, "Direct Cost Estimates", file));
             }
             finally
             {

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
@@ -111,6 +112,20 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
                 .Distinct();
 
             Assert.Empty(missing);
+        }
+
+        [Fact]
+        public void TheDirectAndOverheadCostEstimatesRibbonsHoldAnXlsxExportButton()
+        {
+            // RibbonBuilderService builds a report's ribbon from the registered ribbon actions that
+            // name the report's ViewId as their owner.
+            foreach (var report in new[] { typeof(ViewModels.CostEstimate.DirectCostEstimates.DirectCostEstimatesReportViewModel), typeof(OverheadCostEstimatesReportViewModel) })
+            {
+                var owner = report.GetCustomAttribute<ViewIdAttribute>().ViewId;
+                var captions = RibbonActions.Where(t => t.GetCustomAttribute<RibbonOwnerViewIdAttribute>()?.OwnerViewId == owner).Select(t => t.GetCustomAttribute<RibbonCaptionAttribute>()?.Caption);
+
+                Assert.Contains("XLSX Export", captions);
+            }
         }
 
         [Fact]

@@ -45,9 +45,9 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export
         public bool Export(CostEstimatesReportDto dto, IDirectCostEstimatesReportOptionsViewModel optionsViewModel,
             string reportName, string fileName)
         {
-            DirectCostEstimatesReportXLSXExportContext context = CreateReportContext(dto, optionsViewModel);
             try
             {
+                DirectCostEstimatesReportXLSXExportContext context = CreateReportContext(dto, optionsViewModel);
                 // Order matters: columns must be defined before the first row is created, then the
                 // header row, a spacer, then each schedule item.
                 IXlExporter exporter = XlExport.CreateExporter(XlDocumentFormat.Xlsx);
@@ -85,8 +85,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.Export
         private DirectCostEstimatesReportXLSXExportContext CreateReportContext(CostEstimatesReportDto reportDto,
             IDirectCostEstimatesReportOptionsViewModel optionsViewModel)
         {
-            // The report model is built before the export starts, so building errors are not
-            // caught by the try block in Export.
+            // The report model is built before the file is created.
             CostEstimatesReportModel reportModel = optionsViewModel is OverheadCostEstimatesReportOptionsViewModel overheadOptions
                 ? _reportModelFactoryFactory(reportDto, Resources.NameOverheadCostEstimatesReport).Create(overheadOptions)
                 : _reportModelFactoryFactory(reportDto, Resources.NameDirectCostEstimatesReport).Create((DirectCostEstimatesReportOptionsViewModel)optionsViewModel);

@@ -8,6 +8,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Results;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Modules.Reports.Events.Requests;
@@ -25,7 +26,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.Acti
 	[RibbonCaption("XLSX Export")]
 	[RibbonGlyph("tables", IconSize.SixteenByFourteen)]
 	[RibbonKeyTip("X")]
-	public abstract class ExportToXLSXAction : DirectActionBase
+	public abstract class ExportToXLSXAction : DirectActionBase, IButtonAction
 	{
 		private readonly IClientEventBroker _clientEventBroker;
 		private readonly IDirectCostEstimatesReportXLSXExportService _exportService;
