@@ -151,6 +151,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
                 null, null, Fake.Of<IReportConfigurationsProvider>(), formatting);
             report.Initialize().ToArray();
             broker.Subscribe(report);
+            Assert.Equal("Overhead Cost Estimates Report", report.DisplayName);
 
             // As ExportToXLSXAction asks for it from the report's ribbon.
             var request = new CostScheduleEstimateReportModelClientRequest(report.LockScope);
