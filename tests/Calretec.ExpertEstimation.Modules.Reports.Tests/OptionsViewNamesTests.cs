@@ -34,24 +34,22 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
             }
         }
 
-        private static string ViewsFolder()
+        /// <summary>
+        /// The view's XAML file of a view model, as the client locates it ("ViewModel" becomes "View"),
+        /// in the reports module or the client infrastructure.
+        /// </summary>
+        private static string ViewFile(Type viewModel)
         {
+            var part = viewModel.Assembly == typeof(ReportsModule).Assembly ? "013_CalretecExpertEstimationModulesR" : "007_CalretecExpertEstimationClientIn";
             var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(folder.FullName, "013_CalretecExpertEstimationModulesR")))
+            while (!Directory.Exists(Path.Combine(folder.FullName, part)))
             {
                 folder = folder.Parent;
             }
 
-            return Path.Combine(folder.FullName, "013_CalretecExpertEstimationModulesR", "src");
-        }
-
-        /// <summary>
-        /// The view's XAML file of a view model, as the client locates it ("ViewModel" becomes "View").
-        /// </summary>
-        private static string ViewFile(Type viewModel)
-        {
-            var relative = viewModel.FullName.Replace("ViewModel", "View").Replace(typeof(ReportsModule).Namespace + ".", "").Replace('.', Path.DirectorySeparatorChar);
-            return Path.Combine(ViewsFolder(), relative + ".xaml");
+            var rootNamespace = viewModel.Assembly.GetName().Name + ".";
+            var relative = viewModel.FullName.Replace("ViewModel", "View").Replace(rootNamespace, "").Replace('.', Path.DirectorySeparatorChar);
+            return Path.Combine(folder.FullName, part, "src", relative + ".xaml");
         }
 
         private static bool Resolves(Type type, string path)
@@ -78,13 +76,27 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
                 .Select(t => t.GetProperty("ReportOptions").PropertyType)
                 .Distinct()
                 .ToArray();
-            // The options views also show the view models their options hold (e.g. the resource selection).
-            var shown = options.SelectMany(t => t.GetProperties()).Select(p => p.PropertyType)
-                .Where(t => typeof(ViewModel).IsAssignableFrom(t) && t.Assembly == typeof(ReportsModule).Assembly && File.Exists(ViewFile(t)));
+            // A content control of an options view shows the view model its name holds (e.g. the
+            // resource selection, the project analysis grouping) through that view model's view.
+            var views = new Queue<Type>(options);
+            var seen = new HashSet<Type>();
             var faults = new List<string>();
-            foreach (var viewModel in options.Concat(shown).Distinct())
+            while (views.Count > 0)
             {
-                var view = XDocument.Load(ViewFile(viewModel.GetCustomAttribute<UseViewAttribute>()?.ViewModelType ?? viewModel));
+                var viewModel = views.Dequeue();
+                if (!seen.Add(viewModel))
+                {
+                    continue;
+                }
+
+                var file = ViewFile(viewModel.GetCustomAttribute<UseViewAttribute>()?.ViewModelType ?? viewModel);
+                if (!File.Exists(file))
+                {
+                    faults.Add($"{viewModel.Name}: no view");
+                    continue;
+                }
+
+                var view = XDocument.Load(file);
                 // Elements of templates, styles and resources bind to other data.
                 var elements = view.Root.Descendants()
                     .Where(e => !e.Ancestors().Any(a => a.Name.LocalName.EndsWith("Template") || a.Name.LocalName.EndsWith(".Resources")));
@@ -110,9 +122,14 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
                         continue;
                     }
 
-                    if (viewModel.GetMember(name, BindingFlags.Public | BindingFlags.Instance).Length == 0)
+                    var members = viewModel.GetMember(name, BindingFlags.Public | BindingFlags.Instance);
+                    if (members.Length == 0)
                     {
                         faults.Add($"{viewModel.Name}: x:Name=\"{name}\"");
+                    }
+                    else if (element.Name.LocalName == "ContentControl" && members[0] is PropertyInfo shown && shown.PropertyType.Name.EndsWith("ViewModel"))
+                    {
+                        views.Enqueue(shown.PropertyType);
                     }
                 }
             }

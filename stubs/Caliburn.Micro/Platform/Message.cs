@@ -2,7 +2,8 @@
 // "[Event Click] = [Action Install($dataContext)]", or the short form "Install($dataContext)" (on Click), calls
 // the method of that name and number of parameters on the nearest data context, going up from the element,
 // that has it; so an action of a view shown inside another view reaches the view model of its host.
-// Parameters: $dataContext (the element's data context). A returned task runs on.
+// Parameters: $dataContext (the element's data context). A returned task runs on; returned IResult steps run
+// as a coroutine.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -78,9 +79,14 @@ namespace Caliburn.Micro
                     }
 
                     var values = _parameters.Select(Value).ToArray();
-                    if (method.Invoke(target, values) is Task task)
+                    var result = method.Invoke(target, values);
+                    if (result is Task task)
                     {
                         TaskRunner.Observe(task);
+                    }
+                    else if (result is System.Collections.Generic.IEnumerable<IResult> steps)
+                    {
+                        Coroutine.BeginExecute(steps.GetEnumerator());
                     }
 
                     return;
