@@ -53,11 +53,37 @@ namespace DevExpress.Xpf.Bars
 
         public ImageSource LargeGlyph { get; set; }
 
-        public object Hint { get; set; }
+        public static readonly DependencyProperty HintProperty = DependencyProperty.Register(
+            nameof(Hint), typeof(object), typeof(BarItem));
+
+        public static readonly DependencyProperty KeyTipProperty = DependencyProperty.Register(
+            nameof(KeyTip), typeof(string), typeof(BarItem));
+
+        public static readonly DependencyProperty DescriptionProperty = DependencyProperty.Register(
+            nameof(Description), typeof(object), typeof(BarItem));
+
+        public object Hint
+        {
+            get => GetValue(HintProperty);
+            set => SetValue(HintProperty, value);
+        }
 
         public RibbonItemStyles RibbonStyle { get; set; }
 
-        public string KeyTip { get; set; }
+        public string KeyTip
+        {
+            get => (string)GetValue(KeyTipProperty);
+            set => SetValue(KeyTipProperty, value);
+        }
+
+        /// <summary>
+        /// A line shown under the caption.
+        /// </summary>
+        public object Description
+        {
+            get => GetValue(DescriptionProperty);
+            set => SetValue(DescriptionProperty, value);
+        }
     }
 
     /// <summary>
@@ -170,6 +196,56 @@ namespace DevExpress.Xpf.Bars
 
 namespace DevExpress.Xpf.Bars
 {
+    /// <summary>
+    /// A button whose click runs its command and whose arrow opens its popup.
+    /// </summary>
+    public class BarSplitButtonItem : BarButtonItem
+    {
+        public object PopupControl { get; set; }
+    }
+
+    /// <summary>
+    /// A separator between items.
+    /// </summary>
+    public class BarItemSeparator : BarItem
+    {
+    }
+
+    /// <summary>
+    /// Holds items from a source in another item (a drop-down) or a menu, each drawn by the template
+    /// ItemTemplateSelector picks.
+    /// </summary>
+    public class BarLinkContainerItem : BarItem
+    {
+        public static readonly DependencyProperty ItemLinksSourceProperty = DependencyProperty.Register(
+            nameof(ItemLinksSource), typeof(IEnumerable), typeof(BarLinkContainerItem));
+
+        public IEnumerable ItemLinksSource
+        {
+            get => (IEnumerable)GetValue(ItemLinksSourceProperty);
+            set => SetValue(ItemLinksSourceProperty, value);
+        }
+
+        public DataTemplateSelector ItemTemplateSelector { get; set; }
+    }
+
+    /// <summary>
+    /// A menu dropped down from an item.
+    /// </summary>
+    public class PopupMenu : ContentControl
+    {
+        public static readonly DependencyProperty ItemLinksSourceProperty = DependencyProperty.Register(
+            nameof(ItemLinksSource), typeof(IEnumerable), typeof(PopupMenu));
+
+        public IEnumerable ItemLinksSource
+        {
+            get => (IEnumerable)GetValue(ItemLinksSourceProperty);
+            set => SetValue(ItemLinksSourceProperty, value);
+        }
+
+        public DataTemplateSelector ItemTemplateSelector { get; set; }
+    }
+
     public partial class BarButtonItem
     {
         /// <summary>

@@ -486,7 +486,14 @@ namespace DevExpress.Xpf.Editors.Settings
 
     public class ComboBoxEditSettings : TextEditSettings
     {
-        public object ItemsSource { get; set; }
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(
+            nameof(ItemsSource), typeof(object), typeof(ComboBoxEditSettings));
+
+        public object ItemsSource
+        {
+            get => GetValue(ItemsSourceProperty);
+            set => SetValue(ItemsSourceProperty, value);
+        }
 
         public string DisplayMember { get; set; }
 

@@ -25,6 +25,11 @@ namespace DevExpress.Xpf.Ribbon
         }
 
         /// <summary>
+        /// Draws each item of CategoriesSource as a category.
+        /// </summary>
+        public System.Windows.DataTemplate CategoryTemplate { get; set; }
+
+        /// <summary>
         /// Whether the child ribbon is merged into this one.
         /// </summary>
         public bool IsMergedChild(RibbonControl child) => child != null && _merged.Contains(child);
@@ -104,13 +109,39 @@ namespace DevExpress.Xpf.Ribbon
             set => SetValue(CaptionProperty, value);
         }
 
-        public string KeyTip { get; set; }
+        public static readonly DependencyProperty KeyTipProperty = DependencyProperty.Register(
+            nameof(KeyTip), typeof(string), typeof(RibbonPage));
 
-        public bool IsSelected { get; set; }
+        public static readonly DependencyProperty IsSelectedProperty = DependencyProperty.Register(
+            nameof(IsSelected), typeof(bool), typeof(RibbonPage));
+
+        public static readonly DependencyProperty GroupsSourceProperty = DependencyProperty.Register(
+            nameof(GroupsSource), typeof(IEnumerable), typeof(RibbonPage));
+
+        public string KeyTip
+        {
+            get => (string)GetValue(KeyTipProperty);
+            set => SetValue(KeyTipProperty, value);
+        }
+
+        public bool IsSelected
+        {
+            get => (bool)GetValue(IsSelectedProperty);
+            set => SetValue(IsSelectedProperty, value);
+        }
 
         public ObservableCollection<RibbonPageGroup> Groups { get; } = new ObservableCollection<RibbonPageGroup>();
 
-        public IEnumerable GroupsSource { get; set; }
+        public IEnumerable GroupsSource
+        {
+            get => (IEnumerable)GetValue(GroupsSourceProperty);
+            set => SetValue(GroupsSourceProperty, value);
+        }
+
+        /// <summary>
+        /// Draws each item of GroupsSource as a group.
+        /// </summary>
+        public DataTemplate GroupTemplate { get; set; }
     }
 
     /// <summary>
@@ -127,11 +158,32 @@ namespace DevExpress.Xpf.Ribbon
             set => Visibility = value ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
         }
 
-        public string Caption { get; set; }
+        public static readonly DependencyProperty CaptionProperty = DependencyProperty.Register(
+            nameof(Caption), typeof(string), typeof(RibbonPageGroup));
+
+        public static readonly DependencyProperty ItemLinksSourceProperty = DependencyProperty.Register(
+            nameof(ItemLinksSource), typeof(IEnumerable), typeof(RibbonPageGroup));
+
+        public string Caption
+        {
+            get => (string)GetValue(CaptionProperty);
+            set => SetValue(CaptionProperty, value);
+        }
 
         public string KeyTip { get; set; }
 
         public ObservableCollection<object> Items { get; } = new ObservableCollection<object>();
+
+        /// <summary>
+        /// The group's items, each drawn by the template ItemTemplateSelector picks.
+        /// </summary>
+        public IEnumerable ItemLinksSource
+        {
+            get => (IEnumerable)GetValue(ItemLinksSourceProperty);
+            set => SetValue(ItemLinksSourceProperty, value);
+        }
+
+        public DataTemplateSelector ItemTemplateSelector { get; set; }
 
         public DevExpress.Xpf.Bars.BarItemLinkCollection ItemLinks { get; } = new DevExpress.Xpf.Bars.BarItemLinkCollection();
     }
@@ -141,7 +193,19 @@ namespace DevExpress.Xpf.Ribbon
         public static readonly DependencyProperty PagesSourceProperty = DependencyProperty.Register(
             nameof(PagesSource), typeof(IEnumerable), typeof(RibbonPageCategoryBase));
 
-        public string Caption { get; set; }
+        public static readonly DependencyProperty CaptionProperty = DependencyProperty.Register(
+            nameof(Caption), typeof(string), typeof(RibbonPageCategoryBase));
+
+        public string Caption
+        {
+            get => (string)GetValue(CaptionProperty);
+            set => SetValue(CaptionProperty, value);
+        }
+
+        /// <summary>
+        /// Draws each item of PagesSource as a page.
+        /// </summary>
+        public DataTemplate PageTemplate { get; set; }
 
         public ObservableCollection<RibbonPage> Pages { get; } = new ObservableCollection<RibbonPage>();
 
