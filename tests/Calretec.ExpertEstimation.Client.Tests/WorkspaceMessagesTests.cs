@@ -122,6 +122,28 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         [Fact]
+        public void A_tab_is_headed_by_its_screens_name_and_the_close_on_its_header_closes_it()
+        {
+            var (broker, _) = Broker();
+            var workspace = new WorkspaceViewModel(null, broker, null, null, null);
+            ((IActivate)workspace).Activate();
+            RibbonActionManager.Factory ribbon = _ => Generator.CreateInterfaceProxyWithoutTarget<IRibbonActionManager>(new EmptyAnswers());
+            var screen = new TestScreen(broker, "Resources");
+            var tab = new RibbonContainerViewModel(screen, ribbon);
+            var renamed = false;
+            tab.PropertyChanged += (_, e) => renamed |= e.PropertyName == nameof(tab.DisplayName);
+            workspace.ActivateItem(tab);
+
+            screen.DisplayName = "Resources (read-only)";
+            workspace.CloseTab(tab);
+
+            Assert.True(renamed);
+            Assert.Equal("Resources (read-only)", tab.DisplayName);
+            Assert.DoesNotContain(tab, workspace.Items);
+            Assert.False(screen.IsActive);
+        }
+
+        [Fact]
         public void A_screen_turning_read_only_tells_its_own_lock_scope_once()
         {
             var (broker, recorder) = Broker();

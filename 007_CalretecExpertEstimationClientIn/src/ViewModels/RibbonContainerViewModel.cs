@@ -28,10 +28,24 @@ public class RibbonContainerViewModel : Conductor<ViewModel>, IHaveLockScope,
     public RibbonContainerViewModel(ViewModel childViewModel, RibbonActionManager.Factory ribbonActionManagerFactory)
     {
         _childViewModel = childViewModel;
+        // The tab's header is the screen's name, which screens may set once loaded.
+        _childViewModel.PropertyChanged += (_, e) =>
+        {
+            if (e.PropertyName == nameof(DisplayName)) NotifyOfPropertyChange(nameof(DisplayName));
+        };
         _ribbonActionManager = ribbonActionManagerFactory(_childViewModel);
         // Categories are built immediately, so the properties below are valid once the container
         // exists.
         _ribbonActionManager.ConstructCategories();
+    }
+
+    /// <summary>
+    /// The screen's name (the tab's header).
+    /// </summary>
+    public override string DisplayName
+    {
+        get => _childViewModel.DisplayName;
+        set => _childViewModel.DisplayName = value;
     }
 
     public BindableCollectionEx<RibbonItem> ContextMenuItems => _ribbonActionManager.ContextMenuItems;

@@ -133,6 +133,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
         }
 
         /// <summary>
+        /// The close on a tab's header.
+        /// </summary>
+        public void CloseTab(RibbonContainerViewModel tab) => DeactivateItem(tab, true);
+
+        /// <summary>
         /// Closing a tab runs its screen's close routine first (e.g. saving its changes), with the
         /// screen marked as closing; a routine that is cancelled or fails keeps the tab open, and
         /// so does a screen that refuses to close.
