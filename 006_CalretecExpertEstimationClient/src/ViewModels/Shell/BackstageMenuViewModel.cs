@@ -1,7 +1,9 @@
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Infrastructure.Docking;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
@@ -24,6 +26,21 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
         public AlertsViewModel Alerts { get; }
 
         protected IUserSettingsProvider UserSettingsProvider { get; }
+
+        /// <summary>
+        /// Closes the page with its tab (closing only the page would leave its tab open, empty); a
+        /// page shown outside a tab closes by itself.
+        /// </summary>
+        protected void CloseWithItsTab(ITabManager tabManager)
+        {
+            if (Parent is RibbonContainerViewModel tab && tabManager != null)
+            {
+                tabManager.CloseTab(tab);
+                return;
+            }
+
+            TryClose();
+        }
 
         /// <summary>
         /// The licence (and so the edition) changed: what the page offers may change, so its

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Infrastructure.Docking;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create;
 using Calretec.ExpertEstimation.Client.ViewModels.Shell;
@@ -52,6 +53,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
         private readonly Dictionary<NewProjectViewSelection, CreateProjectViewModel> _createViewModelsLookup;
         private readonly Dictionary<Guid, bool> _folderCreationAvailability = new Dictionary<Guid, bool>();
         private readonly string _serverName;
+        private readonly ITabManager _tabManager;
         private EnumerationMember[] _newProjectViewSelections;
         private NewProjectViewSelection _viewSelection;
 
@@ -66,7 +68,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
             FolderViewModel.Factory folderFactory,
             ISecurityProvider securityProvider,
             IConnectedServerDetails connectedServerDetails,
-            IProjectsProvider projectsProvider
+            IProjectsProvider projectsProvider,
+            ITabManager tabManager = null
         ) : base(clientEventBroker,
             alertsViewModel,
             userSettingsProvider,
@@ -85,6 +88,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
             _productEditionProvider = productEditionProvider;
             _folderFactory = folderFactory;
             _projectsProvider = projectsProvider;
+            _tabManager = tabManager;
 
             DisplayName = "Create Project";
             _serverName = connectedServerDetails.HostName;
@@ -112,7 +116,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
 
         void OnChildRequestClose(object? sender, EventArgs eventArgs)
         {
-            TryClose();
+            CloseWithItsTab(_tabManager);
         }
 
         public void RefreshProjectLists()

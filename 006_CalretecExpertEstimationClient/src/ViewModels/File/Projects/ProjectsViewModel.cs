@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Infrastructure.Docking;
 using Calretec.ExpertEstimation.Client.Infrastructure.Results;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create;
@@ -69,6 +70,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
         private readonly DeleteProjectsViewModel.Factory _deleteProjectsFactory;
         private readonly MoveProjectsToFolderPopupViewModel.Factory _moveProjectsFactory;
         private readonly MoveFolderToFolderPopupViewModel.Factory _moveFolderFactory;
+        private readonly ITabManager _tabManager;
         private readonly object _refreshLock = new object();
         private readonly Dictionary<Guid, ProjectInfoViewModel> _allProjects = new Dictionary<Guid, ProjectInfoViewModel>();
         private FolderDataModel _selectedFolder;
@@ -87,7 +89,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
             IEnumerable<IProjectOperationStrategy> projectOperationStrategies,
             DeleteProjectsViewModel.Factory deleteProjectsFactory,
             MoveProjectsToFolderPopupViewModel.Factory moveProjectsFactory,
-            MoveFolderToFolderPopupViewModel.Factory moveFolderFactory)
+            MoveFolderToFolderPopupViewModel.Factory moveFolderFactory,
+            ITabManager tabManager = null)
             : base(clientEventBroker, alertsViewModel, userSettingsProvider, securityProvider)
         {
             _projectsProvider = projectsProvider;
@@ -101,6 +104,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
             _deleteProjectsFactory = deleteProjectsFactory;
             _moveProjectsFactory = moveProjectsFactory;
             _moveFolderFactory = moveFolderFactory;
+            _tabManager = tabManager;
 
             DisplayName = "Open Project";
             ProjectOperationCommand = new DelegateCommand<ProjectOperationType>(type => RunProjectOperation(type), CanRunProjectOperation);
@@ -206,7 +210,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
 
             if (!(openResult is Stop))
             {
-                TryClose();
+                CloseWithItsTab(_tabManager);
             }
         }
 
