@@ -30,7 +30,8 @@ namespace Calretec.ExpertEstimation.Modules.Reports
 
         public IEnumerable<RibbonItemDefinition> GetRibbonItemDefinitions()
         {
-            var tab = new RibbonLocationTab(1000, "Reports", "R");
+            // The Reports tab, whose All group holds the reports list.
+            var tab = new RibbonLocations.ReportTab();
             // A type carrying several ReportAttribute instances yields one entry per attribute.
             // The sequence is lazy and is re-enumerated by each Any and Where below.
             var reports = _viewModelMetadatas.SelectMany(m => m.Metadata.ViewModelType.GetCustomAttributes(typeof(ReportAttribute), false).Cast<ReportAttribute>(), (m, a) => new ReportMetadata(a, m.Metadata.ViewModelType));
