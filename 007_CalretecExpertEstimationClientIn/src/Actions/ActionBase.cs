@@ -16,9 +16,10 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Context;
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Actions;
 
 /// <summary>
-/// Base class for easing the process of creation new actions
+/// Base class for easing the process of creation new actions. An action is a plain ribbon button
+/// unless it also takes another kind (check, colour, combo box, drop-down, split button ...).
 /// </summary>
-public abstract class ActionBase : PropertyChangedBaseEx, IActionWithTooltip
+public abstract class ActionBase : PropertyChangedBaseEx, IActionWithTooltip, Ribbon.Abstracts.IButtonAction
 {
     /// <summary>
     /// Attribute lookups are cached on first access, so overrides of the Get...Attributes methods

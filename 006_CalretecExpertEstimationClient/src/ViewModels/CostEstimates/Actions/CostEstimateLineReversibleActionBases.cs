@@ -67,7 +67,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
     /// Excludes the selected lines from the estimate's total, or includes them again when all of
     /// them are excluded already.
     /// </summary>
-    public abstract class ExcludeFromCostEstimateActionBase : CostEstimateLinesReversibleActionBase
+    public abstract class ExcludeFromCostEstimateActionBase : CostEstimateLinesReversibleActionBase, ClientInfrastructure.Ribbon.Abstracts.ICheckButtonAction
     {
         private readonly UpdateCostEstimateLineOperation.Factory _updateOperationFactory;
 
@@ -78,7 +78,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
             _updateOperationFactory = updateOperationFactory;
         }
 
-        public bool IsChecked => SelectedLines.Length > 0 && SelectedLines.All(l => l.IsExcluded);
+        public bool IsChecked
+        {
+            get => SelectedLines.Length > 0 && SelectedLines.All(l => l.IsExcluded);
+            // The state always comes from the selected lines; the setter only makes bindings read it again.
+            set => NotifyOfPropertyChange(nameof(IsChecked));
+        }
 
         public override IReversibleOperation BuildOperation()
         {

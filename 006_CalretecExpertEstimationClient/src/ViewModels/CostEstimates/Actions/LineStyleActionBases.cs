@@ -5,6 +5,7 @@ using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Security;
 
@@ -14,7 +15,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
     /// Toggle for one line style: checked when every selected line has it; running it sets the
     /// opposite state on all selected lines.
     /// </summary>
-    public abstract class LineStyleToggleActionBase : CostEstimateLinesActionBase, IHandle<FormattingUpdatedClientMessage>
+    public abstract class LineStyleToggleActionBase : CostEstimateLinesActionBase, IHandle<FormattingUpdatedClientMessage>, ICheckButtonAction
     {
         protected LineStyleToggleActionBase(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             IProductEditionProvider productEditionProvider) : base(clientEventBroker, securityProvider, productEditionProvider)
@@ -106,7 +107,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
     /// checked, else applies Highlight to all selected lines; a new Highlight colour is pushed to
     /// the selected lines that already have one.
     /// </summary>
-    public abstract class IsHighlightActionBase : LineStyleToggleActionBase
+    public abstract class IsHighlightActionBase : LineStyleToggleActionBase, IColorEditAction
     {
         private readonly SetLineHighlightOperation.Factory _operationFactory;
         private Color _highlight = Colors.Yellow;
@@ -138,6 +139,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
                 }
             }
         }
+
+        /// <summary>
+        /// The colour the ribbon's colour chooser offers as its default.
+        /// </summary>
+        public Color DefaultHighlight { get; set; } = Colors.Yellow;
 
         protected override bool HasStyle(CostEstimateLineViewModel line) => line.Highlight.HasValue;
 

@@ -18,7 +18,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
     /// open: the estimate is saved together with the new state, and the screen may close after.
     /// The parent's current state arrives as broker messages.
     /// </summary>
-    public abstract class ParentScheduleItemStateActionBase : ReadOnlyAwareDirectActionBase,
+    public abstract class ParentScheduleItemStateActionBase : ReadOnlyAwareDirectActionBase, ClientInfrastructure.Ribbon.Abstracts.ICheckButtonAction,
         IHandle<ParentStateClientMessage<CostScheduleItemState>>,
         IHandle<ParentStateChangedClientMessage<CostScheduleItemState>>
     {
@@ -54,7 +54,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
         /// <summary>
         /// Ticked when the parent already has the state this action sets.
         /// </summary>
-        public bool IsChecked => CurrentParentState == StateToChangeTo;
+        public bool IsChecked
+        {
+            get => CurrentParentState == StateToChangeTo;
+            // The state always comes from the parent; the setter only makes bindings read it again.
+            set => NotifyOfPropertyChange(nameof(IsChecked));
+        }
 
         public override IEnumerable<string> CanExecuteFailedReasons
         {
