@@ -281,6 +281,9 @@ namespace Calretec.ExpertEstimation.Client {
             // to be available for subscribers.
             IoC.Container.Resolve<ISecurityProvider>();
             IoC.Container.Resolve<IConnectedUsersProvider>();
+            // Registers this client with the server (and loads the user's privileges) before any
+            // project opens: the server's project list, folder and user messages reach it from now.
+            IoC.Container.Resolve<Infrastructure.Messaging.IClientMessageSubscriptionManager>().Connect();
             // Errors reported from here on carry the installation id.
             SetupApplicationDefaults();
             

@@ -109,6 +109,27 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal("Tenders " + created.Id, _provider.GetFolderForId(created.Id).Name);
         }
 
+        /// <summary>
+        /// The client registers with the server when it starts (AppBootstrapper): with no project
+        /// open, a folder made on the open page reaches the projects list from the server's folder
+        /// message, without a refresh.
+        /// </summary>
+        [Fact]
+        public void AFolderMadeWithNoProjectOpenShowsWithoutARefresh()
+        {
+            Broker.Subscribe(_provider);
+            _provider.Load(CancellationToken.None);
+            _container.Resolve<IClientMessageSubscriptionManager>().Connect();
+            var screen = OpenPage();
+            screen.SelectedFolder = screen.Folders.Single(f => f.IsRoot);
+            var folders = _provider.GetFolders().Count();
+
+            screen.CreateFolder();
+
+            Assert.True(SpinWait.SpinUntil(() => _provider.GetFolders().Count() == folders + 1, 30000), _fixture.Server.Output);
+            GC.KeepAlive(_provider);
+        }
+
         [Fact]
         public void ProjectIsRenamedThroughItsPropertiesScreensSaveAction()
         {

@@ -19,7 +19,9 @@ using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Modules;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Context;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Services;
@@ -27,6 +29,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Results;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Dtos.ConnectedClients;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Modules.Reports;
@@ -290,6 +293,51 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 typeof(ClientMessageSubscriptionManager).GetField("_messageSubscriptionService", BindingFlags.NonPublic | BindingFlags.Instance)
                     .SetValue(subscription, null);
                 container.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// The user's id on a server is kept per server token, which the client learns from its
+        /// registration: the registration that stands carries the user's id (the server lists the
+        /// client among that user's sessions).
+        /// </summary>
+        [Fact]
+        public void The_clients_registration_carries_its_users_id_on_that_server()
+        {
+            Assert.True(_fixture.Started, _fixture.Server.Output);
+            var channels = new List<IClientChannel>();
+            var other = ClientContainer.Build(_fixture.Server.BaseAddress, channels);
+            IContainer container = null;
+            try
+            {
+                other.Resolve<IClientMessageSubscriptionManager>().Connect();
+                var serverTokenId = other.Resolve<IConnectedServerDetails>().ServerTokenId;
+                var userId = other.Resolve<IConnectedUsersCommandService>().RequestUserTokenId(new RequestUserTokenIdRequest
+                {
+                    ServerTokenId = serverTokenId, Username = "estimator", WindowsUserSddl = "S-1-5-21-" + Guid.NewGuid()
+                }).TokenId;
+                var tokens = new List<UserTokensModel> { new UserTokensModel { ServerTokenId = serverTokenId, UserTokenId = userId } };
+                var settings = Generator.CreateInterfaceProxyWithoutTarget<IUserSettingsProvider>(new Answers(i => i.Method.Name == nameof(IUserSettingsProvider.GetSetting) ? tokens : null));
+                container = ClientContainer.Build(_fixture.Server.BaseAddress, channels, builder =>
+                {
+                    builder.RegisterInstance(settings);
+                    builder.RegisterType<CurrentUser>().As<ICurrentUser>().SingleInstance();
+                });
+
+                container.Resolve<IClientMessageSubscriptionManager>().Connect();
+
+                var user = other.Resolve<IConnectedUsersQueryService>().GetConnectedUser(new GetConnectedUserRequest { ConnectedUserId = userId }).ConenctedUsers;
+                Assert.Equal(new[] { container.Resolve<ICurrentProject>().ClientId.Value }, user.UserInstances.Select(i => i.ClientId));
+            }
+            finally
+            {
+                channels.ForEach(channel => channel.Abort());
+                foreach (var client in new[] { other, container }.Where(c => c != null))
+                {
+                    typeof(ClientMessageSubscriptionManager).GetField("_messageSubscriptionService", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .SetValue(client.Resolve<IClientMessageSubscriptionManager>(), null);
+                    client.Dispose();
+                }
             }
         }
     }

@@ -78,27 +78,19 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Messaging
 
         /// <summary>
         /// Builds a new channel, aborting any previous one, then registers and stores the client id
-        /// and token. A failure in RegisterClient propagates to the caller, so the timer is not
-        /// armed.
+        /// and token. The user's id on this server is known only once the server's token id is (the
+        /// first registration of a session learns it): when it differs from the id registered, the
+        /// client registers again under it and drops the first registration. A failure in
+        /// RegisterClient propagates to the caller, so the timer is not armed.
         /// </summary>
         public void Connect()
         {
             var machineName = Environment.MachineName;
             Log.Information("Client machine '{clientMachineName}' connecting...", machineName);
-            var response = CreateService().RegisterClient(new RegisterClientRequest
-            {
-                MachineInformation = new List<string>(1) { SystemInformationDiagnostics.GetWindowsVersion() },
-                MachineName = machineName,
-                UserId = _currentUser.UserId,
-                UserName = Environment.UserName,
-            });
+            var userId = _currentUser.UserId;
+            var registration = Register(CreateService(), userId);
 
-            // Later subscribe and unregister calls read the client id from here.
-            _currentProject.ClientId = response.RegistrationResult.ClientId;
-            _currentProject.ClientToken = response.RegistrationResult.Token;
-            Log.Information("Client machine '{clientMachineName}' connected as client ID {connectedClientId}", machineName, response.RegistrationResult.ClientId);
-            
-            var serverTokenId = response.RegistrationResult.ServerTokenId;
+            var serverTokenId = registration.ServerTokenId;
             _connectedServerDetails.ServerTokenId = serverTokenId;
 
             // The user as this server knows them (the Windows user): the server issues the user's
@@ -113,11 +105,34 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Messaging
                 }).TokenId);
             }
 
+            if (_currentUser.UserId != userId)
+            {
+                var firstClientId = registration.ClientId;
+                registration = Register(_messageSubscriptionService, _currentUser.UserId);
+                _messageSubscriptionService.UnregisterClient(new UnregisterClientRequest { ClientId = firstClientId });
+            }
+
+            // Later subscribe and unregister calls read the client id from here.
+            _currentProject.ClientId = registration.ClientId;
+            _currentProject.ClientToken = registration.Token;
+            Log.Information("Client machine '{clientMachineName}' connected as client ID {connectedClientId}", machineName, registration.ClientId);
+
             _clientEventBroker.PublishClientMessage(new CurrentUserChangedClientMessage(AuthenticationType.ActiveDirectory) { ReloadPrivileges = true });
 
             // Armed only after registration succeeds, so missed heartbeats can only take the
             // client offline once it is registered.
             RestartTimer();
+        }
+
+        private static RegistrationResultDto Register(IMessageSubscriptionService service, Guid userId)
+        {
+            return service.RegisterClient(new RegisterClientRequest
+            {
+                MachineInformation = new List<string>(1) { SystemInformationDiagnostics.GetWindowsVersion() },
+                MachineName = Environment.MachineName,
+                UserId = userId,
+                UserName = Environment.UserName,
+            }).RegistrationResult;
         }
 
         /// <summary>
