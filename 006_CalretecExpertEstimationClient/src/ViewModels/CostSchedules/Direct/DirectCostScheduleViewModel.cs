@@ -192,17 +192,18 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
         {
             if (row != null)
             {
-                _costEstimateActivator?.Activate(new DirectScheduleItemCostEstimateActivationContext(row.Id), true);
+                _costEstimateActivator?.Activate(new DirectScheduleItemCostEstimateActivationContext(row.Id));
             }
         }
 
         /// <summary>
         /// Whether the grid's cell of the row can be edited: the screen and the row's field are not
-        /// read-only.
+        /// read-only, and an update strategy changes that field.
         /// </summary>
         public bool CanEditField(DirectCostScheduleItemViewModel row, string columnFieldName)
         {
-            return row != null && !IsReadOnly && !row.IsFieldReadOnly(FieldName(columnFieldName));
+            return row != null && !IsReadOnly && !row.IsFieldReadOnly(FieldName(columnFieldName))
+                && Enum.TryParse(FieldName(columnFieldName), out DirectCostScheduleItemFields field) && StrategyFor(field) != null;
         }
 
         /// <summary>
@@ -217,8 +218,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
                 return false;
             }
 
-            var strategy = _updateStrategies.FirstOrDefault(s =>
-                s.Metadata.FieldType == typeof(DirectCostScheduleItemFields) && ((DirectCostScheduleItemFields)s.Metadata.Field).HasFlag(field));
+            var strategy = StrategyFor(field);
             if (strategy == null)
             {
                 Alert.OfWarning(DisplayName, $"The field {field} can't be changed here.");
@@ -228,6 +228,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
             strategy.Value.Value.Execute(LockScope, rows.Cast<object>().ToArray(), field,
                 rows.Select(_ => value).ToArray(), rows.Select(_ => oldValue).ToArray());
             return true;
+        }
+
+        private Meta<Lazy<IUpdateStrategy>, IUpdateMetadata> StrategyFor(DirectCostScheduleItemFields field)
+        {
+            return field == DirectCostScheduleItemFields.None ? null : _updateStrategies.FirstOrDefault(s =>
+                s.Metadata.FieldType == typeof(DirectCostScheduleItemFields) && ((DirectCostScheduleItemFields)s.Metadata.Field).HasFlag(field));
         }
 
         protected override void OnDeactivate(bool close)

@@ -87,7 +87,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         {
             if (row != null)
             {
-                _costEstimateActivator?.Activate(new OverheadScheduleItemCostEstimateActivationContext(row.Id), true);
+                _costEstimateActivator?.Activate(new OverheadScheduleItemCostEstimateActivationContext(row.Id));
             }
         }
 
