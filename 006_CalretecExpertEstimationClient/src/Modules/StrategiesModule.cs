@@ -16,7 +16,8 @@ namespace Calretec.ExpertEstimation.Client.Modules
     /// each with the metadata of its attribute ([PasteStrategy], [SyncStrategy], [UpdateStrategy],
     /// [DragDropStrategy], [DropValidation]); the data type a strategy handles, when its attribute
     /// does not name it, is the type argument of its strategy base. Consumers pick a strategy by
-    /// this metadata (Meta&lt;IPasteStrategy, IPasteMetadata&gt; ...).
+    /// this metadata (Meta&lt;IPasteStrategy, IPasteMetadata&gt; ...). It also registers the Go To
+    /// Definition navigation strategies, one per define type.
     /// </summary>
     public class StrategiesModule : Module
     {
@@ -29,6 +30,11 @@ namespace Calretec.ExpertEstimation.Client.Modules
             Register<IDragDropStrategy, DragDropStrategyAttribute>(builder, nameof(IDragDropMetadata.DragDropDataType), DragDropStrategy<object>.GetDropDataType);
             Register<IDropValidation, DropValidationAttribute>(builder, nameof(IDropValidationMetadata.TargetType), GetDropValidationTargetType);
             Register<IUpdateStrategy, UpdateStrategyAttribute>(builder, null, null);
+
+            // Go To Definition: one navigation strategy per define type (the actions pick it by DefineType).
+            builder.RegisterAssemblyTypes(typeof(StrategiesModule).Assembly)
+                .AsClosedTypesOf(typeof(Infrastructure.Actions.GoToDefinition.IDefineNavigationStrategy<>))
+                .InstancePerDependency();
         }
 
         private static void Register<TService, TAttribute>(ContainerBuilder builder, string dataTypeKey, Func<Type, Type> dataTypeOf)

@@ -4,9 +4,11 @@ using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests.GlobalDefines;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.GlobalDefines;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ActivationContext;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.GlobalDefines;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
@@ -17,23 +19,28 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.GlobalDefines
     /// <summary>
     /// The global defines of the open project, one row each, from the global defines provider; the
     /// focused row is published as the selection (the copy action copies it). The rows are read
-    /// again when the provider reports changed defines.
+    /// again when the provider reports changed defines. Opened for a define (Go To Definition), it
+    /// focuses that define.
     /// </summary>
     [ViewId(ViewIdReference.GlobalDefinesViewModelViewId)]
-    public class GlobalDefinesViewModel : ViewModel, IAmASingleInstance,
+    public class GlobalDefinesViewModel : ViewModel, IAmASingleInstance, IHaveActivationContext,
         IHandle<GetGlobalDefinesViewModelsClientRequest>,
-        IHandle<GlobalDefinesUpdatedClientMessage>
+        IHandle<GlobalDefinesUpdatedClientMessage>,
+        IHandle<InitializeWithClientMessage>
     {
         private readonly IGlobalDefinesProvider _globalDefinesProvider;
         private GlobalDefineViewModel _focusedItem;
 
         public GlobalDefinesViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
-            IGlobalDefinesProvider globalDefinesProvider)
+            IGlobalDefinesProvider globalDefinesProvider, IActivationContext activationContext = null)
             : base(clientEventBroker, securityProvider)
         {
             _globalDefinesProvider = globalDefinesProvider;
+            ActivationContext = activationContext;
             DisplayName = "Global Defines";
         }
+
+        public IActivationContext ActivationContext { get; private set; }
 
         public BindableCollectionEx<GlobalDefineViewModel> Items { get; } = new BindableCollectionEx<GlobalDefineViewModel>();
 
@@ -77,6 +84,20 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.GlobalDefines
         public void Handle(GlobalDefinesUpdatedClientMessage message)
         {
             Execute.OnUIThread(PopulateData);
+        }
+
+        public void Handle(InitializeWithClientMessage message)
+        {
+            if (message.ScopeId != LockScope)
+            {
+                return;
+            }
+
+            ActivationContext = message.ActivationContext;
+            if (ActivationContext is IHighlightByNameActivationContext context)
+            {
+                FocusedItem = Items.FirstOrDefault(d => string.Equals(d.Name, context.Name, StringComparison.OrdinalIgnoreCase)) ?? FocusedItem;
+            }
         }
     }
 }
