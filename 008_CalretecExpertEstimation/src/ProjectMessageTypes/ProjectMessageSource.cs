@@ -114,5 +114,31 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes
 
         [Description("Resource Calculation Sheet")]
         ResourceCalculationSheet,
+
+        /// <summary>
+        /// Formula and calculation errors of overhead cost schedule lines, kept apart from the
+        /// other overhead cost schedule messages that the schedule calculation replaces.
+        /// </summary>
+        [Description("Overhead Cost Schedule")]
+        OverheadCostSchedule_Exception,
+
+        /// <summary>
+        /// Group resource messages, replaced apart from the other resource messages.
+        /// </summary>
+        [Description("Group Resources")]
+        GroupResources,
+
+        /// <summary>
+        /// Global defines linked to a spreadsheet named cell that is missing or holds another value.
+        /// </summary>
+        [Description("Global Defines")]
+        ExcelLinkedValuesDiff,
+
+        /// <summary>
+        /// Resource base and sell rates linked to a spreadsheet named cell that is missing or
+        /// holds another value.
+        /// </summary>
+        [Description("Resources")]
+        SpreadsheetValuesTypes,
     }
 }

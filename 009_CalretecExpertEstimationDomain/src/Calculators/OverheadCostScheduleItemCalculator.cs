@@ -142,7 +142,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
                 {
                     // A formula that already failed to compile is not run. Its stored error is
                     // reported instead.
-                    ExecuteFormula(parentContext, item, result, formula, projectMessages, ProjectMessageSource.DirectCostSchedule);
+                    ExecuteFormula(parentContext, item, result, formula, projectMessages, ProjectMessageSource.OverheadCostSchedule_Exception);
                 }
                 else
                 {
@@ -165,7 +165,7 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
                 bool resourceExists = hasResource && parentContext.CalculatedResourcesById.ContainsKey(item.ResourceId.Value);
                 if (hasResource && !resourceExists)
                 {
-                    projectMessages.Add(new OverheadCostScheduleItemResourceDoesNotExistProjectMessage(ProjectMessageSource.DirectCostSchedule, item.ResourceId.Value.ToString(), item.Id, item.LineNumber));
+                    projectMessages.Add(new OverheadCostScheduleItemResourceDoesNotExistProjectMessage(ProjectMessageSource.OverheadCostSchedule, item.ResourceId.Value.ToString(), item.Id, item.LineNumber));
                 }
 
                 cancellationToken = parentContext.ProjectScheduledCalculationContext.CancellationToken;

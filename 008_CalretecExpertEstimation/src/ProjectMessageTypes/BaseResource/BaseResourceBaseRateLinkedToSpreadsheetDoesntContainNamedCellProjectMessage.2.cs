@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.BaseResource
         /// are kept so that a copy can rebuild it.
         /// </summary>
         public BaseResourceBaseRateLinkedToSpreadsheetDoesntContainNamedCellProjectMessage(string resourceName, string namedCellDisplayName, Guid entityId)
-            : base(ProjectMessageSource.Resources, ProjectMessageViewAction.Highlight, ProjectMessageTypeResources.BaseResourceBaseRateLinkedToSpreadsheetDoesntContainNamedCell.FormatWith(resourceName, namedCellDisplayName), null, entityId, entityName: resourceName)
+            : base(ProjectMessageSource.SpreadsheetValuesTypes, ProjectMessageViewAction.Highlight, ProjectMessageTypeResources.BaseResourceBaseRateLinkedToSpreadsheetDoesntContainNamedCell.FormatWith(resourceName, namedCellDisplayName), null, entityId, entityName: resourceName)
         {
             ResourceName = resourceName;
             NamedCellDisplayName = namedCellDisplayName;

@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.BaseResource
         /// are kept so that a copy can rebuild it.
         /// </summary>
         public BaseResourceBaseRateValueOutOfSyncProjectMessage(string resourceName, decimal currentBaseRate, string namedCellDisplayName, decimal? spreadsheetValue, Guid entityId)
-            : base(ProjectMessageSource.Resources, ProjectMessageViewAction.Highlight, ProjectMessageTypeResources.BaseResourceBaseRateValueOutOfSync.FormatWith(resourceName, currentBaseRate, namedCellDisplayName, spreadsheetValue), null, entityId, entityName: resourceName)
+            : base(ProjectMessageSource.SpreadsheetValuesTypes, ProjectMessageViewAction.Highlight, ProjectMessageTypeResources.BaseResourceBaseRateValueOutOfSync.FormatWith(resourceName, currentBaseRate, namedCellDisplayName, spreadsheetValue), null, entityId, entityName: resourceName)
         {
             ResourceName = resourceName;
             CurrentBaseRate = currentBaseRate;

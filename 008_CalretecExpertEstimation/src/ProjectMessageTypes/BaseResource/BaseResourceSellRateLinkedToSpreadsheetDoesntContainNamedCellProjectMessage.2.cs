@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.BaseResource
         /// are kept so that a copy can rebuild it.
         /// </summary>
         public BaseResourceSellRateLinkedToSpreadsheetDoesntContainNamedCellProjectMessage(string resourceName, string namedCellDisplayName, Guid entityId)
-            : base(ProjectMessageSource.Resources, ProjectMessageViewAction.Highlight, ProjectMessageTypeResources.BaseResourceSellRateLinkedToSpreadsheetDoesntContainNamedCell.FormatWith(resourceName, namedCellDisplayName), null, entityId, entityName: resourceName)
+            : base(ProjectMessageSource.SpreadsheetValuesTypes, ProjectMessageViewAction.Highlight, ProjectMessageTypeResources.BaseResourceSellRateLinkedToSpreadsheetDoesntContainNamedCell.FormatWith(resourceName, namedCellDisplayName), null, entityId, entityName: resourceName)
         {
             ResourceName = resourceName;
             NamedCellDisplayName = namedCellDisplayName;

@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.BaseResource
         /// are kept so that a copy can rebuild it.
         /// </summary>
         public BaseResourceSellRateValueOutOfSyncProjectMessage(string resourceName, decimal? currentSellRate, string namedCellDisplayName, decimal? spreadsheetValue, Guid entityId)
-            : base(ProjectMessageSource.Resources, ProjectMessageViewAction.Highlight, ProjectMessageTypeResources.BaseResourceSellRateValueOutOfSync.FormatWith(resourceName, currentSellRate, namedCellDisplayName, spreadsheetValue), null, entityId, entityName: resourceName)
+            : base(ProjectMessageSource.SpreadsheetValuesTypes, ProjectMessageViewAction.Highlight, ProjectMessageTypeResources.BaseResourceSellRateValueOutOfSync.FormatWith(resourceName, currentSellRate, namedCellDisplayName, spreadsheetValue), null, entityId, entityName: resourceName)
         {
             ResourceName = resourceName;
             CurrentSellRate = currentSellRate;

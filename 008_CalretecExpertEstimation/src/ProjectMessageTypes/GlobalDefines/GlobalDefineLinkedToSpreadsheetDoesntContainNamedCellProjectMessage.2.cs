@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.GlobalDefines
         /// are kept so that a copy can rebuild it.
         /// </summary>
         public GlobalDefineLinkedToSpreadsheetDoesntContainNamedCellProjectMessage(string defineName, string namedCellDisplayName)
-            : base(ProjectMessageSource.GlobalDefinesMetadata, ProjectMessageViewAction.None, ProjectMessageTypeResources.GlobalDefineLinkedToSpreadsheetDoesntContainNamedCell.FormatWith(defineName, namedCellDisplayName), null, Guid.Empty, entityName: defineName)
+            : base(ProjectMessageSource.ExcelLinkedValuesDiff, ProjectMessageViewAction.None, ProjectMessageTypeResources.GlobalDefineLinkedToSpreadsheetDoesntContainNamedCell.FormatWith(defineName, namedCellDisplayName), null, Guid.Empty, entityName: defineName)
         {
             DefineName = defineName;
             NamedCellDisplayName = namedCellDisplayName;

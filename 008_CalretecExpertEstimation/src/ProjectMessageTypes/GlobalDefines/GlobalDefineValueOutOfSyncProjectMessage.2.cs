@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.GlobalDefines
         /// are kept so that a copy can rebuild it.
         /// </summary>
         public GlobalDefineValueOutOfSyncProjectMessage(string defineName, decimal defineValue, string namedCellDisplayName, decimal? spreadsheetValue)
-            : base(ProjectMessageSource.GlobalDefinesMetadata, ProjectMessageViewAction.None, ProjectMessageTypeResources.GlobalDefineValueOutOfSync.FormatWith(defineName, defineValue, namedCellDisplayName, spreadsheetValue), null, Guid.Empty, entityName: defineName)
+            : base(ProjectMessageSource.ExcelLinkedValuesDiff, ProjectMessageViewAction.None, ProjectMessageTypeResources.GlobalDefineValueOutOfSync.FormatWith(defineName, defineValue, namedCellDisplayName, spreadsheetValue), null, Guid.Empty, entityName: defineName)
         {
             DefineName = defineName;
             DefineValue = defineValue;

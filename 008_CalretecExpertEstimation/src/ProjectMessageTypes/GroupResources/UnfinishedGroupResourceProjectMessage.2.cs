@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.GroupResources
         /// are kept so that a copy can rebuild it.
         /// </summary>
         public UnfinishedGroupResourceProjectMessage(Guid[] unfinishedGroupResourceIds, Guid entityId)
-            : base(ProjectMessageSource.Resources, ProjectMessageViewAction.None, ProjectMessageTypeResources.UnfinishedGroupResourceFormattedMessage.FormatWith(unfinishedGroupResourceIds?.Length ?? 0), null, entityId)
+            : base(ProjectMessageSource.GroupResources, ProjectMessageViewAction.None, ProjectMessageTypeResources.UnfinishedGroupResourceFormattedMessage.FormatWith(unfinishedGroupResourceIds?.Length ?? 0), null, entityId)
         {
             UnfinishedGroupResourceIds = unfinishedGroupResourceIds;
         }

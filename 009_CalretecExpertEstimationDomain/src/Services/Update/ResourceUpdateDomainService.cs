@@ -124,7 +124,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 // Remove any 'Missing Link to Excel Cell' messages for those Resources we have just removed links to.
                 UnitOfWork.AddProjectMessageUpdateCallback(() =>
                 {
-                    this._projectMessageManagementDomainService.RemoveSimilarMessages(projectId, pm => updatedResourceIds.Contains(pm.EntityId) && pm.Source == ProjectMessageSource.ManagedDefinesMetadata);
+                    this._projectMessageManagementDomainService.RemoveSimilarMessages(projectId, pm => updatedResourceIds.Contains(pm.EntityId) && pm.Source == ProjectMessageSource.SpreadsheetValuesTypes);
                 });
             }
 

@@ -202,7 +202,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
             // message update step and not inside this method.
             UnitOfWork.AddProjectMessageUpdateCallback(() =>
             {
-                List<ProjectMessage> calculationProjectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSources(projectId, new[] { ProjectMessageSource.OverheadCostSchedule, ProjectMessageSource.OverheadCostSchedule });
+                List<ProjectMessage> calculationProjectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSources(projectId, new[] { ProjectMessageSource.OverheadCostSchedule_Exception, ProjectMessageSource.OverheadCostSchedule });
 
                 int[] lineNumbersBeingCalculated = itemsToCalculate.Select(i => i.LineNumber).ToArray();
                 Guid[] itemIdsBeingCalculated = itemsToCalculate.Select(i => i.Id).ToArray();
@@ -234,7 +234,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
                 ProjectMessage[] thisCalculationProjectMessages = projectMessages.Where(p => p.Source == ProjectMessageSource.OverheadCostSchedule).ToArray();
 
                 _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.OverheadCostSchedule, thisCalculationProjectMessages);
-                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.OverheadCostSchedule, projectMessages.Except(thisCalculationProjectMessages).ToArray());
+                _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.OverheadCostSchedule_Exception, projectMessages.Except(thisCalculationProjectMessages).ToArray());
             });
         }
 
@@ -516,7 +516,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
                 {
                     // An invalid formula is reported, but the line is still calculated below with
                     // that formula instead of being skipped.
-                    var projectMessage = new OverheadCostScheduleExceptionProjectMessage(ProjectMessageSource.OverheadCostSchedule, formula.CalculationError.Format(), formula.CalculationError.InnermostExceptionMessage(), item.Id, item.LineNumber);
+                    var projectMessage = new OverheadCostScheduleExceptionProjectMessage(ProjectMessageSource.OverheadCostSchedule_Exception, formula.CalculationError.Format(), formula.CalculationError.InnermostExceptionMessage(), item.Id, item.LineNumber);
                     projectMessages.Add(projectMessage);
                 }
 

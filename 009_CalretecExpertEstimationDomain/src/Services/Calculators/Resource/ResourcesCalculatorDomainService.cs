@@ -167,7 +167,7 @@ public class ResourcesCalculatorDomainService : DomainServiceThatWritesAggregate
         {
             var activeProjectMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSources(
                 scheduledCalculationContext.ProjectId,
-                [ProjectMessageSource.Resources, ProjectMessageSource.Resources]);
+                [ProjectMessageSource.Resources, ProjectMessageSource.GroupResources]);
             // Stored messages for any resource in this calculation set are removed by matching
             // either the invariant-culture name or the entity id, so the messages produced by this
             // run replace them instead of being duplicated.
@@ -187,9 +187,9 @@ public class ResourcesCalculatorDomainService : DomainServiceThatWritesAggregate
             // Messages are split by source because each source is replaced as a whole;
             // group-resource messages are stored under GroupResources and everything else under
             // Resources, and Except leaves no message in both.
-            var groupResourceProjectMessagesToStore = projectMessages.Where(p => p.Source == ProjectMessageSource.Resources).ToArray();
+            var groupResourceProjectMessagesToStore = projectMessages.Where(p => p.Source == ProjectMessageSource.GroupResources).ToArray();
             _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(scheduledCalculationContext.ProjectId,
-                ProjectMessageSource.Resources, groupResourceProjectMessagesToStore);
+                ProjectMessageSource.GroupResources, groupResourceProjectMessagesToStore);
             _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(
                 scheduledCalculationContext.ProjectId,
                 ProjectMessageSource.Resources, projectMessages.Except(groupResourceProjectMessagesToStore).ToArray());

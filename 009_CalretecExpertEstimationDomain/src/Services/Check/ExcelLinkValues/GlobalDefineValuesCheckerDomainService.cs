@@ -63,7 +63,7 @@ public class GlobalDefineValuesCheckerDomainService : DomainServiceThatWritesAgg
 		// cells agree again.
 		base.UnitOfWork.AddProjectMessageUpdateCallback(delegate
 		{
-			_projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.ManagedDefinesMetadata, projectMessageToAdd.ToArray());
+			_projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId, ProjectMessageSource.ExcelLinkedValuesDiff, projectMessageToAdd.ToArray());
 		});
 	}
 

@@ -75,7 +75,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Check.ExcelLinkValues
             UnitOfWork.AddProjectMessageUpdateCallback(() =>
             {
                 _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId,
-                    ProjectMessageSource.ManagedDefinesMetadata, projectMessages.ToArray());
+                    ProjectMessageSource.SpreadsheetValuesTypes, projectMessages.ToArray());
             });
         }
 
