@@ -147,11 +147,10 @@ namespace Calretec.ExpertEstimation.Infrastructure
     private IEsentOperationResult BulkAdd<T>(T[] documents)
       where T : IIdentifiable
     {
-      // An empty batch counts as a failure, which makes Persist fail whenever there is nothing to
-      // insert.
+      // An empty batch has nothing to do: Persist goes on to its updates and deletes.
       if (documents.None())
       {
-        return new EsentOperationResult(false, 0L);
+        return new EsentOperationResult(true, 0L);
       }
 
       foreach (var document in documents)
@@ -192,7 +191,7 @@ namespace Calretec.ExpertEstimation.Infrastructure
       var allDocumentsWhereUpdated = true;
       if (documents.None())
       {
-        return new EsentOperationResult(false, 0L);
+        return new EsentOperationResult(true, 0L);
       }
 
       foreach (var document in documents)

@@ -363,7 +363,11 @@ namespace Calretec.ExpertEstimation.Domain.Services
                 ExportBeforeDelete(projectId, backupConfiguration.BackupPath);
             }
             bool result = _projectRepository.Delete(projectId, UnitOfWork);
-            DomainFacts.Raise(new ProjectDeleted(projectId));
+            // A project that is no longer stored has nothing left to delete: the caller reports it.
+            if (result)
+            {
+                DomainFacts.Raise(new ProjectDeleted(projectId));
+            }
             return result;
         }
 

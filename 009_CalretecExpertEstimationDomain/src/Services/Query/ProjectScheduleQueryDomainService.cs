@@ -54,9 +54,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                 .Keys.ToArray();
 
             // Missing projects are skipped rather than raising a not-found error, so the result
-            // can hold fewer items than the schedule has ids.
+            // can hold fewer items than the schedule has ids. Projects not yet cached are read
+            // without being cached: a project being deleted must not come back into the cache.
             return _projectRepository.GetManyForRead(
-                allProjectIds, false).Where(p => p != null).ToArray();
+                allProjectIds, doNotCache: true).Where(p => p != null).ToArray();
         }
 
         /// <summary>
@@ -65,7 +66,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         public Entities.ProjectAggregate.Project[] GetProjects(Guid[] ids)
         {
             return _projectRepository.GetManyForRead(
-                ids, false).Where(p => p != null).ToArray();
+                ids, doNotCache: true).Where(p => p != null).ToArray();
         }
 
         public IProjectMetadata GetProjectWithName(string projectName)
