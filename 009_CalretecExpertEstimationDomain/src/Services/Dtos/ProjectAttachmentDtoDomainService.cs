@@ -34,9 +34,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
             // Loads every attachment of the project just to find this one, so the cost grows with
             // the project's attachment count.
             var projectAttachments = _projectAttachmentRepository.GetForRead(projectId, false).Items;
-            // First throws if the project has no attachment with this id, so the attachment must
-            // already belong to the project.
-            var projectAttachment = projectAttachments.First(i => i.AttachmentId == attachment.AttachmentId);
+            // An attachment added in the running unit of work is not in the read copy yet (its
+            // ProjectAttachmentAdded fact is handled before the commit): its own named cells are used.
+            var projectAttachment = projectAttachments.FirstOrDefault(i => i.AttachmentId == attachment.AttachmentId) ?? attachment;
             var dto = new ProjectAttachmentDto
                       {
                           Id = attachment.Id,
