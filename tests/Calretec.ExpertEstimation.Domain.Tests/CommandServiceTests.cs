@@ -10,17 +10,28 @@ using Calretec.ExpertEstimation.Domain.Services.Dtos;
 using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Domain.Services.Update;
 using Calretec.ExpertEstimation.Dtos.Formatting;
+using Calretec.ExpertEstimation.Dtos.GlobalDefines;
+using Calretec.ExpertEstimation.Dtos.GlobalDefines.Query;
 using Calretec.ExpertEstimation.Dtos.Projects;
+using Calretec.ExpertEstimation.Dtos.Projects.Query;
 using Calretec.ExpertEstimation.Dtos.Spreadsheets;
 using Calretec.ExpertEstimation.Dtos.TodoList;
 using Calretec.ExpertEstimation.Dtos.TodoList.Query;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.ProjectMessageTypes.GlobalDefines;
+using Calretec.ExpertEstimation.ProjectMessageTypes.OverheadCostSchedule;
 using Calretec.ExpertEstimation.Server.WebServices.Implementation.Command;
+using Calretec.ExpertEstimation.Server.WebServices.Implementation.Query;
+using Calretec.ExpertEstimation.WebServices.GlobalDefine;
+using Calretec.ExpertEstimation.WebServices.OverheadCostSchedule;
+using Calretec.ExpertEstimation.WebServices.ProjectAttachments;
 using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.WebServices.Shared.Responses;
 using Calretec.ExpertEstimation.WebServices.Matrices;
 using Calretec.ExpertEstimation.WebServices.Metrics;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
 using Calretec.ExpertEstimation.WebServices.TakeOffSets;
+using OfficeOpenXml;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Domain.Tests
@@ -123,6 +134,95 @@ namespace Calretec.ExpertEstimation.Domain.Tests
 
             Assert.True(Assert.Single(rows).ContributesToTotal);
         }
+
+        [Fact]
+        public void A_spreadsheet_added_is_answered_as_stored()
+        {
+            _server.CurrentProjectId = CreateProject();
+
+            var response = AddSpreadsheet("PIERRATE", 42.75m);
+
+            Assert.True(response.Success, string.Join("; ", response.ReasonsWhySaveWasRejected));
+            var namedCell = Assert.Single(Assert.Single(Spreadsheets()).NamedCellDefineList.Items);
+            Assert.Equal(("PIERRATE", 42.75m), (namedCell.Name, namedCell.Value));
+        }
+
+        /// <summary>
+        /// A define linked to a named cell that holds another value gets its out-of-sync message,
+        /// and the define saves go on being stored.
+        /// </summary>
+        [Fact]
+        public void A_global_define_out_of_sync_with_its_spreadsheet_leaves_later_saves_stored()
+        {
+            _server.CurrentProjectId = CreateProject();
+            AddSpreadsheet("PIERRATE", 42.75m);
+            var spreadsheetId = Assert.Single(Spreadsheets()).Id;
+
+            SaveGlobalDefines(new GlobalDefineDto { Name = "SPANS", Value = 7m, SpreadsheetId = spreadsheetId, SpreadsheetNamedReference = "PIERRATE" });
+            SaveGlobalDefines(new GlobalDefineDto { Name = "RATE", Value = 3m });
+
+            Assert.Equal(new[] { "RATE", "SPANS" }, GlobalDefines().GlobalDefines.Select(d => d.Name).OrderBy(n => n));
+            Assert.Single(ProjectMessages().OfType<GlobalDefineValueOutOfSyncProjectMessage>());
+        }
+
+        [Fact]
+        public void An_overhead_line_formula_error_stays_in_the_project_messages()
+        {
+            var projectId = CreateProject();
+            var itemId = _server.ExecuteAndCalculate(scope => scope.Resolve<IOverheadCostScheduleItemCreationDomainService>()
+                .AddOverheadCostScheduleItems(projectId, Guid.NewGuid(), 1, CostEstimateCalculationMode.Quantity)).NewItemIds[0];
+
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IOverheadCostScheduleItemUpdateDomainService>()
+                .UpdateFormulas(projectId, 1, new[] { new UpdateOverheadCostScheduleItemFormulaRequestDto { Id = itemId, Formula = "2 *" } }));
+
+            _server.CurrentProjectId = projectId;
+            Assert.Equal(itemId, Assert.Single(ProjectMessages().OfType<OverheadCostScheduleExceptionProjectMessage>()).EntityId);
+        }
+
+        [Fact]
+        public void A_deleted_project_is_reported_missing()
+        {
+            var projectId = CreateProject();
+
+            var deleted = Call<ProjectManagementCommandService, DeleteProjectsResponse>(s => s.DeleteProjects(new DeleteProjectsRequest { ProjectIds = { projectId } }));
+
+            Assert.True(deleted.DeletionResults[projectId].Success, deleted.DeletionResults[projectId].Message);
+            Assert.False(_server.Read(scope => scope.Resolve<ProjectDetectiveQueryService>().Exists(new ProjectDetectiveExistsRequest { ProjectId = projectId })).Exists);
+            var again = Call<ProjectManagementCommandService, DeleteProjectsResponse>(s => s.DeleteProjects(new DeleteProjectsRequest { ProjectIds = { projectId } }));
+            Assert.Equal("This project could not be deleted as it no longer exists on the server.", again.DeletionResults[projectId].Message);
+        }
+
+        private AddSpreadsheetSaveResponse AddSpreadsheet(string cellName, decimal value)
+        {
+            using (var package = new ExcelPackage())
+            {
+                var sheet = package.Workbook.Worksheets.Add("Rates");
+                sheet.Cells["B2"].Value = value;
+                package.Workbook.Names.Add(cellName, sheet.Cells["B2"]);
+                var bytes = package.GetAsByteArray();
+                return Call<ProjectAttachmentCommandService, AddSpreadsheetSaveResponse>(s => s.AddSpreadsheet(new UploadSpreadsheetRequest { Filename = "rates.xlsx", ByteArray = bytes }));
+            }
+        }
+
+        private Entities.ProjectAttachmentsAggregate.IProjectAttachment[] Spreadsheets() =>
+            _server.Read(scope => scope.Resolve<IProjectAttachmentRepository>().GetForRead(_server.CurrentProjectId)).Items.ToArray();
+
+        private GlobalDefineListDto GlobalDefines() =>
+            _server.Read(scope => scope.Resolve<GlobalDefineQueryService>().GetGlobalDefines(new GetGlobalDefinesRequest())).GlobalDefineList;
+
+        /// <summary>
+        /// Saves the stored defines with one more, as the global defines screen sends its list.
+        /// </summary>
+        private void SaveGlobalDefines(GlobalDefineDto define)
+        {
+            var list = GlobalDefines();
+            list.GlobalDefines.Add(define);
+            var response = Call<GlobalDefineCommandService, SaveResponse>(s => s.SaveGlobalDefines(new SaveGlobalDefinesRequest { GlobalDefineList = list }));
+            Assert.True(response.Success);
+        }
+
+        private List<ProjectMessageTypes.ProjectMessage> ProjectMessages() =>
+            _server.Read(scope => scope.Resolve<IProjectMessagesQueryDomainService>().GetProjectMessages(_server.CurrentProjectId));
 
         private Guid[] Matrices() => _server.Read(scope => scope.Resolve<IMatricesRepository>().GetForRead(_server.CurrentProjectId)).ItemsById.Keys.ToArray();
 
