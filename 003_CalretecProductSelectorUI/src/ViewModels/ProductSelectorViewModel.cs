@@ -293,6 +293,15 @@ namespace Calretec.ProductSelector.UI.ViewModels
 			Process.Start(SelectedProduct.LaunchLocation);
 		}
 
+		/// <summary>
+		/// A component's own Launch button: starts that component, not the product's first
+		/// launchable one.
+		/// </summary>
+		public void Launch(ComponentDescriptionViewModel component)
+		{
+			Process.Start(component.LaunchLocation);
+		}
+
 		public async Task Install()
 		{
 			// Placeholder entries such as NoAvailableProductsViewModel are ignored by install,
