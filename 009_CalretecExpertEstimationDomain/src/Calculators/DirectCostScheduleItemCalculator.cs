@@ -108,10 +108,9 @@ namespace Calretec.ExpertEstimation.Domain.Calculators
                     itemResult.SetCostEstimateCalculationResult(parentContext.ProjectId, costEstimateCalculationResult.Id);
                 }
 
-                // When the estimate represents a total cost, its figures are scaled by the line
-                // quantity; otherwise they are taken once. Example: estimate total 50, quantity 4,
-                // TotalCost gives 200; any other representation gives 50. A missing quantity
-                // scales to zero.
+                // When the estimate represents a rate, its figures are scaled by the line quantity;
+                // otherwise they are taken once. Example: estimate total 50, quantity 4, Rate
+                // gives 200; any other representation gives 50. A missing quantity scales to zero.
                 var calculationMultiplier = costEstimate.EstimateRepresents == EstimateRepresents.Rate ? item.Quantity ?? decimal.Zero : decimal.One;
                 itemEstimatedTotal = costEstimateCalculationResult.Total * calculationMultiplier;
                 if (isIncludedInCalculations)

@@ -4,7 +4,7 @@ namespace Calretec.ExpertEstimation.Shell.UI.Wcf
 {
     /// <summary>
     /// The JSON that the server's heartbeat service answers. Checksums are the MD5 bytes of each
-    /// client file, carried as strings in the system default encoding.
+    /// client file, carried as ISO-8859-1 (Latin-1) strings, one character per byte.
     /// </summary>
     public sealed class HeartbeatResponse
     {
