@@ -107,7 +107,7 @@ namespace Calretec.ExpertEstimation.Server.WebSites.NancyModules
                 IsServerDiscoverable = serverConfiguration.IsServerDiscoverable,
                 ServerDiscoverableName = serverConfiguration.ServerDiscoverableName,
                 ServerDiscoverablePort = serverConfiguration.ServerDiscoverablePort,
-                ApiKeysEnabled = serverConfiguration.ApiKeysEnabled ?? false,
+                ApiKeysEnabled = serverConfiguration.ApiKeysEnabled ?? true,
                 ApiEnabled = ServerConfigurationHelper.ApiEnabled
             };
             return Response.AsJson(model, HttpStatusCode.OK);
