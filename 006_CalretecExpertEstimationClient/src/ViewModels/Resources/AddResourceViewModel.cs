@@ -11,24 +11,28 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
 {
     /// <summary>
     /// Dialog for a new resource: its name, code, description, unit, type and category folder,
-    /// optionally prefilled. The category is preselected when a folder id is given.
+    /// optionally prefilled. The category is preselected when a folder id is given, else it is
+    /// the base folder of the resource's type (and follows the type while the user keeps it). The
+    /// new resource is in the project's base currency.
     /// </summary>
     public class AddResourceViewModel : Screen
     {
         public delegate AddResourceViewModel Factory(string name, string code, bool canChangeResourceType, Guid? categoryId);
 
+        private readonly ICurrencyProvider _currencyProvider;
         private string _name;
+        private ResourceType _resourceType = ResourceType.Material;
 
-        public AddResourceViewModel(IResourceProvider resourceProvider, string name, string code, bool canChangeResourceType, Guid? categoryId)
+        public AddResourceViewModel(IResourceProvider resourceProvider, ICurrencyProvider currencyProvider, string name, string code, bool canChangeResourceType, Guid? categoryId)
         {
+            _currencyProvider = currencyProvider;
             Categories = resourceProvider.GetLocalCategoryFolders()
                                          .Select(f => new ResourceCategoryLookupItemViewModel(f))
                                          .ToArray();
-            SelectedCategory = Categories.FirstOrDefault(c => c.Id == categoryId) ?? Categories.FirstOrDefault();
+            SelectedCategory = Categories.FirstOrDefault(c => c.Id == categoryId) ?? BaseFolderOf(_resourceType) ?? Categories.FirstOrDefault();
             _name = name;
             Code = code;
             CanChangeResourceType = canChangeResourceType;
-            ResourceType = ResourceType.Material;
             DisplayName = "Add Resource";
         }
 
@@ -55,13 +59,33 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
 
         public bool CanChangeResourceType { get; }
 
-        public ResourceType ResourceType { get; set; }
+        public ResourceType ResourceType
+        {
+            get => _resourceType;
+            set
+            {
+                if (SelectedCategory == null || SelectedCategory == BaseFolderOf(_resourceType))
+                {
+                    SelectedCategory = BaseFolderOf(value) ?? SelectedCategory;
+                    NotifyOfPropertyChange(nameof(SelectedCategory));
+                }
+
+                _resourceType = value;
+                NotifyOfPropertyChange();
+            }
+        }
 
         public bool CanOk => !string.IsNullOrWhiteSpace(Name) && SelectedCategory != null;
 
         public void Ok() => TryClose(true);
 
         public void Cancel() => TryClose(false);
+
+        /// <summary>
+        /// The category folder the server keeps for the type (named after it).
+        /// </summary>
+        private ResourceCategoryLookupItemViewModel BaseFolderOf(ResourceType type) =>
+            Categories.FirstOrDefault(c => c.Folder.IsBaseFolder && (type == ResourceType.Other ? c.Folder.IsOtherBaseFolder : c.Name == type.ToString()));
 
         /// <summary>
         /// The new resource as entered here, in the chosen category folder.
@@ -81,6 +105,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
                 IsGroupResource = ResourceType == ResourceType.Group,
                 ResourceFolderId = SelectedCategory.Id,
                 ResourceFolderPath = SelectedCategory.FolderPath,
+                CurrencyCode = _currencyProvider.GetProjectBaseCurrency(),
                 ProjectSource = projectSource
             };
         }
