@@ -21,7 +21,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
         private readonly ICostEstimateQueryService _costEstimateQueryService;
         private readonly ICostEstimateCommandService _costEstimateCommandService;
         private readonly Guid _costScheduleItemId;
-        private Guid _costEstimateId;
 
         public DirectScheduleItemManagedDefinesViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             ILockManager lockManager, ManagedDefineViewModel.Factory managedDefineFactory,
@@ -50,7 +49,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
         {
             var costEstimate = _costEstimateQueryService.GetDirectCostScheduleItemCostEstimate(
                 new GetDirectCostScheduleItemCostEstimateRequest { ScheduleItemId = _costScheduleItemId }).ScheduleItemCostEstimate;
-            _costEstimateId = costEstimate?.Id ?? Guid.Empty;
             return costEstimate?.ManagedDefines;
         }
 
@@ -58,7 +56,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
         {
             return _costEstimateCommandService.SaveManagedDefines(new SaveManagedDefinesRequest
             {
-                CostEstimateId = _costEstimateId,
+                // The server finds the estimate through its schedule item.
+                CostEstimateId = _costScheduleItemId,
                 ManagedDefineList = managedDefines,
                 ManagedDefineArea = ManagedDefinesArea.DirectCostItemCostEstimate
             });

@@ -23,7 +23,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
         private readonly ICostEstimateQueryService _costEstimateQueryService;
         private readonly ICostEstimateCommandService _costEstimateCommandService;
         private readonly Guid _costScheduleItemId;
-        private Guid _costEstimateId;
 
         public OverheadScheduleItemManagedDefinesViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             ILockManager lockManager, ManagedDefineViewModel.Factory managedDefineFactory,
@@ -52,7 +51,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
         {
             var costEstimate = _costEstimateQueryService.GetOverheadCostScheduleItemCostEstimate(
                 new GetOverheadCostScheduleItemCostEstimateRequest { ScheduleItemId = _costScheduleItemId }).ScheduleItemCostEstimate;
-            _costEstimateId = costEstimate?.Id ?? Guid.Empty;
             return costEstimate?.ManagedDefines;
         }
 
@@ -60,7 +58,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
         {
             return _costEstimateCommandService.SaveManagedDefines(new SaveManagedDefinesRequest
             {
-                CostEstimateId = _costEstimateId,
+                // The server finds the estimate through its schedule item.
+                CostEstimateId = _costScheduleItemId,
                 ManagedDefineList = managedDefines,
                 ManagedDefineArea = ManagedDefinesArea.OverheadCostItemCostEstimate
             });
