@@ -14,9 +14,9 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests
         /// </summary>
         UserAskedToSimpleSave = 4,
         /// <summary>
-        /// The user has started changing the content.
+        /// The notes' name for the start of an edit session (their Edit action sends StartEdit).
         /// </summary>
-        UserIsMakingChanges = 5,
+        UserIsMakingChanges = StartEdit,
         /// <summary>
         /// The to-do list's names for the start and the cancel of an edit session.
         /// </summary>
