@@ -7,6 +7,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Security;
 
@@ -15,6 +16,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Matrices
     /// <summary>
     /// The project's matrices, from the matrix provider; it gives its scope's requests for its matrices, and the focused matrix is the selection its copy action receives.
     /// </summary>
+    [RibbonActivateView(typeof(RibbonLocations.HomeTab.MatricesGroup), "Matrices", 10, "MX", "Open the matrices of the project.")]
     [ViewId(ViewIdReference.MatricesViewModelViewId)]
     public class MatricesViewModel : ViewModel, IHandle<MatricesClientRequest>
     {

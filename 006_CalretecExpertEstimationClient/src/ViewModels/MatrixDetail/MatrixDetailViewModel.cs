@@ -17,7 +17,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Security;
 using CostEstimateTemplatesMatrixInfoClientRequest = Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.MatrixCostEstimateTemplates.MatrixInfoClientRequest;
-using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail
 {
@@ -27,7 +26,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail
     /// read from the matrix provider and read again when the matrix's items or attributes change.
     /// It answers its ribbon's requests for the matrix's id, name, attributes, templates and items.
     /// </summary>
-    [RibbonActivateView(typeof(RibbonLocations.HomeTab.MatricesGroup), "Matrices", 10, "MX", "Open the matrices of the project.")]
     [ViewId("562B7536-3893-4FD5-A928-225399CD6DB8")]
     public class MatrixDetailViewModel : ViewModel, IHaveAttributes<IMatrixAttributeViewModel>, IHaveActivationContext, IMatchActivationContext,
         IHandle<MatrixDetailClientRequest>,
