@@ -10,6 +10,8 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Dtos.SpreadGroups;
 using Calretec.ExpertEstimation.Dtos.SpreadGroups.Query;
+using Calretec.ExpertEstimation.Dtos.CostSchedules;
+using Calretec.ExpertEstimation.Dtos.CostSchedules.Query;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 
@@ -17,22 +19,22 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadGroupNomin
 {
     /// <summary>
     /// The direct cost schedule lines (from the direct cost schedule provider), each with the
-    /// spread group it is nominated to (from the server's spread groups); the focused line is the
-    /// selection its copy action receives.
+    /// spread group it is nominated to (from the server's direct cost schedule with its spread
+    /// groups); the focused line is the selection its copy action receives.
     /// </summary>
     [ViewId(ViewIdReference.SpreadGroupAllocationViewModelViewId)]
     public class SpreadGroupAllocationViewModel : ViewModel
     {
         private readonly IDirectCostScheduleProvider _directCostScheduleProvider;
-        private readonly ISpreadGroupQueryService _spreadGroupQueryService;
+        private readonly IDirectCostScheduleQueryService _directCostScheduleQueryService;
         private SpreadGroupNominationItemViewModel _focusedItem;
 
         public SpreadGroupAllocationViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
-            IDirectCostScheduleProvider directCostScheduleProvider, ISpreadGroupQueryService spreadGroupQueryService)
+            IDirectCostScheduleProvider directCostScheduleProvider, IDirectCostScheduleQueryService directCostScheduleQueryService)
             : base(clientEventBroker, securityProvider)
         {
             _directCostScheduleProvider = directCostScheduleProvider;
-            _spreadGroupQueryService = spreadGroupQueryService;
+            _directCostScheduleQueryService = directCostScheduleQueryService;
             DisplayName = "Spread Group Allocation";
             Items = new BindableCollectionEx<SpreadGroupNominationItemViewModel>();
         }
@@ -56,7 +58,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadGroupNomin
 
         public override void PopulateData()
         {
-            var groups = _spreadGroupQueryService.GetSpreadGroups(new GetSpreadGroupsRequest()).SpreadGroups?.SpreadGroups ?? new List<SpreadGroupDto>();
+            var groups = (_directCostScheduleQueryService.GetDirectCostScheduleWithSpreadGroups(new GetDirectCostScheduleWithSpreadGroupsRequest())
+                .DirectCostScheduleWithSpreadGroup?.Items ?? new List<DirectCostScheduleItemWithSpreadGroupDto>()).ToDictionary(item => item.Id, item => item.SpreadGroupId);
             Items.ReplaceWith(_directCostScheduleProvider.Items.OrderBy(item => item.LineNumber).Select(item => new SpreadGroupNominationItemViewModel(new SpreadGroupNominationItemDto
             {
                 Id = item.Id,
@@ -67,7 +70,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadGroupNomin
                 Unit = item.Unit,
                 EstimatedRate = item.EstimatedRate,
                 EstimatedTotal = item.EstimatedTotal,
-                SpreadGroupId = groups.FirstOrDefault(group => group.AssignedDirectCostScheduleIds?.Contains(item.Id) == true)?.Id
+                SpreadGroupId = groups.TryGetValue(item.Id, out var spreadGroupId) ? spreadGroupId : null
             })).ToArray());
             FocusedItem = Items.FirstOrDefault(item => item.Id == _focusedItem?.Id) ?? Items.FirstOrDefault();
             IsReady = true;
