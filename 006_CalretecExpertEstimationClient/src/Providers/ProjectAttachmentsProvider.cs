@@ -17,7 +17,13 @@ using Calretec.ExpertEstimation.WebServices.Messages.ProjectAttachments;
 namespace Calretec.ExpertEstimation.Client.Providers
 {
     /// <inheritdoc cref="IProjectAttachmentsProvider" />
-    public class ProjectAttachmentsProvider : IProjectAttachmentsProvider
+    public class ProjectAttachmentsProvider : IProjectAttachmentsProvider,
+        IHandle<ProjectAttachmentAddedMessage>,
+        IHandle<ProjectAttachmentsRemovedMessage>,
+        IHandle<NamedCellUpdateMessage>,
+        IHandle<ProjectAttachmentsCommentsChangedMessage>,
+        IHandle<ProjectAttachmentsImportNumericNamedCellsOnlyChangedMessage>,
+        IHandle<ManagedDefinesUpdatedMessage>
     {
         #region Fields
 
