@@ -25,8 +25,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
 
         public string Name { get; set; }
 
-        public bool IsRootElement() => ParentId == null;
+        public bool IsFieldReadOnly(string fieldName) => this.IsRootElement();
+    }
 
-        public bool IsFieldReadOnly(string fieldName) => IsRootElement();
+    public static class FolderItemViewModelExtensions
+    {
+        /// <summary>
+        /// True for the root folder; no folder (null) is not the root.
+        /// </summary>
+        public static bool IsRootElement(this FolderItemViewModel folder) => folder != null && folder.ParentId == null;
     }
 }
