@@ -8,6 +8,7 @@ namespace Calretec.ExpertEstimation.Enums
         Standard,
         Misallocation,
         Root,
-        AdministrationOverheadCost
+        AdministrationOverheadCost,
+        AccountCode
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Codes;
+using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CodeSets
@@ -41,7 +42,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CodeSets
             set => Update(nameof(Reference), value, v => Model.Reference = v);
         }
 
-        public int CodeCount => Model.Items is { } items ? System.Linq.Enumerable.Count(items) - 1 : 0;
+        /// <summary>
+        /// The set's own codes: neither its root nor its Misallocation code.
+        /// </summary>
+        public int CodeCount => Model.Items is { } items ? System.Linq.Enumerable.Count(items, c => c != Model.RootCode && c.CodeType != CodeType.Misallocation) : 0;
 
         private void Update(string propertyName, string value, Action<string> apply)
         {

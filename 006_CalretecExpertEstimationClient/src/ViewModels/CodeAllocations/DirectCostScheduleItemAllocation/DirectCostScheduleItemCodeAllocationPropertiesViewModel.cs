@@ -86,7 +86,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CodeAllocations.DirectCost
 		/// <summary>
 		/// Account codes are never treated as valid for allocation here.
 		/// </summary>
-		public bool IsSelectedCodeForAllocationValid => _selectedCodeForAllocation != null && _selectedCodeForAllocation.CodeType != CodeType.Standard;
+		public bool IsSelectedCodeForAllocationValid => _selectedCodeForAllocation != null && _selectedCodeForAllocation.CodeType != CodeType.AccountCode;
 		public bool CanAdd => !IsReadOnly && IsSelectedCodeForAllocationValid;
 		public bool CanRemove => !IsReadOnly && _selectedAllocations.Any();
 		public UserOptionsViewModel UserOptions { get; }
