@@ -10,6 +10,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.File.Options
@@ -21,6 +22,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Options
     /// writes every page back when all are valid, stores them and tells the open screens
     /// (OptionsUpdatedClientMessage); the user details go to the server.
     /// </summary>
+    [RibbonActivateView(null, "Options", 150, "T", "Change the options of Expert Estimation.",
+        RequiresProject = false, Modal = false,
+        ShowInMenu = true)]
     public class OptionsViewModel : BackstageMenuViewModel, IHandle<OptionsValidationRequiredClientMessage>
     {
         private readonly IDictionary<OptionsSection, IAmAOptionsViewModel> _pages;
