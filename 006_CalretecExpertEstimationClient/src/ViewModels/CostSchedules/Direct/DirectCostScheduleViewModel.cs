@@ -41,7 +41,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
     [RibbonActivateView(typeof(RibbonLocations.HomeTab.ProjectDataGroup), "Direct Cost Schedule", 10, "DC", "Open the direct cost schedule of the project.")]
     [ViewId(ViewIdReference.DirectCostScheduleViewModelViewId)]
     public class DirectCostScheduleViewModel : ViewModel, IHaveOperationHandler, ISupportPropertiesPane, IHaveChildItems<DirectCostScheduleItemViewModel>,
-        IHandle<DirectCostScheduleItemsModelPropertyUpdatedClientMessage>,
+        IHandle<DirectCostScheduleItemsChangedClientMessage>,
+        IHandle<DirectCostScheduleItemsParentChangedClientMessage>,
         IHandle<DirectCostScheduleItemRowsAddedClientMessage>,
         IHandle<DirectCostScheduleItemRowsInsertedClientMessage>,
         IHandle<DirectCostScheduleItemRowsRemovedClientMessage>,
@@ -152,6 +153,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
                 row.Refresh();
             }
         }
+
+        /// <summary>
+        /// The broker hands a message to the handlers of its own type only: the provider's two
+        /// kinds of item change.
+        /// </summary>
+        public void Handle(DirectCostScheduleItemsChangedClientMessage message) => Handle((DirectCostScheduleItemsModelPropertyUpdatedClientMessage)message);
+
+        public void Handle(DirectCostScheduleItemsParentChangedClientMessage message) => Handle((DirectCostScheduleItemsModelPropertyUpdatedClientMessage)message);
 
         public void Handle(DirectCostScheduleItemRowsAddedClientMessage message) => PopulateData();
 
