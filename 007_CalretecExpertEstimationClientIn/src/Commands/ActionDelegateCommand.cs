@@ -1,5 +1,8 @@
 using System.ComponentModel;
+using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.UsageReporting;
 using Calretec.InterApp.UsageReporting;
@@ -8,7 +11,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Commands
 {
     /// <summary>
     /// The command of a ribbon or menu item: records the click in the usage log, then runs the
-    /// item's action (direct or reversible). It can execute while the action can, and tells the
+    /// item's action (direct or reversible; the operation a reversible action builds runs through
+    /// the owner screen's operation handler). It can execute while the action can, and tells the
     /// control when that changes.
     /// </summary>
     public class ActionDelegateCommand : UsageTrackingCommand
@@ -70,12 +74,31 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Commands
                     direct.Execute();
                     break;
                 case IReversibleAction reversible:
-                    reversible.Execute();
+                    reversible.Execute(Run);
                     break;
                 case null:
                     throw new InvalidOperationException($"{_owner?.GetType().FullName} has no ribbon action '{_actionName}'.");
                 default:
                     throw new InvalidOperationException($"{Action.GetType().FullName} is neither a direct nor a reversible action.");
+            }
+        }
+
+        /// <summary>
+        /// The owner screen is asked for its operation handler as the undo and redo actions ask
+        /// (OperationHandlerClientRequest of the operation's scope), so the operation reaches the
+        /// screen's undo history; an owner without one runs it directly.
+        /// </summary>
+        private void Run(IReversibleOperation operation)
+        {
+            var request = new OperationHandlerClientRequest(operation.LockScope);
+            (_owner as IHandle<OperationHandlerClientRequest>)?.Handle(request);
+            if (request.OperationHandler != null)
+            {
+                request.OperationHandler.Execute(operation);
+            }
+            else
+            {
+                operation.Execute();
             }
         }
 
