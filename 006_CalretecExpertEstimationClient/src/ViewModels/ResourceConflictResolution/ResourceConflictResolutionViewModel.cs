@@ -12,7 +12,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceConflictResolution
     /// The conflict resolution popup of a resource paste, shown in the resource conflict
     /// resolution view (its tabs are the resolution pages of the conflicts the paste found; Update
     /// applies the choices, Cancel drops the paste). The pages and decisions are those of
-    /// AltResourceConflictResolutionViewModel, which has no view of its own.
+    /// AltResourceConflictResolutionViewModel, whose view the other pastes' popups show.
     /// </summary>
     public class ResourceConflictResolutionViewModel : AltResourceConflictResolutionViewModel
     {
