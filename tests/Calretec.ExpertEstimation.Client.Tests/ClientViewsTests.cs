@@ -18,7 +18,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
     /// The screens and dialogs the client's code shows, read from the built client assemblies: a
     /// view model (a Caliburn view-aware class of 006 or 007) that the code of 006, 007 or 013
     /// makes (new, a factory delegate, a container resolve) or asks to see (typeof, as a view
-    /// request does), outside its own code and the container modules. Each must have the view the
+    /// request does), outside its own code and the container modules, and a model of 006 or 007
+    /// that a view's content control (x:Name) shows. Each must have the view the
     /// client's ViewLocator (006 AppBootstrapper) finds: its [UseView] model's name with ViewModel
     /// made View, in the same assembly (the x:Class of a XAML view); else the user sees only
     /// the type's name (DefaultView).
@@ -32,23 +33,39 @@ namespace Calretec.ExpertEstimation.Client.Tests
         {
             var viewModelAssemblies = new[] { typeof(ViewModelsModule).Assembly, typeof(ViewModel).Assembly };
             var root = RepositoryRoot();
-            var views = new HashSet<string>(new[] { "006_CalretecExpertEstimationClient", "007_CalretecExpertEstimationClientIn" }
+            var xaml = new[] { "006_CalretecExpertEstimationClient", "007_CalretecExpertEstimationClientIn", "013_CalretecExpertEstimationModulesR" }
                 .SelectMany(part => Directory.GetFiles(Path.Combine(root, part, "src"), "*.xaml", SearchOption.AllDirectories))
-                .Select(f => (string)XDocument.Load(f).Root.Attribute(Xaml + "Class"))
-                .Where(c => c != null));
+                .Select(XDocument.Load)
+                .Where(view => view.Root.Attribute(Xaml + "Class") != null)
+                .ToList();
+            var views = new HashSet<string>(xaml.Select(view => (string)view.Root.Attribute(Xaml + "Class")));
 
             var modules = viewModelAssemblies.Concat(new[] { typeof(ReportsModule).Assembly }).Select(a => ModuleDefinition.ReadModule(a.Location)).ToArray();
             try
             {
-                var viewModels = modules.Take(viewModelAssemblies.Length)
+                var classes = modules
                     .SelectMany(m => m.GetTypes())
                     .Where(t => t.IsClass && !t.IsAbstract && !t.HasGenericParameters && t.FullName.StartsWith("Calretec.", StringComparison.Ordinal))
-                    .ToDictionary(t => t.FullName);
-                var missing = modules.SelectMany(TypeNamesShownBy)
+                    .ToList();
+                var viewModels = classes.Where(t => modules.Take(viewModelAssemblies.Length).Contains(t.Module)).ToDictionary(t => t.FullName);
+                var made = modules.SelectMany(TypeNamesShownBy)
                     .Distinct()
                     .Where(viewModels.ContainsKey)
                     .Select(name => viewModels[name])
-                    .Where(t => Is<IViewAware>(viewModelAssemblies.Select(a => LoadableType(a, t.FullName.Replace('/', '+'))).FirstOrDefault(r => r != null)))
+                    .Where(t => Is<IViewAware>(viewModelAssemblies.Select(a => LoadableType(a, t.FullName.Replace('/', '+'))).FirstOrDefault(r => r != null)));
+
+                // A content control named after a property of its view's model shows the model that
+                // property holds through that model's view (the x:Name content convention).
+                var hosts = classes.ToLookup(ViewName);
+                var hosted = xaml.SelectMany(view => view.Descendants()
+                        .Where(e => e.Name.LocalName == "ContentControl" && e.Attribute(Xaml + "Name") != null)
+                        .SelectMany(e => hosts[(string)view.Root.Attribute(Xaml + "Class")]
+                            .Select(host => PropertyType(host, (string)e.Attribute(Xaml + "Name")))))
+                    .Where(t => t != null && viewModels.ContainsKey(t.FullName))
+                    .Select(t => viewModels[t.FullName]);
+
+                var missing = made.Concat(hosted)
+                    .Distinct()
                     .Where(t => !views.Contains(ViewName(t)))
                     .Select(t => t.FullName)
                     .OrderBy(n => n)
@@ -84,6 +101,21 @@ namespace Calretec.ExpertEstimation.Client.Tests
             }
 
             return model.FullName.Replace('/', '+').Replace("ViewModel", "View");
+        }
+
+        /// <summary>The type of the named property of the type or of a base type.</summary>
+        private static TypeReference PropertyType(TypeDefinition type, string name)
+        {
+            for (var t = type; t != null; t = Base(t))
+            {
+                var property = t.Properties.FirstOrDefault(p => p.Name == name);
+                if (property != null)
+                {
+                    return property.PropertyType;
+                }
+            }
+
+            return null;
         }
 
         private static TypeDefinition Base(TypeDefinition type)
