@@ -102,6 +102,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 }
             );
 
+            // The shard is marked changed so that the new lines are persisted with the estimate.
+            DomainFacts.Raise(new ShardChanged(estimate));
             // A single event covers all inserted lines, and it is raised even when the list is
             // empty.
             DomainFacts.Raise(new CostEstimateLinesAdded(projectId, addedLines.ToArray()));
