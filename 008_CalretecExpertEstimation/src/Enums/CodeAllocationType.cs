@@ -21,7 +21,6 @@ namespace Calretec.ExpertEstimation.Enums
         [Description("Resource Code Allocation")] ResourceCodeAllocation,
         [Description("Matrix Template Cost Estimate Line Allocation")] MatrixTemplateCostEstimateLineAllocation,
         [Description("Removed")] Removed,
-        [Description("Percentage")] Percentage,
         [Description("Overheads")] Overheads,
         [Description("Endogenous")] Endogenous,
         [Description("Allocated")] Allocated

@@ -133,7 +133,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CodeAllocations.DirectCost
 					{
 						ScheduleItemId = scheduleItem.Id,
 						AllocatedPercentage = allocatedAmount > 0 ? allocatedAmount : 0,
-						AllocationType = CodeAllocationType.Percentage
+						AllocationType = CodeAllocationType.CostAndIncome
 					}).ToArray()
 			};
 

@@ -13,14 +13,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
     public class ScheduleItemHelper : IScheduleItemHelper, IAmACodeAllocationCalculatorDependency
     {
         /// <summary>
-        /// Schedule items only, excluding Items2 and SalesItem modes, excluded items, and items
-        /// with state None.
+        /// Schedule items only, excluding Items2 and SalesItem modes and excluded items, whatever
+        /// their state: an unfinished line counts with the result its schedule gave it.
         /// </summary>
         private readonly Func<ICostScheduleItem, bool> _isItemValid = i => i.ItemType == CostScheduleItemType.Contributing
                                                                            && i.Mode != CostScheduleItemMode.TextOnly
                                                                            && i.Mode != CostScheduleItemMode.Formula
-                                                                           && !i.ExcludedFromProject
-                                                                           && i.ItemState != CostScheduleItemState.Unfinished;
+                                                                           && !i.ExcludedFromProject;
 
         public ISet<Guid> GetContributingItemIds<TCostScheduleItemType>(TCostScheduleItemType[] allCostScheduleItems)
             where TCostScheduleItemType : ICostScheduleItem
