@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
 using Calretec.ExpertEstimation.Domain.Entities;
 using Calretec.ExpertEstimation.Domain.Interfaces;
@@ -8,13 +9,16 @@ namespace Calretec.ExpertEstimation.Domain.Repositories
     /// <summary>
     /// Base of the repositories of one aggregate type: reads come from the aggregate controller's
     /// cache, writes take the controller's write lock for the unit of work, and every call opens
-    /// its own session from the factory and disposes it when done.
+    /// its own session from the factory and disposes it when done. A read inside a unit of work
+    /// (the repository lives as long as its lifetime scope) sees that unit's own writes: the copy
+    /// taken for write or added is answered until the unit commits or is dropped.
     /// </summary>
     public abstract class SerialWriteAccessRepository<TAggregate> : ISerialWriteAccessRepository<TAggregate>
         where TAggregate : Aggregate
     {
         private readonly IAggregateController _aggregateController;
         private readonly Func<ISession> _sessionFactory;
+        private readonly ConcurrentDictionary<Guid, TAggregate> _writtenById = new ConcurrentDictionary<Guid, TAggregate>();
 
         protected SerialWriteAccessRepository(IAggregateController aggregateController, Func<ISession> sessionFactory)
         {
@@ -23,22 +27,37 @@ namespace Calretec.ExpertEstimation.Domain.Repositories
         }
 
         public TAggregate GetForRead(Guid id, bool doNotCache = false) =>
-            ExecuteSession(s => _aggregateController.GetForRead<TAggregate>(id, s, doNotCache));
+            _writtenById.TryGetValue(id, out var written) ? written : ExecuteSession(s => _aggregateController.GetForRead<TAggregate>(id, s, doNotCache));
 
         /// <summary>
         /// Keeps the order of the ids; a missing aggregate gives null in its place.
         /// </summary>
         public TAggregate[] GetManyForRead(Guid[] ids, bool doNotCache = false) =>
-            ExecuteSession(s => ids.Select(id => _aggregateController.GetForRead<TAggregate>(id, s, doNotCache)).ToArray());
+            ids.Select(id => GetForRead(id, doNotCache)).ToArray();
 
         public TAggregate GetForWrite(Guid id, IUnitOfWork unitOfWork) =>
-            ExecuteSession(s => _aggregateController.GetForWrite<TAggregate>(id, unitOfWork, s));
+            Written(id, ExecuteSession(s => _aggregateController.GetForWrite<TAggregate>(id, unitOfWork, s)), unitOfWork);
 
-        public void Add(TAggregate aggregate, IUnitOfWork unitOfWork) =>
+        public void Add(TAggregate aggregate, IUnitOfWork unitOfWork)
+        {
             ExecuteSession(s => _aggregateController.Add(aggregate, unitOfWork, s));
+            Written(aggregate.Id, aggregate, unitOfWork);
+        }
 
-        public bool Delete(Guid id, IUnitOfWork unitOfWork) =>
-            ExecuteSession(s => _aggregateController.Delete<TAggregate>(id, unitOfWork, s));
+        public bool Delete(Guid id, IUnitOfWork unitOfWork)
+        {
+            _writtenById.TryRemove(id, out _);
+            return ExecuteSession(s => _aggregateController.Delete<TAggregate>(id, unitOfWork, s));
+        }
+
+        private TAggregate Written(Guid id, TAggregate aggregate, IUnitOfWork unitOfWork)
+        {
+            if (aggregate != null && unitOfWork is ICommittable committable && _writtenById.TryAdd(id, aggregate))
+            {
+                committable.AddActionAfterCommit((committed, dirtyShardIds) => _writtenById.TryRemove(id, out _));
+            }
+            return aggregate;
+        }
 
         public bool Contains(Guid id) =>
             ExecuteSession(s => _aggregateController.Contains<TAggregate>(id, s));
