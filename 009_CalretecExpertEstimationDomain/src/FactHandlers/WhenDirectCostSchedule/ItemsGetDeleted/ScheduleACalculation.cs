@@ -5,8 +5,9 @@ using Calretec.ExpertEstimation.Enums;
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenDirectCostSchedule.ItemsGetDeleted
 {
     /// <summary>
-    /// Schedules a spread group schedule removal calculation for the project after items are
-    /// removed.
+    /// Recalculates the direct cost schedule after items are removed: their parents' totals and
+    /// the project total lose them, and their results are dropped; the stages after it (the
+    /// spread among them) follow from its results.
     /// </summary>
     public class ScheduleACalculation : EventHandlerBase, IHandle<DirectCostScheduleItemsRemoved>
     {
@@ -17,7 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenDirectCostSchedule.I
         public void Handle(DirectCostScheduleItemsRemoved fact)
         {
             // Passes false as the third flag, as the insert handler also does.
-            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.Spread, false);
+            UnitOfWork.ScheduleCalculation(fact.ProjectId, ScheduledCalculationType.DirectCostSchedule, false);
         }
     }
 }
