@@ -9,6 +9,8 @@ using Calretec.ExpertEstimation.Domain.Services.Creation;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
 using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Domain.Services.Update;
+using Calretec.ExpertEstimation.Dtos.Codes;
+using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.Formatting;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Spreadsheets;
@@ -16,7 +18,13 @@ using Calretec.ExpertEstimation.Dtos.TodoList;
 using Calretec.ExpertEstimation.Dtos.TodoList.Query;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Server.WebServices.Implementation.Command;
+using Calretec.ExpertEstimation.WebServices.Code;
+using Calretec.ExpertEstimation.WebServices.CodeSet;
+using Calretec.ExpertEstimation.WebServices.CostEstimate;
+using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
+using Calretec.ExpertEstimation.WebServices.Resource;
 using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.WebServices.SubcontractorComparison;
 using Calretec.ExpertEstimation.WebServices.Matrices;
 using Calretec.ExpertEstimation.WebServices.Metrics;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
@@ -123,6 +131,132 @@ namespace Calretec.ExpertEstimation.Domain.Tests
 
             Assert.True(Assert.Single(rows).ContributesToTotal);
         }
+
+        /// <summary>
+        /// Each line's estimate is saved as the estimate screen's Save sends it: the first is still
+        /// there after the second is saved, and both are priced by a forced calculation.
+        /// </summary>
+        [Fact]
+        public void Estimates_saved_from_the_estimate_screen_are_stored()
+        {
+            _server.CurrentProjectId = CreateProject();
+            var fitter = AddResource("FITTER", 55m);
+            var lines = AddLines(2);
+            SetLine(lines[0], 2m);
+            SetLine(lines[1], 3m);
+            SaveEstimate(lines[0], fitter, 1m);
+            SaveEstimate(lines[1], fitter, 1m);
+
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IProjectManagementDomainService>().ForceCalculateProject(_server.CurrentProjectId));
+
+            Assert.Equal(new decimal?[] { 110m, 165m }, lines.Select(Total));
+        }
+
+        /// <summary>
+        /// A line allocated whole to a code as the allocation pane's Add sends it gives the code
+        /// its labour.
+        /// </summary>
+        [Fact]
+        public void A_line_allocated_to_a_code_gives_the_code_its_labour()
+        {
+            _server.CurrentProjectId = CreateProject();
+            var line = AddLines(1)[0];
+            PriceLine(line, 8m, AddResource("FITTER", 55m), 3m);
+            var codeSetId = Call<CodeSetCommandService, AddCodeSetResponse>(s => s.AddCodeSet(new AddCodeSetRequest())).CodeSetId;
+            var codeId = Call<CodeCommandService, AddCodeResponse>(s => s.AddCode(new AddCodeRequest { CodeSetId = codeSetId })).NewCode.Id;
+
+            Call<CodeCommandService, AddDirectCostScheduleItemAllocationsResponse>(s => s.AddDirectCostScheduleItemAllocations(new AddDirectCostScheduleItemAllocationsRequest
+            {
+                DirectCostScheduleItemAllocations = new AddDirectScheduleAllocationsDto
+                {
+                    CodeSetId = codeSetId, CodeId = codeId,
+                    DirectScheduleItemAllocations = new[] { new AddDirectScheduleAllocationDto { ScheduleItemId = line, AllocatedPercentage = 1m, AllocationType = CodeAllocationType.CostAndIncome } }
+                }
+            }));
+            _server.ExecuteAndCalculate(scope => scope.Resolve<ICalculationDomainService>().InvokeCalculation(_server.CurrentProjectId, ScheduledCalculationType.CodeAllocation, new[] { codeSetId }));
+
+            var code = _server.Read(scope => scope.Resolve<ICodeSetAllocationsRepository>().GetForRead(_server.CurrentProjectId)).Items.Single(c => c.CodeSetId == codeSetId).Items.Single(c => c.CodeId == codeId);
+            Assert.Equal(1320m, code.ResourceTypeAmount[ResourceType.Labour]);
+        }
+
+        [Fact]
+        public void A_new_subcontractor_comparison_is_stored()
+        {
+            _server.CurrentProjectId = CreateProject();
+            var lines = AddLines(3);
+
+            var response = Call<SubcontractorComparisonCommandService, AddComparisonWithItemsResponse>(s => s.AddComparisonWithItems(new AddComparisonWithItemsRequest
+            {
+                NewComparison = new SubcontractorComparisonDto("Fendering"),
+                NewItems = lines.Take(2).Select((l, i) => new SubcontractorComparisonCreationItemDto(l, "Item " + i, 1m, 1m, false)).ToArray()
+            }));
+
+            var comparison = Assert.Single(_server.Read(scope => scope.Resolve<ISubcontractorComparisonRepository>().GetForRead(_server.CurrentProjectId)).Comparisons);
+            Assert.Equal(response.NewComparison.Id, comparison.Id);
+            Assert.Equal("Fendering", comparison.Name);
+            Assert.Equal(2, comparison.Items.Count());
+        }
+
+        /// <summary>
+        /// A parent of 2 x 50 and 3 x 20 loses the 60 of the child that is deleted.
+        /// </summary>
+        [Fact]
+        public void A_deleted_child_leaves_its_parents_total()
+        {
+            _server.CurrentProjectId = CreateProject();
+            var resource = AddResource("LABOURER", 10m);
+            var lines = AddLines(3);
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemUpdateDomainService>().IndentScheduleItems(_server.CurrentProjectId, lines.Skip(1), null));
+            PriceLine(lines[1], 2m, resource, 5m);
+            PriceLine(lines[2], 3m, resource, 2m);
+            Assert.Equal(160m, Total(lines[0]));
+
+            Call<DirectCostScheduleCommandService, RemoveDirectScheduleItemsResponse>(s => s.RemoveScheduleItems(new RemoveDirectScheduleItemsRequest { Ids = { lines[2] } }));
+
+            Assert.Equal(100m, Total(lines[0]));
+            Assert.Null(Total(lines[2]));
+        }
+
+        private Guid AddResource(string name, decimal rate) => _server.ExecuteAndCalculate(scope => scope.Resolve<IBaseResourceCreationDomainService>().AddResource(_server.CurrentProjectId,
+            new ResourceDto { Name = name, ResourceType = ResourceType.Labour, Unit = "hr", BaseRate = rate, CurrencyCode = "AUD" }, null)).NewResource.Id;
+
+        private Guid[] AddLines(int count) => _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemCreationDomainService>()
+            .AddDirectCostScheduleItems(_server.CurrentProjectId, Guid.NewGuid(), count, CostEstimateCalculationMode.Quantity)).NewItemIds.ToArray();
+
+        /// <summary>
+        /// The line's quantity, the line Finished, and its estimate of hours per unit.
+        /// </summary>
+        private void PriceLine(Guid itemId, decimal quantity, Guid resourceId, decimal hours)
+        {
+            SetLine(itemId, quantity);
+            SaveEstimate(itemId, resourceId, hours);
+        }
+
+        private void SetLine(Guid itemId, decimal quantity)
+        {
+            var projectId = _server.CurrentProjectId;
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemUpdateDomainService>()
+                .UpdateQuantity(projectId, new List<UpdateQuantityRequestDto> { new UpdateQuantityRequestDto(itemId, null, quantity, false) }));
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemUpdateDomainService>().UpdateItemStates(projectId, 1,
+                new[] { new UpdateDirectCostScheduleItemItemStatesRequestDto { Id = itemId, ItemState = CostScheduleItemState.Finished } }));
+        }
+
+        /// <summary>
+        /// The estimate as the estimate screen's Save sends it, through the cost estimate command service.
+        /// </summary>
+        private void SaveEstimate(Guid itemId, Guid resourceId, decimal hours) =>
+            Call<CostEstimateCommandService, UpdateDirectCostScheduleItemCostEstimateResponse>(s => s.UpdateDirectCostScheduleItemCostEstimate(new UpdateDirectCostScheduleItemCostEstimateRequest
+            {
+                ScheduleItemId = itemId,
+                UpdateCostEstimateDto = new UpdateCostEstimateDto
+                {
+                    Mode = CostEstimateCalculationMode.Quantity, EstimateRepresents = EstimateRepresents.Rate,
+                    Lines = new List<CostEstimateLineDto> { new CostEstimateLineDto { Id = Guid.NewGuid(), LineNumber = 1, ResourceId = resourceId, Quantity = hours } }
+                }
+            }));
+
+        private decimal? Total(Guid itemId) => _server.Read(scope => scope.Resolve<IDirectCostScheduleCalculationResultsRepository>().GetForRead(_server.CurrentProjectId))
+            .ItemsById.TryGetValue(itemId, out var result) ? result.EstimatedTotal : null;
 
         private Guid[] Matrices() => _server.Read(scope => scope.Resolve<IMatricesRepository>().GetForRead(_server.CurrentProjectId)).ItemsById.Keys.ToArray();
 
