@@ -2,15 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Autofac;
+using Caliburn.Micro;
 using Castle.DynamicProxy;
+using Calretec.ExpertEstimation.Client.Infrastructure.Docking;
+using Calretec.ExpertEstimation.Client.Infrastructure.Results;
+using Calretec.ExpertEstimation.Client.Modules;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.ProjectOperationStrategies;
 using Calretec.ExpertEstimation.Client.ViewModels.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
 using Calretec.ExpertEstimation.Dtos.ProjectManagement;
 using Calretec.ExpertEstimation.Dtos.Projects;
@@ -131,6 +138,38 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(new[] { "Bridge" }, screen.ProjectItems.Select(p => p.Name));
             Assert.True(screen.CanOpenProject);
             Assert.True(screen.CanDeleteFolder);
+        }
+
+        [Fact]
+        public void OpeningAProjectClosesTheProjectsPagesTab()
+        {
+            AddProject("Bridge", _root.Id);
+            var security = SecurityProvider;
+            var builder = new ContainerBuilder();
+            builder.RegisterModule<ShellModule>();
+            var screen = new ProjectsViewModel(_broker, Generator.CreateInterfaceProxyWithoutTarget<IUserSettingsProvider>(new Security(_refusedMove)),
+                security, new AlertsViewModel(_broker), _provider,
+                data => new ProjectInfoViewModel(security, _provider, null, data),
+                null, null,
+                Generator.CreateInterfaceProxyWithoutTarget<IProjectAccessCheck>(new Answers(_ => new AccessCheckResponseModel(true, false, null))),
+                Generator.CreateInterfaceProxyWithoutTarget<IConnectedServerDetails>(new Security(_refusedMove)),
+                Generator.CreateInterfaceProxyWithoutTarget<ICurrentUser>(new Security(_refusedMove)),
+                new IProjectOperationStrategy[0], null, null, null,
+                builder.Build().Resolve<ITabManager>());
+            screen.PopulateData();
+            var workspace = new WorkspaceViewModel(null, _broker, null, null, null);
+            ((IActivate)workspace).Activate();
+            var tab = new RibbonContainerViewModel(screen, _ => Generator.CreateInterfaceProxyWithoutTarget<IRibbonActionManager>(new Answers(_ => null)));
+            workspace.ActivateItem(tab);
+
+            // The open routine's steps: the project's opening, then the page closes.
+            var steps = screen.OpenProject().GetEnumerator();
+            Assert.True(steps.MoveNext());
+            Assert.IsType<OpenProjectWorkspace>(steps.Current);
+            steps.MoveNext();
+
+            Assert.DoesNotContain(tab, workspace.Items);
+            Assert.False(screen.IsActive);
         }
 
         [Fact]

@@ -1,0 +1,31 @@
+// Stand-ins for System.Windows.Media.Visual, System.Windows.UIElement and ContentElement of WPF's
+// PresentationCore (absent under Mono): the bases of the PresentationFramework stand-in's
+// elements, so that the DevExpress stand-in's dock layout and ribbon types load and are built
+// under Mono. Nothing is drawn: an element is visible while its Visibility says so.
+namespace System.Windows.Media
+{
+    public abstract class Visual : DependencyObject
+    {
+    }
+}
+
+namespace System.Windows
+{
+    public enum Visibility
+    {
+        Visible,
+        Hidden,
+        Collapsed
+    }
+
+    public class UIElement : Media.Visual
+    {
+        public Visibility Visibility { get; set; }
+
+        public bool IsVisible => Visibility == Visibility.Visible;
+    }
+
+    public class ContentElement : DependencyObject
+    {
+    }
+}

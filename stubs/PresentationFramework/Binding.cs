@@ -1,0 +1,57 @@
+// Stand-ins for the bindings of WPF's PresentationFramework (absent under Mono), as the client's
+// ribbon pages and item template make them: a binding keeps its path, source and mode; it is not
+// evaluated (nothing is drawn).
+namespace System.Windows.Data
+{
+    public enum BindingMode
+    {
+        TwoWay,
+        OneWay,
+        OneTime,
+        OneWayToSource,
+        Default
+    }
+
+    public enum RelativeSourceMode
+    {
+        PreviousData,
+        TemplatedParent,
+        Self,
+        FindAncestor
+    }
+
+    public class RelativeSource
+    {
+        public RelativeSource(RelativeSourceMode mode)
+        {
+            Mode = mode;
+        }
+
+        public RelativeSourceMode Mode { get; set; }
+
+        public Type AncestorType { get; set; }
+    }
+
+    public abstract class BindingBase
+    {
+        public object FallbackValue { get; set; }
+    }
+
+    public class Binding : BindingBase
+    {
+        public Binding(string path)
+        {
+            Path = path;
+        }
+
+        public string Path { get; }
+
+        public RelativeSource RelativeSource { get; set; }
+
+        public BindingMode Mode { get; set; }
+    }
+
+    public abstract class BindingExpressionBase
+    {
+    }
+}
