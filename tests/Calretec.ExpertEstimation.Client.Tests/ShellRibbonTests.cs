@@ -1,0 +1,59 @@
+using System;
+using System.IO.Packaging;
+using System.Linq;
+using Autofac;
+using Autofac.Features.Metadata;
+using Castle.DynamicProxy;
+using Calretec.ExpertEstimation.Client.Infrastructure;
+using Calretec.ExpertEstimation.Client.ViewModels.Reports;
+using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Commands;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Modules.Reports;
+using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CodeSetValues;
+using Calretec.InterApp.UsageReporting;
+using Xunit;
+
+namespace Calretec.ExpertEstimation.Client.Tests
+{
+    /// <summary>
+    /// The shell's ribbon pages, as GlobalRibbonBuilder builds them from the ribbon item
+    /// generation strategies (the DevExpress and WPF stand-ins carry the items under Mono).
+    /// </summary>
+    public class ShellRibbonTests
+    {
+        private static readonly ProxyGenerator Generator = new ProxyGenerator();
+
+        private sealed class Metadata : IViewModelMetadata
+        {
+            public Type ViewModelType { get; set; }
+        }
+
+        [Fact]
+        public void The_reports_list_and_the_report_drop_downs_share_one_Reports_tab()
+        {
+            // WPF registers the pack: scheme of the icons' addresses at start; Mono's WindowsBase
+            // does it when its PackUriHelper is first used.
+            Assert.Equal("pack", PackUriHelper.UriSchemePack);
+            var builder = new ContainerBuilder();
+            builder.RegisterGeneric(typeof(ActivateViewCommand<>)).InstancePerDependency();
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<ICurrentProject>(new Answers(_ => null)));
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<ICoroutineViewActivator>(new Answers(_ => null)));
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<IUsageLog>(new Answers(_ => null)));
+            var scope = builder.Build();
+            var screens = new[] { typeof(ReportsListViewModel), typeof(CodeSetReportViewModel) }
+                .Select(t => new Meta<Lazy<ViewModel>, IViewModelMetadata>(new Lazy<ViewModel>(() => null), new Metadata { ViewModelType = t }))
+                .ToArray();
+            var ribbon = new GlobalRibbonBuilder(new IRibbonMenuItemGenerationStrategy[0], new IRibbonItemGenerationStrategy[]
+            {
+                new ActivateViewRibbonItemGenerationStrategy(screens, scope),
+                new ReportRibbonItemGenerationStrategy(screens, scope)
+            });
+
+            var reportTabs = ribbon.BuildGlobalRibbonPages().Where(p => p.KeyTip == "R").ToList();
+
+            Assert.Single(reportTabs);
+        }
+    }
+}
