@@ -1,4 +1,8 @@
+using System;
+using System.Linq;
 using Autofac;
+using Autofac.Core;
+using Calretec.ExpertEstimation.Client.ViewModels.ConflictResolution;
 using Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioOptions;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.ProjectOperationStrategies;
 using Calretec.ExpertEstimation.ClientInfrastructure.Modules;
@@ -35,6 +39,26 @@ namespace Calretec.ExpertEstimation.Client.Modules
             RegisterCashFlowScenarioOptionsPage<ScenarioAdvancedDeferredCostsOptionsViewModel>(builder, CashFlowScenarioOptionsSection.ScenarioAdvancedDeferredCostsOptions);
             RegisterCashFlowScenarioOptionsPage<ScenarioIncomeOptionsViewModel>(builder, CashFlowScenarioOptionsSection.ScenarioIncomeOptions);
             RegisterCashFlowScenarioOptionsPage<ScenarioAdvancedDeferredIncomeOptionsViewModel>(builder, CashFlowScenarioOptionsSection.ScenarioAdvancedDeferredIncomeOptions);
+
+            RegisterConflictResolutionPages(builder, typeof(ViewModelsModule).Assembly.GetTypes());
+        }
+
+        /// <summary>
+        /// The tabs of the paste conflict resolution popups among the types: each page serves the
+        /// popup of its decisions (IAmAConflictResolutionViewModel&lt;TDecisions&gt;) and shows the
+        /// section its name less "ViewModel" names (IConflictResolutionViewModelMetadata); every
+        /// popup gets its own pages.
+        /// </summary>
+        public static void RegisterConflictResolutionPages(ContainerBuilder builder, params Type[] types)
+        {
+            builder.RegisterTypes(types)
+                .Where(t => !t.IsAbstract && typeof(IAmAConflictResolutionViewModel).IsAssignableFrom(t))
+                .As(t => t.GetInterfaces()
+                    .Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IAmAConflictResolutionViewModel<>))
+                    .Select(i => (Service)new TypedService(i)))
+                .WithMetadata(nameof(IConflictResolutionViewModelMetadata.Section),
+                    t => Enum.Parse(typeof(ResolutionSection), t.Name.Substring(0, t.Name.Length - "ViewModel".Length)))
+                .InstancePerDependency();
         }
 
         private static void RegisterCashFlowScenarioOptionsPage<T>(ContainerBuilder builder, CashFlowScenarioOptionsSection section)
