@@ -11,8 +11,12 @@ namespace Caliburn.Micro
         public static readonly DependencyProperty IsGeneratedProperty = DependencyProperty.RegisterAttached(
             "IsGenerated", typeof(bool), typeof(View), new PropertyMetadata(false));
 
-        internal static readonly DependencyProperty ModelProperty = DependencyProperty.RegisterAttached(
+        public static readonly DependencyProperty ModelProperty = DependencyProperty.RegisterAttached(
             "Model", typeof(object), typeof(View), new PropertyMetadata(null, OnModelChanged));
+
+        public static void SetModel(DependencyObject element, object value) => element.SetValue(ModelProperty, value);
+
+        public static object GetModel(DependencyObject element) => element.GetValue(ModelProperty);
 
         internal static bool GetIsGenerated(DependencyObject element) => (bool)element.GetValue(IsGeneratedProperty);
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
@@ -20,6 +21,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ConflictResolution.CostEst
         {
             _eventBroker = eventBroker;
         }
+
+        public IEnumerable<Resolution<MatrixDefineResolutionDecision>> Items => Resolutions.Values;
 
         protected override string GetHeaderText()
         {

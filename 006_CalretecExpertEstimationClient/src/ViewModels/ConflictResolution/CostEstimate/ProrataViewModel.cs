@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste.CostEstimate.ConflictExtractionStrategy.Helper;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
@@ -18,6 +19,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ConflictResolution.CostEst
         {
             _eventBroker = eventBroker;
         }
+
+        public IEnumerable<Resolution<ProrataDecision>> Items => Resolutions.Values;
 
         protected override string GetHeaderText()
         {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.Client.ViewModels.ConflictResolution;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
@@ -22,6 +23,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ConflictResolution.DataRel
         {
             _clientEventBroker = clientEventBroker;
         }
+
+        public IEnumerable<Resolution<MatrixDefineResolutionDecision>> Items => Resolutions.Values;
 
         protected override string GetHeaderText()
         {

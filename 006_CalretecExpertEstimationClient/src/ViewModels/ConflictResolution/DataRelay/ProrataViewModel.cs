@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Client.ViewModels.ConflictResolution.CostEstimate;
@@ -22,6 +23,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ConflictResolution.DataRel
         {
             _eventBroker = eventBroker;
         }
+
+        public IEnumerable<Resolution<ProrataDecision>> Items => Resolutions.Values;
 
         protected override string GetHeaderText()
         {
