@@ -36,6 +36,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheets
 
         public string Formula { get; set; }
 
+        /// <summary>
+        /// The formula's result as the sheet's calculator last worked it out (not stored).
+        /// </summary>
+        public decimal? FormulaResult { get; set; }
+
         public IFormula<ResourceCalculationSheetLineCalculationContext> CompiledFormula { get; set; }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using Caliburn.Micro;
+using DevExpress.Xpf.Grid;
+using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
 using Calretec.ExpertEstimation.Client.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Controls;
@@ -27,6 +29,29 @@ namespace Calretec.ExpertEstimation.Client.Views.CostEstimates
         }
 
         public ZoomableGridControl Grid => CostEstimateLines;
+
+        private CostEstimateViewModel ViewModel => DataContext as CostEstimateViewModel;
+
+        /// <summary>
+        /// A cell opens for editing only where the line takes the field (and the screen is not
+        /// read only).
+        /// </summary>
+        private void TableView_OnShowingEditor(object sender, ShowingEditorEventArgs e)
+        {
+            e.Cancel = ViewModel == null || ViewModel.IsReadOnly || e.Row is not CostEstimateLineViewModel line
+                || line.IsFieldReadOnly(e.Column.FieldName) || !Enum.TryParse(e.Column.FieldName, out CostEstimateLineFields _);
+        }
+
+        /// <summary>
+        /// The typed value goes through the screen's update strategies (undoable).
+        /// </summary>
+        private void TableView_OnCellValueChanged(object sender, CellValueChangedEventArgs e)
+        {
+            if (e.Row is CostEstimateLineViewModel line && Enum.TryParse(e.Column.FieldName, out CostEstimateLineFields field))
+            {
+                ViewModel?.UpdateLines(new[] { line }, field, new[] { e.Value }, new[] { e.OldValue });
+            }
+        }
 
         /// <summary>
         /// Marshalled so any thread can discard the pending row edit.

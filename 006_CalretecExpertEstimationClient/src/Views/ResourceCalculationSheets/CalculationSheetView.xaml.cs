@@ -2,6 +2,8 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Caliburn.Micro;
+using DevExpress.Xpf.Grid;
+using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheets;
 using Calretec.ExpertEstimation.Client.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Controls;
@@ -42,6 +44,12 @@ namespace Calretec.ExpertEstimation.Client.Views.ResourceCalculationSheets
         {
             CalculationSheetGrid.Focus();
         }
+
+        private CalculationSheetViewModel ViewModel => DataContext as CalculationSheetViewModel;
+
+        private void CalculationSheetGrid_OnShowingEditor(object sender, ShowingEditorEventArgs e) => ViewModel?.BeginningEdit(e);
+
+        private void CalculationSheetGrid_OnCellValueChanged(object sender, CellValueChangedEventArgs e) => ViewModel?.CellEditEnded(e);
 
         public void CancelEditing()
         {

@@ -35,6 +35,11 @@ namespace Calretec.ExpertEstimation.Client.Views.Spreadsheets
 
         public ZoomableGridControl Grid => Items;
 
+        private void Items_OnMouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            (DataContext as Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets.SpreadsheetsViewModel)?.EditSpreadsheet();
+        }
+
         public void CancelEditing()
         {
             // Marshalled to the UI thread so callers on other threads can cancel the row edit.

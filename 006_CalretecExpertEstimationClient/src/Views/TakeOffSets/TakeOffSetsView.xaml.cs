@@ -1,5 +1,9 @@
 using System;
+using System.Windows;
+using System.Windows.Input;
 using Caliburn.Micro;
+using DevExpress.Xpf.Grid;
+using Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets;
 using Calretec.ExpertEstimation.Client.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Controls;
@@ -55,5 +59,29 @@ namespace Calretec.ExpertEstimation.Client.Views.TakeOffSets
             message.ClipboardFormats = Grid.GetSelectedContentsForClipboard();
         }
         public ZoomableGridControl Grid => TakeOffSets;
+
+        private TakeOffSetsViewModel ViewModel => DataContext as TakeOffSetsViewModel;
+
+        private void TableView_OnShowingEditor(object sender, ShowingEditorEventArgs e) => ViewModel?.BeginningEdit(e);
+
+        private void TableView_OnCellValueChanged(object sender, CellValueChangedEventArgs e) => Run(ViewModel?.CellEditEnded(e));
+
+        private void TableView_OnRowDoubleClick(object sender, RowDoubleClickEventArgs e) => Run(ViewModel?.GridEnterPressedOrDoubleClick(e));
+
+        private void TableView_OnKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Enter)
+            {
+                Run(ViewModel?.GridEnterPressedOrDoubleClick(e));
+            }
+        }
+
+        private static void Run(System.Collections.Generic.IEnumerable<IResult> results)
+        {
+            if (results != null)
+            {
+                Coroutine.BeginExecute(results.GetEnumerator());
+            }
+        }
     }
 }

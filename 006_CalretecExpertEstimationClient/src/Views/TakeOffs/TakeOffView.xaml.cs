@@ -192,6 +192,10 @@ namespace Calretec.ExpertEstimation.Client.Views.TakeOffs
             message.IsHandled = true;
         }
 
+        private void TakeOffGrid_OnShowingEditor(object sender, ShowingEditorEventArgs e) => (DataContext as TakeOffViewModel)?.BeginningEdit(e);
+
+        private void TakeOffGrid_OnCellValueChanged(object sender, CellValueChangedEventArgs e) => (DataContext as TakeOffViewModel)?.CellEditEnded(e);
+
         private void AddLineClick(object sender, System.Windows.RoutedEventArgs e)
         {
             _awaitingLineInsertion = true;

@@ -129,6 +129,13 @@ namespace Calretec.ExpertEstimation.Client.Views.Metrics.CalculationSheet
 
         #endregion
 
+        private Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.CalculationSheetViewModel ViewModel =>
+            DataContext as Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.CalculationSheetViewModel;
+
+        private void CalculationSheetGrid_OnShowingEditor(object sender, DevExpress.Xpf.Grid.ShowingEditorEventArgs e) => ViewModel?.BeginningEdit(e);
+
+        private void CalculationSheetGrid_OnCellValueChanged(object sender, DevExpress.Xpf.Grid.CellValueChangedEventArgs e) => ViewModel?.CellEditEnded(e);
+
         private void GettingStartedAddButton_OnIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             // The cast holds because the XAML attaches this handler only to the Add line button.

@@ -40,6 +40,11 @@ namespace Calretec.ExpertEstimation.Client.Views.Metrics.Metric
         /// </summary>
         public ZoomableGridControl Grid => MetricsGrid;
         
+        private void MetricTable_OnRowDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
+        {
+            (DataContext as Calretec.ExpertEstimation.Client.ViewModels.Metrics.Metric.MetricListViewModel)?.OpenCalculationSheet();
+        }
+
         public void Handle(CopySelectedCellsToClipboardClientRequest message)
         {
             // IsHandled is set before the contents are read, so it is already true if reading them
