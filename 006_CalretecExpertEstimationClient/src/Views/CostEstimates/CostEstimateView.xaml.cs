@@ -21,6 +21,19 @@ namespace Calretec.ExpertEstimation.Client.Views.CostEstimates
             InitializeComponent();
         }
 
+        /// <summary>
+        /// The schedule items' estimates stop the grid's own copy when their copy action can't run.
+        /// </summary>
+        private void CostEstimateLines_OnCopyingToClipboard(object sender, CopyingToClipboardEventArgs e)
+        {
+            var results = (DataContext as DirectCostScheduleItemCostEstimateViewModel)?.OnCopyingToClipboard(e)
+                          ?? (DataContext as OverheadCostScheduleItemCostEstimateViewModel)?.OnCopyingToClipboard(e);
+            if (results != null)
+            {
+                Coroutine.BeginExecute(results.GetEnumerator());
+            }
+        }
+
         public Guid LockScope { get; private set; }
 
         public void SetLockScope(Guid lockScope)

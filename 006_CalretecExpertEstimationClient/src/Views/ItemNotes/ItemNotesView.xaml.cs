@@ -8,11 +8,32 @@ namespace Calretec.ExpertEstimation.Client.Views.ItemNotes
     public partial class ItemNotesView : UserControl
     {
         /// <summary>
-        /// Holds no logic; the toolbar items and editor are declared in the XAML.
+        /// The toolbar items, the notes list and the editor are declared in the XAML.
         /// </summary>
         public ItemNotesView()
         {
             InitializeComponent();
+        }
+
+        private void ItemNote_OnContentChanged(object sender, System.EventArgs e)
+        {
+            var results = (DataContext as Calretec.ExpertEstimation.Client.ViewModels.ItemNotes.ItemNotesViewModel)?.RtfContentChanged(e);
+            if (results != null)
+            {
+                Caliburn.Micro.Coroutine.BeginExecute(results.GetEnumerator());
+            }
+        }
+
+        private void ItemNotesTable_OnShowingEditor(object sender, DevExpress.Xpf.Grid.ShowingEditorEventArgs e) =>
+            (DataContext as Calretec.ExpertEstimation.Client.ViewModels.ItemNotes.ItemNotesViewModel)?.BeginningEdit(e);
+
+        private void ItemNotesTable_OnCellValueChanged(object sender, DevExpress.Xpf.Grid.CellValueChangedEventArgs e)
+        {
+            var results = (DataContext as Calretec.ExpertEstimation.Client.ViewModels.ItemNotes.ItemNotesViewModel)?.CellEditEnded(e);
+            if (results != null)
+            {
+                Caliburn.Micro.Coroutine.BeginExecute(results.GetEnumerator());
+            }
         }
     }
 }

@@ -28,6 +28,30 @@ namespace Calretec.ExpertEstimation.Client.Views.ResourceSearch
             ResourceSearchFolderHelper.SortResourceCategories(e);
         }
 
+        private Calretec.ExpertEstimation.Client.ViewModels.ResourceSearch.ResourceSearchViewModel ViewModel => DataContext as Calretec.ExpertEstimation.Client.ViewModels.ResourceSearch.ResourceSearchViewModel;
+
+        /// <summary>
+        /// Escape cancels and F6 goes back to the search field, wherever the focus is.
+        /// </summary>
+        private void ThisView_OnPreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e) => ViewModel?.HandleKeyPressed(e);
+
+        private void ResourcesGrid_OnKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            if (e.Key == System.Windows.Input.Key.Enter)
+            {
+                ResourcesGrid_OnEnterOrDoubleClick(sender, e);
+            }
+        }
+
+        private void ResourcesGrid_OnEnterOrDoubleClick(object sender, System.Windows.RoutedEventArgs e)
+        {
+            var results = ViewModel?.GridEnterPressedOrDoubleClick(e);
+            if (results != null)
+            {
+                Caliburn.Micro.Coroutine.BeginExecute(results.GetEnumerator());
+            }
+        }
+
         public void FocusAndSelect()
         {
             this.SearchField.Focus();

@@ -68,6 +68,8 @@ namespace Calretec.ExpertEstimation.Client.Views.TakeOffSets
 
         private void TableView_OnRowDoubleClick(object sender, RowDoubleClickEventArgs e) => Run(ViewModel?.GridEnterPressedOrDoubleClick(e));
 
+        private void TakeOffSets_OnCopyingToClipboard(object sender, CopyingToClipboardEventArgs e) => Run(ViewModel?.OnCopyingToClipboard(e));
+
         private void TableView_OnKeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Enter)

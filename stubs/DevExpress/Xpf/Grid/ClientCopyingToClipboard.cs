@@ -1,6 +1,6 @@
 // Stands in for DevExpress.Xpf.Grid.CopyingToClipboardEventArgs: raised before the grid copies its
 // selected cells; setting Handled stops the grid's own copy. Plain stand-in: the view that hosts
-// the grid raises it.
+// the grid raises it (the grid's CopyingToClipboard event).
 using System.Windows;
 
 namespace DevExpress.Xpf.Grid
@@ -19,5 +19,12 @@ namespace DevExpress.Xpf.Grid
         public int[] RowHandles { get; }
 
         public bool CopyHeader { get; }
+    }
+
+    public delegate void CopyingToClipboardEventHandler(object sender, CopyingToClipboardEventArgs e);
+
+    public partial class GridControl
+    {
+        public event CopyingToClipboardEventHandler CopyingToClipboard;
     }
 }

@@ -61,6 +61,11 @@ namespace DevExpress.Xpf.RichEdit
 
         public RichEditControlOptions Options { get; } = new RichEditControlOptions();
 
+        /// <summary>
+        /// Raised whenever the document changes: loaded, edited, undone or redone.
+        /// </summary>
+        public event EventHandler ContentChanged;
+
         public bool ShowCaretInReadOnly { get; set; } = true;
 
         public AutoSizeMode AutoSizeMode { get; set; }
@@ -80,6 +85,7 @@ namespace DevExpress.Xpf.RichEdit
             {
                 _documentBytes = value ?? Array.Empty<byte>();
                 ClearUndo();
+                ContentChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 
@@ -92,6 +98,7 @@ namespace DevExpress.Xpf.RichEdit
             _undo.Push(_documentBytes);
             _redo.Clear();
             _documentBytes = documentBytes ?? Array.Empty<byte>();
+            ContentChanged?.Invoke(this, EventArgs.Empty);
         }
 
         public bool CanUndo => _undo.Count > 0;
@@ -103,6 +110,7 @@ namespace DevExpress.Xpf.RichEdit
             if (!CanUndo) return;
             _redo.Push(_documentBytes);
             _documentBytes = _undo.Pop();
+            ContentChanged?.Invoke(this, EventArgs.Empty);
         }
 
         public void Redo()
@@ -110,6 +118,7 @@ namespace DevExpress.Xpf.RichEdit
             if (!CanRedo) return;
             _undo.Push(_documentBytes);
             _documentBytes = _redo.Pop();
+            ContentChanged?.Invoke(this, EventArgs.Empty);
         }
 
         public void ClearUndo()
