@@ -1,5 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using Autofac.Features.Metadata;
+using Calretec.ExpertEstimation.Client.Features.Update;
+using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
+using Calretec.ExpertEstimation.Dtos.CostSchedules;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests;
@@ -45,6 +50,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         private readonly IProductEditionProvider _productEditionProvider;
         private readonly IContextualViewActivator<OverheadScheduleItemCostEstimateActivationContext> _costEstimateActivator;
         private readonly LockingManager<OverheadCostScheduleViewModel, OverheadCostScheduleItemViewModel> _lockingManager;
+        private readonly IEnumerable<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>> _updateStrategies;
 
         public OverheadCostScheduleViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             IOverheadCostScheduleProvider overheadCostScheduleProvider,
@@ -52,9 +58,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
             IClipboardContext<OverheadCostScheduleItemViewModel, OverheadCostScheduleClipboardModel> clipboardContext = null,
             IProductEditionProvider productEditionProvider = null,
             IContextualViewActivator<OverheadScheduleItemCostEstimateActivationContext> costEstimateActivator = null,
-            Func<OverheadCostScheduleViewModel, LockingManager<OverheadCostScheduleViewModel, OverheadCostScheduleItemViewModel>> lockingManagerFactory = null)
+            Func<OverheadCostScheduleViewModel, LockingManager<OverheadCostScheduleViewModel, OverheadCostScheduleItemViewModel>> lockingManagerFactory = null,
+            IEnumerable<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>> updateStrategies = null)
             : base(clientEventBroker, securityProvider)
         {
+            _updateStrategies = updateStrategies ?? Enumerable.Empty<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>>();
             _costEstimateActivator = costEstimateActivator;
             _lockingManager = lockingManagerFactory?.Invoke(this);
             _overheadCostScheduleProvider = overheadCostScheduleProvider;
@@ -72,6 +80,32 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         public IClipboardContext<OverheadCostScheduleItemViewModel, OverheadCostScheduleClipboardModel> ClipboardContext { get; }
 
         public BindableCollectionEx<OverheadCostScheduleItemViewModel> Items { get; }
+
+        /// <summary>
+        /// A value edited in the grid goes to the update strategy of its field (the last part of
+        /// the column's path, as on the direct schedule), built only when used.
+        /// </summary>
+        public bool UpdateField(OverheadCostScheduleItemViewModel[] rows, string columnFieldName, object value, object oldValue)
+        {
+            var path = columnFieldName ?? string.Empty;
+            if (Equals(value, oldValue) || !Enum.TryParse(path.Substring(path.LastIndexOf('.') + 1), out OverheadCostScheduleItemFields field)
+                || field == OverheadCostScheduleItemFields.None)
+            {
+                return false;
+            }
+
+            var strategy = _updateStrategies.FirstOrDefault(s =>
+                s.Metadata.FieldType == typeof(OverheadCostScheduleItemFields) && ((OverheadCostScheduleItemFields)s.Metadata.Field).HasFlag(field));
+            if (strategy == null)
+            {
+                Alert.OfWarning(DisplayName, $"The field {field} can't be changed here.");
+                return false;
+            }
+
+            strategy.Value.Value.Execute(LockScope, rows.Cast<object>().ToArray(), field,
+                rows.Select(_ => value).ToArray(), rows.Select(_ => oldValue).ToArray());
+            return true;
+        }
 
         /// <summary>
         /// The user column values of the rows selected in the grid.

@@ -78,6 +78,17 @@ namespace Calretec.ExpertEstimation.Client.Views.CostSchedules.Overhead
       (DataContext as OverheadCostScheduleViewModel)?.OpenCostEstimate(Grid.GetRow(e.RowHandle) as OverheadCostScheduleItemViewModel);
     }
 
+    /// <summary>
+    /// The edited value goes to the screen, which hands it to the field's update strategy.
+    /// </summary>
+    private void TableView_OnCellValueChanged(object sender, CellValueChangedEventArgs e)
+    {
+      if (e.Row is OverheadCostScheduleItemViewModel row)
+      {
+        (DataContext as OverheadCostScheduleViewModel)?.UpdateField(new[] { row }, e.Column.FieldName, e.Value, e.OldValue);
+      }
+    }
+
     public void CancelEditing()
     {
       // The cancel can be requested off the UI thread, so the editor and grid are only touched
