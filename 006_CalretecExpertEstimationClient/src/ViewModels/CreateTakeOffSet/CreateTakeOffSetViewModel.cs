@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CreateTakeOffSet
 {
@@ -9,14 +12,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CreateTakeOffSet
     /// Dialog for a new take-off set: its name, description, reference and the names of its
     /// attributes (one per line in AttributesText). OK needs a name.
     /// </summary>
-    public class CreateTakeOffSetViewModel : Screen
+    public class CreateTakeOffSetViewModel : PopupViewModel
     {
         public delegate CreateTakeOffSetViewModel Factory();
 
         private string _newTakeOffSetName;
         private string _attributesText;
 
-        public CreateTakeOffSetViewModel()
+        public CreateTakeOffSetViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider)
+
+            : base(clientEventBroker, securityProvider)
+
         {
             DisplayName = "Create Take-Off Set";
         }

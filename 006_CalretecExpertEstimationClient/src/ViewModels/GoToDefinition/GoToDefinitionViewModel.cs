@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.GoToDefinition
 {
@@ -9,13 +12,16 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.GoToDefinition
     /// Dialog listing the defines the selected lines refer to; the user picks the one whose
     /// definition to open. With a single define it starts selected.
     /// </summary>
-    public class GoToDefinitionViewModel : Screen
+    public class GoToDefinitionViewModel : PopupViewModel
     {
         public delegate GoToDefinitionViewModel Factory(IEnumerable<ReferencedDefineDataModel> defines);
 
         private ReferencedDefineDataModel _selectedDefine;
 
-        public GoToDefinitionViewModel(IEnumerable<ReferencedDefineDataModel> defines)
+        public GoToDefinitionViewModel(IEnumerable<ReferencedDefineDataModel> defines, IClientEventBroker clientEventBroker, ISecurityProvider securityProvider)
+
+            : base(clientEventBroker, securityProvider)
+
         {
             Defines = (defines ?? Enumerable.Empty<ReferencedDefineDataModel>())
                 .OrderBy(d => d.Scope)

@@ -1,5 +1,8 @@
 using System.Globalization;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.InsertMultipleItems
 {
@@ -7,13 +10,16 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.InsertMultipleItems
     /// Dialog asking how many items (lines, ...) to insert. NumberOfLinesToInsert is 0 until a
     /// whole positive number is typed.
     /// </summary>
-    public class InsertMultipleItemsViewModel : Screen
+    public class InsertMultipleItemsViewModel : PopupViewModel
     {
         public delegate InsertMultipleItemsViewModel Factory(string itemName);
 
         private string _lineToInsert;
 
-        public InsertMultipleItemsViewModel(string itemName)
+        public InsertMultipleItemsViewModel(string itemName, IClientEventBroker clientEventBroker, ISecurityProvider securityProvider)
+
+            : base(clientEventBroker, securityProvider)
+
         {
             ItemName = itemName;
             DisplayName = $"Insert Multiple {itemName}s";

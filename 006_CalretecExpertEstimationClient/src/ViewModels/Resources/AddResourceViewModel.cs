@@ -6,6 +6,9 @@ using Calretec.ExpertEstimation.Client.ViewModels.ResourceLookUp;
 using Calretec.ExpertEstimation.Dtos.ProjectManagement;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.WebServices.Resource;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
 {
@@ -15,7 +18,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
     /// the base folder of the resource's type (and follows the type while the user keeps it). The
     /// new resource is in the project's base currency.
     /// </summary>
-    public class AddResourceViewModel : Screen
+    public class AddResourceViewModel : PopupViewModel
     {
         public delegate AddResourceViewModel Factory(string name, string code, bool canChangeResourceType, Guid? categoryId);
 
@@ -23,7 +26,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         private string _name;
         private ResourceType _resourceType = ResourceType.Material;
 
-        public AddResourceViewModel(IResourceProvider resourceProvider, ICurrencyProvider currencyProvider, string name, string code, bool canChangeResourceType, Guid? categoryId)
+        public AddResourceViewModel(IResourceProvider resourceProvider, ICurrencyProvider currencyProvider, string name, string code, bool canChangeResourceType, Guid? categoryId, IClientEventBroker clientEventBroker, ISecurityProvider securityProvider)
+
+            : base(clientEventBroker, securityProvider)
+
         {
             _currencyProvider = currencyProvider;
             Categories = resourceProvider.GetLocalCategoryFolders()

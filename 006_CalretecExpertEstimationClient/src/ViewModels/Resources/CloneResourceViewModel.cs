@@ -7,6 +7,9 @@ using Calretec.ExpertEstimation.Client.ViewModels.ResourceLookUp;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources;
 using Calretec.ExpertEstimation.Dtos.ProjectManagement;
 using Calretec.ExpertEstimation.WebServices.Resource;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
 {
@@ -14,7 +17,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
     /// Dialog for cloning a resource: the clone starts as a copy of the source (name suffixed
     /// " (Copy)"), and the user may change its name, code, description and category folder.
     /// </summary>
-    public class CloneResourceViewModel : Screen
+    public class CloneResourceViewModel : PopupViewModel
     {
         public delegate CloneResourceViewModel CloneFactory(ResourceModel sourceResource,
             CriteriaFactory<ResourceCategoryLookupItemViewModel> criteriaFactory);
@@ -23,7 +26,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         private string _name;
 
         public CloneResourceViewModel(IResourceProvider resourceProvider, ResourceModel sourceResource,
-            CriteriaFactory<ResourceCategoryLookupItemViewModel> criteriaFactory)
+            CriteriaFactory<ResourceCategoryLookupItemViewModel> criteriaFactory, IClientEventBroker clientEventBroker, ISecurityProvider securityProvider)
+
+            : base(clientEventBroker, securityProvider)
+
         {
             _sourceResource = sourceResource ?? throw new ArgumentNullException(nameof(sourceResource));
             CriteriaFactory = criteriaFactory;

@@ -3,6 +3,9 @@ using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources;
 using Calretec.ExpertEstimation.Dtos.Resources;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
 {
@@ -10,7 +13,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
     /// Dialog that edits the main fields of one resource (name, code, description, unit and base
     /// rate). It gives the changed fields as an update request for the resource service.
     /// </summary>
-    public class EditResourceViewModel : Screen
+    public class EditResourceViewModel : PopupViewModel
     {
         public delegate EditResourceViewModel Factory(ResourceModel resource, bool enforceUpperCaseNames);
 
@@ -18,7 +21,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         private readonly bool _enforceUpperCaseNames;
         private string _name;
 
-        public EditResourceViewModel(ResourceModel resource, bool enforceUpperCaseNames)
+        public EditResourceViewModel(ResourceModel resource, bool enforceUpperCaseNames, IClientEventBroker clientEventBroker, ISecurityProvider securityProvider)
+
+            : base(clientEventBroker, securityProvider)
+
         {
             _resource = resource ?? throw new ArgumentNullException(nameof(resource));
             _enforceUpperCaseNames = enforceUpperCaseNames;

@@ -1,6 +1,7 @@
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Security
 {
@@ -8,12 +9,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Security
     /// Dialog in which the user confirms the removal of the project password by entering it.
     /// The server checks the password; the dialog only asks for one.
     /// </summary>
-    public class ProjectProtectedRemovalViewModel : Screen
+    public class ProjectProtectedRemovalViewModel : PopupViewModel
     {
         private string _existingPassword;
 
         public ProjectProtectedRemovalViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             bool isProtected, bool existingAllowReadOnlyAccess)
+
+            : base(clientEventBroker, securityProvider)
+
         {
             ClientEventBroker = clientEventBroker;
             SecurityProvider = securityProvider;

@@ -3,6 +3,7 @@ using System.Linq;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Security
 {
@@ -10,10 +11,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Security
     /// Dialog that asks for the password of each protected project given. The passwords are
     /// written into the project access models; the caller sends them to the server to check.
     /// </summary>
-    public class ValidateAccessViewModel : Screen
+    public class ValidateAccessViewModel : PopupViewModel
     {
         public ValidateAccessViewModel(IClientEventBroker clientEventBroker, string errorMessage,
             IEnumerable<ProjectAccessModel> projects, ISecurityProvider securityProvider)
+            : base(clientEventBroker, securityProvider)
         {
             ClientEventBroker = clientEventBroker;
             SecurityProvider = securityProvider;

@@ -3,6 +3,9 @@ using System.Linq;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.ProjectAttachments;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets
 {
@@ -11,7 +14,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets
     /// define to. The known variables ("{LineNumber}" to its value, ...) let the chosen name be
     /// kept in tokenised form, so it can be resolved again for other schedule items.
     /// </summary>
-    public class SelectSpreadsheetNameCellViewModel : Screen
+    public class SelectSpreadsheetNameCellViewModel : PopupViewModel
     {
         public delegate SelectSpreadsheetNameCellViewModel Factory(Dictionary<string, string> knownVariables);
 
@@ -19,7 +22,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets
         private SpreadsheetDataModel _selectedSpreadsheet;
         private NamedCellDataModel _selectedNamedCell;
 
-        public SelectSpreadsheetNameCellViewModel(IProjectAttachmentsProvider projectAttachmentsProvider, Dictionary<string, string> knownVariables)
+        public SelectSpreadsheetNameCellViewModel(IProjectAttachmentsProvider projectAttachmentsProvider, Dictionary<string, string> knownVariables, IClientEventBroker clientEventBroker, ISecurityProvider securityProvider)
+
+            : base(clientEventBroker, securityProvider)
+
         {
             _knownVariables = knownVariables ?? new Dictionary<string, string>();
             Spreadsheets = (projectAttachmentsProvider.Spreadsheets ?? Enumerable.Empty<SpreadsheetDataModel>()).ToArray();

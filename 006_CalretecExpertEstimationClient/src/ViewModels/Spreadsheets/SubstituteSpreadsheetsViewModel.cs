@@ -4,6 +4,9 @@ using System.Linq;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.ProjectAttachments;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets
 {
@@ -11,13 +14,16 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets
     /// Dialog in which the user picks the spreadsheet that takes the place of the spreadsheets
     /// being substituted. The spreadsheets being substituted are not offered.
     /// </summary>
-    public class SubstituteSpreadsheetsViewModel : Screen
+    public class SubstituteSpreadsheetsViewModel : PopupViewModel
     {
         public delegate SubstituteSpreadsheetsViewModel Factory(Guid[] spreadsheetIdsBeingReplaced);
 
         private Guid _selectedSpreadsheetId;
 
-        public SubstituteSpreadsheetsViewModel(IProjectAttachmentsProvider projectAttachmentsProvider, Guid[] spreadsheetIdsBeingReplaced)
+        public SubstituteSpreadsheetsViewModel(IProjectAttachmentsProvider projectAttachmentsProvider, Guid[] spreadsheetIdsBeingReplaced, IClientEventBroker clientEventBroker, ISecurityProvider securityProvider)
+
+            : base(clientEventBroker, securityProvider)
+
         {
             var replaced = new HashSet<Guid>(spreadsheetIdsBeingReplaced ?? Array.Empty<Guid>());
             Spreadsheets = (projectAttachmentsProvider.Spreadsheets ?? Enumerable.Empty<SpreadsheetDataModel>())

@@ -6,6 +6,8 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.CostEstimat
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostEstimate;
 using Calretec.ExpertEstimation.ClientInfrastructure.Repositories;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.RestoreAutosave
 {
@@ -13,7 +15,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.RestoreAutos
     /// The dialog listing the autosaves of the cost estimate of a lock scope, newest first;
     /// restoring one puts its lines and mode into the estimate being edited.
     /// </summary>
-    public class RestoreCostEstimateAutosaveViewModel : Screen
+    public class RestoreCostEstimateAutosaveViewModel : PopupViewModel
     {
         public delegate RestoreCostEstimateAutosaveViewModel Factory(Guid lockScope);
 
@@ -21,7 +23,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.RestoreAutos
         private CostEstimateAutosaveModel _selectedAutosave;
 
         public RestoreCostEstimateAutosaveViewModel(Guid lockScope, IClientEventBroker clientEventBroker,
-            ICostEstimateAutosaveRepository autosaveRepository)
+            ICostEstimateAutosaveRepository autosaveRepository, ISecurityProvider securityProvider)
+
+            : base(clientEventBroker, securityProvider)
+
         {
             LockScope = lockScope;
             _clientEventBroker = clientEventBroker;
