@@ -9,9 +9,9 @@ using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 namespace Calretec.ExpertEstimation.Client.Providers
 {
     /// <summary>
-    /// Shows view models as modal dialogs through the window manager (a popup view model gives
-    /// its own window settings) and shows message boxes, always on the UI thread, and returns
-    /// the answer.
+    /// Shows view models as modal dialogs through the window manager, each inside an overlay (a
+    /// popup view model gives its own window settings) and shows message boxes, always on the UI
+    /// thread, and returns the answer.
     /// </summary>
     public class ModalDialogProvider : IModalDialogProvider
     {
@@ -28,7 +28,14 @@ namespace Calretec.ExpertEstimation.Client.Providers
         {
             var settings = (viewModel as PopupViewModel)?.GetPopUpViewSettings() as IDictionary<string, object>;
             bool? result = null;
-            Execute.OnUIThread(() => result = _windowManager.ShowDialog(viewModel, null, settings));
+            Execute.OnUIThread(() =>
+            {
+                // As the licence dialog (ShowLicenceInformationDialog): the dialog goes into an
+                // overlay, the only model the window manager shows modally.
+                var overlay = _lifetimeScope.Resolve<OverlayViewModel>();
+                overlay.SetupViewModel((ViewModel)viewModel);
+                result = _windowManager.ShowDialog(overlay, null, settings);
+            });
             return result;
         }
 

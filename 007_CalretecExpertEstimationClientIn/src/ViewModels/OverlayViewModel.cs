@@ -115,8 +115,9 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
 
             try
             {
-                // Deactivating the hosted item also closes this overlay.
-                TryClose();
+                // Deactivating the hosted item also closes this overlay, with the answer a popup
+                // dialog closed with (Caliburn's conductor does not pass it on).
+                TryClose((item as PopupViewModel)?.CompletedSuccessfully);
             }
             catch (Exception)
             {
