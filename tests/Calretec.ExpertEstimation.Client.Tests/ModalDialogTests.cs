@@ -5,17 +5,19 @@ using System.Threading.Tasks;
 using Autofac;
 using Caliburn.Micro;
 using Castle.DynamicProxy;
+using Calretec.ExpertEstimation.Client.Infrastructure;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.CopyPaste;
 using Calretec.ExpertEstimation.Client.ViewModels.TodoList;
-using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
-using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Commands;
+using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Security;
 using Xunit;
 
@@ -27,7 +29,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
     /// client's ThemedWindowManager shows modally), with its popup window settings, and the answer
     /// the dialog closes with reaches the window. The window manager here stands in for the
     /// ThemedWindowManager (its windows need WPF): like Caliburn's, it activates the model, and it
-    /// returns the dialog result the overlay hands its window (the overlay's TryClose).
+    /// returns the dialog result the overlay hands its window (the overlay's TryClose, which
+    /// Caliburn turns into the window's DialogResult; the overlay is the client's class, proxied
+    /// only to see that call).
     /// </summary>
     public class ModalDialogTests
     {
@@ -63,9 +67,10 @@ namespace Calretec.ExpertEstimation.Client.Tests
             builder.RegisterInstance(window).As<IWindowManager>();
             builder.Register(c => (OverlayViewModel)Generator.CreateClassProxy(typeof(OverlayViewModel),
                 new object[] { c.Resolve<IViewModelUserSettingsManager>(), c.Resolve<CloseProjectCommand>() }, window));
+            builder.RegisterType<ViewModelUserSettingsManager>().As<IViewModelUserSettingsManager>().SingleInstance();
             builder.RegisterType<CloseProjectCommand>();
             builder.RegisterType<PasteDataColumnAssignmentViewModel>();
-            foreach (var type in new[] { typeof(IViewModelUserSettingsManager), typeof(ICoroutineViewActivator), typeof(IWorkspaceActivator),
+            foreach (var type in new[] { typeof(IUserSettingsProvider), typeof(ICoroutineViewActivator), typeof(IWorkspaceActivator),
                          typeof(ICurrentProject), typeof(Calretec.InterApp.UsageReporting.IUsageLog), typeof(ISecurityProvider) })
             {
                 builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget(type, new Answers(_ => null))).As(type);
