@@ -133,7 +133,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
                                       || method.Parameters.Count == 1 && method.Parameters[0].Name == "e"
                                       || method.Parameters.Count == 0 && (returns == "System.Void" || returns == "System.Boolean" || returns.Contains("IResult"))
                                       || hierarchy.Any(t => t.Properties.Any(p => p.Name == "Can" + method.Name && p.GetMethod?.IsPublic == true));
-                    if (!forControls || !pair.Type.FullName.Contains(".ViewModels."))
+                    // A conflict page's ICanClear.Clear empties its rows as its Unload does: no control's action.
+                    var clearsAPage = method.Name == "Clear" && interfaces.Any(i => i != null && i.EndsWith(".ICanClear"));
+                    if (!forControls || clearsAPage || !pair.Type.FullName.Contains(".ViewModels."))
                     {
                         continue;
                     }

@@ -114,6 +114,22 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ConflictResolution
         }
 
         /// <summary>
+        /// Closing the popup unloads its tabs: each tab's Load and Unload bracket its use.
+        /// </summary>
+        protected override void OnDeactivate(bool close)
+        {
+            if (close)
+            {
+                foreach (var selection in VisibleResolutionSelections)
+                {
+                    selection.ViewModel.Unload();
+                }
+            }
+
+            base.OnDeactivate(close);
+        }
+
+        /// <summary>
         /// Derived popups set their own sections first and then call this.
         /// </summary>
         protected virtual void UpdateTabAccessibility()
