@@ -16,6 +16,8 @@ using Calretec.ExpertEstimation.Services.Calculators.SubcontractorComparison;
 using Calretec.ExpertEstimation.Services.Calculators.Resource;
 using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheets;
 using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplateCalendars;
+using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheets.Calculations;
+using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplateCalendars.Calculators;
 
 namespace Calretec.ExpertEstimation.Client.Modules;
 
@@ -84,7 +86,8 @@ public class CalculationsModule : CalculationsCommonModule
         // instance for the container's lifetime, so such dependencies are not fresh per call.
         builder.RegisterType<CostEstimateLineCalculator>().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<TakeOffClientSideCalculator>().AsSelf().InstancePerDependency();
-        // The resource calculation sheet and template calendar client-side calculators are left out of the build (their screens are absent).
+        builder.RegisterType<ResourceCalculationSheetClientSideCalculator>().As<IResourceCalculationSheetClientSideCalculator>().InstancePerDependency();
+        builder.RegisterType<TemplateCalendarClientSideCalculator>().As<ITemplateCalendarClientSideCalculator>().InstancePerDependency();
         // Not registered: MetricCalculationSheetClientSideCalculator and ProjectSummaryClientSideCalculator are declared nowhere and nothing asks for them.
 
         builder.RegisterType<TakeOffLineCalculator>().AsImplementedInterfaces().SingleInstance();

@@ -8,6 +8,7 @@ using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Client.Features.Update;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests.ResourceCalculationSheets;
+using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheets.Calculations;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
@@ -16,6 +17,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ResourceCal
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.PropertiesPane;
 using Calretec.ExpertEstimation.Dtos.ResourceCalculationTemplates.Query;
@@ -43,6 +45,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheets
         private readonly IResourceCalculationTemplatesQueryService _queryService;
         private readonly IResourceCalculationTemplateCommandService _commandService;
         private readonly IEnumerable<Meta<IUpdateStrategy, IUpdateMetadata>> _updateStrategies;
+        private readonly IResourceCalculationSheetClientSideCalculator _calculator;
+        private readonly IGlobalDefinesProvider _globalDefinesProvider;
         private LineViewModel _focusedLine;
         private Guid _calculationSheetId;
         private object _lastBeginEditValue;
@@ -52,6 +56,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheets
             IResourceCalculationTemplatesQueryService queryService, IResourceCalculationTemplateCommandService commandService,
             IEnumerable<Meta<IUpdateStrategy, IUpdateMetadata>> updateStrategies,
             CalculationSheetPropertiesViewModel.Factory propertiesViewModelFactory,
+            IResourceCalculationSheetClientSideCalculator calculator, IGlobalDefinesProvider globalDefinesProvider,
             Guid templateId, string templateName)
             : base(clientEventBroker, securityProvider)
         {
@@ -60,6 +65,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheets
             _updateStrategies = updateStrategies ?? Enumerable.Empty<Meta<IUpdateStrategy, IUpdateMetadata>>();
             TemplateId = templateId;
             DisplayName = templateName + " Calculation Sheet";
+            _calculator = calculator;
+            _calculator.SetId(templateId);
+            _globalDefinesProvider = globalDefinesProvider;
             OperationHandler = new OperationHandler(clientEventBroker, LockScope);
             SheetPropertiesViewModel = propertiesViewModelFactory?.Invoke(LockScope);
         }
@@ -117,6 +125,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheets
                 .ToArray());
             _hasChanges = false;
             FocusedLine = Items.FirstOrDefault();
+            Calculate();
+        }
+
+        /// <summary>
+        /// Works out the lines' formula results and totals on the client.
+        /// </summary>
+        private void Calculate()
+        {
+            _calculator.Calculate(this, _globalDefinesProvider.Defines.ToArray());
         }
 
         public void BeginningEdit(ShowingEditorEventArgs e)
@@ -147,6 +164,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheets
 
             strategy.Value.Execute(LockScope, new object[] { line }, field, new[] { e.Value }, new[] { _lastBeginEditValue });
             _hasChanges = true;
+            Calculate();
             ClientEventBroker.PublishClientMessage(new ResourceCalculationSheetChangedClientMessage(LockScope));
         }
 

@@ -5,6 +5,7 @@ using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Features.Locking.Behaviours;
 using Calretec.ExpertEstimation.Client.Providers.ResourceCalculationSheet;
 using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheetPenaltyRates;
+using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplateCalendars.Calculators;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
@@ -33,11 +34,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplat
         private readonly IResourceCalculationTemplatesProvider _templatesProvider;
         private readonly IResourceCalculationTemplateCommandService _commandService;
         private readonly IViewModelLockBehaviour _viewModelLockBehaviour;
+        private readonly ITemplateCalendarClientSideCalculator _calculator;
         private bool _isLocked;
 
         public TemplateCalendarViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             IResourceCalculationTemplatesProvider templatesProvider, IResourceCalculationTemplateCommandService commandService,
-            IViewModelLockBehaviour viewModelLockBehaviour, Guid templateId, string templateName)
+            IViewModelLockBehaviour viewModelLockBehaviour, ITemplateCalendarClientSideCalculator calculator,
+            Guid templateId, string templateName)
             : base(clientEventBroker, securityProvider)
         {
             _templatesProvider = templatesProvider;
@@ -45,6 +48,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplat
             _viewModelLockBehaviour = viewModelLockBehaviour;
             TemplateId = templateId;
             DisplayName = templateName + " Calendar";
+            _calculator = calculator;
+            _calculator.SetTemplateId(templateId);
         }
 
         public Guid TemplateId { get; }
@@ -82,6 +87,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplat
                 .OrderBy(l => l.LineNumber)
                 .Select(l => new TemplateCalendarLineViewModel(ToDto(l)))
                 .ToArray());
+            CalculateTotals();
+        }
+
+        /// <summary>
+        /// Works out the lines' totals from their hours (the view calls it when a cell is edited).
+        /// </summary>
+        public void CalculateTotals()
+        {
+            _calculator.Calculate(this);
         }
 
         protected override void OnViewLoaded(object view)
@@ -156,7 +170,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplat
 
         /// <summary>
         /// The server recalculated the calendar: totals of lines the user has not changed are
-        /// taken over.
+        /// taken over, then worked out again from the hours (the server answers with stored lines).
         /// </summary>
         public void Handle(TemplateCalendarCalculationCompletedClientMessage message)
         {
@@ -174,6 +188,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplat
                     line.EquivalentOrdinaryHours = savedLine.EquivalentOrdinaryHours;
                 }
             }
+
+            CalculateTotals();
         }
 
         private static TemplateCalendarLineRequestDto ToDto(TemplateCalendarLineViewModel line)

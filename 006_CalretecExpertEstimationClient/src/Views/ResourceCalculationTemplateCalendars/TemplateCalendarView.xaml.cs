@@ -50,6 +50,9 @@ namespace Calretec.ExpertEstimation.Client.Views.ResourceCalculationTemplateCale
             TemplateCalendarGrid.Focus();
         }
 
+        private void TemplateCalendarGrid_OnCellValueChanged(object sender, CellValueChangedEventArgs e) =>
+            (DataContext as TemplateCalendarViewModel)?.CalculateTotals();
+
 
         #region Dynamic Penalty Rate Classification Columns
 
