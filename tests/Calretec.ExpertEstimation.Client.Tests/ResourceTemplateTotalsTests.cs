@@ -15,6 +15,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.GlobalDefines;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.ResourceCalculationTemplates;
 using Calretec.ExpertEstimation.Dtos.ResourceCalculationTemplates.Query;
 using Calretec.ExpertEstimation.Security;
@@ -128,8 +129,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
-        /// A sheet line's formula is worked out when the screen opens: its formula result, and its
-        /// total as the formula result times the line's value.
+        /// A sheet line's formula, reading one of the sheet's managed defines, is worked out when
+        /// the screen opens: its formula result, and its total as the formula result times the
+        /// line's value.
         /// </summary>
         [Fact]
         public void CalculationSheetScreenWorksOutItsLinesFormulaResults()
@@ -137,11 +139,17 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var queries = _container.Resolve<IResourceCalculationTemplatesQueryService>();
             var sheet = queries.GetCalculationSheet(new GetCalculationSheetRequest { TemplateId = _templateId }).ResourceCalculationSheet;
             var lines = sheet.Lines.OrderBy(l => l.LineNumber).ToList();
-            lines.Add(new LineDto { Id = Guid.NewGuid(), LineNumber = lines.Count + 1, Description = "Allowance", Formula = "6*1.5", Value = 2m });
+            lines.Add(new LineDto { Id = Guid.NewGuid(), LineNumber = lines.Count + 1, Description = "Allowance", Formula = "#Crew * 1.5", Value = 2m });
             _commands.UpdateCalculationSheet(new UpdateCalculationSheetRequest
             {
                 CalculationSheetId = sheet.Id,
                 UpdatedCalculationSheet = new UpdateCalculationSheetDto { Lines = lines.ToArray() }
+            });
+
+            _commands.UpdateManagedDefines(new UpdateManagedDefinesRequest
+            {
+                TemplateId = _templateId,
+                UpdatedManagedDefines = new ManagedDefineListDto { ManagedDefines = { new ManagedDefineDto { Name = "Crew", Value = 6m, OrderNumber = 1 } } }
             });
 
             using (var scope = ScreenScope())

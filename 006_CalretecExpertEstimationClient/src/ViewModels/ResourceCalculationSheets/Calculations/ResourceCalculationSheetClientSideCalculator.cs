@@ -7,6 +7,7 @@ using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ResourceCalculations;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.GlobalDefines;
+using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.ResourceCalculationTemplates.Query;
 using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes;
@@ -16,8 +17,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheets.
 {
     /// <summary>
     /// Works out a resource calculation sheet screen's lines with the sheet calculator and line
-    /// formula executor the server uses (global defines as variables, the template's calendar
-    /// totals from the server), writes each line's formula result and total back to the screen's
+    /// formula executor the server uses (global defines and the sheet's managed defines as
+    /// variables, the template's calendar totals from the server), writes each line's formula result and total back to the screen's
     /// lines and announces the run with LabourResourceCalculationSheetCalculationCompletedClientMessage.
     /// </summary>
     public class ResourceCalculationSheetClientSideCalculator : IResourceCalculationSheetClientSideCalculator
@@ -53,7 +54,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheets.
                 throw new InvalidOperationException("Id must be set prior to calling calculate.");
 
             var result = new SheetResult(_id.Value);
-            var context = new ResourceCalculationSheetCalculationContext(_id.Value, GetGlobalVariables(globalDefines),
+            var context = new ResourceCalculationSheetCalculationContext(_id.Value, GetVariables(_id.Value, globalDefines),
                 calculationSheet.DisplayName, GetCalendarTotals(_id.Value), result.LineResults, _lineFormulaExecutor,
                 new List<ProjectMessage>());
 
@@ -91,7 +92,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheets.
                 };
         }
 
-        private static Variables GetGlobalVariables(IEnumerable<IGlobalDefineDataModel> globalDefines)
+        private Variables GetVariables(Guid templateId, IEnumerable<IGlobalDefineDataModel> globalDefines)
         {
             var globalVariables = new GlobalVariables();
             foreach (IGlobalDefineDataModel data in globalDefines ?? Enumerable.Empty<IGlobalDefineDataModel>())
@@ -99,7 +100,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheets.
                 globalVariables.SetValue(data.Name, data.Value, data.Description, data.Reference);
             }
 
-            return new Variables(globalVariables);
+            // The sheet's managed defines, as the server's calculation keeps them beside the
+            // global defines (read from the server, where their screen saves them).
+            var managedVariables = new GlobalVariables();
+            var managedDefines = _queryService.GetCalculationSheet(new GetCalculationSheetRequest { TemplateId = templateId })?
+                .ResourceCalculationSheet?.ManagedDefines?.ManagedDefines;
+            foreach (var define in managedDefines ?? Enumerable.Empty<ManagedDefineDto>())
+            {
+                managedVariables.SetValue(define.Name, define.Value, define.Description, define.Reference);
+            }
+
+            return new Variables(globalVariables, null, null, null, null, managedVariables);
         }
 
         private class Sheet : IResourceCalculationSheet
