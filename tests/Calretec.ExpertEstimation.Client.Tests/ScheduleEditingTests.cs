@@ -31,15 +31,19 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Modules;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
+using Calretec.ExpertEstimation.Dtos.CostEstimates.Query;
+using Calretec.ExpertEstimation.Dtos.CostSchedules.Query;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.CostEstimate;
+using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
 using Calretec.ExpertEstimation.WebServices.Project;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
 using Calretec.ExpertEstimation.WebServices.Resource;
+using Calretec.ExpertEstimation.WebServices.Shared;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Client.Tests
@@ -209,6 +213,58 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 Assert.Same(row.Model, views.Request.Parameters.Single(p => p.Name == "costScheduleItem").Value);
                 GC.KeepAlive(screen);
             }
+        }
+
+        /// <summary>
+        /// Each line's estimate saved as the estimate screen's Save sends it is still there after
+        /// the server restarts on the same data, and a forced calculation prices both lines.
+        /// </summary>
+        [Fact]
+        public void SavedEstimatesAreKeptAcrossARestart()
+        {
+            var projectId = CreateProject();
+            Open(_container, projectId);
+            var currency = _container.Resolve<IProjectQueryService>().GetProjectProperties(new GetProjectPropertiesRequest()).ProjectProperties.Currency.ProjectBaseCurrency;
+            var fitter = _container.Resolve<IResourceCommandService>().AddResourceWithDto(new AddResourceWithDtoRequest
+            {
+                NewResource = new ResourceDto { Name = "FITTER", Unit = "hr", ResourceType = ResourceType.Labour, BaseQuantity = 1m, BaseRate = 55m,
+                    AppliedFactor = 1m, TaxImpost = 0m, CurrencyCode = currency, ProjectId = projectId }
+            }).NewResource;
+            var schedule = _container.Resolve<IDirectCostScheduleCommandService>();
+            var lines = schedule.AddScheduleItems(new AddDirectScheduleItemsRequest { NumberToAdd = 2, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds;
+            schedule.UpdateQuantity(new UpdateDirectCostScheduleQuantityRequest { UpdateQuantityRequests = { new UpdateQuantityRequestDto(lines[0], null, 2m, false), new UpdateQuantityRequestDto(lines[1], null, 3m, false) } });
+            schedule.UpdateItemStates(new UpdateDirectCostScheduleItemStatesRequest { UpdateItemStatesRequests = lines
+                .Select(id => new UpdateDirectCostScheduleItemItemStatesRequestDto { Id = id, ItemState = CostScheduleItemState.Finished }).ToList() });
+            foreach (var line in lines)
+                _container.Resolve<ICostEstimateCommandService>().UpdateDirectCostScheduleItemCostEstimate(new UpdateDirectCostScheduleItemCostEstimateRequest
+                {
+                    ScheduleItemId = line,
+                    UpdateCostEstimateDto = new UpdateCostEstimateDto
+                    {
+                        Mode = CostEstimateCalculationMode.Quantity,
+                        EstimateRepresents = EstimateRepresents.Rate,
+                        Lines = { new CostEstimateLineDto { Id = Guid.NewGuid(), LineNumber = 1, Name = "Fitter", Formula = "1", ResourceId = fitter.Id } }
+                    }
+                });
+
+            // The class's own server copy restarts on the same data folder.
+            Assert.Equal(0, _fixture.Server.Stop());
+            _fixture.Server.Start("--script");
+            Assert.True(_fixture.Server.WaitForOutput("Press Q to exit"), _fixture.Server.Output);
+
+            foreach (var line in lines)
+                Assert.Single(_container.Resolve<ICostEstimateQueryService>().GetDirectCostScheduleItemCostEstimate(
+                    new GetDirectCostScheduleItemCostEstimateRequest { ScheduleItemId = line }).ScheduleItemCostEstimate.Lines);
+            _container.Resolve<IProjectCommandService>().CalculateProject(new CalculateProjectRequest { ProjectId = projectId, Force = true });
+            decimal?[] totals = null;
+            SpinWait.SpinUntil(() =>
+            {
+                var results = _container.Resolve<IDirectCostScheduleQueryService>().GetDirectCostScheduleResults(new GetDirectCostScheduleResultsRequest())
+                    .DirectCostScheduleResultsAggregate.ResultsById;
+                totals = lines.Select(id => results.TryGetValue(id, out var result) ? result.EstimatedTotal : null).ToArray();
+                return totals.SequenceEqual(new decimal?[] { 110m, 165m });
+            }, 30000);
+            Assert.Equal(new decimal?[] { 110m, 165m }, totals);
         }
     }
 
