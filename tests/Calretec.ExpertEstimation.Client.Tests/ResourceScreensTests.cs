@@ -49,11 +49,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var broker = new ClientEventBroker(new IMessageInterceptor[0]);
             var screen = new ResourceExplorerViewModel(broker, null, provider);
             broker.Subscribe(screen);
-            FolderItemViewModel published = null;
             var labourPublished = new System.Threading.ManualResetEventSlim();
             var listener = new FolderListener(f =>
             {
-                published = f;
                 if (f?.Id == labour.Id)
                 {
                     labourPublished.Set();
@@ -71,9 +69,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             Assert.Equal(new[] { "CARPENTER", "FOREMAN" }, screen.Items.Select(r => r.Name).ToArray());
             Assert.Same(screen.Folders, folders.Items);
-            // The broker hands messages over on another thread.
+            // The broker hands messages over on another thread, so a later publish (the root's) may
+            // come after the focused folder's.
             Assert.True(labourPublished.Wait(TimeSpan.FromSeconds(10)));
-            Assert.Equal(labour.Id, published.Id);
             GC.KeepAlive(listener);
         }
 
