@@ -90,7 +90,9 @@ namespace Caliburn.Micro
 
             MethodInfo Best(Func<MethodInfo, bool> shape)
             {
-                var candidates = methods.Where(m => !m.ContainsGenericParameters).Where(shape)
+                // The shape (name) first: Mono overflows its stack on ContainsGenericParameters of
+                // some of a screen's other methods (a direct cost estimate's).
+                var candidates = methods.Where(shape).Where(m => !m.ContainsGenericParameters)
                     .Where(m => m.GetParameters()[0].ParameterType.IsAssignableFrom(messageType))
                     .ToList();
                 // The exact message type first, then the most derived parameter type.

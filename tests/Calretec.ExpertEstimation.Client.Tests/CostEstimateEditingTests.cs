@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Autofac;
+using Autofac.Core;
+using Autofac.Features.Metadata;
+using Autofac.Features.ResolveAnything;
+using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Features.Locking;
+using Calretec.ExpertEstimation.Client.Features.Locking.Behaviours;
+using Calretec.ExpertEstimation.Client.Features.Update;
+using Calretec.ExpertEstimation.Client.Modules;
+using Calretec.ExpertEstimation.Client.Providers;
+using Calretec.ExpertEstimation.Client.ViewActivators.CostEstimates;
+using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
+using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct;
+using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.Actions;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.CostEstimate;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
+using Calretec.ExpertEstimation.Dtos.CostEstimates;
+using Calretec.ExpertEstimation.Dtos.CostEstimates.Query;
+using Calretec.ExpertEstimation.Dtos.Projects;
+using Calretec.ExpertEstimation.Dtos.Projects.Query;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.CostEstimate;
+using Calretec.ExpertEstimation.WebServices.Project;
+using Calretec.ExpertEstimation.WebServices.Resource;
+using Xunit;
+
+namespace Calretec.ExpertEstimation.Client.Tests
+{
+    /// <summary>
+    /// A direct schedule line's cost estimate screen, opened from its row as the client opens it,
+    /// takes a typed value through UpdateLines (as its grid hands it on) and saves it.
+    /// </summary>
+    [Collection(nameof(ServerFixture))]
+    public class CostEstimateEditingTests : ScheduleServerTestsBase
+    {
+        public CostEstimateEditingTests(ServerFixture fixture) : base(fixture)
+        {
+        }
+
+        private sealed class ViewRequests : IHandle<ViewClientRequest>
+        {
+            public ViewClientRequest Request { get; private set; }
+
+            public void Handle(ViewClientRequest message)
+            {
+                Request = message;
+                message.IsHandled = true;
+            }
+        }
+
+        /// <summary>
+        /// A quantity typed on an estimate line reaches the server with the estimate's Save, the
+        /// line's resource quantity is calculated again on the screen, and the schedule's row
+        /// gets the total the server works out from it.
+        /// </summary>
+        [Fact]
+        public void ATypedQuantityIsSavedAndTheLinesValuesComeBack()
+        {
+            var projectId = CreateProject();
+            Open(_container, projectId);
+            var properties = _container.Resolve<IProjectQueryService>().GetProjectProperties(new GetProjectPropertiesRequest()).ProjectProperties;
+            var calculations = properties.Calculations;
+            properties.Calculations = new ProjectPropertiesCalculationsDto(calculations.IncludeProvisionalSumsInContractValueMargin,
+                calculations.CalculateContractValueMarginsAsOne, calculations.CalculateResourceUnitsPerUnit, true, calculations.Margins);
+            _container.Resolve<IProjectCommandService>().UpdateProjectDetails(new UpdateProjectDetailsRequest { ProjectProperties = properties });
+
+            using (var scope = ScheduleScope())
+            {
+                var broker = scope.Resolve<IClientEventBroker>();
+                var lockManager = scope.Resolve<ILockManager>();
+                broker.Subscribe((IHandle)lockManager);
+                var provider = scope.Resolve<IDirectCostScheduleProvider>();
+                var schedule = new DirectCostScheduleViewModel(broker, Allowing<ISecurityProvider>(), provider,
+                    scope.Resolve<IEnumerable<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>>>(),
+                    null, null, scope.Resolve<DirectScheduleItemCostEstimateViewActivator>());
+                var views = new ViewRequests();
+                broker.Subscribe((IHandle)provider);
+                broker.Subscribe(schedule);
+                broker.Subscribe(views);
+                provider.Load(CancellationToken.None);
+                new AddLineAction(provider, Allowing<ISecurityProvider>(), Allowing<IProductEditionProvider>()).OnExecute();
+                Assert.True(SpinWait.SpinUntil(() => schedule.Items.Count == 1, 30000));
+                var row = schedule.Items[0];
+                row.Quantity = 4m;
+                Assert.True(schedule.UpdateField(new[] { row }, "Quantity", 4m, null));
+
+                // The line's estimate: 2 of a resource at 10.
+                var labour = _container.Resolve<IResourceCommandService>().AddResourceWithDto(new AddResourceWithDtoRequest
+                {
+                    NewResource = new ResourceDto { Name = "LABOUR", Unit = "hr", ResourceType = ResourceType.Labour, BaseQuantity = 1m, BaseRate = 10m,
+                        AppliedFactor = 1m, TaxImpost = 0m, CurrencyCode = properties.Currency.ProjectBaseCurrency, ProjectId = projectId }
+                }).NewResource;
+                var lineId = Guid.NewGuid();
+                _container.Resolve<ICostEstimateCommandService>().UpdateDirectCostScheduleItemCostEstimate(new UpdateDirectCostScheduleItemCostEstimateRequest
+                {
+                    ScheduleItemId = row.Id,
+                    UpdateCostEstimateDto = new UpdateCostEstimateDto
+                    {
+                        Mode = CostEstimateCalculationMode.Quantity,
+                        EstimateRepresents = EstimateRepresents.Rate,
+                        Lines = { new CostEstimateLineDto { Id = lineId, LineNumber = 1, Name = "Labour", Quantity = 2m, ResourceId = labour.Id } }
+                    }
+                });
+                Assert.True(SpinWait.SpinUntil(() => row.Model.EstimatedTotal == 4m * 20m, 30000), $"{row.Model.EstimatedTotal}");
+
+                // The workspace creates the screen the row asks for in its own scope, with the
+                // request's parameters (WorkspaceViewModel.CreateTab).
+                schedule.OpenCostEstimate(row);
+                // The test's broker has no lock scope interceptors (ClientContainer), so the
+                // schedule would answer the estimate screen's requests.
+                broker.UnSubscribe(schedule);
+                using (var screenScope = EstimateScope(scope, projectId))
+                {
+                    screenScope.Resolve<IResourceProvider>().Load(CancellationToken.None);
+                    var screen = (CostEstimateViewModel)screenScope.Resolve(views.Request.ViewModelType,
+                        views.Request.Parameters.Select(p => (Parameter)new NamedParameter(p.Name, p.Value)));
+                    broker.Subscribe(screen);
+                    Coroutine.BeginExecute(screen.Initialize().GetEnumerator());
+                    Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000));
+                    var line = screen.Lines.Single();
+                    Assert.True(SpinWait.SpinUntil(() => line.ResourceQuantity == 2m, 30000), $"{line.ResourceQuantity}");
+
+                    broker.PublishClientRequest(new ChangeIsEditingClientRequest(screen.LockScope, ChangeIsEditingReason.StartEdit), true);
+                    Assert.True(screen.IsEditing);
+
+                    // The grid has written the typed value to the line before it hands it on.
+                    line.Quantity = 3m;
+                    screen.UpdateLines(new[] { line }, CostEstimateLineFields.Quantity, new object[] { 3m }, new object[] { 2m });
+
+                    Assert.True(SpinWait.SpinUntil(() => line.ResourceQuantity == 3m && screen.Total == 30m, 30000), $"{line.ResourceQuantity} {screen.Total}");
+                    var save = new CostEstimateSaveClientRequest(screen.LockScope);
+                    broker.PublishClientRequest(save, false);
+                    Assert.True(save.IsHandled && !save.Cancel);
+
+                    var saved = _container.Resolve<ICostEstimateQueryService>().GetDirectCostScheduleItemCostEstimate(
+                        new GetDirectCostScheduleItemCostEstimateRequest { ScheduleItemId = row.Id }).ScheduleItemCostEstimate;
+                    Assert.Equal(3m, saved.Lines.Single(l => l.Id == lineId).Quantity);
+                    Assert.True(SpinWait.SpinUntil(() => row.Model.EstimatedTotal == 4m * 30m, 30000), $"{row.Model.EstimatedTotal}");
+                    GC.KeepAlive(screen);
+                }
+
+                GC.KeepAlive(schedule);
+            }
+        }
+
+        /// <summary>
+        /// The estimate screen's own services as the client's modules register them (the
+        /// calculators, the estimate and resource providers, the shared lock behaviour); what the
+        /// typed value does not reach answers with its type's default.
+        /// </summary>
+        private static ILifetimeScope EstimateScope(ILifetimeScope scope, Guid projectId) => scope.BeginLifetimeScope(builder =>
+        {
+            builder.RegisterModule<CalculationsModule>();
+            builder.RegisterSource(new AnyConcreteTypeNotAlreadyRegisteredSource(type => type.Assembly == typeof(CostEstimateProvider).Assembly));
+            builder.RegisterType<CostEstimateProvider>().As<ICostEstimateProvider>().SingleInstance();
+            builder.RegisterType<GlobalDefinesProvider>().As<IGlobalDefinesProvider>().SingleInstance();
+            builder.RegisterType<ResourceProvider>().As<IResourceProvider>().SingleInstance();
+            builder.RegisterType<SharedViewModelLockBehaviour>().As<ISharedViewModelLockBehaviour>();
+            builder.RegisterInstance(Allowing<ISecurityProvider>());
+            builder.RegisterInstance(Allowing<IProductEditionProvider>());
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<ICurrentProjectInformationProvider>(
+                new Answers(i => i.Method.ReturnType == typeof(Guid) ? (object)projectId : null)));
+            // The user's settings as a new user has them.
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<ClientInfrastructure.Storage.IUserPreferenceStore>(
+                new Answers(i => i.Method.Name == "GetOrCreate" ? Activator.CreateInstance(i.Method.ReturnType) : null)));
+            foreach (var type in new[]
+                     {
+                         typeof(Features.CopyPaste.IClipboardContext<CostEstimateLineViewModel, ClipboardModel.CostEstimateDetailsClipboardModel>),
+                         typeof(ITagsProvider), typeof(IMatrixProvider), typeof(IOverheadCostScheduleProvider), typeof(IFormattingProvider), typeof(IUserSettingsProvider), typeof(HelperServices.AddResource.IInteractiveAddResourceHelper),
+                         typeof(ISubcontractorComparisonProvider),
+                         typeof(Views.IContextualViewActivator<ViewActivators.QuestionDefines.ScheduleEstimateQuestionDefineActivationContext>),
+                         typeof(Views.IContextualViewActivator<DirectCostScheduleEstimateManagedDefineActivationContext>),
+                         typeof(Infrastructure.ActivationContextExecuter.IActivationContextExecuter), typeof(HelperServices.CostEstimates.ICostEstimateClientHelperService),
+                         typeof(ClientInfrastructure.LifetimeTracking.ILifetimeReference), typeof(ClientInfrastructure.LifetimeTracking.ILifetimeTracker),
+                         typeof(ClientInfrastructure.Repositories.ICostEstimateAutosaveRepository)
+                     })
+            {
+                builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget(type, new Answers(i => Empty(i.Method.ReturnType)))).As(type);
+            }
+        });
+
+        /// <summary>
+        /// An empty array for a sequence type, else null (the type's default).
+        /// </summary>
+        private static object Empty(Type type)
+        {
+            var sequence = type.IsArray ? type : new[] { type }.Concat(type.GetInterfaces())
+                .FirstOrDefault(t => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(IEnumerable<>));
+            var element = sequence == null ? null : type.IsArray ? type.GetElementType() : sequence.GetGenericArguments()[0];
+            var empty = element == null ? null : Array.CreateInstance(element, 0);
+            return empty != null && type.IsInstanceOfType(empty) ? empty : null;
+        }
+    }
+}
