@@ -132,9 +132,11 @@ namespace Calretec.ExpertEstimation.Client.Tests
                     broker.PublishClientRequest(new ChangeIsEditingClientRequest(screen.LockScope, ChangeIsEditingReason.StartEdit), true);
                     Assert.True(screen.IsEditing);
 
-                    // The grid has written the typed value to the line before it hands it on.
-                    line.Quantity = 3m;
+                    // As the grid's CellValueChanged hands it on; the line takes the value from the
+                    // update's operation, which can be undone.
                     screen.UpdateLines(new[] { line }, CostEstimateLineFields.Quantity, new object[] { 3m }, new object[] { 2m });
+                    Assert.Equal(3m, line.Quantity);
+                    Assert.True(screen.OperationHandler.CanUndo);
 
                     Assert.True(SpinWait.SpinUntil(() => line.ResourceQuantity == 3m && screen.Total == 30m, 30000), $"{line.ResourceQuantity} {screen.Total}");
                     var save = new CostEstimateSaveClientRequest(screen.LockScope);
