@@ -51,7 +51,11 @@ namespace Calretec.ExpertEstimation.Infrastructure
         /// and Clear would be lost.
         /// </summary>
         private readonly AutoResetEvent _scheduleEvent = new AutoResetEvent(true);
-        private readonly Throttle _processingQueueThrottle = new Throttle();
+        /// <summary>
+        /// A Schedule call that finds a pass running waits for it without a time limit: its request
+        /// is already queued, and a call that gave up would leave it there until some later call.
+        /// </summary>
+        private readonly Throttle _processingQueueThrottle = new Throttle(timeout: Timeout.Infinite);
 
         private readonly ConcurrentDictionary<Guid, ProjectScheduledCalculationContext> _projectCalculationContexts;
         private long _sequenceNumber;

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Autofac;
+using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services;
 using Calretec.ExpertEstimation.Domain.Services.Creation;
@@ -12,6 +15,7 @@ using Calretec.ExpertEstimation.WebServices.Resource;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Exceptions;
+using Calretec.ExpertEstimation.Server.WindowsService;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
 using Calretec.ExpertEstimation.WebServices.Shared;
 using Calretec.ExpertEstimation.WebServices.Cashflow;
@@ -136,6 +140,40 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             var refused = Assert.Throws<ExpertEstimationException>(() => _server.Execute(scope => scope.Resolve<IBaseResourceCreationDomainService>()
                 .AddResource(projectId, new ResourceDto { ResourceType = ResourceType.Material, CurrencyCode = "AUD" }, null)));
             Assert.Equal("A Resource Name is required to create a new Resource.", refused.Message);
+        }
+
+        /// <summary>
+        /// A calculation scheduled while the scheduler's pass for another project is held up (here
+        /// by a unit of work holding that project's calculations for writing) still runs once the
+        /// pass is done, though nothing else is scheduled after it.
+        /// </summary>
+        [Fact]
+        public void ACalculationScheduledBehindASlowPassStillRuns()
+        {
+            var heldProjectId = CreateProject("Held " + Guid.NewGuid());
+            var projectId = CreateSmallProject();
+            using (var held = new ManualResetEventSlim())
+            {
+                var holder = Task.Run(() =>
+                {
+                    using (var scope = IoC.Container.BeginLifetimeScope())
+                    using (var unitOfWork = scope.Resolve<IUnitOfWork>())
+                    {
+                        scope.Resolve<IProjectCalculationsRepository>().GetForWrite(heldProjectId, unitOfWork);
+                        held.Set();
+                        Thread.Sleep(4000);
+                        unitOfWork.Commit();
+                    }
+                });
+                held.Wait();
+                // The pass for the held project waits for its calculations; it schedules nothing more.
+                _server.Execute(scope => scope.Resolve<IUnitOfWork>().ScheduleCalculation(heldProjectId, ScheduledCalculationType.UndefinedCalculator));
+                Thread.Sleep(500);
+                _server.Execute(scope => scope.Resolve<IMarginUpdateDomainService>().UpdateProjectMargins(projectId, new MarginDto { FixedMargin = 100m }));
+                holder.Wait();
+            }
+
+            Assert.True(SpinWait.SpinUntil(() => _server.Read(scope => scope.Resolve<IMarginResultsRepository>().GetForRead(projectId)).ProjectMarginResults.ProjectTotal == 1100m, 30000));
         }
 
         [Fact]

@@ -71,8 +71,10 @@ namespace Calretec.ExpertEstimation.Server.Tests
                 RedirectStandardOutput = true,
             };
             startInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
-            // Mono's WCF holds a pool thread per listening host and Mono grows the pool slowly.
-            startInfo.EnvironmentVariables["MONO_THREADS_PER_CPU"] = "50";
+            // Mono's WCF holds a pool thread per listening host (about 90) and Mono grows the pool
+            // slowly past its minimum, threads per CPU times CPUs: the minimum is kept at 400 or more
+            // (on two CPUs, 50 a CPU would leave about ten threads for the calls).
+            startInfo.EnvironmentVariables["MONO_THREADS_PER_CPU"] = Math.Max(50, (400 + Environment.ProcessorCount - 1) / Environment.ProcessorCount).ToString();
             _process = Process.Start(startInfo);
             _process.OutputDataReceived += (_, e) => { lock (_output) _output.AppendLine(e.Data); };
             _process.BeginOutputReadLine();
