@@ -143,19 +143,21 @@ namespace Calretec.ExpertEstimation.WebServices
             /// byte (its preamble ack), which it passes on to the client. Mono's TCP listener at
             /// times leaves an accepted connection unread while it serves the next one, so a
             /// connection that gets no answer is dropped and the preamble sent again on a new one;
-            /// the client sends nothing more until it has the ack.
+            /// a connection refused or closed before its ack is tried again the same way. The
+            /// client sends nothing more until it has the ack.
             /// </summary>
             private static async Task<TcpClient> ConnectAndSendPreamble(int port, MemoryStream preamble, Stream clientStream)
             {
+                var answer = new byte[1];
                 for (var attempt = 1; ; attempt++)
                 {
                     var service = new TcpClient { NoDelay = true };
+                    var answered = false;
                     try
                     {
                         await service.ConnectAsync(IPAddress.Loopback, port).ConfigureAwait(false);
                         var serviceStream = service.GetStream();
                         await serviceStream.WriteAsync(preamble.GetBuffer(), 0, (int)preamble.Length).ConfigureAwait(false);
-                        var answer = new byte[1];
                         var read = serviceStream.ReadAsync(answer, 0, 1);
                         if (attempt == MaxPreambleAttempts || await Task.WhenAny(read, Task.Delay(TimeSpan.FromSeconds(2 * attempt))).ConfigureAwait(false) == read)
                         {
@@ -164,14 +166,35 @@ namespace Calretec.ExpertEstimation.WebServices
                                 throw new EndOfStreamException();
                             }
 
-                            await clientStream.WriteAsync(answer, 0, 1).ConfigureAwait(false);
-                            return service;
+                            answered = true;
                         }
+                    }
+                    catch (Exception) when (attempt < MaxPreambleAttempts)
+                    {
+                        // The client has had nothing yet: a new connection is tried after a pause.
+                        service.Close();
+                        await Task.Delay(TimeSpan.FromMilliseconds(200 * attempt)).ConfigureAwait(false);
+                        continue;
                     }
                     catch (Exception)
                     {
                         service.Close();
                         throw;
+                    }
+
+                    if (answered)
+                    {
+                        try
+                        {
+                            await clientStream.WriteAsync(answer, 0, 1).ConfigureAwait(false);
+                        }
+                        catch (Exception)
+                        {
+                            service.Close();
+                            throw;
+                        }
+
+                        return service;
                     }
 
                     service.Close();
