@@ -123,7 +123,9 @@ namespace Calretec.ExpertEstimation.WebServices
                     }
 
                     ReadToPreambleEnd(clientStream, preamble);
-                    service = await ConnectAndSendPreamble(port, preamble, clientStream).ConfigureAwait(false);
+                    var connected = await ConnectAndSendPreamble(port, preamble).ConfigureAwait(false);
+                    service = connected.Service;
+                    await clientStream.WriteAsync(new[] { connected.Answer }, 0, 1).ConfigureAwait(false);
                     await Task.WhenAll(Pump(client, service), Pump(service, client)).ConfigureAwait(false);
                 }
                 catch (Exception)
@@ -140,19 +142,18 @@ namespace Calretec.ExpertEstimation.WebServices
 
             /// <summary>
             /// Connects to the endpoint and sends the preamble, then waits for the endpoint's first
-            /// byte (its preamble ack), which it passes on to the client. Mono's TCP listener at
-            /// times leaves an accepted connection unread while it serves the next one, so a
-            /// connection that gets no answer is dropped and the preamble sent again on a new one;
-            /// a connection refused or closed before its ack is tried again the same way. The
+            /// byte (its preamble ack), which the caller passes on to the client. Mono's TCP
+            /// listener at times leaves an accepted connection unread while it serves the next one,
+            /// so a connection that gets no answer is dropped and the preamble sent again on a new
+            /// one; a connection refused or closed before its ack is tried again the same way. The
             /// client sends nothing more until it has the ack.
             /// </summary>
-            private static async Task<TcpClient> ConnectAndSendPreamble(int port, MemoryStream preamble, Stream clientStream)
+            private static async Task<(TcpClient Service, byte Answer)> ConnectAndSendPreamble(int port, MemoryStream preamble)
             {
                 var answer = new byte[1];
                 for (var attempt = 1; ; attempt++)
                 {
                     var service = new TcpClient { NoDelay = true };
-                    var answered = false;
                     try
                     {
                         await service.ConnectAsync(IPAddress.Loopback, port).ConfigureAwait(false);
@@ -166,7 +167,7 @@ namespace Calretec.ExpertEstimation.WebServices
                                 throw new EndOfStreamException();
                             }
 
-                            answered = true;
+                            return (service, answer[0]);
                         }
                     }
                     catch (Exception) when (attempt < MaxPreambleAttempts)
@@ -180,21 +181,6 @@ namespace Calretec.ExpertEstimation.WebServices
                     {
                         service.Close();
                         throw;
-                    }
-
-                    if (answered)
-                    {
-                        try
-                        {
-                            await clientStream.WriteAsync(answer, 0, 1).ConfigureAwait(false);
-                        }
-                        catch (Exception)
-                        {
-                            service.Close();
-                            throw;
-                        }
-
-                        return service;
                     }
 
                     service.Close();
