@@ -5,6 +5,7 @@ using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Infrastructure.Locking;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewActivators.Resources;
+using Calretec.ExpertEstimation.Client.ViewModels.Resources.Actions;
 using Calretec.ExpertEstimation.Client.Views.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
@@ -79,6 +80,16 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         /// Shown while the project has no resources (the view's getting started button).
         /// </summary>
         public bool NoResourcesExist => _resourceProvider.NoResourcesExist;
+
+        /// <summary>
+        /// The getting-started button: runs the ribbon's Add Resource item, as its button does.
+        /// </summary>
+        public void AddResource()
+        {
+            var request = new GetRibbonActionScopedClientRequest(LockScope, typeof(AddResourceAction));
+            ClientEventBroker.PublishClientRequest(request, false);
+            request.RibbonAction?.Command?.Execute(null);
+        }
 
         public FolderItemViewModel FocusedFolder
         {

@@ -114,6 +114,8 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate
             return Close.Screen(this);
         }
 
+        public void Cancel() => TryClose(false);
+
         [DependsOn(nameof(FilePath))]
         public Boolean CanExport => Validator.TryValidateObject(this, new ValidationContext(this), null, true);
 

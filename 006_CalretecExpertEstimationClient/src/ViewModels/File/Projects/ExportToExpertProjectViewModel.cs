@@ -191,6 +191,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
 			CompletedSuccessfully = true;
 			return Close.Screen(this);
 		}
+
+		public void Cancel() => TryClose(false);
+
 		private BindableCollection<EntitySelectionViewModel> _codeSets;
 		private BindableCollection<EnumerationMember> _resourceTypes;
 		private Guid? _selectedCodeSetId;

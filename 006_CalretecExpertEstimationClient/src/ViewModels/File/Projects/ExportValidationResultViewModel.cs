@@ -47,6 +47,8 @@ public sealed class ExportValidationResultViewModel : PopupViewModel
 		return Close.Screen(this);
 	}
 
+	public void Cancel() => TryClose(false);
+
 	public void CopyToClipboard()
 	{
 		var clipboardText = new StringBuilder();

@@ -76,6 +76,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
         private FolderDataModel _selectedFolder;
         private ProjectInfoViewModel _focusedProject;
         private string _folderName;
+        private string _projectSearchText;
 
         public ProjectsViewModel(IClientEventBroker clientEventBroker, IUserSettingsProvider userSettingsProvider,
             ISecurityProvider securityProvider, AlertsViewModel alertsViewModel,
@@ -134,6 +135,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
                 FilterProjects();
                 NotifyFolderActions();
             }
+        }
+
+        /// <summary>
+        /// The search box's text: only projects whose name contains it are listed.
+        /// </summary>
+        public string ProjectSearchText
+        {
+            get => _projectSearchText;
+            set { _projectSearchText = value; FilterProjects(); }
         }
 
         public ProjectInfoViewModel FocusedProject
@@ -530,6 +540,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
                 ? new ProjectInfoViewModel[0]
                 : _allProjects.Values
                     .Where(p => folder.IsShowAllProjects || p.FolderId == folder.Id)
+                    .Where(p => string.IsNullOrEmpty(ProjectSearchText) || p.Name?.IndexOf(ProjectSearchText, StringComparison.CurrentCultureIgnoreCase) >= 0)
                     .OrderBy(p => p.Name, StringComparer.CurrentCultureIgnoreCase)
                     .ToArray();
 

@@ -112,6 +112,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.BulkResourceRena
             CompletedSuccessfully = true;
             return Close.Screen(this);
         }
+
+        public void Cancel() => TryClose(false);
         #endregion
 
         #region Property - Errors
