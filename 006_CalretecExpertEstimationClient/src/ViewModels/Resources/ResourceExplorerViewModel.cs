@@ -82,13 +82,18 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         public bool NoResourcesExist => _resourceProvider.NoResourcesExist;
 
         /// <summary>
-        /// The getting-started button: runs the ribbon's Add Resource item, as its button does.
+        /// The getting-started button: runs the ribbon's Add Resource item, as its button does
+        /// (only while that button is enabled).
         /// </summary>
         public void AddResource()
         {
             var request = new GetRibbonActionScopedClientRequest(LockScope, typeof(AddResourceAction));
             ClientEventBroker.PublishClientRequest(request, false);
-            request.RibbonAction?.Command?.Execute(null);
+            var command = request.RibbonAction?.Command;
+            if (command?.CanExecute(null) == true)
+            {
+                command.Execute(null);
+            }
         }
 
         public FolderItemViewModel FocusedFolder
