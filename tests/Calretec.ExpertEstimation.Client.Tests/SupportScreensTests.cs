@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Autofac.Features.ResolveAnything;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Features.Locking;
 using Calretec.ExpertEstimation.Client.Features.Multiuser;
@@ -20,6 +24,17 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Interfaces;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.Actions.Shell.Reports;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.ProjectAnalysis;
 using Autofac;
+using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
+using Calretec.ExpertEstimation.ClientInfrastructure.Modules;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Services;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.FeatureToggling;
+using Calretec.ExpertEstimation.Modules.Reports;
+using Calretec.ExpertEstimation.Security;
+using Calretec.InterApp.UsageReporting;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Client.Tests
@@ -73,21 +88,67 @@ namespace Calretec.ExpertEstimation.Client.Tests
             }
         }
 
-        [Fact]
-        public void ReportsListListsTheReportActionsInTheirSubMenuOrderAndChoosingOneRequestsItsScreen()
+        private sealed class Alerts : Caliburn.Micro.IHandle<DisplayAlertClientMessage>
         {
-            // The report module's ribbon actions as ReportsModule registers them (scanning the whole
-            // module needs its WPF views, which Mono cannot load); the parent menu opens no report,
-            // and the notes screen's own Project Notes button is not listed again.
+            public ManualResetEventSlim Shown { get; } = new ManualResetEventSlim();
+
+            public string Last { get; private set; }
+
+            public void Handle(DisplayAlertClientMessage message)
+            {
+                Last = message.Alert.Title + ": " + message.Alert.Message;
+                Shown.Set();
+            }
+        }
+
+        /// <summary>
+        /// Stands for the shell (Mono can't load ShellViewModel's WPF members), by the shell's view id.
+        /// </summary>
+        [ViewId(ViewIdReference.ShellViewModelViewId)]
+        private sealed class ShellOwner : IAmAViewModel
+        {
+            public bool IsReadOnly => false;
+
+            public Guid? GetViewId() => new Guid(ViewIdReference.ShellViewModelViewId);
+        }
+
+        [Fact]
+        public void ReportsListListsTheReportActionsInTheirSubMenuOrderAndChoosingOneRunsItsActionOnTheShellsRibbon()
+        {
+            // The report module's ribbon actions as ReportsModule registers them, with the metadata it
+            // reads from their attributes (scanning the whole module needs its WPF views, which Mono
+            // cannot load); the parent menu opens no report, and the notes screen's own Project Notes
+            // button is not listed again. The shell's ribbon is built from them as the client builds it.
+            var granted = false;
+            var broker = new ClientEventBroker(new IMessageInterceptor[] { new ScopedMessageInterceptor() });
             var builder = new ContainerBuilder();
+            builder.RegisterSource(new InterfaceMetadataRegistrationSource());
+            builder.RegisterSource(new AnyConcreteTypeNotAlreadyRegisteredSource(t => t.Assembly == typeof(RibbonBuilderService).Assembly));
+            var module = new ReportsModule();
+            var metadata = typeof(ReportsModule).GetMethod("GetMetaDataForRibbonAction", BindingFlags.NonPublic | BindingFlags.Instance);
             foreach (var action in new[] { typeof(ViewProjectAnalysisReportAction), typeof(ViewProjectReportsParentAction), typeof(ViewProjectNotesReportAction), typeof(ViewProjectSummaryReportAction), typeof(ViewModels.Note.Actions.ViewProjectNotesReportAction) })
             {
-                builder.RegisterType(action).As<IRibbonAction>();
+                builder.RegisterType(action).As<IRibbonAction>()
+                    .WithMetadata((IEnumerable<KeyValuePair<string, object>>)metadata.Invoke(module, new object[] { action }));
             }
+
+            builder.RegisterType<RibbonBuilderService>().As<IRibbonBuilderService>();
+            builder.RegisterType<RibbonActionStateContextBuilder>().As<IRibbonActionStateContextBuilder>();
+            builder.RegisterType<RibbonActionManager>().As<IRibbonActionManager>();
+            builder.RegisterInstance(broker).As<IClientEventBroker>();
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<IUsageLog>(new Answers(_ => null)));
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<ICurrentProject>(new Answers(_ => null)));
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<ICurrentProjectInformationProvider>(new Answers(_ => null)));
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<ISecurityProvider>(new Answers(_ => granted)));
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<IProductEditionProvider>(new Answers(_ => Editions.PLATINUM)));
 
             using (var container = builder.Build())
             {
-                var list = new ReportsListViewModel(_broker, null, container);
+                var shellRibbon = (RibbonActionManager)container.Resolve<RibbonActionManager.Factory>()(new ShellOwner());
+                shellRibbon.ConstructCategories();
+                broker.Subscribe(shellRibbon);
+                shellRibbon.Handle(new EmptyWorkspaceLoadedClientMessage());
+                var list = new ReportsListViewModel(broker, null, container);
                 var reports = list.ReportTypesList.ToArray();
 
                 Assert.Equal(new[] { "Project Summary", "Project Notes", "Project Analysis" }, reports.Select(r => r.Name));
@@ -95,7 +156,17 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 Assert.Equal(typeof(ProjectAnalysisReportViewModel), reports[2].ReportType);
 
                 var requests = new ViewRequests();
-                _broker.Subscribe(requests);
+                var alerts = new Alerts();
+                broker.Subscribe(requests);
+                broker.Subscribe(alerts);
+                list.SelectedReportTypesList = reports[2];
+
+                Assert.True(alerts.Shown.Wait(TimeSpan.FromSeconds(10)));
+                Assert.Null(requests.Last);
+                Assert.StartsWith("Project Analysis: ", alerts.Last);
+
+                granted = true;
+                list.SelectedReportTypesList = null;
                 list.SelectedReportTypesList = reports[2];
 
                 Assert.Equal(typeof(ProjectAnalysisReportViewModel), requests.Last?.ViewModelType);

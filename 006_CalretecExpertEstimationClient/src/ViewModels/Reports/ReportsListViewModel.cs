@@ -6,6 +6,7 @@ using Autofac;
 using Autofac.Core;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
@@ -19,8 +20,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Reports
 {
     /// <summary>
     /// Lists the reports the reports module registers: its ribbon actions that open a report screen
-    /// ([ForReportViewModel]), by sub-menu and place as on the Reports tab. Choosing one requests that
-    /// report's screen, as its action does. Opened from the Reports tab's All group.
+    /// ([ForReportViewModel]), by sub-menu and place as on the Reports tab. Choosing one runs that
+    /// report's action on the shell's ribbon, so its privilege, edition and open-project checks apply
+    /// as on the ribbon. Opened from the Reports tab's All group.
     /// </summary>
     [RibbonActivateView(typeof(RibbonLocations.ReportTab.All), "Reports", 0, "L", "List the reports of the project.")]
     public class ReportsListViewModel : ViewModel, IAmASingleInstance
@@ -49,7 +51,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Reports
         }
 
         /// <summary>
-        /// Requests the chosen report's screen (a new tab, or the open one brought forward).
+        /// Runs the chosen report's action when it may run now (privilege, edition, open project): the
+        /// instance on the shell's ribbon (the shell has no lock scope), which holds the ribbon's state;
+        /// else says why it can't.
         /// </summary>
         public void OpenReport()
         {
@@ -58,7 +62,21 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Reports
                 return;
             }
 
-            ClientEventBroker.PublishClientRequest(new ViewClientRequest(SelectedReportTypesList.ReportType), true);
+            var request = new GetRibbonActionScopedClientRequest(Guid.Empty, SelectedReportTypesList.ActionType);
+            ClientEventBroker.PublishClientRequest(request, false);
+            if (!(request.RibbonAction?.ActionBase is DirectActionBase action))
+            {
+                return;
+            }
+
+            action.ReevaluateRibbonActionCanExecute(false);
+            if (action.CanExecute)
+            {
+                action.Execute();
+                return;
+            }
+
+            ClientEventBroker.PublishClientMessage(new DisplayAlertClientMessage(SelectedReportTypesList.Name, action.FormattedCanExecuteFailedReasons.Trim(), AlertSeverity.Warning));
         }
 
         public override void PopulateData()
