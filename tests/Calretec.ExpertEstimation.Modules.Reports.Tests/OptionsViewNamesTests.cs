@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
+using Mono.Cecil;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels;
 using Xunit;
@@ -15,7 +16,9 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
     /// The report options views (XAML) read against what they are bound to: ReportView shows each
     /// report's options view model through its view, and the client's binder (the Caliburn stand-in)
     /// binds each x:Name to the same-named member of that view model; explicit {Binding} paths
-    /// start at the same view model. The views can't load under Mono, so their XAML is read.
+    /// start at the same view model; a grid's column field names (a list's display member) name
+    /// members of its rows, and what a button's handler reads from the user the view gives. The views
+    /// can't load under Mono, so their XAML is read (and the handlers' code with Mono.Cecil).
     /// </summary>
     public class OptionsViewNamesTests
     {
@@ -52,20 +55,49 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
             return Path.Combine(folder.FullName, part, "src", relative + ".xaml");
         }
 
-        private static bool Resolves(Type type, string path)
+        private static bool Resolves(Type type, string path) => TypeAt(type, path) != null;
+
+        /// <summary>
+        /// The type of the member the path names, from the type; null when the path names nothing.
+        /// </summary>
+        private static Type TypeAt(Type type, string path)
         {
             foreach (var part in path.Split(new[] { '.' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 var property = type.GetProperties().Concat(type.GetInterfaces().SelectMany(i => i.GetProperties())).FirstOrDefault(p => p.Name == part);
                 if (property == null)
                 {
-                    return false;
+                    return null;
                 }
 
                 type = property.PropertyType;
             }
 
-            return true;
+            return type;
+        }
+
+        /// <summary>
+        /// The row type of a list the member at the path holds (T of its IEnumerable&lt;T&gt;), or null.
+        /// </summary>
+        private static Type RowType(Type viewModel, string path)
+        {
+            var list = path == null ? null : TypeAt(viewModel, path);
+            return list?.GetInterfaces().Concat(new[] { list })
+                .FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>))?.GetGenericArguments()[0];
+        }
+
+        /// <summary>
+        /// The properties of the view model that the handler reads and the user can set: the view must
+        /// let the user give them.
+        /// </summary>
+        private static IEnumerable<string> HandlerInputs(Type viewModel, MethodInfo handler)
+        {
+            var declaring = handler.DeclaringType.IsGenericType ? handler.DeclaringType.GetGenericTypeDefinition() : handler.DeclaringType;
+            var body = ModuleDefinition.ReadModule(declaring.Assembly.Location).GetType(declaring.FullName.Replace('+', '/'))
+                .Methods.First(m => m.Name == handler.Name && m.Parameters.Count == handler.GetParameters().Length).Body;
+            return body.Instructions.Select(i => i.Operand).OfType<MethodReference>()
+                .Where(m => m.Name.StartsWith("get_") && viewModel.GetProperty(m.Name.Substring(4))?.SetMethod?.IsPublic == true)
+                .Select(m => m.Name.Substring(4)).Distinct();
         }
 
         [Fact]
@@ -97,6 +129,8 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
                 }
 
                 var view = XDocument.Load(file);
+                var given = new HashSet<string>(view.Root.Descendants().SelectMany(e => e.Attributes())
+                    .Select(a => a.Name == Xaml + "Name" ? a.Value : BindingPath.Match(a.Value).Groups["path"].Value.Split('.')[0]));
                 // Elements of templates, styles and resources bind to other data.
                 var elements = view.Root.Descendants()
                     .Where(e => !e.Ancestors().Any(a => a.Name.LocalName.EndsWith("Template") || a.Name.LocalName.EndsWith(".Resources")));
@@ -111,6 +145,25 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
                     faults.AddRange(paths.Where(p => !Resolves(viewModel, p)).Select(p => $"{viewModel.Name}: {{Binding {p}}}"));
 
                     var name = (string)element.Attribute(Xaml + "Name");
+                    // A grid or list shows its rows' fields: each column's field name and a list's
+                    // display member name a member of the rows, and a grid without columns shows none.
+                    var isGrid = element.Name.LocalName.EndsWith("GridControl");
+                    var rows = Regex.IsMatch(element.Name.LocalName, "ComboBox|ListBox|ListView|GridControl")
+                        ? RowType(viewModel, element.Attribute("ItemsSource") != null ? BindingPath.Match((string)element.Attribute("ItemsSource")).Groups["path"].Value : name)
+                        : null;
+                    if (rows != null)
+                    {
+                        var columns = element.Descendants().Where(c => c.Name.LocalName.EndsWith("Column")).ToArray();
+                        if (isGrid && columns.Length == 0 && element.Attribute("AutoGenerateColumns") == null)
+                        {
+                            faults.Add($"{viewModel.Name}: grid {name} shows no columns");
+                        }
+
+                        faults.AddRange(columns.Select(c => (string)c.Attribute("FieldName")).Append((string)element.Attribute("DisplayMemberPath"))
+                            .Where(f => f != null && !Resolves(rows, f))
+                            .Select(f => $"{viewModel.Name}: {rows.Name} has no {f}"));
+                    }
+
                     // Grid columns and grid views are named for the code behind; they show the rows'
                     // fields. An element bound explicitly is bound by that, a list only if its items are
                     // (bound, or written in the view).
@@ -130,6 +183,11 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
                     else if (element.Name.LocalName == "ContentControl" && members[0] is PropertyInfo shown && shown.PropertyType.Name.EndsWith("ViewModel"))
                     {
                         views.Enqueue(shown.PropertyType);
+                    }
+                    else if (members[0] is MethodInfo handler)
+                    {
+                        faults.AddRange(HandlerInputs(viewModel, handler).Where(p => !given.Contains(p))
+                            .Select(p => $"{viewModel.Name}: {name} reads {p}, which the view doesn't give"));
                     }
                 }
             }
