@@ -87,8 +87,8 @@ namespace Calretec.ExpertEstimation.Modules.Reports
 
         public BarItem CreateReportBarSubItem(string name, string tooltip, IEnumerable<ReportMetadata> reports, string keyTip)
         {
-            // For a name of "Cost Plan" the icon looked up is "CostPlanReports.png"; TryLoadIcon
-            // is relied on when no such file exists.
+            // For a name of "Cost Schedule" the icon looked up is "CostScheduleReports.png"; the
+            // client holds one for each report area.
             string iconName = $"{name.CleanForFileName().Replace(" ", "")}Reports.png";
             var subItem = new BarSubItem
             {

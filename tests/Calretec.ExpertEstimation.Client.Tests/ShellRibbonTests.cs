@@ -1,4 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Resources;
+using System.Windows.Media.Imaging;
 using System.IO.Packaging;
 using System.Linq;
 using Autofac;
@@ -54,6 +58,51 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var reportTabs = ribbon.BuildGlobalRibbonPages().Where(p => p.KeyTip == "R").ToList();
 
             Assert.Single(reportTabs);
+        }
+
+        /// <summary>
+        /// The item and its sub-menu's items, read by name (the test doesn't reference WPF).
+        /// </summary>
+        private static IEnumerable<object> WithSubItems(object item) =>
+            new[] { item }.Concat((item.GetType().GetProperty("Items")?.GetValue(item) as IEnumerable)?.Cast<object>().SelectMany(WithSubItems) ?? Enumerable.Empty<object>());
+
+        /// <summary>
+        /// The icons the client's code loads by name are the Reports tab's (each area's drop-down and
+        /// its reports): WPF throws on a pack URI the application's resources don't hold, while the
+        /// shell builds its ribbon. WPF keeps the resources under their lower-cased paths.
+        /// </summary>
+        [Fact]
+        public void Every_icon_the_Reports_tab_loads_is_among_the_clients_resources()
+        {
+            Assert.Equal("pack", PackUriHelper.UriSchemePack);
+            var client = typeof(ReportsListViewModel).Assembly;
+            string[] resources;
+            using (var reader = new ResourceReader(client.GetManifestResourceStream(client.GetName().Name + ".g.resources")))
+            {
+                resources = reader.Cast<DictionaryEntry>().Select(e => (string)e.Key).ToArray();
+            }
+
+            var builder = new ContainerBuilder();
+            builder.RegisterGeneric(typeof(ActivateViewCommand<>)).InstancePerDependency();
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<ICurrentProject>(new Answers(_ => null)));
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<ICoroutineViewActivator>(new Answers(_ => null)));
+            builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<IUsageLog>(new Answers(_ => null)));
+            var scope = builder.Build();
+            var screens = ClientContainer.LoadableTypes(typeof(ReportAttribute).Assembly)
+                .Where(t => t.GetCustomAttributes(typeof(ReportAttribute), false).Any())
+                .Select(t => new Meta<Lazy<ViewModel>, IViewModelMetadata>(new Lazy<ViewModel>(() => null), new Metadata { ViewModelType = t }))
+                .ToArray();
+
+            var icons = new ReportRibbonItemGenerationStrategy(screens, scope).GetRibbonItemDefinitions()
+                .SelectMany(d => WithSubItems((object)d.Item))
+                .SelectMany(i => new[] { "LargeGlyph", "Glyph" }.Select(glyph => i.GetType().GetProperty(glyph)?.GetValue(i)))
+                .OfType<BitmapImage>()
+                .Select(i => Uri.UnescapeDataString(i.UriSource.AbsolutePath).TrimStart('/').ToLowerInvariant())
+                .Distinct()
+                .ToArray();
+
+            Assert.Equal(6, icons.Length);
+            Assert.All(icons, icon => Assert.Contains(icon, resources));
         }
     }
 }
