@@ -28,6 +28,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings;
 using Calretec.ExpertEstimation.ClientInfrastructure.Repositories;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
 using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Diagnostics;
 using Calretec.ExpertEstimation.Extensions;
@@ -295,6 +296,14 @@ namespace Calretec.ExpertEstimation.Client {
 
             DisplayRootViewFor<ShellViewModel>();
             base.Application.MainWindow.Closing += ApplicationClosing;
+
+            // The project the shell launched the client with (App.Launch) opens as the Open page's
+            // Open opens one.
+            if (App.StartupProjectId.HasValue) {
+                Coroutine.BeginExecute(Infrastructure.Results.Workspace.OpenExistingProjectWorkspace(App.StartupProjectId.Value, IoC.Container.Resolve<IProjectsProvider>(),
+                    IoC.Container.Resolve<IModalDialogProvider>(), IoC.Container.Resolve<IConnectedServerDetails>(),
+                    IoC.Container.Resolve<ViewModels.File.Projects.Create.IProjectAccessCheck>()).GetEnumerator());
+            }
         }
 
         private void ApplicationClosing(object sender, System.ComponentModel.CancelEventArgs e) {

@@ -12,11 +12,16 @@ using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.Client.Infrastructure;
 using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
+using Calretec.ExpertEstimation.Client.Infrastructure.Results;
+using Calretec.ExpertEstimation.Client.Providers;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create;
+using Calretec.ExpertEstimation.Client.ViewModels.OpeningNote;
 using Calretec.ExpertEstimation.Client.Modules;
 using Calretec.ExpertEstimation.Client.ViewModels.Shell;
 using Calretec.ExpertEstimation.Client.ViewModels.Shell.StartRoutineStrategies;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Modules;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings;
@@ -38,14 +43,18 @@ using Calretec.InterApp.UsageReporting;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Project;
+using Calretec.ExpertEstimation.WebServices.ProjectManagement;
+using Mono.Cecil;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Client.Tests
 {
     /// <summary>
     /// Opening a project (its start routine steps), closing a screen's tab, a screen's view and the
-    /// user the client registers as.
+    /// user the client registers as, the shell's window and the project the shell launches the
+    /// client with.
     /// </summary>
+    [Collection(nameof(ServerFixture))]
     public class ShellAndStartRoutineTests : IClassFixture<ServerFixture>
     {
         private static readonly ProxyGenerator Generator = new ProxyGenerator();
@@ -104,7 +113,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         private static IEnumerable<Type> LoadableTypes(Assembly assembly, string ns) =>
             ClientContainer.LoadableTypes(assembly).Where(t => t.Namespace != null && t.Namespace.StartsWith(ns));
 
-        private static ResultCompletionEventArgs Run(IEnumerable<IResult> routine)
+        private static ResultCompletionEventArgs Run(IEnumerable<IResult> routine, TimeSpan? wait = null)
         {
             ResultCompletionEventArgs completed = null;
             var done = new ManualResetEventSlim();
@@ -113,7 +122,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 completed = e;
                 done.Set();
             });
-            Assert.True(done.Wait(TimeSpan.FromSeconds(10)));
+            Assert.True(done.Wait(wait ?? TimeSpan.FromSeconds(10)));
             return completed;
         }
 
@@ -339,6 +348,105 @@ namespace Calretec.ExpertEstimation.Client.Tests
                     client.Dispose();
                 }
             }
+        }
+
+        /// <summary>
+        /// The client's window manager (ThemedWindowManager) shows a view that is a ThemedWindow as
+        /// the window and wraps any other view in one, which WPF refuses for a Window.
+        /// </summary>
+        [Fact]
+        public void The_shells_view_is_a_themed_window()
+        {
+            using var module = ModuleDefinition.ReadModule(typeof(SessionModule).Assembly.Location);
+
+            var view = module.GetType("Calretec.ExpertEstimation.Client.Views.Shell.ShellView");
+
+            Assert.Equal("DevExpress.Xpf.Core.ThemedWindow", view.BaseType.FullName);
+        }
+
+        private sealed class Launch
+        {
+            public Guid ProjectId { get; set; }
+
+            public ResultCompletionEventArgs Result { get; set; }
+
+            public Guid? CurrentProjectId { get; set; }
+
+            public List<string> Messages { get; } = new List<string>();
+        }
+
+        /// <summary>
+        /// As the client's start (AppBootstrapper.OnStartup) does once it has registered with the
+        /// server: the project the shell launched it with (the one projectId gives) opens as the Open
+        /// page opens one, each step built up from the container as the bootstrapper's BuildUp does.
+        /// </summary>
+        private Launch StartWith(Func<IContainer, Guid> projectId)
+        {
+            Assert.True(_fixture.Started, _fixture.Server.Output);
+            var launch = new Launch();
+            var channels = new List<IClientChannel>();
+            var container = ClientContainer.Build(_fixture.Server.BaseAddress, channels, builder =>
+            {
+                builder.Register(c => new ProjectsProvider(c.Resolve<IClientEventBroker>(), c.Resolve<IProjectManagementQueryService>(),
+                    c.Resolve<IProjectDetectiveQueryService>(), null)).As<IProjectsProvider>();
+                builder.RegisterType<ProjectAccessCheck>().As<IProjectAccessCheck>();
+                builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<IModalDialogProvider>(new Answers(i =>
+                {
+                    launch.Messages.Add((string)i.Arguments[0]);
+                    return null;
+                })));
+                builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<ISecurityProvider>(new Answers(i => i.Method.ReturnType == typeof(bool) ? true : null)));
+                builder.RegisterType<OpeningNotePopupViewModel>();
+                builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget<ICurrentProjectInformationProvider>(new Answers(_ => null)));
+                foreach (var step in LoadableTypes(typeof(SessionModule).Assembly, typeof(IStartRoutineStrategy).Namespace)
+                             .Where(t => !t.IsAbstract && typeof(IStartRoutineStrategy).IsAssignableFrom(t)))
+                {
+                    builder.RegisterType(step).As<IStartRoutineStrategy>();
+                }
+            });
+            var subscription = container.Resolve<IClientMessageSubscriptionManager>();
+            try
+            {
+                launch.ProjectId = projectId(container);
+                subscription.Connect();
+
+                launch.Result = Run(Workspace.OpenExistingProjectWorkspace(launch.ProjectId, container.Resolve<IProjectsProvider>(),
+                        container.Resolve<IModalDialogProvider>(), container.Resolve<IConnectedServerDetails>(), container.Resolve<IProjectAccessCheck>())
+                    .Select(step => container.InjectProperties(step)), TimeSpan.FromSeconds(120));
+                launch.CurrentProjectId = container.Resolve<ICurrentProject>().Id;
+                return launch;
+            }
+            finally
+            {
+                channels.ForEach(channel => channel.Abort());
+                typeof(ClientMessageSubscriptionManager).GetField("_messageSubscriptionService", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(subscription, null);
+                container.Dispose();
+            }
+        }
+
+        [Fact]
+        public void The_project_the_shell_launched_the_client_with_is_current_after_its_start_routine()
+        {
+            var launch = StartWith(container => container.Resolve<IProjectManagementCommandService>().CreateNewProject(new CreateNewProjectRequest
+            {
+                ProjectDto = new CreateProjectDto { ProjectName = "Launched " + Guid.NewGuid().ToString("N") }
+            }).ProjectId);
+
+            Assert.True(launch.Result.Error == null && !launch.Result.WasCancelled, launch.Result.Error + _fixture.Server.Output);
+            Assert.Equal(launch.ProjectId, launch.CurrentProjectId);
+            Assert.Empty(launch.Messages);
+        }
+
+        [Fact]
+        public void A_launched_project_that_no_longer_exists_is_refused_and_the_client_stays_up()
+        {
+            var launch = StartWith(_ => Guid.NewGuid());
+
+            Assert.True(launch.Result.WasCancelled);
+            Assert.Null(launch.Result.Error);
+            Assert.Null(launch.CurrentProjectId);
+            Assert.Equal(new[] { "The selected project no longer exists." }, launch.Messages);
         }
     }
 }

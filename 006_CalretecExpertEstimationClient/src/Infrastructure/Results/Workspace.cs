@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
+using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create;
+using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Results;
+using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
 using Serilog;
 
 namespace Calretec.ExpertEstimation.Client.Infrastructure.Results;
@@ -33,6 +38,23 @@ public static class Workspace
             return null;
 
         return Stop.Now();
+    }
+
+    /// <summary>
+    /// Opens a project given by its id as the Open page's Open does (e.g. the project the shell
+    /// launched the client with): one that no longer exists on the connected server is refused
+    /// with the page's message; otherwise its access check, then the workspace's start routine.
+    /// </summary>
+    public static IEnumerable<IResult> OpenExistingProjectWorkspace(Guid projectId, IProjectsProvider projects, IModalDialogProvider dialogs,
+                                                                    IConnectedServerDetails server, IProjectAccessCheck check)
+    {
+        if (!projects.CheckProjectExistsOnCurrentServer(projectId))
+        {
+            dialogs.ShowMessageBox("The selected project no longer exists.", "Open Project");
+            yield return Stop.Now();
+        }
+
+        yield return OpenProjectWorkspace(server.HostWithTransport, projectId, false, check);
     }
 
     private static void LogDebug(Guid projectId, bool isNew, IProjectAccessCheck check, bool showAlert, bool returnNullOnCancel, bool isReadOnlyAccess = false)
