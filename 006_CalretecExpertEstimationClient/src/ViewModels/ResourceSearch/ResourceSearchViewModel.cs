@@ -362,6 +362,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceSearch
 				NotifyOfPropertyChange(() => SelectedCategory);
 				NotifyOfPropertyChange(nameof(SelectedCategory));
 				SetFilter();
+				ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<ResourceSearchFolderViewModel>(LockScope,
+					value == null ? Array.Empty<ResourceSearchFolderViewModel>() : new[] { value }, value) { AllItems = CategoryFolders });
 			}
 		}
 
@@ -694,7 +696,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceSearch
 		#region User Settings
 		/// <summary>
 		/// Load user search settings.
-		/// Search mode, scope, case
+		/// Search mode, scope, case and the checked fields
 		/// </summary>
 		private void LoadUserSettings()
 		{
@@ -707,6 +709,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceSearch
 				SelectedMode = userSettings.Mode;
 				SelectedScope = userSettings.Scope;
 			});
+
+			// The fields the last confirmed search used (every field for a new user) are checked.
+			foreach (var field in Fields)
+				field.IsChecked = userSettings.SelectedFields?.Contains(field.Field) == true;
 
 
 		}
