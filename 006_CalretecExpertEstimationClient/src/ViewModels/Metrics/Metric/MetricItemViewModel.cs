@@ -1,15 +1,17 @@
 using System;
 using Calretec.ExpertEstimation.Client.Models.Metrics;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Interfaces;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.Metric
 {
     /// <summary>
     /// One row of the metric list. An edit of its name or description is handed to the save
-    /// callback of the screen; the model takes the new value only when the save succeeds.
+    /// callback of the screen; the model takes the new value only when the save succeeds. The row
+    /// shows whether another screen or user holds the metric locked.
     /// </summary>
-    public class MetricItemViewModel : PropertyChangedBaseEx, IIdentifiable
+    public class MetricItemViewModel : PropertyChangedBaseEx, IIdentifiable, ICanBeLocked, IHaveALockRecordId
     {
         private readonly Func<MetricItemViewModel, string, string, bool> _save;
 
@@ -17,6 +19,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.Metric
         {
             Model = model ?? throw new ArgumentNullException(nameof(model));
             _save = save;
+            LockRecordId = model.Id;
         }
 
         public MetricDataModel Model { get; }
@@ -42,6 +45,22 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.Metric
         public Calretec.ExpertEstimation.Enums.Metrics.MetricResultType ResultType => Model.ResultType;
 
         public decimal? Result => Model.Result;
+
+        public bool IsLocked { get; private set; }
+
+        public string LockedBy { get; private set; }
+
+        public Guid LockRecordId { get; private set; }
+
+        public void SetIsLocked(bool isLocked)
+        {
+            IsLocked = isLocked;
+            NotifyOfPropertyChange(nameof(IsLocked));
+        }
+
+        public void SetLockedBy(string lockedBy) => LockedBy = lockedBy;
+
+        public void SetLockRecordId(Guid lockRecordId) => LockRecordId = lockRecordId;
 
         private void Update(string propertyName, string value, Action<string> apply)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Infrastructure.Locking;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet;
 using Calretec.ExpertEstimation.ClientInfrastructure;
@@ -11,6 +12,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Metrics;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.MetricCalculationSheet;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Dtos.Metrics;
 using Calretec.ExpertEstimation.Security;
@@ -26,11 +28,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.Metric
     /// from the metric provider and read again when metrics are added, removed or change. A name
     /// or description edited in the grid is saved through the metric command service; a refused
     /// save keeps the old value and shows the server's reason. The focused metric's calculation
-    /// sheet opens in its own tab.
+    /// sheet opens in its own tab. The rows show the metrics other screens or users hold locked.
     /// </summary>
     [RibbonActivateView(typeof(RibbonLocations.HomeTab.MetricsGroup), "Metrics", 10, "ME", "Open the metrics of the project.")]
     [ViewId("90AD9A54-61D6-41DB-85FD-9E53523BD1D8")]
-    public class MetricListViewModel : ViewModel,
+    public class MetricListViewModel : ViewModel, IHaveChildItems<MetricItemViewModel>,
         IHandle<MetricsCountChangedClientMessage>,
         IHandle<MetricNameChangedClientMessage>,
         IHandle<MetricDescriptionChangedClientMessage>,
@@ -42,12 +44,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.Metric
         private readonly IMetricProvider _metricProvider;
         private readonly IMetricCommandService _metricCommandService;
         private readonly IModalDialogProvider _modalDialogProvider;
+        private readonly LockingManager<MetricListViewModel, MetricItemViewModel> _lockingManager;
         private MetricItemViewModel _focusedItem;
 
         public MetricListViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
-            IMetricProvider metricProvider, IMetricCommandService metricCommandService, IModalDialogProvider modalDialogProvider)
+            IMetricProvider metricProvider, IMetricCommandService metricCommandService, IModalDialogProvider modalDialogProvider,
+            Func<MetricListViewModel, LockingManager<MetricListViewModel, MetricItemViewModel>> lockingManagerFactory = null)
             : base(clientEventBroker, securityProvider)
         {
+            _lockingManager = lockingManagerFactory?.Invoke(this);
             _metricProvider = metricProvider;
             _metricCommandService = metricCommandService;
             _modalDialogProvider = modalDialogProvider;
@@ -79,6 +84,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.Metric
                 .OrderBy(metric => metric.Name)
                 .Select(metric => new MetricItemViewModel(metric, Save))
                 .ToArray());
+            _lockingManager?.ApplyLocks();
             FocusedItem = Items.FirstOrDefault(item => item.Id == focusedId) ?? Items.FirstOrDefault();
             IsReady = true;
         }
