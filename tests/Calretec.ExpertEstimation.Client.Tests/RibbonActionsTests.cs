@@ -1,9 +1,13 @@
 using System.Linq;
 using System.Reflection;
 using Calretec.ExpertEstimation.Client.Modules;
+using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
+using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Interfaces;
+using Calretec.ExpertEstimation.Modules.Reports;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Client.Tests
@@ -32,6 +36,42 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             Assert.True(owned.Count > 400, owned.Count.ToString());
             Assert.Empty(unregistered);
+        }
+
+        /// <summary>
+        /// The ribbon puts a group on the tab of its page ([RibbonPage] on the RibbonGroup member, as
+        /// ActionsModule reads it): a group that an action of a screen (its [RibbonOwnerViewId] is a
+        /// screen's [ViewId]) stands in has a page, not the "Unknown" tab.
+        /// </summary>
+        [Fact]
+        public void Every_group_of_a_screens_actions_names_a_page()
+        {
+            var types = new[] { typeof(ActionsModule).Assembly, typeof(ActionBase).Assembly, typeof(ReportsModule).Assembly }
+                .SelectMany(ClientContainer.LoadableTypes)
+                .Where(t => t.IsClass && !t.IsAbstract && !t.IsGenericTypeDefinition)
+                .ToList();
+            var screens = types.Select(t => Attribute<ViewIdAttribute>(t)?.ViewId).Where(id => id != null).ToList();
+            var groups = types
+                .Where(t => screens.Contains(Attribute<RibbonOwnerViewIdAttribute>(t)?.OwnerViewId))
+                .Select(t => Attribute<RibbonGroupAttribute>(t)?.RibbonGroup)
+                .Where(g => g != null)
+                .Distinct()
+                .ToList();
+
+            Assert.True(groups.Count > 200, groups.Count.ToString());
+            Assert.Empty(groups.Where(g => g.Value.GetAttribute<RibbonPageAttribute>().RibbonPage == RibbonPage.Unknown));
+        }
+
+        private static T Attribute<T>(System.Type type) where T : System.Attribute
+        {
+            try
+            {
+                return type.GetCustomAttribute<T>();
+            }
+            catch (System.TypeLoadException)
+            {
+                return null;
+            }
         }
 
         /// <summary>

@@ -1,16 +1,26 @@
 using System;
+using System.Collections.Generic;
 using System.IO.Packaging;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using Autofac;
 using Autofac.Features.Metadata;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Infrastructure;
+using Calretec.ExpertEstimation.Client.ViewModels.Shell;
 using Calretec.ExpertEstimation.Client.ViewModels.Reports;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Commands;
+using Calretec.ExpertEstimation.ClientInfrastructure.Modules;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Interfaces;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.RibbonModels;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Services;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Modules.Reports;
+using Calretec.ExpertEstimation.Modules.Reports.ViewModels.Actions.Shell.Reports;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CodeSetValues;
 using Calretec.InterApp.UsageReporting;
 using Xunit;
@@ -54,6 +64,40 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var reportTabs = ribbon.BuildGlobalRibbonPages().Where(p => p.KeyTip == "R").ToList();
 
             Assert.Single(reportTabs);
+
+            // The shell's own ribbon (the actions its view id owns, registered with the reports
+            // module's metadata) puts its report drop-downs on a tab with the Reports tab's key tip.
+            var shellTabs = ShellActionsRibbon().Categories.SelectMany(c => c.Pages)
+                .Where(p => p.Groups.SelectMany(g => g.Items).OfType<DropDownItem>().Any())
+                .Select(p => p.KeyTip);
+            Assert.Equal(new[] { "R" }, shellTabs.Append(reportTabs.Single().KeyTip).Distinct());
+        }
+
+        private static IRibbonBuilderResult ShellActionsRibbon()
+        {
+            var shell = new Guid(ViewIdReference.ShellViewModelViewId);
+            var actions = ClientContainer.LoadableTypes(typeof(ReportsModule).Assembly)
+                .Where(t => t.Namespace?.StartsWith(typeof(ViewProjectReportsParentAction).Namespace) == true)
+                .Where(t => !t.IsAbstract && typeof(IRibbonAction).IsAssignableFrom(t) && t.GetCustomAttribute<RibbonOwnerViewIdAttribute>()?.OwnerViewId == shell)
+                .ToArray();
+            var metadata = typeof(ReportsModule).GetMethod("GetMetaDataForRibbonAction", BindingFlags.NonPublic | BindingFlags.Instance);
+            var builder = new ContainerBuilder();
+            builder.RegisterSource(new InterfaceMetadataRegistrationSource());
+            builder.RegisterTypes(actions).As<IRibbonAction>()
+                .WithMetadata(t => (IEnumerable<KeyValuePair<string, object>>)metadata.Invoke(new ReportsModule(), new object[] { t }));
+            foreach (var service in actions.SelectMany(t => t.GetConstructors().Single().GetParameters()).Select(p => p.ParameterType).Where(t => t.IsInterface).Distinct())
+            {
+                builder.Register(_ => Generator.CreateInterfaceProxyWithoutTarget(service, new Answers(_ => null))).As(service);
+            }
+
+            var registrations = builder.Build().Resolve<IEnumerable<Meta<Lazy<IRibbonAction>, IRibbonActionMetadata>>>();
+            var ribbonBuilder = new RibbonBuilderService(registrations,
+                e => new ButtonItem(e), e => new ButtonWithDescriptionItem(e), e => new CheckItem(e),
+                (caption, category) => new Category(caption, category), (caption, page, keyTip) => new Page(caption, page, keyTip),
+                (caption, group) => new Group(caption, group), (e, children) => new DropDownItem(e, children),
+                e => new BarEditItem(e), (e, children) => new SplitButtonItem(e, children), e => new ColorEditButtonItem(e),
+                e => new SplitterItem(e), Generator.CreateInterfaceProxyWithoutTarget<IUsageLog>(new Answers(_ => null)));
+            return ribbonBuilder.BuildRibbon(FormatterServices.GetUninitializedObject(typeof(ShellViewModel)), null);
         }
     }
 }
