@@ -87,9 +87,20 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Tests
                 where path.Length > 0 && (!models.ContainsKey(template.Key) || !Resolves(models[template.Key], path))
                 select $"{template.Key}: {attribute.Value}";
 
+            // Compiled XAML resolves a StaticResource only to a key defined before it in the
+            // dictionary (a later one is not found when the item is built).
+            var resources = dictionary.Elements().ToList();
+            var forwardReferences =
+                from resource in resources
+                from attribute in resource.DescendantsAndSelf().Attributes()
+                let key = StaticResource.Match(attribute.Value).Groups[1].Value
+                where resources.FindIndex(r => (string)r.Attribute(Xaml + "Key") == key) >= resources.IndexOf(resource)
+                select $"{resource.Attribute(Xaml + "Key")?.Value}: {attribute.Value}";
+
             Assert.Empty(withoutTemplate);
             Assert.Empty(unboundModels);
             Assert.Empty(wrongBindings);
+            Assert.Empty(forwardReferences);
         }
 
         /// <summary>

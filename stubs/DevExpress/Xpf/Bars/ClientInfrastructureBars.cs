@@ -156,7 +156,15 @@ namespace DevExpress.Xpf.Bars
 
         public DataTemplate ItemTemplate { get; set; }
 
-        public DataTemplateSelector ItemTemplateSelector { get; set; }
+        // A dependency property, so the ribbon templates can set it from a DynamicResource.
+        public static readonly DependencyProperty ItemTemplateSelectorProperty = DependencyProperty.Register(
+            nameof(ItemTemplateSelector), typeof(DataTemplateSelector), typeof(BarSubItem));
+
+        public DataTemplateSelector ItemTemplateSelector
+        {
+            get => (DataTemplateSelector)GetValue(ItemTemplateSelectorProperty);
+            set => SetValue(ItemTemplateSelectorProperty, value);
+        }
 
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
 
@@ -226,7 +234,15 @@ namespace DevExpress.Xpf.Bars
             set => SetValue(ItemLinksSourceProperty, value);
         }
 
-        public DataTemplateSelector ItemTemplateSelector { get; set; }
+        // A dependency property, so the ribbon templates can set it from a DynamicResource.
+        public static readonly DependencyProperty ItemTemplateSelectorProperty = DependencyProperty.Register(
+            nameof(ItemTemplateSelector), typeof(DataTemplateSelector), typeof(BarLinkContainerItem));
+
+        public DataTemplateSelector ItemTemplateSelector
+        {
+            get => (DataTemplateSelector)GetValue(ItemTemplateSelectorProperty);
+            set => SetValue(ItemTemplateSelectorProperty, value);
+        }
     }
 
     /// <summary>
@@ -243,7 +259,15 @@ namespace DevExpress.Xpf.Bars
             set => SetValue(ItemLinksSourceProperty, value);
         }
 
-        public DataTemplateSelector ItemTemplateSelector { get; set; }
+        // A dependency property, so the ribbon templates can set it from a DynamicResource.
+        public static readonly DependencyProperty ItemTemplateSelectorProperty = DependencyProperty.Register(
+            nameof(ItemTemplateSelector), typeof(DataTemplateSelector), typeof(PopupMenu));
+
+        public DataTemplateSelector ItemTemplateSelector
+        {
+            get => (DataTemplateSelector)GetValue(ItemTemplateSelectorProperty);
+            set => SetValue(ItemTemplateSelectorProperty, value);
+        }
     }
 
     public partial class BarButtonItem
