@@ -1,13 +1,18 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
 using Autofac.Features.Metadata;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Features.Update;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.Dtos.CostSchedules;
 using Calretec.ExpertEstimation.Dtos.CostSchedules.Entities;
 using Calretec.ExpertEstimation.Enums;
@@ -50,6 +55,90 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Same(row, ((object[])calls[0].Arguments[1]).Single());
             Assert.Equal(new object[] { "Site office" }, calls[0].Arguments[3]);
             Assert.Equal(new object[] { EstimateRepresents.Rate }, calls[1].Arguments[4]);
+        }
+    
+        /// <summary>
+        /// The view (read as XML; WPF does not run here) and its code-behind: each column's field
+        /// name is a path on the row (a [Key] reads a dictionary by its enum key), but the columns
+        /// the README names; the getting started button shows the screen's empty state; each
+        /// resource the code-behind finds by key is the view's; each column it finds by field name
+        /// is one of the grid's; the grid's current row is the screen's focused row.
+        /// </summary>
+        [Fact]
+        public void TheViewsColumnsButtonAndLookupsMeetTheScreenAndItsRows()
+        {
+            var root = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!File.Exists(Path.Combine(root.FullName, "README.md")))
+            {
+                root = root.Parent ?? throw new DirectoryNotFoundException("README.md");
+            }
+
+            var path = Path.Combine(root.FullName, "006_CalretecExpertEstimationClient", "src", "Views", "CostSchedules", "Overhead", "OverheadCostScheduleView.xaml");
+            var view = XDocument.Load(path).Root;
+            var codeBehind = File.ReadAllText(path + ".cs");
+            var readme = File.ReadAllText(Path.Combine(root.FullName, "README.md"));
+            XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
+            var fieldNames = view.Descendants().Select(e => (string)e.Attribute("FieldName")).Where(f => f != null).ToList();
+            string Binding(XElement element, string property) => Regex.Match((string)element.Attribute(property) ?? "", @"^\{Binding (\w+)").Groups[1].Value;
+
+            Assert.Equal(36, fieldNames.Count);
+            Assert.Empty(fieldNames.Where(f => !readme.Contains($"`{f}`") && !Resolves(typeof(OverheadCostScheduleItemViewModel), f)));
+            var button = view.Descendants().Single(e => (string)e.Attribute(x + "Name") == "GettingStartedAddButton");
+            Assert.Equal(typeof(bool), typeof(OverheadCostScheduleViewModel).GetProperty(Binding(button, "Visibility"))?.PropertyType);
+            var keys = view.Descendants().Select(e => (string)e.Attribute(x + "Key")).ToList();
+            Assert.Empty(Regex.Matches(codeBehind, @"FindResource\(""(\w+)""\)").Cast<Match>().Select(m => m.Groups[1].Value).Except(keys));
+            Assert.Empty(Regex.Matches(codeBehind, @"Columns\[""([\w.]+)""\]").Cast<Match>().Select(m => m.Groups[1].Value).Except(fieldNames));
+            var grid = view.Descendants().Single(e => (string)e.Attribute(x + "Name") == "CostScheduleItems");
+            Assert.Equal(typeof(OverheadCostScheduleItemViewModel), typeof(OverheadCostScheduleViewModel).GetProperty(Binding(grid, "CurrentItem"))?.PropertyType);
+        }
+
+        private static bool Resolves(Type type, string path)
+        {
+            foreach (var step in path.Split('.'))
+            {
+                var name = Regex.Match(step, @"^(\w+)(?:\[(\w+)\])?$");
+                type = type?.GetProperty(name.Groups[1].Value)?.PropertyType;
+                if (name.Groups[2].Success)
+                {
+                    var key = type?.GetInterface(typeof(IDictionary<,>).Name)?.GetGenericArguments();
+                    type = key != null && key[0].IsEnum && Enum.IsDefined(key[0], name.Groups[2].Value) ? key[1] : null;
+                }
+            }
+
+            return type != null;
+        }
+
+        /// <summary>
+        /// The notes panel, the properties pane and the copy and paste actions wait for the
+        /// schedule's selection: the screen reports its focused row under its lock scope, the first
+        /// row once loaded and the row the grid moves to.
+        /// </summary>
+        [Fact]
+        public void TheScreenReportsItsFocusedRowAsItsSelection()
+        {
+            var broker = new ClientEventBroker(new IMessageInterceptor[0]);
+            var items = new[] { 2, 1 }
+                .Select(n => new OverheadCostScheduleItemDataModel(new OverheadCostScheduleItemEntityDto { Id = Guid.NewGuid(), LineNumber = n }))
+                .ToArray();
+            var provider = new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IOverheadCostScheduleProvider>(new Answers(i => i.Method.Name == "get_Items" ? items : null));
+            var screen = new OverheadCostScheduleViewModel(broker, null, provider);
+            var selection = new ProvidersTests.Handler<SelectionChangedClientMessage<OverheadCostScheduleItemViewModel>>();
+            broker.Subscribe(selection);
+            var wait = TimeSpan.FromSeconds(10);
+
+            Assert.True(screen.NoItemsExist);
+            screen.PopulateData();
+            Assert.False(screen.NoItemsExist);
+            Assert.True(selection.Received.Wait(wait));
+            Assert.Equal(screen.LockScope, selection.Message.ScopeId);
+            Assert.Same(items[1], Assert.Single(selection.Message.SelectedItems).Model);
+
+            selection.Received.Reset();
+            screen.FocusedItem = screen.Items[1];
+            Assert.True(selection.Received.Wait(wait));
+            Assert.Same(items[0], selection.Message.FocusedItem.Model);
+            Assert.Equal(new[] { screen.Items[1] }, selection.Message.SelectedItems);
+            Assert.Equal(1, selection.Message.FocusedItemIndex);
         }
     }
 }

@@ -9,9 +9,26 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
     /// </summary>
     public class OverheadCostScheduleItemViewModel : CostScheduleItemViewModel<OverheadCostScheduleItemDataModel>
     {
-        public OverheadCostScheduleItemViewModel(OverheadCostScheduleItemDataModel model) : base(model)
+        private readonly ICostScheduleItemPropertyReferencer<OverheadCostScheduleItemDataModel> _propertyReferencer;
+
+        /// <summary>
+        /// The referencer looks up the parent's line and the item's resource for the grid's columns.
+        /// </summary>
+        public OverheadCostScheduleItemViewModel(OverheadCostScheduleItemDataModel model,
+            ICostScheduleItemPropertyReferencer<OverheadCostScheduleItemDataModel> propertyReferencer = null) : base(model)
         {
+            _propertyReferencer = propertyReferencer;
         }
+
+        public int? ParentLineNumber => _propertyReferencer?.GetLineNumberForId(ParentId);
+
+        public string ResourceDescription => _propertyReferencer?.GetResourceDescriptionForResourceId(Model.ResourceId);
+
+        public string ResourceUnit => _propertyReferencer?.GetResourceUnitForResourceId(Model.ResourceId);
+
+        public decimal? ResourceRate => _propertyReferencer?.GetResourceCalculatedRateForResourceId(Model.ResourceId);
+
+        public ResourceType? ResourceType => _propertyReferencer?.GetResourceTypeForResourceId(Model.ResourceId);
 
         public EstimateRepresents EstimateRepresents => Model.CostEstimateSummary.CostEstimateRepresents;
 

@@ -51,6 +51,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         private readonly IContextualViewActivator<OverheadScheduleItemCostEstimateActivationContext> _costEstimateActivator;
         private readonly LockingManager<OverheadCostScheduleViewModel, OverheadCostScheduleItemViewModel> _lockingManager;
         private readonly IEnumerable<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>> _updateStrategies;
+        private readonly OverheadCostScheduleItemPropertyReferencer _propertyReferencer;
+        private OverheadCostScheduleItemViewModel _focusedItem;
 
         public OverheadCostScheduleViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             IOverheadCostScheduleProvider overheadCostScheduleProvider,
@@ -59,9 +61,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
             IProductEditionProvider productEditionProvider = null,
             IContextualViewActivator<OverheadScheduleItemCostEstimateActivationContext> costEstimateActivator = null,
             Func<OverheadCostScheduleViewModel, LockingManager<OverheadCostScheduleViewModel, OverheadCostScheduleItemViewModel>> lockingManagerFactory = null,
-            IEnumerable<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>> updateStrategies = null)
+            IEnumerable<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>> updateStrategies = null,
+            OverheadCostScheduleItemPropertyReferencer propertyReferencer = null)
             : base(clientEventBroker, securityProvider)
         {
+            _propertyReferencer = propertyReferencer;
             _updateStrategies = updateStrategies ?? Enumerable.Empty<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>>();
             _costEstimateActivator = costEstimateActivator;
             _lockingManager = lockingManagerFactory?.Invoke(this);
@@ -80,6 +84,30 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         public IClipboardContext<OverheadCostScheduleItemViewModel, OverheadCostScheduleClipboardModel> ClipboardContext { get; }
 
         public BindableCollectionEx<OverheadCostScheduleItemViewModel> Items { get; }
+
+        /// <summary>
+        /// Shown while the schedule has no lines (the view's getting started button).
+        /// </summary>
+        public bool NoItemsExist => Items.Count == 0;
+
+        /// <summary>
+        /// The grid's current row, reported to the screen's actions, notes and properties pane.
+        /// </summary>
+        public OverheadCostScheduleItemViewModel FocusedItem
+        {
+            get => _focusedItem;
+            set
+            {
+                _focusedItem = value;
+                NotifyOfPropertyChange();
+                ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<OverheadCostScheduleItemViewModel>(LockScope,
+                    value == null ? Array.Empty<OverheadCostScheduleItemViewModel>() : new[] { value }, value)
+                {
+                    AllItems = Items,
+                    FocusedItemIndex = value == null ? -1 : Items.IndexOf(value)
+                });
+            }
+        }
 
         /// <summary>
         /// A value edited in the grid goes to the update strategy of its field (the last part of
@@ -151,9 +179,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         {
             Items.ReplaceWith(_overheadCostScheduleProvider.Items
                 .OrderBy(item => item.LineNumber)
-                .Select(item => new OverheadCostScheduleItemViewModel(item))
+                .Select(item => new OverheadCostScheduleItemViewModel(item, _propertyReferencer))
                 .ToArray());
             _lockingManager?.ApplyLocks();
+            NotifyOfPropertyChange(nameof(NoItemsExist));
+            FocusedItem = Items.FirstOrDefault(item => item.Id == _focusedItem?.Id) ?? Items.FirstOrDefault();
             IsReady = true;
         }
 

@@ -277,7 +277,7 @@ namespace Calretec.ExpertEstimation.Client.Views.CostSchedules.Overhead
       // further level adds 16, so depth 3 gives 40 + 2 * 16 = 72. The cast throws if the
       // DataContext is not an OverheadCostScheduleViewModel.
       var depth = NestedItemHelper.GetMaxDepth(((OverheadCostScheduleViewModel)DataContext).Items);
-      ((GridColumn)CostScheduleItems.Columns["LineNumber"]).MinWidth = 40 + (depth - 1) * 16;
+      ((GridColumn)CostScheduleItems.Columns["Model.LineNumber"]).MinWidth = 40 + (depth - 1) * 16;
     }
 
     private void GettingStartedAddButton_OnIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
