@@ -91,6 +91,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         private decimal? _total;
         private OperationHandler _operationHandler;
         private CostEstimatePropertiesViewModel _propertiesViewModel;
+        private CostEstimateLineViewModel _focusedLine;
 
         protected CostEstimateViewModel(
             CostEstimateLineViewModel.Factory lineItemFactory,
@@ -175,6 +176,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
 
             _costEstimateLines.CollectionChanged += OnLinesCollectionChanged;
             _costEstimateLines.ItemChanged += OnLineChanged;
+            SelectedLines.CollectionChanged += (_, _) => PublishSelection();
 
             _lifetimeTracker?.AddReference(_lifetimeReference);
         }
@@ -241,6 +243,30 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         }
 
         public BindableCollectionEx<CostEstimateLineViewModel> Lines => _costEstimateLines;
+
+        /// <summary>
+        /// The grid's focused line (its CurrentItem) and selected lines (its SelectedItems): the
+        /// selection the screen's actions follow.
+        /// </summary>
+        public CostEstimateLineViewModel FocusedLine
+        {
+            get => _focusedLine;
+            set
+            {
+                _focusedLine = value;
+                NotifyOfPropertyChange();
+                PublishSelection();
+            }
+        }
+
+        public BindableCollectionEx<CostEstimateLineViewModel> SelectedLines { get; } = new BindableCollectionEx<CostEstimateLineViewModel>();
+
+        private void PublishSelection() => ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<CostEstimateLineViewModel>(LockScope,
+            SelectedLines.Count > 0 ? SelectedLines.ToArray() : _focusedLine == null ? Array.Empty<CostEstimateLineViewModel>() : new[] { _focusedLine }, _focusedLine)
+        {
+            AllItems = Lines,
+            FocusedItemIndex = Lines.IndexOf(_focusedLine)
+        });
 
         /// <summary>
         /// The id of the estimate as loaded; null before the first load.

@@ -33,6 +33,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
         private LockDto _editLock;
         private int _versionHash;
         private bool _isEditing;
+        private ManagedDefineViewModel _focusedItem;
 
         protected ManagedDefinesViewModelBase(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             ILockManager lockManager, ManagedDefineViewModel.Factory managedDefineFactory)
@@ -40,9 +41,34 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
         {
             _lockManager = lockManager;
             _managedDefineFactory = managedDefineFactory;
+            SelectedItems.CollectionChanged += (_, _) => PublishSelection();
         }
 
         public BindableCollectionEx<ManagedDefineViewModel> Items { get; } = new BindableCollectionEx<ManagedDefineViewModel>();
+
+        /// <summary>
+        /// The grid's focused define (its CurrentItem) and selected defines (its SelectedItems): the
+        /// selection the screen's actions follow.
+        /// </summary>
+        public ManagedDefineViewModel FocusedItem
+        {
+            get => _focusedItem;
+            set
+            {
+                _focusedItem = value;
+                NotifyOfPropertyChange();
+                PublishSelection();
+            }
+        }
+
+        public BindableCollectionEx<ManagedDefineViewModel> SelectedItems { get; } = new BindableCollectionEx<ManagedDefineViewModel>();
+
+        private void PublishSelection() => ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<ManagedDefineViewModel>(LockScope,
+            SelectedItems.Count > 0 ? SelectedItems.ToArray() : _focusedItem == null ? Array.Empty<ManagedDefineViewModel>() : new[] { _focusedItem }, _focusedItem)
+        {
+            AllItems = Items,
+            FocusedItemIndex = Items.IndexOf(_focusedItem)
+        });
 
         public bool IsEditing
         {

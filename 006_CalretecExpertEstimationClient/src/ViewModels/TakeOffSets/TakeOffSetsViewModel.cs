@@ -29,6 +29,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Controls;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.TakeOffSets;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
@@ -76,6 +77,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
     private object _lastBeginEditValue;
     private IDataBehavior _dataBehavior;
     private OperationHandler _operationHandler;
+    private TakeOffSetItemViewModel _focusedItem;
 
     public TakeOffSetsViewModel(IClientEventBroker clientEventBroker, IEnumerable<Meta<IUpdateStrategy, IUpdateMetadata>> updateStrategies,
       ITakeOffSetProvider takeOffSetProvider, Func<IDataBehaviorConsumer, RecordLockingDataBehavior> dataBehaviorFactory,
@@ -101,6 +103,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
       _selectionManager = new SelectionManager<TakeOffSetItemViewModel>(clientEventBroker, LockScope, _items, DataBehavior);
 
       _activationContextExecuter.SetLockScope(LockScope);
+      SelectedItems.CollectionChanged += (_, _) => PublishSelection();
     }
 
     public SearchArea WindowSearchArea => SearchArea.TakeOffSets;
@@ -149,6 +152,27 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
     }
 
     public BindableCollectionEx<TakeOffSetItemViewModel> Items => _items;
+
+    /// <summary>
+    /// The grid's focused set (its CurrentItem) and selected sets (its SelectedItems): the
+    /// selection the screen's actions and its selection manager follow.
+    /// </summary>
+    public TakeOffSetItemViewModel FocusedItem {
+      get => _focusedItem;
+      set {
+        _focusedItem = value;
+        NotifyOfPropertyChange();
+        PublishSelection();
+      }
+    }
+
+    public BindableCollectionEx<TakeOffSetItemViewModel> SelectedItems { get; } = new BindableCollectionEx<TakeOffSetItemViewModel>();
+
+    private void PublishSelection() => ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<TakeOffSetItemViewModel>(LockScope,
+      SelectedItems.Count > 0 ? SelectedItems.ToArray() : _focusedItem == null ? Array.Empty<TakeOffSetItemViewModel>() : new[] { _focusedItem }, _focusedItem) {
+      AllItems = Items,
+      FocusedItemIndex = Items.IndexOf(_focusedItem)
+    });
 
     public IDataBehavior DataBehavior {
       get { return _dataBehavior; }

@@ -124,9 +124,16 @@ namespace DevExpress.Xpf.Grid
             DependencyProperty.Register(nameof(CurrentItem), typeof(object), typeof(DataControlBase),
                 new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
+        /// <summary>
+        /// The selected rows; a view model's list bound to it is the list the grid selects in.
+        /// </summary>
+        public static readonly DependencyProperty SelectedItemsProperty =
+            DependencyProperty.Register(nameof(SelectedItems), typeof(IList), typeof(DataControlBase));
+
         protected DataControlBase()
         {
             DataController = new DataController(this);
+            SelectedItems = new ObservableCollection<object>();
             Loaded += OnLoaded;
         }
 
@@ -169,7 +176,11 @@ namespace DevExpress.Xpf.Grid
 
         public object SelectedItem { get; set; }
 
-        public IList SelectedItems { get; set; } = new ObservableCollection<object>();
+        public IList SelectedItems
+        {
+            get => (IList)GetValue(SelectedItemsProperty);
+            set => SetValue(SelectedItemsProperty, value);
+        }
 
         private DataViewBase _view;
 

@@ -30,6 +30,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
     {
         private readonly QuestionDefineViewModel.Factory _questionDefineFactory;
         private bool _isEditing;
+        private QuestionDefineViewModel _focusedItem;
 
         protected EstimateQuestionDefinesViewModelBase(Guid lockRecordId,
             IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
@@ -40,11 +41,36 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
             _questionDefineFactory = questionDefineFactory;
             ViewModelLockBehaviour = viewModelLockBehaviour;
             LockRecordId = lockRecordId;
+            SelectedItems.CollectionChanged += (_, _) => PublishSelection();
         }
 
         protected IViewModelLockBehaviour ViewModelLockBehaviour { get; }
 
         public BindableCollectionEx<QuestionDefineViewModel> Items { get; } = new BindableCollectionEx<QuestionDefineViewModel>(true);
+
+        /// <summary>
+        /// The grid's focused define (its CurrentItem) and selected defines (its SelectedItems): the
+        /// selection the screen's actions follow.
+        /// </summary>
+        public QuestionDefineViewModel FocusedItem
+        {
+            get => _focusedItem;
+            set
+            {
+                _focusedItem = value;
+                NotifyOfPropertyChange();
+                PublishSelection();
+            }
+        }
+
+        public BindableCollectionEx<QuestionDefineViewModel> SelectedItems { get; } = new BindableCollectionEx<QuestionDefineViewModel>();
+
+        private void PublishSelection() => ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<QuestionDefineViewModel>(LockScope,
+            SelectedItems.Count > 0 ? SelectedItems.ToArray() : _focusedItem == null ? Array.Empty<QuestionDefineViewModel>() : new[] { _focusedItem }, _focusedItem)
+        {
+            AllItems = Items,
+            FocusedItemIndex = Items.IndexOf(_focusedItem)
+        });
 
         public int VersionHash { get; private set; }
 

@@ -57,6 +57,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
         private readonly IContextualViewActivator<DirectScheduleItemCostEstimateActivationContext> _costEstimateActivator;
         private readonly LockingManager<DirectCostScheduleViewModel, DirectCostScheduleItemViewModel> _lockingManager;
         private readonly BindableCollectionEx<DirectCostScheduleItemViewModel> _items = new BindableCollectionEx<DirectCostScheduleItemViewModel>();
+        private DirectCostScheduleItemViewModel _focusedItem;
 
         public DirectCostScheduleViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             IDirectCostScheduleProvider directCostScheduleProvider,
@@ -76,9 +77,34 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
             DisplayName = "Direct Cost Schedule";
             OperationHandler = new OperationHandler(clientEventBroker, LockScope);
             DirectPropertiesViewModel = propertiesViewModelFactory?.Invoke(LockScope);
+            SelectedItems.CollectionChanged += (_, _) => PublishSelection();
         }
 
         public BindableCollectionEx<DirectCostScheduleItemViewModel> Items => _items;
+
+        /// <summary>
+        /// The grid's focused row (its CurrentItem) and selected rows (its SelectedItems): the
+        /// selection the screen's actions follow.
+        /// </summary>
+        public DirectCostScheduleItemViewModel FocusedItem
+        {
+            get => _focusedItem;
+            set
+            {
+                _focusedItem = value;
+                NotifyOfPropertyChange();
+                PublishSelection();
+            }
+        }
+
+        public BindableCollectionEx<DirectCostScheduleItemViewModel> SelectedItems { get; } = new BindableCollectionEx<DirectCostScheduleItemViewModel>();
+
+        private void PublishSelection() => ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<DirectCostScheduleItemViewModel>(LockScope,
+            SelectedItems.Count > 0 ? SelectedItems.ToArray() : _focusedItem == null ? Array.Empty<DirectCostScheduleItemViewModel>() : new[] { _focusedItem }, _focusedItem)
+        {
+            AllItems = Items,
+            FocusedItemIndex = Items.IndexOf(_focusedItem)
+        });
 
         public OperationHandler OperationHandler { get; private set; }
 

@@ -12,6 +12,7 @@ using Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.Opera
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Metrics.CalculationSheet;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
@@ -58,6 +59,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet
         private Guid _calculationSheetId;
         private object _lastBeginEditValue;
         private bool _hasChanges;
+        private MetricCalculationSheetLineViewModel _focusedItem;
 
         public CalculationSheetViewModel(
             IClientEventBroker clientEventBroker,
@@ -81,6 +83,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet
             _updateStrategies = updateStrategies;
             MetricId = metricId;
             OperationHandler = new OperationHandler(clientEventBroker, LockScope);
+            SelectedItems.CollectionChanged += (_, _) => PublishSelection();
         }
 
         public Guid MetricId { get; }
@@ -88,6 +91,30 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet
         public OperationHandler OperationHandler { get; }
 
         public BindableCollectionEx<MetricCalculationSheetLineViewModel> Items => _items;
+
+        /// <summary>
+        /// The grid's focused line (its CurrentItem) and selected lines (its SelectedItems): the
+        /// selection the screen's actions follow.
+        /// </summary>
+        public MetricCalculationSheetLineViewModel FocusedItem
+        {
+            get => _focusedItem;
+            set
+            {
+                _focusedItem = value;
+                NotifyOfPropertyChange();
+                PublishSelection();
+            }
+        }
+
+        public BindableCollectionEx<MetricCalculationSheetLineViewModel> SelectedItems { get; } = new BindableCollectionEx<MetricCalculationSheetLineViewModel>();
+
+        private void PublishSelection() => ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<MetricCalculationSheetLineViewModel>(LockScope,
+            SelectedItems.Count > 0 ? SelectedItems.ToArray() : _focusedItem == null ? Array.Empty<MetricCalculationSheetLineViewModel>() : new[] { _focusedItem }, _focusedItem)
+        {
+            AllItems = Items,
+            FocusedItemIndex = Items.IndexOf(_focusedItem)
+        });
 
         public List<IMetricCalculationSheetLineViewModel> Lines => _items.Cast<IMetricCalculationSheetLineViewModel>().ToList();
 
