@@ -1,6 +1,7 @@
 // Stand-ins for the drag-drop and mouse event types of WPF's PresentationCore (absent under Mono)
 // that the client's drag-drop managers name in their signatures (IDragDropManager's handlers), so
-// the cost estimate screens, which own one, load under Mono. WPF raises these events only from a
+// the cost estimate screens, which own one, load under Mono, and for RoutedEventArgs, which the
+// take-off sets screen's Enter or double click handler takes. WPF raises these events only from a
 // drawn grid, which Mono has not: they are never made here.
 namespace System.Windows
 {
@@ -11,6 +12,10 @@ namespace System.Windows
         Copy = 1,
         Move = 2,
         Link = 4
+    }
+
+    public class RoutedEventArgs : EventArgs
+    {
     }
 
     public sealed class DragEventArgs

@@ -193,7 +193,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// The clipboard as the client's clipboard manager keeps it (the WPF clipboard is not
         /// there under Mono): the formats last set.
         /// </summary>
-        private sealed class MemoryClipboard : IClipboardManager, IClipboardDataObject
+        internal sealed class MemoryClipboard : IClipboardManager, IClipboardDataObject
         {
             private Dictionary<string, object> _data = new Dictionary<string, object>();
 

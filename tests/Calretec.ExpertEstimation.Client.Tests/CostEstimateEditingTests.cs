@@ -10,28 +10,35 @@ using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Features.Locking;
 using Calretec.ExpertEstimation.Client.Features.Locking.Behaviours;
 using Calretec.ExpertEstimation.Client.Features.Update;
+using Calretec.ExpertEstimation.Client.Infrastructure.Actions.GoToDefinition;
 using Calretec.ExpertEstimation.Client.Modules;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewActivators.CostEstimates;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.Actions;
+using Calretec.ExpertEstimation.Client.ViewModels.GlobalDefines;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.CostEstimate;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Context;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.CostEstimates.Query;
+using Calretec.ExpertEstimation.Dtos.GlobalDefines;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.CostEstimate;
+using Calretec.ExpertEstimation.WebServices.GlobalDefine;
 using Calretec.ExpertEstimation.WebServices.Project;
 using Calretec.ExpertEstimation.WebServices.Resource;
 using Xunit;
+using GoToDefinitionAction = Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct.GoToDefinitionAction;
 
 namespace Calretec.ExpertEstimation.Client.Tests
 {
@@ -73,6 +80,113 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 calculations.CalculateContractValueMarginsAsOne, calculations.CalculateResourceUnitsPerUnit, true, calculations.Margins);
             _container.Resolve<IProjectCommandService>().UpdateProjectDetails(new UpdateProjectDetailsRequest { ProjectProperties = properties });
 
+            DirectCostScheduleItemViewModel row = null;
+            var lineId = Guid.NewGuid();
+            WithEstimateScreen(projectId, (schedule, scheduleRow) =>
+            {
+                row = scheduleRow;
+                row.Quantity = 4m;
+                Assert.True(schedule.UpdateField(new[] { row }, "Quantity", 4m, null));
+
+                // The line's estimate: 2 of a resource at 10.
+                var labour = _container.Resolve<IResourceCommandService>().AddResourceWithDto(new AddResourceWithDtoRequest
+                {
+                    NewResource = new ResourceDto { Name = "LABOUR", Unit = "hr", ResourceType = ResourceType.Labour, BaseQuantity = 1m, BaseRate = 10m,
+                        AppliedFactor = 1m, TaxImpost = 0m, CurrencyCode = properties.Currency.ProjectBaseCurrency, ProjectId = projectId }
+                }).NewResource;
+                SaveEstimate(row, new CostEstimateLineDto { Id = lineId, LineNumber = 1, Name = "Labour", Quantity = 2m, ResourceId = labour.Id });
+                Assert.True(SpinWait.SpinUntil(() => row.Model.EstimatedTotal == 4m * 20m, 30000), $"{row.Model.EstimatedTotal}");
+            }, (broker, screen, _) =>
+            {
+                var line = screen.Lines.Single();
+                Assert.True(SpinWait.SpinUntil(() => line.ResourceQuantity == 2m, 30000), $"{line.ResourceQuantity}");
+
+                broker.PublishClientRequest(new ChangeIsEditingClientRequest(screen.LockScope, ChangeIsEditingReason.StartEdit), true);
+                Assert.True(screen.IsEditing);
+
+                // As the grid's CellValueChanged hands it on; the line takes the value from the
+                // update's operation, which can be undone.
+                screen.UpdateLines(new[] { line }, CostEstimateLineFields.Quantity, new object[] { 3m }, new object[] { 2m });
+                Assert.Equal(3m, line.Quantity);
+                Assert.True(screen.OperationHandler.CanUndo);
+
+                Assert.True(SpinWait.SpinUntil(() => line.ResourceQuantity == 3m && screen.Total == 30m, 30000), $"{line.ResourceQuantity} {screen.Total}");
+                var save = new CostEstimateSaveClientRequest(screen.LockScope);
+                broker.PublishClientRequest(save, false);
+                Assert.True(save.IsHandled && !save.Cancel);
+
+                var saved = _container.Resolve<ICostEstimateQueryService>().GetDirectCostScheduleItemCostEstimate(
+                    new GetDirectCostScheduleItemCostEstimateRequest { ScheduleItemId = row.Id }).ScheduleItemCostEstimate;
+                Assert.Equal(3m, saved.Lines.Single(l => l.Id == lineId).Quantity);
+                Assert.True(SpinWait.SpinUntil(() => row.Model.EstimatedTotal == 4m * 30m, 30000), $"{row.Model.EstimatedTotal}");
+            });
+        }
+
+        /// <summary>
+        /// Selecting an estimate line that uses a global define on the screen's grid enables Go
+        /// To Definition (made as the screen's ribbon makes it), which opens the global defines
+        /// screen on that define.
+        /// </summary>
+        [Fact]
+        public void SelectingALineThatUsesAGlobalDefineLetsGoToDefinitionOpenIt()
+        {
+            var projectId = CreateProject();
+            Open(_container, projectId);
+            var defines = new GlobalDefinesProvider(_container.Resolve<IClientEventBroker>(), _container.Resolve<IGlobalDefineQueryService>());
+            defines.Load(CancellationToken.None);
+            Assert.NotNull(_container.Resolve<ILockManager>().Acquire(defines.GlobalDefinesListId, Guid.NewGuid()));
+            _container.Resolve<IGlobalDefineCommandService>().SaveGlobalDefines(new SaveGlobalDefinesRequest
+            {
+                GlobalDefineList = new GlobalDefineListDto
+                {
+                    GlobalDefineListId = defines.GlobalDefinesListId, Version = defines.Version,
+                    GlobalDefines = { new GlobalDefineDto { Id = Guid.NewGuid(), Name = "Bays", Value = 3m, SortOrder = 1 }, new GlobalDefineDto { Id = Guid.NewGuid(), Name = "Span", Value = 12m, SortOrder = 2 } }
+                }
+            });
+            defines.Load(CancellationToken.None);
+            WithEstimateScreen(projectId, (_, row) => SaveEstimate(row, new CostEstimateLineDto { Id = Guid.NewGuid(), LineNumber = 1, Name = "Beams", Formula = "#Span * 2" }),
+                (broker, screen, views) =>
+                {
+                    var line = screen.Lines.Single();
+                    // The screen's calculation names the defines a line uses (upper case).
+                    Assert.True(SpinWait.SpinUntil(() => line.ReferencedDefines.ContainsKey("SPAN"), 30000));
+                    var action = new GoToDefinitionAction(Allowing<ISecurityProvider>(), null,
+                        new IDefineNavigationStrategy<CostEstimateLineViewModel>[] { new GlobalDefineNavigationStrategy(broker) }, Allowing<IProductEditionProvider>(), null);
+                    action.SetLockScope(screen.LockScope);
+                    var state = new RibbonActionStateContext();
+                    state.UpdateMyOwnerIsReady(true);
+                    state.UpdateMyScopeIsActive(true);
+                    action.SetRibbonActionStateContext(state);
+                    broker.Subscribe(action);
+                    action.ReevaluateRibbonActionCanExecute(true);
+                    Assert.False(action.CanExecute);
+
+                    // As the grid's CurrentItem binding sets it.
+                    screen.FocusedLine = line;
+                    // The broker hands the message to the action in the background.
+                    Assert.True(SpinWait.SpinUntil(() => action.CanExecute, 30000), string.Join(";", action.CanExecuteFailedReasons));
+                    action.OnExecute();
+
+                    // The workspace creates the screen with the request's context, which the
+                    // screen is handed once loaded.
+                    var request = views.Request;
+                    var globalDefines = new GlobalDefinesViewModel(broker, Allowing<ISecurityProvider>(), defines, request.ActivationContext);
+                    globalDefines.PopulateData();
+                    globalDefines.Handle(new InitializeWithClientMessage(globalDefines.LockScope, globalDefines.ActivationContext));
+                    Assert.Equal(typeof(GlobalDefinesViewModel), request.ViewModelType);
+                    Assert.Equal("Span", globalDefines.FocusedItem.Name);
+                    GC.KeepAlive(action);
+                });
+        }
+
+        /// <summary>
+        /// The direct schedule with one new line (estimate saves the line's estimate on the
+        /// server), and that line's estimate screen, created from the row's request in its own scope as the
+        /// workspace does (WorkspaceViewModel.CreateTab) and loaded.
+        /// </summary>
+        private void WithEstimateScreen(Guid projectId, Action<DirectCostScheduleViewModel, DirectCostScheduleItemViewModel> estimate,
+            Action<IClientEventBroker, CostEstimateViewModel, ViewRequests> test)
+        {
             using (var scope = ScheduleScope())
             {
                 var broker = scope.Resolve<IClientEventBroker>();
@@ -90,30 +204,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 new AddLineAction(provider, Allowing<ISecurityProvider>(), Allowing<IProductEditionProvider>()).OnExecute();
                 Assert.True(SpinWait.SpinUntil(() => schedule.Items.Count == 1, 30000));
                 var row = schedule.Items[0];
-                row.Quantity = 4m;
-                Assert.True(schedule.UpdateField(new[] { row }, "Quantity", 4m, null));
+                estimate(schedule, row);
 
-                // The line's estimate: 2 of a resource at 10.
-                var labour = _container.Resolve<IResourceCommandService>().AddResourceWithDto(new AddResourceWithDtoRequest
-                {
-                    NewResource = new ResourceDto { Name = "LABOUR", Unit = "hr", ResourceType = ResourceType.Labour, BaseQuantity = 1m, BaseRate = 10m,
-                        AppliedFactor = 1m, TaxImpost = 0m, CurrencyCode = properties.Currency.ProjectBaseCurrency, ProjectId = projectId }
-                }).NewResource;
-                var lineId = Guid.NewGuid();
-                _container.Resolve<ICostEstimateCommandService>().UpdateDirectCostScheduleItemCostEstimate(new UpdateDirectCostScheduleItemCostEstimateRequest
-                {
-                    ScheduleItemId = row.Id,
-                    UpdateCostEstimateDto = new UpdateCostEstimateDto
-                    {
-                        Mode = CostEstimateCalculationMode.Quantity,
-                        EstimateRepresents = EstimateRepresents.Rate,
-                        Lines = { new CostEstimateLineDto { Id = lineId, LineNumber = 1, Name = "Labour", Quantity = 2m, ResourceId = labour.Id } }
-                    }
-                });
-                Assert.True(SpinWait.SpinUntil(() => row.Model.EstimatedTotal == 4m * 20m, 30000), $"{row.Model.EstimatedTotal}");
-
-                // The workspace creates the screen the row asks for in its own scope, with the
-                // request's parameters (WorkspaceViewModel.CreateTab).
                 schedule.OpenCostEstimate(row);
                 // The test's broker has no lock scope interceptors (ClientContainer), so the
                 // schedule would answer the estimate screen's requests.
@@ -121,38 +213,26 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 using (var screenScope = EstimateScope(scope, projectId))
                 {
                     screenScope.Resolve<IResourceProvider>().Load(CancellationToken.None);
+                    screenScope.Resolve<IGlobalDefinesProvider>().Load(CancellationToken.None);
                     var screen = (CostEstimateViewModel)screenScope.Resolve(views.Request.ViewModelType,
                         views.Request.Parameters.Select(p => (Parameter)new NamedParameter(p.Name, p.Value)));
                     broker.Subscribe(screen);
                     Coroutine.BeginExecute(screen.Initialize().GetEnumerator());
                     Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000));
-                    var line = screen.Lines.Single();
-                    Assert.True(SpinWait.SpinUntil(() => line.ResourceQuantity == 2m, 30000), $"{line.ResourceQuantity}");
-
-                    broker.PublishClientRequest(new ChangeIsEditingClientRequest(screen.LockScope, ChangeIsEditingReason.StartEdit), true);
-                    Assert.True(screen.IsEditing);
-
-                    // As the grid's CellValueChanged hands it on; the line takes the value from the
-                    // update's operation, which can be undone.
-                    screen.UpdateLines(new[] { line }, CostEstimateLineFields.Quantity, new object[] { 3m }, new object[] { 2m });
-                    Assert.Equal(3m, line.Quantity);
-                    Assert.True(screen.OperationHandler.CanUndo);
-
-                    Assert.True(SpinWait.SpinUntil(() => line.ResourceQuantity == 3m && screen.Total == 30m, 30000), $"{line.ResourceQuantity} {screen.Total}");
-                    var save = new CostEstimateSaveClientRequest(screen.LockScope);
-                    broker.PublishClientRequest(save, false);
-                    Assert.True(save.IsHandled && !save.Cancel);
-
-                    var saved = _container.Resolve<ICostEstimateQueryService>().GetDirectCostScheduleItemCostEstimate(
-                        new GetDirectCostScheduleItemCostEstimateRequest { ScheduleItemId = row.Id }).ScheduleItemCostEstimate;
-                    Assert.Equal(3m, saved.Lines.Single(l => l.Id == lineId).Quantity);
-                    Assert.True(SpinWait.SpinUntil(() => row.Model.EstimatedTotal == 4m * 30m, 30000), $"{row.Model.EstimatedTotal}");
+                    test(broker, screen, views);
                     GC.KeepAlive(screen);
                 }
 
                 GC.KeepAlive(schedule);
             }
         }
+
+        private void SaveEstimate(DirectCostScheduleItemViewModel row, CostEstimateLineDto line) =>
+            _container.Resolve<ICostEstimateCommandService>().UpdateDirectCostScheduleItemCostEstimate(new UpdateDirectCostScheduleItemCostEstimateRequest
+            {
+                ScheduleItemId = row.Id,
+                UpdateCostEstimateDto = new UpdateCostEstimateDto { Mode = CostEstimateCalculationMode.Quantity, EstimateRepresents = EstimateRepresents.Rate, Lines = { line } }
+            });
 
         /// <summary>
         /// The estimate screen's own services as the client's modules register them (the

@@ -5,37 +5,26 @@ using System.Threading;
 using Autofac;
 using Autofac.Features.Metadata;
 using Caliburn.Micro;
-using Calretec.ExpertEstimation.Client.Features.Locking;
+using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Features.Update;
-using Calretec.ExpertEstimation.Client.Infrastructure.Actions.GoToDefinition;
 using Calretec.ExpertEstimation.Client.ViewActivators.CostEstimates;
-using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.Actions;
-using Calretec.ExpertEstimation.Client.ViewModels.GlobalDefines;
-using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
-using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
-using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostEstimate;
-using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
-using Calretec.ExpertEstimation.Dtos.CostEstimates;
-using Calretec.ExpertEstimation.Dtos.GlobalDefines;
-using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Context;
+using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
-using Calretec.ExpertEstimation.WebServices.GlobalDefine;
-using Calretec.ExpertEstimation.WebServices.Shared;
 using Xunit;
-using GoToDefinitionAction = Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct.GoToDefinitionAction;
 
 namespace Calretec.ExpertEstimation.Client.Tests
 {
     /// <summary>
     /// From the direct schedule's rows to their cost estimates, which fields of a row can be
-    /// edited, and from an estimate line to the define it uses (Go To Definition).
+    /// edited, and what its grid's selection does (Copy).
     /// </summary>
     [Collection(nameof(ServerFixture))]
     public class ScheduleNavigationTests : ScheduleServerTestsBase
@@ -116,49 +105,45 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
-        /// Go To Definition on an estimate line that uses a global define opens the global defines
-        /// screen (loaded from the server) on that define.
+        /// Copy (made as the screen's ribbon makes it) puts the two rows selected on the grid on
+        /// the clipboard, as the server's clipboard model of their items.
         /// </summary>
         [Fact]
-        public void GoToDefinitionOfAGlobalDefineOpensTheGlobalDefinesScreenOnIt()
+        public void CopyPutsBothSelectedRowsOnTheClipboard()
         {
-            Open(_container, CreateProject());
-            var broker = _container.Resolve<IClientEventBroker>();
-            var defines = new GlobalDefinesProvider(broker, _container.Resolve<IGlobalDefineQueryService>());
-            defines.Load(CancellationToken.None);
-            Assert.NotNull(_container.Resolve<ILockManager>().Acquire(defines.GlobalDefinesListId, Guid.NewGuid()));
-            _container.Resolve<IGlobalDefineCommandService>().SaveGlobalDefines(new SaveGlobalDefinesRequest
+            WithTwoLines((screen, broker, _) =>
             {
-                GlobalDefineList = new GlobalDefineListDto
-                {
-                    GlobalDefineListId = defines.GlobalDefinesListId, Version = defines.Version,
-                    GlobalDefines = { new GlobalDefineDto { Id = Guid.NewGuid(), Name = "Bays", Value = 3m, SortOrder = 1 }, new GlobalDefineDto { Id = Guid.NewGuid(), Name = "Span", Value = 12m, SortOrder = 2 } }
-                }
+                var clipboard = new ClipboardContextTests.MemoryClipboard();
+                var copy = new CopyDirectCostScheduleAction(broker, new DirectCostScheduleClipboardContext(broker, null, null, null, clipboard,
+                    _container.Resolve<IDirectCostScheduleQueryService>()), Allowing<ISecurityProvider>(), Allowing<IProductEditionProvider>());
+                copy.SetLockScope(screen.LockScope);
+                var state = new RibbonActionStateContext();
+                state.UpdateMyOwnerIsReady(true);
+                state.UpdateMyScopeIsActive(true);
+                copy.SetRibbonActionStateContext(state);
+                var view = new GridCells();
+                broker.Subscribe(copy);
+                broker.Subscribe(view);
+
+                // As the grid's SelectedItems binding fills them (at once, so the action's last
+                // message, handled in the background, holds both).
+                screen.SelectedItems.AddRange(screen.Items);
+                // The broker hands the messages to the action in the background.
+                Assert.True(SpinWait.SpinUntil(() => copy.CanExecute, 30000), string.Join(";", copy.CanExecuteFailedReasons));
+                copy.OnExecute();
+
+                var copied = clipboard.GetDataOfTypeEx<DirectCostScheduleClipboardModel>(ClipboardDataFormats.DirectCostScheduleItem.ToString());
+                Assert.Equal(screen.Items.Select(row => row.Id).OrderBy(id => id), copied.CostScheduleItems.Select(item => item.Id).OrderBy(id => id));
+                GC.KeepAlive(view);
             });
-            defines.Load(CancellationToken.None);
-            var views = new ViewRequests();
-            broker.Subscribe(views);
-            var action = new GoToDefinitionAction(Allowing<ISecurityProvider>(), null,
-                new IDefineNavigationStrategy<CostEstimateLineViewModel>[] { new GlobalDefineNavigationStrategy(broker) }, Allowing<IProductEditionProvider>(), null);
-            action.SetLockScope(Guid.NewGuid());
-            // Its ribbon button's state is left alone: raising its change needs WPF's dispatcher.
-            action.IgnoreCanExecute(true);
-            var line = new CostEstimateLineViewModel(action.LockScope, new CostEstimateLineDataModel(new CostEstimateLineDto { Id = Guid.NewGuid(), LineNumber = 1, Formula = "Span*2" }),
-                CostEstimateCalculationMode.Quantity, false, false, null);
-            line.ReferencedDefines["Span"] = new ReferencedDefineDataModel(new ReferencedDefineDto(DefinedValueType.GlobalDefine, "Span", "", "", 12m));
-            action.Handle(new SelectionChangedClientMessage<CostEstimateLineViewModel>(action.LockScope, new[] { line }, line));
+        }
 
-            action.OnExecute();
-
-            // The workspace creates the screen with the request's context, which the screen is
-            // handed once loaded.
-            var request = views.Requests.Single();
-            var screen = new GlobalDefinesViewModel(broker, Allowing<ISecurityProvider>(), defines, request.ActivationContext);
-            screen.PopulateData();
-            screen.Handle(new InitializeWithClientMessage(screen.LockScope, screen.ActivationContext));
-            Assert.Equal(typeof(GlobalDefinesViewModel), request.ViewModelType);
-            Assert.Equal("Span", screen.FocusedItem.Name);
-            GC.KeepAlive(views);
+        /// <summary>
+        /// The view's answer with the grid's selected cells (none here).
+        /// </summary>
+        private sealed class GridCells : IHandle<CopySelectedCellsToClipboardClientRequest>
+        {
+            public void Handle(CopySelectedCellsToClipboardClientRequest message) => message.IsHandled = true;
         }
     }
 }

@@ -3,19 +3,31 @@ using System.Linq;
 using System.Threading;
 using Caliburn.Micro;
 using Castle.DynamicProxy;
+using Calretec.ExpertEstimation.Client.Features.CopyPaste;
+using Calretec.ExpertEstimation.Client.Infrastructure.ActivationContextExecuter;
 using Calretec.ExpertEstimation.Client.Providers;
+using Calretec.ExpertEstimation.Client.Providers.TakeOff;
+using Calretec.ExpertEstimation.Client.ViewModels.Behaviors;
 using Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources.Actions;
+using Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets;
+using Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets.Actions;
+using Calretec.ExpertEstimation.Client.ViewModels.TakeOffs;
+using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Spreadsheets;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Matrices;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Context;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.RibbonModels;
+using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Dtos.Matrices;
 using Calretec.ExpertEstimation.Dtos.ProjectAttachments.Query;
+using Calretec.ExpertEstimation.Dtos.TakeOffSets;
 using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
@@ -112,6 +124,61 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             var row = screen.Items.Single();
             Assert.Equal((3m, 8m, 20m, 160m), (row.Attributes[height].Value, row.Quantity, row.EstimatedRate.Value, row.EstimatedTotal.Value));
+        }
+
+        /// <summary>
+        /// With a take-off set selected on the grid, its double click runs the tab ribbon's Take Off
+        /// action, which asks for that set's take-off screen.
+        /// </summary>
+        [Fact]
+        public void DoubleClickingTheSelectedTakeOffSetOpensItsTakeOff()
+        {
+            var slab = new TakeOffSetItemViewModel(new TakeOffSetDto(Guid.NewGuid(), "Slab", "", "S1", Guid.NewGuid()));
+            var sets = new BindableCollectionEx<TakeOffSetItemViewModel> { new TakeOffSetItemViewModel(new TakeOffSetDto(Guid.NewGuid(), "Walls", "", "W1", Guid.NewGuid())), slab };
+            var screen = new TakeOffSetsViewModel(_broker, null, Proxy<ITakeOffSetProvider>(_ => sets), consumer => new RecordLockingDataBehavior(consumer, null), _ => null,
+                Proxy<IClipboardContext<TakeOffSetItemViewModel, TakeOffSetClipboardModel[]>>(_ => null), null, Proxy<IActivationContextExecuter>(_ => null), null);
+            var action = new ViewTakeOffCalculationsAction(_broker, Proxy<ISecurityProvider>(i => i.Method.ReturnType == typeof(bool) ? (object)true : null), null);
+            action.SetLockScope(screen.LockScope);
+            var state = new RibbonActionStateContext();
+            state.UpdateMyOwnerIsReady(true);
+            state.UpdateMyScopeIsActive(true);
+            action.SetRibbonActionStateContext(state);
+            var ribbon = new Answer<GetRibbonActionScopedClientRequest>(r => r.RibbonAction = new ButtonItem(new RibbonActionContextElement(0, action, "Take Off", null)));
+            var views = new Answer<ViewClientRequest>(_ => { });
+            _broker.Subscribe(action);
+            _broker.Subscribe(ribbon);
+            _broker.Subscribe(views);
+
+            // As the grid's CurrentItem binding sets it.
+            screen.FocusedItem = slab;
+            // The broker hands the message to the action in the background.
+            Assert.True(SpinWait.SpinUntil(() => action.CanExecute, 30000), string.Join(";", action.CanExecuteFailedReasons));
+            foreach (var _ in screen.GridEnterPressedOrDoubleClick(null))
+            {
+            }
+
+            Assert.Equal(typeof(TakeOffViewModel), views.Request?.ViewModelType);
+            Assert.Equal(slab.Id, views.Request.Parameters.Single(p => p.Name == "takeOffSetId").Value);
+            GC.KeepAlive(action);
+        }
+
+        /// <summary>
+        /// Answers a request and keeps it.
+        /// </summary>
+        private sealed class Answer<T> : IHandle<T> where T : ClientRequestBase
+        {
+            private readonly Action<T> _answer;
+
+            public Answer(Action<T> answer) => _answer = answer;
+
+            public T Request { get; private set; }
+
+            public void Handle(T message)
+            {
+                _answer(message);
+                Request = message;
+                message.IsHandled = true;
+            }
         }
     }
 }

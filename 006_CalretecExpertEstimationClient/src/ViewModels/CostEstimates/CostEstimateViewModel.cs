@@ -259,7 +259,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
             }
         }
 
-        public BindableCollectionEx<CostEstimateLineViewModel> SelectedLines { get; } = new BindableCollectionEx<CostEstimateLineViewModel>();
+        public BindableCollectionEx<CostEstimateLineViewModel> SelectedLines { get; } = new BindableCollectionEx<CostEstimateLineViewModel>(false);
 
         private void PublishSelection() => ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<CostEstimateLineViewModel>(LockScope,
             SelectedLines.Count > 0 ? SelectedLines.ToArray() : _focusedLine == null ? Array.Empty<CostEstimateLineViewModel>() : new[] { _focusedLine }, _focusedLine)

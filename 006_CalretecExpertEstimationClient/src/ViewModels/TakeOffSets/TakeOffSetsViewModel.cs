@@ -166,7 +166,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
       }
     }
 
-    public BindableCollectionEx<TakeOffSetItemViewModel> SelectedItems { get; } = new BindableCollectionEx<TakeOffSetItemViewModel>();
+    public BindableCollectionEx<TakeOffSetItemViewModel> SelectedItems { get; } = new BindableCollectionEx<TakeOffSetItemViewModel>(false);
 
     private void PublishSelection() => ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<TakeOffSetItemViewModel>(LockScope,
       SelectedItems.Count > 0 ? SelectedItems.ToArray() : _focusedItem == null ? Array.Empty<TakeOffSetItemViewModel>() : new[] { _focusedItem }, _focusedItem) {

@@ -63,7 +63,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
             }
         }
 
-        public BindableCollectionEx<QuestionDefineViewModel> SelectedItems { get; } = new BindableCollectionEx<QuestionDefineViewModel>();
+        public BindableCollectionEx<QuestionDefineViewModel> SelectedItems { get; } = new BindableCollectionEx<QuestionDefineViewModel>(false);
 
         private void PublishSelection() => ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<QuestionDefineViewModel>(LockScope,
             SelectedItems.Count > 0 ? SelectedItems.ToArray() : _focusedItem == null ? Array.Empty<QuestionDefineViewModel>() : new[] { _focusedItem }, _focusedItem)

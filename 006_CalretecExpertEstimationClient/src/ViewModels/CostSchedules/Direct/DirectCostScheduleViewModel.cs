@@ -97,7 +97,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
             }
         }
 
-        public BindableCollectionEx<DirectCostScheduleItemViewModel> SelectedItems { get; } = new BindableCollectionEx<DirectCostScheduleItemViewModel>();
+        public BindableCollectionEx<DirectCostScheduleItemViewModel> SelectedItems { get; } = new BindableCollectionEx<DirectCostScheduleItemViewModel>(false);
 
         private void PublishSelection() => ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<DirectCostScheduleItemViewModel>(LockScope,
             SelectedItems.Count > 0 ? SelectedItems.ToArray() : _focusedItem == null ? Array.Empty<DirectCostScheduleItemViewModel>() : new[] { _focusedItem }, _focusedItem)
