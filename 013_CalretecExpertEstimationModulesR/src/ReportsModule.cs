@@ -33,6 +33,9 @@ namespace Calretec.ExpertEstimation.Modules.Reports
                 .RegisterAssemblyTypes(typeof(ReportsModule).Assembly).InNamespace("Calretec.ExpertEstimation.Modules.Reports.Services.Export").AsImplementedInterfaces()
                 .InstancePerDependency();
 
+            // The clock of the reports' information (print date), as the server registers it.
+            builder.RegisterInstance<System.Func<System.DateTimeOffset>>(() => System.DateTimeOffset.Now);
+
             // Generic action types are skipped because an open generic cannot be registered
             // through assembly scanning as itself.
             builder

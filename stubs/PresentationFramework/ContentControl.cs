@@ -11,6 +11,8 @@ namespace System.Windows
     {
         public object DataContext { get; set; }
 
+        public object ToolTip { get; set; }
+
         public BindingExpressionBase SetBinding(DependencyProperty dp, BindingBase binding)
         {
             return null;

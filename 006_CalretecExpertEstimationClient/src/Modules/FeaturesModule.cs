@@ -72,6 +72,8 @@ namespace Calretec.ExpertEstimation.Client.Modules
                     && (t.IsAssignableTo<HelperServices.IHelperService>() || t.IsAssignableTo<HelperServices.SubcontractorComparison.IDistributeLumpSumValueStrategy>()))
                 .AsImplementedInterfaces()
                 .InstancePerDependency();
+            // Resolves the tokenised named cells of a managed define's spreadsheet link (the link name cell actions), as the server does.
+            builder.RegisterType<Calretec.ExpertEstimation.Services.TokenisedNameCellResolutionService>().AsImplementedInterfaces().InstancePerLifetimeScope();
             // Not registered: ProductEditionService (asks the vendor licence server for editions) is declared nowhere and nothing asks for IProductEditionService.
             // Open generics are closed per request. Asking for the interface over a given T builds
             // a new instance of that closed type on every resolve.
@@ -99,6 +101,8 @@ namespace Calretec.ExpertEstimation.Client.Modules
                     : t.GetInterfaces())
                 .InstancePerDependency();
             builder.RegisterType<ResourceTemplateConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
+            // The conflict extractors' default decisions (from the user's paste options).
+            builder.RegisterType<Features.CopyPaste.ConflictResolutionDecisionsMapper.ConflictResolutionDefaultDecisionsResolutionService>().AsImplementedInterfaces().InstancePerDependency();
             // Not registered (declared nowhere): ResourceConflictResolutionProcessor, GlobalDefineConflictResolutionProcessor, CostEstimateConflictResolutionProcessor, AllMatrixTemplateConflictResolutionProcessor, AllCarbonFactorsConflictResolutionProcessor, AllCarbonFactorsConflictExtractor.
             builder.RegisterType<TakeOffSetConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();
             builder.RegisterType<ProjectCurrencyConflictResolutionProcessor>().AsImplementedInterfaces().InstancePerDependency();

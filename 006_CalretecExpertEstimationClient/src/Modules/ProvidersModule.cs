@@ -75,6 +75,11 @@ public class ProvidersModule : Autofac.Module
             .AsImplementedInterfaces()
             .SingleInstance();
 
+        // The application's setup settings, which the licence information reads.
+        builder.RegisterType<ClientInfrastructure.ConfigurationServices.ApplicationSetupConfigurationProvider>()
+            .AsImplementedInterfaces()
+            .SingleInstance();
+
         builder.RegisterType<UserSettingsProvider>()
             .AsImplementedInterfaces()
             .SingleInstance();

@@ -31,6 +31,13 @@ namespace Calretec.ExpertEstimation.Client.Modules
             Register<IDropValidation, DropValidationAttribute>(builder, nameof(IDropValidationMetadata.TargetType), GetDropValidationTargetType);
             Register<IUpdateStrategy, UpdateStrategyAttribute>(builder, null, null);
 
+            // The rows' property updaters (project, direct schedule item, resource, code ...): each
+            // hands an edited field to its update strategy.
+            builder.RegisterAssemblyTypes(typeof(StrategiesModule).Assembly)
+                .Where(t => !t.IsAbstract && t.IsClosedTypeOf(typeof(Infrastructure.PropertyUpdater.ItemPropertyUpdaterBase<,>)))
+                .AsImplementedInterfaces()
+                .InstancePerDependency();
+
             // Go To Definition: one navigation strategy per define type (the actions pick it by DefineType).
             builder.RegisterAssemblyTypes(typeof(StrategiesModule).Assembly)
                 .AsClosedTypesOf(typeof(Infrastructure.Actions.GoToDefinition.IDefineNavigationStrategy<>))

@@ -26,6 +26,11 @@ namespace Calretec.ExpertEstimation.Client.Modules
             // The cost estimate operations convert the open estimate's mode and what it represents through these.
             builder.RegisterType<ViewModels.CostEstimates.EstimateModeConversions.CostEstimateModeConverter>().As<ViewModels.CostEstimates.EstimateModeConversions.ICostEstimateModeConverter>().InstancePerDependency();
             builder.RegisterType<ViewModels.CostEstimates.CostEstimateRepresentsConverter>().As<ViewModels.CostEstimates.ICostEstimateRepresentsConverter>().InstancePerDependency();
+            // The schedule screens read their items' and resources' properties through these (one per schedule kind).
+            builder.RegisterAssemblyTypes(typeof(ViewModelsModule).Assembly)
+                .Where(t => !t.IsAbstract)
+                .AsClosedTypesOf(typeof(ViewModels.CostSchedules.ICostScheduleItemPropertyReferencer<>))
+                .InstancePerDependency();
 
             // The projects screen runs the strategies of an operation (export, export to Expert
             // Project ...) that fit its selection; it receives all of them.
