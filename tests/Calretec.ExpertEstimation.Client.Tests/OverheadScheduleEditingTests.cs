@@ -83,7 +83,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             Assert.Equal(36, fieldNames.Count);
             Assert.Empty(fieldNames.Where(f => !readme.Contains($"`{f}`") && !Resolves(typeof(OverheadCostScheduleItemViewModel), f)));
-            var button = view.Descendants().Single(e => (string)e.Attribute(x + "Name") == "GettingStartedAddButton");
+            var button = view.Descendants().Single(e => (string)e.Attribute("IsVisibleChanged") == "GettingStartedAddButton_OnIsVisibleChanged");
             Assert.Equal(typeof(bool), typeof(OverheadCostScheduleViewModel).GetProperty(Binding(button, "Visibility"))?.PropertyType);
             var keys = view.Descendants().Select(e => (string)e.Attribute(x + "Key")).ToList();
             Assert.Empty(Regex.Matches(codeBehind, @"FindResource\(""(\w+)""\)").Cast<Match>().Select(m => m.Groups[1].Value).Except(keys));

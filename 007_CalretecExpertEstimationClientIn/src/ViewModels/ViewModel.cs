@@ -1,4 +1,5 @@
 using Caliburn.Micro;
+using System.Linq;
 using System.Reflection;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
@@ -30,6 +31,18 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
         protected ISecurityProvider SecurityProvider { get; }
 
         public Guid LockScope { get; private set; }
+
+        /// <summary>
+        /// Reports a grid's selection to the actions in the screen's lock scope: its selected rows,
+        /// else its focused row (the grid's SelectedItems and CurrentItem).
+        /// </summary>
+        protected void PublishGridSelection<T>(IList<T> selectedItems, T focusedItem, IList<T> allItems) where T : class =>
+            ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<T>(LockScope,
+                selectedItems.Count > 0 ? selectedItems.ToArray() : focusedItem == null ? Array.Empty<T>() : new[] { focusedItem }, focusedItem)
+            {
+                AllItems = allItems,
+                FocusedItemIndex = allItems.IndexOf(focusedItem)
+            });
 
         public virtual void SetLockScope(Guid lockScope)
         {

@@ -261,12 +261,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
 
         public BindableCollectionEx<CostEstimateLineViewModel> SelectedLines { get; } = new BindableCollectionEx<CostEstimateLineViewModel>(false);
 
-        private void PublishSelection() => ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<CostEstimateLineViewModel>(LockScope,
-            SelectedLines.Count > 0 ? SelectedLines.ToArray() : _focusedLine == null ? Array.Empty<CostEstimateLineViewModel>() : new[] { _focusedLine }, _focusedLine)
-        {
-            AllItems = Lines,
-            FocusedItemIndex = Lines.IndexOf(_focusedLine)
-        });
+        private void PublishSelection() => PublishGridSelection(SelectedLines, _focusedLine, Lines);
 
         /// <summary>
         /// The id of the estimate as loaded; null before the first load.

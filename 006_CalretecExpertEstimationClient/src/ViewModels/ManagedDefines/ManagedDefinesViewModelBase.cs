@@ -63,12 +63,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
 
         public BindableCollectionEx<ManagedDefineViewModel> SelectedItems { get; } = new BindableCollectionEx<ManagedDefineViewModel>(false);
 
-        private void PublishSelection() => ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<ManagedDefineViewModel>(LockScope,
-            SelectedItems.Count > 0 ? SelectedItems.ToArray() : _focusedItem == null ? Array.Empty<ManagedDefineViewModel>() : new[] { _focusedItem }, _focusedItem)
-        {
-            AllItems = Items,
-            FocusedItemIndex = Items.IndexOf(_focusedItem)
-        });
+        private void PublishSelection() => PublishGridSelection(SelectedItems, _focusedItem, Items);
 
         public bool IsEditing
         {

@@ -168,11 +168,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
 
     public BindableCollectionEx<TakeOffSetItemViewModel> SelectedItems { get; } = new BindableCollectionEx<TakeOffSetItemViewModel>(false);
 
-    private void PublishSelection() => ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<TakeOffSetItemViewModel>(LockScope,
-      SelectedItems.Count > 0 ? SelectedItems.ToArray() : _focusedItem == null ? Array.Empty<TakeOffSetItemViewModel>() : new[] { _focusedItem }, _focusedItem) {
-      AllItems = Items,
-      FocusedItemIndex = Items.IndexOf(_focusedItem)
-    });
+    private void PublishSelection() => PublishGridSelection(SelectedItems, _focusedItem, Items);
 
     public IDataBehavior DataBehavior {
       get { return _dataBehavior; }

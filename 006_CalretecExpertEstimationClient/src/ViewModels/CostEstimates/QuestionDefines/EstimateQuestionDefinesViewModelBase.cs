@@ -65,12 +65,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
 
         public BindableCollectionEx<QuestionDefineViewModel> SelectedItems { get; } = new BindableCollectionEx<QuestionDefineViewModel>(false);
 
-        private void PublishSelection() => ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<QuestionDefineViewModel>(LockScope,
-            SelectedItems.Count > 0 ? SelectedItems.ToArray() : _focusedItem == null ? Array.Empty<QuestionDefineViewModel>() : new[] { _focusedItem }, _focusedItem)
-        {
-            AllItems = Items,
-            FocusedItemIndex = Items.IndexOf(_focusedItem)
-        });
+        private void PublishSelection() => PublishGridSelection(SelectedItems, _focusedItem, Items);
 
         public int VersionHash { get; private set; }
 

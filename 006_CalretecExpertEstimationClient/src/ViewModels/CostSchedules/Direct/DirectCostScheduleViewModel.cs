@@ -99,12 +99,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
 
         public BindableCollectionEx<DirectCostScheduleItemViewModel> SelectedItems { get; } = new BindableCollectionEx<DirectCostScheduleItemViewModel>(false);
 
-        private void PublishSelection() => ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<DirectCostScheduleItemViewModel>(LockScope,
-            SelectedItems.Count > 0 ? SelectedItems.ToArray() : _focusedItem == null ? Array.Empty<DirectCostScheduleItemViewModel>() : new[] { _focusedItem }, _focusedItem)
-        {
-            AllItems = Items,
-            FocusedItemIndex = Items.IndexOf(_focusedItem)
-        });
+        private void PublishSelection() => PublishGridSelection(SelectedItems, _focusedItem, Items);
 
         public OperationHandler OperationHandler { get; private set; }
 

@@ -109,12 +109,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet
 
         public BindableCollectionEx<MetricCalculationSheetLineViewModel> SelectedItems { get; } = new BindableCollectionEx<MetricCalculationSheetLineViewModel>(false);
 
-        private void PublishSelection() => ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<MetricCalculationSheetLineViewModel>(LockScope,
-            SelectedItems.Count > 0 ? SelectedItems.ToArray() : _focusedItem == null ? Array.Empty<MetricCalculationSheetLineViewModel>() : new[] { _focusedItem }, _focusedItem)
-        {
-            AllItems = Items,
-            FocusedItemIndex = Items.IndexOf(_focusedItem)
-        });
+        private void PublishSelection() => PublishGridSelection(SelectedItems, _focusedItem, Items);
 
         public List<IMetricCalculationSheetLineViewModel> Lines => _items.Cast<IMetricCalculationSheetLineViewModel>().ToList();
 
