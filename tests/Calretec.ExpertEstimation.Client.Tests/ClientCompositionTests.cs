@@ -31,12 +31,6 @@ namespace Calretec.ExpertEstimation.Client.Tests
     {
         private const string OpenProjectNeeded = "This operation requires an open project.";
 
-        /// <summary>
-        /// Report screens whose model factory (ISpreadAllocationsReportModelFactory,
-        /// IRiskAndOpportunitiesReportModelFactory) nothing implements: no module can register one.
-        /// </summary>
-        private static readonly string[] Unimplemented = { "SpreadAllocationsReportViewModel", "RiskAndOpportunitiesReportViewModel" };
-
         private readonly ServerFixture _fixture;
 
         public ClientCompositionTests(ServerFixture fixture)
@@ -84,7 +78,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             // Every screen that needs no value from its caller, resolved by its type in its own scope.
             foreach (var viewModel in container.ComponentRegistry.RegistrationsFor(new TypedService(typeof(ViewModel)))
                          .Select(r => r.Activator.LimitType)
-                         .Where(t => !Unimplemented.Contains(t.Name) && t.GetConstructors().Any(c => c.GetParameters().All(p => p.IsOptional || !CallerGives(composition, p.ParameterType)))))
+                         .Where(t => t.GetConstructors().Any(c => c.GetParameters().All(p => p.IsOptional || !CallerGives(composition, p.ParameterType)))))
             {
                 using var scope = IoC.BeginNewTrackedLifetimeScope(container);
                 Create(failures, viewModel, () => scope.Resolve(viewModel));
@@ -101,7 +95,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
                         .Select(p => p.ParameterType.FullName).ToList())
                     .OrderBy(m => m.Count)
                     .FirstOrDefault();
-                if (missing?.Count > 0 && !Unimplemented.Contains(type.Name))
+                if (missing?.Count > 0)
                 {
                     failures.Add(type.FullName + " takes " + string.Join(", ", missing));
                 }

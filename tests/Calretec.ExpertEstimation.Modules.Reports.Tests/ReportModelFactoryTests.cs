@@ -4,8 +4,12 @@ using System.Linq;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.Dtos.Reports;
+using Calretec.ExpertEstimation.Dtos.Reports.Spread.SpreadAllocations;
+using Calretec.ExpertEstimation.Enums.Reports.SpreadAllocations;
 using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CurrencySummary;
+using Calretec.ExpertEstimation.Modules.Reports.ViewModels.RiskAndOpportunities;
+using Calretec.ExpertEstimation.Modules.Reports.ViewModels.SpreadAllocation;
 using Calretec.ExpertEstimation.Security;
 using Xunit;
 
@@ -38,6 +42,65 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
             Assert.Equal(250m, currencies[1].TotalBaseValueIncAdjustment);
             Assert.Equal(0.25m, currencies[1].PercentageOfTotalValue);
             Assert.Equal("Harbour Bridge", model.ReportInformation.ProjectName);
+        }
+
+        [Fact]
+        public void SpreadAllocationsModelFillsOnlyTheChosenFocusAndKeepsTheOutOfDateFlag()
+        {
+            var dto = new SpreadAllocationsReportDto(new List<Dtos.Projects.ProjectMessageDto>(), "T-42")
+            {
+                DirectFocusSpreadAllocationsReport = new DirectFocusSpreadAllocationsReportDto(),
+                AllocatedItemFocusSpreadAllocationsReport = new AllocatedItemFocusSpreadAllocationsReportDto
+                {
+                    Items = new List<AllocatedItemFocusSpreadAllocationItemDto>
+                    {
+                        new AllocatedItemFocusSpreadAllocationItemDto { LineNumber = 4, TotalAllocatedValue = 90m, Allocations = new List<AllocatedItemFocusSpreadAllocationsChildItemDto> { new AllocatedItemFocusSpreadAllocationsChildItemDto { LineNumber = 1, AllocatedValue = 90m } } },
+                        new AllocatedItemFocusSpreadAllocationItemDto { LineNumber = 5, Allocations = new List<AllocatedItemFocusSpreadAllocationsChildItemDto>() }
+                    }
+                }
+            };
+            var informationFactory = new ReportInformationModelFactory(() => DateTimeOffset.Now, Fake.Of<ICurrentProjectInformationProvider>(), Fake.UserSettings());
+            var options = new SpreadAllocationsReportOptionsViewModel(Fake.Of<IClientEventBroker>(), Fake.Of<ISecurityProvider>(), Fake.PreferenceStore())
+            {
+                SelectedGrouping = SpreadAllocationsReportGrouping.OverheadAndHiddenItems,
+                OnlyShowItemsWithAllocations = true
+            };
+
+            var model = new SpreadAllocationsReportModelFactory(informationFactory, new DirectFocusSpreadAllocationsReportModelFactory(), new AllocatedItemFocusSpreadAllocationsReportModelFactory(), dto, "Spread Allocations")
+                .Create(options, true);
+
+            // The overhead view is chosen, and the item without allocations is left out of it.
+            Assert.True(model.IsSpreadOutOfDate);
+            Assert.True(model.AllocatedItemFocus);
+            Assert.Null(model.DirectFocusItems);
+            var item = Assert.Single(model.AllocatedItemFocusItems);
+            Assert.Equal(4, item.LineNumber);
+            Assert.Equal(90m, item.TotalAllocatedValue);
+            Assert.Equal("T-42", model.ReportInformation.ProjectTenderNumber);
+        }
+
+        [Fact]
+        public void RiskAndOpportunitiesModelKeepsEachLinesValuesAndTotalsThem()
+        {
+            var dto = new RiskAndOpportunitiesReportDto
+            {
+                Items = new List<RiskAndOpportunitiesReportItemDto>
+                {
+                    new RiskAndOpportunitiesReportItemDto { LineNumber = 1, Comment = "Wet weather", Labour = 1000m, PercentageLikely = 0.5m, Total = 500m },
+                    new RiskAndOpportunitiesReportItemDto { LineNumber = 2, Comment = "Early steel", Labour = -200m, Plant = 300m, Total = 100m }
+                }
+            };
+            var informationFactory = new ReportInformationModelFactory(() => DateTimeOffset.Now, Fake.Of<ICurrentProjectInformationProvider>(), Fake.UserSettings());
+            var options = new RiskAndOpportunitiesReportOptionsViewModel(Fake.Of<IClientEventBroker>(), Fake.Of<ISecurityProvider>(), Fake.PreferenceStore());
+
+            var model = new RiskAndOpportunitiesReportModelFactory(informationFactory, dto, "Risk and Opportunities").Create(options);
+
+            var items = model.Items.ToArray();
+            Assert.Equal(new[] { "Wet weather", "Early steel" }, items.Select(i => i.Comment));
+            Assert.Equal(0.5m, items[0].PercentageLikely);
+            Assert.Null(items[1].PercentageLikely);
+            Assert.Equal(800m, model.LabourTotal);
+            Assert.Equal(600m, model.GrandTotal);
         }
     }
 }
