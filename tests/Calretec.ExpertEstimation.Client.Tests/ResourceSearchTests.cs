@@ -164,6 +164,11 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 var screen = (ResourceSearchViewModel)i.Arguments[0];
                 Assert.True(view.Searched.Wait(TimeSpan.FromSeconds(10)));
                 Assert.Equal(3, screen.Resources.Count);
+                // Opening the dialog loads its data again (ViewModel.OnInitialize): the search
+                // fields stay one checked set.
+                var fields = (screen.Fields.Count, screen.Fields.Count(f => f.IsChecked));
+                screen.PopulateData();
+                Assert.Equal(fields, (screen.Fields.Count, screen.Fields.Count(f => f.IsChecked)));
                 screen.SelectedCategory = screen.CategoryFolders.Single(f => f.Id == labour.Id);
                 Assert.True(folderPublished.Wait(TimeSpan.FromSeconds(10)));
                 var row = screen.Resources.Single(r => r.Name == "FOREMAN");

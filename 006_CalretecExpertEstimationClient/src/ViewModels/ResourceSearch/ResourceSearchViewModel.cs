@@ -118,7 +118,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceSearch
 
 			// Loading data and settings before IsReady is set keeps every setter's SearchAndSelect
 			// from searching during construction, so the first search happens only on a later
-			// change or trigger.
+			// change or trigger. The search fields are made once: opening the dialog loads its data
+			// again (PopulateData), which must not add a second, unchecked set of fields.
+			GenerateOptions();
 			PopulateData();
 			LoadUserSettings();
 			IsReady = true;
@@ -459,7 +461,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceSearch
 		/// </summary>
 		public override void PopulateData()
 		{
-			GenerateOptions();
 
 			// Categories must be built before resources, because each resource view model is given
 			// its folder from _allCategories.
