@@ -100,12 +100,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
             {
                 _focusedItem = value;
                 NotifyOfPropertyChange();
-                ClientEventBroker.PublishClientMessage(new SelectionChangedClientMessage<OverheadCostScheduleItemViewModel>(LockScope,
-                    value == null ? Array.Empty<OverheadCostScheduleItemViewModel>() : new[] { value }, value)
-                {
-                    AllItems = Items,
-                    FocusedItemIndex = value == null ? -1 : Items.IndexOf(value)
-                });
+                PublishGridSelection(Array.Empty<OverheadCostScheduleItemViewModel>(), value, Items);
             }
         }
 
