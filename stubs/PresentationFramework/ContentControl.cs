@@ -1,7 +1,8 @@
 // Stand-ins for System.Windows.FrameworkElement, FrameworkContentElement, Control, ContentControl
 // and the buttons of WPF's PresentationFramework (absent under Mono): the bases of the DevExpress
-// stand-in's dock layout and ribbon types, so that the client's tab manager and ribbon builders,
-// which make them, run under Mono. Nothing is drawn and bindings are not evaluated.
+// stand-in's dock layout, ribbon and grid types (with the grid's property metadata), so that the
+// client's tab manager and ribbon builders, which make them, and the reports' filter grids run
+// under Mono. Nothing is drawn and bindings are not evaluated.
 using System.Windows.Data;
 using System.Windows.Input;
 
@@ -13,6 +14,8 @@ namespace System.Windows
 
         public object ToolTip { get; set; }
 
+        public event RoutedEventHandler Loaded;
+
         public BindingExpressionBase SetBinding(DependencyProperty dp, BindingBase binding)
         {
             return null;
@@ -21,6 +24,23 @@ namespace System.Windows
 
     public class FrameworkContentElement : ContentElement
     {
+    }
+
+    /// <summary>
+    /// The metadata the DevExpress stand-in's grid registers its two-way dependency properties with.
+    /// </summary>
+    public class FrameworkPropertyMetadata : PropertyMetadata
+    {
+        public FrameworkPropertyMetadata(object defaultValue, FrameworkPropertyMetadataOptions flags) : base(defaultValue)
+        {
+        }
+    }
+
+    [Flags]
+    public enum FrameworkPropertyMetadataOptions
+    {
+        None = 0,
+        BindsTwoWayByDefault = 256
     }
 }
 

@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
         /// The view's XAML file of a view model, as the client locates it ("ViewModel" becomes "View"),
         /// in the reports module or the client infrastructure.
         /// </summary>
-        private static string ViewFile(Type viewModel)
+        internal static string ViewFile(Type viewModel)
         {
             var part = viewModel.Assembly == typeof(ReportsModule).Assembly ? "013_CalretecExpertEstimationModulesR" : "007_CalretecExpertEstimationClientIn";
             var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);

@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Windows;
 using System.Windows.Data;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.ProjectProperties;
@@ -12,6 +14,49 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Extensions
 {
     public static class GridControlExtensions
     {
+        /// <summary>
+        /// The list that holds the rows the grid leaves after its filter (rows in collapsed groups
+        /// too), refilled when its rows or its filter change, e.g. a selection view model's FilteredItems.
+        /// </summary>
+        public static readonly DependencyProperty FilteredItemsProperty = DependencyProperty.RegisterAttached("FilteredItems", typeof(IList), typeof(GridControlExtensions),
+            new PropertyMetadata(null, OnFilteredItemsChanged));
+
+        public static IList GetFilteredItems(DependencyObject grid) => (IList)grid.GetValue(FilteredItemsProperty);
+
+        public static void SetFilteredItems(DependencyObject grid, IList value) => grid.SetValue(FilteredItemsProperty, value);
+
+        private static void OnFilteredItemsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var grid = (DevExpressGrid.DataControlBase)d;
+            void Fill()
+            {
+                var filteredItems = GetFilteredItems(grid);
+                filteredItems?.Clear();
+                // Data row handles run from 0 over every row that passes the filter, grouped or not.
+                for (var rowHandle = 0; filteredItems != null && grid.IsValidRowHandle(rowHandle); rowHandle++)
+                {
+                    filteredItems.Add(grid.GetRow(rowHandle));
+                }
+            }
+
+            // The rows are followed from the grid's item source, whichever of the two is bound first.
+            void Follow()
+            {
+                if (grid.ItemsSource is INotifyCollectionChanged rows) rows.CollectionChanged += (_, _) => Fill();
+                Fill();
+            }
+
+            if (e.OldValue != null)
+            {
+                Fill();
+                return;
+            }
+
+            grid.FilterChanged += (_, _) => Fill();
+            grid.ItemsSourceChanged += (_, _) => Follow();
+            Follow();
+        }
+
         /// <summary>
         /// Adds one grid column per user column not yet in existingUserColumns, and records each
         /// new column there so later calls skip it. Duplicate ids within one call add only the

@@ -30,10 +30,6 @@ public class CurrencyAnalysisReportOptionsViewModel :
         IUserPreferenceStore userPreferenceStore)
         : base(clientEventBroker, securityProvider, userPreferenceStore)
     {
-        // Starts as false, not null, so the select-all box begins unchecked before any currencies
-        // are loaded.
-        AreAllCurrenciesSelected = false;
-
         // Item changes are raised through ItemChanged, which the selection logic below depends on.
         Currencies = new BindableCollectionEx<ItemSelectionModel>(true);
 
@@ -86,9 +82,11 @@ public class CurrencyAnalysisReportOptionsViewModel :
             .ToArray();
 
     /// <summary>
-    ///     Gets or sets whether or not all currencies are to be shown.
+    ///     Gets or sets whether or not all currencies are to be shown. Starts as false, not null, so
+    ///     the select-all box begins unchecked before any currencies are loaded, and the new screen
+    ///     is not marked dirty.
     /// </summary>
-    public bool? AreAllCurrenciesSelected { get; set; }
+    public bool? AreAllCurrenciesSelected { get; set => Set(ref field, value); } = false;
 
     /// <summary>
     ///     Sets the data.

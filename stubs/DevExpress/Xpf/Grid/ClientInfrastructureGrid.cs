@@ -1,6 +1,6 @@
 // Stands in for DevExpress.Xpf.Grid (GridControl, GridColumn, TreeListView) as the client
 // infrastructure (007) uses it: a plain WPF control holding its item source, its columns and its
-// view; a column names the field of the row it shows.
+// view; a column names the field of the row it shows; its rows are those that pass its filter text.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -115,10 +115,12 @@ namespace DevExpress.Xpf.Grid
     public abstract class DataControlBase : Control, INotifyPropertyChanged
     {
         public static readonly DependencyProperty ItemsSourceProperty =
-            DependencyProperty.Register(nameof(ItemsSource), typeof(IEnumerable), typeof(DataControlBase));
+            DependencyProperty.Register(nameof(ItemsSource), typeof(IEnumerable), typeof(DataControlBase),
+                new PropertyMetadata(null, (d, e) => ((DataControlBase)d).ItemsSourceChanged?.Invoke(d, new ItemsSourceChangedEventArgs())));
 
         public static readonly DependencyProperty FilterStringProperty =
-            DependencyProperty.Register(nameof(FilterString), typeof(string), typeof(DataControlBase));
+            DependencyProperty.Register(nameof(FilterString), typeof(string), typeof(DataControlBase),
+                new PropertyMetadata(null, (d, e) => ((DataControlBase)d).FilterChanged?.Invoke(d, new RoutedEventArgs())));
 
         public static readonly DependencyProperty CurrentItemProperty =
             DependencyProperty.Register(nameof(CurrentItem), typeof(object), typeof(DataControlBase),
@@ -151,6 +153,10 @@ namespace DevExpress.Xpf.Grid
         public event RoutedEventHandler EndSorting;
 
         public event FilterGroupSortChangingEventHandler FilterGroupSortChanging;
+
+        public event RoutedEventHandler FilterChanged;
+
+        public event ItemsSourceChangedEventHandler ItemsSourceChanged;
 
         public IDataControlOriginationElement DataControlOriginationElement { get; }
 
@@ -200,7 +206,19 @@ namespace DevExpress.Xpf.Grid
             }
         }
 
-        internal IList Rows => ItemsSource == null ? new List<object>() : ItemsSource.Cast<object>().ToList();
+        /// <summary>
+        /// The rows that pass the filter; the stand-in reads only a filter of the form "[Field] = value".
+        /// </summary>
+        internal IList Rows => ItemsSource == null ? new List<object>() : ItemsSource.Cast<object>().Where(Fits).ToList();
+
+        private bool Fits(object row)
+        {
+            if (string.IsNullOrEmpty(FilterString)) return true;
+            var condition = System.Text.RegularExpressions.Regex.Match(FilterString, @"^\[([\w.]+)\] = '?(.*?)'?$");
+            if (!condition.Success) throw new NotSupportedException("The grid stand-in filters only by [Field] = value: " + FilterString);
+            var value = condition.Groups[1].Value.Split('.').Aggregate(row, (o, name) => o?.GetType().GetProperty(name)?.GetValue(o));
+            return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture) == condition.Groups[2].Value.Replace("''", "'");
+        }
 
         public int VisibleRowCount => Rows.Count;
 
@@ -226,6 +244,12 @@ namespace DevExpress.Xpf.Grid
     }
 
     public delegate void FilterGroupSortChangingEventHandler(object sender, FilterGroupSortChangingEventArgs e);
+
+    public class ItemsSourceChangedEventArgs : RoutedEventArgs
+    {
+    }
+
+    public delegate void ItemsSourceChangedEventHandler(object sender, ItemsSourceChangedEventArgs e);
 
     public enum ColumnSortOrder
     {
