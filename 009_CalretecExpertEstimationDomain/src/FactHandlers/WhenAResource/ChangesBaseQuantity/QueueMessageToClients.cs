@@ -27,7 +27,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.ChangesBas
             {
                 // The message holds the live dictionary, so quantities added after this call are
                 // included.
-                UnitOfWork.QueueMessage(new BaseResourceBaseRateUpdatedMessage(fact.ProjectId, _baseQuantityByResourceId));
+                UnitOfWork.QueueMessage(new GroupResourceBaseQuanityUpdatedMessage(fact.ProjectId, _baseQuantityByResourceId));
                 _messageQueued = true;
             }
             // The last quantity seen for a group resource wins.
