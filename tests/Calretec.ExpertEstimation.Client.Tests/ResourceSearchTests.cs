@@ -56,7 +56,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// <summary>
         /// The search's folder tree and resource grid show the view model's collections and hand
         /// back the chosen folder and resource; each column's field is a member path of its row
-        /// (the search grid's columns that nothing holds are named in the README).
+        /// (the search grid's columns that nothing holds stay out: the README names them).
         /// </summary>
         [Fact]
         public void TheSearchAndMetricViewsBindTheirControlsAndColumnsToTheirModels()
@@ -76,9 +76,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             Assert.Equal(new[] { "Name" }, FieldNames(tree));
             Assert.Empty(Unresolved(tree, typeof(ResourceSearchFolderViewModel)));
-            Assert.Equal(32, FieldNames(grid).Length);
-            var readme = File.ReadLines(Path.Combine(RepositoryRoot(), "README.md")).Single(l => l.Contains("`ResourceSearchView`"));
-            Assert.All(Unresolved(grid, typeof(ResourceSearchItemViewModel)), field => Assert.Contains("`" + field + "`", readme));
+            Assert.Equal(28, FieldNames(grid).Length);
+            Assert.Empty(Unresolved(grid, typeof(ResourceSearchItemViewModel)));
 
             var metrics = LoadView(Path.Combine("Metrics", "Metric"), "MetricListView.xaml");
             Assert.Contains("IsLocked", FieldNames(metrics));

@@ -1,10 +1,11 @@
 // Stands in for the DevExpress.Xpf.Grid members the desktop client's (006) views set in XAML and
 // handle in code-behind: column generation and selection modes, custom total summaries and
-// display texts of a grid, the tree list control and its custom sorting, row double clicks and
+// display texts of a grid, the tree list control, its columns and its custom sorting, row double clicks and
 // editor activation of a view. Plain stand-in: the events are raised by the Raise*/Update* calls
 // of this stand-in; nothing is drawn beyond the WPF defaults.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
@@ -106,7 +107,7 @@ namespace DevExpress.Xpf.Grid
 
     public partial class GridControl
     {
-        public AutoGenerateColumnsMode AutoGenerateColumns { get; set; } = AutoGenerateColumnsMode.AddNew;
+        public AutoGenerateColumnsMode AutoGenerateColumns { get; set; }
 
         public MultiSelectMode SelectionMode { get; set; }
 
@@ -175,12 +176,19 @@ namespace DevExpress.Xpf.Grid
     }
 
     /// <summary>
-    /// A grid that shows its rows as a tree through its TreeListView.
+    /// A grid that shows its rows as a tree through its TreeListView, in its tree columns.
     /// </summary>
     [ContentProperty("Columns")]
     public class TreeListControl : DataControlBase
     {
-        public GridColumnCollection Columns { get; } = new GridColumnCollection();
+        public ObservableCollection<TreeListColumn> Columns { get; } = new ObservableCollection<TreeListColumn>();
+    }
+
+    /// <summary>
+    /// A column of a TreeListControl.
+    /// </summary>
+    public class TreeListColumn : GridColumnBase
+    {
     }
 
     public partial class TreeListNode
