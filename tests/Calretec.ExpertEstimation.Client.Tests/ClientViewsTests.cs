@@ -40,7 +40,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
     /// client's ViewLocator (006 AppBootstrapper) finds: its [UseView] model's name with ViewModel
     /// made View, in the same assembly (the x:Class of a XAML view); else the user sees only
     /// the type's name (DefaultView). Each shown view's named controls must reach its view model,
-    /// and the export dialog and the projects page are followed through their views' bindings.
+    /// the export dialog and the projects page are followed through their views' bindings, and each
+    /// shown grid's columns are read against its rows.
     /// </summary>
     public class ClientViewsTests
     {
@@ -113,6 +114,100 @@ namespace Calretec.ExpertEstimation.Client.Tests
                     module.Dispose();
                 }
             }
+        }
+
+        /// <summary>
+        /// The grids and trees of every shown view (as above, and each screen with a ViewId) as the
+        /// real library shows them: a GridControl or TreeListControl makes no column by itself
+        /// (AutoGenerateColumns is None), a column shows the member of its row that its FieldName
+        /// or Binding (whose source is the row's RowData) names, and a TreeListControl holds
+        /// TreeListColumns. So each has columns (in its view, or added by its code-behind), each
+        /// column names a member of the rows its ItemsSource (or, by the conventions, its x:Name)
+        /// lists, and a tree's columns are tree columns. The reports' views are read by their own
+        /// test (OptionsViewNamesTests).
+        /// </summary>
+        [Fact]
+        public void Every_grid_of_a_shown_view_has_columns_that_its_rows_hold()
+        {
+            var viewModelAssemblies = new[] { typeof(ViewModelsModule).Assembly, typeof(ViewModel).Assembly };
+            var views = Views().ToLookup(view => (string)view.Root.Attribute(Xaml + "Class"));
+            var modules = viewModelAssemblies.Concat(new[] { typeof(ReportsModule).Assembly }).Select(a => ModuleDefinition.ReadModule(a.Location)).ToArray();
+            // The overhead schedule's per-type rate columns stay (its code-behind shows and hides
+            // them by name) though nothing in the client holds a per-type rate (README).
+            var blank = new[] { "LabourRate", "MaterialRate", "PlantRate", "SubcontractRate", "OtherRate" };
+            var faults = new List<string>();
+            try
+            {
+                var screens = modules.Take(2).SelectMany(m => m.GetTypes())
+                    .Where(t => t.CustomAttributes.Any(a => a.AttributeType.Name == "RibbonActivateViewAttribute" || a.AttributeType.Name == "ViewIdAttribute"));
+                foreach (var viewModel in ShownViewModels(modules, viewModelAssemblies, Views()).Concat(screens).Distinct())
+                {
+                    var type = viewModelAssemblies.Select(a => LoadableType(a, viewModel.FullName.Replace('/', '+'))).First(t => t != null);
+                    foreach (var view in views[ViewName(viewModel)])
+                    {
+                        var file = new Uri(view.BaseUri).LocalPath;
+                        var addsColumns = File.Exists(file + ".cs") && Regex.IsMatch(File.ReadAllText(file + ".cs"), @"Columns\.Add\(|\.Generate\w*Columns\(");
+                        var grids = view.Root.Descendants().Where(e => Regex.IsMatch(e.Name.LocalName, "GridControl$|TreeListControl$")
+                                                                       && !e.Ancestors().Any(a => Regex.IsMatch(a.Name.LocalName, @"Template$|Style$|\.Resources$")));
+                        foreach (var grid in grids)
+                        {
+                            var rows = RowType(type, grid.Attribute("ItemsSource") != null ? BoundPath(grid, "ItemsSource") : (string)grid.Attribute(Xaml + "Name"));
+                            var at = $"{Path.GetFileNameWithoutExtension(file)}: {grid.Name.LocalName} {(string)grid.Attribute(Xaml + "Name")} ({rows?.Name ?? "no rows"})";
+                            // Its columns: its Columns' elements, or its content.
+                            var columns = grid.Elements().Where(c => c.Name.LocalName.EndsWith(".Columns")).SelectMany(c => c.Elements())
+                                .Concat(grid.Elements().Where(c => !c.Name.LocalName.Contains("."))).ToList();
+                            if (columns.Count == 0 && !addsColumns)
+                            {
+                                faults.Add(at + " has no column");
+                            }
+
+                            foreach (var column in columns)
+                            {
+                                var field = (string)column.Attribute("FieldName") ?? Regex.Replace(BoundPath(column, "Binding", @"[\w.\[\]]+"), @"^RowData\.Row\.", string.Empty);
+                                if (!blank.Contains(field) && (field == string.Empty || rows == null || TypeAt(rows, Regex.Replace(field, @"\[\w*\]", string.Empty)) == null))
+                                {
+                                    faults.Add($"{at} column {(string)column.Attribute(Xaml + "Name")} \"{field}\"");
+                                }
+
+                                if (grid.Name.LocalName.EndsWith("TreeListControl") && column.Name.LocalName != "TreeListColumn")
+                                {
+                                    faults.Add($"{at} holds a {column.Name.LocalName}");
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                foreach (var module in modules)
+                {
+                    module.Dispose();
+                }
+            }
+
+            Assert.True(faults.Count == 0, "Grids whose columns show nothing:" + Environment.NewLine + string.Join(Environment.NewLine, faults));
+        }
+
+        /// <summary>
+        /// The type of the member the path names, from the type; null when the path names nothing.
+        /// </summary>
+        private static Type TypeAt(Type type, string path)
+        {
+            foreach (var part in path.Split('.'))
+            {
+                type = type?.GetProperties().Concat(type.GetInterfaces().SelectMany(i => i.GetProperties())).FirstOrDefault(p => p.Name == part)?.PropertyType;
+            }
+
+            return type;
+        }
+
+        /// <summary>The row type of the list the member at the path holds (T of its IEnumerable&lt;T&gt;), or null.</summary>
+        private static Type RowType(Type viewModel, string path)
+        {
+            var list = string.IsNullOrEmpty(path) ? null : TypeAt(viewModel, path);
+            return list?.GetInterfaces().Concat(new[] { list })
+                .FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>))?.GetGenericArguments()[0];
         }
 
         /// <summary>
@@ -191,9 +286,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
             viewModel.GetType().GetProperty(BoundPath(combo, "SelectedValue")).SetValue(viewModel, Read(item, "SelectedValuePath"));
         }
 
-        /// <summary>The path of the attribute's {Binding}, or the attribute's plain value (a member path).</summary>
-        private static string BoundPath(XElement element, string attribute) =>
-            Regex.Match((string)element.Attribute(attribute) ?? string.Empty, @"^(?:\{Binding\s+(?:Path=)?)?(\w+)").Groups[1].Value;
+        /// <summary>The path of the attribute's {Binding}, or the attribute's plain value (a member, or the given pattern's path).</summary>
+        private static string BoundPath(XElement element, string attribute, string member = @"\w+") =>
+            Regex.Match((string)element.Attribute(attribute) ?? string.Empty, @"^(?:\{Binding\s+(?:Path=)?)?(" + member + ")").Groups[1].Value;
 
         private static string ViewName(Type viewModel) => viewModel.FullName.Replace("ViewModel", "View");
 

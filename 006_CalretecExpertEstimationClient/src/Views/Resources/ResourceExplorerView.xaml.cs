@@ -328,7 +328,6 @@ namespace Calretec.ExpertEstimation.Client.Views.Resources
             if (!ViewModels.CostEstimates.FeatureInspector.IsResourceCalculationAvailable(_currentProjectInformationProvider.CurrentEdition))
             {
                 ResourceCalculationResult.AllowEditing = DefaultBoolean.False;
-                ResourceTemplate.AllowEditing = DefaultBoolean.False;
 
                 UpdateResourceCalculationColumnState(_currentProjectInformationProvider.FeatureUsageTotals.HasResourceCalculationTemplatesUsed);
             }
@@ -378,9 +377,6 @@ namespace Calretec.ExpertEstimation.Client.Views.Resources
             _showResourceCalculation = showColumn;
             ResourceCalculationResult.Visible = showColumn;
             ResourceCalculationResult.ShowInColumnChooser = showColumn;
-
-            ResourceTemplate.ShowInColumnChooser = showColumn;
-            ResourceTemplate.Visible = showColumn;
         }
 
         private void TreeList_OnCustomColumnSort(object sender, TreeListCustomColumnSortEventArgs e)
@@ -415,13 +411,10 @@ namespace Calretec.ExpertEstimation.Client.Views.Resources
             if (!_isSpreadsheetLinkColumnShownInColumnChooser)
             {
                 BaseRateSpreadSheetLink.Visible = false;
-                BaseRateSpreadSheetValue.Visible = false;
             }
 
             BaseRateSpreadSheetLink.ShowInColumnChooser = _isSpreadsheetLinkColumnShownInColumnChooser;
-            BaseRateSpreadSheetValue.ShowInColumnChooser = _isSpreadsheetLinkColumnShownInColumnChooser;
             BaseRateSpreadSheetLink.ReadOnly = _isSpreadsheetLinkColumnReadOnly;
-            BaseRateSpreadSheetValue.ReadOnly = _isSpreadsheetLinkColumnReadOnly;
         }
 
         private void SetSellRateSpreadsheetLinkColumnVisibility()
@@ -429,13 +422,10 @@ namespace Calretec.ExpertEstimation.Client.Views.Resources
             if (!_isSpreadsheetLinkColumnShownInColumnChooser)
             {
                 SellRateSpreadSheetLink.Visible = false;
-                SellRateSpreadSheetValue.Visible = false;
             }
 
             SellRateSpreadSheetLink.ShowInColumnChooser = _isSpreadsheetLinkColumnShownInColumnChooser;
-            SellRateSpreadSheetValue.ShowInColumnChooser = _isSpreadsheetLinkColumnShownInColumnChooser;
             SellRateSpreadSheetLink.ReadOnly = _isSpreadsheetLinkColumnReadOnly;
-            SellRateSpreadSheetValue.ReadOnly = _isSpreadsheetLinkColumnReadOnly;
         }
 
         public void Handle(RestoreDynamicColumnsClientRequest message)

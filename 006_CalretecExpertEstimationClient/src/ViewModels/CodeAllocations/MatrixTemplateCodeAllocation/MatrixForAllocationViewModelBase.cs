@@ -13,5 +13,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CodeAllocations.MatrixTemp
         public abstract Guid Id { get; }
 
         public abstract string Name { get; }
+
+        /// <summary>The grid's matrix column: the grid reads its rows' fields on this type.</summary>
+        public abstract string MatrixName { get; }
     }
 }

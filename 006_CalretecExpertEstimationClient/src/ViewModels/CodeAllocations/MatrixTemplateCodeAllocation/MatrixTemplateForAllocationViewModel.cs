@@ -22,6 +22,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CodeAllocations.MatrixTemp
 
         public override string Name => Template.Name;
 
-        public string MatrixName => Matrix.MatrixName;
+        public override string MatrixName => Matrix.MatrixName;
     }
 }
