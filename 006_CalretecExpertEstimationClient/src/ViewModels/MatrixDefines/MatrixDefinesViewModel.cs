@@ -17,6 +17,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.MatrixDefines
     public class MatrixDefinesViewModel : ViewModel
     {
         private readonly IMatrixProvider _matrixProvider;
+        private MatrixDefineViewModel _focusedItem;
 
         public MatrixDefinesViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             IMatrixProvider matrixProvider, Guid matrixId, string matrixName)
@@ -27,6 +28,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.MatrixDefines
             MatrixName = matrixName;
             DisplayName = $"{matrixName} - Defines";
             Items = new BindableCollectionEx<MatrixDefineViewModel>();
+            SelectedItems.CollectionChanged += (_, _) => PublishSelection();
         }
 
         public Guid MatrixId { get; }
@@ -34,6 +36,25 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.MatrixDefines
         public string MatrixName { get; }
 
         public BindableCollectionEx<MatrixDefineViewModel> Items { get; }
+
+        /// <summary>
+        /// The grid's focused define (its CurrentItem) and selected defines (its SelectedItems):
+        /// the selection the screen's actions follow.
+        /// </summary>
+        public MatrixDefineViewModel FocusedItem
+        {
+            get => _focusedItem;
+            set
+            {
+                _focusedItem = value;
+                NotifyOfPropertyChange();
+                PublishSelection();
+            }
+        }
+
+        public BindableCollectionEx<MatrixDefineViewModel> SelectedItems { get; } = new BindableCollectionEx<MatrixDefineViewModel>(false);
+
+        private void PublishSelection() => PublishGridSelection(SelectedItems, _focusedItem, Items);
 
         public override void PopulateData()
         {

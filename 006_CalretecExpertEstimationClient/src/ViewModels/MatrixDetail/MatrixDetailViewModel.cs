@@ -52,6 +52,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail
             ActivationContext = activationContext;
             MatrixId = activationContext is MatrixDetailActivationContext context ? context.MatrixId : matrixId;
             Items = new BindableCollectionEx<MatrixItemViewModel>();
+            SelectedItems.CollectionChanged += (_, _) => PublishSelection();
         }
 
         public Guid MatrixId { get; }
@@ -69,8 +70,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail
             {
                 _selectedItem = value;
                 NotifyOfPropertyChange();
+                PublishSelection();
             }
         }
+
+        /// <summary>
+        /// The grid's selected items (its SelectedItems); with the focused item (SelectedItem, the
+        /// grid's CurrentItem), the selection the screen's actions follow.
+        /// </summary>
+        public BindableCollectionEx<MatrixItemViewModel> SelectedItems { get; } = new BindableCollectionEx<MatrixItemViewModel>(false);
+
+        private void PublishSelection() => PublishGridSelection(SelectedItems, _selectedItem, Items);
 
         public IEnumerable<IMatrixAttributeViewModel> Attributes => _attributes;
 

@@ -61,6 +61,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffs
 
         private object _lastBeginEditValue;
         private bool _hasChanges;
+        private TakeOffLineViewModel _focusedItem;
 
         public TakeOffViewModel(
             IClientEventBroker clientEventBroker,
@@ -91,6 +92,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffs
             _calculator = calculatorFactory(LockScope);
             _calculator.SetTakeOffId(Id);
             OperationHandler = new OperationHandler(clientEventBroker, LockScope);
+            SelectedItems.CollectionChanged += (_, _) => PublishSelection();
         }
 
         /// <summary>
@@ -103,6 +105,25 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffs
         public OperationHandler OperationHandler { get; }
 
         public BindableCollectionEx<TakeOffLineViewModel> Items => _items;
+
+        /// <summary>
+        /// The grid's focused line (its CurrentItem) and selected lines (its SelectedItems): the
+        /// selection the screen's actions follow.
+        /// </summary>
+        public TakeOffLineViewModel FocusedItem
+        {
+            get => _focusedItem;
+            set
+            {
+                _focusedItem = value;
+                NotifyOfPropertyChange();
+                PublishSelection();
+            }
+        }
+
+        public BindableCollectionEx<TakeOffLineViewModel> SelectedItems { get; } = new BindableCollectionEx<TakeOffLineViewModel>(false);
+
+        private void PublishSelection() => PublishGridSelection(SelectedItems, _focusedItem, Items);
 
         /// <summary>
         /// The attributes of the take-off set, one column each.

@@ -76,6 +76,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
             OverheadPropertiesViewModel = propertiesViewModelFactory?.Invoke(LockScope);
             ClipboardContext = clipboardContext;
             ClipboardContext?.SetLockScope(LockScope);
+            SelectedItems.CollectionChanged += (_, _) => PublishGridSelection(SelectedItems, _focusedItem, Items);
         }
 
         /// <summary>
@@ -100,9 +101,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
             {
                 _focusedItem = value;
                 NotifyOfPropertyChange();
-                PublishGridSelection(Array.Empty<OverheadCostScheduleItemViewModel>(), value, Items);
+                PublishGridSelection(SelectedItems, value, Items);
             }
         }
+
+        public BindableCollectionEx<OverheadCostScheduleItemViewModel> SelectedItems { get; } = new BindableCollectionEx<OverheadCostScheduleItemViewModel>(false);
 
         /// <summary>
         /// A value edited in the grid goes to the update strategy of its field (the last part of

@@ -33,6 +33,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.Co
         IHandle<SubcontractorComparisonsSubcontractorsDeletedClientMessage>
     {
         private readonly ISubcontractorComparisonProvider _subcontractorComparisonProvider;
+        private ComparisonsItemViewModel _focusedItem;
 
         public SubcontractorComparisonsViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             ISubcontractorComparisonProvider subcontractorComparisonProvider,
@@ -43,6 +44,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.Co
             DisplayName = "Subcontractor Comparisons";
             ClipboardContext = clipboardContext;
             ClipboardContext?.SetLockScope(LockScope);
+            SelectedItems.CollectionChanged += (_, _) => PublishSelection();
         }
 
         /// <summary>
@@ -51,6 +53,25 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.Co
         public IClipboardContext<ComparisonsItemViewModel, SubcontractorComparisonClipboardModel> ClipboardContext { get; }
 
         public BindableCollectionEx<ComparisonsItemViewModel> Items { get; } = new BindableCollectionEx<ComparisonsItemViewModel>();
+
+        /// <summary>
+        /// The grid's focused comparison (its CurrentItem) and selected comparisons (its
+        /// SelectedItems): the selection the screen's actions follow.
+        /// </summary>
+        public ComparisonsItemViewModel FocusedItem
+        {
+            get => _focusedItem;
+            set
+            {
+                _focusedItem = value;
+                NotifyOfPropertyChange();
+                PublishSelection();
+            }
+        }
+
+        public BindableCollectionEx<ComparisonsItemViewModel> SelectedItems { get; } = new BindableCollectionEx<ComparisonsItemViewModel>(false);
+
+        private void PublishSelection() => PublishGridSelection(SelectedItems, _focusedItem, Items);
 
         public override void SetLockScope(Guid lockScope)
         {

@@ -14,6 +14,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Shortcuts;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.Security.CostEstimate;
+using ViewIds = Calretec.ExpertEstimation.Constants.ViewIds;
 
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.Actions;
@@ -22,6 +23,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.A
 /// Toggles italics on the selected lines. The base class supplies the selection and the per-line
 /// flags; this class only chooses the operation and works out the checked state.
 /// </summary>
+[RibbonOwnerViewId(ViewIds.MetricCalculationSheets)]
 [RibbonGroup(RibbonGroup.HomeMetricCalculationSheetsLocalization, 1)]
 [RibbonKeyTip("J")]
 [RibbonGlyph("Italicize", IconSize.Size20)]

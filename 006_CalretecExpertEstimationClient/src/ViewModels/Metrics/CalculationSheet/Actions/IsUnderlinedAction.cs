@@ -12,6 +12,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Shortcuts;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Security;
 using SetLineUnderlinedOperation = Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.Operations.SetLineUnderlinedOperation;
+using ViewIds = Calretec.ExpertEstimation.Constants.ViewIds;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.Actions;
 
@@ -19,6 +20,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.A
 /// Toggles underline on the selected lines. The base class supplies the selection and the per-line
 /// flags; this class only chooses the operation and works out the checked state.
 /// </summary>
+[RibbonOwnerViewId(ViewIds.MetricCalculationSheets)]
 [RibbonGroup(RibbonGroup.HomeMetricCalculationSheetsLocalization, 2)]
 [RibbonKeyTip("N")]
 [RibbonGlyph("Underline", IconSize.Size20)]
