@@ -141,7 +141,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// <summary>
         /// The view's answer with the grid's selected cells (none here).
         /// </summary>
-        private sealed class GridCells : IHandle<CopySelectedCellsToClipboardClientRequest>
+        internal sealed class GridCells : IHandle<CopySelectedCellsToClipboardClientRequest>
         {
             public void Handle(CopySelectedCellsToClipboardClientRequest message) => message.IsHandled = true;
         }

@@ -1,16 +1,27 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
+using Autofac;
+using Autofac.Features.ResolveAnything;
 using Caliburn.Micro;
 using Castle.DynamicProxy;
+using Calretec.ExpertEstimation.Calculations.Calculators;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Infrastructure.ActivationContextExecuter;
+using Calretec.ExpertEstimation.Client.Models.Metrics;
+using Calretec.ExpertEstimation.Client.Modules;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.Providers.TakeOff;
 using Calretec.ExpertEstimation.Client.ViewModels.Behaviors;
 using Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail;
+using Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet;
+using Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.Actions;
+using Calretec.ExpertEstimation.Client.ViewModels.Metrics.CalculationSheet.Operations;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources.Actions;
+using Calretec.ExpertEstimation.Client.ViewModels.TakeOffAttributes;
 using Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets;
 using Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets.Actions;
 using Calretec.ExpertEstimation.Client.ViewModels.TakeOffs;
@@ -20,10 +31,15 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Spreadsheet
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.GlobalDefines;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Matrices;
+using Calretec.ExpertEstimation.ClientInfrastructure.Modules;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Context;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.RibbonModels;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Services;
 using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Dtos.Matrices;
 using Calretec.ExpertEstimation.Dtos.ProjectAttachments.Query;
@@ -32,7 +48,11 @@ using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Messages.ProjectAttachments;
+using Calretec.ExpertEstimation.WebServices.Metrics;
+using Calretec.ExpertEstimation.WebServices.TakeOff;
+using Calretec.InterApp.UsageReporting;
 using Xunit;
+using TakeOffCopyAction = Calretec.ExpertEstimation.Client.ViewModels.TakeOffs.Actions.CopyAction;
 
 namespace Calretec.ExpertEstimation.Client.Tests
 {
@@ -160,6 +180,96 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(typeof(TakeOffViewModel), views.Request?.ViewModelType);
             Assert.Equal(slab.Id, views.Request.Parameters.Single(p => p.Name == "takeOffSetId").Value);
             GC.KeepAlive(action);
+        }
+
+        /// <summary>
+        /// Copy (made as the take-off screen's ribbon makes it) puts the two take-off lines selected
+        /// on the grid on the clipboard.
+        /// </summary>
+        [Fact]
+        public void CopyPutsBothSelectedTakeOffLinesOnTheClipboard()
+        {
+            var lines = new[] { 1, 2 }.Select(n => new TakeOffLineDto { Id = Guid.NewGuid(), LineNumber = n, Formula = "2" }).ToArray();
+            var sets = Proxy<ITakeOffSetProvider>(i => i.Method.Name == nameof(ITakeOffSetProvider.GetTakeOffLines) ? lines : new BindableCollectionEx<TakeOffAttributeViewModel>(false));
+            var screen = new TakeOffViewModel(_broker, null, sets, Proxy<IGlobalDefinesProvider>(_ => new IGlobalDefineDataModel[0]),
+                scope => new TakeOffClientSideCalculator(_broker, Proxy<ITakeOffCalculator>(_ => null), null, scope), null,
+                (scope, line, names, reference, deleted) => new TakeOffLineViewModel(scope, line, names, reference, deleted), null, null, Guid.NewGuid(), "Slab", "S1");
+            foreach (var _ in screen.Initialize())
+            {
+            }
+
+            var clipboard = new ClipboardContextTests.MemoryClipboard();
+            var copy = new TakeOffCopyAction(_broker, new TakeOffClipboardContext(null, clipboard, _broker),
+                Proxy<ISecurityProvider>(i => i.Method.ReturnType == typeof(bool) ? (object)true : null), Proxy<IProductEditionProvider>(_ => Editions.PLATINUM));
+            copy.SetLockScope(screen.LockScope);
+            var state = new RibbonActionStateContext();
+            state.UpdateMyOwnerIsReady(true);
+            state.UpdateMyScopeIsActive(true);
+            copy.SetRibbonActionStateContext(state);
+            var view = new ScheduleNavigationTests.GridCells();
+            _broker.Subscribe(copy);
+            _broker.Subscribe(view);
+
+            // As the grid's SelectedItems binding fills them.
+            screen.SelectedItems.AddRange(screen.Items);
+            // The broker hands the message to the action in the background.
+            Assert.True(SpinWait.SpinUntil(() => copy.CanExecute, 30000), string.Join(";", copy.CanExecuteFailedReasons));
+            copy.OnExecute();
+
+            var copied = clipboard.GetDataOfTypeEx<TakeOffClipboardModel>(ClipboardDataFormats.TakeOffLine.ToString());
+            Assert.Equal(new[] { 1, 2 }, copied.Lines.Select(line => line.LineNumber));
+            GC.KeepAlive(view);
+        }
+
+        /// <summary>
+        /// The metric calculation sheet's ribbon, built for the sheet from its actions as
+        /// ActionsModule registers them, has Italicize and Underline; Italicize run on the line
+        /// selected on the grid sets that line's italics.
+        /// </summary>
+        [Fact]
+        public void MetricSheetRibbonHasItalicizeAndUnderlineAndItalicizeSetsTheSelectedLinesItalics()
+        {
+            var sheet = new MetricCalculationSheetDataModel { Lines = new[] { new MetricCalculationSheetLineDto(Guid.NewGuid(), 1, "Floor", null, "2*3", false, false, false, null) } };
+            var screen = new CalculationSheetViewModel(_broker, null, Proxy<IMetricProvider>(_ => new MetricDataModel { CalculationSheet = sheet }), null,
+                line => new MetricCalculationSheetLineViewModel(line), null, null, null, Guid.NewGuid());
+            foreach (var _ in screen.Initialize())
+            {
+            }
+
+            // The metadata holds each action's shortcut, which Mono's KeyConverter can't name.
+            ClientCompositionTests.NameKeysWithoutMonosKeyConverter();
+            var metadata = typeof(ActionsModule).GetMethod("GetMetadataForRibbonAction", BindingFlags.NonPublic | BindingFlags.Static);
+            var builder = new ContainerBuilder();
+            builder.RegisterSource(new InterfaceMetadataRegistrationSource());
+            builder.RegisterSource(new AnyConcreteTypeNotAlreadyRegisteredSource(t => t.Assembly == typeof(RibbonBuilderService).Assembly || t.Namespace == typeof(SetLineItalicsOperation).Namespace));
+            foreach (var action in new[] { typeof(IsItalicsAction), typeof(IsUnderlinedAction) })
+            {
+                builder.RegisterType(action).As<IRibbonAction>().WithMetadata((IEnumerable<KeyValuePair<string, object>>)metadata.Invoke(null, new object[] { action }));
+            }
+
+            builder.RegisterType<RibbonBuilderService>().As<IRibbonBuilderService>();
+            builder.RegisterInstance(_broker).As<IClientEventBroker>();
+            builder.Register(_ => Proxy<ISecurityProvider>(i => i.Method.ReturnType == typeof(bool) ? (object)true : null));
+            builder.Register(_ => Proxy<IProductEditionProvider>(_ => Editions.PLATINUM));
+            builder.Register(_ => Proxy<IUsageLog>(_ => null));
+            var state = new RibbonActionStateContext();
+            state.UpdateMyOwnerIsReady(true);
+            state.UpdateMyScopeIsActive(true);
+            using var container = builder.Build();
+
+            var items = container.Resolve<IRibbonBuilderService>().BuildRibbon(screen, state).Categories
+                .SelectMany(c => c.Pages).SelectMany(p => p.Groups).SelectMany(g => g.Items).ToList();
+            Assert.Equal(new[] { "Italicize", "Underline" }, items.Select(i => i.Caption));
+
+            var italicize = (IsItalicsAction)items[0].Action;
+            _broker.Subscribe(italicize);
+            _broker.Subscribe(screen);
+            // As the grid's SelectedItems binding fills them.
+            screen.SelectedItems.Add(screen.Items[0]);
+            Assert.True(SpinWait.SpinUntil(() => italicize.CanExecute, 30000), string.Join(";", italicize.CanExecuteFailedReasons));
+            italicize.OnExecute();
+
+            Assert.True(screen.Items[0].IsItalics);
         }
 
         /// <summary>
