@@ -1,7 +1,8 @@
-// Stand-ins for System.Windows.FrameworkElement, FrameworkContentElement, Control, ContentControl
-// and the buttons of WPF's PresentationFramework (absent under Mono): the bases of the DevExpress
-// stand-in's dock layout and ribbon types, so that the client's tab manager and ribbon builders,
-// which make them, run under Mono. Nothing is drawn and bindings are not evaluated.
+// Stand-ins for System.Windows.FrameworkElement, FrameworkContentElement, FrameworkPropertyMetadata,
+// Control, ContentControl and the buttons of WPF's PresentationFramework (absent under Mono): the
+// bases of the DevExpress stand-in's dock layout, ribbon and grid types, so that the client's tab
+// manager, ribbon builders and grid helpers, which make them, run under Mono. Nothing is drawn
+// and bindings are not evaluated.
 using System.Windows.Data;
 using System.Windows.Input;
 
@@ -13,6 +14,8 @@ namespace System.Windows
 
         public object ToolTip { get; set; }
 
+        public event RoutedEventHandler Loaded;
+
         public BindingExpressionBase SetBinding(DependencyProperty dp, BindingBase binding)
         {
             return null;
@@ -21,6 +24,25 @@ namespace System.Windows
 
     public class FrameworkContentElement : ContentElement
     {
+        public string Name { get; set; }
+
+        public Style Style { get; set; }
+
+        public object Tag { get; set; }
+    }
+
+    [Flags]
+    public enum FrameworkPropertyMetadataOptions
+    {
+        None = 0,
+        BindsTwoWayByDefault = 256
+    }
+
+    public class FrameworkPropertyMetadata : PropertyMetadata
+    {
+        public FrameworkPropertyMetadata(object defaultValue, FrameworkPropertyMetadataOptions flags) : base(defaultValue)
+        {
+        }
     }
 }
 

@@ -1,20 +1,27 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Autofac.Features.Metadata;
 using Castle.DynamicProxy;
+using DevExpress.Xpf.Grid;
+using Calretec.ExpertEstimation.Client.Extensions;
 using Calretec.ExpertEstimation.Client.Features.Update;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead;
+using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.ProjectProperties;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
+using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Dtos.CostSchedules;
 using Calretec.ExpertEstimation.Dtos.CostSchedules.Entities;
+using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Enums;
 using Xunit;
 
@@ -59,30 +66,24 @@ namespace Calretec.ExpertEstimation.Client.Tests
     
         /// <summary>
         /// The view (read as XML; WPF does not run here) and its code-behind: each column's field
-        /// name is a path on the row (a [Key] reads a dictionary by its enum key), but the columns
-        /// the README names; the getting started button shows the screen's empty state; each
+        /// name is a path on the row, but the columns the README names and those bound to the row
+        /// (next test); the getting started button shows the screen's empty state; each
         /// resource the code-behind finds by key is the view's; each column it finds by field name
         /// is one of the grid's; the grid's current row is the screen's focused row.
         /// </summary>
         [Fact]
         public void TheViewsColumnsButtonAndLookupsMeetTheScreenAndItsRows()
         {
-            var root = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!File.Exists(Path.Combine(root.FullName, "README.md")))
-            {
-                root = root.Parent ?? throw new DirectoryNotFoundException("README.md");
-            }
-
-            var path = Path.Combine(root.FullName, "006_CalretecExpertEstimationClient", "src", "Views", "CostSchedules", "Overhead", "OverheadCostScheduleView.xaml");
-            var view = XDocument.Load(path).Root;
-            var codeBehind = File.ReadAllText(path + ".cs");
-            var readme = File.ReadAllText(Path.Combine(root.FullName, "README.md"));
+            var view = XDocument.Load(ViewFile).Root;
+            var codeBehind = File.ReadAllText(ViewFile + ".cs");
+            var readme = File.ReadAllText(InRepository("README.md"));
             XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
             var fieldNames = view.Descendants().Select(e => (string)e.Attribute("FieldName")).Where(f => f != null).ToList();
             string Binding(XElement element, string property) => Regex.Match((string)element.Attribute(property) ?? "", @"^\{Binding (\w+)").Groups[1].Value;
 
             Assert.Equal(36, fieldNames.Count);
-            Assert.Empty(fieldNames.Where(f => !readme.Contains($"`{f}`") && !Resolves(typeof(OverheadCostScheduleItemViewModel), f)));
+            Assert.Empty(view.Descendants().Where(e => e.Attribute("Binding") == null).Select(e => (string)e.Attribute("FieldName"))
+                .Where(f => f != null && !readme.Contains($"`{f}`") && !Resolves(typeof(OverheadCostScheduleItemViewModel), f)));
             var button = view.Descendants().Single(e => (string)e.Attribute("IsVisibleChanged") == "GettingStartedAddButton_OnIsVisibleChanged");
             Assert.Equal(typeof(bool), typeof(OverheadCostScheduleViewModel).GetProperty(Binding(button, "Visibility"))?.PropertyType);
             var keys = view.Descendants().Select(e => (string)e.Attribute(x + "Key")).ToList();
@@ -92,20 +93,59 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(typeof(OverheadCostScheduleItemViewModel), typeof(OverheadCostScheduleViewModel).GetProperty(Binding(grid, "CurrentItem"))?.PropertyType);
         }
 
-        private static bool Resolves(Type type, string path)
+        private static bool Resolves(Type type, string path) =>
+            path.Split('.').Aggregate(type, (step, name) => step?.GetProperty(name)?.PropertyType) != null;
+
+        /// <summary>
+        /// The per-type total columns and a generated user column read the row's values through
+        /// their bindings, as the grid's cells do (RowData.Row is the row): the model's
+        /// ResourceTypeTotals by type and the row's UserColumnValues by column id; no field name
+        /// indexes a collection, which the grid cannot read.
+        /// </summary>
+        [Fact]
+        public void TheTotalAndUserColumnsReadTheRowsTotalsAndUserColumnValues()
         {
-            foreach (var step in path.Split('.'))
+            var userColumn = new UserColumnModel(new ProjectUserColumnDto { Id = Guid.NewGuid(), Name = "Zone" }, UserColumnType.Schedule);
+            var model = new OverheadCostScheduleItemDataModel(new OverheadCostScheduleItemEntityDto { Id = Guid.NewGuid(), UserColumnValues = { [userColumn.Id] = "North" } });
+            var totals = CommonConstants.NonGroupResourceTypes.ToDictionary(type => type, type => (decimal?)(100 + (int)type));
+            model.UpdateItemResult(new OverheadCostScheduleItemResultDto { ResourceTypeTotals = totals }, new Dictionary<Guid, ResourceType>());
+            var row = new OverheadCostScheduleItemViewModel(model);
+            var columns = XDocument.Load(ViewFile).Root.Descendants().Where(e => e.Attribute("FieldName") != null).ToList();
+            var userColumns = new Dictionary<Guid, GridColumn>();
+            new GridControl().GenerateUserColumns(new[] { userColumn }, userColumns, null);
+            var binding = typeof(GridColumn).GetProperty("Binding").GetValue(userColumns[userColumn.Id]);
+
+            Assert.DoesNotContain(columns, c => ((string)c.Attribute("FieldName")).Contains("["));
+            Assert.Equal(totals.Values, totals.Keys.Select(type => (decimal?)Read(row, Regex.Match((string)columns.Single(c => (string)c.Attribute("FieldName") == type + "Total").Attribute("Binding"), @"^\{Binding ([^,}]+)").Groups[1].Value)));
+            Assert.Equal("North", Read(row, (string)binding.GetType().GetProperty("Path").GetValue(binding)));
+        }
+
+        /// <summary>
+        /// What a cell's binding reads from the row (RowData.Row): each [key] is converted to the
+        /// indexer's key type, as WPF converts it.
+        /// </summary>
+        private static object Read(object row, string path) =>
+            Regex.Matches(path.Substring("RowData.Row.".Length), @"(\w+)(?:\[([^\]]+)\])?").Cast<Match>().Aggregate(row, (source, step) =>
             {
-                var name = Regex.Match(step, @"^(\w+)(?:\[(\w+)\])?$");
-                type = type?.GetProperty(name.Groups[1].Value)?.PropertyType;
-                if (name.Groups[2].Success)
-                {
-                    var key = type?.GetInterface(typeof(IDictionary<,>).Name)?.GetGenericArguments();
-                    type = key != null && key[0].IsEnum && Enum.IsDefined(key[0], name.Groups[2].Value) ? key[1] : null;
-                }
+                var value = source.GetType().GetProperty(step.Groups[1].Value).GetValue(source);
+                var indexer = value?.GetType().GetProperty("Item");
+                return step.Groups[2].Success
+                    ? indexer.GetValue(value, new[] { TypeDescriptor.GetConverter(indexer.GetIndexParameters()[0].ParameterType).ConvertFromInvariantString(step.Groups[2].Value) })
+                    : value;
+            });
+
+        private static readonly string ViewFile = InRepository("006_CalretecExpertEstimationClient", "src", "Views", "CostSchedules", "Overhead", "OverheadCostScheduleView.xaml");
+
+        /// <summary>The path under the repository's root (the folder that holds README.md).</summary>
+        private static string InRepository(params string[] path)
+        {
+            var root = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!File.Exists(Path.Combine(root.FullName, "README.md")))
+            {
+                root = root.Parent ?? throw new DirectoryNotFoundException("README.md");
             }
 
-            return type != null;
+            return Path.Combine(new[] { root.FullName }.Concat(path).ToArray());
         }
 
         /// <summary>

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
 using Calretec.ExpertEstimation.Enums;
 
@@ -29,6 +31,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         public decimal? ResourceRate => _propertyReferencer?.GetResourceCalculatedRateForResourceId(Model.ResourceId);
 
         public ResourceType? ResourceType => _propertyReferencer?.GetResourceTypeForResourceId(Model.ResourceId);
+
+        /// <summary>
+        /// The item's user column values by column id, which the schedule's user columns read.
+        /// </summary>
+        public IDictionary<Guid, string> UserColumnValues => Model.UserColumnValues;
 
         public EstimateRepresents EstimateRepresents => Model.CostEstimateSummary.CostEstimateRepresents;
 
