@@ -172,7 +172,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var searchBox = Views().Single(v => (string)v.Root.Attribute(Xaml + "Class") == ViewName(typeof(ProjectsViewModel)))
                 .Descendants().Single(e => e.Name.LocalName == "SearchControl");
 
-            typeof(ProjectsViewModel).GetProperty(BoundPath(searchBox, "EditValue")).SetValue(screen, "port");
+            typeof(ProjectsViewModel).GetProperty(BoundPath(searchBox, "SearchText")).SetValue(screen, "port");
 
             Assert.Equal(new[] { "Airport", "Port Road" }, screen.ProjectItems.Select(p => p.Name));
         }
@@ -206,7 +206,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         {
             (new Regex("CheckBox$|RadioButton$|ToggleButton$"), new[] { "IsChecked", "Command", "Click", "Checked", "Unchecked" }, true, true),
             (new Regex("Button$|ButtonWithImageControl$"), new[] { "Command", "Click" }, true, false),
-            (new Regex("TextBox$|TextEdit$|SearchControl$|PasswordBox$"), new[] { "Text", "EditValue" }, false, true),
+            (new Regex("TextBox$|TextEdit$|SearchControl$|PasswordBox$"), new[] { "Text", "EditValue", "SearchText" }, false, true),
             (new Regex("ComboBox|ListBox$|ListView$|LookUpEdit|LookupEdit|GridControl$|DataGrid$|TreeListControl$|^ItemsControl$|TabControl$"), new[] { "ItemsSource" }, false, true),
             (new Regex("^ContentControl$"), new[] { "Content", "View.Model" }, false, true),
             (new Regex("^TextBlock$"), new[] { "Text" }, false, true),
