@@ -1,7 +1,7 @@
-// Stand-ins for System.Windows.FrameworkElement, FrameworkContentElement, Control, ContentControl
-// and the buttons of WPF's PresentationFramework (absent under Mono): the bases of the DevExpress
-// stand-in's dock layout, ribbon and grid types (with the grid's property metadata), so that the
-// client's tab manager and ribbon builders, which make them, and the reports' filter grids run
+// Stand-ins for System.Windows.FrameworkElement, FrameworkContentElement, FrameworkPropertyMetadata,
+// Control, ContentControl and the buttons of WPF's PresentationFramework (absent under Mono): the
+// bases of the DevExpress stand-in's dock layout, ribbon and grid types, so that the client's tab
+// manager, ribbon builders and grid helpers, which make them, and the reports' filter grids run
 // under Mono. Nothing is drawn and bindings are not evaluated.
 using System.Windows.Data;
 using System.Windows.Input;
@@ -24,16 +24,11 @@ namespace System.Windows
 
     public class FrameworkContentElement : ContentElement
     {
-    }
+        public string Name { get; set; }
 
-    /// <summary>
-    /// The metadata the DevExpress stand-in's grid registers its two-way dependency properties with.
-    /// </summary>
-    public class FrameworkPropertyMetadata : PropertyMetadata
-    {
-        public FrameworkPropertyMetadata(object defaultValue, FrameworkPropertyMetadataOptions flags) : base(defaultValue)
-        {
-        }
+        public Style Style { get; set; }
+
+        public object Tag { get; set; }
     }
 
     [Flags]
@@ -41,6 +36,13 @@ namespace System.Windows
     {
         None = 0,
         BindsTwoWayByDefault = 256
+    }
+
+    public class FrameworkPropertyMetadata : PropertyMetadata
+    {
+        public FrameworkPropertyMetadata(object defaultValue, FrameworkPropertyMetadataOptions flags) : base(defaultValue)
+        {
+        }
     }
 }
 
