@@ -295,6 +295,7 @@ namespace Calretec.ExpertEstimation.Client {
             Application.Current.ShutdownMode = ShutdownMode.OnMainWindowClose;
 
             DisplayRootViewFor<ShellViewModel>();
+            IoC.Container.Resolve<Infrastructure.Shortcuts.IShortcutHandler>().Initialize(IoC.Container.Resolve<ShellViewModel>());
             base.Application.MainWindow.Closing += ApplicationClosing;
 
             // The project the shell launched the client with (App.Launch) opens as the Open page's

@@ -23,6 +23,8 @@ namespace System.Windows
         public Visibility Visibility { get; set; }
 
         public bool IsVisible => Visibility == Visibility.Visible;
+
+        public Input.InputBindingCollection InputBindings { get; } = new Input.InputBindingCollection();
     }
 
     public class ContentElement : DependencyObject

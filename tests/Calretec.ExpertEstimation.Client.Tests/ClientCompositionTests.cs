@@ -168,7 +168,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// client's modules write each action's shortcut (ShortcutAttribute.ToString) into its ribbon
         /// metadata. For this process the method's compiled code jumps to KeyName instead.
         /// </summary>
-        private static void NameKeysWithoutMonosKeyConverter()
+        internal static void NameKeysWithoutMonosKeyConverter()
         {
             var convertTo = typeof(KeyConverter).GetMethod(nameof(KeyConverter.ConvertTo), new[] { typeof(ITypeDescriptorContext), typeof(CultureInfo), typeof(object), typeof(Type) });
             try

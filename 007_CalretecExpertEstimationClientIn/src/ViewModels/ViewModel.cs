@@ -73,6 +73,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
                 if (_isReady == value) return;
                 _isReady = value;
                 NotifyOfPropertyChange();
+                // The ribbon of this lock scope runs its actions only while the screen is ready.
+                ClientEventBroker?.PublishClientMessage(new IsReadyChangedClientMessage(LockScope, value));
             }
         }
 
