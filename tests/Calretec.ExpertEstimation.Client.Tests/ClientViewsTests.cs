@@ -163,7 +163,10 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
                             foreach (var column in columns)
                             {
-                                var field = (string)column.Attribute("FieldName") ?? Regex.Replace(BoundPath(column, "Binding", @"[\w.\[\]]+"), @"^RowData\.Row\.", string.Empty);
+                                // A column with a Binding shows what it binds; its FieldName is then only the column's name.
+                                var field = column.Attribute("Binding") != null
+                                    ? Regex.Replace(BoundPath(column, "Binding", @"[\w.\[\]]+"), @"^RowData\.Row\.", string.Empty)
+                                    : (string)column.Attribute("FieldName") ?? string.Empty;
                                 if (!blank.Contains(field) && (field == string.Empty || rows == null || TypeAt(rows, Regex.Replace(field, @"\[\w*\]", string.Empty)) == null))
                                 {
                                     faults.Add($"{at} column {(string)column.Attribute(Xaml + "Name")} \"{field}\"");
