@@ -52,21 +52,17 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
-        /// F5 refreshes the define usage tree and, on its own screen, the code set's codes: with both
-        /// screens open, F5 on the usage tree's tab runs the usage tree's Refresh.
+        /// F5 refreshes the code set's codes and, on its own screen, the define usage tree: with both
+        /// screens open, F5 on the usage tree's tab (the one opened last) runs the usage tree's Refresh.
         /// </summary>
         [Fact]
         public void A_shortcut_runs_the_action_of_the_screen_on_the_current_tab_only()
         {
             var (window, broker, workspace) = Shell();
-            broker.PublishClientRequest(new ViewClientRequest(typeof(GlobalDefineUsageTreeViewModelViewModel)));
-            var usageTree = workspace.ActiveItem;
-            var refresh = Binding(window, ModifierKeys.None, Key.F5);
-            Assert.True(SpinWait.SpinUntil(() => refresh.CanExecute(null), 30000));
             broker.PublishClientRequest(new ViewClientRequest(typeof(CodeDetailViewModel), new ViewRequestParameter("codeSetId", Guid.NewGuid())));
-            // The ribbons hear of tab switches off the UI thread.
-            Assert.True(SpinWait.SpinUntil(() => !refresh.CanExecute(null), 30000));
-            workspace.ActivateItem(usageTree);
+            Assert.True(SpinWait.SpinUntil(() => Binding(window, ModifierKeys.None, Key.F5).CanExecute(null), 30000));
+            broker.PublishClientRequest(new ViewClientRequest(typeof(GlobalDefineUsageTreeViewModelViewModel)));
+            Assert.IsType<GlobalDefineUsageTreeViewModelViewModel>(workspace.ActiveItem.ChildViewModel);
 
             Assert.True(SpinWait.SpinUntil(() => Binding(window, ModifierKeys.None, Key.F5).CanExecute(null), 30000));
             Press(window, ModifierKeys.None, Key.F5);

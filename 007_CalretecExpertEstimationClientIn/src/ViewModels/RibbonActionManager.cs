@@ -54,6 +54,7 @@ public class RibbonActionManager : IRibbonActionManager, IHaveLockScope,
     private readonly IRibbonBuilderService _ribbonBuilderService;
     private readonly IAmAViewModel _childViewModel;
     private readonly IRibbonActionStateContext _ribbonActionStateContext;
+    private readonly object _reevaluation = new();
 
     public BindableCollectionEx<Category> Categories { get; set; } = new(manageHandleDependencies: true);
     private IEnumerable<RibbonItem> AllRibbonItems { get; set; } = new List<RibbonItem>();
@@ -119,30 +120,35 @@ public class RibbonActionManager : IRibbonActionManager, IHaveLockScope,
             }
         }
 
-        // Drop-down items sort last, so plain items are re-evaluated before any drop-down and its
-        // dynamic children.
-        AllRibbonItems
-            .OrderBy(i => i is DropDownItem)
-            .ForEach(ri =>
-            {
-                ri.UpdateRibbonActionPropertiesBeforeNotification();
-                ri.ActionBase!.ReevaluateRibbonActionCanExecute(forceNotification, copiedContext);
-
-                // Only drop-downs whose action exposes dynamic children get this pass; the
-                // children are taken as an array first.
-                var dynamicChildren = ((ri as DropDownItem)?.ActionBase as IDropdownButtonAction)?.DynamicChildItems.ToArrayEx("DynamicChildren");
-                if (dynamicChildren == null)
+        // The handlers run at once on background threads: one re-evaluation at a time, so the last
+        // one reads every update made before it and no older result overwrites a newer one.
+        lock (_reevaluation)
+        {
+            // Drop-down items sort last, so plain items are re-evaluated before any drop-down and its
+            // dynamic children.
+            AllRibbonItems
+                .OrderBy(i => i is DropDownItem)
+                .ForEach(ri =>
                 {
-                    return;
-                }
+                    ri.UpdateRibbonActionPropertiesBeforeNotification();
+                    ri.ActionBase!.ReevaluateRibbonActionCanExecute(forceNotification, copiedContext);
 
-                // Dynamic children and their actions may be null and are then skipped.
-                dynamicChildren.ForEach(cri =>
-                {
-                    cri?.UpdateRibbonActionPropertiesBeforeNotification();
-                    cri?.ActionBase?.ReevaluateRibbonActionCanExecute(forceNotification, copiedContext);
+                    // Only drop-downs whose action exposes dynamic children get this pass; the
+                    // children are taken as an array first.
+                    var dynamicChildren = ((ri as DropDownItem)?.ActionBase as IDropdownButtonAction)?.DynamicChildItems.ToArrayEx("DynamicChildren");
+                    if (dynamicChildren == null)
+                    {
+                        return;
+                    }
+
+                    // Dynamic children and their actions may be null and are then skipped.
+                    dynamicChildren.ForEach(cri =>
+                    {
+                        cri?.UpdateRibbonActionPropertiesBeforeNotification();
+                        cri?.ActionBase?.ReevaluateRibbonActionCanExecute(forceNotification, copiedContext);
+                    });
                 });
-            });
+        }
     }
 
     public void Handle(CurrentProjectReadyClientMessage clientMessage)
