@@ -418,7 +418,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
             {
                 _viewModelLockBehaviour.Attach(this);
                 IsReady = true;
-                ClientEventBroker.PublishClientMessage(new IsReadyChangedClientMessage(LockScope, true));
             }).WithBusyMessage("Loading Cost Estimate");
         }
 

@@ -71,7 +71,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties
             }
 
             IsReady = true;
-            ClientEventBroker.PublishClientMessage(new IsReadyChangedClientMessage(LockScope, true));
         }
 
         public override void PopulateData()

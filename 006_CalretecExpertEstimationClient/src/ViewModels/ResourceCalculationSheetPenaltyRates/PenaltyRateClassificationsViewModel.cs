@@ -92,7 +92,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheetPe
             PopulateData();
             _viewModelLockBehaviour.Attach(this);
             IsReady = true;
-            ClientEventBroker.PublishClientMessage(new IsReadyChangedClientMessage(LockScope, true));
         }
 
         /// <summary>

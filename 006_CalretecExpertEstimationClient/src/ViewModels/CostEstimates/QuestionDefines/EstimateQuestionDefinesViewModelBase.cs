@@ -122,7 +122,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
                 PublishParentState();
 
                 IsReady = true;
-                ClientEventBroker.PublishClientMessage(new IsReadyChangedClientMessage(LockScope, true));
             }).WithBusyMessage("Loading Question Defines");
         }
 

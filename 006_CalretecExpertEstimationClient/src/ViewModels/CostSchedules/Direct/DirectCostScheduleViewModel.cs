@@ -141,11 +141,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
                 .ToArray();
             _items.ReplaceWith(rows);
             _lockingManager?.ApplyLocks();
-            if (!IsReady)
-            {
-                IsReady = true;
-                ClientEventBroker.PublishClientMessage(new IsReadyChangedClientMessage(LockScope, true));
-            }
+            IsReady = true;
         }
 
         public void Handle(DirectCostScheduleProviderLoadingStatusChangedClientMessage message)
