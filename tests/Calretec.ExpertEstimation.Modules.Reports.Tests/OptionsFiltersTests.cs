@@ -15,10 +15,15 @@ using Calretec.ExpertEstimation.Dtos.CostSchedules.Entities;
 using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Dtos.Reports.Currency;
 using Calretec.ExpertEstimation.Dtos.Reports.Resources;
+using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.SpreadResults;
+using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.DirectCostEstimates;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CurrencyAnalysis;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.Resource;
+using Calretec.ExpertEstimation.Modules.Reports.ViewModels.SpreadResults;
 using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.WebServices.ReportConfiguration;
 using DevExpress.Xpf.Grid;
 using Xunit;
 
@@ -93,6 +98,26 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
             Assert.Equal("Concrete", Assert.Single(filter.FilteredItems).Description);
             filter.AreAllSelected = true;
             Assert.Equal(new[] { 2 }, filter.Items.Where(i => i.IsSelected).Select(i => i.LineNumber));
+        }
+
+        [Fact]
+        public void SpreadResultsReportsTheRememberedItemsWhenItsDataComesBeforeItsFilterGrid()
+        {
+            var lines = new[] { "Excavation", "Concrete", "Formwork" }
+                .Select((description, i) => new DirectCostScheduleItemDataModel(new DirectCostScheduleItemEntityDto { Id = Guid.NewGuid(), LineNumber = i + 1, Description = description }))
+                .ToArray();
+            var options = new SpreadResultsReportOptionsViewModel(Fake.Of<IClientEventBroker>(), Fake.PreferenceStore(), Fake.Of<IProductEditionProvider>(), Fake.Of<ISecurityProvider>(),
+                Fake.Of<IDirectCostScheduleProvider>(i => i.Method.Name == "get_Items" ? lines : null), () => new FormattingViewModel(Fake.Of<IFormattingProvider>()));
+            // As the report view model configures its options from a remembered configuration: lines 1 and 3.
+            options.ConfigureOptionsModel(new ReportConfigurationDto { LoadedDirectlyFromView = true, SerializedModel = new SpreadResultsDisplayOptionsModel { SelectedItemIds = new[] { lines[0].Id, lines[2].Id } }.XmlSerializeObject() });
+            var dto = new SpreadResultsReportDto { Items = lines.Select(l => new SpreadResultReportItemDto { Id = l.Id, LineNumber = l.LineNumber }).ToList() };
+
+            // As the report loads its data, with no filter view shown yet.
+            options.SetData(dto);
+
+            var informationFactory = new ReportInformationModelFactory(() => DateTimeOffset.Now, Fake.Of<ICurrentProjectInformationProvider>(), Fake.UserSettings());
+            var report = new SpreadResultsReportModelFactory(informationFactory, dto).Create(options, false);
+            Assert.Equal(new[] { 1, 3 }, report.Items.Select(i => i.LineNumber));
         }
 
         [Fact]

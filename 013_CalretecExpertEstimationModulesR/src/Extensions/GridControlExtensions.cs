@@ -27,7 +27,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Extensions
 
         private static void OnFilteredItemsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var grid = (DevExpressGrid.DataControlBase)d;
+            var grid = (DevExpressGrid.GridControl)d;
             void Fill()
             {
                 var filteredItems = GetFilteredItems(grid);

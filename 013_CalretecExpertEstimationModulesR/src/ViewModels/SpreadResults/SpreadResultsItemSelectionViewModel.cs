@@ -149,6 +149,11 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.SpreadResults
 			var addedItems = itemModels.Where(d => !Items.Any(s => s.Id == d.Id)).ToArray();
 			Items.AddRange(addedItems);
 
+			// Selected items not yet in the filtered list are appended; the filtered list never
+			// drops items here, even ones just removed from Items.
+			var excessFilteredItems = Items.Where(d => d.IsSelected && !FilteredItems.Where(ism => ism.IsSelected).Any(s => s.Id == d.Id)).ToArray();
+			FilteredItems.AddRange(excessFilteredItems);
+
 			NotifyOfPropertyChange(() => AreAllSelected);
 
 			// Some consumers rely on the property changed of the item to update their state.

@@ -224,9 +224,7 @@ namespace DevExpress.Xpf.Grid
 
         public int TopRowIndex { get; set; }
 
-        public object GetRow(int rowHandle) => IsValidRowHandle(rowHandle) ? Rows[rowHandle] : null;
-
-        public bool IsValidRowHandle(int rowHandle) => rowHandle >= 0 && rowHandle < Rows.Count;
+        public object GetRow(int rowHandle) => rowHandle >= 0 && rowHandle < Rows.Count ? Rows[rowHandle] : null;
 
         public int GetRowHandleByVisibleIndex(int visibleIndex) => visibleIndex;
 
@@ -327,6 +325,8 @@ namespace DevExpress.Xpf.Grid
         public GridSummaryItemCollection TotalSummary { get; } = new GridSummaryItemCollection();
 
         public GridSortInfoCollection SortInfo { get; } = new GridSortInfoCollection();
+
+        public bool IsValidRowHandle(int rowHandle) => rowHandle >= 0 && rowHandle < Rows.Count;
 
         /// <summary>
         /// Groups the rows by the column, after any columns they are already grouped by.
