@@ -1,16 +1,22 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO.Packaging;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Autofac;
+using Autofac.Builder;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Features.Locking;
 using Calretec.ExpertEstimation.Client.Features.Locking.Behaviours;
 using Calretec.ExpertEstimation.Client.Features.Multiuser;
 using Calretec.ExpertEstimation.Client.Infrastructure.ActivationContextExecuter;
+using Calretec.ExpertEstimation.Client.Infrastructure.Clipboard;
 using Calretec.ExpertEstimation.Client.Providers;
+using Calretec.ExpertEstimation.Client.Providers.TakeOff;
 using Calretec.ExpertEstimation.Client.ViewModels.CodeAllocations.DirectCostScheduleItemAllocation;
 using Calretec.ExpertEstimation.Client.ViewModels.CodeLookup;
 using Calretec.ExpertEstimation.Client.ViewModels.CodeSets;
@@ -23,28 +29,37 @@ using Calretec.ExpertEstimation.Client.ViewModels.Note;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources.Actions;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources.Operations;
+using Calretec.ExpertEstimation.Client.ViewModels.Shell;
 using Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadGroupNomination;
+using Calretec.ExpertEstimation.Client.ViewModels.TakeOffs;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Commands;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.ManagedDefines;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Matrices;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Context;
+using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Dtos.Matrices;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
+using Calretec.ExpertEstimation.Dtos.Formatting;
 using Calretec.ExpertEstimation.Dtos.Resources.Query;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.Shell.Contracts;
 using Calretec.ExpertEstimation.WebServices.Code;
 using Calretec.ExpertEstimation.WebServices.CodeSet;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
 using Calretec.ExpertEstimation.WebServices.SpreadGroup;
+using Calretec.ExpertEstimation.WebServices.TakeOff;
+using Calretec.ExpertEstimation.WebServices.TakeOffSets;
 using Calretec.InterApp.UsageReporting;
 using Xunit;
 
@@ -267,6 +282,76 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
+        /// The take-off screen of a set whose two lines are on the server, opened in the client's
+        /// own container as the client opens it (a view request to the shell's workspace: the
+        /// screen, its ribbon and its view in one screen scope): with both lines selected on the
+        /// grid, the Copy the ribbon built for the screen puts both on the clipboard, as take-off
+        /// lines and as the grid's cells.
+        /// </summary>
+        [Fact]
+        public void CopyPutsBothSelectedTakeOffLinesOnTheClipboard()
+        {
+            var projectId = CreateProject();
+            _container.Resolve<ICurrentProject>().Id = projectId;
+            var set = _container.Resolve<ITakeOffSetCommandService>().AddTakeOffSetWithDetails(new CreateTakeOffSetRequest { Name = "Slab", Reference = "S1" }).NewTakeOffSet;
+            _container.Resolve<ITakeOffCommandService>().UpdateTakeOff(new UpdateTakeOffRequest
+            {
+                TakeOffSetId = set.Id,
+                UpdatedTakeOff = new UpdateTakeOffDto { Lines = new[] { 1, 2 }.Select(n => new TakeOffLineDto { Id = Guid.NewGuid(), LineNumber = n, Formula = (n * 10).ToString(), Formatting = new ItemFormattingDto() }).ToArray() }
+            });
+            var locate = ViewLocator.LocateTypeForModelType;
+            // Mono can't load the screen's view (WPF): the stand-in is its view.
+            ViewLocator.LocateTypeForModelType = (_, _, _) => typeof(TakeOffGrid);
+            try
+            {
+                ClientCompositionTests.NameKeysWithoutMonosKeyConverter();
+                // WPF registers the icons' pack: scheme at start; Mono's WindowsBase when PackUriHelper is first used.
+                Assert.Equal("pack", PackUriHelper.UriSchemePack);
+                typeof(App).GetProperty(nameof(App.ServerDetails)).SetValue(null, new ServerDetails(null, _fixture.Server.BaseAddress));
+                IoC.LetThereBeIoC(typeof(AppBootstrapper).Assembly);
+                // The WPF clipboard the client's clipboard manager uses is not there under Mono.
+                var clipboard = new ClipboardContextTests.MemoryClipboard();
+                IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) => clipboard).As<IClipboardManager>()));
+                // The project opened, its take-off sets loaded.
+                IoC.Container.Resolve<ICurrentProject>().Id = projectId;
+                IoC.Container.Resolve<ITakeOffSetProvider>().Load(CancellationToken.None);
+                var shell = IoC.Container.Resolve<ShellViewModel>();
+                ((IActivate)shell).Activate();
+
+                IoC.Container.Resolve<IClientEventBroker>().PublishClientRequest(new ViewClientRequest(typeof(TakeOffViewModel),
+                    new ViewRequestParameter("takeOffSetId", set.Id), new ViewRequestParameter("takeOffSetName", set.Name), new ViewRequestParameter("takeOffSetReference", set.ReferenceName)));
+                var tab = shell.ActiveItem.ActiveItem;
+                var screen = (TakeOffViewModel)tab.ChildViewModel;
+                // As Caliburn shows the screen: its view is resolved in the scope the workspace left
+                // for it (AppBootstrapper.GetAllInstances), where the container subscribes it, and
+                // bound to the screen, which gives it its lock scope once loaded (WPF's Loaded).
+                ((ConcurrentDictionary<Type, ILifetimeScope>)typeof(AppBootstrapper).GetField("_lifetimeScopes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+                    .TryRemove(typeof(TakeOffGrid), out var screenScope);
+                var view = new TakeOffGrid { SelectedRows = screen.SelectedItems };
+                screenScope.Resolve<IClientEventBrokerSubscriptionTracker>().SubscribeAndTrack(screenScope, view);
+                ((IViewAware)screen).AttachView(view);
+                typeof(ViewAware).GetMethod("OnViewLoaded", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(screen, new object[] { view });
+                var copy = tab.Categories.SelectMany(c => c.Pages).SelectMany(p => p.Groups).SelectMany(g => g.Items)
+                    .Single(i => i.Action is ViewModels.TakeOffs.Actions.CopyAction).Command;
+                Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000));
+
+                // As the grid's SelectedItems binding fills them.
+                screen.SelectedItems.AddRange(screen.Items);
+                // The broker hands the selection to the action in the background.
+                Assert.True(SpinWait.SpinUntil(() => copy.CanExecute(null), 30000));
+                copy.Execute(null);
+
+                var copied = clipboard.GetDataOfTypeEx<TakeOffClipboardModel>(ClipboardDataFormats.TakeOffLine.ToString());
+                Assert.Equal(new[] { (1, "10"), (2, "20") }, copied?.Lines.Select(line => (line.LineNumber, line.Formula)));
+                Assert.Equal("1\t10" + Environment.NewLine + "2\t20", clipboard.GetDataOfTypeString("UnicodeText"));
+            }
+            finally
+            {
+                ViewLocator.LocateTypeForModelType = locate;
+            }
+        }
+
+        /// <summary>
         /// The Home tab's Matrices button opens the screen whose [RibbonActivateView] names the
         /// Matrices group (as ActivateViewRibbonItemGenerationStrategy reads it): the matrices
         /// list, which lists the project's matrices. Read from the client's types, hence here
@@ -302,6 +387,27 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(new[] { "Open", "New", "Options" }, entries.Select(e => e.Attribute.Name));
             Assert.Equal(typeof(OptionsViewModel), entries.Last().Type);
             Assert.False(entries.Last().Attribute.RequiresProject);
+        }
+
+        /// <summary>
+        /// Stands in for the take-off screen's view (TakeOffView, WPF): it takes the screen's lock
+        /// scope, its grid selects in the screen's SelectedItems (the grid's binding), and it
+        /// answers the copy request with the selected rows' cells (line number and formula), one
+        /// tab-separated line per row, as the grid's text formats.
+        /// </summary>
+        private sealed class TakeOffGrid : IHaveLockScope, IHandle<CopySelectedCellsToClipboardClientRequest>
+        {
+            public Guid LockScope { get; private set; }
+
+            public IList<TakeOffLineViewModel> SelectedRows { get; set; }
+
+            public void SetLockScope(Guid lockScope) => LockScope = lockScope;
+
+            public void Handle(CopySelectedCellsToClipboardClientRequest message)
+            {
+                message.IsHandled = true;
+                message.ClipboardFormats["UnicodeText"] = string.Join(Environment.NewLine, SelectedRows.Select(row => row.LineNumber + "\t" + row.Formula));
+            }
         }
     }
 }

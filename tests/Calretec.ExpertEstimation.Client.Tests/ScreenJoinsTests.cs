@@ -7,7 +7,6 @@ using Autofac;
 using Autofac.Features.ResolveAnything;
 using Caliburn.Micro;
 using Castle.DynamicProxy;
-using Calretec.ExpertEstimation.Calculations.Calculators;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Infrastructure.ActivationContextExecuter;
 using Calretec.ExpertEstimation.Client.Models.Metrics;
@@ -31,7 +30,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Spreadsheet
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
-using Calretec.ExpertEstimation.ClientInfrastructure.Models.GlobalDefines;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Matrices;
 using Calretec.ExpertEstimation.ClientInfrastructure.Modules;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
@@ -49,10 +47,8 @@ using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Messages.ProjectAttachments;
 using Calretec.ExpertEstimation.WebServices.Metrics;
-using Calretec.ExpertEstimation.WebServices.TakeOff;
 using Calretec.InterApp.UsageReporting;
 using Xunit;
-using TakeOffCopyAction = Calretec.ExpertEstimation.Client.ViewModels.TakeOffs.Actions.CopyAction;
 
 namespace Calretec.ExpertEstimation.Client.Tests
 {
@@ -180,45 +176,6 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(typeof(TakeOffViewModel), views.Request?.ViewModelType);
             Assert.Equal(slab.Id, views.Request.Parameters.Single(p => p.Name == "takeOffSetId").Value);
             GC.KeepAlive(action);
-        }
-
-        /// <summary>
-        /// Copy (made as the take-off screen's ribbon makes it) puts the two take-off lines selected
-        /// on the grid on the clipboard.
-        /// </summary>
-        [Fact]
-        public void CopyPutsBothSelectedTakeOffLinesOnTheClipboard()
-        {
-            var lines = new[] { 1, 2 }.Select(n => new TakeOffLineDto { Id = Guid.NewGuid(), LineNumber = n, Formula = "2" }).ToArray();
-            var sets = Proxy<ITakeOffSetProvider>(i => i.Method.Name == nameof(ITakeOffSetProvider.GetTakeOffLines) ? lines : new BindableCollectionEx<TakeOffAttributeViewModel>(false));
-            var screen = new TakeOffViewModel(_broker, null, sets, Proxy<IGlobalDefinesProvider>(_ => new IGlobalDefineDataModel[0]),
-                scope => new TakeOffClientSideCalculator(_broker, Proxy<ITakeOffCalculator>(_ => null), null, scope), null,
-                (scope, line, names, reference, deleted) => new TakeOffLineViewModel(scope, line, names, reference, deleted), null, null, Guid.NewGuid(), "Slab", "S1");
-            foreach (var _ in screen.Initialize())
-            {
-            }
-
-            var clipboard = new ClipboardContextTests.MemoryClipboard();
-            var copy = new TakeOffCopyAction(_broker, new TakeOffClipboardContext(null, clipboard, _broker),
-                Proxy<ISecurityProvider>(i => i.Method.ReturnType == typeof(bool) ? (object)true : null), Proxy<IProductEditionProvider>(_ => Editions.PLATINUM));
-            copy.SetLockScope(screen.LockScope);
-            var state = new RibbonActionStateContext();
-            state.UpdateMyOwnerIsReady(true);
-            state.UpdateMyScopeIsActive(true);
-            copy.SetRibbonActionStateContext(state);
-            var view = new ScheduleNavigationTests.GridCells();
-            _broker.Subscribe(copy);
-            _broker.Subscribe(view);
-
-            // As the grid's SelectedItems binding fills them.
-            screen.SelectedItems.AddRange(screen.Items);
-            // The broker hands the message to the action in the background.
-            Assert.True(SpinWait.SpinUntil(() => copy.CanExecute, 30000), string.Join(";", copy.CanExecuteFailedReasons));
-            copy.OnExecute();
-
-            var copied = clipboard.GetDataOfTypeEx<TakeOffClipboardModel>(ClipboardDataFormats.TakeOffLine.ToString());
-            Assert.Equal(new[] { 1, 2 }, copied.Lines.Select(line => line.LineNumber));
-            GC.KeepAlive(view);
         }
 
         /// <summary>

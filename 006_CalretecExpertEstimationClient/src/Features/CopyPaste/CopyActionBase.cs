@@ -53,6 +53,15 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste
             }
         }
 
+        /// <summary>
+        /// The clipboard context takes the action's scope, so it asks this screen's grid.
+        /// </summary>
+        public override void SetLockScope(Guid lockScope)
+        {
+            base.SetLockScope(lockScope);
+            ClipboardContext.SetLockScope(lockScope);
+        }
+
         public void Handle(SelectionChangedClientMessage<TItemViewModel> message)
         {
             _selectedItems = message.SelectedItems;
