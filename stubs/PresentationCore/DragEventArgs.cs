@@ -1,6 +1,7 @@
 // Stand-ins for the drag-drop and mouse event types of WPF's PresentationCore (absent under Mono)
 // that the client's drag-drop managers name in their signatures (IDragDropManager's handlers), so
-// the cost estimate screens, which own one, load under Mono. WPF raises these events only from a
+// the cost estimate screens, which own one, load under Mono, and the wheel event the zoomable grid
+// (007 ZoomableGridControl) handles, so that grid can be made. WPF raises these events only from a
 // drawn grid, which Mono has not: they are never made here.
 namespace System.Windows
 {
@@ -40,6 +41,13 @@ namespace System.Windows.Input
     public class MouseButtonEventArgs : MouseEventArgs
     {
         private MouseButtonEventArgs()
+        {
+        }
+    }
+
+    public class MouseWheelEventArgs : MouseEventArgs
+    {
+        private MouseWheelEventArgs()
         {
         }
     }

@@ -25,6 +25,13 @@ namespace System.Windows
         public bool IsVisible => Visibility == Visibility.Visible;
 
         public Input.InputBindingCollection InputBindings { get; } = new Input.InputBindingCollection();
+
+        /// <summary>
+        /// Class handling of the mouse wheel (the zoomable grid zooms by it); no wheel turns under Mono.
+        /// </summary>
+        protected virtual void OnPreviewMouseWheel(Input.MouseWheelEventArgs e)
+        {
+        }
     }
 
     public class ContentElement : DependencyObject

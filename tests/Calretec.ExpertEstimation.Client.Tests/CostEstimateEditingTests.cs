@@ -18,10 +18,12 @@ using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.Actions;
 using Calretec.ExpertEstimation.Client.ViewModels.GlobalDefines;
+using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.CostEstimate;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Context;
@@ -39,6 +41,7 @@ using Calretec.ExpertEstimation.WebServices.Project;
 using Calretec.ExpertEstimation.WebServices.Resource;
 using Xunit;
 using GoToDefinitionAction = Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct.GoToDefinitionAction;
+using DirectEstimateRestoreLayoutAction = Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct.RestoreLayoutAction;
 
 namespace Calretec.ExpertEstimation.Client.Tests
 {
@@ -280,6 +283,80 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var element = sequence == null ? null : type.IsArray ? type.GetElementType() : sequence.GetGenericArguments()[0];
             var empty = element == null ? null : Array.CreateInstance(element, 0);
             return empty != null && type.IsInstanceOfType(empty) ? empty : null;
+        }
+    }
+
+    /// <summary>
+    /// A direct line's cost estimate screen in the client's own container (as AppBootstrapper
+    /// builds it, against a server copy), opened as the schedule opens it, with a view whose grid
+    /// has the estimate view's columns (Mono can't load the WPF view).
+    /// </summary>
+    [Collection(nameof(ServerFixture))]
+    public class CostEstimateLayoutTests : IClassFixture<ServerFixture>, IDisposable
+    {
+        private readonly ServerFixture _fixture;
+        private readonly Func<Type, System.Windows.DependencyObject, object, Type> _locateView = ViewLocator.LocateTypeForModelType;
+
+        public CostEstimateLayoutTests(ServerFixture fixture)
+        {
+            _fixture = fixture;
+            // The workspace keeps each screen's scope under its view's type; here a screen stands for its view.
+            ViewLocator.LocateTypeForModelType = (model, _, _) => model;
+        }
+
+        public void Dispose() => ViewLocator.LocateTypeForModelType = _locateView;
+
+        private sealed class EstimateView : IHaveAGrid
+        {
+            public ClientInfrastructure.Controls.ZoomableGridControl Grid { get; } = new ClientInfrastructure.Controls.ZoomableGridControl();
+        }
+
+        /// <summary>
+        /// With a column hidden and another moved, the estimate ribbon's Restore Layout gives the
+        /// grid the columns and order its view came with.
+        /// </summary>
+        [Fact]
+        public void RestoreLayoutFromTheRibbonGivesTheEstimateGridItsDefaultColumnsAndOrderBack()
+        {
+            Assert.True(_fixture.Started, _fixture.Server.Output);
+            ClientCompositionTests.NameKeysWithoutMonosKeyConverter();
+            Assert.Equal("pack", System.IO.Packaging.PackUriHelper.UriSchemePack);
+            typeof(App).GetProperty(nameof(App.ServerDetails)).SetValue(null, new Shell.Contracts.ServerDetails(null, _fixture.Server.BaseAddress));
+            IoC.LetThereBeIoC(typeof(AppBootstrapper).Assembly);
+            var container = IoC.Container;
+            var shell = container.Resolve<ViewModels.Shell.ShellViewModel>();
+            ((IActivate)shell).Activate();
+            var broker = container.Resolve<IClientEventBroker>();
+
+            // A project with one direct line, open in the client.
+            container.Resolve<ICurrentProject>().Id = container.Resolve<IProjectManagementCommandService>()
+                .CreateNewProject(new WebServices.ProjectManagement.CreateNewProjectRequest { ProjectDto = new WebServices.ProjectManagement.CreateProjectDto { ProjectName = "Layout " + Guid.NewGuid().ToString("N") } }).ProjectId;
+            var lineId = container.Resolve<IDirectCostScheduleCommandService>()
+                .AddScheduleItems(new WebServices.DirectCostSchedule.AddDirectScheduleItemsRequest { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single();
+            container.Resolve<IDirectCostScheduleProvider>().Load(CancellationToken.None);
+
+            // As a double click on the schedule's row opens it (DirectCostScheduleViewModel.OpenCostEstimate).
+            container.Resolve<DirectScheduleItemCostEstimateViewActivator>().Activate(new DirectScheduleItemCostEstimateActivationContext(lineId));
+            var screen = Assert.IsType<DirectCostScheduleItemCostEstimateViewModel>(shell.ActiveItem.ActiveItem.ChildViewModel);
+            var view = new EstimateView();
+            var fields = new[] { "LineNumber", "Description", "ResourceName", "Formula", "Quantity" };
+            foreach (var field in fields)
+            {
+                view.Grid.Columns.Add(new DevExpress.Xpf.Grid.GridColumn { FieldName = field, VisibleIndex = view.Grid.Columns.Count });
+            }
+
+            ((IViewAware)screen).AttachView(view);
+            view.Grid.Columns.Single(c => c.FieldName == "Description").Visible = false;
+            view.Grid.Columns.Single(c => c.FieldName == "Quantity").VisibleIndex = 0;
+
+            var request = new GetRibbonActionScopedClientRequest(screen.LockScope, typeof(DirectEstimateRestoreLayoutAction));
+            broker.PublishClientRequest(request, false);
+            var restoreLayout = request.RibbonAction.Command;
+            Assert.True(SpinWait.SpinUntil(() => restoreLayout.CanExecute(null), 30000), string.Join(";", request.RibbonAction.ActionBase.CanExecuteFailedReasons));
+            restoreLayout.Execute(null);
+
+            Assert.Equal(fields, view.Grid.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).Select(c => c.FieldName));
+            GC.KeepAlive(shell);
         }
     }
 }

@@ -13,7 +13,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
     /// Base of the client's screens: a Caliburn screen that belongs to a lock scope, talks to the
     /// client event broker and says when it is ready, read-only or valid.
     /// </summary>
-    public abstract class ViewModel : Screen, IHaveLockScope, IAmAViewModel, IHandle, IHandle<UsabilityUpdatedClientMessage>
+    public abstract class ViewModel : Screen, IHaveLockScope, IAmAViewModel, IHandle, IHandle<UsabilityUpdatedClientMessage>,
+        IHandle<Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.GetViewModelClientRequest>
     {
         private bool _isReady;
         private bool _isReadOnly;
@@ -205,6 +206,19 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
         public virtual void Handle(UsabilityUpdatedClientMessage message)
         {
             NotifyOfPropertyChange(nameof(IsReadOnly));
+        }
+
+        /// <summary>
+        /// The screen of the request's lock scope answers with itself (when the request names a
+        /// type, only a screen of that type), e.g. to the actions of its ribbon.
+        /// </summary>
+        public void Handle(Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.GetViewModelClientRequest message)
+        {
+            if (message.ViewModelType == null || message.ViewModelType.IsInstanceOfType(this))
+            {
+                message.ViewModel = this;
+                message.IsHandled = true;
+            }
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.ClientInfrastructure.Content;
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.Security;
 
@@ -20,7 +21,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CodeDetail.Actions;
 [RibbonGlyph("RestoreLayout", IconSize.Size14)]
 public class RestoreLayoutAction(
 	IClientEventBroker clientEventBroker,
+	IGridLayoutManager gridLayoutManager,
 	ISecurityProvider securityProvider,
 	IProductEditionProvider productEditionProvider)
 	: RestoreLayoutActionBase(
-		clientEventBroker, securityProvider, productEditionProvider);
+		clientEventBroker, gridLayoutManager, securityProvider, productEditionProvider);

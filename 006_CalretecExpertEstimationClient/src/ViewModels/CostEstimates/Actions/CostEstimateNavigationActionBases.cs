@@ -11,6 +11,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.CostEstimate;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.Security;
 
@@ -175,8 +176,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
     /// </summary>
     public abstract class CostEstimateRestoreLayoutActionBase : RestoreLayoutActionBase
     {
-        protected CostEstimateRestoreLayoutActionBase(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
-            IProductEditionProvider productEditionProvider) : base(clientEventBroker, securityProvider, productEditionProvider)
+        protected CostEstimateRestoreLayoutActionBase(IClientEventBroker clientEventBroker, IGridLayoutManager gridLayoutManager, ISecurityProvider securityProvider,
+            IProductEditionProvider productEditionProvider) : base(clientEventBroker, gridLayoutManager, securityProvider, productEditionProvider)
         {
         }
     }

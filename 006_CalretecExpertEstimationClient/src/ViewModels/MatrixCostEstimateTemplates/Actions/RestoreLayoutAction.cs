@@ -28,7 +28,7 @@ public class RestoreLayoutAction : RestoreLayoutActionBase
       IClientEventBroker clientEventBroker,
       IGridLayoutManager gridLayoutManager,
       ISecurityProvider securityProvider,
-      IProductEditionProvider productEditionProvider) : base(clientEventBroker, securityProvider, productEditionProvider)
+      IProductEditionProvider productEditionProvider) : base(clientEventBroker, gridLayoutManager, securityProvider, productEditionProvider)
    {
    }
 }

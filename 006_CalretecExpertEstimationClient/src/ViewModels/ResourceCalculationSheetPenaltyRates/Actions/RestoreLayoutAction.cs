@@ -1,4 +1,5 @@
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
@@ -22,8 +23,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheetPe
     [RibbonCaption("Restore Layout")]
     public class RestoreLayoutAction : RestoreLayoutActionBase, IButtonAction
     {
-        public RestoreLayoutAction(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider) :
-            base(clientEventBroker, securityProvider, productEditionProvider)
+        public RestoreLayoutAction(IClientEventBroker clientEventBroker, IGridLayoutManager gridLayoutManager, ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider) :
+            base(clientEventBroker, gridLayoutManager, securityProvider, productEditionProvider)
         {
         }
     }

@@ -1,6 +1,7 @@
 namespace Calretec.ExpertEstimation.Client.ViewModels.TodoList.Actions
 {
     using ClientInfrastructure.EventsBroker;
+    using ClientInfrastructure.Interfaces;
     using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
     using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
     using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
@@ -26,9 +27,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TodoList.Actions
         /// </summary>
         public RestoreLayoutAction(
             IClientEventBroker clientEventBroker,
+            IGridLayoutManager gridLayoutManager,
             ISecurityProvider securityProvider,
             IProductEditionProvider productEditionProvider)
-            : base(clientEventBroker, securityProvider, productEditionProvider)
+            : base(clientEventBroker, gridLayoutManager, securityProvider, productEditionProvider)
         {
         }
     }

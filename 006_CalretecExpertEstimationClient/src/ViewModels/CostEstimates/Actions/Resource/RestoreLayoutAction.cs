@@ -1,5 +1,6 @@
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
@@ -15,8 +16,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Reso
   [RibbonOwnerViewId("FFD1E012-1700-44B9-9525-F70447C1EDD8")]
   public class RestoreLayoutAction : CostEstimateRestoreLayoutActionBase
   {
-    public RestoreLayoutAction(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider)
-      : base(clientEventBroker, securityProvider, productEditionProvider)
+    public RestoreLayoutAction(IClientEventBroker clientEventBroker, IGridLayoutManager gridLayoutManager, ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider)
+      : base(clientEventBroker, gridLayoutManager, securityProvider, productEditionProvider)
     {
     }
   }

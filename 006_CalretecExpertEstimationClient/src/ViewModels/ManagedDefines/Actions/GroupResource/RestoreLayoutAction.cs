@@ -3,6 +3,7 @@
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
@@ -29,9 +30,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.Gro
         /// inherited. Changing them here affects only the group resource screen, which the owner
         /// view id selects. Order 1 follows the layout group's other entry.
         /// </summary>
-        public RestoreLayoutAction(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
+        public RestoreLayoutAction(IClientEventBroker clientEventBroker, IGridLayoutManager gridLayoutManager, ISecurityProvider securityProvider,
             IProductEditionProvider productEditionProvider)
-            : base(clientEventBroker, securityProvider, productEditionProvider) {
+            : base(clientEventBroker, gridLayoutManager, securityProvider, productEditionProvider) {
         }
 
         #endregion

@@ -3,6 +3,7 @@
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
@@ -29,9 +30,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.Mat
         /// other screen reusing the base must declare its own. The owner view id matches the other
         /// matrix item actions, so the button appears on that same screen.
         /// </summary>
-        public RestoreLayoutAction(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
+        public RestoreLayoutAction(IClientEventBroker clientEventBroker, IGridLayoutManager gridLayoutManager, ISecurityProvider securityProvider,
             IProductEditionProvider productEditionProvider)
-            : base(clientEventBroker, securityProvider, productEditionProvider) {
+            : base(clientEventBroker, gridLayoutManager, securityProvider, productEditionProvider) {
         }
 
         #endregion

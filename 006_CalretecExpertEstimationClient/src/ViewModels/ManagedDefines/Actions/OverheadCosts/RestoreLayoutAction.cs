@@ -1,6 +1,7 @@
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Content;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
@@ -25,8 +26,9 @@ public class RestoreLayoutAction : RestoreLayoutActionBase
     /// </summary>
     public RestoreLayoutAction(
         IClientEventBroker clientEventBroker,
+        IGridLayoutManager gridLayoutManager,
         ISecurityProvider securityProvider,
-        IProductEditionProvider productEditionProvider) : base(clientEventBroker, securityProvider, productEditionProvider)
+        IProductEditionProvider productEditionProvider) : base(clientEventBroker, gridLayoutManager, securityProvider, productEditionProvider)
     {
     }
 }

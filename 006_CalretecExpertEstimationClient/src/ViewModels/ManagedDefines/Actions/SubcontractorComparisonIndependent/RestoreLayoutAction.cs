@@ -1,6 +1,7 @@
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Content;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
@@ -24,8 +25,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.Sub
         /// by attributes on this class. The constructor only forwards its dependencies to
         /// RestoreLayoutActionBase.
         /// </summary>
-        public RestoreLayoutAction(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider)
-            : base(clientEventBroker, securityProvider, productEditionProvider)
+        public RestoreLayoutAction(IClientEventBroker clientEventBroker, IGridLayoutManager gridLayoutManager, ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider)
+            : base(clientEventBroker, gridLayoutManager, securityProvider, productEditionProvider)
         {
         }
     }

@@ -3,6 +3,7 @@ using System.Windows;
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Client.Infrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
@@ -28,8 +29,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadGroupNomin
         /// metadata in its attributes.
         /// </summary>
         public RestoreLayoutAction(IClientEventBroker clientEventBroker,
+                                         IGridLayoutManager gridLayoutManager,
                                          ISecurityProvider securityProvider,
                                          IProductEditionProvider productEditionProvider) : base(clientEventBroker, 
+            gridLayoutManager,
             securityProvider,
             productEditionProvider)
         {

@@ -5,6 +5,7 @@ using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.BaseActions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostEstimate;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
@@ -112,7 +113,7 @@ public class RedoAction : CostEstimateRedoActionBase, IHandle<ParentStateClientM
 [RibbonOwnerViewId("ACFE8600-C15A-4A43-B477-0DEB08A9DB52"), RibbonGroup(RibbonGroup.Layout, 10)]
 public class RestoreLayoutAction : CostEstimateRestoreLayoutActionBase
 {
-    public RestoreLayoutAction(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider) : base(clientEventBroker, securityProvider, productEditionProvider) { }
+    public RestoreLayoutAction(IClientEventBroker clientEventBroker, IGridLayoutManager gridLayoutManager, ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider) : base(clientEventBroker, gridLayoutManager, securityProvider, productEditionProvider) { }
 }
 
 //Item

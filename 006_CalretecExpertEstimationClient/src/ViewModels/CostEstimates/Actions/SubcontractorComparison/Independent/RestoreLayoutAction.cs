@@ -1,4 +1,5 @@
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
 using Calretec.ExpertEstimation.Security;
@@ -19,8 +20,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
         /// Dependencies pass straight through. Restore-layout behaviour comes entirely from
         /// CostEstimateRestoreLayoutActionBase.
         /// </summary>
-        public RestoreLayoutAction(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider) 
-            : base(clientEventBroker, securityProvider, productEditionProvider)
+        public RestoreLayoutAction(IClientEventBroker clientEventBroker, IGridLayoutManager gridLayoutManager, ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider)
+            : base(clientEventBroker, gridLayoutManager, securityProvider, productEditionProvider)
         {
         }
     }

@@ -1,6 +1,7 @@
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.SubcontractorComparison.Item
 {
 	using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+	using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 	using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 	using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Attributes;
 	using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Enum;
@@ -19,10 +20,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Subc
 		/// <inheritdoc /> [ctor]
 		public RestoreLayoutAction(
 			IClientEventBroker clientEventBroker,
+			IGridLayoutManager gridLayoutManager,
 			ISecurityProvider securityProvider,
 			IProductEditionProvider productEditionProvider)
 			: base(
 				 clientEventBroker,
+				 gridLayoutManager,
 				 securityProvider,
 				 productEditionProvider)
 		{
