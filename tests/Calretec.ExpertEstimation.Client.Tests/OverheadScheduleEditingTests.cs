@@ -4,15 +4,17 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Xml.Linq;
-using Autofac.Features.Metadata;
+using Autofac;
 using Castle.DynamicProxy;
 using DevExpress.Xpf.Grid;
 using Calretec.ExpertEstimation.Client.Extensions;
-using Calretec.ExpertEstimation.Client.Features.Update;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead;
+using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
@@ -21,8 +23,11 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.Constants;
 using Calretec.ExpertEstimation.Dtos.CostSchedules;
 using Calretec.ExpertEstimation.Dtos.CostSchedules.Entities;
+using Calretec.ExpertEstimation.Dtos.CostSchedules.Query;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.OverheadCostSchedule;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Client.Tests
@@ -31,39 +36,42 @@ namespace Calretec.ExpertEstimation.Client.Tests
     /// The overhead schedule's grid hands an edited cell to the screen (UpdateField), which finds
     /// the update strategy of the column's field, the model's paths included.
     /// </summary>
-    public class OverheadScheduleEditingTests
+    [Collection(nameof(ServerFixture))]
+    public class OverheadScheduleEditingTests : IClassFixture<ServerFixture>
     {
-        [Fact]
-        public void EditedCellReachesTheStrategyOfItsField()
+        private readonly ServerFixture _fixture;
+
+        public OverheadScheduleEditingTests(ServerFixture fixture)
         {
-            var calls = new List<IInvocation>();
-            Meta<Lazy<IUpdateStrategy>, IUpdateMetadata> Strategy(OverheadCostScheduleItemFields field) =>
-                new Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>(
-                    new Lazy<IUpdateStrategy>(() => new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IUpdateStrategy>(new Answers(invocation =>
-                    {
-                        calls.Add(invocation);
-                        return null;
-                    }))),
-                    new UpdateStrategyAttribute(typeof(OverheadCostScheduleItemFields), field));
-            var screen = new OverheadCostScheduleViewModel(new ClientEventBroker(new IMessageInterceptor[0]), null, null, updateStrategies: new[]
-            {
-                Strategy(OverheadCostScheduleItemFields.Description), Strategy(OverheadCostScheduleItemFields.EstimateRepresents)
-            });
-            var row = new OverheadCostScheduleItemViewModel(new OverheadCostScheduleItemDataModel(new OverheadCostScheduleItemEntityDto { Id = Guid.NewGuid(), LineNumber = 1 }));
-
-            Assert.True(screen.UpdateField(new[] { row }, "Model.Description", "Site office", "Site"));
-            Assert.True(screen.UpdateField(new[] { row }, "EstimateRepresents", EstimateRepresents.Total, EstimateRepresents.Rate));
-            // An unchanged value, and a column that is no field, change nothing.
-            Assert.False(screen.UpdateField(new[] { row }, "Model.Description", "Site", "Site"));
-            Assert.False(screen.UpdateField(new[] { row }, "Model.LineNumber", 2, 1));
-
-            Assert.Equal(new object[] { OverheadCostScheduleItemFields.Description, OverheadCostScheduleItemFields.EstimateRepresents },
-                calls.Select(c => c.Arguments[2]).ToArray());
-            Assert.Same(row, ((object[])calls[0].Arguments[1]).Single());
-            Assert.Equal(new object[] { "Site office" }, calls[0].Arguments[3]);
-            Assert.Equal(new object[] { EstimateRepresents.Rate }, calls[1].Arguments[4]);
+            _fixture = fixture;
         }
-    
+
+        /// <summary>
+        /// In the client as it joins itself (its own container and broker against a server copy,
+        /// the screen opened on the shell's workspace), a description typed in a row and handed on
+        /// as the view's CellValueChanged hands it (UpdateField with the column's field name) goes
+        /// through the description's update strategy, as the container registers it, and the
+        /// screen's operation handler: the server's copy of the item holds the new text.
+        /// </summary>
+        [Fact]
+        public void AnEditedDescriptionReachesTheServer()
+        {
+            using var client = new ClientShell(_fixture);
+            client.OpenNewProject(() => IoC.Container.Resolve<IOverheadCostScheduleCommandService>().AddScheduleItems(new AddOverheadScheduleItemsRequest
+            {
+                NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity
+            }));
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OverheadCostScheduleViewModel)));
+            var screen = Assert.IsType<OverheadCostScheduleViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.Items.Count == 1, 30000));
+            var row = screen.Items[0];
+
+            Assert.True(screen.UpdateField(new[] { row }, "Model.Description", "Site office", row.Model.Description));
+
+            Assert.Equal("Site office", IoC.Container.Resolve<IOverheadCostScheduleQueryService>()
+                .GetOverheadCostSchedule(new GetOverheadCostScheduleRequest()).OverheadCostSchedule.Items.Single().Description);
+        }
+
         /// <summary>
         /// The view (read as XML; WPF does not run here) and its code-behind: each column's field
         /// name is a path on the row, but the columns the README names and those bound to the row

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO.Packaging;
 using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Input;
-using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Infrastructure.Shortcuts;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources;
 using Calretec.ExpertEstimation.Client.ViewModels.Shell;
@@ -14,7 +12,6 @@ using Calretec.ExpertEstimation.Client.ViewModels.GlobalDefines.UsageTree;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
-using Calretec.ExpertEstimation.Shell.Contracts;
 using Autofac;
 using Serilog;
 using Serilog.Core;
@@ -35,19 +32,16 @@ namespace Calretec.ExpertEstimation.Client.Tests
     {
         private readonly ServerFixture _fixture;
         private readonly List<string> _used = new List<string>();
-        private readonly Func<Type, DependencyObject, object, Type> _locateView = ViewLocator.LocateTypeForModelType;
+        private ClientShell _client;
 
         public ShortcutTests(ServerFixture fixture)
         {
             _fixture = fixture;
-            // The workspace keeps each screen's scope under its view's type; Mono can't load the
-            // views (WPF), so here a screen stands for its view.
-            ViewLocator.LocateTypeForModelType = (model, _, _) => model;
         }
 
         public void Dispose()
         {
-            ViewLocator.LocateTypeForModelType = _locateView;
+            _client?.Dispose();
             Log.Logger = Serilog.Core.Logger.None;
         }
 
@@ -91,19 +85,10 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// </summary>
         private (UIElement, IClientEventBroker, WorkspaceViewModel) Shell()
         {
-            Assert.True(_fixture.Started, _fixture.Server.Output);
-            ClientCompositionTests.NameKeysWithoutMonosKeyConverter();
-            // WPF registers the icons' pack: scheme at start; Mono's WindowsBase when PackUriHelper is first used.
-            Assert.Equal("pack", PackUriHelper.UriSchemePack);
-            typeof(App).GetProperty(nameof(App.ServerDetails)).SetValue(null, new ServerDetails(null, _fixture.Server.BaseAddress));
-            IoC.LetThereBeIoC(typeof(AppBootstrapper).Assembly);
+            _client = new ClientShell(_fixture);
             Log.Logger = new LoggerConfiguration().MinimumLevel.Debug().WriteTo.Sink(this).CreateLogger();
-            var shell = IoC.Container.Resolve<ShellViewModel>();
-            var window = new UIElement();
-            ((IViewAware)shell).AttachView(window);
-            ((IActivate)shell).Activate();
-            IoC.Container.Resolve<IShortcutHandler>().Initialize(shell);
-            return (window, IoC.Container.Resolve<IClientEventBroker>(), shell.ActiveItem);
+            IoC.Container.Resolve<IShortcutHandler>().Initialize(_client.Shell);
+            return (_client.Window, _client.Broker, _client.Shell.ActiveItem);
         }
 
         private static ICommand Binding(UIElement window, ModifierKeys modifiers, Key key) =>

@@ -20,8 +20,10 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.CostSchedule.Overhead;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ProjectProperties;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
+using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
@@ -36,11 +38,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
     /// The overhead cost schedule screen: one row per overhead schedule item of the open project,
     /// read from the overhead cost schedule provider and read again when the items change. Its
     /// properties pane shows the selected rows' user column values; the rows show the items other
-    /// screens or users hold locked.
+    /// screens or users hold locked. Edits of a cell go through the update strategies of its field
+    /// (as undoable operations of the screen's operation handler).
     /// </summary>
     [RibbonActivateView(typeof(RibbonLocations.HomeTab.ProjectDataGroup), "Overhead Cost Schedule", 20, "OC", "Open the overhead cost schedule of the project.")]
     [ViewId("D5F8FB6E-87DB-40FF-91A4-759BA7E11024")]
-    public class OverheadCostScheduleViewModel : ViewModel, ISupportPropertiesPane, IHaveChildItems<OverheadCostScheduleItemViewModel>, IHandle<OverheadCostScheduleItemsChangedClientMessage>,
+    public class OverheadCostScheduleViewModel : ViewModel, IHaveOperationHandler, ISupportPropertiesPane, IHaveChildItems<OverheadCostScheduleItemViewModel>, IHandle<OverheadCostScheduleItemsChangedClientMessage>,
         IHandle<GetPreviousOverheadCostScheduleItemModelClientRequest>,
         IHandle<GetNextOverheadCostScheduleItemModelClientRequest>,
         IHandle<ShowPropertiesPaneClientRequest>,
@@ -72,6 +75,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
             _overheadCostScheduleProvider = overheadCostScheduleProvider;
             _productEditionProvider = productEditionProvider;
             DisplayName = "Overhead Cost Schedule";
+            OperationHandler = new OperationHandler(clientEventBroker, LockScope);
             Items = new BindableCollectionEx<OverheadCostScheduleItemViewModel>();
             OverheadPropertiesViewModel = propertiesViewModelFactory?.Invoke(LockScope);
             ClipboardContext = clipboardContext;
@@ -85,6 +89,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         public IClipboardContext<OverheadCostScheduleItemViewModel, OverheadCostScheduleClipboardModel> ClipboardContext { get; }
 
         public BindableCollectionEx<OverheadCostScheduleItemViewModel> Items { get; }
+
+        public OperationHandler OperationHandler { get; private set; }
 
         /// <summary>
         /// Shown while the schedule has no lines (the view's getting started button).
@@ -154,8 +160,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         public override void SetLockScope(Guid lockScope)
         {
             base.SetLockScope(lockScope);
+            OperationHandler = new OperationHandler(ClientEventBroker, lockScope);
             OverheadPropertiesViewModel?.SetLockScope(lockScope);
             ClipboardContext?.SetLockScope(lockScope);
+        }
+
+        public void Handle(OperationHandlerClientRequest message)
+        {
+            message.OperationHandler = OperationHandler;
+            message.IsHandled = true;
         }
 
         public void Handle(ShowPropertiesPaneClientRequest message)
