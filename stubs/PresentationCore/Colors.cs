@@ -1,6 +1,7 @@
 // Stand-ins for WPF PresentationCore types (absent under Mono) that the client's types name, so its
-// assembly scan loads them: Colors (the colours it reads), FreezableCollection<T> (a binding
-// collection's base), and KeyboardDevice with InputManager and KeyStates (a test keyboard's base).
+// assembly scan loads them: Colors (the colours it reads), Brushes (the brushes its warnings are
+// written in), FreezableCollection<T> (a binding collection's base), and KeyboardDevice with
+// InputManager and KeyStates (a test keyboard's base).
 // Nothing is drawn and no keyboard is read.
 namespace System.Windows.Media
 {
@@ -9,6 +10,15 @@ namespace System.Windows.Media
         public static Color Transparent => Color.FromArgb(0x00, 0xFF, 0xFF, 0xFF);
 
         public static Color Yellow => Color.FromArgb(0xFF, 0xFF, 0xFF, 0x00);
+    }
+
+    public static class Brushes
+    {
+        public static SolidColorBrush Black { get; } = new SolidColorBrush();
+
+        public static SolidColorBrush Green { get; } = new SolidColorBrush();
+
+        public static SolidColorBrush Red { get; } = new SolidColorBrush();
     }
 }
 

@@ -44,6 +44,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioO
             _cashFlowCommandService = cashFlowCommandService;
             _scenario = scenario;
             _pages = pages.OrderBy(p => p.Metadata.Section).ToDictionary(p => p.Metadata.Section, p => p.Value);
+            // The pages answer the save requests of this screen's scope (a screen keeps the scope it
+            // is made with).
+            foreach (var page in _pages.Values)
+            {
+                page.SetLockScope(LockScope);
+            }
+
             _selection = _pages.Keys.FirstOrDefault();
             DisplayName = $"Cash Flow Scenario Options - {scenario.Name}";
         }
