@@ -124,7 +124,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// What a cell's binding reads from the row (RowData.Row): each [key] is converted to the
         /// indexer's key type, as WPF converts it.
         /// </summary>
-        private static object Read(object row, string path) =>
+        internal static object Read(object row, string path) =>
             Regex.Matches(path.Substring("RowData.Row.".Length), @"(\w+)(?:\[([^\]]+)\])?").Cast<Match>().Aggregate(row, (source, step) =>
             {
                 var value = source.GetType().GetProperty(step.Groups[1].Value).GetValue(source);
@@ -137,7 +137,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         private static readonly string ViewFile = InRepository("006_CalretecExpertEstimationClient", "src", "Views", "CostSchedules", "Overhead", "OverheadCostScheduleView.xaml");
 
         /// <summary>The path under the repository's root (the folder that holds README.md).</summary>
-        private static string InRepository(params string[] path)
+        internal static string InRepository(params string[] path)
         {
             var root = new DirectoryInfo(AppContext.BaseDirectory);
             while (!File.Exists(Path.Combine(root.FullName, "README.md")))

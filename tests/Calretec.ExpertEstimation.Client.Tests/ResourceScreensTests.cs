@@ -1,16 +1,44 @@
 using System;
+using System.Collections.Generic;
+using System.IO.Packaging;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading;
+using System.Windows;
+using System.Xml.Linq;
+using Autofac;
+using Caliburn.Micro;
 using Castle.DynamicProxy;
+using DevExpress.Xpf.Grid;
+using Calretec.ExpertEstimation.Client.Extensions;
+using Calretec.ExpertEstimation.Client.Infrastructure.Results;
 using Calretec.ExpertEstimation.Client.Providers;
+using Calretec.ExpertEstimation.Client.Providers.CostSchedule;
 using Calretec.ExpertEstimation.Client.Providers.ResourceCalculationSheet;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create;
 using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheetPenaltyRates;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources;
+using Calretec.ExpertEstimation.Client.ViewModels.Shell;
+using Calretec.ExpertEstimation.Client.Views.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
+using Calretec.ExpertEstimation.Dtos.Projects;
+using Calretec.ExpertEstimation.Dtos.Projects.Query;
+using Calretec.ExpertEstimation.Dtos.Resources;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Shell.Contracts;
+using Calretec.ExpertEstimation.WebServices.CarbonProfiles;
+using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.Project;
+using Calretec.ExpertEstimation.WebServices.ProjectManagement;
+using Calretec.ExpertEstimation.WebServices.Resource;
 using Calretec.ExpertEstimation.WebServices.ResourceCalculationTemplate;
 using Xunit;
 
@@ -123,6 +151,97 @@ namespace Calretec.ExpertEstimation.Client.Tests
             public void SetLockScope(Guid lockScope) => LockScope = lockScope;
 
             public void Handle(SelectionChangedClientMessage<FolderItemViewModel> message) => _onFolder(message.FocusedItem);
+        }
+    }
+
+    /// <summary>
+    /// The Resource Explorer as the client opens it: the client's own container (as AppBootstrapper
+    /// builds it, against a server copy), a project opened as the Open page opens one, the screen
+    /// opened on the shell's workspace. The client runs as the read-only edition, so the project's
+    /// data is given through the server's services (the base's connected client).
+    /// </summary>
+    [Collection(nameof(ServerFixture))]
+    public class ResourceExplorerColumnsTests : ScheduleServerTestsBase, IDisposable
+    {
+        private readonly Func<Type, DependencyObject, object, Type> _locateView = ViewLocator.LocateTypeForModelType;
+
+        public ResourceExplorerColumnsTests(ServerFixture fixture) : base(fixture)
+        {
+            // Mono can't load the views (WPF), so here a screen stands for its view.
+            ViewLocator.LocateTypeForModelType = (model, _, _) => model;
+        }
+
+        public new void Dispose()
+        {
+            ViewLocator.LocateTypeForModelType = _locateView;
+            base.Dispose();
+        }
+
+        /// <summary>
+        /// A resource with a user column value and two carbon profile allocations (one with a
+        /// multiplier): the user column the view generates reads the value from the row through its
+        /// binding, and the carbon profile column (the view's, read from its XAML) shows the row's
+        /// allocations through the view's display text handler as "name, multiplier;name".
+        /// </summary>
+        [Fact]
+        public void The_explorers_user_and_carbon_profile_columns_show_the_resources_value_and_allocations()
+        {
+            var projectId = CreateProject();
+            Open(_container, projectId);
+            var properties = _container.Resolve<IProjectQueryService>().GetProjectProperties(new GetProjectPropertiesRequest()).ProjectProperties;
+            var column = new ResourceUserColumnDto(Guid.NewGuid(), "Mill", null, "M");
+            properties.Resources.ResourceUserColumns.Add(column);
+            _container.Resolve<IProjectCommandService>().UpdateProjectDetails(new UpdateProjectDetailsRequest { ProjectProperties = properties });
+            var steel = _container.Resolve<ICarbonProfileCommandService>().AddProfile(new AddCarbonProfileRequest()).Items.Single();
+            var timber = _container.Resolve<ICarbonProfileCommandService>().AddProfile(new AddCarbonProfileRequest()).Items.Single();
+            var resources = _container.Resolve<IResourceCommandService>();
+            var beam = resources.AddResourceWithDto(new AddResourceWithDtoRequest
+            {
+                NewResource = new ResourceDto { Name = "BEAM", Unit = "m", ResourceType = ResourceType.Material, BaseQuantity = 1m, BaseRate = 80m,
+                    AppliedFactor = 1m, TaxImpost = 0m, CurrencyCode = properties.Currency.ProjectBaseCurrency, ProjectId = projectId }
+            }).NewResource;
+            resources.Update(new UpdateRequest { Requests = { new UpdateResourceRequest
+            {
+                Id = beam.Id, Fields = ResourceFields.UserColumnValues | ResourceFields.CarbonProfileAllocations,
+                UserColumnValues = { [column.Id] = "Port Talbot" },
+                CarbonProfileAllocations = new[] { new CarbonProfileAllocationDto(steel.Id, 1.5m), new CarbonProfileAllocationDto(timber.Id, null) }
+            } } });
+
+            ClientCompositionTests.NameKeysWithoutMonosKeyConverter();
+            Assert.Equal("pack", PackUriHelper.UriSchemePack);
+            typeof(App).GetProperty(nameof(App.ServerDetails)).SetValue(null, new ServerDetails(null, _fixture.Server.BaseAddress));
+            IoC.LetThereBeIoC(typeof(AppBootstrapper).Assembly);
+            var client = IoC.Container;
+            var shell = client.Resolve<ShellViewModel>();
+            ((IViewAware)shell).AttachView(new UIElement());
+            ((IActivate)shell).Activate();
+            // The project opens as the Open page opens one, each step built up as the bootstrapper does.
+            ResultCompletionEventArgs opened = null;
+            Coroutine.BeginExecute(Workspace.OpenExistingProjectWorkspace(projectId, client.Resolve<IProjectsProvider>(), client.Resolve<IModalDialogProvider>(),
+                    client.Resolve<IConnectedServerDetails>(), client.Resolve<IProjectAccessCheck>()).Select(step => client.InjectProperties(step)).GetEnumerator(),
+                null, (_, e) => opened = e);
+            Assert.True(SpinWait.SpinUntil(() => opened != null, 120000));
+            Assert.True(opened.Error == null && !opened.WasCancelled, opened.Error + _fixture.Server.Output);
+            client.Resolve<IClientEventBroker>().PublishClientRequest(new ViewClientRequest(typeof(ResourceExplorerViewModel)));
+            var screen = (ResourceExplorerViewModel)shell.ActiveItem.ActiveItem.ChildViewModel;
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.Items.Count == 1, 30000));
+            var row = screen.Items.Single();
+
+            var userColumns = new Dictionary<Guid, GridColumn>();
+            new GridControl().GenerateUserColumns(client.Resolve<IUserColumnsProvider>().ResourceUserColumns, userColumns, null);
+            var binding = typeof(GridColumn).GetProperty("Binding").GetValue(userColumns[column.Id]);
+            Assert.Equal("Port Talbot", OverheadScheduleEditingTests.Read(row, (string)binding.GetType().GetProperty("Path").GetValue(binding)));
+
+            var field = (string)XDocument.Load(OverheadScheduleEditingTests.InRepository("006_CalretecExpertEstimationClient", "src", "Views", "Resources", "ResourceExplorerView.xaml"))
+                .Descendants().Single(e => (string)e.Attribute(XName.Get("Name", "http://schemas.microsoft.com/winfx/2006/xaml")) == "CarbonProfileAllocations").Attribute("FieldName");
+            // The view's handler, on the view's own column (WPF can't build the view here).
+            var view = FormatterServices.GetUninitializedObject(typeof(ResourceExplorerView));
+            var columnField = typeof(ResourceExplorerView).GetField("CarbonProfileAllocations", BindingFlags.NonPublic | BindingFlags.Instance);
+            var carbonColumn = (GridColumn)Activator.CreateInstance(columnField.FieldType);
+            columnField.SetValue(view, carbonColumn);
+            var text = new CustomColumnDisplayTextEventArgs(carbonColumn, 0, row, OverheadScheduleEditingTests.Read(row, "RowData.Row." + field));
+            typeof(ResourceExplorerView).GetMethod("ProjectResourcesOnCustomColumnDisplayText", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { null, text });
+            Assert.Equal($"{steel.Name}, 1.5;{timber.Name}", text.DisplayText);
         }
     }
 }

@@ -22,6 +22,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.ViewLayoutModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Security;
 
@@ -47,6 +48,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         IHandle<ResourceUserColumnsChangedClientMessage>
     {
         private readonly IResourceProvider _resourceProvider;
+        private readonly ICarbonProfilesProvider _carbonProfilesProvider;
         private readonly LockingManager<ResourceExplorerViewModel, ResourceItemViewModel> _lockingManager;
         private IFilterActivationContext _activationContext;
         private FolderItemViewModel _focusedFolder;
@@ -54,11 +56,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
 
         public ResourceExplorerViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             IResourceProvider resourceProvider, ResourceExplorerResourceFilterActivationContext activationContext = null,
-            Func<ResourceExplorerViewModel, LockingManager<ResourceExplorerViewModel, ResourceItemViewModel>> lockingManagerFactory = null)
+            Func<ResourceExplorerViewModel, LockingManager<ResourceExplorerViewModel, ResourceItemViewModel>> lockingManagerFactory = null,
+            ICarbonProfilesProvider carbonProfilesProvider = null)
             : base(clientEventBroker, securityProvider)
         {
             _lockingManager = lockingManagerFactory?.Invoke(this);
             _resourceProvider = resourceProvider;
+            _carbonProfilesProvider = carbonProfilesProvider;
             _activationContext = activationContext;
             DisplayName = "Resource Explorer";
             OperationHandler = new OperationHandler(clientEventBroker, LockScope);
@@ -179,7 +183,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
             Items.ReplaceWith(_resourceProvider.GetLocalResources()
                 .Where(r => folderIds == null || folderIds.Contains(r.FolderId))
                 .OrderBy(r => r.Name)
-                .Select(r => new ResourceItemViewModel(r))
+                .Select(r => new ResourceItemViewModel(r, _carbonProfilesProvider))
                 .ToArray());
             _lockingManager?.ApplyLocks();
             NotifyOfPropertyChange(nameof(NoResourcesExist));

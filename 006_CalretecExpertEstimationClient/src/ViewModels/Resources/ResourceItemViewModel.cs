@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
@@ -14,10 +16,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
     {
         public delegate ResourceItemViewModel Factory(ResourceModel resourceModel);
 
-        public ResourceItemViewModel(ResourceModel resourceModel)
+        private readonly ICarbonProfilesProvider _carbonProfilesProvider;
+
+        public ResourceItemViewModel(ResourceModel resourceModel, ICarbonProfilesProvider carbonProfilesProvider = null)
         {
             ResourceModel = resourceModel ?? throw new ArgumentNullException(nameof(resourceModel));
             LockRecordId = resourceModel.Id;
+            _carbonProfilesProvider = carbonProfilesProvider;
         }
 
         public ResourceModel ResourceModel { get; }
@@ -87,6 +92,18 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         /// show it).
         /// </summary>
         public System.Collections.Generic.Dictionary<Guid, decimal> CarbonFactorUsage => ResourceModel.CarbonFactorUsage;
+
+        /// <summary>
+        /// The resource's user column values by column id, which the explorer's user columns read.
+        /// </summary>
+        public IDictionary<Guid, string> UserColumnValues => ResourceModel.UserColumnValues;
+
+        /// <summary>
+        /// The resource's carbon profile allocations with their profiles (the carbon profile
+        /// column shows them), made from the model's allocations each time they are read.
+        /// </summary>
+        public IReadOnlyCollection<ResourceCarbonProfileAllocationItemModel> CarbonProfileAllocations =>
+            ResourceCarbonProfileAllocationItemModel.SameOrDefault(_carbonProfilesProvider, new[] { this });
 
         /// <summary>
         /// Whether the column of the given field (a ResourceFields name or a user column) can be
