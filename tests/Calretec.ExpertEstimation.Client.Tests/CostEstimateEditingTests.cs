@@ -292,19 +292,14 @@ namespace Calretec.ExpertEstimation.Client.Tests
     /// has the estimate view's columns (Mono can't load the WPF view).
     /// </summary>
     [Collection(nameof(ServerFixture))]
-    public class CostEstimateLayoutTests : IClassFixture<ServerFixture>, IDisposable
+    public class CostEstimateLayoutTests : IClassFixture<ServerFixture>
     {
         private readonly ServerFixture _fixture;
-        private readonly Func<Type, System.Windows.DependencyObject, object, Type> _locateView = ViewLocator.LocateTypeForModelType;
 
         public CostEstimateLayoutTests(ServerFixture fixture)
         {
             _fixture = fixture;
-            // The workspace keeps each screen's scope under its view's type; here a screen stands for its view.
-            ViewLocator.LocateTypeForModelType = (model, _, _) => model;
         }
-
-        public void Dispose() => ViewLocator.LocateTypeForModelType = _locateView;
 
         private sealed class EstimateView : IHaveAGrid
         {
@@ -318,26 +313,16 @@ namespace Calretec.ExpertEstimation.Client.Tests
         [Fact]
         public void RestoreLayoutFromTheRibbonGivesTheEstimateGridItsDefaultColumnsAndOrderBack()
         {
-            Assert.True(_fixture.Started, _fixture.Server.Output);
-            ClientCompositionTests.NameKeysWithoutMonosKeyConverter();
-            Assert.Equal("pack", System.IO.Packaging.PackUriHelper.UriSchemePack);
-            typeof(App).GetProperty(nameof(App.ServerDetails)).SetValue(null, new Shell.Contracts.ServerDetails(null, _fixture.Server.BaseAddress));
-            IoC.LetThereBeIoC(typeof(AppBootstrapper).Assembly);
+            using var client = new ClientShell(_fixture);
             var container = IoC.Container;
-            var shell = container.Resolve<ViewModels.Shell.ShellViewModel>();
-            ((IActivate)shell).Activate();
-            var broker = container.Resolve<IClientEventBroker>();
-
             // A project with one direct line, open in the client.
-            container.Resolve<ICurrentProject>().Id = container.Resolve<IProjectManagementCommandService>()
-                .CreateNewProject(new WebServices.ProjectManagement.CreateNewProjectRequest { ProjectDto = new WebServices.ProjectManagement.CreateProjectDto { ProjectName = "Layout " + Guid.NewGuid().ToString("N") } }).ProjectId;
-            var lineId = container.Resolve<IDirectCostScheduleCommandService>()
-                .AddScheduleItems(new WebServices.DirectCostSchedule.AddDirectScheduleItemsRequest { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single();
-            container.Resolve<IDirectCostScheduleProvider>().Load(CancellationToken.None);
+            var lineId = Guid.Empty;
+            client.OpenNewProject(() => lineId = container.Resolve<IDirectCostScheduleCommandService>()
+                .AddScheduleItems(new WebServices.DirectCostSchedule.AddDirectScheduleItemsRequest { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single());
 
             // As a double click on the schedule's row opens it (DirectCostScheduleViewModel.OpenCostEstimate).
             container.Resolve<DirectScheduleItemCostEstimateViewActivator>().Activate(new DirectScheduleItemCostEstimateActivationContext(lineId));
-            var screen = Assert.IsType<DirectCostScheduleItemCostEstimateViewModel>(shell.ActiveItem.ActiveItem.ChildViewModel);
+            var screen = Assert.IsType<DirectCostScheduleItemCostEstimateViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
             var view = new EstimateView();
             var fields = new[] { "LineNumber", "Description", "ResourceName", "Formula", "Quantity" };
             foreach (var field in fields)
@@ -350,13 +335,12 @@ namespace Calretec.ExpertEstimation.Client.Tests
             view.Grid.Columns.Single(c => c.FieldName == "Quantity").VisibleIndex = 0;
 
             var request = new GetRibbonActionScopedClientRequest(screen.LockScope, typeof(DirectEstimateRestoreLayoutAction));
-            broker.PublishClientRequest(request, false);
+            client.Broker.PublishClientRequest(request, false);
             var restoreLayout = request.RibbonAction.Command;
             Assert.True(SpinWait.SpinUntil(() => restoreLayout.CanExecute(null), 30000), string.Join(";", request.RibbonAction.ActionBase.CanExecuteFailedReasons));
             restoreLayout.Execute(null);
 
             Assert.Equal(fields, view.Grid.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).Select(c => c.FieldName));
-            GC.KeepAlive(shell);
         }
     }
 }

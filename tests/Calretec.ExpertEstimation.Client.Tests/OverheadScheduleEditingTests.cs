@@ -67,6 +67,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var row = screen.Items[0];
 
             Assert.True(screen.UpdateField(new[] { row }, "Model.Description", "Site office", row.Model.Description));
+            // An unchanged value, and a column that is no field, change nothing.
+            Assert.False(screen.UpdateField(new[] { row }, "Model.Description", "Site", "Site"));
+            Assert.False(screen.UpdateField(new[] { row }, "Model.LineNumber", 2, 1));
 
             Assert.Equal("Site office", IoC.Container.Resolve<IOverheadCostScheduleQueryService>()
                 .GetOverheadCostSchedule(new GetOverheadCostScheduleRequest()).OverheadCostSchedule.Items.Single().Description);

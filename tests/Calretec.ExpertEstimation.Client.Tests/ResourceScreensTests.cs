@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO.Packaging;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Threading;
-using System.Windows;
 using System.Xml.Linq;
 using Autofac;
 using Caliburn.Micro;
@@ -33,7 +31,6 @@ using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
 using Calretec.ExpertEstimation.Dtos.Resources;
 using Calretec.ExpertEstimation.Enums;
-using Calretec.ExpertEstimation.Shell.Contracts;
 using Calretec.ExpertEstimation.WebServices.CarbonProfiles;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Project;
@@ -161,27 +158,18 @@ namespace Calretec.ExpertEstimation.Client.Tests
     /// data is given through the server's services (the base's connected client).
     /// </summary>
     [Collection(nameof(ServerFixture))]
-    public class ResourceExplorerColumnsTests : ScheduleServerTestsBase, IDisposable
+    public class ResourceExplorerColumnsTests : ScheduleServerTestsBase
     {
-        private readonly Func<Type, DependencyObject, object, Type> _locateView = ViewLocator.LocateTypeForModelType;
-
         public ResourceExplorerColumnsTests(ServerFixture fixture) : base(fixture)
         {
-            // Mono can't load the views (WPF), so here a screen stands for its view.
-            ViewLocator.LocateTypeForModelType = (model, _, _) => model;
-        }
-
-        public new void Dispose()
-        {
-            ViewLocator.LocateTypeForModelType = _locateView;
-            base.Dispose();
         }
 
         /// <summary>
         /// A resource with a user column value and two carbon profile allocations (one with a
         /// multiplier): the user column the view generates reads the value from the row through its
         /// binding, and the carbon profile column (the view's, read from its XAML) shows the row's
-        /// allocations through the view's display text handler as "name, multiplier;name".
+        /// allocations through the view's display text handler as "name, multiplier" joined by ";"
+        /// (an allocation without a multiplier is shown with 1, as the allocation item stores it).
         /// </summary>
         [Fact]
         public void The_explorers_user_and_carbon_profile_columns_show_the_resources_value_and_allocations()
@@ -207,14 +195,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 CarbonProfileAllocations = new[] { new CarbonProfileAllocationDto(steel.Id, 1.5m), new CarbonProfileAllocationDto(timber.Id, null) }
             } } });
 
-            ClientCompositionTests.NameKeysWithoutMonosKeyConverter();
-            Assert.Equal("pack", PackUriHelper.UriSchemePack);
-            typeof(App).GetProperty(nameof(App.ServerDetails)).SetValue(null, new ServerDetails(null, _fixture.Server.BaseAddress));
-            IoC.LetThereBeIoC(typeof(AppBootstrapper).Assembly);
+            using var clientShell = new ClientShell(_fixture);
             var client = IoC.Container;
-            var shell = client.Resolve<ShellViewModel>();
-            ((IViewAware)shell).AttachView(new UIElement());
-            ((IActivate)shell).Activate();
             // The project opens as the Open page opens one, each step built up as the bootstrapper does.
             ResultCompletionEventArgs opened = null;
             Coroutine.BeginExecute(Workspace.OpenExistingProjectWorkspace(projectId, client.Resolve<IProjectsProvider>(), client.Resolve<IModalDialogProvider>(),
@@ -223,7 +205,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.True(SpinWait.SpinUntil(() => opened != null, 120000));
             Assert.True(opened.Error == null && !opened.WasCancelled, opened.Error + _fixture.Server.Output);
             client.Resolve<IClientEventBroker>().PublishClientRequest(new ViewClientRequest(typeof(ResourceExplorerViewModel)));
-            var screen = (ResourceExplorerViewModel)shell.ActiveItem.ActiveItem.ChildViewModel;
+            var screen = (ResourceExplorerViewModel)clientShell.Shell.ActiveItem.ActiveItem.ChildViewModel;
             Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.Items.Count == 1, 30000));
             var row = screen.Items.Single();
 
@@ -241,7 +223,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             columnField.SetValue(view, carbonColumn);
             var text = new CustomColumnDisplayTextEventArgs(carbonColumn, 0, row, OverheadScheduleEditingTests.Read(row, "RowData.Row." + field));
             typeof(ResourceExplorerView).GetMethod("ProjectResourcesOnCustomColumnDisplayText", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { null, text });
-            Assert.Equal($"{steel.Name}, 1.5;{timber.Name}", text.DisplayText);
+            Assert.Equal($"{steel.Name}, 1.5;{timber.Name}, 1", text.DisplayText);
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.IO.Packaging;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -16,7 +15,6 @@ using Calretec.ExpertEstimation.Client.Features.Multiuser;
 using Calretec.ExpertEstimation.Client.Infrastructure.ActivationContextExecuter;
 using Calretec.ExpertEstimation.Client.Infrastructure.Clipboard;
 using Calretec.ExpertEstimation.Client.Providers;
-using Calretec.ExpertEstimation.Client.Providers.TakeOff;
 using Calretec.ExpertEstimation.Client.ViewModels.CodeAllocations.DirectCostScheduleItemAllocation;
 using Calretec.ExpertEstimation.Client.ViewModels.CodeLookup;
 using Calretec.ExpertEstimation.Client.ViewModels.CodeSets;
@@ -29,7 +27,6 @@ using Calretec.ExpertEstimation.Client.ViewModels.Note;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources.Actions;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources.Operations;
-using Calretec.ExpertEstimation.Client.ViewModels.Shell;
 using Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadGroupNomination;
 using Calretec.ExpertEstimation.Client.ViewModels.TakeOffs;
 using Calretec.ExpertEstimation.ClientInfrastructure;
@@ -52,7 +49,6 @@ using Calretec.ExpertEstimation.Dtos.Resources.Query;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Security;
-using Calretec.ExpertEstimation.Shell.Contracts;
 using Calretec.ExpertEstimation.WebServices.Code;
 using Calretec.ExpertEstimation.WebServices.CodeSet;
 using Calretec.ExpertEstimation.WebServices.Contracts;
@@ -291,64 +287,49 @@ namespace Calretec.ExpertEstimation.Client.Tests
         [Fact]
         public void CopyPutsBothSelectedTakeOffLinesOnTheClipboard()
         {
-            var projectId = CreateProject();
-            _container.Resolve<ICurrentProject>().Id = projectId;
-            var set = _container.Resolve<ITakeOffSetCommandService>().AddTakeOffSetWithDetails(new CreateTakeOffSetRequest { Name = "Slab", Reference = "S1" }).NewTakeOffSet;
-            _container.Resolve<ITakeOffCommandService>().UpdateTakeOff(new UpdateTakeOffRequest
-            {
-                TakeOffSetId = set.Id,
-                UpdatedTakeOff = new UpdateTakeOffDto { Lines = new[] { 1, 2 }.Select(n => new TakeOffLineDto { Id = Guid.NewGuid(), LineNumber = n, Formula = (n * 10).ToString(), Formatting = new ItemFormattingDto() }).ToArray() }
-            });
-            var locate = ViewLocator.LocateTypeForModelType;
+            using var client = new ClientShell(_fixture);
             // Mono can't load the screen's view (WPF): the stand-in is its view.
             ViewLocator.LocateTypeForModelType = (_, _, _) => typeof(TakeOffGrid);
-            try
+            // The WPF clipboard the client's clipboard manager uses is not there under Mono.
+            var clipboard = new ClipboardContextTests.MemoryClipboard();
+            IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) => clipboard).As<IClipboardManager>()));
+            Dtos.TakeOffSets.TakeOffSetDto set = null;
+            client.OpenNewProject(() =>
             {
-                ClientCompositionTests.NameKeysWithoutMonosKeyConverter();
-                // WPF registers the icons' pack: scheme at start; Mono's WindowsBase when PackUriHelper is first used.
-                Assert.Equal("pack", PackUriHelper.UriSchemePack);
-                typeof(App).GetProperty(nameof(App.ServerDetails)).SetValue(null, new ServerDetails(null, _fixture.Server.BaseAddress));
-                IoC.LetThereBeIoC(typeof(AppBootstrapper).Assembly);
-                // The WPF clipboard the client's clipboard manager uses is not there under Mono.
-                var clipboard = new ClipboardContextTests.MemoryClipboard();
-                IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) => clipboard).As<IClipboardManager>()));
-                // The project opened, its take-off sets loaded.
-                IoC.Container.Resolve<ICurrentProject>().Id = projectId;
-                IoC.Container.Resolve<ITakeOffSetProvider>().Load(CancellationToken.None);
-                var shell = IoC.Container.Resolve<ShellViewModel>();
-                ((IActivate)shell).Activate();
+                set = IoC.Container.Resolve<ITakeOffSetCommandService>().AddTakeOffSetWithDetails(new CreateTakeOffSetRequest { Name = "Slab", Reference = "S1" }).NewTakeOffSet;
+                IoC.Container.Resolve<ITakeOffCommandService>().UpdateTakeOff(new UpdateTakeOffRequest
+                {
+                    TakeOffSetId = set.Id,
+                    UpdatedTakeOff = new UpdateTakeOffDto { Lines = new[] { 1, 2 }.Select(n => new TakeOffLineDto { Id = Guid.NewGuid(), LineNumber = n, Formula = (n * 10).ToString(), Formatting = new ItemFormattingDto() }).ToArray() }
+                });
+            });
 
-                IoC.Container.Resolve<IClientEventBroker>().PublishClientRequest(new ViewClientRequest(typeof(TakeOffViewModel),
-                    new ViewRequestParameter("takeOffSetId", set.Id), new ViewRequestParameter("takeOffSetName", set.Name), new ViewRequestParameter("takeOffSetReference", set.ReferenceName)));
-                var tab = shell.ActiveItem.ActiveItem;
-                var screen = (TakeOffViewModel)tab.ChildViewModel;
-                // As Caliburn shows the screen: its view is resolved in the scope the workspace left
-                // for it (AppBootstrapper.GetAllInstances), where the container subscribes it, and
-                // bound to the screen, which gives it its lock scope once loaded (WPF's Loaded).
-                ((ConcurrentDictionary<Type, ILifetimeScope>)typeof(AppBootstrapper).GetField("_lifetimeScopes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
-                    .TryRemove(typeof(TakeOffGrid), out var screenScope);
-                var view = new TakeOffGrid { SelectedRows = screen.SelectedItems };
-                screenScope.Resolve<IClientEventBrokerSubscriptionTracker>().SubscribeAndTrack(screenScope, view);
-                ((IViewAware)screen).AttachView(view);
-                typeof(ViewAware).GetMethod("OnViewLoaded", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(screen, new object[] { view });
-                var copy = tab.Categories.SelectMany(c => c.Pages).SelectMany(p => p.Groups).SelectMany(g => g.Items)
-                    .Single(i => i.Action is ViewModels.TakeOffs.Actions.CopyAction).Command;
-                Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000));
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(TakeOffViewModel),
+                new ViewRequestParameter("takeOffSetId", set.Id), new ViewRequestParameter("takeOffSetName", set.Name), new ViewRequestParameter("takeOffSetReference", set.ReferenceName)));
+            var tab = client.Shell.ActiveItem.ActiveItem;
+            var screen = (TakeOffViewModel)tab.ChildViewModel;
+            // As Caliburn shows the screen: its view is resolved in the scope the workspace left
+            // for it (AppBootstrapper.GetAllInstances), where the container subscribes it, and
+            // bound to the screen, which gives it its lock scope once loaded (WPF's Loaded).
+            ((ConcurrentDictionary<Type, ILifetimeScope>)typeof(AppBootstrapper).GetField("_lifetimeScopes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+                .TryRemove(typeof(TakeOffGrid), out var screenScope);
+            var view = new TakeOffGrid { SelectedRows = screen.SelectedItems };
+            screenScope.Resolve<IClientEventBrokerSubscriptionTracker>().SubscribeAndTrack(screenScope, view);
+            ((IViewAware)screen).AttachView(view);
+            typeof(ViewAware).GetMethod("OnViewLoaded", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(screen, new object[] { view });
+            var copy = tab.Categories.SelectMany(c => c.Pages).SelectMany(p => p.Groups).SelectMany(g => g.Items)
+                .Single(i => i.Action is ViewModels.TakeOffs.Actions.CopyAction).Command;
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000));
 
-                // As the grid's SelectedItems binding fills them.
-                screen.SelectedItems.AddRange(screen.Items);
-                // The broker hands the selection to the action in the background.
-                Assert.True(SpinWait.SpinUntil(() => copy.CanExecute(null), 30000));
-                copy.Execute(null);
+            // As the grid's SelectedItems binding fills them.
+            screen.SelectedItems.AddRange(screen.Items);
+            // The broker hands the selection to the action in the background.
+            Assert.True(SpinWait.SpinUntil(() => copy.CanExecute(null), 30000));
+            copy.Execute(null);
 
-                var copied = clipboard.GetDataOfTypeEx<TakeOffClipboardModel>(ClipboardDataFormats.TakeOffLine.ToString());
-                Assert.Equal(new[] { (1, "10"), (2, "20") }, copied?.Lines.Select(line => (line.LineNumber, line.Formula)));
-                Assert.Equal("1\t10" + Environment.NewLine + "2\t20", clipboard.GetDataOfTypeString("UnicodeText"));
-            }
-            finally
-            {
-                ViewLocator.LocateTypeForModelType = locate;
-            }
+            var copied = clipboard.GetDataOfTypeEx<TakeOffClipboardModel>(ClipboardDataFormats.TakeOffLine.ToString());
+            Assert.Equal(new[] { (1, "10"), (2, "20") }, copied?.Lines.Select(line => (line.LineNumber, line.Formula)));
+            Assert.Equal("1\t10" + Environment.NewLine + "2\t20", clipboard.GetDataOfTypeString("UnicodeText"));
         }
 
         /// <summary>

@@ -15,9 +15,9 @@ public sealed class ResourceCarbonProfileAllocationItemModel : PropertyChangedBa
         decimal? multiplier)
     {
         _carbonProfile = carbonProfile;
-        // A missing multiplier stays null (the calculation counts it as 1), so the grid shows the
-        // profile's name alone and copies it back as no multiplier.
-        Multiplier = multiplier;
+        // A missing multiplier is stored as 1, so Multiplier is never null after construction even
+        // though its type allows it.
+        Multiplier = multiplier ?? 1M;
     }
 
     public Guid CarbonProfileId => _carbonProfile.Id;
