@@ -39,7 +39,7 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Actions
         public override void SetLockScope(Guid lockScope)
         {
             base.SetLockScope(lockScope);
-            if (GetViewModel() is IHaveUserSettings userSettings and ViewModel viewModel && viewModel.GetViewId() is { } viewId)
+            if (GetViewModel(false) is IHaveUserSettings userSettings and ViewModel viewModel && viewModel.GetViewId() is { } viewId)
             {
                 viewModel.ViewAttached += (_, e) =>
                 {
@@ -70,12 +70,12 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Actions
         }
 
         /// <summary>
-        /// The screen of the action's lock scope.
+        /// The screen of the action's lock scope (raise: a scope without one throws).
         /// </summary>
-        private ViewModel GetViewModel()
+        private ViewModel GetViewModel(bool raise = true)
         {
             var viewModelRequest = new GetViewModelClientRequest(LockScope);
-            ClientEventBroker.PublishClientRequest(viewModelRequest, true);
+            ClientEventBroker.PublishClientRequest(viewModelRequest, raise);
             return viewModelRequest.ViewModel;
         }
     }
