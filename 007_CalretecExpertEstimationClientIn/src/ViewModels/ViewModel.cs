@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.Security;
@@ -14,7 +15,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
     /// client event broker and says when it is ready, read-only or valid.
     /// </summary>
     public abstract class ViewModel : Screen, IHaveLockScope, IAmAViewModel, IHandle, IHandle<UsabilityUpdatedClientMessage>,
-        IHandle<Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.GetViewModelClientRequest>
+        IHandle<GetViewModelClientRequest>
     {
         private bool _isReady;
         private bool _isReadOnly;
@@ -212,7 +213,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
         /// The screen of the request's lock scope answers with itself (when the request names a
         /// type, only a screen of that type), e.g. to the actions of its ribbon.
         /// </summary>
-        public void Handle(Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.GetViewModelClientRequest message)
+        public void Handle(GetViewModelClientRequest message)
         {
             if (message.ViewModelType == null || message.ViewModelType.IsInstanceOfType(this))
             {
