@@ -38,6 +38,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Results;
 using Calretec.ExpertEstimation.ClientInfrastructure.Storage;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.PropertiesPane;
 using Calretec.ExpertEstimation.ClipboardModel;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Extensions;
@@ -56,6 +57,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
     public abstract class CostEstimateViewModel : WindowWithUserSettingsViewModel,
         IHaveOperationHandler,
         ISaveInTheCloseRoutine,
+        ISupportPropertiesPane,
         IHaveActivationContext,
         IHandle<CostEstimateLinesClientRequest>,
         IHandle<ChangeIsEditingClientRequest>,
@@ -241,6 +243,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
                 NotifyOfPropertyChange();
             }
         }
+
+        IPropertiesPaneViewModel ISupportPropertiesPane.PropertiesViewModel => PropertiesViewModel;
 
         public BindableCollectionEx<CostEstimateLineViewModel> Lines => _costEstimateLines;
 
@@ -599,9 +603,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
             if (PropertiesViewModel == null)
             {
                 PropertiesViewModel = _propertiesPanelFactory(LockScope);
+                PublishSelection();
             }
 
             PropertiesViewModel.DisplayPropertiesPane();
+            // The Properties pane opens in the workspace as a tool window for this estimate; an open one is brought forward.
+            ClientEventBroker.PublishClientRequest(new ViewClientRequest(typeof(PropertiesPaneViewModel), new ViewRequestParameter("parentViewModel", this)));
             message.IsHandled = true;
         }
 
