@@ -7,6 +7,17 @@ namespace System.Windows.Media
     public abstract class Visual : DependencyObject
     {
     }
+
+    /// <summary>
+    /// The visual tree: nothing is drawn, so an element has no visual children.
+    /// </summary>
+    public static class VisualTreeHelper
+    {
+        public static int GetChildrenCount(DependencyObject reference) => 0;
+
+        public static DependencyObject GetChild(DependencyObject reference, int childIndex) =>
+            throw new ArgumentOutOfRangeException(nameof(childIndex));
+    }
 }
 
 namespace System.Windows

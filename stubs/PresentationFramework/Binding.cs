@@ -53,5 +53,19 @@ namespace System.Windows.Data
 
     public abstract class BindingExpressionBase
     {
+        public bool IsDirty { get; protected set; }
+
+        public virtual void UpdateSource()
+        {
+        }
+    }
+
+    /// <summary>
+    /// An element's binding expressions: SetBinding makes none here (bindings are not evaluated),
+    /// so an element's property has none.
+    /// </summary>
+    public static class BindingOperations
+    {
+        public static BindingExpressionBase GetBindingExpressionBase(DependencyObject target, DependencyProperty dp) => null;
     }
 }

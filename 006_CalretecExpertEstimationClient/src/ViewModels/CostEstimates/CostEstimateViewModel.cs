@@ -454,6 +454,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
                 .OrderBy(l => l.LineNumber)
                 .Select(l => _lineItemFactory(LockScope, ToLineDataModel(l), Mode, false, HasMatrixItem, ScheduleItemDuration))
                 .ToArray();
+            // A loaded line's data holds only its resource's id: it names the resource as the resource provider holds it.
+            foreach (var line in lines.Where(l => l.ResourceId.HasValue))
+            {
+                line.ResourceName = ResourceProvider.TryGetResourceModel(line.ResourceId.Value, out var resource) ? resource?.Name : null;
+            }
 
             Execute.OnUIThread(() =>
             {
