@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Autofac.Features.Metadata;
+using Calretec.ExpertEstimation.Client.Features.Update;
 using Calretec.ExpertEstimation.Client.Models.CashFlowScenarios;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
@@ -24,8 +26,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.QuantitiesOverTim
     {
         public OverheadCostQuantitiesOverTimeViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             ICashFlowQueryService cashFlowQueryService, IOverheadCostScheduleProvider overheadCostScheduleProvider,
-            CashFlowScenarioModel scenario)
-            : base(clientEventBroker, securityProvider, cashFlowQueryService, overheadCostScheduleProvider, scenario, "Overhead Cost Scheduling")
+            CashFlowScenarioModel scenario, IEnumerable<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>> updateStrategies)
+            : base(clientEventBroker, securityProvider, cashFlowQueryService, overheadCostScheduleProvider, scenario, "Overhead Cost Scheduling", updateStrategies)
         {
         }
 

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Autofac.Features.Metadata;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Features.Update;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests.CashFlow;
 using Calretec.ExpertEstimation.Client.Models.CashFlowScenarios;
 using Calretec.ExpertEstimation.ClientInfrastructure;
@@ -24,9 +26,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.QuantitiesOverTim
 {
     /// <summary>
     /// The quantities over time screen of one cash flow scenario (parameter "scenario"): a row per
-    /// cost schedule activity of the scenario (the activity allocated to one cost schedule item) with
-    /// its quantity on each date. Edits and fills run as undoable operations of this screen's scope;
-    /// the server's quantity messages update the rows.
+    /// cost schedule activity of the scenario (a child of its root activity of the screen's kind,
+    /// allocated to one cost schedule item) with its quantity on each date. Edits and fills run as
+    /// undoable operations of this screen's scope; the server's quantity messages update the rows.
     /// </summary>
     public abstract class QuantitiesOverTimeViewModel<TDataModel, TItemViewModel> : ViewModel,
         IHandle<GetParentIdClientRequest>,
@@ -42,14 +44,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.QuantitiesOverTim
         private readonly ICashFlowQueryService _cashFlowQueryService;
         private readonly ICostScheduleProvider<TDataModel> _costScheduleProvider;
         private readonly CashFlowScenarioModel _scenario;
+        private readonly IEnumerable<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>> _updateStrategies;
         private OperationHandler _operationHandler;
         private TItemViewModel _selectedItem;
 
         protected QuantitiesOverTimeViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             ICashFlowQueryService cashFlowQueryService, ICostScheduleProvider<TDataModel> costScheduleProvider,
-            CashFlowScenarioModel scenario, string title)
+            CashFlowScenarioModel scenario, string title, IEnumerable<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>> updateStrategies)
             : base(clientEventBroker, securityProvider)
         {
+            _updateStrategies = updateStrategies;
+            _operationHandler = new OperationHandler(clientEventBroker, LockScope);
             _cashFlowQueryService = cashFlowQueryService;
             _costScheduleProvider = costScheduleProvider;
             _scenario = scenario;
@@ -76,7 +81,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.QuantitiesOverTim
         }
 
         /// <summary>
-        /// The activities of this screen's kind of cost schedule items.
+        /// The root activity of this screen's kind of cost schedule items (its children are the rows).
         /// </summary>
         protected abstract ActivityType ActivityType { get; }
 
@@ -117,7 +122,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.QuantitiesOverTim
             var scenario = response.CashFlowScenarios.FirstOrDefault(s => s.Id == _scenario.Id);
             var activities = scenario == null
                 ? new List<ActivityDto>()
-                : Flatten(scenario.Activities ?? new List<ActivityDto>()).Where(a => a.ActivityType == ActivityType).ToList();
+                : (scenario.Activities ?? new List<ActivityDto>()).Where(a => a.ActivityType == ActivityType)
+                    .SelectMany(a => a.Activities ?? new List<ActivityDto>()).ToList();
 
             var itemIdByActivityId = activities
                 .Select(a => new { a.Id, ItemId = GetAllocatedItemIds(a).FirstOrDefault() })
@@ -135,6 +141,25 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.QuantitiesOverTim
             CreateQuantityColumns();
         }
 
+        /// <summary>
+        /// A value edited in a date column goes to the quantity update strategy of this screen's
+        /// rows (the direct and overhead strategies share the field's metadata, so it is picked by
+        /// its item type).
+        /// </summary>
+        public bool UpdateField(TItemViewModel[] rows, string columnFieldName, object value, object oldValue)
+        {
+            var date = QuantityColumns.TryGetDate(columnFieldName);
+            if (Equals(value, oldValue) || date == null)
+            {
+                return false;
+            }
+
+            var strategy = _updateStrategies.Where(s => s.Metadata.FieldType == typeof(QuantitiesOverTimeFields))
+                .Select(s => s.Value.Value).OfType<UpdateStrategy<TItemViewModel, DateTime>>().First();
+            strategy.Execute(LockScope, rows.Cast<object>().ToArray(), date.Value, rows.Select(_ => value).ToArray(), rows.Select(_ => oldValue).ToArray());
+            return true;
+        }
+
         protected override void OnViewLoaded(object view)
         {
             base.OnViewLoaded(view);
@@ -148,11 +173,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.QuantitiesOverTim
                 view.RemoveQuantityColumns();
                 view.CreateQuantityColumns(Dates);
             }
-        }
-
-        private static IEnumerable<ActivityDto> Flatten(IEnumerable<ActivityDto> activities)
-        {
-            return activities.SelectMany(a => new[] { a }.Concat(Flatten(a.Activities ?? new List<ActivityDto>())));
         }
 
         public void Handle(GetParentIdClientRequest message)

@@ -32,11 +32,26 @@ namespace Calretec.ExpertEstimation.Client.Views.CashFlow.QuantitiesOverTime
                 {
                     FieldName = QuantityColumns.GetFieldName(date),
                     Header = date.ToString("d", CultureInfo.CurrentCulture),
-                    Binding = new Binding($"Quantities[{date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}]") { Mode = BindingMode.OneWay },
-                    ReadOnly = true
+                    Binding = new Binding($"Quantities[{date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}]") { Mode = BindingMode.TwoWay }
                 };
                 _quantityColumns.Add(column);
                 QuantitiesGrid.Columns.Add(column);
+            }
+        }
+
+        /// <summary>
+        /// A quantity entered in a date cell goes to the screen, which hands it to the update
+        /// strategy of its rows.
+        /// </summary>
+        private void QuantitiesView_OnCellValueChanged(object sender, CellValueChangedEventArgs e)
+        {
+            if (DataContext is OverheadCostQuantitiesOverTimeViewModel overhead && e.Row is OverheadCostQuantitiesOverTimeItemViewModel overheadRow)
+            {
+                overhead.UpdateField(new[] { overheadRow }, e.Column.FieldName, e.Value, e.OldValue);
+            }
+            else if (DataContext is DirectCostQuantitiesOverTimeViewModel direct && e.Row is DirectCostQuantitiesOverTimeItemViewModel directRow)
+            {
+                direct.UpdateField(new[] { directRow }, e.Column.FieldName, e.Value, e.OldValue);
             }
         }
 
