@@ -40,10 +40,15 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var start = new DateTime(2026, 1, 5);
             client.OpenNewProject(() =>
             {
-                IoC.Container.Resolve<IOverheadCostScheduleCommandService>().AddScheduleItems(new AddOverheadScheduleItemsRequest
+                // Items with a quantity (the others are text lines, which get no activity).
+                var overheads = IoC.Container.Resolve<IOverheadCostScheduleCommandService>();
+                var items = overheads.AddScheduleItems(new AddOverheadScheduleItemsRequest
                 {
                     NumberToAdd = 2, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity
-                });
+                }).NewItemIds;
+                var quantities = new UpdateOverheadCostScheduleQuantityRequest();
+                quantities.UpdateQuantityRequests.AddRange(items.Select(id => new WebServices.Shared.UpdateQuantityRequestDto(id, null, 10m, false)));
+                overheads.UpdateQuantity(quantities);
                 IoC.Container.Resolve<ICashFlowCommandService>().CreateScenario(new CreateScenarioRequest
                 {
                     Name = "Weekly", ActivitySource = ActivitySource.CostSchedule, CalculationMethod = CashFlowCalculationMethod.QuantitiesOverTime,
