@@ -43,7 +43,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
 
         public decimal? ProvisionalSum => Model.ProvisionalSum;
 
-        public CostScheduleItemType ItemType => Model.ItemType;
+        public CostScheduleItemType ItemType
+        {
+            get => Model.ItemType;
+            set => Model.ItemType = value;
+        }
 
         public bool IsHidden => Model.IsHidden;
 
@@ -51,8 +55,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct
 
         /// <summary>
         /// What the item's cost estimate stands for (a rate per unit or the item's total).
+        /// The grid's editor writes the edited value here (as it does the item type) before the
+        /// screen hands it to its update strategy.
         /// </summary>
-        public EstimateRepresents EstimateRepresents => Model.CostEstimateSummary.CostEstimateRepresents;
+        public EstimateRepresents EstimateRepresents
+        {
+            get => Model.CostEstimateSummary.CostEstimateRepresents;
+            set => Model.CostEstimateSummary.CostEstimateRepresents = value;
+        }
 
         /// <summary>
         /// The resource the line is linked to (set when a resource is dropped on the line).

@@ -37,7 +37,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         /// </summary>
         public IDictionary<Guid, string> UserColumnValues => Model.UserColumnValues;
 
-        public EstimateRepresents EstimateRepresents => Model.CostEstimateSummary.CostEstimateRepresents;
+        /// <summary>
+        /// What the item's cost estimate stands for; the grid's editor writes the edited value here
+        /// before the screen hands it to its update strategy.
+        /// </summary>
+        public EstimateRepresents EstimateRepresents
+        {
+            get => Model.CostEstimateSummary.CostEstimateRepresents;
+            set => Model.CostEstimateSummary.CostEstimateRepresents = value;
+        }
 
         public bool IsAnticipatedRateReadOnly => IsLocked || Model.AreEstimateFieldsReadOnly;
 

@@ -114,6 +114,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         public BindableCollectionEx<OverheadCostScheduleItemViewModel> SelectedItems { get; } = new BindableCollectionEx<OverheadCostScheduleItemViewModel>(false);
 
         /// <summary>
+        /// Whether the grid's cell of the row can be edited: the screen and the row's field are not
+        /// read-only, and an update strategy changes that field (as on the direct schedule).
+        /// </summary>
+        public bool CanEditField(OverheadCostScheduleItemViewModel row, string columnFieldName)
+        {
+            var path = columnFieldName ?? string.Empty;
+            var name = path.Substring(path.LastIndexOf('.') + 1);
+            return row != null && !IsReadOnly && !row.IsFieldReadOnly(name) && Enum.TryParse(name, out OverheadCostScheduleItemFields field) && StrategyFor(field) != null;
+        }
+
+        /// <summary>
         /// A value edited in the grid goes to the update strategy of its field (the last part of
         /// the column's path, as on the direct schedule), built only when used.
         /// </summary>
@@ -126,8 +137,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
                 return false;
             }
 
-            var strategy = _updateStrategies.FirstOrDefault(s =>
-                s.Metadata.FieldType == typeof(OverheadCostScheduleItemFields) && ((OverheadCostScheduleItemFields)s.Metadata.Field).HasFlag(field));
+            var strategy = StrategyFor(field);
             if (strategy == null)
             {
                 Alert.OfWarning(DisplayName, $"The field {field} can't be changed here.");
@@ -137,6 +147,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
             strategy.Value.Value.Execute(LockScope, rows.Cast<object>().ToArray(), field,
                 rows.Select(_ => value).ToArray(), rows.Select(_ => oldValue).ToArray());
             return true;
+        }
+
+        private Meta<Lazy<IUpdateStrategy>, IUpdateMetadata> StrategyFor(OverheadCostScheduleItemFields field)
+        {
+            return field == OverheadCostScheduleItemFields.None ? null : _updateStrategies.FirstOrDefault(s =>
+                s.Metadata.FieldType == typeof(OverheadCostScheduleItemFields) && ((OverheadCostScheduleItemFields)s.Metadata.Field).HasFlag(field));
         }
 
         /// <summary>

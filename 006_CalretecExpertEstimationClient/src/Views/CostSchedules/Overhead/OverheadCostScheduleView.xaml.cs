@@ -79,6 +79,15 @@ namespace Calretec.ExpertEstimation.Client.Views.CostSchedules.Overhead
     }
 
     /// <summary>
+    /// A cell opens only when the screen can change its field (an update strategy takes it), so
+    /// no typed value stays on a row that the server never got.
+    /// </summary>
+    private void TableView_OnShowingEditor(object sender, ShowingEditorEventArgs e)
+    {
+      e.Cancel = (DataContext as OverheadCostScheduleViewModel)?.CanEditField(e.Row as OverheadCostScheduleItemViewModel, e.Column.FieldName) != true;
+    }
+
+    /// <summary>
     /// The edited value goes to the screen, which hands it to the field's update strategy.
     /// </summary>
     private void TableView_OnCellValueChanged(object sender, CellValueChangedEventArgs e)

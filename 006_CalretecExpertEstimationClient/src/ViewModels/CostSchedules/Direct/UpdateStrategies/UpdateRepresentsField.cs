@@ -40,12 +40,12 @@ public sealed class UpdateRepresentsField : UpdateStrategy<DirectCostScheduleIte
                 Id = item.Id,
                 EstimateRepresents = (Enums.EstimateRepresents)values[i],
             });
-            // The backup reads each item's current value before the operation runs, so undo
-            // restores what the item held, not what the caller passed in.
+            // The backup is the old value the caller passes in (the grid has already written the
+            // new one to the row); without one, the item's current value.
             backupRequests.Add(new UpdateCostScheduleItemRepresentsRequestDto
             {
                 Id = item.Id,
-                EstimateRepresents = item.EstimateRepresents,
+                EstimateRepresents = (Enums.EstimateRepresents)(oldValues?[i] ?? item.EstimateRepresents),
             });
         }
 

@@ -61,12 +61,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                     EstimateRepresents = newValue
                 });
 
-                // The undo value is read from the item's current EstimateRepresents, so this must
-                // run before the change reaches the item.
+                // The undo value is the old value the caller passes in (the grid has already
+                // written the new one to the row); without one, the item's current value.
                 oldRepresents.Add(new UpdateCostScheduleItemRepresentsRequestDto
                 {
                     Id = item.Id,
-                    EstimateRepresents = item.EstimateRepresents
+                    EstimateRepresents = (EstimateRepresents)(oldValues?[i] ?? item.EstimateRepresents)
                 });
             }
 

@@ -1,0 +1,45 @@
+namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.UpdateStrategies
+{
+    using System;
+    using System.Linq;
+    using Client.Features.Update;
+    using ClientInfrastructure.EventsBroker;
+    using ClientInfrastructure.Events.Requests;
+    using ClientInfrastructure.Validation;
+    using Dtos.CostSchedules;
+    using Operations;
+    using WebServices.DirectCostSchedule;
+
+    /// <summary>
+    /// Handles edits to the Formula column. The new formulas go out as one undoable operation,
+    /// whose undo restores the items as the server held them before.
+    /// </summary>
+    [UpdateStrategy(typeof(DirectCostScheduleItemFields), DirectCostScheduleItemFields.Formula)]
+    public class UpdateFormulaField : UpdateStrategy<DirectCostScheduleItemViewModel, DirectCostScheduleItemFields>
+    {
+        private readonly UpdateCostScheduleItemFormulaOperation.Factory _updateOperationFactory;
+        private readonly IClientEventBroker _clientEventBroker;
+
+        public UpdateFormulaField(IClientEventBroker clientEventBroker, UpdateCostScheduleItemFormulaOperation.Factory updateOperationFactory)
+        {
+            _clientEventBroker = clientEventBroker;
+            _updateOperationFactory = updateOperationFactory;
+        }
+
+        public override void Update(Guid lockScope, DirectCostScheduleItemViewModel[] items, DirectCostScheduleItemFields field, object[] values, object[] oldValues)
+        {
+            if (!Evaluate.CanUpdateField(items, field, i => !i.IsFormulaReadOnly, out var itemsToUpdate))
+            {
+                return;
+            }
+
+            ValidateAndUpdate.Execute(itemsToUpdate, () =>
+            {
+                var request = new OperationHandlerClientRequest(lockScope);
+                _clientEventBroker.PublishClientRequest(request, true);
+                request.OperationHandler.Execute(_updateOperationFactory(lockScope,
+                    itemsToUpdate.Select((item, i) => new UpdateDirectCostScheduleItemFormulaRequestDto { Id = item.Model.Id, Formula = (string)values[i] }).ToList()));
+            });
+        }
+    }
+}

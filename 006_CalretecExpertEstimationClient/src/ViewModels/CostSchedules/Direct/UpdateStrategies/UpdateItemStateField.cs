@@ -1,0 +1,49 @@
+namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.UpdateStrategies
+{
+    using System;
+    using System.Linq;
+    using Client.Features.Update;
+    using ClientInfrastructure.EventsBroker;
+    using ClientInfrastructure.Events.Requests;
+    using ClientInfrastructure.Validation;
+    using Dtos.CostSchedules;
+    using Enums;
+    using Operations;
+    using WebServices.DirectCostSchedule;
+
+    /// <summary>
+    /// Handles edits to the Item State column. The old and new state of each row go out together
+    /// as one undoable operation.
+    /// </summary>
+    [UpdateStrategy(typeof(DirectCostScheduleItemFields), DirectCostScheduleItemFields.ItemState)]
+    public class UpdateItemStateField : UpdateStrategy<DirectCostScheduleItemViewModel, DirectCostScheduleItemFields>
+    {
+        private readonly UpdateCostScheduleItemItemStateOperation.Factory _updateOperationFactory;
+        private readonly IClientEventBroker _clientEventBroker;
+
+        public UpdateItemStateField(IClientEventBroker clientEventBroker, UpdateCostScheduleItemItemStateOperation.Factory updateOperationFactory)
+        {
+            _clientEventBroker = clientEventBroker;
+            _updateOperationFactory = updateOperationFactory;
+        }
+
+        public override void Update(Guid lockScope, DirectCostScheduleItemViewModel[] items, DirectCostScheduleItemFields field, object[] values, object[] oldValues)
+        {
+            if (!Evaluate.CanUpdateField(items, field, i => !i.IsFieldReadOnly(field.ToString()), out var itemsToUpdate))
+            {
+                return;
+            }
+
+            // values and oldValues line up by index with itemsToUpdate; without an old value the
+            // model's current one is the undo value.
+            ValidateAndUpdate.Execute(itemsToUpdate, () =>
+            {
+                var request = new OperationHandlerClientRequest(lockScope);
+                _clientEventBroker.PublishClientRequest(request, true);
+                request.OperationHandler.Execute(_updateOperationFactory(lockScope,
+                    itemsToUpdate.Select((item, i) => new UpdateDirectCostScheduleItemItemStatesRequestDto { Id = item.Model.Id, ItemState = (CostScheduleItemState)values[i] }).ToList(),
+                    itemsToUpdate.Select((item, i) => new UpdateDirectCostScheduleItemItemStatesRequestDto { Id = item.Model.Id, ItemState = (CostScheduleItemState)(oldValues?[i] ?? item.Model.ItemState) }).ToList()));
+            });
+        }
+    }
+}

@@ -1,0 +1,49 @@
+namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.UpdateStrategies
+{
+    using System;
+    using System.Linq;
+    using Client.Features.Update;
+    using ClientInfrastructure.EventsBroker;
+    using ClientInfrastructure.Events.Requests;
+    using ClientInfrastructure.Validation;
+    using Dtos.CostSchedules;
+    using Dtos.Matrices;
+    using Operations;
+    using WebServices.DirectCostSchedule;
+
+    /// <summary>
+    /// Handles edits to the matrix item. The old and new matrix item of each row go out together
+    /// as one undoable operation.
+    /// </summary>
+    [UpdateStrategy(typeof(DirectCostScheduleItemFields), DirectCostScheduleItemFields.MatrixItemIdentifier)]
+    public class UpdateMatrixItemIdentifierField : UpdateStrategy<DirectCostScheduleItemViewModel, DirectCostScheduleItemFields>
+    {
+        private readonly UpdateCostScheduleItemMatrixItemIdentifierOperation.Factory _updateOperationFactory;
+        private readonly IClientEventBroker _clientEventBroker;
+
+        public UpdateMatrixItemIdentifierField(IClientEventBroker clientEventBroker, UpdateCostScheduleItemMatrixItemIdentifierOperation.Factory updateOperationFactory)
+        {
+            _clientEventBroker = clientEventBroker;
+            _updateOperationFactory = updateOperationFactory;
+        }
+
+        public override void Update(Guid lockScope, DirectCostScheduleItemViewModel[] items, DirectCostScheduleItemFields field, object[] values, object[] oldValues)
+        {
+            if (!Evaluate.CanUpdateField(items, field, i => !i.IsFieldReadOnly(field.ToString()), out var itemsToUpdate))
+            {
+                return;
+            }
+
+            // values and oldValues line up by index with itemsToUpdate; without an old value the
+            // model's current one is the undo value.
+            ValidateAndUpdate.Execute(itemsToUpdate, () =>
+            {
+                var request = new OperationHandlerClientRequest(lockScope);
+                _clientEventBroker.PublishClientRequest(request, true);
+                request.OperationHandler.Execute(_updateOperationFactory(lockScope,
+                    itemsToUpdate.Select((item, i) => new UpdateDirectCostScheduleItemMatrixItemIdentifierRequestDto { Id = item.Model.Id, MatrixItemIdentifier = (MatrixItemIdentifier)values[i] }).ToList(),
+                    itemsToUpdate.Select((item, i) => new UpdateDirectCostScheduleItemMatrixItemIdentifierRequestDto { Id = item.Model.Id, MatrixItemIdentifier = (MatrixItemIdentifier)(oldValues?[i] ?? item.Model.MatrixItemIdentifier) }).ToList()));
+            });
+        }
+    }
+}

@@ -1,0 +1,49 @@
+namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.UpdateStrategies
+{
+    using System;
+    using System.Linq;
+    using Client.Features.Update;
+    using ClientInfrastructure.EventsBroker;
+    using ClientInfrastructure.Events.Requests;
+    using ClientInfrastructure.Validation;
+    using Dtos.CostSchedules;
+    using Enums;
+    using Operations;
+    using WebServices.OverheadCostSchedule;
+
+    /// <summary>
+    /// Handles edits to the Duration Type column. The old and new value of each row go out
+    /// together as one undoable operation.
+    /// </summary>
+    [UpdateStrategy(typeof(OverheadCostScheduleItemFields), OverheadCostScheduleItemFields.DurationType)]
+    public class UpdateDurationTypeField : UpdateStrategy<OverheadCostScheduleItemViewModel, OverheadCostScheduleItemFields>
+    {
+        private readonly UpdateCostScheduleItemDurationTypeOperation.Factory _updateOperationFactory;
+        private readonly IClientEventBroker _clientEventBroker;
+
+        public UpdateDurationTypeField(IClientEventBroker clientEventBroker, UpdateCostScheduleItemDurationTypeOperation.Factory updateOperationFactory)
+        {
+            _clientEventBroker = clientEventBroker;
+            _updateOperationFactory = updateOperationFactory;
+        }
+
+        public override void Update(Guid lockScope, OverheadCostScheduleItemViewModel[] items, OverheadCostScheduleItemFields field, object[] values, object[] oldValues)
+        {
+            if (!Evaluate.CanUpdateField(items, field, i => !i.IsFieldReadOnly(field.ToString()), out var itemsToUpdate))
+            {
+                return;
+            }
+
+            // values and oldValues line up by index with itemsToUpdate; without an old value the
+            // model's current one is the undo value.
+            ValidateAndUpdate.Execute(itemsToUpdate, () =>
+            {
+                var request = new OperationHandlerClientRequest(lockScope);
+                _clientEventBroker.PublishClientRequest(request);
+                request.OperationHandler.Execute(_updateOperationFactory(lockScope,
+                    itemsToUpdate.Select((item, i) => new UpdateOverheadCostScheduleItemDurationTypeRequestDto { Id = item.Model.Id, DurationType = (DurationPeriodLength)values[i] }).ToList(),
+                    itemsToUpdate.Select((item, i) => new UpdateOverheadCostScheduleItemDurationTypeRequestDto { Id = item.Model.Id, DurationType = (DurationPeriodLength)(oldValues?[i] ?? item.Model.DurationType) }).ToList()));
+            });
+        }
+    }
+}

@@ -1,0 +1,48 @@
+namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.UpdateStrategies
+{
+    using System;
+    using System.Linq;
+    using Client.Features.Update;
+    using ClientInfrastructure.EventsBroker;
+    using ClientInfrastructure.Events.Requests;
+    using ClientInfrastructure.Validation;
+    using Dtos.CostSchedules;
+    using Operations;
+    using WebServices.OverheadCostSchedule;
+
+    /// <summary>
+    /// Handles edits to the page break column. The old and new value of each row go out together
+    /// as one undoable operation.
+    /// </summary>
+    [UpdateStrategy(typeof(OverheadCostScheduleItemFields), OverheadCostScheduleItemFields.HasPreceedingPageBreak)]
+    public class UpdateHasPreceedingPageBreakField : UpdateStrategy<OverheadCostScheduleItemViewModel, OverheadCostScheduleItemFields>
+    {
+        private readonly UpdateCostScheduleItemHasPreceedingPageBreakOperation.Factory _updateOperationFactory;
+        private readonly IClientEventBroker _clientEventBroker;
+
+        public UpdateHasPreceedingPageBreakField(IClientEventBroker clientEventBroker, UpdateCostScheduleItemHasPreceedingPageBreakOperation.Factory updateOperationFactory)
+        {
+            _clientEventBroker = clientEventBroker;
+            _updateOperationFactory = updateOperationFactory;
+        }
+
+        public override void Update(Guid lockScope, OverheadCostScheduleItemViewModel[] items, OverheadCostScheduleItemFields field, object[] values, object[] oldValues)
+        {
+            if (!Evaluate.CanUpdateField(items, field, i => !i.IsFieldReadOnly(field.ToString()), out var itemsToUpdate))
+            {
+                return;
+            }
+
+            // values and oldValues line up by index with itemsToUpdate; without an old value the
+            // model's current one is the undo value.
+            ValidateAndUpdate.Execute(itemsToUpdate, () =>
+            {
+                var request = new OperationHandlerClientRequest(lockScope);
+                _clientEventBroker.PublishClientRequest(request);
+                request.OperationHandler.Execute(_updateOperationFactory(lockScope,
+                    itemsToUpdate.Select((item, i) => new UpdateOverheadCostScheduleItemPageBreakRequestDto { Id = item.Model.Id, HasPreceedingPageBreak = (bool)values[i] }).ToList(),
+                    itemsToUpdate.Select((item, i) => new UpdateOverheadCostScheduleItemPageBreakRequestDto { Id = item.Model.Id, HasPreceedingPageBreak = (bool)(oldValues?[i] ?? item.Model.HasPreceedingPageBreak) }).ToList()));
+            });
+        }
+    }
+}
