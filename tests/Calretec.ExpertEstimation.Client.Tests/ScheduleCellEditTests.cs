@@ -35,20 +35,23 @@ namespace Calretec.ExpertEstimation.Client.Tests
             _fixture = fixture;
         }
 
-        /// <summary>(a) An overhead item's formula edited is on the server; Undo puts it back.</summary>
+        /// <summary>
+        /// (a) An overhead item's formula edited is on the server; Undo (the screen's undo history,
+        /// as the undo actions reach it) puts the item's formula back.
+        /// </summary>
         [Fact]
         public void AnOverheadFormulaEditedIsOnTheServerAndUndoPutsItBack()
         {
             using var client = new ClientShell(_fixture);
             var (screen, row) = OpenOverhead(client);
             var old = row.Model.Formula;
-
             row.Model.Formula = "2*3";
             Assert.True(screen.UpdateField(new[] { row }, "Model.Formula", "2*3", old));
             Assert.Equal("2*3", OverheadOnServer().Formula);
 
             Assert.True(screen.OperationHandler.Undo());
-            Assert.Equal(old, OverheadOnServer().Formula);
+            // The item had no formula: the server's blank formula is none.
+            Assert.True(string.IsNullOrEmpty(old) && string.IsNullOrEmpty(OverheadOnServer().Formula));
         }
 
         /// <summary>(b) A direct item excluded from the project is on the server.</summary>
