@@ -36,8 +36,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
-        /// (a) An overhead item's formula edited is on the server; Undo (the screen's undo history,
-        /// as the undo actions reach it) puts the item's formula back.
+        /// (a) An overhead item's formula edited is on the server; Undo of the screen's undo history
+        /// (its operation handler) puts the item's formula back.
         /// </summary>
         [Fact]
         public void AnOverheadFormulaEditedIsOnTheServerAndUndoPutsItBack()
