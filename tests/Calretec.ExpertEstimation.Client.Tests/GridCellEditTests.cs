@@ -1,10 +1,17 @@
+using System;
 using System.Linq;
 using System.Threading;
 using Autofac;
+using Calretec.ExpertEstimation.Client.ViewActivators.Matrices;
 using Calretec.ExpertEstimation.Client.ViewModels.Matrices;
+using Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail;
+using Calretec.ExpertEstimation.Client.Views;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.Dtos.Matrices;
 using Calretec.ExpertEstimation.Dtos.Matrices.Query;
+using Calretec.ExpertEstimation.Dtos.Projects;
+using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Matrices;
 using Xunit;
@@ -45,6 +52,39 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             Assert.Equal("Brick walls", IoC.Container.Resolve<IMatricesQueryService>()
                 .GetAllMatricesWithItems(new GetAllMatricesWithItemsRequest()).Items.Single().Description);
+        }
+
+        /// <summary>
+        /// A value typed into a matrix item's input attribute cell on Matrix Detail (opened as Go
+        /// To Matrix Item opens it, the view handing the cell on by its column's attribute id) is
+        /// on the server.
+        /// </summary>
+        [Fact]
+        public void AMatrixItemsInputAttributeTypedReachesTheServer()
+        {
+            using var client = new ClientShell(_fixture);
+            Guid matrixId = default, itemId = default;
+            client.OpenNewProject(() =>
+            {
+                var service = IoC.Container.Resolve<IMatricesCommandService>();
+                matrixId = service.AddMatrix(new AddMatrixRequest()).AddedItems.Single().Id;
+                service.SaveMatrixAttributes(new SaveMatrixAttributesRequest { MatrixAttributes = new MatrixAttributeMetadataListDto
+                {
+                    MatrixId = matrixId,
+                    MatrixAttributes = { new MatrixAttributeMetadataDto { Id = Guid.NewGuid(), MatrixId = matrixId, Name = "Height", AttributeType = MatrixAttributeType.Input } }
+                } });
+                itemId = service.AddMatrixItem(new AddMatrixItemRequest { MatrixId = matrixId, MatrixItemDto = new AddMatrixItemDto { Location = new MatrixItemLocation(1, 1), MatrixCostEstimateTemplateName = "Walls" } }).NewMatrixItemId;
+            });
+            IoC.Container.Resolve<IContextualViewActivator<MatrixDetailActivationContext>>().Activate(new MatrixDetailActivationContext(matrixId, itemId), true);
+            MatrixDetailViewModel screen = null;
+            Assert.True(SpinWait.SpinUntil(() => (screen = client.Shell.ActiveItem?.ActiveItem?.ChildViewModel as MatrixDetailViewModel) != null && screen.IsReady && screen.Items.Count == 1, 30000));
+            var attribute = screen.Attributes.Single();
+            screen.Items[0].Attributes[attribute.Id].Value = 2.5m;
+
+            Assert.True(screen.UpdateAttribute(screen.Items[0], attribute.Id, 2.5m));
+
+            Assert.Equal(2.5m, IoC.Container.Resolve<IMatricesQueryService>()
+                .GetAllMatricesWithItems(new GetAllMatricesWithItemsRequest()).Items.Single().Items.Single().Attributes.Single().Value);
         }
     }
 }

@@ -7,14 +7,19 @@ using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewActivators.Matrices;
 using Calretec.ExpertEstimation.Client.ViewModels.MatrixAttributes;
 using Calretec.ExpertEstimation.Client.ViewModels.MatrixCostEstimateTemplates;
+using Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Matrices;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ActivationContext;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
+using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Dtos.Matrices;
+using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Security;
 using CostEstimateTemplatesMatrixInfoClientRequest = Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.MatrixCostEstimateTemplates.MatrixInfoClientRequest;
 
@@ -25,6 +30,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail
     /// matrix item" with a MatrixDetailActivationContext), with one column per matrix attribute,
     /// read from the matrix provider and read again when the matrix's items or attributes change.
     /// It answers its ribbon's requests for the matrix's id, name, attributes, templates and items.
+    /// An input attribute's value typed into a cell goes to the server as a paste of it does.
     /// </summary>
     [ViewId("562B7536-3893-4FD5-A928-225399CD6DB8")]
     public class MatrixDetailViewModel : ViewModel, IHaveAttributes<IMatrixAttributeViewModel>, IHaveActivationContext, IMatchActivationContext,
@@ -37,18 +43,22 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail
         IHandle<MatrixAttributesUpdatedClientMessage>,
         IHandle<MatrixCostEstimateTemplatesUpdatedClientMessage>,
         IHandle<MatrixNameUpdatedClientMessage>,
-        IHandle<InitializeWithClientMessage>
+        IHandle<InitializeWithClientMessage>, IHaveOperationHandler
     {
         private readonly IMatrixProvider _matrixProvider;
+        private readonly UpdateMatrixAttributeOperation.Factory _updateAttributeOperationFactory;
         private IMatrixAttributeViewModel[] _attributes = new IMatrixAttributeViewModel[0];
         private CostEstimateTemplateViewModel[] _templates = new CostEstimateTemplateViewModel[0];
         private MatrixItemViewModel _selectedItem;
 
         public MatrixDetailViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
-            IMatrixProvider matrixProvider, Guid matrixId = default, IActivationContext activationContext = null)
+            IMatrixProvider matrixProvider, Guid matrixId = default, IActivationContext activationContext = null,
+            UpdateMatrixAttributeOperation.Factory updateAttributeOperationFactory = null)
             : base(clientEventBroker, securityProvider)
         {
             _matrixProvider = matrixProvider;
+            _updateAttributeOperationFactory = updateAttributeOperationFactory;
+            OperationHandler = new OperationHandler(clientEventBroker, LockScope);
             ActivationContext = activationContext;
             MatrixId = activationContext is MatrixDetailActivationContext context ? context.MatrixId : matrixId;
             Items = new BindableCollectionEx<MatrixItemViewModel>();
@@ -83,6 +93,36 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail
         private void PublishSelection() => PublishGridSelection(SelectedItems, _selectedItem, Items);
 
         public IEnumerable<IMatrixAttributeViewModel> Attributes => _attributes;
+
+        public OperationHandler OperationHandler { get; private set; }
+
+        /// <summary>
+        /// A value typed into an input attribute's cell of a row, sent by the row's location.
+        /// </summary>
+        public bool UpdateAttribute(MatrixItemViewModel row, Guid attributeId, object value)
+        {
+            if (_attributes.FirstOrDefault(a => a.Id == attributeId)?.AttributeType != MatrixAttributeType.Input || !decimal.TryParse($"{value}", out var number))
+            {
+                return false;
+            }
+
+            var request = new MatrixAttributeUpdateRequestDto { Location = new MatrixItemLocation(row.Vertical, row.Horizontal) };
+            request.NewValues.Add(attributeId, number);
+            OperationHandler.Execute(_updateAttributeOperationFactory(LockScope, MatrixId, new[] { request }, true));
+            return true;
+        }
+
+        public override void SetLockScope(Guid lockScope)
+        {
+            base.SetLockScope(lockScope);
+            OperationHandler = new OperationHandler(ClientEventBroker, lockScope);
+        }
+
+        public void Handle(OperationHandlerClientRequest message)
+        {
+            message.OperationHandler = OperationHandler;
+            message.IsHandled = true;
+        }
 
         public override void PopulateData()
         {

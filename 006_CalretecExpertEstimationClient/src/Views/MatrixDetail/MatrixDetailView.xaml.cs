@@ -254,6 +254,18 @@ namespace Calretec.ExpertEstimation.Client.Views.MatrixDetail
             _matrixAttributeColumns[matrixAttribute.Id] = column;
         }
 
+        /// <summary>
+        /// A value typed into an attribute's cell (the column's Tag is the attribute's id) goes to
+        /// the screen, which sends it on.
+        /// </summary>
+        private void TableView_OnCellValueChanged(object sender, CellValueChangedEventArgs e)
+        {
+            if (e.Row is MatrixItemViewModel row && e.Column.Tag is Guid attributeId)
+            {
+                (DataContext as MatrixDetailViewModel)?.UpdateAttribute(row, attributeId, e.Value);
+            }
+        }
+
         private bool IsReadOnly(MatrixAttributeType attributeType) => attributeType == MatrixAttributeType.Output;
 
         private void ApplyAttributeHeaderTemplate(GridColumn column, MatrixAttributeType attributeType)
