@@ -5,15 +5,21 @@ using Autofac;
 using Calretec.ExpertEstimation.Client.ViewActivators.Matrices;
 using Calretec.ExpertEstimation.Client.ViewModels.Matrices;
 using Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail;
+using Calretec.ExpertEstimation.Client.ViewModels.Resources;
 using Calretec.ExpertEstimation.Client.Views;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.Dtos.Matrices;
 using Calretec.ExpertEstimation.Dtos.Matrices.Query;
 using Calretec.ExpertEstimation.Dtos.Projects;
+using Calretec.ExpertEstimation.Dtos.Projects.Query;
+using Calretec.ExpertEstimation.Dtos.Resources;
+using Calretec.ExpertEstimation.Dtos.Resources.Query;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Matrices;
+using Calretec.ExpertEstimation.WebServices.Resource;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Client.Tests
@@ -85,6 +91,33 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             Assert.Equal(2.5m, IoC.Container.Resolve<IMatricesQueryService>()
                 .GetAllMatricesWithItems(new GetAllMatricesWithItemsRequest()).Items.Single().Items.Single().Attributes.Single().Value);
+        }
+
+        /// <summary>
+        /// A resource's base rate edited in the Resource Explorer (the grid writes the row's model
+        /// and its view hands the cell on) is on the server, and the calculated rate follows.
+        /// </summary>
+        [Fact]
+        public void AResourcesBaseRateEditedInTheExplorerReachesTheServer()
+        {
+            using var client = new ClientShell(_fixture);
+            Guid resourceId = default;
+            client.OpenNewProject(() => resourceId = IoC.Container.Resolve<IResourceCommandService>().AddResourceWithDto(new AddResourceWithDtoRequest
+            {
+                NewResource = new ResourceDto { Name = "BEAM", Unit = "m", ResourceType = ResourceType.Material, BaseQuantity = 1m, BaseRate = 80m, AppliedFactor = 1m,
+                    CurrencyCode = IoC.Container.Resolve<IProjectQueryService>().GetProjectProperties(new GetProjectPropertiesRequest()).ProjectProperties.Currency.ProjectBaseCurrency,
+                    ProjectId = IoC.Container.Resolve<ICurrentProject>().Id.Value }
+            }).NewResource.Id);
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(ResourceExplorerViewModel)));
+            var screen = Assert.IsType<ResourceExplorerViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.Items.Count == 1, 30000));
+            var row = screen.Items[0];
+            row.ResourceModel.BaseRate = 100m;
+
+            Assert.True(screen.UpdateField(new[] { row }, "ResourceModel.BaseRate", 100m, 80m));
+
+            var resource = IoC.Container.Resolve<IResourceQueryService>().GetSingleResource(new GetSingleResourceRequest { ResourceId = resourceId }).Resource;
+            Assert.Equal((100m, 100m), (resource.BaseRate, resource.ResourceResult.CalculatedRate));
         }
     }
 }

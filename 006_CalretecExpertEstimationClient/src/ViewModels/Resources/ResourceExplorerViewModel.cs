@@ -8,6 +8,7 @@ using Calretec.ExpertEstimation.Client.ViewActivators.Resources;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources.Actions;
 using Calretec.ExpertEstimation.Client.Views.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.Shell;
@@ -24,6 +25,8 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.ViewLay
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
+using Calretec.ExpertEstimation.Dtos.Resources;
+using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Security;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
@@ -34,7 +37,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
     /// folder and its subfolders, read from the resource provider and read again when resources or
     /// folders change. The focused folder and resource are published as selection messages for the
     /// ribbon actions. Opened with a resource filter it shows only those resources. The rows show the
-    /// resources other screens or users hold locked.
+    /// resources other screens or users hold locked. A resource's edited cell goes through the
+    /// resource property updater (the update strategy of its field).
     /// </summary>
     [RibbonActivateView(typeof(RibbonLocations.HomeTab.ResourcesGroup), "Resource Explorer", 10, "RE", "Open the resources of the project.")]
     [ViewId(ViewIdReference.ResourceExplorerViewModelViewId)]
@@ -50,6 +54,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         private readonly IResourceProvider _resourceProvider;
         private readonly ICarbonProfilesProvider _carbonProfilesProvider;
         private readonly LockingManager<ResourceExplorerViewModel, ResourceItemViewModel> _lockingManager;
+        private readonly IResourceItemPropertyUpdater _propertyUpdater;
         private IFilterActivationContext _activationContext;
         private FolderItemViewModel _focusedFolder;
         private ResourceItemViewModel _focusedResource;
@@ -57,9 +62,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         public ResourceExplorerViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             IResourceProvider resourceProvider, ResourceExplorerResourceFilterActivationContext activationContext = null,
             Func<ResourceExplorerViewModel, LockingManager<ResourceExplorerViewModel, ResourceItemViewModel>> lockingManagerFactory = null,
-            ICarbonProfilesProvider carbonProfilesProvider = null)
+            ICarbonProfilesProvider carbonProfilesProvider = null,
+            IResourceItemPropertyUpdater propertyUpdater = null)
             : base(clientEventBroker, securityProvider)
         {
+            _propertyUpdater = propertyUpdater;
             _lockingManager = lockingManagerFactory?.Invoke(this);
             _resourceProvider = resourceProvider;
             _carbonProfilesProvider = carbonProfilesProvider;
@@ -69,6 +76,31 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         }
 
         public OperationHandler OperationHandler { get; }
+
+        /// <summary>
+        /// A value edited in the grid goes to the update strategy of its field (the last part of
+        /// the column's path), under the screen's lock scope.
+        /// </summary>
+        public bool UpdateField(ResourceItemViewModel[] rows, string columnFieldName, object value, object oldValue)
+        {
+            var path = columnFieldName ?? string.Empty;
+            if (Equals(value, oldValue) || !Enum.TryParse(path.Substring(path.LastIndexOf('.') + 1), out ResourceFields field) || field == ResourceFields.None)
+            {
+                return false;
+            }
+
+            try
+            {
+                _propertyUpdater.SetUpdatesLockScope(LockScope);
+                _propertyUpdater.DoUpdate(rows, field, value, rows.Select(_ => oldValue).ToArray());
+                return true;
+            }
+            catch (ExpertEstimationException)
+            {
+                Alert.OfWarning(DisplayName, $"The field {field} can't be changed here.");
+                return false;
+            }
+        }
 
         /// <summary>
         /// The folder tree (key Id, parent ParentId).

@@ -506,6 +506,17 @@ namespace Calretec.ExpertEstimation.Client.Views.Resources
                    item.Multiplier.Value.ToString(CultureInfo.InvariantCulture);
         }
 
+        /// <summary>
+        /// The edited value goes to the screen, which hands it to the field's update strategy.
+        /// </summary>
+        private void TableView_OnCellValueChanged(object sender, CellValueChangedEventArgs e)
+        {
+            if (e.Row is ResourceItemViewModel row)
+            {
+                (DataContext as ResourceExplorerViewModel)?.UpdateField(new[] { row }, e.Column.FieldName, e.Value, e.OldValue);
+            }
+        }
+
         private void TableViewOnGetIsEditorActivationAction(object sender, GetIsEditorActivationActionEventArgs e)
         {
             if (e.Column == CarbonProfileAllocations && e.KeyDownEventArgs != null)
