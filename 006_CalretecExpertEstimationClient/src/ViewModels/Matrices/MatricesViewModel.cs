@@ -34,9 +34,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Matrices
         private MatrixViewModel _focusedItem;
 
         public MatricesViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
+            IMatrixProvider matrixProvider)
+            : this(clientEventBroker, securityProvider, matrixProvider, null, null)
+        {
+        }
+
+        public MatricesViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             IMatrixProvider matrixProvider,
-            IEnumerable<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>> updateStrategies = null,
-            UpdateMatrixFieldsOperation.Factory updateFieldsOperationFactory = null)
+            IEnumerable<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>> updateStrategies,
+            UpdateMatrixFieldsOperation.Factory updateFieldsOperationFactory)
             : base(clientEventBroker, securityProvider)
         {
             _matrixProvider = matrixProvider;
