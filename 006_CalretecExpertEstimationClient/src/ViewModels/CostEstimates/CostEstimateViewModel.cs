@@ -413,10 +413,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         public override IEnumerable<IResult> Initialize()
         {
             // The lock behaviour is attached and the screen made ready only after the estimate has
-            // loaded.
+            // loaded. The estimate ribbons have no Edit action: an estimate that is not read only is
+            // edited from then on, and one another user holds stays read only (the lock behaviour
+            // shows who holds it).
             yield return AsyncTask.For(() => LoadCostEstimate(true), true).OnSuccess(() =>
             {
                 _viewModelLockBehaviour.Attach(this);
+                if (!IsReadOnly)
+                {
+                    IsReadOnly = !StartEditing();
+                }
+
                 IsReady = true;
             }).WithBusyMessage("Loading Cost Estimate");
         }
@@ -563,7 +570,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
 
         /// <summary>
         /// Editing takes the estimate's lock; cancelling drops the changes by loading the estimate
-        /// again; both cancel and save give the lock back.
+        /// again and gives the lock back; after a save the estimate goes on being edited (its
+        /// ribbons have no Edit action), and the close gives the lock back.
         /// </summary>
         public void Handle(ChangeIsEditingClientRequest message)
         {
@@ -571,13 +579,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
             switch (message.Reason)
             {
                 case ChangeIsEditingReason.StartEdit:
-                    if (!_viewModelLockBehaviour.Lock())
+                    if (!StartEditing())
                     {
                         Alert.OfError(DisplayName, "The cost estimate could not be locked for editing: it is being edited by another user.");
-                        return;
                     }
 
-                    IsEditing = true;
+                    return;
+                case ChangeIsEditingReason.Save when IsEditing:
                     _autosaver.Start();
                     return;
                 case ChangeIsEditingReason.CancelEdit:
@@ -592,6 +600,21 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
                     IsEditing = false;
                     return;
             }
+        }
+
+        /// <summary>
+        /// Takes the estimate's lock and starts the autosaver; false when the lock can't be taken.
+        /// </summary>
+        private bool StartEditing()
+        {
+            if (!_viewModelLockBehaviour.Lock())
+            {
+                return false;
+            }
+
+            IsEditing = true;
+            _autosaver.Start();
+            return true;
         }
 
         public void Handle(ShowCostEstimatePropertiesPaneClientRequest message)
@@ -742,7 +765,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         }
 
         /// <summary>
-        /// Asks to save unsaved changes before closing; Cancel keeps the screen open.
+        /// Asks to save unsaved changes before closing; Cancel keeps the screen open. An edited
+        /// estimate gives its lock back.
         /// </summary>
         public override IEnumerable<IResult> GetCloseRoutine()
         {
@@ -751,22 +775,25 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
                 yield break;
             }
 
-            var messageBox = new ShowMessageBox("Do you want to save the changes made to this cost estimate?", DisplayName,
-                MessageBoxButton.YesNoCancel, MessageBoxImage.None, MessageBoxResult.Yes);
-            yield return messageBox;
-            CloseRoutineStartedExecution = true;
-
-            if (messageBox.Result == MessageBoxResult.Cancel)
+            if (IsDirty)
             {
-                yield return Stop.Now();
-            }
+                var messageBox = new ShowMessageBox("Do you want to save the changes made to this cost estimate?", DisplayName,
+                    MessageBoxButton.YesNoCancel, MessageBoxImage.None, MessageBoxResult.Yes);
+                yield return messageBox;
+                CloseRoutineStartedExecution = true;
 
-            if (messageBox.Result == MessageBoxResult.Yes)
-            {
-                var saved = GetAction<SaveActionBase>()?.DoSave() ?? SaveCostEstimate(null);
-                if (!saved)
+                if (messageBox.Result == MessageBoxResult.Cancel)
                 {
                     yield return Stop.Now();
+                }
+
+                if (messageBox.Result == MessageBoxResult.Yes)
+                {
+                    var saved = GetAction<SaveActionBase>()?.DoSave() ?? SaveCostEstimate(null);
+                    if (!saved)
+                    {
+                        yield return Stop.Now();
+                    }
                 }
             }
 
