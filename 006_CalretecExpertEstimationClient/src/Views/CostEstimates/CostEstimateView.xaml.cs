@@ -14,7 +14,8 @@ namespace Calretec.ExpertEstimation.Client.Views.CostEstimates
     /// The grid of a cost estimate's lines, shared by the estimate screens ([UseView] of
     /// CostEstimateViewModel).
     /// </summary>
-    public partial class CostEstimateView : ICanCancelEditing, IHaveLockScope, IHandle<CopySelectedCellsToClipboardClientRequest>, IHaveAGrid
+    public partial class CostEstimateView : ICanCancelEditing, IHaveLockScope, IHandle<CopySelectedCellsToClipboardClientRequest>,
+        IHandle<CommitGridEditClientRequest>, IHaveAGrid
     {
         public CostEstimateView()
         {
@@ -72,6 +73,15 @@ namespace Calretec.ExpertEstimation.Client.Views.CostEstimates
         public void CancelEditing()
         {
             Execute.OnUIThread(() => CostEstimateLines.View.CancelRowEdit());
+        }
+
+        /// <summary>
+        /// The grid's open edit goes into the estimate first (e.g. before Finish or Check saves it).
+        /// </summary>
+        public void Handle(CommitGridEditClientRequest message)
+        {
+            Grid.View.CommitEditing();
+            message.IsHandled = true;
         }
 
         public void Handle(CopySelectedCellsToClipboardClientRequest message)
