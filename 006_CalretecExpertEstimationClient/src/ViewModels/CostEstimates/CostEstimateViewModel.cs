@@ -69,7 +69,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         IHandle<ShowItemDetailsClientRequest>,
         IHandle<SetCostEstimateLineResourceClientRequest>,
         IHandle<CostEstimateForModeChangeClientRequest>,
-        IHandle<CostEstimateForEstimateRepresentsChangeClientRequest>
+        IHandle<CostEstimateForEstimateRepresentsChangeClientRequest>,
+        IHandle<GoToLineNumberClientMessage>
     {
         protected readonly BindableCollectionEx<CostEstimateLineViewModel> _costEstimateLines = new BindableCollectionEx<CostEstimateLineViewModel>(true);
 
@@ -697,6 +698,18 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
             EstimateRepresents = message.EstimateRepresents;
             NotifyOfPropertyChange(nameof(EstimateRepresents));
             OnLinesChanged();
+        }
+
+        /// <summary>
+        /// Go To Line: the line with that number becomes the grid's focused line.
+        /// </summary>
+        public void Handle(GoToLineNumberClientMessage message)
+        {
+            var line = _costEstimateLines.FirstOrDefault(l => l.LineNumber == message.LineNumber);
+            if (line != null)
+            {
+                FocusedLine = line;
+            }
         }
 
         /// <summary>

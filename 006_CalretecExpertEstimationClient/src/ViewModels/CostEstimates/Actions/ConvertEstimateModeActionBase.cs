@@ -5,6 +5,7 @@ using System.Windows;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.CostEstimate;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
@@ -60,7 +61,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
                     mode != CostEstimateCalculationMode.Mixed && mode != CurrentMode())
                 {
                     _requested = mode;
-                    Execute();
+                    Execute(RunThroughOperationHandler);
                 }
 
                 NotifyOfPropertyChange();
@@ -83,5 +84,16 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
         }
 
         public override IReversibleOperation BuildOperation() => _operationFactory(LockScope, _requested, null);
+
+        /// <summary>
+        /// As a ribbon click runs a reversible action's operation (ActionDelegateCommand): through
+        /// the estimate's operation handler, so it can be undone.
+        /// </summary>
+        private void RunThroughOperationHandler(IReversibleOperation operation)
+        {
+            var request = new OperationHandlerClientRequest(LockScope);
+            ClientEventBroker.PublishClientRequest(request, true);
+            request.OperationHandler.Execute(operation);
+        }
     }
 }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
@@ -26,11 +28,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
         private EstimateRepresents _requested;
 
         protected EstimateRepresentsActionBase(EstimateRepresentsOperation.Factory operationFactory,
-            ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider)
+            ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider, IClientEventBroker clientEventBroker)
             : base(securityProvider, productEditionProvider)
         {
             _operationFactory = operationFactory;
+            ClientEventBroker = clientEventBroker;
         }
+
+        protected IClientEventBroker ClientEventBroker { get; }
 
         protected override bool OnlyExecutesWhenInEditMode => true;
 
@@ -44,7 +49,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
                 if (Enum.TryParse<EstimateRepresents>(value, out var represents) && represents != _selected)
                 {
                     _requested = represents;
-                    Execute(operation => _selected = represents);
+                    Execute(operation =>
+                    {
+                        RunThroughOperationHandler(operation);
+                        _selected = represents;
+                    });
                 }
 
                 NotifyOfPropertyChange();
@@ -52,5 +61,16 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
         }
 
         public override IReversibleOperation BuildOperation() => _operationFactory(LockScope, _requested);
+
+        /// <summary>
+        /// As a ribbon click runs a reversible action's operation (ActionDelegateCommand): through
+        /// the estimate's operation handler, so it can be undone.
+        /// </summary>
+        private void RunThroughOperationHandler(IReversibleOperation operation)
+        {
+            var request = new OperationHandlerClientRequest(LockScope);
+            ClientEventBroker.PublishClientRequest(request, true);
+            request.OperationHandler.Execute(operation);
+        }
     }
 }

@@ -19,14 +19,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
   public class EstimateRepresentsAction : EstimateRepresentsActionBase
   {
     /// <summary>
-    /// Only the operation factory, security provider and edition provider are needed; all are
+    /// Only the operation factory, security provider, edition provider and broker are needed; all are
     /// passed on as they are.
     /// </summary>
     public EstimateRepresentsAction(
       EstimateRepresentsOperation.Factory estimateRepresentsOperationFactory,
       ExpertEstimation.Security.ISecurityProvider securityProvider,
-      IProductEditionProvider productEditionProvider)
-      : base(estimateRepresentsOperationFactory, securityProvider, productEditionProvider)
+      IProductEditionProvider productEditionProvider,
+      ClientInfrastructure.EventsBroker.IClientEventBroker clientEventBroker)
+      : base(estimateRepresentsOperationFactory, securityProvider, productEditionProvider, clientEventBroker)
     {
     }
   }

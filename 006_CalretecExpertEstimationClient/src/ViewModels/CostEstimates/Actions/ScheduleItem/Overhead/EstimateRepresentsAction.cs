@@ -15,14 +15,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.Sche
     public class EstimateRepresentsAction : EstimateRepresentsActionBase
     {
         /// <summary>
-        /// Adds no logic. The operation factory and both providers are forwarded to
+        /// Adds no logic. The operation factory, both providers and the broker are forwarded to
         /// EstimateRepresentsActionBase in its parameter order.
         /// </summary>
         public EstimateRepresentsAction(
             EstimateRepresentsOperation.Factory estimateRepresentsOperationFactory,
             ISecurityProvider securityProvider,
-            IProductEditionProvider productEditionProvider)
-            : base(estimateRepresentsOperationFactory, securityProvider, productEditionProvider)
+            IProductEditionProvider productEditionProvider,
+            ClientInfrastructure.EventsBroker.IClientEventBroker clientEventBroker)
+            : base(estimateRepresentsOperationFactory, securityProvider, productEditionProvider, clientEventBroker)
         {
         }
     }

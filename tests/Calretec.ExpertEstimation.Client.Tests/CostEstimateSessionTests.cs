@@ -1,0 +1,207 @@
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading;
+using System.Windows;
+using Autofac;
+using Autofac.Core;
+using Autofac.Builder;
+using Caliburn.Micro;
+using Castle.DynamicProxy;
+using Calretec.ExpertEstimation.Client.ViewActivators.CostEstimates;
+using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
+using Calretec.ExpertEstimation.Client.ViewModels.GoToLine;
+using Calretec.ExpertEstimation.Client.Views.CostEstimates;
+using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
+using Calretec.ExpertEstimation.Dtos.CostEstimates;
+using Calretec.ExpertEstimation.Dtos.CostEstimates.Query;
+using Calretec.ExpertEstimation.Dtos.CostSchedules.Query;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.FeatureToggling;
+using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.CostEstimate;
+using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
+using Xunit;
+using Direct = Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct;
+
+namespace Calretec.ExpertEstimation.Client.Tests
+{
+    /// <summary>
+    /// A direct line's cost estimate in the client's own container (ClientShell, against a server
+    /// copy), opened as the schedule opens it (its view activator), each action taken from the
+    /// estimate's own ribbon.
+    /// </summary>
+    [Collection(nameof(ServerFixture))]
+    public class CostEstimateSessionTests : IClassFixture<ServerFixture>
+    {
+        private readonly ServerFixture _fixture;
+
+        public CostEstimateSessionTests(ServerFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        /// <summary>
+        /// Opened, the estimate is edited: a line inserted above the first, its description and
+        /// quantity typed (as the grid hands values on) and saved reach the server, and the
+        /// estimate goes on being edited.
+        /// </summary>
+        [Fact]
+        public void AnOpenedEstimateTakesAnInsertedLineAndSavesIt()
+        {
+            using var client = new ClientShell(_fixture);
+            var (screen, itemId) = Open(client, 1);
+            Assert.True(screen.IsEditing, $"{screen.IsReadOnly} {screen.LockedBy}");
+            screen.SelectedLines.Add(screen.Lines.Single());
+            Run(client, screen, typeof(Direct.InsertLinesAction));
+            var line = screen.Lines.Single(l => l.LineNumber == 1);
+            screen.UpdateLines(new[] { line }, CostEstimateLineFields.Description, new object[] { "Labour" }, new object[] { null });
+            screen.UpdateLines(new[] { line }, CostEstimateLineFields.Quantity, new object[] { 3m }, new object[] { null });
+            Run(client, screen, typeof(Direct.SaveAction));
+
+            var saved = IoC.Container.Resolve<ICostEstimateQueryService>().GetDirectCostScheduleItemCostEstimate(
+                new GetDirectCostScheduleItemCostEstimateRequest { ScheduleItemId = itemId }).ScheduleItemCostEstimate;
+            Assert.Equal(3m, saved.Lines.Single(l => l.Id == line.Id).Quantity);
+            Assert.True(screen.IsEditing && !screen.IsDirty);
+        }
+
+        /// <summary>
+        /// Finish commits the grid's open edit (the view answers), saves the estimate and
+        /// finishes the schedule item on the server.
+        /// </summary>
+        [Fact]
+        public void FinishFinishesTheScheduleItemOnTheServer()
+        {
+            using var client = new ClientShell(_fixture);
+            // Mono can't load the WPF view: the view, uninitialised, with a grid in its place.
+            ViewLocator.LocateTypeForModelType = (_, _, _) => typeof(CostEstimateView);
+            var (screen, itemId) = Open(client, 1);
+            ((ConcurrentDictionary<Type, ILifetimeScope>)typeof(AppBootstrapper).GetField("_lifetimeScopes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+                .TryRemove(typeof(CostEstimateView), out var screenScope);
+            var view = FormatterServices.GetUninitializedObject(typeof(CostEstimateView));
+            typeof(CostEstimateView).GetField("CostEstimateLines", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(view, new ClientInfrastructure.Controls.ZoomableGridControl { View = new DevExpress.Xpf.Grid.TableView() });
+            // Mono's DependencyObject has no hash code, which the broker keys its subscribers by:
+            // the view's handler is subscribed through one that hands the request on.
+            screenScope.Resolve<IClientEventBrokerSubscriptionTracker>().SubscribeAndTrack(screenScope, new ViewHandler(view, screen.LockScope));
+
+            Run(client, screen, typeof(Direct.FinishParentScheduleItemAction));
+
+            var item = IoC.Container.Resolve<IDirectCostScheduleQueryService>().GetDirectCostSchedule(new GetDirectCostScheduleRequest())
+                .DirectCostScheduleAggregate.Items.Single(i => i.Id == itemId);
+            Assert.Equal(CostScheduleItemState.Finished, item.ItemState);
+        }
+
+        /// <summary>
+        /// Go To Line, answered with line 2 of three, focuses line 2.
+        /// </summary>
+        [Fact]
+        public void GoToLineFocusesTheChosenLine()
+        {
+            using var client = new ClientShell(_fixture);
+            Dialogs(i => i.Arguments[0] is GoToLineViewModel goTo ? (goTo.LineNumberToGoTo = 2) == 2 : (object)null);
+            var (screen, _) = Open(client, 3);
+
+            Run(client, screen, typeof(Direct.GoToLineAction));
+
+            // The broker hands the message on in the background.
+            Assert.True(SpinWait.SpinUntil(() => screen.FocusedLine?.LineNumber == 2, 30000), $"{screen.FocusedLine?.LineNumber}");
+        }
+
+        /// <summary>
+        /// Choosing Production in the Estimate Mode drop-down (confirmed) converts the estimate;
+        /// Undo puts it back in Quantity mode.
+        /// </summary>
+        [Fact]
+        public void EstimateModeConvertsTheEstimateAndUndoPutsItBack()
+        {
+            using var client = new ClientShell(_fixture);
+            Dialogs(i => i.Method.Name == nameof(IModalDialogProvider.ShowMessageBox) ? MessageBoxResult.Yes : (object)null);
+            var (screen, _) = Open(client, 1);
+            Assert.Equal(CostEstimateCalculationMode.Quantity, screen.Mode);
+
+            var mode = Command(client, screen, typeof(Direct.ConvertEstimateModeAction));
+            // As the drop-down's binding sets it.
+            ((IComboboxButtonAction)mode.Action).EditValue = CostEstimateCalculationMode.Production.ToString();
+            Assert.Equal(CostEstimateCalculationMode.Production, screen.Mode);
+
+            Run(client, screen, typeof(Direct.UndoAction));
+            Assert.Equal(CostEstimateCalculationMode.Quantity, screen.Mode);
+        }
+
+        private sealed class ViewHandler : IHandle<CommitGridEditClientRequest>, IHaveLockScope
+        {
+            private readonly object _view;
+
+            public ViewHandler(object view, Guid lockScope)
+            {
+                _view = view;
+                LockScope = lockScope;
+            }
+
+            public Guid LockScope { get; private set; }
+
+            public void SetLockScope(Guid lockScope) => LockScope = lockScope;
+
+            public void Handle(CommitGridEditClientRequest message) => ((IHandle<CommitGridEditClientRequest>)_view).Handle(message);
+        }
+
+        /// <summary>
+        /// The client's dialogs answered by the user (each call's answer, null for none).
+        /// </summary>
+        private static void Dialogs(Func<IInvocation, object> answer) =>
+            IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) =>
+                new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IModalDialogProvider>(new Answers(answer))).As<IModalDialogProvider>()));
+
+        /// <summary>
+        /// A project with one direct line whose estimate has the given number of lines, and that
+        /// estimate opened as a double click on the schedule's row opens it, loaded, for a user
+        /// with a licence that edits (no licence key passes here).
+        /// </summary>
+        private static (DirectCostScheduleItemCostEstimateViewModel, Guid) Open(ClientShell client, int lines)
+        {
+            var container = IoC.Container;
+            container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) =>
+                new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IProductEditionProvider>(new Answers(_ => Editions.PLATINUM))).As<IProductEditionProvider>()));
+            var itemId = Guid.Empty;
+            client.OpenNewProject(() =>
+            {
+                itemId = container.Resolve<IDirectCostScheduleCommandService>().AddScheduleItems(new AddDirectScheduleItemsRequest
+                    { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single();
+                var estimate = new UpdateCostEstimateDto { Mode = CostEstimateCalculationMode.Quantity, EstimateRepresents = EstimateRepresents.Rate };
+                estimate.Lines.AddRange(Enumerable.Range(1, lines).Select(n => new CostEstimateLineDto { Id = Guid.NewGuid(), LineNumber = n, Name = "Line " + n, Quantity = n }));
+                container.Resolve<ICostEstimateCommandService>().UpdateDirectCostScheduleItemCostEstimate(new UpdateDirectCostScheduleItemCostEstimateRequest
+                    { ScheduleItemId = itemId, UpdateCostEstimateDto = estimate });
+            });
+            container.Resolve<DirectScheduleItemCostEstimateViewActivator>().Activate(new DirectScheduleItemCostEstimateActivationContext(itemId));
+            var screen = Assert.IsType<DirectCostScheduleItemCostEstimateViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.Lines.Count == lines, 30000));
+            return (screen, itemId);
+        }
+
+        private static ClientInfrastructure.Ribbon.RibbonModels.RibbonItem Command(ClientShell client, CostEstimateViewModel screen, Type action)
+        {
+            var request = new GetRibbonActionScopedClientRequest(screen.LockScope, action);
+            client.Broker.PublishClientRequest(request, false);
+            Assert.NotNull(request.RibbonAction);
+            return request.RibbonAction;
+        }
+
+        /// <summary>
+        /// Clicks the estimate ribbon's action once it can run.
+        /// </summary>
+        private static void Run(ClientShell client, CostEstimateViewModel screen, Type action)
+        {
+            var item = Command(client, screen, action);
+            Assert.True(SpinWait.SpinUntil(() => item.Command.CanExecute(null), 30000), string.Join(";", item.ActionBase.CanExecuteFailedReasons));
+            item.Command.Execute(null);
+        }
+    }
+}
