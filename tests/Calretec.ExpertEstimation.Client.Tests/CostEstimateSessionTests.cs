@@ -92,11 +92,15 @@ namespace Calretec.ExpertEstimation.Client.Tests
             // the view's handler is subscribed through one that hands the request on.
             screenScope.Resolve<IClientEventBrokerSubscriptionTracker>().SubscribeAndTrack(screenScope, new ViewHandler(view, screen.LockScope));
 
+            var alerts = new Alerts();
+            client.Broker.Subscribe(alerts);
+
             Run(client, screen, typeof(Direct.FinishParentScheduleItemAction));
 
-            var item = IoC.Container.Resolve<IDirectCostScheduleQueryService>().GetDirectCostSchedule(new GetDirectCostScheduleRequest())
-                .DirectCostScheduleAggregate.Items.Single(i => i.Id == itemId);
-            Assert.Equal(CostScheduleItemState.Finished, item.ItemState);
+            CostScheduleItemState State() => IoC.Container.Resolve<IDirectCostScheduleQueryService>().GetDirectCostSchedule(new GetDirectCostScheduleRequest())
+                .DirectCostScheduleAggregate.Items.Single(i => i.Id == itemId).ItemState;
+            Assert.True(SpinWait.SpinUntil(() => State() == CostScheduleItemState.Finished || alerts.Seen.Any(), 10000) && State() == CostScheduleItemState.Finished,
+                string.Join(";", alerts.Seen));
         }
 
         /// <summary>
@@ -131,9 +135,19 @@ namespace Calretec.ExpertEstimation.Client.Tests
             // As the drop-down's binding sets it.
             ((IComboboxButtonAction)mode.Action).EditValue = CostEstimateCalculationMode.Production.ToString();
             Assert.Equal(CostEstimateCalculationMode.Production, screen.Mode);
+            Assert.True(screen.OperationHandler.CanUndo);
 
+            // The ribbon asks the Undo again (as on the next message it hears).
+            Command(client, screen, typeof(Direct.UndoAction)).ActionBase.ReevaluateRibbonActionCanExecute(true);
             Run(client, screen, typeof(Direct.UndoAction));
             Assert.Equal(CostEstimateCalculationMode.Quantity, screen.Mode);
+        }
+
+        private sealed class Alerts : IHandle<ClientInfrastructure.Events.Messages.DisplayAlertClientMessage>
+        {
+            public ConcurrentQueue<string> Seen { get; } = new ConcurrentQueue<string>();
+
+            public void Handle(ClientInfrastructure.Events.Messages.DisplayAlertClientMessage message) => Seen.Enqueue(message.Alert.Title + ": " + message.Alert.Message);
         }
 
         private sealed class ViewHandler : IHandle<CommitGridEditClientRequest>, IHaveLockScope
@@ -173,8 +187,10 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var itemId = Guid.Empty;
             client.OpenNewProject(() =>
             {
-                itemId = container.Resolve<IDirectCostScheduleCommandService>().AddScheduleItems(new AddDirectScheduleItemsRequest
-                    { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single();
+                var schedule = container.Resolve<IDirectCostScheduleCommandService>();
+                itemId = schedule.AddScheduleItems(new AddDirectScheduleItemsRequest { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single();
+                // With a quantity the line is no heading (text only), whose state does not change.
+                schedule.UpdateQuantity(new UpdateDirectCostScheduleQuantityRequest { UpdateQuantityRequests = { new WebServices.Shared.UpdateQuantityRequestDto(itemId, null, 2m, false) } });
                 var estimate = new UpdateCostEstimateDto { Mode = CostEstimateCalculationMode.Quantity, EstimateRepresents = EstimateRepresents.Rate };
                 estimate.Lines.AddRange(Enumerable.Range(1, lines).Select(n => new CostEstimateLineDto { Id = Guid.NewGuid(), LineNumber = n, Name = "Line " + n, Quantity = n }));
                 container.Resolve<ICostEstimateCommandService>().UpdateDirectCostScheduleItemCostEstimate(new UpdateDirectCostScheduleItemCostEstimateRequest
