@@ -104,7 +104,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 var line = screen.Lines.Single();
                 Assert.True(SpinWait.SpinUntil(() => line.ResourceQuantity == 2m, 30000), $"{line.ResourceQuantity}");
 
-                broker.PublishClientRequest(new ChangeIsEditingClientRequest(screen.LockScope, ChangeIsEditingReason.StartEdit), true);
+                // The estimate is edited once loaded.
                 Assert.True(screen.IsEditing);
 
                 // As the grid's CellValueChanged hands it on; the line takes the value from the
