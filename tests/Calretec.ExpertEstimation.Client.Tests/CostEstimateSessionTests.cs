@@ -164,7 +164,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             public void SetLockScope(Guid lockScope) => LockScope = lockScope;
 
-            public void Handle(CommitGridEditClientRequest message) => ((IHandle<CommitGridEditClientRequest>)_view).Handle(message);
+            public void Handle(CommitGridEditClientRequest message) => (_view as IHandle<CommitGridEditClientRequest>)?.Handle(message);
         }
 
         /// <summary>
