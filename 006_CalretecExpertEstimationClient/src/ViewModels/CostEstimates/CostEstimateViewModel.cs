@@ -71,7 +71,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         IHandle<ShowItemDetailsClientRequest>,
         IHandle<SetCostEstimateLineResourceClientRequest>,
         IHandle<CostEstimateForModeChangeClientRequest>,
-        IHandle<CostEstimateForEstimateRepresentsChangeClientRequest>
+        IHandle<CostEstimateForEstimateRepresentsChangeClientRequest>,
+        IHandle<GoToLineNumberClientMessage>
     {
         protected readonly BindableCollectionEx<CostEstimateLineViewModel> _costEstimateLines = new BindableCollectionEx<CostEstimateLineViewModel>(true);
 
@@ -417,10 +418,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         public override IEnumerable<IResult> Initialize()
         {
             // The lock behaviour is attached and the screen made ready only after the estimate has
-            // loaded.
+            // loaded. The estimate ribbons have no Edit action: an estimate that is not read only is
+            // edited from then on, and one another user holds stays read only (the lock behaviour
+            // shows who holds it).
             yield return AsyncTask.For(() => LoadCostEstimate(true), true).OnSuccess(() =>
             {
                 _viewModelLockBehaviour.Attach(this);
+                if (!IsReadOnly)
+                {
+                    IsReadOnly = !StartEditing();
+                }
+
                 IsReady = true;
             }).WithBusyMessage("Loading Cost Estimate");
         }
@@ -572,7 +580,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
 
         /// <summary>
         /// Editing takes the estimate's lock; cancelling drops the changes by loading the estimate
-        /// again; both cancel and save give the lock back.
+        /// again and gives the lock back; after a save the estimate goes on being edited (its
+        /// ribbons have no Edit action), and the close gives the lock back.
         /// </summary>
         public void Handle(ChangeIsEditingClientRequest message)
         {
@@ -580,13 +589,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
             switch (message.Reason)
             {
                 case ChangeIsEditingReason.StartEdit:
-                    if (!_viewModelLockBehaviour.Lock())
+                    if (!StartEditing())
                     {
                         Alert.OfError(DisplayName, "The cost estimate could not be locked for editing: it is being edited by another user.");
-                        return;
                     }
 
-                    IsEditing = true;
+                    return;
+                case ChangeIsEditingReason.Save when IsEditing:
                     _autosaver.Start();
                     return;
                 case ChangeIsEditingReason.CancelEdit:
@@ -601,6 +610,21 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
                     IsEditing = false;
                     return;
             }
+        }
+
+        /// <summary>
+        /// Takes the estimate's lock and starts the autosaver; false when the lock can't be taken.
+        /// </summary>
+        private bool StartEditing()
+        {
+            if (!_viewModelLockBehaviour.Lock())
+            {
+                return false;
+            }
+
+            IsEditing = true;
+            _autosaver.Start();
+            return true;
         }
 
         public void Handle(ShowCostEstimatePropertiesPaneClientRequest message)
@@ -689,6 +713,18 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         }
 
         /// <summary>
+        /// Go To Line: the line with that number becomes the grid's focused line.
+        /// </summary>
+        public void Handle(GoToLineNumberClientMessage message)
+        {
+            var line = _costEstimateLines.FirstOrDefault(l => l.LineNumber == message.LineNumber);
+            if (line != null)
+            {
+                FocusedLine = line;
+            }
+        }
+
+        /// <summary>
         /// Shows or hides the item details pane when asked to, and tells the state it shows.
         /// </summary>
         public void Handle(ShowItemDetailsClientRequest message)
@@ -754,7 +790,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         }
 
         /// <summary>
-        /// Asks to save unsaved changes before closing; Cancel keeps the screen open.
+        /// Asks to save unsaved changes before closing; Cancel keeps the screen open. An edited
+        /// estimate gives its lock back.
         /// </summary>
         public override IEnumerable<IResult> GetCloseRoutine()
         {
@@ -763,22 +800,25 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
                 yield break;
             }
 
-            var messageBox = new ShowMessageBox("Do you want to save the changes made to this cost estimate?", DisplayName,
-                MessageBoxButton.YesNoCancel, MessageBoxImage.None, MessageBoxResult.Yes);
-            yield return messageBox;
-            CloseRoutineStartedExecution = true;
-
-            if (messageBox.Result == MessageBoxResult.Cancel)
+            if (IsDirty)
             {
-                yield return Stop.Now();
-            }
+                var messageBox = new ShowMessageBox("Do you want to save the changes made to this cost estimate?", DisplayName,
+                    MessageBoxButton.YesNoCancel, MessageBoxImage.None, MessageBoxResult.Yes);
+                yield return messageBox;
+                CloseRoutineStartedExecution = true;
 
-            if (messageBox.Result == MessageBoxResult.Yes)
-            {
-                var saved = GetAction<SaveActionBase>()?.DoSave() ?? SaveCostEstimate(null);
-                if (!saved)
+                if (messageBox.Result == MessageBoxResult.Cancel)
                 {
                     yield return Stop.Now();
+                }
+
+                if (messageBox.Result == MessageBoxResult.Yes)
+                {
+                    var saved = GetAction<SaveActionBase>()?.DoSave() ?? SaveCostEstimate(null);
+                    if (!saved)
+                    {
+                        yield return Stop.Now();
+                    }
                 }
             }
 
