@@ -23,6 +23,13 @@ namespace System.Windows
 
     public interface IDataObject
     {
+        object GetData(string format);
+
+        bool GetDataPresent(string format);
+
+        string[] GetFormats();
+
+        void SetData(string format, object data);
     }
 
     [Flags]

@@ -11,13 +11,17 @@ using Caliburn.Micro;
 using DevExpress.Xpf.Grid;
 using Calretec.ExpertEstimation.Client.Infrastructure.Clipboard;
 using Calretec.ExpertEstimation.Client.ViewModels.Matrices;
+using Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets;
 using Calretec.ExpertEstimation.Client.Views.Matrices;
+using Calretec.ExpertEstimation.Client.Views.Spreadsheets;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Matrices;
+using Calretec.ExpertEstimation.WebServices.ProjectAttachments;
+using OfficeOpenXml;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Client.Tests
@@ -69,6 +73,38 @@ namespace Calretec.ExpertEstimation.Client.Tests
             copy.Execute(null);
 
             Assert.Contains(screen.Items[1].MatrixName, clipboard.GetDataOfTypeString("UnicodeText") ?? "");
+            GC.KeepAlive(view);
+        }
+
+        /// <summary>
+        /// Home › Spreadsheets with one spreadsheet, selected: Copy leaves the grid's copy of its
+        /// row on the clipboard (the view copies through its grid and gives no format).
+        /// </summary>
+        [Fact]
+        public void CopyOnSpreadsheetsLeavesTheGridsCopyOnTheClipboard()
+        {
+            using var client = new ClientShell(_fixture);
+            client.OpenNewProject(() =>
+            {
+                using var package = new ExcelPackage();
+                package.Workbook.Worksheets.Add("Rates").Cells["B2"].Value = 42.75m;
+                IoC.Container.Resolve<IProjectAttachmentCommandService>().AddSpreadsheet(new UploadSpreadsheetRequest { Filename = "rates.xlsx", ByteArray = package.GetAsByteArray() });
+            });
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(SpreadsheetsViewModel)));
+            var tab = client.Shell.ActiveItem.ActiveItem;
+            var screen = (SpreadsheetsViewModel)tab.ChildViewModel;
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.Items.Count == 1, 30000));
+            var view = Show<SpreadsheetsView>(screen, "Items", "Spreadsheets", "SpreadsheetsView.xaml");
+            view.Grid.ItemsSource = screen.Items;
+            view.Grid.SelectedItems.Add(screen.Items[0]);
+            var copy = tab.Categories.SelectMany(c => c.Pages).SelectMany(p => p.Groups).SelectMany(g => g.Items)
+                .Single(i => i.Action is ViewModels.Spreadsheets.Actions.CopyAction).Command;
+            Assert.True(SpinWait.SpinUntil(() => copy.CanExecute(null), 30000));
+
+            copy.Execute(null);
+
+            var copied = IoC.Container.Resolve<IClipboardManager>().GetCurrentClipboardContents().GetDataOfTypeString("UnicodeText");
+            Assert.StartsWith(screen.Items[0].SpreadsheetName + "\t", copied ?? "");
             GC.KeepAlive(view);
         }
 

@@ -27,7 +27,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste
 
         /// <summary>
         /// Copies the selected cells of the grid (when its view supplies them) and, with a format,
-        /// the clipboard model under it.
+        /// the clipboard model under it; with neither, the clipboard is left as it is.
         /// </summary>
         protected void SetClipboardData(ClipboardDataFormats format, object clipboardModel, Action onCompleted)
         {
@@ -40,7 +40,13 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste
                 clipboardData[format.ToString()] = clipboardModel;
             }
 
-            ClipboardManager.SetClipboardData(clipboardData);
+            // With no format (a view that copied through its grid itself), the clipboard stays as
+            // the grid left it.
+            if (clipboardData.Count > 0)
+            {
+                ClipboardManager.SetClipboardData(clipboardData);
+            }
+
             onCompleted?.Invoke();
         }
 
