@@ -5,6 +5,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.ViewLayoutModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Security;
@@ -16,12 +17,14 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Actions
     /// the screen's view model makes its default layout model, whose grid layout is the one the
     /// screen's grid had when its view was attached; the screen's view (IHaveAGrid) restores its
     /// grid from it, the views of the scope restore their dynamic columns from it, and then are
-    /// told the layout was restored.
+    /// told the layout was restored. A screen without user settings gets back the grid layout its
+    /// view came with.
     /// </summary>
     public abstract class RestoreLayoutActionBase : DirectActionBase
     {
         private readonly IGridLayoutManager _gridLayoutManager;
         private IViewLayoutModel _defaultLayout;
+        private IHaveGridViewLayoutModel _defaultGridLayout;
 
         protected RestoreLayoutActionBase(IClientEventBroker clientEventBroker, IGridLayoutManager gridLayoutManager, ISecurityProvider securityProvider, IProductEditionProvider productEditionProvider)
             : base(securityProvider, productEditionProvider)
@@ -34,18 +37,30 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Actions
 
         /// <summary>
         /// Once in its screen's scope, the action keeps the screen's default layout with the grid's
-        /// layout as the screen's view comes (its own), taken when that view is attached.
+        /// layout as the screen's view comes (its own), taken when that view is attached; for a
+        /// screen without user settings, that grid layout alone.
         /// </summary>
         public override void SetLockScope(Guid lockScope)
         {
             base.SetLockScope(lockScope);
-            if (GetViewModel(false) is IHaveUserSettings userSettings and ViewModel viewModel && viewModel.GetViewId() is { } viewId)
+            var screen = GetViewModel(false);
+            if (screen is IHaveUserSettings userSettings and ViewModel viewModel && viewModel.GetViewId() is { } viewId)
             {
                 viewModel.ViewAttached += (_, e) =>
                 {
                     if (_defaultLayout == null && e.View is IHaveAGrid view && userSettings.CreateDefaultLayoutModel(viewId) is IHaveGridViewLayoutModel defaultLayout)
                     {
                         _defaultLayout = (IViewLayoutModel)_gridLayoutManager.Store(view, defaultLayout);
+                    }
+                };
+            }
+            else if (screen != null)
+            {
+                screen.ViewAttached += (_, e) =>
+                {
+                    if (_defaultGridLayout == null && e.View is IHaveAGrid view)
+                    {
+                        _defaultGridLayout = _gridLayoutManager.Store(view, new LabelledGridViewLayoutModel());
                     }
                 };
             }
@@ -64,6 +79,10 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Actions
                 }
 
                 ClientEventBroker.PublishClientRequest(new RestoreDynamicColumnsClientRequest(LockScope, defaultLayout, restoreLayout: true), false);
+            }
+            else if (_defaultGridLayout != null && viewModel?.GetView() is IHaveAGrid view)
+            {
+                _gridLayoutManager.Restore(view, _defaultGridLayout);
             }
 
             ClientEventBroker.PublishClientMessage(new LayoutRestoredClientMessage(LockScope));

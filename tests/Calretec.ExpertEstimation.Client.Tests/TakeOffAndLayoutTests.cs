@@ -1,0 +1,115 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Autofac;
+using Autofac.Builder;
+using Castle.DynamicProxy;
+using Calretec.ExpertEstimation.Client.ViewActivators.CostEstimates;
+using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct;
+using Calretec.ExpertEstimation.Client.ViewModels.CreateTakeOffSet;
+using Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines;
+using Calretec.ExpertEstimation.Client.ViewModels.TakeOffs;
+using Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets;
+using Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets.Actions;
+using Calretec.ExpertEstimation.Client.Views.ManagedDefines;
+using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.FeatureToggling;
+using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
+using Xunit;
+
+namespace Calretec.ExpertEstimation.Client.Tests
+{
+    /// <summary>
+    /// Add Take-Off Set and Restore Layout, each run from its screen's own ribbon in the client as
+    /// it joins itself (ClientShell).
+    /// </summary>
+    [Collection(nameof(ServerFixture))]
+    public class TakeOffAndLayoutTests : IClassFixture<ServerFixture>
+    {
+        private readonly ServerFixture _fixture;
+
+        public TakeOffAndLayoutTests(ServerFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        /// <summary>
+        /// Take-Off Sets › Add Take-Off Set, the user naming it "Slab" in its dialog: the new set's
+        /// take-off screen opens in the workspace.
+        /// </summary>
+        [Fact]
+        public void AddTakeOffSetOpensTheNewSetsTakeOff()
+        {
+            using var client = new ClientShell(_fixture);
+            LicensedForPremium();
+            // The user names the set in the dialog and confirms it.
+            IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) =>
+                new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IModalDialogProvider>(new Answers(call =>
+                {
+                    ((CreateTakeOffSetViewModel)call.Arguments[0]).NewTakeOffSetName = "Slab";
+                    return true;
+                }))).As<IModalDialogProvider>()));
+            client.OpenNewProject(() => { });
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(TakeOffSetsViewModel)));
+            var tab = client.Shell.ActiveItem.ActiveItem;
+            var screen = (TakeOffSetsViewModel)tab.ChildViewModel;
+            var add = tab.Categories.SelectMany(c => c.Pages).SelectMany(p => p.Groups).SelectMany(g => g.Items)
+                .Single(i => i.Action is AddTakeOffSetAction).Command;
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && add.CanExecute(null), 30000));
+
+            add.Execute(null);
+
+            Assert.True(SpinWait.SpinUntil(() => client.Shell.ActiveItem.ActiveItem?.ChildViewModel is TakeOffViewModel { DisplayName: "Slab" } takeOff
+                                                 && screen.Items.Any(set => set.Id == takeOff.Id), 30000),
+                $"{client.Shell.ActiveItem.ActiveItem?.ChildViewModel} among {string.Join(",", screen.Items.Select(set => set.Name))} server {IoC.Container.Resolve<ITakeOffSetQueryService>().GetTakeOffSets(new Dtos.TakeOffSets.Query.GetTakeOffSetsRequest()).TakeOffSets.Count()} {string.Join(";", tab.Categories.SelectMany(c => c.Pages).SelectMany(p => p.Groups).SelectMany(g => g.Items).Single(i => i.Action is AddTakeOffSetAction).Action.GetType())}");
+        }
+
+        /// <summary>
+        /// A direct line's Managed Defines, opened from its estimate's ribbon, with a column hidden:
+        /// the screen's Restore Layout shows it again.
+        /// </summary>
+        [Fact]
+        public void RestoreLayoutOnManagedDefinesShowsTheHiddenColumnAgain()
+        {
+            using var client = new ClientShell(_fixture);
+            LicensedForPremium();
+            var lineId = Guid.Empty;
+            client.OpenNewProject(() => lineId = IoC.Container.Resolve<IDirectCostScheduleCommandService>()
+                .AddScheduleItems(new AddDirectScheduleItemsRequest { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single());
+            // As a double click on the schedule's row opens its estimate.
+            IoC.Container.Resolve<DirectScheduleItemCostEstimateViewActivator>().Activate(new DirectScheduleItemCostEstimateActivationContext(lineId));
+            Run(client, client.Shell.ActiveItem.ActiveItem.ChildViewModel.LockScope, typeof(ViewDirectScheduleManagedDefinesAction));
+            var screen = Assert.IsType<DirectScheduleItemManagedDefinesViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            var grid = ViewCopyTests.Show<DirectScheduleItemManagedDefinesView>(screen, "Items", "ManagedDefines", "DirectScheduleItemManagedDefinesView.xaml").Grid;
+            grid.Columns.Single(c => c.FieldName == "Description").Visible = false;
+
+            Run(client, screen.LockScope, typeof(ViewModels.ManagedDefines.Actions.DirectCosts.RestoreLayoutAction));
+
+            Assert.True(grid.Columns.Single(c => c.FieldName == "Description").Visible);
+        }
+
+        /// <summary>
+        /// The user's licence is for the Premium edition (the client reads it from the licence
+        /// server, which is not there).
+        /// </summary>
+        private static void LicensedForPremium() => IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) =>
+            new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IProductEditionProvider>(new Answers(_ => Editions.Premium))).As<IProductEditionProvider>()));
+
+        /// <summary>
+        /// Runs the action the ribbon built for the screen of the scope, once it can run.
+        /// </summary>
+        private static void Run(ClientShell client, Guid lockScope, Type action)
+        {
+            var request = new GetRibbonActionScopedClientRequest(lockScope, action);
+            client.Broker.PublishClientRequest(request, false);
+            var command = request.RibbonAction.Command;
+            Assert.True(SpinWait.SpinUntil(() => command.CanExecute(null), 30000), string.Join(";", request.RibbonAction.ActionBase.CanExecuteFailedReasons));
+            command.Execute(null);
+        }
+    }
+}
