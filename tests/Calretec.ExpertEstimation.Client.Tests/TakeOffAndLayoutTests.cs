@@ -4,6 +4,7 @@ using System.Threading;
 using Autofac;
 using Autofac.Builder;
 using Castle.DynamicProxy;
+using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
 using Calretec.ExpertEstimation.Client.ViewActivators.CostEstimates;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct;
 using Calretec.ExpertEstimation.Client.ViewModels.CreateTakeOffSet;
@@ -55,6 +56,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
                     return true;
                 }))).As<IModalDialogProvider>()));
             client.OpenNewProject(() => { });
+            // The project's messages from the server, as opening a project subscribes to them
+            // (SubscribeToClientMessageSubscriptionManagerStrategy).
+            IoC.Container.Resolve<IClientMessageSubscriptionManager>().Subscribe();
             client.Broker.PublishClientRequest(new ViewClientRequest(typeof(TakeOffSetsViewModel)));
             var tab = client.Shell.ActiveItem.ActiveItem;
             var screen = (TakeOffSetsViewModel)tab.ChildViewModel;
@@ -66,7 +70,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             Assert.True(SpinWait.SpinUntil(() => client.Shell.ActiveItem.ActiveItem?.ChildViewModel is TakeOffViewModel { DisplayName: "Slab" } takeOff
                                                  && screen.Items.Any(set => set.Id == takeOff.Id), 30000),
-                $"{client.Shell.ActiveItem.ActiveItem?.ChildViewModel} among {string.Join(",", screen.Items.Select(set => set.Name))} server {IoC.Container.Resolve<ITakeOffSetQueryService>().GetTakeOffSets(new Dtos.TakeOffSets.Query.GetTakeOffSetsRequest()).TakeOffSets.Count()} {string.Join(";", tab.Categories.SelectMany(c => c.Pages).SelectMany(p => p.Groups).SelectMany(g => g.Items).Single(i => i.Action is AddTakeOffSetAction).Action.GetType())}");
+                $"{client.Shell.ActiveItem.ActiveItem?.ChildViewModel} among {string.Join(",", screen.Items.Select(set => set.Name))}");
         }
 
         /// <summary>

@@ -30,6 +30,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Controls;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.TakeOff;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.TakeOffSets;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
@@ -65,7 +66,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
   public class TakeOffSetsViewModel : WindowWithUserSettingsViewModel, IHaveOperationHandler, IHandle<OperationHandlerClientRequest>,
     IHaveSelectionManager, IHaveDataBehavior, IDataBehaviorConsumer, IHandle<GetLineItemsClientRequest<TakeOffSetItemViewModel>>,
     IHaveActivationContext, IHaveSearchArea, IMatchActivationContext, ISupportReplace,
-    IHandle<TakeOffSetCancelEditClientMessage>, IHaveChildItems<TakeOffSetItemViewModel>, IHandle<GetPasteBuilderPrerequisitesClientRequest<TakeOffSetItemViewModel>> {
+    IHandle<TakeOffSetCancelEditClientMessage>, IHaveChildItems<TakeOffSetItemViewModel>, IHandle<GetPasteBuilderPrerequisitesClientRequest<TakeOffSetItemViewModel>>,
+    IHandle<OpenCreatedTakeOffSetWhenLoadedScopedClientMessage>, IHandle<TakeOffSetAddedClientMessage> {
     public const int MaximumHeadingLength = 25;
 
     private readonly BindableCollectionEx<TakeOffSetItemViewModel> _items;
@@ -78,6 +80,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
     private IDataBehavior _dataBehavior;
     private OperationHandler _operationHandler;
     private TakeOffSetItemViewModel _focusedItem;
+    private Guid _createdTakeOffSetId;
 
     public TakeOffSetsViewModel(IClientEventBroker clientEventBroker, IEnumerable<Meta<IUpdateStrategy, IUpdateMetadata>> updateStrategies,
       ITakeOffSetProvider takeOffSetProvider, Func<IDataBehaviorConsumer, RecordLockingDataBehavior> dataBehaviorFactory,
@@ -149,6 +152,29 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets {
 
     public void Handle(TakeOffSetCancelEditClientMessage clientMessage) {
       CancelViewEditing();
+    }
+
+    /// <summary>
+    /// The set just added from this screen opens, as its Take Off button opens a set, once it is
+    /// among the rows (now, or when the set provider has added it).
+    /// </summary>
+    public void Handle(OpenCreatedTakeOffSetWhenLoadedScopedClientMessage message) {
+      _createdTakeOffSetId = message.TakeOffSetId;
+      OpenCreatedTakeOffSet();
+    }
+
+    public void Handle(TakeOffSetAddedClientMessage message) {
+      OpenCreatedTakeOffSet();
+    }
+
+    private void OpenCreatedTakeOffSet() {
+      var created = _createdTakeOffSetId == Guid.Empty ? null : Items.FirstOrDefault(item => item.Id == _createdTakeOffSetId);
+      if (created == null) {
+        return;
+      }
+
+      _createdTakeOffSetId = Guid.Empty;
+      ClientEventBroker.PublishClientRequest(ViewTakeOffCalculationsAction.ViewTakeOffRequest(created));
     }
 
     public BindableCollectionEx<TakeOffSetItemViewModel> Items => _items;

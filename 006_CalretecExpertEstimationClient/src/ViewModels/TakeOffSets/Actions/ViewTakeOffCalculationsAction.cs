@@ -70,13 +70,21 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets.Actions
                 return;
             }
 
-            _clientEventBroker.PublishClientRequest(new ViewClientRequest(typeof(TakeOffViewModel),
-                new ViewRequestParameter("takeOffSetId", _focusedTakeOffSet.Id),
-                new ViewRequestParameter("takeOffSetName", _focusedTakeOffSet.Name),
-                new ViewRequestParameter("takeOffSetReference", _focusedTakeOffSet.ReferenceName))
+            _clientEventBroker.PublishClientRequest(ViewTakeOffRequest(_focusedTakeOffSet));
+        }
+
+        /// <summary>
+        /// The request that opens the take-off of the set (its open screen when there is one).
+        /// </summary>
+        public static ViewClientRequest ViewTakeOffRequest(TakeOffSetItemViewModel takeOffSet)
+        {
+            return new ViewClientRequest(typeof(TakeOffViewModel),
+                new ViewRequestParameter("takeOffSetId", takeOffSet.Id),
+                new ViewRequestParameter("takeOffSetName", takeOffSet.Name),
+                new ViewRequestParameter("takeOffSetReference", takeOffSet.ReferenceName))
             {
                 UtiliseExistingView = true
-            });
+            };
         }
     }
 }
