@@ -17,6 +17,7 @@ using Calretec.ExpertEstimation.Dtos.Projects.Query;
 using Calretec.ExpertEstimation.Dtos.Resources;
 using Calretec.ExpertEstimation.Dtos.Resources.Query;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.WebServices.CarbonProfiles;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Matrices;
 using Calretec.ExpertEstimation.WebServices.Resource;
@@ -102,12 +103,16 @@ namespace Calretec.ExpertEstimation.Client.Tests
         {
             using var client = new ClientShell(_fixture);
             Guid resourceId = default;
-            client.OpenNewProject(() => resourceId = IoC.Container.Resolve<IResourceCommandService>().AddResourceWithDto(new AddResourceWithDtoRequest
+            client.OpenNewProject(() =>
             {
-                NewResource = new ResourceDto { Name = "BEAM", Unit = "m", ResourceType = ResourceType.Material, BaseQuantity = 1m, BaseRate = 80m, AppliedFactor = 1m,
-                    CurrencyCode = IoC.Container.Resolve<IProjectQueryService>().GetProjectProperties(new GetProjectPropertiesRequest()).ProjectProperties.Currency.ProjectBaseCurrency,
-                    ProjectId = IoC.Container.Resolve<ICurrentProject>().Id.Value }
-            }).NewResource.Id);
+                IoC.Container.Resolve<ICarbonProfileCommandService>().AddProfile(new AddCarbonProfileRequest());
+                resourceId = IoC.Container.Resolve<IResourceCommandService>().AddResourceWithDto(new AddResourceWithDtoRequest
+                {
+                    NewResource = new ResourceDto { Name = "BEAM", Unit = "m", ResourceType = ResourceType.Material, BaseQuantity = 1m, BaseRate = 80m, AppliedFactor = 1m,
+                        CurrencyCode = IoC.Container.Resolve<IProjectQueryService>().GetProjectProperties(new GetProjectPropertiesRequest()).ProjectProperties.Currency.ProjectBaseCurrency,
+                        ProjectId = IoC.Container.Resolve<ICurrentProject>().Id.Value }
+                }).NewResource.Id;
+            });
             client.Broker.PublishClientRequest(new ViewClientRequest(typeof(ResourceExplorerViewModel)));
             var screen = Assert.IsType<ResourceExplorerViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
             Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.Items.Count == 1, 30000));
@@ -118,6 +123,14 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             var resource = IoC.Container.Resolve<IResourceQueryService>().GetSingleResource(new GetSingleResourceRequest { ResourceId = resourceId }).Resource;
             Assert.Equal((100m, 100m), (resource.BaseRate, resource.ResourceResult.CalculatedRate));
+
+            // The carbon profile cell's editor sets the row's allocations; its cell change sends them on.
+            var profile = IoC.Container.Resolve<ICarbonProfilesProvider>().GetAllProfiles().Single();
+            var oldAllocations = row.CarbonProfileAllocations;
+            row.CarbonProfileAllocations = new[] { new ResourceCarbonProfileAllocationItemModel(profile, 2m) };
+            Assert.True(screen.UpdateField(new[] { row }, "CarbonProfileAllocations", row.CarbonProfileAllocations, oldAllocations));
+            resource = IoC.Container.Resolve<IResourceQueryService>().GetSingleResource(new GetSingleResourceRequest { ResourceId = resourceId }).Resource;
+            Assert.Equal((profile.Id, 2m), (resource.CarbonProfileAllocations.Single().CarbonProfileId, resource.CarbonProfileAllocations.Single().Multiplier));
         }
     }
 }

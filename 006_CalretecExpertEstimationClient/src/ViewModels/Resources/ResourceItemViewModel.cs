@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources;
+using Calretec.ExpertEstimation.Dtos.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Enums;
@@ -100,10 +102,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
 
         /// <summary>
         /// The resource's carbon profile allocations with their profiles (the carbon profile
-        /// column shows them), made from the model's allocations each time they are read.
+        /// column shows them), made from the model's allocations each time they are read. The cell's
+        /// editor sets the edited allocations on the model; the cell change sends them on.
         /// </summary>
-        public IReadOnlyCollection<ResourceCarbonProfileAllocationItemModel> CarbonProfileAllocations =>
-            ResourceCarbonProfileAllocationItemModel.SameOrDefault(_carbonProfilesProvider, new[] { this });
+        public IReadOnlyCollection<ResourceCarbonProfileAllocationItemModel> CarbonProfileAllocations
+        {
+            get => ResourceCarbonProfileAllocationItemModel.SameOrDefault(_carbonProfilesProvider, new[] { this });
+            set => ResourceModel.UpdateCarbonProfileAllocations(value?.Select(a => new CarbonProfileAllocationDto(a.CarbonProfileId, a.Multiplier)).ToArray());
+        }
 
         /// <summary>
         /// Whether the column of the given field (a ResourceFields name or a user column) can be
