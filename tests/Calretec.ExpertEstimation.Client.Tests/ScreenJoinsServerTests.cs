@@ -345,7 +345,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 .Single(t => t.GetCustomAttribute<RibbonActivateViewAttribute>(false)?.RibbonLocation is RibbonLocations.HomeTab.MatricesGroup);
             var walls = new MatrixDataModel(new MatrixWithItemsDto { Id = Guid.NewGuid(), Name = "Walls" });
             var screen = (MatricesViewModel)Activator.CreateInstance(opened, new ClientEventBroker(new ClientInfrastructure.EventsBroker.Interceptors.IMessageInterceptor[0]),
-                null, Proxy<IMatrixProvider>(_ => new[] { walls }));
+                null, Proxy<IMatrixProvider>(_ => new[] { walls }), null, null);
 
             screen.PopulateData();
 

@@ -34,19 +34,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Matrices
         private MatrixViewModel _focusedItem;
 
         public MatricesViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
-            IMatrixProvider matrixProvider)
-            : this(clientEventBroker, securityProvider, matrixProvider, null, null)
-        {
-        }
-
-        public MatricesViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             IMatrixProvider matrixProvider,
             IEnumerable<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>> updateStrategies,
             UpdateMatrixFieldsOperation.Factory updateFieldsOperationFactory)
             : base(clientEventBroker, securityProvider)
         {
             _matrixProvider = matrixProvider;
-            _updateStrategies = updateStrategies ?? Enumerable.Empty<Meta<Lazy<IUpdateStrategy>, IUpdateMetadata>>();
+            _updateStrategies = updateStrategies;
             _updateFieldsOperationFactory = updateFieldsOperationFactory;
             OperationHandler = new OperationHandler(clientEventBroker, LockScope);
             DisplayName = "Matrices";
