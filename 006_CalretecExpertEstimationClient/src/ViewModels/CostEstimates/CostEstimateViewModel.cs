@@ -615,7 +615,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         /// <summary>
         /// Takes the estimate's lock and starts the autosaver; false when the lock can't be taken.
         /// </summary>
-        private bool StartEditing()
+        protected bool StartEditing()
         {
             if (!_viewModelLockBehaviour.Lock())
             {
@@ -814,7 +814,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
 
                 if (messageBox.Result == MessageBoxResult.Yes)
                 {
-                    var saved = GetAction<SaveActionBase>()?.DoSave() ?? SaveCostEstimate(null);
+                    // A ribbon that holds Save & Close beside Save saves through it (both save alike; a
+                    // request for SaveActionBase would match both); another through its one save action.
+                    var saved = (GetAction<SaveAndCloseActionBase>() ?? GetAction<SaveActionBase>())?.DoSave() ?? SaveCostEstimate(null);
                     if (!saved)
                     {
                         yield return Stop.Now();
