@@ -300,7 +300,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         }
 
         /// <summary>
-        /// Shows the estimate of the item before or after this one in the same screen.
+        /// Shows the estimate of the item before or after this one in the same screen: unsaved
+        /// changes are asked about as on close (Cancel stays), the item left is unlocked, and the
+        /// estimate shown is locked and edited (read only when another user holds it).
         /// </summary>
         public void Handle(MoveToAdjacentCostEstimateClientRequest message)
         {
@@ -311,9 +313,18 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
                 return;
             }
 
-            SetCostScheduleItem(item);
-            ClientEventBroker.PublishClientMessage(new LockedRecordIdChangedClientMessage(LockScope, LockRecordId));
-            LoadCostEstimate(true);
+            Coroutine.BeginExecute(GetCloseRoutine().GetEnumerator(), null, (_, e) =>
+            {
+                if (e.WasCancelled || e.Error != null)
+                {
+                    return;
+                }
+
+                SetCostScheduleItem(item);
+                ClientEventBroker.PublishClientMessage(new LockedRecordIdChangedClientMessage(LockScope, LockRecordId));
+                LoadCostEstimate(true);
+                IsReadOnly = !StartEditing();
+            });
         }
 
         private void SetCostScheduleItem(ICostScheduleItemDataModel costScheduleItem)

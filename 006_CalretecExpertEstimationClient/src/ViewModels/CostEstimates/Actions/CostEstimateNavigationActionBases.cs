@@ -98,10 +98,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
     }
 
     /// <summary>
-    /// Moves the cost estimate screen to the estimate of the next or previous schedule item;
-    /// not while the estimate is edited.
+    /// Moves the cost estimate screen to the estimate of the next or previous schedule item,
+    /// edited or not (the screen asks about unsaved changes as on close).
     /// </summary>
-    public abstract class AdjacentCostEstimateActionBase : IsEditingAwareDirectActionBase
+    public abstract class AdjacentCostEstimateActionBase : ReadOnlyAwareDirectActionBase
     {
         private readonly IClientEventBroker _clientEventBroker;
 
