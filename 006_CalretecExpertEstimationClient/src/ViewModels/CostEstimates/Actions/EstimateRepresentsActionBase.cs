@@ -15,8 +15,9 @@ using Calretec.ExpertEstimation.Security;
 namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
 {
     /// <summary>
-    /// Chooses whether the estimate represents its item's total or its rate; choosing another
-    /// value runs the undoable EstimateRepresentsOperation while the estimate is edited.
+    /// Shows and chooses whether the estimate represents its item's total or its rate; choosing
+    /// another value than the estimate's runs the undoable EstimateRepresentsOperation while the
+    /// estimate is edited.
     /// </summary>
     [RibbonCaption("Estimate Represents")]
     [RibbonKeyTip("ER")]
@@ -24,7 +25,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
     public abstract class EstimateRepresentsActionBase : IsEditingAwareReversibleActionBase, IComboboxButtonAction
     {
         private readonly EstimateRepresentsOperation.Factory _operationFactory;
-        private EstimateRepresents _selected = EstimateRepresents.Total;
         private EstimateRepresents _requested;
 
         protected EstimateRepresentsActionBase(EstimateRepresentsOperation.Factory operationFactory,
@@ -43,21 +43,27 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
 
         public string EditValue
         {
-            get => _selected.ToString();
+            get => CurrentRepresents().ToString();
             set
             {
-                if (Enum.TryParse<EstimateRepresents>(value, out var represents) && represents != _selected)
+                if (Enum.TryParse<EstimateRepresents>(value, out var represents) && represents != CurrentRepresents())
                 {
                     _requested = represents;
-                    Execute(operation =>
-                    {
-                        RunThroughOperationHandler(operation);
-                        _selected = represents;
-                    });
+                    Execute(RunThroughOperationHandler);
                 }
 
                 NotifyOfPropertyChange();
             }
+        }
+
+        /// <summary>
+        /// What the estimate of the scope represents (asked from its screen).
+        /// </summary>
+        private EstimateRepresents CurrentRepresents()
+        {
+            var request = new GetViewModelClientRequest(LockScope, typeof(CostEstimateViewModel));
+            ClientEventBroker.PublishClientRequest(request, false);
+            return (request.ViewModel as CostEstimateViewModel)?.EstimateRepresents ?? EstimateRepresents.Total;
         }
 
         public override IReversibleOperation BuildOperation() => _operationFactory(LockScope, _requested);
