@@ -10,8 +10,9 @@ using Autofac.Core;
 using Autofac.Builder;
 using Caliburn.Micro;
 using Castle.DynamicProxy;
-using Calretec.ExpertEstimation.Client.ViewActivators.CostEstimates;
+using Calretec.ExpertEstimation.Client.Features.Locking;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
+using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct;
 using Calretec.ExpertEstimation.Client.ViewModels.GoToLine;
 using Calretec.ExpertEstimation.Client.Views.CostEstimates;
 using Calretec.ExpertEstimation.ClientInfrastructure;
@@ -19,6 +20,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using Calretec.ExpertEstimation.ClientInfrastructure.Results;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.CostEstimates.Query;
@@ -35,7 +37,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
 {
     /// <summary>
     /// A direct line's cost estimate in the client's own container (ClientShell, against a server
-    /// copy), opened as the schedule opens it (its view activator), each action taken from the
+    /// copy), opened from the schedule's row as a double click opens it, each action taken from the
     /// estimate's own ribbon.
     /// </summary>
     [Collection(nameof(ServerFixture))]
@@ -143,6 +145,63 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(CostEstimateCalculationMode.Quantity, screen.Mode);
         }
 
+        /// <summary>
+        /// A changed estimate closed with Yes (its tab's close runs its close routine) is saved on
+        /// the server, and its item is no longer locked.
+        /// </summary>
+        [Fact]
+        public void AChangedEstimateClosedWithYesIsSavedAndItsItemUnlocked()
+        {
+            using var client = new ClientShell(_fixture);
+            var (screen, itemId) = Open(client, 1);
+            var line = screen.Lines.Single();
+            screen.UpdateLines(new[] { line }, CostEstimateLineFields.Quantity, new object[] { 7m }, new object[] { 1m });
+
+            // As WorkspaceViewModel.DeactivateItemAsync runs it; Mono can't show the DevExpress
+            // message box, so the user's Yes is given to it.
+            foreach (var step in screen.GetCloseRoutine())
+            {
+                Assert.IsNotType<Stop>(step);
+                (step as ShowMessageBox)?.GetType().GetProperty(nameof(ShowMessageBox.Result)).SetValue(step, MessageBoxResult.Yes);
+            }
+
+            var saved = IoC.Container.Resolve<ICostEstimateQueryService>().GetDirectCostScheduleItemCostEstimate(
+                new GetDirectCostScheduleItemCostEstimateRequest { ScheduleItemId = itemId }).ScheduleItemCostEstimate;
+            Assert.Equal(7m, saved.Lines.Single().Quantity);
+            Assert.NotNull(IoC.Container.Resolve<ILockManager>().Acquire(itemId, Guid.NewGuid()));
+        }
+
+        /// <summary>
+        /// Next Cost Estimate on the edited estimate shows the next item's estimate, edited.
+        /// </summary>
+        [Fact]
+        public void NextCostEstimateShowsTheNextItemsEstimateEdited()
+        {
+            using var client = new ClientShell(_fixture);
+            var (screen, itemId) = Open(client, 1);
+
+            Run(client, screen, typeof(Direct.NextCostEstimateAction));
+
+            Assert.True(SpinWait.SpinUntil(() => screen.ScheduleItemId != itemId && screen.IsEditing && screen.Lines.Count == 1, 30000));
+            Assert.NotNull(IoC.Container.Resolve<ILockManager>().Acquire(itemId, Guid.NewGuid()));
+        }
+
+        /// <summary>
+        /// Estimate Represents shows the estimate's Rate; choosing Total sets Total.
+        /// </summary>
+        [Fact]
+        public void EstimateRepresentsShowsTheEstimatesValueAndChoosingTotalSetsIt()
+        {
+            using var client = new ClientShell(_fixture);
+            var (screen, _) = Open(client, 1);
+
+            var represents = (IComboboxButtonAction)Command(client, screen, typeof(Direct.EstimateRepresentsAction)).Action;
+            Assert.Equal(nameof(EstimateRepresents.Rate), represents.EditValue);
+            // As the drop-down's binding sets it.
+            represents.EditValue = nameof(EstimateRepresents.Total);
+            Assert.Equal(EstimateRepresents.Total, screen.EstimateRepresents);
+        }
+
         private sealed class Alerts : IHandle<ClientInfrastructure.Events.Messages.DisplayAlertClientMessage>
         {
             public ConcurrentQueue<string> Seen { get; } = new ConcurrentQueue<string>();
@@ -175,8 +234,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IModalDialogProvider>(new Answers(answer))).As<IModalDialogProvider>()));
 
         /// <summary>
-        /// A project with one direct line whose estimate has the given number of lines, and that
-        /// estimate opened as a double click on the schedule's row opens it, loaded, for a user
+        /// A project with two direct lines whose estimates have the given number of lines, and the
+        /// first one's estimate opened by a double click on the schedule's row, loaded, for a user
         /// with a licence that edits (no licence key passes here).
         /// </summary>
         private static (DirectCostScheduleItemCostEstimateViewModel, Guid) Open(ClientShell client, int lines)
@@ -184,19 +243,24 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var container = IoC.Container;
             container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) =>
                 new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IProductEditionProvider>(new Answers(_ => Editions.PLATINUM))).As<IProductEditionProvider>()));
-            var itemId = Guid.Empty;
             client.OpenNewProject(() =>
             {
                 var schedule = container.Resolve<IDirectCostScheduleCommandService>();
-                itemId = schedule.AddScheduleItems(new AddDirectScheduleItemsRequest { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single();
-                // With a quantity the line is no heading (text only), whose state does not change.
-                schedule.UpdateQuantity(new UpdateDirectCostScheduleQuantityRequest { UpdateQuantityRequests = { new WebServices.Shared.UpdateQuantityRequestDto(itemId, null, 2m, false) } });
-                var estimate = new UpdateCostEstimateDto { Mode = CostEstimateCalculationMode.Quantity, EstimateRepresents = EstimateRepresents.Rate };
-                estimate.Lines.AddRange(Enumerable.Range(1, lines).Select(n => new CostEstimateLineDto { Id = Guid.NewGuid(), LineNumber = n, Name = "Line " + n, Quantity = n }));
-                container.Resolve<ICostEstimateCommandService>().UpdateDirectCostScheduleItemCostEstimate(new UpdateDirectCostScheduleItemCostEstimateRequest
-                    { ScheduleItemId = itemId, UpdateCostEstimateDto = estimate });
+                foreach (var id in schedule.AddScheduleItems(new AddDirectScheduleItemsRequest { NumberToAdd = 2, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds)
+                {
+                    // With a quantity the line is no heading (text only), whose state does not change.
+                    schedule.UpdateQuantity(new UpdateDirectCostScheduleQuantityRequest { UpdateQuantityRequests = { new WebServices.Shared.UpdateQuantityRequestDto(id, null, 2m, false) } });
+                    var estimate = new UpdateCostEstimateDto { Mode = CostEstimateCalculationMode.Quantity, EstimateRepresents = EstimateRepresents.Rate };
+                    estimate.Lines.AddRange(Enumerable.Range(1, lines).Select(n => new CostEstimateLineDto { Id = Guid.NewGuid(), LineNumber = n, Name = "Line " + n, Quantity = n }));
+                    container.Resolve<ICostEstimateCommandService>().UpdateDirectCostScheduleItemCostEstimate(new UpdateDirectCostScheduleItemCostEstimateRequest
+                        { ScheduleItemId = id, UpdateCostEstimateDto = estimate });
+                }
             });
-            container.Resolve<DirectScheduleItemCostEstimateViewActivator>().Activate(new DirectScheduleItemCostEstimateActivationContext(itemId));
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(DirectCostScheduleViewModel)));
+            var rows = Assert.IsType<DirectCostScheduleViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => rows.IsReady && rows.Items.Count == 2, 30000));
+            var itemId = rows.Items[0].Id;
+            rows.OpenCostEstimate(rows.Items[0]);
             var screen = Assert.IsType<DirectCostScheduleItemCostEstimateViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
             Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.Lines.Count == lines, 30000));
             return (screen, itemId);
