@@ -44,17 +44,12 @@ namespace DevExpress.Data.Filtering
 
     public sealed class LambdaCriteriaOperator<T> : CriteriaOperator
     {
-        private readonly Func<T, bool> _compiled;
-
         public LambdaCriteriaOperator(Expression<Func<T, bool>> predicate)
         {
             Predicate = predicate;
-            _compiled = predicate.Compile();
         }
 
         public Expression<Func<T, bool>> Predicate { get; }
-
-        public bool Fit(T value) => _compiled(value);
 
         public override string ToString() => Predicate.ToString();
     }

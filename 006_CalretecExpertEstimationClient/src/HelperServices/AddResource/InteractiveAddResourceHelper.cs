@@ -10,8 +10,8 @@ namespace Calretec.ExpertEstimation.Client.HelperServices.AddResource
 {
     /// <summary>
     /// Asks for a new resource in the Add Resource dialog (its name prefilled), creates it and
-    /// hands it to the configured action. Closing the dialog without OK, or a new resource that the
-    /// filter (where it can be evaluated) does not fit, runs the cancel routine instead.
+    /// hands it to the configured action. Closing the dialog without OK runs the cancel routine
+    /// instead.
     /// </summary>
     public class InteractiveAddResourceHelper : IInteractiveAddResourceHelper
     {
@@ -23,7 +23,6 @@ namespace Calretec.ExpertEstimation.Client.HelperServices.AddResource
         private Action<ResourceModel> _resourceForItemAction;
         private System.Action _cancelledRoutine;
         private string _resourceName;
-        private CriteriaOperator _filter;
 
         public InteractiveAddResourceHelper(IModalDialogProvider modalDialogProvider,
             AddResourceViewModel.Factory addResourceViewModelFactory,
@@ -42,7 +41,12 @@ namespace Calretec.ExpertEstimation.Client.HelperServices.AddResource
 
         public void SetResourceName(string name) => _resourceName = name;
 
-        public void SetFilter(CriteriaOperator filter) => _filter = filter;
+        /// <summary>
+        /// No caller sets a filter: the resource made is the one the user asked for.
+        /// </summary>
+        public void SetFilter(CriteriaOperator filter)
+        {
+        }
 
         public void Execute()
         {
@@ -56,7 +60,7 @@ namespace Calretec.ExpertEstimation.Client.HelperServices.AddResource
             }
 
             var resource = _resourceProvider.AddResourceWithDto(viewModel.ToDto(_currentProjectInformationProvider.CreateProjectSource()));
-            if (resource == null || (_filter is LambdaCriteriaOperator<ResourceModel> filter && !filter.Fit(resource)))
+            if (resource == null)
             {
                 _cancelledRoutine?.Invoke();
                 return;
