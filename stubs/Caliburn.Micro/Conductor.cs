@@ -1,9 +1,11 @@
-// Stands in for Caliburn.Micro's conductors: ConductorBase<T>, Conductor<T> (one item, activated with the
+// Stands in for Caliburn.Micro 3.x's conductors: ConductorBase<T>, Conductor<T> (one item, activated with the
 // conductor and closed when replaced) and Conductor<T>.Collection.OneActive (a list of items of which one is
-// active; switching deactivates the previous one, closing one removes it and activates a neighbour).
-// Items become children (their Parent is the conductor); an active conductor activates its active item,
-// deactivating or closing it deactivates or closes its items. Closing an item asks the item's guard first.
-// The 3.x members (ActivateItem, DeactivateItem, CanClose(callback)) start the 4.x async ones.
+// active; switching deactivates the previous one, closing one removes it and activates its left neighbour,
+// else the next one). Items become children (their Parent is the conductor); an active conductor activates
+// its active item, deactivating or closing it deactivates or closes its items. Closing an item asks the
+// item's guard (CanClose) first, as Caliburn's default close strategy does.
+// The product selector UI (003), written for 4.x, calls ActivateItemAsync and ChangeActiveItemAsync: they
+// start ActivateItem and ChangeActiveItem.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -15,30 +17,22 @@ namespace Caliburn.Micro
 {
     public abstract class ConductorBase<T> : Screen, IConductor where T : class
     {
-        public abstract Task ActivateItemAsync(T item, CancellationToken cancellationToken = default(CancellationToken));
+        public abstract void ActivateItem(T item);
 
-        public abstract Task DeactivateItemAsync(T item, bool close, CancellationToken cancellationToken = default(CancellationToken));
+        public abstract void DeactivateItem(T item, bool close);
 
-        public virtual void ActivateItem(T item)
+        public Task ActivateItemAsync(T item, CancellationToken cancellationToken = default(CancellationToken))
         {
-            TaskRunner.Observe(ActivateItemAsync(item));
-        }
-
-        public virtual void DeactivateItem(T item, bool close)
-        {
-            TaskRunner.Observe(DeactivateItemAsync(item, close));
+            ActivateItem(item);
+            return TaskRunner.Completed;
         }
 
         void IConductor.ActivateItem(object item) => ActivateItem((T)item);
 
         void IConductor.DeactivateItem(object item, bool close) => DeactivateItem((T)item, close);
 
-        Task IConductor.ActivateItemAsync(object item, CancellationToken cancellationToken) => ActivateItemAsync((T)item, cancellationToken);
-
-        Task IConductor.DeactivateItemAsync(object item, bool close, CancellationToken cancellationToken) => DeactivateItemAsync((T)item, close, cancellationToken);
-
         /// <summary>Makes the item a child of this conductor.</summary>
-        private protected virtual T EnsureItem(T newItem)
+        protected virtual T EnsureItem(T newItem)
         {
             if (newItem is IChild child && !ReferenceEquals(child.Parent, this))
             {
@@ -48,48 +42,45 @@ namespace Caliburn.Micro
             return newItem;
         }
 
-        private protected static Task ActivateAsync(object item, CancellationToken cancellationToken)
-        {
-            return item is IActivate activate ? activate.ActivateAsync(cancellationToken) : TaskRunner.Completed;
-        }
+        private protected static void TryActivate(object item) => (item as IActivate)?.Activate();
 
-        private protected static Task DeactivateAsync(object item, bool close, CancellationToken cancellationToken)
-        {
-            return item is IDeactivate deactivate ? deactivate.DeactivateAsync(close, cancellationToken) : TaskRunner.Completed;
-        }
+        private protected static void TryDeactivate(object item, bool close) => (item as IDeactivate)?.Deactivate(close);
 
-        private protected static Task<bool> CanCloseAsync(object item, CancellationToken cancellationToken)
+        /// <summary>Asks each item's guard in turn, then calls back whether all may close and which may.</summary>
+        private protected static void AskGuards(IEnumerable<T> items, Action<bool, IEnumerable<T>> callback)
         {
-            return item is IGuardClose guard ? guard.CanCloseAsync(cancellationToken) : Task.FromResult(true);
-        }
+            var pending = items.ToList();
+            var closable = new List<T>();
+            var all = true;
 
-        /// <summary>Asks every item in turn; true only when all may close.</summary>
-        private protected static async Task<bool> AllCanCloseAsync(IEnumerable<T> items, CancellationToken cancellationToken)
-        {
-            foreach (var item in items.ToList())
+            void Next(int index)
             {
-                if (!await CanCloseAsync(item, cancellationToken))
+                if (index == pending.Count)
                 {
-                    return false;
+                    callback(all, closable);
+                    return;
                 }
+
+                if (!(pending[index] is IGuardClose guard))
+                {
+                    closable.Add(pending[index]);
+                    Next(index + 1);
+                    return;
+                }
+
+                guard.CanClose(canClose =>
+                {
+                    if (canClose)
+                    {
+                        closable.Add(pending[index]);
+                    }
+
+                    all &= canClose;
+                    Next(index + 1);
+                });
             }
 
-            return true;
-        }
-
-        /// <summary>Calls back with the outcome of the guard work once it ends.</summary>
-        private protected static void Answer(Task<bool> guard, Action<bool> callback)
-        {
-            if (guard.IsCompleted)
-            {
-                callback(guard.Result);
-                return;
-            }
-
-            var scheduler = SynchronizationContext.Current != null
-                ? TaskScheduler.FromCurrentSynchronizationContext()
-                : TaskScheduler.Default;
-            guard.ContinueWith(t => callback(!t.IsFaulted && !t.IsCanceled && t.Result), scheduler);
+            Next(0);
         }
     }
 
@@ -106,73 +97,81 @@ namespace Caliburn.Micro
 
         /// <summary>Deactivates (or closes) the active item and makes the new one active, activating it
         /// when this conductor is active.</summary>
-        protected virtual async Task ChangeActiveItemAsync(T newItem, bool closePrevious, CancellationToken cancellationToken = default(CancellationToken))
+        protected virtual void ChangeActiveItem(T newItem, bool closePrevious)
         {
-            await DeactivateAsync(_activeItem, closePrevious, cancellationToken);
+            TryDeactivate(_activeItem, closePrevious);
             newItem = EnsureItem(newItem);
-            _activeItem = newItem;
-            NotifyOfPropertyChange(nameof(ActiveItem));
             if (IsActive)
             {
-                await ActivateAsync(newItem, cancellationToken);
+                TryActivate(newItem);
             }
+
+            _activeItem = newItem;
+            NotifyOfPropertyChange(nameof(ActiveItem));
+        }
+
+        protected Task ChangeActiveItemAsync(T newItem, bool closePrevious, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            ChangeActiveItem(newItem, closePrevious);
+            return TaskRunner.Completed;
         }
     }
 
     public partial class Conductor<T> : ConductorBaseWithActiveItem<T> where T : class
     {
         /// <summary>Replaces the active item, closing the previous one if its guard allows.</summary>
-        public override async Task ActivateItemAsync(T item, CancellationToken cancellationToken = default(CancellationToken))
+        public override void ActivateItem(T item)
         {
             if (item != null && item.Equals(ActiveItem))
             {
                 if (IsActive)
                 {
-                    await ActivateAsync(item, cancellationToken);
+                    TryActivate(item);
                 }
 
                 return;
             }
 
-            if (await CanCloseAsync(ActiveItem, cancellationToken))
+            AskGuards(new[] { ActiveItem }, (canClose, _) =>
             {
-                await ChangeActiveItemAsync(item, true, cancellationToken);
-            }
+                if (canClose)
+                {
+                    ChangeActiveItem(item, true);
+                }
+            });
         }
 
-        public override async Task DeactivateItemAsync(T item, bool close, CancellationToken cancellationToken = default(CancellationToken))
+        /// <summary>Deactivates (or closes) the active item if its guard allows; none is active then.</summary>
+        public override void DeactivateItem(T item, bool close)
         {
             if (item == null || !item.Equals(ActiveItem))
             {
                 return;
             }
 
-            if (!close)
+            AskGuards(new[] { ActiveItem }, (canClose, _) =>
             {
-                await DeactivateAsync(item, false, cancellationToken);
-                return;
-            }
-
-            if (await CanCloseAsync(item, cancellationToken))
-            {
-                await ChangeActiveItemAsync(default(T), true, cancellationToken);
-            }
+                if (canClose)
+                {
+                    ChangeActiveItem(default(T), close);
+                }
+            });
         }
 
         /// <summary>The conductor may close when its active item may.</summary>
         public override void CanClose(Action<bool> callback)
         {
-            Answer(CanCloseAsync(ActiveItem, CancellationToken.None), callback);
+            AskGuards(new[] { ActiveItem }, (canClose, _) => callback(canClose));
         }
 
-        protected override Task OnActivateAsync(CancellationToken cancellationToken)
+        protected override void OnActivate()
         {
-            return ActivateAsync(ActiveItem, cancellationToken);
+            TryActivate(ActiveItem);
         }
 
-        protected override Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
+        protected override void OnDeactivate(bool close)
         {
-            return DeactivateAsync(ActiveItem, close, cancellationToken);
+            TryDeactivate(ActiveItem, close);
         }
     }
 
@@ -187,30 +186,37 @@ namespace Caliburn.Micro
 
                 public OneActive()
                 {
-                    _items.CollectionChanged += OnItemsChanged;
+                    _items.CollectionChanged += (_, e) =>
+                    {
+                        var added = e.Action == NotifyCollectionChangedAction.Reset ? _items.OfType<IChild>() : e.NewItems?.OfType<IChild>();
+                        foreach (var child in added ?? Enumerable.Empty<IChild>())
+                        {
+                            child.Parent = this;
+                        }
+                    };
                 }
 
                 public IObservableCollection<T> Items => _items;
 
                 /// <summary>Makes the item active (adding it to Items); the previous one is deactivated, not closed.</summary>
-                public override async Task ActivateItemAsync(T item, CancellationToken cancellationToken = default(CancellationToken))
+                public override void ActivateItem(T item)
                 {
                     if (item != null && item.Equals(ActiveItem))
                     {
                         if (IsActive)
                         {
-                            await ActivateAsync(item, cancellationToken);
+                            TryActivate(item);
                         }
 
                         return;
                     }
 
-                    await ChangeActiveItemAsync(item, false, cancellationToken);
+                    ChangeActiveItem(item, false);
                 }
 
                 /// <summary>Deactivates the item, or closes it when its guard allows: it leaves Items and a
                 /// neighbour becomes active when it was the active one.</summary>
-                public override async Task DeactivateItemAsync(T item, bool close, CancellationToken cancellationToken = default(CancellationToken))
+                public override void DeactivateItem(T item, bool close)
                 {
                     if (item == null)
                     {
@@ -219,97 +225,124 @@ namespace Caliburn.Micro
 
                     if (!close)
                     {
-                        await DeactivateAsync(item, false, cancellationToken);
+                        TryDeactivate(item, false);
                         return;
                     }
 
-                    if (!await CanCloseAsync(item, cancellationToken))
+                    AskGuards(new[] { item }, (canClose, _) =>
                     {
-                        return;
-                    }
+                        if (canClose)
+                        {
+                            CloseItemCore(item);
+                        }
+                    });
+                }
 
+                private void CloseItemCore(T item)
+                {
                     if (item.Equals(ActiveItem))
                     {
-                        var index = _items.IndexOf(item);
-                        var next = DetermineNextItemToActivate(_items, index);
-                        await ChangeActiveItemAsync(next, true, cancellationToken);
+                        ChangeActiveItem(DetermineNextItemToActivate(_items, _items.IndexOf(item)), true);
                     }
                     else
                     {
-                        await DeactivateAsync(item, true, cancellationToken);
+                        TryDeactivate(item, true);
                     }
 
                     _items.Remove(item);
                 }
 
-                /// <summary>The item after the closed one, else the one before it, else none.</summary>
-                private protected virtual T DetermineNextItemToActivate(IList<T> list, int lastIndex)
+                /// <summary>The item before the closed one, else the one after it, else none.</summary>
+                protected virtual T DetermineNextItemToActivate(IList<T> list, int lastIndex)
                 {
-                    if (lastIndex + 1 < list.Count)
+                    var toRemoveAt = lastIndex - 1;
+                    if (toRemoveAt == -1 && list.Count > 1)
                     {
-                        return list[lastIndex + 1];
+                        return list[1];
                     }
 
-                    return lastIndex > 0 ? list[lastIndex - 1] : default(T);
+                    return toRemoveAt > -1 && toRemoveAt < list.Count - 1 ? list[toRemoveAt] : default(T);
                 }
 
-                /// <summary>The conductor may close when every item may.</summary>
+                /// <summary>The conductor may close when every item may; those that may are closed even
+                /// when another refuses.</summary>
                 public override void CanClose(Action<bool> callback)
                 {
-                    Answer(AllCanCloseAsync(_items, CancellationToken.None), callback);
-                }
-
-                protected override async Task ChangeActiveItemAsync(T newItem, bool closePrevious, CancellationToken cancellationToken = default(CancellationToken))
-                {
-                    if (newItem != null && !_items.Contains(newItem))
+                    AskGuards(_items, (canClose, closable) =>
                     {
-                        _items.Add(newItem);
-                    }
+                        if (!canClose && closable.Any())
+                        {
+                            if (closable.Contains(ActiveItem))
+                            {
+                                var list = _items.ToList();
+                                var next = ActiveItem;
+                                do
+                                {
+                                    var previous = next;
+                                    next = DetermineNextItemToActivate(list, list.IndexOf(previous));
+                                    list.Remove(previous);
+                                }
+                                while (closable.Contains(next));
 
-                    await base.ChangeActiveItemAsync(newItem, closePrevious, cancellationToken);
+                                var previousActive = ActiveItem;
+                                ChangeActiveItem(next, true);
+                                _items.Remove(previousActive);
+                                closable = closable.Where(i => i != previousActive).ToList();
+                            }
+
+                            foreach (var item in closable.ToList())
+                            {
+                                TryDeactivate(item, true);
+                                _items.Remove(item);
+                            }
+                        }
+
+                        callback(canClose);
+                    });
                 }
 
-                protected override Task OnActivateAsync(CancellationToken cancellationToken)
+                protected override void OnActivate()
                 {
-                    return ActivateAsync(ActiveItem, cancellationToken);
+                    TryActivate(ActiveItem);
                 }
 
-                protected override async Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
+                protected override void OnDeactivate(bool close)
                 {
                     if (!close)
                     {
-                        await DeactivateAsync(ActiveItem, false, cancellationToken);
+                        TryDeactivate(ActiveItem, false);
                         return;
                     }
 
                     foreach (var item in _items.ToList())
                     {
-                        await DeactivateAsync(item, true, cancellationToken);
+                        TryDeactivate(item, true);
                     }
 
                     _items.Clear();
                 }
 
-                private void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
+                /// <summary>A new item joins Items; none given, a neighbour of the active one is taken.</summary>
+                protected override T EnsureItem(T newItem)
                 {
-                    if (e.NewItems != null)
+                    if (newItem == null)
                     {
-                        foreach (var item in e.NewItems.OfType<T>())
+                        newItem = DetermineNextItemToActivate(_items, ActiveItem != null ? _items.IndexOf(ActiveItem) : 0);
+                    }
+                    else
+                    {
+                        var index = _items.IndexOf(newItem);
+                        if (index == -1)
                         {
-                            EnsureItem(item);
+                            _items.Add(newItem);
+                        }
+                        else
+                        {
+                            newItem = _items[index];
                         }
                     }
 
-                    if (e.OldItems != null)
-                    {
-                        foreach (var child in e.OldItems.OfType<IChild>())
-                        {
-                            if (ReferenceEquals(child.Parent, this))
-                            {
-                                child.Parent = null;
-                            }
-                        }
-                    }
+                    return base.EnsureItem(newItem);
                 }
             }
         }

@@ -1,9 +1,7 @@
 // Stands in for Caliburn.Micro's screen contracts: IHaveDisplayName, IActivate, IDeactivate, IGuardClose,
-// IClose, IChild, IViewAware, IScreen, IConductor and their event arguments. Each contract carries
-// the 3.x members (Activate, Deactivate, CanClose(callback), TryClose) and the 4.x async ones (part 003).
+// IClose, IChild, IViewAware, IScreen, IConductor and their event arguments, as in 3.x (Activate,
+// Deactivate, CanClose(callback), TryClose, ActivateItem, DeactivateItem).
 using System;
-using System.Threading;
-using System.Threading.Tasks;
 
 namespace Caliburn.Micro
 {
@@ -30,15 +28,11 @@ namespace Caliburn.Micro
         bool IsActive { get; }
 
         void Activate();
-
-        Task ActivateAsync(CancellationToken cancellationToken = default(CancellationToken));
     }
 
     public interface IDeactivate
     {
         void Deactivate(bool close);
-
-        Task DeactivateAsync(bool close, CancellationToken cancellationToken = default(CancellationToken));
 
         event EventHandler<DeactivationEventArgs> Deactivated;
     }
@@ -47,15 +41,11 @@ namespace Caliburn.Micro
     {
         /// <summary>Calls back with true when the instance may close.</summary>
         void CanClose(Action<bool> callback);
-
-        Task<bool> CanCloseAsync(CancellationToken cancellationToken = default(CancellationToken));
     }
 
     public interface IClose
     {
         void TryClose(bool? dialogResult = null);
-
-        Task TryCloseAsync(bool? dialogResult = null);
     }
 
     public interface IChild
@@ -83,9 +73,5 @@ namespace Caliburn.Micro
         void ActivateItem(object item);
 
         void DeactivateItem(object item, bool close);
-
-        Task ActivateItemAsync(object item, CancellationToken cancellationToken = default(CancellationToken));
-
-        Task DeactivateItemAsync(object item, bool close, CancellationToken cancellationToken = default(CancellationToken));
     }
 }

@@ -1,10 +1,10 @@
 // Stands in for Caliburn.Micro's Screen: a view model with a display name and a lifecycle. The first
 // activation initializes it (OnInitialize / OnInitializeAsync), each activation and deactivation calls the
 // hooks (OnActivate / OnActivateAsync, OnDeactivate / OnDeactivateAsync) and raises the events; closing asks
-// the guard (CanClose / CanCloseAsync) and is done by the conductor that owns the screen, else by closing
-// its views (the window that shows it), else by deactivating it with close.
-// Both the 3.x members (parts 006, 007, 013) and the 4.x async ones (part 003) are here: the synchronous
-// members start the asynchronous work, which runs to its end at once unless a hook really awaits.
+// the guard (CanClose, which by default answers CanCloseAsync) and is done by the conductor that owns the
+// screen, else by closing its views (the window that shows it), else by deactivating it with close.
+// The 3.x members (parts 006, 007, 013) start the work; the 4.x hooks and members that the product selector
+// UI (003) overrides or calls are here too, and the work runs to its end at once unless such a hook awaits.
 using System;
 using System.Linq;
 using System.Threading;
@@ -58,10 +58,11 @@ namespace Caliburn.Micro
 
         void IActivate.Activate()
         {
-            TaskRunner.Observe(((IActivate)this).ActivateAsync());
+            TaskRunner.Observe(RunActivationAsync(CancellationToken.None));
         }
 
-        async Task IActivate.ActivateAsync(CancellationToken cancellationToken)
+        /// <summary>The activation's work; the window manager waits for it before showing the window.</summary>
+        internal async Task RunActivationAsync(CancellationToken cancellationToken)
         {
             if (IsActive)
             {
@@ -82,10 +83,10 @@ namespace Caliburn.Micro
 
         void IDeactivate.Deactivate(bool close)
         {
-            TaskRunner.Observe(((IDeactivate)this).DeactivateAsync(close));
+            TaskRunner.Observe(RunDeactivationAsync(close, CancellationToken.None));
         }
 
-        async Task IDeactivate.DeactivateAsync(bool close, CancellationToken cancellationToken)
+        private async Task RunDeactivationAsync(bool close, CancellationToken cancellationToken)
         {
             // An inactive screen is still closed (its views forgotten) when it was ever initialized.
             if (!IsActive && !(_isInitialized && close))
@@ -103,18 +104,26 @@ namespace Caliburn.Micro
             }
         }
 
-        /// <summary>Calls back whether the screen may close; the default allows it.</summary>
+        /// <summary>Calls back whether the screen may close, as CanCloseAsync answers (true unless overridden).</summary>
         public virtual void CanClose(Action<bool> callback)
         {
-            callback(true);
+            var answer = CanCloseAsync();
+            if (answer.IsCompleted)
+            {
+                callback(answer.Status == TaskStatus.RanToCompletion && answer.Result);
+                return;
+            }
+
+            var scheduler = SynchronizationContext.Current != null
+                ? TaskScheduler.FromCurrentSynchronizationContext()
+                : TaskScheduler.Default;
+            answer.ContinueWith(t => callback(t.Status == TaskStatus.RanToCompletion && t.Result), scheduler);
         }
 
-        /// <summary>Asks CanClose unless overridden.</summary>
+        /// <summary>The 4.x guard (003): true unless overridden.</summary>
         public virtual Task<bool> CanCloseAsync(CancellationToken cancellationToken = default(CancellationToken))
         {
-            var answer = new TaskCompletionSource<bool>();
-            CanClose(result => answer.TrySetResult(result));
-            return answer.Task;
+            return Task.FromResult(true);
         }
 
         /// <summary>
@@ -132,12 +141,14 @@ namespace Caliburn.Micro
             TaskRunner.Observe(CloseWithoutConductorAsync(dialogResult));
         }
 
-        /// <summary>The 4.x form of TryClose: awaits the conductor or the guard and deactivation.</summary>
+        /// <summary>The 4.x form of TryClose (003): closes as TryClose, awaiting the guard and deactivation
+        /// of a screen without a conductor.</summary>
         public virtual Task TryCloseAsync(bool? dialogResult = null)
         {
             if (Parent is IConductor conductor)
             {
-                return conductor.DeactivateItemAsync(this, true);
+                conductor.DeactivateItem(this, true);
+                return TaskRunner.Completed;
             }
 
             return CloseWithoutConductorAsync(dialogResult);
@@ -151,9 +162,11 @@ namespace Caliburn.Micro
                 return;
             }
 
-            if (await CanCloseAsync())
+            var guard = new TaskCompletionSource<bool>();
+            CanClose(canClose => guard.TrySetResult(canClose));
+            if (await guard.Task)
             {
-                await ((IDeactivate)this).DeactivateAsync(true);
+                await RunDeactivationAsync(true, CancellationToken.None);
             }
         }
 

@@ -4,6 +4,7 @@ using System.Threading;
 using Autofac;
 using Calretec.ExpertEstimation.Client.ViewActivators.CostEstimates;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
+using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.PropertiesPane;
@@ -33,12 +34,14 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
-        /// A direct estimate with two lines, one selected: its ribbon's Open Properties Pane shows the
-        /// Properties pane in the workspace, targeting the estimate, whose properties show that line's
-        /// description and resource; run again from the estimate, it brings the same pane forward.
+        /// A direct estimate with two lines, one selected, opened from the direct cost schedule: its
+        /// ribbon's Open Properties Pane docks the Properties pane beside the tabs (a tool window, not a
+        /// tab: the estimate stays shown), targeting the estimate, whose properties show that line's
+        /// description and resource; the pane follows the tab shown (the schedule, then the estimate
+        /// again), and run again it keeps the one pane.
         /// </summary>
         [Fact]
-        public void OpenPropertiesPaneShowsTheSelectedLinesPropertiesInTheWorkspace()
+        public void OpenPropertiesPaneDocksThePaneBesideTheTabsFollowingTheTabShown()
         {
             using var client = new ClientShell(_fixture);
             var container = IoC.Container;
@@ -64,9 +67,11 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 });
             });
 
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(DirectCostScheduleViewModel)));
+            var workspace = client.Shell.ActiveItem;
+            var scheduleTab = workspace.ActiveItem;
             // As a double click on the schedule's row opens it (DirectCostScheduleViewModel.OpenCostEstimate).
             container.Resolve<DirectScheduleItemCostEstimateViewActivator>().Activate(new DirectScheduleItemCostEstimateActivationContext(itemId));
-            var workspace = client.Shell.ActiveItem;
             var estimateTab = workspace.ActiveItem;
             var screen = Assert.IsType<DirectCostScheduleItemCostEstimateViewModel>(estimateTab.ChildViewModel);
             Assert.True(SpinWait.SpinUntil(() => screen.Lines.Count == 2, 30000));
@@ -81,18 +86,25 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.True(SpinWait.SpinUntil(() => open.CanExecute(null), 30000), string.Join(";", request.RibbonAction.ActionBase.CanExecuteFailedReasons));
             open.Execute(null);
 
-            var pane = Assert.IsType<PropertiesPaneViewModel>(workspace.ActiveItem.ChildViewModel);
+            var pane = Assert.IsType<PropertiesPaneViewModel>(Assert.Single(workspace.ToolWindows).ChildViewModel);
+            Assert.DoesNotContain(workspace.Items, t => t.ChildViewModel is PropertiesPaneViewModel);
+            Assert.Same(estimateTab, workspace.ActiveItem);
+            Assert.True(pane.IsActive);
             Assert.Equal("Properties", pane.DisplayName);
             Assert.Same(screen, pane.Target);
             var properties = Assert.IsType<CostEstimatePropertiesViewModel>(pane.Target.PropertiesViewModel);
             Assert.True(SpinWait.SpinUntil(() => properties.Description == "Labour" && properties.ResourceName == "LABOUR", 30000),
                 $"{properties.Description} {properties.ResourceName}");
 
-            workspace.ActivateItem(estimateTab);
+            // As the tab control's selection sets the workspace's ActiveItem.
+            workspace.ActiveItem = scheduleTab;
+            Assert.True(SpinWait.SpinUntil(() => pane.Target == scheduleTab.ChildViewModel && !open.CanExecute(null), 30000));
+            workspace.ActiveItem = estimateTab;
+            Assert.True(SpinWait.SpinUntil(() => pane.Target == screen, 30000));
             Assert.True(SpinWait.SpinUntil(() => open.CanExecute(null), 30000), string.Join(";", request.RibbonAction.ActionBase.CanExecuteFailedReasons));
             open.Execute(null);
-            Assert.Same(pane, workspace.ActiveItem.ChildViewModel);
-            Assert.Single(workspace.Items, t => t.ChildViewModel is PropertiesPaneViewModel);
+            Assert.Same(pane, Assert.Single(workspace.ToolWindows).ChildViewModel);
+            Assert.Same(estimateTab, workspace.ActiveItem);
         }
     }
 }

@@ -268,6 +268,28 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         [Fact]
+        public void Closing_the_client_runs_each_tabs_close_routine_and_a_cancelled_one_keeps_the_client_and_its_tab_open()
+        {
+            var broker = new ClientEventBroker(new IMessageInterceptor[] { new ScopedMessageInterceptor() });
+            var workspace = new WorkspaceViewModel(null, broker, null, null, null);
+            ((IActivate)workspace).Activate();
+            RibbonActionManager.Factory ribbon = _ => Generator.CreateInterfaceProxyWithoutTarget<IRibbonActionManager>(new Answers(_ => null));
+            var closing = new ClosingScreen(broker, false);
+            var cancelling = new ClosingScreen(broker, true);
+            var kept = new RibbonContainerViewModel(cancelling, ribbon);
+            workspace.ActivateItem(new RibbonContainerViewModel(closing, ribbon));
+            workspace.ActivateItem(kept);
+            bool? answer = null;
+
+            workspace.CanClose(canClose => answer = canClose);
+
+            Assert.False(answer);
+            Assert.True(closing.ClosingWhenRoutineRan && cancelling.ClosingWhenRoutineRan);
+            Assert.Equal(new[] { kept }, workspace.Items);
+            Assert.False(closing.IsActive);
+        }
+
+        [Fact]
         public void A_screens_view_takes_the_screens_lock_scope()
         {
             var screen = new ClosingScreen(new ClientEventBroker(new IMessageInterceptor[0]), false);

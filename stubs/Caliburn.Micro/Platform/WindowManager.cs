@@ -179,9 +179,13 @@ namespace Caliburn.Micro
 
             public async Task ActivateAsync()
             {
-                if (_model is IActivate activate)
+                if (_model is Screen screen)
                 {
-                    await activate.ActivateAsync();
+                    await screen.RunActivationAsync(System.Threading.CancellationToken.None);
+                }
+                else
+                {
+                    (_model as IActivate)?.Activate();
                 }
 
                 if (_model is IDeactivate deactivate)
@@ -206,7 +210,7 @@ namespace Caliburn.Micro
                 }
 
                 _closingFromWindow = true;
-                TaskRunner.Observe(((IDeactivate)_model).DeactivateAsync(true));
+                ((IDeactivate)_model).Deactivate(true);
             }
 
             private void OnModelDeactivated(object sender, DeactivationEventArgs e)
@@ -234,24 +238,27 @@ namespace Caliburn.Micro
                     return;
                 }
 
-                var guard = ((IGuardClose)_model).CanCloseAsync();
-                if (guard.IsCompleted)
+                // Answered at once, the close goes on or is cancelled here; answered later, the close is
+                // held back and done again once allowed.
+                var answeredLater = false;
+                var answered = false;
+                ((IGuardClose)_model).CanClose(canClose => Execute.OnUIThread(() =>
                 {
-                    // Answered at once: the close goes on or is cancelled here.
-                    e.Cancel = guard.IsFaulted || guard.IsCanceled || !guard.Result;
-                    return;
-                }
-
-                // Answered later: the close is held back and done again once allowed.
-                e.Cancel = true;
-                guard.ContinueWith(t =>
-                {
-                    if (!t.IsFaulted && !t.IsCanceled && t.Result)
+                    answered = true;
+                    if (!answeredLater)
+                    {
+                        e.Cancel = !canClose;
+                    }
+                    else if (canClose)
                     {
                         _closeAllowed = true;
                         _window.Close();
                     }
-                }, TaskScheduler.FromCurrentSynchronizationContext());
+                }));
+                if (!answered)
+                {
+                    answeredLater = e.Cancel = true;
+                }
             }
         }
     }

@@ -3,7 +3,7 @@
 // DevExpress namespace add its XmlnsDefinition here (with the type: the generated code of a XAML
 // file imports every CLR namespace of each schema it declares, so a schema may only map to
 // namespaces that hold types). Schemas: core dx, grid dxg, mvvm dxmvvm, bars dxb, editors dxe,
-// ribbon dxr, layoutcontrol dxlc, richedit dxre ("http://schemas.devexpress.com/winfx/2008/xaml/<name>").
+// ribbon dxr, layoutcontrol dxlc, richedit dxre, docking dxdo ("http://schemas.devexpress.com/winfx/2008/xaml/<name>").
 using System.Reflection;
 using System.Windows.Markup;
 
@@ -28,5 +28,7 @@ using System.Windows.Markup;
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/richedit", "DevExpress.Xpf.RichEdit")]
 [assembly: XmlnsPrefix("http://schemas.devexpress.com/winfx/2008/xaml/layoutcontrol", "dxlc")]
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/layoutcontrol", "DevExpress.Xpf.LayoutControl")]
+[assembly: XmlnsPrefix("http://schemas.devexpress.com/winfx/2008/xaml/docking", "dxdo")]
+[assembly: XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/docking", "DevExpress.Xpf.Docking")]
 [assembly: XmlnsPrefix("http://schemas.devexpress.com/winfx/2008/xaml/spreadsheet", "dxsps")]
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/spreadsheet", "DevExpress.Xpf.Spreadsheet")]

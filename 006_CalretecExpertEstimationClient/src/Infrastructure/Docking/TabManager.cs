@@ -1,37 +1,34 @@
 #nullable enable
 
-using System.Linq;
-using Caliburn.Micro;
 using DevExpress.Xpf.Docking;
-using Calretec.ExpertEstimation.ClientInfrastructure.Extensions;
+using Calretec.ExpertEstimation.Client.ViewModels.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 
 namespace Calretec.ExpertEstimation.Client.Infrastructure.Docking
 {
     /// <summary>
-    /// The tabs of the shell: a tab shown by the workspace is closed through the workspace (its
-    /// screen's close routine runs first); in a dock layout, a tab is the layout panel that shows a
-    /// screen's ribbon container, and closing it takes the panel out of the layout.
+    /// The tabs of the shell: a tab (or tool window) is closed through the workspace that shows it,
+    /// its screen's close routine running first.
     /// </summary>
     public class TabManager : ITabManager
     {
-        private DockLayoutManager? _dock;
-
+        /// <summary>
+        /// The workspace's dock layout holds its tabs and tool windows through the workspace, which
+        /// closes them: the layout itself is not needed here.
+        /// </summary>
         public void Initialize(DockLayoutManager dock)
         {
-            _dock = dock;
         }
 
         public bool CloseTab(RibbonContainerViewModel viewModel)
         {
-            if (viewModel.Parent is IConductor workspace)
+            if (!(viewModel.Parent is WorkspaceViewModel workspace))
             {
-                workspace.DeactivateItem(viewModel, true);
-                return viewModel.Parent == null;
+                return false;
             }
 
-            var panel = _dock?.Panels.FirstOrDefault(p => p.GetRibbonContainerViewForLayoutPanel()?.DataContext == viewModel);
-            return panel != null && _dock!.Panels.Remove(panel);
+            workspace.DeactivateItem(viewModel, true);
+            return !workspace.Items.Contains(viewModel) && !workspace.ToolWindows.Contains(viewModel);
         }
     }
 }

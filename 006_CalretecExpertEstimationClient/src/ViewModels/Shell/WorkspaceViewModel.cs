@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
-using System.Threading.Tasks;
 using Autofac;
 using Autofac.Core;
 using Caliburn.Micro;
@@ -10,6 +8,7 @@ using Calretec.ExpertEstimation.Client.Infrastructure.Results;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
+using Calretec.ExpertEstimation.ClientInfrastructure.Docking;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.Shell;
@@ -24,7 +23,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
 {
     /// <summary>
     /// The tabs of the shell, one active at a time: each is a screen in its ribbon container,
-    /// resolved in its own tracked lifetime scope under the workspace's scope. It opens the screens
+    /// resolved in its own tracked lifetime scope under the workspace's scope; a tool window (the
+    /// properties pane) is docked beside the tabs instead. It opens the screens
     /// that actions and activators ask for (ViewClientRequest), the File menu's projects page,
     /// and opens the new projects it is asked to (OpenNewProjectRequest).
     /// </summary>
@@ -70,7 +70,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
         {
             message.IsHandled = true;
             var context = message.ActivationContext;
-            var open = Items.Where(t => message.ViewModelType.IsInstanceOfType(t.ChildViewModel)).ToArray();
+            var open = Items.Concat(ToolWindows).Where(t => message.ViewModelType.IsInstanceOfType(t.ChildViewModel)).ToArray();
             var existing = context == null ? null : open.FirstOrDefault(t => (t.ChildViewModel as IMatchActivationContext)?.MatchesActivationContext(context) == true);
             if (existing == null && (message.UtiliseExistingView || typeof(IAmASingleInstance).IsAssignableFrom(message.ViewModelType)))
             {
@@ -118,7 +118,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
         public void Handle(CloseViewClientRequest message)
         {
             message.IsHandled = true;
-            var tab = Items.FirstOrDefault(t => t.ChildViewModel == message.ViewModel);
+            var tab = Items.Concat(ToolWindows).FirstOrDefault(t => t.ChildViewModel == message.ViewModel);
             Execute.OnUIThread(() =>
             {
                 if (tab != null)
@@ -133,36 +133,83 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
         }
 
         /// <summary>
-        /// The close on a tab's header.
+        /// The close on a tab's header or on a tool window.
         /// </summary>
         public void CloseTab(RibbonContainerViewModel tab) => DeactivateItem(tab, true);
 
         /// <summary>
-        /// Closing a tab runs its screen's close routine first (e.g. saving its changes), with the
-        /// screen marked as closing; a routine that is cancelled or fails keeps the tab open, and
-        /// so does a screen that refuses to close.
+        /// The tool windows (the properties pane): each is docked beside the tabs, not shown as one.
         /// </summary>
-        public override async Task DeactivateItemAsync(RibbonContainerViewModel item, bool close, CancellationToken cancellationToken = default)
+        public IObservableCollection<RibbonContainerViewModel> ToolWindows { get; } = new BindableCollection<RibbonContainerViewModel>();
+
+        /// <summary>
+        /// A tool window joins the tool windows and is active while the workspace is, leaving the
+        /// active tab as it is; any other screen becomes the active tab.
+        /// </summary>
+        public override void ActivateItem(RibbonContainerViewModel item)
+        {
+            if (!(item?.ChildViewModel is IAmAToolWindow))
+            {
+                base.ActivateItem(item);
+                return;
+            }
+
+            if (!ToolWindows.Contains(item))
+            {
+                item.Parent = this;
+                ToolWindows.Add(item);
+            }
+
+            if (IsActive)
+            {
+                ((IActivate)item).Activate();
+            }
+        }
+
+        /// <summary>
+        /// Closing a tab or tool window runs its screen's close routine first (e.g. saving its
+        /// changes), with the screen marked as closing; a routine that is cancelled or fails keeps it
+        /// open, and so does a screen that refuses to close.
+        /// </summary>
+        public override void DeactivateItem(RibbonContainerViewModel item, bool close)
         {
             var screen = item?.ChildViewModel;
             if (!close || screen == null || screen.IsClosing)
             {
-                await base.DeactivateItemAsync(item, close, cancellationToken);
+                CloseItem(item, close);
                 return;
             }
 
             screen.IsClosing = true;
-            var routine = new TaskCompletionSource<ResultCompletionEventArgs>();
-            Coroutine.BeginExecute(screen.GetCloseRoutine().GetEnumerator(), null, (_, e) => routine.TrySetResult(e));
-            var result = await routine.Task;
-            if (!result.WasCancelled && result.Error == null)
+            Coroutine.BeginExecute(screen.GetCloseRoutine().GetEnumerator(), null, (_, e) =>
             {
-                await base.DeactivateItemAsync(item, true, cancellationToken);
-            }
+                if (!e.WasCancelled && e.Error == null)
+                {
+                    CloseItem(item, true);
+                }
 
-            if (Items.Contains(item))
+                if (Items.Contains(item) || ToolWindows.Contains(item))
+                {
+                    screen.IsClosing = false;
+                }
+            });
+        }
+
+        private void CloseItem(RibbonContainerViewModel item, bool close)
+        {
+            if (!ToolWindows.Contains(item))
             {
-                screen.IsClosing = false;
+                base.DeactivateItem(item, close);
+            }
+            else if (close)
+            {
+                item.CanClose(canClose =>
+                {
+                    if (canClose && ToolWindows.Remove(item))
+                    {
+                        ((IDeactivate)item).Deactivate(true);
+                    }
+                });
             }
         }
 
@@ -170,10 +217,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
         /// Switching tabs tells the client which screen's tab was left (closed or only left) and
         /// which is shown now: the ribbon, the properties pane and the notes panel follow it.
         /// </summary>
-        protected override async Task ChangeActiveItemAsync(RibbonContainerViewModel newItem, bool closePrevious, CancellationToken cancellationToken = default)
+        protected override void ChangeActiveItem(RibbonContainerViewModel newItem, bool closePrevious)
         {
             var previous = ActiveItem;
-            await base.ChangeActiveItemAsync(newItem, closePrevious, cancellationToken);
+            base.ChangeActiveItem(newItem, closePrevious);
+            newItem = ActiveItem;
             if (previous != null && previous != newItem)
             {
                 _clientEventBroker.PublishClientMessage(new TabDeactivatedClientMessage(previous.ChildViewModel, closePrevious));
@@ -182,6 +230,66 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
             if (newItem != null && newItem != previous)
             {
                 _clientEventBroker.PublishClientMessage(new TabActivatedClientMessage(newItem.ChildViewModel));
+            }
+        }
+
+        /// <summary>
+        /// The client may close once each tab's close routine has run (e.g. saving its changes), each
+        /// screen marked as closing; when a routine is cancelled or fails, its tab stays open, the
+        /// others close, and so does not the client.
+        /// </summary>
+        public override void CanClose(Action<bool> callback)
+        {
+            var tabs = Items.Where(t => !t.ChildViewModel.IsClosing).ToList();
+            var kept = new List<RibbonContainerViewModel>();
+
+            void Next(int index)
+            {
+                if (index < tabs.Count)
+                {
+                    var screen = tabs[index].ChildViewModel;
+                    screen.IsClosing = true;
+                    Coroutine.BeginExecute(screen.GetCloseRoutine().GetEnumerator(), null, (_, e) =>
+                    {
+                        if (e.WasCancelled || e.Error != null)
+                        {
+                            kept.Add(tabs[index]);
+                            screen.IsClosing = false;
+                        }
+
+                        Next(index + 1);
+                    });
+                }
+                else if (kept.Count == 0)
+                {
+                    base.CanClose(callback);
+                }
+                else
+                {
+                    tabs.Except(kept).ToList().ForEach(t => base.DeactivateItem(t, true));
+                    callback(false);
+                }
+            }
+
+            Next(0);
+        }
+
+        /// <summary>
+        /// The tool windows are active while the workspace is, and close with it.
+        /// </summary>
+        protected override void OnActivate()
+        {
+            base.OnActivate();
+            ToolWindows.OfType<IActivate>().ToList().ForEach(w => w.Activate());
+        }
+
+        protected override void OnDeactivate(bool close)
+        {
+            base.OnDeactivate(close);
+            ToolWindows.OfType<IDeactivate>().ToList().ForEach(w => w.Deactivate(close));
+            if (close)
+            {
+                ToolWindows.Clear();
             }
         }
 
