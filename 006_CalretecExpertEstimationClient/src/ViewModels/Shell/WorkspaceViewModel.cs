@@ -201,7 +201,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
             {
                 base.DeactivateItem(item, close);
             }
-            else if (close)
+            else if (!close)
+            {
+                ((IDeactivate)item).Deactivate(false);
+            }
+            else
             {
                 item.CanClose(canClose =>
                 {
@@ -235,8 +239,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
 
         /// <summary>
         /// The client may close once each tab's close routine has run (e.g. saving its changes), each
-        /// screen marked as closing; when a routine is cancelled or fails, its tab stays open, the
-        /// others close, and so does not the client.
+        /// screen marked as closing; when a routine is cancelled or fails, its tab and the client stay
+        /// open, and the other tabs close.
         /// </summary>
         public override void CanClose(Action<bool> callback)
         {
