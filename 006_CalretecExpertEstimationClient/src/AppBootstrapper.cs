@@ -95,6 +95,7 @@ namespace Calretec.ExpertEstimation.Client {
 
                 // Configure view location strategy
                 ConfigureViewLocationStrategy();
+                AddElementConventions();
 
                 // Update the logging level based on user settings.
                 SetClientLoggingLevelFromOptions();
@@ -241,6 +242,25 @@ namespace Calretec.ExpertEstimation.Client {
                 // null.
                 return Type.GetType(viewTypeName) ?? Type.GetType(_defaultViewNamespace + ".Default" + contextName + "View");
             };
+        }
+
+        /// <summary>
+        /// Caliburn binds a named control by convention only for WPF's own controls; the DevExpress
+        /// editors and grids that views name after a view model member bind through these: an
+        /// editor's EditValue, and a grid's rows (ItemsSource) with its focused row (CurrentItem)
+        /// to the member ActiveX, SelectedX or CurrentX (X the list's name made singular).
+        /// </summary>
+        private static void AddElementConventions() {
+            ConventionManager.AddElementConvention<DevExpress.Xpf.Editors.BaseEdit>(DevExpress.Xpf.Editors.BaseEdit.EditValueProperty, "EditValue", "EditValueChanged");
+            ConventionManager.AddElementConvention<DevExpress.Xpf.Grid.DataControlBase>(DevExpress.Xpf.Grid.DataControlBase.ItemsSourceProperty, "SelectedItem", "SelectedItemChanged")
+                .ApplyBinding = (viewModelType, path, property, element, convention) => {
+                    if (!ConventionManager.SetBindingWithoutBindingOrValueOverwrite(viewModelType, path, property, element, convention, DevExpress.Xpf.Grid.DataControlBase.ItemsSourceProperty)) {
+                        return false;
+                    }
+
+                    ConventionManager.ConfigureSelectedItem(element, DevExpress.Xpf.Grid.DataControlBase.CurrentItemProperty, viewModelType, path);
+                    return true;
+                };
         }
 
         private static readonly String _defaultViewNamespace = typeof(Views.Default.DefaultView).Namespace;

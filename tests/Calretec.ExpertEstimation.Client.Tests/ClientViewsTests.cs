@@ -80,7 +80,11 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// models, the reports' screens) read against its view model as the Caliburn stand-in's
         /// conventions bind them: a button calls the method of its name (or runs an ICommand property),
         /// a check box or toggle binds a property or calls a method, and a text box, list, content
-        /// control or text block binds the property of its name. An element of those kinds whose name
+        /// control or text block binds the property of its name. A control that is not WPF's own (a
+        /// DevExpress editor or grid) binds by name only through a convention the client adds for its
+        /// type or a base type (ConventionManager.AddElementConvention), and a nested user control
+        /// named after a property binds only its Visibility, so it is given its model by binding
+        /// (DataContext). An element of those kinds whose name
         /// reaches no member must be joined otherwise: by a binding or handler of what it does (a
         /// button's Command or Click, a text box's Text, a list's ItemsSource or items, ...), by a
         /// cal:Message.Attach of a view-model method, by another element's ElementName, or by its
@@ -99,8 +103,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 // Screens the ribbon and the File menu open by their [RibbonActivateView].
                 var fromRibbon = modules.SelectMany(m => m.GetTypes())
                     .Where(t => t.CustomAttributes.Any(a => a.AttributeType.Name == "RibbonActivateViewAttribute"));
+                var added = AddedConventions(modules);
                 var faults = ShownViewModels(modules, viewModelAssemblies, xaml).Concat(fromRibbon).Distinct()
-                    .SelectMany(viewModel => views[ViewName(viewModel)].SelectMany(view => UnjoinedNames(view, viewModel)))
+                    .SelectMany(viewModel => views[ViewName(viewModel)].SelectMany(view => UnjoinedNames(view, viewModel, added)))
                     .Distinct()
                     .OrderBy(fault => fault)
                     .ToList();
@@ -315,7 +320,57 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
         private static readonly Regex Comments = new Regex(@"//[^\n]*|/\*.*?\*/", RegexOptions.Singleline);
 
-        private static IEnumerable<string> UnjoinedNames(XDocument view, TypeDefinition viewModel)
+        /// <summary>The element types the client adds a Caliburn convention for (AddElementConvention&lt;T&gt;).</summary>
+        private static HashSet<string> AddedConventions(IEnumerable<ModuleDefinition> modules) =>
+            new HashSet<string>(modules.SelectMany(m => m.GetTypes()).SelectMany(t => t.Methods).Where(m => m.HasBody)
+                .SelectMany(m => m.Body.Instructions).Select(i => i.Operand).OfType<GenericInstanceMethod>()
+                .Where(m => m.Name == "AddElementConvention" && m.DeclaringType.FullName == "Caliburn.Micro.ConventionManager")
+                .Select(m => m.GenericArguments[0].FullName));
+
+        /// <summary>
+        /// The type of a view's element that is not WPF's own (of a DevExpress schema or a
+        /// clr-namespace), or null.
+        /// </summary>
+        private static Type ElementType(XElement element)
+        {
+            var xmlns = element.Name.NamespaceName;
+            var assemblies = new[] { typeof(ViewModelsModule).Assembly, typeof(ViewModel).Assembly, typeof(ReportsModule).Assembly, typeof(DevExpress.Xpf.Grid.GridControl).Assembly };
+            var clrNamespace = Regex.Match(xmlns, "^clr-namespace:([^;]+)");
+            return clrNamespace.Success
+                ? assemblies.Select(a => LoadableType(a, clrNamespace.Groups[1].Value + "." + element.Name.LocalName)).FirstOrDefault(t => t != null)
+                : xmlns.Contains("devexpress") ? Loadable(assemblies.Last()).FirstOrDefault(t => t.Name == element.Name.LocalName) : null;
+        }
+
+        /// <summary>
+        /// The type or its nearest base type that has a convention: one the client adds, or one of
+        /// WPF's own types (null for an element of WPF).
+        /// </summary>
+        private static Type ConventionType(Type type, HashSet<string> added)
+        {
+            for (var t = type; t != null; t = t.BaseType)
+            {
+                if (added.Contains(t.FullName) || t.Namespace?.StartsWith("System.Windows", StringComparison.Ordinal) == true)
+                {
+                    return t;
+                }
+            }
+
+            return null;
+        }
+
+        private static IEnumerable<Type> Loadable(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null);
+            }
+        }
+
+        private static IEnumerable<string> UnjoinedNames(XDocument view, TypeDefinition viewModel, HashSet<string> added)
         {
             var file = new Uri(view.BaseUri).LocalPath;
             var codeBehind = File.Exists(file + ".cs") ? Comments.Replace(File.ReadAllText(file + ".cs"), string.Empty) : string.Empty;
@@ -327,14 +382,22 @@ namespace Calretec.ExpertEstimation.Client.Tests
             {
                 var name = (string)element.Attribute(Xaml + "Name") ?? (string)element.Attribute("Name");
                 var kind = Kinds.FirstOrDefault(k => k.Kind.IsMatch(element.Name.LocalName));
+                var convention = name == null ? null : ConventionType(ElementType(element), added);
+                if (convention?.FullName == "System.Windows.Controls.UserControl" && FindProperty(viewModel, name) != null && element.Attribute("DataContext") == null)
+                {
+                    yield return $"{Path.GetFileNameWithoutExtension(file)}: {element.Name.LocalName} x:Name=\"{name}\" ({viewModel.Name}) binds only its Visibility";
+                }
+
                 if (name == null || kind.Kind == null)
                 {
                     continue;
                 }
 
                 var property = FindProperty(viewModel, name);
-                var reached = (kind.Method && FindMethod(viewModel, name))
-                              || (property != null && (kind.Property || IsCommand(property.PropertyType)));
+                var byName = convention == null || kind.Kind.IsMatch(convention.Name);
+                var reached = convention != null && added.Contains(convention.FullName)
+                    ? property != null
+                    : byName && ((kind.Method && FindMethod(viewModel, name)) || (property != null && (kind.Property || IsCommand(property.PropertyType))));
                 var set = element.Attributes().Select(a => a.Name.LocalName)
                     .Concat(element.Elements().Select(c => c.Name.LocalName.Substring(c.Name.LocalName.IndexOf('.') + 1)))
                     .ToList();

@@ -15,7 +15,8 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
     /// <summary>
     /// The report options views (XAML) read against what they are bound to: ReportView shows each
     /// report's options view model through its view, and the client's binder (the Caliburn stand-in)
-    /// binds each x:Name to the same-named member of that view model; explicit {Binding} paths
+    /// binds each x:Name to the same-named member of that view model (a nested user control only by
+    /// its Visibility, so it gets its model by binding); explicit {Binding} paths
     /// start at the same view model; a grid's column field names (a list's display member) name
     /// members of its rows, and what a button's handler reads from the user the view gives. The views
     /// can't load under Mono, so their XAML is read (and the handlers' code with Mono.Cecil).
@@ -179,6 +180,11 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
                     if (members.Length == 0)
                     {
                         faults.Add($"{viewModel.Name}: x:Name=\"{name}\"");
+                    }
+                    else if (types.Any(t => t.Name == element.Name.LocalName && typeof(System.Windows.Controls.UserControl).IsAssignableFrom(t)))
+                    {
+                        // Caliburn binds a nested user control's Visibility by its name, not its DataContext.
+                        faults.Add($"{viewModel.Name}: x:Name=\"{name}\" binds only the user control's Visibility");
                     }
                     else if (element.Name.LocalName == "ContentControl" && members[0] is PropertyInfo shown && shown.PropertyType.Name.EndsWith("ViewModel"))
                     {

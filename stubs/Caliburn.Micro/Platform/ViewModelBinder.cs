@@ -9,12 +9,13 @@
 //   selectors -> ItemsSource, and SelectedItem (two-way) to ActiveX / SelectedX / CurrentX (X the name
 //              made singular); tab-like selectors show the selected view model's view and its DisplayName;
 //   other items controls -> ItemsSource (items that are view models are shown through their views);
-//   nested user controls -> DataContext;
+//   nested user controls -> Visibility (a bool through a BooleanToVisibilityConverter), not DataContext;
 //   content controls -> the view model held by the property is shown through its view (View.Model),
 //              a plain value is shown as content;
 //   progress bars and sliders -> Value;
-//   other controls (e.g. third-party grids, lookups, editors) by the dependency property they carry:
-//              ItemsSource (and SelectedItem / CurrentItem as for selectors), else EditValue, IsChecked or Value.
+//   other elements -> Visibility, as nested user controls.
+// An element whose type (or a base type below WPF's own) has a convention the application added
+// (ConventionManager.AddElementConvention, e.g. for third-party grids and editors) is bound by that instead.
 // Then the view is attached to an IViewAware view model, which hears when the view has loaded.
 using System;
 using System.Collections;
@@ -88,6 +89,13 @@ namespace Caliburn.Micro
                     continue;
                 }
 
+                var added = property == null ? null : ConventionManager.GetAddedConvention(element.GetType());
+                if (added != null)
+                {
+                    added.ApplyBinding(modelType, element.Name, property, element, added);
+                    continue;
+                }
+
                 switch (element)
                 {
                     case ToggleButton toggle when property != null:
@@ -114,7 +122,7 @@ namespace Caliburn.Micro
                         BindItems(itemsControl, property);
                         break;
                     case UserControl userControl when property != null:
-                        BindIfFree(userControl, FrameworkElement.DataContextProperty, element.Name, BindingMode.OneWay);
+                        ConventionManager.SetBindingWithoutBindingOverwrite(modelType, element.Name, property, userControl, null, UIElement.VisibilityProperty);
                         break;
                     case ContentControl content when property != null:
                         BindContent(content, property);
@@ -123,8 +131,8 @@ namespace Caliburn.Micro
                         BindIfFree(range, RangeBase.ValueProperty, element.Name,
                             range is ProgressBar ? BindingMode.OneWay : BindingMode.TwoWay);
                         break;
-                    case Control control when property != null:
-                        BindByPropertyName(control, property, modelType);
+                    case FrameworkElement _ when property != null:
+                        ConventionManager.SetBindingWithoutBindingOverwrite(modelType, element.Name, property, element, null, UIElement.VisibilityProperty);
                         break;
                 }
             }
@@ -164,37 +172,6 @@ namespace Caliburn.Micro
                 && string.IsNullOrEmpty(control.GetValue(displayMemberPath) as string))
             {
                 control.SetValue(displayMemberPath, nameof(IHaveDisplayName.DisplayName));
-            }
-        }
-
-        /// <summary>
-        /// Other controls (such as grids, lookups and editors of third-party libraries) by the dependency
-        /// property they carry: ItemsSource (with SelectedItem or CurrentItem to the selected-item property),
-        /// else EditValue, else IsChecked, else Value.
-        /// </summary>
-        private static void BindByPropertyName(Control control, PropertyInfo property, Type modelType)
-        {
-            var itemsSource = FindDependencyProperty(control, "ItemsSource");
-            if (itemsSource != null && typeof(IEnumerable).IsAssignableFrom(property.PropertyType) && property.PropertyType != typeof(string))
-            {
-                BindIfFree(control, itemsSource, property.Name, BindingMode.OneWay);
-                var selection = FindDependencyProperty(control, "SelectedItem") ?? FindDependencyProperty(control, "CurrentItem");
-                var selectedProperty = SelectedItemProperty(modelType, property.Name);
-                if (selection != null && selectedProperty != null)
-                {
-                    BindIfFree(control, selection, selectedProperty.Name, selectedProperty.CanWrite ? BindingMode.TwoWay : BindingMode.OneWay);
-                }
-
-                ShowSelectedModelAsContent(control, property);
-                return;
-            }
-
-            var value = FindDependencyProperty(control, "EditValue") ?? FindDependencyProperty(control, "IsChecked")
-                        ?? FindDependencyProperty(control, "Value");
-            if (value != null)
-            {
-                BindIfFree(control, value, property.Name, property.CanWrite ? BindingMode.TwoWay : BindingMode.OneWay,
-                    UpdateSourceTrigger.PropertyChanged);
             }
         }
 
