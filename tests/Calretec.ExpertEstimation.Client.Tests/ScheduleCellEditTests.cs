@@ -130,7 +130,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             var view = (OverheadCostScheduleView)FormatterServices.GetUninitializedObject(typeof(OverheadCostScheduleView));
             view.DataContext = screen;
-            var e = new ShowingEditorEventArgs(new GridColumn { FieldName = fieldName }, row, 0, null);
+            var grid = new GridControl { ItemsSource = new[] { row }, View = new TableView() };
+            var e = new ShowingEditorEventArgs((TableView)grid.View, 0, new GridColumn { FieldName = fieldName });
             typeof(OverheadCostScheduleView).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { null, e });
             return !e.Cancel;
         }

@@ -27,7 +27,7 @@ namespace Calretec.ExpertEstimation.Client.Views.ItemNotes
         private void ItemNotesTable_OnShowingEditor(object sender, DevExpress.Xpf.Grid.ShowingEditorEventArgs e) =>
             (DataContext as Calretec.ExpertEstimation.Client.ViewModels.ItemNotes.ItemNotesViewModel)?.BeginningEdit(e);
 
-        private void ItemNotesTable_OnCellValueChanged(object sender, DevExpress.Xpf.Grid.CellValueChangedEventArgs e)
+        private void ItemNotesTable_OnHiddenEditor(object sender, DevExpress.Xpf.Grid.EditorEventArgs e)
         {
             var results = (DataContext as Calretec.ExpertEstimation.Client.ViewModels.ItemNotes.ItemNotesViewModel)?.CellEditEnded(e);
             if (results != null)

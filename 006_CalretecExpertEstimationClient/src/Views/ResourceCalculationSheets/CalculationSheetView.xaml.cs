@@ -49,7 +49,7 @@ namespace Calretec.ExpertEstimation.Client.Views.ResourceCalculationSheets
 
         private void CalculationSheetGrid_OnShowingEditor(object sender, ShowingEditorEventArgs e) => ViewModel?.BeginningEdit(e);
 
-        private void CalculationSheetGrid_OnCellValueChanged(object sender, CellValueChangedEventArgs e) => ViewModel?.CellEditEnded(e);
+        private void CalculationSheetGrid_OnHiddenEditor(object sender, EditorEventArgs e) => ViewModel?.CellEditEnded(e);
 
         public void CancelEditing()
         {

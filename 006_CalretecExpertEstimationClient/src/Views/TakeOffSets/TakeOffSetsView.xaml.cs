@@ -64,7 +64,7 @@ namespace Calretec.ExpertEstimation.Client.Views.TakeOffSets
 
         private void TableView_OnShowingEditor(object sender, ShowingEditorEventArgs e) => ViewModel?.BeginningEdit(e);
 
-        private void TableView_OnCellValueChanged(object sender, CellValueChangedEventArgs e) => Run(ViewModel?.CellEditEnded(e));
+        private void TableView_OnHiddenEditor(object sender, EditorEventArgs e) => Run(ViewModel?.CellEditEnded(e));
 
         private void TableView_OnRowDoubleClick(object sender, RowDoubleClickEventArgs e) => Run(ViewModel?.GridEnterPressedOrDoubleClick(e));
 

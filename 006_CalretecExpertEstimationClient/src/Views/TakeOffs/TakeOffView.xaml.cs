@@ -194,7 +194,7 @@ namespace Calretec.ExpertEstimation.Client.Views.TakeOffs
 
         private void TakeOffGrid_OnShowingEditor(object sender, ShowingEditorEventArgs e) => (DataContext as TakeOffViewModel)?.BeginningEdit(e);
 
-        private void TakeOffGrid_OnCellValueChanged(object sender, CellValueChangedEventArgs e) => (DataContext as TakeOffViewModel)?.CellEditEnded(e);
+        private void TakeOffGrid_OnHiddenEditor(object sender, EditorEventArgs e) => (DataContext as TakeOffViewModel)?.CellEditEnded(e);
 
         private void AddLineClick(object sender, System.Windows.RoutedEventArgs e)
         {

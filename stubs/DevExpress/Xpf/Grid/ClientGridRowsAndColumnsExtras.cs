@@ -63,21 +63,16 @@ namespace DevExpress.Xpf.Grid
     }
 
     /// <summary>
-    /// Where in the view a mouse action happened: the row under it.
+    /// Where in a grid view a mouse action happened: the row under it.
     /// </summary>
-    public class TableViewHitInfo
+    public abstract class GridViewHitInfoBase
     {
-        public TableViewHitInfo(int rowHandle)
+        internal GridViewHitInfoBase(int rowHandle)
         {
             RowHandle = rowHandle;
         }
 
         public int RowHandle { get; }
-    }
-
-    public partial class RowDoubleClickEventArgs
-    {
-        public TableViewHitInfo HitInfo => new TableViewHitInfo(RowHandle);
     }
 }
 

@@ -235,15 +235,18 @@ namespace DevExpress.Xpf.Grid
         public event GetIsEditorActivationActionEventHandler GetIsEditorActivationAction;
     }
 
-    public partial class RowDoubleClickEventArgs : RoutedEventArgs
+    /// <summary>
+    /// A double click on a row: the row under the mouse is in HitInfo.
+    /// </summary>
+    public class RowDoubleClickEventArgs : RoutedEventArgs
     {
-        public RowDoubleClickEventArgs(int rowHandle, MouseButton changedButton)
+        public RowDoubleClickEventArgs(GridViewHitInfoBase hitInfo, MouseButton changedButton, DataViewBase view)
         {
-            RowHandle = rowHandle;
+            HitInfo = hitInfo;
             ChangedButton = changedButton;
         }
 
-        public int RowHandle { get; }
+        public GridViewHitInfoBase HitInfo { get; }
 
         public MouseButton ChangedButton { get; }
     }

@@ -9,7 +9,7 @@ namespace DevExpress.Xpf.Grid
     {
     }
 
-    public partial class TableView : DataViewBase
+    public partial class TableView : GridViewBase
     {
         public TableView()
         {

@@ -257,22 +257,22 @@ public class ScenarioAdvancedDeferredIncomeOptionsViewModel : PropertyChangedBas
     public void SetCurrentAdvancedDeferredIncome(AdvancedDeferredIncomeItemViewModel viewModel)
         => CurrentAdvancedDeferredIncome = viewModel;
 
-    public void BeginningEdit(ShowingEditorEventArgs e)
+    public void BeginningEdit(System.Windows.Controls.DataGridBeginningEditEventArgs e)
     {
         // Rows that are not deferred-income items are left to the grid's default behaviour.
-        if (e.Row is not AdvancedDeferredIncomeItemViewModel viewModel)
+        if (e.Row.Item is not AdvancedDeferredIncomeItemViewModel viewModel)
         {
             return;
         }
 
         // Editing is cancelled for whichever field the row's calculation method does not use. The
         // two checks are independent.
-        if (!viewModel.CanEditPercentageOfContractValue && e.Column.FieldName == nameof(AdvancedDeferredIncomeItemViewModel.PercentageOfContractValue))
+        if (!viewModel.CanEditPercentageOfContractValue && e.Column.SortMemberPath == nameof(AdvancedDeferredIncomeItemViewModel.PercentageOfContractValue))
         {
             e.Cancel = true;
         }
 
-        if (!viewModel.CanEditValue && e.Column.FieldName == nameof(AdvancedDeferredIncomeItemViewModel.Value))
+        if (!viewModel.CanEditValue && e.Column.SortMemberPath == nameof(AdvancedDeferredIncomeItemViewModel.Value))
         {
             e.Cancel = true;
         }

@@ -25,16 +25,8 @@ namespace Calretec.ExpertEstimation.Client.Views.CashFlow.CashFlowScenarioOption
         /// The screen says which of a row's fields its calculation method lets be typed (a column
         /// is known by its binding's path).
         /// </summary>
-        private void AdvancedDeferredIncomeGrid_OnBeginningEdit(object sender, DataGridBeginningEditEventArgs e)
-        {
-            if (DataContext is ScenarioAdvancedDeferredIncomeOptionsViewModel viewModel)
-            {
-                var args = new DevExpress.Xpf.Grid.ShowingEditorEventArgs(new DevExpress.Xpf.Grid.GridColumn { FieldName = e.Column.SortMemberPath },
-                    e.Row.Item, e.Row.GetIndex(), null);
-                viewModel.BeginningEdit(args);
-                e.Cancel = args.Cancel;
-            }
-        }
+        private void AdvancedDeferredIncomeGrid_OnBeginningEdit(object sender, DataGridBeginningEditEventArgs e) =>
+            (DataContext as ScenarioAdvancedDeferredIncomeOptionsViewModel)?.BeginningEdit(e);
 
         private void AdvancedDeferredIncomeGrid_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {

@@ -50,7 +50,7 @@ namespace Calretec.ExpertEstimation.Client.Views.CostSchedules.Direct
 
         private void TableView_OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            ViewModel?.OpenCostEstimate(Grid.GetRow(e.RowHandle) as DirectCostScheduleItemViewModel);
+            ViewModel?.OpenCostEstimate(Grid.GetRow(e.HitInfo.RowHandle) as DirectCostScheduleItemViewModel);
         }
 
         public void Handle(CopySelectedCellsToClipboardClientRequest message)

@@ -75,7 +75,7 @@ namespace Calretec.ExpertEstimation.Client.Views.CostSchedules.Overhead
     /// </summary>
     private void TableView_OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
     {
-      (DataContext as OverheadCostScheduleViewModel)?.OpenCostEstimate(Grid.GetRow(e.RowHandle) as OverheadCostScheduleItemViewModel);
+      (DataContext as OverheadCostScheduleViewModel)?.OpenCostEstimate(Grid.GetRow(e.HitInfo.RowHandle) as OverheadCostScheduleItemViewModel);
     }
 
     /// <summary>

@@ -134,7 +134,7 @@ namespace Calretec.ExpertEstimation.Client.Views.Metrics.CalculationSheet
 
         private void CalculationSheetGrid_OnShowingEditor(object sender, DevExpress.Xpf.Grid.ShowingEditorEventArgs e) => ViewModel?.BeginningEdit(e);
 
-        private void CalculationSheetGrid_OnCellValueChanged(object sender, DevExpress.Xpf.Grid.CellValueChangedEventArgs e) => ViewModel?.CellEditEnded(e);
+        private void CalculationSheetGrid_OnHiddenEditor(object sender, DevExpress.Xpf.Grid.EditorEventArgs e) => ViewModel?.CellEditEnded(e);
 
         private void GettingStartedAddButton_OnIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
