@@ -12,6 +12,7 @@ using Calretec.ExpertEstimation.Dtos.ProjectAttachments.Query;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.ProjectAttachments;
+using DevExpress.Spreadsheet;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.EditSpreadsheet
 {
@@ -86,7 +87,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.EditSpreadsheet
                 return false;
             }
 
-            var data = _view.Spreadsheet.DocumentBytes ?? new byte[0];
+            var data = _view.Spreadsheet.SaveDocument(DocumentFormat.Xlsx) ?? new byte[0];
             var response = _attachmentCommandService.UpdateSpreadsheet(new UpdateSpreadsheetRequest { Id = SpreadsheetId, Data = data });
             if (!response.Success)
             {
@@ -113,7 +114,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.EditSpreadsheet
                 return;
             }
 
-            _view.Spreadsheet.DocumentBytes = Data;
+            _view.Spreadsheet.LoadDocument(Data, DocumentFormat.Xlsx);
             _view.Spreadsheet.ReadOnly = IsReadOnly;
         }
     }

@@ -1,9 +1,18 @@
 // Stands in for DevExpress.Xpf.Spreadsheet.SpreadsheetControl, the spreadsheet editor of the desktop
-// client's (006) spreadsheet view: a plain control holding the workbook bytes it is given and its
-// read-only state (nothing is parsed or rendered).
+// client's (006) spreadsheet view: a plain control holding the workbook it loads (as the bytes it is
+// given, saved back as they are) and its read-only state (nothing is parsed or rendered).
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using DevExpress.Spreadsheet;
+
+namespace DevExpress.Spreadsheet
+{
+    public enum DocumentFormat
+    {
+        Xlsx
+    }
+}
 
 namespace DevExpress.Xpf.Spreadsheet
 {
@@ -12,15 +21,20 @@ namespace DevExpress.Xpf.Spreadsheet
         public static readonly DependencyProperty ReadOnlyProperty =
             DependencyProperty.Register(nameof(ReadOnly), typeof(bool), typeof(SpreadsheetControl));
 
+        private byte[] _document = Array.Empty<byte>();
+
         public bool ReadOnly
         {
             get => (bool)GetValue(ReadOnlyProperty);
             set => SetValue(ReadOnlyProperty, value);
         }
 
-        /// <summary>
-        /// The workbook as bytes (XLSX as given).
-        /// </summary>
-        public byte[] DocumentBytes { get; set; } = Array.Empty<byte>();
+        public bool LoadDocument(byte[] buffer, DocumentFormat format)
+        {
+            _document = buffer ?? Array.Empty<byte>();
+            return true;
+        }
+
+        public byte[] SaveDocument(DocumentFormat format) => _document;
     }
 }
