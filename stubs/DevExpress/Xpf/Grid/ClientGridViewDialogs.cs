@@ -1,5 +1,5 @@
-// Stands in for the DevExpress.Xpf.Grid view members the desktop client (006) calls to open the
-// view's column chooser, filter editor and search panel. No dialog is drawn: the view records
+// Stands in for the DevExpress.Xpf.Grid view members the desktop client (006, 007) calls to open (or
+// hide) the view's column chooser, filter editor and search panel. No dialog is drawn: the view records
 // which one is open, so a caller can see the request took effect.
 namespace DevExpress.Xpf.Grid
 {
@@ -14,6 +14,11 @@ namespace DevExpress.Xpf.Grid
         public void ShowColumnChooser()
         {
             IsColumnChooserVisible = true;
+        }
+
+        public void HideColumnChooser()
+        {
+            IsColumnChooserVisible = false;
         }
 
         /// <summary>

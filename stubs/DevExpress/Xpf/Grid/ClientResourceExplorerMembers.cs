@@ -1,8 +1,70 @@
 // Stands in for the DevExpress.Xpf.Grid members the desktop client's (006) resource explorer and
 // schedule views call: the filter panel mode and the column chooser factory of a view, whether a
-// cell editor is open, expanding and collapsing every node of a tree list and a node's parent. No panel is
-// drawn; the values are kept so callers see their effect.
+// cell editor is open, expanding and collapsing every node of a tree list and a node's parent; and
+// for the DevExpress.Xpf.Core column chooser contracts and the column chooser control that a custom
+// chooser (007) shows, owned by a grid view. No panel is drawn; the values are kept so callers see
+// their effect.
+using System.Windows;
 using System.Windows.Controls;
+using DevExpress.Xpf.Core;
+
+namespace DevExpress.Xpf.Core
+{
+    /// <summary>
+    /// A column chooser a view opens.
+    /// </summary>
+    public interface IColumnChooser
+    {
+        UIElement TopContainer { get; }
+
+        void Show();
+
+        void Hide();
+
+        void ApplyState(IColumnChooserState state);
+
+        void SaveState(IColumnChooserState state);
+
+        void Destroy();
+    }
+
+    /// <summary>
+    /// Makes the column chooser of a view.
+    /// </summary>
+    public interface IColumnChooserFactory
+    {
+        IColumnChooser Create(Control owner);
+    }
+
+    /// <summary>
+    /// The size and place of a column chooser that a view keeps.
+    /// </summary>
+    public interface IColumnChooserState
+    {
+    }
+
+    /// <summary>
+    /// A control whose columns or fields a column chooser lists.
+    /// </summary>
+    public interface ILogicalOwner
+    {
+    }
+
+    public abstract class ColumnChooserControlBase : Control
+    {
+        public static readonly DependencyProperty OwnerProperty =
+            DependencyProperty.Register(nameof(Owner), typeof(ILogicalOwner), typeof(ColumnChooserControlBase));
+
+        /// <summary>
+        /// The view whose columns the control lists.
+        /// </summary>
+        public ILogicalOwner Owner
+        {
+            get => (ILogicalOwner)GetValue(OwnerProperty);
+            set => SetValue(OwnerProperty, value);
+        }
+    }
+}
 
 namespace DevExpress.Xpf.Grid
 {
@@ -14,24 +76,13 @@ namespace DevExpress.Xpf.Grid
     }
 
     /// <summary>
-    /// A column chooser a view opens.
+    /// The list of a grid view's columns, shown or hidden by the user.
     /// </summary>
-    public interface IColumnChooser
+    public class ColumnChooserControl : ColumnChooserControlBase
     {
-        void Show();
-
-        void Hide();
     }
 
-    /// <summary>
-    /// Makes the column chooser of a view.
-    /// </summary>
-    public interface IColumnChooserFactory
-    {
-        IColumnChooser Create(Control owner);
-    }
-
-    public abstract partial class DataViewBase
+    public abstract partial class DataViewBase : ILogicalOwner
     {
         public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
 
