@@ -87,7 +87,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(typeof(ScheduleEstimateQuestionDefinesViewModel), requests.Last.ViewModelType);
             Assert.Same(context, requests.Last.ActivationContext);
             Assert.True(requests.Last.UtiliseExistingView);
-            Assert.Equal(new object[] { projectId, context.CostScheduleItemId }, requests.Last.Parameters.Select(p => p.Value));
+            Assert.Equal(new object[] { projectId, context.CostScheduleItemId, context.ParentLockScope }, requests.Last.Parameters.Select(p => p.Value));
         }
 
         /// <summary>

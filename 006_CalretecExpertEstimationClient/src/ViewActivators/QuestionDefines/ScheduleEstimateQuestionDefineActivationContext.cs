@@ -9,14 +9,20 @@ namespace Calretec.ExpertEstimation.Client.ViewActivators.QuestionDefines
     /// </summary>
     public class ScheduleEstimateQuestionDefineActivationContext : IActivationContext
     {
-        public ScheduleEstimateQuestionDefineActivationContext(Guid costScheduleItemId, CostScheduleType scheduleType)
+        public ScheduleEstimateQuestionDefineActivationContext(Guid costScheduleItemId, CostScheduleType scheduleType, Guid parentLockScope = default)
         {
             CostScheduleItemId = costScheduleItemId;
             ScheduleType = scheduleType;
+            ParentLockScope = parentLockScope;
         }
 
         public Guid CostScheduleItemId { get; }
 
         public CostScheduleType ScheduleType { get; }
+
+        /// <summary>
+        /// The scope of the estimate the defines are opened from, whose lock they are edited under.
+        /// </summary>
+        public Guid ParentLockScope { get; }
     }
 }

@@ -26,7 +26,8 @@ namespace Calretec.ExpertEstimation.Client.ViewActivators.QuestionDefines
             return new[]
             {
                 new ViewRequestParameter("projectId", _currentProject.Id.GetValueOrDefault()),
-                new ViewRequestParameter("costScheduleItemId", context.CostScheduleItemId)
+                new ViewRequestParameter("costScheduleItemId", context.CostScheduleItemId),
+                new ViewRequestParameter("parentLockScope", context.ParentLockScope)
             };
         }
     }

@@ -25,9 +25,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
         public DirectScheduleItemManagedDefinesViewModel(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             ILockManager lockManager, ManagedDefineViewModel.Factory managedDefineFactory,
             ICostEstimateQueryService costEstimateQueryService, ICostEstimateCommandService costEstimateCommandService,
-            Guid costScheduleItemId)
+            Guid costScheduleItemId, Guid parentLockScope = default)
             : base(clientEventBroker, securityProvider, lockManager, managedDefineFactory)
         {
+            SetParentLockScope(parentLockScope);
             _costEstimateQueryService = costEstimateQueryService;
             _costEstimateCommandService = costEstimateCommandService;
             _costScheduleItemId = costScheduleItemId;

@@ -21,9 +21,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
     /// <summary>
     /// A managed defines screen: the defines of one cost estimate in a grid. Editing locks the
     /// record the subclass names; save sends the whole list to the server, cancel reloads it.
-    /// The ribbon actions reach the rows through ManagedDefinesClientRequest.
+    /// The ribbon actions reach the rows through ManagedDefinesClientRequest. Opened from the
+    /// estimate that holds the record's lock, the screen edits under that lock (its parent's
+    /// scope); any other holder refuses the edit.
     /// </summary>
-    public abstract class ManagedDefinesViewModelBase : ViewModel,
+    public abstract class ManagedDefinesViewModelBase : ViewModel, IHaveAParentLockScope,
         IHandle<ManagedDefinesClientRequest>,
         IHandle<SaveManagedDefinesClientRequest>,
         IHandle<ChangeIsEditingClientRequest>
@@ -85,6 +87,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
         /// The record locked while the defines are edited (the item that owns the cost estimate).
         /// </summary>
         protected abstract Guid EditLockRecordId { get; }
+
+        /// <summary>
+        /// The lock scope of the estimate the screen was opened from (empty when none).
+        /// </summary>
+        public Guid ParentLockScope { get; private set; }
+
+        public void SetParentLockScope(Guid parentLockScope) => ParentLockScope = parentLockScope;
 
         /// <summary>
         /// Reads the cost estimate's defines from the server.
@@ -154,13 +163,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
             switch (request.Reason)
             {
                 case ChangeIsEditingReason.StartEdit:
-                    _editLock = _lockManager.Acquire(EditLockRecordId, LockScope);
-                    if (_editLock == null)
+                    // Only a lock taken here is given back: the parent estimate's stays with it.
+                    var locks = _lockManager.Acquire(new[] { EditLockRecordId }, ParentLockScope == Guid.Empty ? LockScope : ParentLockScope);
+                    if (locks.ExistingOutOfScopeLocks?.Any() == true)
                     {
                         Alert.OfWarning(DisplayName, "The managed defines are being edited elsewhere.");
                         return;
                     }
 
+                    _editLock = locks.NewlyAcquiredLocks?.FirstOrDefault() ?? _editLock;
                     IsEditing = true;
                     break;
                 case ChangeIsEditingReason.CancelEdit:
@@ -187,7 +198,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
         }
 
         /// <summary>
-        /// Shows the defines as the server holds them.
+        /// Shows the defines as the server holds them; the screen is ready (its actions run) once
+        /// they are shown.
         /// </summary>
         protected void Reload()
         {
@@ -207,6 +219,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
                 .OrderBy(d => d.OrderNumber)
                 .Select(d => _managedDefineFactory(LockScope, d))
                 .ToArray());
+            IsReady = true;
         }
 
         private void ReleaseEditLock()

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Calretec.ExpertEstimation.Client.Features.Multiuser;
+using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Exceptions;
@@ -13,8 +14,9 @@ namespace Calretec.ExpertEstimation.Client.Features.Locking.Behaviours
 {
     /// <summary>
     /// Locks the record of the attached screen (its LockRecordId) under the screen's lock scope
-    /// through the client's lock manager, gives back only the lock it took, and shows on the
-    /// screen who holds the record when another screen or client has it.
+    /// (or its parent's, see LockScope) through the client's lock manager, gives back only the
+    /// lock it took, and shows on the screen who holds the record when another screen or client
+    /// has it.
     /// </summary>
     public class ViewModelLockBehaviour : IViewModelLockBehaviour
     {
@@ -37,6 +39,12 @@ namespace Calretec.ExpertEstimation.Client.Features.Locking.Behaviours
         /// one, else the base screen's.
         /// </summary>
         protected Guid LockRecordId => ViewModel is IHaveALockRecordId withRecordId ? withRecordId.LockRecordId : ViewModel?.LockRecordId ?? Guid.Empty;
+
+        /// <summary>
+        /// The scope the record is locked in: the screen's own, or its parent's for a screen opened
+        /// from the one that holds the record (IHaveAParentLockScope), whose lock it then shares.
+        /// </summary>
+        private Guid LockScope => ViewModel is IHaveAParentLockScope { ParentLockScope: var parent } && parent != Guid.Empty ? parent : ViewModel.LockScope;
 
         public virtual void Attach(ViewModel viewModel)
         {
@@ -71,7 +79,7 @@ namespace Calretec.ExpertEstimation.Client.Features.Locking.Behaviours
 
             if (_heldLock != null)
             {
-                if (_heldLock.RecordId == recordId && _heldLock.LockScope == ViewModel.LockScope)
+                if (_heldLock.RecordId == recordId && _heldLock.LockScope == LockScope)
                 {
                     return true;
                 }
@@ -80,14 +88,14 @@ namespace Calretec.ExpertEstimation.Client.Features.Locking.Behaviours
                 Unlock();
             }
 
-            var localLock = checkLocalLocks ? _lockManager.CheckLocalLocks(recordId, ViewModel.LockScope) : null;
+            var localLock = checkLocalLocks ? _lockManager.CheckLocalLocks(recordId, LockScope) : null;
             if (localLock != null)
             {
                 ShowLock(localLock);
                 return false;
             }
 
-            var result = _lockManager.Acquire(new[] { recordId }, ViewModel.LockScope);
+            var result = _lockManager.Acquire(new[] { recordId }, LockScope);
             var otherLock = result?.ExistingOutOfScopeLocks?.FirstOrDefault(l => l.RecordId == recordId);
             if (result == null || otherLock != null)
             {
@@ -141,7 +149,7 @@ namespace Calretec.ExpertEstimation.Client.Features.Locking.Behaviours
                 return;
             }
 
-            ShowLock(_heldLock != null ? null : _lockManager.CheckLocalLocks(LockRecordId, ViewModel.LockScope));
+            ShowLock(_heldLock != null ? null : _lockManager.CheckLocalLocks(LockRecordId, LockScope));
         }
 
         /// <summary>

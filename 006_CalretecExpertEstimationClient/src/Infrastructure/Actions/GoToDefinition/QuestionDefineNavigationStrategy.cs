@@ -43,7 +43,7 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Actions.GoToDefinition
             var scheduleType = _directCostScheduleProvider.ItemsById.ContainsKey(request.CostScheduleLineId)
                 ? CostScheduleType.DirectCostSchedule
                 : CostScheduleType.OverheadCostSchedule;
-            _questionDefineViewActivator.Activate(new ScheduleEstimateQuestionDefineActivationContext(request.CostScheduleLineId, scheduleType));
+            _questionDefineViewActivator.Activate(new ScheduleEstimateQuestionDefineActivationContext(request.CostScheduleLineId, scheduleType, lockScope));
         }
     }
 }

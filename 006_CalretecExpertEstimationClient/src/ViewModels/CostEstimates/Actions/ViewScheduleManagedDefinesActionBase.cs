@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
     /// <summary>
     /// Opens the managed defines of the schedule item whose estimate this is: the direct or the
     /// overhead screen by the schedule type the action is made for. The screen tells the item
-    /// (GetParentIdClientRequest).
+    /// (GetParentIdClientRequest); the defines are edited under the estimate's lock (its scope).
     /// </summary>
     public abstract class ViewScheduleManagedDefinesActionBase : ViewManagedDefinesActionBase
     {
@@ -32,7 +32,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
                 ? typeof(DirectScheduleItemManagedDefinesViewModel)
                 : typeof(OverheadScheduleItemManagedDefinesViewModel);
             ClientEventBroker.PublishClientRequest(new ViewClientRequest(viewModelType,
-                new ViewRequestParameter("costScheduleItemId", parent.Id)));
+                new ViewRequestParameter("costScheduleItemId", parent.Id),
+                new ViewRequestParameter("parentLockScope", LockScope)));
         }
     }
 }

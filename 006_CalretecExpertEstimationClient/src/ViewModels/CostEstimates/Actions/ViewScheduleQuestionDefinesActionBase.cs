@@ -40,7 +40,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
 
             ClientEventBroker.PublishClientRequest(new ViewClientRequest(typeof(ScheduleEstimateQuestionDefinesViewModel),
                 new ViewRequestParameter("projectId", _currentProjectInformationProvider.ProjectId),
-                new ViewRequestParameter("costScheduleItemId", parent.Id)));
+                new ViewRequestParameter("costScheduleItemId", parent.Id),
+                new ViewRequestParameter("parentLockScope", LockScope)));
         }
     }
 }

@@ -29,11 +29,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
 {
     /// <summary>
     /// The question defines of a cost schedule item's estimate (opened from the estimate's ribbon
-    /// with the project and the item). They are edited under the item's lock and saved by the
-    /// screen's save action; cancelling reloads them from the server.
+    /// with the project and the item). They are edited under the item's lock, shared with the
+    /// estimate they were opened from (its scope), and saved by the screen's save action;
+    /// cancelling reloads them from the server.
     /// </summary>
     [ViewId("ED5F1483-16C2-4FE5-9AE3-5FAF62349E73")]
-    public class ScheduleEstimateQuestionDefinesViewModel : EstimateQuestionDefinesViewModelBase,
+    public class ScheduleEstimateQuestionDefinesViewModel : EstimateQuestionDefinesViewModelBase, IHaveAParentLockScope,
         IHandle<ScheduleCostEstimateDetailsClientRequest>
     {
         private readonly ICostEstimateQueryService _costEstimateQueryService;
@@ -45,9 +46,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
             IDirectCostScheduleProvider directCostScheduleProvider,
             IOverheadCostScheduleProvider overheadCostScheduleProvider,
             QuestionDefineViewModel.Factory questionDefineFactory,
-            IViewModelLockBehaviour viewModelLockBehaviour)
+            IViewModelLockBehaviour viewModelLockBehaviour, Guid parentLockScope = default)
             : base(costScheduleItemId, clientEventBroker, securityProvider, questionDefineFactory, viewModelLockBehaviour)
         {
+            ParentLockScope = parentLockScope;
             ProjectId = projectId;
             _costEstimateQueryService = costEstimateQueryService;
 
@@ -74,6 +76,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
         public Guid ScheduleItemId { get; }
 
         public CostScheduleType ScheduleType { get; }
+
+        public Guid ParentLockScope { get; private set; }
+
+        public void SetParentLockScope(Guid parentLockScope) => ParentLockScope = parentLockScope;
 
         protected override void PublishParentState()
         {
