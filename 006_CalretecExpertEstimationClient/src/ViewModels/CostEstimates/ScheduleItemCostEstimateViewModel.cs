@@ -212,6 +212,16 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         protected override decimal? ScheduleItemDuration => _costScheduleItem.Duration ?? ParentDuration;
 
         /// <summary>
+        /// The state actions learn the item's state once the estimate is shown (its ribbon's
+        /// actions exist only after the screen is made).
+        /// </summary>
+        protected override void OnActivate()
+        {
+            base.OnActivate();
+            ClientEventBroker.PublishClientMessage(new ParentStateClientMessage<CostScheduleItemState>(LockScope, _costScheduleItem.ItemState));
+        }
+
+        /// <summary>
         /// Sends the estimate, then the item's state when a change is given.
         /// </summary>
         protected abstract void SaveEstimate(UpdateCostEstimateDto costEstimate, ChangeScheduleItemState changeItemState = null);
