@@ -68,7 +68,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Operations
     /// <summary>
     /// The undo and redo history of one screen: operations run through it can be undone and
     /// redone in order. A failed operation leaves the history unchanged and is reported as an
-    /// error alert.
+    /// error alert; each change of the history tells the screen's scope whether undo and redo
+    /// are available (UndoRedoChangedClientMessage).
     /// </summary>
     public class OperationHandler
     {
@@ -106,6 +107,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Operations
                 _redo.Clear();
             }
 
+            PublishUndoRedoChanged();
             return result;
         }
 
@@ -126,6 +128,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Operations
                 _undo.Clear();
                 _redo.Clear();
             }
+
+            PublishUndoRedoChanged();
         }
 
         private bool Move(Stack<IReversibleOperation> from, Stack<IReversibleOperation> to)
@@ -150,8 +154,12 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Operations
                 if (result.ReversibleOperation != null) to.Push(result.ReversibleOperation);
             }
 
+            PublishUndoRedoChanged();
             return true;
         }
+
+        private void PublishUndoRedoChanged() =>
+            _clientEventBroker?.PublishClientMessage(new UndoRedoChangedClientMessage(LockScope, CanUndo, CanRedo));
 
         private ReversibleOperationResult Run(IReversibleOperation operation)
         {

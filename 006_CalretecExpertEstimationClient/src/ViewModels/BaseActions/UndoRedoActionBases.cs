@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Windows.Input;
+using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
@@ -12,9 +14,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.BaseActions
 {
     /// <summary>
     /// Shared part of undo and redo: both work on the undo history (operation handler) of the
-    /// screen of the lock scope.
+    /// screen of the lock scope, and follow it as it changes (UndoRedoChangedClientMessage).
     /// </summary>
-    public abstract class UndoRedoActionBase : ReadOnlyAwareDirectActionBase
+    public abstract class UndoRedoActionBase : ReadOnlyAwareDirectActionBase, IHandle<UndoRedoChangedClientMessage>
     {
         protected UndoRedoActionBase(IClientEventBroker clientEventBroker, ISecurityProvider securityProvider,
             IProductEditionProvider productEditionProvider) : base(securityProvider, productEditionProvider)
@@ -46,6 +48,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.BaseActions
                 }
             }
         }
+
+        public void Handle(UndoRedoChangedClientMessage message) => NotifyCanExecuteChanged();
 
         public override void OnExecute()
         {
