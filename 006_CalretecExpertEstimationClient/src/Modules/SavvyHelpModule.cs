@@ -17,7 +17,8 @@ public class SavvyHelpModule : Module
             .AsImplementedInterfaces()
             .InstancePerDependency();
 
-        builder.RegisterType<SavvyHelpProvider>().AsImplementedInterfaces().SingleInstance();
+        // Made with the container: it answers the Savvy Help requests from the client's start.
+        builder.RegisterType<SavvyHelpProvider>().AsImplementedInterfaces().SingleInstance().AutoActivate();
         // The commands are created anew per resolve and are resolvable only by their concrete
         // type. The help provider above is shared.
         builder.RegisterType<HelpMeSavvyCommand>().AsSelf().InstancePerDependency();
