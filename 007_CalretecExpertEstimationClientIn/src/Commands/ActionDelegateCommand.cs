@@ -3,6 +3,7 @@ using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.UsageReporting;
 using Calretec.InterApp.UsageReporting;
@@ -12,8 +13,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Commands
     /// <summary>
     /// The command of a ribbon or menu item: records the click in the usage log, then runs the
     /// item's action (direct or reversible; the operation a reversible action builds runs through
-    /// the owner screen's operation handler). It can execute while the action can, and tells the
-    /// control when that changes.
+    /// the owner screen's operation handler; a split button with no child to run runs nothing). It
+    /// can execute while the action can, and tells the control when that changes.
     /// </summary>
     public class ActionDelegateCommand : UsageTrackingCommand
     {
@@ -75,6 +76,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Commands
                     break;
                 case IReversibleAction reversible:
                     reversible.Execute(Run);
+                    break;
+                case ISplitButtonAction:
                     break;
                 case null:
                     throw new InvalidOperationException($"{_owner?.GetType().FullName} has no ribbon action '{_actionName}'.");
