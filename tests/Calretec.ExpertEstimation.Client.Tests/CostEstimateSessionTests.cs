@@ -13,6 +13,8 @@ using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.ViewActivators.CostEstimates;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
 using Calretec.ExpertEstimation.Client.ViewModels.GoToLine;
+using Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines;
+using Calretec.ExpertEstimation.Client.ViewModels.SavvyHelp;
 using Calretec.ExpertEstimation.Client.Views.CostEstimates;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
@@ -30,6 +32,7 @@ using Calretec.ExpertEstimation.WebServices.CostEstimate;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
 using Xunit;
 using Direct = Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct;
+using DirectDefines = Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.DirectCosts;
 
 namespace Calretec.ExpertEstimation.Client.Tests
 {
@@ -80,17 +83,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         public void FinishFinishesTheScheduleItemOnTheServer()
         {
             using var client = new ClientShell(_fixture);
-            // Mono can't load the WPF view: the view, uninitialised, with a grid in its place.
-            ViewLocator.LocateTypeForModelType = (_, _, _) => typeof(CostEstimateView);
-            var (screen, itemId) = Open(client, 1);
-            ((ConcurrentDictionary<Type, ILifetimeScope>)typeof(AppBootstrapper).GetField("_lifetimeScopes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
-                .TryRemove(typeof(CostEstimateView), out var screenScope);
-            var view = FormatterServices.GetUninitializedObject(typeof(CostEstimateView));
-            typeof(CostEstimateView).GetField("CostEstimateLines", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(view, new ClientInfrastructure.Controls.ZoomableGridControl { View = new DevExpress.Xpf.Grid.TableView() });
-            // Mono's DependencyObject has no hash code, which the broker keys its subscribers by:
-            // the view's handler is subscribed through one that hands the request on.
-            screenScope.Resolve<IClientEventBrokerSubscriptionTracker>().SubscribeAndTrack(screenScope, new ViewHandler(view, screen.LockScope));
+            var (screen, itemId) = OpenWithView(client, CostScheduleItemState.Unfinished);
 
             var alerts = new Alerts();
             client.Broker.Subscribe(alerts);
@@ -101,6 +94,61 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 .DirectCostScheduleAggregate.Items.Single(i => i.Id == itemId).ItemState;
             Assert.True(SpinWait.SpinUntil(() => State() == CostScheduleItemState.Finished || alerts.Seen.Any(), 10000) && State() == CostScheduleItemState.Finished,
                 string.Join(";", alerts.Seen));
+        }
+
+        /// <summary>
+        /// On the estimate of a Finished item, Unfinish (which knows the item's state once the
+        /// estimate is shown) makes the item Unfinished on the server.
+        /// </summary>
+        [Fact]
+        public void UnfinishOnAFinishedItemsEstimateUnfinishesTheItem()
+        {
+            using var client = new ClientShell(_fixture);
+            var (screen, itemId) = OpenWithView(client, CostScheduleItemState.Finished);
+
+            Run(client, screen, typeof(Direct.UnfinishParentScheduleItemAction));
+
+            Assert.True(SpinWait.SpinUntil(() => IoC.Container.Resolve<IDirectCostScheduleQueryService>().GetDirectCostSchedule(new GetDirectCostScheduleRequest())
+                .DirectCostScheduleAggregate.Items.Single(i => i.Id == itemId).ItemState == CostScheduleItemState.Unfinished, 10000));
+        }
+
+        /// <summary>
+        /// Managed Defines opened from the open estimate's ribbon gets ready and edits under the
+        /// estimate's lock of the item (the user's default option starts editing a ready screen,
+        /// as Edit does): a define added, given a value and saved is on the server.
+        /// </summary>
+        [Fact]
+        public void ManagedDefinesOpenedFromTheEstimateSaveAnEditedDefine()
+        {
+            using var client = new ClientShell(_fixture);
+            var (screen, itemId) = Open(client, 1);
+            Run(client, screen, typeof(Direct.ViewDirectScheduleManagedDefinesAction));
+            var defines = Assert.IsType<DirectScheduleItemManagedDefinesViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => defines.IsEditing, 30000));
+
+            Run(client, defines, typeof(DirectDefines.AddDefineAction));
+            var define = defines.Items.Single();
+            define.Name = "Height";
+            define.Value = 2.5m;
+            Run(client, defines, typeof(DirectDefines.SaveAction));
+
+            var saved = IoC.Container.Resolve<ICostEstimateQueryService>().GetDirectCostScheduleItemCostEstimate(
+                new GetDirectCostScheduleItemCostEstimateRequest { ScheduleItemId = itemId }).ScheduleItemCostEstimate.ManagedDefines.ManagedDefines;
+            Assert.Equal(2.5m, saved.Single(d => d.Name == "Height").Value);
+        }
+
+        /// <summary>
+        /// Savvy Help on the estimate's ribbon opens the Savvy Help screen.
+        /// </summary>
+        [Fact]
+        public void SavvyHelpOpensTheSavvyHelpScreen()
+        {
+            using var client = new ClientShell(_fixture);
+            var (screen, _) = Open(client, 1);
+
+            Run(client, screen, typeof(Direct.ViewSavvyHelpAction));
+
+            Assert.IsType<SavvyHelpViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
         }
 
         /// <summary>
@@ -121,7 +169,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
         /// <summary>
         /// Choosing Production in the Estimate Mode drop-down (confirmed) converts the estimate;
-        /// Undo puts it back in Quantity mode.
+        /// Undo puts it back in Quantity mode, and Redo, which follows the undo history, converts
+        /// it again.
         /// </summary>
         [Fact]
         public void EstimateModeConvertsTheEstimateAndUndoPutsItBack()
@@ -137,10 +186,10 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(CostEstimateCalculationMode.Production, screen.Mode);
             Assert.True(screen.OperationHandler.CanUndo);
 
-            // The ribbon asks the Undo again (as on the next message it hears).
-            Command(client, screen, typeof(Direct.UndoAction)).ActionBase.ReevaluateRibbonActionCanExecute(true);
             Run(client, screen, typeof(Direct.UndoAction));
             Assert.Equal(CostEstimateCalculationMode.Quantity, screen.Mode);
+            Run(client, screen, typeof(Direct.RedoAction));
+            Assert.Equal(CostEstimateCalculationMode.Production, screen.Mode);
         }
 
         private sealed class Alerts : IHandle<ClientInfrastructure.Events.Messages.DisplayAlertClientMessage>
@@ -175,15 +224,15 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IModalDialogProvider>(new Answers(answer))).As<IModalDialogProvider>()));
 
         /// <summary>
-        /// A project with one direct line whose estimate has the given number of lines, and that
-        /// estimate opened as a double click on the schedule's row opens it, loaded, for a user
-        /// with a licence that edits (no licence key passes here).
+        /// A project with one direct line (in the given state) whose estimate has the given number
+        /// of lines, and that estimate opened as a double click on the schedule's row opens it,
+        /// loaded, for a user with a licence that edits (no licence key passes here).
         /// </summary>
-        private static (DirectCostScheduleItemCostEstimateViewModel, Guid) Open(ClientShell client, int lines)
+        private static (DirectCostScheduleItemCostEstimateViewModel, Guid) Open(ClientShell client, int lines, CostScheduleItemState state = CostScheduleItemState.Unfinished)
         {
             var container = IoC.Container;
             container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) =>
-                new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IProductEditionProvider>(new Answers(_ => Editions.PLATINUM))).As<IProductEditionProvider>()));
+                new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IProductEditionProvider>(new Answers(_ => Editions.Premium))).As<IProductEditionProvider>()));
             var itemId = Guid.Empty;
             client.OpenNewProject(() =>
             {
@@ -191,6 +240,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 itemId = schedule.AddScheduleItems(new AddDirectScheduleItemsRequest { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single();
                 // With a quantity the line is no heading (text only), whose state does not change.
                 schedule.UpdateQuantity(new UpdateDirectCostScheduleQuantityRequest { UpdateQuantityRequests = { new WebServices.Shared.UpdateQuantityRequestDto(itemId, null, 2m, false) } });
+                schedule.UpdateItemStates(new UpdateDirectCostScheduleItemStatesRequest { UpdateItemStatesRequests = { new UpdateDirectCostScheduleItemItemStatesRequestDto { Id = itemId, ItemState = state } } });
                 var estimate = new UpdateCostEstimateDto { Mode = CostEstimateCalculationMode.Quantity, EstimateRepresents = EstimateRepresents.Rate };
                 estimate.Lines.AddRange(Enumerable.Range(1, lines).Select(n => new CostEstimateLineDto { Id = Guid.NewGuid(), LineNumber = n, Name = "Line " + n, Quantity = n }));
                 container.Resolve<ICostEstimateCommandService>().UpdateDirectCostScheduleItemCostEstimate(new UpdateDirectCostScheduleItemCostEstimateRequest
@@ -202,7 +252,27 @@ namespace Calretec.ExpertEstimation.Client.Tests
             return (screen, itemId);
         }
 
-        private static ClientInfrastructure.Ribbon.RibbonModels.RibbonItem Command(ClientShell client, CostEstimateViewModel screen, Type action)
+        /// <summary>
+        /// The estimate of a one-line item in the given state, opened with its view answering the
+        /// grid's commits, as the state actions ask it to.
+        /// </summary>
+        private static (DirectCostScheduleItemCostEstimateViewModel, Guid) OpenWithView(ClientShell client, CostScheduleItemState state)
+        {
+            // Mono can't load the WPF view: the view, uninitialised, with a grid in its place.
+            ViewLocator.LocateTypeForModelType = (_, _, _) => typeof(CostEstimateView);
+            var (screen, itemId) = Open(client, 1, state);
+            ((ConcurrentDictionary<Type, ILifetimeScope>)typeof(AppBootstrapper).GetField("_lifetimeScopes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+                .TryRemove(typeof(CostEstimateView), out var screenScope);
+            var view = FormatterServices.GetUninitializedObject(typeof(CostEstimateView));
+            typeof(CostEstimateView).GetField("CostEstimateLines", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(view, new ClientInfrastructure.Controls.ZoomableGridControl { View = new DevExpress.Xpf.Grid.TableView() });
+            // Mono's DependencyObject has no hash code, which the broker keys its subscribers by:
+            // the view's handler is subscribed through one that hands the request on.
+            screenScope.Resolve<IClientEventBrokerSubscriptionTracker>().SubscribeAndTrack(screenScope, new ViewHandler(view, screen.LockScope));
+            return (screen, itemId);
+        }
+
+        private static ClientInfrastructure.Ribbon.RibbonModels.RibbonItem Command(ClientShell client, ClientInfrastructure.ViewModels.ViewModel screen, Type action)
         {
             var request = new GetRibbonActionScopedClientRequest(screen.LockScope, action);
             client.Broker.PublishClientRequest(request, false);
@@ -211,9 +281,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
-        /// Clicks the estimate ribbon's action once it can run.
+        /// Clicks the screen ribbon's action once it can run.
         /// </summary>
-        private static void Run(ClientShell client, CostEstimateViewModel screen, Type action)
+        private static void Run(ClientShell client, ClientInfrastructure.ViewModels.ViewModel screen, Type action)
         {
             var item = Command(client, screen, action);
             Assert.True(SpinWait.SpinUntil(() => item.Command.CanExecute(null), 30000), string.Join(";", item.ActionBase.CanExecuteFailedReasons));
