@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Features.Locking;
@@ -106,11 +107,16 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
         protected abstract ISaveResponse SaveManagedDefines(ManagedDefineListDto managedDefines);
 
         /// <summary>
-        /// The defines are read when the screen is first shown.
+        /// The defines are read when the screen is first shown, once its opening has loaded its
+        /// data, as the other screens are.
         /// </summary>
-        protected override void OnInitialize()
+        public override IEnumerable<IResult> Initialize()
         {
-            base.OnInitialize();
+            foreach (var result in base.Initialize())
+            {
+                yield return result;
+            }
+
             Reload();
         }
 
