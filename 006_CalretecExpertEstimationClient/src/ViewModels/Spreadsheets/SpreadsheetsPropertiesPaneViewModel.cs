@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calretec.ExpertEstimation.Client.HelperServices.Spreadsheets;
+using Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets.Commands;
 using Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets.SpreadsheetsPropertiesPaneItemViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
@@ -14,7 +15,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets
     /// The properties pane of the spreadsheets screen: one row per project element (global define,
     /// base resource rate, managed define ...) linked to a named cell of the selected spreadsheets,
     /// with the element's value, the cell's value and whether they differ (needs a sync). The rows
-    /// come from the spreadsheet link item loader.
+    /// come from the spreadsheet link item loader. The rows selected in its grid are handed to its
+    /// Sync and Substitute commands, which read the rows again once they have run.
     /// </summary>
     [ViewId("CB010653-940E-4932-AE07-F9A7263A8F87")]
     public class SpreadsheetsPropertiesPaneViewModel : PropertiesViewModelBase<SpreadsheetItemViewModel>
@@ -24,12 +26,36 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets
         private readonly ISpreadsheetLinkItemLoader _linkItemLoader;
 
         public SpreadsheetsPropertiesPaneViewModel(Guid lockScope, IClientEventBroker clientEventBroker,
-            ISpreadsheetLinkItemLoader linkItemLoader = null)
+            ISpreadsheetLinkItemLoader linkItemLoader = null,
+            SyncElementLinkedToSpreadsheetDefineCommand.Factory syncCommandFactory = null,
+            SubstituteSpreadsheetsCommand.Factory substituteCommandFactory = null)
             : base(lockScope, clientEventBroker)
         {
             _linkItemLoader = linkItemLoader;
             LinkItems = new BindableCollectionEx<SpreadsheetPropertiesItemBaseViewModel>();
+            SyncCommand = syncCommandFactory?.Invoke(SignalRefresh);
+            SubstituteCommand = substituteCommandFactory?.Invoke(SignalRefresh);
+            SelectedLinkItems.CollectionChanged += (_, _) =>
+            {
+                SyncCommand?.SetSelectedItems(SelectedLinkItems.ToArray());
+                SubstituteCommand?.SetSelectedItems(SelectedLinkItems.ToArray());
+            };
         }
+
+        /// <summary>
+        /// Sets the selected elements to their named cells' values.
+        /// </summary>
+        public SyncElementLinkedToSpreadsheetDefineCommand SyncCommand { get; }
+
+        /// <summary>
+        /// Links the selected elements to another spreadsheet, chosen in its dialog.
+        /// </summary>
+        public SubstituteSpreadsheetsCommand SubstituteCommand { get; }
+
+        /// <summary>
+        /// The rows selected in the grid (its SelectedItems).
+        /// </summary>
+        public BindableCollectionEx<SpreadsheetPropertiesItemBaseViewModel> SelectedLinkItems { get; } = new BindableCollectionEx<SpreadsheetPropertiesItemBaseViewModel>(false);
 
         public override IList<Guid> Ids => Items.Select(i => i.Id).ToList();
 

@@ -63,6 +63,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreadsheets.Commands
                 _selectedItems.Clear();
                 _selectedItems.AddRange(selectedItems);
             }
+
+            // A button bound to the command asks again whether it can run.
+            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
         }
 
         public bool CanExecute(object parameter) => CheckCanExecute();
