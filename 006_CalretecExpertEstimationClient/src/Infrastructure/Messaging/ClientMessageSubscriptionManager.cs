@@ -31,9 +31,11 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Messaging
     /// <summary>
     /// Keeps one subscription channel to the server for this client. If heartbeats stop, the
     /// channel faults or a service call fails, it goes offline and keeps retrying until it has
-    /// registered and subscribed again.
+    /// registered and subscribed again. What the server tells every client (its alerts and
+    /// broadcasts) is shown to the user as an alert.
     /// </summary>
-    public class ClientMessageSubscriptionManager : IClientMessageSubscriptionManager, IDisposable, IHandle<PingMessage>, IHandle<ServiceCallFailedClientMessage>, IHandle<LinkedProjectsUpdatedMessage>
+    public class ClientMessageSubscriptionManager : IClientMessageSubscriptionManager, IDisposable, IHandle<PingMessage>, IHandle<ServiceCallFailedClientMessage>, IHandle<LinkedProjectsUpdatedMessage>,
+        IHandle<ServerAlertMessage>, IHandle<WebServices.Messages.ServerBroadcast.ServerBroadcastMessage>
     {
         private readonly Func<IMessageSubscriptionService> _messageSubscriptionServiceFactory;
         private readonly ICurrentProject _currentProject;
@@ -373,6 +375,23 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Messaging
         public void Handle(PingMessage message)
         {
             RestartTimer();
+        }
+
+        /// <summary>
+        /// A save that failed after its commit, a failed backup or access record.
+        /// </summary>
+        public void Handle(ServerAlertMessage message)
+        {
+            _clientEventBroker.PublishClientMessage(new DisplayAlertClientMessage("Server", message.Message, message.AlertSeverity));
+        }
+
+        /// <summary>
+        /// The administrator's message to every connected client, with whom to contact.
+        /// </summary>
+        public void Handle(WebServices.Messages.ServerBroadcast.ServerBroadcastMessage message)
+        {
+            var text = string.IsNullOrWhiteSpace(message.ContactDetails) ? message.Message : message.Message + Environment.NewLine + message.ContactDetails;
+            _clientEventBroker.PublishClientMessage(new DisplayAlertClientMessage("Server Message", text, AlertSeverity.Information));
         }
 
         public void Dispose()
