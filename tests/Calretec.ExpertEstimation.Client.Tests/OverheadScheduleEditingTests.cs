@@ -76,6 +76,42 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
+        /// An item with a quantity of 10 and an Estimated Quantity of 4, shown on the screen; its
+        /// quantity is then cleared on the server before the screen hears of it (the client
+        /// subscribes to the project's messages only afterwards), so the row still takes a typed
+        /// Estimated Quantity. The server refuses 7 (an item without a quantity takes none): the
+        /// row shows the value the item still holds.
+        /// </summary>
+        [Fact]
+        public void AnEstimatedQuantityTheServerRefusesShowsTheValueTheItemHolds()
+        {
+            using var client = new ClientShell(_fixture);
+            var commands = IoC.Container.Resolve<IOverheadCostScheduleCommandService>();
+            var itemId = Guid.Empty;
+            client.OpenNewProject(() =>
+            {
+                itemId = commands.AddScheduleItems(new AddOverheadScheduleItemsRequest { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single();
+                commands.UpdateQuantity(new UpdateOverheadCostScheduleQuantityRequest { UpdateQuantityRequests = { new WebServices.Shared.UpdateQuantityRequestDto(itemId, null, 10m, false) } });
+                commands.UpdateEstimatedQuantities(new UpdateOverheadCostScheduleEstimatedQuantityRequest { UpdateEstimatedQuantityRequests = { new UpdateOverheadCostScheduleItemEstimatedQuantityRequestDto { Id = itemId, EstimatedQuantity = 4m } } });
+            });
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OverheadCostScheduleViewModel)));
+            var screen = Assert.IsType<OverheadCostScheduleViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.Items.Count == 1, 30000));
+            var row = screen.Items[0];
+            Assert.Equal(4m, row.Model.EstimatedQuantity);
+            commands.UpdateQuantity(new UpdateOverheadCostScheduleQuantityRequest { UpdateQuantityRequests = { new WebServices.Shared.UpdateQuantityRequestDto(itemId, 10m, null, false) } });
+            IoC.Container.Resolve<Infrastructure.Messaging.IClientMessageSubscriptionManager>().Subscribe();
+
+            // The grid's binding puts the typed value on the row's model, then the view hands the cell on.
+            row.Model.EstimatedQuantity = 7m;
+            Assert.True(screen.UpdateField(new[] { row }, "Model.EstimatedQuantity", 7m, 4m));
+
+            var held = IoC.Container.Resolve<IOverheadCostScheduleQueryService>().GetOverheadCostSchedule(new GetOverheadCostScheduleRequest()).OverheadCostSchedule.Items.Single().EstimatedQuantity;
+            Assert.NotEqual(7m, held);
+            Assert.True(SpinWait.SpinUntil(() => row.Model.EstimatedQuantity == held, 30000), $"{row.Model.EstimatedQuantity} while the item holds {held}");
+        }
+
+        /// <summary>
         /// The view (read as XML; WPF does not run here) and its code-behind: each column's field
         /// name is a path on the row, but the columns the README names and those bound to the row
         /// (next test); the getting started button shows the screen's empty state; each

@@ -45,6 +45,7 @@ namespace Calretec.ExpertEstimation.Client.Providers.CostSchedule
         IHandle<OverheadCostScheduleItemFormulasChangedMessage>,
         IHandle<OverheadCostScheduleItemReadOnlyPropertiesChangedMessage>,
         IHandle<OverheadCostScheduleItemQuantitiesChangedMessage>,
+        IHandle<OverheadCostScheduleItemEstimatedQuantitiesChangedMessage>,
         IHandle<OverheadCostScheduleItemUnitsChangedMessage>,
         IHandle<OverheadCostScheduleItemDescriptionsChangedMessage>,
         IHandle<OverheadCostScheduleItemNumbersChangedMessage>,
@@ -254,6 +255,14 @@ namespace Calretec.ExpertEstimation.Client.Providers.CostSchedule
         public void Handle(OverheadCostScheduleItemQuantitiesChangedMessage message)
         {
             PublishItemsChanged(UpdateItems(message.QuantitiesByItemId, (item, value) => item.Quantity = value));
+        }
+
+        /// <summary>
+        /// Sent after an accepted edit, and after a refused one with the value the item still holds.
+        /// </summary>
+        public void Handle(OverheadCostScheduleItemEstimatedQuantitiesChangedMessage message)
+        {
+            PublishItemsChanged(UpdateItems(message.EstimatedQuantityByItemId, (item, value) => item.EstimatedQuantity = value));
         }
 
         public void Handle(OverheadCostScheduleItemUnitsChangedMessage message)
