@@ -23,9 +23,12 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.ViewLayoutModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Dtos.Resources;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Security;
 
@@ -55,6 +58,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         private readonly ICarbonProfilesProvider _carbonProfilesProvider;
         private readonly LockingManager<ResourceExplorerViewModel, ResourceItemViewModel> _lockingManager;
         private readonly IResourceItemPropertyUpdater _propertyUpdater;
+        private readonly ICurrentProjectInformationProvider _currentProjectInformationProvider;
         private IFilterActivationContext _activationContext;
         private FolderItemViewModel _focusedFolder;
         private ResourceItemViewModel _focusedResource;
@@ -63,10 +67,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
             IResourceProvider resourceProvider, ResourceExplorerResourceFilterActivationContext activationContext = null,
             Func<ResourceExplorerViewModel, LockingManager<ResourceExplorerViewModel, ResourceItemViewModel>> lockingManagerFactory = null,
             ICarbonProfilesProvider carbonProfilesProvider = null,
-            IResourceItemPropertyUpdater propertyUpdater = null)
+            IResourceItemPropertyUpdater propertyUpdater = null,
+            ICurrentProjectInformationProvider currentProjectInformationProvider = null)
             : base(clientEventBroker, securityProvider)
         {
             _propertyUpdater = propertyUpdater;
+            _currentProjectInformationProvider = currentProjectInformationProvider;
             _lockingManager = lockingManagerFactory?.Invoke(this);
             _resourceProvider = resourceProvider;
             _carbonProfilesProvider = carbonProfilesProvider;
@@ -191,6 +197,33 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         {
             base.OnViewLoaded(view);
             _activationContext?.ApplyFilter(view as IHaveAGrid);
+            if (_currentProjectInformationProvider != null)
+            {
+                PublishColumnsVisibility(_currentProjectInformationProvider.CurrentEdition, _currentProjectInformationProvider.FeatureUsageTotals?.ResourceSellRateMode);
+            }
+        }
+
+        /// <summary>
+        /// The project opened or its properties (its sell rate mode among them) changed.
+        /// </summary>
+        public override void Handle(UsabilityUpdatedClientMessage message)
+        {
+            base.Handle(message);
+            PublishColumnsVisibility(message.Edition, message.FeatureUsage?.ResourceSellRateMode);
+        }
+
+        // Sell Rate and Units Per Day are offered in the view's column chooser, and take typed
+        // values, in the editions that support their fields (Sell Rate only while the project's
+        // sell rates are used); Duration and the spreadsheet links are offered as their fields are
+        // supported, read only: no update strategy takes them (a link is made with Link Named Cell).
+        private void PublishColumnsVisibility(Editions edition, CalculateResourceSellRateMode? sellRateMode)
+        {
+            var sellRate = ResourceFields.SellRate.IsSupportedInEdition(edition) && sellRateMode != CalculateResourceSellRateMode.IgnoreSellRates;
+            ClientEventBroker.PublishClientMessage(new ResourceExplorerSellRateColumnVisibilityUpdatedClientMessage(sellRate, !sellRate));
+            var unitsPerDay = ResourceFields.UnitsPerDay.IsSupportedInEdition(edition);
+            ClientEventBroker.PublishClientMessage(new ResourceExplorerUnitsPerDayColumnVisibilityUpdatedClientMessage(unitsPerDay, !unitsPerDay));
+            ClientEventBroker.PublishClientMessage(new ResourceExplorerDurationColumnVisibilityUpdatedClientMessage(ResourceFields.Duration.IsSupportedInEdition(edition), true));
+            ClientEventBroker.PublishClientMessage(new ResourceExplorerSpreadsheetLinkColumnVisibilityUpdatedClientMessage(ResourceFields.BaseRate.IsSupportedInEdition(edition), true));
         }
 
         private void LoadFolders()

@@ -5,6 +5,7 @@ using Autofac.Features.Metadata;
 using Calretec.ExpertEstimation.Client.Features.Update;
 using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
 using Calretec.ExpertEstimation.Dtos.CostSchedules;
+using Calretec.ExpertEstimation.Enums;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Features.CopyPaste;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests;
@@ -244,10 +245,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead
         }
 
         // The resource type value columns are offered in the view's column chooser only in the
-        // editions that have resource type values.
+        // editions that have resource type values; the Estimated Quantity and Duration columns in
+        // the editions that support their fields, and they take typed values there.
         private void PublishResourceTypeValueColumnsVisibility(Editions edition)
         {
             ClientEventBroker.PublishClientMessage(new OverheadResouceTypeValueColumnsVisibilityUpdatedClientMessage(LockScope, FeatureInspector.IsResourceTypeValuesAvailable(edition)));
+            var estimatedQuantity = OverheadCostScheduleItemFields.EstimatedQuantity.IsSupportedInEdition(edition);
+            ClientEventBroker.PublishClientMessage(new EstimatedQuantityColumnUsabilityUpdatedClientMessage(LockScope, estimatedQuantity, !estimatedQuantity));
+            var duration = OverheadCostScheduleItemFields.Duration.IsSupportedInEdition(edition);
+            ClientEventBroker.PublishClientMessage(new OverheadCostDurationColumnUsabilityUpdatedClientMessage(LockScope, duration, !duration));
         }
 
         /// <summary>
