@@ -5,6 +5,7 @@ using System.Reflection;
 using System.ServiceModel;
 using System.Threading;
 using Autofac;
+using Autofac.Builder;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
 using Calretec.ExpertEstimation.Client.Providers;
@@ -14,11 +15,16 @@ using Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties;
 using Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties.Actions;
 using Calretec.ExpertEstimation.Client.ViewModels.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
+using Calretec.ExpertEstimation.Dtos.Projects;
+using Calretec.ExpertEstimation.Dtos.Projects.Query;
+using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.Project;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
 using Xunit;
 
@@ -155,6 +161,72 @@ namespace Calretec.ExpertEstimation.Client.Tests
             _provider.Load(CancellationToken.None);
             Assert.Equal("Renamed " + projectId, _provider.GetProjectForId(projectId).Name);
             GC.KeepAlive(screen);
+        }
+
+        /// <summary>
+        /// Home › Properties open in the client (ClientShell), for a user whose licence doesn't edit
+        /// (so the screen is not being edited), while another client (this class's own) saves a
+        /// new project name: the open screen shows it.
+        /// </summary>
+        [Fact]
+        public void APropertySavedByAnotherClientShowsOnTheOpenPropertiesScreen()
+        {
+            using var client = new ClientShell(_fixture);
+            var screen = OpenPropertiesBesideAnotherClient(client);
+            Assert.False(screen.IsEditing);
+
+            var name = "Harbour " + Guid.NewGuid().ToString("N");
+            SaveAsAnotherClient(properties => properties.Details.Name = name);
+
+            Assert.True(SpinWait.SpinUntil(() => screen.ProjectName == name, 30000), screen.ProjectName);
+        }
+
+        /// <summary>
+        /// The same for a user whose licence edits: the screen opens being edited (the ribbon's Edit
+        /// starts it, as the user's options ask by default); another client's new tax rate leaves
+        /// the edit as it is and the screen names the Tax Information section as out of date.
+        /// </summary>
+        [Fact]
+        public void WhileThePropertiesScreenIsEditedAnotherClientsSaveNamesTheSectionsOutOfDate()
+        {
+            using var client = new ClientShell(_fixture);
+            IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) =>
+                Generator.CreateInterfaceProxyWithoutTarget<IProductEditionProvider>(new Answers(_ => Editions.Premium))).As<IProductEditionProvider>()));
+            var screen = OpenPropertiesBesideAnotherClient(client);
+            Assert.True(SpinWait.SpinUntil(() => screen.IsEditing, 30000));
+            screen.ProjectName = "Typed";
+
+            SaveAsAnotherClient(properties => properties.TaxInfo.SalesTaxRate += 5m);
+
+            Assert.True(SpinWait.SpinUntil(() => screen.OutOfDateSections?.Contains("Tax Information") == true, 30000), screen.OutOfDateSections);
+            Assert.Equal("Typed", screen.ProjectName);
+        }
+
+        /// <summary>
+        /// A new project open in the client, subscribed to its messages and its information loaded
+        /// as opening a project does, with Home › Properties open; this class's own client is on
+        /// the same project.
+        /// </summary>
+        private ProjectPropertiesViewModel OpenPropertiesBesideAnotherClient(ClientShell client)
+        {
+            client.OpenNewProject(() => { });
+            IoC.Container.Resolve<IClientMessageSubscriptionManager>().Subscribe();
+            IoC.Container.Resolve<ICurrentProjectInformationProvider>();
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(ProjectPropertiesViewModel)));
+            var screen = (ProjectPropertiesViewModel)client.Shell.ActiveItem.ActiveItem.ChildViewModel;
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.ProjectName != null, 30000));
+            _container.Resolve<ICurrentProject>().Id = IoC.Container.Resolve<ICurrentProject>().Id;
+            var subscription = _container.Resolve<IClientMessageSubscriptionManager>();
+            subscription.Connect();
+            subscription.Subscribe();
+            return screen;
+        }
+
+        private void SaveAsAnotherClient(Action<ProjectPropertiesDto> change)
+        {
+            var properties = _container.Resolve<IProjectQueryService>().GetProjectProperties(new GetProjectPropertiesRequest()).ProjectProperties;
+            change(properties);
+            Assert.Empty(_container.Resolve<IProjectCommandService>().UpdateProjectDetails(new UpdateProjectDetailsRequest { ProjectProperties = properties }).Messages);
         }
     }
 }

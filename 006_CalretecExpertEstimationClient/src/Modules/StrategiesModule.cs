@@ -17,7 +17,8 @@ namespace Calretec.ExpertEstimation.Client.Modules
     /// [DragDropStrategy], [DropValidation]); the data type a strategy handles, when its attribute
     /// does not name it, is the type argument of its strategy base. Consumers pick a strategy by
     /// this metadata (Meta&lt;IPasteStrategy, IPasteMetadata&gt; ...). It also registers the Go To
-    /// Definition navigation strategies, one per define type.
+    /// Definition navigation strategies, one per define type, and the project properties' out-of-date
+    /// checks.
     /// </summary>
     public class StrategiesModule : Module
     {
@@ -41,6 +42,12 @@ namespace Calretec.ExpertEstimation.Client.Modules
             // Go To Definition: one navigation strategy per define type (the actions pick it by DefineType).
             builder.RegisterAssemblyTypes(typeof(StrategiesModule).Assembly)
                 .AsClosedTypesOf(typeof(Infrastructure.Actions.GoToDefinition.IDefineNavigationStrategy<>))
+                .InstancePerDependency();
+
+            // The project properties screen's out-of-date checks, one per section.
+            builder.RegisterAssemblyTypes(typeof(StrategiesModule).Assembly)
+                .Where(t => !t.IsAbstract && typeof(ViewModels.ProjectProperties.Strategies.OutOfDateCheck.IProjectPropertiesOutOfDateCheckSectionStrategyBase).IsAssignableFrom(t))
+                .As<ViewModels.ProjectProperties.Strategies.OutOfDateCheck.IProjectPropertiesOutOfDateCheckSectionStrategyBase>()
                 .InstancePerDependency();
         }
 

@@ -1,7 +1,10 @@
+using System.ComponentModel;
+
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Enums
 {
     /// <summary>
-    /// The sections of the project properties screen.
+    /// The sections of the project properties screen. Spreads and ProjectWorkflow are other names
+    /// of Spreading and Workflow (the out-of-date checks name one, the section models the other).
     /// </summary>
     public enum ProjectPropertiesSection
     {
@@ -12,13 +15,17 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Enums
         Display,
         Resources,
         Schedules,
+        [Description("Spreads")]
         Spreading,
-        Spreads,
+        [Description("Spreads")]
+        Spreads = Spreading,
         CashFlow,
+        [Description("Tax Information")]
         TaxInformation,
+        [Description("Terms and Conditions")]
         TermsAndConditions,
         Workflow,
-        ProjectWorkflow,
+        ProjectWorkflow = Workflow,
         ProjectMessages,
         LinkedProjects,
         OpeningNote
