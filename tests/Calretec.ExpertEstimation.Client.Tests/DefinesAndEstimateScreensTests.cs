@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.ServiceModel;
 using Autofac;
 using Caliburn.Micro;
@@ -74,6 +75,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 {
                     var opened = scope.Resolve<ResourceCalculationSheetManagedDefinesViewModel>(new NamedParameter("templateId", templateId));
                     ((IActivate)opened).Activate();
+                    // The defines are read once the screen has opened.
+                    Assert.True(SpinWait.SpinUntil(() => opened.IsReady, 30000));
                     return opened;
                 }
 

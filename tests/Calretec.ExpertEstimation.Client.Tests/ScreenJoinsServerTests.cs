@@ -156,6 +156,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
                     null, null, (scope, dto) => new ManagedDefineViewModel(scope, dto),
                     _container.Resolve<ICostEstimateQueryService>(), _container.Resolve<ICostEstimateCommandService>(), itemId);
                 ((IActivate)opened).Activate();
+                // The defines are read once the screen has opened.
+                Assert.True(SpinWait.SpinUntil(() => opened.IsReady, 30000));
                 return opened;
             }
 
