@@ -21,13 +21,14 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
+using Calretec.ExpertEstimation.WebServices.TakeOffSets;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Client.Tests
 {
     /// <summary>
-    /// Add Take-Off Set and Restore Layout, each run from its screen's own ribbon in the client as
-    /// it joins itself (ClientShell).
+    /// Add Take-Off Set, Take Off and Restore Layout, each run from its screen's own ribbon in the
+    /// client as it joins itself (ClientShell).
     /// </summary>
     [Collection(nameof(ServerFixture))]
     public class TakeOffAndLayoutTests : IClassFixture<ServerFixture>
@@ -71,6 +72,36 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.True(SpinWait.SpinUntil(() => client.Shell.ActiveItem.ActiveItem?.ChildViewModel is TakeOffViewModel { DisplayName: "Slab" } takeOff
                                                  && screen.Items.Any(set => set.Id == takeOff.Id), 30000),
                 $"{client.Shell.ActiveItem.ActiveItem?.ChildViewModel} among {string.Join(",", screen.Items.Select(set => set.Name))}");
+        }
+
+        /// <summary>
+        /// With set Slab's take-off open, Take-Off Sets › Take Off on set Walls: Walls's take-off
+        /// opens in its own tab beside Slab's and is shown.
+        /// </summary>
+        [Fact]
+        public void TakeOffOnAnotherSetOpensThatSetsTakeOff()
+        {
+            using var client = new ClientShell(_fixture);
+            LicensedForPremium();
+            Guid[] sets = null;
+            client.OpenNewProject(() => sets = new[] { "Slab", "Walls" }.Select(name => IoC.Container.Resolve<ITakeOffSetCommandService>()
+                .AddTakeOffSetWithDetails(new CreateTakeOffSetRequest { Name = name, Reference = name }).NewTakeOffSet.Id).ToArray());
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(TakeOffViewModel), new ViewRequestParameter("takeOffSetId", sets[0]),
+                new ViewRequestParameter("takeOffSetName", "Slab"), new ViewRequestParameter("takeOffSetReference", "Slab")));
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(TakeOffSetsViewModel)));
+            var tab = client.Shell.ActiveItem.ActiveItem;
+            var screen = (TakeOffSetsViewModel)tab.ChildViewModel;
+            var takeOff = tab.Categories.SelectMany(c => c.Pages).SelectMany(p => p.Groups).SelectMany(g => g.Items)
+                .Single(i => i.Action is ViewTakeOffCalculationsAction).Command;
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.Items.Count == 2, 30000));
+
+            // The user clicks Walls (the grid's CurrentItem binding).
+            screen.FocusedItem = screen.Items.Single(set => set.Name == "Walls");
+            Assert.True(SpinWait.SpinUntil(() => takeOff.CanExecute(null), 30000));
+            takeOff.Execute(null);
+
+            Assert.Equal(sets[1], Assert.IsType<TakeOffViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel).Id);
+            Assert.Equal(2, client.Shell.ActiveItem.Items.Count(t => t.ChildViewModel is TakeOffViewModel));
         }
 
         /// <summary>

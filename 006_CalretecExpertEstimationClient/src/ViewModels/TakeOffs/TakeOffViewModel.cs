@@ -8,6 +8,7 @@ using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.Client.Features.Update;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests.TakeOffs;
 using Calretec.ExpertEstimation.Client.Providers.TakeOff;
+using Calretec.ExpertEstimation.Client.ViewActivators.Takeoff;
 using Calretec.ExpertEstimation.Client.ViewModels.TakeOffs.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
@@ -16,6 +17,8 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.TakeOff;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.TakeOff;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ActivationContext;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings.ViewLayoutModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
@@ -48,7 +51,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffs
         IHandle<TakeOffLineCountRelatedOperationCompletedClientMessage>,
         IHandle<TakeOffAttributesAddedClientMessage>,
         IHandle<TakeOffAttributesRemovedClientMessage>,
-        IHandle<TakeOffAttributeNameChangedClientMessage>
+        IHandle<TakeOffAttributeNameChangedClientMessage>,
+        IMatchActivationContext
     {
         private readonly ITakeOffSetProvider _takeOffSetProvider;
         private readonly IGlobalDefinesProvider _globalDefinesProvider;
@@ -137,6 +141,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffs
         IEnumerable<ITakeOffLine> ITakeOff.Lines => _items;
 
         public bool IsEmpty => _items.Count == 0;
+
+        /// <summary>
+        /// This is the take-off of the set the context names (Take Off on that set).
+        /// </summary>
+        public bool MatchesActivationContext(IActivationContext activationContext)
+        {
+            return activationContext is TakeOffSetsActivationContext context && context.Id == Id;
+        }
 
         public override IEnumerable<IResult> Initialize()
         {

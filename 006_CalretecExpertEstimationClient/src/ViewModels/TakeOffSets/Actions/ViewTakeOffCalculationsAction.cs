@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Attributes;
+using Calretec.ExpertEstimation.Client.ViewActivators.Takeoff;
 using Calretec.ExpertEstimation.Client.ViewModels.TakeOffs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Content;
@@ -74,7 +75,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets.Actions
         }
 
         /// <summary>
-        /// The request that opens the take-off of the set (its open screen when there is one).
+        /// The request that opens the take-off of the set, or brings forward the set's open
+        /// take-off (the take-off screen that matches the set's context); another set's open
+        /// take-off stays as it is.
         /// </summary>
         public static ViewClientRequest ViewTakeOffRequest(TakeOffSetItemViewModel takeOffSet)
         {
@@ -83,7 +86,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets.Actions
                 new ViewRequestParameter("takeOffSetName", takeOffSet.Name),
                 new ViewRequestParameter("takeOffSetReference", takeOffSet.ReferenceName))
             {
-                UtiliseExistingView = true
+                ActivationContext = new TakeOffSetsActivationContext(takeOffSet.Id)
             };
         }
     }
