@@ -12,8 +12,9 @@ namespace Calretec.ExpertEstimation.Client.Extensions
     public static class GridControlExtensions
     {
         /// <summary>
-        /// The selected rows as the grid shows them (display texts of the visible columns, tab
-        /// separated, one line per row) under the clipboard's text formats. Callers add their own
+        /// The selected rows (the focused row on a grid without multiple selection) as the grid
+        /// shows them: in the grid's row order, the display texts of the visible columns, tab
+        /// separated, one line per row, under the clipboard's text formats. Callers add their own
         /// clipboard models to the same dictionary before it goes to the clipboard.
         /// </summary>
         public static Dictionary<string, object> GetSelectedContentsForClipboard(this GridControl grid)
@@ -24,13 +25,11 @@ namespace Calretec.ExpertEstimation.Client.Extensions
                 return formats;
             }
 
-            var rows = (grid.ItemsSource ?? Enumerable.Empty<object>()).Cast<object>().ToList();
             var columns = grid.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
             var lines = new List<string>();
-            foreach (var item in grid.SelectedItems.Cast<object>())
+            foreach (var rowHandle in grid.GetSelectedRowHandles())
             {
-                var rowHandle = rows.IndexOf(item);
-                if (rowHandle < 0)
+                if (!grid.IsValidRowHandle(rowHandle))
                 {
                     continue;
                 }
