@@ -138,7 +138,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.QuantitiesOverTim
                 .OrderBy(i => i.Model.LineNumber)
                 .ToList());
             NotifyOfPropertyChange(nameof(Dates));
-            CreateQuantityColumns();
+            Execute.OnUIThread(CreateQuantityColumns);
         }
 
         /// <summary>
