@@ -45,7 +45,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CreateTakeOffSet
 
         public string TakeOffSetDescription { get; set; }
 
-        public string TakeOffSetReference { get; set; }
+        /// <summary>
+        /// The reference as typed; left empty, it is empty text (a set's reference is never null).
+        /// </summary>
+        public string TakeOffSetReference { get; set; } = string.Empty;
 
         /// <summary>
         /// The attribute names, one per line.
