@@ -12,6 +12,8 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.ResourceCalculations.Calendars;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ActivationContext;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
@@ -24,10 +26,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplat
     /// templateName): one row per calendar line with its hours per penalty rate classification of
     /// the template's sheet (one column each, added by the view). The lines are copies of the
     /// provider's, edited under the calendar's lock; changed hours are sent to the server when the
-    /// screen closes, and the server's recalculation comes back through the provider.
+    /// screen closes, and the server's recalculation comes back through the provider. Opened
+    /// again for its template, the open screen is brought forward; read only (another screen or
+    /// user holds the calendar's lock), its cells take no typed value.
     /// </summary>
     [ViewId(ViewIdReference.TemplateCalendarViewModelViewId)]
-    public class TemplateCalendarViewModel : ViewModel, IHaveCalendarTemplatePenaltyRateClassifications,
+    public class TemplateCalendarViewModel : ViewModel, IHaveCalendarTemplatePenaltyRateClassifications, IMatchActivationContext,
         IHandle<GetLineItemsClientRequest<TemplateCalendarLineViewModel>>,
         IHandle<TemplateCalendarCalculationCompletedClientMessage>
     {
@@ -53,6 +57,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplat
         }
 
         public Guid TemplateId { get; }
+
+        public bool MatchesActivationContext(IActivationContext activationContext) =>
+            activationContext is TemplateCalendarActivationContext context && context.TemplateId == TemplateId;
 
         public BindableCollectionEx<TemplateCalendarLineViewModel> Items { get; } = new BindableCollectionEx<TemplateCalendarLineViewModel>();
 

@@ -66,7 +66,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplat
         }
 
         /// <summary>
-        /// Opens the calendar of the focused template.
+        /// Opens the calendar of the focused template; its calendar already open is brought forward.
         /// </summary>
         public void OpenCalendar()
         {
@@ -77,7 +77,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationTemplat
 
             ClientEventBroker.PublishClientRequest(new ViewClientRequest(typeof(TemplateCalendarViewModel),
                 new ViewRequestParameter("templateId", FocusedItem.Id),
-                new ViewRequestParameter("templateName", FocusedItem.Name)));
+                new ViewRequestParameter("templateName", FocusedItem.Name))
+            {
+                ActivationContext = new TemplateCalendarActivationContext(FocusedItem.Id)
+            });
         }
 
         public void Handle(GetLineItemsClientRequest<ResourceCalculationTemplateViewModel> message)

@@ -50,6 +50,12 @@ namespace Calretec.ExpertEstimation.Client.Views.ResourceCalculationTemplateCale
             TemplateCalendarGrid.Focus();
         }
 
+        /// <summary>
+        /// A read-only calendar (its lock held elsewhere) opens no cell for editing.
+        /// </summary>
+        private void TemplateCalendarGrid_OnShowingEditor(object sender, ShowingEditorEventArgs e) =>
+            e.Cancel = (DataContext as TemplateCalendarViewModel)?.IsReadOnly ?? true;
+
         private void TemplateCalendarGrid_OnCellValueChanged(object sender, CellValueChangedEventArgs e) =>
             (DataContext as TemplateCalendarViewModel)?.CalculateTotals();
 
