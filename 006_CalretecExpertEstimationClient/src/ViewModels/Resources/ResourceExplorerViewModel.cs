@@ -38,7 +38,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
     /// folders change. The focused folder and resource are published as selection messages for the
     /// ribbon actions. Opened with a resource filter it shows only those resources. The rows show the
     /// resources other screens or users hold locked. A resource's edited cell goes through the
-    /// resource property updater (the update strategy of its field).
+    /// resource property updater (the update strategy of its field), a folder's through the
+    /// folder property updater.
     /// </summary>
     [RibbonActivateView(typeof(RibbonLocations.HomeTab.ResourcesGroup), "Resource Explorer", 10, "RE", "Open the resources of the project.")]
     [ViewId(ViewIdReference.ResourceExplorerViewModelViewId)]
@@ -55,6 +56,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         private readonly ICarbonProfilesProvider _carbonProfilesProvider;
         private readonly LockingManager<ResourceExplorerViewModel, ResourceItemViewModel> _lockingManager;
         private readonly IResourceItemPropertyUpdater _propertyUpdater;
+        private readonly IResourceCategoryItemPropertyUpdater _folderPropertyUpdater;
         private IFilterActivationContext _activationContext;
         private FolderItemViewModel _focusedFolder;
         private ResourceItemViewModel _focusedResource;
@@ -63,10 +65,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
             IResourceProvider resourceProvider, ResourceExplorerResourceFilterActivationContext activationContext = null,
             Func<ResourceExplorerViewModel, LockingManager<ResourceExplorerViewModel, ResourceItemViewModel>> lockingManagerFactory = null,
             ICarbonProfilesProvider carbonProfilesProvider = null,
-            IResourceItemPropertyUpdater propertyUpdater = null)
+            IResourceItemPropertyUpdater propertyUpdater = null,
+            IResourceCategoryItemPropertyUpdater folderPropertyUpdater = null)
             : base(clientEventBroker, securityProvider)
         {
             _propertyUpdater = propertyUpdater;
+            _folderPropertyUpdater = folderPropertyUpdater;
             _lockingManager = lockingManagerFactory?.Invoke(this);
             _resourceProvider = resourceProvider;
             _carbonProfilesProvider = carbonProfilesProvider;
@@ -100,6 +104,22 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
                 Alert.OfWarning(DisplayName, $"The field {field} can't be changed here.");
                 return false;
             }
+        }
+
+        /// <summary>
+        /// A folder's cell edited in the tree goes to the update strategy of its field, under the
+        /// screen's lock scope; the root ("All Resources") takes none.
+        /// </summary>
+        public bool UpdateFolderField(FolderItemViewModel folder, string columnFieldName, object value, object oldValue)
+        {
+            if (Equals(value, oldValue) || folder.IsFieldReadOnly(columnFieldName) || !Enum.TryParse(columnFieldName, out ResourceCategoryFolderFields field) || field == ResourceCategoryFolderFields.None)
+            {
+                return false;
+            }
+
+            _folderPropertyUpdater.SetUpdatesLockScope(LockScope);
+            _folderPropertyUpdater.DoUpdate(new[] { folder }, field, value, new[] { oldValue });
+            return true;
         }
 
         /// <summary>

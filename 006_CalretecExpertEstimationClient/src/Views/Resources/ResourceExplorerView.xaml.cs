@@ -384,6 +384,17 @@ namespace Calretec.ExpertEstimation.Client.Views.Resources
             ResourceHelper.SortResourceCategories(e);
         }
 
+        /// <summary>
+        /// A folder's edited name goes to the screen, which hands it to the field's update strategy.
+        /// </summary>
+        private void TreeList_OnCellValueChanged(object sender, TreeListCellValueChangedEventArgs e)
+        {
+            if (e.Row is FolderItemViewModel folder)
+            {
+                (DataContext as ResourceExplorerViewModel)?.UpdateFolderField(folder, e.Column.FieldName, e.Value, e.OldValue);
+            }
+        }
+
         private void GettingStartedAddButton_OnIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             var button = (FrameworkElement)sender;

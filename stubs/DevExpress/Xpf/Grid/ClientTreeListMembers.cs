@@ -1,7 +1,8 @@
 // Stands in for the DevExpress tree list members the desktop client's (006) views call: the node
-// base the custom sort reads (DevExpress.Data.TreeList), node expand/collapse events
-// (DevExpress.Xpf.Grid.TreeList), finding a node by its key value and setting a node's expanded
-// state (DevExpress.Xpf.Grid.Native), and cell validation of a column (DXErrorProvider error types).
+// base the custom sort reads (DevExpress.Data.TreeList), node expand/collapse and cell value
+// changed events (DevExpress.Xpf.Grid.TreeList), finding a node by its key value and setting a
+// node's expanded state (DevExpress.Xpf.Grid.Native), and cell validation of a column
+// (DXErrorProvider error types).
 using System;
 using System.Windows;
 using DevExpress.Xpf.Grid.TreeList;
@@ -30,9 +31,38 @@ namespace DevExpress.Xpf.Grid.TreeList
         }
 
         public TreeListNode Node { get; }
+
+        public object Row => Node?.Content;
     }
 
     public delegate void TreeListNodeEventHandler(object sender, TreeListNodeEventArgs e);
+
+    public class TreeListCellValueEventArgs : TreeListNodeEventArgs
+    {
+        public TreeListCellValueEventArgs(TreeListNode node, GridColumnBase column, object value)
+            : base(node)
+        {
+            Column = column;
+            Value = value;
+        }
+
+        public GridColumnBase Column { get; }
+
+        public object Value { get; set; }
+    }
+
+    public class TreeListCellValueChangedEventArgs : TreeListCellValueEventArgs
+    {
+        public TreeListCellValueChangedEventArgs(TreeListNode node, GridColumnBase column, object value, object oldValue)
+            : base(node, column, value)
+        {
+            OldValue = oldValue;
+        }
+
+        public object OldValue { get; }
+    }
+
+    public delegate void TreeListCellValueChangedEventHandler(object sender, TreeListCellValueChangedEventArgs e);
 }
 
 namespace DevExpress.Xpf.Grid.Native
@@ -84,6 +114,8 @@ namespace DevExpress.Xpf.Grid
         public event TreeListNodeEventHandler NodeExpanded;
 
         public event TreeListNodeEventHandler NodeCollapsed;
+
+        public event TreeListCellValueChangedEventHandler CellValueChanged;
 
         /// <summary>
         /// The node whose row has that value in KeyFieldName, or null.
