@@ -107,7 +107,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
                 Unit = Unit,
                 HasUnit = !string.IsNullOrEmpty(Unit),
                 ResourceType = ResourceType,
-                State = ResourceState.Unfinished,
+                // A base resource holds only Confirmed, Unplugged or Plugged; it starts Unplugged.
+                State = ResourceType == ResourceType.Group ? ResourceState.Unfinished : ResourceState.Unplugged,
                 IsGroupResource = ResourceType == ResourceType.Group,
                 ResourceFolderId = SelectedCategory.Id,
                 ResourceFolderPath = SelectedCategory.FolderPath,

@@ -20,9 +20,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.Actions
         }
 
         /// <summary>
-        /// Group resources toggle between PriceApproved and New; all other resources toggle between
-        /// Done and Active. Any state other than the target goes to the target. For example, a
-        /// non-group resource in Reviewed moves to Done, not to Active.
+        /// Group resources toggle between Finished and Unfinished; base resources between Confirmed
+        /// and Unplugged, the state a new base resource gets. Any state other than the target goes
+        /// to the target. For example, a Plugged base resource moves to Confirmed, not to Unplugged.
         /// </summary>
         protected override ResourceState TargetState(ResourceItemViewModel model)
         {
@@ -45,7 +45,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.Actions
                 }
                 else
                 {
-                    return ResourceState.Unfinished;
+                    return ResourceState.Unplugged;
                 }
             }
         }
