@@ -378,7 +378,17 @@ namespace Calretec.ExpertEstimation.Client.Providers
                 _resourceCommandService.AddResourceWithDto(new AddResourceWithDtoRequest { NewResource = newResource, LockScope = lockScope }),
                 "The resource could not be added");
 
-            return response.NewResource == null ? null : AddOrUpdateLocalResource(response.NewResource);
+            if (response.NewResource == null)
+            {
+                return null;
+            }
+
+            // The answer holds no state, group flag or code: when the server's push of the new
+            // resource came first, the cached resource is kept as the push gave it.
+            lock (_cacheLock)
+            {
+                return _localResources.TryGetValue(response.NewResource.Id, out var pushed) ? pushed : AddOrUpdate(_localResources, response.NewResource, false);
+            }
         }
 
         public Guid CloneResourceWithDto(Guid sourceResourceId, ResourceDto newResource, Guid? lockScope = null)

@@ -73,11 +73,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
             // Every resource user column starts with an empty value, keyed by column id.
             var columnDictionary = project.ProjectUserColumns.ResourceUserColumns.ToDictionaryWithCapacity(k => k.Id, _ => string.Empty);
 
-            // The 1.0M argument is fixed here; missing BaseRate and TaxImpost default to 0 and a
-            // missing AppliedFactor to 1.0.
+            // Units per day are 1; missing BaseRate and TaxImpost default to 0 and a missing
+            // AppliedFactor to 1.0.
             var newResource = resourceSchedule.AddBaseResource(resourceDto.Name, resourceDto.ResourceType, folderId, resourceDto.Description,
-                resourceDto.Unit, resourceDto.BaseRate ?? 0, resourceDto.CurrencyCode, projectSource,
-                columnDictionary, 1.0M, resourceDto.State, resourceDto.Supplier, resourceDto.RateAdjustment, resourceDto.TaxImpost ?? 0, resourceDto.AppliedFactor ?? 1.0M);
+                resourceDto.Code, resourceDto.Unit, resourceDto.State, resourceDto.BaseRate ?? 0, null, resourceDto.RateAdjustment, resourceDto.TaxImpost ?? 0, resourceDto.AppliedFactor ?? 1.0M,
+                resourceDto.Supplier, null, null, null, null, projectSource, columnDictionary, Array.Empty<ICarbonProfileAllocation>(), currencyCode: resourceDto.CurrencyCode);
 
             // Raised after the resource is added so listeners see it in the schedule; lockScope
             // travels with the fact unchanged.

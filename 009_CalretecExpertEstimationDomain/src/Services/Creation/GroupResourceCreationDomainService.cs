@@ -1,3 +1,4 @@
+using Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Facts.Resources;
 using Calretec.ExpertEstimation.Domain.Helpers.Resource;
@@ -64,7 +65,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
             var userColumns = project.ProjectUserColumns.ResourceUserColumns
                 .ToDictionary(k => k.Id, v => string.Empty);
 
-            var updatableResource = resourceSchedule.AddGroupResource(folderId, resourceDto.Name, resourceDto.Description, resourceDto.Unit, resourceDto.BaseQuantity, defaultEstimateMode, resourceDto.State, resourceDto.DurationType, resourceDto.Duration, projectSource, userColumns);
+            // A new estimate in the default mode, representing the rate, as a group resource starts with.
+            var updatableResource = resourceSchedule.AddGroupResource(folderId, resourceDto.Name, resourceDto.Code, resourceDto.Description, resourceDto.Unit, resourceDto.State, resourceDto.BaseQuantity,
+                new CostEstimate(defaultEstimateMode, EstimateRepresents.Rate), null, resourceDto.DurationType, resourceDto.Duration, projectSource, userColumns);
 
             // Raised once, after the resource exists in the schedule, with a single-item array,
             // and carrying the caller's lock scope.
