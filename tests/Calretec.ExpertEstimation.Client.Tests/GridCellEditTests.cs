@@ -2,6 +2,11 @@ using System;
 using System.Linq;
 using System.Threading;
 using Autofac;
+using Autofac.Builder;
+using Castle.DynamicProxy;
+using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
+using Calretec.ExpertEstimation.Client.ViewModels.Resources.Actions;
+using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.Client.ViewActivators.Matrices;
 using Calretec.ExpertEstimation.Client.ViewModels.Matrices;
 using Calretec.ExpertEstimation.Client.ViewModels.MatrixDetail;
@@ -26,8 +31,9 @@ using Xunit;
 namespace Calretec.ExpertEstimation.Client.Tests
 {
     /// <summary>
-    /// Cells typed into on the Matrices, Matrix Detail and Resource Explorer grids, handed on as
-    /// each view hands them, reach the server.
+    /// Cells typed into on the Matrices, Matrix Detail and Resource Explorer grids and folder tree,
+    /// handed on as each view hands them, reach the server; so do the Resource Explorer's Add
+    /// Resource and F10.
     /// </summary>
     [Collection(nameof(ServerFixture))]
     public class GridCellEditTests : IClassFixture<ServerFixture>
@@ -132,5 +138,93 @@ namespace Calretec.ExpertEstimation.Client.Tests
             resource = IoC.Container.Resolve<IResourceQueryService>().GetSingleResource(new GetSingleResourceRequest { ResourceId = resourceId }).Resource;
             Assert.Equal((profile.Id, 2m), (resource.CarbonProfileAllocations.Single().CarbonProfileId, resource.CarbonProfileAllocations.Single().Multiplier));
         }
+
+        /// <summary>
+        /// A folder under Labour renamed on the Resource Explorer's folder tree (as its view hands
+        /// the Name cell on) has that name on the server.
+        /// </summary>
+        [Fact]
+        public void AResourceFolderRenamedInTheExplorerReachesTheServer()
+        {
+            using var client = new ClientShell(_fixture);
+            var service = IoC.Container.Resolve<IResourceQueryService>();
+            client.OpenNewProject(() =>
+            {
+                // The project's own folders are those of the project it subscribed to, as opening it does.
+                IoC.Container.Resolve<IClientMessageSubscriptionManager>().Subscribe();
+                IoC.Container.Resolve<IResourceCommandService>().AddCategoryFolder(new AddCategoryFolderRequest
+                {
+                    ParentId = service.GetFolders(new GetFoldersRequest()).Folders.Single(f => f.Name == "Labour" && f.ParentId == Guid.Empty).Id
+                });
+            });
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(ResourceExplorerViewModel)));
+            var screen = Assert.IsType<ResourceExplorerViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            FolderItemViewModel folder = null;
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && (folder = screen.Folders.SingleOrDefault(f => f.Name == "New Folder")) != null, 30000));
+            folder.Name = "Footings";
+
+            Assert.True(screen.UpdateFolderField(folder, "Name", "Footings", "New Folder"));
+
+            Assert.Equal("Footings", service.GetFolders(new GetFoldersRequest()).Folders.Single(f => f.Id == folder.Id).Name);
+        }
+
+        /// <summary>
+        /// F10 twice on a base resource just made by Add Resource puts it back in the state it was
+        /// created with (through Confirmed).
+        /// </summary>
+        [Fact]
+        public void F10TwiceOnANewBaseResourceLeavesItInTheStateItWasCreatedWith()
+        {
+            using var client = new ClientShell(_fixture);
+            var screen = AddResource(client, null);
+            var created = ResourceOnServer().State;
+
+            TakeOffAndLayoutTests.Run(client, screen.LockScope, typeof(ToggleFinishResourceStateAction));
+            Assert.True(SpinWait.SpinUntil(() => screen.Items.SingleOrDefault()?.State == ResourceState.Confirmed, 30000));
+            TakeOffAndLayoutTests.Run(client, screen.LockScope, typeof(ToggleFinishResourceStateAction));
+            Assert.True(SpinWait.SpinUntil(() => screen.Items.SingleOrDefault()?.State is { } state && state != ResourceState.Confirmed, 30000));
+
+            Assert.Equal(created, ResourceOnServer().State);
+        }
+
+        /// <summary>
+        /// A resource made by Add Resource with a code typed in its dialog has that code on the
+        /// server.
+        /// </summary>
+        [Fact]
+        public void AResourceAddedWithACodeHasItOnTheServer()
+        {
+            using var client = new ClientShell(_fixture);
+            AddResource(client, "BR-01");
+
+            Assert.Equal("BR-01", ResourceOnServer().Code);
+        }
+
+        /// <summary>
+        /// Resource Explorer › Add Resource (the client licensed, the project's messages followed),
+        /// the user naming a material BRICK in its dialog and typing the code given: the new row.
+        /// </summary>
+        private static ResourceExplorerViewModel AddResource(ClientShell client, string code)
+        {
+            TakeOffAndLayoutTests.LicensedForPremium();
+            IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) =>
+                new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IModalDialogProvider>(new Answers(call =>
+                {
+                    var dialog = (AddResourceViewModel)call.Arguments[0];
+                    (dialog.Name, dialog.Code) = ("BRICK", code);
+                    return true;
+                }))).As<IModalDialogProvider>()));
+            // The project's messages and own folders, as opening it subscribes to them.
+            client.OpenNewProject(() => IoC.Container.Resolve<IClientMessageSubscriptionManager>().Subscribe());
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(ResourceExplorerViewModel)));
+            var screen = Assert.IsType<ResourceExplorerViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000));
+            TakeOffAndLayoutTests.Run(client, screen.LockScope, typeof(AddResourceAction));
+            Assert.True(SpinWait.SpinUntil(() => screen.Items.Count == 1, 30000));
+            return screen;
+        }
+
+        private static ResourceDto ResourceOnServer() =>
+            IoC.Container.Resolve<IResourceQueryService>().GetResourceSchedule(new GetResourceScheduleRequest()).ResourceSchedule.Resources.Single();
     }
 }

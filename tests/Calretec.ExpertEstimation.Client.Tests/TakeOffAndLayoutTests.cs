@@ -21,6 +21,8 @@ using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
+using Calretec.ExpertEstimation.Dtos.TakeOffSets.Query;
+using DevExpress.Xpf.Grid;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Client.Tests
@@ -47,8 +49,45 @@ namespace Calretec.ExpertEstimation.Client.Tests
         public void AddTakeOffSetOpensTheNewSetsTakeOff()
         {
             using var client = new ClientShell(_fixture);
+            OpenProject(client);
+            var screen = AddTakeOffSet(client);
+
+            Assert.True(SpinWait.SpinUntil(() => client.Shell.ActiveItem.ActiveItem?.ChildViewModel is TakeOffViewModel { DisplayName: "Slab" } takeOff
+                                                 && screen.Items.Any(set => set.Id == takeOff.Id), 30000),
+                $"{client.Shell.ActiveItem.ActiveItem?.ChildViewModel} among {string.Join(",", screen.Items.Select(set => set.Name))}");
+        }
+
+        /// <summary>
+        /// Two sets added with their dialog's Reference left empty (the second from Take-Off Sets
+        /// opened again once the first set's take-off opened), then the reference of one typed on
+        /// its row (as the view hands the edit on): the server has that reference.
+        /// </summary>
+        [Fact]
+        public void AReferenceTypedOnASetAddedWithoutOneReachesTheServer()
+        {
+            using var client = new ClientShell(_fixture);
+            OpenProject(client);
+            AddTakeOffSet(client);
+            Assert.True(SpinWait.SpinUntil(() => client.Shell.ActiveItem.ActiveItem?.ChildViewModel is TakeOffViewModel, 30000));
+            var screen = AddTakeOffSet(client);
+            Assert.True(SpinWait.SpinUntil(() => screen.Items.Count == 2, 30000));
+            var set = screen.Items[0];
+            var column = new GridColumn { FieldName = "ReferenceName" };
+            screen.BeginningEdit(new ShowingEditorEventArgs(column, set, 0, set.ReferenceName));
+            set.ReferenceName = "S1";
+
+            Assert.Empty(screen.CellEditEnded(new EditorEventArgs(column, set, 0, "S1")));
+
+            Assert.Equal("S1", IoC.Container.Resolve<ITakeOffSetQueryService>().GetTakeOffSets(new GetTakeOffSetsRequest()).TakeOffSets.Single(s => s.Id == set.Id).ReferenceName);
+        }
+
+        /// <summary>
+        /// A new project whose messages the client follows, the user (licensed) naming each new
+        /// take-off set "Slab" in its dialog and leaving its Reference empty.
+        /// </summary>
+        private static void OpenProject(ClientShell client)
+        {
             LicensedForPremium();
-            // The user names the set in the dialog and confirms it.
             IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) =>
                 new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IModalDialogProvider>(new Answers(call =>
                 {
@@ -59,6 +98,13 @@ namespace Calretec.ExpertEstimation.Client.Tests
             // The project's messages from the server, as opening a project subscribes to them
             // (SubscribeToClientMessageSubscriptionManagerStrategy).
             IoC.Container.Resolve<IClientMessageSubscriptionManager>().Subscribe();
+        }
+
+        /// <summary>
+        /// Take-Off Sets (Home) › Add Take-Off Set.
+        /// </summary>
+        private static TakeOffSetsViewModel AddTakeOffSet(ClientShell client)
+        {
             client.Broker.PublishClientRequest(new ViewClientRequest(typeof(TakeOffSetsViewModel)));
             var tab = client.Shell.ActiveItem.ActiveItem;
             var screen = (TakeOffSetsViewModel)tab.ChildViewModel;
@@ -67,10 +113,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.True(SpinWait.SpinUntil(() => screen.IsReady && add.CanExecute(null), 30000));
 
             add.Execute(null);
-
-            Assert.True(SpinWait.SpinUntil(() => client.Shell.ActiveItem.ActiveItem?.ChildViewModel is TakeOffViewModel { DisplayName: "Slab" } takeOff
-                                                 && screen.Items.Any(set => set.Id == takeOff.Id), 30000),
-                $"{client.Shell.ActiveItem.ActiveItem?.ChildViewModel} among {string.Join(",", screen.Items.Select(set => set.Name))}");
+            return screen;
         }
 
         /// <summary>
@@ -101,13 +144,13 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// The user's licence is for the Premium edition (the client reads it from the licence
         /// server, which is not there).
         /// </summary>
-        private static void LicensedForPremium() => IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) =>
+        internal static void LicensedForPremium() => IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) =>
             new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IProductEditionProvider>(new Answers(_ => Editions.Premium))).As<IProductEditionProvider>()));
 
         /// <summary>
         /// Runs the action the ribbon built for the screen of the scope, once it can run.
         /// </summary>
-        private static void Run(ClientShell client, Guid lockScope, Type action)
+        internal static void Run(ClientShell client, Guid lockScope, Type action)
         {
             var request = new GetRibbonActionScopedClientRequest(lockScope, action);
             client.Broker.PublishClientRequest(request, false);
