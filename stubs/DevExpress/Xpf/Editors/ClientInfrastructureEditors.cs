@@ -80,10 +80,17 @@ namespace DevExpress.Xpf.Editors
     public delegate void ClosingPopupEventHandler(object sender, ClosingPopupEventArgs e);
 
     /// <summary>
+    /// An editor, as the grid's editor events hand it on.
+    /// </summary>
+    public interface IBaseEdit
+    {
+    }
+
+    /// <summary>
     /// Base of every editor: the edit value, its change events and the edit strategy that
     /// applies typed text.
     /// </summary>
-    public partial class BaseEdit : Control
+    public partial class BaseEdit : Control, IBaseEdit
     {
         public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(
             nameof(EditValue), typeof(object), typeof(BaseEdit),

@@ -51,11 +51,14 @@ namespace DevExpress.Xpf.Grid
 
     public class EditorEventArgs : EditorEventArgsBase
     {
-        internal EditorEventArgs(GridViewBase view, int rowHandle, GridColumn column)
+        public EditorEventArgs(GridViewBase view, int rowHandle, GridColumn column, DevExpress.Xpf.Editors.IBaseEdit editor)
             : base(view, rowHandle, column)
         {
             Row = RowOf(view, rowHandle);
+            Editor = editor;
         }
+
+        public DevExpress.Xpf.Editors.IBaseEdit Editor { get; }
 
         public object Row { get; }
     }
