@@ -180,10 +180,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
                 return;
             }
 
-            screen.IsClosing = true;
-            Coroutine.BeginExecute(screen.GetCloseRoutine().GetEnumerator(), null, (_, e) =>
+            RunCloseRoutine(screen, closes =>
             {
-                if (!e.WasCancelled && e.Error == null)
+                if (closes)
                 {
                     CloseItem(item, true);
                 }
@@ -193,6 +192,16 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
                     screen.IsClosing = false;
                 }
             });
+        }
+
+        /// <summary>
+        /// Runs the screen's close routine with the screen marked as closing; then tells whether the
+        /// screen may close (the routine was neither cancelled nor failed).
+        /// </summary>
+        private static void RunCloseRoutine(ViewModel screen, Action<bool> done)
+        {
+            screen.IsClosing = true;
+            Coroutine.BeginExecute(screen.GetCloseRoutine().GetEnumerator(), null, (_, e) => done(!e.WasCancelled && e.Error == null));
         }
 
         private void CloseItem(RibbonContainerViewModel item, bool close)
@@ -252,10 +261,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
                 if (index < tabs.Count)
                 {
                     var screen = tabs[index].ChildViewModel;
-                    screen.IsClosing = true;
-                    Coroutine.BeginExecute(screen.GetCloseRoutine().GetEnumerator(), null, (_, e) =>
+                    RunCloseRoutine(screen, closes =>
                     {
-                        if (e.WasCancelled || e.Error != null)
+                        if (!closes)
                         {
                             kept.Add(tabs[index]);
                             screen.IsClosing = false;
