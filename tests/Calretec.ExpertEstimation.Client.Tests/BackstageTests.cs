@@ -190,8 +190,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         public void WhileThePropertiesScreenIsEditedAnotherClientsSaveNamesTheSectionsOutOfDate()
         {
             using var client = new ClientShell(_fixture);
-            IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) =>
-                Generator.CreateInterfaceProxyWithoutTarget<IProductEditionProvider>(new Answers(_ => Editions.Premium))).As<IProductEditionProvider>()));
+            TakeOffAndLayoutTests.LicensedForPremium();
             var screen = OpenPropertiesBesideAnotherClient(client);
             Assert.True(SpinWait.SpinUntil(() => screen.IsEditing, 30000));
             screen.ProjectName = "Typed";

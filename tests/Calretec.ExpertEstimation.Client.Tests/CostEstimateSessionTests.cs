@@ -290,8 +290,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         private static (DirectCostScheduleItemCostEstimateViewModel, Guid) Open(ClientShell client, int lines, CostScheduleItemState state = CostScheduleItemState.Unfinished)
         {
             var container = IoC.Container;
-            container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) =>
-                new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IProductEditionProvider>(new Answers(_ => Editions.Premium))).As<IProductEditionProvider>()));
+            TakeOffAndLayoutTests.LicensedForPremium();
             client.OpenNewProject(() =>
             {
                 var schedule = container.Resolve<IDirectCostScheduleCommandService>();

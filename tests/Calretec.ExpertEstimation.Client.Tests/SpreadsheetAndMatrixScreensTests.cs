@@ -59,9 +59,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
         public void SyncOnTheSpreadsheetsPaneGivesTheSelectedDefineItsCellsValue()
         {
             using var client = new ClientShell(_fixture);
-            // The user's licence is for an edition that syncs (the client reads it from the licence server, which is not there).
-            IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) =>
-                Proxy<IProductEditionProvider>(_ => Editions.Premium)).As<IProductEditionProvider>()));
+            // The user's licence is for an edition that edits and syncs.
+            TakeOffAndLayoutTests.LicensedForPremium();
             client.OpenNewProject(() =>
             {
                 using var package = new ExcelPackage();
