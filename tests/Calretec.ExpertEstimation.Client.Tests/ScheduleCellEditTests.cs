@@ -77,6 +77,36 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
+        /// (d) A direct item's Estimated Quantity of 4, typed as 7 and undone from the schedule's
+        /// ribbon: the row shows the server's 4 again.
+        /// </summary>
+        [Fact]
+        public void ADirectEstimatedQuantityUndoneShowsTheServersValueAgain()
+        {
+            using var client = new ClientShell(_fixture);
+            TakeOffAndLayoutTests.LicensedForPremium();
+            client.OpenNewProject(() =>
+            {
+                var commands = IoC.Container.Resolve<IDirectCostScheduleCommandService>();
+                var id = commands.AddScheduleItems(new AddDirectScheduleItemsRequest { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single();
+                commands.UpdateQuantity(new UpdateDirectCostScheduleQuantityRequest { UpdateQuantityRequests = { new WebServices.Shared.UpdateQuantityRequestDto(id, null, 10m, false) } });
+                commands.UpdateEstimatedQuantities(new UpdateDirectCostScheduleEstimatedQuantityRequest { UpdateEstimatedQuantityRequests = { new UpdateDirectCostScheduleItemEstimatedQuantityRequestDto { Id = id, EstimatedQuantity = 4m } } });
+                // The project's messages, as opening a project subscribes to them.
+                IoC.Container.Resolve<Infrastructure.Messaging.IClientMessageSubscriptionManager>().Subscribe();
+            });
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(DirectCostScheduleViewModel)));
+            var screen = Assert.IsType<DirectCostScheduleViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.Items.Count == 1 && screen.Items[0].Model.EstimatedQuantity == 4m, 30000));
+            var row = screen.Items[0];
+
+            row.Model.EstimatedQuantity = 7m;
+            Assert.True(screen.UpdateField(new[] { row }, "Model.EstimatedQuantity", 7m, 4m));
+            TakeOffAndLayoutTests.Run(client, screen.LockScope, typeof(ViewModels.CostSchedules.Direct.Actions.UndoAction));
+
+            Assert.True(SpinWait.SpinUntil(() => row.Model.EstimatedQuantity == 4m, 30000), $"{row.Model.EstimatedQuantity}");
+        }
+
+        /// <summary>
         /// (c) An overhead cell whose field has no operation (Unit) takes no value: the grid opens
         /// its editor only when the view's ShowingEditor (the handler its XAML names, if any) lets
         /// it, and then writes the typed value to the row and hands it on; the row keeps the

@@ -45,6 +45,7 @@ namespace Calretec.ExpertEstimation.Client.Providers.CostSchedule
         IHandle<DirectCostScheduleItemFormulasChangedMessage>,
         IHandle<DirectCostScheduleItemReadOnlyPropertiesChangedMessage>,
         IHandle<DirectCostScheduleItemQuantitiesChangedMessage>,
+        IHandle<DirectCostScheduleItemEstimatedQuantitiesChangedMessage>,
         IHandle<DirectCostScheduleItemUnitsChangedMessage>,
         IHandle<DirectCostScheduleItemDescriptionsChangedMessage>,
         IHandle<DirectCostScheduleItemNumbersChangedMessage>,
@@ -268,6 +269,14 @@ namespace Calretec.ExpertEstimation.Client.Providers.CostSchedule
         public void Handle(DirectCostScheduleItemQuantitiesChangedMessage message)
         {
             PublishItemsChanged(UpdateItems(message.QuantitiesByItemId, (item, value) => item.Quantity = value));
+        }
+
+        /// <summary>
+        /// Sent after an accepted edit or an Undo, and after a refused one with the value the item still holds.
+        /// </summary>
+        public void Handle(DirectCostScheduleItemEstimatedQuantitiesChangedMessage message)
+        {
+            PublishItemsChanged(UpdateItems(message.EstimatedQuantityByItemId, (item, value) => item.EstimatedQuantity = value));
         }
 
         public void Handle(DirectCostScheduleItemUnitsChangedMessage message)
