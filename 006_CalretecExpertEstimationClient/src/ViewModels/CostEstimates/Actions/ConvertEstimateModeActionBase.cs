@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.CostEstimate;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
@@ -25,7 +27,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
     [RibbonCaption("Estimate Mode")]
     [RibbonKeyTip("EM")]
     [RibbonToolTip("Convert the cost estimate to another calculation mode.")]
-    public abstract class ConvertEstimateModeActionBase : IsEditingAwareReversibleActionBase, IComboboxButtonAction
+    public abstract class ConvertEstimateModeActionBase : IsEditingAwareReversibleActionBase, IComboboxButtonAction,
+        IHandle<UndoRedoChangedClientMessage>
     {
         private readonly ConvertEstimateModeOperation.Factory _operationFactory;
         private readonly IModalDialogProvider _modalDialogProvider;
@@ -82,6 +85,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
                        "Convert Estimate Mode", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No)
                    == MessageBoxResult.Yes;
         }
+
+        /// <summary>
+        /// Undo and Redo change the estimate's value: the drop-down reads it again.
+        /// </summary>
+        public void Handle(UndoRedoChangedClientMessage message) => NotifyOfPropertyChange(nameof(EditValue));
 
         public override IReversibleOperation BuildOperation() => _operationFactory(LockScope, _requested, null);
 

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Operations;
 using Calretec.ExpertEstimation.ClientInfrastructure.Actions;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Operations;
@@ -22,7 +24,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
     [RibbonCaption("Estimate Represents")]
     [RibbonKeyTip("ER")]
     [RibbonToolTip("Choose whether the cost estimate represents the item's total or its rate.")]
-    public abstract class EstimateRepresentsActionBase : IsEditingAwareReversibleActionBase, IComboboxButtonAction
+    public abstract class EstimateRepresentsActionBase : IsEditingAwareReversibleActionBase, IComboboxButtonAction,
+        IHandle<UndoRedoChangedClientMessage>
     {
         private readonly EstimateRepresentsOperation.Factory _operationFactory;
         private EstimateRepresents _requested;
@@ -65,6 +68,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
             ClientEventBroker.PublishClientRequest(request, false);
             return (request.ViewModel as CostEstimateViewModel)?.EstimateRepresents ?? EstimateRepresents.Total;
         }
+
+        /// <summary>
+        /// Undo and Redo change the estimate's value: the drop-down reads it again.
+        /// </summary>
+        public void Handle(UndoRedoChangedClientMessage message) => NotifyOfPropertyChange(nameof(EditValue));
 
         public override IReversibleOperation BuildOperation() => _operationFactory(LockScope, _requested);
 

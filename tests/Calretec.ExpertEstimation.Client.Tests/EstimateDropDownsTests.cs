@@ -1,0 +1,75 @@
+using System.ComponentModel;
+using System.Linq;
+using System.Threading;
+using Autofac;
+using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
+using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct;
+using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
+using Calretec.ExpertEstimation.Dtos.CostEstimates;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.CostEstimate;
+using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
+using Xunit;
+using Direct = Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct;
+
+namespace Calretec.ExpertEstimation.Client.Tests
+{
+    /// <summary>
+    /// The estimate ribbon's drop-downs in the client's own container (ClientShell), each showing
+    /// what its binding (the ribbon item's EditValue) reads when the action says it changed.
+    /// </summary>
+    [Collection(nameof(ServerFixture))]
+    public class EstimateDropDownsTests : IClassFixture<ServerFixture>
+    {
+        private readonly ServerFixture _fixture;
+
+        public EstimateDropDownsTests(ServerFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        /// <summary>
+        /// On a direct item's estimate representing its Total, opened from the schedule's row,
+        /// Estimate Represents set to Rate then undone from the estimate's ribbon shows Total.
+        /// </summary>
+        [Fact]
+        public void EstimateRepresentsSetToRateThenUndoneShowsTotal()
+        {
+            using var client = new ClientShell(_fixture);
+            TakeOffAndLayoutTests.LicensedForPremium();
+            client.OpenNewProject(() =>
+            {
+                var schedule = IoC.Container.Resolve<IDirectCostScheduleCommandService>();
+                var id = schedule.AddScheduleItems(new AddDirectScheduleItemsRequest { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single();
+                schedule.UpdateQuantity(new UpdateDirectCostScheduleQuantityRequest { UpdateQuantityRequests = { new WebServices.Shared.UpdateQuantityRequestDto(id, null, 2m, false) } });
+                var estimate = new UpdateCostEstimateDto { Mode = CostEstimateCalculationMode.Quantity, EstimateRepresents = EstimateRepresents.Total };
+                estimate.Lines.Add(new CostEstimateLineDto { Id = System.Guid.NewGuid(), LineNumber = 1, Name = "Line 1", Quantity = 1 });
+                IoC.Container.Resolve<ICostEstimateCommandService>().UpdateDirectCostScheduleItemCostEstimate(new UpdateDirectCostScheduleItemCostEstimateRequest
+                    { ScheduleItemId = id, UpdateCostEstimateDto = estimate });
+            });
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(DirectCostScheduleViewModel)));
+            var rows = Assert.IsType<DirectCostScheduleViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => rows.IsReady && rows.Items.Count == 1, 30000));
+            rows.OpenCostEstimate(rows.Items[0]);
+            var screen = Assert.IsType<DirectCostScheduleItemCostEstimateViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.IsEditing, 30000));
+
+            var request = new GetRibbonActionScopedClientRequest(screen.LockScope, typeof(Direct.EstimateRepresentsAction));
+            client.Broker.PublishClientRequest(request, false);
+            var represents = (IComboboxButtonAction)request.RibbonAction.Action;
+            var shown = represents.EditValue;
+            ((INotifyPropertyChanged)represents).PropertyChanged += (_, e) => shown = e.PropertyName == nameof(represents.EditValue) ? represents.EditValue : shown;
+            Assert.Equal(nameof(EstimateRepresents.Total), shown);
+            // As the drop-down's binding sets it.
+            represents.EditValue = nameof(EstimateRepresents.Rate);
+            Assert.Equal(nameof(EstimateRepresents.Rate), shown);
+
+            TakeOffAndLayoutTests.Run(client, screen.LockScope, typeof(Direct.UndoAction));
+
+            Assert.True(SpinWait.SpinUntil(() => shown == nameof(EstimateRepresents.Total), 30000), shown);
+        }
+    }
+}
