@@ -3,12 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
+using System.Text.RegularExpressions;
 using System.Threading;
+using System.Xml.Linq;
 using Autofac;
 using Autofac.Builder;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
 using Calretec.ExpertEstimation.Client.Providers;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Options;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.ProjectOperationStrategies;
 using Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties;
@@ -17,11 +20,15 @@ using Calretec.ExpertEstimation.Client.ViewModels.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
+using Calretec.ExpertEstimation.Dtos.ConnectedClients;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
 using Calretec.ExpertEstimation.FeatureToggling;
+using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels;
+using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Project;
@@ -199,6 +206,60 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             Assert.True(SpinWait.SpinUntil(() => screen.OutOfDateSections?.Contains("Tax Information") == true, 30000), screen.OutOfDateSections);
             Assert.Equal("Typed", screen.ProjectName);
+        }
+
+        /// <summary>
+        /// File › Options open in the client's workspace (ClientShell), for a Premium licence: a
+        /// Workflow option and the reports' displayed decimals for rates, entered on their pages as
+        /// the pages' views bind them and stored by the screen's Save, are what their readers get
+        /// from the user settings: the subcontractor comparison's copy option (as
+        /// CreateSubcontractorComparisonViewModel reads it) and every report's header (the
+        /// reports module's ReportInformationModelFactory).
+        /// </summary>
+        [Fact]
+        public void AWorkflowAndADisplayedDecimalsOptionSavedInOptionsAreWhatTheirReadersGet()
+        {
+            using var client = new ClientShell(_fixture);
+            TakeOffAndLayoutTests.LicensedForPremium();
+            client.OpenNewProject(() => { });
+            // The user as the server knows them (its User Details page reads them), whose token the
+            // client's start asks for by the Windows user's SID, which Mono can't give (ClientShell).
+            IoC.Container.Resolve<ICurrentUser>().SetUserId(IoC.Container.Resolve<IConnectedUsersCommandService>().RequestUserTokenId(new RequestUserTokenIdRequest
+            {
+                ServerTokenId = IoC.Container.Resolve<IConnectedServerDetails>().ServerTokenId, Username = "ann", WindowsUserSddl = "S-1-5-21-1-2-3-1001"
+            }).TokenId);
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OptionsViewModel)));
+            var options = (OptionsViewModel)client.Shell.ActiveItem.ActiveItem.ChildViewModel;
+            Assert.True(SpinWait.SpinUntil(() => options.IsReady, 30000));
+
+            options.Selection = OptionsSection.Workflow;
+            Enter(options.SelectedViewModel, "CopySelfPerformedCostEstimateWhenCreatingSubcontractor", true);
+            options.Selection = OptionsSection.DisplayedDecimals;
+            Enter(options.SelectedViewModel, "DisplayRounding.ReportRate", 3);
+            options.Save();
+
+            Assert.True(IoC.Container.Resolve<IUserSettingsProvider>().GetSetting<OptionsModel>(s => s.Options).WorkflowOptions.CopySelfPerformedCostEstimateWhenCreatingSubcontractor);
+            Assert.Equal(3, IoC.Container.Resolve<IReportInformationModelFactory>().BuildModel(false, false, null, new ReportDisplayOptionsModel()).RoundingRate);
+        }
+
+        /// <summary>
+        /// What the user's entry does in the control of the page's view that binds the path (by a
+        /// {Binding}, or by its x:Name as the conventions bind it): the control is shown and
+        /// editable as its own and its sections' Visibility and IsReadOnly bindings read, and the
+        /// value goes to the path on the page.
+        /// </summary>
+        private static void Enter(object page, string path, object value)
+        {
+            XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
+            var view = XDocument.Load(OverheadScheduleEditingTests.InRepository("006_CalretecExpertEstimationClient", "src", "Views", "File", "Options",
+                page.GetType().Name.Replace("ViewModel", "View") + ".xaml"));
+            var control = view.Descendants().Single(e => (string)e.Attribute(x + "Name") == path || e.Attributes().Any(a => a.Value == "{Binding " + path + "}"));
+            bool Reads(XElement element, string property) => (bool)page.GetType().GetProperty(Regex.Match((string)element.Attribute(property), @"^\{Binding (\w+)").Groups[1].Value).GetValue(page);
+            Assert.All(control.AncestorsAndSelf().Where(e => e.Attribute("Visibility") != null), e => Assert.True(Reads(e, "Visibility"), path + " is hidden"));
+            Assert.All(control.AncestorsAndSelf().Where(e => e.Attribute("IsReadOnly") != null), e => Assert.False(Reads(e, "IsReadOnly"), path + " is read only"));
+            var members = path.Split('.');
+            var target = members.Take(members.Length - 1).Aggregate(page, (holder, member) => holder.GetType().GetProperty(member).GetValue(holder));
+            target.GetType().GetProperty(members.Last()).SetValue(target, value);
         }
 
         /// <summary>
