@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Client.Modules
 
             builder.RegisterType<ShellViewModel>().AsSelf().SingleInstance();
             builder.RegisterType<WorkspaceViewModel>().AsSelf().SingleInstance();
-            // One alerts list, shown by every page of the File menu.
+            // One alerts list, shown by the main window and every page of the File menu.
             builder.RegisterType<AlertsViewModel>().AsSelf().SingleInstance();
             // The docking layout of the tabs.
             builder.RegisterType<Infrastructure.Docking.TabManager>().As<Infrastructure.Docking.ITabManager>().SingleInstance();

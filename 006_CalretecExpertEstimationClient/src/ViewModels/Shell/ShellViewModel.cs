@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.Client.Infrastructure.Controls;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.BusyNotifications;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
@@ -17,16 +19,21 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
     /// The client's main window: it conducts the workspace whose tabs show the open screens, and
     /// shows the File menu's entries (Open, New, Close Project, Exit ...) and the project ribbon: the
     /// pages of the ribbon item generation strategies (the Home tab's screens, the reports) and the
-    /// ribbon actions owned by the shell's view id.
+    /// ribbon actions owned by the shell's view id. It shows the client's alerts and its busy
+    /// message.
     /// </summary>
     [ViewId(ViewIdReference.ShellViewModelViewId)]
-    public class ShellViewModel : Conductor<WorkspaceViewModel>, IAmAViewModel, IHandle<CloseApplicationForServerChangeClientRequest>
+    public class ShellViewModel : Conductor<WorkspaceViewModel>, IAmAViewModel, IHandle<CloseApplicationForServerChangeClientRequest>,
+        ICanHaveABusyContainer
     {
         private readonly IRibbonActionManager _ribbonActionManager;
 
         public ShellViewModel(WorkspaceViewModel workspace, IGlobalRibbonBuilder globalRibbonBuilder,
-            RibbonActionManager.Factory ribbonActionManagerFactory)
+            RibbonActionManager.Factory ribbonActionManagerFactory,
+            AlertsViewModel alerts)
         {
+            Alerts = alerts;
+            Busy.Changed += OnBusyChanged;
             DisplayName = "Expert Estimation";
             FileMenuItems = globalRibbonBuilder.BuildGlobalMenuItems();
             RibbonPages = globalRibbonBuilder.BuildGlobalRibbonPages();
@@ -65,6 +72,33 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
         /// confirmation.
         /// </summary>
         public bool ClosingDueToFailedSecurity { get; set; }
+
+        /// <summary>
+        /// The client's alerts, listed from its start.
+        /// </summary>
+        public AlertsViewModel Alerts { get; }
+
+        /// <summary>
+        /// Set while a busy period runs (Busy.IsBusy): the window shows BusyMessage, the current
+        /// period's message, and takes no input unless the period allows interaction.
+        /// </summary>
+        public bool IsBusy { get; set; }
+
+        public string BusyMessage { get; set; }
+
+        /// <summary>
+        /// The current busy period allows interaction: its message is shown without blocking the
+        /// window.
+        /// </summary>
+        public bool UseReducedVisuals { get; private set; }
+
+        private void OnBusyChanged(object sender, EventArgs e)
+        {
+            var current = Busy.Current;
+            BusyMessage = current?.Message;
+            UseReducedVisuals = current?.AllowInteraction == true;
+            IsBusy = current != null;
+        }
 
         /// <summary>
         /// A project on another server is opened by the shell, which launches the client for that
