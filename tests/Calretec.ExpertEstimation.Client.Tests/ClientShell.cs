@@ -11,6 +11,7 @@ using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
 using Calretec.ExpertEstimation.Client.ViewModels.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.Serialization;
@@ -43,6 +44,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
             IoC.LetThereBeIoC(typeof(AppBootstrapper).Assembly);
             // The surrogates of the types protobuf cannot write itself (DateTimeOffset, ...).
             ClientProtobufInit.Init();
+            // A client starts with no alert broker: Alert keeps the first one it resolves.
+            typeof(Alert).GetField("_clientEventBroker", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Shell = IoC.Container.Resolve<ShellViewModel>();
             ((IViewAware)Shell).AttachView(Window);
             ((IActivate)Shell).Activate();
