@@ -4,11 +4,13 @@ using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
 using System.Threading;
+using System.Windows.Media;
 using Autofac;
 using Autofac.Builder;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
 using Calretec.ExpertEstimation.Client.Providers;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Options;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.ProjectOperationStrategies;
 using Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties;
@@ -17,10 +19,13 @@ using Calretec.ExpertEstimation.Client.ViewModels.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
+using Calretec.ExpertEstimation.Dtos.ConnectedClients;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
+using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
@@ -199,6 +204,49 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             Assert.True(SpinWait.SpinUntil(() => screen.OutOfDateSections?.Contains("Tax Information") == true, 30000), screen.OutOfDateSections);
             Assert.Equal("Typed", screen.ProjectName);
+        }
+
+        /// <summary>
+        /// With a project open, another formatting profile (of those the user's settings hold)
+        /// chosen on File › Options' Display page and saved recolours the project's formatting at once.
+        /// </summary>
+        [Fact]
+        public void AFormattingProfileChosenInOptionsAndSavedRecoloursTheOpenProject()
+        {
+            using var client = new ClientShell(_fixture);
+            var settings = IoC.Container.Resolve<IUserSettingsProvider>();
+            var stored = settings.GetSetting(s => s.Options);
+            var red = Color.FromArgb(0xFF, 0xFF, 0, 0);
+            var options = new OptionsModel { DisplayOptions = new DisplayOptionsModel { FormattingProfiles =
+            {
+                new DisplayOptionsFormattingProfileModel { Name = "Plain", IsActive = true },
+                new DisplayOptionsFormattingProfileModel { Name = "Red parents", FormattingElements = new[]
+                    { new DisplayOptionsFormattingElementModel { ElementName = nameof(FormattingElement.CostScheduleParentHighlight), Color = red } } }
+            } } };
+            settings.StoreSetting(s => s.Options, options);
+            try
+            {
+                client.OpenNewProject(() => { });
+                // A user the server knows (whose details Options shows), as it issues a Windows user's token.
+                IoC.Container.Resolve<ICurrentUser>().SetUserId(IoC.Container.Resolve<IConnectedUsersCommandService>().RequestUserTokenId(new RequestUserTokenIdRequest
+                    { ServerTokenId = IoC.Container.Resolve<IConnectedServerDetails>().ServerTokenId, Username = "estimator", WindowsUserSddl = "S-1-5-21-84" }).TokenId);
+                var formatting = IoC.Container.Resolve<IFormattingProvider>().FormattingModel;
+                Assert.NotEqual(red, formatting.ParentHighlight);
+
+                client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OptionsViewModel)));
+                var screen = Assert.IsType<OptionsViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+                Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000));
+                screen.Selection = OptionsSection.Display;
+                var display = (DisplayViewModel)screen.SelectedViewModel;
+                display.SelectedProfile = display.FormattingProfiles.Single(p => p.Name == "Red parents");
+                screen.Save();
+
+                Assert.True(SpinWait.SpinUntil(() => formatting.ParentHighlight == red, 10000), formatting.ParentHighlight.ToString());
+            }
+            finally
+            {
+                settings.StoreSetting(s => s.Options, stored);
+            }
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Media;
+using Caliburn.Micro;
 using Calretec.ExpertEstimation.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
@@ -23,7 +24,9 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 /// profile's colour, then the element's default colour attribute.
 /// </summary>
 public class FormattingProvider :
-    IFormattingProvider
+    IFormattingProvider,
+    IHandle<OptionsUpdatedClientMessage>,
+    IHandle<ProjectPropertiesUpdatedClientMessage>
 {
     private readonly IUserSettingsProvider _userSettingsProvider;
     private FormattingModel? _formattingModel;
