@@ -9,6 +9,7 @@ namespace System.Windows
 
     public class RoutedEventArgs : EventArgs
     {
+        public bool Handled { get; set; }
     }
 
     public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);

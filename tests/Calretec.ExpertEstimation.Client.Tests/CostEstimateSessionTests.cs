@@ -15,12 +15,14 @@ using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct;
 using Calretec.ExpertEstimation.Client.ViewModels.GoToLine;
 using Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines;
+using Calretec.ExpertEstimation.Client.ViewModels.Resources;
 using Calretec.ExpertEstimation.Client.ViewModels.SavvyHelp;
 using Calretec.ExpertEstimation.Client.Views.CostEstimates;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Results;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
@@ -251,6 +253,54 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(EstimateRepresents.Total, screen.EstimateRepresents);
         }
 
+        /// <summary>
+        /// A name typed on an estimate line's resource cell that matches no resource (the view's
+        /// ProcessNewValue) opens Add Resource; the group resource the user makes there is the
+        /// line's, with the user's Cost Estimate option's estimate mode on the server.
+        /// </summary>
+        [Fact]
+        public void AGroupResourceAddedFromAnEstimateLineHasTheOptionsEstimateModeOnTheServer()
+        {
+            using var client = new ClientShell(_fixture);
+            Dialogs(call =>
+            {
+                // The user names a group resource GANG and clicks OK.
+                var dialog = (AddResourceViewModel)call.Arguments[0];
+                (dialog.Name, dialog.ResourceType) = ("GANG", ResourceType.Group);
+                return true;
+            });
+            // The client's user settings, made behind the test's licence (the shell made its own before).
+            TakeOffAndLayoutTests.LicensedForPremium();
+            IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForType<UserSettingsProvider>().As<IUserSettingsProvider>().SingleInstance()));
+            var (screen, _) = Open(client, 1, subscribed: true);
+            var settings = IoC.Container.Resolve<IUserSettingsProvider>();
+            var stored = settings.GetSetting(s => s.Options);
+            var options = stored ?? new OptionsModel();
+            var mode = options.CostEstimateOptions.GroupResourceEstimateMode;
+            options.CostEstimateOptions.GroupResourceEstimateMode = CostEstimateCalculationMode.Production;
+            settings.StoreSetting(s => s.Options, options);
+            try
+            {
+                Assert.True(SpinWait.SpinUntil(() => screen.IsEditing, 30000));
+                var line = screen.Lines.Single();
+                screen.FocusedLine = line;
+                var view = (CostEstimateView)FormatterServices.GetUninitializedObject(typeof(CostEstimateView));
+                view.DataContext = screen;
+
+                typeof(CostEstimateView).GetMethod("ResourceName_OnProcessNewValue", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(view, new object[] { null, new DevExpress.Xpf.Editors.ProcessNewValueEventArgs("GANG") });
+
+                Assert.Equal("GANG", line.ResourceName);
+                Assert.Equal(CostEstimateCalculationMode.Production, IoC.Container.Resolve<ICostEstimateQueryService>().GetGroupResourceCostEstimate(
+                    new GetGroupResourceCostEstimateRequest { GroupResourceId = line.ResourceId.Value }).GroupResourceCostEstimate.Mode);
+            }
+            finally
+            {
+                options.CostEstimateOptions.GroupResourceEstimateMode = mode;
+                settings.StoreSetting(s => s.Options, stored);
+            }
+        }
+
         private sealed class Alerts : IHandle<ClientInfrastructure.Events.Messages.DisplayAlertClientMessage>
         {
             public ConcurrentQueue<string> Seen { get; } = new ConcurrentQueue<string>();
@@ -287,12 +337,19 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// number of lines, and the first one's estimate opened by a double click on the schedule's
         /// row, loaded, for a user with a licence that edits (no licence key passes here).
         /// </summary>
-        private static (DirectCostScheduleItemCostEstimateViewModel, Guid) Open(ClientShell client, int lines, CostScheduleItemState state = CostScheduleItemState.Unfinished)
+        private static (DirectCostScheduleItemCostEstimateViewModel, Guid) Open(ClientShell client, int lines, CostScheduleItemState state = CostScheduleItemState.Unfinished,
+            bool subscribed = false)
         {
             var container = IoC.Container;
             TakeOffAndLayoutTests.LicensedForPremium();
             client.OpenNewProject(() =>
             {
+                if (subscribed)
+                {
+                    // The project's messages and own folders, as opening it subscribes to them.
+                    container.Resolve<Infrastructure.Messaging.IClientMessageSubscriptionManager>().Subscribe();
+                }
+
                 var schedule = container.Resolve<IDirectCostScheduleCommandService>();
                 foreach (var id in schedule.AddScheduleItems(new AddDirectScheduleItemsRequest { NumberToAdd = 2, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds)
                 {

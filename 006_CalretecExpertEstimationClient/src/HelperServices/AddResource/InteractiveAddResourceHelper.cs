@@ -19,6 +19,7 @@ namespace Calretec.ExpertEstimation.Client.HelperServices.AddResource
         private readonly AddResourceViewModel.Factory _addResourceViewModelFactory;
         private readonly IResourceProvider _resourceProvider;
         private readonly ICurrentProjectInformationProvider _currentProjectInformationProvider;
+        private readonly IUserSettingsProvider _userSettingsProvider;
 
         private Action<ResourceModel> _resourceForItemAction;
         private System.Action _cancelledRoutine;
@@ -27,12 +28,14 @@ namespace Calretec.ExpertEstimation.Client.HelperServices.AddResource
         public InteractiveAddResourceHelper(IModalDialogProvider modalDialogProvider,
             AddResourceViewModel.Factory addResourceViewModelFactory,
             IResourceProvider resourceProvider,
-            ICurrentProjectInformationProvider currentProjectInformationProvider)
+            ICurrentProjectInformationProvider currentProjectInformationProvider,
+            IUserSettingsProvider userSettingsProvider)
         {
             _modalDialogProvider = modalDialogProvider;
             _addResourceViewModelFactory = addResourceViewModelFactory;
             _resourceProvider = resourceProvider;
             _currentProjectInformationProvider = currentProjectInformationProvider;
+            _userSettingsProvider = userSettingsProvider;
         }
 
         public void SetResourceForItemAction(Action<ResourceModel> action) => _resourceForItemAction = action;
@@ -59,7 +62,15 @@ namespace Calretec.ExpertEstimation.Client.HelperServices.AddResource
                 return;
             }
 
-            var resource = _resourceProvider.AddResourceWithDto(viewModel.ToDto(_currentProjectInformationProvider.CreateProjectSource()));
+            var dto = viewModel.ToDto(_currentProjectInformationProvider.CreateProjectSource());
+            // A group resource gets the Cost Estimate option's estimate mode, as the Resource
+            // Explorer's AddResourceOperation gives it.
+            if (dto.ResourceType == Calretec.ExpertEstimation.Enums.ResourceType.Group)
+            {
+                dto.GroupResourceCostEstimateMode = _userSettingsProvider.GetPermittedCostEstimateMode(s => s.Options.CostEstimateOptions.GroupResourceEstimateMode);
+            }
+
+            var resource = _resourceProvider.AddResourceWithDto(dto);
             if (resource == null)
             {
                 _cancelledRoutine?.Invoke();

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using Autofac.Features.Metadata;
 using Caliburn.Micro;
+using DevExpress.Xpf.Editors;
 using Calretec.ExpertEstimation.Calculations;
 using Calretec.ExpertEstimation.Calculations.Contexts;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage;
@@ -72,7 +73,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         IHandle<SetCostEstimateLineResourceClientRequest>,
         IHandle<CostEstimateForModeChangeClientRequest>,
         IHandle<CostEstimateForEstimateRepresentsChangeClientRequest>,
-        IHandle<GoToLineNumberClientMessage>
+        IHandle<GoToLineNumberClientMessage>,
+        ICanAddResources
     {
         protected readonly BindableCollectionEx<CostEstimateLineViewModel> _costEstimateLines = new BindableCollectionEx<CostEstimateLineViewModel>(true);
 
@@ -761,6 +763,26 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
             {
                 OperationHandler.Execute(builder.GetOperation(LockScope));
             }
+        }
+
+        /// <summary>
+        /// A resource name typed on the focused line that matches no resource: the Add Resource
+        /// dialog, prefilled with it, makes the resource, which the line then takes.
+        /// </summary>
+        public IEnumerable<IResult> InitiateAddResource(ProcessNewValueEventArgs e)
+        {
+            var line = FocusedLine;
+            if (line == null || !IsEditing)
+            {
+                return Enumerable.Empty<IResult>();
+            }
+
+            e.Handled = true;
+            InteractiveAddResourceHelper.SetResourceName(e.DisplayText);
+            InteractiveAddResourceHelper.SetResourceForItemAction(resource =>
+                Handle(new SetCostEstimateLineResourceClientRequest(LockScope, line.Id, resource.Id)));
+            InteractiveAddResourceHelper.Execute();
+            return Enumerable.Empty<IResult>();
         }
 
         /// <summary>

@@ -1,6 +1,9 @@
 using System;
+using System.Windows;
 using Caliburn.Micro;
+using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
+using Calretec.ExpertEstimation.Client.ViewModels;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
 using Calretec.ExpertEstimation.Client.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure;
@@ -57,13 +60,26 @@ namespace Calretec.ExpertEstimation.Client.Views.CostEstimates
         }
 
         /// <summary>
-        /// The typed value goes through the screen's update strategies (undoable).
+        /// The typed value goes through the screen's update strategies (undoable); a typed resource
+        /// name goes through Add Resource instead.
         /// </summary>
         private void TableView_OnCellValueChanged(object sender, CellValueChangedEventArgs e)
         {
-            if (e.Row is CostEstimateLineViewModel line && Enum.TryParse(e.Column.FieldName, out CostEstimateLineFields field))
+            if (e.Row is CostEstimateLineViewModel line && Enum.TryParse(e.Column.FieldName, out CostEstimateLineFields field)
+                && field != CostEstimateLineFields.ResourceName)
             {
                 ViewModel?.UpdateLines(new[] { line }, field, new[] { e.Value }, new[] { e.OldValue });
+            }
+        }
+
+        /// <summary>
+        /// A resource name typed on the line that matches no resource: the screen adds the resource.
+        /// </summary>
+        private void ResourceName_OnProcessNewValue(DependencyObject sender, ProcessNewValueEventArgs e)
+        {
+            if (DataContext is ICanAddResources screen)
+            {
+                Coroutine.BeginExecute(screen.InitiateAddResource(e).GetEnumerator());
             }
         }
 

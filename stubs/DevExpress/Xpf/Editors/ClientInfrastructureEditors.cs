@@ -357,6 +357,13 @@ namespace DevExpress.Xpf.Editors
         /// </summary>
         public IEnumerable FilteredItems => ItemsSource as IEnumerable ?? Array.Empty<object>();
 
+        /// <summary>
+        /// Raised with a value typed in the edit box; a handler that takes it sets Handled.
+        /// </summary>
+        public event ProcessNewValueEventHandler ProcessNewValue;
+
+        internal void OnProcessNewValue(string text) => ProcessNewValue?.Invoke(this, new ProcessNewValueEventArgs(text));
+
         protected override EditStrategyBase CreateEditStrategy() => new LookUpEditStrategyBase(this);
     }
 
@@ -563,6 +570,16 @@ namespace DevExpress.Xpf.Editors.EditStrategy
 
         public virtual void UpdateDisplayFilter()
         {
+        }
+
+        /// <summary>
+        /// A typed value goes to the editor's ProcessNewValue handlers (the stand-in does not match
+        /// it against the items), then is taken.
+        /// </summary>
+        public override bool ProcessNewValue(string editText)
+        {
+            ((LookUpEditBase)Editor).OnProcessNewValue(editText);
+            return base.ProcessNewValue(editText);
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 // Stands in for DevExpress.Xpf.Editors.ProcessNewValueEventArgs: the text a user typed into a
-// lookup editor that matches none of its items; a handler that adds the value sets Handled.
+// lookup editor that matches none of its items; a handler that adds the value sets Handled. With
+// the delegate of LookUpEditBase.ProcessNewValue.
 using System.Windows;
 
 namespace DevExpress.Xpf.Editors
@@ -13,4 +14,6 @@ namespace DevExpress.Xpf.Editors
 
         public string DisplayText { get; }
     }
+
+    public delegate void ProcessNewValueEventHandler(DependencyObject sender, ProcessNewValueEventArgs e);
 }
