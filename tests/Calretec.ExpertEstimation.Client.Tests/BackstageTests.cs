@@ -5,6 +5,7 @@ using System.Reflection;
 using System.ServiceModel;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Windows.Media;
 using System.Xml.Linq;
 using Autofac;
 using Autofac.Builder;
@@ -26,6 +27,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
 using Calretec.ExpertEstimation.Dtos.ConnectedClients;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
+using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels;
 using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
@@ -209,6 +211,47 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
+        /// With a project open, another formatting profile (of those the user's settings hold)
+        /// chosen on File › Options' Display page and saved recolours the project's formatting at once.
+        /// </summary>
+        [Fact]
+        public void AFormattingProfileChosenInOptionsAndSavedRecoloursTheOpenProject()
+        {
+            using var client = new ClientShell(_fixture);
+            var settings = IoC.Container.Resolve<IUserSettingsProvider>();
+            var stored = settings.GetSetting(s => s.Options);
+            var red = Color.FromArgb(0xFF, 0xFF, 0, 0);
+            var options = new OptionsModel { DisplayOptions = new DisplayOptionsModel { FormattingProfiles =
+            {
+                new DisplayOptionsFormattingProfileModel { Name = "Plain", IsActive = true },
+                new DisplayOptionsFormattingProfileModel { Name = "Red parents", FormattingElements = new[]
+                    { new DisplayOptionsFormattingElementModel { ElementName = nameof(FormattingElement.CostScheduleParentHighlight), Color = red } } }
+            } } };
+            settings.StoreSetting(s => s.Options, options);
+            try
+            {
+                client.OpenNewProject(() => { });
+                AsAUserTheServerKnows();
+                var formatting = IoC.Container.Resolve<IFormattingProvider>().FormattingModel;
+                Assert.NotEqual(red, formatting.ParentHighlight);
+
+                client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OptionsViewModel)));
+                var screen = Assert.IsType<OptionsViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+                Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000));
+                screen.Selection = OptionsSection.Display;
+                var display = (DisplayViewModel)screen.SelectedViewModel;
+                display.SelectedProfile = display.FormattingProfiles.Single(p => p.Name == "Red parents");
+                screen.Save();
+
+                Assert.True(SpinWait.SpinUntil(() => formatting.ParentHighlight == red, 10000), formatting.ParentHighlight.ToString());
+            }
+            finally
+            {
+                settings.StoreSetting(s => s.Options, stored);
+            }
+        }
+
+        /// <summary>
         /// File › Options open in the client's workspace (ClientShell), for a Premium licence: a
         /// Workflow option and the reports' displayed decimals for rates, entered on their pages as
         /// the pages' views bind them and stored by the screen's Save, are what their readers get
@@ -222,12 +265,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             using var client = new ClientShell(_fixture);
             TakeOffAndLayoutTests.LicensedForPremium();
             client.OpenNewProject(() => { });
-            // The user as the server knows them (its User Details page reads them), whose token the
-            // client's start asks for by the Windows user's SID, which Mono can't give (ClientShell).
-            IoC.Container.Resolve<ICurrentUser>().SetUserId(IoC.Container.Resolve<IConnectedUsersCommandService>().RequestUserTokenId(new RequestUserTokenIdRequest
-            {
-                ServerTokenId = IoC.Container.Resolve<IConnectedServerDetails>().ServerTokenId, Username = "ann", WindowsUserSddl = "S-1-5-21-1-2-3-1001"
-            }).TokenId);
+            AsAUserTheServerKnows();
             client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OptionsViewModel)));
             var options = (OptionsViewModel)client.Shell.ActiveItem.ActiveItem.ChildViewModel;
             Assert.True(SpinWait.SpinUntil(() => options.IsReady, 30000));
@@ -241,6 +279,16 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.True(IoC.Container.Resolve<IUserSettingsProvider>().GetSetting<OptionsModel>(s => s.Options).WorkflowOptions.CopySelfPerformedCostEstimateWhenCreatingSubcontractor);
             Assert.Equal(3, IoC.Container.Resolve<IReportInformationModelFactory>().BuildModel(false, false, null, new ReportDisplayOptionsModel()).RoundingRate);
         }
+
+        /// <summary>
+        /// The user as the server knows them (Options' User Details page reads them), whose token the
+        /// client's start asks for by the Windows user's SID, which Mono can't give (ClientShell).
+        /// </summary>
+        private static void AsAUserTheServerKnows() =>
+            IoC.Container.Resolve<ICurrentUser>().SetUserId(IoC.Container.Resolve<IConnectedUsersCommandService>().RequestUserTokenId(new RequestUserTokenIdRequest
+            {
+                ServerTokenId = IoC.Container.Resolve<IConnectedServerDetails>().ServerTokenId, Username = "ann", WindowsUserSddl = "S-1-5-21-1-2-3-1001"
+            }).TokenId);
 
         /// <summary>
         /// What the user's entry does in the control of the page's view that binds the path (by a
