@@ -22,7 +22,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
-using Calretec.ExpertEstimation.ClientInfrastructure.Results;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.CostEstimates.Query;
@@ -195,8 +194,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
-        /// A changed estimate closed with Yes (its tab's close runs its close routine) is saved on
-        /// the server, and its item is no longer locked.
+        /// A changed estimate whose tab the user closes, answering Yes, is saved on the server, and
+        /// its item is no longer locked.
         /// </summary>
         [Fact]
         public void AChangedEstimateClosedWithYesIsSavedAndItsItemUnlocked()
@@ -206,13 +205,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var line = screen.Lines.Single();
             screen.UpdateLines(new[] { line }, CostEstimateLineFields.Quantity, new object[] { 7m }, new object[] { 1m });
 
-            // As WorkspaceViewModel.DeactivateItemAsync runs it; Mono can't show the DevExpress
-            // message box, so the user's Yes is given to it.
-            foreach (var step in screen.GetCloseRoutine())
-            {
-                Assert.IsNotType<Stop>(step);
-                (step as ShowMessageBox)?.GetType().GetProperty(nameof(ShowMessageBox.Result)).SetValue(step, MessageBoxResult.Yes);
-            }
+            // WorkspaceViewModel.DeactivateItem runs the estimate's close routine; its message box,
+            // shown to no one under Mono, answers its default button: Yes.
+            CloseTab(client, screen);
 
             var saved = IoC.Container.Resolve<ICostEstimateQueryService>().GetDirectCostScheduleItemCostEstimate(
                 new GetDirectCostScheduleItemCostEstimateRequest { ScheduleItemId = itemId }).ScheduleItemCostEstimate;
@@ -333,6 +328,17 @@ namespace Calretec.ExpertEstimation.Client.Tests
             // the view's handler is subscribed through one that hands the request on.
             screenScope.Resolve<IClientEventBrokerSubscriptionTracker>().SubscribeAndTrack(screenScope, new ViewHandler(view, screen.LockScope));
             return (screen, itemId);
+        }
+
+        /// <summary>
+        /// The close on the screen's tab header (WorkspaceViewModel.CloseTab), which runs the
+        /// screen's close routine (WorkspaceViewModel.DeactivateItem) and closes the tab.
+        /// </summary>
+        private static void CloseTab(ClientShell client, ClientInfrastructure.ViewModels.ViewModel screen)
+        {
+            var workspace = client.Shell.ActiveItem;
+            workspace.CloseTab(workspace.Items.Single(t => t.ChildViewModel == screen));
+            Assert.DoesNotContain(workspace.Items, t => t.ChildViewModel == screen);
         }
 
         private static ClientInfrastructure.Ribbon.RibbonModels.RibbonItem Command(ClientShell client, ClientInfrastructure.ViewModels.ViewModel screen, Type action)
