@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.ServiceModel;
 using System.Threading;
 using System.Windows;
 using Autofac;
@@ -11,6 +13,7 @@ using Autofac.Builder;
 using Caliburn.Micro;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Features.Locking;
+using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct;
 using Calretec.ExpertEstimation.Client.ViewModels.GoToLine;
@@ -216,6 +219,26 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
+        /// With the item's Managed Defines opened from its estimate and edited, closing the
+        /// estimate leaves the item locked for a second client; closing the defines gives it back.
+        /// </summary>
+        [Fact]
+        public void ClosingTheEstimateKeepsTheItemLockedWhileItsManagedDefinesAreEdited()
+        {
+            using var client = new ClientShell(_fixture);
+            var (screen, itemId) = Open(client, 1);
+            Run(client, screen, typeof(Direct.ViewDirectScheduleManagedDefinesAction));
+            var defines = Assert.IsType<DirectScheduleItemManagedDefinesViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => defines.IsEditing, 30000));
+            Run(client, defines, typeof(DirectDefines.AddDefineAction));
+
+            CloseTab(client, screen);
+            Assert.False(SecondClientLocks(itemId));
+            CloseTab(client, defines);
+            Assert.True(SecondClientLocks(itemId));
+        }
+
+        /// <summary>
         /// Next Cost Estimate on the edited estimate shows the next item's estimate, edited.
         /// </summary>
         [Fact]
@@ -339,6 +362,28 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var workspace = client.Shell.ActiveItem;
             workspace.CloseTab(workspace.Items.Single(t => t.ChildViewModel == screen));
             Assert.DoesNotContain(workspace.Items, t => t.ChildViewModel == screen);
+        }
+
+        /// <summary>
+        /// Whether a second client, connected to the client's project, can lock the record.
+        /// </summary>
+        private bool SecondClientLocks(Guid recordId)
+        {
+            var channels = new List<IClientChannel>();
+            using var other = ClientContainer.Build(_fixture.Server.BaseAddress, channels);
+            var subscription = other.Resolve<IClientMessageSubscriptionManager>();
+            try
+            {
+                other.Resolve<ICurrentProject>().Id = IoC.Container.Resolve<ICurrentProject>().Id;
+                subscription.Connect();
+                return other.Resolve<ILockManager>().Acquire(recordId, Guid.NewGuid()) != null;
+            }
+            finally
+            {
+                // As BackstageTests.Dispose: Mono's WCF can't close the subscription channel.
+                channels.ForEach(channel => channel.Abort());
+                typeof(ClientMessageSubscriptionManager).GetField("_messageSubscriptionService", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(subscription, null);
+            }
         }
 
         private static ClientInfrastructure.Ribbon.RibbonModels.RibbonItem Command(ClientShell client, ClientInfrastructure.ViewModels.ViewModel screen, Type action)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Features.Locking;
+using Calretec.ExpertEstimation.Client.Features.Locking.Behaviours;
 using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests.ManagedDefines;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
@@ -24,12 +25,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
     /// record the subclass names; save sends the whole list to the server, cancel reloads it.
     /// The ribbon actions reach the rows through ManagedDefinesClientRequest. Opened from the
     /// estimate that holds the record's lock, the screen edits under that lock (its parent's
-    /// scope); any other holder refuses the edit.
+    /// scope), which the estimate leaves to it if closed first; any other holder refuses the edit.
     /// </summary>
     public abstract class ManagedDefinesViewModelBase : ViewModel, IHaveAParentLockScope,
         IHandle<ManagedDefinesClientRequest>,
         IHandle<SaveManagedDefinesClientRequest>,
-        IHandle<ChangeIsEditingClientRequest>
+        IHandle<ChangeIsEditingClientRequest>,
+        IHandle<AnySharedSubItemClientRequest>
     {
         private readonly ILockManager _lockManager;
         private readonly ManagedDefineViewModel.Factory _managedDefineFactory;
@@ -193,6 +195,18 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
             }
         }
 
+        /// <summary>
+        /// Edited under the estimate's lock, the defines keep the item locked when the estimate
+        /// closes or moves to another item.
+        /// </summary>
+        public void Handle(AnySharedSubItemClientRequest request)
+        {
+            if (IsEditing && !ReferenceEquals(request.Sender, this) && request.ParentLockScope == ParentLockScope && request.LockRecordId == EditLockRecordId)
+            {
+                request.HasThisLockRecordId = true;
+            }
+        }
+
         protected override void OnDeactivate(bool close)
         {
             if (close)
@@ -232,6 +246,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines
         {
             if (_editLock == null)
             {
+                if (IsEditing && ParentLockScope != Guid.Empty)
+                {
+                    ViewModelLockBehaviour.ReleaseSharedLock(_lockManager, ClientEventBroker, this, EditLockRecordId, ParentLockScope);
+                }
+
                 return;
             }
 

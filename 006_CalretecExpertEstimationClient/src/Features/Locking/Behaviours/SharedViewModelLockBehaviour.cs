@@ -1,5 +1,4 @@
 using Calretec.ExpertEstimation.Client.Features.Multiuser;
-using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 
@@ -8,7 +7,8 @@ namespace Calretec.ExpertEstimation.Client.Features.Locking.Behaviours
     /// <summary>
     /// The lock behaviour of a screen whose record lock other views of its lock scope share (the
     /// cost estimates): closing one of them keeps the lock while another view of the scope shows
-    /// the same record, and the behaviour can move to another screen.
+    /// the same record or a screen opened from it edits it, and the behaviour can move to another
+    /// screen.
     /// </summary>
     public class SharedViewModelLockBehaviour : ViewModelLockBehaviour, ISharedViewModelLockBehaviour
     {
@@ -37,16 +37,17 @@ namespace Calretec.ExpertEstimation.Client.Features.Locking.Behaviours
             Attach(viewModel);
         }
 
+        /// <summary>
+        /// The lock stays while another screen of this client shares it (IsLockShared): an estimate
+        /// closed, or moved to another item, while its defines are edited leaves the item's lock to
+        /// them, and the last of them gives it back.
+        /// </summary>
         public override void UnlockFromClose()
         {
-            if (ViewModel != null)
+            if (ViewModel != null && IsLockShared(_clientEventBroker, ViewModel, LockRecordId, ViewModel.LockScope))
             {
-                var request = new AnySharedViewsWithLockScopeAndLockRecordIdClientRequest(ViewModel, LockRecordId, ViewModel.LockScope);
-                _clientEventBroker.PublishClientRequest(request, false);
-                if (request.HasThisLockscopeAndLockRecordId)
-                {
-                    return;
-                }
+                ForgetLock();
+                return;
             }
 
             base.UnlockFromClose();

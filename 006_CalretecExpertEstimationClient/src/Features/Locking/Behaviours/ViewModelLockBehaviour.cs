@@ -3,6 +3,7 @@ using System.Linq;
 using Calretec.ExpertEstimation.Client.Features.Multiuser;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture.ViewModels;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Exceptions;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
@@ -15,8 +16,8 @@ namespace Calretec.ExpertEstimation.Client.Features.Locking.Behaviours
     /// <summary>
     /// Locks the record of the attached screen (its LockRecordId) under the screen's lock scope
     /// (or its parent's, see LockScope) through the client's lock manager, gives back only the
-    /// lock it took, and shows on the screen who holds the record when another screen or client
-    /// has it.
+    /// lock it took (or its parent's lock left to it, see ReleaseSharedLock), and shows on the
+    /// screen who holds the record when another screen or client has it.
     /// </summary>
     public class ViewModelLockBehaviour : IViewModelLockBehaviour
     {
@@ -115,11 +116,48 @@ namespace Calretec.ExpertEstimation.Client.Features.Locking.Behaviours
             var heldLock = _heldLock;
             if (heldLock == null)
             {
+                if (ViewModel != null && LockScope != ViewModel.LockScope)
+                {
+                    ReleaseSharedLock(_lockManager, _clientEventBroker, ViewModel, LockRecordId, LockScope);
+                }
+
                 return;
             }
 
             _heldLock = null;
             _lockManager.Release(heldLock);
+        }
+
+        /// <summary>
+        /// The lock stays, given back by the screens that share it (see ReleaseSharedLock).
+        /// </summary>
+        protected void ForgetLock()
+        {
+            _heldLock = null;
+        }
+
+        /// <summary>
+        /// True while another screen of this client shares the record's lock in the scope: a screen
+        /// of the scope showing the record, or a screen opened from the scope's screen editing the
+        /// record under its lock (IHaveAParentLockScope: the estimate's defines).
+        /// </summary>
+        public static bool IsLockShared(IClientEventBroker clientEventBroker, object sender, Guid recordId, Guid lockScope)
+        {
+            return clientEventBroker.PublishClientRequest(new AnySharedViewsWithLockScopeAndLockRecordIdClientRequest(sender, recordId, lockScope), false)
+                   || clientEventBroker.PublishClientRequest(new AnySharedSubItemClientRequest(sender, recordId, lockScope), false);
+        }
+
+        /// <summary>
+        /// A screen that edited the record under its parent's lock stops: the record's lock in the
+        /// parent's scope goes back when no other screen of this client shares it (the parent
+        /// closed first and left it to the screens editing under it).
+        /// </summary>
+        public static void ReleaseSharedLock(ILockManager lockManager, IClientEventBroker clientEventBroker, object sender, Guid recordId, Guid lockScope)
+        {
+            if (!IsLockShared(clientEventBroker, sender, recordId, lockScope))
+            {
+                lockManager.Release(lockManager.AllLocks.Where(l => l.RecordId == recordId && l.LockScope == lockScope).ToArray());
+            }
         }
 
         /// <summary>

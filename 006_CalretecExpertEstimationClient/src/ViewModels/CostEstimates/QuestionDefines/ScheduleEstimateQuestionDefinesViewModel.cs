@@ -30,12 +30,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
     /// <summary>
     /// The question defines of a cost schedule item's estimate (opened from the estimate's ribbon
     /// with the project and the item). They are edited under the item's lock, shared with the
-    /// estimate they were opened from (its scope), and saved by the screen's save action;
-    /// cancelling reloads them from the server.
+    /// estimate they were opened from (its scope) and held while they are edited, and saved by the
+    /// screen's save action; cancelling reloads them from the server.
     /// </summary>
     [ViewId("ED5F1483-16C2-4FE5-9AE3-5FAF62349E73")]
     public class ScheduleEstimateQuestionDefinesViewModel : EstimateQuestionDefinesViewModelBase, IHaveAParentLockScope,
-        IHandle<ScheduleCostEstimateDetailsClientRequest>
+        IHandle<ScheduleCostEstimateDetailsClientRequest>,
+        IHandle<AnySharedSubItemClientRequest>
     {
         private readonly ICostEstimateQueryService _costEstimateQueryService;
         private readonly ICostScheduleItemDataModel _costScheduleItem;
@@ -103,6 +104,18 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.QuestionDefi
             message.ItemState = _costScheduleItem?.ItemState;
             message.LockRecordId = LockRecordId;
             message.IsHandled = true;
+        }
+
+        /// <summary>
+        /// Edited under the estimate's lock, the defines keep the item locked when the estimate
+        /// closes or moves to another item.
+        /// </summary>
+        public void Handle(AnySharedSubItemClientRequest message)
+        {
+            if (IsEditing && !ReferenceEquals(message.Sender, this) && message.ParentLockScope == ParentLockScope && message.LockRecordId == LockRecordId)
+            {
+                message.HasThisLockRecordId = true;
+            }
         }
 
         /// <summary>
