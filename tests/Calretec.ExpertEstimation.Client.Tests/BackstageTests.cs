@@ -6,10 +6,12 @@ using System.ServiceModel;
 using System.Threading;
 using Autofac;
 using Autofac.Builder;
+using Caliburn.Micro;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.ProjectOperationStrategies;
 using Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties;
 using Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties.Actions;
@@ -19,11 +21,14 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
+using Calretec.ExpertEstimation.Dtos.CostSchedules.Query;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
+using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
 using Calretec.ExpertEstimation.WebServices.Project;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
 using Xunit;
@@ -199,6 +204,43 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             Assert.True(SpinWait.SpinUntil(() => screen.OutOfDateSections?.Contains("Tax Information") == true, 30000), screen.OutOfDateSections);
             Assert.Equal("Typed", screen.ProjectName);
+        }
+
+        /// <summary>
+        /// File › New's Based On page in the client (ClientShell), with a project holding a
+        /// schedule line open: its lookup starts on the open project, a name is typed, and Create
+        /// copies the project on the server under that name, in the page's folder, and opens it.
+        /// </summary>
+        [Fact]
+        public void CreateOnTheBasedOnPageCopiesTheOpenProjectUnderTheTypedName()
+        {
+            using var client = new ClientShell(_fixture);
+            client.OpenNewProject(() =>
+            {
+                var schedule = IoC.Container.Resolve<IDirectCostScheduleCommandService>();
+                var line = schedule.AddScheduleItems(new AddDirectScheduleItemsRequest { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single();
+                schedule.UpdateQuantity(new UpdateDirectCostScheduleQuantityRequest { UpdateQuantityRequests = { new WebServices.Shared.UpdateQuantityRequestDto(line, null, 7m, false) } });
+            });
+            var based = IoC.Container.Resolve<ICurrentProject>().Id;
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(NewProjectViewModel)));
+            var screen = Assert.IsType<NewProjectViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000));
+            screen.ViewSelection = NewProjectViewSelection.CreateExpertEstimationBasedOn;
+            var page = Assert.IsType<CreateProjectFromProjectViewModel>(screen.SelectedViewModel);
+            var name = "Copy " + Guid.NewGuid().ToString("N");
+            page.ProjectName = name;
+
+            Assert.True(SpinWait.SpinUntil(() => page.CanCreate, 10000), "Based on: " + page.SelectedProject?.Name);
+            Assert.Equal(based, page.SelectedProject.Id);
+            ResultCompletionEventArgs created = null;
+            Coroutine.BeginExecute(page.Create().Select(step => IoC.Container.InjectProperties(step)).GetEnumerator(), null, (_, e) => created = e);
+
+            Assert.True(SpinWait.SpinUntil(() => created != null, 120000) && created.Error == null, created?.Error + _fixture.Server.Output);
+            var copy = IoC.Container.Resolve<IProjectsProvider>().GetProjects().Single(p => p.Name == name);
+            Assert.Equal(page.SelectedFolder.Id, copy.FolderId);
+            Assert.Equal(copy.Id, IoC.Container.Resolve<ICurrentProject>().Id);
+            Assert.Equal(7m, IoC.Container.Resolve<IDirectCostScheduleQueryService>().GetDirectCostSchedule(new GetDirectCostScheduleRequest())
+                .DirectCostScheduleAggregate.Items.Single().Quantity);
         }
 
         /// <summary>

@@ -52,6 +52,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create
             _currentUser = currentUser;
             _connectedServerDetails = connectedServerDetails;
             ProjectLookUp = projectLookUp;
+            // The project picked in the lookup is the one the copy is based on.
+            ProjectLookUp.PropertyChanged += (_, e) =>
+            {
+                if (e.PropertyName == nameof(ProjectLookUpViewModel.SelectedItem))
+                    SelectedProject = ProjectLookUp.SelectedItem;
+            };
             // The lookup is told to show the current project as soon as this screen is built.
             ProjectLookUp.ShowCurrentProject();
         }
