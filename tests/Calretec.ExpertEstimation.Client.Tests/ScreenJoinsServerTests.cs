@@ -2,9 +2,12 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
+using System.Xml.Linq;
 using Autofac;
 using Autofac.Builder;
 using Caliburn.Micro;
@@ -24,6 +27,7 @@ using Calretec.ExpertEstimation.Client.ViewModels.File.Options;
 using Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines;
 using Calretec.ExpertEstimation.Client.ViewModels.Matrices;
 using Calretec.ExpertEstimation.Client.ViewModels.Note;
+using Calretec.ExpertEstimation.Client.ViewModels.Reports;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources.Actions;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources.Operations;
@@ -370,6 +374,36 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(new[] { "Open", "New", "Options" }, entries.Select(e => e.Attribute.Name));
             Assert.Equal(typeof(OptionsViewModel), entries.Last().Type);
             Assert.False(entries.Last().Attribute.RequiresProject);
+        }
+
+        /// <summary>
+        /// Reports › All in the client (ClientShell): each row of the Reports page is shown by the
+        /// view that the client's locator (AppBootstrapper) finds for it, whose text binds the
+        /// row's report name.
+        /// </summary>
+        [Fact]
+        public void TheReportsPagesRowsShowTheirReportsNames()
+        {
+            using var client = new ClientShell(_fixture);
+            client.OpenNewProject(() => { });
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(ReportsListViewModel)));
+            var rows = Assert.IsType<ReportsListViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel).ReportTypesList;
+            typeof(AppBootstrapper).GetMethod("ConfigureViewLocationStrategy", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            var views = new[] { "006_CalretecExpertEstimationClient", "007_CalretecExpertEstimationClientIn" }
+                .SelectMany(part => Directory.GetFiles(OverheadScheduleEditingTests.InRepository(part, "src"), "*.xaml", SearchOption.AllDirectories))
+                .Select(file => XDocument.Load(file).Root)
+                .ToLookup(view => (string)view.Attribute(XName.Get("Class", "http://schemas.microsoft.com/winfx/2006/xaml")));
+
+            Assert.NotEmpty(rows);
+            foreach (var row in rows)
+            {
+                var view = ViewLocator.LocateTypeForModelType(row.GetType(), null, null);
+                var text = (string)views[view.FullName].Single().Descendants().Single(e => e.Name.LocalName == "TextBlock").Attribute("Text");
+                // A binding on the row itself (no ElementName or other source).
+                var path = Regex.Match(text, @"^\{Binding (?:Path=)?(\w+)\}$").Groups[1].Value;
+                Assert.True(path != string.Empty, $"{view.Name}: {text}");
+                Assert.Equal(row.Name, row.GetType().GetProperty(path)?.GetValue(row));
+            }
         }
 
         /// <summary>
