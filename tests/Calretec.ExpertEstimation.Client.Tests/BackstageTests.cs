@@ -208,15 +208,18 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
         /// <summary>
         /// File › New's Based On page in the client (ClientShell), with a project holding a
-        /// schedule line open: its lookup starts on the open project, a name is typed, and Create
-        /// copies the project on the server under that name, in the page's folder, and opens it.
+        /// schedule line open: its lookup starts on the open project, a name is typed and a folder
+        /// under the root chosen, and Create copies the project on the server under that name, in
+        /// that folder, and opens it.
         /// </summary>
         [Fact]
         public void CreateOnTheBasedOnPageCopiesTheOpenProjectUnderTheTypedName()
         {
             using var client = new ClientShell(_fixture);
+            var folder = Guid.Empty;
             client.OpenNewProject(() =>
             {
+                folder = IoC.Container.Resolve<IProjectManagementCommandService>().CreateNewFolder(new CreateNewFolderRequest { FolderName = "Bids" }).ProjectFolderId;
                 var schedule = IoC.Container.Resolve<IDirectCostScheduleCommandService>();
                 var line = schedule.AddScheduleItems(new AddDirectScheduleItemsRequest { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single();
                 schedule.UpdateQuantity(new UpdateDirectCostScheduleQuantityRequest { UpdateQuantityRequests = { new WebServices.Shared.UpdateQuantityRequestDto(line, null, 7m, false) } });
@@ -224,11 +227,12 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var based = IoC.Container.Resolve<ICurrentProject>().Id;
             client.Broker.PublishClientRequest(new ViewClientRequest(typeof(NewProjectViewModel)));
             var screen = Assert.IsType<NewProjectViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
-            Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000));
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000), "File › New not ready");
             screen.ViewSelection = NewProjectViewSelection.CreateExpertEstimationBasedOn;
             var page = Assert.IsType<CreateProjectFromProjectViewModel>(screen.SelectedViewModel);
             var name = "Copy " + Guid.NewGuid().ToString("N");
             page.ProjectName = name;
+            page.SelectedFolder = page.Folders.Single(f => f.Id == folder);
 
             Assert.True(SpinWait.SpinUntil(() => page.CanCreate, 10000), "Based on: " + page.SelectedProject?.Name);
             Assert.Equal(based, page.SelectedProject.Id);
@@ -237,7 +241,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             Assert.True(SpinWait.SpinUntil(() => created != null, 120000) && created.Error == null, created?.Error + _fixture.Server.Output);
             var copy = IoC.Container.Resolve<IProjectsProvider>().GetProjects().Single(p => p.Name == name);
-            Assert.Equal(page.SelectedFolder.Id, copy.FolderId);
+            Assert.Equal(folder, copy.FolderId);
             Assert.Equal(copy.Id, IoC.Container.Resolve<ICurrentProject>().Id);
             Assert.Equal(7m, IoC.Container.Resolve<IDirectCostScheduleQueryService>().GetDirectCostSchedule(new GetDirectCostScheduleRequest())
                 .DirectCostScheduleAggregate.Items.Single().Quantity);

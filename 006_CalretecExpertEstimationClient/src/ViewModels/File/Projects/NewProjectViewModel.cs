@@ -194,16 +194,16 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects
 
         /// <summary>
         /// Depth-first walk from the given level. It adds visible folders that are not yet listed
-        /// and removes listed ones that are no longer visible. The map is rebuilt on each call, so
-        /// it includes folders added at higher levels.
+        /// and removes listed ones that are no longer visible. The map is rebuilt for each folder, so
+        /// it includes folders added at higher levels and by the walk below an earlier folder (the
+        /// root's children also start the walk, as their parent id is the root's, Guid.Empty).
         /// </summary>
         void CreateVisibleFoldersAtLevel(FolderDataModel[] folders,
             Dictionary<Guid, FolderDataModel> allFoldersByFolderIds)
         {
-            var map = _folders.ToDictionaryWithCapacity(item => item.Id);
-
             foreach (var leafDataModel in folders)
             {
+                var map = _folders.ToDictionaryWithCapacity(item => item.Id);
                 // CanSeeFolder walks every descendant of each folder, so the cost grows with the
                 // size and depth of the tree.
                 var visible = CanSeeFolder(leafDataModel.Id, allFoldersByFolderIds.Values);
