@@ -9,11 +9,13 @@ using System.Windows.Media;
 using System.Xml.Linq;
 using Autofac;
 using Autofac.Builder;
+using Caliburn.Micro;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
 using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Options;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.ProjectOperationStrategies;
 using Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties;
 using Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties.Actions;
@@ -25,6 +27,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
 using Calretec.ExpertEstimation.Dtos.ConnectedClients;
+using Calretec.ExpertEstimation.Dtos.CostSchedules.Query;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
 using Calretec.ExpertEstimation.Enums;
@@ -33,6 +36,7 @@ using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels;
 using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
 using Calretec.ExpertEstimation.WebServices.Project;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
 using Xunit;
@@ -308,6 +312,47 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var members = path.Split('.');
             var target = members.Take(members.Length - 1).Aggregate(page, (holder, member) => holder.GetType().GetProperty(member).GetValue(holder));
             target.GetType().GetProperty(members.Last()).SetValue(target, value);
+        }
+
+        /// <summary>
+        /// File › New's Based On page in the client (ClientShell), with a project holding a
+        /// schedule line open: its lookup starts on the open project, a name is typed and a folder
+        /// under the root chosen, and Create copies the project on the server under that name, in
+        /// that folder, and opens it.
+        /// </summary>
+        [Fact]
+        public void CreateOnTheBasedOnPageCopiesTheOpenProjectUnderTheTypedName()
+        {
+            using var client = new ClientShell(_fixture);
+            var folder = Guid.Empty;
+            client.OpenNewProject(() =>
+            {
+                folder = IoC.Container.Resolve<IProjectManagementCommandService>().CreateNewFolder(new CreateNewFolderRequest { FolderName = "Bids" }).ProjectFolderId;
+                var schedule = IoC.Container.Resolve<IDirectCostScheduleCommandService>();
+                var line = schedule.AddScheduleItems(new AddDirectScheduleItemsRequest { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single();
+                schedule.UpdateQuantity(new UpdateDirectCostScheduleQuantityRequest { UpdateQuantityRequests = { new WebServices.Shared.UpdateQuantityRequestDto(line, null, 7m, false) } });
+            });
+            var based = IoC.Container.Resolve<ICurrentProject>().Id;
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(NewProjectViewModel)));
+            var screen = Assert.IsType<NewProjectViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000), "File › New not ready");
+            screen.ViewSelection = NewProjectViewSelection.CreateExpertEstimationBasedOn;
+            var page = Assert.IsType<CreateProjectFromProjectViewModel>(screen.SelectedViewModel);
+            var name = "Copy " + Guid.NewGuid().ToString("N");
+            page.ProjectName = name;
+            page.SelectedFolder = page.Folders.Single(f => f.Id == folder);
+
+            Assert.True(SpinWait.SpinUntil(() => page.CanCreate, 10000), "Based on: " + page.SelectedProject?.Name);
+            Assert.Equal(based, page.SelectedProject.Id);
+            ResultCompletionEventArgs created = null;
+            Coroutine.BeginExecute(page.Create().Select(step => IoC.Container.InjectProperties(step)).GetEnumerator(), null, (_, e) => created = e);
+
+            Assert.True(SpinWait.SpinUntil(() => created != null, 120000) && created.Error == null, created?.Error + _fixture.Server.Output);
+            var copy = IoC.Container.Resolve<IProjectsProvider>().GetProjects().Single(p => p.Name == name);
+            Assert.Equal(folder, copy.FolderId);
+            Assert.Equal(copy.Id, IoC.Container.Resolve<ICurrentProject>().Id);
+            Assert.Equal(7m, IoC.Container.Resolve<IDirectCostScheduleQueryService>().GetDirectCostSchedule(new GetDirectCostScheduleRequest())
+                .DirectCostScheduleAggregate.Items.Single().Quantity);
         }
 
         /// <summary>
