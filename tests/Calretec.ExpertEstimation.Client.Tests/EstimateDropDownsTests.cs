@@ -63,9 +63,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var shown = represents.EditValue;
             ((INotifyPropertyChanged)represents).PropertyChanged += (_, e) => shown = e.PropertyName == nameof(represents.EditValue) ? represents.EditValue : shown;
             Assert.Equal(nameof(EstimateRepresents.Total), shown);
-            // As the drop-down's binding sets it.
+            // As the drop-down's binding sets it; the operation may run after the setter returns.
             represents.EditValue = nameof(EstimateRepresents.Rate);
-            Assert.Equal(nameof(EstimateRepresents.Rate), shown);
+            Assert.True(SpinWait.SpinUntil(() => shown == nameof(EstimateRepresents.Rate), 30000), shown);
 
             TakeOffAndLayoutTests.Run(client, screen.LockScope, typeof(Direct.UndoAction));
 
