@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.Helpers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.RibbonModels;
@@ -20,14 +23,18 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
     /// ribbon actions owned by the shell's view id.
     /// </summary>
     [ViewId(ViewIdReference.ShellViewModelViewId)]
-    public class ShellViewModel : Conductor<WorkspaceViewModel>, IAmAViewModel, IHandle<CloseApplicationForServerChangeClientRequest>
+    public class ShellViewModel : Conductor<WorkspaceViewModel>, IAmAViewModel, IHandle<CloseApplicationForServerChangeClientRequest>,
+        IHandle<ApplicationDisplayTextVariablesLoadedClientMessage>, IHandle<OptionsUpdatedClientMessage>
     {
         private readonly IRibbonActionManager _ribbonActionManager;
+        private readonly IApplicationDisplayTextResolver _displayTextResolver;
 
         public ShellViewModel(WorkspaceViewModel workspace, IGlobalRibbonBuilder globalRibbonBuilder,
-            RibbonActionManager.Factory ribbonActionManagerFactory)
+            RibbonActionManager.Factory ribbonActionManagerFactory,
+            IApplicationDisplayTextResolver displayTextResolver)
         {
-            DisplayName = "Expert Estimation";
+            _displayTextResolver = displayTextResolver;
+            DisplayName = displayTextResolver.ResolveKnownApplicationDisplayText();
             FileMenuItems = globalRibbonBuilder.BuildGlobalMenuItems();
             RibbonPages = globalRibbonBuilder.BuildGlobalRibbonPages();
             _ribbonActionManager = ribbonActionManagerFactory(this);
@@ -82,6 +89,23 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
             }
 
             OpeningProjectOnAlternativeServer = false;
+        }
+
+        /// <summary>
+        /// The window's title is the title format of File › Options › Display filled in with the
+        /// application's and the open project's names, made again when they change.
+        /// </summary>
+        public void Handle(ApplicationDisplayTextVariablesLoadedClientMessage message)
+        {
+            DisplayName = _displayTextResolver.ResolveKnownApplicationDisplayText();
+        }
+
+        /// <summary>
+        /// The same when the user saves a new title format.
+        /// </summary>
+        public void Handle(OptionsUpdatedClientMessage message)
+        {
+            DisplayName = _displayTextResolver.ResolveKnownApplicationDisplayText();
         }
     }
 }
