@@ -16,6 +16,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.ProjectSavePoints;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces.ViewModels;
+using Calretec.ExpertEstimation.ClientInfrastructure.Results;
 using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using IoC = Calretec.ExpertEstimation.ClientInfrastructure.IoC;
 
@@ -26,10 +27,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
     /// resolved in its own tracked lifetime scope under the workspace's scope; a tool window (the
     /// properties pane) is docked beside the tabs instead. It opens the screens
     /// that actions and activators ask for (ViewClientRequest), the File menu's projects page,
-    /// and opens the new projects it is asked to (OpenNewProjectRequest).
+    /// and opens the new projects it is asked to (OpenNewProjectRequest). It tells the open screens
+    /// when the server goes away and comes back.
     /// </summary>
     public class WorkspaceViewModel : Conductor<RibbonContainerViewModel>.Collection.OneActive, IHandle<ViewClientRequest>,
-        IHandle<ShowProjectsBackstagePageClientMessage>, IHandle<OpenNewProjectRequest>, IHandle<CloseViewClientRequest>
+        IHandle<ShowProjectsBackstagePageClientMessage>, IHandle<OpenNewProjectRequest>, IHandle<CloseViewClientRequest>,
+        IHandle<OfflineClientMessage>, IHandle<OnlineClientMessage>
     {
         private readonly ILifetimeScope _lifetimeScope;
         private readonly IClientEventBroker _clientEventBroker;
@@ -131,6 +134,33 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
                 }
             });
         }
+
+        /// <summary>
+        /// The server connection dropped: each open screen is offline.
+        /// </summary>
+        public void Handle(OfflineClientMessage message)
+        {
+            OpenScreens().ForEach(screen => screen.IsOffline = true);
+        }
+
+        /// <summary>
+        /// The server connection is back: each open screen goes online again (re-locking and
+        /// reloading what it needs); what a screen reports other than success is shown as an alert.
+        /// </summary>
+        public void Handle(OnlineClientMessage message)
+        {
+            foreach (var screen in OpenScreens())
+            {
+                var result = screen.GoOnline();
+                if (result.Status != OnlineResultStatus.Success)
+                {
+                    var severity = result.Status == OnlineResultStatus.Warning ? AlertSeverity.Warning : AlertSeverity.Error;
+                    _clientEventBroker.PublishClientMessage(new DisplayAlertClientMessage(screen.DisplayName, result.Result, severity));
+                }
+            }
+        }
+
+        private List<ViewModel> OpenScreens() => Items.Concat(ToolWindows).Select(t => t.ChildViewModel).ToList();
 
         /// <summary>
         /// The close on a tab's header or on a tool window.

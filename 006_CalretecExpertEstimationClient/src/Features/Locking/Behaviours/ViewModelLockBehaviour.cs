@@ -140,13 +140,19 @@ namespace Calretec.ExpertEstimation.Client.Features.Locking.Behaviours
 
         /// <summary>
         /// Shows whether another screen of this client or another client holds the screen's record
-        /// (as this client last heard from the server) and who.
+        /// (as this client last heard from the server) and who. A lock the server no longer lists
+        /// (lost while the client was offline) is no longer held, so the next Lock takes it again.
         /// </summary>
         public void Refresh()
         {
             if (ViewModel == null || LockRecordId == Guid.Empty)
             {
                 return;
+            }
+
+            if (_heldLock != null && _lockManager.AllLocks.All(l => l.Id != _heldLock.Id))
+            {
+                _heldLock = null;
             }
 
             ShowLock(_heldLock != null ? null : _lockManager.CheckLocalLocks(LockRecordId, LockScope));
