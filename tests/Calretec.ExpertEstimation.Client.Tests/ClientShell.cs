@@ -98,7 +98,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             ViewLocator.LocateTypeForModelType = _locateView;
         }
 
-        private void AbortSubscriptionChannel()
+        internal void AbortSubscriptionChannel()
         {
             var channel = typeof(ClientMessageSubscriptionManager).GetField("_messageSubscriptionService", BindingFlags.NonPublic | BindingFlags.Instance);
             ((IClientChannel)channel.GetValue(_subscription))?.Abort();

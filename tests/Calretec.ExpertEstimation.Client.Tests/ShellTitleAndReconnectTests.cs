@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Threading;
+using System.Xml.Linq;
+using Autofac;
+using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
+using Calretec.ExpertEstimation.Client.Infrastructure.Results;
+using Calretec.ExpertEstimation.Client.Providers;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Options;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create;
+using Calretec.ExpertEstimation.Client.ViewModels.Note;
+using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
+using Calretec.ExpertEstimation.Dtos.ConnectedClients;
+using Calretec.ExpertEstimation.Dtos.ProjectInformation.Query;
+using Calretec.ExpertEstimation.WebServices.Contracts;
+using Xunit;
+
+namespace Calretec.ExpertEstimation.Client.Tests
+{
+    /// <summary>
+    /// The main window's title, and the open screens when the server goes away and comes back.
+    /// </summary>
+    [Collection(nameof(ServerFixture))]
+    public class ShellTitleAndReconnectTests : IClassFixture<ServerFixture>
+    {
+        private readonly ServerFixture _fixture;
+
+        public ShellTitleAndReconnectTests(ServerFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        /// <summary>
+        /// After a project opens (as the Open page opens one) the title names it; a title format
+        /// saved in File › Options › Display applies at once. The window shows the title.
+        /// </summary>
+        [Fact]
+        public void TheWindowTitleNamesTheOpenProjectAndFollowsTheFormatSavedInOptions()
+        {
+            using var client = new ClientShell(_fixture);
+            client.OpenNewProject(() => { });
+            var container = IoC.Container;
+            // The user as the server knows them (the client asks by the Windows user's SID, which Mono can't give).
+            container.Resolve<ICurrentUser>().SetUserId(container.Resolve<IConnectedUsersCommandService>().RequestUserTokenId(new RequestUserTokenIdRequest
+                { ServerTokenId = container.Resolve<IConnectedServerDetails>().ServerTokenId, Username = "estimator", WindowsUserSddl = "S-1-5-21-" + Guid.NewGuid() }).TokenId);
+            var projectId = container.Resolve<ICurrentProject>().Id.Value;
+            var name = container.Resolve<IProjectInformationQueryService>().GetProjectInformation(new GetProjectInformationRequest()).ProjectInformation.ProjectName;
+            ResultCompletionEventArgs opened = null;
+            Coroutine.BeginExecute(Workspace.OpenExistingProjectWorkspace(projectId, container.Resolve<IProjectsProvider>(), container.Resolve<IModalDialogProvider>(),
+                    container.Resolve<IConnectedServerDetails>(), container.Resolve<IProjectAccessCheck>()).Select(step => container.InjectProperties(step)).GetEnumerator(),
+                null, (_, e) => opened = e);
+            Assert.True(SpinWait.SpinUntil(() => opened != null, 120000));
+            Assert.Contains("(" + name + ")", client.Shell.DisplayName);
+
+            // File › Options, shown as a tab.
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OptionsViewModel)));
+            var options = (OptionsViewModel)client.Shell.ActiveItem.ActiveItem.ChildViewModel;
+            Assert.True(SpinWait.SpinUntil(() => options.IsReady, 30000));
+            options.Selection = OptionsSection.Display;
+            ((DisplayViewModel)options.SelectedViewModel).FormattedApplicationText = "{ProjectName} - {Application}";
+            options.Save();
+
+            Assert.Equal(name + " - Expert Estimation", client.Shell.DisplayName);
+            var view = XDocument.Load(OverheadScheduleEditingTests.InRepository("006_CalretecExpertEstimationClient", "src", "Views", "Shell", "ShellView.xaml"));
+            Assert.Equal("{Binding DisplayName}", (string)view.Root.Attribute("Title"));
+        }
+
+        /// <summary>
+        /// The Project Note being edited while the server stops and starts again: the client's
+        /// subscription finds both by itself, the note is offline meanwhile, then it is locked again
+        /// on the server and its warning reaches the alerts.
+        /// </summary>
+        [Fact]
+        public void TheEditedProjectNoteIsLockedAgainAndWarnsWhenTheServerComesBack()
+        {
+            using var client = new ClientShell(_fixture);
+            TakeOffAndLayoutTests.LicensedForPremium();
+            client.OpenNewProject(() => { });
+            IoC.Container.Resolve<IClientMessageSubscriptionManager>().Subscribe();
+            var alerts = new Alerts();
+            client.Broker.Subscribe(alerts);
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(ProjectNoteViewModel)));
+            var note = (ProjectNoteViewModel)client.Shell.ActiveItem.ActiveItem.ChildViewModel;
+            // The ribbon's Edit starts editing once the note is shown, as the user's options ask by default.
+            Assert.True(SpinWait.SpinUntil(() => note.IsEditing, 30000));
+            bool Locked() => IoC.Container.Resolve<IProjectInformationQueryService>().GetCurrentLocks(new GetCurrentLocksRequest()).Locks
+                .Any(l => l.RecordId == note.LockRecordId && l.LockScope == note.LockScope);
+            Assert.True(Locked());
+
+            Assert.Equal(0, _fixture.Server.Stop());
+            var wentOffline = SpinWait.SpinUntil(() => note.IsOffline, 90000);
+            // Mono's WCF can't close the dead duplex channel (Close waits out its timeout, see ClientShell).
+            client.AbortSubscriptionChannel();
+            _fixture.Server.Start("--script");
+            Assert.True(_fixture.Server.WaitForOutput("Press Q to exit"), _fixture.Server.Output);
+            Assert.True(wentOffline);
+
+            Assert.True(SpinWait.SpinUntil(() => !alerts.Seen.IsEmpty, 180000));
+            Assert.Equal(new[] { "Project notes: Project Note may have changed." }, alerts.Seen);
+            Assert.False(note.IsOffline);
+            Assert.True(note.IsEditing);
+            Assert.True(Locked());
+        }
+
+        private sealed class Alerts : IHandle<DisplayAlertClientMessage>
+        {
+            public ConcurrentQueue<string> Seen { get; } = new ConcurrentQueue<string>();
+
+            public void Handle(DisplayAlertClientMessage message) => Seen.Enqueue(message.Alert.Title + ": " + message.Alert.Message);
+        }
+    }
+}
