@@ -3,13 +3,19 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
+using System.Text.RegularExpressions;
 using System.Threading;
+using System.Windows.Media;
+using System.Xml.Linq;
 using Autofac;
 using Autofac.Builder;
+using Caliburn.Micro;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
 using Calretec.ExpertEstimation.Client.Providers;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Options;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects;
+using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.ProjectOperationStrategies;
 using Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties;
 using Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties.Actions;
@@ -17,13 +23,20 @@ using Calretec.ExpertEstimation.Client.ViewModels.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
+using Calretec.ExpertEstimation.Dtos.ConnectedClients;
+using Calretec.ExpertEstimation.Dtos.CostSchedules.Query;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
+using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.FeatureToggling;
+using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels;
+using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
 using Calretec.ExpertEstimation.WebServices.Project;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
 using Xunit;
@@ -199,6 +212,147 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             Assert.True(SpinWait.SpinUntil(() => screen.OutOfDateSections?.Contains("Tax Information") == true, 30000), screen.OutOfDateSections);
             Assert.Equal("Typed", screen.ProjectName);
+        }
+
+        /// <summary>
+        /// With a project open, another formatting profile (of those the user's settings hold)
+        /// chosen on File › Options' Display page and saved recolours the project's formatting at once.
+        /// </summary>
+        [Fact]
+        public void AFormattingProfileChosenInOptionsAndSavedRecoloursTheOpenProject()
+        {
+            using var client = new ClientShell(_fixture);
+            var settings = IoC.Container.Resolve<IUserSettingsProvider>();
+            var stored = settings.GetSetting(s => s.Options);
+            var red = Color.FromArgb(0xFF, 0xFF, 0, 0);
+            var options = new OptionsModel { DisplayOptions = new DisplayOptionsModel { FormattingProfiles =
+            {
+                new DisplayOptionsFormattingProfileModel { Name = "Plain", IsActive = true },
+                new DisplayOptionsFormattingProfileModel { Name = "Red parents", FormattingElements = new[]
+                    { new DisplayOptionsFormattingElementModel { ElementName = nameof(FormattingElement.CostScheduleParentHighlight), Color = red } } }
+            } } };
+            settings.StoreSetting(s => s.Options, options);
+            try
+            {
+                client.OpenNewProject(() => { });
+                AsAUserTheServerKnows();
+                var formatting = IoC.Container.Resolve<IFormattingProvider>().FormattingModel;
+                Assert.NotEqual(red, formatting.ParentHighlight);
+
+                client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OptionsViewModel)));
+                var screen = Assert.IsType<OptionsViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+                Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000));
+                screen.Selection = OptionsSection.Display;
+                var display = (DisplayViewModel)screen.SelectedViewModel;
+                display.SelectedProfile = display.FormattingProfiles.Single(p => p.Name == "Red parents");
+                screen.Save();
+
+                Assert.True(SpinWait.SpinUntil(() => formatting.ParentHighlight == red, 10000), formatting.ParentHighlight.ToString());
+            }
+            finally
+            {
+                settings.StoreSetting(s => s.Options, stored);
+            }
+        }
+
+        /// <summary>
+        /// File › Options open in the client's workspace (ClientShell), for a Premium licence: a
+        /// Workflow option and the reports' displayed decimals for rates, entered on their pages as
+        /// the pages' views bind them and stored by the screen's Save, are what their readers get
+        /// from the user settings: the subcontractor comparison's copy option (as
+        /// CreateSubcontractorComparisonViewModel reads it) and every report's header (the
+        /// reports module's ReportInformationModelFactory).
+        /// </summary>
+        [Fact]
+        public void AWorkflowAndADisplayedDecimalsOptionSavedInOptionsAreWhatTheirReadersGet()
+        {
+            using var client = new ClientShell(_fixture);
+            TakeOffAndLayoutTests.LicensedForPremium();
+            client.OpenNewProject(() => { });
+            AsAUserTheServerKnows();
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OptionsViewModel)));
+            var options = (OptionsViewModel)client.Shell.ActiveItem.ActiveItem.ChildViewModel;
+            Assert.True(SpinWait.SpinUntil(() => options.IsReady, 30000));
+
+            options.Selection = OptionsSection.Workflow;
+            Enter(options.SelectedViewModel, "CopySelfPerformedCostEstimateWhenCreatingSubcontractor", true);
+            options.Selection = OptionsSection.DisplayedDecimals;
+            Enter(options.SelectedViewModel, "DisplayRounding.ReportRate", 3);
+            options.Save();
+
+            Assert.True(IoC.Container.Resolve<IUserSettingsProvider>().GetSetting<OptionsModel>(s => s.Options).WorkflowOptions.CopySelfPerformedCostEstimateWhenCreatingSubcontractor);
+            Assert.Equal(3, IoC.Container.Resolve<IReportInformationModelFactory>().BuildModel(false, false, null, new ReportDisplayOptionsModel()).RoundingRate);
+        }
+
+        /// <summary>
+        /// The user as the server knows them (Options' User Details page reads them), whose token the
+        /// client's start asks for by the Windows user's SID, which Mono can't give (ClientShell).
+        /// </summary>
+        internal static void AsAUserTheServerKnows() =>
+            IoC.Container.Resolve<ICurrentUser>().SetUserId(IoC.Container.Resolve<IConnectedUsersCommandService>().RequestUserTokenId(new RequestUserTokenIdRequest
+            {
+                ServerTokenId = IoC.Container.Resolve<IConnectedServerDetails>().ServerTokenId, Username = "ann", WindowsUserSddl = "S-1-5-21-1-2-3-1001"
+            }).TokenId);
+
+        /// <summary>
+        /// What the user's entry does in the control of the page's view that binds the path (by a
+        /// {Binding}, or by its x:Name as the conventions bind it): the control is shown and
+        /// editable as its own and its sections' Visibility and IsReadOnly bindings read, and the
+        /// value goes to the path on the page.
+        /// </summary>
+        private static void Enter(object page, string path, object value)
+        {
+            XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
+            var view = XDocument.Load(OverheadScheduleEditingTests.InRepository("006_CalretecExpertEstimationClient", "src", "Views", "File", "Options",
+                page.GetType().Name.Replace("ViewModel", "View") + ".xaml"));
+            var control = view.Descendants().Single(e => (string)e.Attribute(x + "Name") == path || e.Attributes().Any(a => a.Value == "{Binding " + path + "}"));
+            bool Reads(XElement element, string property) => (bool)page.GetType().GetProperty(Regex.Match((string)element.Attribute(property), @"^\{Binding (\w+)").Groups[1].Value).GetValue(page);
+            Assert.All(control.AncestorsAndSelf().Where(e => e.Attribute("Visibility") != null), e => Assert.True(Reads(e, "Visibility"), path + " is hidden"));
+            Assert.All(control.AncestorsAndSelf().Where(e => e.Attribute("IsReadOnly") != null), e => Assert.False(Reads(e, "IsReadOnly"), path + " is read only"));
+            var members = path.Split('.');
+            var target = members.Take(members.Length - 1).Aggregate(page, (holder, member) => holder.GetType().GetProperty(member).GetValue(holder));
+            target.GetType().GetProperty(members.Last()).SetValue(target, value);
+        }
+
+        /// <summary>
+        /// File › New's Based On page in the client (ClientShell), with a project holding a
+        /// schedule line open: its lookup starts on the open project, a name is typed and a folder
+        /// under the root chosen, and Create copies the project on the server under that name, in
+        /// that folder, and opens it.
+        /// </summary>
+        [Fact]
+        public void CreateOnTheBasedOnPageCopiesTheOpenProjectUnderTheTypedName()
+        {
+            using var client = new ClientShell(_fixture);
+            var folder = Guid.Empty;
+            client.OpenNewProject(() =>
+            {
+                folder = IoC.Container.Resolve<IProjectManagementCommandService>().CreateNewFolder(new CreateNewFolderRequest { FolderName = "Bids" }).ProjectFolderId;
+                var schedule = IoC.Container.Resolve<IDirectCostScheduleCommandService>();
+                var line = schedule.AddScheduleItems(new AddDirectScheduleItemsRequest { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single();
+                schedule.UpdateQuantity(new UpdateDirectCostScheduleQuantityRequest { UpdateQuantityRequests = { new WebServices.Shared.UpdateQuantityRequestDto(line, null, 7m, false) } });
+            });
+            var based = IoC.Container.Resolve<ICurrentProject>().Id;
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(NewProjectViewModel)));
+            var screen = Assert.IsType<NewProjectViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000), "File › New not ready");
+            screen.ViewSelection = NewProjectViewSelection.CreateExpertEstimationBasedOn;
+            var page = Assert.IsType<CreateProjectFromProjectViewModel>(screen.SelectedViewModel);
+            var name = "Copy " + Guid.NewGuid().ToString("N");
+            page.ProjectName = name;
+            page.SelectedFolder = page.Folders.Single(f => f.Id == folder);
+
+            Assert.True(SpinWait.SpinUntil(() => page.CanCreate, 10000), "Based on: " + page.SelectedProject?.Name);
+            Assert.Equal(based, page.SelectedProject.Id);
+            ResultCompletionEventArgs created = null;
+            Coroutine.BeginExecute(page.Create().Select(step => IoC.Container.InjectProperties(step)).GetEnumerator(), null, (_, e) => created = e);
+
+            Assert.True(SpinWait.SpinUntil(() => created != null, 120000) && created.Error == null, created?.Error + _fixture.Server.Output);
+            var copy = IoC.Container.Resolve<IProjectsProvider>().GetProjects().Single(p => p.Name == name);
+            Assert.Equal(folder, copy.FolderId);
+            Assert.Equal(copy.Id, IoC.Container.Resolve<ICurrentProject>().Id);
+            Assert.Equal(7m, IoC.Container.Resolve<IDirectCostScheduleQueryService>().GetDirectCostSchedule(new GetDirectCostScheduleRequest())
+                .DirectCostScheduleAggregate.Items.Single().Quantity);
         }
 
         /// <summary>

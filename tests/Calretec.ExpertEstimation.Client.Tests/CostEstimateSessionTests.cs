@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.ServiceModel;
 using System.Threading;
 using System.Windows;
 using Autofac;
@@ -11,18 +13,20 @@ using Autofac.Builder;
 using Caliburn.Micro;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.Features.Locking;
+using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct;
 using Calretec.ExpertEstimation.Client.ViewModels.GoToLine;
 using Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines;
+using Calretec.ExpertEstimation.Client.ViewModels.Resources;
 using Calretec.ExpertEstimation.Client.ViewModels.SavvyHelp;
 using Calretec.ExpertEstimation.Client.Views.CostEstimates;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
-using Calretec.ExpertEstimation.ClientInfrastructure.Results;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon.Abstracts;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.CostEstimates.Query;
@@ -195,8 +199,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
-        /// A changed estimate closed with Yes (its tab's close runs its close routine) is saved on
-        /// the server, and its item is no longer locked.
+        /// A changed estimate whose tab the user closes, answering Yes, is saved on the server, and
+        /// its item is no longer locked.
         /// </summary>
         [Fact]
         public void AChangedEstimateClosedWithYesIsSavedAndItsItemUnlocked()
@@ -206,18 +210,34 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var line = screen.Lines.Single();
             screen.UpdateLines(new[] { line }, CostEstimateLineFields.Quantity, new object[] { 7m }, new object[] { 1m });
 
-            // As WorkspaceViewModel.DeactivateItemAsync runs it; Mono can't show the DevExpress
-            // message box, so the user's Yes is given to it.
-            foreach (var step in screen.GetCloseRoutine())
-            {
-                Assert.IsNotType<Stop>(step);
-                (step as ShowMessageBox)?.GetType().GetProperty(nameof(ShowMessageBox.Result)).SetValue(step, MessageBoxResult.Yes);
-            }
+            // WorkspaceViewModel.DeactivateItem runs the estimate's close routine; its message box,
+            // shown to no one under Mono, answers its default button: Yes.
+            CloseTab(client, screen);
 
             var saved = IoC.Container.Resolve<ICostEstimateQueryService>().GetDirectCostScheduleItemCostEstimate(
                 new GetDirectCostScheduleItemCostEstimateRequest { ScheduleItemId = itemId }).ScheduleItemCostEstimate;
             Assert.Equal(7m, saved.Lines.Single().Quantity);
             Assert.NotNull(IoC.Container.Resolve<ILockManager>().Acquire(itemId, Guid.NewGuid()));
+        }
+
+        /// <summary>
+        /// With the item's Managed Defines opened from its estimate and edited, closing the
+        /// estimate leaves the item locked for a second client; closing the defines gives it back.
+        /// </summary>
+        [Fact]
+        public void ClosingTheEstimateKeepsTheItemLockedWhileItsManagedDefinesAreEdited()
+        {
+            using var client = new ClientShell(_fixture);
+            var (screen, itemId) = Open(client, 1);
+            Run(client, screen, typeof(Direct.ViewDirectScheduleManagedDefinesAction));
+            var defines = Assert.IsType<DirectScheduleItemManagedDefinesViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => defines.IsEditing, 30000));
+            Run(client, defines, typeof(DirectDefines.AddDefineAction));
+
+            CloseTab(client, screen);
+            Assert.False(SecondClientLocks(itemId));
+            CloseTab(client, defines);
+            Assert.True(SecondClientLocks(itemId));
         }
 
         /// <summary>
@@ -249,6 +269,54 @@ namespace Calretec.ExpertEstimation.Client.Tests
             // As the drop-down's binding sets it.
             represents.EditValue = nameof(EstimateRepresents.Total);
             Assert.Equal(EstimateRepresents.Total, screen.EstimateRepresents);
+        }
+
+        /// <summary>
+        /// A name typed on an estimate line's resource cell that matches no resource (the view's
+        /// ProcessNewValue) opens Add Resource; the group resource the user makes there is the
+        /// line's, with the user's Cost Estimate option's estimate mode on the server.
+        /// </summary>
+        [Fact]
+        public void AGroupResourceAddedFromAnEstimateLineHasTheOptionsEstimateModeOnTheServer()
+        {
+            using var client = new ClientShell(_fixture);
+            Dialogs(call =>
+            {
+                // The user names a group resource GANG and clicks OK.
+                var dialog = (AddResourceViewModel)call.Arguments[0];
+                (dialog.Name, dialog.ResourceType) = ("GANG", ResourceType.Group);
+                return true;
+            });
+            // The client's user settings, made behind the test's licence (the shell made its own before).
+            TakeOffAndLayoutTests.LicensedForPremium();
+            IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForType<UserSettingsProvider>().As<IUserSettingsProvider>().SingleInstance()));
+            var (screen, _) = Open(client, 1, subscribed: true);
+            var settings = IoC.Container.Resolve<IUserSettingsProvider>();
+            var stored = settings.GetSetting(s => s.Options);
+            var options = stored ?? new OptionsModel();
+            var mode = options.CostEstimateOptions.GroupResourceEstimateMode;
+            options.CostEstimateOptions.GroupResourceEstimateMode = CostEstimateCalculationMode.Production;
+            settings.StoreSetting(s => s.Options, options);
+            try
+            {
+                Assert.True(SpinWait.SpinUntil(() => screen.IsEditing, 30000));
+                var line = screen.Lines.Single();
+                screen.FocusedLine = line;
+                var view = (CostEstimateView)FormatterServices.GetUninitializedObject(typeof(CostEstimateView));
+                view.DataContext = screen;
+
+                typeof(CostEstimateView).GetMethod("ResourceName_OnProcessNewValue", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(view, new object[] { null, new DevExpress.Xpf.Editors.ProcessNewValueEventArgs("GANG") });
+
+                Assert.Equal("GANG", line.ResourceName);
+                Assert.Equal(CostEstimateCalculationMode.Production, IoC.Container.Resolve<ICostEstimateQueryService>().GetGroupResourceCostEstimate(
+                    new GetGroupResourceCostEstimateRequest { GroupResourceId = line.ResourceId.Value }).GroupResourceCostEstimate.Mode);
+            }
+            finally
+            {
+                options.CostEstimateOptions.GroupResourceEstimateMode = mode;
+                settings.StoreSetting(s => s.Options, stored);
+            }
         }
 
         private sealed class Alerts : IHandle<ClientInfrastructure.Events.Messages.DisplayAlertClientMessage>
@@ -287,12 +355,19 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// number of lines, and the first one's estimate opened by a double click on the schedule's
         /// row, loaded, for a user with a licence that edits (no licence key passes here).
         /// </summary>
-        private static (DirectCostScheduleItemCostEstimateViewModel, Guid) Open(ClientShell client, int lines, CostScheduleItemState state = CostScheduleItemState.Unfinished)
+        private static (DirectCostScheduleItemCostEstimateViewModel, Guid) Open(ClientShell client, int lines, CostScheduleItemState state = CostScheduleItemState.Unfinished,
+            bool subscribed = false)
         {
             var container = IoC.Container;
             TakeOffAndLayoutTests.LicensedForPremium();
             client.OpenNewProject(() =>
             {
+                if (subscribed)
+                {
+                    // The project's messages and own folders, as opening it subscribes to them.
+                    container.Resolve<Infrastructure.Messaging.IClientMessageSubscriptionManager>().Subscribe();
+                }
+
                 var schedule = container.Resolve<IDirectCostScheduleCommandService>();
                 foreach (var id in schedule.AddScheduleItems(new AddDirectScheduleItemsRequest { NumberToAdd = 2, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds)
                 {
@@ -333,6 +408,39 @@ namespace Calretec.ExpertEstimation.Client.Tests
             // the view's handler is subscribed through one that hands the request on.
             screenScope.Resolve<IClientEventBrokerSubscriptionTracker>().SubscribeAndTrack(screenScope, new ViewHandler(view, screen.LockScope));
             return (screen, itemId);
+        }
+
+        /// <summary>
+        /// The close on the screen's tab header (WorkspaceViewModel.CloseTab), which runs the
+        /// screen's close routine (WorkspaceViewModel.DeactivateItem) and closes the tab.
+        /// </summary>
+        private static void CloseTab(ClientShell client, ClientInfrastructure.ViewModels.ViewModel screen)
+        {
+            var workspace = client.Shell.ActiveItem;
+            workspace.CloseTab(workspace.Items.Single(t => t.ChildViewModel == screen));
+            Assert.DoesNotContain(workspace.Items, t => t.ChildViewModel == screen);
+        }
+
+        /// <summary>
+        /// Whether a second client, connected to the client's project, can lock the record.
+        /// </summary>
+        private bool SecondClientLocks(Guid recordId)
+        {
+            var channels = new List<IClientChannel>();
+            using var other = ClientContainer.Build(_fixture.Server.BaseAddress, channels);
+            var subscription = other.Resolve<IClientMessageSubscriptionManager>();
+            try
+            {
+                other.Resolve<ICurrentProject>().Id = IoC.Container.Resolve<ICurrentProject>().Id;
+                subscription.Connect();
+                return other.Resolve<ILockManager>().Acquire(recordId, Guid.NewGuid()) != null;
+            }
+            finally
+            {
+                // As BackstageTests.Dispose: Mono's WCF can't close the subscription channel.
+                channels.ForEach(channel => channel.Abort());
+                typeof(ClientMessageSubscriptionManager).GetField("_messageSubscriptionService", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(subscription, null);
+            }
         }
 
         private static ClientInfrastructure.Ribbon.RibbonModels.RibbonItem Command(ClientShell client, ClientInfrastructure.ViewModels.ViewModel screen, Type action)

@@ -16,7 +16,6 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
-using Calretec.ExpertEstimation.Dtos.ConnectedClients;
 using Calretec.ExpertEstimation.Dtos.ProjectInformation.Query;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Xunit;
@@ -46,9 +45,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             using var client = new ClientShell(_fixture);
             client.OpenNewProject(() => { });
             var container = IoC.Container;
-            // The user as the server knows them (the client asks by the Windows user's SID, which Mono can't give).
-            container.Resolve<ICurrentUser>().SetUserId(container.Resolve<IConnectedUsersCommandService>().RequestUserTokenId(new RequestUserTokenIdRequest
-                { ServerTokenId = container.Resolve<IConnectedServerDetails>().ServerTokenId, Username = "estimator", WindowsUserSddl = "S-1-5-21-" + Guid.NewGuid() }).TokenId);
+            BackstageTests.AsAUserTheServerKnows();
             var projectId = container.Resolve<ICurrentProject>().Id.Value;
             var name = container.Resolve<IProjectInformationQueryService>().GetProjectInformation(new GetProjectInformationRequest()).ProjectInformation.ProjectName;
             ResultCompletionEventArgs opened = null;

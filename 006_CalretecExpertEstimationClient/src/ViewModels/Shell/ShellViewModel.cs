@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.Client.Infrastructure.Controls;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.BusyNotifications;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
@@ -20,19 +22,22 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
     /// The client's main window: it conducts the workspace whose tabs show the open screens, and
     /// shows the File menu's entries (Open, New, Close Project, Exit ...) and the project ribbon: the
     /// pages of the ribbon item generation strategies (the Home tab's screens, the reports) and the
-    /// ribbon actions owned by the shell's view id.
+    /// ribbon actions owned by the shell's view id. It shows the client's alerts and its busy
+    /// message.
     /// </summary>
     [ViewId(ViewIdReference.ShellViewModelViewId)]
     public class ShellViewModel : Conductor<WorkspaceViewModel>, IAmAViewModel, IHandle<CloseApplicationForServerChangeClientRequest>,
-        IHandle<ApplicationDisplayTextVariablesLoadedClientMessage>, IHandle<OptionsUpdatedClientMessage>
+        ICanHaveABusyContainer, IHandle<ApplicationDisplayTextVariablesLoadedClientMessage>, IHandle<OptionsUpdatedClientMessage>
     {
         private readonly IRibbonActionManager _ribbonActionManager;
         private readonly IApplicationDisplayTextResolver _displayTextResolver;
 
         public ShellViewModel(WorkspaceViewModel workspace, IGlobalRibbonBuilder globalRibbonBuilder,
             RibbonActionManager.Factory ribbonActionManagerFactory,
-            IApplicationDisplayTextResolver displayTextResolver)
+            AlertsViewModel alerts, IApplicationDisplayTextResolver displayTextResolver)
         {
+            Alerts = alerts;
+            Busy.Changed += OnBusyChanged;
             _displayTextResolver = displayTextResolver;
             DisplayName = displayTextResolver.ResolveKnownApplicationDisplayText();
             FileMenuItems = globalRibbonBuilder.BuildGlobalMenuItems();
@@ -72,6 +77,33 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
         /// confirmation.
         /// </summary>
         public bool ClosingDueToFailedSecurity { get; set; }
+
+        /// <summary>
+        /// The client's alerts, listed from its start.
+        /// </summary>
+        public AlertsViewModel Alerts { get; }
+
+        /// <summary>
+        /// Set while a busy period runs (Busy.IsBusy): the window shows BusyMessage, the current
+        /// period's message, and takes no input unless the period allows interaction.
+        /// </summary>
+        public bool IsBusy { get; set; }
+
+        public string BusyMessage { get; set; }
+
+        /// <summary>
+        /// The current busy period allows interaction: its message is shown without blocking the
+        /// window.
+        /// </summary>
+        public bool UseReducedVisuals { get; private set; }
+
+        private void OnBusyChanged(object sender, EventArgs e)
+        {
+            var current = Busy.Current;
+            BusyMessage = current?.Message;
+            UseReducedVisuals = current?.AllowInteraction == true;
+            IsBusy = current != null;
+        }
 
         /// <summary>
         /// A project on another server is opened by the shell, which launches the client for that
