@@ -288,7 +288,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// The user as the server knows them (Options' User Details page reads them), whose token the
         /// client's start asks for by the Windows user's SID, which Mono can't give (ClientShell).
         /// </summary>
-        private static void AsAUserTheServerKnows() =>
+        internal static void AsAUserTheServerKnows() =>
             IoC.Container.Resolve<ICurrentUser>().SetUserId(IoC.Container.Resolve<IConnectedUsersCommandService>().RequestUserTokenId(new RequestUserTokenIdRequest
             {
                 ServerTokenId = IoC.Container.Resolve<IConnectedServerDetails>().ServerTokenId, Username = "ann", WindowsUserSddl = "S-1-5-21-1-2-3-1001"
