@@ -63,7 +63,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var shown = represents.EditValue;
             ((INotifyPropertyChanged)represents).PropertyChanged += (_, e) => shown = e.PropertyName == nameof(represents.EditValue) ? represents.EditValue : shown;
             Assert.Equal(nameof(EstimateRepresents.Total), shown);
-            // As the drop-down's binding sets it; the operation may run after the setter returns.
+            // As the drop-down's binding sets it, once the drop-down is enabled; the operation may
+            // run after the setter returns.
+            Assert.True(SpinWait.SpinUntil(() => request.RibbonAction.Command.CanExecute(null), 30000));
             represents.EditValue = nameof(EstimateRepresents.Rate);
             Assert.True(SpinWait.SpinUntil(() => shown == nameof(EstimateRepresents.Rate), 30000), shown);
 

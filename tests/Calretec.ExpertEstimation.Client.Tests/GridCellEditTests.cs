@@ -160,7 +160,18 @@ namespace Calretec.ExpertEstimation.Client.Tests
             client.Broker.PublishClientRequest(new ViewClientRequest(typeof(ResourceExplorerViewModel)));
             var screen = Assert.IsType<ResourceExplorerViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
             FolderItemViewModel folder = null;
-            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && (folder = screen.Folders.SingleOrDefault(f => f.Name == "New Folder")) != null, 30000));
+            // The folders fill in the background: a read while they change is tried again.
+            Assert.True(SpinWait.SpinUntil(() =>
+            {
+                try
+                {
+                    return screen.IsReady && (folder = screen.Folders.SingleOrDefault(f => f.Name == "New Folder")) != null;
+                }
+                catch (InvalidOperationException)
+                {
+                    return false;
+                }
+            }, 30000));
             folder.Name = "Footings";
 
             Assert.True(screen.UpdateFolderField(folder, "Name", "Footings", "New Folder"));

@@ -47,7 +47,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             Run(client, screen, typeof(LockProjectAction));
 
-            Assert.True(SpinWait.SpinUntil(() => client.Shell.Alerts.Alerts.Any(), 5000));
+            // Counted, not enumerated: under Mono (no dispatcher) the alert is added on the broker's thread.
+            Assert.True(SpinWait.SpinUntil(() => client.Shell.Alerts.Alerts.Count > 0, 5000));
             var alert = client.Shell.Alerts.Alerts.Single();
             Assert.Equal(("Lock Project", "Cannot lock the project while it's being edited.", AlertSeverity.Error), (alert.Title, alert.Message, alert.Severity));
         }
