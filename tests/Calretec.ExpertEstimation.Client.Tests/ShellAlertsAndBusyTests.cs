@@ -45,7 +45,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var screen = (ProjectPropertiesViewModel)Open(client, typeof(ProjectPropertiesViewModel));
             IoC.Container.Resolve<ILockManager>().Acquire(Guid.NewGuid(), Guid.NewGuid());
 
-            Run(client, screen, typeof(LockProjectAction));
+            TakeOffAndLayoutTests.Run(client, screen.LockScope, typeof(LockProjectAction));
 
             // Counted, not enumerated: under Mono (no dispatcher) the alert is added on the broker's thread.
             Assert.True(SpinWait.SpinUntil(() => client.Shell.Alerts.Alerts.Count > 0, 5000));
@@ -75,7 +75,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             // As the grid's SelectedItems binding fills them.
             screen.SelectedItems.AddRange(screen.Items);
 
-            Run(client, screen, typeof(CopyDirectCostScheduleAction));
+            TakeOffAndLayoutTests.Run(client, screen.LockScope, typeof(CopyDirectCostScheduleAction));
 
             Assert.True(SpinWait.SpinUntil(() => shown.Contains((true, "Copying...", false)) && !client.Shell.IsBusy, 30000), string.Join(";", shown));
         }
@@ -86,17 +86,6 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var screen = client.Shell.ActiveItem.ActiveItem.ChildViewModel;
             Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000));
             return screen;
-        }
-
-        /// <summary>
-        /// Clicks the screen ribbon's action once it can run.
-        /// </summary>
-        private static void Run(ClientShell client, ViewModel screen, Type action)
-        {
-            var request = new GetRibbonActionScopedClientRequest(screen.LockScope, action);
-            client.Broker.PublishClientRequest(request, false);
-            Assert.True(SpinWait.SpinUntil(() => request.RibbonAction.Command.CanExecute(null), 30000), string.Join(";", request.RibbonAction.ActionBase.CanExecuteFailedReasons));
-            request.RibbonAction.Command.Execute(null);
         }
     }
 }
