@@ -241,6 +241,34 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
+        /// With the item's Managed Defines opened from its estimate and edited, Next then Previous
+        /// brings the estimate back to the item: closing the defines leaves the item locked for a
+        /// second client while the estimate shows it; closing the estimate then gives it back.
+        /// </summary>
+        [Fact]
+        public void AfterNextAndPreviousClosingTheDefinesThenTheEstimateGivesTheItemBack()
+        {
+            using var client = new ClientShell(_fixture);
+            var (screen, itemId) = Open(client, 1);
+            Run(client, screen, typeof(Direct.ViewDirectScheduleManagedDefinesAction));
+            var defines = Assert.IsType<DirectScheduleItemManagedDefinesViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => defines.IsEditing, 30000));
+            Run(client, defines, typeof(DirectDefines.AddDefineAction));
+
+            // The user goes back to the estimate's tab.
+            client.Shell.ActiveItem.ActivateItem(client.Shell.ActiveItem.Items.Single(t => t.ChildViewModel == screen));
+            Run(client, screen, typeof(Direct.NextCostEstimateAction));
+            Assert.True(SpinWait.SpinUntil(() => screen.ScheduleItemId != itemId && screen.IsEditing, 30000));
+            Run(client, screen, typeof(Direct.PreviousCostEstimateAction));
+            Assert.True(SpinWait.SpinUntil(() => screen.ScheduleItemId == itemId && screen.IsEditing, 30000));
+
+            CloseTab(client, defines);
+            Assert.False(SecondClientLocks(itemId));
+            CloseTab(client, screen);
+            Assert.True(SecondClientLocks(itemId));
+        }
+
+        /// <summary>
         /// Next Cost Estimate on the edited estimate shows the next item's estimate, edited.
         /// </summary>
         [Fact]

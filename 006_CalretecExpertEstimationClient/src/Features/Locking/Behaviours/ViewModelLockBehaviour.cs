@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Client.Features.Locking.Behaviours
     /// <summary>
     /// Locks the record of the attached screen (its LockRecordId) under the screen's lock scope
     /// (or its parent's, see LockScope) through the client's lock manager, gives back only the
-    /// lock it took (or its parent's lock left to it, see ReleaseSharedLock), and shows on the
+    /// lock it took (or the scope's lock left to it, see ReleaseSharedLock), and shows on the
     /// screen who holds the record when another screen or client has it.
     /// </summary>
     public class ViewModelLockBehaviour : IViewModelLockBehaviour
@@ -116,7 +116,9 @@ namespace Calretec.ExpertEstimation.Client.Features.Locking.Behaviours
             var heldLock = _heldLock;
             if (heldLock == null)
             {
-                if (ViewModel != null && LockScope != ViewModel.LockScope)
+                // A lock of the scope left to this screen (the estimate's, back on its item after
+                // Next and Previous while its defines were edited) goes back unless shared.
+                if (ViewModel != null)
                 {
                     ReleaseSharedLock(_lockManager, _clientEventBroker, ViewModel, LockRecordId, LockScope);
                 }
@@ -148,9 +150,10 @@ namespace Calretec.ExpertEstimation.Client.Features.Locking.Behaviours
         }
 
         /// <summary>
-        /// A screen that edited the record under its parent's lock stops: the record's lock in the
-        /// parent's scope goes back when no other screen of this client shares it (the parent
-        /// closed first and left it to the screens editing under it).
+        /// A screen that edited the record under a lock it did not take stops: the record's lock in
+        /// the scope goes back when no other screen of this client shares it (the parent closed
+        /// first and left it to the screens editing under it, or they closed first and left it to
+        /// the parent).
         /// </summary>
         public static void ReleaseSharedLock(ILockManager lockManager, IClientEventBroker clientEventBroker, object sender, Guid recordId, Guid lockScope)
         {
