@@ -21,6 +21,7 @@ using Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties;
 using Calretec.ExpertEstimation.Client.ViewModels.ProjectProperties.Actions;
 using Calretec.ExpertEstimation.Client.ViewModels.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Converters;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
@@ -282,6 +283,39 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             Assert.True(IoC.Container.Resolve<IUserSettingsProvider>().GetSetting<OptionsModel>(s => s.Options).WorkflowOptions.CopySelfPerformedCostEstimateWhenCreatingSubcontractor);
             Assert.Equal(3, IoC.Container.Resolve<IReportInformationModelFactory>().BuildModel(false, false, null, new ReportDisplayOptionsModel()).RoundingRate);
+        }
+
+        /// <summary>
+        /// File › Options in the client (ClientShell): a displayed decimals value typed on its page
+        /// and not saved leaves the rounding of the schedules' unit total
+        /// converter (made as a view makes it) as it was, and Options opened again, its tab closed
+        /// between, shows the stored value.
+        /// </summary>
+        [Fact]
+        public void ADisplayedDecimalsValueTypedAndNotSavedChangesNoRoundingAndIsGoneWhenOptionsOpensAgain()
+        {
+            using var client = new ClientShell(_fixture);
+            client.OpenNewProject(() => { });
+            AsAUserTheServerKnows();
+            var converter = new CostScheduleItemToUnitRateConverter { Key = "Total" };
+            var row = Generator.CreateInterfaceProxyWithoutTarget<ClientInfrastructure.ViewModels.ICostScheduleItem>(new Answers(_ => null));
+            string Shown() => (string)converter.Convert(new object[] { row, new Dictionary<string, decimal> { ["Total"] = 1.23456789m } }, typeof(string), null, null);
+            var shown = Shown();
+            var stored = IoC.Container.Resolve<IUserSettingsProvider>().GetSetting(s => s.Options).DisplayRoundings.CostScheduleUnitTotal;
+
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OptionsViewModel)));
+            var options = (OptionsViewModel)client.Shell.ActiveItem.ActiveItem.ChildViewModel;
+            Assert.True(SpinWait.SpinUntil(() => options.IsReady, 30000));
+            options.Selection = OptionsSection.DisplayedDecimals;
+            Enter(options.SelectedViewModel, "DisplayRounding.CostScheduleUnitTotal", stored + 3);
+
+            Assert.Equal(shown, Shown());
+            CostEstimateSessionTests.CloseTab(client, options);
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OptionsViewModel)));
+            options = (OptionsViewModel)client.Shell.ActiveItem.ActiveItem.ChildViewModel;
+            Assert.True(SpinWait.SpinUntil(() => options.IsReady, 30000));
+            options.Selection = OptionsSection.DisplayedDecimals;
+            Assert.Equal(stored, ((DisplayedDecimalsViewModel)options.SelectedViewModel).DisplayRounding.CostScheduleUnitTotal);
         }
 
         /// <summary>

@@ -414,7 +414,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// The close on the screen's tab header (WorkspaceViewModel.CloseTab), which runs the
         /// screen's close routine (WorkspaceViewModel.DeactivateItem) and closes the tab.
         /// </summary>
-        private static void CloseTab(ClientShell client, ClientInfrastructure.ViewModels.ViewModel screen)
+        internal static void CloseTab(ClientShell client, ClientInfrastructure.ViewModels.ViewModel screen)
         {
             var workspace = client.Shell.ActiveItem;
             workspace.CloseTab(workspace.Items.Single(t => t.ChildViewModel == screen));

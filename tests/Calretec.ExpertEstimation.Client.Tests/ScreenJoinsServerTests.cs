@@ -407,6 +407,30 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
+        /// Reports › All in the client (ClientShell), with a project open: the same row chosen
+        /// twice, the report's tab closed between, opens the report twice.
+        /// </summary>
+        [Fact]
+        public void TheSameReportsRowChosenTwiceItsTabClosedBetweenOpensTheReportTwice()
+        {
+            using var client = new ClientShell(_fixture);
+            TakeOffAndLayoutTests.LicensedForPremium();
+            client.OpenNewProject(() => { });
+            BackstageTests.AsAUserTheServerKnows();
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(ReportsListViewModel)));
+            var list = Assert.IsType<ReportsListViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            var row = list.ReportTypesList.Single(r => r.Name == "Project Summary");
+
+            for (var choice = 1; choice <= 2; choice++)
+            {
+                list.SelectedReportTypesList = row;
+                ClientInfrastructure.ViewModels.ViewModel report = null;
+                Assert.True(SpinWait.SpinUntil(() => (report = client.Shell.ActiveItem.ActiveItem?.ChildViewModel)?.GetType() == row.ReportType, 30000), $"choice {choice}");
+                CostEstimateSessionTests.CloseTab(client, report);
+            }
+        }
+
+        /// <summary>
         /// Stands in for the take-off screen's view (TakeOffView, WPF): it takes the screen's lock
         /// scope, its grid selects in the screen's SelectedItems (the grid's binding), and it
         /// answers the copy request with the selected rows' cells (line number and formula), one

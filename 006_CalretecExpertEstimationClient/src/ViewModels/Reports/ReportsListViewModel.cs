@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Reports
 {
     /// <summary>
     /// Lists the reports the reports module registers: its ribbon actions that open a report screen
-    /// ([ForReportViewModel]), by sub-menu and place as on the Reports tab. Choosing one runs that
+    /// ([ForReportViewModel]), by sub-menu and place as on the Reports tab. Each choice of one runs that
     /// report's action on the shell's ribbon, so its privilege, edition and open-project checks apply
     /// as on the ribbon. Opened from the Reports tab's All group.
     /// </summary>
@@ -45,8 +45,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Reports
             {
                 if (ReferenceEquals(_selectedReportTypesList, value)) return;
                 _selectedReportTypesList = value;
-                NotifyOfPropertyChange();
                 OpenReport();
+                // The row is let go once its report has run (or been refused), so choosing it
+                // again runs it again.
+                _selectedReportTypesList = null;
+                NotifyOfPropertyChange();
             }
         }
 

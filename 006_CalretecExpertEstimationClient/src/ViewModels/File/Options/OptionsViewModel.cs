@@ -12,6 +12,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Ribbon;
 using Calretec.ExpertEstimation.Security;
+using Newtonsoft.Json;
 
 namespace Calretec.ExpertEstimation.Client.ViewModels.File.Options
 {
@@ -75,12 +76,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Options
         private IEnumerable<IAmAUserOptionsViewModel> UserOptionsPages => _pages.Values.OfType<IAmAUserOptionsViewModel>();
 
         /// <summary>
-        /// Reads the stored options (the defaults when none are stored yet) into the pages, and
-        /// lets the pages that read the server (user details) load.
+        /// Reads a copy of the stored options (the defaults when none are stored yet) into the
+        /// pages, so what they edit applies only on Save, and lets the pages that read the server
+        /// (user details) load.
         /// </summary>
         public override void PopulateData()
         {
-            var options = UserSettingsProvider.GetSetting(m => m.Options) ?? new OptionsModel();
+            var options = Copy(UserSettingsProvider.GetSetting(m => m.Options) ?? new OptionsModel());
             foreach (var page in _pages.Values.OfType<ClientInfrastructure.ViewModels.ViewModel>())
             {
                 page.PopulateData();
@@ -111,11 +113,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Options
                 return;
             }
 
-            var options = UserSettingsProvider.GetSetting(m => m.Options) ?? new OptionsModel();
+            var options = Copy(UserSettingsProvider.GetSetting(m => m.Options) ?? new OptionsModel());
             foreach (var page in UserOptionsPages)
             {
                 page.SaveOptions(options);
             }
+
+            // The pages go on editing what they wrote; the stored options are a copy of it.
+            options = Copy(options);
 
             UserSettingsProvider.StoreSetting(m => m.Options, options);
             ClientEventBroker.PublishClientMessage(new OptionsUpdatedClientMessage(options));
@@ -140,6 +145,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Options
         {
             NotifyOfPropertyChange(nameof(CanSave));
         }
+
+        /// <summary>
+        /// A copy of the options as the user preference store writes and reads them back.
+        /// </summary>
+        private static OptionsModel Copy(OptionsModel options) => JsonConvert.DeserializeObject<OptionsModel>(JsonConvert.SerializeObject(options),
+            new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace });
 
         public override IViewLayoutModel CreateDefaultLayoutModel(Guid viewId)
         {
