@@ -319,6 +319,58 @@ namespace Calretec.ExpertEstimation.Client.Tests
             }
         }
 
+        /// <summary>
+        /// The estimate line's resource cell: a new name typed (the view's ProcessNewValue) adds
+        /// its resource through Add Resource, and the cell then lists it; that name typed on another
+        /// line in another case (which the lookup's case-sensitive match leaves to ProcessNewValue)
+        /// is that line's resource with no Add Resource, as is the resource picked in the cell's list
+        /// (the grid's CellValueChanged), each undoable.
+        /// </summary>
+        [Fact]
+        public void AnExistingResourcesNameTypedOnAnEstimateLineIsItsResourceAndOnlyANewNameAddsOne()
+        {
+            using var client = new ClientShell(_fixture);
+            var adds = 0;
+            Dialogs(call =>
+            {
+                if (call.Arguments[0] is not AddResourceViewModel dialog) return null;
+                Interlocked.Increment(ref adds);
+                dialog.Name = "BRICK";
+                return true;
+            });
+            var (screen, _) = Open(client, 2, subscribed: true);
+            Assert.True(SpinWait.SpinUntil(() => screen.IsEditing, 30000));
+            var (first, second) = (screen.Lines[0], screen.Lines[1]);
+            var view = (CostEstimateView)FormatterServices.GetUninitializedObject(typeof(CostEstimateView));
+            view.DataContext = screen;
+            void Handler(string name, params object[] args) =>
+                typeof(CostEstimateView).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, args);
+            void Type(CostEstimateLineViewModel line, string name)
+            {
+                screen.FocusedLine = line;
+                Handler("ResourceName_OnProcessNewValue", null, new DevExpress.Xpf.Editors.ProcessNewValueEventArgs(name));
+            }
+
+            Type(first, "BRICK");
+            Assert.Equal(("BRICK", 1), (first.ResourceName, adds));
+            var brick = first.ResourceId.Value;
+
+            Type(second, " brick");
+            Assert.Equal((brick, "BRICK", 1), (second.ResourceId, second.ResourceName, adds));
+            Run(client, screen, typeof(Direct.UndoAction));
+            Assert.Null(second.ResourceId);
+
+            // Picked in the cell's list: the grid posts it to the row before it raises CellValueChanged.
+            Assert.Contains(screen.ResourceLookup.Items, i => i.Id == brick);
+            second.ResourceId = brick;
+            var grid = new DevExpress.Xpf.Grid.GridControl { ItemsSource = new[] { second }, View = new DevExpress.Xpf.Grid.TableView() };
+            Handler("TableView_OnCellValueChanged", null, new DevExpress.Xpf.Grid.CellValueChangedEventArgs(null, (DevExpress.Xpf.Grid.TableView)grid.View, 0,
+                new DevExpress.Xpf.Grid.GridColumn { FieldName = "ResourceId" }, brick, null));
+            Assert.Equal((brick, "BRICK", 1), (second.ResourceId, second.ResourceName, adds));
+            Run(client, screen, typeof(Direct.UndoAction));
+            Assert.Null(second.ResourceId);
+        }
+
         private sealed class Alerts : IHandle<ClientInfrastructure.Events.Messages.DisplayAlertClientMessage>
         {
             public ConcurrentQueue<string> Seen { get; } = new ConcurrentQueue<string>();

@@ -167,7 +167,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
             UpdateCostEstimateLineOperationFactory = updateCostEstimateLineOperationFactory;
             ActivationContext = activationContext;
 
-            ResourceLookup = resourceLookupViewModelFactory(false);
+            // The resource cell's list: an estimate line takes group resources too.
+            ResourceLookup = resourceLookupViewModelFactory(true);
             ResourceCategoryLookup = resourceCategoryLookupViewModelFactory(true);
             MatrixItemLookup = matrixItemLookupViewModelFactory();
             FormattingViewModel = formattingViewModelFactory();
@@ -766,8 +767,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         }
 
         /// <summary>
-        /// A resource name typed on the focused line that matches no resource: the Add Resource
-        /// dialog, prefilled with it, makes the resource, which the line then takes.
+        /// A resource name typed on the focused line that the cell's list did not match: a resource
+        /// of the project of that name (trimmed, any case, as ResourceLookupEditEx matches it) is
+        /// the line's; only a name that matches none opens the Add Resource dialog, prefilled with
+        /// it, which makes the resource the line then takes.
         /// </summary>
         public IEnumerable<IResult> InitiateAddResource(ProcessNewValueEventArgs e)
         {
@@ -778,9 +781,21 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
             }
 
             e.Handled = true;
+            ResourceLookup.Refresh();
+            var existing = ResourceLookup.Items.FirstOrDefault(i => i.Name.Equals(e.DisplayText.Trim(), StringComparison.InvariantCultureIgnoreCase));
+            if (existing != null)
+            {
+                Handle(new SetCostEstimateLineResourceClientRequest(LockScope, line.Id, existing.Id));
+                return Enumerable.Empty<IResult>();
+            }
+
             InteractiveAddResourceHelper.SetResourceName(e.DisplayText);
             InteractiveAddResourceHelper.SetResourceForItemAction(resource =>
-                Handle(new SetCostEstimateLineResourceClientRequest(LockScope, line.Id, resource.Id)));
+            {
+                // The cell lists the new resource too.
+                ResourceLookup.Refresh();
+                Handle(new SetCostEstimateLineResourceClientRequest(LockScope, line.Id, resource.Id));
+            });
             InteractiveAddResourceHelper.Execute();
             return Enumerable.Empty<IResult>();
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Calretec.ExpertEstimation.ClientInfrastructure;
+using Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx;
 using Calretec.ExpertEstimation.ClientInfrastructure.Extensions;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources;
 using Calretec.ExpertEstimation.Enums;
@@ -10,9 +11,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ResourceLookUp
 {
     /// <summary>
     /// One resource offered in a resource look-up, read from the resource's model and its
-    /// category folder.
+    /// category folder; a ResourceLookupEditEx offers it by Id and Name.
     /// </summary>
-    public class ResourceLookupItemViewModel : PropertyChangedBaseEx, IIdentifiable
+    public class ResourceLookupItemViewModel : PropertyChangedBaseEx, IIdentifiable, IResourceLookupItem
     {
         private readonly ResourceModel _resource;
         private readonly FolderModel _folder;

@@ -6,6 +6,7 @@ using DevExpress.Xpf.Grid;
 using Calretec.ExpertEstimation.Client.ViewModels;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
 using Calretec.ExpertEstimation.Client.Extensions;
+using Calretec.ExpertEstimation.Client.Infrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Controls;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
@@ -60,20 +61,31 @@ namespace Calretec.ExpertEstimation.Client.Views.CostEstimates
         }
 
         /// <summary>
-        /// The typed value goes through the screen's update strategies (undoable); a typed resource
-        /// name goes through Add Resource instead.
+        /// The typed value goes through the screen's update strategies (undoable); a resource picked
+        /// in the resource cell (by its id) is set on the line through the screen's undoable
+        /// resource change, from the line's resource as it was before the grid posted the pick.
         /// </summary>
         private void TableView_OnCellValueChanged(object sender, CellValueChangedEventArgs e)
         {
-            if (e.Row is CostEstimateLineViewModel line && Enum.TryParse(e.Column.FieldName, out CostEstimateLineFields field)
-                && field != CostEstimateLineFields.ResourceName)
+            if (e.Row is not CostEstimateLineViewModel line || !Enum.TryParse(e.Column.FieldName, out CostEstimateLineFields field))
+            {
+                return;
+            }
+
+            if (field != CostEstimateLineFields.ResourceId)
             {
                 ViewModel?.UpdateLines(new[] { line }, field, new[] { e.Value }, new[] { e.OldValue });
+            }
+            else if (e.Value is Guid resourceId && ViewModel != null)
+            {
+                line.ResourceId = (Guid?)e.OldValue;
+                ViewModel.Handle(new SetCostEstimateLineResourceClientRequest(ViewModel.LockScope, line.Id, resourceId));
             }
         }
 
         /// <summary>
-        /// A resource name typed on the line that matches no resource: the screen adds the resource.
+        /// A resource name typed on the line that matches none of the cell's resources: the screen
+        /// sets the resource of that name, or adds one.
         /// </summary>
         private void ResourceName_OnProcessNewValue(DependencyObject sender, ProcessNewValueEventArgs e)
         {

@@ -45,6 +45,11 @@ namespace DevExpress.Xpf.Grid
             OldValue = oldValue;
         }
 
+        public CellValueChangedEventArgs(RoutedEvent routedEvent, GridViewBase view, int rowHandle, GridColumn column, object value, object oldValue)
+            : this(view, rowHandle, column, value, oldValue)
+        {
+        }
+
         public object OldValue { get; }
     }
 
