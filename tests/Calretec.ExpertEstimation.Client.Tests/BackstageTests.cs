@@ -303,8 +303,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
         private static void Enter(object page, string path, object value)
         {
             XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
-            var view = XDocument.Load(OverheadScheduleEditingTests.InRepository("006_CalretecExpertEstimationClient", "src", "Views", "File", "Options",
-                page.GetType().Name.Replace("ViewModel", "View") + ".xaml"));
+            var view = XDocument.Load(System.IO.Directory.GetFiles(OverheadScheduleEditingTests.InRepository("006_CalretecExpertEstimationClient", "src", "Views", "File"),
+                page.GetType().Name.Replace("ViewModel", "View") + ".xaml", System.IO.SearchOption.AllDirectories).Single());
             var control = view.Descendants().Single(e => (string)e.Attribute(x + "Name") == path || e.Attributes().Any(a => a.Value == "{Binding " + path + "}"));
             bool Reads(XElement element, string property) => (bool)page.GetType().GetProperty(Regex.Match((string)element.Attribute(property), @"^\{Binding (\w+)").Groups[1].Value).GetValue(page);
             Assert.All(control.AncestorsAndSelf().Where(e => e.Attribute("Visibility") != null), e => Assert.True(Reads(e, "Visibility"), path + " is hidden"));
@@ -353,6 +353,32 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(copy.Id, IoC.Container.Resolve<ICurrentProject>().Id);
             Assert.Equal(7m, IoC.Container.Resolve<IDirectCostScheduleQueryService>().GetDirectCostSchedule(new GetDirectCostScheduleRequest())
                 .DirectCostScheduleAggregate.Items.Single().Quantity);
+        }
+
+        /// <summary>
+        /// File › New's Blank page in the client (ClientShell): a name typed and a type other than
+        /// Standard chosen in the page's boxes (as its view binds them), and Create makes a project
+        /// of that type on the server.
+        /// </summary>
+        [Fact]
+        public void CreateOnTheBlankPageMakesAProjectOfTheTypeChosenOnIt()
+        {
+            using var client = new ClientShell(_fixture);
+            client.OpenNewProject(() => { });
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(NewProjectViewModel)));
+            var screen = Assert.IsType<NewProjectViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000), "File › New not ready");
+            var page = Assert.IsType<CreateProjectFromTypeViewModel>(screen.SelectedViewModel);
+            var name = "Library " + Guid.NewGuid().ToString("N");
+            Enter(page, "ProjectName", name);
+            Enter(page, "ProjectType", ProjectType.Library);
+
+            Assert.True(SpinWait.SpinUntil(() => page.CanCreate, 10000), "Blank: no folder to create in");
+            ResultCompletionEventArgs created = null;
+            Coroutine.BeginExecute(page.Create().Select(step => IoC.Container.InjectProperties(step)).GetEnumerator(), null, (_, e) => created = e);
+
+            Assert.True(SpinWait.SpinUntil(() => created != null, 120000) && created.Error == null, created?.Error + _fixture.Server.Output);
+            Assert.Equal(ProjectType.Library, IoC.Container.Resolve<IProjectsProvider>().GetProjects().Single(p => p.Name == name).ProjectType);
         }
 
         /// <summary>
