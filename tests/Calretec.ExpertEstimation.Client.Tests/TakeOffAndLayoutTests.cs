@@ -174,11 +174,13 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
-        /// The user's licence is for the Premium edition (the client reads it from the licence
-        /// server, which is not there).
+        /// The user's licence is for the Premium edition, or the given one (the client reads it
+        /// from the licence server, which is not there).
         /// </summary>
-        internal static void LicensedForPremium() => IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) =>
-            new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IProductEditionProvider>(new Answers(_ => Editions.Premium))).As<IProductEditionProvider>()));
+        internal static void LicensedForPremium() => LicensedFor(Editions.Premium);
+
+        internal static void LicensedFor(Editions edition) => IoC.Container.ComponentRegistry.Register(RegistrationBuilder.CreateRegistration(RegistrationBuilder.ForDelegate((_, _) =>
+            new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IProductEditionProvider>(new Answers(_ => edition))).As<IProductEditionProvider>()));
 
         /// <summary>
         /// Runs the action the ribbon built for the screen of the scope, once it can run.

@@ -136,10 +136,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
             // Map type specific properties for exported item
             switch (scheduleItem.ItemType)
             {
-                // RO marks subtotals, T clears the quantity, and E excludes the item from the
-                // project. Any other code keeps the parsed defaults.
+                // RO marks rate-only items (left out of the totals), T clears the quantity, and E
+                // excludes the item from the project. Any other code keeps the parsed defaults.
                 case "RO":
-                    result.ItemType = CostScheduleItemType.Contributing;
+                    result.ItemType = CostScheduleItemType.RateOnly;
                     break;
                 case "T":
                     result.Quantity = null;
