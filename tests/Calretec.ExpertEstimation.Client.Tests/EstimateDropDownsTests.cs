@@ -39,27 +39,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         public void EstimateRepresentsSetToRateThenUndoneShowsTotal()
         {
             using var client = new ClientShell(_fixture);
-            TakeOffAndLayoutTests.LicensedForPremium();
-            client.OpenNewProject(() =>
-            {
-                var schedule = IoC.Container.Resolve<IDirectCostScheduleCommandService>();
-                var id = schedule.AddScheduleItems(new AddDirectScheduleItemsRequest { NumberToAdd = 1, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds.Single();
-                schedule.UpdateQuantity(new UpdateDirectCostScheduleQuantityRequest { UpdateQuantityRequests = { new WebServices.Shared.UpdateQuantityRequestDto(id, null, 2m, false) } });
-                var estimate = new UpdateCostEstimateDto { Mode = CostEstimateCalculationMode.Quantity, EstimateRepresents = EstimateRepresents.Total };
-                estimate.Lines.Add(new CostEstimateLineDto { Id = System.Guid.NewGuid(), LineNumber = 1, Name = "Line 1", Quantity = 1 });
-                IoC.Container.Resolve<ICostEstimateCommandService>().UpdateDirectCostScheduleItemCostEstimate(new UpdateDirectCostScheduleItemCostEstimateRequest
-                    { ScheduleItemId = id, UpdateCostEstimateDto = estimate });
-            });
-            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(DirectCostScheduleViewModel)));
-            var rows = Assert.IsType<DirectCostScheduleViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
-            Assert.True(SpinWait.SpinUntil(() => rows.IsReady && rows.Items.Count == 1, 30000));
-            rows.OpenCostEstimate(rows.Items[0]);
-            var screen = Assert.IsType<DirectCostScheduleItemCostEstimateViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
-            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.IsEditing, 30000));
-
-            var request = new GetRibbonActionScopedClientRequest(screen.LockScope, typeof(Direct.EstimateRepresentsAction));
-            client.Broker.PublishClientRequest(request, false);
-            var represents = (IComboboxButtonAction)request.RibbonAction.Action;
+            var (screen, request, represents) = OpenFirstEstimate(client, EstimateRepresents.Total);
             var shown = represents.EditValue;
             ((INotifyPropertyChanged)represents).PropertyChanged += (_, e) => shown = e.PropertyName == nameof(represents.EditValue) ? represents.EditValue : shown;
             Assert.Equal(nameof(EstimateRepresents.Total), shown);
@@ -72,6 +52,60 @@ namespace Calretec.ExpertEstimation.Client.Tests
             TakeOffAndLayoutTests.Run(client, screen.LockScope, typeof(Direct.UndoAction));
 
             Assert.True(SpinWait.SpinUntil(() => shown == nameof(EstimateRepresents.Total), 30000), shown);
+        }
+
+        /// <summary>
+        /// Next Cost Estimate from an item whose estimate represents its Total to one whose
+        /// estimate represents its Rate: Estimate Represents shows Rate.
+        /// </summary>
+        [Fact]
+        public void EstimateRepresentsShowsTheNextItemsValueAfterNext()
+        {
+            using var client = new ClientShell(_fixture);
+            var (screen, _, represents) = OpenFirstEstimate(client, EstimateRepresents.Total, EstimateRepresents.Rate);
+            var shown = represents.EditValue;
+            var firstItem = screen.ScheduleItemId;
+            ((INotifyPropertyChanged)represents).PropertyChanged += (_, e) => shown = e.PropertyName == nameof(represents.EditValue) ? represents.EditValue : shown;
+            Assert.Equal(nameof(EstimateRepresents.Total), shown);
+
+            TakeOffAndLayoutTests.Run(client, screen.LockScope, typeof(Direct.NextCostEstimateAction));
+
+            Assert.True(SpinWait.SpinUntil(() => screen.ScheduleItemId != firstItem && screen.IsEditing, 30000));
+            Assert.True(SpinWait.SpinUntil(() => shown == nameof(EstimateRepresents.Rate), 30000), shown);
+        }
+
+        /// <summary>
+        /// A project with a direct item for each value (its estimate representing it, one line),
+        /// the first one's estimate opened from the schedule's row and edited, and its Estimate
+        /// Represents drop-down.
+        /// </summary>
+        private static (DirectCostScheduleItemCostEstimateViewModel, GetRibbonActionScopedClientRequest, IComboboxButtonAction) OpenFirstEstimate(ClientShell client,
+            params EstimateRepresents[] items)
+        {
+            TakeOffAndLayoutTests.LicensedForPremium();
+            client.OpenNewProject(() =>
+            {
+                var schedule = IoC.Container.Resolve<IDirectCostScheduleCommandService>();
+                var ids = schedule.AddScheduleItems(new AddDirectScheduleItemsRequest { NumberToAdd = items.Length, CostEstimateCalculationMode = CostEstimateCalculationMode.Quantity }).NewItemIds;
+                foreach (var (id, represents) in ids.Zip(items, (id, represents) => (id, represents)))
+                {
+                    schedule.UpdateQuantity(new UpdateDirectCostScheduleQuantityRequest { UpdateQuantityRequests = { new WebServices.Shared.UpdateQuantityRequestDto(id, null, 2m, false) } });
+                    var estimate = new UpdateCostEstimateDto { Mode = CostEstimateCalculationMode.Quantity, EstimateRepresents = represents };
+                    estimate.Lines.Add(new CostEstimateLineDto { Id = System.Guid.NewGuid(), LineNumber = 1, Name = "Line 1", Quantity = 1 });
+                    IoC.Container.Resolve<ICostEstimateCommandService>().UpdateDirectCostScheduleItemCostEstimate(new UpdateDirectCostScheduleItemCostEstimateRequest
+                        { ScheduleItemId = id, UpdateCostEstimateDto = estimate });
+                }
+            });
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(DirectCostScheduleViewModel)));
+            var rows = Assert.IsType<DirectCostScheduleViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => rows.IsReady && rows.Items.Count == items.Length, 30000));
+            rows.OpenCostEstimate(rows.Items[0]);
+            var screen = Assert.IsType<DirectCostScheduleItemCostEstimateViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.IsEditing, 30000));
+
+            var request = new GetRibbonActionScopedClientRequest(screen.LockScope, typeof(Direct.EstimateRepresentsAction));
+            client.Broker.PublishClientRequest(request, false);
+            return (screen, request, (IComboboxButtonAction)request.RibbonAction.Action);
         }
     }
 }

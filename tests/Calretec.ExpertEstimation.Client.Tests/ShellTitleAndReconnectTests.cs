@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml.Linq;
 using Autofac;
@@ -18,6 +20,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
 using Calretec.ExpertEstimation.Dtos.ProjectInformation.Query;
 using Calretec.ExpertEstimation.WebServices.Contracts;
+using DevExpress.Xpf.Ribbon;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Client.Tests
@@ -43,16 +46,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         public void TheWindowTitleNamesTheOpenProjectAndFollowsTheFormatSavedInOptions()
         {
             using var client = new ClientShell(_fixture);
-            client.OpenNewProject(() => { });
-            var container = IoC.Container;
-            BackstageTests.AsAUserTheServerKnows();
-            var projectId = container.Resolve<ICurrentProject>().Id.Value;
-            var name = container.Resolve<IProjectInformationQueryService>().GetProjectInformation(new GetProjectInformationRequest()).ProjectInformation.ProjectName;
-            ResultCompletionEventArgs opened = null;
-            Coroutine.BeginExecute(Workspace.OpenExistingProjectWorkspace(projectId, container.Resolve<IProjectsProvider>(), container.Resolve<IModalDialogProvider>(),
-                    container.Resolve<IConnectedServerDetails>(), container.Resolve<IProjectAccessCheck>()).Select(step => container.InjectProperties(step)).GetEnumerator(),
-                null, (_, e) => opened = e);
-            Assert.True(SpinWait.SpinUntil(() => opened != null, 120000));
+            var name = OpenAsTheOpenPageDoes(client);
             Assert.Contains("(" + name + ")", client.Shell.DisplayName);
 
             // File › Options, shown as a tab.
@@ -103,6 +97,53 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.False(note.IsOffline);
             Assert.True(note.IsEditing);
             Assert.True(Locked());
+        }
+
+        /// <summary>
+        /// File › Close Project on the project the Open page opened, the user answering Yes: the
+        /// title no longer names it.
+        /// </summary>
+        [Fact]
+        public void AfterCloseProjectTheWindowTitleNoLongerNamesTheProject()
+        {
+            using var client = new ClientShell(_fixture);
+            var name = OpenAsTheOpenPageDoes(client);
+            Assert.Contains(name, client.Shell.DisplayName);
+            // Caliburn builds up each step of a coroutine through the bootstrapper's BuildUp, as AppBootstrapper.Initialize hands it over.
+            var buildUpHook = typeof(Coroutine).Assembly.GetType("Caliburn.Micro.Services").GetField("BuildUp");
+            var noBuildUp = buildUpHook.GetValue(null);
+            buildUpHook.SetValue(null, Delegate.CreateDelegate(typeof(Action<object>), FormatterServices.GetUninitializedObject(typeof(AppBootstrapper)),
+                typeof(AppBootstrapper).GetMethod("BuildUp", BindingFlags.NonPublic | BindingFlags.Instance)));
+            try
+            {
+                client.Shell.FileMenuItems.OfType<BackstageButtonItem>().Single(item => (string)item.Content == "Close Project").Command.Execute(null);
+
+                Assert.True(SpinWait.SpinUntil(() => IoC.Container.Resolve<ICurrentProject>().Id == null, 30000));
+                Assert.DoesNotContain(name, client.Shell.DisplayName);
+            }
+            finally
+            {
+                buildUpHook.SetValue(null, noBuildUp);
+            }
+        }
+
+        /// <summary>
+        /// A new project opened as the Open page opens one, each step built up as the bootstrapper
+        /// does; gives the project's name.
+        /// </summary>
+        private static string OpenAsTheOpenPageDoes(ClientShell client)
+        {
+            client.OpenNewProject(() => { });
+            var container = IoC.Container;
+            BackstageTests.AsAUserTheServerKnows();
+            var projectId = container.Resolve<ICurrentProject>().Id.Value;
+            var name = container.Resolve<IProjectInformationQueryService>().GetProjectInformation(new GetProjectInformationRequest()).ProjectInformation.ProjectName;
+            ResultCompletionEventArgs opened = null;
+            Coroutine.BeginExecute(Workspace.OpenExistingProjectWorkspace(projectId, container.Resolve<IProjectsProvider>(), container.Resolve<IModalDialogProvider>(),
+                    container.Resolve<IConnectedServerDetails>(), container.Resolve<IProjectAccessCheck>()).Select(step => container.InjectProperties(step)).GetEnumerator(),
+                null, (_, e) => opened = e);
+            Assert.True(SpinWait.SpinUntil(() => opened != null, 120000));
+            return name;
         }
 
         private sealed class Alerts : IHandle<DisplayAlertClientMessage>

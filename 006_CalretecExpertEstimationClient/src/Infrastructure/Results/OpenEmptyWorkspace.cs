@@ -5,14 +5,16 @@ using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Architecture;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Results;
 
 namespace Calretec.ExpertEstimation.Client.Infrastructure.Results;
 
 /// <summary>
 /// Leaves the open project: closes every tab of the shell's workspace, clears the current project
-/// and tells the client that the workspace is empty. The shell, broker and current project are
-/// set by the bootstrapper's BuildUp before the step runs.
+/// and its information (so the title names it no more) and tells the client that the workspace is
+/// empty. The shell, broker, current project and its information are set by the bootstrapper's
+/// BuildUp before the step runs.
 /// </summary>
 public class OpenEmptyWorkspace : ResultBase
 {
@@ -21,6 +23,8 @@ public class OpenEmptyWorkspace : ResultBase
     public IClientEventBroker ClientEventBroker { get; set; }
 
     public ICurrentProject CurrentProject { get; set; }
+
+    public ICurrentProjectInformationProvider CurrentProjectInformationProvider { get; set; }
 
     public override ResultCompletionEventArgs ExecuteAction(CoroutineExecutionContext context)
     {
@@ -44,6 +48,8 @@ public class OpenEmptyWorkspace : ResultBase
             CurrentProject.Id = null;
             CurrentProject.IsOpenedReadOnly = false;
         }
+
+        CurrentProjectInformationProvider?.ResetProjectInformation();
 
         ClientEventBroker?.PublishClientMessage(new CurrentProjectChangedClientMessage(null));
         ClientEventBroker?.PublishClientMessage(new EmptyWorkspaceLoadedClientMessage());

@@ -350,6 +350,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         {
         }
 
+        /// <summary>
+        /// A new undo history (the scope changed, an estimate loaded, an autosave restored) is told
+        /// to the scope as its changes are, so Undo, Redo and the drop-downs read the estimate again.
+        /// </summary>
         public OperationHandler OperationHandler
         {
             get => _operationHandler;
@@ -357,6 +361,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
             {
                 _operationHandler = value;
                 NotifyOfPropertyChange();
+                ClientEventBroker.PublishClientMessage(new UndoRedoChangedClientMessage(LockScope, value.CanUndo, value.CanRedo));
             }
         }
 

@@ -70,7 +70,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions
         }
 
         /// <summary>
-        /// Undo and Redo change the estimate's value: the drop-down reads it again.
+        /// Undo, Redo and a new undo history (another estimate shown, an autosave restored) change
+        /// the estimate's value: the drop-down reads it again.
         /// </summary>
         public void Handle(UndoRedoChangedClientMessage message) => NotifyOfPropertyChange(nameof(EditValue));
 
