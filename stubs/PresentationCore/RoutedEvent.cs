@@ -51,6 +51,8 @@ namespace System.Windows.Input
     public class KeyEventArgs : RoutedEventArgs
     {
     }
+
+    public delegate void KeyEventHandler(object sender, KeyEventArgs e);
 }
 
 namespace System.Windows.Media

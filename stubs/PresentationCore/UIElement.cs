@@ -38,6 +38,11 @@ namespace System.Windows
         public Input.InputBindingCollection InputBindings { get; } = new Input.InputBindingCollection();
 
         /// <summary>
+        /// A key let go (the lookups handle it); no key is pressed under Mono.
+        /// </summary>
+        public event Input.KeyEventHandler PreviewKeyUp;
+
+        /// <summary>
         /// Class handling of the mouse wheel (the zoomable grid zooms by it); no wheel turns under Mono.
         /// </summary>
         protected virtual void OnPreviewMouseWheel(Input.MouseWheelEventArgs e)

@@ -43,6 +43,17 @@ namespace System.Windows
         public FrameworkPropertyMetadata(object defaultValue, FrameworkPropertyMetadataOptions flags) : base(defaultValue)
         {
         }
+
+        public FrameworkPropertyMetadata(object defaultValue, FrameworkPropertyMetadataOptions flags, PropertyChangedCallback propertyChangedCallback)
+            : base(defaultValue, propertyChangedCallback)
+        {
+        }
+
+        public FrameworkPropertyMetadata(object defaultValue, FrameworkPropertyMetadataOptions flags, PropertyChangedCallback propertyChangedCallback,
+            CoerceValueCallback coerceValueCallback)
+            : base(defaultValue, propertyChangedCallback, coerceValueCallback)
+        {
+        }
     }
 }
 

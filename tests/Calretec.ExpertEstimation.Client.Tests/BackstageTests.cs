@@ -300,7 +300,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// editable as its own and its sections' Visibility and IsReadOnly bindings read, and the
         /// value goes to the path on the page.
         /// </summary>
-        private static void Enter(object page, string path, object value)
+        internal static void Enter(object page, string path, object value)
         {
             XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
             var view = XDocument.Load(OverheadScheduleEditingTests.InRepository("006_CalretecExpertEstimationClient", "src", "Views", "File", "Options",

@@ -2,6 +2,13 @@ using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.LookUp;
+using Autofac;
+using Caliburn.Micro;
+using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.Extensions;
 using System;
 using System.Windows;
@@ -12,11 +19,13 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx
 {
     /// <summary>
     /// Lookup base class that keeps the popup grid's current item in line with the typed text and
-    /// supports arrow-key and Tab selection.
+    /// supports arrow-key and Tab selection. It takes the saved File › Options › Workflow lookup
+    /// options when made and again each time options are saved.
     /// </summary>
     public abstract class LookUpEditEx : LookUpEdit
     {
         private GridControl _internalGridControl;
+        private readonly OptionsSavedHandler _optionsSavedHandler;
 
         protected abstract object GetGridControlCurrentItemEditValue();
         protected abstract string GetGridControlCurrentItemDisplayTextValue();
@@ -32,6 +41,34 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx
             StyleSettings = new MouseDownSelectEventLookupEditStyleSettings();
             ValidateOnTextInput = false;
             IsCaseSensitiveSearch = true;
+            TakeWorkflowOptions(IoC.Container.Resolve<IUserSettingsProvider>().GetSetting(s => s.Options).WorkflowOptions);
+            _optionsSavedHandler = new OptionsSavedHandler(this);
+            IoC.Container.Resolve<IClientEventBroker>().Subscribe(_optionsSavedHandler);
+        }
+
+        protected virtual void TakeWorkflowOptions(WorkflowOptionsModel options)
+        {
+            SetValue(OptimisticallySelectMatchProperty, options.OptimisticallySelectMatch);
+        }
+
+        /// <summary>
+        /// Gives the lookup the Workflow options each time options are saved; the broker holds its
+        /// subscribers weakly, so the lookup keeps its handler.
+        /// </summary>
+        private sealed class OptionsSavedHandler : IHandle<OptionsUpdatedClientMessage>
+        {
+            private readonly LookUpEditEx _lookup;
+
+            public OptionsSavedHandler(LookUpEditEx lookup)
+            {
+                _lookup = lookup;
+            }
+
+            [HandleOnMainThread]
+            public void Handle(OptionsUpdatedClientMessage message)
+            {
+                _lookup.TakeWorkflowOptions(message.Options.WorkflowOptions);
+            }
         }
 
         protected override bool NeedsKey(Key key, ModifierKeys modifiers)

@@ -5,13 +5,14 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.EditStrategy;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.LookUp;
+using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
 using Calretec.ExpertEstimation.Interfaces;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx
 {
     /// <summary>
     /// Resource lookup whose searched columns are chosen per instance through the
-    /// ResourcesFilteredUsing flags; all flags default to false.
+    /// ResourcesFilteredUsing flags, which it takes from the saved Workflow options.
     /// </summary>
     public class ResourceLookupEditEx : LookUpEditEx
     {
@@ -103,6 +104,18 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx
         protected override EditStrategyBase ConstructLookupEditStrategy()
         {
             return new ResourceLookupEditStrategyEx(this);
+        }
+
+        protected override void TakeWorkflowOptions(WorkflowOptionsModel options)
+        {
+            base.TakeWorkflowOptions(options);
+            SetValue(ResourcesFilteredUsingNameProperty, options.ResourcesFilteredUsingName);
+            SetValue(ResourcesFilteredUsingFolderPathProperty, options.ResourcesFilteredUsingFolderPath);
+            SetValue(ResourcesFilteredUsingUnitProperty, options.ResourcesFilteredUsingUnit);
+            SetValue(ResourcesFilteredUsingCalculatedRateProperty, options.ResourcesFilteredUsingCalculatedRate);
+            SetValue(ResourcesFilteredUsingDescriptionProperty, options.ResourcesFilteredUsingDescription);
+            SetValue(ResourcesFilteredUsingSupplierProperty, options.ResourcesFilteredUsingSupplier);
+            SetValue(ResourcesFilteredUsingUserDefinedColumnsProperty, options.ResourcesFilteredUsingUserDefinedColumns);
         }
 
         /// <summary>
