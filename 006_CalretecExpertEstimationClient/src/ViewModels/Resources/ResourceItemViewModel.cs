@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources;
 using Calretec.ExpertEstimation.Dtos.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
@@ -14,7 +15,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
     /// One resource row of the resource explorer, over the resource's data model. Which fields can
     /// be edited depends on the row lock, linked resources and the resource kind.
     /// </summary>
-    public class ResourceItemViewModel : ValidatedModelBase, IIdentifiable, ICanBeLocked, IHaveALockRecordId
+    public class ResourceItemViewModel : ValidatedModelBase, IIdentifiable, ICanBeLocked, IHaveALockRecordId, IResourceLookupItem
     {
         public delegate ResourceItemViewModel Factory(ResourceModel resourceModel);
 
