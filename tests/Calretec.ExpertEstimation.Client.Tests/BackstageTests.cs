@@ -240,10 +240,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 var formatting = IoC.Container.Resolve<IFormattingProvider>().FormattingModel;
                 Assert.NotEqual(red, formatting.ParentHighlight);
 
-                client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OptionsViewModel)));
-                var screen = Assert.IsType<OptionsViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
-                Assert.True(SpinWait.SpinUntil(() => screen.IsReady, 30000));
-                screen.Selection = OptionsSection.Display;
+                var screen = OpenOptions(client, OptionsSection.Display);
                 var display = (DisplayViewModel)screen.SelectedViewModel;
                 display.SelectedProfile = display.FormattingProfiles.Single(p => p.Name == "Red parents");
                 screen.Save();
@@ -271,11 +268,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
             TakeOffAndLayoutTests.LicensedForPremium();
             client.OpenNewProject(() => { });
             AsAUserTheServerKnows();
-            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OptionsViewModel)));
-            var options = (OptionsViewModel)client.Shell.ActiveItem.ActiveItem.ChildViewModel;
-            Assert.True(SpinWait.SpinUntil(() => options.IsReady, 30000));
+            var options = OpenOptions(client, OptionsSection.Workflow);
 
-            options.Selection = OptionsSection.Workflow;
             Enter(options.SelectedViewModel, "CopySelfPerformedCostEstimateWhenCreatingSubcontractor", true);
             options.Selection = OptionsSection.DisplayedDecimals;
             Enter(options.SelectedViewModel, "DisplayRounding.ReportRate", 3);
@@ -303,19 +297,26 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var shown = Shown();
             var stored = IoC.Container.Resolve<IUserSettingsProvider>().GetSetting(s => s.Options).DisplayRoundings.CostScheduleUnitTotal;
 
-            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OptionsViewModel)));
-            var options = (OptionsViewModel)client.Shell.ActiveItem.ActiveItem.ChildViewModel;
-            Assert.True(SpinWait.SpinUntil(() => options.IsReady, 30000));
-            options.Selection = OptionsSection.DisplayedDecimals;
+            var options = OpenOptions(client, OptionsSection.DisplayedDecimals);
             Enter(options.SelectedViewModel, "DisplayRounding.CostScheduleUnitTotal", stored + 3);
 
             Assert.Equal(shown, Shown());
             CostEstimateSessionTests.CloseTab(client, options);
-            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OptionsViewModel)));
-            options = (OptionsViewModel)client.Shell.ActiveItem.ActiveItem.ChildViewModel;
-            Assert.True(SpinWait.SpinUntil(() => options.IsReady, 30000));
-            options.Selection = OptionsSection.DisplayedDecimals;
+            options = OpenOptions(client, OptionsSection.DisplayedDecimals);
             Assert.Equal(stored, ((DisplayedDecimalsViewModel)options.SelectedViewModel).DisplayRounding.CostScheduleUnitTotal);
+        }
+
+        /// <summary>
+        /// File › Options opened as a tab of the client's workspace, once its pages are loaded, on
+        /// the given page.
+        /// </summary>
+        internal static OptionsViewModel OpenOptions(ClientShell client, OptionsSection section)
+        {
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OptionsViewModel)));
+            var options = Assert.IsType<OptionsViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
+            Assert.True(SpinWait.SpinUntil(() => options.IsReady, 30000));
+            options.Selection = section;
+            return options;
         }
 
         /// <summary>

@@ -50,10 +50,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Contains("(" + name + ")", client.Shell.DisplayName);
 
             // File › Options, shown as a tab.
-            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OptionsViewModel)));
-            var options = (OptionsViewModel)client.Shell.ActiveItem.ActiveItem.ChildViewModel;
-            Assert.True(SpinWait.SpinUntil(() => options.IsReady, 30000));
-            options.Selection = OptionsSection.Display;
+            var options = BackstageTests.OpenOptions(client, OptionsSection.Display);
             ((DisplayViewModel)options.SelectedViewModel).FormattedApplicationText = "{ProjectName} - {Application}";
             options.Save();
 

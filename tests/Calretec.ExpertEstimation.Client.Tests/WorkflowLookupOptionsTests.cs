@@ -52,10 +52,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 lookup.LookupEditStrategy.UpdateAutoSearchText("steel");
                 Assert.Equal("Contains([Name], ?)", lookup.LookupEditStrategy.ItemsProvider.DisplayFilterCriteria?.ToString());
 
-                client.Broker.PublishClientRequest(new ViewClientRequest(typeof(OptionsViewModel)));
-                var options = (OptionsViewModel)client.Shell.ActiveItem.ActiveItem.ChildViewModel;
-                Assert.True(SpinWait.SpinUntil(() => options.IsReady, 30000));
-                options.Selection = OptionsSection.Workflow;
+                var options = BackstageTests.OpenOptions(client, OptionsSection.Workflow);
                 BackstageTests.Enter(options.SelectedViewModel, "ResourcesFilteredUsingDescription", true);
                 BackstageTests.Enter(options.SelectedViewModel, "ResourcesFilteredUsingName", false);
                 BackstageTests.Enter(options.SelectedViewModel, "OptimisticallySelectMatch", true);
