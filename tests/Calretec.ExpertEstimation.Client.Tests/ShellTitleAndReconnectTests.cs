@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.ServiceModel;
 using System.Threading;
 using System.Xml.Linq;
 using Autofac;
@@ -17,9 +19,12 @@ using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
+using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
 using Calretec.ExpertEstimation.Dtos.ProjectInformation.Query;
+using Calretec.ExpertEstimation.Dtos.Projects.Query;
 using Calretec.ExpertEstimation.WebServices.Contracts;
+using Calretec.ExpertEstimation.WebServices.Project;
 using DevExpress.Xpf.Ribbon;
 using Xunit;
 
@@ -106,6 +111,55 @@ namespace Calretec.ExpertEstimation.Client.Tests
             using var client = new ClientShell(_fixture);
             var name = OpenAsTheOpenPageDoes(client);
             Assert.Contains(name, client.Shell.DisplayName);
+
+            CloseProject(client);
+
+            Assert.DoesNotContain(name, client.Shell.DisplayName);
+        }
+
+        /// <summary>
+        /// After File › Close Project a second client renames the closed project: its change reaches
+        /// the client no more (the client left the project's messages), so neither the project
+        /// information nor the title takes the new name.
+        /// </summary>
+        [Fact]
+        public void AfterCloseProjectAnotherClientsChangeToTheClosedProjectReachesTheClientNoMore()
+        {
+            using var client = new ClientShell(_fixture);
+            OpenAsTheOpenPageDoes(client);
+            var projectId = IoC.Container.Resolve<ICurrentProject>().Id;
+            CloseProject(client);
+
+            var channels = new List<IClientChannel>();
+            using var other = ClientContainer.Build(_fixture.Server.BaseAddress, channels);
+            var subscription = other.Resolve<IClientMessageSubscriptionManager>();
+            var name = "Renamed " + Guid.NewGuid().ToString("N");
+            try
+            {
+                other.Resolve<ICurrentProject>().Id = projectId;
+                subscription.Connect();
+                var properties = other.Resolve<IProjectQueryService>().GetProjectProperties(new GetProjectPropertiesRequest()).ProjectProperties;
+                properties.Details.Name = name;
+                Assert.Empty(other.Resolve<IProjectCommandService>().UpdateProjectDetails(new UpdateProjectDetailsRequest { ProjectProperties = properties }).Messages);
+            }
+            finally
+            {
+                // As BackstageTests.Dispose: Mono's WCF can't close the subscription channel.
+                channels.ForEach(channel => channel.Abort());
+                typeof(ClientMessageSubscriptionManager).GetField("_messageSubscriptionService", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(subscription, null);
+            }
+
+            var information = IoC.Container.Resolve<ICurrentProjectInformationProvider>();
+            Assert.False(SpinWait.SpinUntil(() => client.Shell.DisplayName.Contains(name) || information.ProjectName != null, 10000),
+                information.ProjectName + " / " + client.Shell.DisplayName);
+        }
+
+        /// <summary>
+        /// Clicks File › Close Project (the user answering Yes) and waits for the title that names no
+        /// project: the title is remade by background steps after the project id clears.
+        /// </summary>
+        private static void CloseProject(ClientShell client)
+        {
             // Caliburn builds up each step of a coroutine through the bootstrapper's BuildUp, as AppBootstrapper.Initialize hands it over.
             var buildUpHook = typeof(Coroutine).Assembly.GetType("Caliburn.Micro.Services").GetField("BuildUp");
             var noBuildUp = buildUpHook.GetValue(null);
@@ -115,8 +169,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
             {
                 client.Shell.FileMenuItems.OfType<BackstageButtonItem>().Single(item => (string)item.Content == "Close Project").Command.Execute(null);
 
-                Assert.True(SpinWait.SpinUntil(() => IoC.Container.Resolve<ICurrentProject>().Id == null, 30000));
-                Assert.DoesNotContain(name, client.Shell.DisplayName);
+                Assert.True(SpinWait.SpinUntil(() => IoC.Container.Resolve<ICurrentProject>().Id == null && client.Shell.DisplayName.Contains("No Project Opened"), 30000),
+                    client.Shell.DisplayName);
             }
             finally
             {

@@ -1,5 +1,6 @@
 using System.Linq;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
 using Calretec.ExpertEstimation.Client.ViewModels.Shell;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
@@ -11,10 +12,11 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Results;
 namespace Calretec.ExpertEstimation.Client.Infrastructure.Results;
 
 /// <summary>
-/// Leaves the open project: closes every tab of the shell's workspace, clears the current project
-/// and its information (so the title names it no more) and tells the client that the workspace is
-/// empty. The shell, broker, current project and its information are set by the bootstrapper's
-/// BuildUp before the step runs.
+/// Leaves the open project: closes every tab of the shell's workspace, unsubscribes from the
+/// project's messages (so the server sends this client the closed project's changes no more),
+/// clears the current project and its information (so the title names it no more) and tells the
+/// client that the workspace is empty. The shell, broker, subscription, current project and its
+/// information are set by the bootstrapper's BuildUp before the step runs.
 /// </summary>
 public class OpenEmptyWorkspace : ResultBase
 {
@@ -25,6 +27,8 @@ public class OpenEmptyWorkspace : ResultBase
     public ICurrentProject CurrentProject { get; set; }
 
     public ICurrentProjectInformationProvider CurrentProjectInformationProvider { get; set; }
+
+    public IClientMessageSubscriptionManager ClientMessageSubscriptionManager { get; set; }
 
     public override ResultCompletionEventArgs ExecuteAction(CoroutineExecutionContext context)
     {
@@ -41,6 +45,11 @@ public class OpenEmptyWorkspace : ResultBase
             {
                 workspace.DeactivateItem(tab, true);
             }
+        }
+
+        if (CurrentProject?.Id != null)
+        {
+            ClientMessageSubscriptionManager?.UnsubscribeFromProject();
         }
 
         if (CurrentProject != null)
