@@ -101,6 +101,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources
         /// </summary>
         public IDictionary<Guid, string> UserColumnValues => ResourceModel.UserColumnValues;
 
+        public string Supplier => ResourceModel.Supplier;
+
+        /// <summary>
+        /// The resource's user column values in one text, separated by "; " (a resource look-up's
+        /// filter reads it, as ResourceLookupItemViewModel's).
+        /// </summary>
+        public string UserDefinedColumnValues => string.Join("; ", ResourceModel.UserColumnValues.Values.Where(v => !string.IsNullOrEmpty(v)));
+
         /// <summary>
         /// The resource's carbon profile allocations with their profiles (the carbon profile
         /// column shows them), made from the model's allocations each time they are read. The cell's

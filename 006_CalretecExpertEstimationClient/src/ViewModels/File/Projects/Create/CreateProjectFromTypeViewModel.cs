@@ -30,7 +30,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create
         private ProjectType _projectType;
         private string _projectDescription;
         private string _projectTenderNumber;
-        private string _projectNameForReporting;
         private bool _isCreating;
 
         public CreateProjectFromTypeViewModel(IClientEventBroker clientEventBroker,
@@ -98,17 +97,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create
             }
         }
 
-        public string ProjectNameForReporting
-        {
-            get => _projectNameForReporting;
-            set
-            {
-                if (string.Equals(_projectNameForReporting, value, StringComparison.Ordinal)) return;
-                _projectNameForReporting = value;
-                NotifyOfPropertyChange(() => ProjectNameForReporting);
-            }
-        }
-
         private bool IsCreating
         {
             get => _isCreating;
@@ -152,7 +140,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create
                     BasedOn = null,
                     FolderId = FolderId,
                     ProjectTenderNumber = ProjectTenderNumber,
-                    ProjectNameForReporting = ProjectNameForReporting ?? string.Empty
+                    ProjectNameForReporting = string.Empty
                 };
                 response = _projectManagementCommandService.CreateNewProject(new CreateNewProjectRequest { ProjectDto = dto });
             }, false).WithBusyMessage("Creating project. Please wait...");
@@ -176,7 +164,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create
             ProjectDescription = string.Empty;
             ProjectType = ProjectType.Standard;
             ProjectTenderNumber = string.Empty;
-            ProjectNameForReporting = string.Empty;
             foreach (var result in OpenProject(serverUri, response.ProjectId))
             {
                 if (result is Stop)
