@@ -399,6 +399,33 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Null(second.ResourceId);
         }
 
+        /// <summary>
+        /// Clone Resource on an estimate line points the line at the clone, which the resource
+        /// cell's list then holds by name (the list follows the resource provider's changes).
+        /// </summary>
+        [Fact]
+        public void AResourceClonedOnAnEstimateLineIsInTheResourceCellsList()
+        {
+            using var client = new ClientShell(_fixture);
+            Dialogs(call => call.Arguments[0] switch
+            {
+                AddResourceViewModel add => (add.Name = "BRICK") != null,
+                CloneResourceViewModel clone => clone.Name == "BRICK (Copy)",
+                _ => null
+            });
+            var (screen, _) = Open(client, 1, subscribed: true);
+            Assert.True(SpinWait.SpinUntil(() => screen.IsEditing, 30000));
+            var line = screen.Lines.Single();
+            screen.FocusedLine = line;
+            screen.InitiateAddResource(new DevExpress.Xpf.Editors.ProcessNewValueEventArgs("BRICK"));
+            var brick = line.ResourceId.Value;
+            screen.SelectedLines.Add(line);
+
+            Run(client, screen, typeof(Direct.CloneResourceAction));
+            Assert.True(SpinWait.SpinUntil(() => line.ResourceId != brick, 30000));
+            Assert.True(SpinWait.SpinUntil(() => screen.ResourceLookup.Items.Any(i => i.Id == line.ResourceId && i.Name == "BRICK (Copy)"), 30000));
+        }
+
         private sealed class Alerts : IHandle<ClientInfrastructure.Events.Messages.DisplayAlertClientMessage>
         {
             public ConcurrentQueue<string> Seen { get; } = new ConcurrentQueue<string>();

@@ -24,8 +24,10 @@ using Calretec.ExpertEstimation.Client.ViewModels.MatrixLookup;
 using Calretec.ExpertEstimation.Client.ViewModels.ResourceLookUp;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Alerts;
+using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Resources;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.CostEstimate;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
@@ -74,6 +76,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
         IHandle<CostEstimateForModeChangeClientRequest>,
         IHandle<CostEstimateForEstimateRepresentsChangeClientRequest>,
         IHandle<GoToLineNumberClientMessage>,
+        IHandle<ResourcesChangedClientMessage>,
         ICanAddResources
     {
         protected readonly BindableCollectionEx<CostEstimateLineViewModel> _costEstimateLines = new BindableCollectionEx<CostEstimateLineViewModel>(true);
@@ -730,6 +733,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostEstimates
             {
                 FocusedLine = line;
             }
+        }
+
+        /// <summary>
+        /// Resources added, changed or removed (here, as by Clone Resource, or elsewhere): the
+        /// resource cell's list is read again, on the UI thread that shows it, so it names the
+        /// lines' resources.
+        /// </summary>
+        [HandleOnMainThread]
+        public void Handle(ResourcesChangedClientMessage message)
+        {
+            ResourceLookup.Refresh();
         }
 
         /// <summary>
