@@ -15,6 +15,7 @@ using Calretec.ExpertEstimation.Client.Providers;
 using Calretec.ExpertEstimation.Client.Providers.CostSchedule;
 using Calretec.ExpertEstimation.Client.Providers.ResourceCalculationSheet;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create;
+using Calretec.ExpertEstimation.Client.ViewModels.Loading;
 using Calretec.ExpertEstimation.Client.ViewModels.ResourceCalculationSheetPenaltyRates;
 using Calretec.ExpertEstimation.Client.ViewModels.Resources;
 using Calretec.ExpertEstimation.Client.ViewModels.Shell;
@@ -26,6 +27,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Resources;
+using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
@@ -197,6 +199,13 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
             using var clientShell = new ClientShell(_fixture);
             var client = IoC.Container;
+            // Here no thread is the UI thread (no dispatcher): the loading screen's tab, closed by a background step once
+            // the project is ready, is gone before the screen is asked for, as a user's request waits for the UI thread.
+            var loadingClosed = new ManualResetEventSlim();
+            clientShell.Shell.ActiveItem.Items.CollectionChanged += (_, e) =>
+            {
+                if (e.OldItems?.Cast<RibbonContainerViewModel>().Any(t => t.ChildViewModel is LoadingViewModel) == true) loadingClosed.Set();
+            };
             // The project opens as the Open page opens one, each step built up as the bootstrapper does.
             ResultCompletionEventArgs opened = null;
             Coroutine.BeginExecute(Workspace.OpenExistingProjectWorkspace(projectId, client.Resolve<IProjectsProvider>(), client.Resolve<IModalDialogProvider>(),
@@ -204,6 +213,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 null, (_, e) => opened = e);
             Assert.True(SpinWait.SpinUntil(() => opened != null, 120000));
             Assert.True(opened.Error == null && !opened.WasCancelled, opened.Error + _fixture.Server.Output);
+            Assert.True(loadingClosed.Wait(30000));
             client.Resolve<IClientEventBroker>().PublishClientRequest(new ViewClientRequest(typeof(ResourceExplorerViewModel)));
             var screen = (ResourceExplorerViewModel)clientShell.Shell.ActiveItem.ActiveItem.ChildViewModel;
             Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.Items.Count == 1, 30000));

@@ -7,6 +7,7 @@ using Caliburn.Micro;
 using Calretec.ExpertEstimation.Client.Infrastructure.Results;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects;
 using Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create;
+using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Docking;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
@@ -68,7 +69,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
         /// screen is single-instance), and that screen is handed the context. Otherwise the screen
         /// is created in its own scope with the named parameters and the activation context, and
         /// the scope ends when the screen closes; a popup is shown as a modal dialog, not as a tab.
+        /// It runs on the UI thread, which adds and removes the tabs, whichever thread asks.
         /// </summary>
+        [HandleOnMainThread]
         public void Handle(ViewClientRequest message)
         {
             message.IsHandled = true;
@@ -98,6 +101,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
         /// The File menu's projects page (e.g. after the project is closed): the projects screen,
         /// brought forward when it is open.
         /// </summary>
+        [HandleOnMainThread]
         public void Handle(ShowProjectsBackstagePageClientMessage message)
         {
             Handle(new ViewClientRequest(typeof(ProjectsViewModel)) { UtiliseExistingView = true });
@@ -121,9 +125,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Shell
         public void Handle(CloseViewClientRequest message)
         {
             message.IsHandled = true;
-            var tab = Items.Concat(ToolWindows).FirstOrDefault(t => t.ChildViewModel == message.ViewModel);
             Execute.OnUIThread(() =>
             {
+                var tab = Items.Concat(ToolWindows).FirstOrDefault(t => t.ChildViewModel == message.ViewModel);
                 if (tab != null)
                 {
                     DeactivateItem(tab, true);
