@@ -531,16 +531,22 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// <summary>
         /// Whether a second client, connected to the client's project, can lock the record.
         /// </summary>
-        private bool SecondClientLocks(Guid recordId)
+        private bool SecondClientLocks(Guid recordId) => AsASecondClient(_fixture, IoC.Container.Resolve<ICurrentProject>().Id,
+            other => other.Resolve<ILockManager>().Acquire(recordId, Guid.NewGuid()) != null);
+
+        /// <summary>
+        /// Runs the step as a second client, connected to the project.
+        /// </summary>
+        internal static T AsASecondClient<T>(ServerFixture fixture, Guid? projectId, Func<IContainer, T> step)
         {
             var channels = new List<IClientChannel>();
-            using var other = ClientContainer.Build(_fixture.Server.BaseAddress, channels);
+            using var other = ClientContainer.Build(fixture.Server.BaseAddress, channels);
             var subscription = other.Resolve<IClientMessageSubscriptionManager>();
             try
             {
-                other.Resolve<ICurrentProject>().Id = IoC.Container.Resolve<ICurrentProject>().Id;
+                other.Resolve<ICurrentProject>().Id = projectId;
                 subscription.Connect();
-                return other.Resolve<ILockManager>().Acquire(recordId, Guid.NewGuid()) != null;
+                return step(other);
             }
             finally
             {

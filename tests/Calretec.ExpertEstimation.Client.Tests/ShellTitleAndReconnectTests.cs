@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Concurrent;
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
-using System.ServiceModel;
 using System.Threading;
 using System.Xml.Linq;
 using Autofac;
@@ -130,24 +128,13 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var projectId = IoC.Container.Resolve<ICurrentProject>().Id;
             CloseProject(client);
 
-            var channels = new List<IClientChannel>();
-            using var other = ClientContainer.Build(_fixture.Server.BaseAddress, channels);
-            var subscription = other.Resolve<IClientMessageSubscriptionManager>();
             var name = "Renamed " + Guid.NewGuid().ToString("N");
-            try
+            Assert.Empty(CostEstimateSessionTests.AsASecondClient(_fixture, projectId, other =>
             {
-                other.Resolve<ICurrentProject>().Id = projectId;
-                subscription.Connect();
                 var properties = other.Resolve<IProjectQueryService>().GetProjectProperties(new GetProjectPropertiesRequest()).ProjectProperties;
                 properties.Details.Name = name;
-                Assert.Empty(other.Resolve<IProjectCommandService>().UpdateProjectDetails(new UpdateProjectDetailsRequest { ProjectProperties = properties }).Messages);
-            }
-            finally
-            {
-                // As BackstageTests.Dispose: Mono's WCF can't close the subscription channel.
-                channels.ForEach(channel => channel.Abort());
-                typeof(ClientMessageSubscriptionManager).GetField("_messageSubscriptionService", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(subscription, null);
-            }
+                return other.Resolve<IProjectCommandService>().UpdateProjectDetails(new UpdateProjectDetailsRequest { ProjectProperties = properties }).Messages;
+            }));
 
             var information = IoC.Container.Resolve<ICurrentProjectInformationProvider>();
             Assert.False(SpinWait.SpinUntil(() => client.Shell.DisplayName.Contains(name) || information.ProjectName != null, 10000),
