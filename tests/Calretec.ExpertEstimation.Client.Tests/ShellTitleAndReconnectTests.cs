@@ -55,8 +55,11 @@ namespace Calretec.ExpertEstimation.Client.Tests
             // File › Options, shown as a tab.
             var options = BackstageTests.OpenOptions(client, OptionsSection.Display);
             ((DisplayViewModel)options.SelectedViewModel).FormattedApplicationText = "{ProjectName} - {Application}";
+            var shown = client.Shell.DisplayName;
             options.Save();
 
+            // The shell makes the title again on the broker's background thread (OptionsUpdatedClientMessage).
+            SpinWait.SpinUntil(() => client.Shell.DisplayName != shown, 30000);
             Assert.Equal(name + " - Expert Estimation", client.Shell.DisplayName);
             var view = XDocument.Load(OverheadScheduleEditingTests.InRepository("006_CalretecExpertEstimationClient", "src", "Views", "Shell", "ShellView.xaml"));
             Assert.Equal("{Binding DisplayName}", (string)view.Root.Attribute("Title"));
@@ -167,7 +170,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
         /// <summary>
         /// A new project opened as the Open page opens one, each step built up as the bootstrapper
-        /// does; gives the project's name.
+        /// does, once the title names it (the title is made on background steps after the project
+        /// workspace is loaded); gives the project's name.
         /// </summary>
         private static string OpenAsTheOpenPageDoes(ClientShell client)
         {
@@ -181,6 +185,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
                     container.Resolve<IConnectedServerDetails>(), container.Resolve<IProjectAccessCheck>()).Select(step => container.InjectProperties(step)).GetEnumerator(),
                 null, (_, e) => opened = e);
             Assert.True(SpinWait.SpinUntil(() => opened != null, 120000));
+            Assert.True(SpinWait.SpinUntil(() => client.Shell.DisplayName.Contains(name), 30000), client.Shell.DisplayName);
             return name;
         }
 
