@@ -186,8 +186,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var (screen, _) = Open(client, 1);
             Assert.Equal(CostEstimateCalculationMode.Quantity, screen.Mode);
 
-            var mode = Command(client, screen, typeof(Direct.ConvertEstimateModeAction));
-            // As the drop-down's binding sets it.
+            var mode = Enabled(client, screen, typeof(Direct.ConvertEstimateModeAction));
+            // As the drop-down's binding sets it, once the drop-down is enabled.
             ((IComboboxButtonAction)mode.Action).EditValue = CostEstimateCalculationMode.Production.ToString();
             Assert.Equal(CostEstimateCalculationMode.Production, screen.Mode);
             Assert.True(screen.OperationHandler.CanUndo);
@@ -292,9 +292,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
             using var client = new ClientShell(_fixture);
             var (screen, _) = Open(client, 1);
 
-            var represents = (IComboboxButtonAction)Command(client, screen, typeof(Direct.EstimateRepresentsAction)).Action;
+            var represents = (IComboboxButtonAction)Enabled(client, screen, typeof(Direct.EstimateRepresentsAction)).Action;
             Assert.Equal(nameof(EstimateRepresents.Rate), represents.EditValue);
-            // As the drop-down's binding sets it.
+            // As the drop-down's binding sets it, once the drop-down is enabled.
             represents.EditValue = nameof(EstimateRepresents.Total);
             Assert.Equal(EstimateRepresents.Total, screen.EstimateRepresents);
         }
@@ -567,11 +567,17 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// <summary>
         /// Clicks the screen ribbon's action once it can run.
         /// </summary>
-        private static void Run(ClientShell client, ClientInfrastructure.ViewModels.ViewModel screen, Type action)
+        private static void Run(ClientShell client, ClientInfrastructure.ViewModels.ViewModel screen, Type action) =>
+            Enabled(client, screen, action).Command.Execute(null);
+
+        /// <summary>
+        /// The screen ribbon's item for the action, once it is enabled (its action can run).
+        /// </summary>
+        private static ClientInfrastructure.Ribbon.RibbonModels.RibbonItem Enabled(ClientShell client, ClientInfrastructure.ViewModels.ViewModel screen, Type action)
         {
             var item = Command(client, screen, action);
             Assert.True(SpinWait.SpinUntil(() => item.Command.CanExecute(null), 30000), string.Join(";", item.ActionBase.CanExecuteFailedReasons));
-            item.Command.Execute(null);
+            return item;
         }
     }
 }
