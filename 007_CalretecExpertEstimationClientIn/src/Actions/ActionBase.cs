@@ -34,6 +34,7 @@ public abstract class ActionBase : PropertyChangedBaseEx, IActionWithTooltip, Ri
     private bool _currentHasAccess;
     private bool _executeFailedReasonsCompleted;
     private bool _ignore;
+    private readonly object _evaluation = new();
 
     /// <summary>
     /// Cached list of CanExecuteFailedReasons
@@ -257,38 +258,44 @@ public abstract class ActionBase : PropertyChangedBaseEx, IActionWithTooltip, Ri
             return false;
         }
 
-        // Notifications are suppressed while the fields are updated, so listeners see only the
-        // final consistent state.
-        IsNotifying = false;
-
         bool notify = forceNotify;
 
-        // Access must be stored first, because EvaluateIsAvailable and CanExecuteFailedReasons
-        // both read _currentHasAccess.
-        bool has_access = DoesHasAccess();
-        if (_currentHasAccess != has_access)
+        // Message handlers evaluate at once on background threads: one evaluation at a time, so
+        // the last one reads every update made before it and no older result overwrites a newer
+        // one.
+        lock (_evaluation)
         {
-            _currentHasAccess = has_access;
-            notify = true;
-        }
+            // Notifications are suppressed while the fields are updated, so listeners see only the
+            // final consistent state.
+            IsNotifying = false;
 
-        bool is_available = EvaluateIsAvailable();
-        if (is_available != IsAvailable)
-        {
-            _isAvailable = is_available;
-            notify = true;
-        }
+            // Access must be stored first, because EvaluateIsAvailable and CanExecuteFailedReasons
+            // both read _currentHasAccess.
+            bool has_access = DoesHasAccess();
+            if (_currentHasAccess != has_access)
+            {
+                _currentHasAccess = has_access;
+                notify = true;
+            }
 
-        _cachedCanExecuteFailedReasons = CanExecuteFailedReasons.ToArray();
-        // CanExecute is true exactly when no failure reason was produced.
-        bool can_execute = _cachedCanExecuteFailedReasons.Count == 0;
-        if (can_execute != _canExecute)
-        {
-            _canExecute = can_execute;
-            notify = true;
-        }
+            bool is_available = EvaluateIsAvailable();
+            if (is_available != IsAvailable)
+            {
+                _isAvailable = is_available;
+                notify = true;
+            }
 
-        IsNotifying = true;
+            _cachedCanExecuteFailedReasons = CanExecuteFailedReasons.ToArray();
+            // CanExecute is true exactly when no failure reason was produced.
+            bool can_execute = _cachedCanExecuteFailedReasons.Count == 0;
+            if (can_execute != _canExecute)
+            {
+                _canExecute = can_execute;
+                notify = true;
+            }
+
+            IsNotifying = true;
+        }
 
         if (!notify)
             return false;
