@@ -191,9 +191,10 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var created = ResourceOnServer().State;
 
             TakeOffAndLayoutTests.Run(client, screen.LockScope, typeof(ToggleFinishResourceStateAction));
-            Assert.True(SpinWait.SpinUntil(() => screen.Items.SingleOrDefault()?.State == ResourceState.Confirmed, 30000));
+            // The screen reads its rows again after each change: the state is the focused row's.
+            Assert.True(SpinWait.SpinUntil(() => screen.FocusedResource?.State == ResourceState.Confirmed, 30000));
             TakeOffAndLayoutTests.Run(client, screen.LockScope, typeof(ToggleFinishResourceStateAction));
-            Assert.True(SpinWait.SpinUntil(() => screen.Items.SingleOrDefault()?.State is { } state && state != ResourceState.Confirmed, 30000));
+            Assert.True(SpinWait.SpinUntil(() => screen.FocusedResource?.State is { } state && state != ResourceState.Confirmed, 30000));
 
             Assert.Equal(created, ResourceOnServer().State);
         }

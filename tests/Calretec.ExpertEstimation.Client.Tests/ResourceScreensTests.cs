@@ -216,8 +216,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.True(loadingClosed.Wait(30000));
             client.Resolve<IClientEventBroker>().PublishClientRequest(new ViewClientRequest(typeof(ResourceExplorerViewModel)));
             var screen = (ResourceExplorerViewModel)clientShell.Shell.ActiveItem.ActiveItem.ChildViewModel;
-            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.Items.Count == 1, 30000));
-            var row = screen.Items.Single();
+            // The screen reads its rows again as the project's messages come in: the row is the one it focuses once loaded.
+            ResourceItemViewModel row = null;
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.Items.Count == 1 && (row = screen.FocusedResource) != null, 30000));
 
             var userColumns = new Dictionary<Guid, GridColumn>();
             new GridControl().GenerateUserColumns(client.Resolve<IUserColumnsProvider>().ResourceUserColumns, userColumns, null);
