@@ -118,6 +118,8 @@ namespace Calretec.ExpertEstimation.Domain.Repositories
             AggregateKey key = new AggregateKey(typeof(TAggregate), aggregate.Id);
             // The entry leaves the cache at once but is disposed only after a successful commit;
             // on rollback it is dropped without disposal and will be reloaded on the next request.
+            // A read meanwhile (a calculation of the project) loads the aggregate again from the
+            // store, which still holds it until the commit: that copy leaves the cache on commit too.
             if (_cachedAggregates.TryRemove(key, out AggregateWithLoadLock disposeMe))
             {
                 ((ICommittable)unitOfWork).AddActionAfterCommit((bool committed, ISet<Guid> _) =>
@@ -125,6 +127,7 @@ namespace Calretec.ExpertEstimation.Domain.Repositories
                     if (committed)
                     {
                         disposeMe.Dispose();
+                        _cachedAggregates.TryRemove(key, out AggregateWithLoadLock loadedMeanwhile);
                     }
                 });
             }
