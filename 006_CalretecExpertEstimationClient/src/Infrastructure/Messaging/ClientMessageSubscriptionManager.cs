@@ -267,7 +267,9 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Messaging
 
         /// <summary>
         /// Detaches the Faulted handler before aborting the old channel, so that channel can no
-        /// longer call GoOffline.
+        /// longer call GoOffline. The aborted channel is not disposed as well: under Mono its Dispose
+        /// (a Close) waits out the close timeout and throws, and the dead channel stayed here for
+        /// every later reconnect attempt to meet again.
         /// </summary>
         private IMessageSubscriptionService CreateService()
         {
@@ -276,7 +278,6 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Messaging
                 var clientChannel = (IClientChannel)_messageSubscriptionService;
                 clientChannel.Faulted -= OnClientChannelFaulted;
                 clientChannel.Abort();
-                clientChannel.Dispose();
             }
 
             _messageSubscriptionService = _messageSubscriptionServiceFactory();
