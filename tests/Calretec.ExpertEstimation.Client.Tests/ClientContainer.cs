@@ -77,7 +77,10 @@ namespace Calretec.ExpertEstimation.Client.Tests
             builder.RegisterInstance(new User()).As<ICurrentUser>();
             builder.RegisterInstance(new IMessageInterceptor[0]).As<IEnumerable<IMessageInterceptor>>();
             builder.RegisterType<ClientEventBroker>().As<IClientEventBroker>().SingleInstance();
-            builder.RegisterType<ClientMessageSubscriptionManager>().AsImplementedInterfaces().SingleInstance();
+            // Subscribed to the broker once made, as the client's module subscribes every handler:
+            // the server's pings keep it online.
+            builder.RegisterType<ClientMessageSubscriptionManager>().AsImplementedInterfaces().SingleInstance()
+                .OnActivated(e => e.Context.Resolve<IClientEventBroker>().Subscribe(e.Instance));
             builder.RegisterType<LockManager>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<ConnectedClientManager>().AsImplementedInterfaces().SingleInstance();
             builder.Register(_ => Nothing<ICurrentProjectInformationProvider>()).SingleInstance();
