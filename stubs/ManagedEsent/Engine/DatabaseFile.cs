@@ -44,6 +44,17 @@ namespace Microsoft.Isam.Esent.Interop.Engine
         private int _lastTableNumber;
         private int _references;
 
+        /// <summary>
+        /// LiteDB 5.0.21 keeps the constructors it makes in a static dictionary that it reads without a
+        /// lock, so the first long-value reads of a process on two threads (two imports at once) could
+        /// meet it while the file-info type's constructor was being added, and fail. That constructor
+        /// is made here, once, before any file is open.
+        /// </summary>
+        static DatabaseFile()
+        {
+            BsonMapper.Global.ToObject<LiteFileInfo<string>>(new BsonDocument());
+        }
+
         private DatabaseFile(string path, LiteFile file)
         {
             Path = path;
