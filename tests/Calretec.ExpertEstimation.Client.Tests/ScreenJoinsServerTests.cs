@@ -420,13 +420,11 @@ namespace Calretec.ExpertEstimation.Client.Tests
             client.Broker.PublishClientRequest(new ViewClientRequest(typeof(ReportsListViewModel)));
             var list = Assert.IsType<ReportsListViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel);
             var row = list.ReportTypesList.Single(r => r.Name == "Project Summary");
-            var shellAction = new GetRibbonActionScopedClientRequest(Guid.Empty, row.ActionType);
-            client.Broker.PublishClientRequest(shellAction, false);
 
             for (var choice = 1; choice <= 2; choice++)
             {
                 // As a user waits for the shell ribbon's button of the report to be enabled.
-                Assert.True(SpinWait.SpinUntil(() => shellAction.RibbonAction.Command.CanExecute(null), 30000), string.Join(";", shellAction.RibbonAction.ActionBase.CanExecuteFailedReasons));
+                TakeOffAndLayoutTests.Enabled(client, Guid.Empty, row.ActionType);
                 list.SelectedReportTypesList = row;
                 ClientInfrastructure.ViewModels.ViewModel report = null;
                 Assert.True(SpinWait.SpinUntil(() => (report = client.Shell.ActiveItem.ActiveItem?.ChildViewModel)?.GetType() == row.ReportType, 30000), $"choice {choice}");

@@ -185,13 +185,18 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// <summary>
         /// Runs the action the ribbon built for the screen of the scope, once it can run.
         /// </summary>
-        internal static void Run(ClientShell client, Guid lockScope, Type action)
+        internal static void Run(ClientShell client, Guid lockScope, Type action) => Enabled(client, lockScope, action).Execute(null);
+
+        /// <summary>
+        /// The command of the action the ribbon built for the scope (the shell's is Guid.Empty), once it can run.
+        /// </summary>
+        internal static System.Windows.Input.ICommand Enabled(ClientShell client, Guid lockScope, Type action)
         {
             var request = new GetRibbonActionScopedClientRequest(lockScope, action);
             client.Broker.PublishClientRequest(request, false);
             var command = request.RibbonAction.Command;
             Assert.True(SpinWait.SpinUntil(() => command.CanExecute(null), 30000), string.Join(";", request.RibbonAction.ActionBase.CanExecuteFailedReasons));
-            command.Execute(null);
+            return command;
         }
     }
 }
