@@ -153,7 +153,7 @@ namespace Calretec.ProductSelector.Cli.Infrastructure
 
                 case StartupArgsComponentType.All:
                     // Ensure full installation (All) is uninstalled in proper order (client first and then server)
-                    var result = UninstallComponent("Shell");
+                    var result = GetInstalledVersion("Shell") == null ? ProcessResult.Success : UninstallComponent("Shell");
                     if (!result.IsSuccess)
                     {
                         return result;
