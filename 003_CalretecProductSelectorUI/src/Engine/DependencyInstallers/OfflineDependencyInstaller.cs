@@ -60,6 +60,12 @@ namespace Calretec.ProductSelector.UI.Engine.DependencyInstallers
                     var process = new Process { StartInfo = startInfo };
                     process.Start();
                     process.WaitForExit();
+
+                    // 3010 and 1641 mean success with a reboot needed or started, as for the MSI branch.
+                    if (process.ExitCode != 0 && process.ExitCode != 3010 && process.ExitCode != 1641)
+                    {
+                        throw new InstallationException($"Dependency {dependency.DependencyName} installer exited with code {process.ExitCode}");
+                    }
                 }
 
                 _logger.Info($"Finished installing dependency {dependency.DependencyName}");
