@@ -77,6 +77,11 @@ namespace Calretec.ProductSelector.UI.Engine.DependencyInstallers
                         process.WaitForExit();
                         process.ErrorDataReceived -= ErrorReceived;
                         process.OutputDataReceived -= OutputReceived;
+                        // 3010 and 1641 mean success with a reboot needed or started, as for the MSI branch.
+                        if (process.ExitCode != 0 && process.ExitCode != 3010 && process.ExitCode != 1641)
+                        {
+                            throw new InvalidOperationException($"Installation of dependency {dependency.DependencyName} failed with exit code {process.ExitCode}");
+                        }
                     }
 
                     _logger.Info($"Finished installing dependency {dependency.DependencyName}");
