@@ -108,7 +108,11 @@ namespace Calretec.ProductSelector.UI.Engine
             _logger.Info("[InstallActionProcessor][InstallAndStartService] Install Actions ServiceStart.");
 
             var args = $"\"ServiceStart\" \"{context.InstallationPath}\"";
-            RunInstallActionsProcess(context, args);
+            var exitCode = RunInstallActionsProcess(context, args);
+            if (exitCode != 0)
+            {
+                throw new InstallationException($"Failed to install service (InstallActions ServiceStart) - {exitCode}");
+            }
         }
 
         private bool RemoveService(InstallActionContext context)
