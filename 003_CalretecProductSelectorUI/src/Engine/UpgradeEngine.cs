@@ -72,8 +72,8 @@ namespace Calretec.ProductSelector.UI.Engine
                     _logger.Error(errorMessage);
                     _logger.Error(ex.Format());
 
-                    // A retrieval failure returns at once, and components already uninstalled in
-                    // earlier passes of the loop stay uninstalled.
+                    // A retrieval failure returns at once, before any component has been
+                    // uninstalled.
                     return ProcessResult.Error(errorMessage);
                 }
 
@@ -90,7 +90,10 @@ namespace Calretec.ProductSelector.UI.Engine
 	
 	                installationInformation.IsLicenceAgreementAccepted = true;
                 }
+            }
 
+            foreach (var component in upgradeInformation.Components)
+            {
                 var uninstallResult = _uninstallEngine.Uninstall(product, component, progress);
                 if (uninstallResult.State == ProcessState.Error)
                 {
