@@ -70,8 +70,8 @@ namespace Calretec.ProductSelector.UI.Infrastructure
                 settings.ResizeMode = ResizeMode.CanResizeWithGrip;
                 settings.Background = Brushes.White;
 
-                if (await _windowManager.ShowDialogAsync(viewModel,
-                    settings: settings))
+                if ((bool?)await _windowManager.ShowDialogAsync(viewModel,
+                    settings: settings) == true)
                 {
                     isAgreementAccepted = true;
                 }
