@@ -207,6 +207,8 @@ namespace Calretec.ProductSelector.UI.ViewModels
                 NotifyOfPropertyChange(() => UpgradeReleaseNotesUri);
                 NotifyOfPropertyChange(() => UpgradeReleaseNotesLinkLabel);
                 NotifyOfPropertyChange(() => ShowReleaseNotes);
+                NotifyOfPropertyChange(() => ThereAreReleaseNotes);
+                NotifyOfPropertyChange(() => OpenReleaseNotesLinkLabel);
             }
         }
 
@@ -251,6 +253,9 @@ namespace Calretec.ProductSelector.UI.ViewModels
             // up again for the new version.
             Component.Version = componentVersion.VersionNumber;
             NotifyOfPropertyChange(() => Version);
+            NotifyOfPropertyChange(() => CanInstall);
+            NotifyOfPropertyChange(() => CanUpgrade);
+            NotifyOfPropertyChange(() => CanUpgradeOrInstall);
             await InitialiseAsync();
         }
 
