@@ -336,6 +336,8 @@ namespace Calretec.ProductSelector.UI.ViewModels
             CancellationToken cancellationTokenForInstall = _cancellationTokenSourceForInstall.Token;
 
             ProcessResult result;
+            try
+            {
             switch (message.InstallActionType)
             {
                 case InstallActionType.Install:
@@ -362,17 +364,20 @@ namespace Calretec.ProductSelector.UI.ViewModels
                         cancellationTokenForInstall);
                     break;
                 default:
-                    // Reached before any engine runs, yet IsInProgress is already true and the
-                    // token source is live, so closing will keep prompting.
+                    // Reached before any engine runs; the finally block below still clears
+                    // IsInProgress so closing is not refused.
                     throw new NotSupportedException(
                         string.Format("{0} is not a valid installation type.", message.InstallActionType));
             }
-
+            }
+            finally
+            {
             // Cleared before unsubscribing so handlers already queued see the job as finished and
             // pin the bar at 100 instead of overwriting it with a stale value.
             IsInProgress = false;
 
             progress.ProgressChanged -= ProgressChanged;
+            }
 
             // Published whether or not the run succeeded, because a partial install or removal
             // still changes what is on the machine.
