@@ -324,11 +324,16 @@ namespace Calretec.ProductSelector.UI.ViewModels
 
         /// <summary>
         /// Only the first available version is compared, e.g. available 2.1.0 against a saved 2.0.5
-        /// gives true. An empty or badly formatted saved version makes the Version constructor
-        /// throw.
+        /// gives true. An empty saved version gives false; a badly formatted one makes the Version
+        /// constructor throw.
         /// </summary>
         private static bool CompareVersion(Contracts.ComponentDescription component, string reminderVersion)
         {
+            if (string.IsNullOrEmpty(reminderVersion))
+            {
+                return false;
+            }
+
             var availableVersion = new Version(component.AvailableVersions[0].VersionNumber.ToString());
             var reminderVersion1 = new Version(reminderVersion);
             return availableVersion > reminderVersion1;
