@@ -242,10 +242,16 @@ namespace Calretec.ProductSelector.UI.ViewModels
                                                                                   // Result handling is posted to the UI thread because
                                                                                   // these properties and the bound collection feed the
                                                                                   // view.
-                                                                                  if (result.State == ProcessState.Error)
+                                                                                  if (result == null || result.State == ProcessState.Error)
                                                                                   {
                                                                                       ErrorExists = true;
-                                                                                      _errorMessage = result.ErrorMessage;
+                                                                                      _errorMessage = result != null
+                                                                                                          ? result.ErrorMessage
+                                                                                                          : task.Exception?.GetBaseException().Message ?? string.Empty;
+                                                                                      if (task.IsFaulted)
+                                                                                      {
+                                                                                          _logger.Error(task.Exception.GetBaseException().ToString());
+                                                                                      }
                                                                                       ProgressInformation.Add(_errorMessage);
                                                                                   }
                                                                                   else
