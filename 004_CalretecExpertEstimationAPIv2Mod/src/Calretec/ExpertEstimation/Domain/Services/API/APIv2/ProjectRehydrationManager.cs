@@ -16,21 +16,31 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
         /// </summary>
         public static void RehydrateArchivedProject(Guid projectId, Action action)
         {
-            if (_rehydrationCompleteByProjectId.ContainsKey(projectId))
+            lock (_rehydrationCompleteByProjectId)
             {
-                return;
+                if (_rehydrationCompleteByProjectId.ContainsKey(projectId))
+                {
+                    return;
+                }
+                // The entry is added before the task starts, so later calls for the same project
+                // return early while this one is running.
+                _rehydrationCompleteByProjectId.Add(projectId, false);
             }
-            // The entry is added before the task starts, so later calls for the same project
-            // return early while this one is running.
-            _rehydrationCompleteByProjectId.Add(projectId, false);
-            _runningRehydrationTasks.Add(ServerTaskHelpers.RunAndCatchExceptions(
+            var rehydrationTask = ServerTaskHelpers.RunAndCatchExceptions(
                 action,
                 (task) =>
                 {
                     // Removing the entry lets the project be rehydrated again after completion;
                     // the bool value stays false and only presence is checked.
-                    _rehydrationCompleteByProjectId.Remove(projectId);
-                }));
+                    lock (_rehydrationCompleteByProjectId)
+                    {
+                        _rehydrationCompleteByProjectId.Remove(projectId);
+                    }
+                });
+            lock (_runningRehydrationTasks)
+            {
+                _runningRehydrationTasks.Add(rehydrationTask);
+            }
         }
 
         private static readonly Dictionary<Guid, bool> _rehydrationCompleteByProjectId = new Dictionary<Guid, bool>();
