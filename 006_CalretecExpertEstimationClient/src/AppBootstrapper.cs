@@ -427,7 +427,7 @@ namespace Calretec.ExpertEstimation.Client {
             var userSettingsModel = preferenceStore.GetOrCreate<UserSettingsModel>();
             // Only an explicit preference switches to software rendering; otherwise the default
             // render mode stays.
-            if (userSettingsModel?.Options?.GeneralOptions.UseSoftwareOnlyRendering ?? false) {
+            if (userSettingsModel?.Options?.GeneralOptions?.UseSoftwareOnlyRendering ?? false) {
                 RenderOptions.ProcessRenderMode = RenderMode.SoftwareOnly;
                 Log.Information(String.Format("Client application is running with ProcessRenderMode = {0}.", RenderOptions.ProcessRenderMode));
             }
