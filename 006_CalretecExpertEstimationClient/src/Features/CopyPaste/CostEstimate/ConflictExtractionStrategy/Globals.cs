@@ -39,7 +39,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.CostEstimate.Confl
                 return;
             }
 
-            this.ProcessReferenceDefines(result, ResourceGlobals.GetGlobalDefines(costEstimate.Lines.SelectMany(l => l.ReferencedDefines)));
+            this.ProcessReferenceDefines(result, ResourceGlobals.GetGlobalDefines(costEstimate.Lines.WithoutNullElements(l => l.ReferencedDefines).SelectMany(l => l.ReferencedDefines)));
         }
 
         protected void ProcessReferenceDefines(
