@@ -64,7 +64,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.CostEstimate.Confl
             this.NonConflictingTemplates.Clear();
             this.NonConflictingDefines.Clear();
             this.EquivalentMatrixItemsToUseExistingProjectItem.Clear();
-            this.IncompatibleMatrixItems.Clear();
+            this.ConflictingAttributes.Clear();
             this.PastableMatrixItems.Clear();
             this.NonConflictingAttributes.Clear();
             this.NewAttributes.Clear();
