@@ -53,8 +53,8 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.Metrics
 
             var conflicts = _metricQueryService.GetMetricConflicts(getMetricConflictsRequest).Conflicts;
 
-            var conflictLookup = conflicts.ToDictionary(i => i.ExistingItemName);
-            // conflictLookup is keyed by the name exactly as returned, while this set is
+            var conflictLookup = conflicts.ToDictionary(i => i.ExistingItemName, StringComparer.OrdinalIgnoreCase);
+            // conflictLookup is keyed by the name as returned and compared ignoring case, while this set is
             // upper-cased for a case-insensitive membership test.
             var conflictedNames = conflicts.Select(i => i.ExistingItemName.ToUpperInvariant()).ToHashSet();
 
