@@ -118,7 +118,7 @@ public class MetricResultAggregator : IMetricResultAggregator
 
         decisions.ConflictedTakeOffSets
             .Where(i => i.Value.GetValueOrDefault(decisions.DefaultTakeOffSetDecision) == TakeOffSetResolutionDecision.KeepBothItems)
-            .ForEach(r => modelsToPaste[r.Key.ExistingReferenceName] = r.Key.TakeOffSet);
+            .ForEach(r => modelsToPaste[r.Key.TakeOffSet.Name] = r.Key.TakeOffSet);
 
         // Sets are renamed in dictionary order, and each reserves its new name and reference for
         // the next one.

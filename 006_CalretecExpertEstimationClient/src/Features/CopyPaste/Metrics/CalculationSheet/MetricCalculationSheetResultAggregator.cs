@@ -102,9 +102,9 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.Metrics.Calculatio
                     .Where(i => (i.Value ?? decisions.DefaultTakeOffSetDecision) == TakeOffSetResolutionDecision.KeepBothItems)
                     .ForEach(r =>
                     {
-                        // Keyed by the existing set's reference name, so two conflicts against the
-                        // same existing set keep only the last.
-                        modelsToPaste[r.Key.ExistingReferenceName] = r.Key.TakeOffSet;
+                        // Keyed by the pasted set's name, so a pasted set conflicting with several
+                        // existing sets is pasted once.
+                        modelsToPaste[r.Key.TakeOffSet.Name] = r.Key.TakeOffSet;
                     });
 
             modelsToPaste.ForEach(m => ProcessTakeOffsToPaste(m.Value, results.TakeOffs, allNames, allReferenceNames));
