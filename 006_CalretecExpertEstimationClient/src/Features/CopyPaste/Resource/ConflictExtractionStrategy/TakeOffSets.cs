@@ -75,7 +75,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.Resource.ConflictE
                         if (TOConflictLookupUsingReferenceName.TryGetValue(takeOffSetReferenceNameToLookup, out var conflict))
                         {
                             // check if added previously
-                            if (decision.TakeOffs.Keys.FirstOrDefault(res => res.ExistingName == conflict.TakeOffSetName) == null)
+                            if (decision.TakeOffs.Keys.FirstOrDefault(res => res.ExistingName == conflict.ExistingItemName) == null)
                             {
                                 // The dictionary is used as a set, so the value is always null.
                                 // Because GetResolution builds a new object on each call, repeats
@@ -100,7 +100,7 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.Resource.ConflictE
                         if (TOConflictLookupUsingReferenceName.TryGetValue(takeOffSetReferenceNameToLookup, out var conflict))
                         {
                             // check if added previously
-                            if (result.ConflictedTakeOffSets.Keys.FirstOrDefault(res => res.ExistingName == conflict.TakeOffSetName) == null)
+                            if (result.ConflictedTakeOffSets.Keys.FirstOrDefault(res => res.ExistingName == conflict.ExistingItemName) == null)
                             {
                                 result.ConflictedTakeOffSets[GetResolution(conflict, toLookupUsingReferenceName)] = null;
                             }
