@@ -40,10 +40,6 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.TakeOffSets {
                 ItemsToPaste = models.ToList()
             });
 
-            // ToDictionary throws if the service reports two conflicts with the same existing item
-            // name.
-            var conflictLookup = conflicts.Conflicts.ToDictionary(i=> i.ExistingItemName);
-
             // Names and references are compared after ToUpperInvariant, so the match ignores case.
             // A model conflicts if either its name or its reference clashes.
             var conflictedNames = conflicts.Conflicts.Select(i => i.ExistingItemName.ToUpperInvariant()).ToHashSet();
@@ -52,7 +48,9 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.TakeOffSets {
                 if (conflictedNames.Contains(model.Name.ToUpperInvariant()) || conflictedReferences.Contains(model.ReferenceName.ToUpperInvariant())) {
                     // A null value means no choice has been made yet. The aggregator then falls
                     // back to the default take-off set decision.
-                    result.ConflictedTakeOffSets[GetResolution(conflictLookup[model.Name], model)] = null;
+                    var conflict = conflicts.Conflicts.FirstOrDefault(i => i.ExistingItemName.ToUpperInvariant() == model.Name.ToUpperInvariant())
+                        ?? conflicts.Conflicts.First(i => i.ExistingItemReference.ToUpperInvariant() == model.ReferenceName.ToUpperInvariant());
+                    result.ConflictedTakeOffSets[GetResolution(conflict, model)] = null;
                     return;
                 }
 
