@@ -52,7 +52,7 @@ public class SubcontractorRfqImporter : ISubcontractorRfqImporter
         // the header row and all following rows that have data, we only want rows where the quantity exists
         var rows = rawCells.Skip(HeaderRowIndex)
             .Where(row => !row.All(string.IsNullOrWhiteSpace))
-            .Where(row => !string.IsNullOrWhiteSpace(row.ElementAtOrDefault(quantityColIndex)?.Trim()))
+            .Where(row => quantityColIndex < 0 || !string.IsNullOrWhiteSpace(row.ElementAtOrDefault(quantityColIndex)?.Trim()))
             .ToArray();
 
         try
