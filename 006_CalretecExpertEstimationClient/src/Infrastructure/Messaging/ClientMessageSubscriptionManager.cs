@@ -51,6 +51,7 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Messaging
         private Timer _timer;
         private IMessageSubscriptionService _messageSubscriptionService;
         private bool _isAttemptingToReconnect;
+        private volatile bool _disposed;
         private readonly TimeSpan _heartbeat;
         private readonly object _offlineLock = new object();
 
@@ -299,7 +300,7 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Messaging
         {
             lock (_offlineLock)
             {
-                if (_isAttemptingToReconnect)
+                if (_isAttemptingToReconnect || _disposed)
                 {
                     return;
                 }
@@ -319,13 +320,17 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Messaging
         {
             TaskHelpers.RunAndCatchExceptions(() => 
             {
-                // Waits 2 s before every attempt, including the first. The loop ends only when an
-                // attempt clears _isAttemptingToReconnect.
+                // Waits 2 s before every attempt, including the first. The loop ends when an
+                // attempt clears _isAttemptingToReconnect, or once the manager is disposed.
                 do
                 {
                     Thread.Sleep(2000);
+                    if (_disposed)
+                    {
+                        break;
+                    }
                     OfflineAttemptToCreateServiceAndSubscribeForMessages();
-                } while (_isAttemptingToReconnect);
+                } while (_isAttemptingToReconnect && !_disposed);
             });
         }
 
@@ -412,8 +417,17 @@ namespace Calretec.ExpertEstimation.Client.Infrastructure.Messaging
                 return;
             }
 
+            lock (_offlineLock)
+            {
+                _disposed = true;
+            }
+
             _timer.Change(-1, -1);
             _clientEventBroker.UnSubscribe(this);
+            if (_messageSubscriptionService is not null)
+            {
+                ((IClientChannel)_messageSubscriptionService).Faulted -= OnClientChannelFaulted;
+            }
             Disconnect();
 
             _timer.Dispose();
