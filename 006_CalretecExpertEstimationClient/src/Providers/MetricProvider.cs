@@ -88,7 +88,7 @@ namespace Calretec.ExpertEstimation.Client.Providers
 
 			foreach (KeyValuePair<Guid, decimal?> pair in message.UpdatedTotalsByMetricId)
 			{
-				if (!_items.TryGetValue(pair.Key, out MetricDataModel metricData)) { return; }
+				if (!_items.TryGetValue(pair.Key, out MetricDataModel metricData)) { continue; }
 
 				// Changes the cached model in place, so code holding the same instance sees the
 				// new total without a reload.
@@ -106,7 +106,7 @@ namespace Calretec.ExpertEstimation.Client.Providers
 
 			foreach (KeyValuePair<Guid, string> pair in message.UpdatedDescriptionValuesById)
 			{
-				if (!_items.TryGetValue(pair.Key, out MetricDataModel metric)) { return; }
+				if (!_items.TryGetValue(pair.Key, out MetricDataModel metric)) { continue; }
 
 				metric.Description = pair.Value;
 
@@ -122,7 +122,7 @@ namespace Calretec.ExpertEstimation.Client.Providers
 
             foreach (KeyValuePair<Guid, decimal?> pair in message.UpdatedMaximumValuesById)
             {
-                if (!_items.TryGetValue(pair.Key, out MetricDataModel metricData)) { return; }
+                if (!_items.TryGetValue(pair.Key, out MetricDataModel metricData)) { continue; }
 
                 metricData.Maximum = pair.Value;
                 updatedIds.Add(pair.Key);
@@ -137,7 +137,7 @@ namespace Calretec.ExpertEstimation.Client.Providers
 
             foreach (KeyValuePair<Guid, decimal?> pair in message.UpdatedMinimumValuesById)
             {
-                if (!_items.TryGetValue(pair.Key, out MetricDataModel metricData)) { return; }
+                if (!_items.TryGetValue(pair.Key, out MetricDataModel metricData)) { continue; }
 
                 metricData.Minimum = pair.Value;
                 updatedIds.Add(pair.Key);
@@ -152,7 +152,7 @@ namespace Calretec.ExpertEstimation.Client.Providers
 
 			foreach (KeyValuePair<Guid, string> pair in message.UpdatedMetricNameById)
 			{
-				if (!_items.TryGetValue(pair.Key, out MetricDataModel metric)){return;}
+				if (!_items.TryGetValue(pair.Key, out MetricDataModel metric)){continue;}
 
 				metric.Name = pair.Value;
 
@@ -168,7 +168,7 @@ namespace Calretec.ExpertEstimation.Client.Providers
 
             foreach (var pair in message.UpdatedResultTypeValuesById)
             {
-                if (!_items.TryGetValue(pair.Key, out MetricDataModel metric)) { return; }
+                if (!_items.TryGetValue(pair.Key, out MetricDataModel metric)) { continue; }
 
                 metric.ResultType = pair.Value;
 
