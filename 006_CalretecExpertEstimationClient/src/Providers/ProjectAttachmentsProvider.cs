@@ -105,6 +105,7 @@ namespace Calretec.ExpertEstimation.Client.Providers
             }
             lock (_lockHandle)
             {
+                _attachments.Clear();
                 _attachments.AddRange(result.Attachments.Select(i => new ProjectAttachmentDataModel(i)).ToArray());
             }
             // Set after the lock is released, so the loaded message is published without holding
