@@ -92,6 +92,7 @@ namespace Calretec.ExpertEstimation.Client.Providers.Security
             }
             else
             {
+                _privilegesByNodeId.Clear();
                 foreach (var privilegesForNodeIdKvp in getAllUserPrivilegesForNodesResponse.UsersPrivilegeResults.PrivilegesByNodeId)
                 {
                     // A null or empty list still adds an empty set, so the node counts as cached
