@@ -309,7 +309,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.BaseActions
                 .Where(d => ((ICheckButtonAction)d.Action).IsChecked || (d.Action as UnitsAction)?.Unit is {} unit && unitsToRestore.Contains(unit))
                 .ToArray()
                 .Select(u => (UnitsAction)u.Action)
-                .ForEach<UnitsAction>(s => { s.IsChecked = !s.IsChecked; });
+                .ForEach<UnitsAction>(s => { s.IsChecked = unitsToRestore.Contains(s.Unit); });
         }
         
         public void Handle(StoreDynamicColumnsClientRequest message) => StoreDynamicColumnLayout(message.LayoutModel);
