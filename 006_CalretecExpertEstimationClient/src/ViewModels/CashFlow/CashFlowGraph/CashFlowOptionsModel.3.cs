@@ -8,7 +8,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
   /// <summary>
   /// Adds no members; every option comes from GraphOptionsModel under a cash-flow-specific type.
   /// </summary>
-  public class CashFlowOptionsModel : GraphOptionsModel
+  public partial class CashFlowOptionsModel : GraphOptionsModel
   {
   }
 }
