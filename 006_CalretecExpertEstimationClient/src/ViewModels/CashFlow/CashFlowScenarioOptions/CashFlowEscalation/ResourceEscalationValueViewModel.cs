@@ -102,9 +102,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowScenarioO
 				if( Equals( _rate, value ) )
 					return;
 
-				// With no current rate there is no base to derive a percent from, so the edit is
-				// ignored.
-				if( !_resourceCurrentRate.HasValue )
+				// With no current rate, or a zero one, there is no base to derive a percent from,
+				// so the edit is ignored.
+				if( !_resourceCurrentRate.HasValue || _resourceCurrentRate.Value == 0m )
 					return;
 
 				_rate = value;
