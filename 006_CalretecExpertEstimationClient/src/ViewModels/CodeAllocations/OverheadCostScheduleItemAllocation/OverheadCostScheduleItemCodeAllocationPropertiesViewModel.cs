@@ -268,7 +268,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CodeAllocations.OverheadCo
         {
             if (!(e.Row is PartialCodeAllocationViewModel partialAllocation)) yield break;
 
-            if (e.Column.FieldName != nameof(PartialCodeAllocationViewModel.AllocatedPercentage)) yield return null;
+            if (e.Column.FieldName != nameof(PartialCodeAllocationViewModel.AllocatedPercentage)) yield break;
 
             // Both casts assume the edited cell holds a decimal.
             var oldValue = (decimal) _lastBeginEditValue;
