@@ -88,8 +88,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ConflictResolution.CostEst
                         });
                 });
 
-            // The list is refilled with every resolution built so far.
-            ItemSource.ReplaceWith(Resolutions.Values);
+            // The list is replaced with a new one holding every resolution built so far.
+            ItemSource = Resolutions.Values.ToList();
         }
 
         private CostScheduleQuestionDefineResolution GetResolutionFor(QuestionDefineClipboardModel dto, CostScheduleItemClipboardModel scheduleItem, QuestionDefineResolutionDecision decision)

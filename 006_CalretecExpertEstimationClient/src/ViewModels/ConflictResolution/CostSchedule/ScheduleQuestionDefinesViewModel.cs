@@ -86,7 +86,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ConflictResolution.CostSch
                 });
             });
 
-            ItemSource.ReplaceWith(Resolutions.Values);
+            ItemSource = Resolutions.Values.ToList();
         }
 
         private CostScheduleQuestionDefineResolution GetResolutionFor(QuestionDefineClipboardModel dto, CostScheduleItemClipboardModel scheduleItem, ExpertEstimation.Client.Features.CopyPaste.QuestionDefineResolutionDecision decision)
