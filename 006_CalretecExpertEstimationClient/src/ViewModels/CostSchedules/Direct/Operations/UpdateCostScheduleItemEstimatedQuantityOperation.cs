@@ -68,13 +68,13 @@ public class UpdateCostScheduleItemEstimatedQuantityOperation : ReversibleSchedu
 			{
 				AlertUserOfErrors (response.FailedUpdatedItems);
 
-				// Any listed failure discards the undo entirely, even for items that did save.
-				if (response.FailedUpdatedItems.Any ())
+				RemoveFailedItemsFromUndoRequest (response.FailedUpdatedItems);
+
+				// When no item saved there is nothing to undo.
+				if (!_undoRequests.Any ())
 				{
 					return Stop;
 				}
-
-				RemoveFailedItemsFromUndoRequest (response.FailedUpdatedItems);
 			}
 
 			// The undo requests become the next operation's requests, and the sent requests become
