@@ -212,8 +212,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Cop
 
         private bool TryProcessResourceUpdates(MulticolumnOverheadScheduleLinePasteModel model)
         {
-            // The column mapped to the ResourceId field is the one read as the resource name.
-            var resourceColumnName = Enum.GetName(typeof(OverheadCostScheduleItemFields), OverheadCostScheduleItemFields.ResourceId);
+            // The column mapped to the ResourceName field is the one read as the resource name.
+            var resourceColumnName = Enum.GetName(typeof(OverheadCostScheduleItemFields), OverheadCostScheduleItemFields.ResourceName);
             var resourceNameColumnIndex = model.Columns.FindIndex(column => column.FieldName == resourceColumnName);
             if (resourceNameColumnIndex == -1)
             {
