@@ -60,9 +60,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Ope
                 if (!response.Success)
                 {
                     AlertUserOfErrors(response.FailedUpdatedItems);
-                    // If even one item fails, no undo is returned, so items in the same batch that
-                    // did change cannot be undone through this operation.
-                    if (response.FailedUpdatedItems.Any())
+                    // If every item fails, nothing changed and no undo is returned; otherwise the
+                    // failed items are dropped from the undo so the ones that did change can be undone.
+                    if (_requests.All(r => response.FailedUpdatedItems.ContainsKey(r.Id)))
                     {
                         return Stop;
                     }
