@@ -54,13 +54,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Ope
                 if (!response.Success)
                 {
                     AlertUserOfErrors(response.FailedUpdatedItems);
-                    // A single failed item means no undo is returned at all, even for items whose
-                    // quantity did change.
-                    if (response.FailedUpdatedItems.Any())
+                    RemoveFailedItemsFromUndoRequest(response.FailedUpdatedItems);
+                    // When no item is left to undo, no undo is returned at all.
+                    if (!_undoRequests.Any())
                     {
                         return Stop;
                     }
-                    RemoveFailedItemsFromUndoRequest(response.FailedUpdatedItems);
                 }
                 // The requests and undo requests swap. For example, if the requests set a quantity
                 // to 12 and the undo holds 10, the returned operation sends 10 and keeps 12 as its
