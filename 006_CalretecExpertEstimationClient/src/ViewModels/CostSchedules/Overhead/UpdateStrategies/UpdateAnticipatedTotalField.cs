@@ -90,7 +90,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                         updateRequestForUndo.Add(new UpdateOverheadCostScheduleItemAnticipatedValueRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
-                            AnticipatedValue = itemsToUpdate[i].Model.AnticipatedRate,
+                            AnticipatedValue = itemsToUpdate[i].Model.AnticipatedTotal,
                             AnticipatedValueType = AnticipatedValueType.AnticipatedTotal
                         });
 
