@@ -113,6 +113,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create
             set {
                 if (Equals(_isCreating, value)) return;
                 _isCreating = value;
+                NotifyOfPropertyChange(() => CanCreate);
                 NotifyOfPropertyChange(() => IsCreating);
             }
         }

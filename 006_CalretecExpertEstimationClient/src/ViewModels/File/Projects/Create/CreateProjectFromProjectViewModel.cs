@@ -217,6 +217,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create
 
                 isCreating = value;
                 NotifyOfPropertyChange(() => IsCreating);
+                NotifyOfPropertyChange(() => CanCreate);
             }
         }
 
