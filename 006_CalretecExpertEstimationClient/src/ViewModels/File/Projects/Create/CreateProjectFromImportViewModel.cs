@@ -94,6 +94,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.File.Projects.Create
 
                 isCreating = value;
                 NotifyOfPropertyChange(() => IsCreating);
+                NotifyOfPropertyChange(() => CanCreate);
             }
         }
 
