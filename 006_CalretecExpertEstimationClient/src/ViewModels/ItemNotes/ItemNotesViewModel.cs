@@ -151,9 +151,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ItemNotes
                     return;
                 }
 
-                // Leaving a non-null selection always goes through the save prompt. Cancel keeps
-                // the current note and its edited text.
-                if (this._selectedItemNote is not null && !this.AttemptSaveAndContinueChange())
+                // Leaving a non-null selection with unsaved edits goes through the save prompt.
+                // Cancel keeps the current note and its edited text.
+                if (this._selectedItemNote is not null && this.CanSaveItemNote && !this.AttemptSaveAndContinueChange())
                 {
                     return;
                 }
@@ -442,6 +442,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ItemNotes
             this._currentNoteIds = null;
 
             this._focusedViewModel = clientMessage.ViewModel as ISupportItemNotes;
+
+            if (this._focusedViewModel is not null)
+            {
+                this.LockScope = clientMessage.ViewModel.LockScope;
+            }
 
             this.ClientEventBroker.PublishClientMessage(new ItemNotesFocusedViewModelChangedClientMessage(this.LockScope, this._focusedViewModel));
 
