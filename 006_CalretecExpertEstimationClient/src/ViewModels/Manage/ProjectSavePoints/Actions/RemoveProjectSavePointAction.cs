@@ -102,9 +102,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Manage.ProjectSavePoints.A
             var viewModel = _removeProjectSavePointsFactory();
             List<Guid> idsToRemove;
 
-            // Only an explicit false cancels. A null dialog result still goes on to removal.
+            // Only an explicit true goes on to removal. A false or null dialog result cancels.
             bool? result = _modalDialogProvider.ShowModal(viewModel);
-            if (result == false)
+            if (result != true)
                 return;
 
             // The export runs only when the option is ticked. If it returns false, we return
