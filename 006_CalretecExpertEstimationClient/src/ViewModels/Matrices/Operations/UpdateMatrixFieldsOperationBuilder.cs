@@ -61,7 +61,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Matrices.Operations
                 property.SetValue(model, convertedNewValue);
             }
 
-            AddChange(model.Id, field, oldValue, newValue);
+            AddChange(model.Id, field, oldValue, convertedNewValue);
         }
 
         public void AddChange(Guid id, MatrixFields field, object oldValue, object newValue)
