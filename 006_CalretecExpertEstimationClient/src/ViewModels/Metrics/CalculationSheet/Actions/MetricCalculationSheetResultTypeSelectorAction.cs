@@ -90,5 +90,6 @@ public sealed class MetricCalculationSheetResultTypeSelectorAction
         // Set without publishing a selection-changed message, so initialisation is not reported
         // back as a user choice.
         _selected = message.ResultType;
+        NotifyOfPropertyChange(nameof(EditValue));
     }
 }
