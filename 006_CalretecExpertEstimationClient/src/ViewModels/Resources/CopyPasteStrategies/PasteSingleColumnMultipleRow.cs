@@ -92,6 +92,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.CopyPasteStrateg
 
             GetIncomingDataMinusHeading(ref incomingData, field);
 
+            if (field == ResourceFields.Name && _currentProjectInformationProvider.EnforceUpperCaseResourceNames)
+            {
+                ResourceClipboardDataUpdater.ModifyValuesToUpper(incomingData);
+            }
+
             var validResourcesToPasteInto = StandardisePasteData(pasteData.Targets, incomingData, field).ToList();
             var finalTargets = pasteData.Targets.ToList();
 
@@ -101,7 +106,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.CopyPasteStrateg
             // entry into the same index, so that index is checked again.
             while (selectedResourceIndex < validResourcesToPasteInto.Count)
             {
-                var target = finalTargets[selectedResourceIndex];
+                var target = validResourcesToPasteInto[selectedResourceIndex].Key;
                 if (!target.IsFieldReadOnly(pasteData.Field))
                 {
                     selectedResourceIndex++;
@@ -122,11 +127,6 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.CopyPasteStrateg
 
             if (field == ResourceFields.Name || field == ResourceFields.Code)
             {
-                if (field == ResourceFields.Name && _currentProjectInformationProvider.EnforceUpperCaseResourceNames)
-                {
-                    ResourceClipboardDataUpdater.ModifyValuesToUpper(incomingData);
-                }
-
                 // An all-blank Code column is exempt from the uniqueness check, so codes can be
                 // cleared in bulk. Otherwise names and codes must differ under a case-sensitive
                 // current-culture comparison.
@@ -305,8 +305,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Resources.CopyPasteStrateg
 
         private object ValidateDataAsCode(string data)
         {
-            // A code already used by a local resource is rejected.
-            return !_resourceCodes.Contains(data, StringComparer.CurrentCulture) ? data : null;
+            // A code already used by a local resource is rejected. A blank code is always accepted.
+            return data.IsNullOrWhiteSpace() || !_resourceCodes.Contains(data, StringComparer.CurrentCulture) ? data : null;
         }
 
         private object ValidateDataAsName(string data)
