@@ -56,8 +56,10 @@ public abstract class HideExcludedItemsActionBase
 
     public void Handle(HideExcludedItemsStateInitializedClientMessage message)
     {
-        // This writes the field instead of IsChecked, so applying the initial state neither raises
-        // a property change nor publishes a state-changed message.
+        // This writes the field instead of IsChecked, so applying the initial state does not
+        // publish a state-changed message.
         _isChecked = message.HideExcludedItems;
+
+        NotifyOfPropertyChange(() => IsChecked);
     }
 }
