@@ -76,7 +76,7 @@ public class SaveEnteredPercentagesStrategy : ISaveStrategy
             return true;
         }
 
-        var hiddenSuccess = false;
+        var hiddenSuccess = true;
         if (hiddenItemRequest.Any())
         {
             hiddenSuccess = _directCostScheduleCommandService.UpdateDirectPercentageAllocated(new UpdateSpecificDirectCostScheduleItemPercentageAllocatedRequest
@@ -84,7 +84,7 @@ public class SaveEnteredPercentagesStrategy : ISaveStrategy
                 DirectPercentageAllocatedRequests = hiddenItemRequest.ToList()
             }).Success;
         }
-        var overheadSuccess = false;
+        var overheadSuccess = true;
         if (overheadItemRequest.Any())
         {
             overheadSuccess = _overheadCostScheduleCommandService.UpdateDirectPercentageAllocated(new UpdateSpecificOverheadCostScheduleItemPercentageAllocatedRequest
@@ -93,8 +93,8 @@ public class SaveEnteredPercentagesStrategy : ISaveStrategy
             }).Success;
         }
 
-        // True when at least one batch that was sent reports success. A batch that was not sent
-        // counts as false.
-        return hiddenSuccess || overheadSuccess;
+        // True when every batch that was sent reports success. A batch that was not sent
+        // counts as true.
+        return hiddenSuccess && overheadSuccess;
     }
 }
