@@ -91,8 +91,8 @@ public class SaveItemValuesStragtegy : ISaveStrategy
             }).Success;
         }
 
-        // True when at least one batch that was sent reports success. A batch that was not sent
-        // counts as false.
-        return hiddenSuccess || overheadSuccess;
+        // True only when every batch that was sent reports success. A batch that was not sent
+        // does not count against the result.
+        return (hiddenItemRequest.None() || hiddenSuccess) && (overheadItemRequest.None() || overheadSuccess);
     }
 }
