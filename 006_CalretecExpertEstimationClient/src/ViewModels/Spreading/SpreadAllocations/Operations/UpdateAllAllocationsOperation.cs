@@ -157,7 +157,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadAllocation
 				return true;
 			}
 
-			var success = false;
+			var success = true;
 			if (directItemValueRequests.Any())
 			{
 				var request = new UpdateSpecificDirectCostScheduleItemAllocatedToRequest
@@ -167,7 +167,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadAllocation
 
 				var response = _directCostScheduleCommandService.UpdateDirectAllocatedTo(request);
 
-				success |= response.Success;
+				success &= response.Success;
 			}
 
 			if (overheadItemValueRequests.Any())
@@ -179,7 +179,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadAllocation
 
 				var response = _overheadCostScheduleCommandService.UpdateDirectAllocatedTo(request);
 
-				success |= response.Success;
+				success &= response.Success;
 			}
 
 			return success;
@@ -224,7 +224,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadAllocation
 				return true;
 			}
 
-			var success = false;
+			var success = true;
 			if (directCostScheduleItemPercentageAllocatedRequests.Count > 0)
 			{
 				var updateRequest = new UpdateSpecificDirectCostScheduleItemPercentageAllocatedRequest
@@ -235,7 +235,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadAllocation
 				UpdateDirectCostScheduleItemDirectPercentageAllocatedResponse response =
 					_directCostScheduleCommandService.UpdateDirectPercentageAllocated(updateRequest);
 
-				success |= response.Success;
+				success &= response.Success;
 			}
 
 			if (overheadCostScheduleItemPercentageAllocatedRequests.Count > 0)
@@ -248,7 +248,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.Spreading.SpreadAllocation
 				UpdateOverheadCostScheduleItemDirectPercentageAllocatedResponse response =
 					_overheadCostScheduleCommandService.UpdateDirectPercentageAllocated(updateRequest);
 
-				success |= response.Success;
+				success &= response.Success;
 			}
 
 			return success;
