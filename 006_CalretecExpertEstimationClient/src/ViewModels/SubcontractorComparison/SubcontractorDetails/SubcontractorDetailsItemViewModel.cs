@@ -286,7 +286,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.Su
 
                 // Stored as a rate: 500 over an effective quantity of 40 writes a QuotedRate of
                 // 12.5. The total is never kept, so changing quantities later changes the total.
-                QuotedRate = (value is null) || (GetEffectiveQuantity() is null)
+                QuotedRate = (value is null) || (GetEffectiveQuantity().GetValueOrDefault() == 0)
                                  ? default(Decimal?)
                                  : value.GetValueOrDefault() / GetEffectiveQuantity().GetValueOrDefault();
 
