@@ -195,7 +195,7 @@ public abstract class CostScheduleClipboardContextBase<TItemViewModel, TItemMode
             return false;
         }
 
-        var focusedCell = selectedCells[0];
+        var focusedCell = selectedCells.First(cell => cell?.FieldName != null);
 
         if (focusedCell.ColumnReadOnly || !focusedCell.AllowEditing)
         {

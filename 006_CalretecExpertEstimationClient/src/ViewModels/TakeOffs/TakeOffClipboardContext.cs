@@ -169,8 +169,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffs
                 return false;
             }
 
-            // Editability is checked on the first selected cell only.
-            var cell = cells[0];
+            // Editability is checked on the first selected cell that has a field name only.
+            var cell = cells.First(c => c?.FieldName != null)!;
             if (cell.ColumnReadOnly || !cell.AllowEditing)
             {
                 return false;
