@@ -76,7 +76,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TodoList.Operations
 				propertyInfo.SetValue(model, convertedValue);
 			}
 
-			AddChange(model.Id, field, oldValue, newValue);
+			AddChange(model.Id, field, oldValue, convertedValue);
 		}
 
 		public void AddChange(Guid id, ToDoListFields field, object oldValue, object newValue)
