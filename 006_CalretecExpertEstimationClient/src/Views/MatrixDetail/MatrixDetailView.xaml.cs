@@ -135,7 +135,11 @@ namespace Calretec.ExpertEstimation.Client.Views.MatrixDetail
             // removed.
             _matrixAttributeColumns.Where(ma => idsToRemove.Contains(ma.Key))
                                    .ToArray()
-                                   .ForEach(rc => ItemsGrid.Columns.Remove(rc.Value));
+                                   .ForEach(rc =>
+                                       {
+                                           ItemsGrid.Columns.Remove(rc.Value);
+                                           _matrixAttributeColumns.Remove(rc.Key);
+                                       });
         }
 
         public void UpdateAttributes(IMatrixAttributeViewModel[] updatedAttributes)
