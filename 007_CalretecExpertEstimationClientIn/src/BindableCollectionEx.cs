@@ -69,6 +69,10 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure
         /// </summary>
         ~BindableCollectionEx()
         {
+            // A constructor that failed to resolve the tracker left nothing hooked.
+            if (ManageHandleSubscriptions && (_clientEventBrokerSubscriptionTracker == null || _lifetimeReference == null))
+                return;
+
             Unsubscribe(this);
         }
 
