@@ -46,6 +46,16 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls
 
         void BaseEditorLoaded(object sender, RoutedEventArgs e)
         {
+            if (UIElement != null)
+            {
+                UIElement.PreviewKeyDown -= GridPreviewKeyDown;
+                UIElement.KeyDown -= GridKeyDown;
+                UIElement.KeyUp -= GridKeyUp;
+                UIElement.PreviewKeyDown += GridPreviewKeyDown;
+                UIElement.KeyDown += GridKeyDown;
+                UIElement.KeyUp += GridKeyUp;
+            }
+
             // The first of Loaded or EditValueChanging records the text, and it is never reset
             // afterwards, so Escape always restores the text from before the first edit.
             if (_initialValue == null)
