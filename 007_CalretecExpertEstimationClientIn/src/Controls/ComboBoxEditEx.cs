@@ -33,7 +33,7 @@ public class ComboBoxEditEx : DevExpress.Xpf.Editors.ComboBoxEdit
 
             // Checking the type code skips properties named IsEnabled that are not plain bool,
             // such as bool?.
-            if (pInfo != null && System.Type.GetTypeCode(pInfo.PropertyType) == System.TypeCode.Boolean)
+            if (container != null && pInfo != null && System.Type.GetTypeCode(pInfo.PropertyType) == System.TypeCode.Boolean)
             {
                 container.IsEnabled = (bool)pInfo.GetValue(item);
             }
