@@ -85,9 +85,8 @@ public class CustomTextEdit : TextEdit
     {
         int caretIndex = CaretIndex;
         Text = Text.Insert(caretIndex, System.Environment.NewLine);
-        // Moving the caret by one can leave it between the two characters of a two-character
-        // newline.
-        CaretIndex = caretIndex + 1;
+        // The caret moves past the whole newline, which may be two characters long.
+        CaretIndex = caretIndex + System.Environment.NewLine.Length;
     }
 
     #endregion
