@@ -54,14 +54,13 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx
 
         private void Edit_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            // Mouse down is swallowed when there is no previous owner or that owner's popup has
-            // focus.
-            e.Handled = _previousEdit == null || _previousEdit.PopupHasFocus;
+            // Mouse down is swallowed when the previous owner's popup has focus.
+            e.Handled = _previousEdit != null && _previousEdit.PopupHasFocus;
         }
 
         private void Edit_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            e.Handled = _previousEdit == null || _previousEdit.PopupHasFocus;
+            e.Handled = _previousEdit != null && _previousEdit.PopupHasFocus;
         }
     }
 }
