@@ -246,13 +246,13 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls
             }
 
             var selectedObjects = selectedRows.Cast<T>().ToArray();
-            var visibleOrder = new Dictionary<int, T>();
+            var visibleOrder = new List<KeyValuePair<int, T>>();
             foreach (var obj in selectedObjects)
             {
                 var rowHandle = DataController.FindRowByRowValue(obj, -1);
                 var visibleIndex = GetRowVisibleIndexByHandle(rowHandle);
-                // Dictionary.Add throws if two selected objects resolve to the same visible index.
-                visibleOrder.Add(visibleIndex, obj);
+                // Selected objects that resolve to the same visible index keep their selection order.
+                visibleOrder.Add(new KeyValuePair<int, T>(visibleIndex, obj));
             }
 
             return visibleOrder.OrderBy(x => x.Key).Select(item => item.Value).ToArray();
@@ -297,9 +297,9 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls
         private IEnumerable<Guid> CurrentlyVisibleRowIds(int firstVisibleRowIndex, int? lastVisibleRowIndex)
         {
             // Enumerable.Range takes a count as its second argument, so the range runs from the
-            // first index for lastVisibleRowIndex items; e.g. first 10 and last 30 gives indices
-            // 10 to 39. Rows that are not IIdentifiable or have invalid handles are skipped.
-            return lastVisibleRowIndex == null ? new List<Guid>() : Enumerable.Range(firstVisibleRowIndex, lastVisibleRowIndex.Value).Aggregate(new List<Guid>(), (visibleRowIds, rowIndex) =>
+            // first index to the last index inclusive; e.g. first 10 and last 30 gives indices
+            // 10 to 30. Rows that are not IIdentifiable or have invalid handles are skipped.
+            return lastVisibleRowIndex == null ? new List<Guid>() : Enumerable.Range(firstVisibleRowIndex, Math.Max(0, lastVisibleRowIndex.Value - firstVisibleRowIndex + 1)).Aggregate(new List<Guid>(), (visibleRowIds, rowIndex) =>
             {
                 var rowHandle = GetRowHandleByVisibleIndex(rowIndex);
                 if (IsValidRowHandle(rowHandle) && GetRow(rowHandle) is IIdentifiable identifiable)
