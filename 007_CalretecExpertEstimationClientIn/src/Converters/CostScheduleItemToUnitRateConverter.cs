@@ -54,8 +54,11 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Converters
             if (dictionary.TryGetValue(Key, out total))
             {
                 // A null quantity divides by 1, so the total is shown as it is; a zero quantity
-                // throws DivideByZeroException.
-                total = total / costScheduleItem.Quantity.GetValueOrDefault(1);
+                // has no rate and leaves the text empty.
+                var quantity = costScheduleItem.Quantity.GetValueOrDefault(1);
+                if (quantity == 0)
+                    return string.Empty;
+                total = total / quantity;
 
                 // Settings are read on every conversion, so a rounding change shows on the next
                 // refresh.
