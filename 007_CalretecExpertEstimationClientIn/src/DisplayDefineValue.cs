@@ -30,9 +30,9 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure
                 if (item.Value.Scope == DefinedValueType.ValueReference)
                     continue;
 
-                int start = result.IndexOf(item.Key, StringComparison.InvariantCultureIgnoreCase);
-                // Only the first occurrence decides, and it must be preceded by "#", so a match at
-                // position 0 is skipped.
+                int start = result.IndexOf("#" + item.Key, StringComparison.InvariantCultureIgnoreCase) + 1;
+                // Only the first occurrence preceded by "#" decides; when there is none, start is 0
+                // and the key is skipped.
                 if (start <= 0)
                     continue;
                 var preChar = result.Substring(start - 1, 1);
