@@ -253,7 +253,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Helpers
             }
 
             string regex = @"^(\d+)(.?(\d+))?\s*(days|day|d|weeks|week|wks|wk|w|months|month|mths|mth|m)?$";
-            if (Regex.IsMatch(data, regex))
+            if (data != null && Regex.IsMatch(data, regex))
             {
                 return true;
             }
