@@ -52,6 +52,11 @@ public static class BarSubItemHideIfEmptyHelper
                             IsVisiblePropertyDescriptor.AddValueChanged(link.Item, OnIsVisiblePropertyChanged);
                         }
                     }
+
+                    if (subItem.ItemLinks.Count == 0)
+                    {
+                        CheckItemsAndSetIsVisible(subItem);
+                    }
                 }));
         IsVisibleProperty = DependencyProperty.RegisterAttached("IsVisible", typeof(bool), typeof(BarSubItemHideIfEmptyHelper), new UIPropertyMetadata(true));
 
