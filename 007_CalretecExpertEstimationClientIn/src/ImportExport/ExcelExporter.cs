@@ -134,8 +134,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ImportExport
         private void EnsureHeaderRow(IXlSheet sheet, Type rowType)
         {
             // Only properties that carry ExcelStyleAttribute get a header cell.
-            var props = ExcelImportExportHelper.GetCachedProperties(rowType)
-                                .Where(p => p.GetCustomAttribute<ExcelStyleAttribute>() != null);
+            var props = ExcelImportExportHelper.GetCachedProperties(rowType);
 
             using (var headerRow = sheet.CreateRow())
             {
@@ -143,6 +142,11 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ImportExport
                 foreach (var prop in props)
                 {
                     var attr   = prop.GetCustomAttribute<ExcelStyleAttribute>();
+                    if (attr == null)
+                    {
+                        headerRow.SkipCells(1);
+                        continue;
+                    }
                     var header = attr?.Header ?? prop.Name;
 
                     using (var cell = headerRow.CreateCell())
@@ -242,6 +246,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ImportExport
                         {
                             string s => (XlVariantValue) s,
                             decimal  d => (double) d,
+                            int      i => (double) i,
+                            long     l => (double) l,
                             double   d => d,
                             float    f => (double) f,
                             DateTime d => d,
