@@ -35,7 +35,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.ConnectedClients
 		public DateTime? GetLastOpenedForUser(string windowsUserSddl)
 		{
 			// A null SDDL returns null instead of throwing on the dictionary lookup.
-			return windowsUserSddl == null ? null : LastViewedByUserSddl.GetValueOrDefault(windowsUserSddl);
+			return windowsUserSddl != null && LastViewedByUserSddl.TryGetValue(windowsUserSddl, out var lastViewed) ? lastViewed : (DateTime?)null;
 		}
 
 		public Guid Id { get; set; }
