@@ -141,9 +141,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.SubcontractorCom
             Rank = dto.Rank ?? 0;
             PercentDifference = dto.PercentDifference ?? 0;
 
-            // Only a subcontractor that comes before the selected one in dto.Subcontractors gets a
-            // null argument here, which blanks its tooltip. Every subcontractor after it is
-            // compared with the selected one.
+            // Tooltips are updated after all results are applied, so every subcontractor is
+            // compared with the selected one, wherever it appears in dto.Subcontractors.
             SubcontractorDataModel selectedSubcontractor = null;
             foreach (var subcontractorDto in dto.Subcontractors)
             {
@@ -155,7 +154,11 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.SubcontractorCom
 
                 // Ids that are not in this comparison are skipped without error.
                 subcontractor?.UpdateResult(subcontractorDto);
-                subcontractor?.UpdatePercentageDifferenceTooltip(selectedSubcontractor);
+            }
+
+            foreach (var subcontractorDto in dto.Subcontractors)
+            {
+                GetSubcontractor(subcontractorDto.Id)?.UpdatePercentageDifferenceTooltip(selectedSubcontractor);
             }
 
             // Status is null when no subcontractor in the results is selected, which replaces any
