@@ -208,7 +208,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Models.UserSettings
         /// </summary>
         public IViewLayoutModel GetSpecificIdLayoutForId(Guid id)
         {
-            return Layouts.Cast<IAmASpecificIdViewLayoutModel>().SingleOrDefault(i => i.Id == id) as IViewLayoutModel;
+            return Layouts.OfType<IAmASpecificIdViewLayoutModel>().SingleOrDefault(i => i.Id == id) as IViewLayoutModel;
         }
 
         /// <summary>
