@@ -47,10 +47,27 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
         /// take-off define has the same name, compared ignoring case. The result is then unioned
         /// with built-in functions and sorted by name, so it is rebuilt on every read.
         /// </summary>
-        public IEnumerable<TokenMetadataViewModel> FunctionMetadata => CostScheduleFunctions
-            .Union(GlobalDefines.Except(GlobalDefines.Where(gd => TakeOffDefines.Any(d => string.Equals(d.Name, gd.Name, StringComparison.OrdinalIgnoreCase))).ToList())
-                .Union(TakeOffDefines))
-            .OrderBy(f => f.Name);
+        public IEnumerable<TokenMetadataViewModel> FunctionMetadata
+        {
+            get
+            {
+                List<TokenMetadataViewModel> globalDefines;
+                List<TokenMetadataViewModel> takeOffDefines;
+                lock (_globalDefinesLock)
+                {
+                    globalDefines = GlobalDefines.ToList();
+                }
+                lock (_takeOffDefinesLock)
+                {
+                    takeOffDefines = TakeOffDefines.ToList();
+                }
+
+                return CostScheduleFunctions
+                    .Union(globalDefines.Except(globalDefines.Where(gd => takeOffDefines.Any(d => string.Equals(d.Name, gd.Name, StringComparison.OrdinalIgnoreCase))).ToList())
+                        .Union(takeOffDefines))
+                    .OrderBy(f => f.Name);
+            }
+        }
 
         public abstract void LoadMetadata();
 
