@@ -460,7 +460,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
 
         public void Handle(CashFlowScenarioOptionsUpdatedClientMessage message)
         {
-            if (message.IsActiveScenario)
+            if (!message.IsActiveScenario)
             {
                 return;
             }
