@@ -61,7 +61,10 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
 
         public void Clear()
         {
-            _globalDefines.Clear();
+            lock (_definesModelAccess)
+            {
+                _globalDefines.Clear();
+            }
             GlobalDefinesListId = Guid.Empty;
             Version = 0;
             IsLoaded = false;
@@ -109,14 +112,17 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
 
             // AddRange appends and never checks ids, so an added define whose id is already
             // present ends up in the list twice.
-            _globalDefines.AddRange(defineModels);
+            lock (_definesModelAccess)
+            {
+                _globalDefines.AddRange(defineModels);
+            }
         }
 
         public bool IsOutOfDate()
         {
-            // This returns true when the server version equals the cached Version. A version of 7
-            // on both sides gives true.
-            return _globalDefineQueryService.GetCurrentVersion(new Dtos.GlobalDefines.Query.GetCurrentVersionRequest()).CurrentVersion == Version;
+            // This returns true when the server version differs from the cached Version. A version of 7
+            // on both sides gives false.
+            return _globalDefineQueryService.GetCurrentVersion(new Dtos.GlobalDefines.Query.GetCurrentVersionRequest()).CurrentVersion != Version;
         }
 
         public IEnumerable<DefineTokenMetadataDto> GetTokenMetadata()
@@ -140,11 +146,14 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
             // cache.
             var referencesDictionary = _globalDefineQueryService.DefineReferenceStates(new Dtos.GlobalDefines.Query.DefineReferenceStatesRequest()).GlobalDefineReferenceCheck.IsDefineReferencedById;
 
-            foreach (var define in Defines)
+            lock (_definesModelAccess)
             {
-                if (referencesDictionary.ContainsKey(define.Id))
+                foreach (var define in Defines)
                 {
-                    define.IsReferenced = referencesDictionary[define.Id];
+                    if (referencesDictionary.ContainsKey(define.Id))
+                    {
+                        define.IsReferenced = referencesDictionary[define.Id];
+                    }
                 }
             }
 
@@ -164,16 +173,16 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
                 return;
             }
 
-            // The removal set is built before the lock is taken.
-            GlobalDefineDataModel[] removedModels = message.RemovedIds.IsNullOrEmpty()
-                                                        ? Array.Empty<GlobalDefineDataModel>()
-                                                        : _globalDefines.Where(d => message.RemovedIds.Contains(d.Id))
-                                                                        .ToArray();
-
             // Order matters here. Removals run first, then additions, then updates, so an update
             // in the same notice can reach a define added by it.
             lock (_definesModelAccess)
             {
+                // The removal set is built under the lock.
+                GlobalDefineDataModel[] removedModels = message.RemovedIds.IsNullOrEmpty()
+                                                            ? Array.Empty<GlobalDefineDataModel>()
+                                                            : _globalDefines.Where(d => message.RemovedIds.Contains(d.Id))
+                                                                            .ToArray();
+
                 foreach (GlobalDefineDataModel removed in removedModels)
                 {
                     _globalDefines.Remove(removed);
@@ -212,8 +221,12 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
         public void Handle(NamedCellUpdateMessage message)
         {
             // Matching is scoped to one spreadsheet.
-            var spreadsheetDefines = _globalDefines.Where(gd => gd.SpreadsheetId == message.SpreadsheetId)
+            List<GlobalDefineDataModel> spreadsheetDefines;
+            lock (_definesModelAccess)
+            {
+                spreadsheetDefines = _globalDefines.Where(gd => gd.SpreadsheetId == message.SpreadsheetId)
                                                    .ToList();
+            }
             foreach (var defineDto in message.SpreadsheetDefines.Updated)
             {
                 // SingleOrDefault throws if two defines on the same spreadsheet share a named
