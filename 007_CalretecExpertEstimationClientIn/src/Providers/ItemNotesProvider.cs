@@ -35,6 +35,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
         IHandle<OverheadCostScheduleItemNotesUnlinkedClientMessage>
     {
         private readonly IDictionary<Guid, ItemNoteModel> _notes = new Dictionary<Guid, ItemNoteModel>();
+        private readonly object _notesLock = new object();
         private readonly IClientEventBroker _clientEventBroker;
         private readonly IItemNotesQueryService _itemNotesQueryService;
         private readonly ItemNoteModel.Factory _itemNoteModelFactory;
@@ -64,7 +65,10 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
                 // Reading Notes recomputes every link count and publishes a counts-updated message
                 // on each access, so repeated enumeration costs a full scan of both schedules.
                 RefreshKnownItemNoteLinkCounts();
-                return _notes.Values;
+                lock (_notesLock)
+                {
+                    return _notes.Values.ToList();
+                }
             }
         }
 
@@ -92,7 +96,10 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
         /// </summary>
         public void Clear()
         {
-            _notes.Clear();
+            lock (_notesLock)
+            {
+                _notes.Clear();
+            }
             IsLoaded = false;
         }
 
@@ -113,13 +120,16 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
 
         private void RefreshKnownItemNoteLinkCounts()
         {
-            LoadItemLinkCounts();
-            foreach (var note in _notes.Values)
+            lock (_notesLock)
             {
-                // Notes with no linking item get 0 from GetValueOrDefault rather than a
-                // missing-key failure.
-                note.DirectCostItemLinkCount = _directCostItemNoteLinkCountById.GetValueOrDefault(note.Id);
-                note.OverheadCostItemLinkCount = _overheadCostItemNoteLinkCountById.GetValueOrDefault(note.Id);
+                LoadItemLinkCounts();
+                foreach (var note in _notes.Values)
+                {
+                    // Notes with no linking item get 0 from GetValueOrDefault rather than a
+                    // missing-key failure.
+                    note.DirectCostItemLinkCount = _directCostItemNoteLinkCountById.GetValueOrDefault(note.Id);
+                    note.OverheadCostItemLinkCount = _overheadCostItemNoteLinkCountById.GetValueOrDefault(note.Id);
+                }
             }
 
             // Published even when no count changed, so subscribers must tolerate redundant
@@ -144,7 +154,10 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
 
             // ToDictionary throws on duplicate note ids from the service, before anything is
             // added.
-            _notes.AddRange(notes.ToDictionary(k => k.Id));
+            lock (_notesLock)
+            {
+                _notes.AddRange(notes.ToDictionary(k => k.Id));
+            }
             // Counts must be refreshed after the notes exist, since only cached notes receive
             // counts.
             RefreshKnownItemNoteLinkCounts();
@@ -154,19 +167,22 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
         [HandleInBackground]
         public void Handle(ItemNoteAddedMessage message)
         {
-            // Only notes not already cached are added; notes already present are neither replaced
-            // nor re-announced.
-            var knownNotesById = message.NewItemNotesById
-                .Where(n => !_notes.ContainsKey(n.Key));
-            // Nothing is published when every note was already known.
-            if (knownNotesById.None()) return;
-
             var newNoteIds = new HashSet<Guid>();
-            foreach (var noteKeyValue in knownNotesById)
+            lock (_notesLock)
             {
-                // New notes keep their default link counts until the next refresh.
-                _notes.Add(noteKeyValue.Key, _itemNoteModelFactory(noteKeyValue.Value));
-                newNoteIds.Add(noteKeyValue.Key);
+                // Only notes not already cached are added; notes already present are neither replaced
+                // nor re-announced.
+                var knownNotesById = message.NewItemNotesById
+                    .Where(n => !_notes.ContainsKey(n.Key)).ToList();
+                // Nothing is published when every note was already known.
+                if (knownNotesById.None()) return;
+
+                foreach (var noteKeyValue in knownNotesById)
+                {
+                    // New notes keep their default link counts until the next refresh.
+                    _notes.Add(noteKeyValue.Key, _itemNoteModelFactory(noteKeyValue.Value));
+                    newNoteIds.Add(noteKeyValue.Key);
+                }
             }
 
             _clientEventBroker.PublishClientMessage(new ItemNotesAddedClientMessage(newNoteIds.ToArray()));
@@ -175,16 +191,19 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
         [HandleInBackground]
         public void Handle(ItemNoteRemovedMessage message)
         {
-            var knownNoteIds = message.RemovedItemNoteIds
-                .Where(nId => _notes.ContainsKey(nId));
-            // Ids not in the cache are ignored; if none match, no message is published.
-            if (knownNoteIds.None()) return;
-
             var removedNoteIds = new HashSet<Guid>();
-            foreach (var noteId in knownNoteIds)
+            lock (_notesLock)
             {
-                _notes.Remove(noteId);
-                removedNoteIds.Add(noteId);
+                var knownNoteIds = message.RemovedItemNoteIds
+                    .Where(nId => _notes.ContainsKey(nId)).ToList();
+                // Ids not in the cache are ignored; if none match, no message is published.
+                if (knownNoteIds.None()) return;
+
+                foreach (var noteId in knownNoteIds)
+                {
+                    _notes.Remove(noteId);
+                    removedNoteIds.Add(noteId);
+                }
             }
 
             _clientEventBroker.PublishClientMessage(new ItemNotesRemovedClientMessage(removedNoteIds.ToArray()));
