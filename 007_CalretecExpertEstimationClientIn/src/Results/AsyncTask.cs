@@ -163,9 +163,16 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Results
                 throw new ArgumentNullException("finallyBlock");
             }
 
-            // Captures the current default handler now, so Finally must be chained after any Catch
-            // for Exception, or that Catch replaces this one.
+            // Captures the current default and validation handlers now, so Finally must be chained
+            // after any Catch for Exception or ValidationException, or that Catch replaces this one.
             var defaultHandler = GetHandlerForExceptionType(typeof (Exception));
+            var validationHandler = GetHandlerForExceptionType(typeof (ValidationException));
+
+            Catch<ValidationException>(ex =>
+            {
+                finallyBlock(ex);
+                return validationHandler(ex);
+            });
 
             return Catch(ex =>
             {
