@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Xml.Serialization;
 using Calretec.ExpertEstimation.Exceptions;
@@ -8,11 +9,14 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Storage
 {
     public static class StreamExtensions
     {
+        private static readonly ConcurrentDictionary<Type, XmlSerializer> Deserializers =
+            new ConcurrentDictionary<Type, XmlSerializer>();
+
         public static T Deserialize<T>(this Stream @this) where T : class
         {
             // Nested types are passed as extra types so the serializer knows them up front when
             // they appear as derived types in the XML.
-            XmlSerializer deserializer = new XmlSerializer(typeof(T), typeof(T).GetNestedTypes());
+            XmlSerializer deserializer = Deserializers.GetOrAdd(typeof(T), t => new XmlSerializer(t, t.GetNestedTypes()));
             try
             {
                 return deserializer.Deserialize(@this) as T;
