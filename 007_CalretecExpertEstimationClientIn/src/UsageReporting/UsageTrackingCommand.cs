@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageReporting
         private readonly string _usageAction;
 
         /// <summary>
-        /// Leaves the usage log null; subclasses that use it must override Execute or never run it.
+        /// Leaves the usage log null; commands built this way run their action without logging usage.
         /// </summary>
         protected UsageTrackingCommand()
         {
@@ -58,7 +58,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageReporting
             }
 
             // Logging comes first, so a run whose action throws is still recorded.
-            _usageLog.LogUsage(appFunction, _usageAction);
+            _usageLog?.LogUsage(appFunction, _usageAction);
             OnExecute(parameter);
         }
 
