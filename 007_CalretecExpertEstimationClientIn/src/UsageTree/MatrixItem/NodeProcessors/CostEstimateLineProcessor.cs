@@ -33,9 +33,11 @@ public sealed class CostEstimateLineProcessor : ICostEstimateLineProcessor
                 parentNodeId, lineSummaryModel.Id, lineSummaryModel.LineNumber,
                 lineSummaryModel.Description, lineSummaryModel.Quantity));
 
-        // Without a direct identifier the line reaches the item through a formula, so its quantity
-        // comes from the usage lookup.
-        if (lineSummaryModel.MatrixItemIdentifier is null)
+        // Without a matching direct identifier the line reaches the item through a formula, so its
+        // quantity comes from the usage lookup.
+        if (lineSummaryModel.MatrixItemIdentifier is null ||
+            lineSummaryModel.MatrixItemIdentifier.MatrixName != context.MatrixName ||
+            lineSummaryModel.MatrixItemIdentifier.MatrixItemName != context.MatrixItemName)
         {
             var quantity = GetRelevantMatrixItemUsage(lineSummaryModel.Id, context);
 
@@ -132,7 +134,7 @@ public sealed class CostEstimateLineProcessor : ICostEstimateLineProcessor
     {
         var matrixItemIdentifier = context.GetMatrixItemIdentifier();
         // This assumes the usage map is not null, and callers reach it only when the line has no
-        // direct identifier.
+        // matching direct identifier.
         if (!context.MatrixItemUsageByCostEstimateLineId.TryGetValue(lineSummaryModelId, out var matrixItemUsage))
         {
             return null;
