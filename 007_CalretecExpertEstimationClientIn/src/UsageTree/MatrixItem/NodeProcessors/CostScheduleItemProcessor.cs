@@ -280,6 +280,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.MatrixItem.No
             decimal? parentQuantity)
         {
             /* Since the item is direct, it has a CostEstimateSummary not a CostScheduleItem */
+            if (itemModel.CostEstimateSummary == null) return null;
+
             return CostEstimateProcessor.GetUsages(
                 context,
                 scheduleNode.Model.Id, 
@@ -306,8 +308,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.MatrixItem.No
             bool includeQuantities,
             decimal? parentQuantity)
         {
-            // CostEstimateSummary is dereferenced without a null check here as well, so in Usages
-            // mode an overhead item must also have a summary.
+            // CostEstimateSummary is dereferenced without a null check here, so in Usages mode an
+            // overhead item must have a summary.
             return CostEstimateProcessor.GetUsages(
                 context,
                 scheduleNode.Model.Id, 
@@ -393,7 +395,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.MatrixItem.No
                 // a set quantity is used only when the estimate represents tasks, otherwise 1. For
                 // example, quantity 12 on a task estimate gives 12, while quantity 12 on any other
                 // estimate gives 1.
-                return itemModel.Quantity == null ? 1 : ((itemModel.CostEstimateSummary.CostEstimateRepresents == EstimateRepresents.Rate) ? itemModel.Quantity.Value : 1);
+                return itemModel.Quantity == null ? 1 : ((itemModel.CostEstimateSummary?.CostEstimateRepresents == EstimateRepresents.Rate) ? itemModel.Quantity.Value : 1);
             }
             else
             {
@@ -401,7 +403,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.MatrixItem.No
                 // from a real 1; a set quantity follows the same task rule as Assignments.
                 return itemModel.Quantity == null
                     ? (decimal?)null
-                    : ((itemModel.CostEstimateSummary.CostEstimateRepresents == EstimateRepresents.Rate) ? itemModel.Quantity.Value : 1);
+                    : ((itemModel.CostEstimateSummary?.CostEstimateRepresents == EstimateRepresents.Rate) ? itemModel.Quantity.Value : 1);
             }
         }
     }
