@@ -59,12 +59,11 @@ public class CostEstimateLineProcessor : ICostEstimateLineProcessor
             if (matrix == null)
                 return null;
 
-            // The line's Quantity, not ResourceQuantity, is passed down, and parentQuantity is not
-            // applied on this branch.
+            // The line's ResourceQuantity, scaled by parentQuantity, is passed down.
             var matrixItemNodeModel = MatrixItemProcessor.GetUsages(
                 context,
                 item.Model.Id,
-                lineSummaryModel.Quantity.GetValueOrDefault(),
+                (lineSummaryModel.ResourceQuantity * parentQuantity).GetValueOrDefault(),
                 matrix,
                 matrixItem,
                 includeQuantities
