@@ -42,7 +42,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.Resource.Node
                 (pId, celId, celNo, celDesc) =>
                     new GroupResourceCostEstimateLineNodeModel(pId, context.TargetResourceRate,
                         groupResourceToProcess.Id, celId, celNo, groupResourceNode.Model.Name, celDesc, null),
-                parentQuantity / (groupResourceToProcess.BaseQuantity ?? 1m));
+                parentQuantity / (groupResourceToProcess.BaseQuantity == 0 ? (decimal?)null : groupResourceToProcess.BaseQuantity ?? 1m));
 
             // The group node is dropped when nothing underneath uses the resource, so callers must
             // accept null.
