@@ -108,9 +108,9 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.Resource.Node
                         });
 
                     // Scales the line to the project use, for example use 30, line quantity 12 and
-                    // item result quantity 6 give 30 * 12 / 6 = 60. A null operand makes the
-                    // result null, and a zero item quantity throws.
-                    var cumulativeCel = matrixItem.Usage.UseInProject * costEstimateLine.ResourceQuantity / matrixItem.MatrixItemResult.Quantity;
+                    // item result quantity 6 give 30 * 12 / 6 = 60. A null operand or a zero item
+                    // quantity makes the result null.
+                    var cumulativeCel = matrixItem.MatrixItemResult.Quantity == 0 ? null : matrixItem.Usage.UseInProject * costEstimateLine.ResourceQuantity / matrixItem.MatrixItemResult.Quantity;
 
                     if (cumulativeCel != null)
                         dict[costEstimateLine.LineNumber].ResourceQuantity += cumulativeCel;

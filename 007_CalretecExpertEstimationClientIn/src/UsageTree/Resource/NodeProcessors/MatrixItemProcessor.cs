@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.UsageTree.Resource.Node
                 , includeQuantities
                 , (pId, celId, celNo, celDesc) =>
                     new MatrixCostEstimateTemplateLineNodeModel(pId, context.TargetResourceRate, matrixItem.MatrixId, matrixItem.MatrixCostEstimateTemplateId, celId, celNo, matrixItemNode.Model.Name, celDesc)
-                , parentQuantity / result.Quantity);
+                , result.Quantity == 0 ? 0m : parentQuantity / result.Quantity);
 
             if (childNodes.IsNullOrEmpty())
                 return null;
