@@ -127,7 +127,10 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels
                 MetricCalculationFormulaHighlight = MetricCalculationFormulaHighlight,
                 MetricCalculationSummationHighlight = MetricCalculationSummationHighlight,
                 ResourceCalculationFormulaHighlight = ResourceCalculationFormulaHighlight,
-                ResourceCalculationSummationHighlight = ResourceCalculationSummationHighlight
+                ResourceCalculationSummationHighlight = ResourceCalculationSummationHighlight,
+                CheckRateOnlyForeground = CheckRateOnlyForeground,
+                FinishedRateOnlyForeground = FinishedRateOnlyForeground,
+                UnfinishedRateOnlyForeground = UnfinishedRateOnlyForeground
             };
         }
 
