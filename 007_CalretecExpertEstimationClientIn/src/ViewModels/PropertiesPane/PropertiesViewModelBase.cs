@@ -197,6 +197,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ViewModels.PropertiesPa
             IsReadOnlyEdition = message.Edition.IsReadOnlyEdition();
 
             NotifyOfPropertyChange(() => IsReadOnly);
+            NotifyOfPropertyChange(() => CanEdit);
         }
 
         public virtual void Handle(SecurityUpdatedClientMessage message)
