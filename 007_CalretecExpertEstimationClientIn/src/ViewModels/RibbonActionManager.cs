@@ -169,7 +169,7 @@ public class RibbonActionManager : IRibbonActionManager, IHaveLockScope,
         var copiedContext = _ribbonActionStateContext.CopyContext();
         // The open flag is cleared only when the message carries no project id; the closing flag
         // is cleared in every case.
-        if (!(clientMessage.ProjectId == null && _ribbonActionStateContext.UpdateAProjectIsOpen(false)) &&
+        if (!(clientMessage.ProjectId == null && _ribbonActionStateContext.UpdateAProjectIsOpen(false)) &
             !_ribbonActionStateContext.UpdateAProjectIsClosing(false))
         {
             return;
