@@ -31,6 +31,7 @@ public class CostEstimateCalculator : ICostEstimateCalculator
     {
         estimateResult.LineResults.Clear();
         estimateResult.ResourceUsage.Clear();
+        estimateResult.MatrixItemUsage.Clear();
         
         var sum                      = decimal.Zero;
         var lineResultsByLineId      = new ConcurrentDictionary<System.Guid, ICostEstimateLineCalculationResult>();
