@@ -138,6 +138,7 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Ast
 
                 var reversedMatchedParameters = MatchParametersTillLineRefArray(parameterMetadatas, argsLeft).Reverse().ToList();
                 argsLeft.Reverse();
+                parameterMetadatas.Reverse();
 
                 var arrayParameter = parameterMetadatas[matchParametersTillLineRefArray.Count];
 
