@@ -101,7 +101,7 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Ast
 
             if (!value.HasValue)
             {
-                throw new EvaluateException("The variable " + elem2 + " is not defined");
+                throw new EvaluationException("The variable " + elem2 + " is not defined");
             }
 
             var joined = $"{elem1}{SanitiseVariableValue(value)}";
@@ -143,7 +143,7 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Ast
 
             if (!value.HasValue)
             {
-                throw new EvaluateException("The variable " + element + " is not defined");
+                throw new EvaluationException("The variable " + element + " is not defined");
             }
 
             return value;
