@@ -52,7 +52,7 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Ast
 
         public override Type ReturnType
         {
-            get;
+            get { return typeof(ResourceUsageReference); }
         }
 
         public override Node Clone()
