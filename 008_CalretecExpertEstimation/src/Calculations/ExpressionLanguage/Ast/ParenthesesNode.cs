@@ -51,7 +51,7 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Ast
 
         public override Node Clone()
         {
-            return new ParenthesesNode(Body);
+            return new ParenthesesNode(Body.Clone());
         }
 
         internal override void ToString(StringBuilder sb, int indent)

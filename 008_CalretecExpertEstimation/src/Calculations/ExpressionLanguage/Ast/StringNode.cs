@@ -81,7 +81,7 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Ast
 
         public override Node Clone()
         {
-            return new StringNode(AssociatedNode, Value, IsPost);
+            return new StringNode(AssociatedNode?.Clone(), Value, IsPost);
         }
 
         internal override void ToString(StringBuilder sb, int indent)
