@@ -110,7 +110,7 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage
         /// </summary>
         private static readonly Parser<Node> ResourceUsageVariable = from hash in Parse.Char('#')
                                                                      from identifier in Parse.Text(Parse.String("LU"))
-                                                                     from lineNumber in Parse.Text(Parse.Many(Parse.Digit))
+                                                                     from lineNumber in Parse.Text(Parse.AtLeastOnce(Parse.Digit))
                                                                      select new ResourceUsageVariableNode<T>(identifier, int.Parse(lineNumber));
 
         private static readonly Parser<Node> Variable = from hash in Parse.Char('#')
