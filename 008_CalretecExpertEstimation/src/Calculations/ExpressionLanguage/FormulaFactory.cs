@@ -58,10 +58,15 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage
             // write wins, which only costs a duplicate build.
             if (!_cache.TryGetValue(text, out cachedItem))
             {
-                // A freshly built formula is returned uncloned even if it is a per-use type,
-                // because this instance is also the cached one.
-                clonedFormula = Build(text);
-                cachedItem = new CachedItem<Formula<T>>(clonedFormula);
+                // A freshly built formula of a per-use type is cloned as well, because the built
+                // instance is also the cached one.
+                var builtFormula = Build(text);
+                cachedItem = new CachedItem<Formula<T>>(builtFormula);
+                clonedFormula = builtFormula.IsRelativeSummationFormula ||
+                                builtFormula.IsVariableFormula ||
+                                builtFormula.IsLineReferencingVariableFormula
+                                    ? builtFormula.Clone()
+                                    : builtFormula;
                 // Failed parses are cached too, since Build stores the exception in the formula
                 // instead of throwing.
                 _cache[text] = cachedItem;
