@@ -45,8 +45,8 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Ma
 
             significance = Math.Abs(significance);
 
-            // The int cast truncates toward zero, so negative values need one more step down.
-            return value >= 0.00m ? (int) (value / significance) * significance : (int)(value / significance) * significance - significance;
+            // Truncate rounds toward zero, so negative values need one more step down.
+            return value >= 0.00m ? Math.Truncate(value / significance) * significance : Math.Truncate(value / significance) * significance - significance;
         }
     }
 }
