@@ -27,8 +27,8 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Ast
             if (IsInvalid)
                 throw new ParserException("Invalid Resource Usage Id");
             
-            // The explicit string type keeps a null id a typed constant that fits the constructor.
-            return Expression.New(ResourceUsageReference.ResourceUsageCtor, Expression.Constant(ResourceUsageId, typeof(string)));
+            // The "{guid}" text is parsed to the Guid the constructor takes; a literal reference carries no counts.
+            return Expression.New(ResourceUsageReference.ResourceUsageCtor, Expression.Constant(System.Guid.Parse(ResourceUsageId)), Expression.Constant(0), Expression.Constant(0));
         }
 
         public override System.Collections.Generic.IEnumerable<Node> Children

@@ -61,11 +61,11 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions
 
 	public sealed class ResourceUsageReference
 	{
-		public static readonly ConstructorInfo ResourceUsageCtor = typeof(ResourceUsageReference).GetConstructor(new[] { typeof(Guid), typeof(string) });
+		public static readonly ConstructorInfo ResourceUsageCtor = typeof(ResourceUsageReference).GetConstructor(new[] { typeof(Guid), typeof(int), typeof(int) });
 
 		/// <summary>
-		/// Only the Guid is stored by the reflected constructor signature below; the counts come
-		/// from this constructor.
+		/// The reflected constructor signature above matches this constructor, which stores the
+		/// Guid and the counts.
 		/// </summary>
 		public ResourceUsageReference(Guid resourceUsageReference, int costScheduleItemCount, int resourceCount)
 		{
