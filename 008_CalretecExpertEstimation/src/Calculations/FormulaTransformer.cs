@@ -223,7 +223,7 @@ namespace Calretec.ExpertEstimation.Calculations
                 // that number.
                 if (lineReferenceNode.Start > deletePosition)
                 {
-                    lineReferenceNode.Start -= numberDeleted;
+                    lineReferenceNode.Start -= Math.Min(numberDeleted, lineReferenceNode.Start - deletePosition);
                     transformed = true;
                 }
 
