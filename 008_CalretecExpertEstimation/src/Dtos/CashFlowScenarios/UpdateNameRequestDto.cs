@@ -7,9 +7,10 @@ using System.Runtime.Serialization;
 namespace Calretec.ExpertEstimation.Dtos.CashFlowScenarios
 {
     /// <summary>
-    /// No parameterless constructor exists, so serializers that need one cannot create this type.
+    /// No parameterless constructor exists, so protobuf-net is told to skip the constructor when it
+    /// creates this type.
     /// </summary>
-    [ProtoContract, DataContract]
+    [ProtoContract(SkipConstructor = true), DataContract]
     public class UpdateNameRequestDto
     {
         public UpdateNameRequestDto(Guid id, string name)
