@@ -7,7 +7,7 @@ namespace Calretec.ExpertEstimation.Dtos.Projects
     /// Only the internal constructor derives TotalCosts. Deserialized instances take the stored
     /// value as given.
     /// </summary>
-    [ProtoContract]
+    [ProtoContract(SkipConstructor = true)]
     [DataContract]
     public class ProjectSummaryResourceTypeTotalsDto
     {
