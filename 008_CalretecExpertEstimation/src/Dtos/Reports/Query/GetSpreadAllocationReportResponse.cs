@@ -24,11 +24,11 @@ namespace Calretec.ExpertEstimation.Dtos.Reports.Query
         [DataMember]
         public SpreadAllocationsReportDto ReportDto { get; set; }
 
-        [ProtoMember(1000)]
+        [ProtoMember(1000, OverwriteList = true)]
         [DataMember]
         public override List<ResponseMessage> ErrorMessages { get; set; } = new List<ResponseMessage>();
 
-        [ProtoMember(1001)]
+        [ProtoMember(1001, OverwriteList = true)]
         [DataMember]
         public override List<ResponseMessage> InfoMessages { get; set; } = new List<ResponseMessage>();
     }
@@ -45,11 +45,11 @@ namespace Calretec.ExpertEstimation.Dtos.Reports.Query
         /// Overridden again with the same tags 1000 and 1001 so this subtype writes the same
         /// message fields as its base.
         /// </summary>
-        [ProtoMember(1000)]
+        [ProtoMember(1000, OverwriteList = true)]
         [DataMember]
         public override List<ResponseMessage> ErrorMessages { get; set; } = new List<ResponseMessage>();
 
-        [ProtoMember(1001)]
+        [ProtoMember(1001, OverwriteList = true)]
         [DataMember]
         public override List<ResponseMessage> InfoMessages { get; set; } = new List<ResponseMessage>();
     }
@@ -66,11 +66,11 @@ namespace Calretec.ExpertEstimation.Dtos.Reports.Query
         /// Overridden again with the same tags 1000 and 1001 so this subtype writes the same
         /// message fields as its base.
         /// </summary>
-        [ProtoMember(1000)]
+        [ProtoMember(1000, OverwriteList = true)]
         [DataMember]
         public override List<ResponseMessage> ErrorMessages { get; set; } = new List<ResponseMessage>();
 
-        [ProtoMember(1001)]
+        [ProtoMember(1001, OverwriteList = true)]
         [DataMember]
         public override List<ResponseMessage> InfoMessages { get; set; } = new List<ResponseMessage>();
     }
