@@ -5,10 +5,10 @@ using System.Runtime.Serialization;
 namespace Calretec.ExpertEstimation.Dtos.Resources
 {
 	/// <summary>
-	/// The only constructor needs arguments and none is parameterless, which matters to any
-	/// deserializer that must create instances.
+	/// The only constructor needs arguments and none is parameterless, so protobuf-net is told to
+	/// skip the constructor when it creates instances.
 	/// </summary>
-	[ProtoContract]
+	[ProtoContract(SkipConstructor = true)]
 	[DataContract]
 	public class InsertAndUpdateResourceRequest
 	{
