@@ -8,7 +8,7 @@ namespace Calretec.ExpertEstimation.Dtos.Resources;
 /// <summary>
 /// Reports a change to a resource's cost fields, keyed by the resource Id.
 /// </summary>
-[Serializable, ProtoContract, DataContract]
+[Serializable, ProtoContract(SkipConstructor = true), DataContract]
 public class ResourceCostFieldUpdatedDto
 {
     /// <summary>
