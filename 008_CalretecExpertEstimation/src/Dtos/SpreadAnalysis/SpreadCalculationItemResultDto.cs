@@ -173,7 +173,7 @@ namespace Calretec.ExpertEstimation.Dtos.SpreadAnalysis
         /// <summary>
         /// The spread of pre margin adjustment on the cost schedule item.
         /// </summary>
-        [ProtoMember(1)]
+        [ProtoMember(39)]
         [DataMember]
         public IDictionary<ResourceType, decimal> PreMarginAdjustmentSpread { get; set; } = new Dictionary<ResourceType, decimal>();
 
