@@ -4,14 +4,14 @@ using System;
 namespace Calretec.ExpertEstimation.Enums.ProjectSavePoints
 {
 	/// <summary>
-	/// Marked Flags, but Name is zero, so a test with HasFlag(Name) is always true and Name cannot
-	/// be told apart from no selection.
+	/// Marked Flags; each field has its own bit, so any combination of fields can be selected and tested
+	/// with HasFlag.
 	/// </summary>
 	[Flags]
 	public enum ProjectSavePointItemFields
 	{
 		[SupportedInEditions(Editions.All)]
-		Name = 0,
+		Name = 2,
 
 		[SupportedInEditions(Editions.All)]
 		Description = 1
