@@ -345,9 +345,12 @@ namespace Calretec.ExpertEstimation.Extensions
             {
                 foreach (var p in src)
                 {
-                    // Indexer assignment overwrites rather than throwing on duplicate keys across
-                    // the maps.
-                    newMap[p.Key] = p.Value;
+                    // A key already taken from an earlier map is kept, so left values win and
+                    // duplicate keys across the maps do not throw.
+                    if (!newMap.ContainsKey(p.Key))
+                    {
+                        newMap[p.Key] = p.Value;
+                    }
                 }
             }
 
