@@ -53,8 +53,9 @@ namespace Calretec.ExpertEstimation.Extensions
 
         public static void ReplaceWith<T>(this ICollection<T> list, IEnumerable<T> items)
         {
+            var copy = items.ToArray();
             list.Clear();
-            list.AddRange(items);
+            list.AddRange(copy);
         }
 
         public static bool ReplaceAndUpdateWith<T>(this ICollection<T> list, IEnumerable<T> items)
