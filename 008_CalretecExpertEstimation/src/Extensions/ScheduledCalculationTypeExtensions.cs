@@ -19,8 +19,8 @@ namespace Calretec.ExpertEstimation.Extensions
             var vals = new List<int>( Enum.GetValues(typeof(ScheduledCalculationType)).Cast<int>()); 
             var total = vals.Max();
             var index = vals.IndexOf((int)calculationType);
-            // For the first enum value, index - 1 is -1 and the list indexer throws.
-            return (int)(((decimal)vals[index - 1] / total) * 100);
+            // The first enum value has no value before it, so its progress is 0.
+            return index <= 0 ? 0 : (int)(((decimal)vals[index - 1] / total) * 100);
         }
     }
 }
