@@ -45,12 +45,19 @@ namespace Calretec.ExpertEstimation.ImportExport
 
             foreach (var quotationComparison in quotationComparisons)
             {
-                // SingleOrDefault throws when more than one quoter is selected, so exactly one
-                // selected quote is the only passing state; none yields an error result.
-                if (quotationComparison.Quoters.SingleOrDefault(quoter => quoter.SelectedQuote) == null)
+                // Exactly one selected quote is the only passing state; none or several yield an
+                // error result.
+                var selectedQuoterCount = quotationComparison.Quoters.Count(quoter => quoter.SelectedQuote);
+                if (selectedQuoterCount == 0)
                 {
                     yield return new System.ComponentModel.DataAnnotations.ValidationResult(
                         QuotationComparisonNoSelectedQuoterException.GetErrorMessage(quotationComparison.Name)
+                    );
+                }
+                else if (selectedQuoterCount > 1)
+                {
+                    yield return new System.ComponentModel.DataAnnotations.ValidationResult(
+                        $"Quotation Comparison {quotationComparison.Name} has more than one selected quoter and cannot be imported."
                     );
                 }
             }
