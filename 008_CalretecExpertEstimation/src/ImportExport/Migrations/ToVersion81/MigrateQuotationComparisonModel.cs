@@ -51,6 +51,10 @@ namespace Calretec.ExpertEstimation.ImportExport.Migrations.ToVersion81
 
             // If only resources exist, quotationComparisonsNode is null at this point, because
             // resources are grouped under quotations and not written on their own.
+            if (quotationComparisonsNode == null)
+            {
+                return source;
+            }
             var quotationComparisonsExportModels = GetQuotations(legacyQuotations, legacyResources);
             // Everything under the old QuotationComparisons node is cleared and rewritten in
             // place. The separate QuotationComparisonResources node is left untouched.
