@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using System.Globalization;
 using System.Text;
 using System.Linq;
 using Calretec.ExpertEstimation.Enums;
@@ -77,7 +78,7 @@ namespace Calretec.ExpertEstimation.ImportExport.Migrations.ToVersion85
 
 		private static ProjectMarginExportModel GetProjectMargin(MarginConstant margin, XmlNode marginXmlNode)
 		{
-			decimal.TryParse(XMLHelper.FindSingleNode(marginXmlNode, margin.Name + "MarginPercentage")?.InnerText, out var value);
+			decimal.TryParse(XMLHelper.FindSingleNode(marginXmlNode, margin.Name + "MarginPercentage")?.InnerText, NumberStyles.Number, CultureInfo.InvariantCulture, out var value);
 			Enum.TryParse(XMLHelper.FindSingleNode(marginXmlNode, margin.Name + "MarginCalculationType")?.InnerText, out MarginCalculationType marginCalcType);
 			return ProjectMarginExportModel.Create(margin, value, marginCalcType, isApplied: margin.EnabledByDefault);
 		}
