@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace Calretec.ExpertEstimation.ImportExport.Model.CatsImportModel
@@ -20,14 +21,14 @@ namespace Calretec.ExpertEstimation.ImportExport.Model.CatsImportModel
 
         /// <summary>
         /// Returns null for missing or unparseable text. It has no setter, so XmlSerializer skips
-        /// it. It parses with the current culture, so "1,5" and "1.5" are read by the machine's
-        /// locale.
+        /// it. It parses with the invariant culture, so "1.5" is read the same on every
+        /// machine.
         /// </summary>
         public decimal? Quantity
         {
             get
             {
-                if (decimal.TryParse(_quantity, out var quantity))
+                if (decimal.TryParse(_quantity, NumberStyles.Number, CultureInfo.InvariantCulture, out var quantity))
                 {
 	                return quantity;
                 }
