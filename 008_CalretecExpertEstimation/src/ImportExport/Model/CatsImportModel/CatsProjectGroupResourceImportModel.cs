@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace Calretec.ExpertEstimation.ImportExport.Model.CatsImportModel
@@ -42,13 +43,13 @@ namespace Calretec.ExpertEstimation.ImportExport.Model.CatsImportModel
 		public string _quantity { set; get; }
 
 		/// <summary>
-		/// Parsed with the current culture on every read; null when missing or invalid.
+		/// Parsed with the invariant culture on every read; null when missing or invalid.
 		/// </summary>
 		public decimal? Quantity
 		{
 			get
 			{
-				if (decimal.TryParse(_quantity, out var quantity))
+				if (decimal.TryParse(_quantity, NumberStyles.Number, CultureInfo.InvariantCulture, out var quantity))
 				{
 					return quantity;
 				}
