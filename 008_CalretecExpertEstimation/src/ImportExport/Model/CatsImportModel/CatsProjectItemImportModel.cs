@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace Calretec.ExpertEstimation.ImportExport.Model.CatsImportModel
@@ -36,9 +37,9 @@ namespace Calretec.ExpertEstimation.ImportExport.Model.CatsImportModel
 		{
 			get
 			{
-				// Parses with the current culture, so a decimal separator differing from the
-				// file's can yield a different number or null.
-				if (!decimal.TryParse(_quantity, out var quantity))
+				// Parses with the invariant culture, so the file's decimal separator is read
+				// the same on every machine; unparsable text yields null.
+				if (!decimal.TryParse(_quantity, NumberStyles.Number, CultureInfo.InvariantCulture, out var quantity))
 					return null;
 
 				return quantity;
@@ -53,7 +54,7 @@ namespace Calretec.ExpertEstimation.ImportExport.Model.CatsImportModel
 			get
 			{
 				// Same rule as Quantity: unparsable or missing text gives null rather than zero.
-				if (!decimal.TryParse(_provisionalSumValue, out var provisionalSumValue))
+				if (!decimal.TryParse(_provisionalSumValue, NumberStyles.Number, CultureInfo.InvariantCulture, out var provisionalSumValue))
 					return null;
 
 				return provisionalSumValue;
