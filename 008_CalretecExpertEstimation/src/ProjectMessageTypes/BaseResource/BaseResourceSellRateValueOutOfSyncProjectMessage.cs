@@ -10,8 +10,8 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.BaseResource
 
 		public readonly string ResourceName;
 		/// <summary>
-		/// Nullable here, while the JSON constructor takes a plain decimal, so a deserialized
-		/// message always carries a sell rate.
+		/// Nullable here and in the JSON constructor, so a deserialized message may carry no
+		/// sell rate.
 		/// </summary>
 		public readonly decimal? CurrentSellRate;
 		public readonly string NamedCellDisplayName;
@@ -32,7 +32,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.BaseResource
         [JsonConstructor]
         protected BaseResourceSellRateValueOutOfSyncProjectMessage(ProjectMessageLevel level, ProjectMessageSource source,
             ProjectMessageViewAction viewAction, string errorMessage, string errorDetails,
-            Guid entityId, Guid? childEntityId, string resourceName, decimal currentSellRate, string namedCellDisplayName, decimal? spreadsheetValue,
+            Guid entityId, Guid? childEntityId, string resourceName, decimal? currentSellRate, string namedCellDisplayName, decimal? spreadsheetValue,
             System.Collections.Generic.List<Enums.ScheduledCalculationType> calculationsPrevented,
             string entityName, string childEntityName, int? costEstimateLineNumber, ProjectMessageSource? viewTarget,
             bool consolidateSimilarMessages)
