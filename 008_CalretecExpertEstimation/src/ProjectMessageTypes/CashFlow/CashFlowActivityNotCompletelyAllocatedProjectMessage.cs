@@ -24,15 +24,19 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.CashFlow
         }
 
         /// <summary>
-        /// Used when restoring from JSON. Only activityName is taken beyond the common base fields.
+        /// Used when restoring from JSON. The activity number, name and quantities are taken beyond
+        /// the common base fields.
         /// </summary>
         [JsonConstructor]
         protected CashFlowActivityNotCompletelyAllocatedProjectMessage(ProjectMessageLevel level, ProjectMessageSource source, ProjectMessageViewAction viewAction, string errorMessage, string errorDetails,
-            Guid entityId, Guid? childEntityId, string activityName, List<ScheduledCalculationType> calculationsPrevented, string entityName, string childEntityName, int? costEstimateLineNumber,
+            Guid entityId, Guid? childEntityId, int activityNumber, string activityName, decimal? quantity, decimal allocatedQuantity, List<ScheduledCalculationType> calculationsPrevented, string entityName, string childEntityName, int? costEstimateLineNumber,
             ProjectMessageSource? viewTarget, bool consolidateSimilarMessages)
             : base(level, source, viewAction, errorMessage, errorDetails, entityId, calculationsPrevented, childEntityId, entityName, childEntityName, costEstimateLineNumber, viewTarget, consolidateSimilarMessages)
         {
+            ActivityNumber = activityNumber;
             ActivityName = activityName;
+            Quantity = quantity;
+            AllocatedQuantity = allocatedQuantity;
         }
 
         /// <summary>
