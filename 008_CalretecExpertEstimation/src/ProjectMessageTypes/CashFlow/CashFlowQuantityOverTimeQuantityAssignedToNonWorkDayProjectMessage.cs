@@ -50,17 +50,18 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.CashFlow
         }
 
         /// <summary>
-        /// Used when restoring from JSON. Only the date, scenario name and period are restored
-        /// here.
+        /// Used when restoring from JSON. The activity number, name, date, scenario name and period
+        /// are restored here.
         /// </summary>
         [JsonConstructor]
         protected CashFlowQuantityOverTimeQuantityAssignedToNonWorkDayProjectMessage(ProjectMessageLevel level, ProjectMessageSource source, ProjectMessageViewAction viewAction, string errorMessage, string errorDetails,
-            Guid entityId, Guid? childEntityId, DateTime activityDate, string scenarioName, int periodNumber,
+            Guid entityId, Guid? childEntityId, int activityNumber, string activityName, DateTime activityDate, string scenarioName, int periodNumber,
             List<ScheduledCalculationType> calculationsPrevented, string entityName, string childEntityName, int? costEstimateLineNumber,
             ProjectMessageSource? viewTarget, bool consolidateSimilarMessages)
             : base(level, source, viewAction, errorMessage, errorDetails, entityId, calculationsPrevented, childEntityId, entityName, childEntityName, costEstimateLineNumber, viewTarget, consolidateSimilarMessages)
         {
-            // ActivityNumber and ActivityName are not assigned here.
+            ActivityNumber = activityNumber;
+            ActivityName = activityName;
             ActivityDate = activityDate;
             ScenarioName = scenarioName;
             PeriodNumber = periodNumber;
