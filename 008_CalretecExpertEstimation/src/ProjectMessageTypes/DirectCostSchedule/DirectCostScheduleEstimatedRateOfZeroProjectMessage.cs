@@ -35,8 +35,8 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.DirectCostSchedule
         { }
 
         /// <summary>
-        /// lineNumber is non-nullable here, so JSON that holds a null line number does not bind to
-        /// this constructor cleanly.
+        /// lineNumber is nullable here, so JSON that holds a null line number binds to this
+        /// constructor.
         /// </summary>
         [JsonConstructor]
         protected DirectCostScheduleEstimatedRateOfZeroProjectMessage(
@@ -47,7 +47,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.DirectCostSchedule
                                                          string errorDetails,
                                                          Guid entityId,
                                                          Guid? childEntityId,
-                                                         int lineNumber,
+                                                         int? lineNumber,
                                                          List<ScheduledCalculationType> calculationsPrevented,
                                                          string entityName,
                                                          string childEntityName,
