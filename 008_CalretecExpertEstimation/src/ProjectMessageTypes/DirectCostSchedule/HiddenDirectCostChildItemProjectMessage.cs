@@ -31,7 +31,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.DirectCostSchedule
 
         /// <summary>
         /// The unfinishedCount parameter is accepted and not used. The lineNumber parameter is
-        /// declared last and as int, and Newtonsoft binds it by name regardless of position.
+        /// declared last and as int?, and Newtonsoft binds it by name regardless of position.
         /// </summary>
         [JsonConstructor]
         protected HiddenDirectCostChildItemProjectMessage(
@@ -49,7 +49,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.DirectCostSchedule
             int? costEstimateLineNumber,
             ProjectMessageSource? viewTarget,
             bool consolidateSimilarMessages,
-            int lineNumber
+            int? lineNumber
         ) : base(
             level,
             source,

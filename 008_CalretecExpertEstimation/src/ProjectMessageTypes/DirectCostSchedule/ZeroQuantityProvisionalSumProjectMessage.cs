@@ -30,7 +30,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.DirectCostSchedule
         }
 
         /// <summary>
-        /// unfinishedCount is accepted and not used. The lineNumber parameter is an int and is
+        /// unfinishedCount is accepted and not used. The lineNumber parameter is an int? and is
         /// bound by name, not by position.
         /// </summary>
         [JsonConstructor]
@@ -49,7 +49,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.DirectCostSchedule
             int? costEstimateLineNumber,
             ProjectMessageSource? viewTarget,
             bool consolidateSimilarMessages,
-            int lineNumber
+            int? lineNumber
         ) : base(
             level,
             source,
