@@ -23,7 +23,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.ResourceCalculationSheet
         public readonly Exception Exception;
         /// <summary>
         /// The template line number is passed to the base where an int line number is expected. The
-        /// JSON constructor does not restore it, so it is 0 after deserialisation.
+        /// JSON constructor restores it from that line number.
         /// </summary>
         public readonly int CalculationTemplateLineNumber;
 
@@ -51,13 +51,14 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.ResourceCalculationSheet
         }
 
         /// <summary>
-        /// Restores the exception directly. CalculationTemplateLineNumber is not a parameter and
-        /// stays 0.
+        /// Restores the exception directly. CalculationTemplateLineNumber is restored from the
+        /// line number passed to the base.
         /// </summary>
         [JsonConstructor]
         protected ResourceCalculationTemplateLineExceptionProjectMessage(ProjectMessageLevel level, ProjectMessageSource source, ProjectMessageViewAction viewAction, string errorMessage, string errorDetails, Guid entityId, Guid? childEntityId, Exception exception, List<ScheduledCalculationType> calculationsPrevented, string entityName, string childEntityName, int? costEstimateLineNumber, ProjectMessageSource? viewTarget, bool consolidateSimilarMessages) : base(level, source, viewAction, errorMessage, errorDetails, entityId, calculationsPrevented, childEntityId, entityName, childEntityName, costEstimateLineNumber, viewTarget, consolidateSimilarMessages)
         {
             Exception = exception;
+            CalculationTemplateLineNumber = costEstimateLineNumber ?? 0;
         }
 
         #endregion
