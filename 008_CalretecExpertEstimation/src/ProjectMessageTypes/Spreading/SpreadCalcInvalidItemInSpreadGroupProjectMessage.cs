@@ -14,6 +14,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.Spreading
         /// <summary>
         /// Readonly group name, used in the text and kept so the clone can format the text again.
         /// </summary>
+        [JsonProperty]
         public readonly string SpreadGroupName;
 
         /// <summary>
