@@ -20,8 +20,8 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.Spreading
         public IgnoredHiddenDirectItemOverheadAllocationsProjectMessage() { }
 
         /// <summary>
-        /// lineNumber is a non-nullable int here, so a saved null line number cannot be rebuilt
-        /// through this path.
+        /// lineNumber is nullable here, so a saved null line number is rebuilt through this
+        /// path.
         /// </summary>
         [JsonConstructor]
         protected IgnoredHiddenDirectItemOverheadAllocationsProjectMessage(ProjectMessageLevel level,
@@ -32,7 +32,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.Spreading
             Guid entityId,
             Guid? childEntityId,
             string allocationType,
-            int lineNumber,
+            int? lineNumber,
             int totalHiddenAllocations,
             List<ScheduledCalculationType> calculationsPrevented,
             string entityName,

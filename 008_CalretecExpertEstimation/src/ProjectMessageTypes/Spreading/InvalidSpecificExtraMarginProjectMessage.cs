@@ -34,8 +34,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.Spreading
         }
 
         /// <summary>
-        /// The non-nullable lineNumber means a saved message must contain a line number to be
-        /// rebuilt.
+        /// lineNumber is nullable, so a saved message without a line number is still rebuilt.
         /// </summary>
         [JsonConstructor]
         protected InvalidSpecificExtraMarginProjectMessage(ProjectMessageLevel level,
@@ -45,7 +44,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.Spreading
             string errorDetails,
             Guid entityId,
             Guid? childEntityId,
-            int lineNumber,
+            int? lineNumber,
             List<ScheduledCalculationType> calculationsPrevented,
             string entityName,
             string childEntityName,

@@ -34,8 +34,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.Spreading
         }
 
         /// <summary>
-        /// lineNumber is non-nullable, so the JSON must contain a line number for the message to be
-        /// rebuilt.
+        /// lineNumber is nullable, so a message whose JSON holds no line number is still rebuilt.
         /// </summary>
         [JsonConstructor]
         protected InvalidSpecificOverrideMarginProjectMessage(ProjectMessageLevel level,
@@ -45,7 +44,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.Spreading
             string errorDetails,
             Guid entityId,
             Guid? childEntityId,
-            int lineNumber,
+            int? lineNumber,
             List<ScheduledCalculationType> calculationsPrevented,
             string entityName,
             string childEntityName,

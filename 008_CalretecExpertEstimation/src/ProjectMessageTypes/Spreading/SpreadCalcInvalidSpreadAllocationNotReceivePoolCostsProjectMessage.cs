@@ -15,8 +15,8 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.Spreading
         public SpreadCalcInvalidSpreadAllocationNotReceivePoolCostsProjectMessage() { }
 
         /// <summary>
-        /// The line number is a non-nullable int here, while the base keeps it nullable. A saved
-        /// message with a null line number cannot bind to this parameter.
+        /// The line number is nullable here, as in the base, so a saved message with a null line
+        /// number binds to this parameter.
         /// </summary>
         [JsonConstructor]
         protected SpreadCalcInvalidSpreadAllocationNotReceivePoolCostsProjectMessage(
@@ -27,7 +27,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.Spreading
             string errorDetails,
             System.Guid entityId,
             System.Guid? childEntityId,
-            int lineNumber,
+            int? lineNumber,
             string allocationTypeName,
 
             System.Collections.Generic.List<ScheduledCalculationType> calculationsPrevented,

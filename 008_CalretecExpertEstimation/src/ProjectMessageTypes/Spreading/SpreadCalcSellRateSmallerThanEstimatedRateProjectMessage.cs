@@ -29,8 +29,8 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.Spreading
         }
 
         /// <summary>
-        /// The line number is a non-nullable int here, so a saved message with a null line number
-        /// cannot be restored through this constructor.
+        /// The line number is nullable here, so a saved message with a null line number
+        /// can be restored through this constructor.
         /// </summary>
         [JsonConstructor]
         protected SpreadCalcSellRateSmallerThanEstimatedRateProjectMessage(
@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.Spreading
             string errorDetails,
             System.Guid entityId,
             System.Guid? childEntityId,
-            int lineNumber,
+            int? lineNumber,
 
             System.Collections.Generic.List<ScheduledCalculationType> calculationsPrevented,
 
