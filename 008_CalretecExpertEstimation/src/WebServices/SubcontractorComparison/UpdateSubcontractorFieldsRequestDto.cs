@@ -53,7 +53,7 @@ namespace Calretec.ExpertEstimation.WebServices.SubcontractorComparison
         /// Gets the Factor of the <see cref="UpdateSubcontractorFieldsRequestDto"/> request
         /// </summary>
         [DataMember]
-        [ProtoMember(6)]
+        [ProtoMember(6, IsRequired = true)]
         public decimal Factor { get; set; } = 1m;
 
         /// <summary>
