@@ -38,7 +38,8 @@ namespace Calretec.ExpertEstimation.Domain.CalculationContexts
                             nodeOption = LocateInheritedEscalationOptions(item.FolderId, foldersById, nodeEscOptionsById);
 
                         // Add throws if the same resource id appears twice in the input.
-                        escalatedRates.Add(item.Id, new ResourceEscalationValues(item, nodeOption.EscalationValues));
+                        if (nodeOption != null)
+                            escalatedRates.Add(item.Id, new ResourceEscalationValues(item, nodeOption.EscalationValues));
                     }
                 }
             }
