@@ -34,8 +34,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfAProject.
         public void Check(CanExportToCoinsCheck check)
         {
             List<UserColumn> userColumns;
-            // With no project, or a project with no resource or schedule columns, nothing is
-            // reported here.
+            // With no project, nothing is reported here.
             if (!TryGetUserColumns(check.ProjectId, out userColumns))
                 return;
 
@@ -93,7 +92,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfAProject.
             userColumns = new List<UserColumn>();
             userColumns.AddRange(project.ProjectUserColumns.ResourceUserColumns);
             userColumns.AddRange(project.ProjectUserColumns.ScheduleUserColumns);
-            return userColumns.Any();
+            return true;
         }
 
         #endregion
