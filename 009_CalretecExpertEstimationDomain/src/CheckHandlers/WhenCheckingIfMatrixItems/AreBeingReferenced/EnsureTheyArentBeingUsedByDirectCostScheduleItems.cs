@@ -50,12 +50,12 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfMatrixIte
 
                 // Collects every checked item used in the line's estimate, not only the item that
                 // made the line qualify.
+                if (estimatesById.ContainsKey(item.CostEstimateId))
                 check.MatrixItemsBeingReferenced.UnionWith(
                     estimatesById[item.CostEstimateId].Lines.WithoutNullElements(l => l.MatrixItemIdentifier).Select(l => l.MatrixItemIdentifier).Intersect(matrixItemIdentifiersToCheck)); 
                 
-                // The line's own identifier is added only after the earlier filter confirmed it is
-                // one of the checked items or matched through the estimate.
-                if (item.MatrixItemIdentifier != null && !check.MatrixItemsBeingReferenced.Contains(item.MatrixItemIdentifier))
+                // The line's own identifier is added only when it is one of the checked items.
+                if (item.MatrixItemIdentifier != null && matrixItemIdentifiersToCheck.Contains(item.MatrixItemIdentifier) && !check.MatrixItemsBeingReferenced.Contains(item.MatrixItemIdentifier))
                 {
                     check.MatrixItemsBeingReferenced.Add(item.MatrixItemIdentifier);
                 }
