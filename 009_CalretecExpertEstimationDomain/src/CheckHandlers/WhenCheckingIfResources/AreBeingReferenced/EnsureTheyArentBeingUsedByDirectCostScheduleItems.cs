@@ -53,12 +53,12 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfResources
                     }
                 }
 
-                // Unguarded indexer: a line reaching here only through its own resource id still
-                // needs its cost estimate present in estimatesById, or this throws.
-                var resourceIds = estimatesById[item.CostEstimateId].Lines.Where(l => 
-                        l.ResourceId.IsNotNullOrEmpty() && resourceLookup.ContainsKey(l.ResourceId.Value)).ToArray();
+                // A line reaching here only through its own resource id may have no cost estimate
+                // in estimatesById, in which case there are no estimate lines to add.
+                var resourceIds = estimatesById.ContainsKey(item.CostEstimateId) ? estimatesById[item.CostEstimateId].Lines.Where(l => 
+                        l.ResourceId.IsNotNullOrEmpty() && resourceLookup.ContainsKey(l.ResourceId.Value)).ToArray() : null;
 
-                if (resourceIds.Any())
+                if (resourceIds != null && resourceIds.Any())
                 {
                     // Distinct only within this one estimate, e.g. two estimate lines on resource
                     // A add A once here.
