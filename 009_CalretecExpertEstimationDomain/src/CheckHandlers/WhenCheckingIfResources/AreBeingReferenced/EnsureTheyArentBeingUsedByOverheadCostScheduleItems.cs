@@ -51,9 +51,13 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfResources
                     }
                 }
 
-                // This indexer throws when the item matched only by its own resource and its
-                // estimate was not returned by the query; the filter above tolerates a missing
-                // estimate but this line does not.
+                // An item that matched only by its own resource may have no estimate in the
+                // query result; such an item has no estimate lines to add.
+                if (!estimatesById.ContainsKey(item.CostEstimateId))
+                {
+                    continue;
+                }
+
                 var estimateLines = estimatesById[item.CostEstimateId]
                     .Lines.Where(l => l.ResourceId.IsNotNullOrEmpty() && resourceIdsToCheck.Contains(l.ResourceId.Value)).ToArray();
 
