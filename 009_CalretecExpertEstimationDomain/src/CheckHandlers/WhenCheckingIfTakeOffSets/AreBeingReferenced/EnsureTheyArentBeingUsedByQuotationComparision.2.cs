@@ -29,8 +29,8 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
 
         public void Check(TakeOffSetsAreBeingReferencedCheck check)
         {
-            // Keyed by comparison id; a calculation result whose id has no comparison here makes
-            // the lookup further down throw KeyNotFoundException.
+            // Keyed by comparison id; a calculation result whose id has no comparison here is
+            // skipped by the lookup further down.
             var quotationComparisonDictionary = _quotationComparisonRepository.GetForRead(check.ProjectId).Comparisons.ToDictionary(i => i.Id);
             var takeOffSets = _takeOffSetRepository.GetForRead(check.ProjectId);
             var relevantTakeOffSets = takeOffSets.Items.Where(t => check.TakeOffSetIds.Contains(t.Id));
@@ -61,7 +61,11 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
                         lr => lr.ReferencedDefines.Values.Any(
                             d => (d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name)))))
                     {
-                         var comparison = quotationComparisonDictionary[differedResult.Id];
+                         QuotationComparison comparison;
+                         if (!quotationComparisonDictionary.TryGetValue(differedResult.Id, out comparison))
+                         {
+                             continue;
+                         }
                         // These dictionaries are rebuilt for every matching line; a quote or
                         // quoter id missing from them throws when the description is formatted.
                         var quoteDictionary = comparison.QuotationComparisonDetails.Quotes.ToDictionary(i => i.Id);
