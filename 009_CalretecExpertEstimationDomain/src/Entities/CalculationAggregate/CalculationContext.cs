@@ -68,6 +68,12 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate
                 return;
             }
 
+            if (!incomingContextBeingScheduled.IsSelective)
+            {
+                Clear();
+                return;
+            }
+
             Ids.UnionWith(incomingContextBeingScheduled.Ids);
 
             foreach (var groupingId in incomingContextBeingScheduled.Children.Keys)
