@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
+using Calretec.ExpertEstimation.Domain.Entities.CalculationAggregate;
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services;
@@ -220,6 +221,16 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemUpdateDomainService>().UpdateItemStates(projectId, 1,
                 new[] { new UpdateDirectCostScheduleItemItemStatesRequestDto { Id = itemId, ItemState = CostScheduleItemState.Finished } }));
             return projectId;
+        }
+
+        [Fact]
+        public void AFullCalculationMergedIntoASelectiveOneCalculatesEverything()
+        {
+            var stored = new CalculationContext(new HashSet<Guid> { Guid.NewGuid() }, new Dictionary<Guid, ISet<Guid>>(), false);
+
+            stored.Merge(new CalculationContext(false));
+
+            Assert.False(stored.IsSelective);
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Media;
+using Calretec.ExpertEstimation.Calculations;
 using Calretec.ExpertEstimation.Calculations.CalculatedEntities;
 using Calretec.ExpertEstimation.Calculations.Calculators;
 using Calretec.ExpertEstimation.Calculations.Contexts;
@@ -54,6 +55,27 @@ namespace Calretec.ExpertEstimation.Tests
             Assert.Equal(60m, labourLine.Total);
             Assert.Equal(6m, labourLine.ResourceUsage.GetQuantity(labour.Id));
             Assert.Equal(6m, labourLine.ResourceUsage.UnitQuantities["hr"]);
+        }
+
+        [Fact]
+        public void ADefineWhoseNameStartsWithLUIsAVariableNotAResourceUsage()
+        {
+            var functions = new FunctionProvider(new[] { new FunctionContainingAssembly(typeof(FunctionProvider).Assembly) });
+            var formulaFactory = new FormulaFactory<CostEstimateLineCalculationContext>(new ExpressionParser<CostEstimateLineCalculationContext>(functions));
+
+            Assert.True(formulaFactory.Create("def(#LUMP, 3)").IsValid);
+            Assert.True(formulaFactory.Create("#LUMP * 2").IsValid);
+        }
+
+        [Fact]
+        public void DeletingLinesShortensARangeThatStartsAmongThem()
+        {
+            var functions = new FunctionProvider(new[] { new FunctionContainingAssembly(typeof(FunctionProvider).Assembly) });
+            var transformer = new FormulaTransformer<CostEstimateLineCalculationContext>(
+                new FormulaFactory<CostEstimateLineCalculationContext>(new ExpressionParser<CostEstimateLineCalculationContext>(functions)));
+
+            // Lines 5 to 7 deleted from a sum of lines 6 to 10 leave old lines 8 to 10, now 5 to 7.
+            Assert.Equal("sum(5:7)", transformer.TransformLineReferencesForDelete("sum(6:10)", 5, 3));
         }
 
         private sealed class Resource : IResourceCalculationResultSummary

@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Xml;
 using Calretec.ExpertEstimation.ImportExport.Migrations.ToVersion85;
 using Xunit;
@@ -31,6 +33,31 @@ namespace Calretec.ExpertEstimation.Tests
             Assert.Equal("OnContractValue", byName["Overall"]["CalculationType"]);
             Assert.Equal("0.05", byName["Corporate"]["Percentage"]);
             Assert.Equal("OnTotalCost", byName["Corporate"]["CalculationType"]);
+        }
+
+        [Fact]
+        public void MarginsKeepTheirPercentagesUnderACommaDecimalCulture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var source = new XmlDocument();
+                source.LoadXml("<Project xmlns=\"http://calretec.com.au/ExpertEstimation\"><Margin>" +
+                               "<CorporateMarginPercentage>0.05</CorporateMarginPercentage>" +
+                               "<OverallMarginCalculationType>OnContractValue</OverallMarginCalculationType>" +
+                               "<OverallMarginPercentage>0.1</OverallMarginPercentage>" +
+                               "</Margin></Project>");
+
+                var result = new MigrateProjectMarginFromOverallAndCorporateToCollection().Migrate(source);
+
+                var percentages = result.GetElementsByTagName("Percentage").Cast<XmlNode>().Select(n => n.InnerText).OrderBy(p => p).ToArray();
+                Assert.Equal(new[] { "0.05", "0.1" }, percentages);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
     }
 }

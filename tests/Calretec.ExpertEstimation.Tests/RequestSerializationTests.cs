@@ -2,8 +2,12 @@ using System;
 using System.IO;
 using System.Xml;
 using Calretec.ExpertEstimation.Dtos.MessageSubscription.Query;
+using Calretec.ExpertEstimation.Dtos.SpreadAnalysis;
+using Calretec.ExpertEstimation.Dtos.SubcontractorComparison;
+using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Serialization;
 using Calretec.ExpertEstimation.WebServices.Messages;
+using Calretec.ExpertEstimation.WebServices.SubcontractorComparison;
 using ProtoBuf.Meta;
 using ProtoBuf.ServiceModel;
 using Xunit;
@@ -46,6 +50,22 @@ namespace Calretec.ExpertEstimation.Tests
             Assert.Equal(projectId, message.ProjectId);
             Assert.True(message.ParentChildInUse);
             Assert.Equal(7, message.ClientId);
+        }
+
+        [Fact]
+        public void SpreadItemResultAndAZeroSubcontractorFactorRoundTripThroughProtobuf()
+        {
+            ClientProtobufInit.Init();
+            var spread = new SpreadCalculationItemResultDto { Id = Guid.NewGuid() };
+            spread.PreMarginAdjustmentSpread[ResourceType.Labour] = 12.5m;
+            var update = new UpdateSubcontractorFieldsRequestDto(Guid.NewGuid(), Guid.NewGuid()) { Fields = SubcontractorFields.Factor, Factor = 0m };
+
+            var spreadCopy = ProtoBuf.Serializer.DeepClone(spread);
+            var updateCopy = ProtoBuf.Serializer.DeepClone(update);
+
+            Assert.Equal(spread.Id, spreadCopy.Id);
+            Assert.Equal(12.5m, spreadCopy.PreMarginAdjustmentSpread[ResourceType.Labour]);
+            Assert.Equal(0m, updateCopy.Factor);
         }
     }
 }
