@@ -5,6 +5,7 @@ using System.Threading;
 using Castle.DynamicProxy;
 using Calretec.ExpertEstimation.Client.ViewModels.CreateSubcontractorComparison;
 using Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.ComparisonDetails;
+using Calretec.ExpertEstimation.Client.ViewModels.SubcontractorComparison.SubcontractorDetails;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests.SubcontractorComparisons.ComparisonDetails;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
@@ -15,6 +16,7 @@ using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.CostEstimates.Query;
 using Calretec.ExpertEstimation.Dtos.CostSchedules.Entities;
 using Calretec.ExpertEstimation.Dtos.SubcontractorComparison.Query;
+using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.SubcontractorComparison;
 using Xunit;
@@ -33,13 +35,13 @@ namespace Calretec.ExpertEstimation.Client.Tests
         private readonly Guid _sparks = Guid.NewGuid();
         private readonly Guid _volts = Guid.NewGuid();
 
-        private SubcontractorComparisonProvider LoadedProvider()
+        private SubcontractorComparisonProvider LoadedProvider(decimal quantity = 1m, params SubcontractorItemDto[] voltsItems)
         {
-            SubcontractorDto Subcontractor(Guid id, string name, bool selected) =>
-                new SubcontractorDto(id, name, "", new SubcontractorItemDto[0], selected, false, false, 1m, new SubcontractorResultDto(0, 0, 0, null, null, null, null));
+            SubcontractorDto Subcontractor(Guid id, string name, bool selected, SubcontractorItemDto[] items) =>
+                new SubcontractorDto(id, name, "", items, selected, false, false, 1m, new SubcontractorResultDto(0, 0, 0, null, null, null, null));
             var comparison = new SubcontractorComparisonDto(Guid.NewGuid(), Guid.NewGuid(), "Electrical", "", false,
-                new[] { new SubcontractorComparisonItemDto(Guid.NewGuid(), _comparedItemId, Guid.NewGuid(), 1m, null) },
-                new[] { Subcontractor(_volts, "Volts", true), Subcontractor(_sparks, "Sparks", false) }, _volts, null, null, null, null, 1, 0m);
+                new[] { new SubcontractorComparisonItemDto(Guid.NewGuid(), _comparedItemId, Guid.NewGuid(), quantity, null) },
+                new[] { Subcontractor(_volts, "Volts", true, voltsItems), Subcontractor(_sparks, "Sparks", false, new SubcontractorItemDto[0]) }, _volts, null, null, null, null, 1, 0m);
             var provider = new SubcontractorComparisonProvider(
                 Service<ISubcontractorComparisonQueryService>(_ => new GetSubcontractorComparisonsResponse { SubcontractorComparisons = { comparison } }), _broker);
             provider.Load(CancellationToken.None);
@@ -100,6 +102,24 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Equal(new[] { false, true, false }, popup.SubcontractorItems.Select(row => row.Selected));
             Assert.Equal("Mechanical", sent.NewComparison.Name);
             Assert.Equal(new[] { (items[1].Id, (decimal?)7m) }, sent.NewItems.Select(item => (item.CostScheduleItemId, item.Quantity)));
+        }
+
+        [Fact]
+        public void TypingAQuotedTotalOnAnItemOfZeroQuantityClearsTheRate()
+        {
+            var quoted = new SubcontractorItemDto(Guid.NewGuid(), Guid.NewGuid(), _comparedItemId, _volts, "", 1m, BaseResourceState.Plugged,
+                null, null, 12.5m, 1m, null, null, null, null, null, null, null, false);
+            var comparison = LoadedProvider(0m, quoted).GetAllComparisons().Single();
+            var volts = comparison.Subcontractors.Single(s => s.Id == _volts);
+            var item = volts.Items.Single();
+            // As SubcontractorDetailsViewModel.LoadItems builds its rows (the screen itself needs the client's container).
+            var rateSources = comparison.Subcontractors.Select(s => new SelectedSubcontractorRateSourceViewModel(s.Id,
+                s.Items.FirstOrDefault(i => i.SubcontractorComparisonItemId == item.SubcontractorComparisonItemId)?.QuotedRate)).ToArray();
+            var row = new SubcontractorDetailsItemViewModel(comparison, volts, item, Item(1, _comparedItemId, 0m), rateSources);
+            Assert.Equal(12.5m, row.QuotedRate);
+
+            Assert.Null(Record.Exception(() => row.QuotedTotal = 500m));
+            Assert.Null(row.QuotedRate);
         }
 
         private static DirectCostScheduleItemDataModel Item(int lineNumber, Guid id, decimal? quantity) =>
