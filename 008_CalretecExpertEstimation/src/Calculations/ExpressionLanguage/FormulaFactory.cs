@@ -58,39 +58,32 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage
             // write wins, which only costs a duplicate build.
             if (!_cache.TryGetValue(text, out cachedItem))
             {
-                // A freshly built formula of a per-use type is cloned as well, because the built
-                // instance is also the cached one.
-                var builtFormula = Build(text);
-                cachedItem = new CachedItem<Formula<T>>(builtFormula);
-                clonedFormula = builtFormula.IsRelativeSummationFormula ||
-                                builtFormula.IsVariableFormula ||
-                                builtFormula.IsLineReferencingVariableFormula
-                                    ? builtFormula.Clone()
-                                    : builtFormula;
+                cachedItem = new CachedItem<Formula<T>>(Build(text));
                 // Failed parses are cached too, since Build stores the exception in the formula
                 // instead of throwing.
                 _cache[text] = cachedItem;
             }
             else
             {
-                if (cachedItem.ParsedItem.IsRelativeSummationFormula ||
-                    cachedItem.ParsedItem.IsVariableFormula ||
-                    cachedItem.ParsedItem.IsLineReferencingVariableFormula)
-                {
-                    //Note that _value is different for these types of formulas, so cloning here is important to avoid
-                    //side effects from the cache.
-                    clonedFormula = cachedItem.ParsedItem.Clone();
-                }
-                else
-                {
-                    // Other formula types are shared by every caller, so they must stay free of
-                    // per-use state.
-                    clonedFormula = cachedItem.ParsedItem;
-                }
-
                 // Sliding expiry: each cache hit pushes the expiry forward by the configured
                 // minutes.
                 cachedItem.UpdateExpiry(_expiryTimeInMinutes);
+            }
+
+            // A freshly built formula is the cached instance too, so it is cloned the same way.
+            if (cachedItem.ParsedItem.IsRelativeSummationFormula ||
+                cachedItem.ParsedItem.IsVariableFormula ||
+                cachedItem.ParsedItem.IsLineReferencingVariableFormula)
+            {
+                //Note that _value is different for these types of formulas, so cloning here is important to avoid
+                //side effects from the cache.
+                clonedFormula = cachedItem.ParsedItem.Clone();
+            }
+            else
+            {
+                // Other formula types are shared by every caller, so they must stay free of
+                // per-use state.
+                clonedFormula = cachedItem.ParsedItem;
             }
 
             return clonedFormula;

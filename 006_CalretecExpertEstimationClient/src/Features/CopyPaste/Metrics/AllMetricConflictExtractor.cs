@@ -53,14 +53,12 @@ namespace Calretec.ExpertEstimation.Client.Features.CopyPaste.Metrics
 
             var conflicts = _metricQueryService.GetMetricConflicts(getMetricConflictsRequest).Conflicts;
 
+            // Keyed by the name as returned and compared ignoring case.
             var conflictLookup = conflicts.ToDictionary(i => i.ExistingItemName, StringComparer.OrdinalIgnoreCase);
-            // conflictLookup is keyed by the name as returned and compared ignoring case, while this set is
-            // upper-cased for a case-insensitive membership test.
-            var conflictedNames = conflicts.Select(i => i.ExistingItemName.ToUpperInvariant()).ToHashSet();
 
             models.ForEach(metric =>
             {
-                if (conflictedNames.Contains(metric.Name.ToUpperInvariant()))
+                if (conflictLookup.ContainsKey(metric.Name))
                 {
                     result.ConflictedMetrics[GetResolution(conflictLookup[metric.Name], metric)] = null;
                 }

@@ -55,10 +55,15 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfResources
 
                 // A line reaching here only through its own resource id may have no cost estimate
                 // in estimatesById, in which case there are no estimate lines to add.
-                var resourceIds = estimatesById.ContainsKey(item.CostEstimateId) ? estimatesById[item.CostEstimateId].Lines.Where(l => 
-                        l.ResourceId.IsNotNullOrEmpty() && resourceLookup.ContainsKey(l.ResourceId.Value)).ToArray() : null;
+                if (!estimatesById.ContainsKey(item.CostEstimateId))
+                {
+                    continue;
+                }
 
-                if (resourceIds != null && resourceIds.Any())
+                var resourceIds = estimatesById[item.CostEstimateId].Lines.Where(l => 
+                        l.ResourceId.IsNotNullOrEmpty() && resourceLookup.ContainsKey(l.ResourceId.Value)).ToArray();
+
+                if (resourceIds.Any())
                 {
                     // Distinct only within this one estimate, e.g. two estimate lines on resource
                     // A add A once here.

@@ -60,14 +60,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Ope
                 if (!response.Success)
                 {
                     AlertUserOfErrors(response.FailedUpdatedItems);
-                    // If every item fails, nothing changed and no undo is returned; otherwise the
-                    // failed items are dropped from the undo so the ones that did change can be undone.
-                    if (_requests.All(r => response.FailedUpdatedItems.ContainsKey(r.Id)))
+                    // The failed items are dropped from the undo so the ones that did change can be
+                    // undone; when every item fails, nothing changed and no undo is returned.
+                    RemoveFailedItemsFromUndoRequest(response.FailedUpdatedItems);
+                    if (!_undoRequests.Any())
                     {
                         return Stop;
                     }
-
-                    RemoveFailedItemsFromUndoRequest(response.FailedUpdatedItems);
                 }
                 // The old values go forward as the requests and the new ones become the undo, so
                 // undoing the undo reapplies this edit.

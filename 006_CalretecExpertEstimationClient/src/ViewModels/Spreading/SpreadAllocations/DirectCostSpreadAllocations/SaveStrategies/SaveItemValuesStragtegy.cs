@@ -74,7 +74,7 @@ public class SaveItemValuesStragtegy : ISaveStrategy
             return true;
         }
 
-        var hiddenSuccess = false;
+        var hiddenSuccess = true;
         if (hiddenItemRequest.Any())
         {
             hiddenSuccess = _directCostScheduleCommandService.UpdateDirectAllocatedTo(new UpdateSpecificDirectCostScheduleItemAllocatedToRequest
@@ -82,7 +82,7 @@ public class SaveItemValuesStragtegy : ISaveStrategy
                 DirectAllocatedToRequests = hiddenItemRequest.ToList()
             }).Success;
         }
-        var overheadSuccess = false;
+        var overheadSuccess = true;
         if (overheadItemRequest.Any())
         {
             overheadSuccess = _overheadCostScheduleCommandService.UpdateDirectAllocatedTo(new UpdateSpecificOverheadCostScheduleItemAllocatedToRequest
@@ -91,8 +91,8 @@ public class SaveItemValuesStragtegy : ISaveStrategy
             }).Success;
         }
 
-        // True only when every batch that was sent reports success. A batch that was not sent
-        // does not count against the result.
-        return (hiddenItemRequest.None() || hiddenSuccess) && (overheadItemRequest.None() || overheadSuccess);
+        // True when every batch that was sent reports success. A batch that was not sent
+        // counts as true.
+        return hiddenSuccess && overheadSuccess;
     }
 }
