@@ -334,7 +334,13 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CarbonProfileAggregate
             // groupings never have an entry.
             return !_factorsByIdById.Values.Any(item =>
                    string.Equals(item.Grouping, grouping, StringComparison.CurrentCultureIgnoreCase)) &&
-                   _carbonFactorIdByGrouping.Remove(grouping);
+                   _carbonFactorIdByGrouping.Remove(FindGroupingKey(grouping) ?? grouping);
+        }
+
+        private string FindGroupingKey(string grouping)
+        {
+            return _carbonFactorIdByGrouping.Keys.FirstOrDefault(key =>
+                string.Equals(key, grouping, StringComparison.CurrentCultureIgnoreCase));
         }
 
         private void AddFactorsInternal(CarbonFactor[] factors)
@@ -351,7 +357,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CarbonProfileAggregate
             // Blank or whitespace groupings get no id; an existing grouping keeps its id, so the
             // id stays stable for as long as any factor uses that grouping.
             if (!string.IsNullOrWhiteSpace(factor.Grouping) &&
-                !_carbonFactorIdByGrouping.ContainsKey(factor.Grouping))
+                FindGroupingKey(factor.Grouping) == null)
             {
                 _carbonFactorIdByGrouping.Add(factor.Grouping, Guid.NewGuid());
                 return true;

@@ -298,10 +298,14 @@ public class ResourcesCalculatorDomainService : DomainServiceThatWritesAggregate
     private static IDictionary<Guid, Guid> CalculateFactorGroupingToFactorIdMapping(IReadOnlyDictionary<Guid, ICarbonFactor> factorsById, IReadOnlyDictionary<string, Guid> carbonProfilesFactorIdByGrouping)
     {
         var carbonFactorGroupingToIdDict = new Dictionary<Guid, Guid>();
+        // Groupings match ignoring case, as in CarbonProfiles; stored keys differing only in case keep the first.
+        var factorIdByGrouping = carbonProfilesFactorIdByGrouping
+            .GroupBy(pair => pair.Key, StringComparer.CurrentCultureIgnoreCase)
+            .ToDictionary(group => group.Key, group => group.First().Value, StringComparer.CurrentCultureIgnoreCase);
         foreach (var factor in factorsById.Values)
         {
             if (!string.IsNullOrWhiteSpace(factor.Grouping) &&
-                carbonProfilesFactorIdByGrouping.TryGetValue(factor.Grouping, out var factorId))
+                factorIdByGrouping.TryGetValue(factor.Grouping, out var factorId))
             {
                 carbonFactorGroupingToIdDict.Add(factor.Id, factorId);
             }
