@@ -112,12 +112,11 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CashFlowScenarioAggregate
         {
             // Ids with no matching scenario are ignored; a null ids array throws.
             var removed = _scenarios.Where(s => ids.Contains(s.Id)).ToArray();
+            // The whole batch is checked before any removal, so a throw leaves every scenario in place.
+            if (removed.Any(r => r.IsActive)) {
+                throw new ExpertEstimationException("Cannot delete the active cash flow scenario.");
+            }
             foreach (var r in removed) {
-                // Scenarios earlier in the batch are already removed when an active one is met, so
-                // a throw leaves a partial deletion with no fact raised.
-                if (r.IsActive) {
-                    throw new ExpertEstimationException("Cannot delete the active cash flow scenario.");
-                }
                 _scenarios.Remove(r);
             }
 
