@@ -311,10 +311,9 @@ public class Code : Entity, ICode
         }
     }
     /// <summary>
-    /// Leaves every allocation collection null, so callers of this overload must set them before
-    /// any allocation method or HasAnyAllocations runs.
+    /// Starts every allocation collection empty, as the parameterless constructor does.
     /// </summary>
-    protected Code(Guid id, string name, string description, string lookupValue, Guid parentId)
+    protected Code(Guid id, string name, string description, string lookupValue, Guid parentId) : this()
     {
         Id = id;
         Name = name;
