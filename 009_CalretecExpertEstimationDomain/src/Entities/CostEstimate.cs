@@ -125,9 +125,9 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostEstimateAggregate
         public void RemoveLine(Guid projectId, int lineNumber)
         {
             if(lineNumber < 1) throw new ArgumentException("lineNumber must be larger than 0", "lineNumber");
-            // The fact carries a snapshot of every line taken before removal, not only the lines
-            // that matched the number.
-            var removed = _lines.ToArray();
+            // The fact carries a snapshot, taken before removal, of only the lines that matched
+            // the number.
+            var removed = _lines.Where(l => l.LineNumber == lineNumber).ToArray();
             // Removes every line with that number, so duplicates all go at once; a missing number
             // removes nothing but still raises the fact.
             _lines.RemoveAll(l=>l.LineNumber == lineNumber);
