@@ -988,11 +988,13 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostSchedule
         {
             if (this.AnticipatedValueType == anticipatedValueType && AnticipatedValue == anticipatedValue) return;
 
+            var previousAnticipatedValue = AnticipatedValue;
+            var previousAnticipatedValueType = AnticipatedValueType;
             AnticipatedValue = anticipatedValue;
             AnticipatedValueType = anticipatedValueType;
 
-            // The new values are passed as the "previous" arguments, unlike the other setters.
-            RaiseAnticipatedValueChangedFact(projectId, anticipatedValue, anticipatedValueType);
+            // The previous values are passed to the fact, as in the other setters.
+            RaiseAnticipatedValueChangedFact(projectId, previousAnticipatedValue, previousAnticipatedValueType);
 
             DomainFacts.Raise(new ShardChanged(this));
         }
@@ -1213,6 +1215,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities.CostSchedule
 
             SetAnticipatedValue(projectId, previousState.AnticipatedValue, previousState.AnticipatedValueType);
             SetEstimatedQuantityInternal(projectId, previousState.EstimatedQuantity);
+            SetDurationType(projectId, previousState.DurationType);
+            SetDuration(projectId, previousState.Duration);
         }
 
         #endregion

@@ -78,6 +78,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                                                                                 Unit = reInsertModel.Unit,
                                                                                 AnticipatedValue = reInsertModel.AnticipatedValue,
                                                                                 AnticipatedValueType = reInsertModel.AnticipatedValueType,
+                                                                                DurationType = reInsertModel.DurationType,
+                                                                                Duration = reInsertModel.Duration,
                                                                             }
                                                                         });
 

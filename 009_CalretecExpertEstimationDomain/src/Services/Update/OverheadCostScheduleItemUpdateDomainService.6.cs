@@ -83,7 +83,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                                 ResourceId = previousState.ResourceId,
                                 Unit = previousState.Unit,
                                 AnticipatedValue = previousState.AnticipatedValue,
-                                AnticipatedValueType = previousState.AnticipatedValueType
+                                AnticipatedValueType = previousState.AnticipatedValueType,
+                                DurationType = previousState.DurationType,
+                                Duration = previousState.Duration
                             }
                     });
 

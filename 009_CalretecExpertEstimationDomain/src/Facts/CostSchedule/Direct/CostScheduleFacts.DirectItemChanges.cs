@@ -19,7 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.Facts.CostSchedule.Direct {
     }
 
     /// <summary>
-    /// Carries AnticipatedValue and its type as they are passed in, rather than a PreviousValue.
+    /// AnticipatedValue and its type are the values before the edit, despite the property names.
     /// Value and type travel together so a handler can read them as one pair.
     /// </summary>
     public class DirectCostScheduleItemAnticipatedValuesChanged : ProjectRelatedFact {
