@@ -467,7 +467,9 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
                     Quantity = Quantity,
                     EstimatedQuantity = EstimatedQuantity,
                     ResourceName = ResourceName,
-                    Unit = Unit
+                    Unit = Unit,
+                    DurationType = DurationType,
+                    Duration = Duration
                 }
             };
 
@@ -874,6 +876,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities {
 	        SetResourceInternal(projectId, previousState.ResourceName);
 	        SetUnitInternal(projectId, previousState.Unit);
 	        SetEstimatedQuantityInternal(projectId, previousState.EstimatedQuantity);
+	        SetDurationType(projectId, previousState.DurationType);
+	        SetDuration(projectId, previousState.Duration);
 	    }
 
 
