@@ -380,7 +380,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate
 
             // The snapshot is taken before the no-change return, so callers always get a non-null
             // previousState. QuantityState stays null unless a sum is actually applied below.
-            previousState = new DirectCostScheduleItemProvisionalSumChangingPreviousStateDto {Id = Id, ProvisionalSum = ProvisionalSum, ResourceId = ResourceId};
+            previousState = new DirectCostScheduleItemProvisionalSumChangingPreviousStateDto {Id = Id, ProvisionalSum = ProvisionalSum, ResourceId = ResourceId, IsHidden = IsHidden};
 
             if (ProvisionalSum == provisionalSum) {
                 return;
@@ -453,9 +453,8 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate
 
             var isDirty = false;
 
-            // The value is validated against the type only when the type changes. When the type
-            // stays the same, a new value is assigned without these checks.
-            if (this.NominationType != nominationType) {
+            // The value is validated against the type whenever the type or the value changes.
+            if (this.NominationType != nominationType || NominationValue != nominatedValue) {
                 switch (nominationType) {
                     case NominationType.Rate:
                         if (!Validator.IsValidNumber(nominatedValue, false)) {
