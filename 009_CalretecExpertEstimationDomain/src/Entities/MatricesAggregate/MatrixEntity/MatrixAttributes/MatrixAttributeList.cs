@@ -56,19 +56,22 @@ namespace Calretec.ExpertEstimation.Domain.Entities.MatricesAggregate.MatrixEnti
             string description,
             MatrixAttributeType attributeType, int sortOrder)
         {
-            // Duplicate Ids are rejected here, while duplicate names are rejected inside
-            // AddMatrixAttributeInternal.
+            // Duplicate Ids and duplicate names are both rejected here.
             var entityExists = this._items.Any(item => item.Id == attributeId);
             if (entityExists)
             {
                 throw new ArgumentException($"An attribute with Id {attributeId} already exist.");
             }
-            var matrixAttribute = this.AddMatrixAttributeInternal(projectId, matrixId, resolvedName, description, attributeType,
-                sortOrder);
-            // The Id is set after the internal add has already raised MatrixAttributesAdded, so
-            // that first fact carries the attribute before its Id changes. A second Added fact is
-            // then raised with the final Id.
+            if (this._items.Any(ma => ma.Name.Equals(resolvedName, StringComparison.OrdinalIgnoreCase)))
+            {
+                throw new ExpertEstimationException("Matrix Attributes must have a unique name");
+            }
+            // The Id is set before the attribute is added, so the single Added fact carries the
+            // final Id.
+            var matrixAttribute = new MatrixAttribute(this.MatrixId, resolvedName, description, attributeType, sortOrder);
             matrixAttribute.Id = attributeId;
+            this._items.Add(matrixAttribute);
+            DomainFacts.Raise(new ShardChanged(this.MatrixId, typeof(Matrix)));
             
             DomainFacts.Raise(new MatrixAttributesAdded(projectId, matrixId, new []{ matrixAttribute }));
             return matrixAttribute;
