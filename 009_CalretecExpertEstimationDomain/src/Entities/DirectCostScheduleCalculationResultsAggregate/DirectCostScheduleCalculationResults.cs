@@ -12,8 +12,8 @@ using System.Collections.Generic;
 namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleCalculationResultsAggregate
 {
 	/// <summary>
-	/// The constructors set different fields: only the project id constructor creates ResourceUsage
-	/// and MatrixItemUsage, and the items constructor leaves them and CarbonFactorTotals null.
+	/// The constructors set different fields: the project id and items constructors create
+	/// ResourceUsage and MatrixItemUsage, which the deserialization constructor leaves null.
 	/// </summary>
 	[ProtoContract(Surrogate = typeof(Surrogates.DirectCostScheduleCalculationResultsSurrogate))]
 	public class DirectCostScheduleCalculationResults : CalculatedAggregateWithinAProject,
@@ -45,7 +45,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleCalculatio
 			CarbonFactorTotals = new Dictionary<Guid, decimal>();
 		}
 
-		public DirectCostScheduleCalculationResults(Guid projectId, IEnumerable<IDirectCostScheduleItemCalculationResult> items) : base(projectId)
+		public DirectCostScheduleCalculationResults(Guid projectId, IEnumerable<IDirectCostScheduleItemCalculationResult> items) : this(projectId)
 		{
 			// Null items give an empty result; a repeated item id throws.
 			if (items is not null)

@@ -50,10 +50,10 @@ namespace Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleCalculat
 		}
 
 		/// <summary>
-		/// A null sequence returns early and leaves ResourceUsage, MatrixItemUsage and
-		/// CarbonFactorTotals null; otherwise each item goes through AddShard for type checking.
+		/// ResourceUsage, MatrixItemUsage and CarbonFactorTotals start empty; a null sequence
+		/// returns early, otherwise each item goes through AddShard for type checking.
 		/// </summary>
-		public OverheadCostScheduleCalculationResults(Guid projectId, IEnumerable<IOverheadCostScheduleItemCalculationResult> items) : base(projectId)
+		public OverheadCostScheduleCalculationResults(Guid projectId, IEnumerable<IOverheadCostScheduleItemCalculationResult> items) : this(projectId)
 		{
 			if (items == null)
 			{
