@@ -30,7 +30,7 @@ public class ProjectMessages : OneToOneAggregateOfAProject
         : base(projectId)
     {
         // The list is copied, so later changes to the caller's list do not affect it.
-        Messages = new (messages);
+        Messages = new (messages ?? new List<ProjectMessage>());
     }
 
     /// <summary>
