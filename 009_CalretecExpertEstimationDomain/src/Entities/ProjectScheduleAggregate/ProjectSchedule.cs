@@ -75,7 +75,7 @@ public class ProjectSchedule : Aggregate, IProjectSchedule
             return false;
         }
 
-        _projectNames.TryRemove(projectMetadata.Name, out _);
+        ((ICollection<KeyValuePair<string, Guid>>)_projectNames).Remove(new KeyValuePair<string, Guid>(projectMetadata.Name, id));
         return true;
     }
 
@@ -92,8 +92,8 @@ public class ProjectSchedule : Aggregate, IProjectSchedule
     }
 
     /// <summary>
-    /// The name is set on the metadata before the map is updated. A false return after that means
-    /// the new name was already mapped to another project.
+    /// The name is set on the metadata before the map is updated. If the new name is already mapped
+    /// to another project, false is returned and nothing is changed.
     /// </summary>
     public bool UpdateProjectName(Guid projectId, string newName)
     {
@@ -103,6 +103,10 @@ public class ProjectSchedule : Aggregate, IProjectSchedule
         }
 
         var oldName = projectMetadata.Name;
+        if (_projectNames.TryGetValue(newName, out var existingId) && existingId != projectId)
+        {
+            return false;
+        }
         projectMetadata.SetName(newName);
         if (oldName != null)
         {
