@@ -23,10 +23,11 @@ namespace Calretec.ExpertEstimation.Domain.Entities.QuotationComparisonAggregate
         }
 
         /// <summary>
-        /// This constructor leaves _quoteLines and IndependentCostEstimate null; only the other two
-        /// constructors set them.
+        /// This constructor starts from the empty quote lines and default cost estimate
+        /// set by the parameterless constructor.
         /// </summary>
         public Quoter(string name, string notes, decimal quoterFactor)
+            : this()
         {
             Name = name;
             Notes = notes;
