@@ -59,6 +59,11 @@ namespace Calretec.ExpertEstimation.Domain.Entities.SecurityConfigurationAggrega
         /// </summary>
         public void UpdateNodeConfiguration(NodeSecurityConfiguration node)
         {
+            if (ReferenceEquals(node, this))
+            {
+                return;
+            }
+
             Id = node.Id;
             IsInherited = node.IsInherited;
             IsContainerNode = node.IsContainerNode;
