@@ -47,7 +47,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.SecurityConfigurationAggrega
                 return;
             }
 
-            _users.Remove(user);
+            _users.RemoveAll(name => name == user);
         }
 
         /// <summary>
