@@ -111,9 +111,9 @@ namespace Calretec.ExpertEstimation.Domain.Entities.SpreadGroupsAggregate
 
         public void SetSpreadGroupName(Guid projectId, Guid spreadGroupId, string name)
         {
-            // Checked against all groups, including the target, so renaming a group to its own
-            // name throws before SetName's no-change check is reached.
-            if (_items.Any(m => m.Name == name))
+            // Checked against all other groups, so renaming a group to its own name reaches
+            // SetName's no-change check.
+            if (_items.Any(m => m.Id != spreadGroupId && m.Name == name))
             {
                 throw new ExpertEstimationException("The spread group name must be unique");
             }
