@@ -199,11 +199,12 @@ namespace Calretec.ExpertEstimation.Domain.Entities.TakeOffSetAggregate
                 return;
             }
 
+            var previousReferenceName = ReferenceName;
             SetReferenceName(referenceName);
 
             // Qualified define names embed ReferenceName, so every define must be rebuilt after it
             // changes.
-            ResetTakeOffDefineReferenceNames(projectId);
+            ResetTakeOffDefineReferenceNames(projectId, previousReferenceName);
 
             DomainFacts.Raise(new TakeOffSetReferenceNameChanged(projectId, this));
         }
@@ -226,8 +227,14 @@ namespace Calretec.ExpertEstimation.Domain.Entities.TakeOffSetAggregate
 
         private void ResetTakeOffDefineReferenceNames(Guid projectId)
         {
-            // Defines are recreated from the lines. Stored define values are not carried over
-            // here.
+            ResetTakeOffDefineReferenceNames(projectId, ReferenceName);
+        }
+
+        private void ResetTakeOffDefineReferenceNames(Guid projectId, string previousReferenceName)
+        {
+            // Defines are recreated from the lines. Stored define values are carried over from
+            // the previous qualified names.
+            var originalDefineValues = _takeOffDefineList.Items.ToDictionary(td => td.Name, td => td.Value);
             _takeOffDefineList.RemoveAllTakeOffDefines();
 
             // Only lines with a non-blank Define produce a define.
@@ -236,10 +243,16 @@ namespace Calretec.ExpertEstimation.Domain.Entities.TakeOffSetAggregate
             foreach (var line in defineLines)
             {
                 var fullyQualifiedDefineName = ToFullyQualifiedDefineName(line.Define);
-                _takeOffDefineList.AddTakeOffDefine(
+                var define = _takeOffDefineList.AddTakeOffDefine(
                     projectId,
                     fullyQualifiedDefineName,
                     line.Comment.IsNullOrWhiteSpace() ? fullyQualifiedDefineName : line.Comment);
+
+                var previousDefineName = previousReferenceName + "." + line.Define;
+                if (originalDefineValues.ContainsKey(previousDefineName))
+                {
+                    define.SetValue(originalDefineValues[previousDefineName]);
+                }
             }
 
             DomainFacts.Raise(new TakeOffDefinesUpdated(projectId));
