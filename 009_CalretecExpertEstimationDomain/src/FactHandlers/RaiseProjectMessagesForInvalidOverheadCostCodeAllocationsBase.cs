@@ -83,16 +83,16 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers
                 projectMessages.Any(
                     pm => typeof (CodeSetNonContributingOverheadScheduleItemAllocationProjectMessage) == pm.GetType()))
             {
-                //this will clear the message for this entity id, and also any overhead items which have been counted already where overheads are now added     
+                //this will clear the overhead allocation message for this entity id only
                 var pms =
                     projectMessages.Where(
                         pm =>
-                        pm.EntityId != itemId &&
+                        pm.EntityId != itemId ||
                         typeof (CodeSetNonContributingOverheadScheduleItemAllocationProjectMessage) != pm.GetType())
                                    .ToArray();
 
-                // The kept set leaves out every overhead allocation message and anything for this
-                // item, so other items' overhead messages are cleared too.
+                // The kept set leaves out only this item's overhead allocation message, so other
+                // items' overhead messages are kept.
                 _projectMessageManagementDomainService.ReplaceMessagesForProjectSource(projectId,
                                                                                        ProjectMessageSource
                                                                                            .CodeSetsAllocationsMismatchesToReviewShowAnalysis,
