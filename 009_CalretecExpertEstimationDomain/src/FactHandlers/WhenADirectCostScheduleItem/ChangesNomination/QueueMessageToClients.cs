@@ -32,10 +32,9 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 
             var item = fact.DirectCostScheduleItem;
 
-            // Add throws on a duplicate key, so a second nomination change for the same item in
-            // one handler instance fails here rather than overwriting.
-            _changedItems.Add(
-                item.Id,
+            // A second nomination change for the same item in one handler instance overwrites
+            // the earlier entry, so clients receive the latest nomination.
+            _changedItems[item.Id] =
                 new DirectCostScheduleItemNominationChangedDto(
                     item.NominationType,
                     item.NominationValue,
@@ -46,8 +45,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
                     item.ReceivesPostAdjustmentSpread,
                     item.ReceivesHiddenItemSpread,
                     item.ReceivesRiskAndOpportunitiesSpread,
-                    item.ZeroSellText)
-            );
+                    item.ZeroSellText);
         }
     }
 }
