@@ -9,12 +9,13 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
 
 
     /// <summary>
-    /// Batches user column changes into one client message per instance, keyed by item id.
+    /// Batches user column changes into one client message per column, keyed by item id.
     /// </summary>
     public class QueueMessageToClients : EventHandlerBase,
                                          IHandle<DirectCostScheduleItemUserColumnValueChanged>
     {
         private readonly Dictionary<Guid, UserDefinedColumnValueDto> _columnValuesByItemId = new Dictionary<Guid, UserDefinedColumnValueDto>();
+        private readonly Dictionary<object, Dictionary<Guid, UserDefinedColumnValueDto>> _columnValuesByColumnId = new Dictionary<object, Dictionary<Guid, UserDefinedColumnValueDto>>();
         private bool _messageQueued;
 
         public QueueMessageToClients(IUnitOfWork unitOfWork)
@@ -23,20 +24,23 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
         }
 
         /// <summary>
-        /// The message is queued on the first fact and holds this dictionary by reference, so
-        /// values added by later facts still reach it. For a repeated item only the last value is
-        /// kept.
+        /// A message is queued on the first fact for each column and holds that column's dictionary
+        /// by reference, so values added by later facts still reach it. For a repeated item and
+        /// column only the last value is kept.
         /// </summary>
         public void Handle(DirectCostScheduleItemUserColumnValueChanged fact)
         {
-            if (!_messageQueued)
+            Dictionary<Guid, UserDefinedColumnValueDto> columnValuesByItemId;
+            if (!_columnValuesByColumnId.TryGetValue(fact.ColumnId, out columnValuesByItemId))
             {
-                UnitOfWork.QueueMessage(new DirectCostScheduleItemUserColumnValuesChangedMessage(fact.ProjectId) { ColumnValuesByItemId = _columnValuesByItemId });
+                columnValuesByItemId = _messageQueued ? new Dictionary<Guid, UserDefinedColumnValueDto>() : _columnValuesByItemId;
+                _columnValuesByColumnId.Add(fact.ColumnId, columnValuesByItemId);
+                UnitOfWork.QueueMessage(new DirectCostScheduleItemUserColumnValuesChangedMessage(fact.ProjectId) { ColumnValuesByItemId = columnValuesByItemId });
                 _messageQueued = true;
             }
 
             // The item must already hold a value for this column id, or the indexer throws.
-            _columnValuesByItemId[fact.Item.Id] = new UserDefinedColumnValueDto(fact.ColumnId, fact.Item.UserColumnValues[fact.ColumnId]);
+            columnValuesByItemId[fact.Item.Id] = new UserDefinedColumnValueDto(fact.ColumnId, fact.Item.UserColumnValues[fact.ColumnId]);
         }
     }
 }
