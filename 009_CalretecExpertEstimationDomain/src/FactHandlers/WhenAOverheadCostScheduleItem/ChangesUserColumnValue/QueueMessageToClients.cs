@@ -8,13 +8,13 @@ using System.Collections.Generic;
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostScheduleItem.ChangesUserColumnValue
 {
     /// <summary>
-    /// Batches custom column value changes into a single client message for all the facts this
-    /// handler instance receives.
+    /// Batches custom column value changes into one client message per column, keyed by item id.
     /// </summary>
     public class QueueMessageToClients : EventHandlerBase, IHandle<OverheadCostScheduleItemUserColumnValueChanged>
     {
         private bool _messageQueued;
         private readonly Dictionary<Guid, UserDefinedColumnValueDto> _columnValuesByItemId = new Dictionary<Guid, UserDefinedColumnValueDto>();
+        private readonly Dictionary<object, Dictionary<Guid, UserDefinedColumnValueDto>> _columnValuesByColumnId = new Dictionary<object, Dictionary<Guid, UserDefinedColumnValueDto>>();
     
         public QueueMessageToClients(IUnitOfWork unitOfWork) : base(unitOfWork)
         {
@@ -22,18 +22,19 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
 
         public void Handle(OverheadCostScheduleItemUserColumnValueChanged fact)
         {
-            // The message is queued only on the first fact. Later facts only add to the
-            // dictionary, so the batching depends on the message keeping this same dictionary
-            // instance.
-            if (!_messageQueued)
+            // A message is queued on the first fact for each column and holds that column's
+            // dictionary by reference, so values added by later facts still reach it. For a
+            // repeated item and column only the last value is kept.
+            Dictionary<Guid, UserDefinedColumnValueDto> columnValuesByItemId;
+            if (!_columnValuesByColumnId.TryGetValue(fact.ColumnId, out columnValuesByItemId))
             {
-                UnitOfWork.QueueMessage(new OverheadCostScheduleItemUserColumnValueChangedMessage(fact.ProjectId) { ColumnValuesByItemId = _columnValuesByItemId });
+                columnValuesByItemId = _messageQueued ? new Dictionary<Guid, UserDefinedColumnValueDto>() : _columnValuesByItemId;
+                _columnValuesByColumnId.Add(fact.ColumnId, columnValuesByItemId);
+                UnitOfWork.QueueMessage(new OverheadCostScheduleItemUserColumnValueChangedMessage(fact.ProjectId) { ColumnValuesByItemId = columnValuesByItemId });
                 _messageQueued = true;
             }
 
-            // The indexer overwrites the entry. When one item changes several times, only the last
-            // column and value are sent.
-            _columnValuesByItemId[fact.Item.Id] = new UserDefinedColumnValueDto(fact.ColumnId, fact.Item.UserColumnValues[fact.ColumnId]);
+            columnValuesByItemId[fact.Item.Id] = new UserDefinedColumnValueDto(fact.ColumnId, fact.Item.UserColumnValues[fact.ColumnId]);
         }
     }
 }
