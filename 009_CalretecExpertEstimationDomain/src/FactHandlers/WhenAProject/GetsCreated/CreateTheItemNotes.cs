@@ -9,9 +9,9 @@ using Calretec.ExpertEstimation.Domain.Interfaces;
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAProject.GetsCreated
 {
     /// <summary>
-    /// The attribute names CodeSets, but Create builds and adds ItemNotes, so the two do not match.
+    /// The attribute names ItemNotes, which Create builds and adds.
     /// </summary>
-    [AggregateCreator(typeof(CodeSets))]
+    [AggregateCreator(typeof(ItemNotes))]
     public class CreateTheItemNotes : EventHandlerBase, ICreateAnAggregate, IHandle<ProjectCreated>
     {
         private readonly IItemNotesRepository _itemNotesRepository;
