@@ -35,7 +35,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAQuotationComparsion
             var message = new QuotationComparisonCreatedMessage(fact.ProjectId,
                 new QuotationComparisonDto(fact.QuotationComparison, 
                 quotationComparisons.Resources,
-                calculationResults.Results.SingleOrDefault( r => r.Id == quotationComparisons.Id)));
+                calculationResults.Results.SingleOrDefault( r => r.Id == fact.QuotationComparison.Id)));
             UnitOfWork.QueueMessage(message);
         }
     }
