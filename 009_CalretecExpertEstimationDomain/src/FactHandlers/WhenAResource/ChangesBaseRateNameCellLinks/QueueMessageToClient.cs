@@ -8,8 +8,8 @@ using Calretec.ExpertEstimation.WebServices.Messages.Resource;
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.ChangesBaseRateNameCellLinks
 {
     /// <summary>
-    /// Queues one message for named-cell link changes. The dictionary is filled only when the first
-    /// fact arrives.
+    /// Queues one message for named-cell link changes. The dictionary is created when the first
+    /// fact arrives and later facts add their resources to it.
     /// </summary>
     public class QueueMessageToClient : EventHandlerBase, IHandle<ResourceBaseRateLinkedToNamedCellChanged>, IHandleFacts
     {
@@ -21,11 +21,15 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.ChangesBas
         {
             if(!_messageQueued)
             {
-                // Only the first fact's resource goes into the dictionary. Later facts in the same
-                // handler instance add nothing.
+                // The first fact creates the dictionary and queues the message. Later facts in the same
+                // handler instance add their resources to the same dictionary.
                 _resourceExcelCellIdentifiers = new Dictionary<Guid, ExcelCellIdentifier> {{fact.Resource.Id,fact.Resource.BaseRateExcelCellIdentifier}};
                 UnitOfWork.QueueMessage(new ResourceBaseRateLinkedToNamedCellChangedMessage(fact.ProjectId, _resourceExcelCellIdentifiers));
                 _messageQueued = true;
+            }
+            else
+            {
+                _resourceExcelCellIdentifiers[fact.Resource.Id] = fact.Resource.BaseRateExcelCellIdentifier;
             }
         }
     }
