@@ -10,7 +10,8 @@ using Calretec.ExpertEstimation.WebServices.Resource;
 namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.ChangesResourceUnitPerUnit;
 
 /// <summary>
-/// Collects unit-per-unit changes by resource id and sends them in one message.
+/// Collects each changed resource's whole unit-per-unit list by resource id and sends them in
+/// one message.
 /// </summary>
 public class QueueMessageToClients : EventHandlerBase,
                                      IHandle<ResourceUnitPerUnitChanged>
@@ -26,9 +27,9 @@ public class QueueMessageToClients : EventHandlerBase,
 
 	public void Handle(ResourceUnitPerUnitChanged fact)
 	{
-		// Each changed unit-per-unit is converted to a DTO before the queue check, so that this
-		// happens for every fact.
-		var unitPerUnitDto = _unitPerUnitDtoDomainService.ToDto(fact.ResourceUnitPerUnit);
+		// The resource's whole unit-per-unit list is converted to DTOs before the queue check, so
+		// that this happens for every fact.
+		var unitPerUnitDtos = _unitPerUnitDtoDomainService.ToDtos(fact.Resource.UnitsPerUnit);
 
 		if (! _messageQueued)
 		{
@@ -38,8 +39,8 @@ public class QueueMessageToClients : EventHandlerBase,
 			_messageQueued = true;
 		}
 
-		// Each resource is wrapped as a collection holding only this one DTO, so a second change
-		// to the same resource replaces the first.
-		_unitPerUnitByResourceId[ fact.Resource.Id ] = new UnitsPerUnitsDto(new[] { unitPerUnitDto });
+		// Each resource is wrapped as a collection holding its whole current list, which clients
+		// use to replace their cached one, so a later change to the same resource resends it all.
+		_unitPerUnitByResourceId[ fact.Resource.Id ] = new UnitsPerUnitsDto(unitPerUnitDtos);
 	}
 }
