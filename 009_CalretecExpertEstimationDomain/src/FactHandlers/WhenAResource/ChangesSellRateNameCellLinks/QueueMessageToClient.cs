@@ -33,5 +33,10 @@ public class QueueMessageToClient :
 			UnitOfWork.QueueMessage(new ResourceSellRateLinkedToNamedCellChangedMessage(fact.ProjectId, _resourceExcelCellIdentifiers));
 			_messageQueued = true;
 		}
+		else
+		{
+			// Later facts add to the dictionary already held by the queued message.
+			_resourceExcelCellIdentifiers[fact.Resource.Id] = fact.Resource.SellRateExcelCellIdentifier;
+		}
 	}
 }
