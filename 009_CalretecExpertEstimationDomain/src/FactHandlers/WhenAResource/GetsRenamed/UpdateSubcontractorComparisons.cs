@@ -57,8 +57,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.GetsRename
 
         private void UpdateComparisonItems(ResourceRenamed fact, SubcontractorComparisons aggregate)
         {
-            // The filter compares against the new name, fact.Resource.Name.
-            var comparisonItems = aggregate.Comparisons.SelectMany(c => c.Items).Where(i => i.ResourceName == fact.Resource.Name).ToArray();
+            // The filter compares against the old name, fact.FromName.
+            var comparisonItems = aggregate.Comparisons.SelectMany(c => c.Items).Where(i => i.ResourceName == fact.FromName).ToArray();
             foreach (var item in comparisonItems)
             {
                 item.SetResourceName(fact.ProjectId, fact.Resource.Name);
