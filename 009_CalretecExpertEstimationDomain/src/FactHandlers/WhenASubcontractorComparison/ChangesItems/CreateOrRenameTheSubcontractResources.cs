@@ -75,7 +75,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorCompar
 
                 // The item existed before, under a different name, so its old resource is renamed
                 // instead of creating a second one.
-                if (originalItemByCostScheduleId.ContainsKey(item.CostScheduleItemId))
+                if (originalItemByCostScheduleId.ContainsKey(item.CostScheduleItemId)
+                    && !originalItemByCostScheduleId[item.CostScheduleItemId].ResourceName.IsNullOrWhiteSpace())
                 {
                     var oldItem = originalItemByCostScheduleId[item.CostScheduleItemId];
                     // Throws KeyNotFoundException if the old item's resource name is not in the
