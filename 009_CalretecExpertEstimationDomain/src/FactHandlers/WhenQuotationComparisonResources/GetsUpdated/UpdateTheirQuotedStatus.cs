@@ -25,10 +25,10 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenQuotationComparisonR
             // values as they are when this handler runs.
             _updateService.UpdateSelectedQuotersResource(
                 fact.ProjectId,
-                fact.QuotationComparionId,
+                fact.QuotationComparisonId,
                 fact.NewResources.ToArray(),
                 fact.PreviousResources.ToArray(),
-                fact.OriginalQuoteLines);
+                fact.OriginalQuoteLinesByResourceId);
         }
     }
 }
