@@ -9,8 +9,8 @@ namespace Calretec.ExpertEstimation.Domain;
 public static class PerformanceCounters
 {
     /// <summary>
-    /// It may stay null when no manager is configured, and the methods below differ in how they
-    /// handle that.
+    /// It may stay null when no manager is configured, and the methods below skip the update in
+    /// that case.
     /// </summary>
     private static IPerformanceCounterManager _performanceCounterManager;
 
@@ -40,9 +40,8 @@ public static class PerformanceCounters
     /// <param name="type">The performance counter to increment.</param>
     public static void IncrementCounter(ExpertEstimationPerformanceCounterType type)
     {
-        // Unlike UpdateCounter there is no null guard here, so this throws if no manager has been
-        // set.
-        _performanceCounterManager.IncrementCounter(type);
+        // Like UpdateCounter, incrementing is a no-op when no manager is set.
+        _performanceCounterManager?.IncrementCounter(type);
     }
 
     /// <summary>
@@ -51,7 +50,7 @@ public static class PerformanceCounters
     /// <param name="type">The performance counter to decrement.</param>
     public static void DecrementCounter(ExpertEstimationPerformanceCounterType type)
     {
-        // Like IncrementCounter, this has no null guard and needs a manager to be set first.
-        _performanceCounterManager.DecrementCounter(type);
+        // Like IncrementCounter, decrementing is a no-op when no manager is set.
+        _performanceCounterManager?.DecrementCounter(type);
     }
 }
