@@ -77,10 +77,10 @@ namespace Calretec.ExpertEstimation.Domain.Repositories
             // unit of work at once because the write-lock event starts unsignalled.
             AggregateWithLoadLock aggregateLock = new AggregateWithLoadLock(aggregate, unitOfWork);
             AggregateKey key = new AggregateKey(typeof(TAggregate), aggregate.Id);
-            // Adding the same type and id twice throws; only a null existing entry is replaced.
+            // Adding the same type and id twice throws; only an existing entry holding no aggregate is replaced.
             _cachedAggregates.AddOrUpdate(key, aggregateLock, (_, v) =>
             {
-                if (v == null)
+                if (v == null || v.ReadAggregate == null)
                 {
                     return aggregateLock;
                 }
@@ -93,6 +93,10 @@ namespace Calretec.ExpertEstimation.Domain.Repositories
             unitOfWork.Add(aggregate);
             ((ICommittable)unitOfWork).AddActionAfterCommit((bool committed, ISet<Guid> dirtyShardIds) =>
             {
+                if (!committed)
+                {
+                    ((ICollection<KeyValuePair<AggregateKey, AggregateWithLoadLock>>)_cachedAggregates).Remove(new KeyValuePair<AggregateKey, AggregateWithLoadLock>(key, aggregateLock));
+                }
                 aggregateLock.ReleaseWriteLock(
                         committed,
                         aggregate,
@@ -275,6 +279,7 @@ namespace Calretec.ExpertEstimation.Domain.Repositories
             Aggregate _readAggregate;
             Aggregate _writeAggregate;
             Aggregate _tempWriteAggregate;
+            int _writeLockHoldCount;
 
             bool _isDisposed;
 
@@ -293,6 +298,7 @@ namespace Calretec.ExpertEstimation.Domain.Repositories
             {
                 _writeLockEvent = new AutoResetEvent(false);
                 _unitOfWork = unitOfWork;
+                _writeLockHoldCount = 1;
 
                 _readAggregate = aggregate;
                 _readAggregateLoadedEvent.Set();
@@ -468,6 +474,7 @@ namespace Calretec.ExpertEstimation.Domain.Repositories
                 // waiting forever on the auto-reset event it already consumed.
                 if (unitOfWork == _unitOfWork)
                 {
+                    _writeLockHoldCount++;
                     return;
                 }
 
@@ -520,6 +527,7 @@ namespace Calretec.ExpertEstimation.Domain.Repositories
                 }
 
                 _unitOfWork = unitOfWork;
+                _writeLockHoldCount = 1;
                 _writeLockStackTrace = GenerateCleanStackTrace();
                 Log.Debug("[AWLL] {AggregateId}/{AggregateType} [UnitOfWork Id:{UnitOfWorkId}, ParentId:{ParentUnitOfWorkId}] - RequestWriteLock - Obtained", _writeAggregate?.Id.ToString() ?? "NULL", _writeAggregate?.GetType().Name ?? "NULL", unitOfWork?.Id, unitOfWork?.CorrelationId);
             }
@@ -548,6 +556,11 @@ namespace Calretec.ExpertEstimation.Domain.Repositories
                 Log.Debug("[AWLL] {AggregateId}/{AggregateType} - ReleaseWriteLock - ReadAggregate is {ReadAggregate}, WriteAggregate is {WriteAggregate}", aggregate?.Id.ToString() ?? "NULL", aggregate?.GetType().Name ?? "NULL", _readAggregate?.GetType().Name ?? "NULL", _writeAggregate?.GetType().Name ?? "NULL");
 
                 if (_isDisposed)
+                {
+                    return;
+                }
+
+                if (--_writeLockHoldCount > 0)
                 {
                     return;
                 }
@@ -610,8 +623,8 @@ namespace Calretec.ExpertEstimation.Domain.Repositories
                 }
                 else
                 {
-                    // Reads _unitOfWork before ReleaseWriteLock sets it to null; a second release in
-                    // the same unit of work (GetForWrite called twice) finds it null and clones.
+                    // Reads _unitOfWork before ReleaseWriteLock sets it to null; when GetForWrite was
+                    // called more than once in a unit of work, only its last release gets here.
                     return committed || !IsUnitOfWorkForCalculation(_unitOfWork);
                 }
             }
