@@ -63,7 +63,7 @@ namespace Calretec.ExpertEstimation.Domain.ResultComparers
         public override int GetHashCode(ICostEstimateCalculationResult obj)
         {
             var hashCode = obj.Total.GetHashCode();
-            hashCode = hashCode * 397 ^ obj.LineResults.GetHashCode();
+            hashCode = hashCode * 397 ^ obj.LineResults.Count();
             hashCode = hashCode * 397 ^ obj.ResourceUsage.GetHashCode();
             // Line hashes are folded in enumeration order, so the same lines in another order can
             // give a different hash code.
