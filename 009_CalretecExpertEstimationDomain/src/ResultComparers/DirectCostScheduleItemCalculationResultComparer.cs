@@ -89,7 +89,7 @@ namespace Calretec.ExpertEstimation.Domain.ResultComparers
         public override int GetHashCode(IDirectCostScheduleItemCalculationResult obj)
         {
             return obj.IsHidden.GetHashCode()
-                .ShiftAndWrapHashCode(obj.CompiledFormula.GetHashCode())
+                .ShiftAndWrapHashCode(obj.CompiledFormula?.GetHashCode() ?? 1)
                 .ShiftAndWrapHashCode(obj.Id.GetHashCode())
                 .ShiftAndWrapHashCode(obj.ItemType.GetHashCode())
                 .ShiftAndWrapHashCode(obj.ItemState.GetHashCode())
@@ -112,7 +112,7 @@ namespace Calretec.ExpertEstimation.Domain.ResultComparers
                 .ShiftAndWrapHashCode(obj.ResourceTypeTotals.GetHashCode())
                 .ShiftAndWrapHashCode(obj.ResourceTypeCostEstimateTotals.GetHashCode())
                 .ShiftAndWrapHashCode(obj.ResourceUsage.GetHashCode())
-                .ShiftAndWrapHashCode(obj.MatrixItemUsage.GetHashCode())
+                .ShiftAndWrapHashCode(obj.MatrixItemUsage?.GetHashCode() ?? 1)
                 .ShiftAndWrapHashCode(obj.CombinedCarbonFactorUsage.GetHashCode())
                 .ShiftAndWrapHashCode(obj.CarbonFactorUsage.GetHashCode());
         }
