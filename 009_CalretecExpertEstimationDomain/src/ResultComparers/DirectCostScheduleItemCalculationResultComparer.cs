@@ -89,7 +89,7 @@ namespace Calretec.ExpertEstimation.Domain.ResultComparers
         public override int GetHashCode(IDirectCostScheduleItemCalculationResult obj)
         {
             return obj.IsHidden.GetHashCode()
-                .ShiftAndWrapHashCode(obj.CompiledFormula?.GetHashCode() ?? 1)
+                .ShiftAndWrapHashCode(obj.CompiledFormula?.Text?.GetHashCode() ?? 1)
                 .ShiftAndWrapHashCode(obj.Id.GetHashCode())
                 .ShiftAndWrapHashCode(obj.ItemType.GetHashCode())
                 .ShiftAndWrapHashCode(obj.ItemState.GetHashCode())

@@ -124,14 +124,13 @@ namespace Calretec.ExpertEstimation.Domain.ResultComparers
 
         /// <summary>
         /// Hashes every compared property plus Id, folding each in with ShiftAndWrapHashCode.
-        /// CompiledFormula and the usage and collection members are dereferenced directly, so a
-        /// null there throws; nullable figures hash to 1 when missing.
+        /// The usage and collection members other than MatrixItemUsage are dereferenced directly, so a
+        /// null there throws; nullable figures, a missing formula and missing matrix usage hash to 1.
         /// </summary>
         public override int GetHashCode(IOverheadCostScheduleItemCalculationResult obj)
         {
-            // This hashes the CompiledFormula object rather than its Text, while the comparison
-            // above looks only at Text.
-            return obj.CompiledFormula.GetHashCode()
+            // This hashes the CompiledFormula Text, matching the comparison above.
+            return (obj.CompiledFormula?.Text?.GetHashCode() ?? 1)
                 .ShiftAndWrapHashCode(obj.Id.GetHashCode())
                 .ShiftAndWrapHashCode(obj.ItemType.GetHashCode())
                 .ShiftAndWrapHashCode(obj.ItemState.GetHashCode())
@@ -152,7 +151,7 @@ namespace Calretec.ExpertEstimation.Domain.ResultComparers
                 .ShiftAndWrapHashCode(obj.ResourceTypeTotals.GetHashCode())
                 .ShiftAndWrapHashCode(obj.ResourceTypeCostEstimateTotals.GetHashCode())
                 .ShiftAndWrapHashCode(obj.ResourceUsage.GetHashCode())
-                .ShiftAndWrapHashCode(obj.MatrixItemUsage.GetHashCode())
+                .ShiftAndWrapHashCode(obj.MatrixItemUsage?.GetHashCode() ?? 1)
                 .ShiftAndWrapHashCode(obj.CombinedCarbonFactorUsage.GetHashCode())
                 .ShiftAndWrapHashCode(obj.CarbonFactorUsage.GetHashCode());
         }
