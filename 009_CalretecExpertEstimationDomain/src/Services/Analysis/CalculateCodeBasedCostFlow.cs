@@ -74,6 +74,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis
                     .ToDictionary(r => r.PeriodEndDate);
 
                 CalculateActivity(activity, resultsByDate, _calendar, codeResult, _resourceResultsByName, resourceCostOffsets);
+
+                dailyResults.AddRange(resultsByDate.Values
+                    .Where(r => r.PeriodEndDate < startDate || r.PeriodEndDate > endDateToClosestCalendarMonth)
+                    .ToList());
             }
 
             return dailyResults.ToArray();
@@ -126,8 +130,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis
                     resultsByDate.TryGetValue(actualResourceCostDate, out actualResult);
 
                     // A delayed date past the prepared range gets a new row with day number 1. It
-                    // goes only into this local map, not into the returned list, so its cost is
-                    // not returned.
+                    // goes into this map and is later added to the returned list.
                     if (actualResult == null)
                     {
                         actualResult = new CostFlowDailyResult(activity.Id, activity.Name, 1, actualResourceCostDate);
