@@ -80,7 +80,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.GlobalDefineUsageSt
                 // opening the activator goes to the resource.
                 var activator = new ActivatorInfoDto(ProjectMessageSource.Resources, groupResource.Id, default, groupResource.Id.ToString(), default);
 
-                var usages = GenerateCostEstimateResult(groupResourceCalculationResults.Id,
+                var usages = GenerateCostEstimateResult(groupResource.Id,
                     groupResource.CostEstimate.Lines.ToDictionaryWithCapacity(i => i.LineNumber,
                         i => i.Formula),
                     groupResourceCalculationResults.CostEstimateCalculationResult.LineResults,
@@ -99,8 +99,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.GlobalDefineUsageSt
                     results.Add(globalDefineUseDto);
 
                     // The line usages follow their parent node in the flat list; they take the
-                    // calculation result id as their parent, which differs from this node's own
-                    // id.
+                    // resource id, this node's own id, as their parent.
                     results.AddRange(usages);
                 }
             });
