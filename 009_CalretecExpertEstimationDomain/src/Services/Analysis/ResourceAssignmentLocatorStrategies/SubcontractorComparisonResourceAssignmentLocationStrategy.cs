@@ -74,7 +74,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ResourceAssignmentL
     }
 
     /// <summary>
-    /// Unlike item-level entries, each result here uses the cost-estimate line's own id as the item
+    /// Unlike item-level entries, each result here uses the owning subcontractor's id as the item
     /// id.
     /// </summary>
     private IEnumerable<ResourceAssignmentResultDto> GetSubcontractorCostEstimate(Guid projectId,
@@ -94,7 +94,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ResourceAssignmentL
         .Select(sccel => new ResourceAssignmentResultDto
         {
           ResourceId = sccel.ResourceId.Value,
-          ItemId = sccel.Id,
+          ItemId = subcontractor.Id,
           Location = ResourceAssignmentLocation.SubcontractorComparisonIndependentCostEstimate,
         });
     }
