@@ -26,7 +26,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
         protected readonly ICashFlowScenario Scenario;
 
 
-        private readonly ConcurrentDictionary<DateTime, DateRangeModel> _dateRangeCache;
+        private readonly ConcurrentDictionary<(IActivity, DateTime), DateRangeModel> _activityDateRangeCache =
+            new ConcurrentDictionary<(IActivity, DateTime), DateRangeModel>();
 
         protected readonly ConcurrentBag<ProjectMessage> ProjectMessages;
         protected IDictionary<DateTime, CashFlowResourceUsageDailyResult> DayResults;
@@ -118,7 +119,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
             Activities                  = activities;
             Calendar                    = calendar;
             ProjectMessages             = projectMessages;
-            _dateRangeCache =  new ConcurrentDictionary<DateTime, DateRangeModel>();
              // Non-working days are read from the calendar once, when the calculator is built.
              NonWorkingDays = calendar.GetNonWorkingDays();
 
@@ -131,10 +131,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
         protected DateRangeModel GetPeriodDateRange(IActivity activity,
                                                            DateTime periodEndDate)
         {
-            // The cache is keyed by periodEndDate alone. The first activity to resolve a date sets
-            // the range that every later activity gets for that date, including the clamp to its
-            // own FinishDate.
-            if (_dateRangeCache.TryGetValue(periodEndDate, out DateRangeModel cachedDateRange))
+            // The cache is keyed by activity and periodEndDate, so each activity gets the range
+            // built from its own quantity dates and clamped to its own FinishDate.
+            if (_activityDateRangeCache.TryGetValue((activity, periodEndDate), out DateRangeModel cachedDateRange))
                 return cachedDateRange;
 
             // Keeps only quantity dates whose date part falls on or before periodEndDate, newest
@@ -155,7 +154,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
             if(periodFinishDate > activity.FinishDate)   periodFinishDate = activity.FinishDate;
             var dateRange = new DateRangeModel(periodStartDate, periodFinishDate);
 
-            _dateRangeCache[periodEndDate] = dateRange;
+            _activityDateRangeCache[(activity, periodEndDate)] = dateRange;
             return dateRange;
 
         }

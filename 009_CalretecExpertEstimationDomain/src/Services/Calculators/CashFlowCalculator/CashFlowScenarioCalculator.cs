@@ -52,7 +52,7 @@ public abstract class CashFlowScenarioCalculator<TContextType>(
 
     #region Private Fields
 
-    private readonly Dictionary<DateTime, DateRangeModel> _dateRangeCache = new();
+    private readonly Dictionary<(Guid, DateTime), DateRangeModel> _dateRangeCache = new();
 
     #endregion
 
@@ -238,8 +238,9 @@ public abstract class CashFlowScenarioCalculator<TContextType>(
     protected DateRangeModel GetPeriodDateRange(IActivity activity, ICashFlowScenarioDailyResult todaysResult,
         TContextType context)
     {
-        //Memoise here because otherwise we recalculate this on every activity... .
-        if (_dateRangeCache.TryGetValue(todaysResult.PeriodEndDate.Date,
+        // Memoised by activity and period end date, because the range is built from the
+        // activity's own quantity dates and clamped to its own FinishDate.
+        if (_dateRangeCache.TryGetValue((activity.Id, todaysResult.PeriodEndDate.Date),
                 out DateRangeModel? dateRange)) return dateRange;
 
         // Quantity dates are sorted newest first, so the first one is the latest date on or before
@@ -267,7 +268,7 @@ public abstract class CashFlowScenarioCalculator<TContextType>(
 
 
         DateRangeModel result = new(periodStartDate, endDate);
-        _dateRangeCache[todaysResult.PeriodEndDate.Date] = result;
+        _dateRangeCache[(activity.Id, todaysResult.PeriodEndDate.Date)] = result;
 
         return result;
     }
