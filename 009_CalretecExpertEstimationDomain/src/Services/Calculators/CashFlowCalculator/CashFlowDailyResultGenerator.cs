@@ -38,7 +38,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
                 maximumDate.Add(context.ScenarioOptions.AdvancedDeferredIncome.Max(adi => adi.Date));
             }
 
-            var minimumActivityStartDate = minimumDate.Min();
+            var minimumActivityStartDate = minimumDate.Min().Date;
             var maximumActivityFinishDate = maximumDate.Max();
             // Extends the range to month end, e.g. a latest date of 2023-02-14 runs the loop
             // through 2023-02-28.
