@@ -50,16 +50,15 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowCalculat
             var codeAllocationResult = context.CodeAllocationResultsPerId[(Guid) activity.CodeId];
             foreach (var progressClaimDailyResult in activityDates)
             {
-                // Days without resource usage for this activity are skipped entirely, including
+                // Days without resource usage for this activity add no costs, but still take
                 // their income share.
-                if (!context.ResourceUsageResults.TryGetValue(progressClaimDailyResult.PeriodEndDate,
-                        out var todayResults) ||
-                    !todayResults.ActivityResultsByActivityId.TryGetValue(activity.Id, out var activityResults))
-                    continue;
                 var date = progressClaimDailyResult.PeriodEndDate;
                 // Non-working days still reach income calculation below, which applies its own
                 // working-day check.
-                if (WorkingDayCache.GetOrAdd(date,
+                if (context.ResourceUsageResults.TryGetValue(progressClaimDailyResult.PeriodEndDate,
+                        out var todayResults) &&
+                    todayResults.ActivityResultsByActivityId.TryGetValue(activity.Id, out var activityResults) &&
+                    WorkingDayCache.GetOrAdd(date,
                         date1 => date1.IsWorkingDay(context.Calendar.WorkingDays, context.NonWorkingDays)))
                     CalculateActivityResourceUsageForResult(activity, activityResults, progressClaimDailyResult,
                         resultsByDate,
