@@ -116,10 +116,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowResource
                 {
                     // We can only have one allocation for a cash flow activity/item
                     var firstDirectCostAllocatedItemId = activity.DirectCostAllocations.Keys.FirstOrDefault();
-                    // Only the first allocation is checked, and the indexer throws when that item
-                    // has no calculation result.
-                    var itemResult = _directItemResultsById[firstDirectCostAllocatedItemId];
-                    var itemQuantity = itemResult.Quantity ?? 0;
+                    // Only the first allocation is checked, and an item without a calculation
+                    // result counts as a quantity of 0.
+                    var itemResult = _directItemResultsById.TryGetValue(firstDirectCostAllocatedItemId, out var foundDirectItemResult) ? foundDirectItemResult : null;
+                    var itemQuantity = itemResult?.Quantity ?? 0;
                     // A difference that is not approximately zero means the periods do not cover
                     // the item quantity, and this is reported, not corrected.
                     if (!(itemQuantity - totalByPeriodQuantity).IsApproxZero())
@@ -133,8 +133,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CashFlowResource
                 {
                     // We can only have one allocation for a cash flow activity/item
                     var firstOverheadCostAllocatedItemId = activity.OverheadCostAllocations.Keys.FirstOrDefault();
-                    var itemResult = _overheadItemResultsById[firstOverheadCostAllocatedItemId];
-                    var itemQuantity = itemResult.Quantity ?? 0;
+                    // An item without a calculation result counts as a quantity of 0.
+                    var itemResult = _overheadItemResultsById.TryGetValue(firstOverheadCostAllocatedItemId, out var foundOverheadItemResult) ? foundOverheadItemResult : null;
+                    var itemQuantity = itemResult?.Quantity ?? 0;
                     // The same running total is compared again here, so an activity with both
                     // kinds of allocation is checked twice against one total.
                     if (!(itemQuantity - totalByPeriodQuantity).IsApproxZero())
