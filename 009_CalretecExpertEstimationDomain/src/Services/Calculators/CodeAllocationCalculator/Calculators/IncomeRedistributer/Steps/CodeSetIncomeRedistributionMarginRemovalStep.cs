@@ -121,9 +121,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
             }
             else
             {
-                // When the type is missing, the value is stored as a positive amount rather than
+                // When the type is missing, the value is stored as a negative amount so it is
                 // taken off.
-                dciSpreadResult.Value.MarginSpreadTotalValue[value.Key] = value.Value;
+                dciSpreadResult.Value.MarginSpreadTotalValue[value.Key] = -value.Value;
             }
         }
 
