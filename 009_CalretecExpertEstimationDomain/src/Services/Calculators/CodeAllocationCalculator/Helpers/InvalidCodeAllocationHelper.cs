@@ -41,15 +41,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
                 return new HashSet<Guid>();
             }
 
-            // Pairs each non-contributing id with every code, its item allocations and its cost
+            // Checks each non-contributing id against every code's item allocations and cost
             // estimate lines. An id is kept if either allocation list names it, so the result
             // holds only non-contributing ids that still carry allocation records.
             return invalidScheduleItemIds
                 .SelectMany(invalidScheduleItemId => context.CodeSet.Items, (invalidScheduleItemId, code) => new { invalidScheduleItemId, code })
-                .SelectMany(a => a.code.DirectScheduleItemAllocations, (a, itemAllocation) => new { a, itemAllocation })
-                .SelectMany(a => a.a.code.DirectCostScheduleCostEstimateLines, (a, costEstAllocation) => new { a, costEstAllocation })
-                .Where(a => a.a.itemAllocation.ScheduleItemId == a.a.a.invalidScheduleItemId || a.costEstAllocation.ScheduleItemId == a.a.a.invalidScheduleItemId)
-                .Select(a => a.a.a.invalidScheduleItemId)
+                .Where(a => a.code.DirectScheduleItemAllocations.Any(itemAllocation => itemAllocation.ScheduleItemId == a.invalidScheduleItemId)
+                    || a.code.DirectCostScheduleCostEstimateLines.Any(costEstAllocation => costEstAllocation.ScheduleItemId == a.invalidScheduleItemId))
+                .Select(a => a.invalidScheduleItemId)
                 .ToHashSet();
         }
 
@@ -73,10 +72,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
             // the returned set.
             return invalidScheduleItemIds
                 .SelectMany(invalidScheduleItemId => context.CodeSet.Items, (invalidScheduleItemId, code) => new { invalidScheduleItemId, code })
-                .SelectMany(a => a.code.OverheadCostScheduleItems, (a, itemAllocation) => new { a, itemAllocation })
-                .SelectMany(a => a.a.code.OverheadCostScheduleCostEstimateLines, (a, costEstAllocation) => new { a, costEstAllocation })
-                .Where(a => a.a.itemAllocation.Key == a.a.a.invalidScheduleItemId || a.costEstAllocation.Key == a.a.a.invalidScheduleItemId)
-                .Select(a => a.a.a.invalidScheduleItemId)
+                .Where(a => a.code.OverheadCostScheduleItems.Any(itemAllocation => itemAllocation.Key == a.invalidScheduleItemId)
+                    || a.code.OverheadCostScheduleCostEstimateLines.Any(costEstAllocation => costEstAllocation.Key == a.invalidScheduleItemId))
+                .Select(a => a.invalidScheduleItemId)
                 .ToHashSet();
         }
     }
