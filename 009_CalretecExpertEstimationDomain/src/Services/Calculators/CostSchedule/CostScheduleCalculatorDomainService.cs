@@ -346,8 +346,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CostSchedule
                 if (item.IsIncludedInCalculations(calculateUnfinishedItems))
                 {
                     // Division by a nullable quantity gives a null rate when the quantity is null.
-                    // A zero quantity would throw DivideByZeroException.
-                    summaryResult.EstimatedRate = estimatedTotal / item.Quantity;
+                    // A zero quantity gives a zero rate, as in the item calculators.
+                    summaryResult.EstimatedRate = item.Quantity == 0M ? 0M : estimatedTotal / item.Quantity;
                 }
                 else
                 {
@@ -360,7 +360,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CostSchedule
                     summaryResult.ResourceUsage.Clear();
                 }
 
-                var rate = anticipatedTotal / item.Quantity;
+                var rate = item.Quantity == 0M ? null : anticipatedTotal / item.Quantity;
 
                 // With total 150 and quantity 3 the rate is 50. A zero result is stored as null,
                 // like the total.
