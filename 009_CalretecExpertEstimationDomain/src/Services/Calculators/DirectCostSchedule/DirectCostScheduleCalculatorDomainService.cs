@@ -192,9 +192,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.DirectCostSchedu
             {
                 var directCostScheduleResults = _directCostScheduleCalculationResultsRepository.GetForWrite(projectId, UnitOfWork);
                 directCostScheduleResults.ReplaceItemResults(unchangedUpdatedResults.ToArray());
-                // The totals are built from root items only. A child's cost is expected to reach
+                // The totals, apart from the provisional sum total, are built from root items only. A child's cost is expected to reach
                 // its root through the parent totals worked out earlier.
                 CalculateTotal(scheduleToCalculate.ItemsById.Values.Where(i => i.IsRoot).ToArray(), directCostScheduleResults, project);
+                directCostScheduleResults.ProvisionalSumTotal = projectProvisionalSumTotal;
                 directCostScheduleResults.LastCalculated = _systemTime();
 
                 // The zero-total check must run after CalculateTotal, because it reads the
