@@ -622,6 +622,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.DirectCostSchedu
                         projectMessages.Add(itemProjectMessage);
                     }
 
+                    CalculateResourceTypeTotals(result, resourceResultSummaries);
+                    BuildResourceTypeTotals(project, new KeyValuePair<Guid, IDirectCostScheduleItemCalculationResult>(result.Id, result), resourceUsageCalculator);
+
                     itemResults.AddOrUpdate(result.Id, result);
                     allResults.AddOrUpdate(result.Id, result);
 

@@ -471,6 +471,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
 
                     // Results are written to both maps: itemResults is what gets returned, and
                     // combinedItemResults is what later summations read.
+                    CalculateResourceTypeTotals(calculationResult, resourceResultsSummaries);
+                    BuildResourceTypeTotals(project, new KeyValuePair<Guid, IOverheadCostScheduleItemCalculationResult>(calculationResult.Id, calculationResult), resourceUsageCalculator);
+
                     itemResults.AddOrUpdate(calculationResult.Id, calculationResult);
                     combinedItemResults.AddOrUpdate(calculationResult.Id, calculationResult);
 
