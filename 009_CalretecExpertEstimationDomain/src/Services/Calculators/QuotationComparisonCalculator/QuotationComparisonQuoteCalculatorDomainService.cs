@@ -93,9 +93,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationCompari
                     };
                 });
 
-            // Original-values comparisons sum quantity-weighted totals; otherwise only the line
-            // rates are summed, and the allocated estimate share is added further down.
-            var directCostTotal = quoteLineCalculations.Sum(i => quoteContext.IsOriginalValuesQuote ? i.Value.OriginalTotals : i.Value.Total);
+            // Original-values comparisons sum quantity-weighted totals; otherwise the uplifted
+            // totals are summed, and the allocated estimate share is added further down.
+            var directCostTotal = quoteLineCalculations.Sum(i => quoteContext.IsOriginalValuesQuote ? i.Value.OriginalTotals : i.Value.UpliftedTotals);
 
             foreach (var quoteLine in quote.QuoteLines)
             {
@@ -104,7 +104,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.QuotationCompari
                 if (quoteContext.IsOriginalValuesQuote) continue;
 
                 var lineCalculations = quoteLineCalculations[quoteLine];
-                var percentageAllocated = GetPercentageAllocated(quote.AutomaticProportioning, lineCalculations.Total, lineCalculations.PercentageAllocated, directCostTotal);
+                var percentageAllocated = GetPercentageAllocated(quote.AutomaticProportioning, lineCalculations.UpliftedTotals, lineCalculations.PercentageAllocated, directCostTotal);
 
                 // The allocated share is spread per unit: an estimate of 1000 at 25% over a
                 // quantity of 50 gives 5 per unit. Null or zero quantity yields 0 to avoid
