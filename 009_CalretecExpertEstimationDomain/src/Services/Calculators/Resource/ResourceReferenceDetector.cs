@@ -47,7 +47,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Resource
             // This matches groups with a cost estimate line that points at one of the current ids.
             // For example, group A has a line for R and group B has a line for A: the first pass
             // finds {A} and the next finds {B}.
-            var groupResourcesWithRef = groupResources.Where(gr => gr.CostEstimate != null && !gr.CostEstimate!.Lines.IsNullOrEmpty() && gr.CostEstimate!.Lines.Any(l => l.ResourceId.IsNotNullOrEmpty() && resourceIds.Contains(l.ResourceId!.Value))).ToArray();
+            var groupResourcesWithRef = groupResources.Where(gr => !refereeIds.Contains(gr.Id) && gr.CostEstimate != null && !gr.CostEstimate!.Lines.IsNullOrEmpty() && gr.CostEstimate!.Lines.Any(l => l.ResourceId.IsNotNullOrEmpty() && resourceIds.Contains(l.ResourceId!.Value))).ToArray();
             if (groupResourcesWithRef.Any())
             {
                 refereeIds.AddRange(groupResourcesWithRef.Select(r => r.Id).ToArray());
