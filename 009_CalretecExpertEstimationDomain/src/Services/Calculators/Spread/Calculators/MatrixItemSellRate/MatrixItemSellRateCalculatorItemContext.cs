@@ -38,8 +38,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
         /// <summary>
         /// True when every assigned item is a rate item, or a calculated item while the matrix
         /// result has no calculated rate. It is vacuously true when nothing is assigned. It
-        /// dereferences MatrixItemResult, which can be null when the matrix result has no entry for
-        /// this item name.
+        /// treats a null MatrixItemResult, which occurs when the matrix result has no entry for
+        /// this item name, as having no calculated rate.
         /// </summary>
         public bool IsScheduleItemIsRateOnlyOrEquivalent
         {
@@ -47,7 +47,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             {
                 return AssignedItems.All(i => i.ItemType == Enums.CostScheduleItemType.RateOnly
                                               || (i.ItemType == Enums.CostScheduleItemType.Contributing
-                                                  && !MatrixItemResult.CalculatedRate.HasValue));
+                                                  && MatrixItemResult?.CalculatedRate == null));
             }
         }
 

@@ -65,7 +65,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 		{
 			// Only contexts with a direct assigned item and a non-zero calculated rate can yield a
 			// markup ratio without dividing by zero.
-			var contextsWithMatrixItemAssignments = withAssignments.Where(i => i.AssignedItems.Any(j => j.ItemType == CostScheduleItemType.Contributing) && i.MatrixItemResult.CalculatedRate.GetValueOrDefault() != 0).ToArray();
+			var contextsWithMatrixItemAssignments = withAssignments.Where(i => i.AssignedItems.Any(j => j.ItemType == CostScheduleItemType.Contributing) && (i.MatrixItemResult?.CalculatedRate ?? 0) != 0).ToArray();
 			var divisor = contextsWithMatrixItemAssignments.SelectMany(s => s.AssignedItems).Sum(s => s.Quantity);
 
 			if (divisor == 0)
