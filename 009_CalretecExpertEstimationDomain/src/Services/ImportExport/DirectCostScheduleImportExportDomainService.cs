@@ -71,13 +71,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
             var schedule = _directCostScheduleRepository.GetForRead(projectId, true);
             var groups = _spreadGroupsRepository.GetForRead(projectId, true);
             var project = _projectRepository.GetForRead(projectId, true);
-            // Maps each schedule line id to the name of the spread group it is assigned to.
-            // ToDictionaryWithCapacity builds a dictionary keyed by line id, so a line assigned to
-            // two groups yields a duplicate key.
+            // Maps each schedule line id to the name of the spread group it is assigned to. A line
+            // assigned to more than one group takes the first group only.
             var spreadGroupNamesByCostScheduleId = groups.Items
                                                             .SelectMany(sg => sg.AssignedDirectCostScheduleIds
                                                                 .Select(i => new { SpreadGroupName = sg.Name, CostScheduleItemId = i }))
-                                                            .ToDictionaryWithCapacity(k => k.CostScheduleItemId, v => v.SpreadGroupName);
+                                                            .GroupBy(k => k.CostScheduleItemId)
+                                                            .ToDictionaryWithCapacity(g => g.Key, g => g.First().SpreadGroupName);
             // Maps user column ids to names, so exported values refer to columns by name and can
             // be matched to new ids on import.
             var userColumnLookup = project.ProjectUserColumns.ScheduleUserColumns.ToDictionaryWithCapacity(

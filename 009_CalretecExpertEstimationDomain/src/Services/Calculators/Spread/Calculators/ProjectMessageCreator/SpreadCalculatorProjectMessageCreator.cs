@@ -76,9 +76,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
         /// </summary>
         public void GenerateMessagesForInvalidItemsInSpreadGroups(ISpreadCalculatorContext context)
         {
-            // ToDictionary throws ArgumentException if the same item ID is assigned to two spread
-            // groups, so this check assumes each item sits in at most one group.
-            var spreadGroupNameByAssignedItemId = context.SpreadGroups.SelectMany(sg => sg.AssignedDirectCostScheduleIds.Select(dc => new { SpreadGroup = sg.Name, ItemId = dc })).ToDictionary(i => i.ItemId, i => i.SpreadGroup);
+            // An item assigned to more than one spread group is reported against the first group
+            // only.
+            var spreadGroupNameByAssignedItemId = context.SpreadGroups.SelectMany(sg => sg.AssignedDirectCostScheduleIds.Select(dc => new { SpreadGroup = sg.Name, ItemId = dc })).GroupBy(i => i.ItemId).ToDictionary(g => g.Key, g => g.First().SpreadGroup);
 
             var validItemIdsInSpreadGroups = _spreadItemSelectionHelpers.GetValidItemIdsAssignedToSpreadGroups(context);
 
