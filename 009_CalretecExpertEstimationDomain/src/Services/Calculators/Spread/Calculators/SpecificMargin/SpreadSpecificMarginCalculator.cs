@@ -22,8 +22,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             var validItemIds = idsForItemsWithExtraMargin.Except(spreadGroupContributingItemIds).ToArray();
 
             // For each kept id, this builds one entry per resource-type result, holding that
-            // type's extra margin total. The indexer expects the id to be present in every
-            // resource type's DirectItemsExtraMargin.
+            // type's extra margin total, or null when that type has no entry for the id.
             var result = context.ProjectMarginResults.ResourceTypeMarginResults
                 .Where(r => r.Value.DirectItemsExtraMargin != null)
                 .SelectMany(r => r.Value.DirectItemsExtraMargin.Keys)
@@ -33,7 +32,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
                 .ToDictionary(k => k,
                               v => context.ProjectMarginResults.ResourceTypeMarginResults
                                   .ToDictionary(r => r.Key,
-                                                s => new decimal?(s.Value.DirectItemsExtraMargin[v].MarginTotal)));
+                                                s => s.Value.DirectItemsExtraMargin != null && s.Value.DirectItemsExtraMargin.ContainsKey(v)
+                                                    ? new decimal?(s.Value.DirectItemsExtraMargin[v].MarginTotal)
+                                                    : null));
 
             return result;
         }
@@ -49,8 +50,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             var validItemIds = idsForItemsWithOverrideMargin.Except(spreadGroupContributingItemIds).ToArray();
 
             // For each kept id, this builds one value per resource type from
-            // DirectItemsOverrideMargin. The indexer requires the id to exist in each type's
-            // dictionary.
+            // DirectItemsOverrideMargin, or null when a type has no entry for the id.
             var result = context.ProjectMarginResults.ResourceTypeMarginResults
                 .Where(r => r.Value.DirectItemsOverrideMargin != null)
                 .SelectMany(r => r.Value.DirectItemsOverrideMargin.Keys)
@@ -60,7 +60,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
                 .ToDictionary(k => k,
                               v => context.ProjectMarginResults.ResourceTypeMarginResults
                                   .ToDictionary(r => r.Key,
-                                                s => new decimal?(s.Value.DirectItemsOverrideMargin[v].MarginTotal)));
+                                                s => s.Value.DirectItemsOverrideMargin != null && s.Value.DirectItemsOverrideMargin.ContainsKey(v)
+                                                    ? new decimal?(s.Value.DirectItemsOverrideMargin[v].MarginTotal)
+                                                    : null));
 
             return result;
         }
