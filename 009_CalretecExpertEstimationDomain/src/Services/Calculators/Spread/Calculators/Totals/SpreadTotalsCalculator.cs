@@ -50,9 +50,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
                 ? context.ProjectEstimatedCosts.DirectTotalIncludingEscalation
                 : context.ProjectEstimatedCosts.DirectTotal;
 
-            // Guards the division below only for a zero direct total; a direct total equal to the
-            // hidden item pool still divides by zero.
-            if (directTotal != 0)
+            // Guards the division below for a zero direct total and for a direct total equal to
+            // the hidden item pool.
+            if (directTotal != 0 && directTotal != context.Pools.HiddenItem.InitialTotalValue)
             {
                 if (context.ProjectSpreadResult.SellTotal.HasValue)
                 {
