@@ -61,8 +61,8 @@ public class CarbonFactorQuantitiesCombiner : ICarbonFactorQuantitiesCombiner
     }
 
     /// <summary>
-    /// The first dictionary seen for a resource type is stored by reference, so later sums for that
-    /// type write into the source dictionary in SpreadResult.
+    /// The first dictionary seen for a resource type is stored as a copy, so later sums for that
+    /// type do not write into the source dictionary in SpreadResult.
     /// </summary>
     private static void SummariseCarbonFactors(Dictionary<ResourceType, IDictionary<Guid, decimal>>
                                                    summarisedCarbonFactors,
@@ -79,7 +79,7 @@ public class CarbonFactorQuantitiesCombiner : ICarbonFactorQuantitiesCombiner
         }
         else
         {
-            summarisedCarbonFactors.Add(sourceUnits.Key, sourceUnits.Value);
+            summarisedCarbonFactors.Add(sourceUnits.Key, new Dictionary<Guid, decimal>(sourceUnits.Value));
         }
     }
 }

@@ -55,8 +55,8 @@ public class UnitQuantitiesCombiner : IUnitQuantitiesCombiner
     }
 
     /// <summary>
-    /// The first source dictionary for a resource type is kept by reference and then added to,
-    /// which changes that source in SpreadResult.
+    /// The first source dictionary for a resource type is kept as a copy and then added to, so
+    /// that source in SpreadResult is not changed.
     /// </summary>
     private void SummariseUnits(Dictionary<ResourceType, IDictionary<string, decimal>> summarisedUnits,
         KeyValuePair<ResourceType, IDictionary<string, decimal>> sourceUnits)
@@ -73,7 +73,7 @@ public class UnitQuantitiesCombiner : IUnitQuantitiesCombiner
         }
         else
         {
-            summarisedUnits.Add(sourceUnits.Key, sourceUnits.Value);
+            summarisedUnits.Add(sourceUnits.Key, new Dictionary<string, decimal>(sourceUnits.Value));
         }
     }
 }
