@@ -78,15 +78,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Pools
                         {
                             if (unitTotalsByResourceType.ContainsKey(kvp.Key))
                             {
-                                // The first source's unit lookup is stored by reference at line
-                                // 66, so this merge writes into that source's dictionary held in
-                                // the pool. Reading this property more than once can therefore
-                                // change stored data and add the same units again.
+                                // The first source's unit lookup is copied when stored below, so
+                                // this merge writes into that copy and leaves the pool's data as
+                                // it was.
                                 unitTotalsByResourceType[kvp.Key].MergeDecimalLookups(kvp.Value);
                             }
                             else
                             {
-                                unitTotalsByResourceType.Add(kvp.Key, kvp.Value);
+                                unitTotalsByResourceType.Add(kvp.Key, new Dictionary<string, decimal>(kvp.Value));
                             }
                         }
                     });
