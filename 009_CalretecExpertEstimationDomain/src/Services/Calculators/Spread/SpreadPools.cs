@@ -300,7 +300,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
             var withoutSell = Direct.ResourcesWithoutSellRates.ResourceTypeTotals.ContainsKey(type)
                                   ? Direct.ResourcesWithoutSellRates.ResourceTypeTotals[type]
                                   : decimal.Zero;
-            var directTotalExclusion = total + withoutSell;
+            var bufferExclusion = Direct.DirectTotalExcludedFromHiddenItemSpread.ResourceTypeTotals.ContainsKey(type)
+                                          ? Direct.DirectTotalExcludedFromHiddenItemSpread.ResourceTypeTotals[type]
+                                          : decimal.Zero;
+            var directTotalExclusion = total + withoutSell - bufferExclusion;
             if (directTotalExclusion.IsApproxZero()) return decimal.Zero;
             return (directTotalExclusion + HiddenItem.Pool.ResourceTypeTotals[type]) / directTotalExclusion;
         }
