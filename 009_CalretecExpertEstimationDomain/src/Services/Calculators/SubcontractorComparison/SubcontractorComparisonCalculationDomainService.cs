@@ -179,11 +179,10 @@ public sealed class SubcontractorComparisonCalculationDomainService(
 
             comparisonQuoteRankingCalculator.Rank(comparison.Name, selectedSubcontractorCalculationResult, subcontractorResults.ToArray(), comparison.Subcontractors);
 
-            // The null-forgiving operator hides a real null. If no subcontractor has
-            // IsSelfPerformingSubcontractor set, GetComparisonResult throws a
-            // NullReferenceException when it reads PercentageDifference.
+            // If no subcontractor has IsSelfPerformingSubcontractor set, GetComparisonResult uses
+            // the default value for the percentage difference.
             SubcontractorComparisonCalculationResult subcontractorComparisonCalculationResult = GetComparisonResult(
-                selectedSubcontractorCalculationResult, selfPerformingSubcontractorCalculationResult!,
+                selectedSubcontractorCalculationResult, selfPerformingSubcontractorCalculationResult,
                 comparison, subcontractorResults, comparison.Items.Count);
 
             // Determine whether the calculated results have changed from the original read from the DB and if they
@@ -369,7 +368,7 @@ public sealed class SubcontractorComparisonCalculationDomainService(
 
     private static SubcontractorComparisonCalculationResult GetComparisonResult(
         ISubcontractorCalculationResult selectedSubcontractorCalculationResult,
-        ISubcontractorCalculationResult selfPerformingSubcontractorCalculationResult,
+        ISubcontractorCalculationResult? selfPerformingSubcontractorCalculationResult,
         ISubcontractorComparison comparison, List<ISubcontractorCalculationResult> subcontractorCalculationResults,
         int noOfSubcontractorItems)
     {
@@ -381,7 +380,7 @@ public sealed class SubcontractorComparisonCalculationDomainService(
             selectedSubcontractorCalculationResult.IndependentCostEstimateAllocatedTotal,
             selectedSubcontractorCalculationResult.Total,
             selectedSubcontractorCalculationResult.Rank,
-            selfPerformingSubcontractorCalculationResult.PercentageDifference,
+            selfPerformingSubcontractorCalculationResult is null ? default : selfPerformingSubcontractorCalculationResult.PercentageDifference,
             noOfSubcontractorItems,
             comparison.SelectedSubcontractorId);
     }
