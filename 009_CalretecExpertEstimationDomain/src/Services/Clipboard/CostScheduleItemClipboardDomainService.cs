@@ -425,7 +425,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Clipboard
             // allocations.
             var resourcesUsed = overheadCostScheduleResultItems
                 .Where(i => costScheduleItemIds.Contains(i.Id))
-                .SelectMany(i=>i.ResourceUsage.Resources).ToHashSet();
+                .SelectMany(i=>i.ResourceUsage?.Resources ?? new Guid[]{}).ToHashSet();
             
             var matrixIdToTemplateIds = matricesUsed.ToDictionaryWithCapacity(
                 item=>item.Id, item => item.CostEstimateTemplates.Select(template=>template.Id).ToArray());
