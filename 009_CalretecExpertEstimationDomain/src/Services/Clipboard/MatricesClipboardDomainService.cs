@@ -130,7 +130,11 @@ public class MatricesClipboardDomainService : DomainService, IMatricesClipboardD
                     Unit = matrix.Unit,
                     DefaultQuantity = matrix.DefaultQuantity,
                     Attributes = allAttributesUsed.Select(i => ToClipboardModel(attributeLookup[i])).ToList(),
-                    CostEstimateTemplates = templatesUsed.Select(i => ToClipboardModel(i, templateResultLookup[i.Name].CostEstimateCalculationResult, templateAttributeUse, templateDefinesUse)).ToList(),
+                    CostEstimateTemplates = templatesUsed.Select(i => ToClipboardModel(i,
+                        templateResultLookup.TryGetValue(i.Name, out var itemResult)
+                            ? itemResult.CostEstimateCalculationResult
+                            : (ICostEstimateCalculationResult)new CostEstimateCalculationResult(new ResourceUsage(), new MatrixItemUsage(), null, 0m, 0m),
+                        templateAttributeUse, templateDefinesUse)).ToList(),
                     Defines = allDefinesUsed.Select(i => ToClipboardModel(matrixDefineLookup[i])).ToList(),
                     Items = matrixGrouping.Select(i => ToClipboardModel(matrixItemLookup[i.MatrixItemName], matrix.MatrixCostEstimateTemplateList.Items.ToArray(), attributeIndexLookup)).ToList()
                 });
