@@ -35,7 +35,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis
                 // The pattern matches the name written either as #NAME or as #[NAME], ignoring
                 // case. The name is passed through ToRegExCompatibleFormat before it is placed in
                 // the pattern.
-                var globalDefineRegex = new Regex("#{0}|#\\[{0}\\]".FormatWith(globalDefineName.ToRegExCompatibleFormat()), RegexOptions.IgnoreCase);
+                var globalDefineRegex = new Regex("#{0}(?!\\w)|#\\[{0}\\]".FormatWith(globalDefineName.ToRegExCompatibleFormat()), RegexOptions.IgnoreCase);
 
                 // Strategies run in ascending Order, so the results come out grouped and ordered
                 // by strategy. Each one receives both the upper-cased name and the regex.

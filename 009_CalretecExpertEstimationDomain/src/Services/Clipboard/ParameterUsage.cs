@@ -33,7 +33,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Clipboard
 			var parameter = Parameter.ToRegExCompatibleFormat();
 
 			_usageRegex = new System.Text.RegularExpressions.Regex(
-				$"#{parameter}|#\\[{parameter}\\]", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+				$"#{parameter}(?!\\w)|#\\[{parameter}\\]", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 			// Matches def(#name, ...) or define(#name, ...) in either bracket form; a match counts
 			// as a local redefinition rather than a plain reference.
 			_localRedefineRegex = new System.Text.RegularExpressions.Regex(
