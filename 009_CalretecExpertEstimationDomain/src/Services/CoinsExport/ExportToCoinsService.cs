@@ -291,9 +291,9 @@ public sealed class ExportToCoinsService : DomainService, IExportToCoinsService
       ? lineItems.Select(costScheduleItem => costScheduleItem.ParentId).ToArray()
       : Array.Empty<Guid>();
 
-    // When children are not exported, only root items survive and each child's usage is merged
-    // into its direct parent. A child whose parent was filtered out or excluded has its usage
-    // dropped, and a grandchild's usage reaches only its own parent, which is not itself returned.
+    // When children are not exported, only root items survive and each descendant's usage is
+    // merged into its root ancestor. A descendant with an ancestor that was filtered out or
+    // excluded has its usage dropped.
     var exportItems = _options.IncludeChildItems
       ? lineItems
       : RollUpChildren(lineItems);
@@ -372,6 +372,8 @@ public sealed class ExportToCoinsService : DomainService, IExportToCoinsService
     out CostScheduleItemExportModel? parent)
   {
     parent = directory.GetValueOrDefault(costScheduleItem.ParentId);
+    while (parent is not null && !parent.IsRoot)
+      parent = directory.GetValueOrDefault(parent.ParentId);
     return parent is not null;
   }
 
