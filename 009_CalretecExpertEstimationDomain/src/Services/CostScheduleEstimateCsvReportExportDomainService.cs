@@ -141,6 +141,8 @@ namespace Calretec.ExpertEstimation.Domain.Services
       // are spread into one entry per unit or per user column below.
       foreach (var prop in csvRowModel.GetType().GetProperties().Where(p => !p.PropertyType.IsGenericType || p.PropertyType.GetGenericTypeDefinition() != typeof(IDictionary<,>)).ToArray())
       {
+        // A separated row's group resource fields follow its unit columns and are added below.
+        if (csvRowModel is GroupResourceSeparatedCsvRowModel && prop.Name.StartsWith("GroupResource")) continue;
         ((IDictionary<string, object>)record).Add(prop.Name, prop.GetValue(csvRowModel));
       }
 
@@ -169,13 +171,25 @@ namespace Calretec.ExpertEstimation.Domain.Services
 
       // handle separated row
       var separatedRow = csvRowModel as GroupResourceSeparatedCsvRowModel;
-      // Separated rows fill only the schedule-level unit columns here. Group resource lines keep
-      // their totals in GroupResourceUnitTotals, which the filter above skips.
-      if (separatedRow?.UnitTotals != null)
+      // Separated rows follow the header order: units, group resource fields, group resource
+      // units, then user columns. Missing values become empty cells.
+      if (separatedRow != null)
       {
         foreach (var unit in units)
         {
-          ((IDictionary<string, object>)record).Add(unit, MakeZeroValueEmpty(separatedRow.UnitTotals.GetValueOrDefault(unit)));
+          ((IDictionary<string, object>)record).Add(unit, MakeZeroValueEmpty(separatedRow.UnitTotals?.GetValueOrDefault(unit) ?? decimal.Zero));
+        }
+        foreach (var prop in separatedRow.GetType().GetProperties().Where(p => p.Name.StartsWith("GroupResource") && p.PropertyType != typeof(IDictionary<string, decimal>)).ToArray())
+        {
+          ((IDictionary<string, object>)record).Add(prop.Name, prop.GetValue(separatedRow));
+        }
+        foreach (var unit in units)
+        {
+          ((IDictionary<string, object>)record).Add($"Group Resource {unit}", MakeZeroValueEmpty(separatedRow.GroupResourceUnitTotals?.GetValueOrDefault(unit) ?? decimal.Zero));
+        }
+        foreach (var userColumn in userColumns)
+        {
+          ((IDictionary<string, object>)record).Add(userColumn, separatedRow.UserDefinedColumnValues?.GetValueOrDefault(userColumn));
         }
       }
 
