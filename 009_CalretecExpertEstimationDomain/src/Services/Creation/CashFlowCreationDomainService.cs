@@ -407,10 +407,22 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 
         public void PatchCodeSetActivities(Guid projectId, Guid codeSetId, List<ICode> codes)
         {
-            foreach (var patchRequest in codes.OrderBy(c => c.Name))
+            foreach (var patchRequest in codes.OrderBy(c => GetDepthWithin(c, codes)).ThenBy(c => c.Name))
             {
                 CreateActivityForCode(projectId, codeSetId, patchRequest);
             }
+        }
+
+        private static int GetDepthWithin(ICode code, List<ICode> codes)
+        {
+            var depth = 0;
+            var parent = codes.FirstOrDefault(c => c.Id == code.ParentId);
+            while (parent != null)
+            {
+                depth++;
+                parent = codes.FirstOrDefault(c => c.Id == parent.ParentId);
+            }
+            return depth;
         }
 
         public DuplicateScenarioResponse DuplicateScenario(Guid projectId, Guid id)
