@@ -257,8 +257,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                     pasteResponse.PasteResponses.Add(response);
 
                     // Items are matched by calvetro name, but attributes are matched by
-                    // upper-invariant name. A pasted attribute key is found only if it is already
-                    // upper case.
+                    // upper-invariant name. A pasted attribute key is compared in upper case too.
                     var existingItemLookup = existingMatrix.MatrixItemList.Items.ToDictionaryWithCapacity(i => i.MatrixItemName);
                     var missingMatrixItems = new List<MatrixItemClipboardModel>();
                     // Built after the missing attributes are added, so attributes added by this
@@ -271,10 +270,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                             // Attribute values whose key matches no attribute are dropped. With
                             // typeWasChanged false, a value equal to the current one raises
                             // no fact.
-                            pastedItem.Attributes.Where(i => attributeIdLookup.ContainsKey(i.Key))
+                            pastedItem.Attributes.Where(i => attributeIdLookup.ContainsKey(i.Key.ToUpperInvariant()))
                                       .ForEach(attribute =>
                                                {
-                                                   var attributeId = attributeIdLookup[attribute.Key];
+                                                   var attributeId = attributeIdLookup[attribute.Key.ToUpperInvariant()];
                                                    existingItem.SetAttributeValue(projectId: projectId,
                                                                                   matrixId: existingMatrix.Id,
                                                                                   attributeId: attributeId,
