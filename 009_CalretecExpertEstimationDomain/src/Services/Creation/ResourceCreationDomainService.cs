@@ -361,7 +361,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 						var baseCurrency = _projectPropertiesDomainService.GetCurrencyProperties(projectId).ProjectBaseCurrency;
 						// An empty or whitespace currency code falls back to the project base
 						// currency when the resource is created. SetCurrencyCode further down
-						// still passes the raw pasted code.
+						// is skipped for such a code.
 						var resourceCurrency = request.Resource.CurrencyCode.IsNullOrWhiteSpace() ? baseCurrency : request.Resource.CurrencyCode;
 
 						resource = resourceSchedule.AddBaseResource(uniqueName, request.Resource.ResourceType, folderId, resourceCurrency, projectSource, GetUserColumnDictionary(projectId));
@@ -413,7 +413,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 				baseResource.SetSellRate(projectId, request.Resource.SellRate);
 				baseResource.SetRateAdjustment(projectId, request.Resource.RateAdjustment.GetValueOrDefault());
 				baseResource.SetUnitsPerDay(projectId, request.Resource.UnitsPerDay.GetValueOrDefault(1.0m));
-				baseResource.SetCurrencyCode(projectId, request.Resource.CurrencyCode);
+				if (!request.Resource.CurrencyCode.IsNullOrWhiteSpace())
+				{
+					baseResource.SetCurrencyCode(projectId, request.Resource.CurrencyCode);
+				}
 				baseResource.UpdateCarbonProfileAllocations(projectId, request.Resource.CarbonProfileAllocations);
 				Guid? templateId = default;
 				// An unknown template name leaves the resource with no template rather than
