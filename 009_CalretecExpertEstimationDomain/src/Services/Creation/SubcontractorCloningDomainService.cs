@@ -106,9 +106,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
             {
                 var estimatedTotal = pair.Value.EstimatedTotal;
                 var quantity = pair.Value.Quantity;
-                // A null total or quantity gives a null rate. Add throws if the same schedule item
-                // id appears twice.
-                itemQuoterRatesByScheduleItemId.Add(pair.Key, estimatedTotal / quantity);
+                // A null total or a null or zero quantity gives a null rate. Add throws if the same
+                // schedule item id appears twice.
+                itemQuoterRatesByScheduleItemId.Add(pair.Key, quantity == 0 ? (decimal?)null : estimatedTotal / quantity);
             }
 
             return CloneSubcontractor(subcontractor, newId, newName, itemQuoterRatesByScheduleItemId, true);
