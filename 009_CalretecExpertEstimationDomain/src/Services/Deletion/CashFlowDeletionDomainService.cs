@@ -62,10 +62,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Deletion
                     .GroupBy(a => a.parent)
                     .Where(g => g.Key.Activities.Count() == g.Count()))
                 {
-                    // A parent is added only when it is not already queued for removal. It is cast
-                    // to IActivity here, so this path assumes the emptied owner is an activity
-                    // rather than the scenario itself.
-                    if (activitiesToRemove.All(a => a.activity != parentGroup.Key))
+                    // A parent is added only when it is not already queued for removal. Only an
+                    // emptied owner that is an activity is added; the scenario itself is never
+                    // removed here.
+                    if (parentGroup.Key is IActivity && activitiesToRemove.All(a => a.activity != parentGroup.Key))
                     {
                         var parent = (IActivity)parentGroup.Key;
                         activitiesToRemove.Add(new { activity = parent, parent = (ActivityHelper.FindParent(parent, scenario) ?? (IOwnActivities)scenario) as IOwnActivities });
