@@ -119,6 +119,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Deletion
 
             folders.ForEach(f =>
                 {
+                    // a requested folder nested in another requested folder is already mapped
+                    if (allDescendants.Contains(f)) return;
+
                     // mapping for resources that were in the category that was deleted
                     newCategoryMapping[f.Id] = f.ParentId;
                     
