@@ -77,7 +77,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
                 // The first spread group listing the item's id wins. When no group lists it,
                 // SpreadGroupId is left at its default.
                 ISpreadGroup spreadGroup = spreadGroups.FirstOrDefault((sg) => sg.AssignedDirectCostScheduleIds.Contains(i.Id));;
-                return ToDto(i, costEstimatesById.GetValueOrDefault(i.CostEstimateId), spreadGroup, projectId);
+                return ToDto(i, costEstimatesById.GetValueOrDefault(i.CostEstimateId), spreadGroup, projectId, doNotCache);
             }).ToArray();
         }
 
@@ -85,7 +85,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
         {
             // The cast to dynamic defers overload choice to run time, so the runtime type of the
             // item picks the direct or the overhead ToDto overload below.
-            return ToDto((dynamic)costScheduleItem, costEstimate, projectId);
+            return ToDto((dynamic)costScheduleItem, costEstimate, projectId, doNotCache);
         }
 
         public DirectCostScheduleItemWithSpreadGroupDto ToDto(IDirectCostScheduleItem directCostScheduleItem, ICostEstimate costEstimate, ISpreadGroup spreadGroup, Guid projectId, bool doNotCache = false)
