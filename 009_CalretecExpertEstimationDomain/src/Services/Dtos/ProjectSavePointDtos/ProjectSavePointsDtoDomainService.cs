@@ -54,7 +54,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.ProjectSavePointDtos
             savePointResultsDto.ProvisionalSumTotal = savePointResults.ProjectResults.ProvisionalSumTotal;
             savePointResultsDto.CostResults = CreateSavePointCostResultsDto(savePointResults.CostResults);
             savePointResultsDto.MarginResults = CreateSavePointMarginResultsDto(savePointResults.MarginResults);
-            // Unlike cost and margin results, metric results are not null-checked before mapping.
+            // Like cost and margin results, missing metric results give an empty dto.
             savePointResultsDto.MetricResults = CreateMetricResultsDto(savePointResults.MetricResults);
 
             return savePointResultsDto;
@@ -149,8 +149,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.ProjectSavePointDtos
 
         public SavePointMetricResultsDto CreateMetricResultsDto(ISavePointMetricResults metricResults)
         {
-            // Throws on null metricResults or a null Results sequence; each result's name, value
-            // and type are copied in order.
+            // Null metricResults gives an empty dto; a null Results sequence throws. Each result's
+            // name, value and type are copied in order.
+            if (metricResults == null)
+            {
+                return new SavePointMetricResultsDto();
+            }
+
             return new SavePointMetricResultsDto()
             {
                 Results = metricResults.Results.Select(r => new SavePointMetricResultDto()
