@@ -229,7 +229,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.Reports
                         // If no calculation result is stored for the estimate, the line-results
                         // dictionary stays empty. In that case CreateEstimateLinesDto throws for
                         // the first line that has resource usage.
-                        if (estimateCalculationResultsById.TryGetValue(costScheduleItemResult.CostEstimateCalculationResultId, out var costEstimateResult))
+                        if (costScheduleItemResult != null && estimateCalculationResultsById.TryGetValue(costScheduleItemResult.CostEstimateCalculationResultId, out var costEstimateResult))
                         {
                             costEstimateLinesResultsById.AddRange(costEstimateResult.LineResults.ToDictionaryWithCapacity(i => i.Id, i => i));
                         }
