@@ -57,8 +57,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.Reports
                  .ToDictionary(k => k.Key, v => v.Value);
 
             var estimatedCosts = _estimatedCostsRepository.GetForRead(projectId);
-            // When a project has no estimated costs, usage is null and any currency that has
-            // resources will fail on GetQuantity.
+            // When a project has no estimated costs, usage is null and every resource is
+            // treated as having no usage.
             ResourceUsage estimatedCostsResourceUsage = estimatedCosts == null ? null : estimatedCosts.ProjectEstimatedCosts.ResourceUsage;
 
             CurrencyLookupTable currencyTable = _serverLookupsRepository.GetLookups().CurrencyLookupTable;
@@ -132,7 +132,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.Reports
                     continue;
 
                 IBaseResourceCalculationResult result = resourceResultsForCurrency[resource.Name];
-                decimal? usage = projectResourceUsage.GetQuantity(resource.Id);
+                decimal? usage = projectResourceUsage == null ? (decimal?)null : projectResourceUsage.GetQuantity(resource.Id);
                 if (usage == null)
                     continue;
 
@@ -163,7 +163,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.Reports
 
             decimal? rateAdjustmentTotal = resources.Sum(r =>
                 {
-                    decimal? usage = projectResourceUsage.GetQuantity(r.Id);
+                    decimal? usage = projectResourceUsage == null ? (decimal?)null : projectResourceUsage.GetQuantity(r.Id);
                     if (usage == null)
                         return (decimal?)null;
                     else
