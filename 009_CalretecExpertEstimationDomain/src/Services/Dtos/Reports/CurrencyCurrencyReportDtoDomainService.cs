@@ -112,7 +112,7 @@ public class CurrencyCurrencyReportDtoDomainService : DomainService, ICurrencyRe
         {
             if (resourceResultsOfTheCurencyByName.TryGetValue(resource.Name, out var resourceCalculationResult))
             {
-                var quantity = projectResourceUsage.GetQuantity(resource.Id);
+                var quantity = projectResourceUsage?.GetQuantity(resource.Id);
                 // A resource with no recorded quantity adds nothing to the total.
                 if (quantity.HasValue)
                 {
@@ -147,7 +147,7 @@ public class CurrencyCurrencyReportDtoDomainService : DomainService, ICurrencyRe
         // is null, the result is 0, not null.
         return resources.Sum(r =>
         {
-            var quantity = projectResourceUsage.GetQuantity(r.Id);
+            var quantity = projectResourceUsage?.GetQuantity(r.Id);
             if (!quantity.HasValue)
                 return null;
 
