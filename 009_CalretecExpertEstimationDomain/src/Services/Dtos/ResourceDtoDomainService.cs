@@ -75,11 +75,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
                     var calculationResult = resourceCalculationResultsById.GetValueOrDefault(r.Id);
 
                     // TryGetValue writes null here when the Id is missing, so this empty
-                    // dictionary does not survive a miss. That is why the next step checks for
-                    // null.
+                    // dictionary survives only when there are no summarised escalation values.
+                    // That is why the next step checks for null.
                     Dictionary<DateTime, decimal> resourceDaysValues = new Dictionary<DateTime, decimal>();
 
-                    summarisedEscalationResults.ResourceValuesPerDatePerId.TryGetValue(r.Id, out resourceDaysValues);
+                    summarisedEscalationResults?.ResourceValuesPerDatePerId.TryGetValue(r.Id, out resourceDaysValues);
 
                     // The escalation total is the sum of the resource's per-date values. For
                     // example, 100 and 250 on two dates give 350. A resource with no entry gets

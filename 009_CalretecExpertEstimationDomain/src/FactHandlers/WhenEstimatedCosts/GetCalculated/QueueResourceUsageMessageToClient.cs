@@ -67,7 +67,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenEstimatedCosts.GetCa
                 // "not calculated" apart from a zero quantity.
                 var resourceUsedInProjectByResourceId = estimatedCosts?.ProjectEstimatedCosts.ResourceUsage?.GetQuantity(r.Id);
 
-                var resourceValuesPerDatePerId = escalationResults.SummarisedResourceEscalationValues.ResourceValuesPerDatePerId;
+                // A project without stored escalation results counts as having no escalation.
+                var resourceValuesPerDatePerId = escalationResults?.SummarisedResourceEscalationValues.ResourceValuesPerDatePerId ?? new Dictionary<Guid, Dictionary<DateTime, decimal>>();
                 var hasEscalation = resourceValuesPerDatePerId.TryGetValue(r.Id, out Dictionary<DateTime, decimal> summarisedResourceEscalationValues);
                 // Sums escalation over all dates, for example 100 + 250 on two dates gives 350. A
                 // present but null entry gives 0; a missing entry gives null.
