@@ -352,9 +352,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
         public Project Import(ProjectExportModel model, Guid? userId, List<string> warnings, Guid? folderId = null, string password = null)
         {
             var proj = DoImport(model, folderId, warnings, password);
-            // ProjectImported is raised here after the one already raised inside the import steps,
-            // so a normal import raises it twice.
-            DomainFacts.Raise(new ProjectImported(proj.Id));
             return proj;
         }
 
@@ -463,13 +460,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
             ExecuteOperation(() => _projectSavePointsImportExportDomainService.Import(importContext), context, "Project Save Points");
 
             DomainFacts.Raise(new ProjectImported(proj.Id));
-
-            // Warnings are appended here and again by UpdateImportWarnings after this returns, so
-            // a non-archive import adds each context warning to the list twice.
-            if (importContext.Warnings.Any())
-            {
-                warnings.AddRange(importContext.Warnings);
-            }
 
             return proj;
         }
