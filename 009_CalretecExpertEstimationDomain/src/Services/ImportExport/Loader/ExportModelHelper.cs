@@ -277,6 +277,7 @@ public static class ExportModelHelper
                     {
                         var guid = new Guid(reader.Value);
                         savePointDataIdById[guid] = currentSavePointDataFileId.Value;
+                        currentSavePointDataFileId = null;
                         writer.WriteValue(reader.Value);
                     }
                     else
@@ -319,6 +320,8 @@ public static class ExportModelHelper
                 var length = Encoding.UTF8.GetBytes(buffer, 0, read, binaryBuffer, 0);
                 cryptoStream.Write(binaryBuffer, 0, length);
             }
+
+            cryptoStream.FlushFinalBlock();
 
             if (ms.Length > int.MaxValue)
             {
