@@ -204,12 +204,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
                 // No check for duplicates is made here.
                 usedNames.Add(nameMatrixItem);
 
+                var templateExisted = TemplateAlreadyExists(matrix, matrixItemModel);
                 var matrixItem = matrix.AddItem(context.ProjectId, nameMatrixItem, matrixItemModel.Vertical, matrixItemModel.Horizontal,
                     matrixItemModel.CostEstimateTemplateName, matrixItemModel.CostEstimate?.Mode ?? default, null);
 
                 // A cost estimate from the item record is applied only when the named template was
                 // not already imported. Otherwise the template's own imported estimate is kept.
-                if (MatrixHasTemplate(matrixItemModel) && !TemplateAlreadyExists(matrix, matrixItemModel))
+                if (MatrixHasTemplate(matrixItemModel) && !templateExisted)
                 {
                     matrix.GetTemplate(matrixItem.MatrixCostEstimateTemplateId, mustExist: true).SetCostEstimate(context.ProjectId, _costEstimateImportExportDomainService.Import(matrixItemModel.CostEstimate, context));
                 }
