@@ -393,7 +393,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
                     resource.Unit,
                     resource.State,
                     resource.BaseQuantity,
-                    new CostEstimate(resource.CostEstimate.Mode, resource.CostEstimate.EstimateRepresents),
+                    new CostEstimate(resource.CostEstimate?.Mode ?? default, resource.CostEstimate?.EstimateRepresents ?? default),
                     resource.AutomaticFormula,
                     resource.DurationType,
                     resource.Duration,
