@@ -215,7 +215,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
                     newSelectedSubcontractorId = importedSubcontractors.Single(s => s.IsSelfPerformingSubcontractor).Id;
                 }
 
-                var quotedResourceIds = comparisonExport.QuotedResourceIds;
+                var quotedResourceIds = comparisonExport.QuotedResourceIds ?? Array.Empty<Guid>();
 
                 // Exports without QuotedResourceIds get them derived for confirmed comparisons.
                 // The derived list holds the resources of the comparison items that have a mapping
@@ -225,7 +225,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
                     var newResourceIds = importContext.ResourceNewIdsByExportId;
                     quotedResourceIds = comparisonExport.Items
                         .Where(item => newResourceIds.ContainsKey(item.ResourceId))
-                        .Select(item => newResourceIds[item.ResourceId])
+                        .Select(item => item.ResourceId)
                         .ToArray();
                 }
 
