@@ -92,8 +92,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.ItemNotes
 
             foreach (var shard in itemsToUpdate)
             {
-                // If two notes fail on the same item, the second Add hits an existing key and
-                // throws, losing the earlier report.
+                // If several notes fail on the same item, their messages are collected under that
+                // item's key.
                 foreach (var itemNoteId in itemNoteIds)
                 {
                     var linkSuccess = shard.RemoveItemNoteLink(projectId, itemNoteId);
@@ -101,8 +101,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.ItemNotes
                     if (linkSuccess)
                         DomainFacts.Raise(new ShardChanged(shard));
                     else
-                        failedScheduleItems.Add(shard.Id, 
-                            new[] { $"Unable to remove link to Item Note with Id {itemNoteId} from Direct Cost Schedule Item Line {shard.LineNumber}" });
+                    {
+                        var message = $"Unable to remove link to Item Note with Id {itemNoteId} from Direct Cost Schedule Item Line {shard.LineNumber}";
+                        failedScheduleItems[shard.Id] = failedScheduleItems.TryGetValue(shard.Id, out var existing)
+                            ? existing.Concat(new[] { message }).ToArray()
+                            : new[] { message };
+                    }
                 }
             }
 
