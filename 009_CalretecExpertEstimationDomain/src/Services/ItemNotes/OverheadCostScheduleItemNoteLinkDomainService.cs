@@ -91,14 +91,18 @@ namespace Calretec.ExpertEstimation.Domain.Services.ItemNotes
 
             foreach (var shard in itemsToUpdate)
             {
-                // A second failure for the same item adds a duplicate key and throws.
+                // A further failure for the same item is appended to that item's messages.
                 foreach (var itemNoteId in itemNoteIds)
                 {
                     var linkSuccess = shard.RemoveItemNoteLink(projectId, itemNoteId);
 
                     if (!linkSuccess)
-                        failedScheduleItems.Add(shard.Id, 
-                            new[] { $"Unable to remove link to Item Note with Id {itemNoteId} from Overhead Cost Schedule Item Line {shard.LineNumber}" });
+                    {
+                        var message = new[] { $"Unable to remove link to Item Note with Id {itemNoteId} from Overhead Cost Schedule Item Line {shard.LineNumber}" };
+                        failedScheduleItems[shard.Id] = failedScheduleItems.TryGetValue(shard.Id, out var existing)
+                            ? existing.Concat(message).ToArray()
+                            : message;
+                    }
                 }
             }
 
