@@ -242,6 +242,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
                     csvWriter.NextRecord();
 
                     csvWriter.WriteRecords(model.Rows);
+                    csvWriter.Flush();
                 }
 
                 // Disposing the StreamWriter flushes it before this point. MemoryStream.ToArray
