@@ -516,7 +516,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
             var isHidden = directCostScheduleItem != null && directCostScheduleItem.IsHidden;
             var row = new JobpacExportRowModel
             {
-                InternalParentGroupResourceSequenceNumber = parentGroupResource == null ? (int?)null : sequenceNumber,
+                InternalParentGroupResourceSequenceNumber = parentGroupResource == null ? (int?)null : (rowsByLineId.Values.Select(r => r.InternalParentGroupResourceSequenceNumber).FirstOrDefault() ?? sequenceNumber),
                 SequenceNumber = ++sequenceNumber,
                 ItemCode = isDirectCostSchedule && !isHidden ? string.Empty : "9000",
                 ItemNumber = costScheduleItem.ItemNumber,
