@@ -319,6 +319,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
 					if (addItemToClipboard)
 					{
+						// A code added earlier as an ancestor of a matched child is replaced by
+						// this entry, which carries its own allocations.
+						var existingCode = clipboardCodeSet.Items.FirstOrDefault(m => m.Id == clipboardCode.Id);
+						if (existingCode != null)
+						{
+							clipboardCodeSet.Items.Remove(existingCode);
+						}
+
 						clipboardCodeSet.Items.Add(clipboardCode);
 						// Ancestors are added only when this code itself matched, so a copy holds
 						// matched codes plus the chain above each one, never unrelated siblings.
