@@ -21,8 +21,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
             var resourceNamesById = _resourceScheduleRepository.GetForRead(projectId).GetResourceNamesById();
 
             // Yields one result per quote line whose resource name contains the search text. Lines
-            // whose QuotationResourceId has no entry in the name map are skipped rather than
-            // looked up.
+            // whose QuotationResourceId, mapped through the comparison's resource map, has no entry
+            // in the name map are skipped rather than looked up.
             var quoteSearchResults = comparisons
                 .Select(comparison => new
                 {
@@ -31,17 +31,17 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                 })
                 .SelectMany(a => a.comparison.QuoterList.Quoters, (a, quoter) => new { quoter, a.comparison, a.quotedResourceIdsByQuotedResourceId })
                 .SelectMany(a => a.quoter.QuoteLines, (a, quoteLine) => new { quoteLine, a.quoter, a.comparison, a.quotedResourceIdsByQuotedResourceId })
-                .Where(a => resourceNamesById.ContainsKey(a.quoteLine.QuotationResourceId) && resourceNamesById[a.quoteLine.QuotationResourceId].SearchWithin(searchString))
+                .Where(a => a.quotedResourceIdsByQuotedResourceId.ContainsKey(a.quoteLine.QuotationResourceId) && resourceNamesById.ContainsKey(a.quotedResourceIdsByQuotedResourceId[a.quoteLine.QuotationResourceId]) && resourceNamesById[a.quotedResourceIdsByQuotedResourceId[a.quoteLine.QuotationResourceId]].SearchWithin(searchString))
                 .Select(a => new QuotationComparisonQuotesSearchResultDto
                 {
-                    Content = resourceNamesById[a.quoteLine.QuotationResourceId],
+                    Content = resourceNamesById[a.quotedResourceIdsByQuotedResourceId[a.quoteLine.QuotationResourceId]],
                     Field = QuotationComparisonQuoteSearchResultField.ResourceName,
                     QuoterId = a.quoter.Id,
                     QuotationComparisonName = a.comparison.Name,
                     QuoterName = a.quoter.Name,
                     QuotationComparisonId = a.comparison.Id,
                     QuotedResourceId = a.quoteLine.Id,
-                    QuotedResourceName = resourceNamesById[a.quoteLine.QuotationResourceId],
+                    QuotedResourceName = resourceNamesById[a.quotedResourceIdsByQuotedResourceId[a.quoteLine.QuotationResourceId]],
                 });
                 
             // Yields one result per quote line whose comments contain the search text. Here the
