@@ -63,10 +63,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
         public GetTakeOffResponse GetTakeOff(RequestBase<GetTakeOffRequest> request)
         {
-            // Unlike the other lookups, this one does not check the repository result for null. A
-            // project with no record would throw here instead of producing the not-found message.
+            // A project with no record yields a null result here and so produces the not-found
+            // message, the same as an unknown id.
             var result = _takeOffSetRepository.GetForRead(request.CurrentContext.ProjectId)
-                .Items
+                ?.Items
                 .FirstOrDefault(i => i.Id == request.Request.TakeOffSetId);
 
             // Exactly one of TakeOff or ErrorMessages carries content. A hit gives an empty
@@ -111,10 +111,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                 // not found are silently omitted.
                 var takeOffIdLookup = request.Request.TakeOffSetIds.ToHashSet();
 
-                clipboardModels = takeOffSets.Items
+                clipboardModels = takeOffSets?.Items
                     .Where(i => takeOffIdLookup.Contains(i.Id))
                     .Select(i => _clipboardDomainService.ToClipboardModel(i))
-                    .ToList();
+                    .ToList() ?? new List<TakeOffSetClipboardModel>();
 
             }
             else
@@ -150,6 +150,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
 
             var takeOffSets = _takeOffSetRepository.GetForRead(projectId);
+            if (takeOffSets == null)
+            {
+                return Array.Empty<Calretec.ExpertEstimation.Dtos.TakeOffSets.TakeOffSetsConflictDto>();
+            }
 
             // ToDictionary throws ArgumentException if two existing sets share a Name or a
             // ReferenceName, and it also throws on a null key. Existing names and references must
