@@ -58,8 +58,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.ReInsert
 
             // No undo id is passed, so each per-set reinsert raises its own codes event and never
             // runs an undo step.
-            request.CodeSetsToReinsert.ForEach(model => _codeReInsertDomainService.ReInsertCodeItems(projectId, model.Id, model.Items.ToList(),
-                        undoableOperationId: null));
+            request.CodeSetsToReinsert.ForEach(model =>
+            {
+                if (model.Items != null)
+                    _codeReInsertDomainService.ReInsertCodeItems(projectId, model.Id, model.Items.ToList(),
+                        undoableOperationId: null);
+            });
 
             return new ReInsertCodeSetsResponse { ReInsertedCodeSetIds = reInserted.Select(cs => cs.Id).ToList() };
         }
