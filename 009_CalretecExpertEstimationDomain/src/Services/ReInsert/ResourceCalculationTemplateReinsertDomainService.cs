@@ -170,9 +170,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.ReInsert
 
         private PenaltyRateClassification FromClassificationReinsertModel(PenaltyRateClassificationReinsertModel classification)
         {
-            // The constructor gets no Id from the model; only name, description and factor are
-            // passed.
-            return new PenaltyRateClassification(classification.Name, classification.Description, classification.Factor);
+            // The classification keeps the Id from the model, which the calendar lines refer to.
+            return new PenaltyRateClassification(classification.Name, classification.Description, classification.Factor) { Id = classification.Id };
         }
 
         private IUpdatableResourceCalculationSheet FromCalculationSheetReinsertModel(
