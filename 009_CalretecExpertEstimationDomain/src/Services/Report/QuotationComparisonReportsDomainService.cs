@@ -589,7 +589,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Report
                                     Status = quoter.Status,
                                     IsSelected = quoter.SelectedQuote,
                                     QuoteTotal = quoter.QuoteTotal,
-                                    CalculatedTotal = quoter.QuoteTotal,
+                                    CalculatedTotal = quoter.CalculatedTotal,
                                     IndependentCostEstimateTotal = quoter.IndependentCostEstimateValue,
                                     PercentDifference = quoter.PercentDifference,
                                     Notes = quoter.Notes,
