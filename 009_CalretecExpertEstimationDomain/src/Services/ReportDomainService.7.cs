@@ -65,7 +65,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
             // Build Parents Set
             var directParentItems = directCostSchedule.ItemsById.Values
                 .Where(i => i.EffectiveParentId != Guid.Empty)
-                .Select(i => i.Id).ToHashSet();
+                .Select(i => i.EffectiveParentId).ToHashSet();
 
             var escalationResults = _escalationItemResultsRepository.GetForRead(projectId);
 
