@@ -75,12 +75,12 @@ public class SecurityConfigurationQueryDomainService : DomainService, ISecurityC
 
     public NodePrivilegesInheritedResponse AreNodePrivilegesInherited(Guid nodeId)
     {
-        // TryGetValue leaves node null when nodeId has no configuration, so the IsInherited read
-        // below throws for an unknown node.
+        // TryGetValue leaves node null when nodeId has no configuration, so an unknown node is
+        // reported as not inherited.
         _nodeSecurityConfigurationRepository.GetForRead().SecurityConfigurations.ToDictionaryWithCapacity(i => i.Id, i => i).TryGetValue(nodeId, out var node);
         return new NodePrivilegesInheritedResponse
         {
-            NodePrivilegesInherited = node.IsInherited
+            NodePrivilegesInherited = node != null && node.IsInherited
         };
     }
 
