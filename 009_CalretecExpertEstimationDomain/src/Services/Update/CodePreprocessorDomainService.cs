@@ -43,11 +43,11 @@ using System.Linq;
                 // accumulate in one list instead of resetting it.
                 if (!childNamesPerDestinationParentIdDictionary.ContainsKey(updateRequest.Value))
                 {
-                    // Excludes the code being moved itself, so a code already under this parent is
-                    // not counted twice when its own name is added below.
+                    // Excludes every code moved by the request, so codes leaving this parent are not
+                    // counted and codes moving here are counted only once, when their names are added below.
                     childNamesPerDestinationParentIdDictionary[updateRequest.Value] =
                         allCodes
-                            .Where(c => c.ParentId == updateRequest.Value && c.Id != updateRequest.Key)
+                            .Where(c => c.ParentId == updateRequest.Value && !updateCodeParentsIdRequest.ParentMapping.Any(m => m.Key == c.Id))
                             .Select(c => c.Name)
                             .ToList(); ;
                 }
