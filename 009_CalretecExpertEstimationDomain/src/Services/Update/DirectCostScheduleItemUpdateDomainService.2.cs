@@ -170,12 +170,12 @@ public partial class DirectCostScheduleItemUpdateDomainService : DomainServiceTh
                     costScheduleItem.SetQuantityAffectingFormula(projectId, updateItemDetails.Formula, quantity, out previousState);
                 }
                 GetEffectiveParentIds(costScheduleItem, directCostSchedule.ItemsById.Values, affectedItemsFroEffectiveParentIds);
+                previousStateForFormulaProrataList.Add(new DirectCostScheduleItemPreviousStateForFormulaProrataDto(reInsertModel, previousState));
                 var newQuantity = costScheduleItem.Quantity;
                 if (updateItemDetails.ApplyProrata) {
                     var updatableCostEstimate = estimatesByIdForUpdating.GetValueOrDefault(costScheduleItem.CostEstimateId);
                     // If the linked estimate is missing, pro rata is skipped. The continue also
-                    // skips recording this item's previous state and queuing its quantities
-                    // message.
+                    // skips queuing its quantities message.
                     if (updatableCostEstimate is null) continue; //SM-1399 "But if that Cost Estimate no longer exists, then do not carry out the pro-rata calcs and just continue as you normally would with the rest of the Formula Transaction."
                     // A missing quantity is treated as 1. For example, an old quantity of null and
                     // a new quantity of 4 give a ratio of 4 to 1.
@@ -183,7 +183,6 @@ public partial class DirectCostScheduleItemUpdateDomainService : DomainServiceTh
                     DomainFacts.Raise(new ShardChanged(updatableCostEstimate));
                     isProrataEligibleChanged = originalCostEstimate.IneligibleCostEstimateLinesExist;
                 }
-                previousStateForFormulaProrataList.Add(new DirectCostScheduleItemPreviousStateForFormulaProrataDto(reInsertModel, previousState));
             } catch (ValidationException ex) {
                 response.FailedUpdatedItems.Add(costScheduleItem.Id, new[] { ex.Message });
                 UnitOfWork.QueueMessage(new DirectCostScheduleItemFormulasChangedMessage(projectId, clientId) {
@@ -200,9 +199,9 @@ public partial class DirectCostScheduleItemUpdateDomainService : DomainServiceTh
                 });
             }
         }
-        // Effective parents are recalculated only when no item failed, including the early return
-        // for an unknown id.
-        if (response.Success) UpdateEffectiveParentIds(projectId, directCostSchedule.ItemsById.Values, affectedItemsFroEffectiveParentIds);
+        // Effective parents are recalculated for every changed item, even when another item failed
+        // validation.
+        UpdateEffectiveParentIds(projectId, directCostSchedule.ItemsById.Values, affectedItemsFroEffectiveParentIds);
         
         return response;
     }

@@ -292,6 +292,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 					// Items whose effective parent changed are collected across the whole batch;
 					// they are only applied once at the end.
 					GetEffectiveParentIds(overheadCost, overheadCostSchedule.ItemsById.Values, itemsWithChangedEffectiveParentId);
+					prorataEffectingItems.Add(new OverheadCostScheduleItemPreviousStateForFormulaProrataDto(previousStateForReInsert, formulaChangingStateDto));
 
 					var newQuantity = overheadCost.Quantity;
 					if (request.ApplyProrata)
@@ -300,7 +301,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 						if (costEstimate is null)
 						{
 							// With no linked cost estimate, the rest of this iteration is skipped.
-							// The formula is already set, but no previous state is recorded and no
+							// The formula is already set and its previous state recorded, but no
 							// quantity message is queued.
 							continue;
 						}
@@ -313,8 +314,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 						// estimate lines behind.
 						applyProrata = result.IneligibleCostEstimateLinesExist;
 					}
-
-                    prorataEffectingItems.Add(new OverheadCostScheduleItemPreviousStateForFormulaProrataDto(previousStateForReInsert, formulaChangingStateDto));
                 }
                 catch (ValidationException exception)
 				{
@@ -336,11 +335,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 				}
 			}
 
-			// Effective parent ids are applied only when every request succeeded.
-			if (response.Success)
-			{
-				UpdateEffectiveParentIds(projectId, overheadCostSchedule.ItemsById.Values, itemsWithChangedEffectiveParentId);
-			}
+			// Effective parent ids are applied for every changed item, even when another request
+			// failed validation.
+			UpdateEffectiveParentIds(projectId, overheadCostSchedule.ItemsById.Values, itemsWithChangedEffectiveParentId);
 
 			return response;
 		}
