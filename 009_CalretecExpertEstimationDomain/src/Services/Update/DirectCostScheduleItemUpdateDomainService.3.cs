@@ -338,9 +338,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
             foreach (var request in requests)
             {
-                // The indexer throws KeyNotFoundException for an unknown id. That aborts the whole
-                // call rather than being recorded in FailedUpdatedItems.
-                var updatedItem = directCostScheduleItems[request.Id];
+                // An unknown id is recorded in FailedUpdatedItems and the remaining requests
+                // still run.
+                if (!directCostScheduleItems.TryGetValue(request.Id, out var updatedItem))
+                {
+                    response.FailedUpdatedItems.Add(request.Id, new[] { "Item doesn\'t exist" });
+
+                    continue;
+                }
 
                 // Text-only (heading) items change state only when they are a contributing formula.
                 // Quoted items are never changed. Skipped items get no failure entry, so the
