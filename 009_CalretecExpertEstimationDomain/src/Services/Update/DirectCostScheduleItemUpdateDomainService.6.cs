@@ -102,9 +102,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 updatedItems.Add(thisItem);
                 if (previousChildIds.Any())
                 {
-                    // Keyed by the old parent; if two outdented items share that parent, the later
-                    // (higher) one overwrites the earlier entry.
-                    previousParentId[parentToOutdent.Id] = previousChildIds.ToArray();
+                    // Keyed by the old parent; if two outdented items share that parent, their
+                    // entries are combined.
+                    previousParentId[parentToOutdent.Id] = previousParentId.TryGetValue(parentToOutdent.Id, out var existingChildIds)
+                        ? existingChildIds.Concat(previousChildIds).ToArray()
+                        : previousChildIds.ToArray();
                 }
             }
             // updatedItems ends up in the fact list after any siblings already added, so a
@@ -159,10 +161,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     continue;
 
                 var thisItem = item;
-                // The new parent is always the line immediately above; the first line has none and
-                // is skipped.
+                // The new parent is the nearest preceding line with the same parent; a line with
+                // none is skipped.
                 var newParent = directCostSchedule.ItemsById.Values
-                    .Where(csi => csi.LineNumber < thisItem.LineNumber)
+                    .Where(csi => csi.ParentId == thisItem.ParentId && csi.LineNumber < thisItem.LineNumber)
                     .OrderByDescending(csi => csi.LineNumber)
                     .FirstOrDefault();
 
@@ -193,11 +195,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         var itemEffectiveParentId =
                             _effectiveParentQueryDomainService.GetId(item2.ParentId, directCostSchedule.ItemsById);
                         // Only descendants whose stored effective parent is stale are written, and
-                        // they receive this item's effective parent rather than the value computed
-                        // here.
+                        // they receive the value computed here.
                         if (item2.EffectiveParentId != itemEffectiveParentId)
                         {
-                            item2.SetEffectiveParentId(projectId, effectiveParentId);
+                            item2.SetEffectiveParentId(projectId, itemEffectiveParentId);
                             updatedItemsFlattenedList.Add(item2);
                         }
                     }

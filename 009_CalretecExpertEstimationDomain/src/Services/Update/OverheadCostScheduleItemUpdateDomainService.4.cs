@@ -220,8 +220,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 if (modifiedIds.Any())
                 {
                     // One entry per old parent; a later item outdented from the same parent
-                    // replaces the earlier entry.
-                    previousParentId[parentCsItem.Id] = modifiedIds.ToArray();
+                    // is combined with the earlier entry.
+                    previousParentId[parentCsItem.Id] = previousParentId.TryGetValue(parentCsItem.Id, out var existingModifiedIds)
+                        ? existingModifiedIds.Concat(modifiedIds).ToArray()
+                        : modifiedIds.ToArray();
                 }
             }
 
