@@ -178,7 +178,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
                     // When ReflectQuantityChange is unset or false the ratio is 1; otherwise it is
                     // target quantity over source quantity, e.g. 50 / 20 = 2.5. A null item
-                    // quantity makes the ratio null, which then fails at quantityRatio.Value.
+                    // quantity makes the ratio null, and the paste then uses a ratio of 1.
                     var quantityRatio = !estimateActionsLookup[item.Id].ReflectQuantityChange.GetValueOrDefault() ? 1.0m : item.Quantity / request.SourceParentQuantity;
 
                     // Compares the target's mode after any conversion with the copied estimate's
@@ -206,7 +206,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         request.ResourceIdUpdateLookup,
                         defines, request.CodeSetsPasteContext.DirectItemIdLookups.GetValueOrDefault(estimateAction.ParentId),
                         costEstimateLineCountMustMatchExistingData: false,
-                        estimateAction.ReplaceExistingCostEstimate, estimateModeChange, quantityRatio.Value);
+                        estimateAction.ReplaceExistingCostEstimate, estimateModeChange, quantityRatio ?? 1.0m);
 
                     // Throws if the same schedule item is pasted into twice.
                     addedLinesPerScheduleItem.Add(item.Id,
