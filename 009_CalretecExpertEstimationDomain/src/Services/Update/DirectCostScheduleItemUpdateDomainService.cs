@@ -95,9 +95,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
 
             requests.ForEach(request =>
             {
-                // The indexer throws for an unknown id, and that throw sits outside the try, so
-                // one bad id aborts the whole batch instead of being reported.
-                var item = persistedDomainData.ItemsById[request.Id];
+                // An unknown id is reported for that request, and the rest of the batch still runs.
+                if (!persistedDomainData.ItemsById.TryGetValue(request.Id, out var item))
+                {
+                    response.FailedUpdatedItems.Add(request.Id, new[] { "Unable to find Schedule Item that the change has been requested against." });
+                    return;
+                }
 
                 try
                 {
