@@ -273,7 +273,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 // asked to reflect the quantity change.
                 var quantityScalar = 1.0M;
 
-                if (costEstimateTemplatesById[matrixCostEstimateTemplate.Id].ReflectQuantityChange == true)
+                if (costEstimateTemplatesById[matrixCostEstimateTemplate.Id].ReflectQuantityChange == true
+                    && request.SourceParentQuantity != 0)
                 {
                     // The scale is the target template's quantity over the quantity of the
                     // template the lines were copied from, so pasted line quantities follow the
@@ -344,6 +345,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 // and formatting.
                 db.CostEstimate.RemoveAllLines(projectId);
                 db.CostEstimate.SetMode(dto.CostEstimate.Mode);
+
+                if (dto.CostEstimate.ManagedDefines != null)
+                {
+                    db.UpdateManagedDefines(dto.CostEstimate.ManagedDefines);
+                }
 
                 foreach (var line in dto.CostEstimate.Lines)
                 {
