@@ -49,7 +49,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 if (!itemsByParentId.TryGetValue(thisItem.ParentId, out var siblings))
                     continue;
 
-                var directCostScheduleItem = siblings.Where(i => i.LineNumber < thisItem.LineNumber)
+                var directCostScheduleItem = siblings.Where(i => i.LineNumber < thisItem.LineNumber && i.ParentId == thisItem.ParentId)
                                                      .OrderByDescending(i => i.LineNumber)
                                                      .FirstOrDefault();
 
@@ -89,7 +89,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     if (csItem.EffectiveParentId == currentParentId)
                         continue;
 
-                    csItem.SetEffectiveParentId(projectId, effectiveParentId);
+                    csItem.SetEffectiveParentId(projectId, currentParentId);
                     itemsToUpdate.Add(csItem);
                 }
 
