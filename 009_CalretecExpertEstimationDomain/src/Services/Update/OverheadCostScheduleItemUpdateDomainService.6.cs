@@ -238,7 +238,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     // When ReflectQuantityChange is unset or false the pasted lines keep their
                     // source quantities (factor 1). Otherwise they scale by target over source
                     // parent quantity, e.g. target 30 and source 10 give a factor of 3. A null
-                    // target quantity makes the factor null, and reading its Value then throws.
+                    // target quantity makes the factor null, and the lines then keep their source quantities.
                     decimal? quantityPerSourceQuantity = !newScheduleParentsById[item.Id].ReflectQuantityChange.GetValueOrDefault()
                         ? 1.0M
                         : item.Quantity / request.SourceParentQuantity;
@@ -263,7 +263,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         request.CostEstimate, pasteCostEstimateIntoParent.ConvertEstimateToMode, costEstimate,
                         resources, matrices, request.ResourceIdUpdateLookup, changedDefines, request.CodeSetsPasteContext.OverheadItemIdLookups.GetValueOrDefault(pasteCostEstimateIntoParent.ParentId), false,
                         pasteCostEstimateIntoParent.ReplaceExistingCostEstimate,
-                        convertEstimateToMode, quantityPerSourceQuantity.Value);
+                        convertEstimateToMode, quantityPerSourceQuantity ?? 1.0M);
 
                     addedLinesPerScheduleItem.Add(item.Id, pasteResult.EstimateLines.Select(x => x.Id).ToArray());
 
