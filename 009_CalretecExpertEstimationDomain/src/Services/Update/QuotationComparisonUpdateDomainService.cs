@@ -480,7 +480,7 @@ public class QuotationComparisonUpdateDomainService : DomainServiceThatWritesAgg
         var defaultFolder = categoryFolders.First(folder => folder.Value.ParentId == Guid.Empty && folder.Value.Name == ResourceType.Other.ToDescription()).Value;
 
         this.ProcessAutoCreateRequestItems(directItems, categoryFolders, defaultFolder, projectId, directCostSchedule.ItemsById, directItemsCostEstimatesById, comparison, currency, resource, resourceNames, resources, results, insertingResources, forceNamesToUpper, lastLineNumber);
-        this.ProcessAutoCreateRequestItems(overheadItems, categoryFolders, defaultFolder, projectId, overheadCostSchedule.ItemsById, overheadCostEstimatesById, comparison, currency, resource, resourceNames, resources, results, insertingResources, forceNamesToUpper, lastLineNumber);
+        this.ProcessAutoCreateRequestItems(overheadItems, categoryFolders, defaultFolder, projectId, overheadCostSchedule.ItemsById, overheadCostEstimatesById, comparison, currency, resource, resourceNames, resources, results, insertingResources, forceNamesToUpper, insertingResources ? lastLineNumber + results.Count : lastLineNumber);
 
         // All created resources are reported in one fact, and the created results are queued as
         // one message carrying the caller's lock scope and client id.
