@@ -176,10 +176,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         estimate.SetMode(setCalcMode);
                     }
 
-                    // When ReflectQuantityChange is unset or false the ratio is 1; otherwise it is
-                    // target quantity over source quantity, e.g. 50 / 20 = 2.5. A null item
-                    // quantity makes the ratio null, and the paste then uses a ratio of 1.
-                    var quantityRatio = !estimateActionsLookup[item.Id].ReflectQuantityChange.GetValueOrDefault() ? 1.0m : item.Quantity / request.SourceParentQuantity;
+                    // When ReflectQuantityChange is unset or false, or the source quantity is zero,
+                    // the ratio is 1; otherwise it is target quantity over source quantity, e.g.
+                    // 50 / 20 = 2.5. A null item quantity makes the ratio null, and the paste then
+                    // uses a ratio of 1.
+                    var quantityRatio = !estimateActionsLookup[item.Id].ReflectQuantityChange.GetValueOrDefault() || request.SourceParentQuantity == 0m ? 1.0m : item.Quantity / request.SourceParentQuantity;
 
                     // Compares the target's mode after any conversion with the copied estimate's
                     // mode, so PasteEstimate knows whether the pasted lines need converting.

@@ -235,11 +235,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                         costEstimate.SetMode(pasteCostEstimateIntoParent.ConvertEstimateToMode);
                     }
 
-                    // When ReflectQuantityChange is unset or false the pasted lines keep their
-                    // source quantities (factor 1). Otherwise they scale by target over source
-                    // parent quantity, e.g. target 30 and source 10 give a factor of 3. A null
-                    // target quantity makes the factor null, and the lines then keep their source quantities.
-                    decimal? quantityPerSourceQuantity = !newScheduleParentsById[item.Id].ReflectQuantityChange.GetValueOrDefault()
+                    // When ReflectQuantityChange is unset or false, or the source parent quantity is
+                    // zero, the pasted lines keep their source quantities (factor 1). Otherwise
+                    // they scale by target over source parent quantity, e.g. target 30 and source
+                    // 10 give a factor of 3. A null target quantity makes the factor null, and the
+                    // lines then keep their source quantities.
+                    decimal? quantityPerSourceQuantity = !newScheduleParentsById[item.Id].ReflectQuantityChange.GetValueOrDefault() || request.SourceParentQuantity == 0M
                         ? 1.0M
                         : item.Quantity / request.SourceParentQuantity;
 

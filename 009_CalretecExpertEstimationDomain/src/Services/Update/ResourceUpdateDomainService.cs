@@ -909,8 +909,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 // When ReflectQuantityChange is set, pasted quantities are scaled by the ratio of
                 // this resource's base quantity to the source parent's. For example, a base
                 // quantity of 50 against a source of 200 gives a factor of 0.25. A
-                // SourceParentQuantity of zero throws DivideByZeroException on decimal.
-                var quantityFactor = pasteTargetsByParentId[groupResource.Id].ReflectQuantityChange.GetValueOrDefault()
+                // SourceParentQuantity of zero leaves the pasted quantities unscaled.
+                var quantityFactor = pasteTargetsByParentId[groupResource.Id].ReflectQuantityChange.GetValueOrDefault() && request.SourceParentQuantity != 0m
                     ? groupResource.BaseQuantity / request.SourceParentQuantity
                     : 1.0m;
                 var modeChanged = groupResource.CostEstimate.Mode != request.CostEstimate.Mode;
