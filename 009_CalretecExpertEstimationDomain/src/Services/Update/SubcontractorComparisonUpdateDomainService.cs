@@ -1005,7 +1005,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                     // gives back the allocated total. For example, an allocated total of 12,000
                     // over an estimated quantity of 40 gives a base rate of 300. A missing total
                     // counts as zero.
-                    var newBaseRate = (subcontractorItemResult.IndependentCostEstimateAllocatedTotal ?? 0m) / newQty;
+                    var newBaseRate = newQty == 0m ? 0m : (subcontractorItemResult.IndependentCostEstimateAllocatedTotal ?? 0m) / newQty;
 
                     // The item's state and the resource state share the names Plugged, Unplugged and Confirmed.
                     var resourceState = (ResourceState)Enum.Parse(typeof(ResourceState), subcontractorItem.ResourceState.ToString());
