@@ -35,11 +35,11 @@ public static class MetricsCalculationModelTranslation
     {
         // Duplicate line result Ids would collide as dictionary keys, so each Id must appear only
         // once.
-        var lineResultsById = resultDomainModel.LineResults.ToDictionaryWithCapacity(i => i.Id, i => i);
+        var lineResultsById = resultDomainModel?.LineResults.ToDictionaryWithCapacity(i => i.Id, i => i);
         
         return new MetricCalculationSheetCalculationModel(
             domainModel.Lines
-                .Select(l => ToCalculationModel(l, lineResultsById.GetValueOrDefault(l.Id))).ToArray());
+                .Select(l => ToCalculationModel(l, lineResultsById?.GetValueOrDefault(l.Id))).ToArray());
     }
     
     /// <summary>
