@@ -86,9 +86,10 @@ namespace Calretec.ExpertEstimation.Domain.UndoSteps.CostSchedules.Direct
                         throw new DirectCostScheduleItemNotFoundException(childId);
                     }
 
-                    // This is the old parent, read before reassignment, so views refresh the item
-                    // that loses the child.
+                    // This is the old parent, read before reassignment, and the parent the child
+                    // returns to, so views refresh both items.
                     affectedParentIds.Add(child.ParentId);
+                    affectedParentIds.Add(parentId);
 
                     child.SetParentId(ProjectId, parentId);
                     // A lookup rather than parentId itself, because the restored parent may not be

@@ -89,8 +89,9 @@ namespace Calretec.ExpertEstimation.Domain.UndoSteps.CostSchedules.Overhead
                     }
 
                     // This records the parent the child is leaving, read before SetParentId
-                    // changes it; the new parent is not added here.
+                    // changes it, and the parent the child returns to.
                     affectedParentIds.Add(child.ParentId);
+                    affectedParentIds.Add(parentId);
 
                     child.SetParentId(ProjectId, parentId);
                     // Resolved from the restored parent rather than assumed to be it, because the
