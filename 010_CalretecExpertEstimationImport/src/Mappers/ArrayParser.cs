@@ -118,7 +118,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
             var numericString = Next(numChars);
             // A value containing "." is returned as a decimal and any other as an int, so callers
             // must handle both types.
-            return numericString.Contains(".") ? decimal.Parse(numericString) : int.Parse(numericString);
+            return numericString.Contains(".") ? decimal.Parse(numericString, CultureInfo.InvariantCulture) : int.Parse(numericString);
         }
 
         private DateTime? NextDate()

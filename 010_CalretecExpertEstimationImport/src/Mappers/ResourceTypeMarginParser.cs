@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Calretec.ExpertEstimation.Import.Model;
 using Calretec.ExpertEstimation.ImportExport.Model;
@@ -19,7 +20,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
             // If there is no OVERALL row, OverallMargin stays at 0.
             if (overall != null)
             {
-                OverallMargin = decimal.Parse((string)overall[AppliedMarginColumn]);
+                OverallMargin = decimal.Parse((string)overall[AppliedMarginColumn], CultureInfo.InvariantCulture);
             }
         }
 
