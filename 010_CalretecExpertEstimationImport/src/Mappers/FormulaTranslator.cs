@@ -93,20 +93,20 @@ namespace Calretec.ExpertEstimation.Import.Mappers
 
         /// <summary>
         /// Moves the resource letter into the argument list, e.g. "%L(a+b)" becomes "%(a+b, L)".
-        /// The greedy body runs to the last ")" in the formula.
+        /// The body runs to the matching ")" of the call.
         /// </summary>
         public static System.Func<string, string> ResourcePercentFunctions = formula => 
-            Replace(formula, @"%(?<resourceType>[LMPSlmps]{1})\((?<body>.+)\)", "%(${body}, ${resourceType})");
+            Replace(formula, @"%(?<resourceType>[LMPSlmps]{1})\((?<body>(?>[^()]+|\((?<d>)|\)(?<-d>))+(?(d)(?!)))\)", "%(${body}, ${resourceType})");
 
         /// <summary>
         /// Quotes the last argument as a string, e.g. "smres(1..5, Labour)" becomes "smres(1..5,
         /// \"Labour\")".
         /// </summary>
         public static System.Func<string, string> SmResFunctions = formula => 
-            Replace(formula, @"(?<function>smres|smresunit)\((?<body>.+)\,\s*(?<resource>.+?)\s*\)", "${function}(${body}, \"${resource}\")");
+            Replace(formula, @"(?<function>smres|smresunit)\((?<body>(?>[^(),]+|,|\((?<d>)|\)(?<-d>))+?(?(d)(?!)))\,\s*(?<resource>[^(),]+?)\s*\)", "${function}(${body}, \"${resource}\")");
         
         public static System.Func<string, string> RtResFunctions = formula =>
-            Replace(formula, @"(?<function>rtres|rtresunit)\((?<lines>.+)\,\s*(?<resource>.+?)\s*\,(?<qty>\s*\d+)\)", "${function}(${lines}, \"${resource}\",${qty})");
+            Replace(formula, @"(?<function>rtres|rtresunit)\((?<lines>(?>[^(),]+|,|\((?<d>)|\)(?<-d>))+?(?(d)(?!)))\,\s*(?<resource>[^(),]+?)\s*\,(?<qty>\s*\d+)\)", "${function}(${lines}, \"${resource}\",${qty})");
 
         /// <summary>
         /// An empty argument also matches here, giving an empty quoted string, so the
@@ -125,10 +125,10 @@ namespace Calretec.ExpertEstimation.Import.Mappers
             Replace(formula, @"sumitemsort(?<number>1|2|3)\(\s*\)", @"sumuserdef(""ItemSort${number}"","""")");
 
         public static System.Func<string, string> SmTagFunctions = formula =>
-            Replace(formula, @"smtag\((?<lines>.+)\,\s*(?<tag>.+?)\s*\)", @"smtag(${lines}, ""${tag}"")");
+            Replace(formula, @"smtag\((?<lines>(?>[^(),]+|,|\((?<d>)|\)(?<-d>))+?(?(d)(?!)))\,\s*(?<tag>[^(),]+?)\s*\)", @"smtag(${lines}, ""${tag}"")");
 
         public static System.Func<string, string> SmFormulaFunctions = formula =>
-            Replace(formula, @"smformula\((?<lines>.+)\)", @"smqtag(${lines}, ""smformula"")");
+            Replace(formula, @"smformula\((?<lines>(?>[^()]+|\((?<d>)|\)(?<-d>))+(?(d)(?!)))\)", @"smqtag(${lines}, ""smformula"")");
 
         /// <summary>
         /// Only renames a name followed by "(", so variables with that name stay. "sm" also matches
