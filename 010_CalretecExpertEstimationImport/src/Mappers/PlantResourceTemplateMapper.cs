@@ -68,47 +68,47 @@ namespace Calretec.ExpertEstimation.Import.Mappers
             sheet.Lines.Add(CreateLine(18, "Insurance as yearly premium", null, rowDecimal(8)));
             sheet.Lines.Add(CreateLine(19));
             sheet.Lines.Add(CreateLine(20, "EXTRA OWING COSTS"));
-            // Each cost line is written as a product formula of three stored values; the 0.#
-            // format rounds each value to one decimal place, so 2.35 appears as 2.4.
+            // Each cost line is written as a product formula of three stored values; each value
+            // uses the same G14 formatting, so the formula keeps the stored precision.
             sheet.Lines.Add(CreateLine(21, rowString(9),
-                $"{rowDecimal(10):0.#} * {rowDecimal(11):0.#} * {rowDecimal(12):0.#}"));
+                $"{rowFormattedDecimal(10)} * {rowFormattedDecimal(11)} * {rowFormattedDecimal(12)}"));
             sheet.Lines.Add(CreateLine(22, rowString(13),
-                $"{rowDecimal(14):0.#} * {rowDecimal(15):0.#} * {rowDecimal(16):0.#}"));
+                $"{rowFormattedDecimal(14)} * {rowFormattedDecimal(15)} * {rowFormattedDecimal(16)}"));
             sheet.Lines.Add(CreateLine(23, rowString(17),
-                $"{rowDecimal(18):0.#} * {rowDecimal(19):0.#} * {rowDecimal(20):0.#}"));
+                $"{rowFormattedDecimal(18)} * {rowFormattedDecimal(19)} * {rowFormattedDecimal(20)}"));
             sheet.Lines.Add(CreateLine(24, rowString(21),
-                $"{rowDecimal(22):0.#} * {rowDecimal(23):0.#} * {rowDecimal(24):0.#}"));
+                $"{rowFormattedDecimal(22)} * {rowFormattedDecimal(23)} * {rowFormattedDecimal(24)}"));
             sheet.Lines.Add(CreateLine(25));
             sheet.Lines.Add(CreateLine(26, "---OPERATING---"));
             sheet.Lines.Add(CreateLine(27, "Fuel",
-                $"{rowDecimal(25):0.#} * {rowDecimal(26):0.#} * {rowDecimal(27):0.#}"));
+                $"{rowFormattedDecimal(25)} * {rowFormattedDecimal(26)} * {rowFormattedDecimal(27)}"));
             sheet.Lines.Add(CreateLine(28));
             sheet.Lines.Add(CreateLine(29, "OILS, FILTERS, GREASES"));
             sheet.Lines.Add(CreateLine(30, rowString(28),
-                $"{rowDecimal(29):0.#} * {rowDecimal(30):0.#} * {rowDecimal(31):0.#}"));
+                $"{rowFormattedDecimal(29)} * {rowFormattedDecimal(30)} * {rowFormattedDecimal(31)}"));
             sheet.Lines.Add(CreateLine(31, rowString(32),
-                $"{rowDecimal(33):0.#} * {rowDecimal(34):0.#} * {rowDecimal(35):0.#}"));
+                $"{rowFormattedDecimal(33)} * {rowFormattedDecimal(34)} * {rowFormattedDecimal(35)}"));
             sheet.Lines.Add(CreateLine(32, rowString(36),
-                $"{rowDecimal(37):0.#} * {rowDecimal(38):0.#} * {rowDecimal(39):0.#}"));
+                $"{rowFormattedDecimal(37)} * {rowFormattedDecimal(38)} * {rowFormattedDecimal(39)}"));
             sheet.Lines.Add(CreateLine(33, rowString(40),
-                $"{rowDecimal(41):0.#} * {rowDecimal(42):0.#} * {rowDecimal(43):0.#}"));
+                $"{rowFormattedDecimal(41)} * {rowFormattedDecimal(42)} * {rowFormattedDecimal(43)}"));
             sheet.Lines.Add(CreateLine(34, rowString(44),
-                $"{rowDecimal(45):0.#} * {rowDecimal(46):0.#} * {rowDecimal(47):0.#}"));
+                $"{rowFormattedDecimal(45)} * {rowFormattedDecimal(46)} * {rowFormattedDecimal(47)}"));
             sheet.Lines.Add(CreateLine(35));
             sheet.Lines.Add(CreateLine(36, "Tyres, Undercarriage",
-                $"{rowDecimal(48):0.#} * {rowDecimal(49):0.#} * {rowDecimal(50):0.#}"));
+                $"{rowFormattedDecimal(48)} * {rowFormattedDecimal(49)} * {rowFormattedDecimal(50)}"));
             sheet.Lines.Add(CreateLine(37, "Reserves",
-                $"{rowDecimal(51):0.#} * {rowDecimal(52):0.#} * {rowDecimal(53):0.#}"));
+                $"{rowFormattedDecimal(51)} * {rowFormattedDecimal(52)} * {rowFormattedDecimal(53)}"));
             sheet.Lines.Add(CreateLine(38, "GET's",
-                $"{rowDecimal(54):0.#} * {rowDecimal(55):0.#} * {rowDecimal(56):0.#}"));
+                $"{rowFormattedDecimal(54)} * {rowFormattedDecimal(55)} * {rowFormattedDecimal(56)}"));
             sheet.Lines.Add(CreateLine(39, "Operator",
-                $"{rowDecimal(57):0.#} * {rowDecimal(58):0.#} * {rowDecimal(59):0.#}"));
+                $"{rowFormattedDecimal(57)} * {rowFormattedDecimal(58)} * {rowFormattedDecimal(59)}"));
             sheet.Lines.Add(CreateLine(40));
             sheet.Lines.Add(CreateLine(41, "OTHER OPERATING COSTS"));
             sheet.Lines.Add(CreateLine(42, rowString(60),
-                $"{rowDecimal(61):0.#} * {rowDecimal(62):0.#} * {rowDecimal(63):0.#}"));
+                $"{rowFormattedDecimal(61)} * {rowFormattedDecimal(62)} * {rowFormattedDecimal(63)}"));
             sheet.Lines.Add(CreateLine(43, rowString(64),
-                $"{rowDecimal(65):0.#} * {rowDecimal(66):0.#} * {rowDecimal(67):0.#}"));
+                $"{rowFormattedDecimal(65)} * {rowFormattedDecimal(66)} * {rowFormattedDecimal(67)}"));
             sheet.Lines.Add(CreateLine(44));
             // Value slot 0 is never read; the template uses slots 1 through 68.
             sheet.Lines.Add(CreateLine(45, "Rounding Amount", rowFormattedDecimal(68)));
