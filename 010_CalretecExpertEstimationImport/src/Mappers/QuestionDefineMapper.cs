@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Calretec.ExpertEstimation.Extensions;
@@ -36,13 +37,13 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                 // The original askdef text is kept in Name before Formula is rewritten.
                 line.Name = line.Formula;
                 var defineName = match.Groups["defineName"].Value;
-                var defValue = Convert.ToDecimal(match.Groups["defaultValue"].Value);
+                var defValue = Convert.ToDecimal(match.Groups["defaultValue"].Value, CultureInfo.InvariantCulture);
 
                 // Names are compared case-insensitively. A repeated name becomes def(#name,
                 // default) and creates no new question.
                 if (parsedDefinitions.ContainsKey(defineName.ToUpper()))
                 {
-                    line.Formula = "def(#" + defineName + ", " + defValue + ")";
+                    line.Formula = "def(#" + defineName + ", " + defValue.ToString(CultureInfo.InvariantCulture) + ")";
                     continue;
                 }
 
@@ -60,7 +61,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                     Question = match.Groups["description"].Value.Trim(new[] { '"' }),
                     DefaultValue = defValue,
                     DecimalPlaces = decimalPlaces,
-                    MaxValue = Convert.ToDecimal(maxValueMask)
+                    MaxValue = Convert.ToDecimal(maxValueMask, CultureInfo.InvariantCulture)
                 };
 
                 parsedDefinitions.Add(defineName.ToUpper(), definition);
