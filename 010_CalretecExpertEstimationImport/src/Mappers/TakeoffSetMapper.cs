@@ -144,8 +144,8 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                 // being a prefix of another relies on the trailing non-word lookahead.
                 foreach (var takeoffline in takeOffSet.TakeOff.Lines)
                 {
-                    //Find '#Define' references not part of a longer word (zero width positive lookahead assertion).
-                    string find = $@"#(?<define>{takeoffline.Define}(?=[^\w]))";
+                    //Find '#Define' references not part of a longer word (zero width negative lookahead assertion).
+                    string find = $@"#(?<define>{takeoffline.Define}(?!\w))";
                     string replace = @"#" + takeOffSet.ReferenceName + @".${define}";
 
                     var updatedFormula = Regex.Replace(line.Formula, find, replace);
