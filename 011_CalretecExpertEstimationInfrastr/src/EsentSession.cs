@@ -280,7 +280,7 @@ namespace Calretec.ExpertEstimation.Infrastructure
 
             _transaction = new Transaction(_session);
 
-            return _transaction;
+            return new TransactionHandle(this, _transaction);
         }
 
         public void CommitTransaction()
@@ -291,6 +291,25 @@ namespace Calretec.ExpertEstimation.Infrastructure
             _transaction.Commit(CommitTransactionGrbit.None);
             // Cleared after commit so BeginTransaction can be called again.
             _transaction = null;
+        }
+
+        private sealed class TransactionHandle : IDisposable
+        {
+            private readonly EsentSession _owner;
+            private readonly Transaction _transaction;
+
+            public TransactionHandle(EsentSession owner, Transaction transaction)
+            {
+                _owner = owner;
+                _transaction = transaction;
+            }
+
+            public void Dispose()
+            {
+                _transaction.Dispose();
+                if (ReferenceEquals(_owner._transaction, _transaction))
+                    _owner._transaction = null;
+            }
         }
 
         #endregion
