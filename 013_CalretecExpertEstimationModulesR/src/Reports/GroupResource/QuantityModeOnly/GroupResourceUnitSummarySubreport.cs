@@ -51,7 +51,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Reports.GroupResource.Quanti
 
             // Unlike unit and user-defined columns, carbon factor cells go to the penultimate
             // position.
-            var cell = xrTable1.InsertTableCellToPenultimatePosition();
+            var cell = xrTable2.InsertTableCellToPenultimatePosition();
             cell.Name = carbonFactorName;
             cell.BeforePrint += this.DataCellOnBeforePrint(
                 reportModel => reportModel.GetCarbonFactorUsage(carbonFactorId),
@@ -69,7 +69,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Reports.GroupResource.Quanti
         {
             this.AdjustPageWidth();
 
-            var cell = xrTable1.InsertTableCell(DevExpress.XtraPrinting.TextAlignment.MiddleLeft);
+            var cell = xrTable2.InsertTableCell(DevExpress.XtraPrinting.TextAlignment.MiddleLeft);
             cell.Name = userDefinedColumn;
             cell.BeforePrint += this.DataCellOnBeforePrint(
                 model => model.GetUserDefinedColumn(userDefinedColumn),
@@ -82,7 +82,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Reports.GroupResource.Quanti
         {
             this.AdjustPageWidth();
 
-            var cell = xrTable1.InsertTableCell();
+            var cell = xrTable2.InsertTableCell();
             cell.Name = columnName;
             cell.BeforePrint += this.DataCellOnBeforePrint(
                 model => model.GetUnitTotal(columnName),
@@ -94,7 +94,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Reports.GroupResource.Quanti
 
         private void AddPaddingCells()
         {
-            xrTable2.InsertTableCellWithColumnIndex(0);
+            xrTable1.InsertTableCellWithColumnIndex(0);
             xrTable3.InsertTableCellWithColumnIndex(0);
         }
 
