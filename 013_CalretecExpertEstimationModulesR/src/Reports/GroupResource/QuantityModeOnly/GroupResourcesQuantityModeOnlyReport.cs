@@ -111,7 +111,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Reports.GroupResource.Quanti
             // Widens the page before inserting, while the last cell is still the one measured.
             AdjustPageWidth();
 
-            AddHeaderCell(carbonFactorName, TextAlignment.MiddleRight);
+            xrTable2.InsertTableCellToPenultimatePosition(TextAlignment.MiddleRight).Text = carbonFactorName;
 
             // Unlike the other added columns, carbon factor data cells go to the penultimate
             // position.
@@ -212,6 +212,9 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Reports.GroupResource.Quanti
                 return;
             }
 
+            // The unit summaries band is refreshed for every resource, with or without lines.
+            ProcessDisplayingItemUnitsReport(model);
+
             // The band is hidden when the lines are null or empty, and then no subreport is built.
             CostEstimateLinesDetailReport.Visible = model.CostEstimateLines != null
                                                     && model.CostEstimateLines.Any();
@@ -229,9 +232,6 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Reports.GroupResource.Quanti
 
             // Assign the ReportSource to the subreport
             subCostEstimateLine.ReportSource = subreport;
-
-            // Reached only for resources that have cost estimate lines.
-            ProcessDisplayingItemUnitsReport(model);
         }
 
         private void ProcessDisplayingItemUnitsReport(GroupResourceReportModel resource)
