@@ -14,9 +14,19 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Reports.SubcontractorCompari
 	{
 		private static readonly Color ExcludedColor = Color.Gray;
 
+		private readonly (XRControl Control, Color ForeColor, bool UseForeColor, bool UseBackColor)[] originalStyles;
+
+		private readonly PaddingInfo descriptionCellPadding;
+
 		public SubcontractorSubReport(ReportInfoModel reportInformation) : base(reportInformation)
 		{
 			this.InitializeComponent();
+			this.originalStyles = new XRControl[] { this.xrTableRow3, this.xrTableRow2 }
+				.Concat(this.xrTableRow3.Cells.Cast<XRControl>())
+				.Concat(this.xrTableRow2.Cells.Cast<XRControl>())
+				.Select(c => (c, c.ForeColor, c.StylePriority.UseForeColor, c.StylePriority.UseBackColor))
+				.ToArray();
+			this.descriptionCellPadding = this.descriptionDataCell.Padding;
 			this.SubContractorDetailBand.BeforePrint += this.SubContractorDetailBand_BeforePrint;
 		}
 
@@ -31,12 +41,26 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Reports.SubcontractorCompari
 				return;
 			}
 
+			this.descriptionDataCell.Padding = this.descriptionCellPadding;
 			PadCell(this.descriptionDataCell, model.IndentLevel);
+
+			this.RestoreStyles();
 
 			if (model.IsExcluded)
 			{
-				// Greys both the item row and the footer totals row.
+				// Greys the item row and the footer totals row; styles are restored for each item, so
+				// the footer stays grey only when the last item is excluded.
 				ApplyExcludedStyle(this.xrTableRow3, this.xrTableRow2);
+			}
+		}
+
+		private void RestoreStyles()
+		{
+			foreach (var (control, foreColor, useForeColor, useBackColor) in this.originalStyles)
+			{
+				control.ForeColor = foreColor;
+				control.StylePriority.UseForeColor = useForeColor;
+				control.StylePriority.UseBackColor = useBackColor;
 			}
 		}
 
