@@ -167,7 +167,7 @@ public class CodeSetItemSummaryReportModelFactory(
 				IsBold = lineDto.IsBold,
 				IsItalics = lineDto.IsItalics,
 				IsUnderlined = lineDto.IsUnderlined,
-				GroupResource = CreateGroupResourceModel(lineDto.Resource, currentResourceDepth, parentIsExcluded),
+				GroupResource = CreateGroupResourceModel(lineDto.Resource, currentResourceDepth, lineDto.IsExcluded | parentIsExcluded),
 				Highlight = lineDto.Highlight
 			}).ToArray();
 		}
@@ -188,7 +188,7 @@ public class CodeSetItemSummaryReportModelFactory(
 			Name = resource.ResourceName,
 			Unit = resource.Unit,
 			CostEstimateLines = resource.EstimateLines is not null && resource.EstimateLines.Any() && depth <= _reportOptionsVm.ReportOptionsModel.GroupResourceDepth
-				? CreateEstimateLineModels(resource.EstimateLines, depth, resource.EstimateMode, parentIsExcluded).ToList()
+				? CreateEstimateLineModels(resource.EstimateLines, depth + 1, resource.EstimateMode, parentIsExcluded).ToList()
 				: null
 		};
 	}
