@@ -432,7 +432,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
                                     CostEstimateCalulationMode = matrixItemsById[lineDto.MatrixIdentifier].CostEstimateMode,
                                     CostEstimateLines = CreateMatrixCostEstimateLines(
                                         matrixItemsById[lineDto.MatrixIdentifier], 
-                                        lineDto.IsExcluded, 
+                                        isParentExcluded || lineDto.IsExcluded, 
                                         matrixItemsById, 
                                         resourcesByName,
                                         costEstimateLineVisibility,
