@@ -194,11 +194,10 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
 
             // This reads the stored options field rather than the options parameter; both refer to
             // the same model when called from Create.
-            if (this._reportDisplayOptionsModel.ShowResourceTypeTotals)
+            if (this._reportDisplayOptionsModel.ShowResourceTypeTotals && reportDto.ResourceUsage != null)
             {
-                // ResourceUsage is dereferenced without a null check here, unlike the unit
-                // quantity lookup above, so every reported item needs ResourceUsage when type
-                // totals are on.
+                // Items without ResourceUsage leave their type totals and rates unset, matching
+                // the null-tolerant unit quantity lookup above.
                 result.LabourTotal = GetResourceTypeTotal(reportDto.ResourceUsage.ResourceTypeTotals, ResourceType.Labour);
                 // Each rate is the type total divided by the line quantity, for example a labour
                 // total of 500 over a quantity of 20 gives a rate of 25.
