@@ -184,7 +184,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
                     Resources = SortResourceModels(selectedResources)
                         .Select(CreateResourceReportModel)
                         .ToArray(),
-                    Totals = CreateTotalsReportModel(selectedResources)
+                    Totals = CreateTotalsReportModel(GetBaseResource(selectedResources))
                 }
             };
 
