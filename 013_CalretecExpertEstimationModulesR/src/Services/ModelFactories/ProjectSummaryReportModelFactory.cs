@@ -165,7 +165,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
         /// </summary>
         private decimal CalculatePercentageDC(decimal inputValue)
         {
-            if (!inputValue.IsZero())
+            if (!inputValue.IsZero() && !_dto.ProjectEstimatedCosts.DirectTotal.IsZero())
             {
                 return inputValue / _dto.ProjectEstimatedCosts.DirectTotal;
             }
@@ -181,7 +181,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
         /// </summary>
         private decimal CalculatePercentageTC(decimal inputValue)
         {
-            if (!inputValue.IsZero())
+            if (!inputValue.IsZero() && !_dto.ProjectEstimatedCosts.Total.IsZero())
             {
                 return inputValue / _dto.ProjectEstimatedCosts.Total;
             }
@@ -197,7 +197,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
         /// </summary>
         private decimal CalculatePercentageCV(decimal inputValue)
         {
-            if (!inputValue.IsZero())
+            if (!inputValue.IsZero() && !_dto.ProjectMarginResults.ProjectTotal.IsZero())
             {
                 return inputValue / _dto.ProjectMarginResults.ProjectTotal;
             }
@@ -232,7 +232,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
 
         /// <summary>
         /// A zero amount gives zero for all three shares. Any other amount is divided by the direct
-        /// total, the estimated total and the project total.
+        /// total, the estimated total and the project total; a zero base gives a zero share.
         /// </summary>
         public ProjectSummaryReportPostAdjustmentItemModel CreateProjectSummaryReportPostAdjustmentItemModel(
             ProjectSummaryReportPostAdjustmentItemDto itemDto)
@@ -241,9 +241,9 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
             {
                 Name = itemDto.Description,
                 Value = itemDto.Amount,
-                PercentageDC = itemDto.Amount.IsZero() ? decimal.Zero : itemDto.Amount / _dto.ProjectEstimatedCosts.DirectTotal,
-                PercentageTC = itemDto.Amount.IsZero() ? decimal.Zero : itemDto.Amount / _dto.ProjectEstimatedCosts.Total,
-                PercentageCV = itemDto.Amount.IsZero() ? decimal.Zero : itemDto.Amount / _dto.ProjectMarginResults.ProjectTotal
+                PercentageDC = itemDto.Amount.IsZero() || _dto.ProjectEstimatedCosts.DirectTotal.IsZero() ? decimal.Zero : itemDto.Amount / _dto.ProjectEstimatedCosts.DirectTotal,
+                PercentageTC = itemDto.Amount.IsZero() || _dto.ProjectEstimatedCosts.Total.IsZero() ? decimal.Zero : itemDto.Amount / _dto.ProjectEstimatedCosts.Total,
+                PercentageCV = itemDto.Amount.IsZero() || _dto.ProjectMarginResults.ProjectTotal.IsZero() ? decimal.Zero : itemDto.Amount / _dto.ProjectMarginResults.ProjectTotal
             };
         }
 
@@ -326,7 +326,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
             
             // Each share is guarded on its own denominator, so a project with a zero direct total
             // still gets shares of the total cost and of the project value. The other item
-            // builders guard on the numerator instead.
+            // builders guard on the numerator as well.
             model.PercentageDC = _dto.ProjectEstimatedCosts.DirectTotal.IsZero() ? decimal.Zero : model.Total / _dto.ProjectEstimatedCosts.DirectTotal;
             model.PercentageTC = _dto.ProjectEstimatedCosts.Total.IsZero() ? decimal.Zero : model.Total / _dto.ProjectEstimatedCosts.Total;
             model.PercentageCV = _dto.ProjectMarginResults.ProjectTotal.IsZero() ? decimal.Zero : model.Total / _dto.ProjectMarginResults.ProjectTotal;
