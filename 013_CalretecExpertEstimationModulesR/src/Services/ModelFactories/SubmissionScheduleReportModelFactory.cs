@@ -76,8 +76,8 @@ public class SubmissionScheduleReportModelFactory(
         model.ProjectTotalIncludingTax = _dto.SellTotalIncludingTax;
 
         // Resource type totals can be null
-        model.ResourceTypeProjectTotals = _dto.ResourceTypeSellTotals.Values
-            .Select(v => v.IsZero() ? null : (decimal?)v)
+        model.ResourceTypeProjectTotals = CommonConstants.NonGroupResourceTypes
+            .Select(t => GetResourceTypeTotal(model.SellTotalsExcludingTax ? _dto.ResourceTypeSellTotals : _dto.ResourceTypeSellTotalsIncludingTax, t))
             .ToArray();
 
         // The displayed sell total option picks which dictionary feeds every resource type total,
