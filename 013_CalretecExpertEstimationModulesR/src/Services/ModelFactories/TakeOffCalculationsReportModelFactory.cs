@@ -92,7 +92,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories
                 Total = lineDto.Total.RoundAndToString(_reportOptionsVm.DisplayRoundings.ReportTotal),
                 IsBold = lineDto.IsBold,
                 IsItalics = lineDto.IsItalics,
-                IsUnderlined = lineDto.IsBold,
+                IsUnderlined = lineDto.IsUnderlined,
                 Highlight = lineDto.Highlight
             };
         }
