@@ -91,8 +91,7 @@ public class CodeSetItemSummaryReportOptionsViewModel : ReportOptionsViewModel<C
     #region Public Methods
     public override void SetData(CodeSetItemSummaryReportDto dto)
     {
-        // Unlike the resource options, this returns early; the non-empty path never calls Refresh
-        // here.
+        // Unlike the resource options, this returns early when there are no code sets.
         if (dto.CodeSets.IsNullOrEmpty())
         {
             Refresh();
@@ -105,6 +104,7 @@ public class CodeSetItemSummaryReportOptionsViewModel : ReportOptionsViewModel<C
         }).ToArray();
         // Set after CodeSets so that the name lookup finds the new list.
         ReportOptionsModel.SelectedItemId = dto.Id;
+        Refresh();
 
         // Options are migrated only when this report was reached from another report.
         if (!ReportOptionsLoadedFromView) return;
