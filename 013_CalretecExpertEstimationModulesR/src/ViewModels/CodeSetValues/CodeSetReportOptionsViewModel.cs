@@ -119,7 +119,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.CodeSetValues
 				{
 					Id = factor.Id,
 					Name = factor.Name,
-					IsSelected = ReportOptionsLoadedFromView && ReportOptionsModel.SelectedFactors?.Contains(factor.Name) == true
+					IsSelected = usingReportConfiguration && ReportOptionsModel.SelectedFactors?.Contains(factor.Name) == true
 				}).ToArray();
 				FactorsToDisplay.Load(items);
 			}
