@@ -201,7 +201,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.GroupResourceCode
                 return string.Empty;
             }
 
-            return CodeSets.FirstOrDefault( codeSet => codeSet.Id == selectedCodeSetId )
+            return CodeSets?.FirstOrDefault( codeSet => codeSet.Id == selectedCodeSetId )
                 ?.Name ?? string.Empty;
         }
 
