@@ -317,7 +317,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.QuotationComparis
                 ReportOptionsModel.SubstituteLineResourceDescription = model.SubstituteLineResourceDescription;
                 ReportOptionsModel.ShowResourceList = model.ShowResourceList;
                 ReportOptionsModel.ShowDefineValue = model.ShowDefineValue;
-                ReportOptionsModel.SelectedUnits = model.SelectedUnits;
+                ReportOptionsModel.SelectedUnits = UnitsToSummarise.SelectedItemNames.ToList();
             }
             
             // Recomputed from every loaded quoter, not only those shown for the selected
