@@ -140,6 +140,9 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.QuotationComparis
             // Quoter ids are not kept across sessions; the selection comes back from the next
             // SetData call instead.
             ReportOptionsModel.SelectedQuoterIds = [];
+            // User settings are shared across projects, so a stored comparison id may be unknown
+            // here and would make the server throw; start from all comparisons instead.
+            ReportOptionsModel.SelectedQuotationComparisonId = Guid.Empty;
         }
 
         #endregion

@@ -59,15 +59,17 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.QuotationComparis
                 ? ReportOptions.ReportOptionsModel.SelectedQuoterIds.ToList()
                 : ReportOptions.Quoters.Where(q => q.IsSelected).Select(q => q.Id).ToList();
 
-            // The id is looked up in Comparisons, so an id no longer listed becomes null and the
+            // Before the comparison list is filled the stored id is used; after that the id is looked
+            // up in Comparisons, so an id no longer listed becomes null and the
             // request asks for all comparisons.
-            var selectedComparison =
-                ReportOptions.Comparisons.FirstOrDefault(item =>
-                    item.Id == ReportOptions.ReportOptionsModel.SelectedQuotationComparisonId);
+            var selectedComparisonId = ReportOptions.Comparisons.IsNullOrEmpty()
+                ? ReportOptions.ReportOptionsModel.SelectedQuotationComparisonId
+                : ReportOptions.Comparisons.FirstOrDefault(item =>
+                    item.Id == ReportOptions.ReportOptionsModel.SelectedQuotationComparisonId)?.Id;
             
             var request = new GetQuotationComparisonQuoteDetailsReportRequest
             {
-                SelectedComparisonId = selectedComparison?.Id, 
+                SelectedComparisonId = selectedComparisonId, 
                 SelectedQuoterIds = selectedQuotersIds
             };
 
@@ -75,7 +77,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.QuotationComparis
 
             // SetData rebuilds comparisons and quoters from the server response, so the options
             // stay in step with what the report shows.
-            ReportOptions.SetData(report.ReportDto, selectedComparison?.Id);
+            ReportOptions.SetData(report.ReportDto, selectedComparisonId);
 
             return report.ReportDto;
         }
