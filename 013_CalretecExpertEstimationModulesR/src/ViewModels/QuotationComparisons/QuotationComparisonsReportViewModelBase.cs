@@ -31,6 +31,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.QuotationComparis
       IHandle<QuotationComparisonQuoterFactorChangedMessage>,
       IHandle<QuotationComparisonQuoterNameChangedMessage>,
       IHandle<QuotationComparisonQuoterNotesChangedMessage>,
+      IHandle<QuotationComparisonQuotersAddedClientMessage>,
       IHandle<QuotationComparisonQuotersRemovedClientMessage>,
       IHandle<QuotationComparisonQuotersUpdatedClientMessage>,
       IHandle<QuotationComparisonQuoterCostEstimateUpdatedMessage>,
@@ -157,9 +158,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.QuotationComparis
     }
 
     /// <summary>
-    /// Messages reach this method only through a direct call or through a subscription declared
-    /// elsewhere, because IHandle of this message type is not among the interfaces listed for the
-    /// class.
+    /// Messages reach this method through the IHandle subscription listed for the class.
     /// </summary>
     public virtual void Handle(QuotationComparisonQuotersAddedClientMessage message)
     {
