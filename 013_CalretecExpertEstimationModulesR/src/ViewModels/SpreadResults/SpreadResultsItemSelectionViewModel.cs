@@ -145,12 +145,13 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.SpreadResults
 			// existing instance keeps its selection.
 			var excessItems = Items.Where(d => !itemModels.Any(s => s.Id == d.Id)).ToArray();
 			Items.RemoveRange(excessItems);
+			FilteredItems.RemoveRange(FilteredItems.Where(d => !itemModels.Any(s => s.Id == d.Id)).ToArray());
 
 			var addedItems = itemModels.Where(d => !Items.Any(s => s.Id == d.Id)).ToArray();
 			Items.AddRange(addedItems);
 
-			// Selected items not yet in the filtered list are appended; the filtered list never
-			// drops items here, even ones just removed from Items.
+			// Selected items not yet in the filtered list are appended; items just removed from
+			// Items were dropped from the filtered list above.
 			var excessFilteredItems = Items.Where(d => d.IsSelected && !FilteredItems.Where(ism => ism.IsSelected).Any(s => s.Id == d.Id)).ToArray();
 			FilteredItems.AddRange(excessFilteredItems);
 
