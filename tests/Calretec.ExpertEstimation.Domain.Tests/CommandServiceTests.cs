@@ -36,6 +36,7 @@ using Calretec.ExpertEstimation.WebServices.Shared.Responses;
 using Calretec.ExpertEstimation.WebServices.Shared;
 using Calretec.ExpertEstimation.WebServices.SubcontractorComparison;
 using Calretec.ExpertEstimation.WebServices.Matrices;
+using Calretec.ExpertEstimation.WebServices.ResourceCalculationTemplate;
 using Calretec.ExpertEstimation.WebServices.Metrics;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
 using Calretec.ExpertEstimation.WebServices.TakeOffSets;
@@ -69,6 +70,23 @@ namespace Calretec.ExpertEstimation.Domain.Tests
 
             Call<MatricesCommandService, ReInsertMatricesResponse>(s => s.ReInsertMatrices(new ReInsertMatricesRequest { MatricesToAdd = removed.ReInsertModels }));
             Assert.Equal(new[] { matrixId }, Matrices());
+        }
+
+        /// <summary>
+        /// A reinserted template's calendar still points at its own classifications: they keep the
+        /// ids the removal answer carries.
+        /// </summary>
+        [Fact]
+        public void A_removed_calculation_template_is_reinserted_with_its_calendar_on_its_classifications()
+        {
+            _server.CurrentProjectId = CreateProject();
+            var templateId = Call<ResourceCalculationTemplateCommandService, AddResourceCalculationTemplateResponse>(s => s.AddResourceCalculationTemplate(new AddResourceCalculationTemplateRequest())).NewTemplate.Id;
+
+            var removed = Call<ResourceCalculationTemplateCommandService, RemoveResourceCalculationTemplatesResponse>(s => s.RemoveResourceCalculationTemplates(new RemoveResourceCalculationTemplatesRequest { TemplateIdsToRemove = { templateId } }));
+            Call<ResourceCalculationTemplateCommandService, ReinsertResourceCalculationTemplatesResponse>(s => s.ReinsertResourceCalculationTemplates(new ReinsertResourceCalculationTemplatesRequest { CalculationTemplatesToReinsert = removed.ReInsertModels }));
+
+            var template = _server.Read(scope => scope.Resolve<IResourceCalculationTemplatesRepository>().GetForRead(_server.CurrentProjectId)).Items.Single(t => t.Id == templateId);
+            Assert.Equal(template.PenaltyRateClassificationList.Items.Select(c => c.Id), template.TemplateCalendar.Lines.Single().PenaltyRateClassificationValues.Keys);
         }
 
         [Fact]

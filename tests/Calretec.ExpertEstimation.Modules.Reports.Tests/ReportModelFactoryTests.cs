@@ -44,6 +44,25 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
             Assert.Equal("Harbour Bridge", model.ReportInformation.ProjectName);
         }
 
+        /// <summary>
+        /// A project with no direct costs yet (only overheads, or nothing) still gets its summary:
+        /// an adjustment's share of a zero total is zero.
+        /// </summary>
+        [Fact]
+        public void ProjectSummaryGivesAZeroShareOfAZeroTotal()
+        {
+            var dto = new ProjectSummaryReportDto
+            {
+                ProjectEstimatedCosts = new Dtos.ProjectSummary.ProjectEstimatedCostsDto { DirectTotal = 0m },
+                ProjectMarginResults = new ProjectSummaryReportMarginResultsDto { ProjectTotal = 500m }
+            };
+
+            var item = new ProjectSummaryReportModelFactory(null, null, dto)
+                .CreateProjectSummaryReportPostAdjustmentItemModel(new ProjectSummaryReportPostAdjustmentItemDto { Description = "Rounding", Amount = 50m });
+
+            Assert.Equal((0m, 0m, 0.1m), (item.PercentageDC, item.PercentageTC, item.PercentageCV));
+        }
+
         [Fact]
         public void SpreadAllocationsModelFillsOnlyTheChosenFocusAndKeepsTheOutOfDateFlag()
         {
