@@ -98,10 +98,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.ItemNotes
 
                     if (!linkSuccess)
                     {
-                        var message = new[] { $"Unable to remove link to Item Note with Id {itemNoteId} from Overhead Cost Schedule Item Line {shard.LineNumber}" };
+                        var message = $"Unable to remove link to Item Note with Id {itemNoteId} from Overhead Cost Schedule Item Line {shard.LineNumber}";
                         failedScheduleItems[shard.Id] = failedScheduleItems.TryGetValue(shard.Id, out var existing)
-                            ? existing.Concat(message).ToArray()
-                            : message;
+                            ? existing.Concat(new[] { message }).ToArray()
+                            : new[] { message };
                     }
                 }
             }

@@ -30,18 +30,22 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
                     quotedResourceIdsByQuotedResourceId = comparison.Resources.ToDictionaryWithCapacity(resource => resource.Id, resource => resource.ResourceId)
                 })
                 .SelectMany(a => a.comparison.QuoterList.Quoters, (a, quoter) => new { quoter, a.comparison, a.quotedResourceIdsByQuotedResourceId })
-                .SelectMany(a => a.quoter.QuoteLines, (a, quoteLine) => new { quoteLine, a.quoter, a.comparison, a.quotedResourceIdsByQuotedResourceId })
-                .Where(a => a.quotedResourceIdsByQuotedResourceId.ContainsKey(a.quoteLine.QuotationResourceId) && resourceNamesById.ContainsKey(a.quotedResourceIdsByQuotedResourceId[a.quoteLine.QuotationResourceId]) && resourceNamesById[a.quotedResourceIdsByQuotedResourceId[a.quoteLine.QuotationResourceId]].SearchWithin(searchString))
+                .SelectMany(a => a.quoter.QuoteLines, (a, quoteLine) => new
+                {
+                    quoteLine, a.quoter, a.comparison,
+                    resourceName = a.quotedResourceIdsByQuotedResourceId.TryGetValue(quoteLine.QuotationResourceId, out var resourceId) ? resourceNamesById.GetValueOrDefault(resourceId) : null
+                })
+                .Where(a => a.resourceName != null && a.resourceName.SearchWithin(searchString))
                 .Select(a => new QuotationComparisonQuotesSearchResultDto
                 {
-                    Content = resourceNamesById[a.quotedResourceIdsByQuotedResourceId[a.quoteLine.QuotationResourceId]],
+                    Content = a.resourceName,
                     Field = QuotationComparisonQuoteSearchResultField.ResourceName,
                     QuoterId = a.quoter.Id,
                     QuotationComparisonName = a.comparison.Name,
                     QuoterName = a.quoter.Name,
                     QuotationComparisonId = a.comparison.Id,
                     QuotedResourceId = a.quoteLine.Id,
-                    QuotedResourceName = resourceNamesById[a.quotedResourceIdsByQuotedResourceId[a.quoteLine.QuotationResourceId]],
+                    QuotedResourceName = a.resourceName,
                 });
                 
             // Yields one result per quote line whose comments contain the search text. Here the

@@ -47,7 +47,7 @@ using System.Linq;
                     // counted and codes moving here are counted only once, when their names are added below.
                     childNamesPerDestinationParentIdDictionary[updateRequest.Value] =
                         allCodes
-                            .Where(c => c.ParentId == updateRequest.Value && !updateCodeParentsIdRequest.ParentMapping.Any(m => m.Key == c.Id))
+                            .Where(c => c.ParentId == updateRequest.Value && !updateCodeParentsIdRequest.ParentMapping.ContainsKey(c.Id))
                             .Select(c => c.Name)
                             .ToList(); ;
                 }

@@ -14,9 +14,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
     public class QueueMessageToClients : EventHandlerBase,
                                          IHandle<DirectCostScheduleItemUserColumnValueChanged>
     {
-        private readonly Dictionary<Guid, UserDefinedColumnValueDto> _columnValuesByItemId = new Dictionary<Guid, UserDefinedColumnValueDto>();
-        private readonly Dictionary<object, Dictionary<Guid, UserDefinedColumnValueDto>> _columnValuesByColumnId = new Dictionary<object, Dictionary<Guid, UserDefinedColumnValueDto>>();
-        private bool _messageQueued;
+        private readonly Dictionary<Guid, Dictionary<Guid, UserDefinedColumnValueDto>> _columnValuesByColumnId = new Dictionary<Guid, Dictionary<Guid, UserDefinedColumnValueDto>>();
 
         public QueueMessageToClients(IUnitOfWork unitOfWork)
             : base(unitOfWork)
@@ -33,10 +31,9 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenADirectCostScheduleI
             Dictionary<Guid, UserDefinedColumnValueDto> columnValuesByItemId;
             if (!_columnValuesByColumnId.TryGetValue(fact.ColumnId, out columnValuesByItemId))
             {
-                columnValuesByItemId = _messageQueued ? new Dictionary<Guid, UserDefinedColumnValueDto>() : _columnValuesByItemId;
+                columnValuesByItemId = new Dictionary<Guid, UserDefinedColumnValueDto>();
                 _columnValuesByColumnId.Add(fact.ColumnId, columnValuesByItemId);
                 UnitOfWork.QueueMessage(new DirectCostScheduleItemUserColumnValuesChangedMessage(fact.ProjectId) { ColumnValuesByItemId = columnValuesByItemId });
-                _messageQueued = true;
             }
 
             // The item must already hold a value for this column id, or the indexer throws.

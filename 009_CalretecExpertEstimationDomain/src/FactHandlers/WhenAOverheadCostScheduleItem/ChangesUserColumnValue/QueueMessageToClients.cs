@@ -12,9 +12,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
     /// </summary>
     public class QueueMessageToClients : EventHandlerBase, IHandle<OverheadCostScheduleItemUserColumnValueChanged>
     {
-        private bool _messageQueued;
-        private readonly Dictionary<Guid, UserDefinedColumnValueDto> _columnValuesByItemId = new Dictionary<Guid, UserDefinedColumnValueDto>();
-        private readonly Dictionary<object, Dictionary<Guid, UserDefinedColumnValueDto>> _columnValuesByColumnId = new Dictionary<object, Dictionary<Guid, UserDefinedColumnValueDto>>();
+        private readonly Dictionary<Guid, Dictionary<Guid, UserDefinedColumnValueDto>> _columnValuesByColumnId = new Dictionary<Guid, Dictionary<Guid, UserDefinedColumnValueDto>>();
     
         public QueueMessageToClients(IUnitOfWork unitOfWork) : base(unitOfWork)
         {
@@ -28,10 +26,9 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAOverheadCostSchedul
             Dictionary<Guid, UserDefinedColumnValueDto> columnValuesByItemId;
             if (!_columnValuesByColumnId.TryGetValue(fact.ColumnId, out columnValuesByItemId))
             {
-                columnValuesByItemId = _messageQueued ? new Dictionary<Guid, UserDefinedColumnValueDto>() : _columnValuesByItemId;
+                columnValuesByItemId = new Dictionary<Guid, UserDefinedColumnValueDto>();
                 _columnValuesByColumnId.Add(fact.ColumnId, columnValuesByItemId);
                 UnitOfWork.QueueMessage(new OverheadCostScheduleItemUserColumnValueChangedMessage(fact.ProjectId) { ColumnValuesByItemId = columnValuesByItemId });
-                _messageQueued = true;
             }
 
             columnValuesByItemId[fact.Item.Id] = new UserDefinedColumnValueDto(fact.ColumnId, fact.Item.UserColumnValues[fact.ColumnId]);

@@ -774,7 +774,6 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.DirectCostSchedu
             // lines they sum.
             var contributingItemIds = directCostScheduleItems.Where(i => i.IsContributingItem && i.IsRoot && i.IsIncludedInCalculations(project.CalculateUnfinishedTotals)).Select(r => r.Id).ToHashSet();
             var results = directCostScheduleResults.ItemsById.Values.Where(r => !r.IsSummation && contributingItemIds.Contains(r.Id)).ToArray();
-            directCostScheduleResults.ProvisionalSumTotal = CalculateProvisionalSumTotal(directCostScheduleItems, project);
             directCostScheduleResults.Total = results.Sum(i => i.EstimatedTotal.GetValueOrDefault());
             // The hidden total is the part of the total from hidden root items, so it is already
             // included in Total.
