@@ -155,8 +155,10 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.SubcontractorComp
 
                 ShowParentAndHeadingItems = ReportOptionsModel.ShowParentAndHeadingItems;
             }
-
-            ShowParentAndHeadingItems = dto.ShowParentAndHeadingItems;
+            else
+            {
+                ShowParentAndHeadingItems = dto.ShowParentAndHeadingItems;
+            }
             // The setters above raise change notifications. Clearing IsDirty last makes a fresh
             // load count as unchanged.
             IsDirty = false;
