@@ -79,9 +79,9 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.SubcontractorComp
 
                 yield return $"{ReportOptionsModel.CostEstimateLineVisibility.ToDescription()} cost estimate lines";
                 
-                // Independent cost estimate line visibility only applies under item grouping, so
-                // it is listed only then.
-                if (ReportOptionsModel.GroupingType == Enums.SubcontractorComparisonSubcontractorDetailsDisplayGrouping.Item)
+                // Independent cost estimate line visibility only applies under subcontractor
+                // grouping, so it is listed only then.
+                if (ReportOptionsModel.GroupingType == Enums.SubcontractorComparisonSubcontractorDetailsDisplayGrouping.Subcontractor)
                 {
                     yield return $"{ReportOptionsModel.IndependentCostEstimateLineVisibility.ToDescription()} independent cost estimate lines";
                 }
@@ -92,7 +92,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.SubcontractorComp
                     yield return $"Explode group resources {ReportOptionsModel.GroupResourceDepth} deep";
                 }
 
-                if (ReportOptionsModel.ShowParentAndHeadingItems && ReportOptionsModel.GroupingType == Enums.SubcontractorComparisonSubcontractorDetailsDisplayGrouping.Item)
+                if (ReportOptionsModel.ShowParentAndHeadingItems && ReportOptionsModel.GroupingType == Enums.SubcontractorComparisonSubcontractorDetailsDisplayGrouping.Subcontractor)
                 {
                     yield return "Show parent/heading items";
                 }

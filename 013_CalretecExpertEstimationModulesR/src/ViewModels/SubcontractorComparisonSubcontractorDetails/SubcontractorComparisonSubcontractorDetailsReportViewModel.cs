@@ -96,8 +96,8 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.SubcontractorComp
         protected override IReport CreateReport(SubcontractorComparisonSubcontractorDetailsReportDto reportDto)
         {
             return ReportOptions.ReportOptionsModel.GroupingType == Enums.SubcontractorComparisonSubcontractorDetailsDisplayGrouping.Item
-                ? new SubcontractorComparisonSubcontractorDetailsReport(_subcontractorComparisonSubcontractorDetailsReportModelFactory.Create(ReportOptions, reportDto))
-                : new SubcontractorComparisonSubcontractorDetailsItemGroupedReport(_subcontractorComparisonSubcontractorDetailsItemGroupedReportModelFactory.Create(ReportOptions, reportDto));
+                ? new SubcontractorComparisonSubcontractorDetailsItemGroupedReport(_subcontractorComparisonSubcontractorDetailsItemGroupedReportModelFactory.Create(ReportOptions, reportDto))
+                : new SubcontractorComparisonSubcontractorDetailsReport(_subcontractorComparisonSubcontractorDetailsReportModelFactory.Create(ReportOptions, reportDto));
         }
 
         /// <summary>
