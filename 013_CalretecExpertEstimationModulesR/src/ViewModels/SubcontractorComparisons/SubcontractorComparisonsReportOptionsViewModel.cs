@@ -86,8 +86,10 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.SubcontractorComp
             }).ToArray();
 
             //if none are selected, default to selecting everything
-            if (ItemsFilter.Items.None(i => i.IsSelected))
+            if (!itemList.Any(i => i.IsSelected))
             {
+                Array.ForEach(itemList, i => i.IsSelected = true);
+                // ItemsFilter.SetData carries the old ticks over by Id, so those are ticked too.
                 ItemsFilter.Items.ForEach(i => i.IsSelected = true);
             }
             ItemsFilter.SetData(itemList);
