@@ -109,8 +109,8 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.TakeOffCalculatio
             foreach (var tos in ItemsFilter.Items)
             {
                 // Sets absent from the previous selection, including newly added ones, stay
-                // unselected; a null previous selection leaves everything unselected.
-                tos.IsSelected = previouslySelectedIds?.Contains(tos.Id) is true;
+                // unselected; a null previous selection selects everything.
+                tos.IsSelected = previouslySelectedIds?.Contains(tos.Id) ?? true;
             }
 
             if (ReportOptionsLoadedFromView)
@@ -124,7 +124,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.TakeOffCalculatio
         private Guid[] GetSelectedTakeOffSetIds()
         {
             // Null means nothing was ever selected in either place, which SetData treats as select
-            // none.
+            // all.
             if (ReportOptionsModel.SelectedTakeOffSetIds.IsNullOrEmpty() &&
                 ItemsFilter.SelectedItems.IsNullOrEmpty())
                 return null;
