@@ -355,7 +355,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
 
         /// <summary>
         /// The per-type keys are kept and only their values are zeroed, so the set of resource
-        /// types a line reports does not change. ResourceUsage itself is not cleared here.
+        /// types a line reports does not change. ResourceUsage is cleared as well.
         /// </summary>
         private static void ClearCurrentLineValues(ICostScheduleItemCalculationResult currentLine)
         {
@@ -365,6 +365,7 @@ namespace Calretec.ExpertEstimation.Server.Calculations.ExpressionLanguage.Funct
             }
 
             currentLine.CostEstimateResourceUsage.Clear();
+            currentLine.ResourceUsage.Clear();
 
             currentLine.CarbonFactorUsage = new Dictionary<Guid, decimal>();
             currentLine.CombinedCarbonFactorUsage = new Dictionary<Guid, decimal>();
