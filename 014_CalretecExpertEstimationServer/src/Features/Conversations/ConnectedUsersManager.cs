@@ -63,7 +63,10 @@ namespace Calretec.ExpertEstimation.Server.Features.Conversations
                 return;
             }
 
-            _userUpdateDomainService.SetOnlineStatus(userTokenId, false);
+            if (!_connectedClientManager.GetAllClients().Any(c => c.UserId == userTokenId && c.Id != e.ClientId))
+            {
+                _userUpdateDomainService.SetOnlineStatus(userTokenId, false);
+            }
 
             var message = new UserClientSessionRemovedMessage(
                 userTokenId,
