@@ -94,6 +94,10 @@ namespace Calretec.ExpertEstimation.Server.Features.Messaging
                         _interestSubscriptionManager.UnsubscribeFromProject(client.ProjectSubscriptionId.Value, client.ProjectId.Value);
                     }
                 }
+                if (!client.LinkedProjectSubscriptionIds.IsNullOrEmpty())
+                {
+                    client.LinkedProjectSubscriptionIds.ForEach(kvp => _interestSubscriptionManager.UnsubscribeFromProject(kvp.Value, kvp.Key));
+                }
                 // Runs even when no project is open: locks are always released, and the close
                 // event and message are skipped when ProjectId is null.
                 HandleClientClosingProject(client.Id, client.ProjectId);
@@ -217,7 +221,7 @@ namespace Calretec.ExpertEstimation.Server.Features.Messaging
                 }
             }
 
-            // Linked subscriptions are released only on close, not in RemoveClient.
+            // Linked subscriptions are released on close and in RemoveClient.
             if (!_connectedClients[clientId].LinkedProjectSubscriptionIds.IsNullOrEmpty())
             {
                 _connectedClients[clientId].LinkedProjectSubscriptionIds.ForEach(kvp => _interestSubscriptionManager.UnsubscribeFromProject(kvp.Value, kvp.Key));
