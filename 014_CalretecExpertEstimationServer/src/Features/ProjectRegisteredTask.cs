@@ -24,14 +24,19 @@ namespace Calretec.ExpertEstimation.Server.Features
         }
 
         /// <summary>
-        /// If work throws, the unsubscribe never runs and the subscription is left registered.
+        /// The subscription is released whether work completes or throws.
         /// </summary>
         public TResult ExecuteRegisteredTask<TResult>(Func<TResult> work, Guid projectId)
         {
             var subscriberId = _interestSubscriptionManager.SubscribeToProject(projectId);
-            var result = work();
-            _interestSubscriptionManager.UnsubscribeFromProject(subscriberId, projectId);
-            return result;
+            try
+            {
+                return work();
+            }
+            finally
+            {
+                _interestSubscriptionManager.UnsubscribeFromProject(subscriberId, projectId);
+            }
         }
     }
 }
