@@ -124,8 +124,12 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
             Log.Debug("[BA] - RunScheduledBackup");
 
             // Empty out the collection of IDs that will be used for backup
-            var projectIdsForBackup = _projectIdsForScheduledBackup.ToArray();
-            _projectIdsForScheduledBackup.Clear();
+            Guid[] projectIdsForBackup;
+            lock (_projectIdsForScheduledBackup)
+            {
+                projectIdsForBackup = _projectIdsForScheduledBackup.ToArray();
+                _projectIdsForScheduledBackup.Clear();
+            }
             ProcessBackup(BackupTriggers.None, projectIdsForBackup);
         }
 
@@ -350,7 +354,10 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
         {
             if (_timer != null)
             {
-                _projectIdsForScheduledBackup.Add(projectId);
+                lock (_projectIdsForScheduledBackup)
+                {
+                    _projectIdsForScheduledBackup.Add(projectId);
+                }
             }
         }
 
