@@ -283,8 +283,8 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure.ImportExportActions
             string failedImportFolder, 
             int projectIndex)
         {
-            // The timing list is read here without the lock that guards writes, while other
-            // workers may be adding to it.
+            // The timing list is read under the lock that guards writes (taken inside
+            // GenerateRemainingTimeProgress), while other workers may be adding to it.
             var progress = TimeRemainingCalculator.GenerateRemainingTimeProgress(projectIndex, projectCount, projectTimeTaken);
 
             var taskTimeSoFar = stopWatch.Elapsed;
