@@ -629,6 +629,8 @@ namespace Calretec.ExpertEstimation.Server.Modules
             };
 
             proc.Start();
+            proc.StandardOutput.ReadToEnd();
+            proc.WaitForExit();
 
             Log.Information($"[DM] Defragmenting database: {databasePath} - Complete");
         }
