@@ -105,6 +105,16 @@ namespace Calretec.ExpertEstimation.Server.NetworkBeacon
             catch (Exception ex)
             {
                 Log.Error(ex, "Failed to Send Probe Response.");
+                try
+                {
+                    if (!Stopped)
+                        _udpClient.BeginReceive(ProbeReceived, null);
+                }
+                catch (ObjectDisposedException) { /* ignore */ }
+                catch (Exception rearmEx)
+                {
+                    Log.Error(rearmEx, "Failed to resume listening for probes.");
+                }
             }
         }
 

@@ -102,6 +102,13 @@ namespace Calretec.ExpertEstimation.Shell.UI.Beacon
                 // Dispose closed the socket under the pending receive: the probe stops listening.
                 return;
             }
+            catch (SocketException e)
+            {
+                // A socket error (e.g. an unreachable peer) ends this receive only: listen again.
+                Log.Error(e, "Failed to receive a beacon response.");
+                _udpClient.BeginReceive(ResponseReceived, null);
+                return;
+            }
 
             if (bytes != null
                 && bytes.Length != 0)
