@@ -37,7 +37,6 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Command
             this.ExecuteWork(() => 
             {
                 response = _securityConfigurationQueryDomainService.GetServerSecurityState();
-                response.InfoMessages.Add(new ResponseMessage(Guid.NewGuid(), "oops"));
                 response.EntraClientId = AuthConfig.EntraClientId;
             });
 
