@@ -119,6 +119,7 @@ namespace Calretec.ExpertEstimation.Server.WebSites.NancyModules
             catch (Exception e)
             {
                 Log.Error(e, "While resetting security");
+                return false;
             }
 
             return true;
