@@ -81,7 +81,7 @@ namespace Calretec.ExpertEstimation.Server.WebSites.Services
         {
             using (var pc = new PrincipalContext(ContextType.Machine, null))
             {
-                var group = GroupPrincipal.FindByIdentity(pc, WellKnownAdministratorsGroupName);
+                var group = GroupPrincipal.FindByIdentity(pc, IdentityType.Sid, WellKnownAdministratorsGroupSid);
                 if (group == null)
                 {
                     return false;
