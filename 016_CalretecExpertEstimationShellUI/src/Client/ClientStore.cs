@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Security.Cryptography;
 using System.Xml;
 using ICSharpCode.SharpZipLib.Zip;
@@ -275,11 +276,20 @@ namespace Calretec.ExpertEstimation.Shell.UI.Client
                 {
                     updateProgress(10, $"Validating checksums for {files.Length} files.");
                 }
-                var failedFiles = files
-                    .AsParallel()
-                    .WithDegreeOfParallelism(4)
-                    .Where(fileInfo => !CheckSumIsMatch(fileInfo, fileCheckSums[fileInfo.Name]))
-                    .ToArray();
+                FileInfo[] failedFiles;
+                try
+                {
+                    failedFiles = files
+                        .AsParallel()
+                        .WithDegreeOfParallelism(4)
+                        .Where(fileInfo => !CheckSumIsMatch(fileInfo, fileCheckSums[fileInfo.Name]))
+                        .ToArray();
+                }
+                catch (AggregateException aggregateException)
+                {
+                    ExceptionDispatchInfo.Capture(aggregateException.Flatten().InnerExceptions[0]).Throw();
+                    throw;
+                }
 
                 if (updateProgress != null)
                 {
