@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.IO.Abstractions;
 using System.Diagnostics;
+using System.Runtime.InteropServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Text.Json;
@@ -143,7 +144,7 @@ namespace Calretec.ProductSelector.Core.Engine
                     // Throws when the file has no Authenticode signature; the outer catch then
                     // logs it and returns null.
                     cert = new X509Certificate2(X509Certificate.CreateFromSignedFile(tempFile));
-                    valid = cert.Verify();
+                    valid = cert.Verify() && IsFileSignatureValid(tempFile);
                     // The subject must contain "Calretec" in any letter case as well as pass chain
                     // verification.
                     signed = cert.Subject.IndexOf("Calretec", StringComparison.InvariantCultureIgnoreCase) != -1;
@@ -170,6 +171,59 @@ namespace Calretec.ProductSelector.Core.Engine
                 Log.Error(ex, "Failed to extract {component} {componentExe} from zip entry.", componentName, exeName);
             }
             return null;
+        }
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        private struct WinTrustFileInfo
+        {
+            public uint cbStruct;
+            public string pcwszFilePath;
+            public IntPtr hFile;
+            public IntPtr pgKnownSubject;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct WinTrustData
+        {
+            public uint cbStruct;
+            public IntPtr pPolicyCallbackData;
+            public IntPtr pSIPClientData;
+            public uint dwUIChoice;
+            public uint fdwRevocationChecks;
+            public uint dwUnionChoice;
+            public IntPtr pFile;
+            public uint dwStateAction;
+            public IntPtr hWVTStateData;
+            public IntPtr pwszURLReference;
+            public uint dwProvFlags;
+            public uint dwUIContext;
+            public IntPtr pSignatureSettings;
+        }
+
+        [DllImport("wintrust.dll", CharSet = CharSet.Unicode)]
+        private static extern int WinVerifyTrust(IntPtr hwnd, ref Guid pgActionID, ref WinTrustData pWVTData);
+
+        /// <summary>
+        /// Checks the Authenticode signature of the file itself, including that its content
+        /// matches what was signed.
+        /// </summary>
+        private static bool IsFileSignatureValid(string filePath)
+        {
+            var fileInfo = new WinTrustFileInfo { cbStruct = (uint)Marshal.SizeOf<WinTrustFileInfo>(), pcwszFilePath = filePath };
+            IntPtr pFile = Marshal.AllocHGlobal(Marshal.SizeOf<WinTrustFileInfo>());
+            Marshal.StructureToPtr(fileInfo, pFile, false);
+            try
+            {
+                // UI none, file choice, no state kept between calls.
+                var data = new WinTrustData { cbStruct = (uint)Marshal.SizeOf<WinTrustData>(), dwUIChoice = 2, dwUnionChoice = 1, pFile = pFile };
+                var action = new Guid("00AAC56B-CD44-11d0-8CC2-00C04FC295EE");
+                return WinVerifyTrust(IntPtr.Zero, ref action, ref data) == 0;
+            }
+            finally
+            {
+                Marshal.DestroyStructure<WinTrustFileInfo>(pFile);
+                Marshal.FreeHGlobal(pFile);
+            }
         }
 
         /// <summary>
