@@ -106,11 +106,12 @@ namespace Calretec.ProductSelector.Core.Engine
 
                 using (var jsonRpc = JsonRpc.Attach(stream, this))
                 {
+                    _commandCompleted = false;
                     var result = await jsonRpc.InvokeWithCancellationAsync<bool>(commandMethodName, cancellationToken: _cancellationToken);
 
-                    // Checks the completion flag every 2 seconds and blocks the thread while it
-                    // waits. There is no timeout and cancellation is not checked, so this loops
-                    // until the server reports completion.
+                    // Checks the completion flag every 2 seconds without blocking the thread.
+                    // The wait ends when the server reports completion, the connection closes,
+                    // or the token is cancelled.
                     while (true)
                     {
                         if (_commandCompleted)
@@ -118,7 +119,12 @@ namespace Calretec.ProductSelector.Core.Engine
                             break;
                         }
 
-                        Thread.Sleep(2000);
+                        if (jsonRpc.Completion.IsCompleted)
+                        {
+                            return false;
+                        }
+
+                        await Task.Delay(2000, _cancellationToken);
                     }
 
                     if (shutDownOnCompletion)
