@@ -67,8 +67,8 @@ public sealed class WindowsServiceManager : IWindowsServiceManager
             return false;
         }
 
-        // Technically, according to the format of ImagePath this shouldn't happen,
-        // but it's better to be safe and check for accidental double quotes
+        // CreateService and TrySetWindowsServicePath register the path in double quotes (a path
+        // with spaces must be quoted in ImagePath), so the quotes are trimmed off here
         path = path.Trim('"');
         return !string.IsNullOrWhiteSpace(path);
     }
@@ -90,7 +90,7 @@ public sealed class WindowsServiceManager : IWindowsServiceManager
 
         // Quotes are stripped from name and path before wrapping them in quotes, so an embedded
         // quote cannot end the argument early.
-        var processInfo = CreateScExeStartInfo($@"config ""{RemoveQuotes(serviceName)}"" binPath=""{RemoveQuotes(path)}""");
+        var processInfo = CreateScExeStartInfo($@"config ""{RemoveQuotes(serviceName)}"" binPath= ""\""{RemoveQuotes(path)}\""""");
 
         if (TryExecuteScExe(processInfo, out var exitCode, out var output))
         {
@@ -175,9 +175,9 @@ public sealed class WindowsServiceManager : IWindowsServiceManager
     {
         const string methodName = nameof(CreateService);
 
-        // start=auto makes the service start with Windows; sc.exe needs the value written right
-        // after "start=".
-        var processInfo = CreateScExeStartInfo($@"create ""{RemoveQuotes(serviceName)}"" binPath=""{RemoveQuotes(servicePath)}"" start=auto");
+        // start= auto makes the service start with Windows; sc.exe needs a space between
+        // "start=" and the value.
+        var processInfo = CreateScExeStartInfo($@"create ""{RemoveQuotes(serviceName)}"" binPath= ""\""{RemoveQuotes(servicePath)}\"""" start= auto");
 
         _logger.Information(
             "{LogMessagePrefix} Service Name: {ServiceName}, Service Path: {ServicePath}",
