@@ -49,7 +49,7 @@ namespace Storage
                 // rejects.
                 var directoryName = Path.GetDirectoryName(location);
 
-                if (Directory.Exists(directoryName) == false)
+                if (string.IsNullOrEmpty(directoryName) == false && Directory.Exists(directoryName) == false)
                 {
                     Directory.CreateDirectory(directoryName);
                 }
