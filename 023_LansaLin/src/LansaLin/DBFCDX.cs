@@ -404,6 +404,7 @@ namespace LansaLin
                                         if (!ok)
                                         {
                                             _RDDError(m_flexarea);
+                                            break;
                                         }
                                         else
                                         {
@@ -424,7 +425,7 @@ namespace LansaLin
                                                 else
                                                 {
                                                     // Error ignored until rewrite record update.
-                                                    ok = m_flexarea.Delete(memoinfo);
+                                                    m_flexarea.Delete(memoinfo);
                                                     _RDDError(m_flexarea);
                                                 }
                                             }
@@ -442,6 +443,7 @@ namespace LansaLin
                             // Paired with the LockIfShared above; reached whether or not the write
                             // succeeded.
                             m_flexarea.UnLockIfShared();
+                            break;
                         }
                         else
                         {
@@ -767,6 +769,7 @@ namespace LansaLin
                         dst = lpDbtri.lpTransItems[i].uiDest;
 
                         if (m_FieldTypes[src] == DBFFIELD.FieldType.Memo &&
+                            lpaDbfcdx.fieldTypes != null &&
                             lpaDbfcdx.fieldTypes[dst] == DBFFIELD.FieldType.Memo)
                         {
                             m_Flextri.lpTransItems[m_Flextri.uiItemCount] = lpDbtri.lpTransItems[i];
@@ -827,7 +830,7 @@ namespace LansaLin
                     // the expectation AT.APPEND, AT.TRANSFERREC, AT.PUTREC, will be that
                     // RT_Append will be called with fReleaseLocks == TRUE.
                     // Short version - just call with fReleaseLocks == TRUE.
-                    ok = Append(true);
+                    ok = ((DBFCDX)lpDbtri.lpaDest).Append(true);
                 }
                 if (ok == true)
                 {
@@ -867,7 +870,7 @@ namespace LansaLin
             bool ok;
 
             ok = base.Zap();
-            if (!ok && m_flexarea != null)
+            if (ok && m_flexarea != null)
             {
                 m_flexarea.ResetFlexError();
                 do
@@ -962,6 +965,10 @@ namespace LansaLin
                 // null.
                 String memoExt = RDDBase.RT_MemoExt ?? MEMOEXT;
                 m_memoName = System.IO.Path.ChangeExtension(lpdboi.sName, memoExt);
+            }
+            else
+            {
+                return ok;
             }
 
             // Relative memo names are resolved against RT_Default when it is set, otherwise
@@ -1140,6 +1147,7 @@ namespace LansaLin
                                 }
                             }
                             m_flexarea.UnLockIfShared();
+                            break;
                         }
                         else
                         {
@@ -1395,12 +1403,11 @@ namespace LansaLin
             // Convert from unicode to ANSI.
             if (System.Type.GetTypeCode(itmData.GetType()) == TypeCode.String)
             {
-                // The buffer holds one byte per character, which fits m_encoding only when it is
-                // single-byte; GetBytes throws when the encoded text needs more room. Non-string
-                // data goes to FlexPutMemoData as it is.
+                // The buffer is sized to the length of the text in m_encoding. Non-string data
+                // goes to FlexPutMemoData as it is.
                 String lpString = (String)itmData;
                 Int32 srcLength = lpString.Length;
-                byte[] lpDest = new Byte[srcLength];
+                byte[] lpDest = new Byte[m_encoding.GetByteCount(lpString)];
                 m_encoding.GetBytes(lpString, 0, srcLength, lpDest, 0);
                 m_flexarea.FlexPutMemoData(lpDest,
                     memoInfo, ref ulpNewBlockNumber, compType, bAppend);
@@ -1510,7 +1517,7 @@ namespace LansaLin
 
         /// <summary>
         /// lpitmValue holds an existing block and a file name, and is replaced by the new block
-        /// number. An empty name returns true with block 0. When the import fails and a nonzero
+        /// number. An empty name returns true with block 0. When the import succeeds and a nonzero
         /// existing block was given, that block is freed.
         /// </summary>
         private bool _BlobDirectImport(FlexArea lpFlexArea, ref Object lpitmValue)
@@ -1532,7 +1539,7 @@ namespace LansaLin
                 if (!String.IsNullOrEmpty(lpbFile))
                 {
                     ok = _ImportFile(lpbFile, ref ulNewBlock);
-                    if (ok == false && iFile != 0)
+                    if (ok == true && iFile != 0)
                     {
                         m_flexarea.Delete((UInt32)iFile);
                     }
