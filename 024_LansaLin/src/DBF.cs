@@ -813,6 +813,7 @@ namespace LansaLin
 						{
 							ulSav = m_lRecno;
 							__GoTo(ulRec);
+							PREBUFFER();
 							oResult = m_fDeleted;
 							__GoTo(ulSav);
 						}
@@ -1664,7 +1665,7 @@ namespace LansaLin
 				// Build the dbt file name information
 				try
 				{
-					if (Path.GetExtension(fn) == string.Empty)
+					if (!String.Equals(Path.GetExtension(fn), ".dbt", StringComparison.OrdinalIgnoreCase))
 						fn = Path.ChangeExtension(fn, ".dbt");
                     if (!Path.IsPathRooted(fn))
                     {
