@@ -420,9 +420,9 @@ namespace LansaLin
             TypeCode tc = System.Type.GetTypeCode ( itmData.GetType() );
             if (tc == TypeCode.String) {
                 string str = (string)itmData;
-                int cb = (str.Length ) ;
+                int cb = m_encoding.GetByteCount(str);
 				byte[] data = new byte[cb];
-				m_encoding.GetBytes(str, 0, cb, data, 0);
+				m_encoding.GetBytes(str, 0, str.Length, data, 0);
 	        	m_flexarea.FlexPutMemoData(data, memoInfo, ref ulpNewBlockNumber, compType, bAppend );
             }
             else
@@ -520,7 +520,7 @@ namespace LansaLin
                 if (!String.IsNullOrEmpty(lpbFile))
                 {
                     fRetVal = _ImportFile(lpbFile, ref newBlockNumber);
-                    if (!fRetVal && (dwBlockNumber != 0)) {
+                    if (fRetVal && (dwBlockNumber != 0)) {
                         // free the old block
                         m_flexarea.Delete((uint)dwBlockNumber);
                     }
