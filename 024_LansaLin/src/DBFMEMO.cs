@@ -264,8 +264,9 @@ public class DBFMEMO : DBFNTX
             {
                 m_flexarea.ResetFlexError();
 
-                // Outer loop repeats while the lock, the block lookup or GoHot fails; each failed
-                // step releases the shared lock before the next pass.
+                // Outer loop repeats only while the lock is refused and the retry handler asks
+                // for another try; a failed block lookup, GoHot or write releases the shared lock
+                // and ends the call.
                 do
                 {
                     // When the lock is refused, the retry handler decides whether to try again; it
@@ -283,14 +284,14 @@ public class DBFMEMO : DBFNTX
                     if ( ! fRet ) 
                     {
                         m_flexarea.UnLockIfShared();
-                        continue;
+                        break;
                     }
 
                     fRet = GoHot();
                     if ( ! fRet ) 
                     {
                         m_flexarea.UnLockIfShared();
-                        continue;
+                        break;
                     }
                     // The old block is not freed at once: the first replacement in a record only
                     // queues it for GoCold, so a failed write leaves the record pointing at valid
@@ -302,7 +303,10 @@ public class DBFMEMO : DBFNTX
 
                         fRet = !m_flexarea.IsError;
                         if ( ! fRet ) 
+                        {
                             _RDDError(m_flexarea);
+                            break;
+                        }
                         else
                         {
                             fRet = _PutMemoBlockNumber(uiField, ulBlockNumber);
@@ -317,7 +321,7 @@ public class DBFMEMO : DBFNTX
                                 }
                                 else
                                 {
-                                    fRet = m_flexarea.Delete( memoInfo );
+                                    m_flexarea.Delete( memoInfo );
                                     _RDDError(m_flexarea);
                                 }
                             }
@@ -329,6 +333,8 @@ public class DBFMEMO : DBFNTX
                     } while ( ! fRet );
 
                     m_flexarea.UnLockIfShared();
+                    if ( ! fRet )
+                        break;
                     
                 }
                 while ( ! fRet );
@@ -629,6 +635,7 @@ public class DBFMEMO : DBFNTX
                     uiDest = lpDbtri.lpTransItems[ui].uiDest;
 
                     if ( ( m_FieldTypes[uiSource] == DBFFIELD.FieldType.Memo ) &&
+                         ( DestMemo.fieldTypes != null ) &&
                          ( DestMemo.fieldTypes[uiDest] == DBFFIELD.FieldType.Memo ) )
                     {
                         m_Flextri.lpTransItems[m_Flextri.uiItemCount] = lpDbtri.lpTransItems[ui];
@@ -680,7 +687,7 @@ public class DBFMEMO : DBFNTX
         if ( fRet && m_Flextri != null && m_Flextri.uiItemCount > 0 ) 
         {
             if ( lpDbtri.uiItemCount == 0 )
-                fRet = Append(true);
+                fRet = ((DBFMEMO)lpDbtri.lpaDest).Append(true);
 
             if ( fRet )
             {
@@ -726,8 +733,8 @@ public class DBFMEMO : DBFNTX
     {
         bool fOk = base.Zap();
 
-        // The memo file is emptied only when the base Zap reports failure.
-        if ( fOk != true && m_flexarea != null )
+        // The memo file is emptied only when the base Zap reports success.
+        if ( fOk == true && m_flexarea != null )
         {
             m_flexarea.ResetFlexError();
             do
@@ -805,6 +812,8 @@ public class DBFMEMO : DBFNTX
             m_header.Signature = 245;
             m_memoName = Path.ChangeExtension( lpdboi.sName, RDDBase.RT_MemoExt ?? MEMOEXT);
         }
+        else
+            return fRet;
 
         // Look for absolute path before appending default directory...
         if ( ! Path.IsPathRooted(m_memoName) )
@@ -939,14 +948,14 @@ public class DBFMEMO : DBFNTX
                     if ( ! fRet ) 
                     {
                         m_flexarea.UnLockIfShared();
-                        continue;
+                        break;
                     }
 
                     fRet = GoHot();
                     if ( ! fRet ) 
                     {
                         m_flexarea.UnLockIfShared();
-                        continue;
+                        break;
                     }
 
                     fRet = _ImportFile(lpbFile, ref ulBlockNumber );
@@ -967,6 +976,8 @@ public class DBFMEMO : DBFNTX
                         }
                     }
                     m_flexarea.UnLockIfShared();
+                    if ( ! fRet )
+                        break;
                    
                 }
                 while ( ! fRet );
@@ -1179,13 +1190,13 @@ public class DBFMEMO : DBFNTX
     private void _VOPutMemoData(object itmData, FlexFile.DBFMemoInfo memoInfo, ref uint ulpNewBlockNumber, FlexFile.COMPTYPE compType, bool bAppend)
     {
 
-        // A string is turned into bytes one byte per character, so the encoding is assumed to be
-        // single-byte. A multi-byte encoding would overrun the buffer here.
+        // A string is turned into bytes with the table's encoding, and the buffer is sized to the
+        // encoded length.
         if (Type.GetTypeCode(itmData.GetType()) == System.TypeCode.String)
         {
                 string szWork = (string)itmData;
                 int iLength = szWork.Length;
-                byte[] lpszBytes = new byte[iLength];
+                byte[] lpszBytes = new byte[m_encoding.GetByteCount(szWork)];
     
                 m_encoding.GetBytes(szWork, 0, iLength, lpszBytes, 0);	
 
@@ -1307,9 +1318,9 @@ public class DBFMEMO : DBFNTX
             if ( ! string.IsNullOrEmpty(lpbFile) )
             {
                 fRet = _ImportFile(lpbFile, ref ulBlockNo);
-                // Frees the block number the caller passed in when the import fails; that number
-                // is not the one the failed import would have written.
-                if ( ! fRet && iNewBlock != 0 )
+                // Frees the block number the caller passed in once the import succeeds; the
+                // imported data is held in the new block.
+                if ( fRet && iNewBlock != 0 )
                     m_flexarea.Delete((uint)iNewBlock);
             }
 
