@@ -1163,6 +1163,7 @@ namespace LansaLin
                 m_fHot = true;
                 ClearStack();
                 m_lKnownRec = 0;
+                m_PageList = new NtxPageList(this);
                 m_FileStream.SetLength(NTXHEADER_SIZE);
                 m_lFileSize = NTXHEADER_SIZE;
                 Flush();
@@ -1563,7 +1564,7 @@ namespace LansaLin
                     }
                     if (cVal.Length < uiLen)
                     {
-                        cVal = cVal.PadLeft(flt.Digits, ' ');
+                        cVal = cVal.PadLeft((int)uiLen, ' ');
                         f = true;
                     }
                 }
@@ -1603,7 +1604,7 @@ namespace LansaLin
                                     cVal = d.ToString("F", m_numberFormatInfo);
                                     break;
                                 default:
-                                    cVal = ((decimal)lpval).ToString("F", m_numberFormatInfo);
+                                    cVal = Convert.ToDecimal(lpval).ToString("F", m_numberFormatInfo);
                                     break;
                             }
                             l = cVal.Length;
@@ -3967,7 +3968,7 @@ namespace LansaLin
             }
             static int __GetValue()
             {
-                DateTime t = new System.DateTime(System.Environment.TickCount);
+                DateTime t = new System.DateTime(System.Environment.TickCount & int.MaxValue);
                 int l = (((t.Hour * 60) + t.Minute) * 60 + t.Second) * 100 + t.Millisecond;
                 return l;
             }
@@ -4878,7 +4879,7 @@ namespace LansaLin
 
                     }
                 }
-                if (!fOK)
+                if (fOK)
                 {
                     fOK = Flush();
                     if (!fOK)
@@ -4934,7 +4935,7 @@ namespace LansaLin
                         case TypeCode.Int64:
                         case TypeCode.Single:
                         case TypeCode.Double:
-                            int iOrder = (int)uOrder;
+                            int iOrder = Convert.ToInt32(uOrder);
                             if (!(iOrder < 0 || iOrder > this.m_Orders.Count))
                             {
                                 iRetVal = iOrder;
