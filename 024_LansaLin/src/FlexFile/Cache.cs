@@ -71,7 +71,7 @@ namespace LansaLin.FlexFile
 			for (int iCurrent = 0; iCurrent < CACHE_BLOCKS; iCurrent++)
 			{
 				// Locked blocks are never chosen; if all three are locked the result is NO_FIND,
-				// which callers then use as an index.
+				// which callers check for.
 				if (lpBlocks[iCurrent].uiLockCount == 0)
 				{
 					// A zero count means an unused or killed slot, which is taken at once.
@@ -140,11 +140,15 @@ namespace LansaLin.FlexFile
 			if (iBlock == NO_FIND)
 			{
 				iBlock = LRUBlock();
+				if (iBlock == NO_FIND)
+				{
+					return null;
+				}
 				// The slot being reused is written out first if hot, so its changes are not lost.
 				Flush(iBlock);
 				m_ff.FileHandle.Seek((long)ulFilepos, System.IO.SeekOrigin.Begin);
 				lpData = new IndexNode();
-				// If the read fails the slot keeps its old contents, and that old node is
+				// If the read fails the slot keeps its old contents, and null is
 				// returned.
 				if (lpData.Read(m_ff.FileHandle))
 				{
@@ -155,6 +159,10 @@ namespace LansaLin.FlexFile
 					// never be evicted.
 					lpBlocks[iBlock].uiLockCount = (uint)(bLock ? CACHE_LOCK : 0);
 					lpBlocks[iBlock].uiAccessCount = CACHE_GO_HOT;
+				}
+				else
+				{
+					return null;
 				}
 			}
 			else
@@ -185,6 +193,10 @@ namespace LansaLin.FlexFile
 			uint pos, newsize, remainder;
 
 			int iBlock = LRUBlock();
+			if (iBlock == NO_FIND)
+			{
+				return null;
+			}
 			Flush(iBlock);
 			// allocate new block, either from unused Flex block or from end of file
 			if (m_ff.DeadIndexBlocks.Count > 0)
