@@ -6,7 +6,8 @@ namespace LansaLin.FlexFile
 {
 	/// <summary>
 	/// Eight-byte header stored in machine byte order: 4-byte data length, 1-byte signature, a
-	/// 2-byte type slot of which only the first byte is used, then a 2-byte length at offset 7.
+	/// 2-byte type slot of which only the first byte is used, then a length at offset 7. Only its
+	/// low byte is stored; the buffer's one spare byte, never written, holds the high byte.
 	/// </summary>
 	class Flex2DataToken
 	{
@@ -20,7 +21,7 @@ namespace LansaLin.FlexFile
 
 		internal Flex2DataToken()
 		{
-			m_tokenbytes = new byte[TOKENLENGTH];
+			m_tokenbytes = new byte[TOKENLENGTH + 1];
 		}
 		internal bool Read(FileStream pStream)
 		{
@@ -37,6 +38,7 @@ namespace LansaLin.FlexFile
 					pStream.Seek(lOffset, System.IO.SeekOrigin.Begin);
 				}
 
+				m_tokenbytes[TOKENLENGTH] = 0;
 				return (pStream.Read(m_tokenbytes, 0, TOKENLENGTH) == TOKENLENGTH);
 			}
 			catch (IOException)
