@@ -30,8 +30,8 @@ namespace LansaLin.FlexFile
 		/// </summary>
 		private string m_ucpFileName;
 		/// <summary>
-		/// Reset does not clear this field, so an exception given to the four-argument SetError
-		/// stays attached to later errors set through the other overloads.
+		/// Set only by the four-argument SetError. Reset clears it, so it does not stay attached
+		/// to later errors set through the other overloads.
 		/// </summary>
 		private Exception m_Exception;
 
@@ -52,7 +52,7 @@ namespace LansaLin.FlexFile
 
 		/// <summary>
 		/// Returns the object to the "no error" state that IsError and ReportError test for. The
-		/// subsystem and the exception are left as they are.
+		/// subsystem is left as it is.
 		/// </summary>
 		public void Reset()
 		{
@@ -62,6 +62,7 @@ namespace LansaLin.FlexFile
 			m_eSubCode = FLEXAPI_ERR.E_NOERROR;
 			m_ucpOperation = null;
 			m_ucpFileName = null;
+			m_Exception = null;
 		}
 
 		/// <summary>
