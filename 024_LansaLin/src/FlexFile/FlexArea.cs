@@ -405,6 +405,8 @@ namespace LansaLin.FlexFile
                             {
                                 if (ReadFlexHeader())
                                 {
+                                    if (m_uiBlockSize == 0)
+                                        m_uiBlockSize = m_FlexHeader.AltBlockSize;
                                     // Cached index nodes may describe free space that another
                                     // process has since used or freed. Trusting them could hand
                                     // the same space out twice.
@@ -646,7 +648,7 @@ namespace LansaLin.FlexFile
                 {
                     WriteFlexHeader();
                 }
-                if (m_bShared)
+                if (m_bShared && m_hFileHandle != null)
                 {
                     m_hFileHandle.Unlock(0, 1);
                 }
@@ -1222,8 +1224,14 @@ namespace LansaLin.FlexFile
                 }
                 else if (Begin(true))
                 {
+                    try
+                    {
                     bResult = DeleteData(memoinfo);
+                    }
+                    finally
+                    {
                     End(true);
+                    }
                 }
 
             }
@@ -1720,6 +1728,8 @@ namespace LansaLin.FlexFile
                 }
                 else if (Begin(true))
                 {
+                    try
+                    {
                     // This is the space needed in whole blocks, counting the token. For example,
                     // 100 data bytes with 64-byte blocks need 128 bytes.
                     newlen1 = RoundUpToBlockSize(ulDataLength + FPTDATATOKENLENGTH);
@@ -1865,7 +1875,11 @@ namespace LansaLin.FlexFile
                     }
 
 
-                    End(true);
+                    }
+                    finally
+                    {
+                        End(true);
+                    }
                 }
             }
             catch (Exception e)
@@ -1939,6 +1953,9 @@ namespace LansaLin.FlexFile
             if (m_bShared)
             {
                 bResult = _Lock(ROOTPTR_OFFSET, 4);
+                // The root lock is held apart from the Begin/End nesting count.
+                if (bResult)
+                    m_uiLockCount--;
                 m_bRootLocked = bResult;
             }
             else
@@ -2166,10 +2183,16 @@ namespace LansaLin.FlexFile
                 {
                     if (LockIfShared)
                     {
+                        try
+                        {
                         bResult = LenIndex.Integrity();
                         if (bResult)
                             bResult = LocIndex.Integrity();
+                        }
+                        finally
+                        {
                         UnLockIfShared();
+                        }
                     }
                     else
                     {
@@ -2197,7 +2220,7 @@ namespace LansaLin.FlexFile
         }
 
         /// <summary>
-        /// GETDATAPROC that returns character data as a byte array in lpInfo.locResult. lStart is
+        /// GETDATAPROC that returns character, date, numeric and logical data as a byte array in lpInfo.locResult. lStart is
         /// 1-based, a negative value counts back from the end, and 0 means the start. A start
         /// beyond the data in either direction gives an empty array. A uiLength above 0 caps the
         /// byte count. For example, with 10 bytes and lStart = -3, the start becomes 8, which is
@@ -2217,6 +2240,17 @@ namespace LansaLin.FlexFile
                 case FPT_DATATYPES.FPT_CHAR:
                 case FPT_DATATYPES.FPT_OLEOBJECT:
                 case FPT_DATATYPES.FPT_32BIT_CHAR:
+                case FPT_DATATYPES.FPT_JDATE:
+                case FPT_DATATYPES.FPT_SCHAR:
+                case FPT_DATATYPES.FPT_UCHAR:
+                case FPT_DATATYPES.FPT_SSHORT:
+                case FPT_DATATYPES.FPT_USHORT:
+                case FPT_DATATYPES.FPT_SLONG:
+                case FPT_DATATYPES.FPT_ULONG:
+                case FPT_DATATYPES.FPT_DOUBLE:
+                case FPT_DATATYPES.FPT_LDOUBLE:
+                case FPT_DATATYPES.FPT_DOUBLE_ITEM:
+                case FPT_DATATYPES.FPT_LOGICAL:
                     if (uiDataLength == 0)
                     {
                         lpInfo.locResult = new Byte[0];
@@ -2241,7 +2275,7 @@ namespace LansaLin.FlexFile
                             if (lStart >= 1)
                             {
                                 lStart = lStart - 1;
-                                SrcArea.m_hFileHandle.Seek(lStart, SeekOrigin.Begin);
+                                SrcArea.m_hFileHandle.Seek(lStart, SeekOrigin.Current);
                                 uiDataLength -= (uint)lStart;
                             }
                             if (uiLength > 0)
