@@ -913,6 +913,7 @@ namespace LansaLin.FlexFile
                         BranchKey oKey = new BranchKey();
                         
                         oKey.Assign(DeadKey);
+                        oKey.ulDiskOffset = lpParent.GetBranchKey(ulNodeKey).ulDiskOffset;
                         lpParent.SetBranchKey(ulNodeKey,oKey);
                         // A changed last entry also changes this node's high key, so the reset
                         // continues to the next level.
