@@ -279,8 +279,8 @@ namespace LansaLin.Internal
         {
             DateTime now = DateTime.Now;
 
-            // Only two digits of the year fit in the byte, so 2024 is stored as 24.
-            m_hdrbytes[1] = (byte)(now.Year % 100);
+            // The year is stored as years since 1900, so 2024 is stored as 124.
+            m_hdrbytes[1] = (byte)(now.Year - 1900);
             m_hdrbytes[2] = (byte)now.Month;
             m_hdrbytes[3] = (byte)now.Day;
 
@@ -367,9 +367,9 @@ namespace LansaLin.Internal
                 case DbfHeaderCodepage.CP_DBF_DOS_CANADIAN: { dcdp = DOSCodepage.CP_INI_DOS_CANADIAN; break; }
                 case DbfHeaderCodepage.CP_DBF_WIN_THAI: { dcdp = DOSCodepage.CP_INI_WIN_THAI; break; }
                 case DbfHeaderCodepage.CP_DBF_WIN_JAPANESE: { dcdp = DOSCodepage.CP_INI_WIN_JAPANESE; break; }
-                case DbfHeaderCodepage.CP_DBF_WIN_CHINESE_1: { dcdp = DOSCodepage.CP_INI_WIN_CHINESE1; break; }
+                case DbfHeaderCodepage.CP_DBF_WIN_CHINESE_1: { dcdp = DOSCodepage.CP_INI_WIN_CHINESE2; break; }
                 case DbfHeaderCodepage.CP_DBF_WIN_KOREAN: { dcdp = DOSCodepage.CP_INI_WIN_KOREAN; break; }
-                case DbfHeaderCodepage.CP_DBF_WIN_CHINESE_2: { dcdp = DOSCodepage.CP_INI_WIN_CHINESE2; break; }
+                case DbfHeaderCodepage.CP_DBF_WIN_CHINESE_2: { dcdp = DOSCodepage.CP_INI_WIN_CHINESE1; break; }
                 case DbfHeaderCodepage.CP_DBF_WIN_EEUROPEAN: { dcdp = DOSCodepage.CP_INI_WIN_EEUROPEAN; break; }
                 case DbfHeaderCodepage.CP_DBF_WIN_RUSSIAN: { dcdp = DOSCodepage.CP_INI_WIN_RUSSIAN; break; }
                 case DbfHeaderCodepage.CP_DBF_WIN_ANSI : { dcdp = DOSCodepage.CP_INI_WIN_ANSI; break; }
