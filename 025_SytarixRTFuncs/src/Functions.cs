@@ -297,10 +297,10 @@ namespace SytarixRTFuncs
                     else
                     {
                         cRet += cPat;
-                        // Unless the flags are exactly NonTemplate, a literal also uses up a
+                        // Unless the NonTemplate flag is set, a literal also uses up a
                         // source character, so it overwrites that character instead of being
                         // inserted before it.
-                        if (wControlBits != TransformFunc.NonTemplate)
+                        if ((wControlBits & TransformFunc.NonTemplate) != TransformFunc.NonTemplate)
                         {
                             iSrc++;
                         }
@@ -1420,17 +1420,17 @@ namespace SytarixRTFuncs
                     else if (m.Groups["dec"].Success)
                     {
                         str = m.Groups[0].Value;
-                        // The matched text is read with the current culture, so a '.' is first
-                        // turned into the set separator.
-                        if ((SetDecimalSep() != '.') && (str.IndexOf('.') > -1))
+                        // The matched text is read with the invariant culture, so the set
+                        // separator is first turned into a '.'.
+                        if ((SetDecimalSep() != '.') && (str.IndexOf((char)SetDecimalSep()) > -1))
                         {
-                            str = str.Replace('.', (char)SetDecimalSep());
+                            str = str.Replace((char)SetDecimalSep(), '.');
                         }
-                        return double.Parse(str);
+                        return double.Parse(str, CultureInfo.InvariantCulture);
                     }
                     else if (m.Groups["hex"].Success)
                     {
-                        str = m.Groups[0].Value;
+                        str = m.Groups["hex"].Value;
                         return Convert.ToUInt32(str, 16);
                     }
                     else
