@@ -991,7 +991,7 @@ public static Boolean __DBSDBTOTAL(params __Usual[] args) {
                     // nNext is tested before the decrement, so N means at most N records over all
                     // groups.
                     nNext--;
-                    if (!(remaining != (__Usual)0 && (Boolean)SytarixRTFuncs.Functions.Eval(uCobWhile, new __Usual[0]))) {
+                    if (!(!SytarixRTFuncs.Functions.VODBEof() && remaining != (__Usual)0 && (Boolean)SytarixRTFuncs.Functions.Eval(uCobWhile, new __Usual[0]))) {
                         break;
                     }
                     // The group ends at the first record whose key inexactly differs from the key
