@@ -15,6 +15,7 @@ using Calretec.ExpertEstimation.Dtos.CostSchedules.Entities;
 using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Dtos.Reports.Currency;
 using Calretec.ExpertEstimation.Dtos.Reports.Resources;
+using Calretec.ExpertEstimation.Dtos.Reports.SubcontractorComparisons;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.SpreadResults;
 using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
@@ -22,6 +23,7 @@ using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.DirectCo
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CurrencyAnalysis;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.Resource;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.SpreadResults;
+using Calretec.ExpertEstimation.Modules.Reports.ViewModels.SubcontractorComparisons;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.ReportConfiguration;
 using DevExpress.Xpf.Grid;
@@ -162,6 +164,25 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
             // Ticking each currency ticks the select-all box.
             options.Currencies.Where(c => c.IsEnabled).ToList().ForEach(c => c.IsSelected = true);
             Assert.True(options.AreAllCurrenciesSelected);
+        }
+
+        [Fact]
+        public void SubcontractorComparisonsStartWithEveryComparisonTickedAndTickThemAllAgainWhenNoneAre()
+        {
+            var options = new SubcontractorComparisonsReportOptionsViewModel(Fake.Of<IClientEventBroker>(), Fake.Of<ISecurityProvider>(), Fake.PreferenceStore(), () => new FormattingViewModel(Fake.Of<IFormattingProvider>()));
+            var dto = new SubcontractorComparisonsReportDto
+            {
+                SubcontractorComparisonItems = new[] { "Roofing", "Glazing" }.Select(name => new SubcontractorComparisonsReportItemDto { Id = Guid.NewGuid(), Name = name }).ToList()
+            };
+
+            // As the report first loads its data.
+            options.SetData(dto);
+            Assert.Equal(2, options.ItemsFilter.Items.Count(i => i.IsSelected));
+
+            // Every comparison unticked, then the report reloads.
+            options.ItemsFilter.Items.ForEach(i => i.IsSelected = false);
+            options.SetData(dto);
+            Assert.Equal(2, options.ItemsFilter.Items.Count(i => i.IsSelected));
         }
     }
 }

@@ -18,15 +18,19 @@ using Calretec.ExpertEstimation.ClientInfrastructure.ViewModels;
 using Calretec.ExpertEstimation.Dtos.CostSchedules.Entities;
 using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Dtos.Reports.Query;
+using Calretec.ExpertEstimation.Dtos.Reports.SubcontractorComparisons;
 using Calretec.ExpertEstimation.Modules.Reports.Attributes;
 using Calretec.ExpertEstimation.Modules.Reports.Events.Requests;
 using Calretec.ExpertEstimation.Modules.Reports.Interfaces;
+using Calretec.ExpertEstimation.Modules.Reports.Reports.SubcontractorComparisonSubcontractorDetails;
+using Calretec.ExpertEstimation.Modules.Reports.Reports.SubcontractorComparisonSubcontractorDetailsItemGrouped;
 using Calretec.ExpertEstimation.Modules.Reports.Services.Export;
 using Calretec.ExpertEstimation.Modules.Reports.Services.Export.DirectCostEstimatesColumnDataManagers;
 using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.Actions.Shell.Reports;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CostEstimate.OverheadCostEstimates;
+using Calretec.ExpertEstimation.Modules.Reports.ViewModels.SubcontractorComparisonSubcontractorDetails;
 using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using OfficeOpenXml;
@@ -180,6 +184,26 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
             {
                 File.Delete(file);
             }
+        }
+
+        [Fact]
+        public void SubcontractorDetailsGroupedByItemPrintTheItemGroupedLayoutAndGroupedBySubcontractorTheOther()
+        {
+            FormattingViewModel.Factory formatting = () => new FormattingViewModel(Fake.Of<IFormattingProvider>(i => new FormattingModel()));
+            var informationFactory = new ReportInformationModelFactory(() => DateTimeOffset.Now, Fake.Of<ICurrentProjectInformationProvider>(), Fake.UserSettings());
+            var options = new SubcontractorComparisonSubcontractorDetailsReportOptionsViewModel(Fake.Of<IClientEventBroker>(), Fake.Of<ISecurityProvider>(), Fake.PreferenceStore(), formatting);
+            var report = new SubcontractorComparisonSubcontractorDetailsReportViewModel(Fake.Of<IClientEventBroker>(), options, Fake.Of<ISecurityProvider>(), Fake.Of<IReportQueryService>(), Fake.UserSettings(),
+                null, null, Fake.Of<IReportConfigurationsProvider>(),
+                new SubcontractorComparisonSubcontractorDetailsReportModelFactory(informationFactory, Fake.Of<IDirectCostScheduleProvider>()),
+                new SubcontractorComparisonSubcontractorDetailsItemGroupedReportModelFactory(informationFactory), formatting);
+            var createReport = report.GetType().GetMethod("CreateReport", BindingFlags.Instance | BindingFlags.NonPublic);
+            var dto = new SubcontractorComparisonSubcontractorDetailsReportDto();
+
+            // "Group Subcontractors by Item", then "Group Items by Subcontractor".
+            options.ReportOptionsModel.GroupingType = Enums.SubcontractorComparisonSubcontractorDetailsDisplayGrouping.Item;
+            Assert.IsType<SubcontractorComparisonSubcontractorDetailsItemGroupedReport>(createReport.Invoke(report, new object[] { dto }));
+            options.ReportOptionsModel.GroupingType = Enums.SubcontractorComparisonSubcontractorDetailsDisplayGrouping.Subcontractor;
+            Assert.IsType<SubcontractorComparisonSubcontractorDetailsReport>(createReport.Invoke(report, new object[] { dto }));
         }
     }
 }

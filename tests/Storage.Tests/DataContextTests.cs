@@ -50,6 +50,8 @@ namespace Storage.Tests
         {
             Assert.Throws<ArgumentNullException>(() => Constants.GetConnectionString("", LiteDbConnectionMode.Shared));
             Assert.EndsWith("Connection=shared", Constants.GetConnectionString(Path.Combine(_folder, "x.db"), LiteDbConnectionMode.Shared));
+            // A bare file name is a file in the current folder.
+            Assert.StartsWith("Filename=store.db;", Constants.GetConnectionString("store.db", LiteDbConnectionMode.Shared));
         }
     }
 }

@@ -14,6 +14,7 @@ namespace Sytarix.Tests
     /// Reads a FoxPro table (DBF with FPT memo file) the way the import program does: shared,
     /// read-only, driver DBFCDX, code page ISO-8859-1.
     /// </summary>
+    [Collection("Sytarix runtime state")]
     public class DbServerTests : IDisposable
     {
         private static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
@@ -122,6 +123,101 @@ namespace Sytarix.Tests
             finally
             {
                 db.Close();
+            }
+        }
+
+        private static readonly __Array MemoStruct = new __Array(new __Usual[]
+        {
+            new __Usual((object)new __Array(new __Usual[] { "NAME", "C", 10u, 0u })),
+            new __Usual((object)new __Array(new __Usual[] { "NOTES", "M", 10u, 0u })),
+        });
+
+        private string CreateMemoTable(string name, string driver)
+        {
+            string table = Path.Combine(_dir, name);
+            Assert.True(Functions.VODBCreate(table, MemoStruct, Functions.__AllocRddList(new __Array(new __Usual[] { driver })), true, null, null, false, false));
+            return table;
+        }
+
+        private static string PutAndGetMemo(string table, string driver, string memo)
+        {
+            Assert.True(Functions.VODBUseArea(true, Functions.__AllocRddList(new __Array(new __Usual[] { driver })), table, null, false, false));
+            try
+            {
+                Assert.True(Functions.VODBAppend(true));
+                Assert.True(Functions.VODBFieldPut(2, memo));
+                __Usual value = default(__Usual);
+                Assert.True(Functions.VODBFieldGet(2, ref value));
+                return value.ToString();
+            }
+            finally
+            {
+                Functions.VODBCloseArea();
+            }
+        }
+
+        [Fact]
+        public void CreatesADbfTableWithAMemoFieldNamedWithItsExtension()
+        {
+            string table = CreateMemoTable("notes.dbf", "DBFNTX");
+            Assert.True(File.Exists(Path.Combine(_dir, "notes.dbt")));
+            Assert.Equal("hello", PutAndGetMemo(table, "DBFNTX", "hello"));
+        }
+
+        [Fact]
+        public void ZapEmptiesTheFptMemoFile()
+        {
+            string empty = CreateMemoTable("empty.dbf", "DBFCDX");
+            string table = CreateMemoTable("zapped.dbf", "DBFCDX");
+            PutAndGetMemo(table, "DBFCDX", "Crane");
+            var rdd = new LansaLin.DBFCDX();
+            try
+            {
+                Assert.True(rdd.Open(new LansaLin.DBOPENINFO { sName = table, sAlias = "ZAPPED" }));
+                Assert.True(rdd.Zap());
+                rdd.Close();
+            }
+            finally
+            {
+                rdd.Dispose();
+            }
+            Assert.Equal(File.ReadAllBytes(Path.ChangeExtension(empty, ".FPT")), File.ReadAllBytes(Path.ChangeExtension(table, ".FPT")));
+        }
+
+        [Fact]
+        public void WritesAMemoInAMultiByteCodePage()
+        {
+            Functions.SetRddCodePage(65001);
+            string table = CreateMemoTable("utf8.dbf", "DBFCDX");
+            Assert.Equal("Größe über 2 m", PutAndGetMemo(table, "DBFCDX", "Größe über 2 m"));
+        }
+
+        [Fact]
+        public void TotalEndsAtEndOfFileWhenTheLastKeyMatchesABlankRecord()
+        {
+            // Grouped by DONE: the last group (.F.) has the key a blank record at end of file has too.
+            var target = Path.Combine(_dir, "totals.dbf");
+            var structure = new __Array(new __Usual[] { new __Array(new __Usual[] { "DONE", "L", 1, 0 }), new __Array(new __Usual[] { "QTY", "N", 8, 2 }) });
+            Assert.True(Functions.VODBUseArea(true, Functions.__AllocRddList(Functions.__RddList("DBFCDX")), _table, "ITEMS", true, true));
+            try
+            {
+                var total = System.Threading.Tasks.Task.Run(() => SytarixVORDDClasses.Functions.__DBSDBTOTAL(target, Functions.MCompile("{|| DONE}"),
+                    new __Array(new __Usual[] { "QTY" }), Functions.MCompile("{|| .T.}"), Functions.MCompile("{|| .T.}"), __Usual._NIL, __Usual._NIL, false, structure, "DBFCDX"));
+                Assert.True(total.Wait(TimeSpan.FromSeconds(20)), "TOTAL did not end");
+                Assert.True(total.Result);
+            }
+            finally
+            {
+                Functions.VODBCloseArea();
+            }
+            Assert.True(Functions.VODBUseArea(true, Functions.__AllocRddList(Functions.__RddList("DBFCDX")), target, "TOTALS", true, true));
+            try
+            {
+                Assert.Equal(2u, Functions.VODBLastRec());
+            }
+            finally
+            {
+                Functions.VODBCloseArea();
             }
         }
 
