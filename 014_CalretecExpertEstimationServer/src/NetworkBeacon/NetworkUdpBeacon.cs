@@ -95,26 +95,24 @@ namespace Calretec.ExpertEstimation.Server.NetworkBeacon
 
                 if (HasPrefix(receivedData, expectedMessage))
                     _udpClient.Send(_responseData, _responseData.Length, remoteEndpoint);
+            }
+            catch (ObjectDisposedException) { return; }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "Failed to Send Probe Response.");
+            }
 
-                // One receive is outstanding at a time, so each datagram must re-arm the next;
-                // Dispose sets Stopped to end the loop.
+            // One receive is outstanding at a time, so each datagram, answered or failed, must
+            // re-arm the next; Dispose sets Stopped to end the loop.
+            try
+            {
                 if (!Stopped)
                     _udpClient.BeginReceive(ProbeReceived, null);
             }
             catch (ObjectDisposedException) { /* ignore */ }
             catch (Exception ex)
             {
-                Log.Error(ex, "Failed to Send Probe Response.");
-                try
-                {
-                    if (!Stopped)
-                        _udpClient.BeginReceive(ProbeReceived, null);
-                }
-                catch (ObjectDisposedException) { /* ignore */ }
-                catch (Exception rearmEx)
-                {
-                    Log.Error(rearmEx, "Failed to resume listening for probes.");
-                }
+                Log.Error(ex, "Failed to resume listening for probes.");
             }
         }
 

@@ -104,10 +104,10 @@ namespace Calretec.ExpertEstimation.Shell.UI.Beacon
             }
             catch (SocketException e)
             {
-                // A socket error (e.g. an unreachable peer) ends this receive only: listen again.
+                // A socket error (e.g. an unreachable peer) ends this receive only: the receive is
+                // re-armed below.
                 Log.Error(e, "Failed to receive a beacon response.");
-                _udpClient.BeginReceive(ResponseReceived, null);
-                return;
+                bytes = null;
             }
 
             if (bytes != null

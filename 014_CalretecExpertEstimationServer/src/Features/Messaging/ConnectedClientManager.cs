@@ -87,17 +87,7 @@ namespace Calretec.ExpertEstimation.Server.Features.Messaging
             var removed = _connectedClients.TryRemove(connectedClient.Id, out var client);
             if (removed)
             {
-                if (client.ProjectSubscriptionId.HasValue)
-                {
-                    if (client.ProjectId.HasValue)
-                    {
-                        _interestSubscriptionManager.UnsubscribeFromProject(client.ProjectSubscriptionId.Value, client.ProjectId.Value);
-                    }
-                }
-                if (!client.LinkedProjectSubscriptionIds.IsNullOrEmpty())
-                {
-                    client.LinkedProjectSubscriptionIds.ForEach(kvp => _interestSubscriptionManager.UnsubscribeFromProject(kvp.Value, kvp.Key));
-                }
+                UnsubscribeFromProjects(client);
                 // Runs even when no project is open: locks are always released, and the close
                 // event and message are skipped when ProjectId is null.
                 HandleClientClosingProject(client.Id, client.ProjectId);
@@ -213,25 +203,33 @@ namespace Calretec.ExpertEstimation.Server.Features.Messaging
             }
 
             var projectId = _connectedClients[clientId].ProjectId;
-            if (_connectedClients[clientId].ProjectSubscriptionId.HasValue)
-            {
-                if (projectId.HasValue)
-                {
-                    _interestSubscriptionManager.UnsubscribeFromProject(_connectedClients[clientId].ProjectSubscriptionId.Value, projectId.Value);
-                }
-            }
-
-            // Linked subscriptions are released on close and in RemoveClient.
-            if (!_connectedClients[clientId].LinkedProjectSubscriptionIds.IsNullOrEmpty())
-            {
-                _connectedClients[clientId].LinkedProjectSubscriptionIds.ForEach(kvp => _interestSubscriptionManager.UnsubscribeFromProject(kvp.Value, kvp.Key));
-            }
+            UnsubscribeFromProjects(_connectedClients[clientId]);
 
             _connectedClients.AddOrUpdate(clientId,
                 _ => { throw new InvalidOperationException("Client Id " + clientId + " is not connected"); },
                 (id, cc) => new ConnectedClient(cc, null, null));
 
             HandleClientClosingProject(clientId, projectId);
+        }
+
+        /// <summary>
+        /// Releases the open project's subscription and the linked projects' subscriptions, on
+        /// close and in RemoveClient.
+        /// </summary>
+        private void UnsubscribeFromProjects(IConnectedClient client)
+        {
+            if (client.ProjectSubscriptionId.HasValue)
+            {
+                if (client.ProjectId.HasValue)
+                {
+                    _interestSubscriptionManager.UnsubscribeFromProject(client.ProjectSubscriptionId.Value, client.ProjectId.Value);
+                }
+            }
+
+            if (!client.LinkedProjectSubscriptionIds.IsNullOrEmpty())
+            {
+                client.LinkedProjectSubscriptionIds.ForEach(kvp => _interestSubscriptionManager.UnsubscribeFromProject(kvp.Value, kvp.Key));
+            }
         }
 
         private void HandleClientAdded(IConnectedClient client) => OnClientAdded(client.Id, client.UserName);
