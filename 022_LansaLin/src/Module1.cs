@@ -197,7 +197,7 @@ internal partial class Module1
     internal static vc_attributes.AccessType AccessTypeHe;
 
     [FixedAddressValueType]
-    internal static b.Progress.State ProgressStateHh;
+    internal static CrtImplementationDetails.Progress.State ProgressStateHh;
 
     [FixedAddressValueType]
     internal static double RatioHk;
@@ -224,16 +224,16 @@ internal partial class Module1
     internal static vc_attributes.YesNoMaybe YesNoMaybeHy;
 
     [FixedAddressValueType]
-    internal static b.Progress.State ProgressStateHz;
+    internal static CrtImplementationDetails.Progress.State ProgressStateHz;
 
     [FixedAddressValueType]
     internal static int CountIb;
 
     [FixedAddressValueType]
-    internal static b.Progress.State ProgressStateIe;
+    internal static CrtImplementationDetails.Progress.State ProgressStateIe;
 
     [FixedAddressValueType]
-    internal static b.Progress.State ProgressStateIj;
+    internal static CrtImplementationDetails.Progress.State ProgressStateIj;
 
     [FixedAddressValueType]
     internal static vc_attributes.AccessType AccessTypeIo;

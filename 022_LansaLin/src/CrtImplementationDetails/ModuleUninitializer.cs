@@ -3,7 +3,7 @@
 using System;
 using System.Collections;
 
-namespace b
+namespace CrtImplementationDetails
 {
 	internal class ModuleUninitializer : Stack
 	{
@@ -35,8 +35,8 @@ namespace b
 		[System.Security.SecurityCritical]
 		static ModuleUninitializer()
 		{
-			global::b.ModuleUninitializer.@lock = new object();
-			global::b.ModuleUninitializer._ModuleUninitializer = new ModuleUninitializer();
+			global::CrtImplementationDetails.ModuleUninitializer.@lock = new object();
+			global::CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer = new ModuleUninitializer();
 		}
 
 		[System.Security.SecuritySafeCritical]
