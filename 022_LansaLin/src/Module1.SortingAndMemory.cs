@@ -433,26 +433,26 @@ internal unsafe partial class Module1{
 		return dst;
 	}
 
-	internal static void ResetSortStableFlag(){
-		SortStableFlag = vc_attributes.YesNoMaybe.Yes;
+	internal static void InitYesNoMaybeYes(){
+		YesNoMaybeYes = vc_attributes.YesNoMaybe.Yes;
 	}
-	internal static void ResetLockingFlag(){
-		LockingFlag = vc_attributes.YesNoMaybe.No;
+	internal static void InitYesNoMaybeNo(){
+		YesNoMaybeNo = vc_attributes.YesNoMaybe.No;
 	}
-	internal static void ResetSeekSoftFlag(){
-		SeekSoftFlag = vc_attributes.YesNoMaybe.Maybe;
+	internal static void InitYesNoMaybeMaybe(){
+		YesNoMaybeMaybe = vc_attributes.YesNoMaybe.Maybe;
 	}
-	internal static void ResetDefaultAccessType(){
-		AccessTypeBx = vc_attributes.AccessType.NoAccess;
+	internal static void InitAccessTypeNoAccess(){
+		AccessTypeNoAccess = vc_attributes.AccessType.NoAccess;
 	}
-	internal static void SetWriteAccessType(){
-		AccessTypeCg = vc_attributes.AccessType.Read;
+	internal static void InitAccessTypeRead(){
+		AccessTypeRead = vc_attributes.AccessType.Read;
 	}
-	internal static void SetExclusiveAccessType(){
-		AccessTypeBw = vc_attributes.AccessType.Write;
+	internal static void InitAccessTypeWrite(){
+		AccessTypeWrite = vc_attributes.AccessType.Write;
 	}
-	internal static void SetSharedAccessType(){
-		AccessTypeCa = vc_attributes.AccessType.ReadWrite;
+	internal static void InitAccessTypeReadWrite(){
+		AccessTypeReadWrite = vc_attributes.AccessType.ReadWrite;
 	}
 	internal static int CompareOrdinalStrings(sbyte *src, sbyte *dst){
 		byte current = *(byte*)dst;

@@ -11,22 +11,22 @@ internal partial class Module1
     /// stay valid across garbage collections.
     /// </summary>
     [FixedAddressValueType]
-    internal static vc_attributes.AccessType AccessTypeBw;
+    internal static vc_attributes.AccessType AccessTypeWrite;
 
     [FixedAddressValueType]
-    internal static vc_attributes.AccessType AccessTypeBx;
+    internal static vc_attributes.AccessType AccessTypeNoAccess;
 
     [FixedAddressValueType]
-    internal static vc_attributes.AccessType AccessTypeCa;
+    internal static vc_attributes.AccessType AccessTypeReadWrite;
 
     [FixedAddressValueType]
-    internal static vc_attributes.YesNoMaybe SortStableFlag;
+    internal static vc_attributes.YesNoMaybe YesNoMaybeYes;
 
     [FixedAddressValueType]
-    internal static vc_attributes.YesNoMaybe SeekSoftFlag;
+    internal static vc_attributes.YesNoMaybe YesNoMaybeMaybe;
 
     [FixedAddressValueType]
-    internal static vc_attributes.AccessType AccessTypeCg;
+    internal static vc_attributes.AccessType AccessTypeRead;
 
     [FixedAddressValueType]
     internal static sbyte SignedFlagCi;
@@ -44,7 +44,7 @@ internal partial class Module1
     internal static int CountCm;
 
     [FixedAddressValueType]
-    internal static vc_attributes.YesNoMaybe LockingFlag;
+    internal static vc_attributes.YesNoMaybe YesNoMaybeNo;
 
     [FixedAddressValueType]
     internal static StreamState StreamStateCt;
