@@ -601,21 +601,21 @@ OrderBag* obp;
 // every order is closed.
 if (ordName != null)
 {
-Order* op=Module1.xg(obl_, ordName, ordBagName);
+Order* op=Module1.GetOrderByName(obl_, ordName, ordBagName);
 
 if (op != null)
-Module1.xm(obl_, op);
+Module1.CloseOrders(obl_, op);
 }
  else 
 if (ordBagName != null && *ordBagName != 0)
 {
-obp=Module1.xe(obl_, ordBagName);
+obp=Module1.GetOrderBagByName(obl_, ordBagName);
 
 if (obp != null)
 Module1.RemoveOrderBag(obl_, obp);
 }
  else 
-Module1.xm(obl_);
+Module1.CloseOrders(obl_);
 }
 
 public Order* createOrderp()
@@ -658,7 +658,7 @@ public int delOrder(
 	sbyte* 
 		bagName)
 {
-Order* op=Module1.xk(obl_, tagName, bagName);
+Order* op=Module1.DeleteOrder(obl_, tagName, bagName);
 
 // When the deleted order was the master order, the master is cleared so it is not used again.
 if (op == masterOrder_)
@@ -742,7 +742,7 @@ public Order* getOrderByNumber(
 // Order number 0 means the current master order.
 return (number == 0) 
 		  ? masterOrder_ 
-		  : Module1.xc(obl_, number);
+		  : Module1.GetOrderByNumber(obl_, number);
 }
 
 public Order* getOrderByName(
@@ -752,7 +752,7 @@ public Order* getOrderByName(
 		bagName)
 {
 
-return Module1.xg(obl_, name, bagName);
+return Module1.GetOrderByName(obl_, name, bagName);
 }
 
 public void goBottom()
@@ -976,7 +976,7 @@ public int orderCount(
 		bagName)
 {
 
-return Module1.xh(obl_, bagName);
+return Module1.CountOrders(obl_, bagName);
 }
 
 public int orderNumber(
@@ -984,7 +984,7 @@ public int orderNumber(
 		orderp)
 {
 
-return Module1.xd(obl_, orderp);
+return Module1.GetOrderNumber(obl_, orderp);
 }
 
 public bool pack()
