@@ -634,7 +634,7 @@ int rtn=1;
 
 if (op != null && !eof())
 {
-rtn=(addKey != 0) ? Module1.ael(op, recno()) : Module1.aek(op, recno());
+rtn=(addKey != 0) ? Module1.AddOrderKey(op, recno()) : Module1.DeleteOrderKey(op, recno());
 
 // Changing the master order's keys loses the index position, so the next index-based move finds it
 // again.
@@ -821,7 +821,7 @@ Order* op=masterOrder_;
 if (op != null)
 {
 Module1.EnterOrderScope(op);
-base.goTo(Module1.aal(masterOrder_));
+base.goTo(Module1.SeekTop(masterOrder_));
 OrderBagBase* obp=masterOrder_->obbp;
 
 if (obp->isDirty != 0)
@@ -863,7 +863,7 @@ return Module1.ade(rlp,(uint)recno()) != 0 ? (int)Module1.adl(filterRlp_,(uint)(
 }
 }
 
-return Module1.aeh(op, recno(), filterRlp_);
+return Module1.GetOrderKeyNo(op, recno(), filterRlp_);
 }
 
 public int keyCount()
@@ -896,7 +896,7 @@ return (int)Module1.adl(rlp,0);
 }
 }
 
-return Module1.aei(op, filterRlp_);
+return Module1.GetOrderKeyCount(op, filterRlp_);
 }
 
 public int keyVal(
@@ -1237,7 +1237,7 @@ skip(ldir);
 }
  else 
 {
-base.goTo( Module1.aeq 
+base.goTo( Module1.SkipUnique 
     (
     masterOrder_, 
     ldir));
@@ -1373,14 +1373,14 @@ lDir=-1;
 
 if (Module1.EnterOrderScope(masterOrder_) != 0 || currency_==0)
 seekCurrent(thisrec);
-thisrec=Module1.aep(masterOrder_, lDir, filterRlp_);
+thisrec=Module1.SkipFiltered(masterOrder_, lDir, filterRlp_);
 base.goTo(thisrec);
 
 if (thisrec != 0)
 {
 while (meetsFilter() == 0)
 {
-thisrec=Module1.aep(masterOrder_, lDir, filterRlp_);
+thisrec=Module1.SkipFiltered(masterOrder_, lDir, filterRlp_);
 base.goTo(thisrec);
 
 if (thisrec == 0)
