@@ -573,7 +573,7 @@ internal partial class Module1 {
 	/// The bitmap at +0x10 is used when its first word is nonzero, otherwise the one at +8. start
 	/// is clamped to the value at +4.
 	/// </summary>
-	internal unsafe static uint FindNextRecord(RecordList* c, uint start)
+	internal unsafe static uint FindPreviousRecord(RecordList* c, uint start)
 	{
 		RecordList *rlp = (RecordList*) (((nint)c) + 0x10);
 		RecordList *bitMapp;
@@ -591,7 +591,7 @@ internal partial class Module1 {
 		{
 			start = max;
 		}
-		return adc((BitMapArray*) bitMapp, start);
+		return FindPreviousSetBit((BitMapArray*) bitMapp, start);
 	}
 
 	/// <summary>
@@ -604,7 +604,7 @@ internal partial class Module1 {
 		return rl1;
 	}
 
-	internal unsafe static uint FindNextRecordBounded(RecordList* c, uint start)
+	internal unsafe static uint FindNextRecord(RecordList* c, uint start)
 	{
 		RecordList *rlp = (RecordList*) (((nint)c) + 0x10);
 		RecordList *bitMapp;
@@ -616,7 +616,7 @@ internal partial class Module1 {
 		{
 			bitMapp = (RecordList*) (((nint)c) + 8);
 		}
-		return adb((BitMapArray*) bitMapp, start, (uint) (*(int*) (((nint)c) + 4)));
+		return FindNextSetBit((BitMapArray*) bitMapp, start, (uint) (*(int*) (((nint)c) + 4)));
 	}
 
 	internal unsafe static RecordList *CreateRecordList(uint bits) {

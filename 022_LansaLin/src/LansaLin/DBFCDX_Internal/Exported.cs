@@ -857,9 +857,9 @@ RecordList* rlp=filterRlp_;
 if (rlp == null)
 return recno();
 
-// With no order, the key number is the count from adl at recno+1, and 0 when the record is not in
-// the list.
-return Module1.ade(rlp,(uint)recno()) != 0 ? (int)Module1.adl(filterRlp_,(uint)(recno() + 1)) : 0;
+// With no order, the key number is the count from CountRecords at recno+1, and 0 when the record
+// is not in the list.
+return Module1.IsRecordInList(rlp,(uint)recno()) != 0 ? (int)Module1.CountRecords(filterRlp_,(uint)(recno() + 1)) : 0;
 }
 }
 
@@ -892,7 +892,7 @@ if (rlp == null)
 return recCount();
 
 // A start of 0 makes the count cover the whole list.
-return (int)Module1.adl(rlp,0);
+return (int)Module1.CountRecords(rlp,0);
 }
 }
 
@@ -942,7 +942,7 @@ int rtn=base.meetsFilter() ? 1 : 0;
 // With smart filtering on, a record that fails the filter is passed to the list so that later
 // walks can skip it.
 if (rtn == 0 && _smartFilter_ != 0)
-Module1.adk(filterRlp_,(uint)recno());
+Module1.RemoveRecordFromList(filterRlp_,(uint)recno());
 
 return rtn;
 }
@@ -1150,7 +1150,7 @@ Sytarix.Runtime.ErrorInfo.Throw(9001);
 
 // The record is kept only if it is in the filter list and passes the deleted and codeblock tests;
 // otherwise the walk moves on in the requested direction.
-if (Module1.ade(filterRlp_,(uint)recno()) == 0 || meetsFilter() == 0)
+if (Module1.IsRecordInList(filterRlp_,(uint)recno()) == 0 || meetsFilter() == 0)
 {
 int 
 		lfBack=direction < 0 ? 1 : 0;
@@ -1410,9 +1410,9 @@ uint
 do
 {
 if (goBack != 0)
-thisrec=(int)Module1.adc(ibmp,(uint)thisrec);
+thisrec=(int)Module1.FindPreviousSetBit(ibmp,(uint)thisrec);
  else 
-thisrec=(int)Module1.adb(ibmp,(uint)thisrec,recordCount);
+thisrec=(int)Module1.FindNextSetBit(ibmp,(uint)thisrec,recordCount);
 base.goTo(thisrec);
 }while (thisrec != 0 && meetsFilter() == 0);
 }
