@@ -61,22 +61,23 @@ internal partial class Module1 {
 	}
 
 	/// <summary>
-	/// CountCy counts down by CountCx and is reseeded from seconds since 1970 when it reaches zero
-	/// or below. For example, CountCy = 1000 gives CountCx = (1000&gt;&gt;8) + (1000&amp;255) + 1 =
-	/// 3 + 232 + 1 = 236. OffsetCw keeps accumulating, so consecutive stamps differ.
+	/// StampCountdown counts down by StampStep and is reseeded from seconds since 1970 when it
+	/// reaches zero or below. For example, StampCountdown = 1000 gives StampStep = (1000&gt;&gt;8) +
+	/// (1000&amp;255) + 1 = 3 + 232 + 1 = 236. LastStamp keeps accumulating, so consecutive stamps
+	/// differ.
 	/// </summary>
 	internal static uint NextUniqueStamp() {
-		CountCy -= CountCx;
-		if(CountCy <= 0)
+		StampCountdown -= StampStep;
+		if(StampCountdown <= 0)
 		{
 			DateTime time2 = DateTime.Now;
 			DateTime time = new DateTime(0x7b2, 1, 1);
 			TimeSpan span = time2.Subtract(time);
-			CountCy = (int) span.TotalSeconds;
-			CountCx = ((CountCy >> 8) + (CountCy & 0xff)) + 1;
+			StampCountdown = (int) span.TotalSeconds;
+			StampStep = ((StampCountdown >> 8) + (StampCountdown & 0xff)) + 1;
 		}
-		OffsetCw = (uint) (CountCy + OffsetCw);
-		return OffsetCw;
+		LastStamp = (uint) (StampCountdown + LastStamp);
+		return LastStamp;
 	}
 	
 	/// <summary>

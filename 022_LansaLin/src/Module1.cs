@@ -56,13 +56,13 @@ internal partial class Module1
     internal static int CountCv;
 
     [FixedAddressValueType]
-    internal static uint OffsetCw;
+    internal static uint LastStamp;
 
     [FixedAddressValueType]
-    internal static int CountCx;
+    internal static int StampStep;
 
     [FixedAddressValueType]
-    internal static int CountCy;
+    internal static int StampCountdown;
 
     [FixedAddressValueType]
     internal static unsafe Cdx* CdxNodePointer;
