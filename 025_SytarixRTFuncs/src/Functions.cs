@@ -15,7 +15,7 @@ namespace SytarixRTFuncs
         /// <summary>
         /// Formats a numeric value against an xBase picture: '9' and '#' take digits, '.' marks the
         /// decimal point, ',' is a thousands slot, and every other character is copied as it
-        /// stands. Function flags parsed by ff can switch on comma/point swapping (British),
+        /// stands. Function flags parsed by ParsePictureFunctions can switch on comma/point swapping (British),
         /// blank-when-zero, parentheses for negatives, CR/DB suffixes and left alignment.
         /// </summary>
         public static string Transform(__VOFloat nValue, string cPicture)
@@ -29,7 +29,7 @@ namespace SytarixRTFuncs
             char cThousandSep = (char)SytarixRuntimeState.ThousandSep;
 
             TransformFunc wControlBits = default(TransformFunc);
-            cModPict = ff(cPicture, ref wControlBits);
+            cModPict = ParsePictureFunctions(cPicture, ref wControlBits);
             bool British = (wControlBits & TransformFunc.British) == TransformFunc.British;
             if ((wControlBits & TransformFunc.Date) == TransformFunc.Date)
             {
@@ -264,7 +264,7 @@ namespace SytarixRTFuncs
         {
             string cRet = null;
             TransformFunc wControlBits = default(TransformFunc);
-            string cModPict = ff(cPicture, ref wControlBits);
+            string cModPict = ParsePictureFunctions(cPicture, ref wControlBits);
             if ((wControlBits & TransformFunc.Upper) == TransformFunc.Upper)
             {
                 c = c.ToUpper();
@@ -312,10 +312,10 @@ namespace SytarixRTFuncs
 
         #region Helpers
         /// <summary>
-        /// Formats an integer with Digits set to -1, which makes fh trim leading blanks; the old
-        /// setting is restored in finally even when fh throws.
+        /// Formats an integer with Digits set to -1, which makes IntToStr trim leading blanks; the old
+        /// setting is restored in finally even when IntToStr throws.
         /// </summary>
-        internal static string fg(int lVal)
+        internal static string IntToStrTrimmed(int lVal)
         {
             string cRet = null;
             int oldDigits = SytarixRuntimeState.Digits;
@@ -323,7 +323,7 @@ namespace SytarixRTFuncs
             SytarixRuntimeState.Digits = -1;
             try
             {
-                cRet = fh(lVal);
+                cRet = IntToStr(lVal);
             }
             finally
             {
@@ -337,7 +337,7 @@ namespace SytarixRTFuncs
         /// without leading blanks when Digits is -1. Stars fill Digits characters when the digits,
         /// or the digits and sign, do not fit.
         /// </summary>
-        internal static string fh(int iSource)
+        internal static string IntToStr(int iSource)
         {
             string cRet = null;
             uint q;
@@ -441,7 +441,7 @@ namespace SytarixRTFuncs
         /// call. When the width leaves no room for the digits before the point, for example width 3
         /// with 2 decimals, the whole field is stars.
         /// </summary>
-        internal static string fj(int lSource, uint uiLen, uint uiDec)
+        internal static string IntToStrWidth(int lSource, uint uiLen, uint uiDec)
         {
             string cRet = null;
             int oldDigits = SytarixRuntimeState.Digits;
@@ -454,7 +454,7 @@ namespace SytarixRTFuncs
                 {
                     if ((int)(uiLen - uiDec - 1) > 0)
                     {
-                        cBuff = fk(lSource, uiLen, uiDec);
+                        cBuff = FloatToStrWidth(lSource, uiLen, uiDec);
                     }
                     else
                     {
@@ -463,7 +463,7 @@ namespace SytarixRTFuncs
                 }
                 else
                 {
-                    cBuff = fh(lSource);
+                    cBuff = IntToStr(lSource);
                 }
             }
             finally
@@ -478,14 +478,14 @@ namespace SytarixRTFuncs
         /// Formats a float in a width of uiLen with uiDec decimals, with the separator and
         /// scientific settings applied, or stars when it does not fit.
         /// </summary>
-        internal static string fk(__VOFloat voflSource, uint uiLen, uint uiDec)
+        internal static string FloatToStrWidth(__VOFloat voflSource, uint uiLen, uint uiDec)
         {
             uint i, iDec;
 
             uint uiSaveDec = uiDec;
 
             // Rounding is done at 15 decimals at most; the requested count is kept in uiSaveDec
-            // for padding by fm.
+            // for padding by AlignNumberText.
             uiDec = Math.Min(15, uiDec); // is digits limited by Double processing?
 
             string cRet = "";
@@ -501,7 +501,7 @@ namespace SytarixRTFuncs
                     i++;
                 }
             }
-            cRet = (string)fl((double)voflSource, i, uiDec);
+            cRet = (string)FormatEnUs((double)voflSource, i, uiDec);
 
             // iDec holds the point's 1-based position, or 0 when there is no point.
             iDec = (uint)(cRet.IndexOf('.') + 1);
@@ -551,9 +551,9 @@ namespace SytarixRTFuncs
             else
             {
                 iDec = (uint)(cRet.IndexOf('.') + 1);
-                cRet = fm(cRet, uiLen, uiSaveDec);
+                cRet = AlignNumberText(cRet, uiLen, uiSaveDec);
 
-                // If fm moved the point to the left, integer digits were cut off, so the field
+                // If AlignNumberText moved the point to the left, integer digits were cut off, so the field
                 // becomes stars.
                 if ((uint)(cRet.IndexOf('.') + 1) < iDec)
                 {
@@ -563,7 +563,7 @@ namespace SytarixRTFuncs
                 {
                     if (SytarixRuntimeState.Science)
                     {
-                        cRet = fn(cRet);
+                        cRet = ToScientific(cRet);
                     }
                     else if (SytarixRuntimeState.DecimalSep != '.')
                     {
@@ -583,23 +583,23 @@ namespace SytarixRTFuncs
         /// Always uses en-US number formatting so the point is '.', whatever the current culture;
         /// the other helpers search for '.'. nSize is not used.
         /// </summary>
-        internal static __Usual fl(double xd, uint nSize, uint nDec)
+        internal static __Usual FormatEnUs(double xd, uint nSize, uint nDec)
         {
             __Usual cRet1 = default(__Usual);
             string cRet = "";
-            if (cd == null)
+            if (enUsNumberFormat == null)
             {
-                cd = CultureInfo.GetCultureInfo("en-us").NumberFormat;
+                enUsNumberFormat = CultureInfo.GetCultureInfo("en-us").NumberFormat;
             }
             if (nDec != 0)
             {
                 StringBuilder sb = new StringBuilder("0.");
                 sb.Append('0', (int)nDec);
-                cRet = xd.ToString(sb.ToString(), cd);
+                cRet = xd.ToString(sb.ToString(), enUsNumberFormat);
             }
             else
             {
-                cRet = xd.ToString("0", cd);
+                cRet = xd.ToString("0", enUsNumberFormat);
             }
             cRet1 = cRet; // Return value
             return cRet1;
@@ -609,7 +609,7 @@ namespace SytarixRTFuncs
         /// Right-aligns a number text into a width of uiLen with the point at width-uiDec-1. Blanks
         /// before the point are turned into zeros, and the result is cut to at most 256 characters.
         /// </summary>
-        internal static string fm(string lpbNum, uint uiLen, uint uiDec)
+        internal static string AlignNumberText(string lpbNum, uint uiLen, uint uiDec)
         {
             StringBuilder psz = new StringBuilder(256);
             psz.Append(' ', 256);
@@ -760,7 +760,7 @@ namespace SytarixRTFuncs
         /// is rounded when the text is wider than Digits. DecimalSep is set to '.' while the text
         /// is built and restored on every return.
         /// </summary>
-        internal static string fn(string pszRet)
+        internal static string ToScientific(string pszRet)
         {
             uint iD = 0, uiLen, uiXp = 0, ifDigit, iB, iR = 0;
             bool fZ, fM = false, fLead;
@@ -968,7 +968,7 @@ namespace SytarixRTFuncs
 
             // The exponent is formatted at least two digits wide with blanks turned into zeros;
             // digits past the buffer are dropped by the catch.
-            cRet2 = (string)fj((int)ifDigit, uiLen, 0);
+            cRet2 = (string)IntToStrWidth((int)ifDigit, uiLen, 0);
             cRet2 = cRet2.Replace(' ', '0');
             try
             {
@@ -994,7 +994,7 @@ namespace SytarixRTFuncs
         /// making an 8-wide field. uint.MaxValue as length means no fixed width, with the leading
         /// blanks removed.
         /// </summary>
-        internal static string fo(__VOFloat voflSource, uint uiLen, uint uiDec)
+        internal static string FloatToStrFit(__VOFloat voflSource, uint uiLen, uint uiDec)
         {
             bool fLead = true;
             string cBuffer = "";
@@ -1016,10 +1016,10 @@ namespace SytarixRTFuncs
             // not carry.
             if (voflSource.Decimals > uiDec)
             {
-                voflSource = fq(voflSource, uiDec);
+                voflSource = RoundHalfAwayFromZero(voflSource, uiDec);
             }
 
-            cBuffer = fk(voflSource, uiFullLen, uiDec);
+            cBuffer = FloatToStrWidth(voflSource, uiFullLen, uiDec);
 
             if (cBuffer[0] == '*')
             {
@@ -1079,7 +1079,7 @@ namespace SytarixRTFuncs
                         // Try again with one less decimal point
                         if (uiDec != 0)
                         {
-                            cRet = (string)fo(voflSource, uiLen, uiDec - 1);
+                            cRet = (string)FloatToStrFit(voflSource, uiLen, uiDec - 1);
                             return cRet;
                         }
                         else
@@ -1104,7 +1104,7 @@ namespace SytarixRTFuncs
         /// text and adding 10^-nDec in the sign's direction. nDec above 15 truncates with no
         /// rounding.
         /// </summary>
-        internal static double fq(__VOFloat xd, uint nDec)
+        internal static double RoundHalfAwayFromZero(__VOFloat xd, uint nDec)
         {
             double fRet;
             int i, i2;
@@ -1113,7 +1113,7 @@ namespace SytarixRTFuncs
             String cBuf = "";
 
             fNeg = (xd < 0);
-            cBuf = (string)fl((double)xd, 30, nDec);
+            cBuf = (string)FormatEnUs((double)xd, 30, nDec);
 
             if (!string.IsNullOrEmpty(cBuf))
             {
@@ -1354,9 +1354,9 @@ namespace SytarixRTFuncs
         }
 
         /// <summary>
-        /// Only trailing characters in bp are removed; leading blanks stay.
+        /// Only trailing characters in blankChars are removed; leading blanks stay.
         /// </summary>
-        public static string Trim(string s) {string sRet; sRet = s.TrimEnd(bp); return sRet; }
+        public static string Trim(string s) {string sRet; sRet = s.TrimEnd(blankChars); return sRet; }
 
         public static string Upper(string s) { string sRet; sRet = s.ToUpper(); return sRet; }
         public static string UpperA(ref string c) { string sRet; c = c.ToUpper(); sRet = c; return sRet; }

@@ -65,8 +65,8 @@ namespace SytarixRTFuncs
 
     public sealed partial class Functions
     {
-        private static readonly char[] bp = { ' ', '\t', '\r', '\n', '\0' };
-        private static NumberFormatInfo cd;
+        private static readonly char[] blankChars = { ' ', '\t', '\r', '\n', '\0' };
+        private static NumberFormatInfo enUsNumberFormat;
         private static Regex _ValRegex;
 
         // ================= work areas =================
@@ -797,7 +797,7 @@ namespace SytarixRTFuncs
         }
 
         // ================= strings and values =================
-        public static string AllTrim(string s) => s?.Trim(bp) ?? "";
+        public static string AllTrim(string s) => s?.Trim(blankChars) ?? "";
         public static uint Asc(string s) => string.IsNullOrEmpty(s) ? 0u : (uint)s[0];
         public static uint At(string search, string target) => (uint)((target ?? "").IndexOf(search ?? "", StringComparison.Ordinal) + 1);
         public static bool InStr(string search, string target) => (target ?? "").IndexOf(search ?? "", StringComparison.Ordinal) >= 0;
@@ -855,7 +855,7 @@ namespace SytarixRTFuncs
             switch (o)
             {
                 case null: return true;
-                case string s: return s.Trim(bp).Length == 0;
+                case string s: return s.Trim(blankChars).Length == 0;
                 case bool b: return !b;
                 case __VODate d: return d.IsEmpty;
                 case __Array a: return a.Length == 0;
@@ -964,7 +964,7 @@ namespace SytarixRTFuncs
         public static void _DebOut32(__Psz text) { System.Diagnostics.Debug.WriteLine(text.ToString()); }
 
         /// <summary>Splits "@flags picture" into its function flags and the template part.</summary>
-        internal static string ff(string picture, ref TransformFunc bits)
+        internal static string ParsePictureFunctions(string picture, ref TransformFunc bits)
         {
             bits = TransformFunc.None;
             picture = picture ?? "";
