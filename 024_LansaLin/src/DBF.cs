@@ -715,7 +715,7 @@ namespace LansaLin
                                     }
                                     uint y;
                                     for (y = 0; y < (uiLen - x); y++)
-                                        m_lpbBuffer[ui + y] = (byte)0x20;
+                                        m_lpbBuffer[ui + y] = 0x20;
                                     Unicode2Ansi(ls, m_lpbBuffer, ui + y, x);
                                 } else
                                     uiSubCode = SubCodes.ERDD_DATATYPE;
@@ -1133,7 +1133,7 @@ namespace LansaLin
 					lpu = m_fAnsi;
 					break;
 				case DBInfo.CodePage:
-					lpu = (int)m_header.CodePage;
+					lpu = m_header.CodePage;
 					break;
 				case DBInfo.Buffered:
 					if (lpu != null && lpu.GetType() == typeof(bool)) m_fBuffValid = (bool)lpu;
@@ -1832,7 +1832,7 @@ namespace LansaLin
                     m_lockInfo.dwLockLength = m_lockInfo.lLockOffset;
                     --m_lockInfo.dwLockLength;
 					if (RDDBase.RT_RddCodePage == 0)
-						m_encoding = System.Text.Encoding.GetEncoding((int)m_header.CodePage);
+						m_encoding = System.Text.Encoding.GetEncoding(m_header.CodePage);
 					else
 						m_encoding = System.Text.Encoding.GetEncoding((int)RDDBase.RT_RddCodePage);
 				}
@@ -2038,7 +2038,7 @@ namespace LansaLin
 			{
 				if (fAddNewBlock)
 				{
-					uint ui = m_fieldOffsets[(uint)uiIndex];
+					uint ui = m_fieldOffsets[uiIndex];
 					uint ul = m_fields[uiIndex].fieldLength;
 					ulAddBlocks = ulMemoBlock;
 

@@ -767,7 +767,7 @@ namespace LansaLin
                 }
 
                 lpdwBlockNumber =  m_flexarea.PutData(ulLength, dataType,memoInfo 
-                    , new FlexFile.FlexArea.PUTDATAPROC(ImportFileCallback), (object)passThru, false);
+                    , new FlexFile.FlexArea.PUTDATAPROC(ImportFileCallback), passThru, false);
 
                 io_oDescriptor.Close();
 

@@ -1424,7 +1424,7 @@ public class DBFMEMO : DBFNTX
         {
             arrayData = ( object[] )lpitmValue;
             iBlock = (int)arrayData[0];
-            itmData = (object)(arrayData[1]);
+            itmData = arrayData[1];
             
             ulBlockNo = (uint)iBlock;
 

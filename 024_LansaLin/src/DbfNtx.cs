@@ -1079,7 +1079,7 @@ namespace LansaLin
                             m_uiTop = 0;
                             if (m_fUnique)
                             {
-                                if (__Locate(m_nodeMid.KeyBytes, (int)m_uiKeySize, NtxSearchMode.Left, m_lRoot) == 0)
+                                if (__Locate(m_nodeMid.KeyBytes, m_uiKeySize, NtxSearchMode.Left, m_lRoot) == 0)
                                 {
                                     __AddKey();
                                 }
@@ -1088,7 +1088,7 @@ namespace LansaLin
                             }
                             else
                             {
-                                __Locate(m_nodeMid.KeyBytes, (int)m_uiKeySize, NtxSearchMode.Right, m_lRoot);
+                                __Locate(m_nodeMid.KeyBytes, m_uiKeySize, NtxSearchMode.Right, m_lRoot);
                                 __AddKey();
                             }
                             m_uiTop = 0;
@@ -1143,7 +1143,7 @@ namespace LansaLin
                     m_lKnownRec = 0;
                     f = m_Area.EvalBlock(m_itmCobExpr); /* NOTE: eval always */
                     if (f)
-                        f = __ValToStr(m_Area.m_valResult, (int)m_uiKeySize, (int)m_uiKeyDec, m_abKnownKey, m_fAnsi, ref iLen);
+                        f = __ValToStr(m_Area.m_valResult, m_uiKeySize, m_uiKeyDec, m_abKnownKey, m_fAnsi, ref iLen);
                     if (f)
                         m_lKnownRec = lRecno;
                 }
@@ -1234,7 +1234,7 @@ namespace LansaLin
             private void __SaveRecordState(NtxNode lpNode)
             {
                 m_lKnownRec = lpNode.Recno;
-                System.Array.Copy(lpNode.KeyBytes, m_abKnownKey, (int)m_uiKeySize);
+                System.Array.Copy(lpNode.KeyBytes, m_abKnownKey, m_uiKeySize);
             }
 
             public bool Create(DBORDERCREATEINFO lpdbcreatx)
@@ -1558,13 +1558,13 @@ namespace LansaLin
                     {
                         StringBuilder sb = new StringBuilder();
                         cVal = sb.Insert(0, "*", uiLen).ToString();
-                        m_Area.Unicode2Ansi(cVal, abKey, 0, (int)uiLen);
+                        m_Area.Unicode2Ansi(cVal, abKey, 0, uiLen);
                         uiRealLen = cVal.Length;
                         return false;
                     }
                     if (cVal.Length < uiLen)
                     {
-                        cVal = cVal.PadLeft((int)uiLen, ' ');
+                        cVal = cVal.PadLeft(uiLen, ' ');
                         f = true;
                     }
                 }
@@ -1612,11 +1612,11 @@ namespace LansaLin
                             {
                                 StringBuilder sb = new StringBuilder();
                                 cVal = sb.Insert(0, "*", uiLen).ToString();
-                                m_Area.Unicode2Ansi(cVal, abKey, 0, (int)uiLen);
+                                m_Area.Unicode2Ansi(cVal, abKey, 0, uiLen);
                                 uiRealLen = cVal.Length;
                                 return false;
                             }
-                            cVal = cVal.PadLeft((int)uiLen, ' ');
+                            cVal = cVal.PadLeft(uiLen, ' ');
                             f = true;
                             break;
                         case TypeCode.DateTime:
@@ -1711,7 +1711,7 @@ namespace LansaLin
 
                     if (!f) break;
 
-                    NTXSortRecord rec = new NTXSortRecord(lpbBuff, (uint)m_Area.m_lRecno);
+                    NTXSortRecord rec = new NTXSortRecord(lpbBuff, m_Area.m_lRecno);
                     pSort.Add(rec);
 
                     if (fCond)
@@ -1725,7 +1725,7 @@ namespace LansaLin
                             ++iStep;
                     }
 
-                    f = m_Area.GoTo((uint)m_Area.m_lRecno + 1);
+                    f = m_Area.GoTo(m_Area.m_lRecno + 1);
                 }
                 while (f && (m_Area.m_fValid));
 
@@ -1820,7 +1820,7 @@ namespace LansaLin
                         do
                         {
                             __KeyUpdate(m_Area.m_lRecno, true);
-                            m_Area.GoTo((uint)m_Area.m_lRecno + 1);
+                            m_Area.GoTo(m_Area.m_lRecno + 1);
                         } while (m_Area.m_fValid);
                     }
                     m_uiTop = 0;
@@ -2081,7 +2081,7 @@ namespace LansaLin
                         page.SetRef(i, page.GetRef(i - 1));
                         --i;
                     }
-                    page.SetRef((int)uiModPos, uiDstPos);
+                    page.SetRef(uiModPos, uiDstPos);
                     dst = page.GetNode(uiModPos);
                     dst.PageNo = page.GetNode(uiModPos + 1).PageNo;
                     dst = page.GetNode(uiModPos + 1);
@@ -2304,7 +2304,7 @@ namespace LansaLin
                         lpDst = pPgNext.GetNode(uiSize);
                         lpSrc.PageNo = lpDst.PageNo;
                     }
-                    pPage1.NodeCount = (int)uiMidPos;
+                    pPage1.NodeCount = uiMidPos;
                     lpDst = pPgNext.GetNode(uiSize);
                     m_nodeMid.Recno = lpDst.Recno;
                     m_nodeMid.KeyBytes = lpDst.KeyBytes;
@@ -2344,12 +2344,12 @@ namespace LansaLin
                     lpSrc = pPgNext.GetNode(0);
                     lpDst = pPage1.GetNode(uiMidPos);
                     lpSrc.PageNo = lpDst.PageNo;
-                    pPgNext.NodeCount = (int)uiSize;
+                    pPgNext.NodeCount = uiSize;
                     --uiMidPos;
                     lpSrc = pPage1.GetNode(uiMidPos);
                     m_nodeMid.Recno = lpSrc.Recno;
                     m_nodeMid.KeyBytes = lpSrc.KeyBytes;
-                    pPage1.NodeCount = (int)uiMidPos;
+                    pPage1.NodeCount = uiMidPos;
                 }
                 m_nodeMid.PageNo = lNext;
                 m_PageList.Write(lPage);
@@ -2450,7 +2450,7 @@ namespace LansaLin
                         if (itmScope != null)
                         {
                             m_abTopScope = new byte[MAX_KEY_LEN + 1];
-                            __ValToStr(itmScope, (int)m_uiKeySize, (int)m_uiKeyDec, m_abTopScope, m_fAnsi, ref iLen);
+                            __ValToStr(itmScope, m_uiKeySize, m_uiKeyDec, m_abTopScope, m_fAnsi, ref iLen);
                             m_nTopScopeSize = iLen;
                         }
                         break;
@@ -2461,7 +2461,7 @@ namespace LansaLin
                         if (itmScope != null)
                         {
                             m_abBottomScope = new byte[MAX_KEY_LEN + 1];
-                            __ValToStr(itmScope, (int)m_uiKeySize, (int)m_uiKeyDec, m_abBottomScope, m_fAnsi, ref iLen);
+                            __ValToStr(itmScope, m_uiKeySize, m_uiKeyDec, m_abBottomScope, m_fAnsi, ref iLen);
                             m_nBottomScopeSize = iLen;
                         }
                         break;
@@ -3496,7 +3496,7 @@ namespace LansaLin
             {
                 int l;
                 System.Diagnostics.Trace.Assert(m_lKnownRec == lRecno, "Attempting to know the record");
-                bool f = __ValToStr(lpval, (int)m_uiKeySize, (int)m_uiKeyDec, m_abNewKey, m_fAnsi, ref m_uiNewKeyLen);
+                bool f = __ValToStr(lpval, m_uiKeySize, m_uiKeyDec, m_abNewKey, m_fAnsi, ref m_uiNewKeyLen);
 
                 if (f)
                 {
@@ -4149,7 +4149,7 @@ namespace LansaLin
             }
             void Short(int offSet, ushort value)
             {
-                System.Array.Copy(BitConverter.GetBytes(value), 0, m_hdrbytes, (int)offSet, 2);
+                System.Array.Copy(BitConverter.GetBytes(value), 0, m_hdrbytes, offSet, 2);
             }
             uint Long(int offSet)
             {
@@ -4433,7 +4433,7 @@ namespace LansaLin
 
             void set_NodeOffSet(int index, short uiValue)
             {
-                Array.Copy(BitConverter.GetBytes(uiValue), 0, m_bytes, (int)(index * 2), 2);
+                Array.Copy(BitConverter.GetBytes(uiValue), 0, m_bytes, index * 2, 2);
                 this.Hot = true;
             }
             public byte[] Bytes

@@ -1652,7 +1652,7 @@ namespace LansaLin
             {
                 apArguments = (Object[])lpitmValue;
                 iBlock = (Int32)apArguments[0];
-                oData  = (Object)apArguments[1];
+                oData  = apArguments[1];
 
                 _VOPutMemoData(oData,
                                (UInt32)iBlock,

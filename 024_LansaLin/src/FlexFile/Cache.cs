@@ -146,7 +146,7 @@ namespace LansaLin.FlexFile
 				}
 				// The slot being reused is written out first if hot, so its changes are not lost.
 				Flush(iBlock);
-				m_ff.FileHandle.Seek((long)ulFilepos, System.IO.SeekOrigin.Begin);
+				m_ff.FileHandle.Seek(ulFilepos, System.IO.SeekOrigin.Begin);
 				lpData = new IndexNode();
 				// If the read fails the slot keeps its old contents, and null is
 				// returned.

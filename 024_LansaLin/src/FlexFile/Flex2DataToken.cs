@@ -79,7 +79,7 @@ namespace LansaLin.FlexFile
 			}
 			set
 			{
-				Array.Copy(BitConverter.GetBytes((uint)value), 0, m_tokenbytes, LENGTHOFFSET, 4);
+				Array.Copy(BitConverter.GetBytes(value), 0, m_tokenbytes, LENGTHOFFSET, 4);
 			}
 		}
 		internal byte Signature
@@ -90,7 +90,7 @@ namespace LansaLin.FlexFile
 			}
 			set
 			{
-				m_tokenbytes[SIGNATUREOFFSET] = (byte)value;
+				m_tokenbytes[SIGNATUREOFFSET] = value;
 			}
 		}
 		internal byte Type
@@ -101,7 +101,7 @@ namespace LansaLin.FlexFile
 			}
 			set 
 			{
-				m_tokenbytes[TYPEOFFSET] = (byte)value;
+				m_tokenbytes[TYPEOFFSET] = value;
 			}
 		}
 

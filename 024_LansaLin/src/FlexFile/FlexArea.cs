@@ -2437,11 +2437,11 @@ namespace LansaLin.FlexFile
                         break;
 
                     case FPT_DATATYPES.FPT_TRUE:
-                        locResult = (object)true;
+                        locResult = true;
                         break;
 
                     case FPT_DATATYPES.FPT_FALSE:
-                        locResult = (object)false;
+                        locResult = false;
                         break;
 
                     case FPT_DATATYPES.FPT_CL_OBJECT:

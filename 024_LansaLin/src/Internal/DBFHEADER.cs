@@ -111,34 +111,34 @@ namespace LansaLin.Internal
         //http://en.wikipedia.org/wiki/DOS_Code_page for code page names
         public enum DOSCodepage
         {
-            CP_INI_DOS_US = (ushort)437,
-            CP_INI_DOS_MAZOVIA = (ushort)620,
-            CP_INI_DOS_GREEK = (ushort)737,
-            CP_INI_DOS_INTL = (ushort)850,
-            CP_INI_DOS_EEUROPEAN = (ushort)852,
-            CP_INI_DOS_TURKISH = (ushort)857,
-            CP_INI_DOS_ICELANDIC = (ushort)861,
-            CP_INI_DOS_CANADIAN = (ushort)863,
-            CP_INI_DOS_NORDIC = (ushort)865,
-            CP_INI_DOS_RUSSIAN = (ushort)866,
-            CP_INI_DOS_KAMENICKY = (ushort)895, // http://support.microsoft.com/kb/162743/en-us
-            CP_INI_WIN_THAI = (ushort)874,
-            CP_INI_WIN_JAPANESE = (ushort)932,
-            CP_INI_WIN_CHINESE1 = (ushort)936,
-            CP_INI_WIN_KOREAN = (ushort)949,
-            CP_INI_WIN_CHINESE2 = (ushort)950,
-            CP_INI_WIN_EEUROPEAN = (ushort)1250,
-            CP_INI_WIN_RUSSIAN = (ushort)1251,
-            CP_INI_WIN_ANSI = (ushort)1252,
-            CP_INI_WIN_GREEK = (ushort)1253,
-            CP_INI_WIN_TURKISH = (ushort)1254,
-            CP_INI_WIN_HEBREW = (ushort)1255,
-            CP_INI_WIN_ARABIC = (ushort)1256,
+            CP_INI_DOS_US = 437,
+            CP_INI_DOS_MAZOVIA = 620,
+            CP_INI_DOS_GREEK = 737,
+            CP_INI_DOS_INTL = 850,
+            CP_INI_DOS_EEUROPEAN = 852,
+            CP_INI_DOS_TURKISH = 857,
+            CP_INI_DOS_ICELANDIC = 861,
+            CP_INI_DOS_CANADIAN = 863,
+            CP_INI_DOS_NORDIC = 865,
+            CP_INI_DOS_RUSSIAN = 866,
+            CP_INI_DOS_KAMENICKY = 895, // http://support.microsoft.com/kb/162743/en-us
+            CP_INI_WIN_THAI = 874,
+            CP_INI_WIN_JAPANESE = 932,
+            CP_INI_WIN_CHINESE1 = 936,
+            CP_INI_WIN_KOREAN = 949,
+            CP_INI_WIN_CHINESE2 = 950,
+            CP_INI_WIN_EEUROPEAN = 1250,
+            CP_INI_WIN_RUSSIAN = 1251,
+            CP_INI_WIN_ANSI = 1252,
+            CP_INI_WIN_GREEK = 1253,
+            CP_INI_WIN_TURKISH = 1254,
+            CP_INI_WIN_HEBREW = 1255,
+            CP_INI_WIN_ARABIC = 1256,
 
-            CP_INI_MAC_STANDARD = (ushort)10000, //MacRoman
-            CP_INI_MAC_GREEK = (ushort)10006, //MacGreek
-            CP_INI_MAC_RUSSIAN = (ushort)10007, //MacCyrillic
-            CP_INI_MAC_EEUROPEAN = (ushort)10029,	//MacCentral Eastern Europe
+            CP_INI_MAC_STANDARD = 10000, //MacRoman
+            CP_INI_MAC_GREEK = 10006, //MacGreek
+            CP_INI_MAC_RUSSIAN = 10007, //MacCyrillic
+            CP_INI_MAC_EEUROPEAN = 10029,	//MacCentral Eastern Europe
         };
      
 
