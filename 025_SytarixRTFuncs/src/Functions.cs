@@ -751,7 +751,7 @@ namespace SytarixRTFuncs
                     i--;
                 }
             }
-            return psz.ToString(0, (int)Math.Min((int)uiLen, 256));
+            return psz.ToString(0, Math.Min((int)uiLen, 256));
         }
 
 
@@ -964,11 +964,11 @@ namespace SytarixRTFuncs
                 uiLen = uiDigits - (iB + 2);
             }
             psz1[(int)iB] = 'e';
-            psz1[(int)(iB + 1)] = (char)cAscIin;
+            psz1[(int)(iB + 1)] = cAscIin;
 
             // The exponent is formatted at least two digits wide with blanks turned into zeros;
             // digits past the buffer are dropped by the catch.
-            cRet2 = (string)IntToStrWidth((int)ifDigit, uiLen, 0);
+            cRet2 = IntToStrWidth((int)ifDigit, uiLen, 0);
             cRet2 = cRet2.Replace(' ', '0');
             try
             {
@@ -1079,7 +1079,7 @@ namespace SytarixRTFuncs
                         // Try again with one less decimal point
                         if (uiDec != 0)
                         {
-                            cRet = (string)FloatToStrFit(voflSource, uiLen, uiDec - 1);
+                            cRet = FloatToStrFit(voflSource, uiLen, uiDec - 1);
                             return cRet;
                         }
                         else
@@ -1262,13 +1262,13 @@ namespace SytarixRTFuncs
                     empty = new __Usual((object)null);
                     break;
                 case 17: // PSZ
-                    empty = __Usual.Psz2Usual(new __Psz((string)null));
+                    empty = __Usual.Psz2Usual(new __Psz(null));
                     break;
                 case 18: // Codeblock
                     empty = new __Usual(IntPtr.Zero);
                     break;
                 case 10: // Symbol
-                    empty = new __Usual(new __Symbol((string)null));
+                    empty = new __Usual(new __Symbol(null));
                     break;
                 case 19: // NIL
                     empty = new __Usual(__Usual._NIL);
@@ -1328,19 +1328,19 @@ namespace SytarixRTFuncs
         {
             if (expr.IsNumeric)
             {
-                return (string)Transform((__VOFloat)expr, picture);
+                return Transform((__VOFloat)expr, picture);
             }
             else if (expr.IsDate)
             {
-                return (string)Transform((__VODate)expr, picture);
+                return Transform((__VODate)expr, picture);
             }
             else if (expr.IsLogic)
             {
-                return (string)Transform((bool)expr, picture);
+                return Transform((bool)expr, picture);
             }
             else if (expr.IsString)
             {
-                return (string)Transform((string)expr, picture);
+                return Transform((string)expr, picture);
             }
             else if (expr.IsNil)
             {

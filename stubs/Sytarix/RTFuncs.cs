@@ -798,7 +798,7 @@ namespace SytarixRTFuncs
 
         // ================= strings and values =================
         public static string AllTrim(string s) => s?.Trim(blankChars) ?? "";
-        public static uint Asc(string s) => string.IsNullOrEmpty(s) ? 0u : (uint)s[0];
+        public static uint Asc(string s) => string.IsNullOrEmpty(s) ? 0u : s[0];
         public static uint At(string search, string target) => (uint)((target ?? "").IndexOf(search ?? "", StringComparison.Ordinal) + 1);
         public static bool InStr(string search, string target) => (target ?? "").IndexOf(search ?? "", StringComparison.Ordinal) >= 0;
         public static string Left(string s, uint n) => s == null ? "" : s.Length <= n ? s : s.Substring(0, (int)n);

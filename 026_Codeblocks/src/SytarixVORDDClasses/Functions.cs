@@ -115,7 +115,7 @@ public static Boolean __DBSDBAPP(params __Usual[] args) {
     // The break codeblock turns a runtime error raised inside DBTrans into an exception, so the
     // cleanup after the catch still runs. The previous error block is put back in both the catch
     // and the normal path.
-    oldErrorBlock = (__Usual)SytarixRTFuncs.Functions.ErrorBlock((Codeblock)new Codeblocks.BreakBlockOne());
+    oldErrorBlock = SytarixRTFuncs.Functions.ErrorBlock(new Codeblocks.BreakBlockOne());
     try {
         CompilerServices.EnterBeginSequence();
         try {
@@ -324,7 +324,7 @@ public static Boolean __DBSDBCOPYDELIM(params __Usual[] args) {
     // The source area is selected again and the area of the created file is returned in newArea,
     // which becomes the DBTrans target.
     SytarixRTFuncs.Functions.VODBSelect(currentArea, ref newArea);
-    oldErrorBlock = (__Usual)SytarixRTFuncs.Functions.ErrorBlock((Codeblock)new Codeblocks.BreakBlockFive());
+    oldErrorBlock = SytarixRTFuncs.Functions.ErrorBlock(new Codeblocks.BreakBlockFive());
     try {
         CompilerServices.EnterBeginSequence();
         try {
@@ -421,7 +421,7 @@ public static Boolean __DBSDBCOPYSDF(params __Usual[] args) {
         SytarixRTFuncs.Functions.SetAnsi(true);
     }
     SytarixRTFuncs.Functions.VODBSelect(currentArea, ref newArea);
-    oldErrorBlock = (__Usual)SytarixRTFuncs.Functions.ErrorBlock((Codeblock)new Codeblocks.BreakBlockSix());
+    oldErrorBlock = SytarixRTFuncs.Functions.ErrorBlock(new Codeblocks.BreakBlockSix());
     try {
         CompilerServices.EnterBeginSequence();
         try {
@@ -554,7 +554,7 @@ public static Boolean __DBSDBAPPDELIM(params __Usual[] args) {
     if (oldAnsi && ansiRdd) { // Set Ansi to Ansi with RDD
         SytarixRTFuncs.Functions.SetAnsi(true);
     }
-    oldErrorBlock = (__Usual)SytarixRTFuncs.Functions.ErrorBlock((Codeblock)new Codeblocks.BreakBlockTwo());
+    oldErrorBlock = SytarixRTFuncs.Functions.ErrorBlock(new Codeblocks.BreakBlockTwo());
     try {
         CompilerServices.EnterBeginSequence();
         try {
@@ -653,7 +653,7 @@ public static Boolean __DBSDBAPPSDF(params __Usual[] args) {
     if (oldAnsi && ansiRdd) { // Set Ansi to Ansi with RDD
         SytarixRTFuncs.Functions.SetAnsi(true);
     }
-    oldErrorBlock = (__Usual)SytarixRTFuncs.Functions.ErrorBlock((Codeblock)new Codeblocks.BreakBlockThree());
+    oldErrorBlock = SytarixRTFuncs.Functions.ErrorBlock(new Codeblocks.BreakBlockThree());
     try {
         CompilerServices.EnterBeginSequence();
         try {
@@ -780,7 +780,7 @@ public static Boolean __DBSDBCopy(params __Usual[] args) {
         // VODBSelect switches back to the source area and returns the area just opened in newArea.
         // DBTrans must run from the source area with the target area number.
         SytarixRTFuncs.Functions.VODBSelect(currentArea, ref newArea);
-        oldErrorBlock = (__Usual)SytarixRTFuncs.Functions.ErrorBlock((Codeblock)new Codeblocks.BreakBlockFour());
+        oldErrorBlock = SytarixRTFuncs.Functions.ErrorBlock(new Codeblocks.BreakBlockFour());
         try {
             CompilerServices.EnterBeginSequence();
             try {
@@ -1599,7 +1599,7 @@ public static Boolean __CheckFieldType(ref __Usual uValue, __Array aField, ref _
 [ClipperCallingConvention(new string[] { })]
 public static __Usual __DBSErrorBlock(params __Usual[] args) {
     __Usual result;
-    result = (__Usual)SytarixRTFuncs.Functions.ErrorBlock((Codeblock)new Codeblocks.BreakBlockSeven());
+    result = SytarixRTFuncs.Functions.ErrorBlock(new Codeblocks.BreakBlockSeven());
     return result;
 }
 

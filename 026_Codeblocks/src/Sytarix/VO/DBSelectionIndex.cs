@@ -40,7 +40,7 @@ using VO = global::Sytarix.VO;
 			}
 		}
 		cExpression = ("");
-		this.oServer = (VO .DbServer )(object )Sytarix.__Usual.ToObject(oDBServerParm );
+		this.oServer = (VO .DbServer )Sytarix.__Usual.ToObject(oDBServerParm );
 		this.cExpression = (string)(cExpParm);
 		// The expression text is wrapped as a parameterless codeblock and compiled once here, so
 		// each Eval only runs it; a syntax error surfaces at construction, not at evaluation.

@@ -97,7 +97,7 @@ namespace Sytarix.VO
 
 				// Lock failure is reported through Status and a false result instead of calling
 				// the error handler.
-				oHLStatus = new __Usual((object)__GenerateStatusHL((Sytarix.Error)__Usual.ToObject(oErr)));
+				oHLStatus = new __Usual(__GenerateStatusHL((Sytarix.Error)__Usual.ToObject(oErr)));
 				oErrorInfo = oErr;
 				__DBSSetSelect(nOldWorkArea);
 				lReturn = false;
@@ -216,7 +216,7 @@ namespace Sytarix.VO
 					pos = __GetFldPos(uField, wFieldCount);
 					if (pos == 0u)
 					{
-						throw new DbError(new __Usual[] { new __Usual((object)this), (__Usual)new __Symbol("FIELDGETFORMATTED"), (__Usual)1, (__Usual)__CavoStr(5211u), uField, (__Usual)"uField" });
+						throw new DbError(new __Usual[] { new __Usual(this), (__Usual)new __Symbol("FIELDGETFORMATTED"), (__Usual)1, (__Usual)__CavoStr(5211u), uField, (__Usual)"uField" });
 					}
 
 					// In optimistic mode a field changed locally but not yet written still lives
@@ -241,7 +241,7 @@ namespace Sytarix.VO
 
 					if (IsNil(aDataFields.__GetElement((int)pos - 1)))
 					{
-						aDataFields.__SetElement(new __Usual((object)__BuildDataField((__Array)aStruct.__GetElement((int)pos - 1))), (int)pos - 1);
+						aDataFields.__SetElement(new __Usual(__BuildDataField((__Array)aStruct.__GetElement((int)pos - 1))), (int)pos - 1);
 					}
 
 					// The data field is built lazily on first use and cached in aDataFields, so
@@ -522,7 +522,7 @@ namespace Sytarix.VO
 								}
 							}
 
-							lRecalled = __DbServerEval((__Usual)(Codeblock)new Codeblocks.RecallRecordBlockA(), cbForBlock, cbWhileBlock, (__Usual)ii, __Usual._NIL, lEof, true, true);
+							lRecalled = __DbServerEval((__Usual)new Codeblocks.RecallRecordBlockA(), cbForBlock, cbWhileBlock, (__Usual)ii, __Usual._NIL, lEof, true, true);
 
 							this.Notify(new __Usual[] { (__Usual)10 });
 						}
@@ -538,7 +538,7 @@ namespace Sytarix.VO
 						{
 							// With no arguments but an active stored scope, the conditions stored
 							// via Scope, WhileBlock and the for block are used instead.
-							lRecalled = __DbServerEval((__Usual)(Codeblock)new Codeblocks.RecallRecordBlockB(), cbStoredForBlock, cbStoredWhileBlock, (__Usual)nStoredNextCount, __Usual._NIL, lStoredRestOfFile, true, true);
+							lRecalled = __DbServerEval((__Usual)new Codeblocks.RecallRecordBlockB(), cbStoredForBlock, cbStoredWhileBlock, (__Usual)nStoredNextCount, __Usual._NIL, lStoredRestOfFile, true, true);
 							this.Notify(new __Usual[] { (__Usual)10 });
 						}
 						else
@@ -607,7 +607,7 @@ namespace Sytarix.VO
 					caught = Sytarix.Error._WrapRawException((Exception)caught);
 				oErr = new __Usual(caught);
 
-				oHLStatus = new __Usual((object)__GenerateStatusHL((Sytarix.Error)__Usual.ToObject(oErr)));
+				oHLStatus = new __Usual(__GenerateStatusHL((Sytarix.Error)__Usual.ToObject(oErr)));
 				oErrorInfo = oErr;
 				__ProcessConcurrency(false);
 				__DBSSetSelect(nOldWa);
@@ -675,7 +675,7 @@ namespace Sytarix.VO
 							// the driver place the order.
 							if (IsNil(cOrderName))
 							{
-								throw new DbError(new __Usual[] { new __Usual((object)this), (__Usual)new __Symbol("CREATEORDER"), (__Usual)1, (__Usual)VO_Sprintf(5265u, new object[0]) });
+								throw new DbError(new __Usual[] { new __Usual(this), (__Usual)new __Symbol("CREATEORDER"), (__Usual)1, (__Usual)VO_Sprintf(5265u, new object[0]) });
 							}
 							else
 							{
@@ -694,7 +694,7 @@ namespace Sytarix.VO
 							cExpr = (__Usual)"";
 							if (IsNil(cbExpr))
 							{
-								throw new DbError(new __Usual[] { new __Usual((object)this), (__Usual)new __Symbol("CREATEORDER"), (__Usual)1, (__Usual)VO_Sprintf(5264u, new object[0]) });
+								throw new DbError(new __Usual[] { new __Usual(this), (__Usual)new __Symbol("CREATEORDER"), (__Usual)1, (__Usual)VO_Sprintf(5264u, new object[0]) });
 							}
 						}
 
@@ -711,7 +711,7 @@ namespace Sytarix.VO
 							lUnique = (__Usual)SetUnique();
 						}
 
-						if (!VODBOrdCreate((string)cIndexFileName, cOrderName, (string)cExpr, cbExpr, (bool)lUnique, (LansaLin.DBORDERCONDINFO)null))
+						if (!VODBOrdCreate((string)cIndexFileName, cOrderName, (string)cExpr, cbExpr, (bool)lUnique, null))
 						{
 							throw ErrorBuild(_VODBErrInfoPtr());
 						}
@@ -719,7 +719,7 @@ namespace Sytarix.VO
 						lCreated = true;
 
 						// Marks the selection state for the new order after a successful create.
-						siSelectionStatus = (short)1;
+						siSelectionStatus = 1;
 					}
 					else
 					{
@@ -746,7 +746,7 @@ namespace Sytarix.VO
 					caught = Sytarix.Error._WrapRawException((Exception)caught);
 				oErr = new __Usual(caught);
 
-				oHLStatus = new __Usual((object)__GenerateStatusHL((Sytarix.Error)__Usual.ToObject(oErr)));
+				oHLStatus = new __Usual(__GenerateStatusHL((Sytarix.Error)__Usual.ToObject(oErr)));
 				errHLSt = __Usual.ToObject(oHLStatus);
 				oErrorInfo = oErr;
 				__DBSSetSelect(nOldWa);

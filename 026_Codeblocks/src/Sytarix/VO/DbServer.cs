@@ -124,7 +124,7 @@ namespace Sytarix.VO
 						} else {
 							// Appends values while the key block still matches the selection
 							// value, stopping after nEffectiveRows rows.
-							__DbServerEval ( (__Usual)(Codeblock)new Codeblocks.FieldAppendBlockA(M), __Usual._NIL, (__Usual)(Codeblock)new Codeblocks.KeyMatchBlockB(M),
+							__DbServerEval ( (__Usual)new Codeblocks.FieldAppendBlockA(M), __Usual._NIL, (__Usual)new Codeblocks.KeyMatchBlockB(M),
 								(__Usual)nEffectiveRows, __Usual._NIL, true, true, false) ;
 
 							// Mark the selection as exhausted and move past its last record
@@ -154,12 +154,12 @@ namespace Sytarix.VO
 
 								// build a codeblock from the key expression of the current order
 								M.cbKey = SytarixRTFuncs.Functions.Evaluate ( (string)((__Usual)"{ ||" + __DBSDBOrderInfo(OrderInfoExpression, "", (__Usual)0, __Usual._NIL, 1u) + (__Usual)" }"));
-								__DbServerEval ( (__Usual)(Codeblock)new Codeblocks.FieldAppendBlockB(M), __Usual._NIL, __Usual._NIL,
+								__DbServerEval ( (__Usual)new Codeblocks.FieldAppendBlockB(M), __Usual._NIL, __Usual._NIL,
 								(__Usual)nEffectiveRows, __Usual._NIL, true, true, false) ;
 							}
 						} else {
 							// Collect from the current record on
-							__DbServerEval ( (__Usual)(Codeblock)new Codeblocks.FieldAppendBlockC(M) ,
+							__DbServerEval ( (__Usual)new Codeblocks.FieldAppendBlockC(M) ,
 										__Usual._NIL , __Usual._NIL,
 										(__Usual)nEffectiveRows , __Usual._NIL, 
 										true, true, false) ;
@@ -320,8 +320,8 @@ namespace Sytarix.VO
 							if (VODBSeek(uSelectionValue, false)) {
 								// Locks each record while its key matches the selection value. A
 								// failed lock or a failed return to recNo is thrown as an error.
-								rslt = __DbServerEval( (__Usual)(Codeblock)new Codeblocks.LockRecordBlock(), __Usual._NIL,
-									 (__Usual)(Codeblock)new Codeblocks.KeyMatchBlockE(M) , __Usual._NIL , __Usual._NIL, 
+								rslt = __DbServerEval( (__Usual)new Codeblocks.LockRecordBlock(), __Usual._NIL,
+									 (__Usual)new Codeblocks.KeyMatchBlockE(M) , __Usual._NIL , __Usual._NIL, 
 									true, false, false);
 								if (rslt == false || !VODBGoTo(recNo)) {
 									Sytarix.Error errInfo = ErrorBuild( _VODBErrInfoPtr() );
@@ -353,7 +353,7 @@ namespace Sytarix.VO
 			} catch (Exception ex) {
 				__Usual errorInfo = RecoverValue(ex);
 				// This method stores the status and returns false rather than calling Error.
-				oHLStatus = new __Usual((object)__GenerateStatusHL((Sytarix.Error)__Usual.ToObject(errorInfo)));
+				oHLStatus = new __Usual(__GenerateStatusHL((Sytarix.Error)__Usual.ToObject(errorInfo)));
 				oErrorInfo = errorInfo;
 				__DBSSetSelect(oldWA);
 				rslt = false;
@@ -438,7 +438,7 @@ namespace Sytarix.VO
 			} catch (Exception ex) {
 				errorInfo = RecoverValue(ex);
 				__DBSSetSelect(oldWA);
-				oHLStatus = new __Usual((object)__GenerateStatusHL((Sytarix.Error)__Usual.ToObject(errorInfo)));
+				oHLStatus = new __Usual(__GenerateStatusHL((Sytarix.Error)__Usual.ToObject(errorInfo)));
 				oErrorInfo = errorInfo;
 				lOk = false;
 			}
@@ -508,7 +508,7 @@ namespace Sytarix.VO
 				}
 			} catch (Exception ex) {
 				__Usual errorInfo = RecoverValue(ex);
-				oHLStatus = new __Usual((object)__GenerateStatusHL((Sytarix.Error)__Usual.ToObject(errorInfo)));
+				oHLStatus = new __Usual(__GenerateStatusHL((Sytarix.Error)__Usual.ToObject(errorInfo)));
 				oErrorInfo = errorInfo;
 				cRet  = "";
 			}
@@ -540,7 +540,7 @@ namespace Sytarix.VO
 				}
 			} catch (Exception ex) {
 				__Usual errorInfo = RecoverValue(ex);
-				oHLStatus = new __Usual((object)__GenerateStatusHL((Sytarix.Error)__Usual.ToObject(errorInfo)));
+				oHLStatus = new __Usual(__GenerateStatusHL((Sytarix.Error)__Usual.ToObject(errorInfo)));
 				oErrorInfo = errorInfo;
 				// On failure the method returns false instead of the driver's value.
 				uBlob = (__Usual)false;

@@ -363,7 +363,7 @@ namespace Sytarix.VO
 								{
 									if (lCCUpdate && !lFileLocked)
 									{
-										nLockedRecno = (uint)SytarixRTFuncs.Functions.VODBRecno();
+										nLockedRecno = SytarixRTFuncs.Functions.VODBRecno();
 										SytarixRTFuncs.Functions.VODBRLock((Sytarix.__Usual)nLockedRecno);
 									}
 								}
@@ -377,7 +377,7 @@ namespace Sytarix.VO
 									{
 										SytarixRTFuncs.Functions.VODBUnlock((Sytarix.__Usual)nLastLock);
 									}
-									nLastLock = (uint)SytarixRTFuncs.Functions.VODBRecno();
+									nLastLock = SytarixRTFuncs.Functions.VODBRecno();
 									// The skip at the end of the previous pass may have reached
 									// end of file; in that case no record is locked and nLastLock
 									// goes back to zero so the next release is skipped.
