@@ -149,7 +149,7 @@ namespace Sytarix.VO
             {
                 uint pos = SytarixVORDDClasses.Functions.__GetFldPos(uField, wFieldCount);
                 if (pos == 0)
-                    throw new DbError(new __Usual(this), (__Usual)new __Symbol("FIELDGET"), (__Usual)1, (__Usual)__CavoStr(5211u), uField, (__Usual)"uField");
+                    throw new DbError(new __Usual(this), (__Usual)new __Symbol("FIELDGET"), (__Usual)BadArgumentErrorCode, (__Usual)__CavoStr(BadFieldMessage), uField, (__Usual)"uField");
                 __Usual value = default(__Usual);
                 Check(VODBFieldGet(pos, ref value));
                 return value;

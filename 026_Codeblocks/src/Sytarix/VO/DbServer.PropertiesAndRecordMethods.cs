@@ -216,7 +216,7 @@ namespace Sytarix.VO
 					pos = __GetFldPos(uField, wFieldCount);
 					if (pos == 0u)
 					{
-						throw new DbError(new __Usual[] { new __Usual(this), (__Usual)new __Symbol("FIELDGETFORMATTED"), (__Usual)1, (__Usual)__CavoStr(5211u), uField, (__Usual)"uField" });
+						throw new DbError(new __Usual[] { new __Usual(this), (__Usual)new __Symbol("FIELDGETFORMATTED"), (__Usual)BadArgumentErrorCode, (__Usual)__CavoStr(BadFieldMessage), uField, (__Usual)"uField" });
 					}
 
 					// In optimistic mode a field changed locally but not yet written still lives
@@ -529,7 +529,7 @@ namespace Sytarix.VO
 						else
 						{
 							lRecalled = false;
-							__SetStatusHL((__Usual)new __Symbol("RECALL"), (__Usual)__CavoStr(5261u), (__Usual)__CavoStr(5260u));
+							__SetStatusHL((__Usual)new __Symbol("RECALL"), (__Usual)__CavoStr(NotificationAbortDescription), (__Usual)__CavoStr(NotificationAbortMessage));
 						}
 					}
 					else if (lActiveScope)
@@ -544,12 +544,12 @@ namespace Sytarix.VO
 						else
 						{
 							lRecalled = false;
-							__SetStatusHL((__Usual)new __Symbol("RECALL"), (__Usual)__CavoStr(5261u), (__Usual)__CavoStr(5260u));
+							__SetStatusHL((__Usual)new __Symbol("RECALL"), (__Usual)__CavoStr(NotificationAbortDescription), (__Usual)__CavoStr(NotificationAbortMessage));
 						}
 					}
 					else
 					{
-						VODBInfo(20u, ref aFields);
+						VODBInfo(InfoIsFileLocked, ref aFields);
 						// With optimistic concurrency a single recall takes its own record lock,
 						// but only when the record pointer is inside the file and info 20 reports
 						// no existing lock; otherwise the recall runs on the current lock state.
@@ -558,7 +558,7 @@ namespace Sytarix.VO
 							nRecordNumber = (int)VODBRecno();
 							if (!VODBRLock((__Usual)nRecordNumber))
 							{
-								throw new DbError(new __Usual[] { __Usual._NIL, (__Usual)new __Symbol("RECALL"), (__Usual)41, (__Usual)__CavoStr(5212u) });
+								throw new DbError(new __Usual[] { __Usual._NIL, (__Usual)new __Symbol("RECALL"), (__Usual)LockErrorCode, (__Usual)__CavoStr(5212u) });
 							}
 
 							if (!VODBRecall())
@@ -675,7 +675,7 @@ namespace Sytarix.VO
 							// the driver place the order.
 							if (IsNil(cOrderName))
 							{
-								throw new DbError(new __Usual[] { new __Usual(this), (__Usual)new __Symbol("CREATEORDER"), (__Usual)1, (__Usual)VO_Sprintf(5265u, new object[0]) });
+								throw new DbError(new __Usual[] { new __Usual(this), (__Usual)new __Symbol("CREATEORDER"), (__Usual)BadArgumentErrorCode, (__Usual)VO_Sprintf(5265u, new object[0]) });
 							}
 							else
 							{
@@ -694,7 +694,7 @@ namespace Sytarix.VO
 							cExpr = (__Usual)"";
 							if (IsNil(cbExpr))
 							{
-								throw new DbError(new __Usual[] { new __Usual(this), (__Usual)new __Symbol("CREATEORDER"), (__Usual)1, (__Usual)VO_Sprintf(5264u, new object[0]) });
+								throw new DbError(new __Usual[] { new __Usual(this), (__Usual)new __Symbol("CREATEORDER"), (__Usual)BadArgumentErrorCode, (__Usual)VO_Sprintf(5264u, new object[0]) });
 							}
 						}
 
@@ -724,7 +724,7 @@ namespace Sytarix.VO
 					else
 					{
 						lCreated = false;
-						__SetStatusHL((__Usual)new __Symbol("CREATEORDER"), (__Usual)__CavoStr(5261u), (__Usual)__CavoStr(5260u));
+						__SetStatusHL((__Usual)new __Symbol("CREATEORDER"), (__Usual)__CavoStr(NotificationAbortDescription), (__Usual)__CavoStr(NotificationAbortMessage));
 						// The status is kept here because the notification below may overwrite
 						// oHLStatus; it is put back afterwards.
 						errHLSt = __Usual.ToObject(oHLStatus);

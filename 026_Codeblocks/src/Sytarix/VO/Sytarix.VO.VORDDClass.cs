@@ -338,7 +338,7 @@ namespace Sytarix.VO
 					lWhileEval = !SytarixRTFuncs.Functions.IsNil(uCobWhile);
 
 					// is the whole file locked?
-					if (!SytarixRTFuncs.Functions.VODBInfo(20u, ref lFileLocked))
+					if (!SytarixRTFuncs.Functions.VODBInfo(InfoIsFileLocked, ref lFileLocked))
 					{
 						throw SytarixRTFuncs.Functions.ErrorBuild(SytarixRTFuncs.Functions._VODBErrInfoPtr());
 					}
@@ -512,8 +512,8 @@ namespace Sytarix.VO
 						throw new DbError(new Sytarix.__Usual[] {
 							new Sytarix.__Usual(this),
 							(Sytarix.__Usual)new Sytarix.__Symbol("BLOBEXPORT"),
-							(Sytarix.__Usual)1,
-							(Sytarix.__Usual)SytarixRTFuncs.Functions.__CavoStr(5211u),
+							(Sytarix.__Usual)BadArgumentErrorCode,
+							(Sytarix.__Usual)SytarixRTFuncs.Functions.__CavoStr(BadFieldMessage),
 							uField,
 							(Sytarix.__Usual)"uField" });
 					}
@@ -857,7 +857,7 @@ namespace Sytarix.VO
 			}
 			else if (nEffectiveCCMode == 2u)
 			{
-				if (!SytarixRTFuncs.Functions.VODBInfo(20u, ref lLogTemp))
+				if (!SytarixRTFuncs.Functions.VODBInfo(InfoIsFileLocked, ref lLogTemp))
 				{
 					throw SytarixRTFuncs.Functions.ErrorBuild(SytarixRTFuncs.Functions._VODBErrInfoPtr());
 				}
@@ -871,7 +871,7 @@ namespace Sytarix.VO
 			}
 			else if (nEffectiveCCMode == 3u)
 			{
-				if (!SytarixRTFuncs.Functions.VODBInfo(20u, ref lLogTemp))
+				if (!SytarixRTFuncs.Functions.VODBInfo(InfoIsFileLocked, ref lLogTemp))
 				{
 					throw SytarixRTFuncs.Functions.ErrorBuild(SytarixRTFuncs.Functions._VODBErrInfoPtr());
 				}
