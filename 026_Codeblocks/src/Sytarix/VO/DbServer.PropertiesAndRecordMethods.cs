@@ -223,7 +223,7 @@ namespace Sytarix.VO
 					// in aCurrentBuffer; row 1 flags changed in the current buffer and not in the
 					// original, row 0 holds the value, so the pending edit is returned instead of
 					// the stored one.
-					if (nEffectiveCCMode == 1u && lCCOptimisticRecChg
+					if (nEffectiveCCMode == ConcurrencyModeOptimistic && lCCOptimisticRecChg
 						&& (bool)aCurrentBuffer.__GetElement(new int[] { 1, (int)pos - 1 })
 						&& !(bool)aOriginalBuffer.__GetElement(new int[] { 1, (int)pos - 1 }))
 					{
@@ -553,7 +553,7 @@ namespace Sytarix.VO
 						// With optimistic concurrency a single recall takes its own record lock,
 						// but only when the record pointer is inside the file and info 20 reports
 						// no existing lock; otherwise the recall runs on the current lock state.
-						if (nEffectiveCCMode == 1u && (int)VODBRecno() <= (int)VODBLastRec() && !(bool)aFields) // EOF /File is aleady locked
+						if (nEffectiveCCMode == ConcurrencyModeOptimistic && (int)VODBRecno() <= (int)VODBLastRec() && !(bool)aFields) // EOF /File is aleady locked
 						{
 							nRecordNumber = (int)VODBRecno();
 							if (!VODBRLock((__Usual)nRecordNumber))

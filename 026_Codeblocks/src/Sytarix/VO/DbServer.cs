@@ -35,7 +35,7 @@ namespace Sytarix.VO
 		private const uint InfoBlobGet = 216u;
 
 		private const uint OrderInfoExpression = 2u;
-		private const uint ConcurrencyModeManual = 1u;
+		private const uint ConcurrencyModeOptimistic = 1u;
 		private const short SelectionStatusEof = 1;
 
 		/// <summary>
@@ -395,9 +395,9 @@ namespace Sytarix.VO
 						cFile = (string)oFSSource ;
 					}
 					fieldName = SytarixRTFuncs.Functions.FieldSym(fieldPos) ;
-					// Only in manual concurrency mode on an existing record (recno not past
+					// Only in optimistic concurrency mode on an existing record (recno not past
 					// LastRec) must a lock be held before writing.
-					if ((nEffectiveCCMode == ConcurrencyModeManual) && ((recNo =(int)  VODBRecno() ) <= (int)VODBLastRec())) {
+					if ((nEffectiveCCMode == ConcurrencyModeOptimistic) && ((recNo =(int)  VODBRecno() ) <= (int)VODBLastRec())) {
 						if (this.__RLockVerify()) {
 							if ((lOk = VODBFilePut (fieldPos, cFile)) == false) {
 								Sytarix.Error errInfo = ErrorBuild( _VODBErrInfoPtr() );
