@@ -585,7 +585,6 @@ namespace SytarixRTFuncs
         /// </summary>
         internal static __Usual FormatEnUs(double xd, uint nSize, uint nDec)
         {
-            __Usual cRet1 = default(__Usual);
             string cRet = "";
             if (enUsNumberFormat == null)
             {
@@ -601,8 +600,7 @@ namespace SytarixRTFuncs
             {
                 cRet = xd.ToString("0", enUsNumberFormat);
             }
-            cRet1 = cRet; // Return value
-            return cRet1;
+            return cRet;
         }
 
         /// <summary>
@@ -1106,7 +1104,6 @@ namespace SytarixRTFuncs
         /// </summary>
         internal static double RoundHalfAwayFromZero(__VOFloat xd, uint nDec)
         {
-            double fRet;
             int i, i2;
             char cNext;
             bool mRet = false, fNeg;
@@ -1214,8 +1211,7 @@ namespace SytarixRTFuncs
                 }
             }
 
-            fRet = dRet; // Return value
-            return fRet;
+            return dRet;
         }
 
         #endregion
@@ -1356,10 +1352,10 @@ namespace SytarixRTFuncs
         /// <summary>
         /// Only trailing characters in blankChars are removed; leading blanks stay.
         /// </summary>
-        public static string Trim(string s) {string sRet; sRet = s.TrimEnd(blankChars); return sRet; }
+        public static string Trim(string s) { return s.TrimEnd(blankChars); }
 
-        public static string Upper(string s) { string sRet; sRet = s.ToUpper(); return sRet; }
-        public static string UpperA(ref string c) { string sRet; c = c.ToUpper(); sRet = c; return sRet; }
+        public static string Upper(string s) { return s.ToUpper(); }
+        public static string UpperA(ref string c) { c = c.ToUpper(); return c; }
 
         #region Regex - Method
         /// <summary>
