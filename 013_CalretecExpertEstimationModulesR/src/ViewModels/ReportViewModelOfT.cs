@@ -230,11 +230,9 @@ public abstract class ReportViewModel<TReportOptionsViewModel, TReportDto> : Rep
     {
         var messages = new List<StaticClientMessage>();
 
-        // The cast to the base ReportDto lets the null-conditional check apply to the generic DTO.
-        var reportDto = ReportDto as ReportDto;
-        if (reportDto?.ReportFailedMessage.IsNotNullOrWhiteSpace() is true)
+        if (ReportDto?.ReportFailedMessage.IsNotNullOrWhiteSpace() is true)
         {
-            var message = string.Format(Resources.ReportErrorFormattedString, ((ReportDto)ReportDto).ReportFailedMessage);
+            var message = string.Format(Resources.ReportErrorFormattedString, ReportDto.ReportFailedMessage);
             messages.Add(new StaticClientMessage(message, AlertSeverity.Error));
             // A failed load also marks the report out of date, so the error banner always comes
             // with the out-of-date banner.
