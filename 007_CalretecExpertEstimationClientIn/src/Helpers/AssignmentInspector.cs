@@ -362,8 +362,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Helpers
             }
             lock (_propertyInfoLock)
             {
-                PropertyInfo propertyInfo = typeMap.GetOrAdd(fieldName, targetType.GetProperty);
-                return propertyInfo;
+                return typeMap.GetOrAdd(fieldName, targetType.GetProperty);
             }
         }
     }

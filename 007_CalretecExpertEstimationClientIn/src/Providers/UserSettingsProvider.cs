@@ -86,8 +86,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Providers
             var propertyName = memberExpression.Member.Name;
             // The name is looked up on UserSettingsModel itself. A nested path like m =>
             // m.Options.AudioOptions therefore resolves "AudioOptions" on the top-level model.
-            var propertyInfo = typeof(UserSettingsModel).GetProperty(propertyName);
-            return propertyInfo;
+            return typeof(UserSettingsModel).GetProperty(propertyName);
         }
     }
 }

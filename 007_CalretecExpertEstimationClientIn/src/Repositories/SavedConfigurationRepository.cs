@@ -31,8 +31,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Repositories
             // keeping at most one active.
             SetExistingToInactive(storageModel.Id);
 
-            var result = _dbRepository.Add(storageModel);
-            return result;
+            return _dbRepository.Add(storageModel);
         }
 
         public bool UpdateName(Guid id, string name)
@@ -77,8 +76,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Repositories
             var item = _dbRepository.Get<TConfigurationStorageModel>(id);
             item.IsActive = true;
 
-            var result = _dbRepository.Update(item);
-            return result;
+            return _dbRepository.Update(item);
         }
 
         public bool Delete(Guid id)
@@ -103,8 +101,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Repositories
             }
             item.IsActive = false;
 
-            var result = _dbRepository.Update(item);
-            return result;
+            return _dbRepository.Update(item);
         }
     }
 }

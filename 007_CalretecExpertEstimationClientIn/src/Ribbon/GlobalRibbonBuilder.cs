@@ -52,8 +52,7 @@ public class GlobalRibbonBuilder : IGlobalRibbonBuilder
             .SelectMany(s => s.GetRibbonMenuItemDefinitions())
             .Where(s => s.ShowInMenu);
 
-        var globalMenuItems = CreateMenuItems(menuDefintions); 
-        return globalMenuItems;
+        return CreateMenuItems(menuDefintions);
     }
 
     private static IEnumerable<BackstageItem> CreateMenuItems(IEnumerable<RibbonMenuItemDefinition> itemDatas)

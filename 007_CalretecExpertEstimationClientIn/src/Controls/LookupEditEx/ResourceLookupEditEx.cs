@@ -97,8 +97,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx
             // and filtered order, instead of the first of FilteredItems.
             var grid = GetGridControl();
             // The direct cast throws if that row is not an IResourceLookupItem.
-            var firstMatch = (IResourceLookupItem)grid.GetRow(0);
-            return firstMatch;
+            return (IResourceLookupItem)grid.GetRow(0);
         }
 
         protected override EditStrategyBase ConstructLookupEditStrategy()

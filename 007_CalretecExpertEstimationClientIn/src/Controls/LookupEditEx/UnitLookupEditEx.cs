@@ -39,8 +39,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx
 
         protected override string GetGridControlCurrentItemDisplayTextValue()
         {
-            var currentItem = GetGridControl().CurrentItem as string;
-            return currentItem;
+            return GetGridControl().CurrentItem as string;
         }
 
         protected override object GetNewCurrentItemBasedOnDisplayText()
@@ -56,8 +55,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx
         {
             var grid = GetGridControl();
             // First row in the grid's current order; null when that row is not a string.
-            var firstMatch = (string)grid.GetRow(0);
-            return firstMatch;
+            return (string)grid.GetRow(0);
         }
 
         protected override EditStrategyBase ConstructLookupEditStrategy()

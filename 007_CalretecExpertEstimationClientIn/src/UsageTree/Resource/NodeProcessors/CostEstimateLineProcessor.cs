@@ -185,7 +185,6 @@ public class CostEstimateLineProcessor : ICostEstimateLineProcessor
         if (referencedResourceUsageForTarget.IsNullOrEmpty())
             return null;
 
-        var resourceUsage = referencedResourceUsageForTarget.Select(ru => ru.ResourceQuantities.GetValueOrDefault(targetResourceId)).Sum();
-        return resourceUsage;
+        return referencedResourceUsageForTarget.Select(ru => ru.ResourceQuantities.GetValueOrDefault(targetResourceId)).Sum();
     }
 }
