@@ -48,11 +48,11 @@ public class GlobalRibbonBuilder : IGlobalRibbonBuilder
     {
         // Only definitions with ShowInMenu set reach the backstage; the rest are dropped before
         // sorting.
-        var menuDefintions = _itemMenuGenerationStrategies
+        var menuDefinitions = _itemMenuGenerationStrategies
             .SelectMany(s => s.GetRibbonMenuItemDefinitions())
             .Where(s => s.ShowInMenu);
 
-        return CreateMenuItems(menuDefintions);
+        return CreateMenuItems(menuDefinitions);
     }
 
     private static IEnumerable<BackstageItem> CreateMenuItems(IEnumerable<RibbonMenuItemDefinition> itemDatas)
