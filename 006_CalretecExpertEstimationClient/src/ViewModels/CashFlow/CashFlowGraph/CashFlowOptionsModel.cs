@@ -13,17 +13,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
         /// </summary>
         public CashFlowGraphPropertyViewModel ViewAccruedInclEscalationMaterial
         {
-            get => aege;
+            get => viewAccruedInclEscalationMaterial;
             set
             {
                 // Assigning the value already held returns early, so re-applying an unchanged
                 // option raises no PropertyChanged. The test uses whatever == means for
                 // CashFlowGraphPropertyViewModel.
-                if (aege == value)
+                if (viewAccruedInclEscalationMaterial == value)
                     return;
 
                 // Null is not rejected here. It is stored and announced like any other change.
-                aege = value;
+                viewAccruedInclEscalationMaterial = value;
                 // The notification comes after the write, so a handler that reads this property in
                 // response sees the new option rather than the old one. nameof ties the raised
                 // name to the property at compile time, so a rename cannot leave the view
@@ -33,49 +33,49 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
         }
         public CashFlowGraphPropertyViewModel ViewAccruedInclEscalationPlant
         {
-            get => aegf;
+            get => viewAccruedInclEscalationPlant;
             set
             {
-                if (aegf == value)
+                if (viewAccruedInclEscalationPlant == value)
                     return;
 
-                aegf = value;
+                viewAccruedInclEscalationPlant = value;
                 NotifyOfPropertyChange(nameof(ViewAccruedInclEscalationPlant));
             }
         }
         public CashFlowGraphPropertyViewModel ViewAccruedInclEscalationSubcontract
         {
-            get => aegg;
+            get => viewAccruedInclEscalationSubcontract;
             set
             {
-                if (aegg == value)
+                if (viewAccruedInclEscalationSubcontract == value)
                     return;
 
-                aegg = value;
+                viewAccruedInclEscalationSubcontract = value;
                 NotifyOfPropertyChange(nameof(ViewAccruedInclEscalationSubcontract));
             }
         }
         public CashFlowGraphPropertyViewModel ViewAccruedInclEscalationOther
         {
-            get => aegh;
+            get => viewAccruedInclEscalationOther;
             set
             {
-                if (aegh == value)
+                if (viewAccruedInclEscalationOther == value)
                     return;
 
-                aegh = value;
+                viewAccruedInclEscalationOther = value;
                 NotifyOfPropertyChange(nameof(ViewAccruedInclEscalationOther));
             }
         }
         public CashFlowGraphPropertyViewModel ViewAccruedInclEscalationTotalCost
         {
-            get => aegi;
+            get => viewAccruedInclEscalationTotalCost;
             set
             {
-                if (aegi == value)
+                if (viewAccruedInclEscalationTotalCost == value)
                     return;
 
-                aegi = value;
+                viewAccruedInclEscalationTotalCost = value;
                 NotifyOfPropertyChange(nameof(ViewAccruedInclEscalationTotalCost));
             }
         }
@@ -86,145 +86,145 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
         /// </summary>
         public CashFlowGraphPropertyViewModel ViewIncurredEscalationLabour
         {
-            get => aegj;
+            get => viewIncurredEscalationLabour;
             set
             {
-                if (aegj == value)
+                if (viewIncurredEscalationLabour == value)
                     return;
 
-                aegj = value;
+                viewIncurredEscalationLabour = value;
                 NotifyOfPropertyChange(nameof(ViewIncurredEscalationLabour));
             }
         }
         public CashFlowGraphPropertyViewModel ViewIncurredEscalationMaterial
         {
-            get => aegk;
+            get => viewIncurredEscalationMaterial;
             set
             {
-                if (aegk == value)
+                if (viewIncurredEscalationMaterial == value)
                     return;
 
-                aegk = value;
+                viewIncurredEscalationMaterial = value;
                 NotifyOfPropertyChange(nameof(ViewIncurredEscalationMaterial));
             }
         }
         public CashFlowGraphPropertyViewModel ViewIncurredEscalationPlant
         {
-            get => aegl;
+            get => viewIncurredEscalationPlant;
             set
             {
-                if (aegl == value)
+                if (viewIncurredEscalationPlant == value)
                     return;
 
-                aegl = value;
+                viewIncurredEscalationPlant = value;
                 NotifyOfPropertyChange(nameof(ViewIncurredEscalationPlant));
             }
         }
         public CashFlowGraphPropertyViewModel ViewIncurredEscalationSubcontract
         {
-            get => aegm;
+            get => viewIncurredEscalationSubcontract;
             set
             {
-                if (aegm == value)
+                if (viewIncurredEscalationSubcontract == value)
                     return;
 
-                aegm = value;
+                viewIncurredEscalationSubcontract = value;
                 NotifyOfPropertyChange(nameof(ViewIncurredEscalationSubcontract));
             }
         }
         public CashFlowGraphPropertyViewModel ViewIncurredEscalationOther
         {
-            get => aegn;
+            get => viewIncurredEscalationOther;
             set
             {
-                if (aegn == value)
+                if (viewIncurredEscalationOther == value)
                     return;
 
-                aegn = value;
+                viewIncurredEscalationOther = value;
                 NotifyOfPropertyChange(nameof(ViewIncurredEscalationOther));
             }
         }
         public CashFlowGraphPropertyViewModel ViewIncurredEscalationTotalCost
         {
-            get => aego;
+            get => viewIncurredEscalationTotalCost;
             set
             {
-                if (aego == value)
+                if (viewIncurredEscalationTotalCost == value)
                     return;
 
-                aego = value;
+                viewIncurredEscalationTotalCost = value;
                 NotifyOfPropertyChange(nameof(ViewIncurredEscalationTotalCost));
             }
         }
         public CashFlowGraphPropertyViewModel ViewIncurredInclEscalationLabour
         {
-            get => aegp;
+            get => viewIncurredInclEscalationLabour;
             set
             {
-                if (aegp == value)
+                if (viewIncurredInclEscalationLabour == value)
                     return;
 
-                aegp = value;
+                viewIncurredInclEscalationLabour = value;
                 NotifyOfPropertyChange(nameof(ViewIncurredInclEscalationLabour));
             }
         }
         public CashFlowGraphPropertyViewModel ViewIncurredInclEscalationMaterial
         {
-            get => aegq;
+            get => viewIncurredInclEscalationMaterial;
             set
             {
-                if (aegq == value)
+                if (viewIncurredInclEscalationMaterial == value)
                     return;
 
-                aegq = value;
+                viewIncurredInclEscalationMaterial = value;
                 NotifyOfPropertyChange(nameof(ViewIncurredInclEscalationMaterial));
             }
         }
         public CashFlowGraphPropertyViewModel ViewIncurredInclEscalationPlant
         {
-            get => aegr;
+            get => viewIncurredInclEscalationPlant;
             set
             {
-                if (aegr == value)
+                if (viewIncurredInclEscalationPlant == value)
                     return;
 
-                aegr = value;
+                viewIncurredInclEscalationPlant = value;
                 NotifyOfPropertyChange(nameof(ViewIncurredInclEscalationPlant));
             }
         }
         public CashFlowGraphPropertyViewModel ViewIncurredInclEscalationSubcontract
         {
-            get => aegs;
+            get => viewIncurredInclEscalationSubcontract;
             set
             {
-                if (aegs == value)
+                if (viewIncurredInclEscalationSubcontract == value)
                     return;
 
-                aegs = value;
+                viewIncurredInclEscalationSubcontract = value;
                 NotifyOfPropertyChange(nameof(ViewIncurredInclEscalationSubcontract));
             }
         }
         public CashFlowGraphPropertyViewModel ViewIncurredInclEscalationOther
         {
-            get => aegt;
+            get => viewIncurredInclEscalationOther;
             set
             {
-                if (aegt == value)
+                if (viewIncurredInclEscalationOther == value)
                     return;
 
-                aegt = value;
+                viewIncurredInclEscalationOther = value;
                 NotifyOfPropertyChange(nameof(ViewIncurredInclEscalationOther));
             }
         }
         public CashFlowGraphPropertyViewModel ViewIncurredInclEscalationTotalCost
         {
-            get => aegu;
+            get => viewIncurredInclEscalationTotalCost;
             set
             {
-                if (aegu == value)
+                if (viewIncurredInclEscalationTotalCost == value)
                     return;
 
-                aegu = value;
+                viewIncurredInclEscalationTotalCost = value;
                 NotifyOfPropertyChange(nameof(ViewIncurredInclEscalationTotalCost));
             }
         }
@@ -234,37 +234,37 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
         /// </summary>
         public CashFlowGraphPropertyViewModel ViewTotalCostInclEscalationInclAdvancedDeferredCost
         {
-            get => aegv;
+            get => viewTotalCostInclEscalationInclAdvancedDeferredCost;
             set
             {
-                if (aegv == value)
+                if (viewTotalCostInclEscalationInclAdvancedDeferredCost == value)
                     return;
 
-                aegv = value;
+                viewTotalCostInclEscalationInclAdvancedDeferredCost = value;
                 NotifyOfPropertyChange(nameof(ViewTotalCostInclEscalationInclAdvancedDeferredCost));
             }
         }
         public CashFlowGraphPropertyViewModel ViewAccruedTotalInclEscalationInclAccruedAdvancedDeferredIncome
         {
-            get => aegw;
+            get => viewAccruedTotalInclEscalationInclAccruedAdvancedDeferredIncome;
             set
             {
-                if (aegw == value)
+                if (viewAccruedTotalInclEscalationInclAccruedAdvancedDeferredIncome == value)
                     return;
 
-                aegw = value;
+                viewAccruedTotalInclEscalationInclAccruedAdvancedDeferredIncome = value;
                 NotifyOfPropertyChange(nameof(ViewAccruedTotalInclEscalationInclAccruedAdvancedDeferredIncome));
             }
         }
         public CashFlowGraphPropertyViewModel ViewPeriodDeltaInclEscalation
         {
-            get => aegx;
+            get => viewPeriodDeltaInclEscalation;
             set
             {
-                if (aegx == value)
+                if (viewPeriodDeltaInclEscalation == value)
                     return;
 
-                aegx = value;
+                viewPeriodDeltaInclEscalation = value;
                 NotifyOfPropertyChange(nameof(ViewPeriodDeltaInclEscalation));
             }
         }
@@ -274,25 +274,25 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
         /// </summary>
         public CashFlowGraphPropertyViewModel ViewPeriodDeltaInclEscalationInclAdvancedDeferredCostIncome
         {
-            get => aegy;
+            get => viewPeriodDeltaInclEscalationInclAdvancedDeferredCostIncome;
             set
             {
-                if (aegy == value)
+                if (viewPeriodDeltaInclEscalationInclAdvancedDeferredCostIncome == value)
                     return;
 
-                aegy = value;
+                viewPeriodDeltaInclEscalationInclAdvancedDeferredCostIncome = value;
                 NotifyOfPropertyChange(nameof(ViewPeriodDeltaInclEscalationInclAdvancedDeferredCostIncome));
             }
         }
         public CashFlowGraphPropertyViewModel ViewCumulativeTotalInclEscalation
         {
-            get => aegz;
+            get => viewCumulativeTotalInclEscalation;
             set
             {
-                if (aegz == value)
+                if (viewCumulativeTotalInclEscalation == value)
                     return;
 
-                aegz = value;
+                viewCumulativeTotalInclEscalation = value;
                 NotifyOfPropertyChange(nameof(ViewCumulativeTotalInclEscalation));
             }
         }
@@ -302,13 +302,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
         /// </summary>
         public CashFlowGraphPropertyViewModel ViewCumulativeTotalInclEscalationInclAdvancedDeferredCostIncome
         {
-            get => aeha;
+            get => viewCumulativeTotalInclEscalationInclAdvancedDeferredCostIncome;
             set
             {
-                if (aeha == value)
+                if (viewCumulativeTotalInclEscalationInclAdvancedDeferredCostIncome == value)
                     return;
 
-                aeha = value;
+                viewCumulativeTotalInclEscalationInclAdvancedDeferredCostIncome = value;
                 NotifyOfPropertyChange(nameof(ViewCumulativeTotalInclEscalationInclAdvancedDeferredCostIncome));
             }
         }
