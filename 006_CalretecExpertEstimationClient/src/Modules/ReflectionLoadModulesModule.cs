@@ -16,11 +16,11 @@ public class ReflectionLoadModulesModule : Autofac.Module
         var dll = Assembly.GetExecutingAssembly().Location;
         var path = Path.GetDirectoryName(dll);
         var moduleDlls = Directory.GetFiles(path, "Calretec.ExpertEstimation.Modules.*.dll");
-        foreach (var dll1 in moduleDlls)
+        foreach (var moduleDll in moduleDlls)
         {
             // Every Autofac module in each matching file is added. With no matches, nothing is
             // registered.
-            builder.RegisterAssemblyModules(Assembly.LoadFrom(dll1));
+            builder.RegisterAssemblyModules(Assembly.LoadFrom(moduleDll));
         }
     }
 }
