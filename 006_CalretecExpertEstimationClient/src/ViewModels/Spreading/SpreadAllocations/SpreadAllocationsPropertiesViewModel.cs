@@ -122,9 +122,9 @@ public class SpreadAllocationsPropertiesViewModel :
           return true;
         foreach (SpreadAllocationItemViewModel i in Items.ToArray())
         {
-          DirectCostScheduleItemDataModel allocationItemAsItem = this.AllocationItemAsHiddenItem(i);
+          DirectCostScheduleItemDataModel allocationItemAsHiddenItem = this.AllocationItemAsHiddenItem(i);
           OverheadCostScheduleItemDataModel allocationItemAsOverheadItem = this.AllocationItemAsOverheadItem(i);
-          if (allocationItemAsItem != null)
+          if (allocationItemAsHiddenItem != null)
           {
             if (scheduleItemSpreadResultModel.ReceivesHidden == false)
               return true;
@@ -299,7 +299,7 @@ public class SpreadAllocationsPropertiesViewModel :
     // notified one by one above are updated.
     if (!this.Items.Any())
       return;
-    ((PropertyChangedBase)this).NotifyOfPropertyChange((string)null);
+    this.NotifyOfPropertyChange((string)null);
   }
 
   private void Set(OverheadCostScheduleItemFields field, object newValue)
@@ -313,9 +313,9 @@ public class SpreadAllocationsPropertiesViewModel :
     // Only the first item's type picks the callback, and the whole selection goes to it. This
     // relies on CanEdit allowing only all-overhead or all-hidden selections to be edited.
     SpreadAllocationItemViewModel item = array.First();
-    DirectCostScheduleItemDataModel allocationItemAsItem = this.AllocationItemAsHiddenItem(item);
+    DirectCostScheduleItemDataModel allocationItemAsHiddenItem = this.AllocationItemAsHiddenItem(item);
     OverheadCostScheduleItemDataModel allocationItemAsOverheadItem = this.AllocationItemAsOverheadItem(item);
-    if (allocationItemAsItem != null)
+    if (allocationItemAsHiddenItem != null)
     {
       this._updateHiddenCallback(array, GetField(field), newValue);
     }
