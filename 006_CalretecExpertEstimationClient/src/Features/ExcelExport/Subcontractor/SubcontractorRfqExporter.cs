@@ -242,21 +242,21 @@ public class SubcontractorRfqExporter : ISubcontractorRfqExporter
     {
         using var row = sheet.CreateRow();
 
-        using (var fillerCell = row.CreateCell())
-        {
-            fillerCell.Value = label;
-            fillerCell.ApplyFormatting(format);
-        }
-
-        using (var fillerCell = row.CreateCell())
-        {
-            fillerCell.ApplyFormatting(format);
-        }
-
         using (var labelCell = row.CreateCell())
         {
-            labelCell.Value = value;
+            labelCell.Value = label;
             labelCell.ApplyFormatting(format);
+        }
+
+        using (var fillerCell = row.CreateCell())
+        {
+            fillerCell.ApplyFormatting(format);
+        }
+
+        using (var valueCell = row.CreateCell())
+        {
+            valueCell.Value = value;
+            valueCell.ApplyFormatting(format);
         }
 
         // apply the same formatting to the remaining cells in the header row
