@@ -260,7 +260,7 @@ public class SubcontractorRfqExporter : ISubcontractorRfqExporter
         }
 
         // apply the same formatting to the remaining cells in the header row
-        for (var i = 3; i < _columnWidths.Length; i++)
+        for (var i = ProjectDetailsColumnOffset; i < _columnWidths.Length; i++)
         {
             using var cell = row.CreateCell();
             cell.ApplyFormatting(format);
