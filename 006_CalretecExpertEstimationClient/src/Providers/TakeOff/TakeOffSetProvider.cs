@@ -146,8 +146,7 @@ namespace Calretec.ExpertEstimation.Client.Providers.TakeOff
                 _takeOffAttributes[takeOffId].AddRange(attributes.Select(dto =>
                 {
                     var vm = new TakeOffAttributeViewModel(_clientEventBroker, Guid.Empty);
-                    var takeOffAttributeViewModel = vm.UpdateFrom(dto);
-                    return takeOffAttributeViewModel;
+                    return vm.UpdateFrom(dto);
                 }));
             }
         }
@@ -264,8 +263,7 @@ namespace Calretec.ExpertEstimation.Client.Providers.TakeOff
                 var takeOffAttributeViewModels = message.TakeOffSet.Attributes.Select(a =>
                 {
                     var vm = new TakeOffAttributeViewModel(_clientEventBroker, Guid.Empty);
-                    var takeOffAttributeViewModel = vm.UpdateFrom(a);
-                    return takeOffAttributeViewModel;
+                    return vm.UpdateFrom(a);
                 });
 
                 _takeOffSets.Add(new TakeOffSetItemViewModel(message.TakeOffSet));
@@ -296,8 +294,7 @@ namespace Calretec.ExpertEstimation.Client.Providers.TakeOff
                     _takeOffAttributes[message.TakeOffSet.Id].AddRange(message.TakeOffSet.Attributes.Select(dto =>
                     {
                         var vm = new TakeOffAttributeViewModel(_clientEventBroker, Guid.Empty);
-                        var takeOffAttributeViewModel = vm.UpdateFrom(dto);
-                        return takeOffAttributeViewModel;
+                        return vm.UpdateFrom(dto);
                     }));
                 }
 
@@ -324,8 +321,7 @@ namespace Calretec.ExpertEstimation.Client.Providers.TakeOff
                     _takeOffAttributes[message.TakeOffSet.Id].AddRange(message.TakeOffSet.Attributes.Select(dto =>
                     {
                         var vm = new TakeOffAttributeViewModel(_clientEventBroker, Guid.Empty);
-                        var takeOffAttributeViewModel = vm.UpdateFrom(dto);
-                        return takeOffAttributeViewModel;
+                        return vm.UpdateFrom(dto);
                     }));
                 }
             }
@@ -436,8 +432,7 @@ namespace Calretec.ExpertEstimation.Client.Providers.TakeOff
                     .Select(dto =>
                     {
                         var vm = new TakeOffAttributeViewModel(_clientEventBroker, Guid.Empty);
-                        var takeOffAttributeViewModel = vm.UpdateFrom(dto);
-                        return takeOffAttributeViewModel;
+                        return vm.UpdateFrom(dto);
                     }).ToArray();
 
                 toAttributes.AddRange(addedAttributes);
