@@ -119,8 +119,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ProjectSummary
             {
                 // Expanded, the row's own percentage wins, then the parent's, then 0. Collapsed,
                 // it shows the blended rolled-up percentage instead.
-                var value = IsExpanded ? MarginPercentage ?? ParentMarginPercentage ?? 0M : RolledUpMarginPercentage;
-                return value;
+                return IsExpanded ? MarginPercentage ?? ParentMarginPercentage ?? 0M : RolledUpMarginPercentage;
             }
             set
             {
