@@ -65,7 +65,7 @@ public sealed class DeleteUsedCategorySubfolderViewModel : PopupViewModel
 	public DeleteUsedCategorySubfolderViewModel(Guid selectedFolderId, IClientEventBroker clientEventBroker, ISecurityProvider securityProvider, IResourceProvider resourceProvider)
 		: base(clientEventBroker, securityProvider)
 	{
-		((Screen)this).DisplayName = "Resources to be Relocated";
+		DisplayName = "Resources to be Relocated";
 		_selectedFolderId = selectedFolderId;
 		_resourceProvider = resourceProvider;
 		// Runs during construction, so creating the popup throws InvalidOperationException when
@@ -95,13 +95,13 @@ public sealed class DeleteUsedCategorySubfolderViewModel : PopupViewModel
 	{
 		// The caller reads this flag to decide whether the deletion and relocation go ahead.
 		base.CompletedSuccessfully = true;
-		return Close.Screen((Screen)this);
+		return Close.Screen(this);
 	}
 
 	public IResult CancelCommand()
 	{
 		base.CompletedSuccessfully = false;
-		return Close.Screen((Screen)this);
+		return Close.Screen(this);
 	}
 
 	private void BuildAffectedChildFolders()
