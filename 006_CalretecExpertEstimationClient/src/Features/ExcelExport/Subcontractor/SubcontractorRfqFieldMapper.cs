@@ -51,7 +51,7 @@ public static class SubcontractorRfqFieldMapper
         var commentsText = row.FindCell("Comments")?.Data?.Trim();
         // The 1000-character limit is measured after trimming, matching the truncation in
         // ApplyFields.
-        if (commentsText is not null && commentsText.Length > 1000)
+        if (commentsText is not null && commentsText.Length > SubcontractorDetailsItemViewModel.CommentsMaxLength)
         {
             errors.Add("Comments cannot exceed 1000 characters.");
         }
@@ -108,7 +108,7 @@ public static class SubcontractorRfqFieldMapper
         if (!string.IsNullOrWhiteSpace(comments))
         {
             // Comments longer than 1000 characters are cut to the first 1000 rather than rejected.
-            item.Comments = comments.Length > 1000 ? comments.Substring(0, 1000) : comments;
+            item.Comments = comments.Length > SubcontractorDetailsItemViewModel.CommentsMaxLength ? comments.Substring(0, SubcontractorDetailsItemViewModel.CommentsMaxLength) : comments;
         }
     }
 }
