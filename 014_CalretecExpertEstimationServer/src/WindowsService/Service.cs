@@ -120,7 +120,7 @@ namespace Calretec.ExpertEstimation.Server.WindowsService
                     // the user declined, 4 means pre-import failed.
                     if (!runFromScript && !AskUserToContinueWithImport())
                     {
-                        return 1;
+                        return ExitCodes.DefaultFailure;
                     }
                     else if(!runFromScript){
                         Log.Information("User initiated import.");
@@ -128,7 +128,7 @@ namespace Calretec.ExpertEstimation.Server.WindowsService
 
                     if (!ImportExportService.PreImport())
                     {
-                        return 4;
+                        return ExitCodes.PreImportFailed;
                     }
                 }
 
@@ -145,7 +145,7 @@ namespace Calretec.ExpertEstimation.Server.WindowsService
 
                 ServiceBase.Run(service);
 
-                return 0;
+                return ExitCodes.Success;
             }
             catch (Exception ex)
             {
@@ -199,7 +199,7 @@ namespace Calretec.ExpertEstimation.Server.WindowsService
             if(isInputRedirected && !(export || import || command))
             {
                 Log.Error("Interactive mode with a redirected input is not supported");
-                return 2;
+                return ExitCodes.InteractiveModelWithRedirectedInputFailure;
             }
 
             Log.Information("Starting server (interactive) version {ServerVersion}...", _serverVersion);
@@ -215,7 +215,7 @@ namespace Calretec.ExpertEstimation.Server.WindowsService
                     service.OnStop();
                 }
 
-                return 0;
+                return ExitCodes.Success;
             }
             
             service.OnStart(new string[0]);
@@ -248,7 +248,7 @@ namespace Calretec.ExpertEstimation.Server.WindowsService
             Log.Information("Stopping server (interactive)...");
             service.OnStop();
 
-            return 0;
+            return ExitCodes.Success;
         }
 
         private static int PerformImport(Service service)
@@ -261,14 +261,14 @@ namespace Calretec.ExpertEstimation.Server.WindowsService
 
             if (importResult == Server.Infrastructure.ImportExportActions.ImportActionResult.Success)
             {
-                return 0;
+                return ExitCodes.Success;
             }
             else if (importResult == Server.Infrastructure.ImportExportActions.ImportActionResult.ErrorContinue)
             {
-                return 3;
+                return ExitCodes.NonFatalError;
             }
 
-            return 1;
+            return ExitCodes.DefaultFailure;
         }
 
         private static int PerformExport(Service service)
@@ -276,7 +276,7 @@ namespace Calretec.ExpertEstimation.Server.WindowsService
             var exportResult = ImportExportService.ExportAsync(FolderPaths.Exports, null, null, System.Threading.CancellationToken.None).GetAwaiter().GetResult();
             service.OnStop();
 
-            return exportResult ? 0 : 1;
+            return exportResult ? ExitCodes.Success : ExitCodes.DefaultFailure;
         }
 
         private static void BuildIoC(Service service, bool massImport)
@@ -493,7 +493,7 @@ namespace Calretec.ExpertEstimation.Server.WindowsService
             service.OnStart(new string[0]);
             service.OnStop();
 
-            return 0;
+            return ExitCodes.Success;
         }
 
         private static void ResetLoggingToWarning()
