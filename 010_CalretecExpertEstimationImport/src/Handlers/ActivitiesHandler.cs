@@ -27,7 +27,7 @@ namespace Calretec.ExpertEstimation.Import.Handlers
             _arrayParser = arrayParser;
         }
 
-        public int Order => 40;
+        public int Order => HandlerOrder.Activities;
 
         public void Handle(IVOProject voproject, ImportResult result)
         {

@@ -27,7 +27,7 @@ namespace Calretec.ExpertEstimation.Import.Handlers
         /// <summary>
         /// 0 is the lowest Order value among these handlers.
         /// </summary>
-        public int Order => 0;
+        public int Order => HandlerOrder.Bases;
 
         public BasesHandler(IResourceTypeMarginMapper resourceTypeMarginMapper,
             IPostmarginAdjustmentMapper postmarginAdjustmentMapper,

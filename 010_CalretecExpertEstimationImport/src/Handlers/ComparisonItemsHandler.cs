@@ -14,7 +14,7 @@ namespace Calretec.ExpertEstimation.Import.Handlers
         /// <summary>
         /// Order value used to sequence this handler among the others.
         /// </summary>
-        public int Order => 50;
+        public int Order => HandlerOrder.Comparisons;
 
         public void Handle(IVOProject voproject, ImportResult result)
         {

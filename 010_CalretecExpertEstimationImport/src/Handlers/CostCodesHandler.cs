@@ -15,7 +15,7 @@ namespace Calretec.ExpertEstimation.Import.Handlers
             _costCodeMapper = costCodeMapper;
         }
 
-        public int Order => 30;
+        public int Order => HandlerOrder.CostCodes;
 
         public void Handle(IVOProject voproject, ImportResult result)
         {

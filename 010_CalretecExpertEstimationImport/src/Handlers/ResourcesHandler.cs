@@ -27,7 +27,7 @@ namespace Calretec.ExpertEstimation.Import.Handlers
             _resourceTypeMarginParserFactory = resourceTypeMarginParserFactory;
         }
 
-        public int Order => 10;
+        public int Order => HandlerOrder.Resources;
 
         public void Handle(IVOProject voproject, ImportResult result)
         {

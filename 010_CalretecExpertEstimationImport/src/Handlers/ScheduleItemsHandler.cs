@@ -31,7 +31,7 @@ namespace Calretec.ExpertEstimation.Import.Handlers
             _takeoffSetMapper = takeoffSetMapper;
         }
 
-        public int Order => 20;
+        public int Order => HandlerOrder.ScheduleItems;
 
         /// <summary>
         /// Builds both cost schedules from legacy lines that have a line number; direct lines are
