@@ -128,9 +128,9 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                 quoteLineExportModelsByQuoterName[quoterName].Add(new QuoteLineLegacyExportModel
                 {
                     CurrencyCode = (string)ce[6],
-                    Factor = ((object)ce[4]).AsDecimal(),
-                    OriginalState = ((object)ce[5]).AsInt().AsResourceState(true),
-                    QuotersRate = ((object)ce[3]).AsDecimal(),
+                    Factor = ce[4].AsDecimal(),
+                    OriginalState = ce[5].AsInt().AsResourceState(true),
+                    QuotersRate = ce[3].AsDecimal(),
                     ResourceId = RetrieveResourceIdFromName(importResult, ((string)ce[2]).Trim())
                 });
             }
@@ -150,7 +150,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                 {
                     LineNumber = costEstimateLineExportModelsByQuoterName[quoterName].Count + 1,
                     ResourceId = resourceIdsByName.GetValueOrDefault(resourceName),
-                    Quantity = ((object)ce[3]).AsDecimal() * ((object)ce[4]).AsDecimal()
+                    Quantity = ce[3].AsDecimal() * ce[4].AsDecimal()
                 });
             }
 
@@ -203,7 +203,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                 var newQuoter = new QuotationComparisonQuoterLegacyExportModel
                 {
                     Name = quoterName,
-                    QuoterFactor = ((object)ce[2]).AsDecimal()
+                    QuoterFactor = ce[2].AsDecimal()
                 };
                 // If several rows are flagged, the last flagged quoter wins.
                 if (ce[3].AsBoolean())
@@ -244,7 +244,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
             var resourceLineNumber = 1;
             foreach (var ce in resElements)
             {
-                var quotedQuantity = ((object)ce[2]).AsDecimalOrNullIfZero();
+                var quotedQuantity = ce[2].AsDecimalOrNullIfZero();
 
                 yield return new QuotationComparisonResourceLegacyExportModel
                 {
@@ -260,13 +260,11 @@ namespace Calretec.ExpertEstimation.Import.Mappers
         {
             var originalValues = "Original Values";
 
-            var originalValuesQuoter = new QuotationComparisonQuoterLegacyExportModel
+            return new QuotationComparisonQuoterLegacyExportModel
             {
                 Name = originalValues,
                 QuoterFactor = 1
             };
-
-            return originalValuesQuoter;
         }
 
         private QuoteExportLegacyModel CreateOriginalQuoterQuoteExportModel(IEnumerable<object[]> orgElements, ImportResult importResult)
@@ -276,8 +274,8 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                 QuoteLines = orgElements.Select(oe => new QuoteLineLegacyExportModel
                 {
                     ResourceId = RetrieveResourceIdFromName(importResult, ((string)oe[1]).Trim()),
-                    QuotersRate = ((object)oe[2]).AsDecimal(),
-                    OriginalState = ((object)oe[5]).AsInt().AsResourceState(false),
+                    QuotersRate = oe[2].AsDecimal(),
+                    OriginalState = oe[5].AsInt().AsResourceState(false),
                     CurrencyCode = (string)oe[6],
                     Factor = 1
                 }).ToArray(),
