@@ -19,16 +19,16 @@ namespace Storage
             return db.GetCollection<T>(Pluralise(typeof(T)));
         }
 
-        private static string Pluralise(Type s)
+        private static string Pluralise(Type type)
         {
             // For Category gives Categories; for Order gives Orders. Only a lowercase trailing y
             // is replaced.
-            if (s.Name.EndsWith("y"))
+            if (type.Name.EndsWith("y"))
             {
-                return s.Name.Remove(s.Name.Length - 1) + "ies";
+                return type.Name.Remove(type.Name.Length - 1) + "ies";
             };
 
-            return s.Name + "s";
+            return type.Name + "s";
         }
     }
 }

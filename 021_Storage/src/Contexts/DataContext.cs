@@ -75,8 +75,7 @@ namespace Storage.Contexts
             return ExecuteWithDbInLock(db =>
             {
                 // FindOne returns default(T) when no record has the id.
-                var result = db.GetCollection<T>().FindOne(i => ((IIdentifyable)i).Id == id);
-                return result;
+                return db.GetCollection<T>().FindOne(i => ((IIdentifyable)i).Id == id);
             });
         }
 
@@ -84,8 +83,7 @@ namespace Storage.Contexts
         {
             return ExecuteWithDbInLock(db =>
             {
-                var result = db.GetCollection<T>().Query().ToArray();
-                return result;
+                return db.GetCollection<T>().Query().ToArray();
             });
         }
 
@@ -94,8 +92,7 @@ namespace Storage.Contexts
             return ExecuteWithDbInLock(db =>
             {
                 // Ids are matched against the fetched set; an empty array yields an empty result.
-                var result = db.GetCollection<T>().Query().Where(i => ids.Contains(((IIdentifyable)i).Id)).ToArray();
-                return result;
+                return db.GetCollection<T>().Query().Where(i => ids.Contains(((IIdentifyable)i).Id)).ToArray();
             });
         }
 
