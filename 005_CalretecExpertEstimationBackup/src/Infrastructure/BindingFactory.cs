@@ -9,7 +9,7 @@ namespace Calretec.ExpertEstimation.Backup.Infrastructure
     {
         public static Binding Create()
         {
-            var merchandisingServiceTcpBinding = new NetTcpBinding(SecurityMode.None)
+            return new NetTcpBinding(SecurityMode.None)
             {
                 MaxBufferSize = int.MaxValue,
                 MaxReceivedMessageSize = int.MaxValue,
@@ -23,8 +23,6 @@ namespace Calretec.ExpertEstimation.Backup.Infrastructure
                     MaxStringContentLength = int.MaxValue,
                 }
             };
-
-            return merchandisingServiceTcpBinding;
         }
     }
 }
