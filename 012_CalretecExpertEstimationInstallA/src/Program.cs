@@ -113,15 +113,13 @@ namespace Calretec.ExpertEstimation.InstallActions
             // A missing, non-numeric or non-positive port argument falls back to DefaultHttpsPort
             // (1236).
             var port = ParseServerPortOrDefault(commandLineHttpsPort);
-            string thumbprint = null;
             if (!CertificateGenerator.TryGetValidCertificate(storeLocation, certificateName, out var certificate))
             {
                 Console.WriteLine($"Unable to find Certificate {certificateName}, cannot create netsh binding");
                 return;
             }
 
-            thumbprint = certificate.Thumbprint;
-            NetShUtils.AddNetshAcl(port, thumbprint);
+            NetShUtils.AddNetshAcl(port, certificate.Thumbprint);
         }
 
         private static void DeleteNetShBinding(string commandLineHttpsPort)

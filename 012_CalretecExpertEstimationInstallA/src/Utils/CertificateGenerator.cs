@@ -217,8 +217,7 @@ namespace Calretec.ExpertEstimation.InstallActions.Utils
             // MachineKeySet with PersistKeySet keeps the private key in the machine key container
             // after import, so a LocalMachine install keeps a usable key for the service's HTTPS
             // binding.
-            var convertedCertificate = new X509Certificate2(stream.ToArray(), password, X509KeyStorageFlags.Exportable | X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet);
-            return convertedCertificate;
+            return new X509Certificate2(stream.ToArray(), password, X509KeyStorageFlags.Exportable | X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet);
         }
     }
 }
