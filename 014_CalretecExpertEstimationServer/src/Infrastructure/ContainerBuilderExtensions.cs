@@ -31,8 +31,7 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
             "CA1004:GenericMethodsShouldProvideTypeParameter")]
         public static IEnumerable<Type> GetConversionPatternTypes<T>()
         {
-            var patternTypes = typeof(T).Assembly.GetExportedTypes().Where(t => t.Name.EndsWith("ConversionPattern"));
-            return patternTypes;
+            return typeof(T).Assembly.GetExportedTypes().Where(t => t.Name.EndsWith("ConversionPattern"));
         }
     }
 }

@@ -227,8 +227,7 @@ namespace Calretec.ExpertEstimation.Server.Features.Conversations
         {
             var foundUser = _userQueryDomainService.GetAllUsers()
                 .FirstOrDefault(u => u.WindowsUserSddl == windowsUserSddl);
-            var knownUserId = foundUser?.Id ?? CreateUser(username, windowsUserSddl).Id;
-            return knownUserId;
+            return foundUser?.Id ?? CreateUser(username, windowsUserSddl).Id;
         }
         public ConnectedUserForMessagingDto[] GetAllKnownUsers()
         {

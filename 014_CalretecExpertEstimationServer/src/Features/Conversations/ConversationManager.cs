@@ -45,44 +45,34 @@ namespace Calretec.ExpertEstimation.Server.Features.Conversations
             var conversation = _conversationQueryDomainService.GetConversation(conversationId);
             if (conversation == null) return null;
 
-            var dto = ToDto(conversation);
-
-            return dto;
+            return ToDto(conversation);
         }
 
         public IEnumerable<ConversationDto> GetConversationsForUser(Guid userToken)
         {
             var conversations = _conversationQueryDomainService.GetConversationsForUser(userToken);
 
-            var conversationDtos = conversations.Select(ToDto);
-
-            return conversationDtos;
+            return conversations.Select(ToDto);
         }
 
         public IEnumerable<ConversationDto> GetConversations()
         {
             var conversationsById = GetConversationsById();
                 
-            var retVal = conversationsById.Values.ToArray();
-
-            return retVal;
+            return conversationsById.Values.ToArray();
         }
 
         public ConversationDto CreateConversation(Guid[] userTokens)
         {
             var newConversation = new Conversation { Id = Guid.NewGuid(), UserTokens = userTokens };
             var savedConversation = _conversationUpdateDomainService.AddConversation(newConversation);
-            var dto = ToDto(savedConversation);
-
-            return dto;
+            return ToDto(savedConversation);
         }
 
         private Dictionary<Guid, ConversationDto> GetConversationsById()
         {
             var conversationDtos = _conversationQueryDomainService.GetConversations().Select(ToDto).ToArray();
-            var conversationById = conversationDtos.ToDictionary(k => k.ConversationId);
-
-            return conversationById;
+            return conversationDtos.ToDictionary(k => k.ConversationId);
         }
 
         public SendConversationMessageResponseDto SendClientTextMessage(SendConversationTextMessageRequestDto request)
@@ -246,7 +236,7 @@ namespace Calretec.ExpertEstimation.Server.Features.Conversations
 
         private ConversationDto ToDto(Conversation conversation)
         {
-            var conversationDto = new ConversationDto
+            return new ConversationDto
             {
                 UserTokens = conversation.UserTokens,
                 ConversationId = conversation.Id,
@@ -255,13 +245,11 @@ namespace Calretec.ExpertEstimation.Server.Features.Conversations
                 LastReadByUserId = conversation.UserConversationViewStatuses.ToDictionary(k => k.WindowsSddl,
                     v => v.LastViewedConversation),
             };
-
-            return conversationDto;
         }
 
         private ConversationMessageDto ToDto(ConversationMessage message)
         {
-            var messageDto = new ConversationMessageDto
+            return new ConversationMessageDto
             {
                 MessageId = message.MessageId,
                 SendingUserToken = message.SenderToken,
@@ -272,7 +260,6 @@ namespace Calretec.ExpertEstimation.Server.Features.Conversations
                 IsDataMessage = message.IsDataMessage,
                 Seen = message.Seen
             };
-            return messageDto;
         }
 
 

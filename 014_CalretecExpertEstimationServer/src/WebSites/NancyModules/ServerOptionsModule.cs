@@ -116,9 +116,8 @@ namespace Calretec.ExpertEstimation.Server.WebSites.NancyModules
         private bool TestMailSettings()
         {
             var model = this.Bind<ServerOptionsModel>();
-            var sendTestEmail = SendTestEmail(model.MailHost, model.MailPort, model.IgnoreTLS, model.MailUsername, model.MailPassword.SecureString(),
+            return SendTestEmail(model.MailHost, model.MailPort, model.IgnoreTLS, model.MailUsername, model.MailPassword.SecureString(),
                 model.MailFromAddress, model.TestEmailRecipient);
-            return sendTestEmail;
         }
 
         private bool SendTestEmail(string host, int port, bool ignoreTls, string username, byte[] password, string fromAddress, string recipient)

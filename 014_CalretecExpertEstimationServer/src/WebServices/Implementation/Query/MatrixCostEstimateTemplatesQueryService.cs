@@ -44,11 +44,10 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Query
                 CostEstimateTemplates = _matrixCostEstimateTemplatesQueryDomainService
                     .GetAll(_currentContext != null ? _currentContext.ProjectId : request.ProjectId, request.MatrixId).ToList()
             };
-            var response = new GetMatrixCostEstimateTemplatesResponse
+            return new GetMatrixCostEstimateTemplatesResponse
             {
                 CostEstimateTemplates = costEstimateTemplates
             };
-            return response;
         }
     }
 }

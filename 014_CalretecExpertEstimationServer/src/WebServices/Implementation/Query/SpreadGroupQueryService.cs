@@ -34,11 +34,10 @@ namespace Calretec.ExpertEstimation.Server.WebServices.Implementation.Query
 				}).ToList()
 			};
 
-			var response = new GetSpreadGroupsResponse()
+			return new GetSpreadGroupsResponse()
 			{
 				SpreadGroups = spreadGroupListDto
 			};
-			return response;
 		}
 	}
 }
