@@ -49,11 +49,11 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                         represents = EstimateRepresents.Total;
                         break;
                 }
-                var array1 = _arrayParser(djc).Parse();
+                var rows = _arrayParser(djc).Parse();
                 // This pass parses descriptions with parseFormula false and is used only to decide
                 // whether any line uses smformula(...). It runs before the pass that builds the
                 // lines.
-                var formulas = array1.Cast<object[]>(
+                var formulas = rows.Cast<object[]>(
                 ).Select(row =>
                  new
                  {
@@ -67,7 +67,7 @@ namespace Calretec.ExpertEstimation.Import.Mappers
                     Regex.IsMatch(formula, @"smformula\((?<lines>.+)\)", RegexOptions.IgnoreCase));
                 // This query is lazy and runs once at ToList below. The Select chain is run for
                 // every row, so it is evaluated once per row.
-                var nodes = array1.Cast<object[]>()
+                var nodes = rows.Cast<object[]>()
                     .Select(row => new { row, parseResult = DescriptionParser.ParseDescription((string)row[1], true) })
                     .Select(o => new { o, tags = (string)o.row[3] })
                     .Select(o => new { o, resourceName = (string)o.o.row[11] })

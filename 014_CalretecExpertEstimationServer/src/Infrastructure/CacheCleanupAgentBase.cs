@@ -43,9 +43,9 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
         public void Start()
         {
             // The first run also waits a full period; CleanupPeriod is in minutes.
-            var timeSpan = TimeSpan.FromMinutes(CleanupPeriod);
             var dueTime = TimeSpan.FromMinutes(CleanupPeriod);
-            _timer = new Timer(StartCleanup, null, timeSpan, dueTime);
+            var period = TimeSpan.FromMinutes(CleanupPeriod);
+            _timer = new Timer(StartCleanup, null, dueTime, period);
             _isStarted = true;
 
             Log.Information(
@@ -103,17 +103,15 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
 
         private static Type[] CoreContexts()
         {
-            var calculationContexts = Assembly.GetAssembly(typeof(IAmCoreProject)).GetTypes();
-            return calculationContexts;
+            return Assembly.GetAssembly(typeof(IAmCoreProject)).GetTypes();
         }
 
         private static Type[] DomainContexts()
         {
-            var allTypes = Assembly.GetAssembly(typeof(Domain.Interfaces.IAmDomainProject)).GetTypes();
-            return allTypes;
+            return Assembly.GetAssembly(typeof(Domain.Interfaces.IAmDomainProject)).GetTypes();
         }
 
-        private void StartCleanup(object a)
+        private void StartCleanup(object state)
         {
             // If the process didn't finish the previous time
             // Then don't run it this time around.

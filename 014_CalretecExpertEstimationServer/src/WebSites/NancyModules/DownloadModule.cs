@@ -35,9 +35,9 @@ namespace Calretec.ExpertEstimation.Server.WebSites.NancyModules
             // Checked on every request, so a package placed later is served without a restart.
             if(!File.Exists(filePath))
             {
-                var response2 = Response.AsText("Client.zip file not found.");
-                response2.StatusCode = HttpStatusCode.NotFound;
-                return response2;
+                var response = Response.AsText("Client.zip file not found.");
+                response.StatusCode = HttpStatusCode.NotFound;
+                return response;
             }
             // The download name is built from the current version, so the saved file carries the
             // version no matter what the file on disk is called.

@@ -120,10 +120,10 @@ namespace Calretec.ExpertEstimation.Server.WebSites.Services
 
         private UserPrincipal GetUserPrincipalForContextType(ContextType contextType, string userName)
         {
-            using (var pc2 = new PrincipalContext(contextType, null))
+            using (var pc = new PrincipalContext(contextType, null))
             {
                 // The context is disposed on return while the found principal is still handed out.
-                return UserPrincipal.FindByIdentity(pc2, userName);
+                return UserPrincipal.FindByIdentity(pc, userName);
             }
         }
 
