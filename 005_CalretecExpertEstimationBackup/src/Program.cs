@@ -26,8 +26,7 @@ namespace Calretec.ExpertEstimation.Backup
             }
             Log.Information("Server: " + host + ":" + port);
             Log.Information("Backup Location: " + file);
-            var result = GetUniqueFile(ref file);
-            if (result)
+            if (GetUniqueFile(ref file))
             {
                 Log.Warning($"File already exists at backup location. Backup location has been modified.");
             }
