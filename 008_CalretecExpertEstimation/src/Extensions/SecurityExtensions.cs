@@ -43,8 +43,8 @@ namespace Calretec.ExpertEstimation.Extensions
         {
             // The scope is the namespace below the security root, with words split out of each
             // segment.
-            var numberspace = type.Namespace.Replace("Calretec.ExpertEstimation.Security", string.Empty).TrimStart('.');
-            var items = numberspace.Split('.');
+            var relativeNamespace = type.Namespace.Replace("Calretec.ExpertEstimation.Security", string.Empty).TrimStart('.');
+            var items = relativeNamespace.Split('.');
             return string.Join(".", items
                 .Select(s => Regex.Replace(Regex.Replace(s, @"(\P{Ll})(\P{Ll}\p{Ll})", "$1 $2"), @"(\p{Ll})(\P{Ll})", "$1 $2"))
                 .ToArray());

@@ -155,13 +155,13 @@ namespace Calretec.ExpertEstimation.Calculations.Contexts
 
                 // The key is the prefix plus the line number in invariant digits, for example LT
                 // and 3 give "LT3".
-                var lintTotalVariable = LineTotalReferenceVariable + lineNumber.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                var lineTotalVariable = LineTotalReferenceVariable + lineNumber.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
-                if (!this.CurrentLine.ReferencedDefines.Keys.Contains(lintTotalVariable))
+                if (!this.CurrentLine.ReferencedDefines.Keys.Contains(lineTotalVariable))
                 {
-                    this.CurrentLine.ReferencedDefines.Add(lintTotalVariable, new ReferencedDefineCalculationModel(
+                    this.CurrentLine.ReferencedDefines.Add(lineTotalVariable, new ReferencedDefineCalculationModel(
                         DefinedValueType.TotalReference,
-                        lintTotalVariable,
+                        lineTotalVariable,
                         $"Total of Line {lineNumber}",
                         string.Empty,
                         lineTotal));
