@@ -166,7 +166,7 @@ namespace Calretec.ExpertEstimation.Serialization.Surrogates
                 value.RiskAndOpportunitiesTotal,
                 value.PremarginAdjustmentsTotal,
                 value.ResourceTypeCosts.ToDictionary(i => i.Key, i=>(ResourceTypeEstimatedCostsSurrogate)i.Value),
-                (Calculations.CalculatedEntities.ResourceUsage)value.ResourceUsage,
+                value.ResourceUsage,
                 value.MatrixItemUsage,
                 value.DirectAnticipatedTotal,
                 value.OverheadAnticipatedTotal

@@ -37,10 +37,8 @@ public class ResourceUsageSurrogate {
     /// <returns><see cref="ResourceUsageSurrogate"/></returns>
     public static implicit operator ResourceUsageSurrogate(ResourceUsage value) {
         if (value != null) {
-            // The casts require ResourceUsage to expose these maps as Dictionary instances; any
-            // other implementation throws InvalidCastException. The dictionaries are shared, not
-            // copied.
-            return new ResourceUsageSurrogate((Dictionary<Guid, decimal>)value.ResourceQuantities, (Dictionary<string, decimal>)value.UnitQuantities);
+            // The dictionaries are shared, not copied.
+            return new ResourceUsageSurrogate(value.ResourceQuantities, value.UnitQuantities);
         }
         return null;
     }
