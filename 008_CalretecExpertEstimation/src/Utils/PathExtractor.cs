@@ -34,9 +34,7 @@ namespace Calretec.ExpertEstimation.Utils
 			// An empty Guid never counts as a parent, so top-level items whose ParentId is empty
 			// return an empty string instead of matching another item whose Id is empty.
 			var parent = collection.FirstOrDefault((i) => i.Id == item.ParentId && i.Id != Guid.Empty);
-			var parentPath = parent == null ? string.Empty : getPathComponent(parent);
-
-			return parentPath;
+			return parent == null ? string.Empty : getPathComponent(parent);
 		}
 
 		/// <summary>

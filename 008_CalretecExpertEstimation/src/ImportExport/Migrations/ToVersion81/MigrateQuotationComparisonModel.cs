@@ -137,18 +137,14 @@ namespace Calretec.ExpertEstimation.ImportExport.Migrations.ToVersion81
         {
             var serializer = new DataContractSerializer(typeof(QuotationComparisonLegacyExportModel));
             var reader = new XmlNodeReader(node);
-            QuotationComparisonLegacyExportModel model = (QuotationComparisonLegacyExportModel)serializer.ReadObject(reader);
-
-            return model;
+            return (QuotationComparisonLegacyExportModel)serializer.ReadObject(reader);
         }
 
         private static QuotationComparisonResourceLegacyExportModel GetQuotationComparisionResourceLegacyExportModel(XmlNode node)
         {
             var serializer = new DataContractSerializer(typeof(QuotationComparisonResourceLegacyExportModel));
             var reader = new XmlNodeReader(node);
-            QuotationComparisonResourceLegacyExportModel model = (QuotationComparisonResourceLegacyExportModel)serializer.ReadObject(reader);
-
-            return model;
+            return (QuotationComparisonResourceLegacyExportModel)serializer.ReadObject(reader);
         }
 
         private static QuotationComparisonExportModel CreateQuotationComparisonExportModel(QuotationComparisonLegacyExportModel quotation, QuotationComparisonResourceLegacyExportModel[] resources)

@@ -43,8 +43,7 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Ge
             const decimal PI = 3.141592653589793238462643M;
             // Cubing is done before scaling, so a radius of 2 gives 4/3 * PI * 8, about 33.51.
             // Very large radii can overflow decimal and throw OverflowException.
-            decimal? vol = 4M / 3M * PI * (radius * radius * radius);
-            return vol;
+            return 4M / 3M * PI * (radius * radius * radius);
         }
     }
 }

@@ -56,8 +56,7 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Ge
             var result = (base1 + base2) * height;
             // The divisor is converted explicitly so the division stays in decimal arithmetic.
             var decimalDivisor = (decimal)divisor;
-            var trapezoidArea = result / decimalDivisor;
-            return trapezoidArea;
+            return result / decimalDivisor;
         }
     }
 }

@@ -46,8 +46,7 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Ge
             // Base times height, halved next: base 6 and height 4 give 24, then 12.
             var baseTimesHeight = lengthA * lengthB;
             var decimalDivisor = (decimal)divisor;
-            var triangleArea = baseTimesHeight / decimalDivisor;
-            return triangleArea;
+            return baseTimesHeight / decimalDivisor;
         }
     }
 }

@@ -31,8 +31,7 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Su
 				throw new ParserException("The GetDirectCostResUnit function is not available in this context");
 			}
 			if (unit.StringConstant.IsNullOrWhiteSpace()) { throw new CalculationException("Unit is required"); }
-			var quantity = GetDirectCostQuantities(context, overheadCalculationContext.DirectCostUnitQuantities, unit.StringConstant);
-			return quantity;
+			return GetDirectCostQuantities(context, overheadCalculationContext.DirectCostUnitQuantities, unit.StringConstant);
 		}
 
 		private static decimal GetDirectCostQuantities(

@@ -30,8 +30,7 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Su
 
             // Materialised so the helper can test Count before building a matcher.
             var lines = SummationHelper.GetLines(context, references).ToArray();
-            var total = GetTotalResourceUsage(context, lines, resource.StringConstant);
-            return total;
+            return GetTotalResourceUsage(context, lines, resource.StringConstant);
         }
 
         private static decimal GetTotalResourceUsage(ICostEstimateLineCalculationContext context, IReadOnlyCollection<ICostEstimateLineCalculationResult> lines, string resourceName)

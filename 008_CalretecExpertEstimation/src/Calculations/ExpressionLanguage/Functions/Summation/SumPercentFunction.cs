@@ -37,8 +37,7 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Su
                 .Sum(l => l.Total);
 
             // E.g. totals of 2000 at 15 percent give 300.
-            var calculatedTotal = result * percentageDivisor;
-            return calculatedTotal;
+            return result * percentageDivisor;
         }
     }
 }

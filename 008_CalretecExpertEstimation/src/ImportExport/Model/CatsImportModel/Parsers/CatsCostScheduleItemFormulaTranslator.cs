@@ -25,9 +25,7 @@ namespace Calretec.ExpertEstimation.ImportExport.Model.CatsImportModel.Parsers
 				.Select(p => (System.Func<string, string>)p.GetValue(null))
 				.ToArray();
 
-			var translated = translators.Aggregate(formula, (current, translator) => translator(current));
-
-			return translated;
+			return translators.Aggregate(formula, (current, translator) => translator(current));
 		}
 
 		private static string RenameFunction(string formula, string oldFunctionName, string newFunctionName)
