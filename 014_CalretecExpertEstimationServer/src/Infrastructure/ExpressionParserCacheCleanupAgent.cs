@@ -7,7 +7,7 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
     {
         protected override int CleanupPeriod
         {
-            get { return ApplicationConfigurationHelper.GetValueOrDefault("ExpressionParserCleanupPeriod", 15); }
+            get { return ApplicationConfigurationHelper.GetValueOrDefault("ExpressionParserCleanupPeriod", ApplicationConfigurationConstants.DefaultExpressionParserCleanupPeriod); }
         }
 
         protected override Type CacheContainer

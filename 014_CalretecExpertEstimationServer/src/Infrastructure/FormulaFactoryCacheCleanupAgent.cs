@@ -7,7 +7,7 @@ namespace Calretec.ExpertEstimation.Server.Infrastructure
     {
         protected override int CleanupPeriod
         {
-            get { return ApplicationConfigurationHelper.GetValueOrDefault("FormulaFactoryCleanupPeriod", 15); }
+            get { return ApplicationConfigurationHelper.GetValueOrDefault("FormulaFactoryCleanupPeriod", ApplicationConfigurationConstants.DefaultFormulaFactoryCleanupPeriod); }
         }
 
         protected override Type CacheContainer
