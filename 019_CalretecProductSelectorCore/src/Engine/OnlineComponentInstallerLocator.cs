@@ -49,10 +49,10 @@ namespace Calretec.ProductSelector.Core.Engine
         /// </summary>
         public async Task<byte[]> DownloadAsync(ComponentDescription component, string downloadUri, IProgressReporter progressReporter)
         {
-            if (Uri.TryCreate(downloadUri, UriKind.Absolute, out Uri? ulr))
+            if (Uri.TryCreate(downloadUri, UriKind.Absolute, out Uri? uri))
             {
-                progressReporter.LogAndReport($"Downloading component from {ulr}", "[OnlineComponentInstallerLocator][DownloadAsync]");
-                return await _webRequestService.DownloadByteArrayWithProgressAsync(ulr, progressReporter).ConfigureAwait(false);
+                progressReporter.LogAndReport($"Downloading component from {uri}", "[OnlineComponentInstallerLocator][DownloadAsync]");
+                return await _webRequestService.DownloadByteArrayWithProgressAsync(uri, progressReporter).ConfigureAwait(false);
             }
 
             var message = $"Trying to create Uri for component {component.Name} ({component.Version}) failed for string '{downloadUri}'";
