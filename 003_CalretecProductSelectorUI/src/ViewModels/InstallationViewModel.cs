@@ -326,7 +326,7 @@ namespace Calretec.ProductSelector.UI.ViewModels
             // while running on the UI thread.
             var progress = new Progress<UpdatedProgress>();
             progress.ProgressChanged += ProgressChanged;
-            var progressReporter = _progressReporterFactory((IProgress<UpdatedProgress>)progress);
+            var progressReporter = _progressReporterFactory(progress);
 
             IsInProgress = true;
             _installActionType = message.InstallActionType;
