@@ -48,8 +48,7 @@ namespace Calretec.ExpertEstimation.Shell.Core
 				.GetExportedTypes()
 				.Single(t => typeof(IExpertEstimationEntryPoint).IsAssignableFrom(t));
 
-			var entryPoint = (IExpertEstimationEntryPoint)Activator.CreateInstance(entryPointType);
-			return entryPoint;
+			return (IExpertEstimationEntryPoint)Activator.CreateInstance(entryPointType);
 		}
 
 		private static void KeepAlive(MarshalByRefObject obj)

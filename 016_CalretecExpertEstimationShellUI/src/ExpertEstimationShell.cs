@@ -85,8 +85,7 @@ namespace Calretec.ExpertEstimation.Shell.UI
                 return null;
             }
 
-            var selectedServerDetails = Load(selectorViewModel.ClientFileCheckSumsByFileNameByServer, selectedServer);
-            return selectedServerDetails;
+            return Load(selectorViewModel.ClientFileCheckSumsByFileNameByServer, selectedServer);
         }
 
         public SelectedServerDetails Load(IDictionary<string, Dictionary<string, byte[]>> clientFileCheckSumsByFileNameByServer, ServerInfo server)

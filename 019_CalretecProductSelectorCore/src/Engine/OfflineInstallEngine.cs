@@ -40,9 +40,7 @@ namespace Calretec.ProductSelector.Core.Engine
             var cancellation = new CancellationTokenSource();
             var installEngine = InstallEngineComponentMatcher.GetInstallEngine(_installEngines, manifest.ComponentName!);
             // Passes no progress reporter (null).
-            var result = await installEngine.InstallAsync(information, null, cancellation.Token);
-
-            return result;
+            return await installEngine.InstallAsync(information, null, cancellation.Token);
         }
 
         public async Task<ProcessResult> UpgradeAsync(string installFilePath, bool agreeEula, Manifest manifest)
@@ -54,8 +52,7 @@ namespace Calretec.ProductSelector.Core.Engine
             var installEngine = InstallEngineComponentMatcher.GetInstallEngine(_installEngines, manifest.ComponentName!);
 
             var cancellation = new CancellationTokenSource();
-            var result = await installEngine.UpgradeAsync(information, null, cancellation.Token);
-            return result;
+            return await installEngine.UpgradeAsync(information, null, cancellation.Token);
         }
 
         /// <summary>
@@ -80,8 +77,7 @@ namespace Calretec.ProductSelector.Core.Engine
             var information = GetInstallationInformation(manifest, string.Empty, false);
             var installEngine = InstallEngineComponentMatcher.GetInstallEngine(_installEngines, manifest.ComponentName!);
             var cancellation = new CancellationTokenSource();
-            var result = await installEngine.UninstallAsync(information, null, cancellation.Token);
-            return result;
+            return await installEngine.UninstallAsync(information, null, cancellation.Token);
         }
 
         public (bool CanProceed, string ErrorMessage, string ProceedMessage, bool IsUpgrade) CheckForInstallOrUpgrade(Manifest manifest)
