@@ -52,7 +52,7 @@ public class EmailHelper : IEmailHelper
 
             // 1048576 bytes is 1 MB. The warning only appears above that size, and Cancel stops
             // the process after the zip has already been created.
-            if (zipFilesStream.Length > 1048576 &&
+            if (zipFilesStream.Length > Constants.OneMegabyte &&
                 _messageBoxService.Show(
                     "The log file contents is greater than 1MB. This may cause your email client to delay the display of the new message.",
                     "Attempting to Email Large Log File Set",

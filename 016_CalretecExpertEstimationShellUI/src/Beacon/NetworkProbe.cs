@@ -31,7 +31,7 @@ namespace Calretec.ExpertEstimation.Shell.UI.Beacon
 
             if (!int.TryParse(ConfigurationManager.AppSettings["ServerDiscoverablePort"], out _serverDiscoverablePort))
             {
-                _serverDiscoverablePort = 45891;
+                _serverDiscoverablePort = Constants.DefaultServerDiscoveryPort;
             }
         }
 

@@ -81,7 +81,7 @@ namespace Calretec.ExpertEstimation.Shell.UI.Models
                 var uri = Uri;
                 if (uri?.IndexOf(':') == -1)
                 {
-                    uri = $"{uri}:{5001}";
+                    uri = $"{uri}:{Constants.DefaultServerPort}";
                 }
 
                 return $"net.tcp://{uri}";
