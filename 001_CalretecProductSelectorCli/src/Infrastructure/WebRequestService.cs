@@ -68,8 +68,8 @@ namespace Calretec.ProductSelector.Cli.Infrastructure
                 var rate = (long)(e.BytesTransferred / current.Subtract(start).TotalSeconds);
 
                 // Calc secs remaining
-                var secTremaining = (e.TotalBytes.GetValueOrDefault() - e.BytesTransferred) / rate;
-                var msg = rate.FormatBytes() + "/s - " + e.BytesTransferred.FormatBytes() + " of " + e.TotalBytes.GetValueOrDefault().FormatBytes() + ", " + secTremaining.FuzzyTimeRemaining() + " remaining";
+                var secondsRemaining = (e.TotalBytes.GetValueOrDefault() - e.BytesTransferred) / rate;
+                var msg = rate.FormatBytes() + "/s - " + e.BytesTransferred.FormatBytes() + " of " + e.TotalBytes.GetValueOrDefault().FormatBytes() + ", " + secondsRemaining.FuzzyTimeRemaining() + " remaining";
 
                 if (progressReporter is null)
                 {

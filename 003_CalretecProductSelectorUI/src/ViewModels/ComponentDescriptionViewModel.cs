@@ -95,14 +95,14 @@ namespace Calretec.ProductSelector.UI.ViewModels
                     await _uriExistsService.UriExistsAsync(uri) ?
                         uri : string.Empty;
             }
-            catch (ComponentServiceUnavailableException comsx)
+            catch (ComponentServiceUnavailableException ex)
             {
-                Log.Error(comsx,
+                Log.Error(ex,
                     "[ComponentDescriptionViewModel][GetUpgradeReleaseNotesUriAsync] " +
                     "Could not find update release notes url " +
                     $"{Product.Name} {Component.Name}.");
                 _messageBoxService.Show(
-                    $"Upgrade Release Notes Not Found\r\n{comsx.Message}",
+                    $"Upgrade Release Notes Not Found\r\n{ex.Message}",
                     "Upgrade Release Notes",
                     System.Windows.MessageBoxButton.OK,
                     System.Windows.MessageBoxImage.Hand);
