@@ -82,9 +82,7 @@ namespace Calretec.ProductSelector.Core.Infrastructure
 
             var sortedVersions = GetComponentVersions(basePath);
 
-            var lineupVersion = sortedVersions.FirstOrDefault();
-
-            return lineupVersion;
+            return sortedVersions.FirstOrDefault();
         }
 
         public string GetLaunchLocation(string productName, string componentName, Version version)
