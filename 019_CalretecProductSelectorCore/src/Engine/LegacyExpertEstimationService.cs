@@ -118,7 +118,7 @@ namespace Calretec.ProductSelector.Core.Engine
                     process.BeginErrorReadLine();
                     // A timeout of -1 waits with no limit, so this returns only when the process
                     // exits.
-                    if (process.WaitForExit(-1))
+                    if (process.WaitForExit(Timeout.Infinite))
                     {
                         // WaitForExit() with no timeout doesn't guarantee that output data has been received
                         // So check whether WaitForExit has returned due to exit, then extra wait so that output data streams are all received
