@@ -55,8 +55,8 @@ namespace Calretec.ExpertEstimation.Shell.UI
                     _selectedServerDetails = null;
 
                     // A false result ends the loop without launching the client.
-                    var shouldShutdown = CopyShellCoreDll(selectedServer);
-                    if (!shouldShutdown)
+                    var shellCoreCopied = CopyShellCoreDll(selectedServer);
+                    if (!shellCoreCopied)
                     {
                         break;
                     }
