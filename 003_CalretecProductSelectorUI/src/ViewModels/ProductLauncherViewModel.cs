@@ -335,8 +335,8 @@ namespace Calretec.ProductSelector.UI.ViewModels
             }
 
             var availableVersion = new Version(component.AvailableVersions[0].VersionNumber.ToString());
-            var reminderVersion1 = new Version(reminderVersion);
-            return availableVersion > reminderVersion1;
+            var parsedReminderVersion = new Version(reminderVersion);
+            return availableVersion > parsedReminderVersion;
         }
     }
 }

@@ -349,18 +349,18 @@ namespace Calretec.ProductSelector.UI.ViewModels
 			}
 
 			var detailed = $"{Resources.ProductSelectorUpdateRequiredDetailed} {component.RequiredProductSelectorVersion}, {component.Name}, {component.Version}";
-			var result2 = _messageBoxService.Show(detailed,
+			var detailedResult = _messageBoxService.Show(detailed,
 				Resources.ProductSelectorUpdateRequired,
 				MessageBoxButton.OKCancel);
 		 
 			// OK opens the download page and returns true, so the caller shuts the application
 			// down; Cancel leaves it running.
-			var cancel =  result2 == MessageBoxResult.OK;
-			if(cancel)
+			var openDownloadPage =  detailedResult == MessageBoxResult.OK;
+			if(openDownloadPage)
 			{
 				ProcessUtils.OpenUrl( "https://downloads.example/ProductSelector");
 			}
-			return cancel;
+			return openDownloadPage;
 		}
 
 		private async Task PerformCommandLineActionAsync(string productName, StartupArgsComponentType? componentType, InstallActionType? restartAction, string componentVersion)
