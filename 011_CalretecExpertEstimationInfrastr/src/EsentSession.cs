@@ -356,8 +356,7 @@ namespace Calretec.ExpertEstimation.Infrastructure
 
             // Reports success without checking OpenDatabase's result; a failing insert throws from
             // Save instead.
-            var r = new EsentOperationResult(true, dataPersisted);
-            return r;
+            return new EsentOperationResult(true, dataPersisted);
         }
 
 
@@ -428,8 +427,7 @@ namespace Calretec.ExpertEstimation.Infrastructure
         public IEsentOperationResult Delete<T>(T document)
             where T : IIdentifiable
         {
-            var r = Delete(document.Id, typeof (T));
-            return r;
+            return Delete(document.Id, typeof (T));
         }
 
         public IEsentOperationResult Delete(Guid id, Type type)

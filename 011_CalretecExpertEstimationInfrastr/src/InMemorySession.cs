@@ -62,8 +62,7 @@ namespace Calretec.ExpertEstimation.Infrastructure
     {
       if (_objects.TryGetValue(type, out var documents))
       {
-        var published = documents.Where(o => ids.Contains(o.Id)).Select(o => o.Clone()).ToArray();
-        return published;
+        return documents.Where(o => ids.Contains(o.Id)).Select(o => o.Clone()).ToArray();
       }
 
       return null;

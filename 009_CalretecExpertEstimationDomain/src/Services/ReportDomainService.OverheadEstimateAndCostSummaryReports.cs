@@ -175,8 +175,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
             // in.
             reportDto.Units = GetCostSummaryUnits(reportDto.Items);
 
-            var result = new GetDirectCostSummaryReportResponse { ReportDto = reportDto };
-            return result;
+            return new GetDirectCostSummaryReportResponse { ReportDto = reportDto };
         }
 
         /// <summary>
@@ -223,8 +222,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
             // above.
             reportDto.Units = GetCostSummaryUnits(reportDto.Items);
 
-            var result = new GetOverheadCostSummaryReportResponse { ReportDto = reportDto };
-            return result;
+            return new GetOverheadCostSummaryReportResponse { ReportDto = reportDto };
         }
     }
 }

@@ -267,8 +267,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
 
             // Only the first resource allocation is used when a set holds several for the same
             // resource.
-            var codeAllocation = codeSet.GetResourceAllocations(resourceId).FirstOrDefault();
-            return codeAllocation;
+            return codeSet.GetResourceAllocations(resourceId).FirstOrDefault();
         }
 
         private static string? GetCodeAllocationName(

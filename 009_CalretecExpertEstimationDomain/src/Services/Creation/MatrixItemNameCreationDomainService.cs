@@ -17,8 +17,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
             // The base name shows the cell position, e.g. vertical 2 and horizontal 3 give "V: 2
             // H: 3", before it is made unique.
             var indexedName = string.Format("V: {0} H: {1}", vertical, horizontal);
-            var name = indexedName.ToUniqueString(familyNames);
-            return name;
+            return indexedName.ToUniqueString(familyNames);
         }
     }
 }

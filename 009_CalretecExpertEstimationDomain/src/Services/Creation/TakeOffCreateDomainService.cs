@@ -22,8 +22,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
         {
             // The Select is lazy. attributeIdMapping is read only when the TakeOff enumerates the
             // lines, so the attribute mapping must be filled by then.
-            var csLines = lines.Select(l => FromLine(l, attributeIdMapping));
-            return csLines;
+            return lines.Select(l => FromLine(l, attributeIdMapping));
         }
 
         private ITakeOffLine FromLine(TakeOffLineClipboardModel line, Dictionary<Guid, Guid> attributeIdMapping)
@@ -49,8 +48,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
 
         private IEnumerable<TakeOffDefine> FromDefines(TakeOffDefineClipboardModel[] takeOffDefineClipboardModel)
         {
-            var csDefines = takeOffDefineClipboardModel.Select(FromDefine);
-            return csDefines;
+            return takeOffDefineClipboardModel.Select(FromDefine);
         }
 
         private TakeOffDefine FromDefine(TakeOffDefineClipboardModel define)

@@ -351,8 +351,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ImportExport
         /// </summary>
         public Project Import(ProjectExportModel model, Guid? userId, List<string> warnings, Guid? folderId = null, string password = null)
         {
-            var proj = DoImport(model, folderId, warnings, password);
-            return proj;
+            return DoImport(model, folderId, warnings, password);
         }
 
         /// <summary>

@@ -97,8 +97,7 @@ public class UnitsQueryDomainService : DomainService, IUnitsQueryDomainService
                 EnforceTakeOffServerUnitPolicies = policies.UnitsConfiguration.EnforceTakeOffServerUnitPolicies
             }
         };
-        GetUnitsResponse getUnitsResponse = new GetUnitsResponse { UnitsInfo = unitsInfo };
-        return getUnitsResponse;
+        return new GetUnitsResponse { UnitsInfo = unitsInfo };
     }
 
     /// <summary>

@@ -82,8 +82,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Report
                                 {
                                     Comparisons = quotationComparisons.Select(CreateComparisonItemReportDto).ToList()
                                 };
-            var response = new GetQuotationComparisonsReportResponse {ReportDto = reportDto};
-            return response;
+            return new GetQuotationComparisonsReportResponse {ReportDto = reportDto};
         }
 
         private string GetProjectTenderNumber(Guid projectId)

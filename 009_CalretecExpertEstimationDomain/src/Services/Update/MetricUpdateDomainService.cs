@@ -66,8 +66,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 metric.SetName(projectId, request.Name);
             }
 
-            var response = new UpdateMetricNamesResponse();
-            return response;
+            return new UpdateMetricNamesResponse();
         }
 
         public UpdateMetricDescriptionsResponse UpdateMetricDescriptions(Guid projectId, UpdateDescriptionRequestDto[] requestDtos)
@@ -85,8 +84,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 metric.SetDescription(projectId, request.Description);
             }
 
-            var response = new UpdateMetricDescriptionsResponse();
-            return response;
+            return new UpdateMetricDescriptionsResponse();
         }
 
         public UpdateMetricMinimumsResponse UpdateMetricMinimums(Guid projectId, UpdateMinimumRequestDto[] requestDtos)
@@ -104,8 +102,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 metric.SetMinimum(projectId, request.Minimum);
             }
 
-            var response = new UpdateMetricMinimumsResponse();
-            return response;
+            return new UpdateMetricMinimumsResponse();
         }
 
         public UpdateMetricMaximumsResponse UpdateMetricMaximums(Guid projectId, UpdateMaximumRequestDto[] requestDtos)
@@ -123,8 +120,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 metric.SetMaximum(projectId, request.Maximum);
             }
 
-            var response = new UpdateMetricMaximumsResponse();
-            return response;
+            return new UpdateMetricMaximumsResponse();
         }
 
         public UpdateMetricResultTypeResponse UpdateMetricResultTypes(Guid projectId, UpdateResultTypeRequestDto[] requestDtos)
@@ -142,8 +138,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 metric.SetResultType(projectId, request.ResultType);
             }
 
-            var response = new UpdateMetricResultTypeResponse();
-            return response;
+            return new UpdateMetricResultTypeResponse();
         }
 
         public UpdateMetricCalculationSheetResponse UpdateMetricCalculationSheet(Guid projectId, Guid metricId, MetricCalculationSheetDto metricCalculationSheet)
@@ -161,8 +156,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
             // Replaces the whole set of sheet lines with the submitted ones rather than merging.
             metric.ResetCalculationSheet(projectId, calculationSheetDomainModel.Lines);
 
-            var response = new UpdateMetricCalculationSheetResponse();
-            return response;
+            return new UpdateMetricCalculationSheetResponse();
         }
 
         /// <summary>
@@ -186,8 +180,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Update
                 calcResult.Total = result;
             }
 
-            var response = new UpdateMetricResultResponse();
-            return response;
+            return new UpdateMetricResultResponse();
         }
     }
 }

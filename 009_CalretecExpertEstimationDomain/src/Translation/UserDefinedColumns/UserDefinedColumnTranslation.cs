@@ -26,8 +26,7 @@ namespace Calretec.ExpertEstimation.Domain.Translation.UserDefinedColumns
             var id = donor.Id;
             var description = donor.Description;
             // Arguments are positional: id, name, description, reference.
-            var udc = new UserColumn(id, donor.Name, description, donor.Reference);
-            return udc;
+            return new UserColumn(id, donor.Name, description, donor.Reference);
         }
     }
 }

@@ -16,8 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorCompar
 
 		protected override SubcontractorComparisonDescriptionChangedMessage CreateMessage(SubcontractorComparisonDescriptionChanged fact)
 		{
-			var message = new SubcontractorComparisonDescriptionChangedMessage(fact.ProjectId, fact.SubcontractorComparisonId, fact.Description);
-			return message;
+			return new SubcontractorComparisonDescriptionChangedMessage(fact.ProjectId, fact.SubcontractorComparisonId, fact.Description);
 		}
 	}
 }

@@ -16,8 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorCompar
 
 		protected override SubcontractorComparisonIsConfirmedChangedMessage CreateMessage(SubcontractorComparisonIsConfirmedChanged fact)
 		{
-			var message = new SubcontractorComparisonIsConfirmedChangedMessage(fact.ProjectId, fact.SubcontractorComparisonId, fact.IsConfirmed);
-			return message;
+			return new SubcontractorComparisonIsConfirmedChangedMessage(fact.ProjectId, fact.SubcontractorComparisonId, fact.IsConfirmed);
 		}
 	}
 }

@@ -22,8 +22,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorCompar
 		{
 			// Each new item becomes one DTO in the same order.
 			var sourceLines = fact.NewItems.Select(SubcontractorComparisonItemDto.Create).ToArray();
-			var message = new SubcontractorComparisonItemsChangedMessage(fact.ProjectId, fact.SubcontractorComparisonId, sourceLines);
-			return message;
+			return new SubcontractorComparisonItemsChangedMessage(fact.ProjectId, fact.SubcontractorComparisonId, sourceLines);
 		}
 	}
 }

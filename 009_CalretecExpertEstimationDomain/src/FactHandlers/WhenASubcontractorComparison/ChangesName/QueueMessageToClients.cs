@@ -16,8 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorCompar
 
 		protected override SubcontractorComparisonNameChangedMessage CreateMessage(SubcontractorComparisonNameChanged fact)
 		{
-			var message = new SubcontractorComparisonNameChangedMessage(fact.ProjectId, fact.SubcontractorComparisonId, fact.Name);
-			return message;
+			return new SubcontractorComparisonNameChangedMessage(fact.ProjectId, fact.SubcontractorComparisonId, fact.Name);
 		}
 	}
 }

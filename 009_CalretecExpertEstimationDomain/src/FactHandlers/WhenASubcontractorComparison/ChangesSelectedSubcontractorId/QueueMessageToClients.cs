@@ -18,8 +18,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorCompar
 
 		protected override SubcontractorComparisonSelectedSubcontractorIdChangedMessage CreateMessage(SubcontractorComparisonSelectedSubcontractorIdChanged fact)
 		{
-			var message = new SubcontractorComparisonSelectedSubcontractorIdChangedMessage(fact.ProjectId, fact.SubcontractorComparisonId, fact.SelectedSubcontractorId);
-			return message;
+			return new SubcontractorComparisonSelectedSubcontractorIdChangedMessage(fact.ProjectId, fact.SubcontractorComparisonId, fact.SelectedSubcontractorId);
 		}
 	}
 }

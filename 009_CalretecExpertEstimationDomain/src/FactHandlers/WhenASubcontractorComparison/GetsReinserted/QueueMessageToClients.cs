@@ -29,8 +29,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenASubcontractorCompar
 			// One DTO per reinserted comparison, in the order the fact lists them; an empty list
 			// yields a message with an empty array.
 			var subcontractorComparisons = fact.SubcontractorComparisons.Select(sc => _subcontractorComparisonDtoDomainService.ToDto(fact.ProjectId, sc.Id)).ToArray();
-			var message = new SubcontractorComparisonsReinsertedMessage(fact.ProjectId, subcontractorComparisons);
-			return message;
+			return new SubcontractorComparisonsReinsertedMessage(fact.ProjectId, subcontractorComparisons);
 		}
 	}
 }

@@ -1328,8 +1328,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
             // them.
             var scenarioDtos = allScenarios.Scenarios.Select(sc => new CashFlowScenarioDto(sc));
 
-            var results = this.Filter(scenarioDtos, requestModel);
-            return results;
+            return this.Filter(scenarioDtos, requestModel);
         }
 
         /// <summary>
@@ -1344,8 +1343,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
 
             PopulateDtosWithResourceFolderPaths(resourceDtos, schedule.CategoryFolders);
 
-            var results = this.Filter(resourceDtos, requestModel);
-            return results;
+            return this.Filter(resourceDtos, requestModel);
         }
 
         /// <summary>
@@ -1370,8 +1368,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
             CostScheduleItemDto[] items = itemDtos;
             InjectCostScheduleItemResourceNames(items, projectId);
 
-            var results = this.Filter(itemDtos, requestModel);
-            return results;
+            return this.Filter(itemDtos, requestModel);
         }
 
         private IEnumerable<OverheadCostScheduleItemDto> GetFilteredScheduleItems(Guid projectId,
@@ -1388,8 +1385,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
             CostScheduleItemDto[] items = itemDtos;
             InjectCostScheduleItemResourceNames(items, projectId);
 
-            var results = this.Filter(itemDtos, requestModel);
-            return results;
+            return this.Filter(itemDtos, requestModel);
         }
 
         private IEnumerable<SpreadCalculationItemResultDto> GetFilteredSpreadResultItems(Guid projectId,
@@ -1398,8 +1394,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
             var itemDtos = _directCostScheduleItemSpreadResultsDtoDomainService.ToDtos(projectId,
                 spreadResults.ProjectSpreadResult.DirectCostScheduleItemSpreadResultsById, false);
 
-            var results = this.Filter(itemDtos, requestModel);
-            return results;
+            return this.Filter(itemDtos, requestModel);
         }
 
         /// <summary>

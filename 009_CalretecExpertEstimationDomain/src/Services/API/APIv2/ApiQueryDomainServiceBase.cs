@@ -66,8 +66,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
 
             // Materialising before casting back means every filter runs once here; the result is
             // an array, not a deferred query.
-            var typedTargets = queryableTargets.ToArray().Cast<T>().ToArray();
-            return typedTargets;
+            return queryableTargets.ToArray().Cast<T>().ToArray();
         }
     }
 }

@@ -99,8 +99,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.API.APIv2
 		    // filtering.
 		    var allScenarioDtos = allScenarios.Scenarios.Select(sc => new CashFlowScenarioDto(sc));
 
-		    var filteredScenarios = Filter(allScenarioDtos, requestModel);
-		    return filteredScenarios;
+		    return Filter(allScenarioDtos, requestModel);
         }
     }
 }

@@ -19,8 +19,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 
             var numberOfCompetitors = itemsToReceiveAllocationValue.Count();
             // Example: four receiving items give 1 / 4 = 0.25 each.
-            var factor = decimal.One / numberOfCompetitors;
-            return factor;
+            return decimal.One / numberOfCompetitors;
         }
     }
 }

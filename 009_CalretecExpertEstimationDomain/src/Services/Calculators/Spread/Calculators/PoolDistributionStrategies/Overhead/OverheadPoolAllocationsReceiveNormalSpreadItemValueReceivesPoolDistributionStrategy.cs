@@ -50,8 +50,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             // The factor scales a total to total plus overhead, so the overhead share is total
             // times factor minus total: for example 1000 with factor 1.15 gives 150. A factor of 0
             // yields 0 rather than minus the total, and a null total stays null.
-            var result = totals.ToDictionary(k => k.Key, v => factor == 0 ? (decimal?)0 : (v.Value * factor) - v.Value);
-            return result;
+            return totals.ToDictionary(k => k.Key, v => factor == 0 ? (decimal?)0 : (v.Value * factor) - v.Value);
         }
     }
 }

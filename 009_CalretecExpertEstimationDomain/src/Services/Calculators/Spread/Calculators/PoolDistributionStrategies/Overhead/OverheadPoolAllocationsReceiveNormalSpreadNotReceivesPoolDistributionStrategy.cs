@@ -37,8 +37,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
             itemContext.SpreadItem.BaseResourceTypeTotals.CalculateResourceTypeProportionsOfTotal(itemContext.SpreadItem.EstimatedTotal, true);
             // Every non-group resource type gets an explicit 0, so later steps find a key for each
             // type instead of a missing one.
-            var result = CommonConstants.NonGroupResourceTypes.ToDictionary(k => k, v => (decimal?)0);
-            return result;
+            return CommonConstants.NonGroupResourceTypes.ToDictionary(k => k, v => (decimal?)0);
         }
     }
 }
