@@ -128,7 +128,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
                 AppliedFactor = baseResource.AppliedFactor,
                 RateLastChanged = resourceResultsById[baseResource.Id].RateLastChanged,
                 UserDefinedColumns = baseResource.UserColumnValues,
-                UnitQuantities = (Dictionary<string, decimal>)calculationResult.ResourceUsage.UnitQuantities,
+                UnitQuantities = calculationResult.ResourceUsage.UnitQuantities,
                 UnitsPerUnit = baseResource.UnitsPerUnit.GroupBy(r => r.Unit)
                     .Select(g => new
                     {
@@ -206,7 +206,7 @@ namespace Calretec.ExpertEstimation.Domain.Services
                 RateLastChanged = resourceResultsById[groupResource.Id].RateLastChanged,
                 CostEstimateCalulationMode = groupResource.CostEstimate.Mode,
                 UserDefinedColumns = groupResource.UserColumnValues,
-                UnitQuantities = (Dictionary<string, decimal>)calculationResult.ResourceUsage.UnitQuantities,
+                UnitQuantities = calculationResult.ResourceUsage.UnitQuantities,
                 CodeAllocation = codeAllocationName,
                 CarbonFactorUsage = calculationResult.CarbonFactorUsage,
             };

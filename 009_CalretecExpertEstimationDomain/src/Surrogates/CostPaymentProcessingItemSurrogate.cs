@@ -58,8 +58,7 @@ namespace Calretec.ExpertEstimation.Domain.Surrogates
 
         public static implicit operator CostPaymentProcessingItem(CostPaymentProcessingItemSurrogate value)
         {
-            // Period already has type AccrualPeriod, so this cast does not change the value.
-            return value == null ? null : new CostPaymentProcessingItem(value.Id, value.AccrualType, value.Days, value.Reference, (AccrualPeriod) value.Period, value.StartDate, value.IsInheriting);
+            return value == null ? null : new CostPaymentProcessingItem(value.Id, value.AccrualType, value.Days, value.Reference, value.Period, value.StartDate, value.IsInheriting);
         }
     }
 }

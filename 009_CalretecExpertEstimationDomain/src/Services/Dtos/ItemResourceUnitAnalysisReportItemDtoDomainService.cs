@@ -30,7 +30,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
                     Quantity = item.Quantity,
                     Unit = item.Unit,
                     UnitTotals = item.ItemType == CostScheduleItemType.Contributing && usageByItemId.ContainsKey(item.Id)
-                        ? (Dictionary<string, decimal>)usageByItemId[item.Id].UnitQuantities
+                        ? usageByItemId[item.Id].UnitQuantities
                         : new Dictionary<string, decimal>()
                 }
             ).ToArray();

@@ -208,9 +208,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CostSchedule
                 parentResultLookup.ResourceUsage.Clear();
 
                 parentResultLookup.ResourceUsage.AddQuantities(itemResults.Select(r => resultLookup[r.Id].ResourceUsage));
-                // The cast expects MergeDecimalLookups to return a Dictionary<Guid, decimal>. Any
-                // other dictionary type would throw InvalidCastException here.
-                parentResultLookup.CombinedCarbonFactorUsage = (Dictionary<Guid, decimal>)itemResults.Select(r => resultLookup[r.Id].CombinedCarbonFactorUsage).MergeDecimalLookups();
+                parentResultLookup.CombinedCarbonFactorUsage = itemResults.Select(r => resultLookup[r.Id].CombinedCarbonFactorUsage).MergeDecimalLookups();
             }
         }
 

@@ -258,7 +258,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.OverheadCostSche
 
             // One message is added for the whole project, carrying the count of unfinished items
             // rather than one message per item.
-            projectMessages.Add(new UnfinishedOverheadCostItemProjectMessage((int)unfinishedOverheadCostScheduleItemsForSpreadCalculationCheck.UnfinishedOverheadScheduleItemIds.Count(), projectId));
+            projectMessages.Add(new UnfinishedOverheadCostItemProjectMessage(unfinishedOverheadCostScheduleItemsForSpreadCalculationCheck.UnfinishedOverheadScheduleItemIds.Count(), projectId));
         }
 
         /// <summary>

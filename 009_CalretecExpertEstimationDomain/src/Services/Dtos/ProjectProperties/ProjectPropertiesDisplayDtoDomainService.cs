@@ -21,7 +21,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.ProjectProperties
             var formattingElements = ((FormattingElement[])Enum.GetValues(typeof(FormattingElement))).Select(i => 
                 existingElements.ContainsKey(i) ?
                 existingElements[i] :
-                new ProjectPropertiesDisplayFormattingElement(i, false, ((FormattingElementDefaultColourAttribute)i.GetAttribute<FormattingElementDefaultColourAttribute>()).DefaultColour)).ToList();
+                new ProjectPropertiesDisplayFormattingElement(i, false, i.GetAttribute<FormattingElementDefaultColourAttribute>().DefaultColour)).ToList();
 
             return new ProjectPropertiesDisplayDto(formattingElements);
         }

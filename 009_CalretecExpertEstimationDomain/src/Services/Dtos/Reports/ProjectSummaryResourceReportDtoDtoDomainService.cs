@@ -100,7 +100,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.Reports
                         Description = kvp.Key.Description,
                         ReferencedLineNumbers = kvp.Value.ReferencedLines != null && kvp.Value.ReferencedLines.Any() ? kvp.Value.ReferencedLines.ToList() : null,
                         EstimatedTotal = kvp.Value.EstimatedTotal,
-                        UnitTotals = (Dictionary<string, decimal>)kvp.Value.ResourceUsage.UnitQuantities,
+                        UnitTotals = kvp.Value.ResourceUsage.UnitQuantities,
                         CarbonFactorTotals = kvp.Value.CarbonFactorUsage,
                         ResourceTypeTotals = _resourceUsageReportDtoDomainService.Map(kvp.Value.CostEstimateResourceUsage, resourceUsageCalculator).ResourceTypeTotals
                     })
@@ -113,7 +113,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos.Reports
                         Description = kvp.Key.Description,
                         ReferencedLineNumbers = kvp.Value.ReferencedLines != null && kvp.Value.ReferencedLines.Any() ? kvp.Value.ReferencedLines.ToList() : null,
                         EstimatedTotal = kvp.Value.EstimatedTotal,
-                        UnitTotals = (Dictionary<string, decimal>)kvp.Value.ResourceUsage.UnitQuantities,
+                        UnitTotals = kvp.Value.ResourceUsage.UnitQuantities,
                         CarbonFactorTotals = kvp.Value.CarbonFactorUsage,
                         ResourceTypeTotals = _resourceUsageReportDtoDomainService.Map(kvp.Value.CostEstimateResourceUsage, resourceUsageCalculator).ResourceTypeTotals
                     })
