@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate
 		/// <summary>
 		/// Equal to int.MaxValue, so a bracket with this limit covers every int value.
 		/// </summary>
-		public const int InfiniteValueUpTo = 2147483647;
+		public const int InfiniteValueUpTo = int.MaxValue;
 
 		public SpreadCalculatorSettingBracket()
 		{
