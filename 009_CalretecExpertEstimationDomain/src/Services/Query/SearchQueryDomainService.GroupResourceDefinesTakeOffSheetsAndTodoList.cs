@@ -195,39 +195,39 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
 
             // The four queries are deferred and are only evaluated when the AddRange calls below
             // enumerate them.
-            var where1 = todoList.Items.Where(t => t.Description.SearchWithin(searchString, StringComparison.InvariantCultureIgnoreCase));
+            var descriptionMatches = todoList.Items.Where(t => t.Description.SearchWithin(searchString, StringComparison.InvariantCultureIgnoreCase));
 
-            var where2 = todoList.Items.Where(t => t.EnteredBy.SearchWithin(searchString, StringComparison.InvariantCultureIgnoreCase));
+            var enteredByMatches = todoList.Items.Where(t => t.EnteredBy.SearchWithin(searchString, StringComparison.InvariantCultureIgnoreCase));
 
-            var where3 = todoList.Items.Where(t => t.Responsibility.SearchWithin(searchString, StringComparison.InvariantCultureIgnoreCase));
+            var responsibilityMatches = todoList.Items.Where(t => t.Responsibility.SearchWithin(searchString, StringComparison.InvariantCultureIgnoreCase));
 
-            var where4 = todoList.Items.Where(t => t.Comment.SearchWithin(searchString, StringComparison.InvariantCultureIgnoreCase));
+            var commentMatches = todoList.Items.Where(t => t.Comment.SearchWithin(searchString, StringComparison.InvariantCultureIgnoreCase));
 
 
             // Results are grouped by field in this order: description, entered by, responsibility,
             // then comment.
             List<TodoListSearchResultDto> results = new List<TodoListSearchResultDto>();
 
-            results.AddRange(where1.Select(i => new TodoListSearchResultDto()
+            results.AddRange(descriptionMatches.Select(i => new TodoListSearchResultDto()
             {
                 Content = i.Description,
                 Field = ToDoListSearchResultField.Description,
                 TodoListItemId = i.Id
             }));
-            results.AddRange(where2.Select(i => new TodoListSearchResultDto()
+            results.AddRange(enteredByMatches.Select(i => new TodoListSearchResultDto()
             {
                 Content = i.EnteredBy,
                 Field = ToDoListSearchResultField.EnteredBy,
                 TodoListItemId = i.Id
             }));
             // The Responsibility text is reported under the ResponsiblePerson field value.
-            results.AddRange(where3.Select(i => new TodoListSearchResultDto()
+            results.AddRange(responsibilityMatches.Select(i => new TodoListSearchResultDto()
             {
                 Content = i.Responsibility,
                 Field = ToDoListSearchResultField.Responsibility,
                 TodoListItemId = i.Id
             }));
-            results.AddRange(where4.Select(i => new TodoListSearchResultDto()
+            results.AddRange(commentMatches.Select(i => new TodoListSearchResultDto()
             {
                 Content = i.Comment,
                 Field = ToDoListSearchResultField.Comment,

@@ -26,9 +26,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
       // Only items with a quantity, whose cost estimate is present, and whose estimate has at
       // least one managed define are searched; the later indexer lookup on costEstimatesById
       // relies on the ContainsKey check here.
-      IOverheadCostScheduleItem[] array = costSchedule.ItemsById.Values.Where<IOverheadCostScheduleItem>((Func<IOverheadCostScheduleItem, bool>) (i => i.Quantity.HasValue && costEstimatesById.ContainsKey(i.CostEstimateId) && !costEstimatesById[i.CostEstimateId].ManagedDefines.Defines.IsNullOrEmpty<IManagedDefine>())).ToArray<IOverheadCostScheduleItem>();
+      IOverheadCostScheduleItem[] itemsWithManagedDefines = costSchedule.ItemsById.Values.Where<IOverheadCostScheduleItem>((Func<IOverheadCostScheduleItem, bool>) (i => i.Quantity.HasValue && costEstimatesById.ContainsKey(i.CostEstimateId) && !costEstimatesById[i.CostEstimateId].ManagedDefines.Defines.IsNullOrEmpty<IManagedDefine>())).ToArray<IOverheadCostScheduleItem>();
       List<OverheadCostCostEstimatesManagedDefinesSearchResultDto> matches = new List<OverheadCostCostEstimatesManagedDefinesSearchResultDto>();
-      ((IEnumerable<IOverheadCostScheduleItem>) array).ForEach((Action<IOverheadCostScheduleItem>) (i =>
+      ((IEnumerable<IOverheadCostScheduleItem>) itemsWithManagedDefines).ForEach((Action<IOverheadCostScheduleItem>) (i =>
       {
         // An estimate shared by several schedule items is searched once per item, so the same
         // define can be reported again under each item's Id and LineNumber.
@@ -97,10 +97,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
     {
       // Group resources whose estimate has no lines are dropped here, so every estimate searched
       // below has at least one line.
-      IGroupResource[] array = this._resourceScheduleRepository.GetForRead(projectId, false).GetResourcesOfType<IGroupResource>().Where<IGroupResource>((Func<IGroupResource, bool>) (i => i.CostEstimate.Lines.Any<ICostEstimateLine>())).ToArray<IGroupResource>();
+      IGroupResource[] groupResourcesWithLines = this._resourceScheduleRepository.GetForRead(projectId, false).GetResourcesOfType<IGroupResource>().Where<IGroupResource>((Func<IGroupResource, bool>) (i => i.CostEstimate.Lines.Any<ICostEstimateLine>())).ToArray<IGroupResource>();
       // These queries are deferred; the searches run only when AddRange enumerates them below, so
       // resourceNamesById must be filled before then.
-      IEnumerable<GroupResourceCostEstimatesSearchResultDto> resultDtosForGroupResources1 = ((IEnumerable<IGroupResource>) array).SelectMany<IGroupResource, ICostEstimateLine, GroupResourceCostEstimatesSearchResultDto>((Func<IGroupResource, IEnumerable<ICostEstimateLine>>) (resource => resource.CostEstimate.SearchCostEstimateField((Func<ICostEstimateLine, string>) (l => l.Description), searchString)), (Func<IGroupResource, ICostEstimateLine, GroupResourceCostEstimatesSearchResultDto>) ((resource, line) => new GroupResourceCostEstimatesSearchResultDto()
+      IEnumerable<GroupResourceCostEstimatesSearchResultDto> descriptionResults = ((IEnumerable<IGroupResource>) groupResourcesWithLines).SelectMany<IGroupResource, ICostEstimateLine, GroupResourceCostEstimatesSearchResultDto>((Func<IGroupResource, IEnumerable<ICostEstimateLine>>) (resource => resource.CostEstimate.SearchCostEstimateField((Func<ICostEstimateLine, string>) (l => l.Description), searchString)), (Func<IGroupResource, ICostEstimateLine, GroupResourceCostEstimatesSearchResultDto>) ((resource, line) => new GroupResourceCostEstimatesSearchResultDto()
       {
         Content = line.Description,
         CostEstimateLineId = line.Id,
@@ -109,7 +109,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         GroupResourceName = resource.Name,
         Field = GroupResourceCostEstimateSearchResultField.Description
       }));
-      IEnumerable<GroupResourceCostEstimatesSearchResultDto> resultDtosForGroupResources2 = ((IEnumerable<IGroupResource>) array).SelectMany<IGroupResource, ICostEstimateLine, GroupResourceCostEstimatesSearchResultDto>((Func<IGroupResource, IEnumerable<ICostEstimateLine>>) (resource => resource.CostEstimate.SearchCostEstimateField((Func<ICostEstimateLine, string>) (l => l.Formula), searchString)), (Func<IGroupResource, ICostEstimateLine, GroupResourceCostEstimatesSearchResultDto>) ((resource, line) => new GroupResourceCostEstimatesSearchResultDto()
+      IEnumerable<GroupResourceCostEstimatesSearchResultDto> formulaResults = ((IEnumerable<IGroupResource>) groupResourcesWithLines).SelectMany<IGroupResource, ICostEstimateLine, GroupResourceCostEstimatesSearchResultDto>((Func<IGroupResource, IEnumerable<ICostEstimateLine>>) (resource => resource.CostEstimate.SearchCostEstimateField((Func<ICostEstimateLine, string>) (l => l.Formula), searchString)), (Func<IGroupResource, ICostEstimateLine, GroupResourceCostEstimatesSearchResultDto>) ((resource, line) => new GroupResourceCostEstimatesSearchResultDto()
       {
         Content = line.Formula,
         CostEstimateLineId = line.Id,
@@ -121,13 +121,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
       // The schedule is read a second time to get names for every resource, not only group
       // resources, because a line may point at any resource in the schedule.
       Dictionary<Guid, string> resourceNamesById = this._resourceScheduleRepository.GetForRead(projectId, false).GetResourceNamesById();
-      IEnumerable<GroupResourceCostEstimatesSearchResultDto> resultDtosForGroupResources3 = ((IEnumerable<IGroupResource>) array).SelectMany<IGroupResource, ICostEstimateLine, GroupResourceCostEstimatesSearchResultDto>((Func<IGroupResource, IEnumerable<ICostEstimateLine>>) (resource => resource.CostEstimate.SearchCostEstimateField((Func<ICostEstimateLine, string>) (l =>
+      IEnumerable<GroupResourceCostEstimatesSearchResultDto> resourceNameResults = ((IEnumerable<IGroupResource>) groupResourcesWithLines).SelectMany<IGroupResource, ICostEstimateLine, GroupResourceCostEstimatesSearchResultDto>((Func<IGroupResource, IEnumerable<ICostEstimateLine>>) (resource => resource.CostEstimate.SearchCostEstimateField((Func<ICostEstimateLine, string>) (l =>
       {
-        string str;
+        string resourceName;
         // A line counts only when its ResourceId is set and known to the name map; any other line
         // yields an empty string, which keeps the indexer lookup in the result projection below
         // from throwing for lines that did match.
-        return l.ResourceId.IsNullOrEmpty() || !resourceNamesById.TryGetValue(l.ResourceId.Value, out str) ? string.Empty : str;
+        return l.ResourceId.IsNullOrEmpty() || !resourceNamesById.TryGetValue(l.ResourceId.Value, out resourceName) ? string.Empty : resourceName;
       }), searchString)), (Func<IGroupResource, ICostEstimateLine, GroupResourceCostEstimatesSearchResultDto>) ((resource, line) => new GroupResourceCostEstimatesSearchResultDto()
       {
         Content = resourceNamesById[line.ResourceId.Value],
@@ -137,7 +137,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         GroupResourceName = resource.Name,
         Field = GroupResourceCostEstimateSearchResultField.ResourceName
       }));
-      IEnumerable<GroupResourceCostEstimatesSearchResultDto> resultDtosForGroupResources4 = ((IEnumerable<IGroupResource>) array).SelectMany<IGroupResource, ICostEstimateLine, GroupResourceCostEstimatesSearchResultDto>((Func<IGroupResource, IEnumerable<ICostEstimateLine>>) (resource => resource.CostEstimate.SearchCostEstimateField((Func<ICostEstimateLine, string>) (l => l.Tags), searchString)), (Func<IGroupResource, ICostEstimateLine, GroupResourceCostEstimatesSearchResultDto>) ((resource, line) => new GroupResourceCostEstimatesSearchResultDto()
+      IEnumerable<GroupResourceCostEstimatesSearchResultDto> tagsResults = ((IEnumerable<IGroupResource>) groupResourcesWithLines).SelectMany<IGroupResource, ICostEstimateLine, GroupResourceCostEstimatesSearchResultDto>((Func<IGroupResource, IEnumerable<ICostEstimateLine>>) (resource => resource.CostEstimate.SearchCostEstimateField((Func<ICostEstimateLine, string>) (l => l.Tags), searchString)), (Func<IGroupResource, ICostEstimateLine, GroupResourceCostEstimatesSearchResultDto>) ((resource, line) => new GroupResourceCostEstimatesSearchResultDto()
       {
         Content = line.Tags,
         CostEstimateLineId = line.Id,
@@ -148,14 +148,14 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
       }));
       // Results are grouped by field in the order Description, Formula, ResourceName, Tags, not by
       // resource or line; a line matching in two fields appears twice.
-      List<GroupResourceCostEstimatesSearchResultDto> resultDtosForGroupResources5 = new List<GroupResourceCostEstimatesSearchResultDto>();
-      resultDtosForGroupResources5.AddRange(resultDtosForGroupResources1);
-      resultDtosForGroupResources5.AddRange(resultDtosForGroupResources2);
-      resultDtosForGroupResources5.AddRange(resultDtosForGroupResources3);
-      resultDtosForGroupResources5.AddRange(resultDtosForGroupResources4);
+      List<GroupResourceCostEstimatesSearchResultDto> results = new List<GroupResourceCostEstimatesSearchResultDto>();
+      results.AddRange(descriptionResults);
+      results.AddRange(formulaResults);
+      results.AddRange(resourceNameResults);
+      results.AddRange(tagsResults);
       return new GroupResourceCostEstimatesSearchResultsDto()
       {
-        Results = resultDtosForGroupResources5
+        Results = results
       };
     }
 
@@ -168,8 +168,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
       string searchString)
     {
       // Only group resources whose estimate holds at least one question define are searched.
-      IGroupResource[] array = this._resourceScheduleRepository.GetForRead(projectId, false).GetResourcesOfType<IGroupResource>().Where<IGroupResource>((Func<IGroupResource, bool>) (i => i.CostEstimate.QuestionDefines.Defines.Any<IQuestionDefine>())).ToArray<IGroupResource>();
-      IEnumerable<GroupResourceCostEstimatesQuestionDefinesSearchResultDto> resultDtosForGroupResources1 = ((IEnumerable<IGroupResource>) array).SelectMany(resource => resource.CostEstimate.QuestionDefines.Defines, (resource, define) => new
+      IGroupResource[] groupResourcesWithQuestionDefines = this._resourceScheduleRepository.GetForRead(projectId, false).GetResourcesOfType<IGroupResource>().Where<IGroupResource>((Func<IGroupResource, bool>) (i => i.CostEstimate.QuestionDefines.Defines.Any<IQuestionDefine>())).ToArray<IGroupResource>();
+      IEnumerable<GroupResourceCostEstimatesQuestionDefinesSearchResultDto> nameResults = ((IEnumerable<IGroupResource>) groupResourcesWithQuestionDefines).SelectMany(resource => resource.CostEstimate.QuestionDefines.Defines, (resource, define) => new
       {
         resource = resource,
         define = define
@@ -183,7 +183,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
       });
       // Name and Question are matched separately, so a define matching in both yields two results,
       // one for each field.
-      IEnumerable<GroupResourceCostEstimatesQuestionDefinesSearchResultDto> resultDtosForGroupResources2 = ((IEnumerable<IGroupResource>) array).SelectMany(resource => resource.CostEstimate.QuestionDefines.Defines, (resource, define) => new
+      IEnumerable<GroupResourceCostEstimatesQuestionDefinesSearchResultDto> questionResults = ((IEnumerable<IGroupResource>) groupResourcesWithQuestionDefines).SelectMany(resource => resource.CostEstimate.QuestionDefines.Defines, (resource, define) => new
       {
         resource = resource,
         define = define
@@ -196,12 +196,12 @@ namespace Calretec.ExpertEstimation.Domain.Services.Query
         Field = GroupResourceCostEstimateQuestionDefinesSearchResultField.Question
       });
       // Results list all Name matches first, then all Question matches.
-      List<GroupResourceCostEstimatesQuestionDefinesSearchResultDto> resultDtosForGroupResources3 = new List<GroupResourceCostEstimatesQuestionDefinesSearchResultDto>();
-      resultDtosForGroupResources3.AddRange(resultDtosForGroupResources1);
-      resultDtosForGroupResources3.AddRange(resultDtosForGroupResources2);
+      List<GroupResourceCostEstimatesQuestionDefinesSearchResultDto> results = new List<GroupResourceCostEstimatesQuestionDefinesSearchResultDto>();
+      results.AddRange(nameResults);
+      results.AddRange(questionResults);
       return new GroupResourceCostEstimatesQuestionDefinesSearchResultsDto()
       {
-        Results = resultDtosForGroupResources3
+        Results = results
       };
     }
   }

@@ -30,17 +30,17 @@ public class GlobalDefineValuesCheckerDomainService : DomainServiceThatWritesAgg
 
 	public void CheckSpreadsheetValue(Guid projectId)
 	{
-		IEnumerable<GlobalDefine> items = _globalDefineListRepository.GetForRead(projectId).Items;
-		IEnumerable<IProjectAttachment> items2 = _projectAttachmentRepository.GetForRead(projectId).Items;
+		IEnumerable<GlobalDefine> globalDefines = _globalDefineListRepository.GetForRead(projectId).Items;
+		IEnumerable<IProjectAttachment> attachments = _projectAttachmentRepository.GetForRead(projectId).Items;
 		// Each attachment's named-cell dictionary is built only when a define first asks for it,
 		// so unused spreadsheets are never expanded. ToDictionary throws if two attachments share
 		// an id or one sheet repeats a cell name.
-		Dictionary<Guid, Lazy<Dictionary<string, decimal>>> attachmentLookup = items2.ToDictionary((IProjectAttachment i) => i.Id, (IProjectAttachment i) => new Lazy<Dictionary<string, decimal>>(() => i.NamedCellDefineList.Items.ToDictionary((NamedCellDefine j) => j.Name, (NamedCellDefine j) => j.Value)));
+		Dictionary<Guid, Lazy<Dictionary<string, decimal>>> attachmentLookup = attachments.ToDictionary((IProjectAttachment i) => i.Id, (IProjectAttachment i) => new Lazy<Dictionary<string, decimal>>(() => i.NamedCellDefineList.Items.ToDictionary((NamedCellDefine j) => j.Name, (NamedCellDefine j) => j.Value)));
 		// Defines with no spreadsheet are skipped entirely, so they get no message.
-		IEnumerable<GlobalDefine> enumerable = items.Where((GlobalDefine d) => d.SpreadsheetId != Guid.Empty);
-		Dictionary<Guid, string> attachmentNameLookup = items2.ToDictionary((IProjectAttachment i) => i.Id, (IProjectAttachment i) => i.FileName);
+		IEnumerable<GlobalDefine> spreadsheetLinkedDefines = globalDefines.Where((GlobalDefine d) => d.SpreadsheetId != Guid.Empty);
+		Dictionary<Guid, string> attachmentNameLookup = attachments.ToDictionary((IProjectAttachment i) => i.Id, (IProjectAttachment i) => i.FileName);
 		List<ProjectMessage> projectMessageToAdd = new List<ProjectMessage>();
-		foreach (GlobalDefine item in enumerable)
+		foreach (GlobalDefine item in spreadsheetLinkedDefines)
 		{
 			decimal? spreadsheetValue = GetSpreadsheetValue(item.SpreadsheetId, item.SpreadsheetNamedReference, attachmentLookup);
 			string spreadsheetDisplayName = GetSpreadsheetDisplayName(item.SpreadsheetId, item.SpreadsheetNamedReference, attachmentLookup, attachmentNameLookup);

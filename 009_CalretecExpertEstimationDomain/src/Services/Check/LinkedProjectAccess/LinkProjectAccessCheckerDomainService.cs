@@ -57,11 +57,11 @@ public class LinkProjectAccessCheckerDomainService : DomainServiceThatWritesAggr
 	public List<Guid> GetInvalidLinkedProjectIds(Guid projectId, Dictionary<Guid, string> linkedProjectPasswordLookup = null)
 	{
 		Project readForProject = _projectRepository.GetForRead(projectId);
-		List<Guid> list = new List<Guid>();
+		List<Guid> invalidLinkedProjectIds = new List<Guid>();
 		// With a lookup, only its keys are checked and the stored link list is ignored; without
 		// one, every stored link is checked with no password.
-		Guid[] array = ((linkedProjectPasswordLookup != null) ? linkedProjectPasswordLookup.Keys.ToArray() : readForProject.LinkedProjects.Keys.ToArray());
-		List<Project> manyForRead = _projectRepository.GetManyForRead(array).ToList();
+		Guid[] linkedProjectIds = ((linkedProjectPasswordLookup != null) ? linkedProjectPasswordLookup.Keys.ToArray() : readForProject.LinkedProjects.Keys.ToArray());
+		List<Project> manyForRead = _projectRepository.GetManyForRead(linkedProjectIds).ToList();
 		// Ids the repository does not return are never reported as invalid, because only loaded
 		// projects are iterated.
 		foreach (KeyValuePair<Guid, Project> item in manyForRead.ToDictionaryWithCapacity((Project p) => p.Id))
@@ -70,10 +70,10 @@ public class LinkProjectAccessCheckerDomainService : DomainServiceThatWritesAggr
 			linkedProjectPasswordLookup?.TryGetValue(item.Key, out linkedProjectPassword);
 			if (!CheckLinkedProjectAccess(readForProject, item.Value, linkedProjectPassword))
 			{
-				list.Add(item.Key);
+				invalidLinkedProjectIds.Add(item.Key);
 			}
 		}
-		return list;
+		return invalidLinkedProjectIds;
 	}
 
 	public bool CheckLinkedProjectAccess(Project project, Project linkedProject, string linkedProjectPassword = null)

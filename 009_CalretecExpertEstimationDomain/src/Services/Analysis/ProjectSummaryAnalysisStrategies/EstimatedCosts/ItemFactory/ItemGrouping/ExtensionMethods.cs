@@ -118,11 +118,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.ProjectSummaryAnaly
           if (groupingContext.IncludedResourceTypeFolderIds.Contains(r.FolderId))
           {
             ResourceType resourceType = r.ResourceType;
-            ResourceType? resourceType1 = groupingContext.ResourceType;
-            ResourceType valueOrDefault = resourceType1.GetValueOrDefault();
+            ResourceType? groupingResourceType = groupingContext.ResourceType;
+            ResourceType groupingResourceTypeOrDefault = groupingResourceType.GetValueOrDefault();
             // The non-short-circuit & keeps a null grouping type from ever matching, even when the
             // resource type equals its default value.
-            if (resourceType == valueOrDefault & resourceType1.HasValue)
+            if (resourceType == groupingResourceTypeOrDefault & groupingResourceType.HasValue)
               return true;
           }
           return false;

@@ -26,10 +26,10 @@ internal static class Extensions
 		HashSet<string> validTypesToDisplay = CommonConstants.NonGroupResourceTypes.Select((ResourceType t) => t.ToString()).ToHashSet();
 		// Only root folders, ParentId Guid.Empty, whose name equals the enum name are starting
 		// points.
-		Guid[] array = (from k in groupingContext.ResourceTypeCategoryLookup
+		Guid[] rootFolderIds = (from k in groupingContext.ResourceTypeCategoryLookup
 			where k.Value.ParentId == Guid.Empty && validTypesToDisplay.Contains(k.Value.Name)
 			select k.Value.Id).ToArray();
-		groupingContext.IncludedResourceTypeFolderIds = new List<Guid>(GetBranchResourceFolderIds(array, groupingContext.ResourceTypeCategoryLookup.Values));
+		groupingContext.IncludedResourceTypeFolderIds = new List<Guid>(GetBranchResourceFolderIds(rootFolderIds, groupingContext.ResourceTypeCategoryLookup.Values));
 	}
 
 	/// <summary>
@@ -38,16 +38,15 @@ internal static class Extensions
 	/// </summary>
 	public static Guid[] GetBranchResourceFolderIds(Guid[] parentFolderIds, IEnumerable<FolderDto> resourceFolderDtos)
 	{
-		List<Guid> list = new List<Guid>();
-		Guid[] array = parentFolderIds;
-		foreach (Guid folderId in array)
+		List<Guid> folderIds = new List<Guid>();
+		foreach (Guid folderId in parentFolderIds)
 		{
-			list.Add(folderId);
-			list.AddRange(GetBranchResourceFolderIds((from f in resourceFolderDtos
+			folderIds.Add(folderId);
+			folderIds.AddRange(GetBranchResourceFolderIds((from f in resourceFolderDtos
 				where f.ParentId == folderId
 				select f.Id).ToArray(), resourceFolderDtos));
 		}
-		return list.ToArray();
+		return folderIds.ToArray();
 	}
 
 	/// <summary>

@@ -86,17 +86,17 @@ public abstract class ItemGroupingBaseFactory : IItemGroupingFactory
 	{
 		if (context.HideZeroValueSummaryItems)
 		{
-			List<int> list = new List<int>();
+			List<int> idsToRemove = new List<int>();
 			Dictionary<int, SummaryItemDto> groupingSummaryItems = context.Items.Where((KeyValuePair<int, SummaryItemDto> i) => i.Value.IsGroupingSummaryItem).ToDictionary((KeyValuePair<int, SummaryItemDto> k) => k.Key, (KeyValuePair<int, SummaryItemDto> v) => v.Value);
 			// A leaf is a grouping item that no other grouping item names as its parent. ToArray
 			// fixes the set before the walk begins.
 			foreach (SummaryItemDto item in groupingSummaryItems.Values.Where((SummaryItemDto i) => groupingSummaryItems.Values.None((SummaryItemDto si) => si.ParentId == i.Id)).ToArray())
 			{
-				list.AddRange(RemoveZeroValueSummaryItem(item, groupingSummaryItems));
+				idsToRemove.AddRange(RemoveZeroValueSummaryItem(item, groupingSummaryItems));
 			}
 			// Leaves can share ancestors, so the same id may be collected more than once; the ids
 			// are made distinct before removal.
-			HashSet<int> distinctIds = list.Distinct().ToHashSet();
+			HashSet<int> distinctIds = idsToRemove.Distinct().ToHashSet();
 			context.Items.Remove((KeyValuePair<int, SummaryItemDto> i) => distinctIds.Contains(i.Key));
 		}
 	}
@@ -108,19 +108,19 @@ public abstract class ItemGroupingBaseFactory : IItemGroupingFactory
 	/// </summary>
 	private IEnumerable<int> RemoveZeroValueSummaryItem(SummaryItemDto item, Dictionary<int, SummaryItemDto> groupingSummaryItems)
 	{
-		List<int> list = new List<int>();
+		List<int> idsToRemove = new List<int>();
 		if (item.SummaryItemDoesNotHaveValue())
 		{
-			list.Add(item.Id);
+			idsToRemove.Add(item.Id);
 			// A parent is only checked if it is itself a grouping item, so non-grouping parents
 			// stop the climb.
-			SummaryItemDto valueOrDefault = ((IDictionary<int, SummaryItemDto>)groupingSummaryItems).GetValueOrDefault(item.ParentId);
-			if (valueOrDefault != null && valueOrDefault.IsGroupingSummaryItem)
+			SummaryItemDto parent = ((IDictionary<int, SummaryItemDto>)groupingSummaryItems).GetValueOrDefault(item.ParentId);
+			if (parent != null && parent.IsGroupingSummaryItem)
 			{
-				list.AddRange(RemoveZeroValueSummaryItem(valueOrDefault, groupingSummaryItems));
+				idsToRemove.AddRange(RemoveZeroValueSummaryItem(parent, groupingSummaryItems));
 			}
 		}
-		return list;
+		return idsToRemove;
 	}
 
 	private void ExecuteStrategy(AnalysisContext context, ItemGroupingContext groupingContext, Guid parent)
