@@ -338,7 +338,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         internal static void Enter(object page, string path, object value)
         {
             XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
-            var view = XDocument.Load(System.IO.Directory.GetFiles(OverheadScheduleEditingTests.InRepository("006_CalretecExpertEstimationClient", "src", "Views", "File"),
+            var view = XDocument.Load(System.IO.Directory.GetFiles(OverheadScheduleEditingTests.InRepository("Calretec.ExpertEstimation.Client", "src", "Views", "File"),
                 page.GetType().Name.Replace("ViewModel", "View") + ".xaml", System.IO.SearchOption.AllDirectories).Single());
             var control = view.Descendants().Single(e => (string)e.Attribute(x + "Name") == path || e.Attributes().Any(a => a.Value == "{Binding " + path + "}"));
             bool Reads(XElement element, string property) => (bool)page.GetType().GetProperty(Regex.Match((string)element.Attribute(property), @"^\{Binding (\w+)").Groups[1].Value).GetValue(page);

@@ -476,7 +476,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         private static List<XDocument> Views()
         {
             var root = RepositoryRoot();
-            return new[] { "006_CalretecExpertEstimationClient", "007_CalretecExpertEstimationClientIn", "013_CalretecExpertEstimationModulesR" }
+            return new[] { "Calretec.ExpertEstimation.Client", "Calretec.ExpertEstimation.ClientInfrastructure", "Calretec.ExpertEstimation.Modules.Reports" }
                 .SelectMany(part => Directory.GetFiles(Path.Combine(root, part, "src"), "*.xaml", SearchOption.AllDirectories))
                 .Select(file => XDocument.Load(file, LoadOptions.SetBaseUri))
                 .Where(view => view.Root.Attribute(Xaml + "Class") != null)
@@ -675,9 +675,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
         private static string RepositoryRoot()
         {
             var folder = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(folder.FullName, "006_CalretecExpertEstimationClient")))
+            while (!Directory.Exists(Path.Combine(folder.FullName, "Calretec.ExpertEstimation.Client")))
             {
-                folder = folder.Parent ?? throw new DirectoryNotFoundException("006_CalretecExpertEstimationClient");
+                folder = folder.Parent ?? throw new DirectoryNotFoundException("Calretec.ExpertEstimation.Client");
             }
 
             return folder.FullName;

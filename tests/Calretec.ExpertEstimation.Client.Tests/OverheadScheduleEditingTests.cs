@@ -181,7 +181,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
                     : value;
             });
 
-        private static readonly string ViewFile = InRepository("006_CalretecExpertEstimationClient", "src", "Views", "CostSchedules", "Overhead", "OverheadCostScheduleView.xaml");
+        private static readonly string ViewFile = InRepository("Calretec.ExpertEstimation.Client", "src", "Views", "CostSchedules", "Overhead", "OverheadCostScheduleView.xaml");
 
         /// <summary>The path under the repository's root (the folder that holds README.md).</summary>
         internal static string InRepository(params string[] path)

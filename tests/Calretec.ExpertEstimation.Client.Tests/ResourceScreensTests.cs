@@ -225,7 +225,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var binding = typeof(GridColumn).GetProperty("Binding").GetValue(userColumns[column.Id]);
             Assert.Equal("Port Talbot", OverheadScheduleEditingTests.Read(row, (string)binding.GetType().GetProperty("Path").GetValue(binding)));
 
-            var field = (string)XDocument.Load(OverheadScheduleEditingTests.InRepository("006_CalretecExpertEstimationClient", "src", "Views", "Resources", "ResourceExplorerView.xaml"))
+            var field = (string)XDocument.Load(OverheadScheduleEditingTests.InRepository("Calretec.ExpertEstimation.Client", "src", "Views", "Resources", "ResourceExplorerView.xaml"))
                 .Descendants().Single(e => (string)e.Attribute(XName.Get("Name", "http://schemas.microsoft.com/winfx/2006/xaml")) == "CarbonProfileAllocations").Attribute("FieldName");
             // The view's handler, on the view's own column (WPF can't build the view here).
             var view = FormatterServices.GetUninitializedObject(typeof(ResourceExplorerView));

@@ -232,7 +232,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         private static XElement LoadView(string folder, string file) =>
-            XDocument.Load(Path.Combine(RepositoryRoot(), "006_CalretecExpertEstimationClient", "src", "Views", folder, file)).Root;
+            XDocument.Load(Path.Combine(RepositoryRoot(), "Calretec.ExpertEstimation.Client", "src", "Views", folder, file)).Root;
 
         private static XElement Named(XElement view, string name) =>
             view.Descendants().Single(e => (string)e.Attribute(Xaml + "Name") == name);
@@ -247,9 +247,9 @@ namespace Calretec.ExpertEstimation.Client.Tests
         private static string RepositoryRoot()
         {
             var folder = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(folder.FullName, "006_CalretecExpertEstimationClient")))
+            while (!Directory.Exists(Path.Combine(folder.FullName, "Calretec.ExpertEstimation.Client")))
             {
-                folder = folder.Parent ?? throw new DirectoryNotFoundException("006_CalretecExpertEstimationClient");
+                folder = folder.Parent ?? throw new DirectoryNotFoundException("Calretec.ExpertEstimation.Client");
             }
 
             return folder.FullName;

@@ -150,7 +150,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         /// </summary>
         private static bool ShowsEditor(OverheadCostScheduleViewModel screen, OverheadCostScheduleItemViewModel row, string fieldName)
         {
-            var table = XDocument.Load(OverheadScheduleEditingTests.InRepository("006_CalretecExpertEstimationClient", "src", "Views", "CostSchedules", "Overhead", "OverheadCostScheduleView.xaml"))
+            var table = XDocument.Load(OverheadScheduleEditingTests.InRepository("Calretec.ExpertEstimation.Client", "src", "Views", "CostSchedules", "Overhead", "OverheadCostScheduleView.xaml"))
                 .Root.Descendants().Single(e => (string)e.Attribute(XName.Get("Name", "http://schemas.microsoft.com/winfx/2006/xaml")) == "TableView");
             var handler = (string)table.Attribute("ShowingEditor");
             if (handler == null)

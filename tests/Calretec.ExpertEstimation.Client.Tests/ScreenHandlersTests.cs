@@ -25,7 +25,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
         private static readonly XNamespace Xaml = "http://schemas.microsoft.com/winfx/2006/xaml";
         private static readonly string[] Assemblies =
             { "Calretec.ExpertEstimation.Client.exe", "Calretec.ExpertEstimation.ClientInfrastructure.dll" };
-        private static readonly string[] Parts = { "006_CalretecExpertEstimationClient", "007_CalretecExpertEstimationClientIn" };
+        private static readonly string[] Parts = { "Calretec.ExpertEstimation.Client", "Calretec.ExpertEstimation.ClientInfrastructure" };
 
         [Fact]
         public void EveryHandlerAScreensControlsAreMeantToCallIsReached()

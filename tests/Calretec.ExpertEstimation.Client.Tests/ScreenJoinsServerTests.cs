@@ -389,7 +389,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             client.Broker.PublishClientRequest(new ViewClientRequest(typeof(ReportsListViewModel)));
             var rows = Assert.IsType<ReportsListViewModel>(client.Shell.ActiveItem.ActiveItem.ChildViewModel).ReportTypesList;
             typeof(AppBootstrapper).GetMethod("ConfigureViewLocationStrategy", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-            var views = new[] { "006_CalretecExpertEstimationClient", "007_CalretecExpertEstimationClientIn" }
+            var views = new[] { "Calretec.ExpertEstimation.Client", "Calretec.ExpertEstimation.ClientInfrastructure" }
                 .SelectMany(part => Directory.GetFiles(OverheadScheduleEditingTests.InRepository(part, "src"), "*.xaml", SearchOption.AllDirectories))
                 .Select(file => XDocument.Load(file).Root)
                 .ToLookup(view => (string)view.Attribute(XName.Get("Class", "http://schemas.microsoft.com/winfx/2006/xaml")));

@@ -61,7 +61,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             // The shell makes the title again on the broker's background thread (OptionsUpdatedClientMessage).
             SpinWait.SpinUntil(() => client.Shell.DisplayName != shown, 30000);
             Assert.Equal(name + " - Expert Estimation", client.Shell.DisplayName);
-            var view = XDocument.Load(OverheadScheduleEditingTests.InRepository("006_CalretecExpertEstimationClient", "src", "Views", "Shell", "ShellView.xaml"));
+            var view = XDocument.Load(OverheadScheduleEditingTests.InRepository("Calretec.ExpertEstimation.Client", "src", "Views", "Shell", "ShellView.xaml"));
             Assert.Equal("{Binding DisplayName}", (string)view.Root.Attribute("Title"));
         }
 

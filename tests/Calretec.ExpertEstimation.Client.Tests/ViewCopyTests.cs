@@ -121,7 +121,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var field = typeof(TView).GetField(gridName, BindingFlags.NonPublic | BindingFlags.Instance);
             var grid = (GridControl)Activator.CreateInstance(field.FieldType);
             field.SetValue(view, grid);
-            foreach (var column in XDocument.Load(OverheadScheduleEditingTests.InRepository(new[] { "006_CalretecExpertEstimationClient", "src", "Views" }.Concat(xaml).ToArray()))
+            foreach (var column in XDocument.Load(OverheadScheduleEditingTests.InRepository(new[] { "Calretec.ExpertEstimation.Client", "src", "Views" }.Concat(xaml).ToArray()))
                          .Descendants().Select(e => (string)e.Attribute("FieldName")).Where(f => f != null))
             {
                 grid.Columns.Add(new GridColumn { FieldName = column, VisibleIndex = grid.Columns.Count });

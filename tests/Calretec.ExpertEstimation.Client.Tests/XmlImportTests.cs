@@ -69,7 +69,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             screen.ViewSelection = (NewProjectViewSelection)screen.NewProjectViewSelections.Single(s => s.Description == "Import XML File").Value;
             var page = Assert.IsType<CreateProjectFromXmlImportViewModel>(screen.SelectedViewModel);
             XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
-            var view = XDocument.Load(OverheadScheduleEditingTests.InRepository("006_CalretecExpertEstimationClient", "src", "Views", "File", "Projects", "Create", "CreateProjectFromXmlImportView.xaml"));
+            var view = XDocument.Load(OverheadScheduleEditingTests.InRepository("Calretec.ExpertEstimation.Client", "src", "Views", "File", "Projects", "Create", "CreateProjectFromXmlImportView.xaml"));
             Assert.Subset(view.Descendants().Select(e => (string)e.Attribute(x + "Name")).ToHashSet(),
                 new[] { nameof(page.ImportCatsDirectCostFilePath), nameof(page.ImportCatsOverheadCostFilePath), nameof(page.Folders), nameof(page.Create) }.ToHashSet());
             page.ImportCatsDirectCostFilePath = direct;

@@ -51,11 +51,11 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Tests
         public void Every_ribbon_model_and_item_kind_has_a_template_that_binds_only_its_members()
         {
             var root = RepositoryRoot();
-            var dictionary = XDocument.Load(Path.Combine(root, "007_CalretecExpertEstimationClientIn", "src", "Views", "RibbonTemplates.xaml")).Root;
+            var dictionary = XDocument.Load(Path.Combine(root, "Calretec.ExpertEstimation.ClientInfrastructure", "src", "Views", "RibbonTemplates.xaml")).Root;
             var views = new[]
             {
-                Path.Combine(root, "007_CalretecExpertEstimationClientIn", "src", "Views", "RibbonContainerView.xaml"),
-                Path.Combine(root, "006_CalretecExpertEstimationClient", "src", "Views", "Shell", "ShellView.xaml"),
+                Path.Combine(root, "Calretec.ExpertEstimation.ClientInfrastructure", "src", "Views", "RibbonContainerView.xaml"),
+                Path.Combine(root, "Calretec.ExpertEstimation.Client", "src", "Views", "Shell", "ShellView.xaml"),
             }.Select(XDocument.Load).ToArray();
             var templates = dictionary.Elements().Where(e => e.Name.LocalName == "DataTemplate").ToDictionary(e => (string)e.Attribute(Xaml + "Key"));
 
@@ -145,9 +145,9 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Tests
         private static string RepositoryRoot()
         {
             var folder = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(folder.FullName, "007_CalretecExpertEstimationClientIn")))
+            while (!Directory.Exists(Path.Combine(folder.FullName, "Calretec.ExpertEstimation.ClientInfrastructure")))
             {
-                folder = folder.Parent ?? throw new DirectoryNotFoundException("007_CalretecExpertEstimationClientIn");
+                folder = folder.Parent ?? throw new DirectoryNotFoundException("Calretec.ExpertEstimation.ClientInfrastructure");
             }
 
             return folder.FullName;

@@ -44,7 +44,7 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
         /// </summary>
         internal static string ViewFile(Type viewModel)
         {
-            var part = viewModel.Assembly == typeof(ReportsModule).Assembly ? "013_CalretecExpertEstimationModulesR" : "007_CalretecExpertEstimationClientIn";
+            var part = viewModel.Assembly == typeof(ReportsModule).Assembly ? "Calretec.ExpertEstimation.Modules.Reports" : "Calretec.ExpertEstimation.ClientInfrastructure";
             var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!Directory.Exists(Path.Combine(folder.FullName, part)))
             {

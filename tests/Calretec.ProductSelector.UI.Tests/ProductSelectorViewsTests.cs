@@ -31,7 +31,7 @@ namespace Calretec.ProductSelector.UI.Tests
         [Fact]
         public void EveryNamedElementAndActionOfTheViewsMatchesAViewModelMember()
         {
-            var viewsFolder = Path.Combine(RepositoryRoot(), "003_CalretecProductSelectorUI", "src", "Views");
+            var viewsFolder = Path.Combine(RepositoryRoot(), "Calretec.ProductSelector.UI", "src", "Views");
             var views = Directory.GetFiles(viewsFolder, "*.xaml").ToDictionary(f => Path.GetFileNameWithoutExtension(f), XDocument.Load);
             var unmatched = ScreenTypes(viewsFolder).Where(t => !views.ContainsKey(t.Name.Substring(0, t.Name.Length - "Model".Length)))
                 .Select(t => $"{t.Name}: no view").ToList();
@@ -80,7 +80,7 @@ namespace Calretec.ProductSelector.UI.Tests
         [Fact]
         public void AComponentsLaunchButtonLaunchesThatComponent()
         {
-            var view = XDocument.Load(Path.Combine(RepositoryRoot(), "003_CalretecProductSelectorUI", "src", "Views", "ComponentDescriptionView.xaml"));
+            var view = XDocument.Load(Path.Combine(RepositoryRoot(), "Calretec.ProductSelector.UI", "src", "Views", "ComponentDescriptionView.xaml"));
             var action = Action.Match(view.Descendants().Single(e => (string)e.Attribute("Content") == "Launch").Attribute(Caliburn + "Message.Attach").Value);
             var folder = Path.Combine(Path.GetTempPath(), "ProductSelectorLaunch", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -184,9 +184,9 @@ namespace Calretec.ProductSelector.UI.Tests
         private static string RepositoryRoot()
         {
             var folder = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(folder.FullName, "003_CalretecProductSelectorUI")))
+            while (!Directory.Exists(Path.Combine(folder.FullName, "Calretec.ProductSelector.UI")))
             {
-                folder = folder.Parent ?? throw new DirectoryNotFoundException("003_CalretecProductSelectorUI");
+                folder = folder.Parent ?? throw new DirectoryNotFoundException("Calretec.ProductSelector.UI");
             }
 
             return folder.FullName;
