@@ -1,7 +1,7 @@
 namespace Calretec.ProductSelector.Core.Engine.Models;
 
 /// <summary>
-/// The enum is InstallationType but the file is InstallationMode.cs.
+/// The types of installation supported.
 /// </summary>
 public enum InstallationType
 {
