@@ -54,7 +54,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx
         protected override object GetFirstMatchInList()
         {
             var grid = GetGridControl();
-            // First row in the grid's current order; null when that row is not a string.
+            // First row in the grid's current order; null when the grid has no rows.
             return (string)grid.GetRow(0);
         }
 
