@@ -314,7 +314,8 @@ namespace Calretec.ExpertEstimation.Client.Tests
 
                 Assert.NotNull(other.Resolve<ILockManager>().Acquire(row.Id, Guid.NewGuid()));
 
-                Assert.True(SpinWait.SpinUntil(() => row.IsLocked, 30000));
+                // The lock manager sets IsLocked and then LockedBy on its own thread: wait for both.
+                Assert.True(SpinWait.SpinUntil(() => row.IsLocked && row.LockedBy != null, 30000));
                 Assert.Contains(Environment.UserName, row.LockedBy);
                 Assert.False(screen.CanEditField(row, "Quantity"));
                 GC.KeepAlive(screen);
