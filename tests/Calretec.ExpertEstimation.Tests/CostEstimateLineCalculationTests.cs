@@ -78,6 +78,19 @@ namespace Calretec.ExpertEstimation.Tests
             Assert.Equal("sum(5:7)", transformer.TransformLineReferencesForDelete("sum(6:10)", 5, 3));
         }
 
+        [Fact]
+        public void MovingALineTakesAReferenceToItAlong()
+        {
+            var functions = new FunctionProvider(new[] { new FunctionContainingAssembly(typeof(FunctionProvider).Assembly) });
+            var transformer = new FormulaTransformer<CostEstimateLineCalculationContext>(
+                new FormulaFactory<CostEstimateLineCalculationContext>(new ExpressionParser<CostEstimateLineCalculationContext>(functions)));
+
+            // Lines 2 and 3 moved down to before line 8 become lines 6 and 7; line 9 moved up to
+            // before line 4 becomes line 4.
+            Assert.Equal("sum(7)", transformer.TransformLineReferencesForMove("sum(3)", 8, 2, 3));
+            Assert.Equal("sum(4)", transformer.TransformLineReferencesForMove("sum(9)", 4, 9));
+        }
+
         private sealed class Resource : IResourceCalculationResultSummary
         {
             public Guid Id { get; set; }

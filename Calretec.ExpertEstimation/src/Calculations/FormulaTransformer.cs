@@ -134,8 +134,10 @@ namespace Calretec.ExpertEstimation.Calculations
                 {
                     if (start == p && !end.HasValue)
                     {
-                        lineReferenceNode.Start = -1;
-                        // Don't adjust anything else if this is a deleted reference.
+                        // A single reference to a moved line follows it: the moved lines keep
+                        // their order at targetPosition, less those that were above it.
+                        lineReferenceNode.Start = targetPosition - movedFromPositions.Count(m => m < targetPosition) + movedFromPositions.Count(m => m < p);
+                        return true;
                     }
                     else
                     {
