@@ -9,7 +9,7 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Me
     using Calretec.ExpertEstimation.Dtos.Codes;
 
     /// <summary>
-    /// Sums Income for the matched top-level codes. Zero and negative values are left out.
+    /// Sums Income for the matched top-level codes, negative incomes included.
     /// </summary>
     public static class GetCodeSellValueFunction
     {
@@ -28,10 +28,10 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Me
                 return decimal.Zero;
             }
 
-            // Example: incomes 100, -40 and 0 sum to 100. Negative incomes never reduce the total.
+            // Example: incomes 100, -40 and 0 sum to 60. A negative income, such as a credit,
+            // reduces the total.
             return codes
                 .Select(c => c.Income)
-                .Where(v => v > decimal.Zero)
                 .DefaultIfEmpty(decimal.Zero)
                 .Sum();
         }
