@@ -1,6 +1,7 @@
 using System;
 using Calretec.ExpertEstimation.Calculations.Contexts;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions;
+using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Mathematical;
 using Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Metrics;
 using Calretec.ExpertEstimation.Dtos.Codes;
 using Calretec.ExpertEstimation.Dtos.CodeSets;
@@ -14,6 +15,14 @@ namespace Calretec.ExpertEstimation.Tests
     /// </summary>
     public class FormulaFunctionTests
     {
+        [Fact]
+        public void ArcTangentOfNinetyIsFinite()
+        {
+            var result = ArctanFunction.Function(90m, new StringConstantReference("radians"));
+
+            Assert.Equal(Math.Atan(90), (double)result.Value, 6);
+        }
+
         [Fact]
         public void CodeSellValueCountsANegativeIncome()
         {

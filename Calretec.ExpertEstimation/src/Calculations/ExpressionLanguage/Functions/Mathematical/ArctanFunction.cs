@@ -27,18 +27,14 @@ namespace Calretec.ExpertEstimation.Calculations.ExpressionLanguage.Functions.Ma
         [FunctionAvailableInTakeOff]
         public static decimal? Function([Description("The angle to find the arc tan of")] decimal? angle, [Description("The desired output. (\"Degrees\" or \"Radians\")")] StringConstantReference outputType)
         {
-            // Math.Atan accepts any finite input, so only the check below can reject a value.
+            // Math.Atan accepts any finite input, so the check below rejects no value.
             return TrigonometricFunctions.ExecuteFunction(angle, ValidateInput, (double x) => Math.Atan(x), outputType);
         }
 
         private static void ValidateInput(decimal angle)
         {
-            // Rejects inputs where |x| mod 180 equals 90, e.g. 90, 270 or -450; every other value
-            // is passed to Math.Atan.
-            if (Math.Abs(angle) % 180 == 90)
-            {
-                throw new ArgumentException("Angle would result in an infinite result", nameof(angle));
-            }
+            // Arc tangent is finite for every value, e.g. 90 or 270, so every value is passed to
+            // Math.Atan.
         }
     }
 }
