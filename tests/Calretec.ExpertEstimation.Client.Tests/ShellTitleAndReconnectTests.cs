@@ -16,6 +16,7 @@ using Calretec.ExpertEstimation.Client.ViewModels.Note;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
+using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages.Note;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.WebServiceClient;
@@ -103,6 +104,28 @@ namespace Calretec.ExpertEstimation.Client.Tests
         }
 
         /// <summary>
+        /// The Project Note shown but not being edited when the server connection comes back: the
+        /// note is read again and shown.
+        /// </summary>
+        [Fact]
+        public void TheProjectNoteNotBeingEditedIsShownAgainWhenTheServerComesBack()
+        {
+            using var client = new ClientShell(_fixture);
+            TakeOffAndLayoutTests.LicensedForPremium();
+            client.OpenNewProject(() => { });
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(ProjectNoteViewModel)));
+            var note = (ProjectNoteViewModel)client.Shell.ActiveItem.ActiveItem.ChildViewModel;
+            Assert.True(SpinWait.SpinUntil(() => note.IsEditing, 30000));
+            client.Broker.PublishClientRequest(new ChangeIsEditingClientRequest(note.LockScope, ChangeIsEditingReason.CancelEdit));
+            var shown = new NotesShown(note.LockScope);
+            client.Broker.Subscribe(shown);
+
+            client.Broker.PublishClientMessage(new OnlineClientMessage());
+
+            Assert.True(SpinWait.SpinUntil(() => shown.Count > 0, 30000));
+        }
+
+        /// <summary>
         /// File › Close Project on the project the Open page opened, the user answering Yes: the
         /// title no longer names it.
         /// </summary>
@@ -187,6 +210,20 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.True(SpinWait.SpinUntil(() => opened != null, 120000));
             Assert.True(SpinWait.SpinUntil(() => client.Shell.DisplayName.Contains(name), 30000), client.Shell.DisplayName);
             return name;
+        }
+
+        /// <summary>The note view's part: the notes shown in its screen's scope.</summary>
+        private sealed class NotesShown : IHandle<NoteLoadedViewClientMessage>, IHaveLockScope
+        {
+            public NotesShown(Guid lockScope) => LockScope = lockScope;
+
+            public Guid LockScope { get; private set; }
+
+            public int Count;
+
+            public void SetLockScope(Guid lockScope) => LockScope = lockScope;
+
+            public void Handle(NoteLoadedViewClientMessage message) => Interlocked.Increment(ref Count);
         }
 
         private sealed class Alerts : IHandle<DisplayAlertClientMessage>

@@ -182,7 +182,7 @@ public abstract class NoteViewModel : ViewModel, IAmASingleInstance, ISaveInTheC
             Execute.OnUIThread(() => IsEditing = acquiredLock);
             if (!acquiredLock)
             {
-                LoadNote();
+                UpdateNote();
                 result = new OnlineResult(OnlineResultStatus.Warning,
                    $"Could not lock Project Note. It is currently locked by {LockedBy}.");
             }
@@ -193,7 +193,7 @@ public abstract class NoteViewModel : ViewModel, IAmASingleInstance, ISaveInTheC
         }
         else
         {
-            LoadNote();
+            UpdateNote();
         }
         IsOffline = false;
         return result;
