@@ -4,6 +4,7 @@ using System.Threading;
 using Autofac;
 using Autofac.Builder;
 using Castle.DynamicProxy;
+using Calretec.ExpertEstimation.Client.Features.Update;
 using Calretec.ExpertEstimation.Client.Infrastructure.Messaging;
 using Calretec.ExpertEstimation.Client.ViewActivators.CostEstimates;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates.Actions.ScheduleItem.Direct;
@@ -12,6 +13,7 @@ using Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines;
 using Calretec.ExpertEstimation.Client.ViewModels.TakeOffs;
 using Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets;
 using Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets.Actions;
+using Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets.UpdateStrategies;
 using Calretec.ExpertEstimation.Client.Views.ManagedDefines;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
@@ -22,6 +24,7 @@ using Calretec.ExpertEstimation.FeatureToggling;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.DirectCostSchedule;
 using Calretec.ExpertEstimation.WebServices.TakeOffSets;
+using Calretec.ExpertEstimation.Dtos.TakeOffSets;
 using Calretec.ExpertEstimation.Dtos.TakeOffSets.Query;
 using DevExpress.Xpf.Grid;
 using Xunit;
@@ -82,6 +85,28 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Empty(screen.CellEditEnded(new EditorEventArgs(view, 0, column, null)));
 
             Assert.Equal("S1", IoC.Container.Resolve<ITakeOffSetQueryService>().GetTakeOffSets(new GetTakeOffSetsRequest()).TakeOffSets.Single(s => s.Id == set.Id).ReferenceName);
+        }
+
+        /// <summary>
+        /// Set Slab's reference changed from S1 to S2 by its update strategy, given no old values,
+        /// then undone on the Take-Off Sets screen: the server has S1 again.
+        /// </summary>
+        [Fact]
+        public void UndoingAReferenceChangedWithoutOldValuesRestoresTheReference()
+        {
+            using var client = new ClientShell(_fixture);
+            LicensedForPremium();
+            client.OpenNewProject(() => IoC.Container.Resolve<ITakeOffSetCommandService>().AddTakeOffSetWithDetails(new CreateTakeOffSetRequest { Name = "Slab", Reference = "S1" }));
+            client.Broker.PublishClientRequest(new ViewClientRequest(typeof(TakeOffSetsViewModel)));
+            var screen = (TakeOffSetsViewModel)client.Shell.ActiveItem.ActiveItem.ChildViewModel;
+            Assert.True(SpinWait.SpinUntil(() => screen.IsReady && screen.Items.Count == 1, 30000));
+            var set = screen.Items[0];
+
+            IoC.Container.Resolve<System.Collections.Generic.IEnumerable<IUpdateStrategy>>().OfType<UpdateReferenceNameField>().Single()
+                .Update(screen.LockScope, new[] { set }, TakeOffSetFields.ReferenceName, new object[] { "S2" }, null);
+            Assert.True(screen.OperationHandler.Undo());
+
+            Assert.Equal("S1", IoC.Container.Resolve<ITakeOffSetQueryService>().GetTakeOffSets(new GetTakeOffSetsRequest()).TakeOffSets.Single().ReferenceName);
         }
 
         /// <summary>

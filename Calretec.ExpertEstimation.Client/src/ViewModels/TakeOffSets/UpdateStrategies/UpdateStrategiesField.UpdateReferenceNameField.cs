@@ -25,8 +25,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets.UpdateStrategi
                 // values and oldValues are read by index, so each must hold at least one entry per
                 // item, in the same order. A non-string entry throws InvalidCastException.
                 var updateRequests = items.Select((item, index) => new UpdateTakeOffSetReferenceNameRequest(item.Id, (string)values[index]));
-                // With no oldValues, each item's Name is captured as the value to restore on undo.
-                var oldUpdateRequests = items.Select((item, index) => new UpdateTakeOffSetReferenceNameRequest(item.Id, oldValues != null ? (string)oldValues[index] : items[index].Name));
+                // With no oldValues, each item's ReferenceName is captured as the value to restore on undo.
+                var oldUpdateRequests = items.Select((item, index) => new UpdateTakeOffSetReferenceNameRequest(item.Id, oldValues != null ? (string)oldValues[index] : items[index].ReferenceName));
                 var operation = _updateOperationFactory(lockScope, updateRequests.ToArray(), oldUpdateRequests.ToArray());
                 // OperationHandler is read only after the request has been published, so it relies
                 // on the publish call having supplied it.
