@@ -13,6 +13,7 @@ using Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines;
 using Calretec.ExpertEstimation.Client.ViewModels.TakeOffs;
 using Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets;
 using Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets.Actions;
+using Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets.Operations;
 using Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets.UpdateStrategies;
 using Calretec.ExpertEstimation.Client.Views.ManagedDefines;
 using Calretec.ExpertEstimation.ClientInfrastructure;
@@ -107,6 +108,25 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.True(screen.OperationHandler.Undo());
 
             Assert.Equal("S1", IoC.Container.Resolve<ITakeOffSetQueryService>().GetTakeOffSets(new GetTakeOffSetsRequest()).TakeOffSets.Single().ReferenceName);
+        }
+
+        /// <summary>
+        /// A set's name given as a number, as a pasted cell may give it: the update sends it as the
+        /// name's text, and the name it already has, given as a number, is no change.
+        /// </summary>
+        [Fact]
+        public void ANameGivenAsANumberIsSentAsTextAndTheSameNameIsNoChange()
+        {
+            System.Collections.Generic.List<UpdateTakeOffSetRequest> updates = null;
+            var builder = new UpdateTakeOffSetsOperationBuilder((_, requests, _) => { updates = requests; return null; });
+            var set = new TakeOffSetItemViewModel(new TakeOffSetDto(Guid.NewGuid(), "12", null, null, Guid.Empty));
+
+            builder.AddChangeFromUnchanged(set, TakeOffSetFields.Name, 12);
+            Assert.False(builder.HasChanges);
+            builder.AddChangeFromUnchanged(set, TakeOffSetFields.Name, 13);
+            builder.GetOperation(Guid.Empty);
+
+            Assert.Equal("13", updates.Single().Name);
         }
 
         /// <summary>

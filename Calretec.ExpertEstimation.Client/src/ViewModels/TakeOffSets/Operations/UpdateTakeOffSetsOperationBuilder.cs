@@ -56,11 +56,10 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.TakeOffSets.Operations
 
             if (updateItem)
             {
-                // Only the model gets the converted value. The requests record newValue as passed.
                 propertyInfo.SetValue(model, val);
             }
 
-            AddChange(model.Id, field, existing, newValue);
+            AddChange(model.Id, field, existing, val);
         }
 
         public void AddChange(Guid id, TakeOffSetFields field, object oldValue, object newValue)
