@@ -15,6 +15,7 @@ using Calretec.ProductSelector.Core.Engine.Models;
 using Calretec.ProductSelector.Core.Infrastructure;
 using Calretec.ProductSelector.Core.Validation;
 using Calretec.ProductSelector.UI;
+using Calretec.ProductSelector.UI.Enums;
 using Calretec.ProductSelector.UI.Infrastructure;
 using Calretec.ProductSelector.UI.Messages;
 using Calretec.ProductSelector.UI.ViewModels;
@@ -124,6 +125,23 @@ namespace Calretec.ProductSelector.UI.Tests
 
             // Only the two whole tokens the legacy installer and the product launches use are rewritten.
             Assert.Equal(new[] { "--ProductName=Expert Estimation", "--ComponentName=Shell", "/ComponentName:Server" }, args);
+        }
+
+        [Fact]
+        public async Task SkipWithTheLaterReminderSavesItAndGoesOnToLaunch()
+        {
+            var container = Container();
+            var screen = new ProductLauncherViewModel(new EventAggregator(), null, container.Resolve<IComponentLocator>(), null,
+                container.Resolve<IUserPreferenceStore>(), container.Resolve<ILogger>(), null);
+            // As activation stores them; the product is not installed, so the launch reports it.
+            typeof(ProductLauncherViewModel).GetField("_startupArgs", BindingFlags.NonPublic | BindingFlags.Instance)!
+                .SetValue(screen, new StartupArgs { ProductName = "Not Installed", ComponentName = Core.StartupArgsComponentType.Shell });
+            screen.SelectedReminderType = ProductUpgradeReminderType.RemindMeLater;
+
+            await screen.Skip();
+
+            Assert.True(screen.ErrorExists);
+            Assert.Equal(ProductUpgradeReminderType.RemindMeLater, Container().Resolve<IUserPreferenceStore>().GetModel().ProductUpgradeReminderType);
         }
 
         [Fact]

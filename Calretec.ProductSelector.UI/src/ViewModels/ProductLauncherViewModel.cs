@@ -261,6 +261,7 @@ namespace Calretec.ProductSelector.UI.ViewModels
                 // stored in the model; Skip passes that same value, so the two match.
                 userPreferenceModel.ProductUpgradeReminderDueDate = SelectedReminderType switch
                 {
+                    ProductUpgradeReminderType.RemindMeLater => DateTimeOffset.Now,
                     ProductUpgradeReminderType.RemindMeTomorrow => DateTimeOffset.Now.AddDays(1),
                     ProductUpgradeReminderType.RemindMeNextWeek => DateTimeOffset.Now.AddDays(7),
                     ProductUpgradeReminderType.RemindMeNextMonth => DateTimeOffset.Now.AddMonths(1),
