@@ -6,6 +6,7 @@ using Caliburn.Micro;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
+using Calretec.ExpertEstimation.ClientInfrastructure.Interfaces;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostEstimate;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
 using Calretec.ExpertEstimation.ClientInfrastructure.Repositories;
@@ -32,6 +33,11 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Tests
         }
     }
 
+    public class DelayedProjectRenamedTestHandler : ProjectRenamedTestHandler, IDelayMessageHandling
+    {
+        public bool ReadyToHandleMessages { get; set; }
+    }
+
     public class ClientInfrastructureTests
     {
         [Fact]
@@ -41,6 +47,22 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Tests
             var handler = new ProjectRenamedTestHandler();
             broker.Subscribe(handler);
 
+            broker.PublishClientMessage(new ProjectRenamedTestMessage { Name = "Bridge" });
+
+            Assert.True(handler.Received.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal("Bridge", handler.ReceivedName);
+            GC.KeepAlive(handler);
+        }
+
+        [Fact]
+        public void EventBrokerDeliversToASubscriberOnceItIsReady()
+        {
+            var broker = new ClientEventBroker(new IMessageInterceptor[0]);
+            var handler = new DelayedProjectRenamedTestHandler();
+            broker.Subscribe(handler);
+
+            broker.PublishClientMessage(new ProjectRenamedTestMessage { Name = "Early" });
+            handler.ReadyToHandleMessages = true;
             broker.PublishClientMessage(new ProjectRenamedTestMessage { Name = "Bridge" });
 
             Assert.True(handler.Received.Wait(TimeSpan.FromSeconds(10)));

@@ -66,8 +66,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker
                 return;
             }
 
-            // A false result means every handler was collected or not ready, so the type entry is
-            // dropped; a later Subscribe recreates it.
+            // A false result means every handler was collected, so the type entry is dropped; a
+            // later Subscribe recreates it.
             var hasSubscribers = subscribers.DispatchServerMessageToHandlers(serverMessage);
             if (!hasSubscribers)
             {
@@ -251,6 +251,10 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker
                         continue;
                     }
 
+                    // Counted before the readiness check and the interceptors run, so a handler
+                    // not ready yet or filtered out by scope still keeps the type entry alive.
+                    atLeastOneSubscriber = true;
+
                     if (!IsAcceptingMessages(targetHandle))
                     {
                         Log.Verbose("[CEB] - DispatchMessageToHandlers - {ServerMessageType} handler {TargetHandleType} currently NOT accepting messages",
@@ -259,10 +263,6 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker
 
                         continue;
                     }
-
-                    // Counted before the interceptors run, so a handler filtered out by scope
-                    // still keeps the type entry alive.
-                    atLeastOneSubscriber = true;
 
                     // Any interceptor returning something other than Continue skips this handler;
                     // all interceptors are asked, none short-circuits.
