@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autofac;
+using Calretec.ExpertEstimation.APIv2Models.RequestModels;
 using Calretec.ExpertEstimation.Calculations.Calculators;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services;
@@ -189,6 +190,19 @@ namespace Calretec.ExpertEstimation.Domain.Tests
 
             Assert.Equal(new[] { "RATE", "SPANS" }, GlobalDefines().GlobalDefines.Select(d => d.Name).OrderBy(n => n));
             Assert.Single(ProjectMessages().OfType<GlobalDefineValueOutOfSyncProjectMessage>());
+        }
+
+        [Fact]
+        public void The_api_lists_the_global_defines_below_a_value()
+        {
+            _server.CurrentProjectId = CreateProject();
+            SaveGlobalDefines(new GlobalDefineDto { Name = "RATE", Value = 3m });
+            SaveGlobalDefines(new GlobalDefineDto { Name = "SPANS", Value = 7m });
+
+            var defines = _server.Read(scope => scope.Resolve<Services.API.APIv2.IApiQueryDomainService>()
+                .GetProjectGlobalDefines(new GlobalDefinesRequestModel { ProjectId = _server.CurrentProjectId, ValueLessThan = 5m }));
+
+            Assert.Equal("RATE", Assert.Single(defines.GlobalDefineResponseModelList).Name);
         }
 
         [Fact]

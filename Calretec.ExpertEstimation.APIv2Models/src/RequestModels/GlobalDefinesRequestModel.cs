@@ -22,5 +22,11 @@ namespace Calretec.ExpertEstimation.APIv2Models.RequestModels
         /// </summary>
         [RequestMetadata(Loc = RequestParamLoc.Query, Description = "Filter Global Defines by a value containing the parameter")]
         public decimal? Value { get; set; }
+
+        [RequestMetadata(Loc = RequestParamLoc.Query, Description = "Filter Global Defines by a value more than the parameter.")]
+        public decimal? ValueMoreThan { get; set; }
+
+        [RequestMetadata(Loc = RequestParamLoc.Query, Description = "Filter Global Defines by a value less than the parameter.")]
+        public decimal? ValueLessThan { get; set; }
     }
 }

@@ -6,17 +6,17 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.GlobalDefines
 {
     /// <summary>
     /// Registered under ValueLessThan and keeps global defines whose value is strictly below the
-    /// number taken from the request's Value field.
+    /// request's ValueLessThan.
     /// </summary>
     [ApiQueryFilterField("ValueLessThan")]
     public class GlobalDefinesValueLessThanApiQueryFilter : ApiQueryFilter<GlobalDefineDto, GlobalDefinesRequestModel>
     {
         protected override IQueryable<object> DoFilter(IQueryable<GlobalDefineDto> toFilter, GlobalDefinesRequestModel requestModel)
         {
-            if (requestModel.Value == null)
+            if (requestModel.ValueLessThan == null)
                 return toFilter;
             else
-                return toFilter.Where(p => p.Value < requestModel.Value);
+                return toFilter.Where(p => p.Value < requestModel.ValueLessThan);
         }
     }
 }

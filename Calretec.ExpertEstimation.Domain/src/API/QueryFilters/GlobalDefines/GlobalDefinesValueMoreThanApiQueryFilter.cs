@@ -6,17 +6,17 @@ namespace Calretec.ExpertEstimation.Domain.API.QueryFilters.GlobalDefines
 {
     /// <summary>
     /// Registered under ValueMoreThan and keeps global defines whose value is strictly above the
-    /// number taken from the request's Value field.
+    /// request's ValueMoreThan.
     /// </summary>
     [ApiQueryFilterField("ValueMoreThan")]
     public class GlobalDefinesValueMoreThanApiQueryFilter : ApiQueryFilter<GlobalDefineDto, GlobalDefinesRequestModel>
     {
         protected override IQueryable<object> DoFilter(IQueryable<GlobalDefineDto> toFilter, GlobalDefinesRequestModel requestModel)
         {
-            if (requestModel.Value == null)
+            if (requestModel.ValueMoreThan == null)
                 return toFilter;
             else
-                return toFilter.Where(p => p.Value > requestModel.Value);
+                return toFilter.Where(p => p.Value > requestModel.ValueMoreThan);
         }
     }
 }
