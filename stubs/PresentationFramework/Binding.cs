@@ -1,6 +1,7 @@
 // Stand-ins for the bindings of WPF's PresentationFramework (absent under Mono), as the client's
 // ribbon pages and item template make them: a binding keeps its path, source and mode; it is not
-// evaluated (nothing is drawn).
+// evaluated (nothing is drawn). DoNothing is what the client's converters hand back to leave a
+// source as it is.
 namespace System.Windows.Data
 {
     public enum BindingMode
@@ -39,6 +40,8 @@ namespace System.Windows.Data
 
     public class Binding : BindingBase
     {
+        public static readonly object DoNothing = new object();
+
         public Binding(string path)
         {
             Path = path;

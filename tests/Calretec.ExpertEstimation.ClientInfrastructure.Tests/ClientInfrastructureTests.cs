@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Caliburn.Micro;
+using Calretec.ExpertEstimation.ClientInfrastructure.Converters;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
@@ -68,6 +69,15 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Tests
             Assert.True(handler.Received.Wait(TimeSpan.FromSeconds(10)));
             Assert.Equal("Bridge", handler.ReceivedName);
             GC.KeepAlive(handler);
+        }
+
+        [Fact]
+        public void AnOptionUncheckedByItsSiblingWritesNothingBack()
+        {
+            var converter = new BooleanToEnumConverter();
+
+            Assert.Equal(DayOfWeek.Friday, converter.ConvertBack(true, typeof(DayOfWeek), "Friday", null));
+            Assert.IsNotType<DayOfWeek>(converter.ConvertBack(false, typeof(DayOfWeek), "Monday", null));
         }
 
         [Fact]

@@ -28,10 +28,14 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Converters
         }
  
         /// <summary>
-        /// The incoming value is never read; any call yields the member named by the parameter.
+        /// A checked option yields the member named by the parameter; an unchecked one leaves the
+        /// source as it is, since the option checked instead writes its own member.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
+            if (value is false)
+                return System.Windows.Data.Binding.DoNothing;
+
             var enumString = parameter as string;
             if (enumString != null)
                 return Enum.Parse(targetType, enumString);
