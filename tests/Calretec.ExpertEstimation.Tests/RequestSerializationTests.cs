@@ -3,6 +3,7 @@ using System.IO;
 using System.Xml;
 using Calretec.ExpertEstimation.Dtos.MessageSubscription.Query;
 using Calretec.ExpertEstimation.Dtos.SpreadAnalysis;
+using Calretec.ExpertEstimation.Dtos.SpreadGroups;
 using Calretec.ExpertEstimation.Dtos.SubcontractorComparison;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Serialization;
@@ -66,6 +67,19 @@ namespace Calretec.ExpertEstimation.Tests
             Assert.Equal(spread.Id, spreadCopy.Id);
             Assert.Equal(12.5m, spreadCopy.PreMarginAdjustmentSpread[ResourceType.Labour]);
             Assert.Equal(0m, updateCopy.Factor);
+        }
+
+        [Fact]
+        public void SpreadGroupItemUpdateRequestKeepsTheGroupAndItsFieldsThroughProtobuf()
+        {
+            ClientProtobufInit.Init();
+            var request = new SpreadGroupItemUpdateRequest { Id = Guid.NewGuid(), Name = "Preliminaries", Fields = SpreadGroupFields.Name };
+
+            var copy = ProtoBuf.Serializer.DeepClone(request);
+
+            Assert.Equal(request.Id, copy.Id);
+            Assert.Equal("Preliminaries", copy.Name);
+            Assert.Equal(SpreadGroupFields.Name, copy.Fields);
         }
     }
 }

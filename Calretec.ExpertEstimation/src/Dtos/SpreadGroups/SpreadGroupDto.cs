@@ -10,6 +10,7 @@ namespace Calretec.ExpertEstimation.Dtos.SpreadGroups
     /// </summary>
     [ProtoContract]
     [DataContract]
+    [ProtoInclude(10001, typeof(SpreadGroupItemUpdateRequest))]
     public class SpreadGroupDto
     {
         [ProtoMember(1)]
