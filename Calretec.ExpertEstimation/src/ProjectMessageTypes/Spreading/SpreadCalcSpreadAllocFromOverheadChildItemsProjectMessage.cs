@@ -15,8 +15,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.Spreading
         public SpreadCalcSpreadAllocFromOverheadChildItemsProjectMessage() { }
 
         /// <summary>
-        /// The JSON property for the line number must be named sourceLineNumber; it is passed to
-        /// the base as the single line number.
+        /// Restores a saved message; parameter names must match the serialized property names.
         /// </summary>
         [JsonConstructor]
         protected SpreadCalcSpreadAllocFromOverheadChildItemsProjectMessage(
@@ -28,7 +27,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.Spreading
             System.Guid entityId,
             System.Guid? childEntityId,
             string allocationType,
-            int sourceLineNumber,
+            int? lineNumber,
 
             System.Collections.Generic.List<ScheduledCalculationType> calculationsPrevented,
 
@@ -36,7 +35,7 @@ namespace Calretec.ExpertEstimation.ProjectMessageTypes.Spreading
             string childEntityName,
             int? costEstimateLineNumber,
             ProjectMessageSource? viewTarget,
-            bool consolidateSimilarMessages) : base(level, source, viewAction, errorMessage, errorDetails, entityId, sourceLineNumber, calculationsPrevented, childEntityId, entityName, childEntityName, costEstimateLineNumber, viewTarget, consolidateSimilarMessages)
+            bool consolidateSimilarMessages) : base(level, source, viewAction, errorMessage, errorDetails, entityId, lineNumber, calculationsPrevented, childEntityId, entityName, childEntityName, costEstimateLineNumber, viewTarget, consolidateSimilarMessages)
         {
             AllocationType = allocationType;
         }
