@@ -27,7 +27,7 @@ namespace Calretec.ExpertEstimation.Enums
         /// </summary>
         public static readonly FormattingColour Green =
             new FormattingColour(
-                7,
+                8,
                 nameof( Green ),
                 Color.FromArgb( 255, 0, 97, 0 ),
                 deuteranopia: Color.FromArgb( 255, 8, 123, 55 ),
