@@ -20,11 +20,11 @@ namespace Calretec.ExpertEstimation.Security.ProjectList
     }
 
     /// <summary>
-    /// Privilege that determines if the user can move project folders. Unlike the other folder
-    /// rights it derives from ProjectPrivilege, not FolderPrivilege.
+    /// Privilege that determines if the user can move project folders. Like the other folder
+    /// rights it derives from FolderPrivilege.
     /// </summary>
     [PrivilegeMetaData("{8A2D5F3E-1B4C-4D9A-8E2F-5C7A9B3D6E1F}", "Can Move Project Folders")]
-    public class CanMoveFolderPrivilege : ProjectPrivilege
+    public class CanMoveFolderPrivilege : FolderPrivilege
     {
     }
 
