@@ -114,17 +114,18 @@ namespace Calretec.ExpertEstimation.Utils
 				throw new ThrottleException(Resources.ThrottleTimeoutException, new StackTrace(true));
 			}
 			
-			_outer.Set();
-
 		    try
 		    {
 			    // A cancelled token source is replaced only on the cancelling path, so the new
-			    // function receives a fresh token that has not been cancelled.
+			    // function receives a fresh token that has not been cancelled. The outer gate
+			    // stays closed until then, so the next caller cancels the new source.
 			    if (_tokenSource.IsCancellationRequested & cancelRunningTask)
 			    {
 				    _tokenSource.Dispose();
 				    _tokenSource = new CancellationTokenSource();
 			    }
+
+				_outer.Set();
 
 			    function();
 				
