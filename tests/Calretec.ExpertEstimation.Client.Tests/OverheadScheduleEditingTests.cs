@@ -10,7 +10,10 @@ using Autofac;
 using Castle.DynamicProxy;
 using DevExpress.Xpf.Grid;
 using Calretec.ExpertEstimation.Client.Extensions;
+using Calretec.ExpertEstimation.Client.Features.Locking;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead;
+using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Operations;
+using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.UpdateStrategies;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Enums;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Messages;
@@ -109,6 +112,38 @@ namespace Calretec.ExpertEstimation.Client.Tests
             var held = IoC.Container.Resolve<IOverheadCostScheduleQueryService>().GetOverheadCostSchedule(new GetOverheadCostScheduleRequest()).OverheadCostSchedule.Items.Single().EstimatedQuantity;
             Assert.NotEqual(7m, held);
             Assert.True(SpinWait.SpinUntil(() => row.Model.EstimatedQuantity == held, 30000), $"{row.Model.EstimatedQuantity} while the item holds {held}");
+        }
+
+        /// <summary>
+        /// Rates typed on two rows, the first of which is read-only (its estimate fields are): the
+        /// second row is sent its own value and is undone to its own old value.
+        /// </summary>
+        [Fact]
+        public void ARateEditPastAReadOnlyRowSendsTheOtherRowItsOwnValues()
+        {
+            var broker = new ClientEventBroker(new IMessageInterceptor[0]);
+            var handlers = new OperationHandlers();
+            broker.Subscribe(handlers);
+            var rows = new[] { true, false }.Select(readOnly => new OverheadCostScheduleItemViewModel(new OverheadCostScheduleItemDataModel(
+                new OverheadCostScheduleItemEntityDto { Id = Guid.NewGuid(), AreEstimateFieldsReadOnly = readOnly }))).ToArray();
+            var locks = new ProxyGenerator().CreateInterfaceProxyWithoutTarget<ILockManager>(new Answers(_ => new Guid[0]));
+            UpdateCostScheduleItemAnticipatedValueOperation operation = null;
+
+            new UpdateAnticipatedRateField(broker, (scope, requests, undo) => operation = new UpdateCostScheduleItemAnticipatedValueOperation(broker, locks, null, null, scope, requests, undo))
+                .Update(Guid.NewGuid(), rows, OverheadCostScheduleItemFields.AnticipatedRate, new object[] { 1m, 2m }, new object[] { 10m, 20m });
+
+            Assert.Equal(2m, operation.Requests.Single(r => r.Id == rows[1].Id).AnticipatedValue);
+            Assert.Equal(20m, operation.UndoRequests.Single(r => r.Id == rows[1].Id).AnticipatedValue);
+            GC.KeepAlive(handlers);
+        }
+
+        private sealed class OperationHandlers : Caliburn.Micro.IHandle<OperationHandlerClientRequest>
+        {
+            public void Handle(OperationHandlerClientRequest message)
+            {
+                message.OperationHandler = new ClientInfrastructure.Operations.OperationHandler(null, message.ScopeId);
+                message.IsHandled = true;
+            }
         }
 
         /// <summary>

@@ -56,9 +56,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                 var updateRequestForUndo = new List<UpdateOverheadCostScheduleItemAnticipatedValueRequestDto>();
                 var updateRequestForExecute = new List<UpdateOverheadCostScheduleItemAnticipatedValueRequestDto>();
 
-                // values and oldValues are read by the same index as itemsToUpdate, so both arrays
-                // need at least as many entries. Each entry must be a boxed decimal or null for
-                // the decimal? cast. A boxed int or double throws InvalidCastException.
+                // values and oldValues are read at each line's index in items, as the caller pairs
+                // them. Each entry must be a boxed decimal or null for the decimal? cast. A boxed
+                // int or double throws InvalidCastException.
                 if (oldValues is not null)
                 {
                     for (var i = 0; i < itemsToUpdate.Count(); i++)
@@ -66,14 +66,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                         updateRequestForUndo.Add(new UpdateOverheadCostScheduleItemAnticipatedValueRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
-                            AnticipatedValue = (decimal?)oldValues[i],
+                            AnticipatedValue = (decimal?)oldValues[Array.IndexOf(items, itemsToUpdate[i])],
                             AnticipatedValueType = AnticipatedValueType.AnticipatedRate
                         });
 
                         updateRequestForExecute.Add(new UpdateOverheadCostScheduleItemAnticipatedValueRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
-                            AnticipatedValue = (decimal?)values[i],
+                            AnticipatedValue = (decimal?)values[Array.IndexOf(items, itemsToUpdate[i])],
                             AnticipatedValueType = AnticipatedValueType.AnticipatedRate
                         });
                     }
@@ -94,7 +94,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                         updateRequestForExecute.Add(new UpdateOverheadCostScheduleItemAnticipatedValueRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
-                            AnticipatedValue = (decimal?)values[i],
+                            AnticipatedValue = (decimal?)values[Array.IndexOf(items, itemsToUpdate[i])],
                             AnticipatedValueType = AnticipatedValueType.AnticipatedRate
                         });
                     }
