@@ -62,6 +62,16 @@ namespace Calretec.ExpertEstimation.Client.Tests
             Assert.Empty(groups.Where(g => g.Value.GetAttribute<RibbonPageAttribute>().RibbonPage == RibbonPage.Unknown));
         }
 
+        /// <summary>
+        /// The resource groups' defines screen shows Add Define in the group of Remove Define.
+        /// </summary>
+        [Fact]
+        public void Group_resource_add_define_stands_beside_remove_define()
+        {
+            Assert.Equal(Attribute<RibbonGroupAttribute>(typeof(ViewModels.ManagedDefines.Actions.GroupResource.RemoveDefineAction)).RibbonGroup,
+                Attribute<RibbonGroupAttribute>(typeof(ViewModels.ManagedDefines.Actions.GroupResource.AddDefineAction)).RibbonGroup);
+        }
+
         private static T Attribute<T>(System.Type type) where T : System.Attribute
         {
             try

@@ -10,7 +10,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.ManagedDefines.Actions.Gro
     /// The view GUID places this button on the resource groups screen, and the ribbon group
     /// attribute places it in that screen's group.
     /// </summary>
-    [RibbonGroup(RibbonGroup.GroupResource, 0)]
+    [RibbonGroup(RibbonGroup.ManagedDefinesGroupResourceRatesGroupDefines, 0)]
     [RibbonOwnerViewIdAttribute("92E361BA-6800-45FD-803F-CD7565CE56A4")]
     public class AddDefineAction : AddDefineActionBase
     {
