@@ -92,12 +92,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
                 new("Incurred Costs", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Subcontract), null, labelDataVisability: DataVisability.None),
                 new("Incurred Costs", r => r.IncurredResourceTypeTotals.Sum(rt => rt.Value), null),
 
-                new("Escalations", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Labour), null, labelDataVisability: DataVisability.None),
-                new("Escalations", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Plant), null, labelDataVisability: DataVisability.None),
-                new("Escalations", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Material), null, labelDataVisability: DataVisability.None),
-                new("Escalations", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Other), null, labelDataVisability: DataVisability.None),
-                new("Escalations", r => r.IncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Subcontract), null, labelDataVisability: DataVisability.None),
-                new("Escalations", r => r.IncurredResourceTypeTotals.Sum(rt => rt.Value), null),
+                new("Escalations", r => r.EscalationIncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Labour), null, labelDataVisability: DataVisability.None),
+                new("Escalations", r => r.EscalationIncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Plant), null, labelDataVisability: DataVisability.None),
+                new("Escalations", r => r.EscalationIncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Material), null, labelDataVisability: DataVisability.None),
+                new("Escalations", r => r.EscalationIncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Other), null, labelDataVisability: DataVisability.None),
+                new("Escalations", r => r.EscalationIncurredResourceTypeTotals.GetValueOrDefault(Enums.ResourceType.Subcontract), null, labelDataVisability: DataVisability.None),
+                new("Escalations", r => r.EscalationIncurredResourceTypeTotals.Sum(rt => rt.Value), null),
 
                 new("Adv. Deferred Cost", r => r.AdvancedDeferredCost, null)
             };
