@@ -137,7 +137,7 @@ namespace Calretec.ExpertEstimation.Client.Tests
             GC.KeepAlive(handlers);
         }
 
-        private sealed class OperationHandlers : Caliburn.Micro.IHandle<OperationHandlerClientRequest>
+        internal sealed class OperationHandlers : Caliburn.Micro.IHandle<OperationHandlerClientRequest>
         {
             public void Handle(OperationHandlerClientRequest message)
             {

@@ -22,16 +22,21 @@ using Calretec.ExpertEstimation.Client.ViewActivators.CostEstimates;
 using Calretec.ExpertEstimation.Client.ViewModels.CostEstimates;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct;
 using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.Actions;
+using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.Operations;
+using Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.UpdateStrategies;
 using Calretec.ExpertEstimation.ClientInfrastructure;
 using Calretec.ExpertEstimation.ClientInfrastructure.Dialogs;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
+using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker.Interceptors;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.CostSchedule;
 using Calretec.ExpertEstimation.ClientInfrastructure.Modules;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers.Interfaces;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Dtos.CostEstimates.Query;
+using Calretec.ExpertEstimation.Dtos.CostSchedules;
+using Calretec.ExpertEstimation.Dtos.CostSchedules.Entities;
 using Calretec.ExpertEstimation.Dtos.CostSchedules.Query;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
@@ -213,6 +218,30 @@ namespace Calretec.ExpertEstimation.Client.Tests
                 Assert.Same(row.Model, views.Request.Parameters.Single(p => p.Name == "costScheduleItem").Value);
                 GC.KeepAlive(screen);
             }
+        }
+
+        /// <summary>
+        /// A quantity typed on two lines, the first of which is read-only: the other line is sent
+        /// its own quantity.
+        /// </summary>
+        [Fact]
+        public void AQuantityEditPastAReadOnlyLineSendsTheOtherLineItsOwnQuantity()
+        {
+            var broker = new ClientEventBroker(new IMessageInterceptor[0]);
+            var handlers = new OverheadScheduleEditingTests.OperationHandlers();
+            broker.Subscribe(handlers);
+            var rows = new[] { true, false }.Select(readOnly => new DirectCostScheduleItemViewModel(new DirectCostScheduleItemDataModel(
+                new DirectCostScheduleItemEntityDto { Id = Guid.NewGuid(), IsQuantityReadOnly = readOnly }))).ToArray();
+            var locks = Generator.CreateInterfaceProxyWithoutTarget<ILockManager>(new Answers(_ => new Guid[0]));
+            var dialogs = Generator.CreateInterfaceProxyWithoutTarget<IModalDialogProvider>(new Answers(_ => null));
+            UpdateQuantityRequestDto[] sent = null;
+
+            new UpdateQuantityField(broker, (scope, requests) => new ProrataOperation(broker, locks, null, null, scope, sent = requests.ToArray()), new ProrataProcessor(dialogs),
+                Generator.CreateInterfaceProxyWithoutTarget<IDirectCostScheduleProvider>(new Answers(_ => new DirectCostScheduleItemDataModel[0])), dialogs)
+                .Update(Guid.NewGuid(), rows, DirectCostScheduleItemFields.Quantity, new object[] { 5m, 6m }, new object[] { 1m, 2m });
+
+            Assert.Equal(6m, sent.Single(r => r.Id == rows[1].Id).NewValue);
+            GC.KeepAlive(handlers);
         }
 
         /// <summary>

@@ -38,7 +38,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.Updat
                 var request = new OperationHandlerClientRequest(lockScope);
                 _clientEventBroker.PublishClientRequest(request, true);
                 request.OperationHandler.Execute(_updateOperationFactory(lockScope,
-                    itemsToUpdate.Select((item, i) => new UpdateDirectCostScheduleItemFormulaRequestDto { Id = item.Model.Id, Formula = (string)values[i] }).ToList()));
+                    itemsToUpdate.Select(item => new UpdateDirectCostScheduleItemFormulaRequestDto { Id = item.Model.Id, Formula = (string)values[Array.IndexOf(items, item)] }).ToList()));
             });
         }
     }

@@ -33,15 +33,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.Updat
                 return;
             }
 
-            // values and oldValues line up by index with itemsToUpdate; without an old value the
+            // values and oldValues are read at each row's index in items; without an old value the
             // model's current one is the undo value.
             ValidateAndUpdate.Execute(itemsToUpdate, () =>
             {
                 var request = new OperationHandlerClientRequest(lockScope);
                 _clientEventBroker.PublishClientRequest(request, true);
                 request.OperationHandler.Execute(_updateOperationFactory(lockScope,
-                    itemsToUpdate.Select((item, i) => new UpdateDirectCostScheduleItemPageBreakRequestDto { Id = item.Model.Id, HasPreceedingPageBreak = (bool)values[i] }).ToList(),
-                    itemsToUpdate.Select((item, i) => new UpdateDirectCostScheduleItemPageBreakRequestDto { Id = item.Model.Id, HasPreceedingPageBreak = (bool)(oldValues?[i] ?? item.Model.HasPreceedingPageBreak) }).ToList()));
+                    itemsToUpdate.Select(item => new UpdateDirectCostScheduleItemPageBreakRequestDto { Id = item.Model.Id, HasPreceedingPageBreak = (bool)values[Array.IndexOf(items, item)] }).ToList(),
+                    itemsToUpdate.Select(item => new UpdateDirectCostScheduleItemPageBreakRequestDto { Id = item.Model.Id, HasPreceedingPageBreak = (bool)(oldValues?[Array.IndexOf(items, item)] ?? item.Model.HasPreceedingPageBreak) }).ToList()));
             });
         }
     }

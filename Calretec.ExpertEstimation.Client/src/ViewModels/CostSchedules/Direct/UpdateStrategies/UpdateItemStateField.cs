@@ -34,15 +34,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.Updat
                 return;
             }
 
-            // values and oldValues line up by index with itemsToUpdate; without an old value the
+            // values and oldValues are read at each row's index in items; without an old value the
             // model's current one is the undo value.
             ValidateAndUpdate.Execute(itemsToUpdate, () =>
             {
                 var request = new OperationHandlerClientRequest(lockScope);
                 _clientEventBroker.PublishClientRequest(request, true);
                 request.OperationHandler.Execute(_updateOperationFactory(lockScope,
-                    itemsToUpdate.Select((item, i) => new UpdateDirectCostScheduleItemItemStatesRequestDto { Id = item.Model.Id, ItemState = (CostScheduleItemState)values[i] }).ToList(),
-                    itemsToUpdate.Select((item, i) => new UpdateDirectCostScheduleItemItemStatesRequestDto { Id = item.Model.Id, ItemState = (CostScheduleItemState)(oldValues?[i] ?? item.Model.ItemState) }).ToList()));
+                    itemsToUpdate.Select(item => new UpdateDirectCostScheduleItemItemStatesRequestDto { Id = item.Model.Id, ItemState = (CostScheduleItemState)values[Array.IndexOf(items, item)] }).ToList(),
+                    itemsToUpdate.Select(item => new UpdateDirectCostScheduleItemItemStatesRequestDto { Id = item.Model.Id, ItemState = (CostScheduleItemState)(oldValues?[Array.IndexOf(items, item)] ?? item.Model.ItemState) }).ToList()));
             });
         }
     }

@@ -39,7 +39,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.Updat
                 var request = new OperationHandlerClientRequest(lockScope);
                 _clientEventBroker.PublishClientRequest(request, true);
                 request.OperationHandler.Execute(_updateOperationFactory(lockScope,
-                    itemsToUpdate.Select((item, i) => new UpdateDirectCostScheduleItemItemTypesRequestDto { Id = item.Model.Id, ItemType = (CostScheduleItemType)values[i] }).ToList()));
+                    itemsToUpdate.Select(item => new UpdateDirectCostScheduleItemItemTypesRequestDto { Id = item.Model.Id, ItemType = (CostScheduleItemType)values[Array.IndexOf(items, item)] }).ToList()));
             });
         }
     }

@@ -50,7 +50,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Direct.Updat
 
             // A null value stays null. Anything else must convert to decimal or Convert.ToDecimal
             // throws. The query is lazy and is only evaluated inside Process.
-            var quantityValues = values.Select(v => v == null ? (decimal?)null : Convert.ToDecimal(v));
+            var quantityValues = allowedItems.Select(item => values[Array.IndexOf(items, item)]).Select(v => v == null ? (decimal?)null : Convert.ToDecimal(v));
 
             // Declining restores the old quantity on every item, including read-only ones. This
             // relies on oldValues being aligned by index with items.

@@ -56,9 +56,9 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                 var updateRequestForUndo = new List<UpdateOverheadCostScheduleItemAnticipatedValueRequestDto>();
                 var updateRequestForExecute = new List<UpdateOverheadCostScheduleItemAnticipatedValueRequestDto>();
 
-                // oldValues and values are paired by position with itemsToUpdate, so both need at
-                // least that many entries. Each entry must unbox to decimal? (a boxed decimal or
-                // null), otherwise the cast throws InvalidCastException.
+                // oldValues and values are read at each line's index in items, as the caller pairs
+                // them. Each entry must unbox to decimal? (a boxed decimal or null), otherwise the
+                // cast throws InvalidCastException.
                 if (oldValues is not null)
                 {
                     for (var i = 0; i < itemsToUpdate.Count(); i++)
@@ -66,7 +66,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                         updateRequestForUndo.Add(new UpdateOverheadCostScheduleItemAnticipatedValueRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
-                            AnticipatedValue = (decimal?)oldValues[i],
+                            AnticipatedValue = (decimal?)oldValues[Array.IndexOf(items, itemsToUpdate[i])],
                             AnticipatedValueType = AnticipatedValueType.AnticipatedTotal
                         });
 
@@ -75,7 +75,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                         updateRequestForExecute.Add(new UpdateOverheadCostScheduleItemAnticipatedValueRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
-                            AnticipatedValue = (decimal?)values[i],
+                            AnticipatedValue = (decimal?)values[Array.IndexOf(items, itemsToUpdate[i])],
                             AnticipatedValueType = AnticipatedValueType.AnticipatedTotal
                         });
 
@@ -97,7 +97,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                         updateRequestForExecute.Add(new UpdateOverheadCostScheduleItemAnticipatedValueRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
-                            AnticipatedValue = (decimal?)values[i],
+                            AnticipatedValue = (decimal?)values[Array.IndexOf(items, itemsToUpdate[i])],
                             AnticipatedValueType = AnticipatedValueType.AnticipatedTotal
                         });
 

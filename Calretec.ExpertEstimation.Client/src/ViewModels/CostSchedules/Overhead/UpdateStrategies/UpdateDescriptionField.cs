@@ -50,9 +50,8 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                 var updateRequestForUndo = new List<UpdateOverheadCostScheduleItemDescriptionRequestDto>();
                 var updateRequestForExecute = new List<UpdateOverheadCostScheduleItemDescriptionRequestDto>();
 
-                // Entries are matched by index to itemsToUpdate, so values and oldValues need at
-                // least that many elements. The string casts accept null, but any non-string entry
-                // throws InvalidCastException.
+                // Entries are read at each line's index in items, as the caller pairs them. The
+                // string casts accept null, but any non-string entry throws InvalidCastException.
                 if (oldValues is not null)
                 {
                     for (var i = 0; i < itemsToUpdate.Count(); i++)
@@ -60,13 +59,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                         updateRequestForUndo.Add(new UpdateOverheadCostScheduleItemDescriptionRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
-                            Description = (string)oldValues[i]
+                            Description = (string)oldValues[Array.IndexOf(items, itemsToUpdate[i])]
                         });
 
                         updateRequestForExecute.Add(new UpdateOverheadCostScheduleItemDescriptionRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
-                            Description = (string)values[i]
+                            Description = (string)values[Array.IndexOf(items, itemsToUpdate[i])]
                         });
                     }
                 }
@@ -85,7 +84,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                         updateRequestForExecute.Add(new UpdateOverheadCostScheduleItemDescriptionRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
-                            Description = (string)values[i]
+                            Description = (string)values[Array.IndexOf(items, itemsToUpdate[i])]
                         });
                     }
                 }

@@ -54,7 +54,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
 				var updateRequestForUndo = new List<UpdateOverheadCostScheduleItemDurationRequestDto>();
 				var updateRequestForExecute = new List<UpdateOverheadCostScheduleItemDurationRequestDto>();
 
-				// values and oldValues are indexed in step with itemsToUpdate. Each entry must be
+				// values and oldValues are read at each line's index in items. Each entry must be
 				// a boxed decimal or null for the decimal? cast, so a boxed int throws
 				// InvalidCastException.
 				if (oldValues is not null)
@@ -64,13 +64,13 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
 						updateRequestForUndo.Add(new UpdateOverheadCostScheduleItemDurationRequestDto
 						{
 							Id = itemsToUpdate[i].Model.Id,
-							Duration = (decimal?)oldValues[i]
+							Duration = (decimal?)oldValues[Array.IndexOf(items, itemsToUpdate[i])]
 						});
 
 						updateRequestForExecute.Add(new UpdateOverheadCostScheduleItemDurationRequestDto
 						{
 							Id = itemsToUpdate[i].Model.Id,
-							Duration = (decimal?)values[i]
+							Duration = (decimal?)values[Array.IndexOf(items, itemsToUpdate[i])]
 						});
 					}
 				}
@@ -89,7 +89,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
 						updateRequestForExecute.Add(new UpdateOverheadCostScheduleItemDurationRequestDto
 						{
 							Id = itemsToUpdate[i].Model.Id,
-							Duration = (decimal?)values[i]
+							Duration = (decimal?)values[Array.IndexOf(items, itemsToUpdate[i])]
 						});
 					}
 				}

@@ -33,15 +33,15 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                 return;
             }
 
-            // values and oldValues line up by index with itemsToUpdate; without an old value the
+            // values and oldValues are read at each row's index in items; without an old value the
             // model's current one is the undo value.
             ValidateAndUpdate.Execute(itemsToUpdate, () =>
             {
                 var request = new OperationHandlerClientRequest(lockScope);
                 _clientEventBroker.PublishClientRequest(request);
                 request.OperationHandler.Execute(_updateOperationFactory(lockScope,
-                    itemsToUpdate.Select((item, i) => new UpdateOverheadCostScheduleItemExcludeFromProjectRequestDto { Id = item.Model.Id, ExcludedFromProject = (bool)values[i] }).ToList(),
-                    itemsToUpdate.Select((item, i) => new UpdateOverheadCostScheduleItemExcludeFromProjectRequestDto { Id = item.Model.Id, ExcludedFromProject = (bool)(oldValues?[i] ?? item.Model.ExcludedFromProject) }).ToList()));
+                    itemsToUpdate.Select(item => new UpdateOverheadCostScheduleItemExcludeFromProjectRequestDto { Id = item.Model.Id, ExcludedFromProject = (bool)values[Array.IndexOf(items, item)] }).ToList(),
+                    itemsToUpdate.Select(item => new UpdateOverheadCostScheduleItemExcludeFromProjectRequestDto { Id = item.Model.Id, ExcludedFromProject = (bool)(oldValues?[Array.IndexOf(items, item)] ?? item.Model.ExcludedFromProject) }).ToList()));
             });
         }
     }

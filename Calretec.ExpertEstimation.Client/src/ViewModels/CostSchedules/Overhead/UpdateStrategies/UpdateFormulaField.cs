@@ -38,7 +38,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                 var request = new OperationHandlerClientRequest(lockScope);
                 _clientEventBroker.PublishClientRequest(request);
                 request.OperationHandler.Execute(_updateOperationFactory(lockScope,
-                    itemsToUpdate.Select((item, i) => new UpdateOverheadCostScheduleItemFormulaRequestDto { Id = item.Model.Id, Formula = (string)values[i] }).ToList()));
+                    itemsToUpdate.Select(item => new UpdateOverheadCostScheduleItemFormulaRequestDto { Id = item.Model.Id, Formula = (string)values[Array.IndexOf(items, item)] }).ToList()));
             });
         }
     }

@@ -57,28 +57,28 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                     // are read from each model before the change is applied.
                     if (oldValues != null)
                     {
-                        // values and oldValues are read by the same index as itemsToUpdate, so
-                        // both must line up with the filtered rows.
+                        // values and oldValues are read at each row's index in items, as the
+                        // caller pairs them.
                         for (int i = 0; i < itemsToUpdate.Count(); i++)
                         {
                             // A row with no state yet is recorded as Normal, so undo restores
                             // Normal instead of failing on a null cast. This writes back into the
                             // caller's oldValues array.
-                            if (oldValues[i] == null)
+                            if (oldValues[Array.IndexOf(items, itemsToUpdate[i])] == null)
                             {
-                                oldValues[i] = CostScheduleItemState.Unfinished;
+                                oldValues[Array.IndexOf(items, itemsToUpdate[i])] = CostScheduleItemState.Unfinished;
                             }
 
                             oldItemState.Add(new UpdateOverheadCostScheduleItemItemStatesRequestDto
                             {
                                 Id = itemsToUpdate[i].Model.Id,
-                                ItemState = (CostScheduleItemState)oldValues[i]
+                                ItemState = (CostScheduleItemState)oldValues[Array.IndexOf(items, itemsToUpdate[i])]
                             });
 
                             updatedItemState.Add(new UpdateOverheadCostScheduleItemItemStatesRequestDto
                             {
                                 Id = itemsToUpdate[i].Model.Id,
-                                ItemState = (CostScheduleItemState)values[i]
+                                ItemState = (CostScheduleItemState)values[Array.IndexOf(items, itemsToUpdate[i])]
                             });
                         }
                     }
@@ -97,7 +97,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                             updatedItemState.Add(new UpdateOverheadCostScheduleItemItemStatesRequestDto
                             {
                                 Id = itemsToUpdate[i].Model.Id,
-                                ItemState = (CostScheduleItemState)values[i]
+                                ItemState = (CostScheduleItemState)values[Array.IndexOf(items, itemsToUpdate[i])]
                             });
                         }
                     }

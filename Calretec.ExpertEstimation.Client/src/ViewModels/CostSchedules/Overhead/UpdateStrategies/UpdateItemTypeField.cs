@@ -62,12 +62,12 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                             oldItemType.Add(new UpdateOverheadCostScheduleItemItemTypesRequestDto
                             {
                                 Id = itemsToUpdate[i].Model.Id,
-                                ItemType = (CostScheduleItemType)oldValues[i]
+                                ItemType = (CostScheduleItemType)oldValues[Array.IndexOf(items, itemsToUpdate[i])]
                             });
                             updatedItemType.Add(new UpdateOverheadCostScheduleItemItemTypesRequestDto
                             {
                                 Id = itemsToUpdate[i].Model.Id,
-                                ItemType = (CostScheduleItemType)values[i]
+                                ItemType = (CostScheduleItemType)values[Array.IndexOf(items, itemsToUpdate[i])]
                             });
                         }
                     }
@@ -85,7 +85,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                             updatedItemType.Add(new UpdateOverheadCostScheduleItemItemTypesRequestDto
                             {
                                 Id = itemsToUpdate[i].Model.Id,
-                                ItemType = (CostScheduleItemType)values[i]
+                                ItemType = (CostScheduleItemType)values[Array.IndexOf(items, itemsToUpdate[i])]
                             });
                         }
                     }

@@ -53,7 +53,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
 
             // Select is deferred, so conversion happens when Process enumerates it, after the
             // margin dialog. A null stays null, and a boxed int 5 becomes 5m.
-            var valuesCasted = values.Select(v => v == null ? (decimal?)null : Convert.ToDecimal(v));
+            var valuesCasted = itemsToBeUpdated.Select(item => values[Array.IndexOf(items, item)]).Select(v => v == null ? (decimal?)null : Convert.ToDecimal(v));
 
             // If the user declines, each row's quantity is set back to its old value and nothing
             // is sent.
