@@ -63,17 +63,18 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                 {
                     for (var i = 0; i < itemsToUpdate.Count(); i++)
                     {
+                        var position = Array.IndexOf(items, itemsToUpdate[i]);
                         updateRequestForUndo.Add(new UpdateOverheadCostScheduleItemAnticipatedValueRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
-                            AnticipatedValue = (decimal?)oldValues[Array.IndexOf(items, itemsToUpdate[i])],
+                            AnticipatedValue = (decimal?)oldValues[position],
                             AnticipatedValueType = AnticipatedValueType.AnticipatedRate
                         });
 
                         updateRequestForExecute.Add(new UpdateOverheadCostScheduleItemAnticipatedValueRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
-                            AnticipatedValue = (decimal?)values[Array.IndexOf(items, itemsToUpdate[i])],
+                            AnticipatedValue = (decimal?)values[position],
                             AnticipatedValueType = AnticipatedValueType.AnticipatedRate
                         });
                     }

@@ -63,10 +63,11 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                 {
                     for (var i = 0; i < itemsToUpdate.Count(); i++)
                     {
+                        var position = Array.IndexOf(items, itemsToUpdate[i]);
                         updateRequestForUndo.Add(new UpdateOverheadCostScheduleItemAnticipatedValueRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
-                            AnticipatedValue = (decimal?)oldValues[Array.IndexOf(items, itemsToUpdate[i])],
+                            AnticipatedValue = (decimal?)oldValues[position],
                             AnticipatedValueType = AnticipatedValueType.AnticipatedTotal
                         });
 
@@ -75,7 +76,7 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                         updateRequestForExecute.Add(new UpdateOverheadCostScheduleItemAnticipatedValueRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
-                            AnticipatedValue = (decimal?)values[Array.IndexOf(items, itemsToUpdate[i])],
+                            AnticipatedValue = (decimal?)values[position],
                             AnticipatedValueType = AnticipatedValueType.AnticipatedTotal
                         });
 

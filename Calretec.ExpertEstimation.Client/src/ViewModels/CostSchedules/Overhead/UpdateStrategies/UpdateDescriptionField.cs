@@ -56,16 +56,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                 {
                     for (var i = 0; i < itemsToUpdate.Count(); i++)
                     {
+                        var position = Array.IndexOf(items, itemsToUpdate[i]);
                         updateRequestForUndo.Add(new UpdateOverheadCostScheduleItemDescriptionRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
-                            Description = (string)oldValues[Array.IndexOf(items, itemsToUpdate[i])]
+                            Description = (string)oldValues[position]
                         });
 
                         updateRequestForExecute.Add(new UpdateOverheadCostScheduleItemDescriptionRequestDto
                         {
                             Id = itemsToUpdate[i].Model.Id,
-                            Description = (string)values[Array.IndexOf(items, itemsToUpdate[i])]
+                            Description = (string)values[position]
                         });
                     }
                 }

@@ -61,16 +61,17 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
 				{
 					for (var i = 0; i < itemsToUpdate.Count(); i++)
 					{
+						var position = Array.IndexOf(items, itemsToUpdate[i]);
 						updateRequestForUndo.Add(new UpdateOverheadCostScheduleItemDurationRequestDto
 						{
 							Id = itemsToUpdate[i].Model.Id,
-							Duration = (decimal?)oldValues[Array.IndexOf(items, itemsToUpdate[i])]
+							Duration = (decimal?)oldValues[position]
 						});
 
 						updateRequestForExecute.Add(new UpdateOverheadCostScheduleItemDurationRequestDto
 						{
 							Id = itemsToUpdate[i].Model.Id,
-							Duration = (decimal?)values[Array.IndexOf(items, itemsToUpdate[i])]
+							Duration = (decimal?)values[position]
 						});
 					}
 				}

@@ -61,24 +61,25 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                         // caller pairs them.
                         for (int i = 0; i < itemsToUpdate.Count(); i++)
                         {
+                            var position = Array.IndexOf(items, itemsToUpdate[i]);
                             // A row with no state yet is recorded as Normal, so undo restores
                             // Normal instead of failing on a null cast. This writes back into the
                             // caller's oldValues array.
-                            if (oldValues[Array.IndexOf(items, itemsToUpdate[i])] == null)
+                            if (oldValues[position] == null)
                             {
-                                oldValues[Array.IndexOf(items, itemsToUpdate[i])] = CostScheduleItemState.Unfinished;
+                                oldValues[position] = CostScheduleItemState.Unfinished;
                             }
 
                             oldItemState.Add(new UpdateOverheadCostScheduleItemItemStatesRequestDto
                             {
                                 Id = itemsToUpdate[i].Model.Id,
-                                ItemState = (CostScheduleItemState)oldValues[Array.IndexOf(items, itemsToUpdate[i])]
+                                ItemState = (CostScheduleItemState)oldValues[position]
                             });
 
                             updatedItemState.Add(new UpdateOverheadCostScheduleItemItemStatesRequestDto
                             {
                                 Id = itemsToUpdate[i].Model.Id,
-                                ItemState = (CostScheduleItemState)values[Array.IndexOf(items, itemsToUpdate[i])]
+                                ItemState = (CostScheduleItemState)values[position]
                             });
                         }
                     }

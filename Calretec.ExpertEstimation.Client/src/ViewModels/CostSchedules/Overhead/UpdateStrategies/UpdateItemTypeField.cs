@@ -59,15 +59,16 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CostSchedules.Overhead.Upd
                     {
                         for (int i = 0; i < itemsToUpdate.Count(); i++)
                         {
+                            var position = Array.IndexOf(items, itemsToUpdate[i]);
                             oldItemType.Add(new UpdateOverheadCostScheduleItemItemTypesRequestDto
                             {
                                 Id = itemsToUpdate[i].Model.Id,
-                                ItemType = (CostScheduleItemType)oldValues[Array.IndexOf(items, itemsToUpdate[i])]
+                                ItemType = (CostScheduleItemType)oldValues[position]
                             });
                             updatedItemType.Add(new UpdateOverheadCostScheduleItemItemTypesRequestDto
                             {
                                 Id = itemsToUpdate[i].Model.Id,
-                                ItemType = (CostScheduleItemType)values[Array.IndexOf(items, itemsToUpdate[i])]
+                                ItemType = (CostScheduleItemType)values[position]
                             });
                         }
                     }
