@@ -153,11 +153,10 @@ namespace Calretec.ExpertEstimation.Domain.Services.Analysis.GlobalDefineUsageSt
 
                 var usageResult = new List<GlobalDefineUseDto>();
 
-                if (itemResult.ReferencedDefines.TryGetValue(globalDefineName, out var referencedDefine))
+                // A same-named define of any other scope is a different value: the formula is not
+                // reported, and the item's cost estimate is still checked below.
+                if (itemResult.ReferencedDefines.TryGetValue(globalDefineName, out var referencedDefine) && referencedDefine.Scope == DefinedValueType.GlobalDefine)
                 {
-                    // Leaving here also skips the item's cost estimate check below, so a define
-                    // whose scope is not Local hides the whole item.
-                    if (referencedDefine.Scope != DefinedValueType.LocalDefine) return;
                     // Counts regex matches in the raw formula text; with a formula holding the
                     // define twice, the count is 2.
                     var usageCount = regularExpression.Matches(scheduleItem.Formula).Count;
