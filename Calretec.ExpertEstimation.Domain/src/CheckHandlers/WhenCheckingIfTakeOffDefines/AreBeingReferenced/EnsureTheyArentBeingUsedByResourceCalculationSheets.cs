@@ -41,7 +41,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffDe
             {
                 foreach (var lineResult in result.LineResults)
                 {
-                    // Only user-define references count; a non-user-define value with the same
+                    // Only take-off define references count; a value of another scope with the same
                     // name is ignored.
                     foreach (var referencedDefine in
                     lineResult

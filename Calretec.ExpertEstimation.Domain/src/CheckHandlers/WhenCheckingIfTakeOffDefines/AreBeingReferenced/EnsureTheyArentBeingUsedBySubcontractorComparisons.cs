@@ -34,7 +34,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffDe
                     // lines so the user can tell which part of the comparison holds the reference.
                     foreach (var independentCostEstimateResult in contractorResult.IndependentCostEstimateCalculationResult.LineResults)
                     {
-                        // Only user-define references whose name is in the check's list are
+                        // Only take-off define references whose name is in the check's list are
                         // recorded.
                         foreach (var referencedDefine in independentCostEstimateResult.ReferencedDefines.Where(x =>
                                      x.Value.Scope == DefinedValueType.TakeOffDefine &&

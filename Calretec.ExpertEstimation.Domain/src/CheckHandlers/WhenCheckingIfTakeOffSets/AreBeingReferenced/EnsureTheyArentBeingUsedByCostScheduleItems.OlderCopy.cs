@@ -61,7 +61,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
         }
 
         /// <summary>
-        /// Only defines with TakeOffSet scope count. A define with the same name but another scope
+        /// Only defines with TakeOffDefine scope count. A define with the same name but another scope
         /// is ignored. A line that references several matching defines adds one entry for each of
         /// them.
         /// </summary>

@@ -48,7 +48,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
             {
                 foreach (var lineResult in lineResults)
                 {
-                    // Only defines with Define scope count, so another kind of value that happens
+                    // Only defines with TakeOffDefine scope count, so another kind of value that happens
                     // to share a define's name is not reported.
                     foreach (var referencedDefine in lineResult.ReferencedDefines.Where(x=>x.Value.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(x.Value.Name)))
                     {

@@ -55,7 +55,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
             {
                 foreach (var quoteResult in differedResult.QuoteResults)
                 {
-                    // The same Define-scope and name test as the filter above is repeated here to
+                    // The same TakeOffDefine-scope and name test as the filter above is repeated here to
                     // pick the individual lines within each quote.
                     foreach (var lineResult in quoteResult.CostEstimateCalculationResult.LineResults.Where(
                         lr => lr.ReferencedDefines.Values.Any(

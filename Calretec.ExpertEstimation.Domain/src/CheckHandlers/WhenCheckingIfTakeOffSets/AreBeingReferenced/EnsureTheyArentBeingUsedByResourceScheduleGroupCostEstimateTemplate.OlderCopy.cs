@@ -44,7 +44,7 @@ namespace Calretec.ExpertEstimation.Domain.CheckHandlers.WhenCheckingIfTakeOffSe
                 var ghr = result as IGroupResourceCalculationResult;
                 if (ghr != null)
                 {
-                    // Only lines with at least one matching Define-scope reference are visited;
+                    // Only lines with at least one matching TakeOffDefine-scope reference are visited;
                     // the inner loop then adds one entry per matching define on that line.
                     foreach (var lineResult in ghr.CostEstimateCalculationResult.LineResults.Where(l => l.ReferencedDefines.Values.Any(d => (d.Scope == DefinedValueType.TakeOffDefine && defineNamesToCheck.Contains(d.Name)))))
                     {
