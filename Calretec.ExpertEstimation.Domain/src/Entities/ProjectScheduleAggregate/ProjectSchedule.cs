@@ -117,8 +117,8 @@ public class ProjectSchedule : Aggregate, IProjectSchedule
 
     private ConcurrentDictionary<string, Guid> BuildProjectNamesDictionary()
     {
-        // Throws if two projects share a name under this comparer.
-        return new(_projectMetadata.Values.Select(item => new KeyValuePair<string, Guid>(item.Name, item.Id)).ToArray(), StringComparer.CurrentCulture);
+        // Names that match ignoring case keep one entry, as AddProjectMetadata keeps the first.
+        return new(_projectMetadata.Values.GroupBy(item => item.Name, StringComparer.CurrentCultureIgnoreCase).Select(names => new KeyValuePair<string, Guid>(names.Key, names.First().Id)).ToArray(), StringComparer.CurrentCultureIgnoreCase);
     }
 
     public bool UpdateProjectFolder(Guid projectId, Guid folderId)
