@@ -67,12 +67,11 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplates
         }
 
         /// <summary>
-        /// Removes the classification from every line; the lineId argument is not used to narrow
-        /// this down.
+        /// Removes the classification from the line with the given id.
         /// </summary>
         public void RemoveClassificationValue(Guid lineId, Guid classificationId)
         {
-            foreach (var line in Lines)
+            foreach (var line in Lines.Where(l => l.Id == lineId))
             {
                 if (line.PenaltyRateClassificationValues.ContainsKey(classificationId))
                     line.PenaltyRateClassificationValues.Remove(classificationId);
@@ -80,12 +79,12 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplates
         }
 
         /// <summary>
-        /// Sets the value on every line, adding the key where it is missing; lineId and projectId
-        /// are not used.
+        /// Sets the value on the line with the given id, adding the key where it is missing;
+        /// projectId is not used.
         /// </summary>
         public void SetClassificationValue(Guid projectId, Guid lineId, Guid classificationId, decimal value)
         {
-            foreach (var line in Lines)
+            foreach (var line in Lines.Where(l => l.Id == lineId))
             {
                 line.PenaltyRateClassificationValues[classificationId] = value;
             }
