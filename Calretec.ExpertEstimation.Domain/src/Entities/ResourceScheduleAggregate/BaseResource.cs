@@ -386,7 +386,6 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
 
             // The old id is captured so ResourceTemplateIdChanged can report what was replaced.
             var oldTemplateId = ResourceTemplateId;
-            ResourceTemplateId = templateId;
 
             // Clearing the template (null) skips the existence check.
             if (templateId.HasValue)
@@ -400,6 +399,7 @@ namespace Calretec.ExpertEstimation.Domain.Entities.ResourceScheduleAggregate
                 }
             }
 
+            ResourceTemplateId = templateId;
             RaiseShardChanged();
             // The fact carries the previous template id. Its value is null when no template was
             // set before.
