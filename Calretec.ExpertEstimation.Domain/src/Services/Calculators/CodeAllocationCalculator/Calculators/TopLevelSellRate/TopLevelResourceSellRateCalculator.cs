@@ -30,7 +30,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
         /// </summary>
         public IDictionary<Guid, decimal> GenerateTopLevelResourceSellRates(ICodeSetResourceUsageCalculatorContext context, ICodeSetScheduleItemCalculatorContext itemContext)
         {
-            // Hidden items are skipped only for cost schedules; other schedule types go on even
+            // Hidden items are skipped only for direct cost schedules; overhead items go on even
             // when hidden.
             if (itemContext.CostScheduleType == CostScheduleType.DirectCostSchedule && _scheduleItemHelper.IsCostScheduleItemHidden(context, itemContext.DirectScheduleItem))
             {

@@ -56,7 +56,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.CodeAllocationCa
         }
 
         /// <summary>
-        /// Only a OneUnit estimate leaves values as they are. Otherwise the value is multiplied by
+        /// Only a Total estimate leaves values as they are. Otherwise the value is multiplied by
         /// the parent quantity, for example 3 × 4 = 12. A null quantity gives zero.
         /// </summary>
         private decimal GetValueToAccumulate(decimal quantity)
