@@ -70,13 +70,12 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.Base
                 var overheadCostLineNumbersById = overheadCostScheduleItemsThatDontContribute.ToDictionaryWithCapacity(i => i.Id, i => i.LineNumber);
                 var overheadCostItemIdsDontContribute = overheadCostScheduleItemsThatDontContribute.Select(i => i.Id).ToHashSet();
 
-                // Code set messages other than direct-schedule allocation warnings are kept as
-                // they are; direct warnings are dropped and rebuilt below. Overhead allocation
-                // warnings are not excluded by this filter, so earlier ones stay in the list
-                // alongside the newly added ones.
+                // Code set messages other than schedule allocation warnings are kept as they are;
+                // direct and overhead warnings are dropped and rebuilt below.
                 var filteredMessages = _projectMessagesQueryDomainService.GetProjectMessages(projectId).Where(
                     pm => pm.Source == ProjectMessageSource.CodeSetAllocations &&
-                          pm.GetType() != typeof(CodeSetNonContributingDirectScheduleItemAllocationProjectMessage)
+                          pm.GetType() != typeof(CodeSetNonContributingDirectScheduleItemAllocationProjectMessage) &&
+                          pm.GetType() != typeof(CodeSetNonContributingOverheadScheduleItemAllocationProjectMessage)
                 ).ToList();
 
                 CheckForIgnoredDirectCostScheduleAllocations(projectId, directCostItemIdsDontContribute,

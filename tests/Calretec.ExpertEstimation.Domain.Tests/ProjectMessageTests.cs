@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autofac;
+using Calretec.ExpertEstimation.Domain.Services;
+using Calretec.ExpertEstimation.Domain.Services.Creation;
+using Calretec.ExpertEstimation.Domain.Services.Query;
+using Calretec.ExpertEstimation.Domain.Services.Update;
+using Calretec.ExpertEstimation.Dtos.Codes;
+using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.ProjectMessageTypes.CodeSets;
+using Calretec.ExpertEstimation.Server.WebServices.Implementation.Command;
+using Calretec.ExpertEstimation.WebServices.Code;
+using Calretec.ExpertEstimation.WebServices.CodeSet;
+using Calretec.ExpertEstimation.WebServices.OverheadCostSchedule;
+using Calretec.ExpertEstimation.WebServices.ProjectManagement;
+using Calretec.ExpertEstimation.WebServices.Shared;
+using Xunit;
+
+namespace Calretec.ExpertEstimation.Domain.Tests
+{
+    /// <summary>
+    /// The project messages that the server's fact handlers keep as a project's schedules and
+    /// codes change, each call made through the command services in its own lifetime scope.
+    /// </summary>
+    [Collection("Server container")]
+    public class ProjectMessageTests : IClassFixture<ServerContainer>
+    {
+        private readonly ServerContainer _server;
+
+        public ProjectMessageTests(ServerContainer server)
+        {
+            _server = server;
+        }
+
+        /// <summary>
+        /// A code allocated an overhead line that turns Rate Only has a warning for it; once the
+        /// allocation is removed, a direct line allocated to the code reviews the code set warnings
+        /// and the overhead line's goes.
+        /// </summary>
+        [Fact]
+        public void A_code_review_drops_the_warning_for_an_overhead_line_no_longer_allocated()
+        {
+            var projectId = _server.CurrentProjectId = CreateProject();
+            var overheadLine = _server.ExecuteAndCalculate(scope => scope.Resolve<IOverheadCostScheduleItemCreationDomainService>()
+                .AddOverheadCostScheduleItems(projectId, Guid.NewGuid(), 1, CostEstimateCalculationMode.Quantity)).NewItemIds[0];
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IOverheadCostScheduleItemUpdateDomainService>()
+                .UpdateQuantity(projectId, new List<UpdateQuantityRequestDto> { new UpdateQuantityRequestDto(overheadLine, null, 10m, false) }));
+            var directLine = _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemCreationDomainService>()
+                .AddDirectCostScheduleItems(projectId, Guid.NewGuid(), 1, CostEstimateCalculationMode.Quantity)).NewItemIds[0];
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemUpdateDomainService>()
+                .UpdateQuantity(projectId, new List<UpdateQuantityRequestDto> { new UpdateQuantityRequestDto(directLine, null, 10m, false) }));
+            var codeSetId = Call<CodeSetCommandService, AddCodeSetResponse>(s => s.AddCodeSet(new AddCodeSetRequest())).CodeSetId;
+            var codeId = Call<CodeCommandService, AddCodeResponse>(s => s.AddCode(new AddCodeRequest { CodeSetId = codeSetId })).NewCode.Id;
+            var added = Call<CodeCommandService, AddOverheadCostScheduleItemAllocationsResponse>(s => s.AddOverheadCostScheduleItemAllocations(new AddOverheadCostScheduleItemAllocationsRequest
+            {
+                Allocations = new AddOverheadCostScheduleAllocationsDto { CodeSetId = codeSetId, CodeId = codeId, ItemAllocations = { [overheadLine] = 1m } }
+            })).UpdateAllocationsResult;
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IOverheadCostScheduleItemUpdateDomainService>().UpdateItemTypes(projectId, 1,
+                new[] { new UpdateOverheadCostScheduleItemItemTypesRequestDto { Id = overheadLine, ItemType = CostScheduleItemType.RateOnly } }));
+            Assert.Equal(overheadLine, Assert.Single(ProjectMessages().OfType<CodeSetNonContributingOverheadScheduleItemAllocationProjectMessage>()).ChildEntityId);
+            Call<CodeCommandService, RemoveOverheadCostScheduleItemAllocationsResponse>(s => s.RemoveOverheadCostScheduleItemAllocations(new RemoveOverheadCostScheduleItemAllocationsRequest { AllocationsToRemove = { added } }));
+
+            Call<CodeCommandService, AddDirectCostScheduleItemAllocationsResponse>(s => s.AddDirectCostScheduleItemAllocations(new AddDirectCostScheduleItemAllocationsRequest
+            {
+                DirectCostScheduleItemAllocations = new AddDirectScheduleAllocationsDto
+                {
+                    CodeSetId = codeSetId, CodeId = codeId,
+                    DirectScheduleItemAllocations = new[] { new AddDirectScheduleAllocationDto { ScheduleItemId = directLine, AllocatedPercentage = 1m, AllocationType = CodeAllocationType.CostAndIncome } }
+                }
+            }));
+
+            Assert.Empty(ProjectMessages().OfType<CodeSetNonContributingOverheadScheduleItemAllocationProjectMessage>());
+        }
+
+        private List<ProjectMessageTypes.ProjectMessage> ProjectMessages() =>
+            _server.Read(scope => scope.Resolve<IProjectMessagesQueryDomainService>().GetProjectMessages(_server.CurrentProjectId));
+
+        /// <summary>
+        /// One call as the host makes it; then waits for the calculations the call scheduled.
+        /// </summary>
+        private TResponse Call<TService, TResponse>(Func<TService, TResponse> call)
+        {
+            var response = _server.Read(scope => call(scope.Resolve<TService>()));
+            _server.ExecuteAndCalculate(scope => response);
+            return response;
+        }
+
+        private Guid CreateProject()
+        {
+            string failure = null;
+            var project = _server.Execute(scope => scope.Resolve<IProjectManagementDomainService>().CreateNewProject(new CreateProjectDto { ProjectName = "Messages " + Guid.NewGuid() }, out failure));
+            Assert.True(project != null, failure);
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IProjectManagementDomainService>().CalculateProject(project.Id));
+            return project.Id;
+        }
+    }
+}
