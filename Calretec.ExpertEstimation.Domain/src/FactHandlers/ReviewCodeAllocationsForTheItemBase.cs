@@ -49,8 +49,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers
                                              .Items.Where(i => !i.IsContributingItem)
                                              .Select(i => i.Id).ToHashSet();
 
-            // The full message list is kept so that a direct allocation message already present
-            // can be detected later.
+            // The full message list, from which this source's messages are taken below.
             var projectMessages = _projectMessagesQueryDomainService.GetProjectMessages(projectId);
             // Keeps this source's messages minus any direct allocation message, so that message is
             // dropped unless it is added back below.
@@ -104,9 +103,9 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers
 
             if (!isInvalidAllocation) return; //there are no invalid allocations to be reported
 
-            // If the message already existed it returns without re-adding, and since
-            // filteredMessages lacks it, the replace removes it.
-            if (projectMessages.Any(
+            // Only a copy already in filteredMessages stops the add; a stored copy was filtered out
+            // above, so it is added back here and the replace keeps it.
+            if (filteredMessages.Any(
                 pm =>
                 pm.Source == ProjectMessageSource.CodeSetAllocations &&
                 typeof(CodeSetNonContributingDirectScheduleItemAllocationProjectMessage) == pm.GetType())) return;
