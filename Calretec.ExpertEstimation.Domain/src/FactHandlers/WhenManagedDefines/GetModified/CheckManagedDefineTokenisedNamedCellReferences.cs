@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Calretec.ExpertEstimation.Domain.Entities.DirectCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.OverheadCostScheduleAggregate;
 using Calretec.ExpertEstimation.Domain.Entities.ProjectAggregate;
@@ -25,10 +26,10 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenManagedDefines.GetMo
         IHandleFacts
     {
         /// <summary>
-        /// Ensures the full reference check runs at most once per instance, however many updates
-        /// arrive.
+        /// Ensures the reference check runs at most once per schedule type per instance, however
+        /// many updates arrive.
         /// </summary>
-        private bool _isQueued = false;
+        private readonly HashSet<ScheduledCalculationType> _queuedTypes = new HashSet<ScheduledCalculationType>();
         
         public CheckManagedDefineTokenisedNamedCellReferences(
             IUnitOfWork unitOfWork,
@@ -46,20 +47,20 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenManagedDefines.GetMo
 
         public void Handle(ManagedDefinesUpdated fact)
         {
-            // Later updates are ignored even when they concern the other schedule type, so the
-            // first qualifying fact alone decides which schedules are checked.
-            if (_isQueued) return;
+            // Later updates of a schedule type already checked are ignored; an update of the other
+            // schedule type is still checked.
+            if (_queuedTypes.Contains(fact.CalculationType)) return;
             // Only direct or overhead cost schedule updates can affect named cell references.
-            // Other calculation types leave the flag unset, so a later qualifying fact still
-            // triggers the check.
+            // Other calculation types are not recorded, so a later qualifying fact still triggers
+            // the check.
             if (fact.CalculationType != ScheduledCalculationType.DirectCostSchedule &&
                 fact.CalculationType != ScheduledCalculationType.OverheadCostSchedule)
                 return;
 
 
-            // The flag is set before the check runs. If the check throws, this instance does not
-            // retry it.
-            _isQueued = true;
+            // The type is recorded before the check runs. If the check throws, this instance does
+            // not retry it.
+            _queuedTypes.Add(fact.CalculationType);
             
             // Exactly one of these is true, because the calculation type has already been limited
             // to the two accepted values.

@@ -2,16 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autofac;
+using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services;
 using Calretec.ExpertEstimation.Domain.Services.Creation;
 using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Domain.Services.Update;
 using Calretec.ExpertEstimation.Dtos.Codes;
+using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CodeSets;
 using Calretec.ExpertEstimation.Server.WebServices.Implementation.Command;
 using Calretec.ExpertEstimation.WebServices.Code;
 using Calretec.ExpertEstimation.WebServices.CodeSet;
+using Calretec.ExpertEstimation.WebServices.CostEstimate;
 using Calretec.ExpertEstimation.WebServices.OverheadCostSchedule;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
 using Calretec.ExpertEstimation.WebServices.Shared;
@@ -20,15 +23,15 @@ using Xunit;
 namespace Calretec.ExpertEstimation.Domain.Tests
 {
     /// <summary>
-    /// The project messages that the server's fact handlers keep as a project's schedules and
-    /// codes change, each call made through the command services in its own lifetime scope.
+    /// What the server's fact handlers keep up to date as a project's schedules, codes and defines
+    /// change, each call made through the command services in its own lifetime scope.
     /// </summary>
     [Collection("Server container")]
-    public class ProjectMessageTests : IClassFixture<ServerContainer>
+    public class FactHandlerTests : IClassFixture<ServerContainer>
     {
         private readonly ServerContainer _server;
 
-        public ProjectMessageTests(ServerContainer server)
+        public FactHandlerTests(ServerContainer server)
         {
             _server = server;
         }
@@ -71,6 +74,29 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             }));
 
             Assert.Empty(ProjectMessages().OfType<CodeSetNonContributingOverheadScheduleItemAllocationProjectMessage>());
+        }
+
+        /// <summary>
+        /// An overhead line's tokenised named cell reference is resolved when its defines are saved,
+        /// though the save also announces a direct cost define change first: {lineNumber}_RATE is
+        /// 1_RATE on line 1.
+        /// </summary>
+        [Fact]
+        public void An_overhead_lines_saved_define_has_its_tokenised_named_cell_resolved()
+        {
+            var projectId = _server.CurrentProjectId = CreateProject();
+            var overheadLine = _server.ExecuteAndCalculate(scope => scope.Resolve<IOverheadCostScheduleItemCreationDomainService>()
+                .AddOverheadCostScheduleItems(projectId, Guid.NewGuid(), 1, CostEstimateCalculationMode.Quantity)).NewItemIds[0];
+
+            Call<CostEstimateCommandService, SaveManagedDefinesResponse>(s => s.SaveManagedDefines(new SaveManagedDefinesRequest
+            {
+                CostEstimateId = overheadLine, ManagedDefineArea = ManagedDefinesArea.OverheadCostItemCostEstimate,
+                ManagedDefineList = new ManagedDefineListDto { ManagedDefines = { new ManagedDefineDto { OrderNumber = 1, Name = "RATE", Value = 1m, TokenisedSpreadsheetNamedReference = "{lineNumber}_RATE" } } }
+            }));
+
+            var costEstimateId = _server.Read(scope => scope.Resolve<IOverheadCostScheduleRepository>().GetForRead(projectId)).ItemsById[overheadLine].CostEstimateId;
+            var define = _server.Read(scope => scope.Resolve<IOverheadCostEstimateAggregateRepository>().GetForRead(projectId)).ItemsById[costEstimateId].ManagedDefines.Defines.Single();
+            Assert.Equal("1_RATE", define.SpreadsheetNamedReference);
         }
 
         private List<ProjectMessageTypes.ProjectMessage> ProjectMessages() =>
