@@ -35,8 +35,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenOverheadCostSchedule
             // it runs that callback rather than now.
             UnitOfWork.AddProjectMessageUpdateCallback(() =>
             {
-                // Schedule messages refer to rows by line number; messages without a line number
-                // are always kept.
+                // Schedule messages refer to rows by line number, or by row id below; others are
+                // kept.
                 var lineNumbers = fact.Items.Select(csi => csi.LineNumber);
 
                 var csDatabaseMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId,
@@ -47,13 +47,16 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenOverheadCostSchedule
                             pm.LineNumber.Value))
                     .ToArray();
 
-                // Cost estimate messages are matched by entity id against the removed row ids.
+                // Cost estimate messages are matched by entity id against the removed row ids; the
+                // overhead estimates' own messages are stored under the schedule source, so they
+                // are matched there too.
                 var removedIds = fact.Items.Select(i => i.Id).ToArray();
                 var costEstDbMessages = _projectMessagesQueryDomainService.GetProjectMessagesForSource(fact.ProjectId, ProjectMessageSource.DirectCostEstimate);
                 var ceItemsToRemove =
                     costEstDbMessages.Where(m => removedIds.Contains(m.EntityId)).ToArray();
 
                 csDatabaseMessages.RemoveRange(itemsToRemove);
+                csDatabaseMessages.RemoveAll(m => removedIds.Contains(m.EntityId));
                 costEstDbMessages.RemoveRange(ceItemsToRemove);
                 // Each source is replaced as a whole with what is left, so every message not
                 // matched above is written back unchanged.
