@@ -15,8 +15,8 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenAResource.ResultGets
 
         public void Handle(ResourceResultsCalculated fact)
         {
-            // This handler sends the message rather than queueing it.
-            UnitOfWork.SendMessage(new ResourceResultsCalculatedBroadcastMessage(fact.ProjectId));
+            // Queued, so the notice goes out only once the unit of work has committed the results.
+            UnitOfWork.QueueMessage(new ResourceResultsCalculatedBroadcastMessage(fact.ProjectId));
         }
     }
 }
