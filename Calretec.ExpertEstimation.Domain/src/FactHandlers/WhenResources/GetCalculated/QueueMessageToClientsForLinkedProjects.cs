@@ -25,6 +25,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetCalcula
         /// latest result for a resource wins.
         /// </summary>
         private readonly IDictionary<Guid, ResourceDto> _updatedResources = new Dictionary<Guid, ResourceDto>();
+        private readonly List<ResourceResultsCalculatedMessage> _queuedMessages = new List<ResourceResultsCalculatedMessage>();
 
         public QueueMessageToClientsForLinkedProjects(
             IUnitOfWork unitOfWork,
@@ -70,10 +71,11 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetCalcula
                 }
             }
 
-            // Later calculations only add to the accumulated DTOs; no further messages are queued
-            // for linking projects.
+            // Later calculations refresh the results of the messages already queued with the
+            // accumulated DTOs; no further messages are queued for linking projects.
             if (_messageQueued)
             {
+                _queuedMessages.ForEach(m => m.ResourceResults = _updatedResources.Values.Select(i => i.ResourceResult).ToList());
                 return;
             }
 
@@ -85,14 +87,14 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenResources.GetCalcula
 
             foreach (var projectId in projectsThatLinkToThisOne)
             {
-                // The results array is copied at queue time, so DTOs accumulated by later
-                // calculations are not included in these messages.
+                // The results are copied at queue time; later calculations refresh them above.
                 var message = new ResourceResultsCalculatedMessage(
                     projectId,
                     _updatedResources.Values.Select(i => i.ResourceResult).ToArray()
                     );
 
                 UnitOfWork.QueueMessage(message);
+                _queuedMessages.Add(message);
             }
 
             _messageQueued = true;
