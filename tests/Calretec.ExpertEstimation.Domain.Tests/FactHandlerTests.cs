@@ -5,12 +5,14 @@ using Autofac;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services;
 using Calretec.ExpertEstimation.Domain.Services.Creation;
+using Calretec.ExpertEstimation.Domain.Services.Deletion;
 using Calretec.ExpertEstimation.Domain.Services.Query;
 using Calretec.ExpertEstimation.Domain.Services.Update;
 using Calretec.ExpertEstimation.Dtos.Codes;
 using Calretec.ExpertEstimation.Dtos.CostEstimates;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CodeSets;
+using Calretec.ExpertEstimation.ProjectMessageTypes.CostEstimate;
 using Calretec.ExpertEstimation.Server.WebServices.Implementation.Command;
 using Calretec.ExpertEstimation.WebServices.Code;
 using Calretec.ExpertEstimation.WebServices.CodeSet;
@@ -97,6 +99,34 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             var costEstimateId = _server.Read(scope => scope.Resolve<IOverheadCostScheduleRepository>().GetForRead(projectId)).ItemsById[overheadLine].CostEstimateId;
             var define = _server.Read(scope => scope.Resolve<IOverheadCostEstimateAggregateRepository>().GetForRead(projectId)).ItemsById[costEstimateId].ManagedDefines.Defines.Single();
             Assert.Equal("1_RATE", define.SpreadsheetNamedReference);
+        }
+
+        /// <summary>
+        /// A removed overhead line takes its estimate, and the estimate's formula error, with it.
+        /// </summary>
+        [Fact]
+        public void A_removed_overhead_line_takes_its_estimate_warning_with_it()
+        {
+            var projectId = _server.CurrentProjectId = CreateProject();
+            var overheadLine = _server.ExecuteAndCalculate(scope => scope.Resolve<IOverheadCostScheduleItemCreationDomainService>()
+                .AddOverheadCostScheduleItems(projectId, Guid.NewGuid(), 1, CostEstimateCalculationMode.Quantity)).NewItemIds[0];
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IOverheadCostScheduleItemUpdateDomainService>()
+                .UpdateQuantity(projectId, new List<UpdateQuantityRequestDto> { new UpdateQuantityRequestDto(overheadLine, null, 10m, false) }));
+            Call<CostEstimateCommandService, UpdateOverheadCostScheduleItemCostEstimateResponse>(s => s.UpdateOverheadCostScheduleItemCostEstimate(new UpdateOverheadCostScheduleItemCostEstimateRequest
+            {
+                ScheduleItemId = overheadLine,
+                UpdateCostEstimateDto = new UpdateCostEstimateDto
+                {
+                    Mode = CostEstimateCalculationMode.Quantity, EstimateRepresents = EstimateRepresents.Rate,
+                    Lines = new List<CostEstimateLineDto> { new CostEstimateLineDto { Id = Guid.NewGuid(), LineNumber = 1, Formula = "2 *" } }
+                }
+            }));
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IProjectManagementDomainService>().ForceCalculateProject(projectId));
+            Assert.Equal(overheadLine, Assert.Single(ProjectMessages().OfType<CostEstimateLineExceptionProjectMessage>()).EntityId);
+
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IOverheadCostScheduleDeletionDomainService>().RemoveItems(projectId, new[] { overheadLine }));
+
+            Assert.Empty(ProjectMessages().OfType<CostEstimateLineExceptionProjectMessage>());
         }
 
         private List<ProjectMessageTypes.ProjectMessage> ProjectMessages() =>
