@@ -35,6 +35,7 @@ using Calretec.ExpertEstimation.WebServices.ProjectAttachments;
 using Calretec.ExpertEstimation.WebServices.Resource;
 using Calretec.ExpertEstimation.WebServices.Shared.Responses;
 using Calretec.ExpertEstimation.WebServices.Shared;
+using Calretec.ExpertEstimation.WebServices.SpreadGroup;
 using Calretec.ExpertEstimation.WebServices.SubcontractorComparison;
 using Calretec.ExpertEstimation.WebServices.Matrices;
 using Calretec.ExpertEstimation.WebServices.ResourceCalculationTemplate;
@@ -441,6 +442,41 @@ namespace Calretec.ExpertEstimation.Domain.Tests
 
             Assert.Equal(100m, Total(lines[0]));
             Assert.Null(Total(lines[2]));
+        }
+
+        /// <summary>
+        /// A spread group's first line, a provisional sum excluded from the project and set to
+        /// receive no margin, leaves the group's pool flags to its included line, which takes the
+        /// whole fixed margin.
+        /// </summary>
+        [Fact]
+        public void A_spread_group_takes_its_pool_flags_from_its_included_lines()
+        {
+            var projectId = _server.CurrentProjectId = CreateProject();
+            var lines = AddLines(2);
+            PriceLine(lines[1], 10m, AddResource("FITTER", 50m), 2m);
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemUpdateDomainService>()
+                .UpdateQuantity(projectId, new List<UpdateQuantityRequestDto> { new UpdateQuantityRequestDto(lines[0], null, 10m, false) }));
+            Call<DirectCostScheduleCommandService, DirectCostScheduleUpdateNominationsResponse>(s => s.UpdateNominations(new UpdateDirectCostScheduleNominationsRequest { Requests =
+            {
+                new UpdateDirectCostScheduleItemNominationRequestDto { Id = lines[0], ReceivesOverhead = true, ReceivesPreAdjustments = true, ReceivesPostAdjustments = true, ReceivesRiskAndOpportunities = true, ReceivesHidden = true }
+            } }));
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemUpdateDomainService>().UpdateProvisionalSums(projectId, 1,
+                new[] { new UpdateDirectCostScheduleItemProvisionalSumRequestDto { Id = lines[0], ProvisionalSum = 500m } }));
+            Call<DirectCostScheduleCommandService, UpdateDirectCostScheduleExcludeFromProjectResponse>(s => s.UpdateExcludedFromProject(new UpdateDirectCostScheduleExcludeFromProjectRequest { UpdateExcludeFromProjectRequests =
+            {
+                new UpdateDirectCostScheduleItemExcludeFromProjectRequestDto { Id = lines[0], ExcludedFromProject = true }
+            } }));
+            var groupId = Call<SpreadGroupCommandService, AddSpreadGroupResponse>(s => s.AddSpreadGroup(new AddSpreadGroupRequest())).AddedItems.Single().Id;
+            Call<SpreadGroupCommandService, UpdateSpreadGroupAllocationResponse>(s => s.UpdateSpreadGroupAllocation(new UpdateSpreadGroupAllocationRequest
+            {
+                Requests = lines.Select(l => new UpdateSpreadGroupRequestDto(l, groupId)).ToList()
+            }));
+
+            _server.ExecuteAndCalculate(scope => scope.Resolve<IMarginUpdateDomainService>().UpdateProjectMargins(projectId, new MarginDto { FixedMargin = 100m }));
+
+            var spread = _server.Read(scope => scope.Resolve<ISpreadResultsRepository>().GetForRead(projectId)).ProjectSpreadResult;
+            Assert.Equal(1100m, spread.DirectCostScheduleItemSpreadResultsById[lines[1]].SellTotal);
         }
 
         private Guid AddResource(string name, decimal rate) => _server.ExecuteAndCalculate(scope => scope.Resolve<IBaseResourceCreationDomainService>().AddResource(_server.CurrentProjectId,

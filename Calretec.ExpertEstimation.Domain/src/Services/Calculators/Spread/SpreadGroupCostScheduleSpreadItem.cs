@@ -53,12 +53,11 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
                                && item.DirectCostSpreadItem.NominationType == NominationType.None)
                 .ToArray();
 
-            // The first item is taken from all grouped items, not only the included ones, so a
-            // line that is excluded, has zero quantity or is nominated can still
-            // decide the group's pool flags and user column values. It is ordered by line number
-            // so the choice does not depend on input order.
-            _firstItem = groupedItems.Any()
-                ? groupedItems.OrderBy(i => i.DirectCostSpreadItem.LineNumber).First()
+            // The first item is taken from the included lines only, so a line the group leaves out
+            // cannot decide the group's pool flags and user column values. It is ordered by line
+            // number so the choice does not depend on input order.
+            _firstItem = GroupCostSchedule.Any()
+                ? GroupCostSchedule.OrderBy(i => i.DirectCostSpreadItem.LineNumber).First()
                 : null;
             // Totals use plain items only. Other item types remain in the group schedule and in
             // its resource usage, and still get the pool override, but they add nothing to
