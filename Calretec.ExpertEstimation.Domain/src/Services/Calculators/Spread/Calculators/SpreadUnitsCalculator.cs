@@ -30,15 +30,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread.Calculato
 
             foreach (var resourceType in unitsByResourceType)
             {
-                // For PMC10ISF spreading the ratio is worked out per resource type, but a zero
-                // total or value keeps the one from the previous iteration, or the pool-wide one
-                // on the first iteration.
+                // For PMC10ISF spreading the ratio is worked out per resource type: a zero pool
+                // total gives the type no units, and a zero or null value gives it zero units.
                 if (spreadType == SpreadCalculationType.ResourceTypeContent)
                 {
-                    if (!pool.InitialPoolResourceTypeTotals[resourceType.Key].IsZero())
-                        unitTotal = pool.InitialPoolResourceTypeTotals[resourceType.Key];
+                    unitTotal = pool.InitialPoolResourceTypeTotals[resourceType.Key];
 
-                    if (resourceType.Value.IsNotNullOrZero()) spreadUnits = resourceType.Value.GetValueOrDefault();
+                    spreadUnits = resourceType.Value.GetValueOrDefault();
                 }
 
                 //Avoid DivideByZero
