@@ -37,6 +37,7 @@ using Calretec.ExpertEstimation.WebServices.Shared.Responses;
 using Calretec.ExpertEstimation.WebServices.Shared;
 using Calretec.ExpertEstimation.WebServices.SpreadGroup;
 using Calretec.ExpertEstimation.WebServices.SubcontractorComparison;
+using Calretec.ExpertEstimation.WebServices.QuotationComparison;
 using Calretec.ExpertEstimation.WebServices.Matrices;
 using Calretec.ExpertEstimation.WebServices.ResourceCalculationTemplate;
 using Calretec.ExpertEstimation.WebServices.Metrics;
@@ -422,6 +423,43 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             Assert.Equal(response.NewComparison.Id, comparison.Id);
             Assert.Equal("Fendering", comparison.Name);
             Assert.Equal(2, comparison.Items.Count());
+        }
+
+        /// <summary>
+        /// A quoter's estimate line in italics, not underlined, keeps that style when the estimate
+        /// is saved and when the removed quoter is reinserted.
+        /// </summary>
+        [Fact]
+        public void A_quoters_italic_estimate_line_keeps_its_style_when_saved_and_reinserted()
+        {
+            _server.CurrentProjectId = CreateProject();
+            var comparisonId = Call<QuotationCommandService, CreateQuotationComparisonResponse>(s => s.CreateQuotationComparison(new CreateQuotationComparisonRequest())).NewComparison.Id;
+            var quoterId = Call<QuotationCommandService, AddQuoterResponse>(s => s.AddQuoter(new AddQuoterRequest { QuotationComparisonId = comparisonId })).NewQuoter.Id;
+            Call<CostEstimateCommandService, UpdateQuotationCostEstimateResponse>(s => s.UpdateQuotationCostEstimate(new UpdateQuotationCostEstimateRequest
+            {
+                QuotationComparisonId = comparisonId, QuoterId = quoterId,
+                UpdateCostEstimateDto = new UpdateCostEstimateDto
+                {
+                    Mode = CostEstimateCalculationMode.Quantity, EstimateRepresents = EstimateRepresents.Rate,
+                    Lines = new List<CostEstimateLineDto> { new CostEstimateLineDto { Id = Guid.NewGuid(), LineNumber = 1, IsItalics = true } }
+                }
+            }));
+            Assert.Equal((true, false), QuoterLineStyle(quoterId));
+
+            var removed = Call<QuotationCommandService, RemoveQuotersResponse>(s => s.RemoveQuoters(new RemoveQuotersRequest { QuotationComparisonId = comparisonId, IdsToRemove = { quoterId } }));
+            Call<QuotationCommandService, ReinsertQuotersResponse>(s => s.ReinsertQuoters(new ReinsertQuotersRequest { QuotationComparisonId = comparisonId, QuotersToReinsert = removed.ReInsertModels }));
+
+            Assert.Equal((true, false), QuoterLineStyle(quoterId));
+        }
+
+        /// <summary>
+        /// The italics and underline of the quoter's one estimate line.
+        /// </summary>
+        private (bool, bool) QuoterLineStyle(Guid quoterId)
+        {
+            var line = _server.Read(scope => scope.Resolve<IQuotationComparisonRepository>().GetForRead(_server.CurrentProjectId)).Comparisons
+                .SelectMany(c => c.QuotationComparisonQuoterList.Quoters).Single(q => q.Id == quoterId).IndependentCostEstimate.Lines.Single();
+            return (line.IsItalics, line.IsUnderlined);
         }
 
         /// <summary>

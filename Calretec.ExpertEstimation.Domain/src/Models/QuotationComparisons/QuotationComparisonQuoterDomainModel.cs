@@ -214,7 +214,7 @@ namespace Calretec.ExpertEstimation.Domain.Models.QuotationComparisons
                 var line = new CostEstimateLineDomainModel(toInsert.Id, toInsert.LineNumber, toInsert.Name,
                     toInsert.Formula, toInsert.Quantity, toInsert.Production, toInsert.Number,
                     toInsert.ResourceId, toInsert.IsExcluded, false, toInsert.MatrixItemIdentifier, 
-                    toInsert.Highlight, toInsert.IsBold, toInsert.IsUnderlined, toInsert.IsItalics, toInsert.Tags);
+                    toInsert.Highlight, toInsert.IsBold, toInsert.IsItalics, toInsert.IsUnderlined, toInsert.Tags);
                 IndependentCostEstimate.InsertLine(line);
             }
 

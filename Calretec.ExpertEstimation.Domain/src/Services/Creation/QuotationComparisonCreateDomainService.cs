@@ -158,8 +158,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Creation
                     line.MatrixItemIdentifier,
                     line.Highlight,
                     line.IsBold,
-                    line.IsUnderlined,
                     line.IsItalics,
+                    line.IsUnderlined,
                     line.Tags);
 
                 independentCostEstimate.InsertLine(costEstimate);
