@@ -167,6 +167,29 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             Assert.True(Assert.Single(rows).ContributesToTotal);
         }
 
+        /// <summary>
+        /// A line's result carries its estimate's escalation apart from the item's: 20 of the
+        /// resource's 30 escalate in the estimate.
+        /// </summary>
+        [Fact]
+        public void A_line_result_carries_its_estimates_escalation_apart_from_the_items()
+        {
+            _server.CurrentProjectId = CreateProject();
+            var resource = AddResource("FITTER", 55m);
+            var line = AddLines(1)[0];
+            PriceLine(line, 2m, resource, 1m);
+            var escalation = new Entities.EscalationAggregate.EscalationScheduleItemResult(line, new Entities.EscalationAggregate.EscalatedResourceValue(), new Entities.EscalationAggregate.EscalatedResourceValue(), false);
+            escalation.CostEstimateResourceEscalationValues.AddValue(resource, new DateTime(2027, 1, 4), 20m);
+            escalation.ItemTotalResourceEscalationValues.AddValue(resource, new DateTime(2027, 1, 4), 30m);
+            var result = _server.Read(scope => scope.Resolve<IDirectCostScheduleCalculationResultsRepository>().GetForRead(_server.CurrentProjectId)).ItemsById[line];
+
+            var dto = _server.Read(scope => scope.Resolve<ICostScheduleDtoDomainService>().CreateResultDto<Entities.CostSchedule.IDirectCostScheduleItemCalculationResult, Calretec.ExpertEstimation.Dtos.CostSchedules.DirectCostScheduleItemResultDto>(
+                result, null, null, new Dictionary<string, Guid>(), escalation));
+
+            Assert.Equal(30m, dto.EscalationTotalByResourceId[resource]);
+            Assert.Equal(20m, dto.CostEstimateEscalationTotalByResourceId[resource]);
+        }
+
         [Fact]
         public void A_spreadsheet_added_is_answered_as_stored()
         {

@@ -277,7 +277,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.Dtos
             dto.AnticipatedPercentageDifference = itemResult.AnticipatedPercentageDifference;
             dto.ItemAnticipatedPercentageDifference = itemResult.ItemAnticipatedPercentageDifference;
             dto.EscalationTotalByResourceId = CalculateResourceEscalationValues(escalationResult?.ItemTotalResourceEscalationValues);
-            dto.CostEstimateEscalationTotalByResourceId = CalculateResourceEscalationValues(escalationResult?.ItemTotalResourceEscalationValues);
+            dto.CostEstimateEscalationTotalByResourceId = CalculateResourceEscalationValues(escalationResult?.CostEstimateResourceEscalationValues);
             dto.EstimatedTotalExcludingResourcesWithSellRates = itemResult.EstimatedTotalExcludingResourcesWithSellRates;
             dto.CostEstimateTotalExcludingResourcesWithSellRates = itemResult.CostEstimateTotalExcludingResourcesWithSellRates;
             dto.CostEstimateEstimatedRate = itemResult.CostEstimateEstimatedRate;
