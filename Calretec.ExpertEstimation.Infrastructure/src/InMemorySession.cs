@@ -90,7 +90,7 @@ namespace Calretec.ExpertEstimation.Infrastructure
     public T[] LoadMany<T>(Guid[] ids)
       where T : class
     {
-      return (T[])LoadMany(ids, typeof(T));
+      return LoadMany(ids, typeof(T))?.Cast<T>().ToArray();
     }
 
     /// <summary>

@@ -175,6 +175,17 @@ namespace Calretec.ExpertEstimation.Infrastructure.Tests
             Assert.False(session.Update(new Attachment(Guid.NewGuid(), "unknown.txt", "text/plain", new byte[0])).Success);
         }
 
+        [Fact]
+        public void InMemorySessionLoadsManyOfAStoredType()
+        {
+            var session = new InMemorySession();
+            var first = new Attachment(Guid.NewGuid(), "first.txt", "text/plain", new byte[] { 1 });
+            session.Add(first);
+            session.Add(new Attachment(Guid.NewGuid(), "second.txt", "text/plain", new byte[] { 2 }));
+
+            Assert.Equal(new[] { "first.txt" }, session.LoadMany<Attachment>(new[] { first.Id }).Select(a => a.Filename));
+        }
+
         /// <summary>
         /// The registrations of the server's DomainModule, InfrastructureModule and FeatureModule
         /// for the 011 parts; the outside collaborators are small fakes.
