@@ -353,23 +353,23 @@ namespace Calretec.ExpertEstimation.Infrastructure
                 unitOfWork.CorrelationId = correlationId;
                 unitOfWork.ScheduleCalculation(context.ProjectId, ScheduledCalculationType.UndefinedCalculator);
 
-                var calculators = scope.Resolve<IEnumerable<Meta<IDoCalculations, CalculateMetadata>>>()
-                                       .Where(p => p.Metadata.ScheduledCalculationType.Contains(context.CurrentCalculationType))
-                                       .ToArray();
-
-                // Having no calculator registered for the stage is treated as an error. It is
-                // caught below and reported as a CalculationError.
-                if (calculators.None())
-                {
-                    throw new ExpertEstimationException($"Calculator missing for Calculator {context.CurrentCalculationType}");
-                }
-
                 // Each run takes a new sequence number so CalculationStarted, PersistenceStarted
                 // and CalculationCompleted from the same run can be correlated, and runs that
                 // replaced each other can be told apart.
                 long calculationStartSequenceNumber = Interlocked.Increment(ref _sequenceNumber);
                 try
                 {
+                    var calculators = scope.Resolve<IEnumerable<Meta<IDoCalculations, CalculateMetadata>>>()
+                                           .Where(p => p.Metadata.ScheduledCalculationType.Contains(context.CurrentCalculationType))
+                                           .ToArray();
+
+                    // Having no calculator registered for the stage is treated as an error. It is
+                    // caught below and reported as a CalculationError.
+                    if (calculators.None())
+                    {
+                        throw new ExpertEstimationException($"Calculator missing for Calculator {context.CurrentCalculationType}");
+                    }
+
                     Log.Verbose("[CS] [UnitOfWork Id:{unitOfWorkId}, ParentId:{parentUnitOfWorkId}] [Project Id:{projectId}] - InvokeCalculationsInIsolation - Calculation {calculationType} Starting",
                                 unitOfWork.Id,
                                 unitOfWork.CorrelationId,
