@@ -6,11 +6,14 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.Dtos.Reports;
 using Calretec.ExpertEstimation.Dtos.Reports.Spread.SpreadAllocations;
 using Calretec.ExpertEstimation.Enums.Reports.SpreadAllocations;
+using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.SpreadAllocations;
 using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CurrencySummary;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.RiskAndOpportunities;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.SpreadAllocation;
 using Calretec.ExpertEstimation.Security;
+using Calretec.ExpertEstimation.WebServices.ReportConfiguration;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Modules.Reports.Tests
@@ -96,6 +99,23 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
             Assert.Equal(4, item.LineNumber);
             Assert.Equal(90m, item.TotalAllocatedValue);
             Assert.Equal("T-42", model.ReportInformation.ProjectTenderNumber);
+        }
+
+        [Fact]
+        public void SpreadAllocationsOptionsFromAViewShowTheAllocationsFilterTheReportUses()
+        {
+            var options = new SpreadAllocationsReportOptionsViewModel(Fake.Of<IClientEventBroker>(), Fake.Of<ISecurityProvider>(), Fake.PreferenceStore());
+            // Opened from a view under the allocated-item grouping; the stored preference leaves the filter off.
+            options.ConfigureOptionsModel(new ReportConfigurationDto { LoadedDirectlyFromView = true, SerializedModel = new SpreadAllocationsDisplayOptionsModel { SelectedGrouping = SpreadAllocationsReportGrouping.OverheadAndHiddenItems }.XmlSerializeObject() });
+            bool? shown = null;
+            options.PropertyChanged += (_, e) => shown = e.PropertyName == nameof(options.OnlyShowItemsWithAllocations) ? options.OnlyShowItemsWithAllocations : shown;
+
+            // As the report loads its data, which carries the filter the checkbox showed.
+            options.SetData(new SpreadAllocationsReportDto { OnlyShowItemsWithAllocations = true });
+
+            // The checkbox reads the property at each change it is told of.
+            Assert.False(options.ReportOptionsModel.OnlyShowItemsWithAllocations);
+            Assert.Equal(options.ReportOptionsModel.OnlyShowItemsWithAllocations, shown);
         }
 
         [Fact]

@@ -108,11 +108,11 @@ public class SpreadAllocationsReportOptionsViewModel : ReportOptionsViewModel<Sp
 
   private void MigrateReportOptions(SpreadAllocationsDisplayOptionsModel displayOptionsModel)
   {
-    // This writes the model directly, so no change notification is raised. Under any other
-    // grouping the DTO's flag stays.
+    // This goes through the property, so the bound checkbox shows the value the report uses.
+    // Under any other grouping the DTO's flag stays.
     if (ReportOptionsModel.SelectedGrouping == SpreadAllocationsReportGrouping.OverheadAndHiddenItems)
     {
-      ReportOptionsModel.OnlyShowItemsWithAllocations = displayOptionsModel.OnlyShowItemsWithAllocations;
+      OnlyShowItemsWithAllocations = displayOptionsModel.OnlyShowItemsWithAllocations;
     }
   }
 
