@@ -4,12 +4,15 @@ using System.Linq;
 using Calretec.ExpertEstimation.ClientInfrastructure.EventsBroker;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
 using Calretec.ExpertEstimation.Dtos.Reports;
+using Calretec.ExpertEstimation.Dtos.Reports.QuotationComparison;
 using Calretec.ExpertEstimation.Dtos.Reports.Spread.SpreadAllocations;
 using Calretec.ExpertEstimation.Enums.Reports.SpreadAllocations;
 using Calretec.ExpertEstimation.Extensions;
+using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.QuotationComparisons;
 using Calretec.ExpertEstimation.Modules.Reports.Models.OptionModels.SpreadAllocations;
 using Calretec.ExpertEstimation.Modules.Reports.Services.ModelFactories;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.CurrencySummary;
+using Calretec.ExpertEstimation.Modules.Reports.ViewModels.QuotationComparisons;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.RiskAndOpportunities;
 using Calretec.ExpertEstimation.Modules.Reports.ViewModels.SpreadAllocation;
 using Calretec.ExpertEstimation.Security;
@@ -116,6 +119,22 @@ namespace Calretec.ExpertEstimation.Modules.Reports.Tests
             // The checkbox reads the property at each change it is told of.
             Assert.False(options.ReportOptionsModel.OnlyShowItemsWithAllocations);
             Assert.Equal(options.ReportOptionsModel.OnlyShowItemsWithAllocations, shown);
+        }
+
+        [Fact]
+        public void QuotationComparisonsKeepTheReportNumberOfTheSavedConfigurationTheyOpen()
+        {
+            var informationFactory = new ReportInformationModelFactory(() => DateTimeOffset.Now, Fake.Of<ICurrentProjectInformationProvider>(), Fake.UserSettings());
+            var options = new QuotationComparisonsReportOptionsViewModel(Fake.Of<IClientEventBroker>(), Fake.Of<ISecurityProvider>(), Fake.PreferenceStore());
+            // As the report view model configures its options from a saved report configuration.
+            options.ConfigureOptionsModel(new ReportConfigurationDto { SerializedModel = new QuotationComparisonsReportDisplayOptionsModel { ReportNumber = "QC-7" }.XmlSerializeObject() });
+            var dto = new QuotationComparisonsReportDto();
+
+            // As the report loads its data.
+            options.SetData(dto, true);
+
+            var model = new QuotationComparisonsReportModelFactory(informationFactory).BuildModel(dto, options);
+            Assert.Equal("QC-7", model.ReportInformation.ReportNumber);
         }
 
         [Fact]

@@ -17,6 +17,13 @@ namespace Calretec.ExpertEstimation.Modules.Reports.ViewModels.QuotationComparis
 
         public void SetData(QuotationComparisonsReportDto dto, bool usingReportConfiguration)
         {
+            // Only options that came from the view take the stored general options; a saved
+            // configuration or the user's own options stay as they are.
+            if (!ReportOptionsLoadedFromView)
+            {
+                return;
+            }
+
             // Display options come from stored user preferences; a new model is created when none
             // is stored.
             var model = _userPreferenceStore.GetOrCreate<QuotationComparisonsReportDisplayOptionsModel>(false);
