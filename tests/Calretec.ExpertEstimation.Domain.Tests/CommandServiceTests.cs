@@ -298,12 +298,10 @@ namespace Calretec.ExpertEstimation.Domain.Tests
         public void A_code_review_drops_the_warning_for_an_overhead_line_no_longer_allocated()
         {
             var projectId = _server.CurrentProjectId = CreateProject();
-            var overheadLine = _server.ExecuteAndCalculate(scope => scope.Resolve<IOverheadCostScheduleItemCreationDomainService>()
-                .AddOverheadCostScheduleItems(projectId, Guid.NewGuid(), 1, CostEstimateCalculationMode.Quantity)).NewItemIds[0];
+            var overheadLine = AddOverheadLine();
             _server.ExecuteAndCalculate(scope => scope.Resolve<IOverheadCostScheduleItemUpdateDomainService>()
                 .UpdateQuantity(projectId, new List<UpdateQuantityRequestDto> { new UpdateQuantityRequestDto(overheadLine, null, 10m, false) }));
-            var directLine = _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemCreationDomainService>()
-                .AddDirectCostScheduleItems(projectId, Guid.NewGuid(), 1, CostEstimateCalculationMode.Quantity)).NewItemIds[0];
+            var directLine = AddLines(1)[0];
             _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemUpdateDomainService>()
                 .UpdateQuantity(projectId, new List<UpdateQuantityRequestDto> { new UpdateQuantityRequestDto(directLine, null, 10m, false) }));
             var codeSetId = Call<CodeSetCommandService, AddCodeSetResponse>(s => s.AddCodeSet(new AddCodeSetRequest())).CodeSetId;
@@ -338,8 +336,7 @@ namespace Calretec.ExpertEstimation.Domain.Tests
         public void An_overhead_lines_saved_define_has_its_tokenised_named_cell_resolved()
         {
             var projectId = _server.CurrentProjectId = CreateProject();
-            var overheadLine = _server.ExecuteAndCalculate(scope => scope.Resolve<IOverheadCostScheduleItemCreationDomainService>()
-                .AddOverheadCostScheduleItems(projectId, Guid.NewGuid(), 1, CostEstimateCalculationMode.Quantity)).NewItemIds[0];
+            var overheadLine = AddOverheadLine();
 
             Call<CostEstimateCommandService, SaveManagedDefinesResponse>(s => s.SaveManagedDefines(new SaveManagedDefinesRequest
             {
@@ -359,8 +356,7 @@ namespace Calretec.ExpertEstimation.Domain.Tests
         public void A_removed_overhead_line_takes_its_estimate_warning_with_it()
         {
             var projectId = _server.CurrentProjectId = CreateProject();
-            var overheadLine = _server.ExecuteAndCalculate(scope => scope.Resolve<IOverheadCostScheduleItemCreationDomainService>()
-                .AddOverheadCostScheduleItems(projectId, Guid.NewGuid(), 1, CostEstimateCalculationMode.Quantity)).NewItemIds[0];
+            var overheadLine = AddOverheadLine();
             _server.ExecuteAndCalculate(scope => scope.Resolve<IOverheadCostScheduleItemUpdateDomainService>()
                 .UpdateQuantity(projectId, new List<UpdateQuantityRequestDto> { new UpdateQuantityRequestDto(overheadLine, null, 10m, false) }));
             Call<CostEstimateCommandService, UpdateOverheadCostScheduleItemCostEstimateResponse>(s => s.UpdateOverheadCostScheduleItemCostEstimate(new UpdateOverheadCostScheduleItemCostEstimateRequest
@@ -545,6 +541,9 @@ namespace Calretec.ExpertEstimation.Domain.Tests
 
         private Guid[] AddLines(int count) => _server.ExecuteAndCalculate(scope => scope.Resolve<IDirectCostScheduleItemCreationDomainService>()
             .AddDirectCostScheduleItems(_server.CurrentProjectId, Guid.NewGuid(), count, CostEstimateCalculationMode.Quantity)).NewItemIds.ToArray();
+
+        private Guid AddOverheadLine() => _server.ExecuteAndCalculate(scope => scope.Resolve<IOverheadCostScheduleItemCreationDomainService>()
+            .AddOverheadCostScheduleItems(_server.CurrentProjectId, Guid.NewGuid(), 1, CostEstimateCalculationMode.Quantity)).NewItemIds[0];
 
         /// <summary>
         /// The line's quantity, the line Finished, and its estimate of hours per unit.
