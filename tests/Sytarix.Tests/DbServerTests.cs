@@ -264,6 +264,28 @@ namespace Sytarix.Tests
         }
 
         [Fact]
+        public void SmallBlockSizeAndRootPointerKeepTheirOwnHeaderBytes()
+        {
+            var file = Path.Combine(_dir, "SMALL.FPT");
+            var area = new FlexArea(new ErrorInfo());
+            Assert.True(area.Create(file, 16));
+            using (var stream = new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
+                Assert.True(area.Open(stream, file, "SMALL", false, false));
+                Assert.Equal(0u, area.Root);
+                Assert.True(area.RootPut(1234));
+                area.Close();
+            }
+            using (var stream = new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
+                Assert.True(area.Open(stream, file, "SMALL", false, false));
+                Assert.Equal(16, area.BlockSize);
+                Assert.Equal(1234u, area.Root);
+                area.Close();
+            }
+        }
+
+        [Fact]
         public void TableThatCannotBeOpenedRaisesWrappedError()
         {
             var e = Assert.Throws<SytarixWrappedException>(() => new DbServer(Path.Combine(_dir, "NONE.DBF"), true, true, "DBFCDX"));

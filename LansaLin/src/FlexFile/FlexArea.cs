@@ -2508,7 +2508,7 @@ namespace LansaLin.FlexFile
                 INDEXLOC = (INDEXLEN + 4),
                 UPDATECOUNTER = (INDEXLOC + 4),
                 ROOTPTR = (UPDATECOUNTER + 4),
-                ALTBLOCKSIZE = (ROOTPTR + 2)
+                ALTBLOCKSIZE = (ROOTPTR + 4)
             }
       
         /// <summary>
