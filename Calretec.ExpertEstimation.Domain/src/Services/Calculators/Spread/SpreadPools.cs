@@ -188,8 +188,8 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
         }
 
         /// <summary>
-        /// No exclusion is removed from the per-type overhead nomination base, unlike
-        /// HiddenItemResourceTypeNominationFactor, which removes its exclusion.
+        /// No exclusion is removed from the per-type overhead nomination base, as in
+        /// HiddenItemResourceTypeNominationFactor.
         /// </summary>
         public decimal OverheadResourceTypeNominationFactor(ResourceType type)
         {
@@ -329,12 +329,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Calculators.Spread
             var withoutSell = Direct.ResourcesWithoutSellRates.ResourceTypeTotals.ContainsKey(type)
                                   ? Direct.ResourcesWithoutSellRates.ResourceTypeTotals[type]
                                   : decimal.Zero;
-            var bufferExclusion = Direct.DirectTotalExcludedFromHiddenItemSpread.ResourceTypeTotals.ContainsKey(type)
-                                          ? Direct.DirectTotalExcludedFromHiddenItemSpread.ResourceTypeTotals[type]
-                                          : decimal.Zero;
-            // Per-type nomination removes the hidden item exclusion. The variant below keeps the
-            // full per-type direct cost.
-            var directTotalExclusion = total + withoutSell - bufferExclusion;
+            // Per-type nomination keeps the full per-type direct cost, as HiddenItemNominationFactor
+            // keeps the full direct total.
+            var directTotalExclusion = total + withoutSell;
             if (directTotalExclusion.IsApproxZero()) return decimal.Zero;
             return (directTotalExclusion + HiddenItem.Pool.ResourceTypeTotals[type]) / directTotalExclusion;
         }
