@@ -46,6 +46,9 @@ using Calretec.ExpertEstimation.WebServices.TakeOffSets;
 using OfficeOpenXml;
 using Xunit;
 using Calretec.ExpertEstimation.Domain.Services.Deletion;
+using Calretec.ExpertEstimation.Domain.CacheManagers;
+using Calretec.ExpertEstimation.Dtos.TakeOffs;
+using Calretec.ExpertEstimation.WebServices.TakeOff;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CodeSets;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CostEstimate;
 
@@ -115,6 +118,21 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             var takeOffSetId = Call<TakeOffSetCommandService, AddTakeOffSetResponse>(s => s.AddTakeOffSet(new AddTakeOffSetRequest())).TakeOffSetId;
 
             Assert.Equal(takeOffSetId, Assert.Single(_server.Read(scope => scope.Resolve<ITakeOffSetQueryDomainService>().GetAllForProject(_server.CurrentProjectId))).Id);
+        }
+
+        [Fact]
+        public void A_take_off_attribute_added_is_listed_for_its_project()
+        {
+            var projectId = _server.CurrentProjectId = CreateProject();
+            var takeOffSetId = Call<TakeOffSetCommandService, AddTakeOffSetResponse>(s => s.AddTakeOffSet(new AddTakeOffSetRequest())).TakeOffSetId;
+            var name = "Level " + Guid.NewGuid();
+
+            Call<TakeOffCommandService, SetTakeOffAttributesResponse>(s => s.SaveTakeOffAttributes(new SaveTakeOffAttributesRequest
+            {
+                TakeOffAttributes = new TakeOffAttributeMetadataListDto { TakeOffId = takeOffSetId, TakeOffAttributes = { new TakeOffAttributeMetadataDto(Guid.NewGuid(), name, "", 1) } }
+            }));
+
+            Assert.Contains(name, _server.Read(scope => scope.Resolve<ITakeOffAttributeCacheManager>().GetAllDistinctTakeOffAttributes(new[] { projectId })).Select(a => a.Name));
         }
 
         [Fact]

@@ -16,7 +16,7 @@ namespace Calretec.ExpertEstimation.Domain.CacheManagers
         /// <summary>
         /// One call serves both adding and replacing, keyed by id.
         /// </summary>
-        void AddOrUpdateAttributeInCache(Guid id, string name);
+        void AddOrUpdateAttributeInCache(Guid projectId, Guid id, string name);
         void RemoveAttributeFromCache(Guid id);
     }
 }

@@ -45,15 +45,15 @@ public class TakeOffAttributeCacheManager : ITakeOffAttributeCacheManager, IStar
             Count = gan.Count()
         }).ToArray();
 
-    public void AddOrUpdateAttributeInCache(Guid id, string name)
+    public void AddOrUpdateAttributeInCache(Guid projectId, Guid id, string name)
     {
-        // A new entry gets no ProjectId, so it is Guid.Empty and matches only a filter that holds
-        // Guid.Empty.
+        // A new entry is tagged with its project, as the entries cached at start-up are.
         if (!_attributesById.TryGetValue(id, out var item))
         {
             item = new TakeOffAttributeCacheItem
             {
-                Id = id
+                Id = id,
+                ProjectId = projectId
             };
 
             // The check and the insert are separate steps, so two concurrent adds for the same id

@@ -22,7 +22,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenATakeOffAttribute.Ch
         public void Handle(TakeOffAttributeNameChanged fact)
         {
             // Add-or-update also inserts the name if the attribute's id is not cached yet.
-            _takeOffAttributeCacheManager.AddOrUpdateAttributeInCache(fact.TakeOffAttributeId, fact.Name);
+            _takeOffAttributeCacheManager.AddOrUpdateAttributeInCache(fact.ProjectId, fact.TakeOffAttributeId, fact.Name);
         }
     }
 }

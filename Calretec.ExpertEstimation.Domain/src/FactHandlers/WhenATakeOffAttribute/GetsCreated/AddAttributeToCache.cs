@@ -20,7 +20,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenATakeOffAttribute.Ge
         public void Handle(TakeOffAttributeAdded fact)
         {
             // Add-or-update also covers an attribute whose id is already cached.
-            _takeOffAttributeCacheManager.AddOrUpdateAttributeInCache(fact.NewTakeOffAttribute.Id, fact.NewTakeOffAttribute.Name);
+            _takeOffAttributeCacheManager.AddOrUpdateAttributeInCache(fact.ProjectId, fact.NewTakeOffAttribute.Id, fact.NewTakeOffAttribute.Name);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenATakeOffSet.GetsCrea
         {
             // Add-or-update means attributes already cached under the same id just get their names
             // refreshed.
-            fact.TakeOffSet.TakeOffAttributeList.Items.ForEach(toa => _takeOffAttributeCacheManager.AddOrUpdateAttributeInCache(toa.Id, toa.Name));
+            fact.TakeOffSet.TakeOffAttributeList.Items.ForEach(toa => _takeOffAttributeCacheManager.AddOrUpdateAttributeInCache(fact.ProjectId, toa.Id, toa.Name));
         }
     }
 }

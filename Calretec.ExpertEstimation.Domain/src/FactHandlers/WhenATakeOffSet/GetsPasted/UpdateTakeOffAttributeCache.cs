@@ -21,7 +21,7 @@ namespace Calretec.ExpertEstimation.Domain.FactHandlers.WhenATakeOffSet.GetsPast
         public void Handle(TakeOffSetPasted fact)
         {
             // Add-or-update keeps the cache correct if a pasted attribute id is already present.
-            fact.TakeOffSet.TakeOffAttributeList.Items.ForEach(toa => _takeOffAttributeCacheManager.AddOrUpdateAttributeInCache(toa.Id, toa.Name));
+            fact.TakeOffSet.TakeOffAttributeList.Items.ForEach(toa => _takeOffAttributeCacheManager.AddOrUpdateAttributeInCache(fact.ProjectId, toa.Id, toa.Name));
         }
     }
 }
