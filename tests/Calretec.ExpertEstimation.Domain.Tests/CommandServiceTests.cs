@@ -47,7 +47,9 @@ using OfficeOpenXml;
 using Xunit;
 using Calretec.ExpertEstimation.Domain.Services.Deletion;
 using Calretec.ExpertEstimation.Domain.CacheManagers;
+using Calretec.ExpertEstimation.Dtos.Quotations;
 using Calretec.ExpertEstimation.Dtos.TakeOffs;
+using Calretec.ExpertEstimation.Exceptions.Resources;
 using Calretec.ExpertEstimation.WebServices.TakeOff;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CodeSets;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CostEstimate;
@@ -487,6 +489,21 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             Call<QuotationCommandService, ReinsertQuotersResponse>(s => s.ReinsertQuoters(new ReinsertQuotersRequest { QuotationComparisonId = comparisonId, QuotersToReinsert = removed.ReInsertModels }));
 
             Assert.Equal((true, false), QuoterLineStyle(quoterId));
+        }
+
+        [Fact]
+        public void A_quotation_resource_linked_to_a_missing_resource_is_refused_naming_the_resource()
+        {
+            _server.CurrentProjectId = CreateProject();
+            var comparisonId = Call<QuotationCommandService, CreateQuotationComparisonResponse>(s => s.CreateQuotationComparison(new CreateQuotationComparisonRequest())).NewComparison.Id;
+            var missingResourceId = Guid.NewGuid();
+
+            var refusal = Assert.Throws<ResourceNotFoundException>(() => Call<QuotationCommandService, UpdateQuotationResourcesResponse>(s => s.UpdateQuotationResources(new UpdateQuotationResourcesRequest
+            {
+                ComparisonId = comparisonId, Requests = { new QuotationComparisonResourceDto(Guid.NewGuid(), missingResourceId, 1m, 1) }
+            })));
+
+            Assert.Contains(missingResourceId.ToString(), refusal.Message);
         }
 
         /// <summary>

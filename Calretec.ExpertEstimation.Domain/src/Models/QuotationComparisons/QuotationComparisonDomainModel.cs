@@ -177,11 +177,10 @@ namespace Calretec.ExpertEstimation.Domain.Models.QuotationComparisons
                 foreach (IQuotationComparisonResourceDomainModel quotationResource in quotationResources)
                 {
                     // The lookup happens per quoter. With no quoters, a missing resource is never
-                    // detected. The exception carries the quotation resource's Id, not its
-                    // ResourceId.
+                    // detected. The exception names the missing ResourceId.
                     if (!resources.TryGetValue(quotationResource.ResourceId, out IBaseResource findResource))
                     {
-                        throw new ResourceNotFoundException(quotationResource.Id);
+                        throw new ResourceNotFoundException(quotationResource.ResourceId);
                     }
 
                     // The original-values quoter's line is seeded from the resource's base rate,
