@@ -21,6 +21,7 @@ using Calretec.ExpertEstimation.Dtos.Spreadsheets;
 using Calretec.ExpertEstimation.Dtos.TodoList;
 using Calretec.ExpertEstimation.Dtos.TodoList.Query;
 using Calretec.ExpertEstimation.Enums;
+using Calretec.ExpertEstimation.Interfaces;
 using Calretec.ExpertEstimation.ProjectMessageTypes.GlobalDefines;
 using Calretec.ExpertEstimation.ProjectMessageTypes.OverheadCostSchedule;
 using Calretec.ExpertEstimation.Server.WebServices.Implementation.Command;
@@ -51,6 +52,7 @@ using Calretec.ExpertEstimation.Dtos.Quotations;
 using Calretec.ExpertEstimation.Dtos.TakeOffs;
 using Calretec.ExpertEstimation.Exceptions.Resources;
 using Calretec.ExpertEstimation.WebServices.TakeOff;
+using Calretec.ExpertEstimation.Domain.Services.JobpacExport;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CodeSets;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CostEstimate;
 
@@ -534,6 +536,31 @@ namespace Calretec.ExpertEstimation.Domain.Tests
 
             Assert.Equal(100m, Total(lines[0]));
             Assert.Null(Total(lines[2]));
+        }
+
+        /// <summary>
+        /// A rate-only line without a quantity (a text line) that has no result among the results
+        /// the export is given, as a line not yet calculated, still gets its Jobpac row.
+        /// </summary>
+        [Fact]
+        public void A_rate_only_text_line_without_a_result_is_mapped_to_its_jobpac_row()
+        {
+            var projectId = _server.CurrentProjectId = CreateProject();
+            var lineId = AddLines(1)[0];
+            Call<DirectCostScheduleCommandService, UpdateDirectCostScheduleItemTypesResponse>(s => s.UpdateItemTypes(new UpdateDirectCostScheduleItemTypesRequest { UpdateItemTypesRequests =
+            {
+                new UpdateDirectCostScheduleItemItemTypesRequestDto { Id = lineId, ItemType = CostScheduleItemType.RateOnly }
+            } }));
+            var codeSetId = Call<CodeSetCommandService, AddCodeSetResponse>(s => s.AddCodeSet(new AddCodeSetRequest())).CodeSetId;
+
+            var rows = _server.Read(scope => scope.Resolve<IProjectMapper>().Map(new JobpacExportContext(
+                new IUpdatableResource[0], new IResourceCalculationResult[0],
+                scope.Resolve<IDirectCostScheduleRepository>().GetForRead(projectId).ItemsById.Values, new Entities.CostSchedule.ICostScheduleItemCalculationResult[0],
+                new Entities.OverheadCostScheduleAggregate.IOverheadCostScheduleItem[0], new Entities.CostSchedule.ICostScheduleItemCalculationResult[0],
+                new IUpdatableCostEstimate[0], new ICostEstimateCalculationResult[0], new Dictionary<Guid, Entities.SpreadResultsAggregate.IDirectCostScheduleItemSpreadResult>(),
+                scope.Resolve<ICodeSetRepository>().GetForRead(projectId).Items.Single(c => c.Id == codeSetId), new Dictionary<Guid, string>())).Rows);
+
+            Assert.Equal("RO", Assert.Single(rows).JobpacItemType);
         }
 
         /// <summary>

@@ -119,7 +119,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
           total = directCostScheduleItem.ProvisionalSum.GetValueOrDefault();
           sellrate = total;
         }
-        else if (itemContext.CostScheduleItem.ItemType == CostScheduleItemType.RateOnly)
+        else if (itemContext.CostScheduleItem.ItemType == CostScheduleItemType.RateOnly && itemContext.CalculationResult != null)
         {
           var qty = itemContext.CalculationResult.Quantity.GetValueOrDefault();
           margin = sellrate * qty - qty * itemContext.CalculationResult.EstimatedRate.GetValueOrDefault();

@@ -209,7 +209,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
                     estimatedTotal = directCostScheduleItem.ProvisionalSum.GetValueOrDefault();
                     sellRate = estimatedTotal;
                 }
-                else if (costScheduleItem.ItemType == CostScheduleItemType.Contributing)
+                else if (costScheduleItem.ItemType == CostScheduleItemType.Contributing && result != null)
                 {
                     var quantity = result.Quantity.GetValueOrDefault();
                     estimatedTotal = quantity * result.EstimatedRate.GetValueOrDefault();
@@ -317,7 +317,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
                             isDirectCostSchedule,
                             groupResource,
                             groupResource.BaseQuantity,
-                            result.Quantity,
+                            result?.Quantity,
                             null,
                             costCodeSet,
                             resourcesByName,
