@@ -564,6 +564,20 @@ namespace Calretec.ExpertEstimation.Domain.Tests
         }
 
         /// <summary>
+        /// The export dialog sends no code set for a project that has none.
+        /// </summary>
+        [Fact]
+        public void A_project_without_a_code_set_is_exported_to_jobpac()
+        {
+            var projectId = _server.CurrentProjectId = CreateProject();
+            SetLine(AddLines(1)[0], 2m);
+
+            var rows = _server.Read(scope => scope.Resolve<IJobpacExportDomainService>().ExportProjectInternal(projectId, null, new Dictionary<Guid, string>())).Rows;
+
+            Assert.Equal(2m, rows.First().Quantity);
+        }
+
+        /// <summary>
         /// A spread group's first line, a provisional sum excluded from the project and set to
         /// receive no margin, leaves the group's pool flags to its included line, which takes the
         /// whole fixed margin.

@@ -72,7 +72,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
         var itemContext = new JobpacExportCostScheduleItemContext(costScheduleItem, costScheduleResult, spreadResult, parentSpreadResult, costEstimate, costEstimateResult, isDirectCostSchedule);
  
         // process item
-        var itemCodeAllocations = context.CostCodeSet.GetCostScheduleItemCostAllocations(costScheduleItem.Id, isDirectCostSchedule);
+        var itemCodeAllocations = context.CostCodeSet?.GetCostScheduleItemCostAllocations(costScheduleItem.Id, isDirectCostSchedule);
         // The push reports whether a level was added, and only then is it popped, keeping the
         // stack balanced for the next item.
         var pushedCodeAllocationLevel = itemContext.AllocationStack.PushAllocations(itemCodeAllocations);
@@ -94,7 +94,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
         resourceType = MapResourceType(resource.ResourceType, resource.FolderId, context);
 
         // process resource
-        var resourceCodeAllocations = context.CostCodeSet.GetResourceAllocations(resource.Id);
+        var resourceCodeAllocations = context.CostCodeSet?.GetResourceAllocations(resource.Id);
         pushedResourceCodeAllocationLevel = itemContext.AllocationStack.PushAllocations(resourceCodeAllocations);
       }
 
@@ -323,13 +323,13 @@ namespace Calretec.ExpertEstimation.Domain.Services.JobpacExport
         if (costEstimateContext.ParentGroupResource != null)
         {
           // process group resource cost estimate line allocation
-          var costAllocations = context.CostCodeSet.GetGroupResourceCostEstimateLineAllocations(costEstimateContext.ParentGroupResource.Id, costEstimateLine.Id);
+          var costAllocations = context.CostCodeSet?.GetGroupResourceCostEstimateLineAllocations(costEstimateContext.ParentGroupResource.Id, costEstimateLine.Id);
           pushedResourceCodeAllocationLevel = itemContext.AllocationStack.PushAllocations(costAllocations);
         }
         else
         {
           // process cost schedule item cost estimate line cost allocation
-          var definitiveCostAllocations = context.CostCodeSet.GetCostScheduleCostEstimateLineCostAllocations(itemContext.CostScheduleItem.Id, costEstimateLine.Id, itemContext.IsDirectCostSchedule);
+          var definitiveCostAllocations = context.CostCodeSet?.GetCostScheduleCostEstimateLineCostAllocations(itemContext.CostScheduleItem.Id, costEstimateLine.Id, itemContext.IsDirectCostSchedule);
           pushedResourceCostEstimateLineCostAllocationLevel = itemContext.AllocationStack.PushAllocations(definitiveCostAllocations);
         }
 
