@@ -102,6 +102,29 @@ namespace Calretec.ExpertEstimation.Domain.Tests
             Assert.Equal(template.PenaltyRateClassificationList.Items.Select(c => c.Id), template.TemplateCalendar.Lines.Single().PenaltyRateClassificationValues.Keys);
         }
 
+        /// <summary>
+        /// A reinserted template's calculation sheet keeps its managed defines: the removal answer
+        /// carries them.
+        /// </summary>
+        [Fact]
+        public void A_removed_calculation_template_is_reinserted_with_its_sheets_managed_defines()
+        {
+            _server.CurrentProjectId = CreateProject();
+            var templateId = Call<ResourceCalculationTemplateCommandService, AddResourceCalculationTemplateResponse>(s => s.AddResourceCalculationTemplate(new AddResourceCalculationTemplateRequest())).NewTemplate.Id;
+            Call<ResourceCalculationTemplateCommandService, UpdateManagedDefinesResponse>(s => s.UpdateManagedDefines(new UpdateManagedDefinesRequest
+            {
+                TemplateId = templateId,
+                UpdatedManagedDefines = new ManagedDefineListDto(0, new List<ManagedDefineDto> { new ManagedDefineDto(1, "Crew", "Crew size", 4m, null, Guid.Empty, null, null, null) })
+            }));
+
+            var removed = Call<ResourceCalculationTemplateCommandService, RemoveResourceCalculationTemplatesResponse>(s => s.RemoveResourceCalculationTemplates(new RemoveResourceCalculationTemplatesRequest { TemplateIdsToRemove = { templateId } }));
+            Call<ResourceCalculationTemplateCommandService, ReinsertResourceCalculationTemplatesResponse>(s => s.ReinsertResourceCalculationTemplates(new ReinsertResourceCalculationTemplatesRequest { CalculationTemplatesToReinsert = removed.ReInsertModels }));
+
+            var template = _server.Read(scope => scope.Resolve<IResourceCalculationTemplatesRepository>().GetForRead(_server.CurrentProjectId)).Items.Single(t => t.Id == templateId);
+            var define = Assert.Single(template.CalculationSheet.ManagedDefines.Defines);
+            Assert.Equal(("Crew", 4m), (define.Name, define.Value));
+        }
+
         [Fact]
         public void A_removed_metric_is_answered_and_gone()
         {

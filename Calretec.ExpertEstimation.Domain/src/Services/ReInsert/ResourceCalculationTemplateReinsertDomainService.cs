@@ -3,6 +3,7 @@ using Calretec.ExpertEstimation.Domain.Entities.ResourceCalculationTemplatesAggr
 using Calretec.ExpertEstimation.Domain.Interfaces;
 using Calretec.ExpertEstimation.Domain.Repositories;
 using Calretec.ExpertEstimation.Domain.Services.Dtos;
+using Calretec.ExpertEstimation.Domain.Translation.CostEstimates;
 using Calretec.ExpertEstimation.Interfaces;
 using System;
 using System.Collections.Generic;
@@ -99,6 +100,7 @@ namespace Calretec.ExpertEstimation.Domain.Services.ReInsert
             return new ResourceCalculationSheetReinsertModel
             {
                 Lines = calculationSheet.Lines.Select(ToCalculationSheetLineReinsertModel).ToArray(),
+                ManagedDefines = calculationSheet.ManagedDefines.Defines.Select(ManagedDefineTranslation.ToReinsertModel).ToArray(),
             };
         }
 
