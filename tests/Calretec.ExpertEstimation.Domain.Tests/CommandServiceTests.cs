@@ -53,6 +53,8 @@ using Calretec.ExpertEstimation.Dtos.TakeOffs;
 using Calretec.ExpertEstimation.Exceptions.Resources;
 using Calretec.ExpertEstimation.WebServices.TakeOff;
 using Calretec.ExpertEstimation.Domain.Services.JobpacExport;
+using Calretec.ExpertEstimation.Domain.Services.Security;
+using Calretec.ExpertEstimation.Security;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CodeSets;
 using Calretec.ExpertEstimation.ProjectMessageTypes.CostEstimate;
 
@@ -633,6 +635,35 @@ namespace Calretec.ExpertEstimation.Domain.Tests
 
             var spread = _server.Read(scope => scope.Resolve<ISpreadResultsRepository>().GetForRead(projectId)).ProjectSpreadResult;
             Assert.Equal(1100m, spread.DirectCostScheduleItemSpreadResultsById[lines[1]].SellTotal);
+        }
+
+        /// <summary>
+        /// One Windows and one Entra login under the same id, each redeemed by its own user: the
+        /// administrator check answers for the login of the type asked.
+        /// </summary>
+        [Fact]
+        public void The_administrator_check_answers_for_the_login_of_the_type_asked()
+        {
+            var authId = Guid.NewGuid().ToString();
+            var administrator = AddLogin(authId, AuthenticationType.ActiveDirectory);
+            AddLogin(authId, AuthenticationType.EntraId);
+            _server.Execute(scope => scope.Resolve<ISecurityConfigurationUpdateDomainService>().SetUserGroups(administrator, true, new Guid[0]));
+
+            Assert.True(_server.Read(scope => scope.Resolve<ISecurityConfigurationQueryDomainService>().IsUserAdministrator(authId, AuthenticationType.ActiveDirectory)).IsUserAdministrator);
+            Assert.False(_server.Read(scope => scope.Resolve<ISecurityConfigurationQueryDomainService>().IsUserAdministrator(authId, AuthenticationType.EntraId)).IsUserAdministrator);
+        }
+
+        /// <summary>
+        /// A new user redeems its invitation with a login of the given id and type.
+        /// </summary>
+        private Guid AddLogin(string authId, AuthenticationType authType)
+        {
+            var username = "user " + Guid.NewGuid();
+            _server.Execute(scope => { scope.Resolve<ISecurityConfigurationUpdateDomainService>().CreateUser(username); return 0; });
+            var userId = _server.Read(scope => scope.Resolve<ISecurityConfigurationQueryDomainService>().GetUsers()).Single(u => u.Username == username).Id;
+            var invitation = _server.Execute(scope => scope.Resolve<ISecurityConfigurationUpdateDomainService>().GetInvitationCodeForUser(userId));
+            _server.Execute(scope => scope.Resolve<ISecurityConfigurationUpdateDomainService>().CreateLoginWithInvitation(authId, authType, invitation, username));
+            return userId;
         }
 
         private Guid AddResource(string name, decimal rate) => _server.ExecuteAndCalculate(scope => scope.Resolve<IBaseResourceCreationDomainService>().AddResource(_server.CurrentProjectId,

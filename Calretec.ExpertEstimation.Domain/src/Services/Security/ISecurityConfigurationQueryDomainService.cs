@@ -33,9 +33,9 @@ namespace Calretec.ExpertEstimation.Domain.Services.Security
         PrivilegeAtNodeResponse HasPrivilegeAtNode(Guid userId, Guid nodeId, Guid privilegeId);
 
         /// <summary>
-        /// Looks the user up by authentication id, not by user id.
+        /// Looks the user up by authentication id and type, not by user id.
         /// </summary>
-        IsUserAdministratorResponse IsUserAdministrator(string authId);
+        IsUserAdministratorResponse IsUserAdministrator(string authId, AuthenticationType authType);
 
         /// <summary>
         /// Resolves the security configuration that applies to the node, with inheritance taken

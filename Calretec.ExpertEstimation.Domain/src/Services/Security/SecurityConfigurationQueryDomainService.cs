@@ -106,12 +106,10 @@ public class SecurityConfigurationQueryDomainService : DomainService, ISecurityC
         return new PrivilegeAtNodeResponse { PrivilegeAtNode = valid };
     }
 
-    public IsUserAdministratorResponse IsUserAdministrator(string authId)
+    public IsUserAdministratorResponse IsUserAdministrator(string authId, AuthenticationType authType)
     {
         var config = _serverSecurityConfigurationRepository.GetConfiguration();
-        // SingleOrDefault throws if two logins share the same authentication id, regardless of
-        // authentication type.
-        var login = config.LoginsManager.Logins.SingleOrDefault(l => l.AuthenticationId == authId);
+        var login = config.LoginsManager.Logins.FirstOrDefault(l => l.AuthType == authType && l.AuthenticationId == authId);
         if (login == null)
         {
             return new IsUserAdministratorResponse {IsUserAdministrator = false};
