@@ -282,14 +282,14 @@ namespace Calretec.ExpertEstimation.Client.ViewModels.CashFlow.CashFlowGraph
                   Labels.Profit) {
                     ColorCategory = GraphColorCategory.Profit
                 },
-                 new (progress => progress.AccruedIncome + progress.AccruedAdvancedDeferredIncome, null,
+                 new (progress => progress.ClaimIncome + progress.ClaimAdvancedDeferredIncome, null,
                      Labels.ClaimProfit) {
                     ColorCategory = GraphColorCategory.Neutral,
                     LineDashType = LineDashType.Dot,
                     ShowMultipleAxis = true,
                     MultipleAxisReferenceItemName = Labels.ClaimProfit
                 },
-                 new (progress => progress.ClaimIncome + progress.ClaimAdvancedDeferredIncome, null,
+                 new (progress => progress.AccruedIncome + progress.AccruedAdvancedDeferredIncome, null,
                      Labels.AccruedProfit) {
                     ColorCategory = GraphColorCategory.Neutral,
                     LineDashType = LineDashType.Dot,
