@@ -3,6 +3,7 @@ using System.IO;
 using Calretec.ExpertEstimation.ClientInfrastructure.Attributes;
 using Calretec.ExpertEstimation.ClientInfrastructure.ImportExport;
 using DevExpress.Export.Xl;
+using OfficeOpenXml;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.ClientInfrastructure.Tests
@@ -14,6 +15,12 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Tests
 
         [ExcelStyle("Rate", ExcelStyleRegistry.DecimalKey)]
         public decimal Rate { get; set; }
+    }
+
+    public class ResourceNoteRow : IExcelRow
+    {
+        [ExcelStyle("Note", ExcelStyleRegistry.TextKey, 18)]
+        public string Note { get; set; }
     }
 
     public class ExcelRoundTripTests
@@ -46,6 +53,30 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Tests
                     Assert.Equal(45.5m, rows[0].Rate);
                     Assert.Equal("PLT", rows[1].Code);
                     Assert.Equal(120m, rows[1].Rate);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void AColumnWidthGivenInCharactersIsTheExportedColumnWidth()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "ExcelColumnWidth-" + Guid.NewGuid() + ".xlsx");
+            try
+            {
+                var registry = new ExcelStyleRegistry { BaseFont = new XlFont { Name = "Calibri" }, DefaultRounding = 2 };
+                registry.Defaults();
+                using (var exporter = new ExcelExporter(registry))
+                {
+                    exporter.BeginWorkbook(file).AddSheet(new IExcelRow[] { new ResourceNoteRow { Note = "Night rate" } });
+                }
+
+                using (var package = new ExcelPackage(new FileInfo(file)))
+                {
+                    Assert.Equal(18, package.Workbook.Worksheets[1].Column(1).Width, 1);
                 }
             }
             finally

@@ -19,6 +19,8 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ImportExport
 
         private const int MinColumnWidthPixels = 70;
         private const int MaxColumnWidthPixels = 500;
+        /// <summary>Width of one character of Excel's default font (Calibri 11) in pixels.</summary>
+        private const int PixelsPerCharacter = 7;
         private const int AutoFitColumnWidth = -1;
         private const string DataCellStyleKey = "{081211D2-D29B-4B13-BF59-F16CD677035D}";
         /// <summary>
@@ -61,12 +63,13 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.ImportExport
                 for (int c = 0; c < totalColumns; c++)
                 {
                     var info = widths[c];
-                    // Each column's width is clamped to 70..500 pixels, so a computed 30 becomes
-                    // 70 and 900 becomes 500; auto-fit columns are exempt from the clamp.
+                    // Each column's width in characters is turned into pixels and clamped to
+                    // 70..500 pixels, so 18 characters give 126 pixels, 4 give 70 and 100 give 500;
+                    // auto-fit columns are exempt from the clamp.
                     using (var colDoc = sheet.CreateColumn())
                         colDoc.WidthInPixels = info.IsAutoFit
                             ? AutoFitColumnWidth
-                            : Clamp((int)info.WidthInCharacters, MinColumnWidthPixels, MaxColumnWidthPixels);
+                            : Clamp((int)(info.WidthInCharacters * PixelsPerCharacter), MinColumnWidthPixels, MaxColumnWidthPixels);
                 }
 
                 // identify header type once (first table row)
