@@ -8,6 +8,7 @@ using Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx;
 using Calretec.ExpertEstimation.ClientInfrastructure.Events.Requests;
 using Calretec.ExpertEstimation.ClientInfrastructure.Models.Options;
 using Calretec.ExpertEstimation.ClientInfrastructure.Providers;
+using DevExpress.Data.Filtering;
 using Xunit;
 
 namespace Calretec.ExpertEstimation.Client.Tests
@@ -66,6 +67,24 @@ namespace Calretec.ExpertEstimation.Client.Tests
             {
                 settings.StoreSetting(s => s.Options, stored);
             }
+        }
+
+        /// <summary>
+        /// Text typed with an apostrophe is what the project and code lookups search their rows
+        /// for: their filters take it as a parameter, as typed.
+        /// </summary>
+        [Fact]
+        public void TextTypedWithAnApostropheIsWhatTheLookupsSearchFor()
+        {
+            using var client = new ClientShell(_fixture);
+            var projects = (LookUpEditEx)Declared(typeof(UpdateResourcesView), "ProjectsComboBox");
+            var codes = new CodeLookupEditEx();
+
+            projects.LookupEditStrategy.UpdateAutoSearchText("O'Neill's");
+            codes.LookupEditStrategy.UpdateAutoSearchText("O'Neill's");
+
+            Assert.Equal("O'Neill's", ((ParsedCriteriaOperator)projects.LookupEditStrategy.ItemsProvider.DisplayFilterCriteria).Parameters[0]);
+            Assert.Equal("O'Neill's", ((ParsedCriteriaOperator)codes.LookupEditStrategy.ItemsProvider.DisplayFilterCriteria).Parameters[0]);
         }
 
         private static object Declared(System.Type view, string name) =>

@@ -17,16 +17,16 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx
                 return CriteriaOperator.Parse(string.Empty);
             }
 
-            // Matches the text anywhere in any of the four fields. Quotes must already be doubled
-            // by the caller, as UpdateDisplayFilter does.
+            // Matches the text anywhere in any of the four fields; the text is passed once per
+            // field as a parameter.
             var criteria = new List<string>
             {
-                $"Contains([Name], '{text}')",
-                $"Contains([Description], '{text}')",
-                $"Contains([Path], '{text}')",
-                $"Contains([Unit], '{text}')"
+                "Contains([Name], ?)",
+                "Contains([Description], ?)",
+                "Contains([Path], ?)",
+                "Contains([Unit], ?)"
             };
-            return CriteriaOperator.Parse(string.Join(" OR ", criteria));
+            return CriteriaOperator.Parse(string.Join(" OR ", criteria), Enumerable.Repeat<object>(text, criteria.Count).ToArray());
         }
 
         public override bool ProcessNewValue(string editText)

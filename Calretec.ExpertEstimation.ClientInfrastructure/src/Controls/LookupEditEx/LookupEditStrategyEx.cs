@@ -39,8 +39,7 @@ namespace Calretec.ExpertEstimation.ClientInfrastructure.Controls.LookupEditEx
 
         public override void UpdateDisplayFilter()
         {
-            // Single quotes are doubled so the text stays inside the criteria string literals.
-            ItemsProvider.SetDisplayFilterCriteria(CreateDisplayFilterCriteria(AutoSearchText.Trim().Replace("'", "''")), CurrentDataViewHandle);
+            ItemsProvider.SetDisplayFilterCriteria(CreateDisplayFilterCriteria(AutoSearchText.Trim()), CurrentDataViewHandle);
         }
     }
 }
