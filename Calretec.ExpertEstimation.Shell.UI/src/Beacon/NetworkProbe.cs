@@ -113,11 +113,11 @@ namespace Calretec.ExpertEstimation.Shell.UI.Beacon
             if (bytes != null
                 && bytes.Length != 0)
             {
-                var json = JObject.Parse(Encoding.UTF8.GetString(bytes));
-                if (json != null
-                    && BeaconType == json["BeaconType"].Value<string>())
+                try
                 {
-                    try
+                    var json = JObject.Parse(Encoding.UTF8.GetString(bytes));
+                    if (json != null
+                        && BeaconType == json["BeaconType"].Value<string>())
                     {
                         var serverName = json["ServerName"].Value<string>();
                         var serverHost = json["ServerHost"].Value<string>();
@@ -131,10 +131,10 @@ namespace Calretec.ExpertEstimation.Shell.UI.Beacon
 
                         BeaconsUpdated?.Invoke(response);
                     }
-                    catch (Exception e)
-                    {
-                        Log.Error(e, "Failed to parse beacon response.");
-                    }
+                }
+                catch (Exception e)
+                {
+                    Log.Error(e, "Failed to parse beacon response.");
                 }
             }
 
