@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using Calretec.ExpertEstimation.Dtos.Projects;
 using Calretec.ExpertEstimation.Dtos.Projects.Query;
+using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.Extensions;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Requests;
@@ -49,8 +51,8 @@ namespace Calretec.ExpertEstimation.Backup
                 StatusCode = StatusCode.Success;
                 return null;
             }
-            var result = CreateBackupFile(file, projectNamesAndIds.ProjectNamesByProjectId, includeAttachments);
             StatusCode = StatusCode.Success;
+            var result = CreateBackupFile(file, projectNamesAndIds.ProjectNamesByProjectId, includeAttachments);
             Log.Information("Backup Completed");
             return result;
         }
@@ -75,6 +77,7 @@ namespace Calretec.ExpertEstimation.Backup
                         {
                             Log.Error("FAILED");
                             Log.Error(e, e.Message);
+                            StatusCode = StatusCode.ExportFailed;
                         }
                         finally
                         {
@@ -98,6 +101,10 @@ namespace Calretec.ExpertEstimation.Backup
                 ExportId = true,
                 WithAttachments = includeAttachments
             });
+            if (!response.Success)
+            {
+                throw new ExpertEstimationException(string.Join(Environment.NewLine, response.ErrorMessages.Select(m => m.ErrorMessage)));
+            }
             var entryName = response.ProjectName + ".ee4";
             using (var entryStream = archive.CreateEntry(entryName, CompressionLevel.NoCompression).Open())
             {

@@ -5,6 +5,7 @@ namespace Calretec.ExpertEstimation.Backup
         Success = 0,
         InvalidArgument = 1,
         TestConnectionFailed = 2,
-        TestFileAccessFailed = 3
+        TestFileAccessFailed = 3,
+        ExportFailed = 4
     }
 }
