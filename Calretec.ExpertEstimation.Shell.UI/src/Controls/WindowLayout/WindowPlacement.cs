@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using System.Windows;
 using System.Windows.Interop;
 
 namespace Calretec.ExpertEstimation.Shell.UI.Controls.WindowLayout
