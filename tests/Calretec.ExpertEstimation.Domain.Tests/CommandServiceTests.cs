@@ -22,6 +22,7 @@ using Calretec.ExpertEstimation.Dtos.TodoList;
 using Calretec.ExpertEstimation.Dtos.TodoList.Query;
 using Calretec.ExpertEstimation.Enums;
 using Calretec.ExpertEstimation.Interfaces;
+using Calretec.ExpertEstimation.Exceptions;
 using Calretec.ExpertEstimation.ProjectMessageTypes.GlobalDefines;
 using Calretec.ExpertEstimation.ProjectMessageTypes.OverheadCostSchedule;
 using Calretec.ExpertEstimation.Server.WebServices.Implementation.Command;
@@ -278,6 +279,18 @@ namespace Calretec.ExpertEstimation.Domain.Tests
                 .GetProjectGlobalDefines(new GlobalDefinesRequestModel { ProjectId = _server.CurrentProjectId, ValueLessThan = 5m }));
 
             Assert.Equal("RATE", Assert.Single(defines.GlobalDefineResponseModelList).Name);
+        }
+
+        [Fact]
+        public void A_global_define_save_based_on_an_older_list_version_is_refused_with_its_reason()
+        {
+            _server.CurrentProjectId = CreateProject();
+            var list = GlobalDefines();
+            SaveGlobalDefines(new GlobalDefineDto { Name = "RATE", Value = 3m });
+            list.GlobalDefines.Add(new GlobalDefineDto { Name = "SPANS", Value = 7m });
+
+            var refused = Assert.Throws<ExpertEstimationException>(() => Call<GlobalDefineCommandService, SaveResponse>(s => s.SaveGlobalDefines(new SaveGlobalDefinesRequest { GlobalDefineList = list })));
+            Assert.Contains("modified by another user", refused.Message);
         }
 
         [Fact]

@@ -78,8 +78,8 @@ namespace Calretec.ExpertEstimation.Server.WebServices
                     // check version & throw if not matching incoming
                     if (theAggregate.Version != basedOnVersion)
                     {
-                        // Thrown inside the try, so the catch below logs it and the caller gets
-                        // default(TResult).
+                        // Thrown inside the try, so the catch below logs it and passes it on to
+                        // the caller.
                         throw new ExpertEstimationException("The data for this operation has been modified by another user, please wait for updates to synchronise and retry.");
                     }
 
@@ -101,9 +101,9 @@ namespace Calretec.ExpertEstimation.Server.WebServices
                 {
                     Serilog.Log.Error(ex, "An error occurred in when Executing with Aggregate Lock.");
 
-                    // Any exception turns into default(TResult), which is null when TResult is a
-                    // reference type.
-                    return default(TResult);
+                    // The exception reaches the caller as a fault, with its reason; nothing was
+                    // committed.
+                    throw;
                 }
                 finally
                 {
@@ -154,7 +154,7 @@ namespace Calretec.ExpertEstimation.Server.WebServices
                 {
                     Serilog.Log.Error(ex, "An error occurred in when Executing with Aggregate Lock.");
 
-                    return;
+                    throw;
                 }
                 finally
                 {
