@@ -7,11 +7,14 @@ using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
+using Calretec.ExpertEstimation.APIv2Models.RequestModels;
+using Calretec.ExpertEstimation.Server.WebSites.NancyModules.APIv2.Metadata;
 using Calretec.ExpertEstimation.Shell.Contracts;
 using Calretec.ExpertEstimation.WebServices.Contracts;
 using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Requests;
 using Calretec.ExpertEstimation.WebServices.Contracts.WebServices.Responses;
 using Calretec.ExpertEstimation.WebServices.ProjectManagement;
+using Calretec.Nancy.Metadata.Swagger.Fluent;
 using Calretec.ProductSelector.Core.Engine;
 using Newtonsoft.Json.Linq;
 using Org.BouncyCastle.Crypto;
@@ -42,6 +45,16 @@ namespace Calretec.ExpertEstimation.Server.Tests
             try { return File.ReadAllText(Path.Combine(folder, "cmdline")).Contains(program); }
             catch (Exception) { return false; }
         });
+
+        [Fact]
+        public void The_api_documentation_gives_request_model_parameters_their_swagger_types()
+        {
+            var parameters = new SwaggerEndpointInfo("Projects").CreateRequestParameterMetaData<ProjectsRequestModel>().RequestParameters.ToDictionary(p => p.Name);
+
+            Assert.Equal(("string", null), (parameters["Name"].Type, parameters["Name"].Format));
+            Assert.Equal(("string", "date-time"), (parameters["CreatedDate"].Type, parameters["CreatedDate"].Format));
+            Assert.Equal(("number", "double"), (parameters["ProjectTotal"].Type, parameters["ProjectTotal"].Format));
+        }
 
         [Fact]
         public void Projects_are_served_by_the_web_api_backed_up_on_schedule_exported_and_imported_through_the_product_selector_pipe()

@@ -1,8 +1,10 @@
 using Calretec.ExpertEstimation.APIv2Models.Attributes;
 using Calretec.ExpertEstimation.APIv2Models.RequestModels;
+using Calretec.Nancy.Metadata.Swagger.Core;
 using Calretec.Nancy.Metadata.Swagger.Fluent;
 using Calretec.Nancy.Metadata.Swagger.Model;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
@@ -31,13 +33,14 @@ namespace Calretec.ExpertEstimation.Server.WebSites.NancyModules.APIv2.Metadata
                 var attribute = prop.GetCustomAttribute<RequestMetadataAttribute>();
                 if (attribute != null)
                 {
-                    // Unwraps nullable types, so an int? property is documented as Int32 and not
-                    // as Nullable`1.
+                    // Unwraps nullable types, so an int? property is documented as an integer and
+                    // not as Nullable`1.
                     var propType = Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType;
-                    // Apart from Guid, the CLR type name is used as the Swagger type unchanged, so
-                    // a property declared as int is emitted as "Int32".
-                    var propName = propType.Name;
-                    var format = default(string);
+                    // The Swagger type and format are those the schema generator gives the type, so
+                    // a property declared as int is emitted as "integer" in the "int32" format.
+                    var schema = SwaggerSchemaGenerator.GetSchema(propType, new Dictionary<string, SwaggerSchema>());
+                    var propName = schema.Type;
+                    var format = schema.Format;
                     if (propType == typeof(Guid))
                     {
                         // A Guid is sent as text, so it is documented as a string in the uuid
